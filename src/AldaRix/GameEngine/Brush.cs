@@ -1,0 +1,12 @@
+namespace AldaRix.GameEngine
+{
+    /// <summary>
+    /// Flash-style brush type with no state.
+    /// </summary>
+    public class Brush
+    {
+        public Brush()
+        {
+        }
+    }
+}

@@ -1,0 +1,846 @@
+using AldaRix.Common;
+using AldaRix.Drawing;
+using AldaRix.GameEngine.Config;
+using AldaRix.GameEngine.Data;
+using AldaRix.GameEngine.Decoration;
+using AldaRix.GameEngine.GameCore;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network.GameInstance;
+using AldaRix.GameEngine.Teleport;
+using AldaRix.GameEngine.Utilities;
+using AldaRix.GameFramework.Logic;
+using AldaRix.Tools.AStar;
+using Server.Data;
+using Server.Protocol;
+using Server.Tools.AStarEx;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+namespace AldaRix.GameEngine.Scene
+{
+	public partial class GScene
+	{
+		private class HitUifxDate
+		{
+			public FxResLoaderData fxData;
+			public float delayTime;
+			public int mapCode;
+			public Vector3 target;
+		}
+		public bool IsInCircle(int Radius, GSprite point, Vector2 center)
+		{
+			Point coordinate = point.Coordinate;
+			// The coordinate and the radius are truncated by integer division before the compare,
+			// but the center is not. With Radius 150, the limit becomes 1, not 1.5.
+			Vector2 a = new Vector2((float)(coordinate.X / 100), (float)(point.Coordinate.Y / 100));
+			Vector2 b = new Vector2(center.x / 100f, center.y / 100f);
+			// This is a strict less-than, so a point exactly on the edge is outside.
+			if (Vector2.Distance(b, a) < (float)(Radius / 100))
+			{
+				return true;
+			}
+			return false;
+		}
+		public bool IsInRect(int height, int width, int YAngle, GSprite point, Vector2 center)
+		{
+			// The offset from center is rotated by YAngle degrees. The point is then inside if its
+			// rotated y lies in (0, height) and its |x| is under half the width, all in world
+			// units with /100.
+			float num = (float)Math.Sin((double)YAngle * 3.1415926535897931 / 180.0);
+			float num2 = (float)Math.Cos((double)YAngle * 3.1415926535897931 / 180.0);
+			Point coordinate = point.Coordinate;
+			Vector2 vector = new Vector2((float)coordinate.X * 0.01f, (float)point.Coordinate.Y * 0.01f);
+			Vector2 vector2 = new Vector2(center.x * 0.01f, center.y * 0.01f);
+			vector -= vector2;
+			Vector2 vector3 = new Vector2(vector.x * num2 + vector.y * -num, vector.x * num + vector.y * num2);
+			// 0.005 is half of 0.01, giving the half-width. A width of 200 cm allows |x| < 1.
+			if (vector3.y < (float)height * 0.01f && vector3.y > 0f && Math.Abs(vector3.x) < (float)width * 0.005f)
+			{
+				return true;
+			}
+			return false;
+		}
+		public void DoUifxDesc(GSprite sprite, int skillID, Point target)
+		{
+			MagicInfoVO data = ConfigVO<MagicInfoVO>.Instance.GetData(skillID);
+			ListView<SkillActionsVO> skillAction = SkillActionsVO.GetSkillAction(skillID);
+			if (data == null)
+			{
+				return;
+			}
+			if (skillAction == null)
+			{
+				return;
+			}
+			if (data.Uifx != 1)
+			{
+				return;
+			}
+			if (Global.Data.WaitingForMapChange)
+			{
+				GScene.HitUifxList.Clear();
+				return;
+			}
+			DecorationVO decorationVO;
+			if (ConfigVO<DecorationVO>.Instance.GetData().TryGetValue(Global.GetMagicCode(data.TargetDecoration, sprite), out decorationVO))
+			{
+				FxResLoaderData fxResLoaderData = new FxResLoaderData();
+				fxResLoaderData.assetName = decorationVO.ResName;
+				// The limit flag is never set for the leader's own effects.
+				fxResLoaderData.isLimited = (decorationVO.Limit && sprite.SpriteType != GSpriteTypes.Leader);
+				fxResLoaderData.magicID = data.ID;
+				fxResLoaderData.soundName = decorationVO.Sound;
+				fxResLoaderData.parent = null;
+				Vector3 position;
+				// Integer division truncates to whole world units, so 1250 cm becomes 12, not
+				// 12.5. Height comes from the caster's model, not from the target.
+				position.x = (float)(target.X / 100);
+				position.y = sprite.The3DGameObject.transform.position.y;
+				position.z = (float)(target.Y / 100);
+				fxResLoaderData.localPosition = position;
+				fxResLoaderData.localRotation = MathUtils.GetRotationByTwoPoint(sprite.Coordinate, target, sprite.Rotation);
+				GScene.HitUifxDate item = new GScene.HitUifxDate
+				{
+					fxData = fxResLoaderData,
+					delayTime = ((skillAction.Count <= 0) ? 0f : ((float)skillAction[0].StartTime / 1000f)) + Time.time,
+					mapCode = Global.Data.roleData.MapCode,
+					target = position
+				};
+				GScene.HitUifxList.Add(item);
+			}
+		}
+		public void DoUifxHit()
+		{
+			// During a map change all pending effects are dropped, since they belong to the old
+			// scene.
+			if (Global.Data.WaitingForMapChange)
+			{
+				GScene.HitUifxList.Clear();
+				return;
+			}
+			// An effect is due once Time.time reaches its delayTime. Entries recorded on another
+			// map are discarded without playing.
+			for (int i = 0; i < GScene.HitUifxList.Count; i++)
+			{
+				if (Time.time >= GScene.HitUifxList[i].delayTime)
+				{
+					if (GScene.HitUifxList[i].mapCode == Global.Data.roleData.MapCode && this.Leader != null)
+					{
+						// Leader coordinates are in centimetres, so dividing by 100 gives world
+						// units, matching target, which was built the same way. The integer
+						// division truncates first, so 1250 becomes 12, not 12.5.
+						float num = Vector2.Distance(new Vector2(GScene.HitUifxList[i].target.x, GScene.HitUifxList[i].target.z), new Vector2((float)(this.Leader.Coordinate.X / 100), (float)(this.Leader.Coordinate.Y / 100)));
+						// Only effects within 15 world units of the leader are spawned, which is
+						// 1500 centimetres on the map.
+						if (num <= 15f)
+						{
+							new FxResLoader(GScene.HitUifxList[i].fxData, null);
+						}
+					}
+					// Removing element i shifts the next entry into slot i, and i is not stepped
+					// back, so that entry waits until the next call. Due entries are always
+					// dropped, shown or not.
+					GScene.HitUifxList.Remove(GScene.HitUifxList[i]);
+				}
+			}
+		}
+		public void ToMapConversionByTeleportCode(int teleportCode)
+		{
+			GTeleport gTeleport = ObjectsManager.FindObject("Teleport" + teleportCode) as GTeleport;
+			if (gTeleport != null)
+			{
+				int num = gTeleport.To;
+				int mapX = gTeleport.ToX;
+				int mapY = gTeleport.ToY;
+				double num2 = (double)gTeleport.ToDirection;
+				GameInstance.Game.SpriteMapConversion(teleportCode, num, mapX, mapY, (int)num2);
+			}
+		}
+		public void ToMapConversionByMapCode(int mapCode, int mapX, int mapY, int direction, int relife)
+		{
+			// Reviving on arrival logs HP and MP first, then sets both to full before requesting
+			// the map change.
+			if (relife > 0)
+			{
+				long newLifeV = (long)Global.Data.roleData.NewLifeV;
+				long newMaxLifeV = (long)Global.Data.roleData.NewMaxLifeV;
+				GameSecRoundEndFlowLogHpMp.SafeLogRoleHP(newLifeV, newMaxLifeV);
+				int magicV = Global.Data.roleData.MagicV;
+				int maxMagicV = Global.Data.roleData.MaxMagicV;
+				GameSecRoundEndFlowLogHpMp.SafeLogRoleMP(magicV, maxMagicV);
+				Global.Data.roleData.NewLifeV = Global.Data.roleData.NewMaxLifeV;
+				Global.Data.roleData.MagicV = Global.Data.roleData.MaxMagicV;
+			}
+			int mapX2 = mapX;
+			int mapY2 = mapY;
+			double num = (double)direction;
+			// A teleport code of -1 marks a change by map code rather than by teleport.
+			GameInstance.Game.SpriteMapConversion(-1, mapCode, mapX2, mapY2, (int)num);
+		}
+		private void MapConversionByTeleportCode(GTeleport teleport)
+		{
+			if (this.MapConversion != null)
+			{
+				this.MapConversion(this, new MapConversionByTeleportCodeEventArgs
+				{
+					Teleport = teleport
+				});
+			}
+		}
+		/// <summary>
+		/// Returns true when there is no handler or the teleport is missing, so only a found
+		/// teleport on a map with a handler is checked against level and VIP limits.
+		/// </summary>
+		private bool CanMapConversionByTeleportCode(int teleportCode)
+		{
+			if (Global.Data.roleData == null)
+			{
+				return false;
+			}
+			GTeleport gTeleport = ObjectsManager.FindObject("Teleport" + teleportCode) as GTeleport;
+			if (this.MapConversion != null && gTeleport != null)
+			{
+				int num;
+				int num2;
+				ConfigMap.GetMapMinLevelAndZhuanSheng(gTeleport.To, out num, out num2);
+				if (Global.Data.roleData.Level < num)
+				{
+					Super.HintMainText(Global.GetLang(string.Format(Localization.Get("STR_DENGJIWEIDADAOJI2263"), Global.SetLevel(num, false, false))));
+					return false;
+				}
+				int num3;
+				SettingMapVO.GetMapMinVIPLevel(gTeleport.To, out num3);
+				if (Global.Data.roleData.VIPLevel < num3)
+				{
+					Super.HintMainText(Global.GetLang(string.Format(Localization.Get("STR_GUIZUDENGJIWEIDA2267"), num3)));
+					return false;
+				}
+			}
+			return true;
+		}
+		public double GetMapWidth()
+		{
+			return (double)this.CurrentMapData.MapWidth;
+		}
+		public double GetMapHeight()
+		{
+			return (double)this.CurrentMapData.MapHeight;
+		}
+		public Point GetMapPoint()
+		{
+			return new Point(0, 0);
+		}
+		
+		public static int VisibleMonsterCount
+		{
+			get
+			{
+				return GScene.mVisibleMonsterCount;
+			}
+			set
+			{
+				GScene.mVisibleMonsterCount = value;
+			}
+		}
+		public void RemoveMonster(int monsterID)
+		{
+			if (!this.EnableChangMap)
+			{
+				return;
+			}
+			WorldNavigationUILogic.RemoveDynamicMonster(monsterID);
+			this.RemoveLeaderRival(monsterID);
+			GSprite gSprite = ObjectsManager.FindSprite(monsterID);
+			if (gSprite != null)
+			{
+				SpriteBodyManager.RemoveObject(gSprite, true);
+			}
+		}
+		/// <summary>
+		/// Dead monsters (LifeV &lt;= 0) are never queued. While map changes are disabled, nothing
+		/// is queued.
+		/// </summary>
+		public void AddMonsterToLoadingList(MonsterData monsterData, int x, int y, int direction)
+		{
+			if (!this.EnableChangMap)
+			{
+				return;
+			}
+			if ((double)monsterData.LifeV <= 0.0)
+			{
+				return;
+			}
+			BurstMonsterItem item = new BurstMonsterItem
+			{
+				RoleID = monsterData.RoleID,
+				X = x,
+				Y = y,
+				Direction = direction
+			};
+			this.mMonsterLoadingList.Add(item);
+		}
+		public void RemoveMonsterInLoadingList(int roleID)
+		{
+			for (int i = 0; i < this.mMonsterLoadingList.Count; i++)
+			{
+				if (this.mMonsterLoadingList[i].RoleID == roleID)
+				{
+					// Stepping i back after RemoveAt rechecks the shifted slot, so every duplicate
+					// with this roleID is removed.
+					this.mMonsterLoadingList.RemoveAt(i);
+					i--;
+				}
+			}
+		}
+		/// <summary>
+		/// Spawns at most one monster per call, taking the oldest queued item first, which spreads
+		/// spawning over frames.
+		/// </summary>
+		private void CreateMonsterInLoadingList()
+		{
+			if (this.mMonsterLoadingList.Count <= 0)
+			{
+				return;
+			}
+			BurstMonsterItem burstMonsterItem = this.mMonsterLoadingList[0];
+			this.mMonsterLoadingList.RemoveAt(0);
+			MonsterData monsterData;
+			if (!Global.Data.SystemMonsters.TryGetValue(burstMonsterItem.RoleID, out monsterData))
+			{
+				return;
+			}
+			if (0.0 >= monsterData.LifeV)
+			{
+				return;
+			}
+			GSprite gSprite = ObjectsManager.FindSprite(burstMonsterItem.RoleID);
+			if (gSprite != null)
+			{
+				// A sprite that still exists but is marked dead while the data says alive is put
+				// back at the end of the queue to retry later. A live existing sprite is skipped.
+				if (gSprite.IsDeath && monsterData.LifeV > 0.0)
+				{
+					this.mMonsterLoadingList.Add(burstMonsterItem);
+				}
+			}
+			else
+			{
+				MonsterSprite monsterSprite = new MonsterSprite(monsterData);
+				monsterSprite.Name = "Role_" + monsterData.RoleID;
+				monsterSprite.Coordinate = new Point(burstMonsterItem.X, burstMonsterItem.Y);
+				monsterSprite.Direction = burstMonsterItem.Direction;
+				monsterSprite.Action = GActions.Stand;
+				MonsterVO data = ConfigVO<MonsterVO>.Instance.GetData(monsterSprite.ExtensionID);
+				if (data != null)
+				{
+					monsterSprite.PlaySoundURL = data.PlaySound;
+				}
+				// This dereferences Leader with no null check. A monster owned by the leader is
+				// remembered as the summoned monster.
+				if (this.Leader.RoleID == monsterData.MasterRoleID)
+				{
+					this.CallMonsterID = monsterData.RoleID;
+				}
+				monsterSprite.Start();
+				ObjectsManager.Add(monsterSprite);
+			}
+		}
+		public void ResetShenShouExists(GSprite sprite)
+		{
+			if (sprite == null)
+			{
+				return;
+			}
+			MonsterData monsterData = null;
+			Global.Data.SystemMonsters.TryGetValue(sprite.RoleID, out monsterData);
+			if (monsterData == null)
+			{
+				return;
+			}
+			if (this.Leader.RoleID == monsterData.MasterRoleID)
+			{
+				this.CallMonsterID = 0;
+			}
+		}
+		public void PlayBossAnimation(int monsterID, int toMapCode, int posX, int posY, int effectX, int effectY, long monsterTime, int checkSum)
+		{
+			MonsterVO data = ConfigVO<MonsterVO>.Instance.GetData(monsterID);
+			// Auto fight stops for the boss entrance. It resumes only in the destroy callback,
+			// after the end message is sent.
+			this.CancelAutoFight(0, true);
+			if (data != null && data.ComeAnimation > 0)
+			{
+				GDecoration decoration = Global.GetDecoration(data.ComeAnimation, new Point(effectX, effectY));
+				if (decoration != null)
+				{
+					decoration.DecorationDestroyNotify = delegate(object s, EventArgs e)
+					{
+						PlayZone.GetInstance().ClosSkipWindow();
+						GameInstance.Game.SendEndBossAnimation(monsterID, toMapCode, posX, posY, effectX, effectY, monsterTime, checkSum);
+						if (GameUIFrameLogic.GetInstance().m_MainUILogic != null)
+						{
+							GameUIFrameLogic.GetInstance().m_MainUILogic.bSetVisible = true;
+						}
+						this.StartAutoFight(-1);
+					};
+					PlayZone.GetInstance().ShowSkipWindow(decoration, null);
+				}
+			}
+		}
+		/// <summary>
+		/// The first pass always shows normal monsters within 400 cm Manhattan distance of the
+		/// leader, ignoring the cap. The second pass moves only farther monsters toward
+		/// MaxVisibleMonster, hiding when over the cap and showing when under it, and stops once
+		/// the count equals the cap.
+		/// </summary>
+		private void UpdateMonsterVisible()
+		{
+			if (!this.IsMonsterVisible || this.Leader == null)
+			{
+				return;
+			}
+			DictionaryView<int, GSprite>.Enumerator spriteEnumerator = ObjectsManager.GetSpriteEnumerator();
+			while (spriteEnumerator.MoveNext())
+			{
+				MonsterSprite monsterSprite = spriteEnumerator.Current.Value as MonsterSprite;
+				if (monsterSprite != null)
+				{
+					if (monsterSprite.MonsterType == MonsterTypes.Noraml)
+					{
+						int num = monsterSprite.Coordinate.X - this.Leader.Coordinate.X;
+						if (num < 0)
+						{
+							num = -num;
+						}
+						int num2 = monsterSprite.Coordinate.Y - this.Leader.Coordinate.Y;
+						if (num2 < 0)
+						{
+							num2 = -num2;
+						}
+						if (num + num2 <= 400 && !monsterSprite.Visible)
+						{
+							monsterSprite.ShowObject();
+						}
+					}
+				}
+			}
+			if (GScene.VisibleMonsterCount == LGQualityManager.MaxVisibleMonster)
+			{
+				return;
+			}
+			spriteEnumerator = ObjectsManager.GetSpriteEnumerator();
+			while (spriteEnumerator.MoveNext())
+			{
+				MonsterSprite monsterSprite2 = spriteEnumerator.Current.Value as MonsterSprite;
+				if (monsterSprite2 != null)
+				{
+					if (monsterSprite2.MonsterType == MonsterTypes.Noraml)
+					{
+						int num3 = monsterSprite2.Coordinate.X - this.Leader.Coordinate.X;
+						if (num3 < 0)
+						{
+							num3 = -num3;
+						}
+						int num4 = monsterSprite2.Coordinate.Y - this.Leader.Coordinate.Y;
+						if (num4 < 0)
+						{
+							num4 = -num4;
+						}
+						if (num3 + num4 > 400)
+						{
+							if (monsterSprite2.Visible && GScene.VisibleMonsterCount > LGQualityManager.MaxVisibleMonster)
+							{
+								monsterSprite2.HideObject();
+							}
+							else if (!monsterSprite2.Visible && GScene.VisibleMonsterCount < LGQualityManager.MaxVisibleMonster)
+							{
+								monsterSprite2.ShowObject();
+							}
+							if (GScene.VisibleMonsterCount == LGQualityManager.MaxVisibleMonster)
+							{
+								break;
+							}
+						}
+					}
+				}
+			}
+		}
+		public void OnRequestTransport()
+		{
+			StoryBoard.RemoveStoryBoard(Global.Data.RoleID);
+			// The count tracks requests still waiting for a reply. The respond handler never lets
+			// it go below zero.
+			Global.Data.LeaderTransportCount++;
+		}
+		public void OnTransportRespond()
+		{
+			if (Global.Data.LeaderTransportCount > 0)
+			{
+				Global.Data.LeaderTransportCount--;
+			}
+		}
+		private bool ProcessLeaderRunToTarget(Point targetPos, int gridOffset, int extAction)
+		{
+			// With a grid offset, the target becomes the walkable cell, out of the eight offset
+			// directions, whose centre is nearest to the leader. If none is walkable, the target
+			// becomes Point.Empty.
+			if (gridOffset > 0)
+			{
+				Point empty = Point.Empty;
+				for (int i = 0; i < 8; i++)
+				{
+					Point directionOffsetGrid = this.CurrentMapData.GetDirectionOffsetGrid(targetPos, i, gridOffset);
+					if (!this.CurrentMapData.OnObstructionByGrid(directionOffsetGrid))
+					{
+						// Grid index to centimetres at the cell centre. For example, cell 3 with
+						// GridSizeX 50 gives 175.
+						Point point = new Point(directionOffsetGrid.X * this.CurrentMapData.GridSizeX + this.CurrentMapData.GridSizeX / 2, directionOffsetGrid.Y * this.CurrentMapData.GridSizeY + this.CurrentMapData.GridSizeY / 2);
+						if (empty == Point.Empty)
+						{
+							empty = point;
+						}
+						else if (Mathf.Abs((float)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, empty)) > Mathf.Abs((float)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, point)))
+						{
+							empty = point;
+						}
+					}
+				}
+				targetPos = empty;
+			}
+			Point point2 = this.CurrentMapData.CentiMeter2Grid(targetPos);
+			Point walkableGrid;
+			// A blocked target is pulled back along the straight line toward the last walkable
+			// cell before it.
+			if (this.CurrentMapData.OnObstructionByGrid(point2) && this.GetFarestGridToTarget(this.Leader, point2, out walkableGrid))
+			{
+				targetPos = this.CurrentMapData.Grid2CentiMeter(walkableGrid);
+			}
+			return this.ClientMoveSprite(this.Leader, targetPos, 2, extAction);
+		}
+		private bool ClientMoveSprite(GSprite sprite, Point targetCoord, int action, int extAction)
+		{
+			if (sprite.VLife <= 0.0)
+			{
+				return false;
+			}
+			if (Global.Data.LeaderCanMove && this.FindPathAndMove(sprite, targetCoord, action, extAction, null, 0))
+			{
+				GameInstance.Game.SpriteMoveTo(sprite.Coordinate, targetCoord, action, extAction);
+				return true;
+			}
+			return false;
+		}
+		private bool FindPathAndMove(GSprite sprite, Point targetCoord, int action, int extAction, List<int> pathString, int currentPathIndex)
+		{
+			List<ANode> list = null;
+			Point point = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
+			Point point2 = this.CurrentMapData.CentiMeter2Grid(targetCoord);
+			// A supplied path is a flat x,y grid list. Entries before currentPathIndex are
+			// skipped, and its last node replaces the target grid.
+			if (pathString != null && pathString.Count > 0)
+			{
+				list = this.TransListToPathArr(pathString);
+				if (list != null && list.Count > 0)
+				{
+					if (currentPathIndex > 0 && currentPathIndex < list.Count)
+					{
+						list.RemoveRange(0, currentPathIndex);
+					}
+					if (list.Count > 0)
+					{
+						point2.X = list[list.Count - 1].x;
+						point2.Y = list[list.Count - 1].y;
+					}
+				}
+			}
+			// Already in the target cell, so there is no move and the server is not told.
+			if (point == point2)
+			{
+				return false;
+			}
+			if (list == null)
+			{
+				list = this.FindPath(sprite, point, point2);
+			}
+			if (!this.EnableChangMap)
+			{
+				return false;
+			}
+			if (list == null || list.Count <= 0)
+			{
+				// For the leader on auto-pathing, failure cancels auto-pathing. Other moves retry,
+				// first toward a walkable cell near the target, then toward the farthest reachable
+				// cell on the straight line.
+				if (sprite.SpriteType == GSpriteTypes.Leader && sprite.IsAutoFindRoad)
+				{
+					GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, Localization.Get("STR_WUFAZIDONGXUNLU2268"), 0, -1, -1, 0, 10000);
+					GScene.CancelAutoFindRoad(true);
+				}
+				else
+				{
+					point2 = this.CurrentMapData.GetWalkableGridAround(point2);
+					list = this.FindPath(sprite, point, point2);
+					if (list == null || list.Count <= 0)
+					{
+						Point point3;
+						if (this.GetFarestGridToTarget(sprite, point2, out point3))
+						{
+							point2 = point3;
+							list = this.FindPath(sprite, point, point2);
+						}
+					}
+				}
+			}
+			if (list == null || list.Count <= 0)
+			{
+				sprite.Action = GActions.Stand;
+				StoryBoard.RemoveStoryBoard(sprite.RoleID);
+				return false;
+			}
+			// A newly found path gets the start cell at its head, so list[0] is always the current
+			// cell before it is removed.
+			if (pathString == null || pathString.Count <= 0)
+			{
+				ANode item = new ANode(point.X, point.Y);
+				list.Insert(0, item);
+			}
+			if (sprite.RoleID == this.Leader.RoleID)
+			{
+				// The leader's full path, including the start, is stored as flat x,y pairs in the
+				// session.
+				this.TransPathToList(list, GameInstance.Game.CurrentSession.RolePathString);
+			}
+			sprite.Destination = this.CurrentMapData.Grid2CentiMeter(point2);
+			sprite.ExtAction = (ExtActionTypes)extAction;
+			Point point4 = this.CurrentMapData.Grid2CentiMeter(new Point(list[0].x, list[0].y));
+			if (sprite.Coordinate != point4)
+			{
+				sprite.Direction = MovingUtils.GetDirectionByAspect(point4.X, point4.Y, sprite.Coordinate.X, sprite.Coordinate.Y);
+			}
+			sprite.Action = (GActions)action;
+			StoryBoard.RemoveStoryBoard(sprite.RoleID);
+			// Drops the start node. A one-node path changes direction and action but starts no
+			// storyboard.
+			list.RemoveAt(0);
+			if (list.Count > 0)
+			{
+				StoryBoard instance = StoryBoard.GetInstance(sprite.RoleID);
+				instance.Completed = new Action<StoryBoard>(this.Move_Completed);
+				instance.Start(sprite, list, this.CurrentMapData.GridSizeX, this.CurrentMapData.GridSizeY, sprite.Destination.X, sprite.Destination.Y, 0, false);
+			}
+			return true;
+		}
+		/// <summary>
+		/// Steps along the major axis one cell at a time and keeps the last unblocked cell. It
+		/// returns false only when already on the target.
+		/// </summary>
+		private bool GetFarestGridToTarget(GSprite sprite, Point targetGrid, out Point walkableGrid)
+		{
+			Point point = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
+			walkableGrid = point;
+			if (point == targetGrid)
+			{
+				return false;
+			}
+			int num = targetGrid.X - point.X;
+			int num2 = targetGrid.Y - point.Y;
+			double num3 = 1.0;
+			double num4 = 1.0;
+			int num5 = num;
+			if (Math.Abs(num) > Mathf.Abs(num2))
+			{
+				num4 = (double)num2 / (double)num5;
+			}
+			else
+			{
+				num5 = num2;
+				num3 = (double)num / (double)num5;
+			}
+			double num6 = (double)point.X;
+			double num7 = (double)point.Y;
+			// num5 keeps the sign of the delta. When the major delta is negative, the loop does
+			// not run and walkableGrid stays at the start, though true is returned.
+			for (int i = 0; i < num5; i++)
+			{
+				num6 += num3;
+				num7 += num4;
+				Point point2 = new Point((int)num6, (int)num7);
+				if (this.CurrentMapData.OnObstructionByGrid(point2))
+				{
+					break;
+				}
+				walkableGrid = point2;
+			}
+			return true;
+		}
+		public bool CanWalk(Point node, GSprite moveSprite)
+		{
+			// GetUpperBound is the last valid index, so the last row and column also count as
+			// unwalkable. Negative indexes are not checked.
+			if (node.X >= this.CurrentMapData.fixedObstruction.GetUpperBound(0) || node.Y >= this.CurrentMapData.fixedObstruction.GetUpperBound(1))
+			{
+				return false;
+			}
+			byte b = this.CurrentMapData.fixedObstruction[node.X, node.Y];
+			// A value of 1 is always walkable. Other values pass only in the WangZheXiaGu scene,
+			// for a known role, when not both flags 4 and 8 are set.
+			if (b == 1)
+			{
+				return true;
+			}
+			if (MovingUtils.IsObstruct(b, 3))
+			{
+				return false;
+			}
+			if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.WangZheXiaGu)
+			{
+				return false;
+			}
+			RoleData roleData = null;
+			if (moveSprite.RoleID == Global.Data.RoleID)
+			{
+				roleData = Global.Data.roleData;
+			}
+			else
+			{
+				Global.Data.OtherRoles.TryGetValue(moveSprite.RoleID, out roleData);
+				if (roleData == null)
+				{
+					return false;
+				}
+			}
+			return !MovingUtils.IsObstruct(b, 4) || !MovingUtils.IsObstruct(b, 8);
+		}
+		private List<ANode> FindPath(GSprite sprite, Point startGrid, Point endGrid)
+		{
+			if (!this.CanWalk(startGrid, sprite))
+			{
+				startGrid = this.CurrentMapData.GetWalkableGridAround(startGrid);
+				if (!this.CanWalk(startGrid, sprite))
+				{
+					return null;
+				}
+			}
+			// A blocked end is replaced by the farthest walkable cell on the line. If that fails,
+			// the search runs to the blocked end anyway.
+			if (!this.CanWalk(endGrid, sprite))
+			{
+				Point walkableGrid;
+				if (this.GetFarestGridToTarget(sprite, endGrid, out walkableGrid))
+				{
+					endGrid = walkableGrid;
+				}
+			}
+			// The finder is built once, over the current map's obstruction array, and reused on
+			// later calls.
+			if (this.pathFinderFast == null)
+			{
+				this.pathFinderFast = new PathFinderFast(this.CurrentMapData.fixedObstruction)
+				{
+					Formula = HeuristicFormula.Manhattan
+				};
+				this.pathFinderFast.Diagonals = true;
+				this.pathFinderFast.HeuristicEstimate = 2;
+				this.pathFinderFast.ReopenCloseNodes = true;
+				this.pathFinderFast.SearchLimit = int.MaxValue;
+				this.pathFinderFast.Punish = null;
+				this.pathFinderFast.MaxNum = MathUtils.GMax(this.CurrentMapData.GridSizeXNum, this.CurrentMapData.GridSizeYNum);
+			}
+			this.pathFinderFast.EnablePunish = false;
+			List<PathFinderNode> list = this.pathFinderFast.FindPath(startGrid, endGrid);
+			if (list == null || list.Count <= 0)
+			{
+				return null;
+			}
+			List<ANode> list2 = new List<ANode>();
+			for (int i = 0; i < list.Count; i++)
+			{
+				list2.Add(new ANode(list[i].X, list[i].Y));
+			}
+			return list2;
+		}
+		private List<ANode> TransListToPathArr(List<int> points)
+		{
+			List<ANode> list = new List<ANode>();
+			// An odd count cannot be split into x,y pairs, so an empty list is returned.
+			if (points == null || points.Count <= 0 || points.Count % 2 != 0)
+			{
+				return list;
+			}
+			for (int i = 0; i < points.Count; i += 2)
+			{
+				ANode item = new ANode(points[i], points[i + 1]);
+				list.Add(item);
+			}
+			return list;
+		}
+		private void TransPathToList(List<ANode> path, List<int> lst)
+		{
+			if (path == null || lst == null)
+			{
+				return;
+			}
+			lst.Clear();
+			for (int i = 0; i < path.Count; i++)
+			{
+				ANode aNode = path[i];
+				lst.Add(aNode.x);
+				lst.Add(aNode.y);
+			}
+		}
+		public void StartStoryboard(GSprite sprite, List<ANode> path, int nSrcGridX, int nSrcGridY, int direction, int action, int extAction, Point toPos)
+		{
+			this.TransPathToList(path, GameInstance.Game.CurrentSession.RolePathString);
+			sprite.Destination = toPos;
+			sprite.ExtAction = (ExtActionTypes)extAction;
+			sprite.Direction = direction;
+			sprite.Action = (GActions)action;
+			StoryBoard.RemoveStoryBoard(sprite.RoleID);
+			path.RemoveAt(0);
+			if (path.Count > 0)
+			{
+				StoryBoard instance = StoryBoard.GetInstance(sprite.RoleID);
+				instance.Completed = new Action<StoryBoard>(this.Move_Completed);
+				instance.Start(sprite, path, this.CurrentMapData.GridSizeX, this.CurrentMapData.GridSizeY, toPos.X, toPos.Y, 0, false);
+			}
+		}
+		public void CheckMoveComplete()
+		{
+			if (Global.Data.AutoRoadItemsList == null || Global.Data.AutoRoadItemsList.Count <= 0)
+			{
+				return;
+			}
+			// Arrival counts as being within 150 cm of the last auto-road target. Otherwise
+			// following or auto-pathing resumes.
+			if (MovingUtils.InCircle(this.Leader.Coordinate, Global.Data.AutoRoadItemsList[Global.Data.AutoRoadItemsList.Count - 1].ToPos, 150.0))
+			{
+				this.SpriteMoveComlpleted();
+			}
+			else if (Global.Data.AutoFightData.FollowFighting)
+			{
+				this.StartAutoFollowFight(Global.Data.AutoFightData.FollowRoleID);
+			}
+			else
+			{
+				this.ProcessAutoFindRoad();
+			}
+		}
+		public void SpriteMoveComlpleted()
+		{
+			if (Global.Data.AutoRoadExtActionType != ExtActionTypes.EXTACTION_NONE)
+			{
+				// The extra action is saved before CancelAutoFindRoad, then run after the leader's
+				// own extra action is cleared.
+				ExtActionTypes autoRoadExtActionType = Global.Data.AutoRoadExtActionType;
+				GScene.CancelAutoFindRoad(true);
+				this.Leader.ExtAction = ExtActionTypes.EXTACTION_NONE;
+				this.ProcessExtAction(autoRoadExtActionType);
+			}
+			else
+			{
+				GScene.CancelAutoFindRoad(true);
+			}
+			StoryBoard.RemoveStoryBoard(this.Leader.RoleID);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace GCloud
+{
+    /**
+     *	支付事件回调
+     */
+    public delegate void OnApolloPaySvrEvenHandle(ApolloBufferBase payResponseInfo);
+}

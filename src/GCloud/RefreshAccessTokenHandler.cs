@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace GCloud
+{
+    /**
+     *	ATK过期通知回调
+     */ 
+	public delegate void RefreshAccessTokenHandler(Result result, List<Token> tokenList);
+}

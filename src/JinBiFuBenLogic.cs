@@ -1,0 +1,401 @@
+using AldaRix.Common;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameFramework.Logic;
+using AldaRix.UIEngine;
+using Server.Data;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Panel for the daily gold dungeon: picks the activity row whose level range holds the player's
+/// level, shows it, and gates entering and sweeping.
+/// </summary>
+public class JinBiFuBenLogic : ActivityShowUIBaseLogic
+{
+    /// <summary>
+    /// Stays null until RefreshStaticInfo finds a row for the player's level; every handler returns
+    /// early while it is null.
+    /// </summary>
+    private ActivityAllVO m_CurVO = null;
+    /// <summary>
+    /// Time of the last enter request, used to drop repeat enter requests sent within 2000 of each
+    /// other.
+    /// </summary>
+    private long LastEnterCopyMapCmdTicks = 0;
+
+    public JinBiFuBenLogic()
+    {
+    }
+
+    public override E_UIWindows_Type UIWinowsType()
+    {
+        return E_UIWindows_Type.E_UIWindows_JinBiFuBen;
+    }
+
+    public override E_UIWindow_Level UIWindowLevel()
+    {
+        return E_UIWindow_Level.E_UIWindow_Level_NormalTop;
+    }
+
+    /// <summary>
+    /// Closing first lets a second Open rebuild the panel instead of stacking on the open one; the
+    /// dungeon query is sent before the base opens the prefab.
+    /// </summary>
+    public override void Open()
+    {
+        if (isOpen())
+        {
+            Close();
+        }
+
+        LoadStaticInfo();
+
+        GameInstance.Game.SpriteQueryFubenInfo();
+
+        base.Open();
+    }
+
+    /// <summary>
+    /// Runs after the prefab is built, so the labels used by RefreshStaticInfo exist here; the
+    /// sweep button is only wired when the prefab has one.
+    /// </summary>
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        RefreshStaticInfo();
+        if (m_Sweep != null)
+        {
+            m_Sweep.gameObject.SetActive(true);
+            m_Sweep.MouseLeftButtonUp = OnSweepClick;
+        }
+    }
+
+    protected override void InitializeComponent(bool bSuccess)
+    {
+        if (!bSuccess)
+        {
+            Close();
+            return;
+        }
+
+        base.InitializeComponent(bSuccess);
+
+        GetComponent();
+    }
+
+    /// <summary>
+    /// Sweep uses up all of today's remaining base entries in one request, but only for roles whose
+    /// common-use int param 28 is above zero; other roles get a prompt that leads to the
+    /// monthly-card welfare page.
+    /// </summary>
+    protected override void OnSweepClick(GameObject go)
+    {
+        if (Global.IsForbidFun((int)ENUM_FORBIDOPE.EFH_Endless, true))
+        {
+            return;
+        }
+
+        if (m_CurVO == null)
+        {
+            return;
+        }
+
+        FuBenVO vo = FuBenVO.GetFuBenVOById(m_CurVO.HuoDongMap);
+        // vo is dereferenced here before the null test below, so that test does not guard this
+        // line.
+        int fubenTimes = vo.EnterNumber - GetEnterTime(vo.ID);
+        // The sweep count counts base entries only, not VIP extra entries: with EnterNumber 2 and
+        // 1 used, one run is swept.
+        if (Global.Data.roleData.RoleCommonUseIntPamams[28] > 0 && vo != null)
+        {
+            if (fubenTimes > 0)
+            {
+                GameInstance.Game.SpriteSaoDangFuBen(vo.MapCode, m_CurVO.HuoDongMap, 0, fubenTimes);
+            }
+            else
+            {
+                Super.HintMainText(Localization.Get("STR_JINRICISHUYIYONG5443"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
+            }
+        }
+        else
+        {
+            TMUITool.MessageBoxCanSelect(Localization.Get("STR_SHIYONGZUNGUIFULI315"),
+                              (GameObject g) =>
+                              {
+                                  // The welfare page opens only when its tab switch is on and the
+                                  // VIP page is not forbidden; a missing tab row does not block
+                                  // it.
+                                  FuLiTabVO vip_vo = ConfigVO<FuLiTabVO>.Instance.GetData((int)ENUM_FUlITAB.ENUM_FUlITAB_DIRECTVIPPAGE);
+                                  if (vip_vo != null && vip_vo.Switch <= 0)
+                                  {
+                                      Super.HintMainText(Localization.Get("STR_GONGNENGSHANGWEIKAIQI3444"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                                      return;
+                                  }
+                                  if (Global.IsForbidFun((int)ENUM_FORBIDOPE.EFH_New_VipPage, false))
+                                  {	// 禁用
+                                      Super.HintMainText(Localization.Get("STR_GONGNENGSHANGWEIKAIQI3444"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                                      return;
+                                  }
+                                  TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiPartYueKa, true, true, true, true);
+                              },
+                              (GameObject g) =>
+                              {
+
+                              }, MsgBoxUILogic.MsgBoxBtnType.All, -1, -1, string.Empty, string.Empty);
+        }
+
+    }
+
+
+    /// <summary>
+    /// Returns today's entry count for a dungeon id, or 0 when the client holds no data for it.
+    /// </summary>
+    public static int GetEnterTime(int fubenID)
+    {
+        FuBenData fubenData = Global.GetFuBenData(fubenID);
+        if (fubenData == null)
+        {
+            return 0;
+        }
+        return fubenData.EnterNum;
+    }
+
+    /// <summary>
+    /// Checks run in this order: feature forbidden, cross-server map, no row for the level,
+    /// pre-change-map hook, unlocking quest, level, then the daily limit.
+    /// </summary>
+    protected override void OnBtnEnterClick(GameObject go)
+    {
+        if (Global.IsForbidFun((int)ENUM_FORBIDOPE.EFH_Endless, true))
+        {
+            return;
+        }
+        if (Global.isKuaFuMap(-1))
+        {
+            Super.HintMainText(Localization.Get("STR_CHUYUSHENYUANSHIJIE2626"));
+            return;
+        }
+
+        if (m_CurVO == null)
+        {
+            return;
+        }
+
+        SystemHelpMgr.OnAction(UIObjIDs.RiChangFuBenDetailpartEnter, HelpStateEvents.Clicked, -1);
+        ///////////跨服检查/////////////////////////
+        if (PlayZone.OnPreChangeMap(-1, 0))
+        {
+            return;
+        }
+
+        int tastid = -1;
+        // Key 101 of the "FuBenNeed" param holds the unlocking quest for this dungeon, at index 1
+        // of its array; without that key tastid stays -1 and the quest check never blocks.
+        var tasklist = ConfigSystemParam.GetSystemParamIntDict1ByName("FuBenNeed");
+        int[] taskids;
+        if (tasklist.TryGetValue(101, out taskids))
+        {
+            tastid = System.Convert.ToInt32(taskids[1]);
+        }
+        // A quest missing from the task config lets the player through even below the required
+        // quest id.
+        if (Global.Data.roleData.CompletedMainTaskID < tastid)
+        {
+            TaskVO taskdata = ConfigVO<TaskVO>.Instance.GetData(tastid);
+            if (taskdata != null)
+            {
+                Super.HintMainText(string.Format(Localization.Get("STR_GONGNENGSHANGWEIKAIQI2710"), taskdata.Title));
+                return;
+            }
+        }
+        int fubenTimes = 0;
+        FuBenData fubenData = Global.GetFuBenData(m_CurVO.HuoDongMap);
+        if (fubenData != null)
+        {
+            fubenTimes = fubenData.EnterNum;
+        }
+        FuBenVO vo = FuBenVO.GetFuBenVOById(m_CurVO.HuoDongMap);
+        if (Global.Data.roleData.Level < m_CurVO.MinLevel)
+        {
+            Super.HintMainText(Localization.Get("STR_WEIDADAOFUBENJIN3240"));
+            return;
+        }
+        // A negative EnterNumber means no daily limit. Past the limit, VIP extra entries still
+        // allow entry: with EnterNumber 2, 3 used and 2 extra, 3 - 2 = 1 is below 2, so entry is
+        // allowed; with 4 used it is refused.
+        if (vo != null && vo.EnterNumber >= 0 && fubenTimes >= vo.EnterNumber)
+        {
+            int extrnNum = 0;
+
+            //获取该vip等级的额外副本挑战次数
+            extrnNum = ConfigSystemParam.GetSystemParamVipLeveValue("VIPJinBiFuBenNum");
+
+            if (extrnNum <= fubenTimes - vo.EnterNumber)
+            {
+                Super.HintMainText(Localization.Get("STR_JINRICISHUYIMAN5301"));
+                return;
+            }
+            else
+            {
+                EnterCopyMapCmd(m_CurVO.HuoDongMap);
+            }
+        }
+        else
+        {
+            EnterCopyMapCmd(m_CurVO.HuoDongMap);
+        }
+    }
+
+	public override string GetPrefabPath()
+    {
+        return UIConst.UI_ACTIVITY_JINGBI_PATH;
+    }
+
+    public override void Close()
+    {
+        Reset();
+        base.Close();
+    }
+
+    protected override void OnBtnCloseClick(GameObject go)
+    {
+        base.OnBtnCloseClick(go);
+        Close();
+    }
+
+    /// <summary>
+    /// Requests closer than 2000 apart in the corrected local time are dropped, so a double click
+    /// sends one enter.
+    /// </summary>
+    private void EnterCopyMapCmd(int FUBENID)
+    {
+        long CurTicks = Global.GetCorrectLocalTime();
+        if (CurTicks - LastEnterCopyMapCmdTicks < 2000)
+        {
+            return;
+        }
+
+        LastEnterCopyMapCmdTicks = CurTicks;
+
+        Super.ShowNetWaiting();
+        // Dungeon 5100 also sends event "2700" with its challenge text before the enter request.
+        if (FUBENID == 5100)
+        {
+            Global.SendEvent("2700",
+                             Localization.Get("STR_JINBIFUBENTIAOZHAN5302"));
+        }
+        GameInstance.Game.SpriteEnterFuBen(FUBENID);
+    }
+
+    private void LoadStaticInfo()
+    {
+    }
+
+    private void Reset()
+    {
+    }
+
+    #region Refresh
+    //刷新界面-只和等级相关的数据，服务器不会下发动态数据
+    public void RefreshStaticInfo()
+    {
+        // The first row in list order whose inclusive MinLevel..MaxLevel holds the level wins, so
+        // overlapping ranges resolve to the earlier row.
+        ListView<ActivityAllVO> voDataList = GetVoData(ActivityTeamType.TanLanDongKu);
+        for (int i = 0; i < voDataList.Count; i++)
+        {
+            if (Global.Data.roleData.Level >= voDataList[i].MinLevel &&
+                Global.Data.roleData.Level <= voDataList[i].MaxLevel)
+            {
+                m_CurVO = voDataList[i];
+                break;
+            }
+        }
+
+        // No matching row leaves the labels as they were and keeps every button handler inert.
+        if (m_CurVO == null)
+        {
+            UnityEngine.Debug.LogError("ActivityAll中没有对应" + Global.Data.roleData.Level + "等级的金币副本");
+            return;
+        }
+
+        SetRewardGoods(m_CurVO.AwardGoods);
+        m_DescLb.text = m_CurVO.HuoDongDes;
+        m_TitleLb.text = m_CurVO.ActivityName;
+        m_NameLb.text = m_CurVO.HuoDongName;
+
+        SetBaseInfo(m_CurVO);
+    }
+
+    //刷新动态数据
+    private void RefreshDynamicInfo()
+    {
+    }
+
+    #endregion
+    #region Button
+    private void GetComponent()
+    {
+
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Builds the info lines: level range, time, party size and used/total entries, where total
+    /// adds the VIP extra count.
+    /// </summary>
+    public void UpdateFubenTabTimes()
+    {
+        if (m_CurVO == null)
+        {
+            return;
+        }
+        string tasktitle = Localization.Get("STR_KAIQITIAOJIAN5303");
+        var tasklist = ConfigSystemParam.GetSystemParamIntDict1ByName("FuBenNeed");
+
+        // With no "FuBenNeed" param the info lines are never filled.
+        if(tasklist == null)
+        {
+            return;
+        }
+
+        int[] taskids;
+        if (tasklist != null)
+        {
+            int tastid = -1;
+            if (tasklist.TryGetValue(101, out taskids))
+            {
+                tastid = System.Convert.ToInt32(taskids[1]);
+            }
+            TaskVO taskdata = ConfigVO<TaskVO>.Instance.GetData(tastid);
+            if (taskdata != null)
+            {
+                tasktitle += Localization.Get("STR_WANCHENGRENWU5304") + taskdata.Title + Localization.Get("STR_HOUKAIQI5305");
+            }
+        }  
+
+        List<string> dataList = new List<string>();
+        dataList.Add(string.Format(Localization.Get("STR_JINRUDENGJI292"), Global.SetLevel(m_CurVO.MinLevel), Global.SetLevel(m_CurVO.MaxLevel)));
+        dataList.Add(string.Format(Localization.Get("STR_HUODONGSHIJIAN5307"), m_CurVO.HuoDongTime));
+        dataList.Add(string.Format(Localization.Get("STR_HUODONGRENSHU5308"), m_CurVO.HuoDongNum));
+
+        int fubenTimes = 0;
+        FuBenData fubenData = Global.GetFuBenData(m_CurVO.HuoDongMap);
+        if (fubenData != null)
+        {
+            fubenTimes = fubenData.EnterNum;
+        }
+        FuBenVO vo = FuBenVO.GetFuBenVOById(m_CurVO.HuoDongMap);
+
+        int addTimes = VipManager.GetJinBiFuBenExternNumByVip();
+
+        if (vo != null)
+        {
+            // Used is clamped at 0 for display; total is base plus VIP extra.
+            dataList.Add(string.Format(Localization.Get("STR_JINRUCISHU5309"), Mathf.Max(0, fubenTimes), vo.EnterNumber + addTimes));
+        }
+
+        SetInfoData(dataList);
+    }
+}

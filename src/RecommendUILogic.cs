@@ -1,0 +1,22 @@
+using UnityEngine;
+using AldaRix.UIEngine;
+using Msdk;
+using UnityEngine.UI;
+
+/// <summary>
+/// Neither class has state or behaviour; construction does nothing.
+/// </summary>
+public class BangZuanStoreUILogic
+{
+    public BangZuanStoreUILogic()
+    {
+    }
+}
+
+public class FuBenStoreUILogic
+{
+
+    public FuBenStoreUILogic()
+    {
+    }
+}

@@ -1,0 +1,27 @@
+using AldaRix.GameEngine.Logic ;
+using UIEngine;
+
+using AldaRix.GameEngine.Network;
+using ZhongGuoCeShi.MessageBox;
+using AldaRix.GameEngine.Logic.UI;
+using AldaRix.GameFramework.ModuleManager;
+using AldaRix.UIEngine;
+using AldaRix.GameFramework;
+using HSVector;
+using AldaRix.Common;
+using Server.Data;
+
+
+/// <summary>
+/// A list row for tower sweep results with a title text and an awards text.
+/// </summary>
+public class RiChangPaTaSaodangItem : UserControl
+{
+    public TextBlock TxtTitle;
+    public TextBlock TxtAwards;
+
+    public RiChangPaTaSaodangItem()
+    {
+
+    }
+}

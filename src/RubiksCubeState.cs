@@ -1,0 +1,10 @@
+public enum RubiksCubeState
+{
+    /// <summary>
+    /// None is -1, so a zero value is StartHandIn and not "none".
+    /// </summary>
+    None = -1,
+    StartHandIn = 0,//开始交鲁比克魔方
+    EnterBattle = 1,//开始进入战斗
+    OverHandIn = 2,//交完鲁比克魔方
+}

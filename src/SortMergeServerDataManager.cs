@@ -1,0 +1,41 @@
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Data;
+using AldaRix.GameEngine.Logic.Global;
+using AldaRix.GameEngine.Logic.Special.Convoy;
+using AldaRix.GameEngine.Network.GameInstance;
+using AldaRix.GameEngine.Weapons;
+using AldaRix.GameEngine.Weapons.ProjectileMovement;
+using AldaRix.GameFramework.Logic;
+using AldaRix.GameFramework.Network;
+using AldaRix.GameFramework.ResourceManage;
+using AldaRix.UIEngine;
+using AldaRix.UIEngine.LitJson;
+using Server.Data;
+
+/// <summary>
+/// Award data for the merged-server login activity; the award state starts at Before until
+/// something changes it.
+/// </summary>
+public class HeFuActivityLoginData
+{
+    public MergeAccumulatedLoginVO LoginVO;
+    public ESortMergeServerAwardState AwardState = ESortMergeServerAwardState.Before;
+}
+
+/// <summary>
+/// Award data for the merged-server charge activity, paired with its own award state.
+/// </summary>
+public class HeFuActivityChargeData
+{
+    public MergeAccumulatedChargeVO ChargeVO;
+    public ESortMergeServerAwardState AwardState = ESortMergeServerAwardState.Before;
+}
+
+/// <summary>
+/// Award data for the merged-server spending activity, paired with its own award state.
+/// </summary>
+public class HeFuActivityCostData
+{
+    public MergeAccumulatedExpenditureVO CostVO;
+    public ESortMergeServerAwardState AwardState = ESortMergeServerAwardState.Before;
+}

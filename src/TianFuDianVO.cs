@@ -1,0 +1,40 @@
+using AldaRix.GameEngine.Data;
+using Mellalia.Xml;
+
+using AldaRix.GameEngine.Coder;
+using AldaRix.GameEngine.Coral;
+using AldaRix.GameEngine.Logic.NetPackets;
+using System.Security.AccessControl;
+using UnityEngine;
+using AldaRix.GameEngine.Logic;
+using Ionic.Zlib;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.UI;
+using AldaRix.GameEngine.Logic.ProtoBuf;
+using ProtoBuf;
+using GameServer.Core;
+using Server.Protocol;
+using GameServer.Server;
+
+/// <summary>
+/// Talent point requirement row.
+/// </summary>
+public class TianFuDianVO : TableVO
+{
+    public long NeedExp;			//	需求熟练度
+    public int NeedLevel;			//	需求等级
+
+    public TianFuDianVO()
+    {
+    }
+
+    public override void CopyFrom(XElement xml)
+    {
+        // The key comes from the TianFuDian attribute, and base.CopyFrom is not called, so ID is
+        // set only here.
+        xml.ParseInt("TianFuDian", ref ID);
+        xml.ParseLong("NeedExp", ref NeedExp);
+        xml.ParseInt("NeedLevel", ref NeedLevel);
+        
+    }
+}
