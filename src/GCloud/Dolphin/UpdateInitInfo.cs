@@ -1,0 +1,18 @@
+// Stand-in for the GCloud update service (Dolphin), held beside its SDK half in src: what an update pass is set up with.
+namespace GCloud.Dolphin
+{
+    public class UpdateInitInfo
+    {
+        public UpdateInitType updateInitType;
+
+        public string gameUpdateUrl;
+
+        public uint updateChannelId;
+
+        public bool grayUpdate;
+
+        public string userId;
+
+        public string worldId;
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the MSDK: what an advert reports back.
+namespace Msdk
+{
+    public class ADRet
+    {
+    }
+}
