@@ -1,0 +1,83 @@
+// Stand-in for the game engine's player loop: a host calls RunFrame once a frame; Application.Quit sets QuitRequested.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class FrameLoop
+    {
+        private static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
+        private static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
+
+        public static bool QuitRequested { get; set; }
+
+        internal static void Register(MonoBehaviour mb)
+        {
+            s_Behaviours.Add(mb);
+        }
+
+        internal static void ScheduleDestroy(Object obj, float delay)
+        {
+            s_Destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+        }
+
+        private static bool Live(MonoBehaviour mb)
+        {
+            return !mb.m_Destroyed && mb.m_GameObject != null && mb.m_GameObject.activeInHierarchy;
+        }
+
+        public static void RunFrame()
+        {
+            Time.Advance();
+            MonoBehaviour[] all = s_Behaviours.ToArray();
+            foreach (MonoBehaviour mb in all)
+            {
+                if (!mb.m_Started && Live(mb) && mb.enabled)
+                {
+                    mb.m_Started = true;
+                    Messages.Call(mb, "Start", null, false);
+                }
+            }
+            while (Time.AdvanceFixed())
+            {
+                Call(all, "FixedUpdate");
+            }
+            Call(all, "Update");
+            foreach (MonoBehaviour mb in all)
+            {
+                if (Live(mb))
+                {
+                    mb.RunInvokes();
+                    mb.StepCoroutines(false);
+                }
+            }
+            Call(all, "LateUpdate");
+            foreach (MonoBehaviour mb in all)
+            {
+                if (Live(mb))
+                {
+                    mb.StepCoroutines(true);
+                }
+            }
+            foreach (KeyValuePair<Object, float> d in s_Destroys.ToArray())
+            {
+                if (d.Value <= Time.time)
+                {
+                    s_Destroys.Remove(d);
+                    Object.DestroyImmediate(d.Key);
+                }
+            }
+            s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
+        }
+
+        private static void Call(MonoBehaviour[] all, string method)
+        {
+            foreach (MonoBehaviour mb in all)
+            {
+                if (mb.m_Started && Live(mb) && mb.enabled)
+                {
+                    Messages.Call(mb, method, null, false);
+                }
+            }
+        }
+    }
+}

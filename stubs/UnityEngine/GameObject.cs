@@ -1,0 +1,655 @@
+// Stand-in for the game engine's GameObject: name, active state, layer, tag, components and place in the hierarchy.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal static readonly List<GameObject> s_All = new List<GameObject>();
+
+        internal List<Component> m_Components = new List<Component>();
+        internal Transform m_Transform;
+        internal bool m_DontDestroyOnLoad;
+        private bool m_ActiveSelf = true;
+        private string m_Tag = "Untagged";
+
+        public int layer;
+        public bool isStatic;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            m_Transform = new Transform();
+            m_Transform.m_GameObject = this;
+            m_Components.Add(m_Transform);
+            s_All.Add(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type t in components)
+            {
+                AddComponent(t);
+            }
+        }
+
+        public Transform transform
+        {
+            get { return m_Transform; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get { return m_ActiveSelf; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_Destroyed || !m_ActiveSelf)
+                {
+                    return false;
+                }
+                Transform p = m_Transform.m_Parent;
+                return p == null || p.m_GameObject.activeInHierarchy;
+            }
+        }
+
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
+
+        public string tag
+        {
+            get { return m_Tag; }
+            set { m_Tag = value ?? "Untagged"; }
+        }
+
+        public Scene scene
+        {
+            get { return SceneManager.GetActiveScene(); }
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return m_Tag == tag;
+        }
+
+        public void SetActive(bool value)
+        {
+            if (m_ActiveSelf == value || m_Destroyed)
+            {
+                return;
+            }
+            bool was = activeInHierarchy;
+            m_ActiveSelf = value;
+            if (was != activeInHierarchy)
+            {
+                HierarchyActiveChanged(!was);
+            }
+        }
+
+        public void SetActiveRecursively(bool state)
+        {
+            SetActive(state);
+            foreach (Transform child in m_Transform.m_Children.ToArray())
+            {
+                child.m_GameObject.SetActiveRecursively(state);
+            }
+        }
+
+        // Runs Awake/OnEnable (or OnDisable) on this object and the descendants whose own state lets the change through.
+        internal void HierarchyActiveChanged(bool nowActive)
+        {
+            if (!m_ActiveSelf)
+            {
+                return;
+            }
+            foreach (Component c in m_Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb.m_Destroyed)
+                {
+                    if (nowActive)
+                    {
+                        mb.Activated();
+                    }
+                    else
+                    {
+                        mb.Deactivated();
+                    }
+                }
+            }
+            foreach (Transform child in m_Transform.m_Children.ToArray())
+            {
+                child.m_GameObject.HierarchyActiveChanged(nowActive);
+            }
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                return m_Transform.GetType() == componentType ? m_Transform : m_Transform.ReplaceWith(componentType);
+            }
+            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                {
+                    if (t != null && GetComponent(t) == null)
+                    {
+                        AddComponent(t);
+                    }
+                }
+            }
+            Component c = (Component)Activator.CreateInstance(componentType, true);
+            c.m_GameObject = this;
+            m_Components.Add(c);
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null)
+            {
+                FrameLoop.Register(mb);
+                if (activeInHierarchy)
+                {
+                    mb.Activated();
+                }
+            }
+            return c;
+        }
+
+        public Component AddComponent(string className)
+        {
+            Type t = FindType(className);
+            return t == null ? null : AddComponent(t);
+        }
+
+        internal static Type FindType(string className)
+        {
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = a.GetType(className, false);
+                if (t != null)
+                {
+                    return t;
+                }
+            }
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                try
+                {
+                    foreach (Type t in a.GetTypes())
+                    {
+                        if (t.Name == className && typeof(Component).IsAssignableFrom(t))
+                        {
+                            return t;
+                        }
+                    }
+                }
+                catch (ReflectionTypeLoadException)
+                {
+                }
+            }
+            return null;
+        }
+
+        private static bool Matches(Component c, Type type)
+        {
+            return !c.m_Destroyed && type.IsInstanceOfType(c);
+        }
+
+        public T GetComponent<T>()
+        {
+            return (T)(object)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (Matches(c, type))
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type))
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> list = new List<T>();
+            GetComponents(list);
+            return list.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            Collect(typeof(T), false, true, results);
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> list = new List<Component>();
+            Collect(type, false, true, list);
+            return list.ToArray();
+        }
+
+        private void Collect<T>(Type type, bool children, bool includeInactive, List<T> results)
+        {
+            if (includeInactive || activeInHierarchy || !children)
+            {
+                foreach (Component c in m_Components)
+                {
+                    if (Matches(c, type))
+                    {
+                        results.Add((T)(object)c);
+                    }
+                }
+            }
+            if (children)
+            {
+                foreach (Transform child in m_Transform.m_Children)
+                {
+                    child.m_GameObject.Collect(type, true, includeInactive, results);
+                }
+            }
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            return GetComponentInChildren(type, false);
+        }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            List<Component> list = new List<Component>();
+            Collect(type, true, includeInactive, list);
+            return list.Count > 0 ? list[0] : null;
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> list = new List<T>();
+            Collect(typeof(T), true, includeInactive, list);
+            return list.ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            Collect(typeof(T), true, includeInactive, results);
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            GetComponentsInChildren(false, results);
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            List<Component> list = new List<Component>();
+            Collect(type, true, includeInactive, list);
+            return list.ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return (T)(object)GetComponentInParent(typeof(T));
+        }
+
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                Component c = t.m_GameObject.GetComponent(type);
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            List<T> list = new List<T>();
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                if (includeInactive || t.m_GameObject.activeInHierarchy)
+                {
+                    t.m_GameObject.Collect(typeof(T), false, true, list);
+                }
+            }
+            return list.ToArray();
+        }
+
+        public void SendMessage(string methodName)
+        {
+            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool found = false;
+            for (Transform t = m_Transform; t != null; t = t.m_Parent)
+            {
+                found |= t.m_GameObject.Deliver(methodName, value);
+            }
+            if (!found && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter)
+        {
+            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, SendMessageOptions options)
+        {
+            BroadcastMessage(methodName, null, options);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        private bool Broadcast(string methodName, object parameter)
+        {
+            bool found = Deliver(methodName, parameter);
+            foreach (Transform child in m_Transform.m_Children.ToArray())
+            {
+                if (child.m_GameObject.activeInHierarchy)
+                {
+                    found |= child.m_GameObject.Broadcast(methodName, parameter);
+                }
+            }
+            return found;
+        }
+
+        private bool Deliver(string methodName, object value)
+        {
+            bool found = false;
+            foreach (Component c in m_Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb.m_Destroyed)
+                {
+                    found |= Messages.Call(mb, methodName, value, true);
+                }
+            }
+            return found;
+        }
+
+        public static GameObject Find(string name)
+        {
+            string[] path = name.Split('/');
+            bool rooted = name.StartsWith("/");
+            foreach (GameObject go in s_All)
+            {
+                if (go.name == path[path.Length - 1] && go.activeInHierarchy && PathMatches(go.m_Transform, path, rooted))
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+
+        private static bool PathMatches(Transform t, string[] path, bool rooted)
+        {
+            for (int i = path.Length - 1; i >= 0; i--)
+            {
+                if (path[i].Length == 0 && i == 0)
+                {
+                    break;
+                }
+                if (t == null || t.m_GameObject.name != path[i])
+                {
+                    return false;
+                }
+                t = t.m_Parent;
+            }
+            return !rooted || t == null;
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return FindGameObjectWithTag(tag);
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            GameObject[] all = FindGameObjectsWithTag(tag);
+            return all.Length > 0 ? all[0] : null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return s_All.FindAll(go => go.m_Tag == tag && go.activeInHierarchy).ToArray();
+        }
+
+        internal static List<Object> FindAll(Type type, bool includeInactive)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in s_All)
+            {
+                if (!includeInactive && !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                if (type.IsInstanceOfType(go))
+                {
+                    found.Add(go);
+                }
+                foreach (Component c in go.m_Components)
+                {
+                    if (Matches(c, type))
+                    {
+                        found.Add(c);
+                    }
+                }
+            }
+            return found;
+        }
+
+        internal override Object CloneObject()
+        {
+            GameObject c = (GameObject)base.CloneObject();
+            c.m_Components = new List<Component>();
+            c.m_DontDestroyOnLoad = false;
+            return c;
+        }
+
+        // Copies this object with its components and children; map gets every original -> copy.
+        internal GameObject CloneTree(Dictionary<Object, Object> map)
+        {
+            GameObject copy = (GameObject)CloneObject();
+            map[this] = copy;
+            foreach (Component c in m_Components)
+            {
+                if (c.m_Destroyed)
+                {
+                    continue;
+                }
+                Component cc = c.CloneComponent(copy);
+                map[c] = cc;
+                copy.m_Components.Add(cc);
+                if (c == m_Transform)
+                {
+                    copy.m_Transform = (Transform)cc;
+                }
+                if (cc is MonoBehaviour)
+                {
+                    FrameLoop.Register((MonoBehaviour)cc);
+                }
+            }
+            s_All.Add(copy);
+            foreach (Transform child in m_Transform.m_Children)
+            {
+                GameObject childCopy = child.m_GameObject.CloneTree(map);
+                childCopy.m_Transform.m_Parent = copy.m_Transform;
+                copy.m_Transform.m_Children.Add(childCopy.m_Transform);
+            }
+            return copy;
+        }
+
+        // Points the copies' fields that held an original of the copied hierarchy at its copy.
+        internal static void RemapReferences(Dictionary<Object, Object> map)
+        {
+            foreach (Object o in map.Values)
+            {
+                if (!(o is MonoBehaviour))
+                {
+                    continue;
+                }
+                for (Type t = o.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        object v = f.GetValue(o);
+                        Object mapped;
+                        if (v is Object && map.TryGetValue((Object)v, out mapped))
+                        {
+                            f.SetValue(o, mapped);
+                        }
+                        else if (v is IList && !f.IsInitOnly && (v is Array || v.GetType().IsGenericType) && typeof(Object).IsAssignableFrom(ElementType(v.GetType())))
+                        {
+                            f.SetValue(o, RemapList((IList)v, map));
+                        }
+                    }
+                }
+            }
+        }
+
+        private static Type ElementType(Type listType)
+        {
+            return listType.IsArray ? listType.GetElementType() : listType.GetGenericArguments()[0];
+        }
+
+        private static IList RemapList(IList list, Dictionary<Object, Object> map)
+        {
+            IList copy = list is Array ? (IList)((Array)list).Clone() : (IList)Activator.CreateInstance(list.GetType(), list);
+            for (int i = 0; i < copy.Count; i++)
+            {
+                Object mapped;
+                if (copy[i] is Object && map.TryGetValue((Object)copy[i], out mapped))
+                {
+                    copy[i] = mapped;
+                }
+            }
+            return copy;
+        }
+
+        internal void ActivateNew()
+        {
+            if (activeInHierarchy)
+            {
+                HierarchyActiveChanged(true);
+            }
+        }
+
+        internal override void DestroyNow()
+        {
+            if (m_Destroyed)
+            {
+                return;
+            }
+            if (activeInHierarchy)
+            {
+                HierarchyActiveChanged(false);
+            }
+            foreach (Transform child in m_Transform.m_Children.ToArray())
+            {
+                child.m_GameObject.DestroyNow();
+            }
+            foreach (Component c in m_Components.ToArray())
+            {
+                c.Destroyed();
+            }
+            Transform parent = m_Transform.m_Parent;
+            if (parent != null)
+            {
+                parent.m_Children.Remove(m_Transform);
+                m_Transform.m_Parent = null;
+            }
+            s_All.Remove(this);
+            m_Destroyed = true;
+        }
+    }
+}

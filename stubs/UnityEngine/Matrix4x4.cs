@@ -1,0 +1,233 @@
+// Stand-in for the game engine's Matrix4x4: 4x4 transform matrices.
+using System;
+
+namespace UnityEngine
+{
+    public struct Matrix4x4 : IEquatable<Matrix4x4>
+    {
+        public float m00, m10, m20, m30;
+        public float m01, m11, m21, m31;
+        public float m02, m12, m22, m32;
+        public float m03, m13, m23, m33;
+
+        public Matrix4x4(Vector4 column0, Vector4 column1, Vector4 column2, Vector4 column3)
+        {
+            m00 = column0.x; m10 = column0.y; m20 = column0.z; m30 = column0.w;
+            m01 = column1.x; m11 = column1.y; m21 = column1.z; m31 = column1.w;
+            m02 = column2.x; m12 = column2.y; m22 = column2.z; m32 = column2.w;
+            m03 = column3.x; m13 = column3.y; m23 = column3.z; m33 = column3.w;
+        }
+
+        public static Matrix4x4 zero => new Matrix4x4();
+        public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
+
+        public float this[int row, int column]
+        {
+            get { return this[row + column * 4]; }
+            set { this[row + column * 4] = value; }
+        }
+
+        public float this[int index]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0: return m00; case 1: return m10; case 2: return m20; case 3: return m30;
+                    case 4: return m01; case 5: return m11; case 6: return m21; case 7: return m31;
+                    case 8: return m02; case 9: return m12; case 10: return m22; case 11: return m32;
+                    case 12: return m03; case 13: return m13; case 14: return m23; case 15: return m33;
+                    default: throw new IndexOutOfRangeException("Invalid matrix index!");
+                }
+            }
+            set
+            {
+                switch (index)
+                {
+                    case 0: m00 = value; break; case 1: m10 = value; break; case 2: m20 = value; break; case 3: m30 = value; break;
+                    case 4: m01 = value; break; case 5: m11 = value; break; case 6: m21 = value; break; case 7: m31 = value; break;
+                    case 8: m02 = value; break; case 9: m12 = value; break; case 10: m22 = value; break; case 11: m32 = value; break;
+                    case 12: m03 = value; break; case 13: m13 = value; break; case 14: m23 = value; break; case 15: m33 = value; break;
+                    default: throw new IndexOutOfRangeException("Invalid matrix index!");
+                }
+            }
+        }
+
+        public Vector4 GetColumn(int i) => new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]);
+        public Vector4 GetRow(int i) => new Vector4(this[i, 0], this[i, 1], this[i, 2], this[i, 3]);
+
+        public void SetColumn(int i, Vector4 v)
+        {
+            this[0, i] = v.x; this[1, i] = v.y; this[2, i] = v.z; this[3, i] = v.w;
+        }
+
+        public void SetRow(int i, Vector4 v)
+        {
+            this[i, 0] = v.x; this[i, 1] = v.y; this[i, 2] = v.z; this[i, 3] = v.w;
+        }
+
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        {
+            Matrix4x4 r = new Matrix4x4();
+            for (int i = 0; i < 4; i++)
+            {
+                for (int j = 0; j < 4; j++)
+                {
+                    r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
+                }
+            }
+            return r;
+        }
+
+        public static Vector4 operator *(Matrix4x4 m, Vector4 v) => new Vector4(Vector4.Dot(m.GetRow(0), v), Vector4.Dot(m.GetRow(1), v), Vector4.Dot(m.GetRow(2), v), Vector4.Dot(m.GetRow(3), v));
+
+        public static bool operator ==(Matrix4x4 a, Matrix4x4 b) => a.Equals(b);
+        public static bool operator !=(Matrix4x4 a, Matrix4x4 b) => !a.Equals(b);
+
+        public Vector3 MultiplyPoint(Vector3 p)
+        {
+            Vector4 r = this * new Vector4(p.x, p.y, p.z, 1f);
+            return new Vector3(r.x, r.y, r.z) / r.w;
+        }
+
+        public Vector3 MultiplyPoint3x4(Vector3 p)
+        {
+            Vector4 r = this * new Vector4(p.x, p.y, p.z, 1f);
+            return new Vector3(r.x, r.y, r.z);
+        }
+
+        public Vector3 MultiplyVector(Vector3 v)
+        {
+            Vector4 r = this * new Vector4(v.x, v.y, v.z, 0f);
+            return new Vector3(r.x, r.y, r.z);
+        }
+
+        public static Matrix4x4 Translate(Vector3 v)
+        {
+            Matrix4x4 m = identity;
+            m.m03 = v.x; m.m13 = v.y; m.m23 = v.z;
+            return m;
+        }
+
+        public static Matrix4x4 Scale(Vector3 v)
+        {
+            Matrix4x4 m = identity;
+            m.m00 = v.x; m.m11 = v.y; m.m22 = v.z;
+            return m;
+        }
+
+        public static Matrix4x4 Rotate(Quaternion q)
+        {
+            Matrix4x4 m = identity;
+            m.SetColumn(0, q * Vector3.right);
+            m.SetColumn(1, q * Vector3.up);
+            m.SetColumn(2, q * Vector3.forward);
+            m.m33 = 1f;
+            return m;
+        }
+
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => Translate(pos) * Rotate(q) * Scale(s);
+
+        public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) => this = TRS(pos, q, s);
+
+        public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
+        {
+            Matrix4x4 m = identity;
+            m.m00 = 2f / (right - left);
+            m.m11 = 2f / (top - bottom);
+            m.m22 = -2f / (zFar - zNear);
+            m.m03 = -(right + left) / (right - left);
+            m.m13 = -(top + bottom) / (top - bottom);
+            m.m23 = -(zFar + zNear) / (zFar - zNear);
+            return m;
+        }
+
+        public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
+        {
+            float f = 1f / Mathf.Tan(fov * Mathf.Deg2Rad / 2f);
+            Matrix4x4 m = zero;
+            m.m00 = f / aspect;
+            m.m11 = f;
+            m.m22 = (zFar + zNear) / (zNear - zFar);
+            m.m23 = 2f * zFar * zNear / (zNear - zFar);
+            m.m32 = -1f;
+            return m;
+        }
+
+        public Matrix4x4 transpose
+        {
+            get
+            {
+                Matrix4x4 r = new Matrix4x4();
+                for (int i = 0; i < 4; i++)
+                {
+                    r.SetRow(i, GetColumn(i));
+                }
+                return r;
+            }
+        }
+
+        public Matrix4x4 inverse
+        {
+            get
+            {
+                float[,] a = new float[4, 8];
+                for (int i = 0; i < 4; i++)
+                {
+                    for (int j = 0; j < 4; j++)
+                    {
+                        a[i, j] = this[i, j];
+                    }
+                    a[i, i + 4] = 1f;
+                }
+                for (int c = 0; c < 4; c++)
+                {
+                    int p = c;
+                    for (int r = c + 1; r < 4; r++)
+                    {
+                        if (Math.Abs(a[r, c]) > Math.Abs(a[p, c])) p = r;
+                    }
+                    if (Math.Abs(a[p, c]) < 1E-12f)
+                    {
+                        return zero;
+                    }
+                    for (int j = 0; j < 8; j++)
+                    {
+                        float t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t;
+                    }
+                    float d = a[c, c];
+                    for (int j = 0; j < 8; j++) a[c, j] /= d;
+                    for (int r = 0; r < 4; r++)
+                    {
+                        if (r == c) continue;
+                        float f = a[r, c];
+                        for (int j = 0; j < 8; j++) a[r, j] -= f * a[c, j];
+                    }
+                }
+                Matrix4x4 inv = new Matrix4x4();
+                for (int i = 0; i < 4; i++)
+                {
+                    for (int j = 0; j < 4; j++)
+                    {
+                        inv[i, j] = a[i, j + 4];
+                    }
+                }
+                return inv;
+            }
+        }
+
+        public static Matrix4x4 Inverse(Matrix4x4 m) => m.inverse;
+
+        public bool Equals(Matrix4x4 other)
+        {
+            for (int i = 0; i < 16; i++)
+            {
+                if (!this[i].Equals(other[i])) return false;
+            }
+            return true;
+        }
+
+        public override bool Equals(object other) => other is Matrix4x4 && Equals((Matrix4x4)other);
+        public override int GetHashCode() => GetColumn(0).GetHashCode() ^ (GetColumn(1).GetHashCode() << 2) ^ (GetColumn(2).GetHashCode() >> 2) ^ (GetColumn(3).GetHashCode() >> 1);
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for the game engine's Random: seeded pseudo-random numbers.
+namespace UnityEngine
+{
+    public class Random
+    {
+        private static System.Random s_Random = new System.Random();
+
+        public static int seed
+        {
+            set { s_Random = new System.Random(value); }
+        }
+
+        public static void InitState(int seed)
+        {
+            s_Random = new System.Random(seed);
+        }
+
+        public static float value
+        {
+            get { return (float)s_Random.NextDouble(); }
+        }
+
+        public static int Range(int min, int max)
+        {
+            return max > min ? s_Random.Next(min, max) : min;
+        }
+
+        public static float Range(float min, float max)
+        {
+            return min + (float)s_Random.NextDouble() * (max - min);
+        }
+
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                float angle = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(value);
+                return new Vector2(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r);
+            }
+        }
+
+        public static Vector3 onUnitSphere
+        {
+            get
+            {
+                float z = Range(-1f, 1f), angle = Range(0f, 2f * Mathf.PI), r = Mathf.Sqrt(1f - z * z);
+                return new Vector3(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r, z);
+            }
+        }
+
+        public static Vector3 insideUnitSphere
+        {
+            get { return onUnitSphere * Mathf.Pow(value, 1f / 3f); }
+        }
+
+        public static Quaternion rotation
+        {
+            get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); }
+        }
+    }
+}
