@@ -61,7 +61,7 @@ public class GSDKGame
     /// </summary>
     /// <param name="isSuccess">是否成功，成功填true；失败填false，errorCode填写错误码</param>
     /// <param name="errorCode">错误码</param>
-    public static void CheckUpdateEvent(bool isSuccess, byte updateState, int errorCode)
+    public static void CheckUpdateEvent(bool isSuccess, byte updateState, int errorCode = -1)
     {
     }
 
@@ -71,7 +71,7 @@ public class GSDKGame
     /// <param name="isSuccess">是否成功，成功填true；失败填false，errorCode填写错误码</param>
     /// <param name="updateState">更新子状态</param>
     /// <param name="errorCode">错误码</param>
-    public static void UpdateEvent(bool isSuccess, byte updateState, int errorCode)
+    public static void UpdateEvent(bool isSuccess, byte updateState, int errorCode = -1)
     {
     }
 
