@@ -18,6 +18,7 @@ namespace UnityEngine
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
         public bool allowHDR;
         public bool useOcclusionCulling = true;
+        public DepthTextureMode depthTextureMode;
 
         public static Camera main
         {

@@ -112,6 +112,8 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
+        public static Vector3 ToEulerAngles(Quaternion rotation) => rotation.eulerAngles * Mathf.Deg2Rad;
+
         private static float Wrap(float radians)
         {
             float d = radians * Mathf.Rad2Deg;

@@ -53,6 +53,7 @@ namespace UnityEngine
         ARGBHalf = 2,
         RGB565 = 4,
         ARGB4444 = 5,
-        Default = 7
+        Default = 7,
+        R8 = 16
     }
 }

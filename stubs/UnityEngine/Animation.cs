@@ -1,0 +1,315 @@
+// Stand-in for the game engine's legacy Animation: named clip states whose play time follows game time (nothing moves).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Animation : Behaviour, IEnumerable
+    {
+        private List<AnimationState> m_States = new List<AnimationState>();
+
+        public AnimationClip clip;
+        public bool playAutomatically = true;
+        public WrapMode wrapMode;
+        public bool animatePhysics;
+        public AnimationCullingType cullingType;
+
+        public AnimationState this[string name]
+        {
+            get { return m_States.Find(s => s.name == name); }
+        }
+
+        public bool isPlaying
+        {
+            get { return m_States.Exists(s => s.playing); }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return m_States.ToArray().GetEnumerator();
+        }
+
+        internal override Component CloneComponent(GameObject owner)
+        {
+            Animation a = (Animation)base.CloneComponent(owner);
+            a.m_States = m_States.ConvertAll(s => new AnimationState(s.clip, s.name, a));
+            return a;
+        }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            RemoveClip(newName);
+            m_States.Add(new AnimationState(clip, newName, this));
+        }
+
+        public void RemoveClip(string clipName)
+        {
+            m_States.RemoveAll(s => s.name == clipName);
+        }
+
+        public void RemoveClip(AnimationClip clip)
+        {
+            m_States.RemoveAll(s => s.clip == clip);
+        }
+
+        public int GetClipCount()
+        {
+            return m_States.Count;
+        }
+
+        public AnimationClip GetClip(string name)
+        {
+            AnimationState s = this[name];
+            return s == null ? null : s.clip;
+        }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState s = this[name];
+            return s != null && s.playing;
+        }
+
+        public bool Play()
+        {
+            return clip != null && Play(clip.name);
+        }
+
+        public bool Play(string animation)
+        {
+            return Play(animation, PlayMode.StopSameLayer);
+        }
+
+        public bool Play(PlayMode mode)
+        {
+            return clip != null && Play(clip.name, mode);
+        }
+
+        public bool Play(string animation, PlayMode mode)
+        {
+            AnimationState state = this[animation];
+            if (state == null)
+            {
+                return false;
+            }
+            foreach (AnimationState s in m_States)
+            {
+                if (mode == PlayMode.StopAll || s.layer == state.layer)
+                {
+                    s.enabled = false;
+                }
+            }
+            state.enabled = true;
+            state.time = 0f;
+            return true;
+        }
+
+        public void CrossFade(string animation)
+        {
+            Play(animation);
+        }
+
+        public void CrossFade(string animation, float fadeLength)
+        {
+            Play(animation);
+        }
+
+        public void CrossFade(string animation, float fadeLength, PlayMode mode)
+        {
+            Play(animation, mode);
+        }
+
+        public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers)
+        {
+            if (queue == QueueMode.PlayNow || !isPlaying)
+            {
+                Play(animation);
+            }
+            return this[animation];
+        }
+
+        public void Stop()
+        {
+            m_States.ForEach(s => s.enabled = false);
+        }
+
+        public void Stop(string name)
+        {
+            AnimationState s = this[name];
+            if (s != null)
+            {
+                s.enabled = false;
+            }
+        }
+
+        public void Rewind()
+        {
+            m_States.ForEach(s => s.time = 0f);
+        }
+
+        public void Rewind(string name)
+        {
+            AnimationState s = this[name];
+            if (s != null)
+            {
+                s.time = 0f;
+            }
+        }
+
+        public void Sample()
+        {
+        }
+
+        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
+        {
+            Play(animation, PlayMode.StopSameLayer);
+        }
+    }
+
+    public sealed class AnimationState : TrackedReference
+    {
+        private readonly Animation m_Owner;
+        private float m_StartTime;
+        private float m_Speed = 1f;
+        private float m_Paused = -1f;
+
+        public AnimationClip clip;
+        public string name;
+        public bool enabled;
+        public float weight = 1f;
+        public int layer;
+        public AnimationBlendMode blendMode;
+        private WrapMode m_WrapMode;
+
+        internal AnimationState(AnimationClip clip, string name, Animation owner)
+        {
+            this.clip = clip;
+            this.name = name;
+            m_Owner = owner;
+            m_WrapMode = clip != null ? clip.wrapMode : WrapMode.Default;
+        }
+
+        public WrapMode wrapMode
+        {
+            get { return m_WrapMode != WrapMode.Default ? m_WrapMode : m_Owner.wrapMode; }
+            set { m_WrapMode = value; }
+        }
+
+        public float length
+        {
+            get { return clip == null ? 0f : clip.length; }
+        }
+
+        public float speed
+        {
+            get { return m_Speed; }
+            set
+            {
+                float t = time;
+                m_Speed = value;
+                time = t;
+            }
+        }
+
+        public float time
+        {
+            get { return (Time.time - m_StartTime) * m_Speed; }
+            set { m_StartTime = Time.time - (m_Speed == 0f ? 0f : value / m_Speed); }
+        }
+
+        public float normalizedTime
+        {
+            get { return length > 0f ? time / length : 1f; }
+            set { time = value * length; }
+        }
+
+        internal bool playing
+        {
+            get
+            {
+                WrapMode w = wrapMode;
+                return enabled && (w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever || time < length);
+            }
+        }
+    }
+
+    public class TrackedReference
+    {
+        public static implicit operator bool(TrackedReference exists)
+        {
+            return exists != null;
+        }
+    }
+
+    public sealed class AnimationClip : Motion
+    {
+        public float length;
+        public float frameRate = 60f;
+        public WrapMode wrapMode;
+        public bool legacy;
+        public Bounds localBounds;
+        private List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
+        public AnimationEvent[] events
+        {
+            get { return m_Events.ToArray(); }
+            set { m_Events = new List<AnimationEvent>(value); }
+        }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            m_Events.Add(evt);
+        }
+
+        public void SampleAnimation(GameObject go, float time)
+        {
+        }
+    }
+
+    public class Motion : Object
+    {
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName;
+        public string stringParameter;
+        public float floatParameter;
+        public int intParameter;
+        public Object objectReferenceParameter;
+        public float time;
+    }
+
+    public enum WrapMode
+    {
+        Default = 0,
+        Once = 1,
+        Clamp = 1,
+        Loop = 2,
+        PingPong = 4,
+        ClampForever = 8
+    }
+
+    public enum PlayMode
+    {
+        StopSameLayer = 0,
+        StopAll = 4
+    }
+
+    public enum QueueMode
+    {
+        CompleteOthers = 0,
+        PlayNow = 2
+    }
+
+    public enum AnimationBlendMode
+    {
+        Blend = 0,
+        Additive = 1
+    }
+
+    public enum AnimationCullingType
+    {
+        AlwaysAnimate = 0,
+        BasedOnRenderers = 1
+    }
+}
