@@ -1,0 +1,7 @@
+// Stand-in for the Pandora SDK's generated Lua binding of UnityEngine.Resources: no Lua state runs in this build, so it registers nothing.
+public class Lua_UnityEngine_Resources : com.tencent.pandora.LuaObject
+{
+    public static void reg(System.IntPtr l)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Pandora SDK's generated Lua binding of UnityEngine.UI.MaskableGraphic: no Lua state runs in this build, so it registers nothing.
+public class Lua_UnityEngine_UI_MaskableGraphic : com.tencent.pandora.LuaObject
+{
+    public static void reg(System.IntPtr l)
+    {
+    }
+}
