@@ -22,7 +22,12 @@ namespace com.tencent.pandora
 
         public static int error(IntPtr l, Exception e)
         {
-            LuaDLL.pua_pushstring(l, e.Message);
+            return error(l, e.Message);
+        }
+
+        public static int error(IntPtr l, string message)
+        {
+            LuaDLL.pua_pushstring(l, message);
             return 1;
         }
 
@@ -43,6 +48,11 @@ namespace com.tencent.pandora
         }
 
         public static bool checkType(IntPtr l, int p, ref UnityEngine.Vector2 v)
+        {
+            return false;
+        }
+
+        public static bool checkType(IntPtr l, int p, ref UnityEngine.Vector4 v)
         {
             return false;
         }
