@@ -261,7 +261,7 @@ public class BaBieTaAwardUILogic : SelroRel
                 return m_ItemList[i];
             }
         }
-        go = NGUITools.AddChild(m_Item, m_Grid);
+        go = NGUITools.AddChild(m_Grid.gameObject, m_Item);
         m_ItemList.Add(go);
         return go;
     }

@@ -1,0 +1,31 @@
+// Stands in for the UI widget library: tweens a transform's local rotation between two sets of Euler angles.
+using UnityEngine;
+
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = Quaternion.Euler(new Vector3(
+            Mathf.Lerp(from.x, to.x, factor),
+            Mathf.Lerp(from.y, to.y, factor),
+            Mathf.Lerp(from.z, to.z, factor)));
+    }
+
+    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
+    {
+        TweenRotation comp = Begin<TweenRotation>(go, duration);
+        comp.from = comp.value.eulerAngles;
+        comp.to = rot.eulerAngles;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}

@@ -1,0 +1,9 @@
+// Stands in for the UI widget library: a batch of widgets drawn together; here only its clipping modes and render queue.
+using UnityEngine;
+
+public class UIDrawCall : MonoBehaviour
+{
+    public enum Clipping { None = 0, TextureMask = 1, SoftClip = 3, ConstrainButDontClip = 4 }
+
+    public int renderQueue;
+}

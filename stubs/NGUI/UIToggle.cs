@@ -1,0 +1,106 @@
+// Stands in for the UI widget library: a checkbox or radio button; keeps its value, switches off the others of its group and runs onChange.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIToggle : MonoBehaviour
+{
+    public delegate bool Validate(bool choice);
+
+    public static BetterList<UIToggle> list = new BetterList<UIToggle>();
+    public static UIToggle current;
+    public int group;
+    public UIWidget activeSprite;
+    public bool startsActive;
+    public bool optionCanBeNone;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public Validate validator;
+    private bool mIsActive;
+    private bool mStarted;
+
+    public bool value
+    {
+        get { return mStarted ? mIsActive : startsActive; }
+        set
+        {
+            if (!mStarted) startsActive = value;
+            else if (group == 0 || value || optionCanBeNone || !mIsActive) Set(value);
+        }
+    }
+
+    public bool isEnabled
+    {
+        get
+        {
+            Collider c = GetComponent<Collider>();
+            return enabled && (c == null || c.enabled);
+        }
+    }
+
+    public static UIToggle GetActiveToggle(int group)
+    {
+        for (int i = 0; i < list.size; ++i)
+        {
+            UIToggle toggle = list[i];
+            if (toggle != null && toggle.group == group && toggle.mIsActive) return toggle;
+        }
+        return null;
+    }
+
+    public static void ClearAllState(int group)
+    {
+        for (int i = 0; i < list.size; ++i)
+        {
+            UIToggle toggle = list[i];
+            if (toggle != null && toggle.group == group) toggle.Set(false);
+        }
+    }
+
+    protected virtual void OnEnable()
+    {
+        list.Add(this);
+    }
+
+    protected virtual void OnDisable()
+    {
+        list.Remove(this);
+    }
+
+    protected virtual void Start()
+    {
+        if (mStarted) return;
+        mStarted = true;
+        mIsActive = !startsActive;
+        Set(startsActive);
+    }
+
+    protected virtual void OnClick()
+    {
+        if (enabled) value = !value;
+    }
+
+    public void Set(bool state)
+    {
+        if (validator != null && !validator(state)) return;
+        if (!mStarted)
+        {
+            mStarted = true;
+            mIsActive = !state;
+        }
+        if (mIsActive == state) return;
+        if (group != 0 && state)
+        {
+            for (int i = 0; i < list.size;)
+            {
+                UIToggle cb = list[i];
+                if (cb != this && cb != null && cb.group == group) cb.Set(false);
+                if (list.size != 0 && list[i] == cb) ++i;
+            }
+        }
+        mIsActive = state;
+        if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
+        UIToggle before = current;
+        current = this;
+        EventDelegate.Execute(onChange);
+        current = before;
+    }
+}
