@@ -22,8 +22,7 @@ public class UIToggle : MonoBehaviour
         get { return mStarted ? mIsActive : startsActive; }
         set
         {
-            if (!mStarted) startsActive = value;
-            else if (group == 0 || value || optionCanBeNone || !mIsActive) Set(value);
+            if (group == 0 || value || optionCanBeNone || !this.value) Set(value);
         }
     }
 
@@ -69,8 +68,8 @@ public class UIToggle : MonoBehaviour
     {
         if (mStarted) return;
         mStarted = true;
-        mIsActive = !startsActive;
-        Set(startsActive);
+        mIsActive = startsActive;
+        if (activeSprite != null) activeSprite.alpha = mIsActive ? 1f : 0f;
     }
 
     protected virtual void OnClick()
@@ -84,7 +83,7 @@ public class UIToggle : MonoBehaviour
         if (!mStarted)
         {
             mStarted = true;
-            mIsActive = !state;
+            mIsActive = startsActive;
         }
         if (mIsActive == state) return;
         if (group != 0 && state)
