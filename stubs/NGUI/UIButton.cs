@@ -45,7 +45,7 @@ public class UIButton : MonoBehaviour
         if (target != null && !string.IsNullOrEmpty(sprite)) target.spriteName = sprite;
     }
 
-    protected virtual void OnClick()
+    private void OnClick()
     {
         if (current != null || !isEnabled) return;
         current = this;

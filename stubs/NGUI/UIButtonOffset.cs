@@ -9,7 +9,7 @@ public class UIButtonOffset : MonoBehaviour
     private Vector3 mPos;
     private bool mStarted;
 
-    protected virtual void OnPress(bool isPressed)
+    private void OnPress(bool isPressed)
     {
         if (!enabled) return;
         Transform target = tweenTarget != null ? tweenTarget : transform;

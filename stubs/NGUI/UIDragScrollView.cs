@@ -10,12 +10,12 @@ public class UIDragScrollView : MonoBehaviour
         if (scrollView == null) scrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
     }
 
-    protected virtual void OnPress(bool pressed)
+    private void OnPress(bool pressed)
     {
         if (enabled && scrollView != null) scrollView.Press(pressed);
     }
 
-    protected virtual void OnDrag(Vector2 delta)
+    private void OnDrag(Vector2 delta)
     {
         if (enabled && scrollView != null) scrollView.Drag(delta);
     }

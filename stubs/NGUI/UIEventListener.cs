@@ -26,34 +26,34 @@ public class UIEventListener : MonoBehaviour
         return listener;
     }
 
-    public void OnClick()
+    private void OnClick()
     {
         if (onClick != null) onClick(gameObject);
     }
 
-    public void OnPress(bool isPressed)
+    private void OnPress(bool isPressed)
     {
         UICamera.currentTouch.pressed = isPressed ? gameObject : null;
         if (onPress != null) onPress(gameObject, isPressed);
     }
 
-    public void OnDragStart()
+    private void OnDragStart()
     {
         if (onDragStart != null) onDragStart(gameObject);
     }
 
-    public void OnDrag(Vector2 delta)
+    private void OnDrag(Vector2 delta)
     {
         UICamera.currentTouch.totalDelta += delta;
         if (onDrag != null) onDrag(gameObject, delta);
     }
 
-    public void OnDragOver()
+    private void OnDragOver()
     {
         if (onDragOver != null) onDragOver(gameObject);
     }
 
-    public void OnDragEnd()
+    private void OnDragEnd()
     {
         if (onDragEnd != null) onDragEnd(gameObject);
     }

@@ -46,7 +46,7 @@ public class UIInput : MonoBehaviour
         Run(onSubmit);
     }
 
-    protected virtual void OnSelect(bool isSelected)
+    private void OnSelect(bool isSelected)
     {
         Run(isSelected ? onSelect : onDeSelect);
     }

@@ -72,7 +72,7 @@ public class UIToggle : MonoBehaviour
         if (activeSprite != null) activeSprite.alpha = mIsActive ? 1f : 0f;
     }
 
-    protected virtual void OnClick()
+    private void OnClick()
     {
         if (enabled) value = !value;
     }
