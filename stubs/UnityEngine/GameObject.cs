@@ -457,6 +457,25 @@ namespace UnityEngine
             return found;
         }
 
+        // Only the quad is built with its geometry; the other shapes get an empty mesh.
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            GameObject go = new GameObject(type.ToString());
+            Mesh mesh = new Mesh { name = type.ToString() };
+            if (type == PrimitiveType.Quad)
+            {
+                mesh.vertices = new[] { new Vector3(-0.5f, -0.5f, 0f), new Vector3(0.5f, -0.5f, 0f), new Vector3(-0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) };
+                mesh.uv = new[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) };
+                mesh.triangles = new[] { 0, 3, 1, 3, 0, 2 };
+                mesh.RecalculateNormals();
+                mesh.RecalculateBounds();
+            }
+            go.AddComponent<MeshFilter>().sharedMesh = mesh;
+            go.AddComponent<MeshRenderer>();
+            go.AddComponent<MeshCollider>().sharedMesh = mesh;
+            return go;
+        }
+
         public static GameObject Find(string name)
         {
             string[] path = name.Split('/');

@@ -118,7 +118,7 @@ namespace UnityEngine
         {
             float d = radians * Mathf.Rad2Deg;
             d %= 360f;
-            return d < 0f ? d + 360f : d;
+            return d < 0f ? d + 360f : d + 0f;
         }
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);

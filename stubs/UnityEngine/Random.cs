@@ -30,6 +30,16 @@ namespace UnityEngine
             return min + (float)s_Random.NextDouble() * (max - min);
         }
 
+        public static int RandomRange(int min, int max)
+        {
+            return Range(min, max);
+        }
+
+        public static float RandomRange(float min, float max)
+        {
+            return Range(min, max);
+        }
+
         public static Vector2 insideUnitCircle
         {
             get

@@ -113,6 +113,11 @@ namespace UnityEngine
             get { return m_Children.Count; }
         }
 
+        public int GetChildCount()
+        {
+            return m_Children.Count;
+        }
+
         public Transform GetChild(int index)
         {
             return m_Children[index];

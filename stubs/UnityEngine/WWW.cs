@@ -140,6 +140,11 @@ namespace UnityEngine
         {
         }
 
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            return new WWW(url);
+        }
+
         public static string EscapeURL(string s)
         {
             return Uri.EscapeDataString(s);
