@@ -119,6 +119,7 @@ namespace UnityEngine
         public float value;
         public float inTangent;
         public float outTangent;
+        public int tangentMode;
 
         public Keyframe(float time, float value) : this(time, value, 0f, 0f)
         {
