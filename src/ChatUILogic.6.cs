@@ -575,13 +575,13 @@ public partial class ChatUILogic:SelroRel
         {
             switch (imgItem.imgType)
             {
-                case AldaRix.Tools.AssetPipeline.CacheImgManager.CacheImgItem.ImgType.JPG:
-                case AldaRix.Tools.AssetPipeline.CacheImgManager.CacheImgItem.ImgType.PNG:
+                case CacheImgManager.CacheImgItem.ImgType.JPG:
+                case CacheImgManager.CacheImgItem.ImgType.PNG:
                     // false keeps the texture widget at its laid out size instead of forcing 80 by
                     // 80.
                     SetTexture(m_ZhuBoHeadTex, imgItem.texture, false);
                     break;
-                case AldaRix.Tools.AssetPipeline.CacheImgManager.CacheImgItem.ImgType.GIF:
+                case CacheImgManager.CacheImgItem.ImgType.GIF:
                     // The GIF component is added once and reused on later loads; decoding runs as
                     // a coroutine on the panel, so it is skipped while the panel is missing.
                     UniGifTexture uniGifTexture = NGUITools.AddMissingComponent<UniGifTexture>(m_ZhuBoHeadTex.gameObject);
@@ -837,11 +837,11 @@ public partial class ChatUILogic:SelroRel
         {
             switch (imgItem.imgType)
             {
-                case AldaRix.Tools.AssetPipeline.CacheImgManager.CacheImgItem.ImgType.JPG:
-                case AldaRix.Tools.AssetPipeline.CacheImgManager.CacheImgItem.ImgType.PNG:
+                case CacheImgManager.CacheImgItem.ImgType.JPG:
+                case CacheImgManager.CacheImgItem.ImgType.PNG:
                     SetTexture(m_QMZhuBoHeadTex, imgItem.texture, false);
                     break;
-                case AldaRix.Tools.AssetPipeline.CacheImgManager.CacheImgItem.ImgType.GIF:
+                case CacheImgManager.CacheImgItem.ImgType.GIF:
                     UniGifTexture uniGifTexture = NGUITools.AddMissingComponent<UniGifTexture>(m_QMZhuBoHeadTex.gameObject);
                     uniGifTexture.rawImage = m_QMZhuBoHeadTex;
                     SetGifTexture(uniGifTexture, imgItem.bytes);

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace AldaRix.Common
+{
+    public class DictionaryObjectView<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+namespace AldaRix.Common
+{
+    public class DictionaryView<TKey, TValue> : Dictionary<TKey, TValue>
+    {
+        public DictionaryView()
+        {
+        }
+
+        public DictionaryView(int capacity) : base(capacity)
+        {
+        }
+
+        public DictionaryView(IDictionary<TKey, TValue> dictionary) : base(dictionary)
+        {
+        }
+    }
+}

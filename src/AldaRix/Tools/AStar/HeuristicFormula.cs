@@ -1,0 +1,7 @@
+namespace AldaRix.Tools.AStar
+{
+    public enum HeuristicFormula
+    {
+        Manhattan = 1,
+    }
+}
