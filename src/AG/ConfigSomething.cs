@@ -33,7 +33,6 @@ using ProtoBuf;
 using PandoraLogger;
 using GameClient.Battle;
 using GameClient.LuaBehaviour.UI.FairyLink;
-namespace AG{
 	/// <summary>
 	/// Static helpers that read config tables. The boss level maps are built on first use and never
 	/// rebuilt, so later changes to the BossInfoVO data are not seen.
@@ -863,4 +862,3 @@ namespace AG{
 			return ConfigSomething.DictAcitvityMinLevle[id];
 		}
 	}
-}

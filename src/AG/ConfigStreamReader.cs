@@ -52,7 +52,6 @@ using PandoraLogger;
 using GameClient.LuaBehaviour.UI;
 using GameClient.LuaBehaviour.UI.FairyLink;
 using SocketProxy;
-namespace AG{
 	/// <summary>
 	/// A sequential reader over a byte buffer. Ints and lengths are big-endian, and floats use
 	/// BitConverter in machine byte order. There are no bounds checks except in ReadString, so a
@@ -203,4 +202,3 @@ namespace AG{
 			ConfigStreamReader.utf8NoBOM = null;
 		}
 	}
-}
