@@ -61,19 +61,7 @@ public class MagicInfoVO : TableVO
     /// Property index of the binary table to field name: the fields in the order above, ID
     /// first.
     /// </summary>
-    public static Dictionary<int, string> PropertyIndexDict = BuildPropertyIndexDict();
-
-    private static Dictionary<int, string> BuildPropertyIndexDict()
-    {
-        Dictionary<int, string> dict = new Dictionary<int, string>();
-        dict.Add(0, "ID");
-        System.Reflection.FieldInfo[] fields = typeof(MagicInfoVO).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
-        for (int i = 0; i < fields.Length; i++)
-        {
-            dict.Add(i + 1, fields[i].Name);
-        }
-        return dict;
-    }
+    public static Dictionary<int, string> PropertyIndexDict = VOBinOperator.BuildPropertyIndexDict(typeof(MagicInfoVO));
 
     public static string GetSkillNameByID(int skillID)
     {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
 using AldaRix.Common;
+using AldaRix.GameEngine.Logic;
+using UnityEngine;
 
 /// <summary>
 /// Reads the binary tables whose rows are stored as changes against the row before: a big-endian
@@ -111,6 +113,76 @@ public class VOBinOperator
             return m_Reader.ReadStringArray();
         }
         throw new NotSupportedException("No binary form for " + type.Name);
+    }
+
+    /// <summary>
+    /// Property index to field name for a table class: 0 is ID, then its own public fields in
+    /// the order they are declared.
+    /// </summary>
+    public static Dictionary<int, string> BuildPropertyIndexDict(Type type)
+    {
+        Dictionary<int, string> dict = new Dictionary<int, string>();
+        dict.Add(0, "ID");
+        FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+        for (int i = 0; i < fields.Length; i++)
+        {
+            dict.Add(i + 1, fields[i].Name);
+        }
+        return dict;
+    }
+
+    /// <summary>
+    /// Reads the binary table xmlName of the bundle into a new dictionary. A missing bundle or
+    /// asset is reported and gives null.
+    /// </summary>
+    public static DictionaryView<int, T> LoadBinTable<T>(AssetBundle bundle, string resName, string xmlName, T cur, T pre, Dictionary<int, string> propertyIndexDict) where T : TableVO, new()
+    {
+        if (null == bundle)
+        {
+            GError.AddErrMsg(string.Format(Localization.Get("STR_YICHANGHUANCUNZHONGMEI2339"), resName));
+            return null;
+        }
+        xmlName = XmlManager.GetOnlyFileName(xmlName);
+        TextAsset textAsset = bundle.LoadAsset(xmlName) as TextAsset;
+        if (null == textAsset)
+        {
+            GError.AddErrMsg(string.Format(Localization.Get("STR_YICHANGCONGHUANCUNHUO2340"), resName, xmlName));
+            return null;
+        }
+        VOBinOperator voBin = new VOBinOperator();
+        voBin.SetBuffer(textAsset.bytes);
+        UnityEngine.Object.DestroyImmediate(textAsset, true);
+        DictionaryView<int, T> voDic = new DictionaryView<int, T>();
+        voBin.ParseBinToVOByTrdPairs(cur, pre, voDic, propertyIndexDict);
+        return voDic;
+    }
+
+    /// <summary>
+    /// Logs each row of oldRows that the loaded table lacks or holds with other values.
+    /// </summary>
+    public static void CompareWithTable<T>(DictionaryView<int, T> oldRows, string xmlName) where T : TableVO, new()
+    {
+        bool allSame = true;
+        foreach (KeyValuePair<int, T> item in oldRows)
+        {
+            T newVO = ConfigVO<T>.Instance.GetData(item.Key);
+            string fieldName;
+            object val1;
+            object val2;
+            if (newVO == null)
+            {
+                UnityEngine.Debug.LogError("新表中不存在的数据ID=" + item.Key);
+            }
+            else if (!XmlDataManager.EqualL(item.Value, newVO, out fieldName, out val1, out val2))
+            {
+                UnityEngine.Debug.LogError(string.Format("{4}表格加载值不相同ID={0} fieldName={1} val1={2} val2={3}", item.Key, fieldName, val1, val2, typeof(T)));
+                allSame = false;
+            }
+        }
+        if (allSame)
+        {
+            UnityEngine.Debug.LogError("表格数据验证完成，完全一致：" + xmlName);
+        }
     }
 
     private static void CopyFields<T>(FieldInfo[] fields, T from, T to)
