@@ -87,7 +87,6 @@ public class GoodVO : TableVO
     /// </summary>
     public float[] EquipProps;
 
-    public static Dictionary<int, string> PropertyIndexDict = VOBinOperator.BuildPropertyIndexDict(typeof(GoodVO));
 
     /// <summary>
     /// The occupation that may use the item; -1 for any.

@@ -9,8 +9,8 @@ using UnityEngine;
 /// <summary>
 /// Reads the binary tables whose rows are stored as changes against the row before: a big-endian
 /// row count, then for each row a byte count of pairs, each pair a byte property index and the
-/// value in the field's type (int, float, string with a 2-byte length, bool as a byte, arrays
-/// after a byte count; see ConfigStreamReader). The first row starts from the blank row "pre".
+/// value in the field's type (int, float, string with a 2-byte length, bool as a byte, Vector3 as
+/// three floats, arrays after a byte count; see ConfigStreamReader). The first row starts from the blank row "pre".
 /// </summary>
 public class VOBinOperator
 {
@@ -99,6 +99,10 @@ public class VOBinOperator
         if (type == typeof(bool))
         {
             return m_Reader.ReadByte() != 0;
+        }
+        if (type == typeof(Vector3))
+        {
+            return new Vector3(m_Reader.ReadFloat(), m_Reader.ReadFloat(), m_Reader.ReadFloat());
         }
         if (type == typeof(int[]))
         {
