@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
 
 /// <summary>
 /// A skill (magic) row of the binary table Config/MagicsBin; see ConfigMagicInfo and
@@ -56,6 +57,13 @@ public class MagicInfoVO : TableVO
     public int GDecEffect;
     public int NDecEffect;
     public int[] CheckStatusC;
+    public ScanType ScanType;
+    public int[] ScanPara;
+    public int DeadTargetDecoration;
+    public int InjureType;
+    public int ZhanLi;
+    public float ZhanLiParameter;
+    public string MagicScripts;
 
     /// <summary>
     /// Property index of the binary table to field name: the fields in the order above, ID
@@ -85,5 +93,23 @@ public class MagicInfoVO : TableVO
     {
         MagicInfoVO vo = ConfigVO<MagicInfoVO>.Instance.GetData(skillID);
         return vo != null && vo.SkillAction != null ? vo.SkillAction : string.Empty;
+    }
+
+    /// <summary>
+    /// The main skills of the occupation that are learned by hand (AutoStart 0), in ID order.
+    /// </summary>
+    public static List<int> GetManuLearnSkill(int occupation)
+    {
+        List<int> skillIds = new List<int>();
+        foreach (KeyValuePair<int, MagicInfoVO> item in ConfigVO<MagicInfoVO>.Instance.GetData())
+        {
+            MagicInfoVO vo = item.Value;
+            if (vo.ToOcuupation == occupation && vo.ParentMagicID == 0 && vo.AutoStart == 0)
+            {
+                skillIds.Add(vo.ID);
+            }
+        }
+        skillIds.Sort();
+        return skillIds;
     }
 }
