@@ -126,7 +126,7 @@ public class CastleWarUILogic : SelroRel, ShareManager.IQQGroupPushable
             return;
 
         base.Open();
-        LoadUIByPath(AldaRix.GameEngine.UIConst.UI_CastleWarMainUI_PATH);
+        LoadUIByPath(UIConst.UI_CastleWarMainUI_PATH);
         OpenForm();
     }
 

@@ -25,7 +25,7 @@ public class ZhongShenCangKuLogic : BeiBaoLogic
         }
         base.Open();
         this.m_bIsOpen = true;
-        base.LoadUIByPath(AldaRix.GameEngine.UIConst.UI_CANGKUNEW_PATH);
+        base.LoadUIByPath(UIConst.UI_CANGKUNEW_PATH);
         this.LoadStaticInfo();
         base.OpenForm();
     }

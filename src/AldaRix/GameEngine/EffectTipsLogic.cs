@@ -28,7 +28,7 @@ namespace AldaRix.GameEngine
                 this.Close();
             }
             base.Open();
-            base.LoadUIByPath(AldaRix.GameEngine.UIConst.UI_EffectTips_Path);
+            base.LoadUIByPath(UIConst.UI_EffectTips_Path);
             base.OpenForm();
         }
 

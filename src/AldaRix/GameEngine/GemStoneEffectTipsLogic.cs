@@ -34,7 +34,7 @@ namespace AldaRix.GameEngine
                 this.Close();
             }
             base.Open();
-            base.LoadUIByPath(AldaRix.GameEngine.UIConst.UI_GEM_STONE_EffectTips_Path);
+            base.LoadUIByPath(UIConst.UI_GEM_STONE_EffectTips_Path);
             base.OpenForm();
         }
 

@@ -23,6 +23,8 @@ namespace AldaRix.UIEngine
         /// </summary>
         E_UIWindow_Level_NormalFullScreen = 3000,
         E_UIWindow_Level_NormalTop = 10000,
+        LEVEL_RedBagUI = 20000,
+        UI_WINDOW_LEVEL_REDBAG_SEND = 20100,
         E_UIWindow_Level_MsgBox = 50000,
         E_UIWindow_Level_Loading = 90000,
 
