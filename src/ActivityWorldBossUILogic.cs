@@ -15,7 +15,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 
 using UnityEngine;
-using Game = AldaRix.GameEngine.Network.GameInstance.Game;
+using static AldaRix.GameEngine.Network.GameInstance;
 
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using System;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 

@@ -10,7 +10,6 @@ using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameFramework;
 using Server.CmdGMProtocol;
 using RalroTia;

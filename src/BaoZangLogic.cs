@@ -9,7 +9,6 @@ using AldaRix.GameFramework;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameFramework.Logic;
 using TMUtils;
 using AldaRix.Common;

@@ -565,6 +565,11 @@ public partial class ChatUILogic : SelroRel
         return E_UIWindow_Level.E_UIWindow_Level_MainUI;
     }
 
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        Instance = this;
+    }
+
     /// <summary>
     /// Reopening while already open first runs Close. This removes the old event registrations, so
     /// the handlers added below are not added a second time.

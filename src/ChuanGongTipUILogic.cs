@@ -1,6 +1,5 @@
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Logic.Global;
 using Server.Data;
 
 /// <summary>

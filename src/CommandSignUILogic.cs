@@ -5,7 +5,6 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine;
 using AldaRix.Argument;
 

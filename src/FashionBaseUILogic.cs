@@ -9,7 +9,7 @@ using AldaRix.Common;
 using AldaRix.GameEngine.Network.Net.CallbackDispatcher.ClientNetCallback.LogicEvent;
 using AldaRix.GameEngine.Network.Net.CallbackDispatcher.ClientNetCallback;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using Template;

@@ -4,7 +4,7 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Logic.Global;
+using static AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine.Logic.Role;
 using AldaRix.GameFramework.Logic;
 

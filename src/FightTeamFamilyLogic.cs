@@ -228,20 +228,14 @@ public class FightTeamFamilyLogic : SelroRel
 
 	private long CurrentHongbaoID;
 
-	public override E_UIWindows_Type UIWinowsType
+	public override E_UIWindows_Type UIWinowsType()
 	{
-		get
-		{
-			return E_UIWindows_Type.E_UIWindows_FightTeamFamily;
-		}
+		return E_UIWindows_Type.E_UIWindows_FightTeamFamily;
 	}
 
-	public override E_UIWindow_Level UIWindowLevel
+	public override E_UIWindow_Level UIWindowLevel()
 	{
-		get
-		{
-			return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
-		}
+		return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
 	}
 
 	public override void Open()

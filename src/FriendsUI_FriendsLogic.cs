@@ -11,7 +11,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.UIModule;
 using AldaRix.GameFramework;
 using eltavik;
-using TMAnimation;
 using RalroTia;
 using AldaRix.GameFramework.Logic.SceneForecast;
 using Server.ConfigData;

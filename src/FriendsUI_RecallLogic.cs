@@ -11,7 +11,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.UIModule;
 using AldaRix.GameFramework;
 using eltavik;
-using TMAnimation;
 using AldaRix.Common;
 using Server;
 using AldaRix.UIEngine;

@@ -10,7 +10,6 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.sdkexport;
 using AldaRix.GameEngine.Data;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Logic.Global;
 
 public class FuLiPartOnlineLogic : SelroRel
 {

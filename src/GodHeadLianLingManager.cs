@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using UnityEngine;

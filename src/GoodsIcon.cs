@@ -21,7 +21,8 @@ public enum IconType
     /// 符文
     /// </summary>
     TypesRUneTablet,
-    TypesSoulStone
+    TypesSoulStone,
+    BackPack
 }
 public class GoodsIcon : MonoBehaviour, IGoodTipSender
 {

@@ -289,8 +289,8 @@ public class HeChengLogic : SelroRel
     }
 
     #region 初始化
-    public override SelroRel.E_UIWindows_Type UIWinowsType() { return E_UIWindows_Type.E_UIWindows_HeCheng_DaoJu; }
-    public override SelroRel.E_UIWindow_Level UIWindowLevel() { return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen; }
+    public override E_UIWindows_Type UIWinowsType() { return E_UIWindows_Type.E_UIWindows_HeCheng_DaoJu; }
+    public override E_UIWindow_Level UIWindowLevel() { return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen; }
     
     public override void Open()
     {

@@ -3,7 +3,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.NetLogic;
-using AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;

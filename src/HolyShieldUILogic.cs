@@ -7,7 +7,6 @@ using AldaRix.Common;
 using AldaRix;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.GameInstance;
 
 using Server.Data;
 using AldaRix.GameEngine.Datas;

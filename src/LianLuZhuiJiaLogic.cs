@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
-using AldaRix.GameEngine.Network.GameInstance;
 using Server.Data;
 using GameFramework.Hotfix;
 using AldaRix.GameEngine.Logic;

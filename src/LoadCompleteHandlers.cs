@@ -5,11 +5,7 @@ using UnityEngine;
 /// Callbacks fired when an asynchronous load finishes. Each one receives the request data it was
 /// started with, so the handler can match the result to its request.
 /// </summary>
-public delegate void JunQiLoaderComplete(JunQiLoader loader, GameObject go);
-
 public delegate void OnCloakLoadComplete(CloakLoaderData data, GameObject go);
-
-public delegate void OnGuardLoadComplete(GuardLoaderData data, GameObject go);
 
 public delegate void OnHolyShieldLoadComplete(HolyShieldLoaderData data, GameObject go);
 
@@ -34,13 +30,9 @@ public delegate void OnLoadJunQiComplete(JunQiLoaderData data, GameObject obj);
 
 public delegate void OnLoadMonsterNPCComplete(MonsterNPCLoaderData data, GameObject obj);
 
-public delegate void OnLoadRoleComplete(RoleLoaderData data, GameObject obj);
-
 public delegate void OnLoadUIModelComplete(UIModelLoaderData data, GameObject obj);
 
 public delegate void OnMoHunLoadComplete(MoHunLoaderData data, GameObject go);
-
-public delegate void OnShieldLoadComplete(ShieldLoaderData data, GameObject go);
 
 public delegate void OnShouHuChongLoadComplete(ShouHuChongLoadData data, GameObject go);
 

@@ -1,7 +1,6 @@
 using GameMain;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Logic.BaseUI;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine.Network.TCPServiceData;
 using AldaRix.Logic.Item;
 using MUnityProtoBuf;

@@ -93,7 +93,7 @@ using Server.CustomClass;
 using GameStudio.UI;
 using Server.Tools.Network;
 
-public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
+public partial class PlayZone : BasePlayZone
 {
     /// <summary>
     /// 计算视野区域

@@ -1,6 +1,5 @@
 using HSGameEditor.TrangleMapEditor;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic.Super;
 using AldaRix.UIEngine;

@@ -1,8 +1,6 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine.Logic.Special.Convoy;
-using AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Weapons;
 using AldaRix.GameEngine.Weapons.ProjectileMovement;
 using AldaRix.GameFramework.Logic;

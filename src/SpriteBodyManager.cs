@@ -4,7 +4,6 @@ using AldaRix.Drawing;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.GameEngine.Interface;

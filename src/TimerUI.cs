@@ -10,7 +10,7 @@ public class TimerUI : MonoBehaviour
     public string contentA = string.Empty;
     public string contentB = string.Empty;
     public float totalTime;
-    public Func CloseFunc;
+    public Action<TimerUI, GameObject> CloseFunc;
     public static float g_OverTime;
     private void Start()
     {

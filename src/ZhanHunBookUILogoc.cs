@@ -6,7 +6,6 @@ using Server;
 using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using AldaRix.UIEngine;
 using AldaRix.Tools.AssetManager;
 using AldaRix.GameFramework.Logic;

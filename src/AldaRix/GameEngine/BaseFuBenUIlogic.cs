@@ -5,7 +5,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using PlayZone;
 using Server.Data;
 using UnityEngine;
 

@@ -7,7 +7,6 @@ using Engine.Utility;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameFramework.Common;
 using AldaRix.GameFramework.Logic;

@@ -3,7 +3,7 @@ using AldaRix.UIEngine;
 using Server.Data;
 using GameFramework;
 using System;
-using PlayZone;
+using static PlayZone;
 using GameFramework.Data;
 using UnityEngine;
 using GreyReport;

@@ -126,7 +126,7 @@ namespace AldaRix.GameEngine
         /// isOther reads another player's equipment instead of the local role's. It only has an
         /// effect for the CharacterEquip type.
         /// </summary>
-        public void QiangHuaTips(bool isOther = false, AldaRix.GameEngine.QiangHuaType qiangHuaType = AldaRix.GameEngine.QiangHuaType.CharacterEquip)
+        public void QiangHuaTips(bool isOther = false, QiangHuaType qiangHuaType = QiangHuaType.CharacterEquip)
         {
             this.Title = AldaRix.GameEngine.Logic.Localization.Get("STR_LianLu_QiangHuaAdd");
             this.DisplayExtra(isOther, qiangHuaType);
@@ -155,7 +155,7 @@ namespace AldaRix.GameEngine
         /// For example, 5 entries starting at ID 11 give MaxXmlBuffCount = 15. A null or empty list
         /// leaves the maximum at 0, the loop never runs, and the labels are left untouched.
         /// </summary>
-        private void DisplayExtra(bool isOther = false, AldaRix.GameEngine.QiangHuaType qiangHuaType = AldaRix.GameEngine.QiangHuaType.CharacterEquip)
+        private void DisplayExtra(bool isOther = false, QiangHuaType qiangHuaType = QiangHuaType.CharacterEquip)
         {
             int firstId = 1;
             AldaRix.Common.ListView<CQQiangHuaBuffVO> countByType = CQQiangHuaBuffVO.GetCountByType((int)qiangHuaType);
@@ -219,7 +219,7 @@ namespace AldaRix.GameEngine
         /// level is the config ID of the active tier. count1 is shown against that tier's Value_1,
         /// and count2 against the next tier's Value_1.
         /// </summary>
-        private void setExtraTips(int level, int count1, int count2, AldaRix.GameEngine.QiangHuaType qiangType = AldaRix.GameEngine.QiangHuaType.CharacterEquip)
+        private void setExtraTips(int level, int count1, int count2, QiangHuaType qiangType = QiangHuaType.CharacterEquip)
         {
             string currentText = string.Empty;
             CQQiangHuaBuffVO data = AldaRix.GameEngine.Logic.ConfigVO<CQQiangHuaBuffVO>.Instance.GetData(level);
@@ -410,11 +410,11 @@ namespace AldaRix.GameEngine
         /// worn items. Any other type reads the mount list, with no wear filter and isOther
         /// ignored. An empty or missing dictionary returns an empty list.
         /// </summary>
-        private System.Collections.Generic.List<int> EveryPosForgeLv(bool isZhuiJia = false, bool isOther = false, AldaRix.GameEngine.QiangHuaType qiangType = AldaRix.GameEngine.QiangHuaType.CharacterEquip)
+        private System.Collections.Generic.List<int> EveryPosForgeLv(bool isZhuiJia = false, bool isOther = false, QiangHuaType qiangType = QiangHuaType.CharacterEquip)
         {
             System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
             System.Collections.Generic.Dictionary<long, Server.Data.GoodsData> dictionary;
-            if (qiangType == AldaRix.GameEngine.QiangHuaType.CharacterEquip)
+            if (qiangType == QiangHuaType.CharacterEquip)
             {
                 if (isOther)
                 {
@@ -436,7 +436,7 @@ namespace AldaRix.GameEngine
             System.Collections.Generic.Dictionary<long, Server.Data.GoodsData>.Enumerator enumerator = dictionary.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                if (qiangType != AldaRix.GameEngine.QiangHuaType.CharacterEquip || GoodsManager.IsWearEquip(enumerator.Current.Value))
+                if (qiangType != QiangHuaType.CharacterEquip || GoodsManager.IsWearEquip(enumerator.Current.Value))
                 {
                     // With isZhuiJia, each item adds two entries, AppendPropLev and then
                     // Forge_level, and both are tested against the tier's level in isFitCondition.
@@ -457,7 +457,7 @@ namespace AldaRix.GameEngine
         private void DisplayZhuiJiaExtra(bool isOther = false)
         {
             int count = 0;
-            System.Collections.Generic.List<int> list = this.EveryPosForgeLv(true, isOther, AldaRix.GameEngine.QiangHuaType.CharacterEquip);
+            System.Collections.Generic.List<int> list = this.EveryPosForgeLv(true, isOther, QiangHuaType.CharacterEquip);
             for (int i = 1; i < 6; i++)
             {
                 ZhuiJiaBuffVO data = AldaRix.GameEngine.Logic.ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(i);

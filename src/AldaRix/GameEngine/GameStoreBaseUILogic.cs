@@ -11,7 +11,6 @@ using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Network.MsgHandle;
 using Server.Data;
 using AldaRix.GameEngine.Action;

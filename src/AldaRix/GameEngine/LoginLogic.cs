@@ -19,7 +19,6 @@ using LitJson;
 using AldaRix.GameEngine.Scene;
 using Server.Tools;
 using AldaRix.GameEngine.Common;
-using AldaRix.GameEngine.Network.GameInstance;
 using RalroTia;
 
 namespace AldaRix.GameEngine

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.UIEngine;
 using Server.Tools;
 using Mellalia.Contract;

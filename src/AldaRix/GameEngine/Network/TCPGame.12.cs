@@ -7,13 +7,13 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Global;
 using ProjectX.UI.LXBag;
 using ICSharpCode.SharpZipLib.Zip.Compression;
 using TM_Network;
 using ProjectX.UI.New.Bag;
 namespace AldaRix.GameEngine.Network
 {
+	using static AldaRix.GameEngine.Logic.Global;
 	public partial class TCPGame : InterfaceNet
 	{
 		/// <summary>

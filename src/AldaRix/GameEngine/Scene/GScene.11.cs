@@ -23,18 +23,6 @@ namespace AldaRix.GameEngine.Scene
 {
 	public partial class GScene
 	{
-		private float mLastSendedMoveTime;
-		private bool mHaveUnsendMoveMsg;
-		private Point mIntendMovePos;
-		private int mIntendMoveAction;
-		private int mIntendExtAction;
-		private int tryMoveSizeByLifeEmpty;
-		private float tryMoveReconnectStartTime;
-		public LeaderSprite Leader { get; set; }
-		public GMapData CurrentMapData;
-
-		private int SkillAttackWaitingID;
-
 		/// <summary>
 		/// 走动完成
 		/// </summary>
@@ -110,10 +98,6 @@ namespace AldaRix.GameEngine.Scene
 				MUDebug.LogException(ex);
 			}
 		}
-
-		private double Direction;
-		private int Count;
-		private List<ANode> path;
 
 		public bool DoClickHandlerEquip()
 		{

@@ -451,13 +451,6 @@ namespace AldaRix.GameEngine.Scene
             }
         }
 
-        public class HitUifxDate
-        {
-            public FxResLoaderData fxData;
-            public float delayTime;
-            public int mapCode;
-            public Vector3 target;
-        }
         private void LoadSprite(GSprite sprite, int roleID, int roleSex, string name, string faction, string otherName, string sname, int occupation, int extensionID, uint factionColor, uint otherNameColor, uint snameColor, double life, int pkMode, int pkValue, double currentMagic, int equipmentBody, int equipmentWeapon, Point coordinate, int direction, double lifeTotalWidth, double moveSpeed, int factionID, bool addToCanvas, int zoneId = -1)
         {
             sprite.Name = name;

@@ -10,7 +10,6 @@ using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Core;
 using AldaRix.GameEngine.Decoration;
-using AldaRix.GameEngine.Network.GameInstance;
 using Server.CmdProcesser;
 using AldaRix.Drawing;
 using Server.Data;

@@ -6,7 +6,7 @@ using AldaRix.GameEngine.Object;
 using Channel.Channel.Network.Common.Data;
 using Server.Protocol;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Script;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Object.ObjAction;

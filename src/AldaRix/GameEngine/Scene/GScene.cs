@@ -7,7 +7,7 @@ using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.GoodsPack;
 using AldaRix.GameEngine.Guozhan;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.GameInstance;
+using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.GameEngine.Teleport;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.Tools.AStar;
