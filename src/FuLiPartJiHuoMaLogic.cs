@@ -229,7 +229,7 @@ public class FuLiPartJiHuoMaLogic : SelroRel
         stringBuilder.Append(text);
         stringBuilder.Append(md5Key);
         string text2 = stringBuilder.ToString();
-        string signValue = Tools.MD5Helper.get_md5_string(text2);
+        string signValue = Server.Tools.MD5Helper.get_md5_string(text2);
         System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
         hashtable["codeNo"] = text;
         hashtable["zoneId"] = Global.Data.roleData.ZoneID;
