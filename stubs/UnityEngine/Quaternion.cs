@@ -112,11 +112,13 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
+        public static Vector3 ToEulerAngles(Quaternion rotation) => rotation.eulerAngles * Mathf.Deg2Rad;
+
         private static float Wrap(float radians)
         {
             float d = radians * Mathf.Rad2Deg;
             d %= 360f;
-            return d < 0f ? d + 360f : d;
+            return d < 0f ? d + 360f : d + 0f;
         }
 
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
