@@ -11,9 +11,5 @@ namespace AldaRix.Common
         public DictionaryView(int capacity) : base(capacity)
         {
         }
-
-        public DictionaryView(IDictionary<TKey, TValue> dictionary) : base(dictionary)
-        {
-        }
     }
 }
