@@ -1,4 +1,4 @@
-// Stand-in for the MSDK, held beside its SDK half in src. Sign-in checks nothing: a login call is answered at
+// Stand-in for the MSDK, built into the game library beside its SDK half. Sign-in checks nothing: a login call is answered at
 // once, through MsdkEvent.LoginEvent, as a success for the account in WGPlatformUnity.openId on the platform asked.
 // No platform app is installed; shares, group calls, links and reports are taken and go nowhere.
 using System.Collections.Generic;

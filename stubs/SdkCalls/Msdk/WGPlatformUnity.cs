@@ -1,4 +1,4 @@
-// Stand-in for the MSDK, held beside its SDK half in src: the signed-in account's settings and the share calls.
+// Stand-in for the MSDK, built into the game library beside its SDK half: the signed-in account's settings and the share calls.
 // openId is the account that a login call answers for. Shares and invites are taken and go nowhere.
 namespace Msdk
 {

@@ -1,4 +1,4 @@
-// Stand-in for the GCloud SDK, held beside its SDK half in src: the IGCloud that IGCloud.Instance makes. No native
+// Stand-in for the GCloud SDK, built into the game library beside its SDK half: the IGCloud that IGCloud.Instance makes. No native
 // library is loaded, so it offers no plugin, connection or service.
 using System;
 using GCloud;

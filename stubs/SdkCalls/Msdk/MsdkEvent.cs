@@ -1,4 +1,4 @@
-// Stand-in for the MSDK, held beside its SDK half in src: the events its calls answer through.
+// Stand-in for the MSDK, built into the game library beside its SDK half: the events its calls answer through.
 namespace Msdk
 {
     public class MsdkEvent

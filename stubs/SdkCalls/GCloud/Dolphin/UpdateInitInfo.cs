@@ -1,4 +1,4 @@
-// Stand-in for the GCloud update service (Dolphin), held beside its SDK half in src: what an update pass is set up with.
+// Stand-in for the GCloud update service (Dolphin), built into the game library beside its SDK half: what an update pass is set up with.
 namespace GCloud.Dolphin
 {
     public class UpdateInitInfo

@@ -1,4 +1,4 @@
-// Stand-in for the GCloud update service (Dolphin), held beside its SDK half in src: makes update managers.
+// Stand-in for the GCloud update service (Dolphin), built into the game library beside its SDK half: makes update managers.
 namespace GCloud.Dolphin
 {
     public class DolphinFactory

@@ -1,4 +1,4 @@
-// Stand-in for the GCloud update service (Dolphin), held beside its SDK half in src: one update pass, pumped by the game.
+// Stand-in for the GCloud update service (Dolphin), built into the game library beside its SDK half: one update pass, pumped by the game.
 namespace GCloud.Dolphin
 {
     public interface DolphinMgrInterface

@@ -1,4 +1,4 @@
-// Stand-in for the GCloud update service (Dolphin), held beside its SDK half in src. No update server is asked:
+// Stand-in for the GCloud update service (Dolphin), built into the game library beside its SDK half. No update server is asked:
 // the first pump after StartUpdateService reports that the current version is the newest one.
 namespace GCloud.Dolphin
 {
