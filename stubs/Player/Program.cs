@@ -1,0 +1,27 @@
+// Stand-in for the engine's player: makes the first scene's GameObject carrying MainGame, then runs frames
+// through the engine stand-in, at the frame rate in real time, until the game quits or for the number of
+// frames given on the command line.
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+public static class PlayerMain
+{
+    public static int Main(string[] args)
+    {
+        int frames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
+        GameObject main = new GameObject("MainGame");
+        main.AddComponent<MainGame>();
+        Stopwatch clock = Stopwatch.StartNew();
+        for (int i = 0; i < frames && !FrameLoop.QuitRequested; i++)
+        {
+            FrameLoop.RunFrame();
+            int ahead = (int)(Time.unscaledTime * 1000f - clock.ElapsedMilliseconds);
+            if (ahead > 0)
+            {
+                Thread.Sleep(ahead);
+            }
+        }
+        return 0;
+    }
+}
