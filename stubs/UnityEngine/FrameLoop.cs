@@ -1,5 +1,6 @@
 // Stand-in for the game engine's player loop: a host calls RunFrame once a frame; Application.Quit sets QuitRequested.
 using System.Collections.Generic;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -7,6 +8,8 @@ namespace UnityEngine
     {
         private static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         private static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
+
+        private static bool s_QuitSent;
 
         public static bool QuitRequested { get; set; }
 
@@ -66,7 +69,25 @@ namespace UnityEngine
                     Object.DestroyImmediate(d.Key);
                 }
             }
+            SceneManager.FinishPendingLoads();
+            if (QuitRequested && !s_QuitSent)
+            {
+                s_QuitSent = true;
+                SendToAll("OnApplicationQuit", null);
+            }
             s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
+        }
+
+        // An engine message to every live script, as the engine sends OnLevelWasLoaded and OnApplicationQuit.
+        internal static void SendToAll(string method, object value)
+        {
+            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+            {
+                if (Live(mb))
+                {
+                    Messages.Call(mb, method, value, value != null);
+                }
+            }
         }
 
         private static void Call(MonoBehaviour[] all, string method)
