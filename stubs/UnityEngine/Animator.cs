@@ -111,6 +111,16 @@ namespace UnityEngine
             m_StateStart -= deltaTime;
         }
 
+        public void SetTime(double time)
+        {
+            m_StateStart = Time.time - (float)time;
+        }
+
+        public void Stop()
+        {
+            m_State = 0;
+        }
+
         public void Rebind()
         {
             m_Params.Clear();

@@ -63,6 +63,37 @@ namespace UnityEngine
             return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
         }
 
+        public bool IntersectRay(Ray ray)
+        {
+            float distance;
+            return IntersectRay(ray, out distance);
+        }
+
+        // Slab test: the nearest distance along the ray at which it enters the box (0 when it starts inside).
+        public bool IntersectRay(Ray ray, out float distance)
+        {
+            float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
+            Vector3 lo = min, hi = max;
+            for (int i = 0; i < 3; i++)
+            {
+                float o = ray.origin[i], d = ray.direction[i];
+                if (Mathf.Abs(d) < 1E-12f)
+                {
+                    if (o < lo[i] || o > hi[i])
+                    {
+                        distance = 0f;
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (lo[i] - o) / d, t2 = (hi[i] - o) / d;
+                tMin = Mathf.Max(tMin, Mathf.Min(t1, t2));
+                tMax = Mathf.Min(tMax, Mathf.Max(t1, t2));
+            }
+            distance = Mathf.Max(tMin, 0f);
+            return tMax >= Mathf.Max(tMin, 0f);
+        }
+
         public override string ToString()
         {
             return "Center: " + center + ", Extents: " + extents;

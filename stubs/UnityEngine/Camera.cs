@@ -81,9 +81,31 @@ namespace UnityEngine
             get { return (int)pixelRect.height; }
         }
 
+        private float m_Aspect = -1f;
+        private Shader m_ReplacementShader;
+        private string m_ReplacementTag;
+
         public float aspect
         {
-            get { return pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f; }
+            get { return m_Aspect > 0f ? m_Aspect : pixelRect.height > 0f ? pixelRect.width / pixelRect.height : 1f; }
+            set { m_Aspect = value; }
+        }
+
+        public void SetReplacementShader(Shader shader, string replacementTag)
+        {
+            m_ReplacementShader = shader;
+            m_ReplacementTag = replacementTag;
+        }
+
+        public void ResetReplacementShader()
+        {
+            m_ReplacementShader = null;
+            m_ReplacementTag = null;
+        }
+
+        public bool RenderToCubemap(Cubemap cubemap)
+        {
+            return false;
         }
 
         public Matrix4x4 projectionMatrix
@@ -168,6 +190,7 @@ namespace UnityEngine
 
         public void ResetAspect()
         {
+            m_Aspect = -1f;
         }
     }
 

@@ -22,6 +22,11 @@ namespace UnityEngine
             RenderTexture.active = rt;
         }
 
+        public static void SetRenderTarget(RenderBuffer colorBuffer, RenderBuffer depthBuffer)
+        {
+            RenderTexture.active = colorBuffer.m_Texture;
+        }
+
         public static void ExecuteCommandBuffer(CommandBuffer buffer)
         {
         }

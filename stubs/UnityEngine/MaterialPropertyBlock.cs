@@ -22,6 +22,7 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) => m_Values[name] = value;
         public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IdName(nameID), value);
         public void SetMatrix(string name, Matrix4x4 value) => m_Values[name] = value;
+        public void AddVector(string name, Vector4 value) => SetVector(name, value);
 
         private T Get<T>(string name)
         {
@@ -33,6 +34,7 @@ namespace UnityEngine
         public float GetFloat(int nameID) => GetFloat(Shader.IdName(nameID));
         public Color GetColor(string name) => Get<Color>(name);
         public Vector4 GetVector(string name) => Get<Vector4>(name);
+        public Vector4 GetVector(int nameID) => GetVector(Shader.IdName(nameID));
         public Texture GetTexture(string name) => Get<Texture>(name);
     }
 }

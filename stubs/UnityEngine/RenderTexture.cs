@@ -22,6 +22,20 @@ namespace UnityEngine
             this.format = format;
         }
 
+        public RenderBuffer colorBuffer
+        {
+            get { return new RenderBuffer(this); }
+        }
+
+        public RenderBuffer depthBuffer
+        {
+            get { return new RenderBuffer(this); }
+        }
+
+        public void DiscardContents()
+        {
+        }
+
         public bool Create()
         {
             return true;
@@ -43,6 +57,16 @@ namespace UnityEngine
 
         public static void ReleaseTemporary(RenderTexture temp)
         {
+        }
+    }
+
+    public struct RenderBuffer
+    {
+        internal readonly RenderTexture m_Texture;
+
+        internal RenderBuffer(RenderTexture texture)
+        {
+            m_Texture = texture;
         }
     }
 

@@ -61,6 +61,18 @@ namespace UnityEngine
             set { sharedMaterials = value; m_Instanced = true; }
         }
 
+        private MaterialPropertyBlock m_Block;
+
+        public void SetPropertyBlock(MaterialPropertyBlock properties)
+        {
+            m_Block = properties == null ? null : new MaterialPropertyBlock { m_Values = new System.Collections.Generic.Dictionary<string, object>(properties.m_Values) };
+        }
+
+        public void GetPropertyBlock(MaterialPropertyBlock dest)
+        {
+            dest.m_Values = m_Block == null ? new System.Collections.Generic.Dictionary<string, object>() : new System.Collections.Generic.Dictionary<string, object>(m_Block.m_Values);
+        }
+
         internal override Component CloneComponent(GameObject owner)
         {
             Renderer r = (Renderer)base.CloneComponent(owner);

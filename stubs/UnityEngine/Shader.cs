@@ -48,6 +48,9 @@ namespace UnityEngine
         public static void SetGlobalVector(string name, Vector4 value) => s_Globals[name] = value;
         public static void SetGlobalTexture(string name, Texture value) => s_Globals[name] = value;
         public static void SetGlobalMatrix(string name, Matrix4x4 value) => s_Globals[name] = value;
+        public static void SetGlobalFloat(int nameID, float value) => SetGlobalFloat(IdName(nameID), value);
+        public static void SetGlobalVector(int nameID, Vector4 value) => SetGlobalVector(IdName(nameID), value);
+        public static void SetGlobalMatrix(int nameID, Matrix4x4 value) => SetGlobalMatrix(IdName(nameID), value);
         public static void EnableKeyword(string keyword) => s_Globals["#" + keyword] = true;
         public static void DisableKeyword(string keyword) => s_Globals.Remove("#" + keyword);
         public static bool IsKeywordEnabled(string keyword) => s_Globals.ContainsKey("#" + keyword);

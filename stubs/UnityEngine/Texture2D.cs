@@ -93,6 +93,17 @@ namespace UnityEngine
             return true;
         }
 
+        // No graphics device backs the stand-in, so there is no native texture.
+        public int GetNativeTextureID()
+        {
+            return 0;
+        }
+
+        public System.IntPtr GetNativeTexturePtr()
+        {
+            return System.IntPtr.Zero;
+        }
+
         public bool LoadImage(byte[] data)
         {
             int w, h;

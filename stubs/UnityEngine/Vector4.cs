@@ -22,6 +22,10 @@ namespace UnityEngine
         {
         }
 
+        public Vector4(float x, float y) : this(x, y, 0f, 0f)
+        {
+        }
+
         public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
         public static Vector4 one => new Vector4(1f, 1f, 1f, 1f);
 

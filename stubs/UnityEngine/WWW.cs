@@ -131,6 +131,11 @@ namespace UnityEngine
             }
         }
 
+        public Texture2D textureNonReadable
+        {
+            get { return texture; }
+        }
+
         public AssetBundle assetBundle
         {
             get { return null; }
