@@ -1,0 +1,6 @@
+/// <summary>
+/// A boss altar row of Config/BossZhiJia.Xml.
+/// </summary>
+public class BossJiTanVO : TableVO
+{
+}

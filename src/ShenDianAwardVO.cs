@@ -1,0 +1,6 @@
+/// <summary>
+/// A reward row of the temple (Config/ShenDianAward.xml).
+/// </summary>
+public class ShenDianAwardVO : TableVO
+{
+}
