@@ -8,8 +8,6 @@ using Server.Data;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 
-namespace Mellalia.Xml
-{
     [Serializable]
     public class BuffInfoVO : TableVO, XmlDataManager.IVOStream
     {
@@ -229,4 +227,3 @@ namespace Mellalia.Xml
         }
 
     }
-}
