@@ -64,6 +64,7 @@ public class MagicInfoVO : TableVO
     public int ZhanLi;
     public float ZhanLiParameter;
     public string MagicScripts;
+    public int NeedMagicV;
 
     /// <summary>
     /// Property index of the binary table to field name: the fields in the order above, ID
@@ -111,5 +112,14 @@ public class MagicInfoVO : TableVO
         }
         skillIds.Sort();
         return skillIds;
+    }
+
+    /// <summary>
+    /// The magic a cast of the skill uses, 0 for an unknown skill.
+    /// </summary>
+    public static int GetSkillUsedMagicV(int occupation, int skillID, int level)
+    {
+        MagicInfoVO vo = ConfigVO<MagicInfoVO>.Instance.GetData(skillID);
+        return vo != null ? vo.NeedMagicV : 0;
     }
 }

@@ -19,6 +19,9 @@ public class SettingMapVO : TableVO
     public int TeamPickType;
     public int ShiJieChuanSong;
     public string Goods;
+    public int PicCode;
+    public string MusicFile;
+    public float BeiShu = 1;
 
     public override void CopyFrom(Mellalia.Xml.XElement xml)
     {
@@ -36,6 +39,9 @@ public class SettingMapVO : TableVO
         xml.ParseInt("TeamPickType", ref TeamPickType);
         xml.ParseInt("ShiJieChuanSong", ref ShiJieChuanSong);
         xml.ParseStr("Goods", ref Goods);
+        xml.ParseInt("PicCode", ref PicCode);
+        xml.ParseStr("MusicFile", ref MusicFile);
+        xml.ParseFloat("BeiShu", ref BeiShu);
     }
 
     /// <summary>
