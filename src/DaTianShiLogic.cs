@@ -1081,7 +1081,7 @@ public class DaTianShiLogic : SelroRel
                 }
                 if (equipItem.m_fangruBtn != null)
                 {
-                    equipItem.m_fangruBtn.AudioName = TMUIWidgetUtil.UIAudioName.SpecailAudio;
+                    equipItem.m_fangruBtn.AudioName = UIAudioName.SpecailAudio;
                     equipItem.m_fangruBtn.MouseLeftButtonUp = (s) =>
                     {
                         if (temp == equipItem) return;

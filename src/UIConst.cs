@@ -509,6 +509,11 @@ public static class UIConst
     public const string UI_ZhuShenShengLianInfo_Path = "MU2Prefabs/NewUI/ZhuShenShengLianInfo/ZhuShenShengLianInfo";
     public const string ZhiGouStore_PATH = "MU2Prefabs/NewUI/ZhiGouStore/ZhiGouStore";
     public const string ZUDUIBOSS_INFO_PATH = "MU2Prefabs/NewUI/ZuduibossInfo/ZuduibossInfo";
+    public const string UI_MAINUI_PATH = "MU2Prefabs/NewUI/MainUI/MainUI";
+    public const string UI_PLAYGAMEGUIDE_PATH = "MU2Prefabs/NewUI/PlayGameGuide/PlayGameGuide";
+    public const string UI_SYSTEMERRORTEXT_PATH = "MU2Prefabs/NewUI/SystemErrorText/SystemErrorText";
+    public const string UI_DELETEROLE_PATH = "MU2Prefabs/NewUI/DeleteRole/DeleteRole";
+    public const string UI_SHIPIN_LIST_PATH = "MU2Prefabs/NewUI/ShipinList/ShipinList";
     public const int MaxSuitID = 10;
 
     public static readonly Dictionary<string, string> ATTRDICT = new Dictionary<string, string>

@@ -29,7 +29,7 @@ namespace AldaRix.GameEngine.Logic
 		{
 			if (null != this.netImg)
 			{
-				this.netImg.ImageDownloaded = new URLImage.ImageDownloadedEventHandler(this.OnImgDownloaded);
+				this.netImg.ImageDownloaded = new URLNetImage.ImageDownloadedEventHandler(this.OnImgDownloaded);
 			}
 		}
 		public void LoadGongGaoImg()

@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// A picture named by URL ("NetImages/GameRes/...").
+/// </summary>
+public class ShowNetImage : URLNetImage
+{
+    /// <summary>
+    /// While set, the image shows its own URL again each time it is enabled.
+    /// </summary>
+    public bool OverrideTexture;
+
+    private string m_URL;
+
+    public string URL
+    {
+        get
+        {
+            return m_URL;
+        }
+        set
+        {
+            m_URL = value;
+            if (string.IsNullOrEmpty(value))
+            {
+                ReleaseImage(false);
+                return;
+            }
+            ShowImage(value);
+        }
+    }
+
+    void OnEnable()
+    {
+        if (OverrideTexture && !string.IsNullOrEmpty(m_URL))
+        {
+            ForceShow();
+        }
+    }
+
+    /// <summary>
+    /// Loads the URL again even when it is the one already shown.
+    /// </summary>
+    public void ForceShow()
+    {
+        ReleaseImage(false);
+        ShowImage(m_URL);
+    }
+
+    /// <summary>
+    /// Takes the picture off the widget; forgetUrl also drops the URL.
+    /// </summary>
+    public void ReleaseImage(bool forgetUrl = true)
+    {
+        if (Texture != null)
+        {
+            Texture.mainTexture = null;
+        }
+        if (forgetUrl)
+        {
+            m_URL = null;
+        }
+    }
+
+    /// <summary>
+    /// Destroys the shown texture at once. The shared cache is dropped with it so that no
+    /// image is handed the destroyed texture.
+    /// </summary>
+    public void DestroyImmediateTexture()
+    {
+        if (Texture == null || Texture.mainTexture == null)
+        {
+            return;
+        }
+        UnityEngine.Texture tex = Texture.mainTexture;
+        Texture.mainTexture = null;
+        m_URL = null;
+        DestroyAllNetCacheTexture();
+        DestroyImmediate(tex);
+    }
+}
