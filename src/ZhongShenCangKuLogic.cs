@@ -92,7 +92,7 @@ public class ZhongShenCangKuLogic : BeiBaoLogic
         // copy.
         if (CommonBackPackUILogic.CommonBackInstance == null || !CommonBackPackUILogic.CommonBackInstance.isOpen())
         {
-            AldaRix.UIEngine.TMUITool.AddCommonBackPack(base.m_aTMPanel.GetComponent<UIPanel>(), new UnityEngine.Vector3(0f, 0f, 0f), AldaRix.GameEngine.Logic.BaoGuoMode.BackPack);
+            TMUITool.AddCommonBackPack(base.m_aTMPanel.GetComponent<UIPanel>(), new UnityEngine.Vector3(0f, 0f, 0f), AldaRix.GameEngine.Logic.BaoGuoMode.BackPack);
         }
         if (CommonBackPackUILogic.CommonBackInstance != null)
         {

@@ -901,7 +901,7 @@ namespace AldaRix.GameEngine
             else if (index == 2)
             {
                 Close();
-                AldaRix.UIEngine.TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa, true, false, true, true);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa, true, false, true, true);
             }
         } //end SetChooseType
     }
