@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Lays out the items of its ItemsSource as children of its grid.
+/// Lays out the items of its ItemsSource as children of its grid each time the collection
+/// reports a change.
 /// </summary>
 public class ListBox : MonoBehaviour
 {
@@ -10,39 +11,43 @@ public class ListBox : MonoBehaviour
     /// </summary>
     public bool ItemAutoCollider = true;
 
-    private ObservableCollection m_ItemsSource = new ObservableCollection();
+    private ObservableCollection m_ItemsSource;
 
     public ObservableCollection ItemsSource
     {
         get
         {
+            if (m_ItemsSource == null)
+            {
+                m_ItemsSource = new ObservableCollection();
+                m_ItemsSource.Changed += LayOut;
+            }
             return m_ItemsSource;
         }
     }
 
     public void Clear()
     {
-        m_ItemsSource.Clear();
+        ItemsSource.Clear();
     }
 
-    void LateUpdate()
+    private void LayOut()
     {
-        if (!m_ItemsSource.NeedUpdate)
-        {
-            return;
-        }
-        m_ItemsSource.Updated();
         for (int i = 0; i < m_ItemsSource.Count; i++)
         {
-            GameObject item = m_ItemsSource[i].gameObject;
+            Component item = m_ItemsSource[i] as Component;
+            if (item == null)
+            {
+                continue;
+            }
             if (item.transform.parent != transform)
             {
                 item.transform.SetParent(transform, false);
             }
-            item.SetActive(true);
+            item.gameObject.SetActive(true);
             if (ItemAutoCollider)
             {
-                NGUITools.AddWidgetCollider(item);
+                NGUITools.AddWidgetCollider(item.gameObject);
             }
         }
         UIGrid grid = GetComponent<UIGrid>();

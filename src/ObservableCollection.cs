@@ -1,53 +1,23 @@
+using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
-/// The items a ListBox shows. Adding does not lay them out; DelayUpdate has the list lay them
-/// out on its next frame.
+/// The items a ListBox shows. Rows added with AddNoUpdate appear when DelayUpdate raises Changed.
 /// </summary>
-public class ObservableCollection
+public class ObservableCollection : List<object>
 {
-    private List<Component> m_Items = new List<Component>();
+    public event Action Changed;
 
-    public bool NeedUpdate { get; private set; }
-
-    public int Count
+    public void AddNoUpdate(object item)
     {
-        get
-        {
-            return m_Items.Count;
-        }
-    }
-
-    public Component this[int index]
-    {
-        get
-        {
-            return m_Items[index];
-        }
-    }
-
-    public void AddNoUpdate(Component item)
-    {
-        if (item != null)
-        {
-            m_Items.Add(item);
-        }
-    }
-
-    public void Clear()
-    {
-        m_Items.Clear();
-        NeedUpdate = true;
+        Add(item);
     }
 
     public void DelayUpdate()
     {
-        NeedUpdate = true;
-    }
-
-    public void Updated()
-    {
-        NeedUpdate = false;
+        if (Changed != null)
+        {
+            Changed();
+        }
     }
 }
