@@ -96,10 +96,6 @@ public class TMButton : UIImageButton
         if (!string.IsNullOrEmpty(sprite))
         {
             target.spriteName = sprite;
-            if (pixelSnap)
-            {
-                target.MakePixelPerfect();
-            }
         }
     }
 
