@@ -1,0 +1,43 @@
+using AldaRix.UIEngine;
+
+/// <summary>
+/// Shown when a story chapter is finished.
+/// </summary>
+public class ChapterFinishUILogic : SelroRel
+{
+    public override E_UIWindows_Type UIWinowsType()
+    {
+        return E_UIWindows_Type.E_UIWindows_ChapterFinish;
+    }
+
+    public override E_UIWindow_Level UIWindowLevel()
+    {
+        return E_UIWindow_Level.E_UIWindow_Level_NormalTop;
+    }
+
+    public override void Open()
+    {
+        if (isOpen())
+        {
+            Close();
+        }
+        m_bIsFullScreenUI = false;
+        base.Open();
+        LoadUIByPath(UIConst.UI_CHAPTERFINISH_PATH);
+        OpenForm();
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        if (!bSuccess)
+        {
+            Close();
+            return;
+        }
+        TMButton close = GetTMButton("BtnClose");
+        if (close != null)
+        {
+            close.MouseLeftButtonUp = s => Close();
+        }
+    }
+}

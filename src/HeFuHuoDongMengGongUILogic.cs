@@ -1,0 +1,43 @@
+using AldaRix.UIEngine;
+
+/// <summary>
+/// The alliance-contribution page of the server-merge event.
+/// </summary>
+public class HeFuHuoDongMengGongUILogic : SelroRel
+{
+    public override E_UIWindows_Type UIWinowsType()
+    {
+        return E_UIWindows_Type.E_UIWindows_HeFuHuoDong_MengGong;
+    }
+
+    public override E_UIWindow_Level UIWindowLevel()
+    {
+        return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
+    }
+
+    public override void Open()
+    {
+        if (isOpen())
+        {
+            Close();
+        }
+        m_bIsFullScreenUI = true;
+        base.Open();
+        LoadUIByPath(UIConst.UI_HEFUHUODONG_MENGGONG_PATH);
+        OpenForm();
+    }
+
+    protected override void OnUILoadFinish(bool bSuccess)
+    {
+        if (!bSuccess)
+        {
+            Close();
+            return;
+        }
+        TMButton close = GetTMButton("BtnClose");
+        if (close != null)
+        {
+            close.MouseLeftButtonUp = s => Close();
+        }
+    }
+}
