@@ -545,6 +545,7 @@ public static class UIConst
     public const string UI_YSDIVINATION_PATH = "MU2Prefabs/NewUI/Ysdivination/Ysdivination";
     public const string UI_YUNYINGACTIVITYH5_PATH = "MU2Prefabs/NewUI/Yunyingactivityh5/Yunyingactivityh5";
     public const string UI_ZUDUIDAMAGEBOX_PATH = "MU2Prefabs/NewUI/Zuduidamagebox/Zuduidamagebox";
+    public const string UI_SHILUOZHITA_PATH = "MU2Prefabs/NewUI/Shiluozhita/Shiluozhita";
     public const string UI_MAINUI_PATH = "MU2Prefabs/NewUI/MainUI/MainUI";
     public const string UI_PLAYGAMEGUIDE_PATH = "MU2Prefabs/NewUI/PlayGameGuide/PlayGameGuide";
     public const string UI_SYSTEMERRORTEXT_PATH = "MU2Prefabs/NewUI/SystemErrorText/SystemErrorText";
