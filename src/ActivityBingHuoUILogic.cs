@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using Mellalia.Xml;
 using UnityEngine;
+using GameEngine = AldaRix.GameEngine;
 
 /// <summary>
 /// Sign-up window for the weekly timed team battle; it shows the level range, schedule and

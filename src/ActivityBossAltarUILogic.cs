@@ -9,6 +9,7 @@ using AldaRix.Drawing;
 using System;
 using System.Collections.Generic;
 using Server.Tools;
+using GameEngine = AldaRix.GameEngine;
 
 /// <summary>
 /// Boss map entry window. Entering costs the amount shown in the resource label, requires a VIP

@@ -311,6 +311,6 @@ public class ActivityZhuShenShengLianInfoUILogic : ClimbingTowerInfoBaseLogic
             Close();
         }
         // The settlement window is closed on every path.
-        TMUITool.UI(UIEngine.E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic, false, false, true, true, null);
+        TMUITool.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic, false, false, true, true, null);
     }
 }

@@ -128,7 +128,7 @@ public class BinFenActiveAwardLogic : SelroRel
 	{
 		if(!BinFenActivityLogic.Instance.IsInBinFenTime())
 		{
-			GameFramework.Logic.Super.HintMainText(Localization.Get("STR_HUODONGYIJIESHU521"));
+			AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_HUODONGYIJIESHU521"));
 			return;
 		}
 		

@@ -409,7 +409,7 @@ public class BinFenActiveShopLogic : SelroRel
             }
             #endregion
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_BoxAwardUI);
-            BoxAwardUILogic boxAwardUILogic = GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BoxAwardUI) as BoxAwardUILogic;
+            BoxAwardUILogic boxAwardUILogic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BoxAwardUI) as BoxAwardUILogic;
             if(boxAwardUILogic != null && boxAwardUILogic.isOpen())
             {
                 // The box gets the whole list together with the chosen id, not just the tapped

@@ -7,6 +7,7 @@ using System.Text;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Pandora;
+using GameEngine = AldaRix.GameEngine;
 
 
 public partial class ChatUILogic : SelroRel

@@ -297,7 +297,7 @@ public class FashionFuLingManager
         // Sends role id and item db id joined by ':' for the enchant command; returns false
         // without sending when not in game.
         string content = TMTools.GetStringWithSplitStr(":", Global.Data.RoleID, goodsDbId);
-        bool ret = GameEngine.GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SURFACE_FULING, content);
+        bool ret = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SURFACE_FULING, content);
         return ret;
     }
     /// <summary>

@@ -266,7 +266,7 @@ public class FashionFuLingUILogic : SelroRel
 
         var type = E_UIWindows_Type.E_UIWindows_Fashion_FuLing;
         // Nothing happens, and actOk is never called, when the window instance is not registered.
-        FashionFuLingUILogic _instance = GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(type) as FashionFuLingUILogic;
+        FashionFuLingUILogic _instance = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(type) as FashionFuLingUILogic;
         if (_instance != null)
         {
             if (!_instance.isOpen())

@@ -10,6 +10,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
+using GameEngine = AldaRix.GameEngine;
 
 
 public class FightTeamSkillDetailUILogic : SelroRel {

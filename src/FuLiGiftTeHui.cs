@@ -127,7 +127,7 @@ public class FuLiGiftTeHuiLogic : SelroRel
     public override void Open()//覆盖基类的方法
     {
         //先打开福利面板
-        FuLiPartLogic fuliPartLogic = GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_FuLiLogic) as FuLiPartLogic;
+        FuLiPartLogic fuliPartLogic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_FuLiLogic) as FuLiPartLogic;
         // This page lives inside the welfare panel. If that panel is not open, remember this page
         // as the default tab, open the panel instead and stop here.
         if (fuliPartLogic == null || !fuliPartLogic.isOpen())

@@ -85,7 +85,7 @@ public class FuLiPartOnlineLogic : SelroRel
     /// </summary>
     public override void Open()
     {
-        FuLiPartLogic FuliLogicInstance = GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType (E_UIWindows_Type.E_UIWindow_FuLiLogic) as FuLiPartLogic;
+        FuLiPartLogic FuliLogicInstance = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType (E_UIWindows_Type.E_UIWindow_FuLiLogic) as FuLiPartLogic;
         if( FuliLogicInstance == null ||
             FuliLogicInstance.isOpen () == false)
         {

@@ -11,6 +11,7 @@ using AldaRix.UIEngine;
 using Server.Data;
 using TMClient.Tool;
 using UnityEngine;
+using GameEngine = AldaRix.GameEngine;
 using Logger=Pandora.Logger.Logger;
 using Random=AldaRix.GameEngine.Logic.Random;
 

@@ -376,7 +376,7 @@ public class HuiGuiZhuanShuActivityLeiJiLoginUILogic : SelroRel
     public static void UpdateUI(MsgMActivityRsp mActivityData, bool isFirst = false)
     {
 
-        HuiGuiZhuanShuActivityLeiJiLoginUILogic logic = GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HuiGuiZhuanShuActivityLeiJiLogin) as HuiGuiZhuanShuActivityLeiJiLoginUILogic;
+        HuiGuiZhuanShuActivityLeiJiLoginUILogic logic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HuiGuiZhuanShuActivityLeiJiLogin) as HuiGuiZhuanShuActivityLeiJiLoginUILogic;
         if (logic != null && logic.isOpen())
         {
 

@@ -387,7 +387,7 @@ public class HuiGuiZhuanShuActivityLoginUILogic : SelroRel
     public static void UpdateUI(MsgMActivityRsp mActivityData, bool isFirst = false)
     {
 
-        HuiGuiZhuanShuActivityLoginUILogic logic = GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HuiGuiZhuanShuActivityLogin) as HuiGuiZhuanShuActivityLoginUILogic;
+        HuiGuiZhuanShuActivityLoginUILogic logic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HuiGuiZhuanShuActivityLogin) as HuiGuiZhuanShuActivityLoginUILogic;
         if (logic != null && logic.isOpen())
         {
 

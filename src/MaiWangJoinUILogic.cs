@@ -5,6 +5,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using Server.Data;
+using GameEngine = AldaRix.GameEngine;
 
 public class MaiWangJoinUILogic : SelroRel {
     #region 变量定义

@@ -16,6 +16,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using UnityEngine.UI;
 using HSGameLogic.HotUpdate;
 using MTUnity;
+using GameEngine = AldaRix.GameEngine;
 
 public class MidasMPplugin  {
 

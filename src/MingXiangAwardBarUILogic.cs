@@ -2,6 +2,7 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix;
 using System;
+using GameEngine = AldaRix.GameEngine;
 
 /// <summary>
 /// 冥想领取界面

@@ -78,6 +78,7 @@ using GameFramework.Skill.RuleCenter;
 using GameFramework.Skill.Core;
 using GameFramework.Skill.Sequence;
 using Server.Protocol;
+using GameEngine = AldaRix.GameEngine;
 using KXSGCodec;
 using MainUI;
 using AldaRix.GameEngine.Logic.Task;

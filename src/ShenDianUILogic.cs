@@ -9,6 +9,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using EventHandler = System.EventHandler;
+using GameEngine = AldaRix.GameEngine;
 
 
 /// <summary>

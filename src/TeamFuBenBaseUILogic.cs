@@ -6,6 +6,7 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
+using GameFramework = AldaRix.GameFramework;
 
 public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 {

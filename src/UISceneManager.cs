@@ -8,6 +8,7 @@ using AldaRix.GameEngine.Mgr.ResManager;
 using AldaRix.UIEngine;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using GameEngine = AldaRix.GameEngine;
 
 public class UISceneManager : MonoBehaviour
 {

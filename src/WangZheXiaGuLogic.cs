@@ -14,6 +14,7 @@ using AldaRix.Tools.MessageBox;
 using AldaRix.Tools.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Data;
+using GameEngine = AldaRix.GameEngine;
 
 [Obsolete("ActivityBingHuoUILogic")]
 public class WangZheXiaGuLogic : SelroRel

@@ -676,7 +676,7 @@ public class YSGuardBoxUILogic : SelroRel
                                 }
 
                                 // The argument order is: goods Id, target store, 0, target index.
-                                Network.GameInstance.Game.SendMoveCangKuData(gIcon.goodsData.Id, 1008, 0, dataView.curGuardIndex);
+                                GameInstance.Game.SendMoveCangKuData(gIcon.goodsData.Id, 1008, 0, dataView.curGuardIndex);
 
                             }
                             else if (goodVO.Categoriy == 1000 || goodVO.Categoriy == 1001)//攻击魂石 防守魂石
@@ -709,7 +709,7 @@ public class YSGuardBoxUILogic : SelroRel
                                     Super.HintMainText(TMUITool.GetStringByLocalization("STR_DIVINE_SOULSTONEHAS"));
                                     return;
                                 }
-                                Network.GameInstance.Game.SendMoveCangKuData(gIcon.goodsData.Id, typeItem, 0, emptyindex);
+                                GameInstance.Game.SendMoveCangKuData(gIcon.goodsData.Id, typeItem, 0, emptyindex);
                             }
                         }
                     }

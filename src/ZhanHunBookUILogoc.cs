@@ -190,11 +190,11 @@ public class ZhanHunBookUILogoc : SelroRel
         // Maps ZhanHunID to the player's data. A later entry with the same ID overwrites an
         // earlier one instead of throwing.
         zhanHunDict = new DictionaryView<int, ZhanHunData>();
-        if (GameEngine.Global.Data.roleData.ZhanHunDataList != null)
+        if (Global.Data.roleData.ZhanHunDataList != null)
         {
-            for (int i = 0; i < GameEngine.Global.Data.roleData.ZhanHunDataList.Count; i++)
+            for (int i = 0; i < Global.Data.roleData.ZhanHunDataList.Count; i++)
             {
-                zhanHunDict[GameEngine.Global.Data.roleData.ZhanHunDataList[i].ZhanHunID] = GameEngine.Global.Data.roleData.ZhanHunDataList[i];
+                zhanHunDict[Global.Data.roleData.ZhanHunDataList[i].ZhanHunID] = Global.Data.roleData.ZhanHunDataList[i];
             }
         }
 
@@ -233,7 +233,7 @@ public class ZhanHunBookUILogoc : SelroRel
             if (curZhanHunVO != null)
             {
                 // Gold is checked before items, so a player short of both is guided to gold first.
-                if (curZhanHunVO.CostGold > GameEngine.Global.Data.roleData.Money1)
+                if (curZhanHunVO.CostGold > Global.Data.roleData.Money1)
                 {
                     Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi, null);
                     return;
@@ -477,7 +477,7 @@ public class ZhanHunBookUILogoc : SelroRel
     private void ProcessStateFilter()
     {
 
-        List<ZhanHunData> list = GameEngine.Global.Data.roleData.ZhanHunDataList;
+        List<ZhanHunData> list = Global.Data.roleData.ZhanHunDataList;
 
         if (list == null)
         {
@@ -758,7 +758,7 @@ public class ZhanHunBookUILogoc : SelroRel
         m_AttrSprit.spriteName = ZhanHunSkillUILogic.GetYuanSuImg(zhanHunVO.Partial);
 
         // The cost turns red when it is more than the player's gold.
-        if (zhanHunVO.CostGold > GameEngine.Global.Data.roleData.Money1)
+        if (zhanHunVO.CostGold > Global.Data.roleData.Money1)
         {
             m_BangDingJinBi_Label.color = TMUITool.HexToColorEx(0x9E2D1E);
         }

@@ -9,6 +9,7 @@ using MU.Asset2;
 using Server.Data;
 using System.Collections.Generic;
 using UnityEngine;
+using GameFramework = AldaRix.GameFramework;
 
 /// <summary>
 /// Window for spirit layouts. Tabs switch between layouts (schemes), the warehouse lists owned

@@ -1,6 +1,5 @@
 using Server.Data;
 using AldaRix.Logic;
-using AldaRix.Network.GameInstance;
 using System.Collections.Generic;
 using System.Text;
 using AldaRix.UIEngine;

@@ -4,6 +4,7 @@ using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
 using UpdateResLib;
+using GameEngine = AldaRix.GameEngine;
 
 /// <summary>
 /// Window for the mystery shop bundle. It shows the goods, the rebate, the price and a per-second

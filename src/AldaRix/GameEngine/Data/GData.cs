@@ -174,7 +174,7 @@ namespace AldaRix.GameEngine.Data
         public Dictionary<int, FakeRoleData> FakeRoles = new Dictionary<int, FakeRoleData>(100);                            //假人    
         public Dictionary<int, StatueRoleData> StatueRoles = new Dictionary<int, StatueRoleData>(10);                            //雕像 
        
-        public Common.ListView<RoadItem> AutoRoadItemsList;		//自动寻路节点的备份
+        public AldaRix.Common.ListView<RoadItem> AutoRoadItemsList;		//自动寻路节点的备份
         public int AutoRoadGridOffset;
         public ExtActionTypes AutoRoadExtActionType = ExtActionTypes.None;
         public int AutoRoadCancelNum;

@@ -459,7 +459,7 @@ namespace AldaRix.GameEngine.Scene
             {
                 return false;
             }
-            List<AStarEx.ANode> path = FindPath(sprite, spritegrid, pg);
+            List<Server.Tools.AStarEx.ANode> path = FindPath(sprite, spritegrid, pg);
             if (path != null && path.Count > 0)
             {
                 StartStoryboard(sprite, path, spritegrid.X, spritegrid.Y, 0, 1, 0, pg);
