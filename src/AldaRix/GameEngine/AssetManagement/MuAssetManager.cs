@@ -45,8 +45,8 @@ namespace AldaRix.GameEngine.AssetManagement
         }
 
         /// <summary>
-        /// The id of a bundle in a group folder, e.g. ("Monster", "Boss_01.unity3d") gives
-        /// "Monster/boss_01".
+        /// The id of a bundle in a group folder, without the file's extension: ("Monster",
+        /// "Boss_01.unity3d") gives "Monster/boss_01".
         /// </summary>
         public static string GetBundleID(string folder, string name)
         {
@@ -54,9 +54,10 @@ namespace AldaRix.GameEngine.AssetManagement
             {
                 return string.Empty;
             }
-            if (name.EndsWith(".unity3d", StringComparison.OrdinalIgnoreCase))
+            int dot = name.LastIndexOf('.');
+            if (dot > 0)
             {
-                name = name.Substring(0, name.Length - ".unity3d".Length);
+                name = name.Substring(0, dot);
             }
             return folder + "/" + name.ToLowerInvariant();
         }

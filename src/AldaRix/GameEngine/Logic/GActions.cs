@@ -1,0 +1,41 @@
+namespace AldaRix.GameEngine.Logic
+{
+    /// <summary>
+    /// A sprite's action, as the server sends it: 0 stand, 2 rest, 3 attack, 5 collect (mining),
+    /// 6 cast a magic.
+    /// </summary>
+    public enum GActions
+    {
+        Stand = 0,
+        Walk = 1,
+        Sit = 2,
+        Attack = 3,
+        Run = 4,
+        Collect = 5,
+        Magic = 6,
+        Injured = 7,
+        Death = 8,
+        PreAttack = 9,
+        IdleStand = 10,
+        AngryAttack = 11,
+        Jump = 12,
+        ChuanGong = 13,
+        Plant = 14,
+        Mobai = 15,
+        Wenhao = 16,
+        Genwolai = 17,
+        Guzhang = 18,
+        Huanhu = 19,
+        Jushang = 20,
+        Xingli = 21,
+        Chongfeng = 22,
+        Tiaoxin = 23,
+        Zuoxia = 24,
+        Shuijiao = 25,
+        Italic = 26,
+        ZS_Orz = 27,
+        FS_Orz = 28,
+        GS_Orz = 29,
+        MJ_Orz = 30,
+    }
+}
