@@ -317,6 +317,54 @@ namespace AldaRix.GameEngine.Logic
             return (argb & 0xFFFFFF).ToString("x6");
         }
 
+        /// <summary>
+        /// Hangs a goods model's configured effects on it: GoodVO.GuaJieTeXiao names the effects
+        /// and GuaJieDian their hang points, '|'-separated and paired in order.
+        /// </summary>
+        public static void AddSpecialGameObjects4Goods(GameObject go, int goodsID, int layer, float scale)
+        {
+            GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goodsID);
+            if (!go || vo == null || string.IsNullOrEmpty(vo.GuaJieTeXiao) || string.IsNullOrEmpty(vo.GuaJieDian))
+            {
+                return;
+            }
+            string[] effects = vo.GuaJieTeXiao.Split('|');
+            string[] points = vo.GuaJieDian.Split('|');
+            for (int i = 0; i < effects.Length && i < points.Length; ++i)
+            {
+                GameObject hang = FindGameObjectByName(go, points[i]);
+                if (hang && !string.IsNullOrEmpty(effects[i]))
+                {
+                    LoadChildRes(effects[i], MuAssetManager.GetBundleID("Decoration", effects[i]), hang, Vector3.zero, scale, layer);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The tables of the project give monsters no extra hang effects, so a monster model is
+        /// shown as it is loaded.
+        /// </summary>
+        public static void AddSpecialGameObjects4Monster(GameObject go, int monsterID)
+        {
+        }
+
+        /// <summary>
+        /// Swaps a model's materials for the ones of a shader id (a goods' forge or star look).
+        /// The shader table (Config/Shaders.xml, MaterialConfig) holds no material per id in the
+        /// project, so models keep their own materials.
+        /// </summary>
+        public static void ReplaceMaterials(GameObject go, int shaderID, bool includeInactive = true, bool sharedMaterials = false)
+        {
+        }
+
+        public static void ReplaceMaterials4Monster(GameObject go, int monsterID)
+        {
+        }
+
+        public static void ReplaceMaterials4NPC(GameObject go, int npcID)
+        {
+        }
+
         public static bool ComponentIsEnabled(Behaviour component)
         {
             return component && component.enabled && component.gameObject.activeInHierarchy;
