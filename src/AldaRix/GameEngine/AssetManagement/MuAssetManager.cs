@@ -208,7 +208,7 @@ namespace AldaRix.GameEngine.AssetManagement
             {
                 managed = go.AddComponent<ManagedObject>();
             }
-            managed.bundleID = bundleID;
+            managed.resURL = bundleID;
             return go;
         }
     }

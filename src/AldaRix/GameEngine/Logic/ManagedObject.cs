@@ -8,7 +8,10 @@ namespace AldaRix.GameEngine.Logic
     /// </summary>
     public class ManagedObject : MonoBehaviour
     {
-        public string bundleID;
+        /// <summary>
+        /// The bundle the object was made from.
+        /// </summary>
+        public string resURL;
         public bool isCacheObject;
         public bool isSkillManage;
         /// <summary>
@@ -36,6 +39,22 @@ namespace AldaRix.GameEngine.Logic
             }
         }
 
+        /// <summary>
+        /// The effect timer on the object, if it has one.
+        /// </summary>
+        public FxPlayController fxCtl
+        {
+            get { return GetComponent<FxPlayController>(); }
+        }
+
+        /// <summary>
+        /// Shows a cached object again.
+        /// </summary>
+        public void ManualEnable()
+        {
+            gameObject.SetActive(true);
+        }
+
         public void ManualRelease()
         {
             AssetManagement.MuAssetManager.Instance.ReleaseObject(this);
@@ -47,6 +66,31 @@ namespace AldaRix.GameEngine.Logic
         }
 
         public void HideHunQiEffect()
+        {
+            HideEffects();
+        }
+
+        public void HideWingsEffect()
+        {
+            HideEffects();
+        }
+
+        public void HideWeaponEffect()
+        {
+            HideEffects();
+        }
+
+        public void HideShieldEffect()
+        {
+            HideEffects();
+        }
+
+        public void HideHorseEffect()
+        {
+            HideEffects();
+        }
+
+        public void HideGuardEffect()
         {
             HideEffects();
         }
