@@ -224,7 +224,7 @@ public class MainUILogic : SelroRel
         {
             level.text = Global.Data.roleData.Level.ToString();
         }
-        SetRolePhoto(m_RoleHead, Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation), Global.Data.roleData.RoleSex);
+        SetRolePhoto(m_RoleHead, (int)Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation), Global.Data.roleData.RoleSex);
         SetRolePhotoUrl(false);
         RefreshSkillIcon(true);
     }
