@@ -20,6 +20,8 @@ public class Modal3DShow : MonoBehaviour
 
     public float RotateSpeed = 0.5f;
 
+    private Animation m_AttackAnim;
+
     public bool Show
     {
         get
@@ -59,7 +61,19 @@ public class Modal3DShow : MonoBehaviour
         if (anim != null && anim["Attack01"] != null)
         {
             anim.Play("Attack01");
-            anim.CrossFadeQueued("Stand");
+            m_AttackAnim = anim;
+        }
+    }
+
+    /// <summary>
+    /// Goes back to standing once the attack has played.
+    /// </summary>
+    void Update()
+    {
+        if (m_AttackAnim != null && !m_AttackAnim.IsPlaying("Attack01"))
+        {
+            m_AttackAnim.CrossFade("Stand");
+            m_AttackAnim = null;
         }
     }
 
