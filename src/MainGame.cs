@@ -84,6 +84,14 @@ public class MainGame : MonoBehaviour
         m_AppRoot.Create();
     }
 
+    /// <summary>
+    /// The first screen: the update window loads the configs, then opens the login window.
+    /// </summary>
+    private void Start()
+    {
+        GameUIFrameLogic.GetInstance().m_iUpdateUILogic.Open();
+    }
+
     private StageSL MakeStage(string stageName)
     {
         GameObject stageObject = new GameObject(stageName);

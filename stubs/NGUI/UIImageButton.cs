@@ -8,6 +8,7 @@ public class UIImageButton : MonoBehaviour
     public string hoverSprite;
     public string pressedSprite;
     public string disabledSprite;
+    public bool pixelSnap;
 
     public bool isEnabled
     {
