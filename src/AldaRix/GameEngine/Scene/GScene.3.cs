@@ -712,6 +712,19 @@ namespace AldaRix.GameEngine.Scene
         }
 
         /// <summary>
+        /// Whether a sprite (the leader when none is given) stands on a safe cell, one marked 255
+        /// in the map's terrain.
+        /// </summary>
+        public bool InSafeRegion(GSprite sprite = null)
+        {
+            sprite = sprite ?? Leader;
+            if (sprite == null || CurrentMapData == null || CurrentMapData.TerrainWithTeleports == null)
+                return false;
+            Point grid = CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
+            return CurrentMapData.InGrid(grid.X, grid.Y) && CurrentMapData.TerrainWithTeleports[grid.X, grid.Y] == 255;
+        }
+
+        /// <summary>
         /// Updates the safe-region state and returns true when it changed or should be kept.
         /// Listeners are notified only on entering the region, on leaving it, or on the first check
         /// after entering a map.
