@@ -14,7 +14,16 @@ namespace AldaRix.GameEngine.Data
         public MapGrid(int mapCode, int mapWidth, int mapHeight, int gridSizeX, int gridSizeY, GMapData mapData)
         {
             mMapData = mapData;
+            MapGridWidth = gridSizeX;
+            MapGridHeight = gridSizeY;
         }
+
+        /// <summary>
+        /// The size of a cell in centimetres.
+        /// </summary>
+        public int MapGridWidth { get; private set; }
+
+        public int MapGridHeight { get; private set; }
 
         private static long Key(int x, int y)
         {
