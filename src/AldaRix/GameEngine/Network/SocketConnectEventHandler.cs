@@ -1,0 +1,4 @@
+namespace AldaRix.GameEngine.Network
+{
+    public delegate void SocketConnectEventHandler(object sender, MUSocketConnectEventArgs e);
+}
