@@ -19,9 +19,9 @@ namespace AldaRix.GameEngine.Network
 
         private TCPOutPacketPool m_OutPacketPool = new TCPOutPacketPool();
         private object m_SendLock = new object();
-        private Socket m_Socket;
-        private bool m_Connected;
-        private bool m_Destroyed;
+        private volatile Socket m_Socket;
+        private volatile bool m_Connected;
+        private volatile bool m_Destroyed;
 
         public event SocketConnectEventHandler SocketConnect;
 
