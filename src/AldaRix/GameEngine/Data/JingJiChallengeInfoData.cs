@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace AldaRix.GameEngine.Data
+{
+    [ProtoContract]
+    public class JingJiChallengeInfoData
+    {
+        [ProtoMember(1)]
+        public int oldvalue;
+        [ProtoMember(2)]
+        public int value;
+        [ProtoMember(3)]
+        public int zhanbaoType;
+    }
+}

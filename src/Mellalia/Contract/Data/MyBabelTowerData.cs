@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Mellalia.Contract.Data
+{
+    [ProtoContract]
+    public class MyBabelTowerData
+    {
+        [ProtoMember(1)]
+        public int PassLayer;
+    }
+}

@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace Mellalia.Contract.Data
+{
+    [ProtoContract]
+    public class SUPDATE_ORNAMENT_POWDER
+    {
+    }
+}

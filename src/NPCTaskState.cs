@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class NPCTaskState
+{
+    [ProtoMember(1)]
+    public int TaskState;
+    [ProtoMember(2)]
+    public int NPCID;
+}

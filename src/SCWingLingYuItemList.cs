@@ -1,0 +1,8 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class SCWingLingYuItemList
+{
+    [ProtoMember(1)]
+    public int lingyus;
+}

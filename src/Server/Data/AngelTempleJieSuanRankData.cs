@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class AngelTempleJieSuanRankData
+    {
+        [ProtoMember(1)]
+        public bool m_IsKillBoss;
+        [ProtoMember(2)]
+        public List<int> m_RankList;
+        [ProtoMember(3)]
+        public List<int> m_SpecialList;
+    }
+}

@@ -1,0 +1,25 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class BangHuiDailyTaskShareData
+    {
+        [ProtoMember(1)]
+        public int Quality;
+        [ProtoMember(2)]
+        public int ShareByRoleLevel;
+        [ProtoMember(3)]
+        public string ShareByRoleName;
+        [ProtoMember(4)]
+        public int ShareByRoleOccupation;
+        [ProtoMember(5)]
+        public int ShareID;
+        [ProtoMember(6)]
+        public int TaskID;
+        [ProtoMember(7)]
+        public string headIconURL;
+        [ProtoMember(8)]
+        public string openid;
+    }
+}

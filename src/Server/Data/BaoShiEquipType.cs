@@ -1,0 +1,9 @@
+namespace Server.Data
+{
+    public enum BaoShiEquipType
+    {
+        None = 0,
+        CharacterEquip = 1,
+        MountEquip = 2,
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class CopyWolfResultData
+    {
+        [ProtoMember(1)]
+        public int Result;
+        [ProtoMember(2)]
+        public List<int> ResultList;
+    }
+}

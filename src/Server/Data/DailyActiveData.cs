@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class DailyActiveData
+    {
+        [ProtoMember(1)]
+        public List<int> HadGotAwardID;
+        [ProtoMember(2)]
+        public List<int> ItemDatas;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Server.Data
+{
+    public enum DailySignItemState
+    {
+        None = 0,
+        CanGet = 1,
+        HaveGot = 2,
+    }
+}

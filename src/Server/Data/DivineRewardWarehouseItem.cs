@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class DivineRewardWarehouseItem
+    {
+        [ProtoMember(1)]
+        public List<int> WarehouseGoodsDataList;
+        [ProtoMember(2)]
+        public int WarehouseTotalWeight;
+    }
+}

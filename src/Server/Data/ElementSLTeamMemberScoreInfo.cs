@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class ElementSLTeamMemberScoreInfo
+    {
+        [ProtoMember(1)]
+        public int CurScore;
+        [ProtoMember(2)]
+        public string CurStage;
+    }
+}

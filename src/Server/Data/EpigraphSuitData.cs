@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class EpigraphSuitData
+    {
+        [ProtoMember(1)]
+        public Dictionary<int, int> base_props;
+        [ProtoMember(2)]
+        public Dictionary<int, int> ext_props;
+        [ProtoMember(3)]
+        public Dictionary<int, int> nosave_props;
+        [ProtoMember(4)]
+        public List<int> special_props;
+        [ProtoMember(5)]
+        public int suitid;
+    }
+}

@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class FazhenMapProtoData
+    {
+        [ProtoMember(1)]
+        public int SrcMapCode;
+        [ProtoMember(2)]
+        public int listTelegate;
+    }
+}

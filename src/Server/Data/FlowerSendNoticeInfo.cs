@@ -1,0 +1,27 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class FlowerSendNoticeInfo
+    {
+        [ProtoMember(1)]
+        public string HeadUrl;
+        [ProtoMember(2)]
+        public bool IsHideName;
+        [ProtoMember(3)]
+        public int Occupation;
+        [ProtoMember(4)]
+        public string Openid;
+        [ProtoMember(5)]
+        public int flowerId;
+        [ProtoMember(6)]
+        public int flowerNum;
+        [ProtoMember(7)]
+        public string hideName;
+        [ProtoMember(8)]
+        public string roleName;
+        [ProtoMember(9)]
+        public string toRoleName;
+    }
+}

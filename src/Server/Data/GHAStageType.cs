@@ -1,0 +1,9 @@
+namespace Server.Data
+{
+    public enum GHAStageType
+    {
+        None = 0,
+        Active = 1,
+        KeepActive = 2,
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class GalaxyStoneWashProto
+    {
+        [ProtoMember(1)]
+        public long dbid;
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class JackpotItem
+    {
+        [ProtoMember(1)]
+        public List<int> JackpotWarehouseWeightList;
+        [ProtoMember(2)]
+        public int TotalWeight;
+    }
+}

@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class LuoLanSingleRankItemData
+    {
+        [ProtoMember(1)]
+        public int RoleID;
+        [ProtoMember(2)]
+        public string RoleName;
+        [ProtoMember(3)]
+        public string TokenNums;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Server.Data
+{
+    public enum MaiWangStage
+    {
+        RankingStage = 0,
+        ResultStage = 1,
+    }
+}

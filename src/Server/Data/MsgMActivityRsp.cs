@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class MsgMActivityRsp
+    {
+        [ProtoMember(1)]
+        public Dictionary<int, MsgAchievementItem> m_archiements;
+        [ProtoMember(2)]
+        public Dictionary<int, MsgRankItem> m_awards;
+        [ProtoMember(3)]
+        public Dictionary<int, int> m_awardsGoods;
+        [ProtoMember(4)]
+        public Dictionary<int, MsgDataDailyCharge> m_dailyCharges;
+        [ProtoMember(5)]
+        public Dictionary<int, MsgDataDailyCharge> m_mwReturn;
+        [ProtoMember(6)]
+        public MRoleActivity m_roleActivity;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class MsgReturnAwardInviteGetReq
+    {
+        [ProtoMember(1)]
+        public string m_openId;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class MsgReturnLoginRsp
+    {
+        [ProtoMember(1)]
+        public int m_errorCode;
+    }
+}

@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class MsgReturnShareAwardGetRsp
+    {
+        [ProtoMember(1)]
+        public QWActivityUnit m_activityData;
+        [ProtoMember(2)]
+        public int m_errorCode;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class OpenMoHeResult
+    {
+        [ProtoMember(1)]
+        public int num;
+    }
+}

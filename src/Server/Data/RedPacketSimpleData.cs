@@ -1,0 +1,19 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class RedPacketSimpleData
+    {
+        [ProtoMember(1)]
+        public long MoneyCount;
+        [ProtoMember(2)]
+        public long MoneyType;
+        [ProtoMember(3)]
+        public string MsgTime;
+        [ProtoMember(4)]
+        public string RoleName;
+        [ProtoMember(5)]
+        public int type;
+    }
+}

@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class ResHFActivityData
+    {
+        [ProtoMember(1)]
+        public string objArray;
+        [ProtoMember(2)]
+        public int type;
+    }
+}

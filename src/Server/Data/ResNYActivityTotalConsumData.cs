@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class ResNYActivityTotalConsumData
+    {
+        [ProtoMember(1)]
+        public List<int> consumList;
+        [ProtoMember(2)]
+        public int nTotalConsum;
+    }
+}

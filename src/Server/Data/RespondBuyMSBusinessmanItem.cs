@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class RespondBuyMSBusinessmanItem
+    {
+        [ProtoMember(1)]
+        public int MallID;
+        [ProtoMember(2)]
+        public long RoleBuyTimes;
+        [ProtoMember(3)]
+        public long TotalBuyTimes;
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class RespondMSBusinessmanSaleData
+    {
+        [ProtoMember(1)]
+        public List<MSBusinessmanSaleData> commoditys;
+        [ProtoMember(2)]
+        public int endTM;
+        [ProtoMember(3)]
+        public int refreshTM;
+    }
+}

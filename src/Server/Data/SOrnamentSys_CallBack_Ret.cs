@@ -1,0 +1,15 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class SOrnamentSys_CallBack_Ret
+    {
+        [ProtoMember(1)]
+        public string listRetGoods;
+        [ProtoMember(2)]
+        public int nErrCode;
+        [ProtoMember(3)]
+        public string nOrnamentPowderValue;
+    }
+}

@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class SOrnamentSys_TakeOff
+    {
+        [ProtoMember(1)]
+        public int nHoleIndex;
+        [ProtoMember(2)]
+        public int nRoleID;
+    }
+}

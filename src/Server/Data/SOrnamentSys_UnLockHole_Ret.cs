@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class SOrnamentSys_UnLockHole_Ret
+    {
+        [ProtoMember(1)]
+        public List<SOrnamentSys_HoleInfo> listHoleInfo;
+        [ProtoMember(2)]
+        public int nErrCode;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class SoulBeastDataListProto
+    {
+        [ProtoMember(1)]
+        public string list;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class SurfaceLevelUp
+    {
+        [ProtoMember(1)]
+        public long dbid;
+    }
+}

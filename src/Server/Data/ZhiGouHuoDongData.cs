@@ -1,0 +1,25 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class ZhiGouHuoDongData
+    {
+        [ProtoMember(1)]
+        public int buyTimes;
+        [ProtoMember(2)]
+        public int huobi;
+        [ProtoMember(3)]
+        public int id;
+        [ProtoMember(4)]
+        public string jiage;
+        [ProtoMember(5)]
+        public int miaoshu;
+        [ProtoMember(6)]
+        public int remainTime;
+        [ProtoMember(7)]
+        public int state;
+        [ProtoMember(8)]
+        public int wupinID;
+    }
+}
