@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 [ProtoContract]
 public class SCWingLingYuItemList
 {
     [ProtoMember(1)]
-    public int lingyus;
+    public List<SCWingLingYuItem> lingyus;
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 [ProtoContract]
@@ -8,5 +9,5 @@ public class ShengeGoodsExtractResultProto
     [ProtoMember(2)]
     public int errorCode;
     [ProtoMember(3)]
-    public int goodsInfos;
+    public List<GoodsExtractData> goodsInfos;
 }

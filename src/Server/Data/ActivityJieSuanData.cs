@@ -13,10 +13,12 @@ namespace Server.Data
         [ProtoMember(3)]
         public int IMyAwardParam3;
         [ProtoMember(4)]
-        public List<ActivityJieSuanRoleData> RankList;
+        public ActivityJieSuanRoleData MyRankData;
         [ProtoMember(5)]
-        public string SMyAwardParam1;
+        public List<ActivityJieSuanRoleData> RankList;
         [ProtoMember(6)]
+        public string SMyAwardParam1;
+        [ProtoMember(7)]
         public string SMyAwardParam2;
     }
 }

@@ -10,7 +10,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public int DParam01;
         [ProtoMember(3)]
-        public string DParam02;
+        public int DParam02;
         [ProtoMember(4)]
         public int IParam01;
         [ProtoMember(5)]

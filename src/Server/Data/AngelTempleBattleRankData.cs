@@ -11,6 +11,8 @@ namespace Server.Data
         [ProtoMember(2)]
         public int m_BattleStage;
         [ProtoMember(3)]
-        public List<int> m_RankList;
+        public List<AngelTempleRankData> m_RankList;
+        [ProtoMember(4)]
+        public AngelTempleRankData m_SelfRank;
     }
 }

@@ -9,8 +9,10 @@ namespace Server.Data
         [ProtoMember(1)]
         public bool m_IsKillBoss;
         [ProtoMember(2)]
-        public List<int> m_RankList;
+        public List<AngelTempleRankData> m_RankList;
         [ProtoMember(3)]
+        public AngelTempleRankData m_SelfRankInfo;
+        [ProtoMember(4)]
         public List<int> m_SpecialList;
     }
 }

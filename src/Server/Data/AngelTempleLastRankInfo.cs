@@ -7,6 +7,8 @@ namespace Server.Data
     public class AngelTempleLastRankInfo
     {
         [ProtoMember(1)]
-        public List<int> m_RankList;
+        public List<AngelTempleRankData> m_RankList;
+        [ProtoMember(2)]
+        public AngelTempleRankData m_SelfRank;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -8,9 +9,9 @@ namespace Server.Data
         [ProtoMember(1)]
         public long BuyTime;
         [ProtoMember(2)]
-        public int ExcellenceDic;
+        public Dictionary<long, double> ExcellenceDic;
         [ProtoMember(3)]
-        public string Excellenceinfo;
+        public int Excellenceinfo;
         [ProtoMember(4)]
         public int ForgeLevel;
         [ProtoMember(5)]

@@ -1,3 +1,4 @@
+using System;
 using ProtoBuf;
 
 namespace Server.Data
@@ -16,10 +17,12 @@ namespace Server.Data
         [ProtoMember(5)]
         public int ShareID;
         [ProtoMember(6)]
-        public int TaskID;
+        public DateTime ShareTime;
         [ProtoMember(7)]
-        public string headIconURL;
+        public int TaskID;
         [ProtoMember(8)]
+        public string headIconURL;
+        [ProtoMember(9)]
         public string openid;
     }
 }

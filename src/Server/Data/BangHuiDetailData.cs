@@ -37,7 +37,7 @@ namespace Server.Data
         [ProtoMember(15)]
         public int TotalMoney;
         [ProtoMember(16)]
-        public string TotalNum;
+        public int TotalNum;
         [ProtoMember(17)]
         public string ZoneID;
         [ProtoMember(18)]

@@ -6,7 +6,7 @@ namespace Server.Data
     public class BangHuiEnemyData
     {
         [ProtoMember(1)]
-        public int RelationShip;
+        public BangHuiRelationShip RelationShip;
         [ProtoMember(2)]
         public int nEnemyBHID;
         [ProtoMember(3)]

@@ -16,7 +16,7 @@ namespace Server.Data
         [ProtoMember(5)]
         public int ItemID;
         [ProtoMember(6)]
-        public string LayerCnt;
+        public int LayerCnt;
         [ProtoMember(7)]
         public int RemainTime;
     }

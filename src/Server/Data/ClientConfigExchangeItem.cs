@@ -18,6 +18,6 @@ namespace Server.Data
         [ProtoMember(6)]
         public int ID;
         [ProtoMember(7)]
-        public string Quantityl;
+        public int Quantityl;
     }
 }

@@ -16,7 +16,7 @@ namespace Server.Data
         [ProtoMember(5)]
         public int MapInstanceID;
         [ProtoMember(6)]
-        public string NewCurrentLifeV;
+        public int NewCurrentLifeV;
         [ProtoMember(7)]
         public int NewMaxLifeV;
         [ProtoMember(8)]

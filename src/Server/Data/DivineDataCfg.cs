@@ -16,10 +16,14 @@ namespace Server.Data
         [ProtoMember(5)]
         public int HighDiceCostType;
         [ProtoMember(6)]
-        public int OrdinaryDice;
+        public GoodsData HighDiceGoods;
         [ProtoMember(7)]
-        public int OrdinaryDiceCostNum;
+        public int OrdinaryDice;
         [ProtoMember(8)]
+        public int OrdinaryDiceCostNum;
+        [ProtoMember(9)]
         public int OrdinaryDiceCostType;
+        [ProtoMember(10)]
+        public GoodsData OrdinaryDiceGoods;
     }
 }

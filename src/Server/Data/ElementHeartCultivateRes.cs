@@ -7,6 +7,6 @@ namespace Server.Data
     public class ElementHeartCultivateRes
     {
         [ProtoMember(1)]
-        public Dictionary<int, int> GoodsDBIDs;
+        public Dictionary<long, int> GoodsDBIDs;
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ProtoBuf;
 
@@ -13,13 +14,13 @@ namespace Server.Data
         [ProtoMember(3)]
         public string BossName;
         [ProtoMember(4)]
-        public long BossRefreshTime;
+        public DateTime BossRefreshTime;
         [ProtoMember(5)]
         public int CurrentIntegral;
         [ProtoMember(6)]
         public int IntegralStage;
         [ProtoMember(7)]
-        public int Point;
+        public ElementPracticePoint Point;
         [ProtoMember(8)]
         public Dictionary<int, int> ProgressAwards;
     }

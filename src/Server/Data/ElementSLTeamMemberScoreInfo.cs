@@ -8,6 +8,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public int CurScore;
         [ProtoMember(2)]
-        public string CurStage;
+        public int CurStage;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -6,7 +7,7 @@ namespace Server.Data
     public class ExteriorGoodsData
     {
         [ProtoMember(1)]
-        public GoodsData ExteriorDatas;
+        public List<GoodsData> ExteriorDatas;
         [ProtoMember(2)]
         public int RoleID;
     }

@@ -10,12 +10,14 @@ namespace Server.Data
         [ProtoMember(2)]
         public string roleName;
         [ProtoMember(3)]
-        public int toRoleId;
+        public long timeTick;
         [ProtoMember(4)]
-        public string toRoleName;
+        public int toRoleId;
         [ProtoMember(5)]
-        public int flowerId;
+        public string toRoleName;
         [ProtoMember(6)]
+        public int flowerId;
+        [ProtoMember(7)]
         public int flowerNum;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -8,11 +9,11 @@ namespace Server.Data
         [ProtoMember(1)]
         public int errorCode;
         [ProtoMember(2)]
-        public int extProps;
+        public List<ExtPropData> extProps;
         [ProtoMember(3)]
-        public long refreshTime;
+        public int refreshTime;
         [ProtoMember(4)]
-        public int yunShiProps;
+        public List<ExtPropData> yunShiProps;
         [ProtoMember(5)]
         public int yunshiID;
     }

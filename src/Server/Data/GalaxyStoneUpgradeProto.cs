@@ -11,6 +11,6 @@ namespace Server.Data
         [ProtoMember(2)]
         public List<int> cost_gcounts;
         [ProtoMember(3)]
-        public int dbid;
+        public long dbid;
     }
 }

@@ -25,92 +25,96 @@ namespace Server.Data
         [ProtoMember(9)]
         public Dictionary<long, double> Epigraph_BaseProps;
         [ProtoMember(10)]
-        public Dictionary<long, double> Epigraph_RandomProps;
+        public Dictionary<long, double> Epigraph_JinJieProps;
         [ProtoMember(11)]
-        public Dictionary<long, int> Epigraph_RandomProps_LevelUp;
+        public Dictionary<long, double> Epigraph_RandomProps;
         [ProtoMember(12)]
-        public int Epigraph_SuitId;
+        public Dictionary<long, int> Epigraph_RandomProps_LevelUp;
         [ProtoMember(13)]
-        public int EquipAwakeLevel;
+        public int Epigraph_SuitId;
         [ProtoMember(14)]
-        public Dictionary<long, double> ExcellenceDic;
+        public int EquipAwakeLevel;
         [ProtoMember(15)]
-        public int ExcellenceInfo;
+        public Dictionary<long, double> ExcellenceDic;
         [ProtoMember(16)]
-        public long Forge_Exp;
+        public int ExcellenceInfo;
         [ProtoMember(17)]
-        public int Forge_Star;
+        public long Forge_Exp;
         [ProtoMember(18)]
-        public int Forge_level;
+        public int Forge_Star;
         [ProtoMember(19)]
-        public int FuMoGoodsID;
+        public int Forge_level;
         [ProtoMember(20)]
-        public int FuMoType;
+        public int FuMoGoodsID;
         [ProtoMember(21)]
-        public int FuMoTypeID;
+        public int FuMoType;
         [ProtoMember(22)]
-        public double FuMoTypeValue;
+        public int FuMoTypeID;
         [ProtoMember(23)]
-        public int GCount;
+        public double FuMoTypeValue;
         [ProtoMember(24)]
-        public string GainTime;
+        public int GCount;
         [ProtoMember(25)]
-        public int GoodsID;
+        public string GainTime;
         [ProtoMember(26)]
-        public long Id;
+        public int GoodsID;
         [ProtoMember(27)]
-        public int InsureCount;
+        public long Id;
         [ProtoMember(28)]
-        public string Jewellist;
+        public int InsureCount;
         [ProtoMember(29)]
-        public int Lucky;
+        public string Jewellist;
         [ProtoMember(30)]
-        public int NeedCount;
+        public int Lucky;
         [ProtoMember(31)]
-        public string Props;
+        public int NeedCount;
         [ProtoMember(32)]
-        public int Quality;
+        public string Props;
         [ProtoMember(33)]
-        public Dictionary<long, double> Refining_NoSave_Props;
+        public int Quality;
         [ProtoMember(34)]
-        public Dictionary<long, double> Refining_Props;
+        public Dictionary<long, double> Refining_NoSave_Props;
         [ProtoMember(35)]
-        public int RongLianLevel;
+        public Dictionary<long, double> Refining_Props;
         [ProtoMember(36)]
-        public double RongLianValue;
+        public int RongLianLevel;
         [ProtoMember(37)]
-        public int SaleMoney1;
+        public double RongLianValue;
         [ProtoMember(38)]
-        public int SaleYinPiao;
+        public int SaleMoney1;
         [ProtoMember(39)]
-        public int SaleYuanBao;
+        public int SaleYinPiao;
         [ProtoMember(40)]
-        public int Site;
+        public int SaleYuanBao;
         [ProtoMember(41)]
-        public List<ExtPropData> Star_WashProps;
+        public int Site;
         [ProtoMember(42)]
-        public List<ExtPropData> Star_Wash_NotSaveProps;
+        public List<ExtPropData> Star_WashProps;
         [ProtoMember(43)]
-        public string Starttime;
+        public List<ExtPropData> Star_Wash_NotSaveProps;
         [ProtoMember(44)]
-        public int Strong;
+        public string Starttime;
         [ProtoMember(45)]
-        public List<int> SurfaceFuLing;
+        public int Strong;
         [ProtoMember(46)]
-        public int UnSealNum;
+        public List<RandomOutProp> SurfaceFuLing;
         [ProtoMember(47)]
-        public int Using;
+        public int UnSealNum;
         [ProtoMember(48)]
-        public List<long> WashProps;
+        public int Using;
         [ProtoMember(49)]
-        public int flagType;
+        public List<long> WashProps;
         [ProtoMember(50)]
-        public int nForeLuckyValue;
+        public Dictionary<long, double> ZhuiJiaDic;
         [ProtoMember(51)]
-        public int nIdentified;
+        public int flagType;
         [ProtoMember(52)]
-        public int nIsPick;
+        public int nForeLuckyValue;
         [ProtoMember(53)]
+        public int nIdentified;
+        [ProtoMember(54)]
+        public int nIsPick;
+        [ProtoMember(55)]
         public Dictionary<int, double> propDir;
     }
 }

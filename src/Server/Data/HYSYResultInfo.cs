@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -6,9 +7,9 @@ namespace Server.Data
     public class HYSYResultInfo
     {
         [ProtoMember(1)]
-        public long nAwardExp;
+        public int nAwardExp;
         [ProtoMember(2)]
-        public int nAwardGoods;
+        public List<int> nAwardGoods;
         [ProtoMember(3)]
         public int nAwardShengWang;
         [ProtoMember(4)]
@@ -18,11 +19,11 @@ namespace Server.Data
         [ProtoMember(6)]
         public string nHeadIconURL;
         [ProtoMember(7)]
-        public int nKillCount;
+        public string nKillCount;
         [ProtoMember(8)]
         public int nOccupation;
         [ProtoMember(9)]
-        public int nOpenID;
+        public string nOpenID;
         [ProtoMember(10)]
         public int nResult;
         [ProtoMember(11)]

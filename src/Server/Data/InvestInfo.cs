@@ -7,6 +7,6 @@ namespace Server.Data
     public class InvestInfo
     {
         [ProtoMember(1)]
-        public List<InvestInfo> InvestDic;
+        public Dictionary<int, investDate> InvestDic;
     }
 }

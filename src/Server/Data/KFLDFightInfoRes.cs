@@ -6,7 +6,7 @@ namespace Server.Data
     public class KFLDFightInfoRes
     {
         [ProtoMember(1)]
-        public string FightInfo;
+        public KFLDFightInfo FightInfo;
         [ProtoMember(2)]
         public int Res;
     }

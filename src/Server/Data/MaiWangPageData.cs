@@ -9,6 +9,8 @@ namespace Server.Data
         [ProtoMember(1)]
         public int CurPage;
         [ProtoMember(2)]
+        public int JoinNum;
+        [ProtoMember(3)]
         public List<MaiWangJoinRoleData> RoleDatas;
     }
 }

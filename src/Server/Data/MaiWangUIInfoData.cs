@@ -9,14 +9,18 @@ namespace Server.Data
         [ProtoMember(1)]
         public int JoinNum;
         [ProtoMember(2)]
-        public int LastTime;
+        public MaiWangJoinRoleData KingData;
         [ProtoMember(3)]
-        public int SeasonNum;
+        public RoleData4Selector KingRoleData;
         [ProtoMember(4)]
-        public int Stage;
+        public int LastTime;
         [ProtoMember(5)]
-        public List<int> SupportRoleIDs;
+        public int SeasonNum;
         [ProtoMember(6)]
+        public int Stage;
+        [ProtoMember(7)]
+        public List<int> SupportRoleIDs;
+        [ProtoMember(8)]
         public int TickID;
     }
 }

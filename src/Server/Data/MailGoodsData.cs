@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -10,7 +11,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public int Binding;
         [ProtoMember(3)]
-        public int ExcellenceDic;
+        public Dictionary<long, double> ExcellenceDic;
         [ProtoMember(4)]
         public int ExcellenceInfo;
         [ProtoMember(5)]
@@ -24,7 +25,7 @@ namespace Server.Data
         [ProtoMember(9)]
         public int IsIdentified;
         [ProtoMember(10)]
-        public int Jewellist;
+        public string Jewellist;
         [ProtoMember(11)]
         public int Lucky;
         [ProtoMember(12)]

@@ -7,7 +7,7 @@ namespace Server.Data
     public class MsgBagGoodsRefreshRsp
     {
         [ProtoMember(1)]
-        public List<int> UpdateDic;
+        public Dictionary<string, string> UpdateDic;
         [ProtoMember(2)]
         public int m_errorCode;
         [ProtoMember(3)]

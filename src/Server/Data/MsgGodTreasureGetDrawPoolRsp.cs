@@ -12,7 +12,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public int m_godTreasureElite;
         [ProtoMember(3)]
-        public string m_godTreasureKey;
+        public int m_godTreasureKey;
         [ProtoMember(4)]
         public int m_godTreasurePoints;
         [ProtoMember(5)]

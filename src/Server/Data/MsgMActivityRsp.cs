@@ -7,16 +7,18 @@ namespace Server.Data
     public class MsgMActivityRsp
     {
         [ProtoMember(1)]
-        public Dictionary<int, MsgAchievementItem> m_archiements;
+        public MActivityData m_activity;
         [ProtoMember(2)]
-        public Dictionary<int, MsgRankItem> m_awards;
+        public Dictionary<int, MsgAchievementItem> m_archiements;
         [ProtoMember(3)]
-        public Dictionary<int, int> m_awardsGoods;
+        public Dictionary<int, MsgRankItem> m_awards;
         [ProtoMember(4)]
-        public Dictionary<int, MsgDataDailyCharge> m_dailyCharges;
+        public Dictionary<int, int> m_awardsGoods;
         [ProtoMember(5)]
-        public Dictionary<int, MsgDataDailyCharge> m_mwReturn;
+        public Dictionary<int, MsgDataDailyCharge> m_dailyCharges;
         [ProtoMember(6)]
+        public Dictionary<int, MsgDataDailyCharge> m_mwReturn;
+        [ProtoMember(7)]
         public MRoleActivity m_roleActivity;
     }
 }

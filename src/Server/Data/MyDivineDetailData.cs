@@ -7,5 +7,7 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int DivineBagGoodsCount;
+        [ProtoMember(2)]
+        public MyDivineData myDivineData;
     }
 }

@@ -16,7 +16,7 @@ namespace Server.Data
         [ProtoMember(5)]
         public int MapInstaceID;
         [ProtoMember(6)]
-        public int NewCurHP;
+        public string NewCurHP;
         [ProtoMember(7)]
         public int NewMaxHP;
         [ProtoMember(8)]

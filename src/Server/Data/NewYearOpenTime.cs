@@ -6,9 +6,9 @@ namespace Server.Data
     public class NewYearOpenTime
     {
         [ProtoMember(1)]
-        public int awardFromDate;
+        public string awardFromDate;
         [ProtoMember(2)]
-        public int awardToDate;
+        public string awardToDate;
         [ProtoMember(3)]
         public string fromDate;
         [ProtoMember(4)]

@@ -6,12 +6,12 @@ namespace Server.Data
     public class NewZoneAwardTime
     {
         [ProtoMember(1)]
-        public long ActivityEndTime;
+        public string ActivityEndTime;
         [ProtoMember(2)]
-        public long ActivityStartTime;
+        public string ActivityStartTime;
         [ProtoMember(3)]
-        public long AwardEndTime;
+        public string AwardEndTime;
         [ProtoMember(4)]
-        public long AwardStartTime;
+        public string AwardStartTime;
     }
 }

@@ -6,17 +6,17 @@ namespace Server.Data
     public class RedPacketData
     {
         [ProtoMember(1)]
-        public string HadPickedTimes;
+        public int HadPickedTimes;
         [ProtoMember(2)]
-        public long PacketId;
+        public int PacketId;
         [ProtoMember(3)]
         public RedPacketData RedPacket;
         [ProtoMember(4)]
         public RoleData RoleData;
         [ProtoMember(5)]
-        public long EndPacketTime;
+        public string EndPacketTime;
         [ProtoMember(6)]
-        public long EndRecordPacketTime;
+        public string EndRecordPacketTime;
         [ProtoMember(7)]
         public string LuckyTxt;
         [ProtoMember(8)]
@@ -24,8 +24,10 @@ namespace Server.Data
         [ProtoMember(9)]
         public int RedPacketType;
         [ProtoMember(10)]
-        public long SendPacketTime;
+        public string SendPacketTime;
         [ProtoMember(11)]
+        public RedPacketRoleData Sender;
+        [ProtoMember(12)]
         public string TotalZuanShi;
     }
 }

@@ -7,6 +7,10 @@ namespace Server.Data
     public class RedPacketPickData
     {
         [ProtoMember(1)]
+        public RedPacketData PacketData;
+        [ProtoMember(2)]
         public List<RedPacketPickBaseData> RoleDataList;
+        [ProtoMember(3)]
+        public RedPacketPickBaseData RoleMyData;
     }
 }

@@ -6,9 +6,9 @@ namespace Server.Data
     public class RequestBuyGood
     {
         [ProtoMember(1)]
-        public string nCurNumBuy;
+        public float nCurNumBuy;
         [ProtoMember(2)]
-        public long nDBID;
+        public int nDBID;
         [ProtoMember(3)]
         public int nGoodID;
         [ProtoMember(4)]

@@ -6,6 +6,6 @@ namespace Server.Data
     public class ResHFMergeServerActivityOpenTime
     {
         [ProtoMember(1)]
-        public long starttime;
+        public string starttime;
     }
 }

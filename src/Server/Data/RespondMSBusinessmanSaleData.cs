@@ -11,6 +11,6 @@ namespace Server.Data
         [ProtoMember(2)]
         public int endTM;
         [ProtoMember(3)]
-        public int refreshTM;
+        public string refreshTM;
     }
 }

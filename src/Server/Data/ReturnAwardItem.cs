@@ -9,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public List<GoodsData> AwardGoods;
         [ProtoMember(2)]
-        public int State;
+        public ReturnAwardState State;
     }
 }

@@ -55,7 +55,7 @@ namespace Server.Data
         [ProtoMember(24)]
         public int ChangeLifeCount;
         [ProtoMember(25)]
-        public int ChuanGongData;
+        public ReqChuanGongData ChuanGongData;
         [ProtoMember(26)]
         public List<ClimbingTowerData> ClimbingTowerList;
         [ProtoMember(27)]
@@ -87,7 +87,7 @@ namespace Server.Data
         [ProtoMember(40)]
         public List<GoodsData> ElementHeartList;
         [ProtoMember(41)]
-        public string ElementPowderMoney;
+        public int ElementPowderMoney;
         [ProtoMember(42)]
         public List<int> EnmityList;
         [ProtoMember(43)]
@@ -197,150 +197,154 @@ namespace Server.Data
         [ProtoMember(95)]
         public GodHoodArousalData MyGHAData;
         [ProtoMember(96)]
-        public ShieldData MyShieldData;
+        public PortableBagData MyPortableBagData;
         [ProtoMember(97)]
-        public WingData MyWingData;
+        public ShieldData MyShieldData;
         [ProtoMember(98)]
-        public List<NPCTaskState> NPCTaskStateList;
+        public WingData MyWingData;
         [ProtoMember(99)]
-        public long NewLifeV;
+        public List<NPCTaskState> NPCTaskStateList;
         [ProtoMember(100)]
-        public long NewMaxLifeV;
+        public long NewLifeV;
         [ProtoMember(101)]
-        public int Occupation;
+        public long NewMaxLifeV;
         [ProtoMember(102)]
-        public long OpenGridTime;
+        public int Occupation;
         [ProtoMember(103)]
-        public long OpenPortableGridTime;
+        public long OpenGridTime;
         [ProtoMember(104)]
-        public List<GoodsData> OrnamentGoodsList;
+        public long OpenPortableGridTime;
         [ProtoMember(105)]
-        public List<Ornament_HoleMiniInfo> OrnamentHoleInfoList;
+        public List<GoodsData> OrnamentGoodsList;
         [ProtoMember(106)]
-        public long OrnamentScore;
+        public List<Ornament_HoleMiniInfo> OrnamentHoleInfoList;
         [ProtoMember(107)]
-        public string OtherName;
+        public long OrnamentScore;
         [ProtoMember(108)]
-        public int PKMode;
+        public string OtherName;
         [ProtoMember(109)]
-        public int PKPoint;
+        public int PKMode;
         [ProtoMember(110)]
-        public int PKValue;
+        public int PKPoint;
         [ProtoMember(111)]
-        public int PetDbID;
+        public int PKValue;
         [ProtoMember(112)]
-        public Dictionary<int, int> PictureJudgeReferInfo;
+        public int PetDbID;
         [ProtoMember(113)]
-        public double PosX;
+        public Dictionary<int, int> PictureJudgeReferInfo;
         [ProtoMember(114)]
-        public double PosY;
+        public double PosX;
         [ProtoMember(115)]
-        public long RegTime;
+        public double PosY;
         [ProtoMember(116)]
-        public Dictionary<int, int> RoleCommonUseIntPamams;
+        public long RegTime;
         [ProtoMember(117)]
-        public int RoleDirection;
+        public Dictionary<int, int> RoleCommonUseIntPamams;
         [ProtoMember(118)]
-        public Dictionary<int, RoleEquipData> RoleEquipPartDataDic;
+        public int RoleDirection;
         [ProtoMember(119)]
-        public int RoleID;
+        public Dictionary<int, RoleEquipData> RoleEquipPartDataDic;
         [ProtoMember(120)]
-        public string RoleName;
+        public int RoleID;
         [ProtoMember(121)]
-        public int RoleSex;
+        public string RoleName;
         [ProtoMember(122)]
-        public List<int> SkillDataList;
+        public int RoleSex;
         [ProtoMember(123)]
-        public List<int> SoulData;
+        public List<int> SkillDataList;
         [ProtoMember(124)]
-        public string SpriteMoney;
+        public List<SoulBeastData> SoulData;
         [ProtoMember(125)]
-        public string StallName;
+        public int SpriteMoney;
         [ProtoMember(126)]
-        public long StartPurpleNameTicks;
+        public string StallName;
         [ProtoMember(127)]
-        public string SurfaceMoney;
+        public long StartPurpleNameTicks;
         [ProtoMember(128)]
-        public List<TaskData> TaskDataList;
+        public int SurfaceMoney;
         [ProtoMember(129)]
-        public long TeamID;
+        public List<TaskData> TaskDataList;
         [ProtoMember(130)]
-        public int TeamLeaderRoleID;
+        public long TeamID;
         [ProtoMember(131)]
-        public int TempCamp;
+        public int TeamLeaderRoleID;
         [ProtoMember(132)]
-        public int ThearchyElite;
+        public int TempCamp;
         [ProtoMember(133)]
-        public int ThearchyKey;
+        public int ThearchyElite;
         [ProtoMember(134)]
-        public List<TitleData> TitleDatas;
+        public int ThearchyKey;
         [ProtoMember(135)]
-        public int TitleID1;
+        public List<TitleData> TitleDatas;
         [ProtoMember(136)]
-        public int TitleID2;
+        public int TitleID1;
         [ProtoMember(137)]
-        public int UiLevel;
+        public int TitleID2;
         [ProtoMember(138)]
-        public int UserMoney;
+        public int UiLevel;
         [ProtoMember(139)]
-        public List<GoodsData> UsingElementHeartList;
+        public int UserMoney;
         [ProtoMember(140)]
-        public List<GoodsData> UsingGemGoodsList;
+        public List<GoodsData> UsingElementHeartList;
         [ProtoMember(141)]
-        public int VIPLevel;
+        public List<GoodsData> UsingGemGoodsList;
         [ProtoMember(142)]
-        public int ViewType;
+        public int VIPLevel;
         [ProtoMember(143)]
-        public int WeaponCode;
+        public int ViewType;
         [ProtoMember(144)]
-        public int WingZhuLingValue;
+        public int WeaponCode;
         [ProtoMember(145)]
-        public long YinLiang;
+        public int WingZhuLingValue;
         [ProtoMember(146)]
-        public List<ZhanHunData> ZhanHunDataList;
+        public long YinLiang;
         [ProtoMember(147)]
-        public string ZhanHunMoney;
+        public List<ZhanHunData> ZhanHunDataList;
         [ProtoMember(148)]
-        public byte ZhanHunSchemeID;
+        public int ZhanHunMoney;
         [ProtoMember(149)]
-        public int ZhanHunSchemeLvl;
+        public byte ZhanHunSchemeID;
         [ProtoMember(150)]
-        public Dictionary<int, ZhanHunSchemeData> ZhanHunSchemes;
+        public int ZhanHunSchemeLvl;
         [ProtoMember(151)]
-        public int ZhanMengLevel;
+        public Dictionary<int, ZhanHunSchemeData> ZhanHunSchemes;
         [ProtoMember(152)]
-        public int ZhongDuSeconds;
+        public int ZhanMengLevel;
         [ProtoMember(153)]
-        public long ZhongDuStart;
+        public int ZhongDuSeconds;
         [ProtoMember(154)]
-        public long ZhuanOccpationLastTime;
+        public long ZhongDuStart;
         [ProtoMember(155)]
-        public int ZhuanZhiID;
+        public long ZhuanOccpationLastTime;
         [ProtoMember(156)]
-        public int ZhuanZhiLv;
+        public int ZhuanZhiID;
         [ProtoMember(157)]
-        public int ZoneID;
+        public int ZhuanZhiLv;
         [ProtoMember(158)]
-        public string headIconURL;
+        public int ZoneID;
         [ProtoMember(159)]
-        public bool isEnemy;
+        public SSTOC_GuruTalent_GetInfoRet guruTalentData;
         [ProtoMember(160)]
-        public MountsDataV2 mountsDataV2;
+        public string headIconURL;
         [ProtoMember(161)]
-        public string openid;
+        public bool isEnemy;
         [ProtoMember(162)]
-        public List<SurfaceData> surfaceList;
+        public MountsDataV2 mountsDataV2;
         [ProtoMember(163)]
-        public string HeadURL;
+        public string openid;
         [ProtoMember(164)]
-        public int RoleId;
+        public List<SurfaceData> surfaceList;
         [ProtoMember(165)]
-        public int RoleLevel;
+        public string HeadURL;
         [ProtoMember(166)]
-        public int RoleVIP;
+        public int RoleId;
         [ProtoMember(167)]
-        public int TickID;
+        public int RoleLevel;
         [ProtoMember(168)]
+        public int RoleVIP;
+        [ProtoMember(169)]
+        public int TickID;
+        [ProtoMember(170)]
         public string UserID;
     }
 }

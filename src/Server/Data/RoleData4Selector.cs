@@ -29,7 +29,7 @@ namespace Server.Data
         [ProtoMember(11)]
         public int PKPoint;
         [ProtoMember(12)]
-        public int RoleEquipDataDic;
+        public Dictionary<int, RoleEquipData> RoleEquipDataDic;
         [ProtoMember(13)]
         public int RoleID;
         [ProtoMember(14)]

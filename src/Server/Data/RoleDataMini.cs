@@ -13,140 +13,142 @@ namespace Server.Data
         [ProtoMember(3)]
         public int BHZhiWu;
         [ProtoMember(4)]
-        public string BattleNameIndex;
+        public int BattleNameIndex;
         [ProtoMember(5)]
-        public string BattleNameStart;
+        public long BattleNameStart;
         [ProtoMember(6)]
-        public int BattleWhichSide;
+        public GoodsData BattlePet;
         [ProtoMember(7)]
-        public int BodyCode;
+        public int BattleWhichSide;
         [ProtoMember(8)]
-        public int BuffDataList;
+        public int BodyCode;
         [ProtoMember(9)]
-        public int BuffEffects;
+        public List<BuffData> BuffDataList;
         [ProtoMember(10)]
-        public int BuffStatus;
+        public int BuffEffects;
         [ProtoMember(11)]
-        public List<int> BufferMiniInfo;
+        public int BuffStatus;
         [ProtoMember(12)]
-        public int Camp;
+        public List<int> BufferMiniInfo;
         [ProtoMember(13)]
-        public int CampFlag;
+        public int Camp;
         [ProtoMember(14)]
-        public int ChangeLifeLev;
+        public int CampFlag;
         [ProtoMember(15)]
-        public int ChuanGongData;
+        public int ChangeLifeLev;
         [ProtoMember(16)]
-        public int CurrZhanYin;
+        public int ChuanGongData;
         [ProtoMember(17)]
-        public int DSHideStart;
+        public int CurrZhanYin;
         [ProtoMember(18)]
-        public int DongJieSeconds;
+        public int DSHideStart;
         [ProtoMember(19)]
-        public int DongJieStart;
+        public int DongJieSeconds;
         [ProtoMember(20)]
-        public int ElementGuard;
+        public int DongJieStart;
         [ProtoMember(21)]
-        public int ExteriorGoodsList;
+        public int ElementGuard;
         [ProtoMember(22)]
-        public int FSHuDunSeconds;
+        public List<GoodsData> ExteriorGoodsList;
         [ProtoMember(23)]
-        public int FSHuDunStart;
+        public int FSHuDunSeconds;
         [ProtoMember(24)]
-        public int Faction;
+        public int FSHuDunStart;
         [ProtoMember(25)]
-        public int FirstBossAttacker;
+        public int Faction;
         [ProtoMember(26)]
-        public int GoodsDataList;
+        public int FirstBossAttacker;
         [ProtoMember(27)]
-        public int IsVIP;
+        public List<GoodsData> GoodsDataList;
         [ProtoMember(28)]
-        public int JieriChengHao;
+        public int IsVIP;
         [ProtoMember(29)]
-        public string KingOfBattleCaijiIconState;
+        public int JieriChengHao;
         [ProtoMember(30)]
-        public int Level;
+        public int KingOfBattleCaijiIconState;
         [ProtoMember(31)]
-        public int MagicV;
+        public int Level;
         [ProtoMember(32)]
-        public int MapCode;
+        public int MagicV;
         [ProtoMember(33)]
-        public int MaxMagicV;
+        public int MapCode;
         [ProtoMember(34)]
-        public string MountsDataV2;
+        public int MaxMagicV;
         [ProtoMember(35)]
-        public int MyWingData;
+        public MountsDataV2 MountsDataV2;
         [ProtoMember(36)]
-        public int NewLifeV;
+        public WingData MyWingData;
         [ProtoMember(37)]
-        public int NewMaxLifeV;
+        public int NewLifeV;
         [ProtoMember(38)]
-        public int Occupation;
+        public int NewMaxLifeV;
         [ProtoMember(39)]
-        public string OtherName;
+        public int Occupation;
         [ProtoMember(40)]
-        public int PKMode;
+        public string OtherName;
         [ProtoMember(41)]
-        public int PKPoint;
+        public int PKMode;
         [ProtoMember(42)]
-        public int PKValue;
+        public int PKPoint;
         [ProtoMember(43)]
-        public int PosX;
+        public int PKValue;
         [ProtoMember(44)]
-        public int PosY;
+        public int PosX;
         [ProtoMember(45)]
-        public int RoleDirection;
+        public int PosY;
         [ProtoMember(46)]
-        public int RoleEquipPartDataDic;
+        public int RoleDirection;
         [ProtoMember(47)]
-        public int RoleID;
+        public Dictionary<int, RoleEquipData> RoleEquipPartDataDic;
         [ProtoMember(48)]
-        public string RoleName;
+        public int RoleID;
         [ProtoMember(49)]
-        public Dictionary<int, int> RoleOtherCommonUseIntPamams;
+        public string RoleName;
         [ProtoMember(50)]
-        public int RoleSex;
+        public Dictionary<int, int> RoleOtherCommonUseIntPamams;
         [ProtoMember(51)]
-        public int ShengeLevel;
+        public int RoleSex;
         [ProtoMember(52)]
-        public int ShieldHP;
+        public int ShengeLevel;
         [ProtoMember(53)]
-        public int ShieldID;
+        public int ShieldHP;
         [ProtoMember(54)]
-        public string StallName;
+        public int ShieldID;
         [ProtoMember(55)]
-        public string StartPurpleNameTicks;
+        public string StallName;
         [ProtoMember(56)]
-        public int TeamID;
+        public long StartPurpleNameTicks;
         [ProtoMember(57)]
-        public int TeamLeaderRoleID;
+        public int TeamID;
         [ProtoMember(58)]
-        public int TempCamp;
+        public int TeamLeaderRoleID;
         [ProtoMember(59)]
-        public string TitleDatas;
+        public int TempCamp;
         [ProtoMember(60)]
-        public int TitleID1;
+        public List<TitleData> TitleDatas;
         [ProtoMember(61)]
-        public int TitleID2;
+        public int TitleID1;
         [ProtoMember(62)]
-        public int VIPLevel;
+        public int TitleID2;
         [ProtoMember(63)]
-        public int WeaponCode;
+        public int VIPLevel;
         [ProtoMember(64)]
-        public int ZhongDuSeconds;
+        public int WeaponCode;
         [ProtoMember(65)]
-        public int ZhongDuStart;
+        public int ZhongDuSeconds;
         [ProtoMember(66)]
-        public int ZhuanZhiLv;
+        public int ZhongDuStart;
         [ProtoMember(67)]
-        public int ZoneID;
+        public int ZhuanZhiLv;
         [ProtoMember(68)]
-        public string headIconURL;
+        public int ZoneID;
         [ProtoMember(69)]
-        public int openid;
+        public string headIconURL;
         [ProtoMember(70)]
-        public int surfaceList;
+        public string openid;
         [ProtoMember(71)]
+        public List<SurfaceData> surfaceList;
+        [ProtoMember(72)]
         public MohunProperty mohunData;
     }
 }

@@ -10,6 +10,6 @@ namespace Server.Data
         [ProtoMember(2)]
         public int nErrCode;
         [ProtoMember(3)]
-        public string nOrnamentPowderValue;
+        public int nOrnamentPowderValue;
     }
 }

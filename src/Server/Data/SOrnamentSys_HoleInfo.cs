@@ -6,8 +6,10 @@ namespace Server.Data
     public class SOrnamentSys_HoleInfo
     {
         [ProtoMember(1)]
-        public int nIndex;
+        public SOrnamentSys_ItemInfo ItemInfo;
         [ProtoMember(2)]
+        public int nIndex;
+        [ProtoMember(3)]
         public int nIsUnLocked;
     }
 }

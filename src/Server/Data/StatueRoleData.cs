@@ -10,7 +10,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public int StatueID;
         [ProtoMember(3)]
-        public int StatueType;
+        public StatueRoleTypes StatueType;
         [ProtoMember(4)]
         public int ToExtensionID;
     }

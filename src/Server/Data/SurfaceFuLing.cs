@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -10,6 +11,6 @@ namespace Server.Data
         [ProtoMember(2)]
         public int errorCode;
         [ProtoMember(3)]
-        public int fulingProps;
+        public List<int> fulingProps;
     }
 }

@@ -21,5 +21,7 @@ namespace Server.Data
         public int ShareTimes;
         [ProtoMember(8)]
         public int StarLevel;
+        [ProtoMember(9)]
+        public TaskAwardsData TaskAwards;
     }
 }

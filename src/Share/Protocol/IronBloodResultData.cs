@@ -12,7 +12,7 @@ namespace Share.Protocol
         [ProtoMember(2)]
         public int bSucceed;
         [ProtoMember(3)]
-        public List<int> dicGoods;
+        public Dictionary<int, int> dicGoods;
         [ProtoMember(4)]
         public int nBraveAward;
         [ProtoMember(5)]
