@@ -16,4 +16,5 @@ public enum MergeActivityErrorCode
     REWARD_CONDITION_ERROR = 13,
     REWARD_PROFESSION_ERROR = 14,
     SERVER_ERROR = 15,
+    SUCCESS = 16,
 }

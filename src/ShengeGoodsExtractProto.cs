@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 [ProtoContract]
 public class ShengeGoodsExtractProto
 {
     [ProtoMember(1)]
-    public int items;
+    public List<ItemProto> items;
 }

@@ -3,4 +3,12 @@ using ProtoBuf;
 [ProtoContract]
 public class SoulBeastData
 {
+    [ProtoMember(1)]
+    public int duanshu;
+    [ProtoMember(2)]
+    public long exp;
+    [ProtoMember(3)]
+    public int jieshu;
+    [ProtoMember(4)]
+    public int soulId;
 }

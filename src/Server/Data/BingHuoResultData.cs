@@ -17,6 +17,6 @@ namespace Server.Data
         [ProtoMember(5)]
         public int nMoneyAward;
         [ProtoMember(6)]
-        public List<int> pBingHuoResultList;
+        public List<BingHuoResult> pBingHuoResultList;
     }
 }

@@ -9,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public int Result;
         [ProtoMember(2)]
-        public List<int> ResultList;
+        public List<CopyWolfResultDataInfo> ResultList;
     }
 }

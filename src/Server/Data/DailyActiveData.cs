@@ -9,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public List<int> HadGotAwardID;
         [ProtoMember(2)]
-        public List<int> ItemDatas;
+        public List<DailyActiveItemData> ItemDatas;
     }
 }

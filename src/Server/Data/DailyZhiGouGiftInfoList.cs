@@ -7,7 +7,7 @@ namespace Server.Data
     public class DailyZhiGouGiftInfoList
     {
         [ProtoMember(1)]
-        public List<int> giftList;
+        public List<DailyZhiGouGiftInfo> giftList;
         [ProtoMember(2)]
         public bool haveGetFreeGift;
     }

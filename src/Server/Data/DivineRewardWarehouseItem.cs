@@ -7,7 +7,7 @@ namespace Server.Data
     public class DivineRewardWarehouseItem
     {
         [ProtoMember(1)]
-        public List<int> WarehouseGoodsDataList;
+        public List<Server.Data.WarehouseGoodsData> WarehouseGoodsDataList;
         [ProtoMember(2)]
         public int WarehouseTotalWeight;
     }

@@ -1,3 +1,4 @@
+using System;
 using ProtoBuf;
 
 namespace Server.Data
@@ -12,8 +13,8 @@ namespace Server.Data
         [ProtoMember(3)]
         public string BossName;
         [ProtoMember(4)]
-        public long BossRefreshTime;
+        public DateTime BossRefreshTime;
         [ProtoMember(5)]
-        public int Point;
+        public ElementPracticePoint Point;
     }
 }

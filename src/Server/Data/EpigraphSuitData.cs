@@ -11,7 +11,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public Dictionary<int, int> ext_props;
         [ProtoMember(3)]
-        public Dictionary<int, int> nosave_props;
+        public Dictionary<int, Server.Data.SuitPropData> nosave_props;
         [ProtoMember(4)]
         public List<int> special_props;
         [ProtoMember(5)]

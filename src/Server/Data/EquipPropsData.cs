@@ -19,7 +19,7 @@ namespace Server.Data
         [ProtoMember(6)]
         public Dictionary<int, int> DicElementFruitUseNum;
         [ProtoMember(7)]
-        public Dictionary<int, int> DicProperty;
+        public Dictionary<int, double> DicProperty;
         [ProtoMember(8)]
         public double Intelligence;
         [ProtoMember(9)]

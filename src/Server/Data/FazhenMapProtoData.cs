@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -8,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public int SrcMapCode;
         [ProtoMember(2)]
-        public int listTelegate;
+        public List<FazhenTelegateProtoData> listTelegate;
     }
 }

@@ -13,6 +13,6 @@ namespace Server.Data
         [ProtoMember(3)]
         public List<GoodsData> pGoodsList;
         [ProtoMember(4)]
-        public List<int> pPlayerTongGuanDataList;
+        public List<SingleTongGuanData> pPlayerTongGuanDataList;
     }
 }

@@ -12,10 +12,10 @@ namespace Server.Data
         [ProtoMember(3)]
         public string HWSPinQiFuMoney;
         [ProtoMember(4)]
-        public int JingLingRebate;
+        public HWRebateCfgInfo JingLingRebate;
         [ProtoMember(5)]
-        public int JuLongRebate;
+        public HWRebateCfgInfo JuLongRebate;
         [ProtoMember(6)]
-        public int ShiPinRebate;
+        public HWRebateCfgInfo ShiPinRebate;
     }
 }

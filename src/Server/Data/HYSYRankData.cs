@@ -9,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public int MyMaxMultiKill;
         [ProtoMember(2)]
-        public List<int> RankItems;
+        public List<HYSYRankItemData> RankItems;
     }
 }

@@ -7,7 +7,7 @@ namespace Server.Data
     public class JackpotItem
     {
         [ProtoMember(1)]
-        public List<int> JackpotWarehouseWeightList;
+        public List<Server.Data.JackpotWarehouseWeight> JackpotWarehouseWeightList;
         [ProtoMember(2)]
         public int TotalWeight;
     }

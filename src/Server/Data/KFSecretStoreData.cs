@@ -26,6 +26,6 @@ namespace Server.Data
         [ProtoMember(10)]
         public long TotalBuyTimes;
         [ProtoMember(11)]
-        public string goodsInfo;
+        public ShopGoodsInfo goodsInfo;
     }
 }

@@ -1,3 +1,4 @@
+using AldaRix.Drawing;
 using ProtoBuf;
 
 namespace Server.Data
@@ -70,7 +71,7 @@ namespace Server.Data
         [ProtoMember(32)]
         public bool DontAttackBigBoss;
         [ProtoMember(33)]
-        public int FightPoint;
+        public Point FightPoint;
         [ProtoMember(34)]
         public int FightRadius;
         [ProtoMember(35)]

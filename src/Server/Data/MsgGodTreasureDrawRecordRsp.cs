@@ -7,6 +7,6 @@ namespace Server.Data
     public class MsgGodTreasureDrawRecordRsp
     {
         [ProtoMember(1)]
-        public List<int> m_list;
+        public List<GodTreasureDrawRecord> m_list;
     }
 }

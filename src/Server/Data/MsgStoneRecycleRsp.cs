@@ -9,7 +9,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public int m_errorCode;
         [ProtoMember(2)]
-        public int m_goodsList;
+        public List<GoodsNeed> m_goodsList;
         [ProtoMember(3)]
         public List<long> m_recyleGoodsList;
     }

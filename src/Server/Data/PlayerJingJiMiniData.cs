@@ -17,5 +17,7 @@ namespace Server.Data
         public string roleName;
         [ProtoMember(6)]
         public int serverID;
+        [ProtoMember(7)]
+        public int sex;
     }
 }

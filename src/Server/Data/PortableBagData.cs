@@ -5,5 +5,7 @@ namespace Server.Data
     [ProtoContract]
     public class PortableBagData
     {
+        [ProtoMember(1)]
+        public int ExtGridNum;
     }
 }

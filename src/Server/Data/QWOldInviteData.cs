@@ -5,5 +5,9 @@ namespace Server.Data
     [ProtoContract]
     public class QWOldInviteData
     {
+        [ProtoMember(1)]
+        public int AwardShareGetCount;
+        [ProtoMember(2)]
+        public int ShareCount;
     }
 }

@@ -29,5 +29,11 @@ namespace Server.Data
         public RedPacketRoleData Sender;
         [ProtoMember(12)]
         public string TotalZuanShi;
+        [ProtoMember(13)]
+        public long HadPickedMoneyCount;
+        [ProtoMember(14)]
+        public int MoneyType;
+        [ProtoMember(15)]
+        public long TotalMoneyCount;
     }
 }

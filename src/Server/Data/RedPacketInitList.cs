@@ -9,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public List<long> HadPickedList;
         [ProtoMember(2)]
-        public Dictionary<int, int> RedPacketsList;
+        public Dictionary<int, List<long>> RedPacketsList;
     }
 }

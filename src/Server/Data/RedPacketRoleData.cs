@@ -5,5 +5,7 @@ namespace Server.Data
     [ProtoContract]
     public class RedPacketRoleData
     {
+        [ProtoMember(1)]
+        public string RoleName;
     }
 }

@@ -15,5 +15,7 @@ namespace Server.Data
         public int ToRoleID;
         [ProtoMember(5)]
         public string ToRoleName;
+        [ProtoMember(6)]
+        public int EndTime;
     }
 }

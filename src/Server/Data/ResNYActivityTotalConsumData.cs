@@ -7,7 +7,7 @@ namespace Server.Data
     public class ResNYActivityTotalConsumData
     {
         [ProtoMember(1)]
-        public List<int> consumList;
+        public List<ResNYActivityTotalConsumInfo> consumList;
         [ProtoMember(2)]
         public int nTotalConsum;
     }

@@ -47,7 +47,7 @@ namespace Server.Data
         [ProtoMember(20)]
         public int BuffStatus;
         [ProtoMember(21)]
-        public List<int> BufferDataList;
+        public List<BufferData> BufferDataList;
         [ProtoMember(22)]
         public int CZTaskID;
         [ProtoMember(23)]
@@ -251,7 +251,7 @@ namespace Server.Data
         [ProtoMember(122)]
         public int RoleSex;
         [ProtoMember(123)]
-        public List<int> SkillDataList;
+        public List<Server.Data.SkillData> SkillDataList;
         [ProtoMember(124)]
         public List<SoulBeastData> SoulData;
         [ProtoMember(125)]

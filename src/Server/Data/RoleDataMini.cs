@@ -29,7 +29,7 @@ namespace Server.Data
         [ProtoMember(11)]
         public int BuffStatus;
         [ProtoMember(12)]
-        public List<int> BufferMiniInfo;
+        public List<Server.Data.BufferDataMini> BufferMiniInfo;
         [ProtoMember(13)]
         public int Camp;
         [ProtoMember(14)]
@@ -37,7 +37,7 @@ namespace Server.Data
         [ProtoMember(15)]
         public int ChangeLifeLev;
         [ProtoMember(16)]
-        public int ChuanGongData;
+        public ReqChuanGongData ChuanGongData;
         [ProtoMember(17)]
         public int CurrZhanYin;
         [ProtoMember(18)]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -6,7 +7,7 @@ namespace Server.Data
     public class SOrnamentSys_CallBack_Ret
     {
         [ProtoMember(1)]
-        public string listRetGoods;
+        public List<OramentRetGoods> listRetGoods;
         [ProtoMember(2)]
         public int nErrCode;
         [ProtoMember(3)]

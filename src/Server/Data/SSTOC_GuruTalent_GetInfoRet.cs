@@ -7,7 +7,7 @@ namespace Server.Data
     public class SSTOC_GuruTalent_GetInfoRet
     {
         [ProtoMember(1)]
-        public List<int> DetailInfo;
+        public List<Server.Data.GuruTalent_TalentSkillInfo> DetailInfo;
         [ProtoMember(2)]
         public long nExpInGuruTalentSys;
         [ProtoMember(3)]

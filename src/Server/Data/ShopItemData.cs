@@ -26,6 +26,6 @@ namespace Server.Data
         [ProtoMember(10)]
         public int ShopDataID;
         [ProtoMember(11)]
-        public string goodsInfo;
+        public ShopGoodsInfo goodsInfo;
     }
 }

@@ -5,5 +5,11 @@ namespace Server.Data
     [ProtoContract]
     public class TaskAwardsData
     {
+        [ProtoMember(1)]
+        public long Experienceaward;
+        [ProtoMember(2)]
+        public int Moneyaward;
+        [ProtoMember(3)]
+        public int TaskawardList;
     }
 }

@@ -11,5 +11,7 @@ namespace AldaRix.GameEngine.Data
         public int value;
         [ProtoMember(3)]
         public int zhanbaoType;
+        [ProtoMember(4)]
+        public string challengeName;
     }
 }

@@ -25,5 +25,11 @@ namespace AldaRix.GameEngine.Data
         public int useFreeChallengeNum;
         [ProtoMember(9)]
         public int vipChallengeNum;
+        [ProtoMember(10)]
+        public int lastweekrank;
+        [ProtoMember(11)]
+        public int maxwincount;
+        [ProtoMember(12)]
+        public int yesterdayrank;
     }
 }

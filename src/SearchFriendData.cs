@@ -1,0 +1,6 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class SearchFriendData
+{
+}

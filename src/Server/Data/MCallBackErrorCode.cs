@@ -1,0 +1,6 @@
+namespace Server.Data
+{
+    public enum MCallBackErrorCode
+    {
+    }
+}
