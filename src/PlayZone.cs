@@ -78,6 +78,7 @@ using GameFramework.Skill.RuleCenter;
 using GameFramework.Skill.Core;
 using GameFramework.Skill.Sequence;
 using Server.Protocol;
+using GameEngine = AldaRix.GameEngine;
 using KXSGCodec;
 using MainUI;
 using AldaRix.GameEngine.Logic.Task;
@@ -93,7 +94,7 @@ using Server.CustomClass;
 using GameStudio.UI;
 using Server.Tools.Network;
 
-public partial class PlayZone : BasePlayZone, AldaRix.GameFramework.Logic.ISystemHelpPart
+public partial class PlayZone : BasePlayZone
 {
     /// <summary>
     /// 计算视野区域

@@ -25,7 +25,7 @@ public class ZhongShenCangKuLogic : BeiBaoLogic
         }
         base.Open();
         this.m_bIsOpen = true;
-        base.LoadUIByPath(AldaRix.GameEngine.UIConst.UI_CANGKUNEW_PATH);
+        base.LoadUIByPath(UIConst.UI_CANGKUNEW_PATH);
         this.LoadStaticInfo();
         base.OpenForm();
     }
@@ -92,7 +92,7 @@ public class ZhongShenCangKuLogic : BeiBaoLogic
         // copy.
         if (CommonBackPackUILogic.CommonBackInstance == null || !CommonBackPackUILogic.CommonBackInstance.isOpen())
         {
-            AldaRix.UIEngine.TMUITool.AddCommonBackPack(base.m_aTMPanel.GetComponent<UIPanel>(), new UnityEngine.Vector3(0f, 0f, 0f), AldaRix.GameEngine.Logic.BaoGuoMode.BackPack);
+            TMUITool.AddCommonBackPack(base.m_aTMPanel.GetComponent<UIPanel>(), new UnityEngine.Vector3(0f, 0f, 0f), AldaRix.GameEngine.Logic.BaoGuoMode.BackPack);
         }
         if (CommonBackPackUILogic.CommonBackInstance != null)
         {
