@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -6,10 +7,10 @@ namespace Server.Data
     public class SOrnamentSys_CallBack_Ret
     {
         [ProtoMember(1)]
-        public string listRetGoods;
+        public List<OramentRetGoods> listRetGoods;
         [ProtoMember(2)]
         public int nErrCode;
         [ProtoMember(3)]
-        public string nOrnamentPowderValue;
+        public int nOrnamentPowderValue;
     }
 }

@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class QWOldInviteData
+    {
+        [ProtoMember(1)]
+        public int AwardShareGetCount;
+        [ProtoMember(2)]
+        public int ShareCount;
+    }
+}
