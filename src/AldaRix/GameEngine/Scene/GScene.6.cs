@@ -522,6 +522,29 @@ namespace AldaRix.GameEngine.Scene
                 }
             }
         }
+        /// <summary>
+        /// Shows a timed effect (a buff's) on a sprite, named DelayDecoration_{id}, for what is
+        /// left of its time (seconds from startTicks); a new one replaces the last of that id.
+        /// </summary>
+        private void AddPoolingDelayDeco(GSprite sprite, int decorationID, long startTicks, int seconds)
+        {
+            long left = startTicks + seconds * 1000L - Global.GetCorrectLocalTime();
+            if (null == sprite || decorationID < 0 || left <= 0)
+                return;
+            string name = string.Format("DelayDecoration_{0}", decorationID);
+            GDecoration old = sprite.FindName(name) as GDecoration;
+            if (old != null)
+                SpriteBodyManager.RemoveObject(old, true);
+            GDecoration deco = Global.GetDecoration(decorationID, new Point(0, 0));
+            if (null == deco)
+                return;
+            deco.Name = name;
+            sprite.Add(deco);
+            FxPlayController timer = deco.The3DGameObject.AddComponent<FxPlayController>();
+            timer.onEnd = (s, go) => SpriteBodyManager.RemoveObject(deco, true);
+            timer.SetDuration(left / 1000f);
+        }
+
         #region 巫医特效
         private void AddHunMiDec(GSprite sprite, long startTicks, int seconds)
         {
