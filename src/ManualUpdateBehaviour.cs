@@ -2,21 +2,25 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A behaviour updated by one shared call, UpdateAll, once a frame instead of by its own Update:
-/// it is listed while enabled and active.
+/// A behaviour updated through ManualUpdate, once a frame by one shared driver object rather than
+/// by an Update of its own, from its first Start while it is enabled.
 /// </summary>
 public class ManualUpdateBehaviour : MonoBehaviour
 {
     private static readonly List<ManualUpdateBehaviour> s_Enabled = new List<ManualUpdateBehaviour>();
+    private static Driver s_Driver;
 
-    public static void UpdateAll()
+    private class Driver : MonoBehaviour
     {
-        for (int i = 0; i < s_Enabled.Count; ++i)
+        private void Update()
         {
-            ManualUpdateBehaviour b = s_Enabled[i];
-            if (b && b.mStarted)
+            ManualUpdateBehaviour[] all = s_Enabled.ToArray();
+            for (int i = 0; i < all.Length; ++i)
             {
-                b.ManualUpdate();
+                if (all[i] && all[i].mStarted)
+                {
+                    all[i].ManualUpdate();
+                }
             }
         }
     }
@@ -33,6 +37,12 @@ public class ManualUpdateBehaviour : MonoBehaviour
         if (!s_Enabled.Contains(this))
         {
             s_Enabled.Add(this);
+        }
+        if (!s_Driver)
+        {
+            GameObject go = new GameObject("ManualUpdateDriver");
+            DontDestroyOnLoad(go);
+            s_Driver = go.AddComponent<Driver>();
         }
     }
 
