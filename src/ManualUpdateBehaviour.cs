@@ -17,7 +17,7 @@ public class ManualUpdateBehaviour : MonoBehaviour
             ManualUpdateBehaviour[] all = s_Enabled.ToArray();
             for (int i = 0; i < all.Length; ++i)
             {
-                if (all[i] && all[i].mStarted)
+                if (all[i] && all[i].mStarted && all[i].enabled && all[i].gameObject.activeInHierarchy)
                 {
                     all[i].ManualUpdate();
                 }
