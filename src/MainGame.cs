@@ -8,7 +8,7 @@ using UnityEngine;
 /// <summary>
 /// The component that the first scene carries: it makes GameAppRoot with itself and ticks it every frame.
 /// </summary>
-public class MainGame : MonoBehaviour
+public class MainGame : TTMonoBehaviour
 {
     public enum GameStatus
     {
