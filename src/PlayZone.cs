@@ -96,6 +96,43 @@ using Server.Tools.Network;
 
 public partial class PlayZone : BasePlayZone
 {
+    private static PlayZone m_Instance;
+
+    /// <summary>
+    /// Set while a window plays a delayed show over the play zone.
+    /// </summary>
+    public static bool dealy = false;
+
+    public static PlayZone GetInstance()
+    {
+        if (null == m_Instance)
+        {
+            m_Instance = new PlayZone();
+        }
+        return m_Instance;
+    }
+
+    public GameEngine.Scene.GScene scene
+    {
+        get { return null == Global.Data ? null : Global.Data.GameScene; }
+    }
+
+    /// <summary>
+    /// 如果正在摆摊那么不能传送跳地图
+    /// </summary>
+    public bool BaiTanState()
+    {
+        return null != Global.Data && null != Global.Data.roleData && !string.IsNullOrEmpty(Global.Data.roleData.StallName);
+    }
+
+    /// <summary>
+    /// True when the map change is blocked here (the leader runs a stall), so the caller stops.
+    /// </summary>
+    public static bool OnPreChangeMap(int mapCode = -1, int type = 0)
+    {
+        return GetInstance().BaiTanState();
+    }
+
     /// <summary>
     /// 计算视野区域
     /// </summary>

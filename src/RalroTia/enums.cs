@@ -69,6 +69,7 @@ namespace RalroTia
 		Game_Play,
 
 		Game_AMB,
+		Game_MAP = Game_MAPmusic, Game_BUTTON = Game_Button, Game_PLAY = Game_Play,
 
 		
 	}

@@ -13,5 +13,6 @@ namespace GameServer.Logic
 		Team,
 		Kind,
 		ChouHen,
+        Heping = Normal, QuanTi = Whole, ZhenYing = Faction, ZuDui = Team, ZhongZu = Kind,
 	}
 }

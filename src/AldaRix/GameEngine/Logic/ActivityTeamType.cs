@@ -68,6 +68,7 @@ namespace AldaRix.GameEngine.Logic
 		KuaFuJingJiChang		= 8900,	 // 幻想院子跨服竞技场
 		ElementPractice			= 9000,	// 元素修炼
 		CouoleCultivateFlower		= 9100,	// 情侣雕塑
+		ZMKH = ZhanMengKaoHuo, DevilSquarl = EMoGuangChang, BloodCastle = XueSeChengBao,
     }
     
 }

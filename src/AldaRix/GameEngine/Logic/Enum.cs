@@ -16,6 +16,7 @@ namespace AldaRix.GameEngine.Logic
         DAMAGETYPE_POFANG,              //破防伤害
         DAMAGETYPE_XISHOU,              //吸收伤害
         DAMAGETYPE_DIKANG,              //抵抗伤害
+        Normal = DAMAGETYPE_DEFAULT, Fatal = DAMAGETYPE_EXCELLENCEATTACK, Lucky = DAMAGETYPE_LUCKYATTACK, DoubleAttack = DAMAGETYPE_DOUBLEATTACK,
     }
 
     //图片下错误类型
@@ -35,6 +36,7 @@ namespace AldaRix.GameEngine.Logic
         Tu = 4,      //土
         Lei = 5,     //雷
         ZongHe = 6,   //综合
+        EPT_NONE = Null, Fire = Huo, Water = Shui, Wind = Feng, Earth = Tu, Thunder = Lei,
     }
 
     public enum Enum_Activity_Stage
@@ -60,6 +62,7 @@ namespace AldaRix.GameEngine.Logic
         TeamNone = 0,
         TeamLeader = 0x1,       //队长
         TeamMember = 0x2,       //队员
+        None = TeamNone,
     }
 
     //内政类型
@@ -110,6 +113,7 @@ namespace AldaRix.GameEngine.Logic
         Orange = 4,  // 橙色
         Red = 5,     // 红色
         Max = 6,
+        GQGreenConst = Green, GQBule = Blue, GQViolet = Purple,
     }
 
     /// <summary>
@@ -210,6 +214,7 @@ namespace AldaRix.GameEngine.Logic
         DianJiangCopy,      //巅峰对决
         CaiShenMiaoCopy,    //财神庙
         TaskCopy,           //任务副本
+        Null = Normal, NormalMap = Normal, MapTypes_Normal = Normal,
         Max
     }
 
@@ -253,6 +258,7 @@ namespace AldaRix.GameEngine.Logic
         None = 0,
         MoveAndRotate = 1,
         Rotate = 2,
+        Null = None, Non = None,
     }
 
     //分配类型
@@ -316,6 +322,8 @@ namespace AldaRix.GameEngine.Logic
         EXTACTION_USEGOOD = 8,          //使用物品效果
         EXTACTION_AUTOFOLLOW = 9,       //自动组队跟随
         EXTACTION_XUNBAO = 10,          //自动寻宝
+        EXTACTION_OPENNPCWINDOW = 11,   //走到npc后打开其窗口
+        None = EXTACTION_NONE,
     };
 
     public enum HefuLuoLanTypes
@@ -341,6 +349,8 @@ namespace AldaRix.GameEngine.Logic
         FakeRole = 7,   //寻宝npc
         BOSS = 8,       //BOSS || BaoDi
         Statue = 9,     //雕像
+        Robot = 10,     //机器人
+        Role = Leader, User = Leader, Hero = Leader, Player = Leader, NONE = None,
     }
 
     //游戏道具
@@ -365,6 +375,7 @@ namespace AldaRix.GameEngine.Logic
         ZuoShou = 0,    //左手
         YouShou = 1,    //右手
         ZuoYouShou = 2, //左右手
+        Unknown = None, LEFT = ZuoShou, RIGHT = YouShou, BOTH = ZuoYouShou, LeftHand = ZuoShou, RightHand = YouShou,
     }
 
     //装备格子
