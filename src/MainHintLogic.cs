@@ -189,6 +189,11 @@ public class MainHintLogic : SelroRel
         }
     }
 
+    public static void HintMainText(string text)
+    {
+        AldaRix.GameFramework.Logic.Super.HintMainText(text);
+    }
+
     public void AddTextToHint(string text, int goodsId = 0, HintIconType iconType = HintIconType.Goods, int buffLevel = -1, int limitCount = -1)
     {
         //设置fl_txt_tixing，数值6为读取系统表字段TiXingNum

@@ -11,4 +11,5 @@ public enum MoneyType
     BangYuanBao = 1792,
     YuanBao = 4096,
     Error = 4097,
+    BandJinBi = BangJin,
 }

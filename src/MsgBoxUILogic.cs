@@ -76,6 +76,7 @@ public class MsgBoxUILogic : SelroRel
     public enum MsgBoxBtnType : byte
     {
         All = 0,
+        YesAndNo = All,
         YesOnly = 1,
         CancelOnly = 2,
         IsBackpackFull = 3,

@@ -61,6 +61,7 @@ public enum ShenGeJueXingErrorCode
     /// 重置时，扣钱失败
     /// </summary>
     ResetCostMoneyFailed = -13,
+    ErrorSucess = Success,
 }
 
 /// <summary>

@@ -8,7 +8,8 @@ namespace Msdk{
 		/// </summary>
 		QQScene_None,
 		QQScene_QZone,
-		QQScene_Session
+		QQScene_Session,
+		QQScene_Unknow = QQScene_None
 	}
 		
 }

@@ -22,6 +22,7 @@ namespace AldaRix.UIEngine
         /// ones without renumbering.
         /// </summary>
         E_UIWindow_Level_NormalFullScreen = 3000,
+        E_UIWindow_Level_2996 = 2996,
         E_UIWindow_Level_NormalTop = 10000,
         LEVEL_RedBagUI = 20000,
         UI_WINDOW_LEVEL_REDBAG_SEND = 20100,

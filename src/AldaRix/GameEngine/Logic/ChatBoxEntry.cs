@@ -15,6 +15,7 @@ namespace AldaRix.GameEngine.Logic
 		TextOrSymbol = 0,                           		//文本和表情混合类型
 		Voice = 1,						            		//语音类型
 		Special = 2,                                		//特殊类型
+		TEXT = TextOrSymbol, VOICE = Voice,
 	}
 
 }

@@ -9,6 +9,7 @@ namespace AldaRix.GameEngine.Logic
         PhySical,
         //法师
         Magic,
+        Sword = PhySical,
     }
 
     public enum MJSSkill

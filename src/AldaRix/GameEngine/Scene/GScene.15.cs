@@ -724,5 +724,16 @@ namespace AldaRix.GameEngine.Scene
                 sprite.SetLockDecoVisible(0, false);
             }
         }
+
+        /// <summary>
+        /// 锁定目标的头顶标记 (decoration 31, the one a dying sprite hides)
+        /// </summary>
+        private void SetLockTargetDeco(GSprite sprite, bool locked)
+        {
+            if (sprite == null) return;
+            if (sprite.SpriteType == GSpriteTypes.Monster && sprite.MonsterType == MonsterTypes.PetMonster)
+                return;
+            sprite.SetLockTargetDecoVisible(31, locked);
+        }
     }
 }

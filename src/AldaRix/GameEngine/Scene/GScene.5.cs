@@ -119,6 +119,15 @@ namespace AldaRix.GameEngine.Scene
             return twoPointDistance <= distance;
         }
 
+        /// <summary>
+        /// The skill's reach from its AttackDistance; -1 (no limit) when the skill or its reach is unknown.
+        /// </summary>
+        private int GetSkillAttackGridNum(int skillID)
+        {
+            MagicInfoVO vo = ConfigVO<MagicInfoVO>.Instance.GetData(skillID);
+            return null == vo ? -1 : Global.GetMagicCode(vo.AttackDistance, Leader);
+        }
+
         private bool PickUp()
         {
             if (this.Leader.Action == GActions.Magic && this.Leader.SkillMoveType != GSkillMoveType.MoveAndRotate)

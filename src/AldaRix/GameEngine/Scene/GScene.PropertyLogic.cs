@@ -436,6 +436,17 @@ namespace AldaRix.GameEngine.Scene
 			
 			return (dX*dX+dY*dY) <  mSqrFollowRange;
 		}
+
+		/// <summary>
+		/// 是否在挂机范围内: the whole map at the widest band, else within FightRadius grids of the fight point.
+		/// </summary>
+		private bool IsInAutoFightArea(GSprite sprite)
+		{
+			var data = Global.Data.AutoFightData;
+			if (null == sprite || null == data || data.FightRadius >= SystemGuaJiUILogic.FightRadiu2)
+				return null != sprite;
+			return MovingUtils.GetTwoPointDistance(data.FightPoint, sprite.Coordinate) <= data.FightRadius * CurrentMapData.GridSizeX;
+		}
 		
 		/// <summary>
 		/// Outside auto-fight every item may be picked up; inside it, categories 0..32 count as

@@ -11,6 +11,7 @@ namespace AldaRix.GameFramework.Logic
         /// </summary>
         None = -1,                  ///<没有，可以用来隐藏物品
         SelfBag = 0,                ///<自己背包
+        SelfInBackpack = SelfBag,
         OtherRole = 1,              ///<别人。。。
         FallGoods = 2,              ///<掉落的物品
         Exchange = 3,               ///<交易行
