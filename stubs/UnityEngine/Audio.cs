@@ -70,6 +70,7 @@ namespace UnityEngine
         public float spatialBlend;
         public float panStereo;
         public float dopplerLevel = 1f;
+        public float spread;
         public float minDistance = 1f;
         public float maxDistance = 500f;
         public AudioRolloffMode rolloffMode;
