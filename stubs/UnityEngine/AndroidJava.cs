@@ -3,13 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaException : Exception
-    {
-        public AndroidJavaException(string message) : base(message)
-        {
-        }
-    }
-
     public delegate void AndroidJavaRunnable();
 
     public class AndroidJavaObject : IDisposable
@@ -23,7 +16,7 @@ namespace UnityEngine
 
         protected Exception NoJava()
         {
-            return new AndroidJavaException("Java is not available on this platform (" + m_ClassName + ")");
+            return new PlatformNotSupportedException("Java is not available on this platform (" + m_ClassName + ")");
         }
 
         public void Call(string methodName, params object[] args) => throw NoJava();
@@ -44,16 +37,6 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string className) : base(className)
         {
-        }
-    }
-
-    public class AndroidJavaProxy
-    {
-        public readonly string javaInterface;
-
-        public AndroidJavaProxy(string javaInterface)
-        {
-            this.javaInterface = javaInterface;
         }
     }
 }

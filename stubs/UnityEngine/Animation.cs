@@ -11,7 +11,6 @@ namespace UnityEngine
         public AnimationClip clip;
         public bool playAutomatically = true;
         public WrapMode wrapMode;
-        public bool animatePhysics;
         public AnimationCullingType cullingType;
 
         public AnimationState this[string name]
@@ -118,15 +117,6 @@ namespace UnityEngine
             Play(animation, mode);
         }
 
-        public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers)
-        {
-            if (queue == QueueMode.PlayNow || !isPlaying)
-            {
-                Play(animation);
-            }
-            return this[animation];
-        }
-
         public void Stop()
         {
             m_States.ForEach(s => s.enabled = false);
@@ -141,27 +131,8 @@ namespace UnityEngine
             }
         }
 
-        public void Rewind()
-        {
-            m_States.ForEach(s => s.time = 0f);
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null)
-            {
-                s.time = 0f;
-            }
-        }
-
         public void Sample()
         {
-        }
-
-        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f)
-        {
-            Play(animation, PlayMode.StopSameLayer);
         }
     }
 
@@ -177,7 +148,6 @@ namespace UnityEngine
         public bool enabled;
         public float weight = 1f;
         public int layer;
-        public AnimationBlendMode blendMode;
         private WrapMode m_WrapMode;
 
         internal AnimationState(AnimationClip clip, string name, Animation owner)
@@ -240,10 +210,9 @@ namespace UnityEngine
         }
     }
 
-    public sealed class AnimationClip : Motion
+    public sealed class AnimationClip : Object
     {
         public float length;
-        public float frameRate = 60f;
         public WrapMode wrapMode;
         public bool legacy;
         public Bounds localBounds;
@@ -259,23 +228,11 @@ namespace UnityEngine
         {
             m_Events.Add(evt);
         }
-
-        public void SampleAnimation(GameObject go, float time)
-        {
-        }
-    }
-
-    public class Motion : Object
-    {
     }
 
     public sealed class AnimationEvent
     {
         public string functionName;
-        public string stringParameter;
-        public float floatParameter;
-        public int intParameter;
-        public Object objectReferenceParameter;
         public float time;
     }
 
@@ -293,18 +250,6 @@ namespace UnityEngine
     {
         StopSameLayer = 0,
         StopAll = 4
-    }
-
-    public enum QueueMode
-    {
-        CompleteOthers = 0,
-        PlayNow = 2
-    }
-
-    public enum AnimationBlendMode
-    {
-        Blend = 0,
-        Additive = 1
     }
 
     public enum AnimationCullingType

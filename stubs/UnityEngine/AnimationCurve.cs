@@ -35,28 +35,6 @@ namespace UnityEngine
             get { return m_Keys[index]; }
         }
 
-        public int AddKey(float time, float value)
-        {
-            return AddKey(new Keyframe(time, value));
-        }
-
-        public int AddKey(Keyframe key)
-        {
-            int i = m_Keys.FindIndex(k => k.time >= key.time);
-            if (i >= 0 && m_Keys[i].time == key.time)
-            {
-                return -1;
-            }
-            i = i < 0 ? m_Keys.Count : i;
-            m_Keys.Insert(i, key);
-            return i;
-        }
-
-        public void RemoveKey(int index)
-        {
-            m_Keys.RemoveAt(index);
-        }
-
         public float Evaluate(float time)
         {
             if (m_Keys.Count == 0)

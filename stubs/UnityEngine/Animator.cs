@@ -11,11 +11,7 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController;
         public float speed = 1f;
-        public bool applyRootMotion;
         public AnimatorCullingMode cullingMode;
-        public AnimatorUpdateMode updateMode;
-        public Avatar avatar;
-        public bool logWarnings = true;
 
         internal override Component CloneComponent(GameObject owner)
         {
@@ -35,16 +31,6 @@ namespace UnityEngine
             return (int)h;
         }
 
-        public bool isInitialized
-        {
-            get { return runtimeAnimatorController != null; }
-        }
-
-        public int layerCount
-        {
-            get { return 1; }
-        }
-
         public AnimatorControllerParameter[] parameters
         {
             get { return new AnimatorControllerParameter[0]; }
@@ -60,21 +46,10 @@ namespace UnityEngine
 
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = 0f) => Play(stateName, layer, normalizedTime);
         public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = 0f) => Play(stateNameHash, layer, normalizedTime);
-        public void CrossFadeInFixedTime(string stateName, float transitionDuration, int layer = -1) => Play(stateName, layer);
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo(m_State, (Time.time - m_StateStart) * speed);
-        }
-
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo(0, 0f);
-        }
-
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
         }
 
         public bool HasState(int layerIndex, int stateID)
@@ -88,10 +63,6 @@ namespace UnityEngine
             return m_Params.TryGetValue(id, out v) && v is T ? (T)v : default(T);
         }
 
-        public void SetTrigger(string name) => m_Params[StringToHash(name)] = true;
-        public void SetTrigger(int id) => m_Params[id] = true;
-        public void ResetTrigger(string name) => m_Params[StringToHash(name)] = false;
-        public void ResetTrigger(int id) => m_Params[id] = false;
         public void SetBool(string name, bool value) => m_Params[StringToHash(name)] = value;
         public void SetBool(int id, bool value) => m_Params[id] = value;
         public bool GetBool(string name) => Get<bool>(StringToHash(name));
@@ -120,12 +91,6 @@ namespace UnityEngine
         {
             m_State = 0;
         }
-
-        public void Rebind()
-        {
-            m_Params.Clear();
-            m_State = 0;
-        }
     }
 
     public struct AnimatorStateInfo
@@ -140,10 +105,7 @@ namespace UnityEngine
         }
 
         public bool IsName(string name) => Animator.StringToHash(name) == m_Hash;
-        public bool IsTag(string tag) => false;
-        public int shortNameHash => m_Hash;
         public int fullPathHash => m_Hash;
-        public int nameHash => m_Hash;
         public float length => 0f;
         public float normalizedTime => m_Hash != 0 ? 1f : 0f;
         public bool loop => false;
@@ -158,42 +120,9 @@ namespace UnityEngine
         }
     }
 
-    public class AnimatorOverrideController : RuntimeAnimatorController
-    {
-        public RuntimeAnimatorController runtimeAnimatorController;
-        private readonly Dictionary<string, AnimationClip> m_Overrides = new Dictionary<string, AnimationClip>();
-
-        public AnimationClip this[string name]
-        {
-            get { AnimationClip c; return m_Overrides.TryGetValue(name, out c) ? c : null; }
-            set { m_Overrides[name] = value; }
-        }
-    }
-
-    public class Avatar : Object
-    {
-    }
-
     public class AnimatorControllerParameter
     {
         public string name;
-        public AnimatorControllerParameterType type;
-        public float defaultFloat;
-        public int defaultInt;
-        public bool defaultBool;
-
-        public int nameHash
-        {
-            get { return Animator.StringToHash(name); }
-        }
-    }
-
-    public enum AnimatorControllerParameterType
-    {
-        Float = 1,
-        Int = 3,
-        Bool = 4,
-        Trigger = 9
     }
 
     public enum AnimatorCullingMode
@@ -201,12 +130,5 @@ namespace UnityEngine
         AlwaysAnimate = 0,
         CullUpdateTransforms = 1,
         CullCompletely = 2
-    }
-
-    public enum AnimatorUpdateMode
-    {
-        Normal = 0,
-        AnimatePhysics = 1,
-        UnscaledTime = 2
     }
 }

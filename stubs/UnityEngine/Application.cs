@@ -8,24 +8,6 @@ namespace UnityEngine
     public class Application
     {
         public static int targetFrameRate = -1;
-        public static bool runInBackground;
-        public static int backgroundLoadingPriority;
-
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-        public static event LogCallback logMessageReceived;
-        public static event LogCallback logMessageReceivedThreaded;
-
-        internal static void Report(string text, LogType type)
-        {
-            logMessageReceived?.Invoke(text, string.Empty, type);
-            logMessageReceivedThreaded?.Invoke(text, string.Empty, type);
-        }
-
-        public static void RegisterLogCallback(LogCallback handler)
-        {
-            logMessageReceived += handler;
-        }
 
         public static bool isPlaying
         {
@@ -67,11 +49,6 @@ namespace UnityEngine
             get { return Dir("persistent"); }
         }
 
-        public static string temporaryCachePath
-        {
-            get { return Dir("cache"); }
-        }
-
         private static string Dir(string name)
         {
             string path = dataPath + "/" + name;
@@ -84,17 +61,7 @@ namespace UnityEngine
             get { return "1.0"; }
         }
 
-        public static string unityVersion
-        {
-            get { return "5.6.0"; }
-        }
-
         public static string identifier
-        {
-            get { return productName; }
-        }
-
-        public static string bundleIdentifier
         {
             get { return productName; }
         }
@@ -102,21 +69,6 @@ namespace UnityEngine
         public static string productName
         {
             get { return "Game"; }
-        }
-
-        public static string companyName
-        {
-            get { return string.Empty; }
-        }
-
-        public static SystemLanguage systemLanguage
-        {
-            get { return SystemLanguage.Chinese; }
-        }
-
-        public static NetworkReachability internetReachability
-        {
-            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
         public static void Quit()
@@ -127,31 +79,6 @@ namespace UnityEngine
         public static void OpenURL(string url)
         {
             Debug.Log("OpenURL " + url);
-        }
-
-        public static void LoadLevel(string name)
-        {
-            SceneManagement.SceneManager.LoadScene(name);
-        }
-
-        public static void LoadLevel(int index)
-        {
-            SceneManagement.SceneManager.LoadScene(index);
-        }
-
-        public static AsyncOperation LoadLevelAsync(string name)
-        {
-            return SceneManagement.SceneManager.LoadSceneAsync(name);
-        }
-
-        public static string loadedLevelName
-        {
-            get { return SceneManagement.SceneManager.GetActiveScene().name; }
-        }
-
-        public static int loadedLevel
-        {
-            get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; }
         }
     }
 
@@ -165,21 +92,5 @@ namespace UnityEngine
         Android = 11,
         LinuxPlayer = 13,
         WebGLPlayer = 17
-    }
-
-    public enum NetworkReachability
-    {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2
-    }
-
-    public enum SystemLanguage
-    {
-        Chinese = 6,
-        English = 10,
-        Unknown = 42,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41
     }
 }

@@ -5,15 +5,6 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
-        public static AssetBundle LoadFromFile(string path)
-        {
-            return null;
-        }
-
-        public static AssetBundle LoadFromMemory(byte[] binary)
-        {
-            return null;
-        }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)
         {
@@ -21,11 +12,6 @@ namespace UnityEngine
         }
 
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-        {
-            return new AssetBundleCreateRequest();
-        }
-
-        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
         {
             return new AssetBundleCreateRequest();
         }
@@ -58,11 +44,6 @@ namespace UnityEngine
         public Object Load(string name)
         {
             return null;
-        }
-
-        public string[] GetAllAssetNames()
-        {
-            return new string[0];
         }
 
         public void Unload(bool unloadAllLoadedObjects)

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         internal bool m_Done = true;
 
-        public bool allowSceneActivation = true;
         public int priority;
 
         public bool isDone

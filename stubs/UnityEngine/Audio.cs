@@ -34,16 +34,6 @@ namespace UnityEngine
             System.Array.Copy(m_Data, offsetSamples * channels, data, 0, System.Math.Min(data.Length, m_Data.Length - offsetSamples * channels));
             return true;
         }
-
-        public bool LoadAudioData()
-        {
-            return true;
-        }
-
-        public bool UnloadAudioData()
-        {
-            return true;
-        }
     }
 
     public enum AudioDataLoadState
@@ -65,18 +55,13 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool mute;
-        public bool playOnAwake = true;
         public int priority = 128;
         public float spatialBlend;
-        public float panStereo;
         public float dopplerLevel = 1f;
         public float spread;
         public float minDistance = 1f;
         public float maxDistance = 500f;
         public AudioRolloffMode rolloffMode;
-        public bool ignoreListenerPause;
-        public bool ignoreListenerVolume;
-        public bool bypassEffects;
 
         public bool isPlaying
         {
@@ -114,31 +99,6 @@ namespace UnityEngine
             {
                 m_PausedAt = Time.time - m_Start;
             }
-        }
-
-        public void UnPause()
-        {
-            if (m_PausedAt >= 0f)
-            {
-                m_Start = Time.time - m_PausedAt;
-                m_PausedAt = -1f;
-            }
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
-        {
         }
     }
 

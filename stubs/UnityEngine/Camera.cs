@@ -16,8 +16,6 @@ namespace UnityEngine
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public bool allowHDR;
-        public bool useOcclusionCulling = true;
         public DepthTextureMode depthTextureMode;
 
         public static Camera main
@@ -56,11 +54,6 @@ namespace UnityEngine
             }
         }
 
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
-        }
-
         public Rect pixelRect
         {
             get
@@ -69,16 +62,6 @@ namespace UnityEngine
                 float h = targetTexture != null ? targetTexture.height : Screen.height;
                 return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
             }
-        }
-
-        public int pixelWidth
-        {
-            get { return (int)pixelRect.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return (int)pixelRect.height; }
         }
 
         private float m_Aspect = -1f;
@@ -95,12 +78,6 @@ namespace UnityEngine
         {
             m_ReplacementShader = shader;
             m_ReplacementTag = replacementTag;
-        }
-
-        public void ResetReplacementShader()
-        {
-            m_ReplacementShader = null;
-            m_ReplacementTag = null;
         }
 
         public bool RenderToCubemap(Cubemap cubemap)
@@ -186,11 +163,6 @@ namespace UnityEngine
 
         public void Render()
         {
-        }
-
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
         }
     }
 

@@ -130,11 +130,6 @@ namespace UnityEngine
             return m_GameObject.GetComponentInParent(type);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentsInParent<T>(includeInactive);
-        }
-
         public void SendMessage(string methodName)
         {
             m_GameObject.SendMessage(methodName);
@@ -153,11 +148,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             m_GameObject.SendMessage(methodName, value, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.SendMessageUpwards(methodName, value, options);
         }
 
         public void BroadcastMessage(string methodName)

@@ -6,8 +6,6 @@ namespace UnityEngine
     public sealed class Font : Object
     {
         public Material material;
-        public string[] fontNames = new string[0];
-        public CharacterInfo[] characterInfo = new CharacterInfo[0];
 
         public static event Action<Font> textureRebuilt;
 
@@ -35,26 +33,6 @@ namespace UnityEngine
             get { return 0; }
         }
 
-        public int ascent
-        {
-            get { return 0; }
-        }
-
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size)
-        {
-            return new Font(fontname) { fontNames = new[] { fontname } };
-        }
-
-        public static string[] GetOSInstalledFontNames()
-        {
-            return new string[0];
-        }
-
-        public bool HasCharacter(char c)
-        {
-            return false;
-        }
-
         public void RequestCharactersInTexture(string characters, int size = 0, FontStyle style = FontStyle.Normal)
         {
         }
@@ -72,9 +50,6 @@ namespace UnityEngine
         public int size;
         public FontStyle style;
         public int advance;
-        public int glyphWidth;
-        public int glyphHeight;
-        public int bearing;
         public int minX;
         public int maxX;
         public int minY;

@@ -18,7 +18,6 @@ namespace UnityEngine
         private string m_Tag = "Untagged";
 
         public int layer;
-        public bool isStatic;
 
         public GameObject() : this("New Game Object")
         {
@@ -102,15 +101,6 @@ namespace UnityEngine
             if (was != activeInHierarchy)
             {
                 HierarchyActiveChanged(!was);
-            }
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            SetActive(state);
-            foreach (Transform child in m_Transform.m_Children.ToArray())
-            {
-                child.m_GameObject.SetActiveRecursively(state);
             }
         }
 
@@ -358,19 +348,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (includeInactive || t.m_GameObject.activeInHierarchy)
-                {
-                    t.m_GameObject.Collect(typeof(T), false, true, list);
-                }
-            }
-            return list.ToArray();
-        }
-
         public void SendMessage(string methodName)
         {
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
@@ -389,19 +366,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool found = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                found |= t.m_GameObject.Deliver(methodName, value);
-            }
-            if (!found && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }

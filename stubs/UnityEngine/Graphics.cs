@@ -35,8 +35,6 @@ namespace UnityEngine
     public sealed class GL
     {
         public const int LINES = 1;
-        public const int TRIANGLES = 4;
-        public const int QUADS = 7;
 
         public static Matrix4x4 modelview = Matrix4x4.identity;
         private static Matrix4x4 s_Saved = Matrix4x4.identity;
@@ -49,7 +47,6 @@ namespace UnityEngine
         public static void Begin(int mode) { }
         public static void End() { }
         public static void Vertex(Vector3 v) { }
-        public static void Vertex3(float x, float y, float z) { }
         public static void Color(Color c) { }
         public static void IssuePluginEvent(int eventID) { }
     }
@@ -60,32 +57,18 @@ namespace UnityEngine
 
         public static bool graphicsMultiThreaded => false;
         public static int processorFrequency => 0;
-        public static int processorCount => System.Environment.ProcessorCount;
         public static string deviceModel => System.Environment.MachineName;
         public static string deviceName => System.Environment.MachineName;
-        public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
-        public static string deviceUniqueIdentifier => System.Environment.MachineName;
-        public static int systemMemorySize => (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
     }
 
     public sealed class RenderSettings
     {
         public static bool fog;
-        public static FogMode fogMode = FogMode.ExponentialSquared;
         public static Color fogColor = Color.gray;
-        public static float fogDensity = 0.01f;
         public static float fogStartDistance;
         public static float fogEndDistance = 300f;
         public static Color ambientLight = Color.gray;
         public static float ambientIntensity = 1f;
-        public static Material skybox;
-    }
-
-    public enum FogMode
-    {
-        Linear = 1,
-        Exponential = 2,
-        ExponentialSquared = 3
     }
 
     public sealed class LightmapSettings
@@ -98,8 +81,6 @@ namespace UnityEngine
     {
         public Texture2D lightmapFar;
         public Texture2D lightmapNear;
-        public Texture2D lightmapColor;
-        public Texture2D lightmapDir;
     }
 
     public enum LightmapsMode

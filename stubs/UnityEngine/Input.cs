@@ -5,9 +5,6 @@ namespace UnityEngine
     {
         private static readonly Gyroscope s_Gyro = new Gyroscope();
 
-        public static bool multiTouchEnabled = true;
-        public static bool simulateMouseWithTouches = true;
-
         public static int touchCount
         {
             get { return 0; }
@@ -38,46 +35,18 @@ namespace UnityEngine
             get { return s_Gyro; }
         }
 
-        public static bool anyKey
-        {
-            get { return false; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return false; }
-        }
-
-        public static string inputString
-        {
-            get { return string.Empty; }
-        }
-
-        public static bool GetKey(KeyCode key) => false;
-        public static bool GetKey(string name) => false;
         public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetKeyDown(string name) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKeyUp(string name) => false;
         public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;
         public static bool GetButton(string buttonName) => false;
-        public static bool GetButtonDown(string buttonName) => false;
-        public static bool GetButtonUp(string buttonName) => false;
         public static float GetAxis(string axisName) => 0f;
-        public static float GetAxisRaw(string axisName) => 0f;
     }
 
     public class Gyroscope
     {
         public bool enabled;
         public float updateInterval = 0.0167f;
-
-        public Quaternion attitude
-        {
-            get { return Quaternion.identity; }
-        }
 
         public Vector3 gravity
         {
@@ -97,7 +66,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public float deltaTime;

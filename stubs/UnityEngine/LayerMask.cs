@@ -37,11 +37,6 @@ namespace UnityEngine
             return layer;
         }
 
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < s_Names.Count ? s_Names[layer] ?? string.Empty : string.Empty;
-        }
-
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

@@ -61,24 +61,6 @@ namespace UnityEngine
             set { SetTexture("_MainTex", value); }
         }
 
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
-        }
-
-        public string[] shaderKeywords
-        {
-            get { return new List<string>(m_Keywords).ToArray(); }
-            set { m_Keywords = new HashSet<string>(value); }
-        }
-
         public bool HasProperty(string name) => m_Props.ContainsKey(name) || name == "_Color" || name == "_MainTex";
         public bool HasProperty(int nameID) => HasProperty(Shader.IdName(nameID));
         public void SetFloat(string name, float value) => m_Props[name] = value;
@@ -98,19 +80,9 @@ namespace UnityEngine
         public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IdName(nameID), value);
         public Texture GetTexture(string name) => Get<Texture>(name, null);
         public Texture GetTexture(int nameID) => GetTexture(Shader.IdName(nameID));
-        public void SetTextureOffset(string name, Vector2 value) => m_Props[name + "_ST.offset"] = value;
-        public Vector2 GetTextureOffset(string name) => Get(name + "_ST.offset", Vector2.zero);
-        public void SetTextureScale(string name, Vector2 value) => m_Props[name + "_ST.scale"] = value;
-        public Vector2 GetTextureScale(string name) => Get(name + "_ST.scale", Vector2.one);
-        public void SetMatrix(string name, Matrix4x4 value) => m_Props[name] = value;
         public void EnableKeyword(string keyword) => m_Keywords.Add(keyword);
         public void DisableKeyword(string keyword) => m_Keywords.Remove(keyword);
         public bool IsKeywordEnabled(string keyword) => m_Keywords.Contains(keyword);
-
-        public int passCount
-        {
-            get { return 1; }
-        }
 
         public bool SetPass(int pass)
         {

@@ -7,11 +7,6 @@ namespace UnityEngine
     {
         internal Dictionary<string, object> m_Values = new Dictionary<string, object>();
 
-        public bool isEmpty
-        {
-            get { return m_Values.Count == 0; }
-        }
-
         public void Clear() => m_Values.Clear();
         public void SetFloat(string name, float value) => m_Values[name] = value;
         public void SetFloat(int nameID, float value) => SetFloat(Shader.IdName(nameID), value);
@@ -21,7 +16,6 @@ namespace UnityEngine
         public void SetVector(int nameID, Vector4 value) => SetVector(Shader.IdName(nameID), value);
         public void SetTexture(string name, Texture value) => m_Values[name] = value;
         public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IdName(nameID), value);
-        public void SetMatrix(string name, Matrix4x4 value) => m_Values[name] = value;
         public void AddVector(string name, Vector4 value) => SetVector(name, value);
 
         private T Get<T>(string name)

@@ -96,12 +96,6 @@ namespace UnityEngine
             return new Vector3(r.x, r.y, r.z);
         }
 
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            Vector4 r = this * new Vector4(v.x, v.y, v.z, 0f);
-            return new Vector3(r.x, r.y, r.z);
-        }
-
         public static Matrix4x4 Translate(Vector3 v)
         {
             Matrix4x4 m = identity;
@@ -128,8 +122,6 @@ namespace UnityEngine
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => Translate(pos) * Rotate(q) * Scale(s);
 
-        public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) => this = TRS(pos, q, s);
-
         public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
         {
             Matrix4x4 m = identity;
@@ -152,19 +144,6 @@ namespace UnityEngine
             m.m23 = 2f * zFar * zNear / (zNear - zFar);
             m.m32 = -1f;
             return m;
-        }
-
-        public Matrix4x4 transpose
-        {
-            get
-            {
-                Matrix4x4 r = new Matrix4x4();
-                for (int i = 0; i < 4; i++)
-                {
-                    r.SetRow(i, GetColumn(i));
-                }
-                return r;
-            }
         }
 
         public Matrix4x4 inverse

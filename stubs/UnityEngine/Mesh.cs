@@ -18,11 +18,6 @@ namespace UnityEngine
         public Matrix4x4[] bindposes = new Matrix4x4[0];
         public Bounds bounds;
 
-        public int vertexCount
-        {
-            get { return vertices.Length; }
-        }
-
         public int subMeshCount
         {
             get { return m_SubMeshes.Length; }
@@ -44,14 +39,8 @@ namespace UnityEngine
         }
 
         public int[] GetTriangles(int submesh) => m_SubMeshes[submesh] ?? new int[0];
-        public void SetTriangles(int[] triangles, int submesh) => m_SubMeshes[submesh] = triangles;
-        public void SetTriangles(List<int> triangles, int submesh) => m_SubMeshes[submesh] = triangles.ToArray();
         public int[] GetIndices(int submesh) => GetTriangles(submesh);
         public void SetIndices(int[] indices, MeshTopology topology, int submesh) => m_SubMeshes[submesh] = indices;
-        public void SetVertices(List<Vector3> inVertices) => vertices = inVertices.ToArray();
-        public void SetNormals(List<Vector3> inNormals) => normals = inNormals.ToArray();
-        public void SetUVs(int channel, List<Vector2> uvs) => uv = channel == 0 ? uvs.ToArray() : uv;
-        public void SetColors(List<Color> inColors) => colors = inColors.ToArray();
 
         public void Clear()
         {
@@ -108,10 +97,6 @@ namespace UnityEngine
         {
         }
 
-        public void UploadMeshData(bool markNoLongerReadable)
-        {
-        }
-
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)
         {
             List<Vector3> verts = new List<Vector3>();
@@ -160,10 +145,6 @@ namespace UnityEngine
         public int boneIndex1;
         public int boneIndex2;
         public int boneIndex3;
-        public float weight0;
-        public float weight1;
-        public float weight2;
-        public float weight3;
     }
 
     public enum MeshTopology

@@ -13,8 +13,6 @@ namespace UnityEngine
         internal List<Coroutine> m_Coroutines = new List<Coroutine>();
         private List<Invocation> m_Invokes = new List<Invocation>();
 
-        public bool useGUILayout = true;
-
         private class Invocation
         {
             public string m_Name;
@@ -98,11 +96,6 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return StartCoroutine(routine, null);
-        }
-
-        public Coroutine StartCoroutine_Auto(IEnumerator routine)
         {
             return StartCoroutine(routine, null);
         }

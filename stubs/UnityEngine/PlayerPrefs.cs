@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => s_Values.ContainsKey(key);
         public static void DeleteKey(string key) => s_Values.Remove(key);
-        public static void DeleteAll() => s_Values.Clear();
         public static void Save() { }
         public static void SetInt(string key, int value) => s_Values[key] = value;
         public static void SetFloat(string key, float value) => s_Values[key] = value;

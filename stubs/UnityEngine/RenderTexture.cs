@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public int depth;
         public RenderTextureFormat format;
-        public bool useMipMap;
-        public int antiAliasing = 1;
 
         public static RenderTexture active;
 

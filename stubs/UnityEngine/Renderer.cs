@@ -9,12 +9,7 @@ namespace UnityEngine
         private bool m_Instanced;
 
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public int sortingLayerID;
         public ShadowCastingMode shadowCastingMode = ShadowCastingMode.On;
-        public bool receiveShadows = true;
-        public int lightmapIndex = -1;
         public Bounds bounds;
 
         public bool isVisible

@@ -40,40 +40,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return LoadAsync(path, typeof(Object));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            return new ResourceRequest(Load(path, type));
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return new T[0];
-        }
-
-        public static Object[] LoadAll(string path)
-        {
-            return new Object[0];
-        }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            return new Object[0];
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
         public static AsyncOperation UnloadUnusedAssets()
         {
             return new AsyncOperation();
@@ -87,21 +53,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
             return Array.ConvertAll(FindObjectsOfTypeAll(typeof(T)), o => (T)o);
-        }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        private readonly Object m_Asset;
-
-        internal ResourceRequest(Object asset)
-        {
-            m_Asset = asset;
-        }
-
-        public Object asset
-        {
-            get { return m_Asset; }
         }
     }
 }

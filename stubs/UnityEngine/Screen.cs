@@ -7,12 +7,7 @@ namespace UnityEngine
         private static int s_Height = 720;
 
         public static bool fullScreen;
-        public static int sleepTimeout;
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait;
-        public static bool autorotateToPortraitUpsideDown;
-        public static bool autorotateToLandscapeLeft = true;
-        public static bool autorotateToLandscapeRight = true;
 
         public static int width
         {
@@ -24,29 +19,12 @@ namespace UnityEngine
             get { return s_Height; }
         }
 
-        public static float dpi
-        {
-            get { return 96f; }
-        }
-
-        public static Resolution currentResolution
-        {
-            get { return new Resolution { width = s_Width, height = s_Height, refreshRate = 60 }; }
-        }
-
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             s_Width = width;
             s_Height = height;
             fullScreen = fullscreen;
         }
-    }
-
-    public struct Resolution
-    {
-        public int width;
-        public int height;
-        public int refreshRate;
     }
 
     public enum ScreenOrientation
@@ -58,11 +36,5 @@ namespace UnityEngine
         LandscapeRight = 4,
         AutoRotation = 5,
         Landscape = 3
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 }

@@ -9,9 +9,6 @@ namespace UnityEngine
         private static readonly List<string> s_PropertyNames = new List<string>();
         private static readonly Dictionary<string, object> s_Globals = new Dictionary<string, object>();
 
-        public int maximumLOD;
-        public static int globalMaximumLOD;
-
         public static Shader Find(string name)
         {
             Shader s;
@@ -20,11 +17,6 @@ namespace UnityEngine
                 s_Shaders[name] = s = new Shader { name = name };
             }
             return s;
-        }
-
-        public bool isSupported
-        {
-            get { return true; }
         }
 
         public static int PropertyToID(string name)
@@ -44,7 +36,6 @@ namespace UnityEngine
         }
 
         public static void SetGlobalFloat(string name, float value) => s_Globals[name] = value;
-        public static void SetGlobalColor(string name, Color value) => s_Globals[name] = value;
         public static void SetGlobalVector(string name, Vector4 value) => s_Globals[name] = value;
         public static void SetGlobalTexture(string name, Texture value) => s_Globals[name] = value;
         public static void SetGlobalMatrix(string name, Matrix4x4 value) => s_Globals[name] = value;

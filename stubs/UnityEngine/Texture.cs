@@ -8,8 +8,6 @@ namespace UnityEngine
 
         public FilterMode filterMode = FilterMode.Bilinear;
         public TextureWrapMode wrapMode;
-        public int anisoLevel = 1;
-        public float mipMapBias;
 
         public virtual int width
         {

@@ -24,16 +24,6 @@ namespace UnityEngine
         {
         }
 
-        public static Texture2D whiteTexture
-        {
-            get { return Filled(new Color32(255, 255, 255, 255)); }
-        }
-
-        public static Texture2D blackTexture
-        {
-            get { return Filled(new Color32(0, 0, 0, 255)); }
-        }
-
         private static Texture2D Filled(Color32 c)
         {
             Texture2D t = new Texture2D(4, 4);
@@ -42,39 +32,6 @@ namespace UnityEngine
                 t.m_Pixels[i] = c;
             }
             return t;
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return m_Pixels[Mathf.Clamp(y, 0, m_Height - 1) * m_Width + Mathf.Clamp(x, 0, m_Width - 1)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < m_Width && y < m_Height)
-            {
-                m_Pixels[y * m_Width + x] = color;
-            }
-        }
-
-        public Color[] GetPixels()
-        {
-            return System.Array.ConvertAll(m_Pixels, c => (Color)c);
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            m_Pixels = System.Array.ConvertAll(colors, c => (Color32)c);
-        }
-
-        public Color32[] GetPixels32()
-        {
-            return (Color32[])m_Pixels.Clone();
-        }
-
-        public void SetPixels32(Color32[] colors)
-        {
-            m_Pixels = (Color32[])colors.Clone();
         }
 
         public void Apply()
@@ -97,11 +54,6 @@ namespace UnityEngine
         public int GetNativeTextureID()
         {
             return 0;
-        }
-
-        public System.IntPtr GetNativeTexturePtr()
-        {
-            return System.IntPtr.Zero;
         }
 
         public bool LoadImage(byte[] data)

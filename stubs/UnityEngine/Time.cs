@@ -12,20 +12,13 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float fixedTime { get; private set; }
-        public static float timeSinceLevelLoad { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 1f / 3f;
 
         public static float realtimeSinceStartup
         {
             get { return (float)s_Clock.Elapsed.TotalSeconds; }
-        }
-
-        public static float smoothDeltaTime
-        {
-            get { return deltaTime; }
         }
 
         internal static void Advance()
@@ -34,7 +27,6 @@ namespace UnityEngine
             deltaTime = unscaledDeltaTime * timeScale;
             time += deltaTime;
             unscaledTime += unscaledDeltaTime;
-            timeSinceLevelLoad += deltaTime;
             frameCount++;
         }
 
@@ -46,11 +38,6 @@ namespace UnityEngine
             }
             fixedTime += fixedDeltaTime;
             return true;
-        }
-
-        internal static void LevelLoaded()
-        {
-            timeSinceLevelLoad = 0f;
         }
     }
 }

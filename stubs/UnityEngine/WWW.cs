@@ -106,19 +106,9 @@ namespace UnityEngine
             get { return isDone && m_Bytes != null ? m_Bytes : new byte[0]; }
         }
 
-        public int bytesDownloaded
-        {
-            get { return bytes.Length; }
-        }
-
         public string text
         {
             get { return Encoding.UTF8.GetString(bytes); }
-        }
-
-        public Dictionary<string, string> responseHeaders
-        {
-            get { return m_ResponseHeaders; }
         }
 
         public Texture2D texture
@@ -153,11 +143,6 @@ namespace UnityEngine
         public static string EscapeURL(string s)
         {
             return Uri.EscapeDataString(s);
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return Uri.UnescapeDataString(s.Replace('+', ' '));
         }
     }
 

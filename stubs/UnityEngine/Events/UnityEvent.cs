@@ -5,7 +5,6 @@ namespace UnityEngine.Events
 {
     public abstract class UnityEventBase
     {
-        public abstract void RemoveAllListeners();
     }
 
     public class UnityEvent : UnityEventBase
@@ -14,7 +13,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => m_Calls.Add(call);
         public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
-        public override void RemoveAllListeners() => m_Calls.Clear();
 
         public void Invoke()
         {
@@ -31,7 +29,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
         public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
-        public override void RemoveAllListeners() => m_Calls.Clear();
 
         public void Invoke(T0 arg0)
         {

@@ -9,22 +9,14 @@ namespace UnityEngine.Rendering
 
         public string name = string.Empty;
 
-        public int sizeInBytes
-        {
-            get { return m_Commands.Count; }
-        }
-
         public void Clear() => m_Commands.Clear();
         public void Release() => m_Commands.Clear();
         public void ClearRenderTarget(bool clearDepth, bool clearColor, Color backgroundColor) => m_Commands.Add("ClearRenderTarget");
         public void DrawRenderer(Renderer renderer, Material material) => m_Commands.Add("DrawRenderer");
         public void DrawRenderer(Renderer renderer, Material material, int submeshIndex, int shaderPass = -1) => m_Commands.Add("DrawRenderer");
-        public void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material) => m_Commands.Add("DrawMesh");
         public void SetRenderTarget(RenderTargetIdentifier rt) => m_Commands.Add("SetRenderTarget");
         public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest) => m_Commands.Add("Blit");
         public void Blit(RenderTargetIdentifier source, RenderTargetIdentifier dest, Material mat) => m_Commands.Add("Blit");
-        public void GetTemporaryRT(int nameID, int width, int height, int depthBuffer = 0) => m_Commands.Add("GetTemporaryRT");
-        public void ReleaseTemporaryRT(int nameID) => m_Commands.Add("ReleaseTemporaryRT");
     }
 
     public struct RenderTargetIdentifier
@@ -68,15 +60,5 @@ namespace UnityEngine.Rendering
         Off = 0,
         Front = 1,
         Back = 2
-    }
-
-    public enum CameraEvent
-    {
-        BeforeDepthTexture = 0,
-        AfterDepthTexture = 1,
-        BeforeForwardOpaque = 4,
-        AfterForwardOpaque = 5,
-        BeforeImageEffects = 18,
-        AfterEverything = 20
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the game engine's SceneManager: the project holds no scene contents, so a loaded scene is empty. As in the
 // engine, the load happens at the end of the frame: the objects not kept across loads go, then OnLevelWasLoaded is sent.
 using System.Collections.Generic;
-using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -11,13 +10,6 @@ namespace UnityEngine.SceneManagement
         private static Scene s_Active = new Scene("Main", 0);
         private static readonly List<KeyValuePair<Scene, AsyncOperation>> s_Pending = new List<KeyValuePair<Scene, AsyncOperation>>();
         private static readonly List<LoadSceneMode> s_Modes = new List<LoadSceneMode>();
-
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static int sceneCount
-        {
-            get { return 1; }
-        }
 
         public static Scene GetActiveScene()
         {
@@ -85,11 +77,9 @@ namespace UnityEngine.SceneManagement
                         }
                     }
                     s_Active = scene;
-                    Time.LevelLoaded();
                 }
                 op.m_Done = true;
                 FrameLoop.SendToAll("OnLevelWasLoaded", scene.buildIndex);
-                sceneLoaded?.Invoke(scene, mode);
             }
         }
     }
@@ -113,16 +103,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex
         {
             get { return m_BuildIndex; }
-        }
-
-        public bool isLoaded
-        {
-            get { return true; }
-        }
-
-        public bool IsValid()
-        {
-            return m_Name != null;
         }
     }
 
