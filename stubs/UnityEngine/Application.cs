@@ -63,11 +63,6 @@ namespace UnityEngine
 
         public static string identifier
         {
-            get { return productName; }
-        }
-
-        public static string productName
-        {
             get { return "Game"; }
         }
 

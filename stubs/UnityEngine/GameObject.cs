@@ -141,7 +141,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
-                return m_Transform.GetType() == componentType ? m_Transform : m_Transform.ReplaceWith(componentType);
+                return m_Transform;
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {

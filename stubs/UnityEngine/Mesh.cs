@@ -11,7 +11,6 @@ namespace UnityEngine
         public Vector3[] normals = new Vector3[0];
         public Vector4[] tangents = new Vector4[0];
         public Vector2[] uv = new Vector2[0];
-        public Vector2[] uv2 = new Vector2[0];
         public Color[] colors = new Color[0];
         public Color32[] colors32 = new Color32[0];
         public BoneWeight[] boneWeights = new BoneWeight[0];
@@ -53,7 +52,6 @@ namespace UnityEngine
             normals = new Vector3[0];
             tangents = new Vector4[0];
             uv = new Vector2[0];
-            uv2 = new Vector2[0];
             colors = new Color[0];
             colors32 = new Color32[0];
             m_SubMeshes = new[] { new int[0] };

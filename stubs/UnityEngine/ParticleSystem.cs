@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public float duration = 5f;
         public bool loop = true;
-        public float playbackSpeed = 1f;
         public float startDelay;
         public float startSize = 1f;
 
@@ -21,7 +20,7 @@ namespace UnityEngine
 
         public float time
         {
-            get { return (Time.time - m_Start) * playbackSpeed; }
+            get { return Time.time - m_Start; }
             set { m_Start = Time.time - value; }
         }
 

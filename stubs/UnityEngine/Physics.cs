@@ -6,11 +6,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
 
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
-        }
-
         public virtual Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.zero); }
@@ -73,11 +68,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return collider == null ? null : collider.transform; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return collider == null ? null : collider.attachedRigidbody; }
         }
     }
 

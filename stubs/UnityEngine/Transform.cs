@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
-        public bool hasChanged;
 
         internal override Component CloneComponent(GameObject owner)
         {
@@ -21,31 +20,6 @@ namespace UnityEngine
             c.m_Parent = null;
             c.m_Children = new List<Transform>();
             return c;
-        }
-
-        // AddComponent of a Transform subtype (RectTransform): the new one takes this one's place.
-        internal Transform ReplaceWith(Type type)
-        {
-            Transform t = (Transform)Activator.CreateInstance(type, true);
-            t.m_GameObject = m_GameObject;
-            t.localPosition = localPosition;
-            t.localRotation = localRotation;
-            t.localScale = localScale;
-            t.m_Parent = m_Parent;
-            t.m_Children = m_Children;
-            foreach (Transform child in m_Children)
-            {
-                child.m_Parent = t;
-            }
-            if (m_Parent != null)
-            {
-                m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = t;
-            }
-            List<Component> comps = m_GameObject.m_Components;
-            comps[comps.IndexOf(this)] = t;
-            m_GameObject.m_Transform = t;
-            m_Destroyed = true;
-            return t;
         }
 
         public Transform parent
@@ -91,7 +65,6 @@ namespace UnityEngine
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
                 localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
-            hasChanged = true;
             if (wasActive != m_GameObject.activeInHierarchy)
             {
                 m_GameObject.HierarchyActiveChanged(!wasActive);
