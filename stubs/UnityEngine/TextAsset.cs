@@ -7,17 +7,13 @@ namespace UnityEngine
     {
         private readonly byte[] m_Bytes;
 
-        public TextAsset() : this(new byte[0])
+        public TextAsset() : this(string.Empty)
         {
         }
 
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text))
+        public TextAsset(string text)
         {
-        }
-
-        internal TextAsset(byte[] bytes)
-        {
-            m_Bytes = bytes;
+            m_Bytes = Encoding.UTF8.GetBytes(text);
         }
 
         public string text
