@@ -7,9 +7,6 @@ namespace UnityEngine
     {
         private List<Keyframe> m_Keys = new List<Keyframe>();
 
-        public WrapMode preWrapMode;
-        public WrapMode postWrapMode;
-
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = keys;
@@ -42,18 +39,6 @@ namespace UnityEngine
                 return 0f;
             }
             Keyframe first = m_Keys[0], last = m_Keys[m_Keys.Count - 1];
-            float span = last.time - first.time;
-            if (span > 0f && (time < first.time ? preWrapMode : postWrapMode) is WrapMode w && (time < first.time || time > last.time))
-            {
-                if (w == WrapMode.Loop)
-                {
-                    time = first.time + Mathf.Repeat(time - first.time, span);
-                }
-                else if (w == WrapMode.PingPong)
-                {
-                    time = first.time + Mathf.PingPong(time - first.time, span);
-                }
-            }
             if (time <= first.time)
             {
                 return first.value;
