@@ -103,6 +103,11 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = go.CloneTree(map);
             clone.name = go.name + "(Clone)";
+            if (parent == null || instantiateInWorldSpace)
+            {
+                clone.transform.position = go.transform.position;
+                clone.transform.rotation = go.transform.rotation;
+            }
             if (parent != null)
             {
                 clone.transform.SetParent(parent, instantiateInWorldSpace);
