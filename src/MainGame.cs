@@ -8,7 +8,7 @@ using UnityEngine;
 /// <summary>
 /// The component that the first scene carries: it makes GameAppRoot with itself and ticks it every frame.
 /// </summary>
-public class MainGame : MonoBehaviour
+public class MainGame : TTMonoBehaviour
 {
     public enum GameStatus
     {
@@ -82,6 +82,14 @@ public class MainGame : MonoBehaviour
 
         m_AppRoot = new GameAppRoot(this);
         m_AppRoot.Create();
+    }
+
+    /// <summary>
+    /// The first screen: the update window loads the configs, then opens the login window.
+    /// </summary>
+    private void Start()
+    {
+        GameUIFrameLogic.GetInstance().m_iUpdateUILogic.Open();
     }
 
     private StageSL MakeStage(string stageName)

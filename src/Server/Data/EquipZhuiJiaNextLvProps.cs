@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class EquipZhuiJiaNextLvProps
+    {
+        [ProtoMember(1)]
+        public Dictionary<long, double> ZhuiJiaDic;
+    }
+}
