@@ -3,4 +3,8 @@ using ProtoBuf;
 [ProtoContract]
 public class ChallengeInviteDataInfo
 {
+    [ProtoMember(1)]
+    public long qieCuoDataTime;
+    [ProtoMember(2)]
+    public double qieCuoDelayTime;
 }

@@ -1,3 +1,20 @@
 public enum GodHead_ErrorCode
 {
+    Equip_Awaken_DBError = 0,
+    Equip_Awaken_GoodError = 1,
+    Equip_Awaken_MoneyLack = 2,
+    Equip_Awaken_TokenError = 3,
+    GodEroor_All = 4,
+    GodError_DivType = 5,
+    GodError_Exp = 6,
+    GodError_FourType = 7,
+    GodError_LingLi = 8,
+    GodError_Next = 9,
+    GodError_NoAllKey = 10,
+    GodError_NoAllMax = 11,
+    GodError_NoKey = 12,
+    GodError_NoSave = 13,
+    GodError_Num = 14,
+    GodError_Query = 15,
+    GodError_Type = 16,
 }

@@ -6,7 +6,7 @@ public class SoulBeastData
     [ProtoMember(1)]
     public int duanshu;
     [ProtoMember(2)]
-    public long exp;
+    public int exp;
     [ProtoMember(3)]
     public int jieshu;
     [ProtoMember(4)]

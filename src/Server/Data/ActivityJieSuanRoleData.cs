@@ -14,7 +14,7 @@ namespace Server.Data
         [ProtoMember(4)]
         public int IParam01;
         [ProtoMember(5)]
-        public string IParam02;
+        public int IParam02;
         [ProtoMember(6)]
         public int Rank;
         [ProtoMember(7)]

@@ -7,7 +7,7 @@ namespace Server.Data
     public class BaiTanLogItemData
     {
         [ProtoMember(1)]
-        public long BuyTime;
+        public string BuyTime;
         [ProtoMember(2)]
         public Dictionary<long, double> ExcellenceDic;
         [ProtoMember(3)]

@@ -18,7 +18,7 @@ namespace Server.Data
         [ProtoMember(6)]
         public string BZRoleName;
         [ProtoMember(7)]
-        public int Bulletin;
+        public string Bulletin;
         [ProtoMember(8)]
         public int QiLevel;
         [ProtoMember(9)]

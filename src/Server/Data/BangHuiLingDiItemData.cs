@@ -5,5 +5,7 @@ namespace Server.Data
     [ProtoContract]
     public class BangHuiLingDiItemData
     {
+        [ProtoMember(1)]
+        public int BHID;
     }
 }

@@ -7,5 +7,9 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int Point;
+        [ProtoMember(2)]
+        public int AwardTaked;
+        [ProtoMember(3)]
+        public int RolePoint;
     }
 }

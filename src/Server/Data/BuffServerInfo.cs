@@ -6,7 +6,7 @@ namespace Server.Data
     public class BuffServerInfo
     {
         [ProtoMember(1)]
-        public int CliVersion;
+        public string CliVersion;
         [ProtoMember(2)]
         public string Forceup;
         [ProtoMember(3)]

@@ -13,5 +13,6 @@ namespace Server.Data
         public string strGoodTypes;
         [ProtoMember(4)]
         public string strGoodsIDs;
+        public const int Type_NoMust = -1;
     }
 }

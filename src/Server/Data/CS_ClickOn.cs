@@ -1,3 +1,4 @@
+using System.IO;
 using ProtoBuf;
 
 namespace Server.Data
@@ -13,5 +14,11 @@ namespace Server.Data
         public int NpcId;
         [ProtoMember(4)]
         public int RoleId;
+        public byte[] toBytes()
+        {
+            MemoryStream ms = new MemoryStream();
+            Serializer.Serialize(ms, this);
+            return ms.ToArray();
+        }
     }
 }

@@ -10,5 +10,9 @@ namespace Server.Data
         public int Result;
         [ProtoMember(2)]
         public List<CopyWolfResultDataInfo> ResultList;
+        public CopyWolfResultDataInfo GetDataByRoleID(int roleID)
+        {
+            return ResultList == null ? null : ResultList.Find(item => item.RoleId == roleID);
+        }
     }
 }

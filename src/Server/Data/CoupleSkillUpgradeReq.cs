@@ -5,5 +5,7 @@ namespace Server.Data
     [ProtoContract]
     public class CoupleSkillUpgradeReq
     {
+        [ProtoMember(1)]
+        public int SkillID;
     }
 }

@@ -5,5 +5,11 @@ namespace Server.Data
     [ProtoContract]
     public class DailyActiveItemData
     {
+        [ProtoMember(1)]
+        public int ItemID;
+        [ProtoMember(2)]
+        public string Param1;
+        [ProtoMember(3)]
+        public int Param2;
     }
 }

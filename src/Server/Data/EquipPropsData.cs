@@ -38,5 +38,15 @@ namespace Server.Data
         public double TEMPIntelligsence;
         [ProtoMember(16)]
         public double TEMPStrength;
+        public double GetProperty(int index)
+        {
+            double value;
+            return DicProperty != null && DicProperty.TryGetValue(index, out value) ? value : 0.0;
+        }
+        public int GeElementFruitUseNum(int index)
+        {
+            int value;
+            return DicElementFruitUseNum != null && DicElementFruitUseNum.TryGetValue(index, out value) ? value : 0;
+        }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -7,7 +6,7 @@ namespace Server.Data
     public class ExteriorGoodsData
     {
         [ProtoMember(1)]
-        public List<GoodsData> ExteriorDatas;
+        public GoodsData ExteriorDatas;
         [ProtoMember(2)]
         public int RoleID;
     }

@@ -19,5 +19,17 @@ namespace Server.Data
         public int flowerId;
         [ProtoMember(7)]
         public int flowerNum;
+        [ProtoMember(8)]
+        public bool IsHideName;
+        [ProtoMember(9)]
+        public string hideName;
+        public bool GetSendFlowerIsHideName()
+        {
+            return IsHideName;
+        }
+        public string GetShowSendFlowerRolename()
+        {
+            return IsHideName ? hideName : roleName;
+        }
     }
 }

@@ -23,5 +23,9 @@ namespace Server.Data
         public string roleName;
         [ProtoMember(9)]
         public string toRoleName;
+        public string GetShowSendFlowerRolename()
+        {
+            return IsHideName ? hideName : roleName;
+        }
     }
 }

@@ -31,5 +31,11 @@ namespace Server.Data
         public string headIconURL;
         [ProtoMember(13)]
         public string openid;
+        [ProtoMember(14)]
+        public int AwardState;
+        [ProtoMember(15)]
+        public int OpenId;
+        [ProtoMember(16)]
+        public int State;
     }
 }

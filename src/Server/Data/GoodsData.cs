@@ -116,5 +116,9 @@ namespace Server.Data
         public int nIsPick;
         [ProtoMember(55)]
         public Dictionary<int, double> propDir;
+        public GoodsData Clone()
+        {
+            return Serializer.DeepClone(this);
+        }
     }
 }

@@ -5,5 +5,13 @@ namespace Server.Data
     [ProtoContract]
     public class HWRebateCfgInfo
     {
+        [ProtoMember(1)]
+        public long EndTime;
+        [ProtoMember(2)]
+        public string IconName;
+        [ProtoMember(3)]
+        public string Rebate;
+        [ProtoMember(4)]
+        public long StartTime;
     }
 }

@@ -10,5 +10,14 @@ namespace Server.Data
         public int MyMaxMultiKill;
         [ProtoMember(2)]
         public List<HYSYRankItemData> RankItems;
+        public int GetRank(int roleID)
+        {
+            if (RankItems == null)
+            {
+                return 0;
+            }
+            int index = RankItems.FindIndex(item => item.RoleID == roleID);
+            return index + 1;
+        }
     }
 }

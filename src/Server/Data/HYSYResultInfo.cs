@@ -9,7 +9,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public int nAwardExp;
         [ProtoMember(2)]
-        public List<int> nAwardGoods;
+        public Dictionary<int, int> nAwardGoods;
         [ProtoMember(3)]
         public int nAwardShengWang;
         [ProtoMember(4)]

@@ -2,5 +2,20 @@ namespace Server.Data
 {
     public enum KFLDErrorCode
     {
+        KFLD_ERROR_NONE = 0,
+        KFLD_ERROR_CANTJOINONSERVER = 1,
+        KFLD_ERROR_CLOSE = 2,
+        KFLD_ERROR_END = 3,
+        KFLD_ERROR_FIGHTING = 4,
+        KFLD_ERROR_INZHANMENG = 5,
+        KFLD_ERROR_LASTCANTJOIN = 6,
+        KFLD_ERROR_MAXINGDING = 7,
+        KFLD_ERROR_NEWBIE = 8,
+        KFLD_ERROR_NONOTIFICATION = 9,
+        KFLD_ERROR_NOTFIGHT = 10,
+        KFLD_ERROR_NOTOPEN = 11,
+        KFLD_ERROR_NOTOPEN_LEVEL = 12,
+        KFLD_ERROR_PARAM = 13,
+        KFLD_ERROR_UNKNOW = 14,
     }
 }

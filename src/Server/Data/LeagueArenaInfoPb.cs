@@ -16,5 +16,15 @@ namespace Server.Data
         public int Rank;
         [ProtoMember(5)]
         public int Score;
+        public int GetBangHuiRank(string bangHuiName)
+        {
+            LeagueArenaBangHuiInfo info = BangHuiInfoList == null ? null : BangHuiInfoList.Find(item => item.BangHuiName == bangHuiName);
+            return info == null ? 0 : info.Rank;
+        }
+        public int GetPlayerRank(string roleName)
+        {
+            LeagueArenaPlayerScoreItem item = PlayerScoreRankList == null ? null : PlayerScoreRankList.Find(x => x.Name == roleName);
+            return item == null ? 0 : item.Rank;
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public bool AutoAntiAttack;
         [ProtoMember(2)]
-        public int AutoBuyDrug;
+        public bool AutoBuyDrug;
         [ProtoMember(3)]
         public bool AutoCollectBlue;
         [ProtoMember(4)]
@@ -41,7 +41,7 @@ namespace Server.Data
         [ProtoMember(17)]
         public bool AutoPickUp;
         [ProtoMember(18)]
-        public int AutoRealive;
+        public bool AutoRealive;
         [ProtoMember(19)]
         public int AutoUseExpCard;
         [ProtoMember(20)]
@@ -49,7 +49,7 @@ namespace Server.Data
         [ProtoMember(21)]
         public int AutoUseMagicReserveDrugs;
         [ProtoMember(22)]
-        public int AutoZhaohuanShenshou;
+        public bool AutoZhaohuanShenshou;
         [ProtoMember(23)]
         public bool BaoShi;
         [ProtoMember(24)]
@@ -67,7 +67,7 @@ namespace Server.Data
         [ProtoMember(30)]
         public int Color_Lv;
         [ProtoMember(31)]
-        public int Color_Zi;
+        public bool Color_Zi;
         [ProtoMember(32)]
         public bool DontAttackBigBoss;
         [ProtoMember(33)]
@@ -123,7 +123,7 @@ namespace Server.Data
         [ProtoMember(58)]
         public long TimeMax;
         [ProtoMember(59)]
-        public int TuJianSuiPian;
+        public bool TuJianSuiPian;
         [ProtoMember(60)]
         public bool YaoPin;
         [ProtoMember(61)]

@@ -8,7 +8,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public int BangDing;
         [ProtoMember(2)]
-        public long BuyNum;
+        public int BuyNum;
         [ProtoMember(3)]
         public int Discount;
         [ProtoMember(4)]
@@ -20,7 +20,7 @@ namespace Server.Data
         [ProtoMember(7)]
         public int SalesID;
         [ProtoMember(8)]
-        public long ServerBuyMaxNum;
+        public int ServerBuyMaxNum;
         [ProtoMember(9)]
         public long TotalBuyTimes;
     }

@@ -39,7 +39,7 @@ namespace Server.Data
         [ProtoMember(16)]
         public int ShengWang;
         [ProtoMember(17)]
-        public int Subject;
+        public string Subject;
         [ProtoMember(18)]
         public int Tongqian;
         [ProtoMember(19)]

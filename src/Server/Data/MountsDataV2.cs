@@ -30,5 +30,9 @@ namespace Server.Data
         public int UsingSkinID;
         [ProtoMember(12)]
         public int LevelExp;
+        public MountsDataV2 Clone()
+        {
+            return Serializer.DeepClone(this);
+        }
     }
 }

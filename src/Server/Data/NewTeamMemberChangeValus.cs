@@ -16,7 +16,7 @@ namespace Server.Data
         [ProtoMember(5)]
         public int MapInstaceID;
         [ProtoMember(6)]
-        public string NewCurHP;
+        public int NewCurHP;
         [ProtoMember(7)]
         public int NewMaxHP;
         [ProtoMember(8)]

@@ -13,5 +13,12 @@ namespace Server.Data
         public int nHoleIndex;
         [ProtoMember(4)]
         public int nOpenState;
+        public void CopyFrom(Ornament_HoleMiniInfo other)
+        {
+            nGoodsDBID = other.nGoodsDBID;
+            nGoodsID = other.nGoodsID;
+            nHoleIndex = other.nHoleIndex;
+            nOpenState = other.nOpenState;
+        }
     }
 }

@@ -5,5 +5,7 @@ namespace Server.Data
     [ProtoContract]
     public class QueryPaiMaiReq
     {
+        [ProtoMember(1)]
+        public int Index;
     }
 }

@@ -15,5 +15,7 @@ namespace Server.Data
         public string RoleName;
         [ProtoMember(5)]
         public int type;
+        public const int Send = 1;
+        public const int Pick = 2;
     }
 }

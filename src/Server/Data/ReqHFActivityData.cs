@@ -5,5 +5,7 @@ namespace Server.Data
     [ProtoContract]
     public class ReqHFActivityData
     {
+        [ProtoMember(1)]
+        public int type;
     }
 }

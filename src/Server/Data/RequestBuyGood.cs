@@ -6,7 +6,7 @@ namespace Server.Data
     public class RequestBuyGood
     {
         [ProtoMember(1)]
-        public float nCurNumBuy;
+        public int nCurNumBuy;
         [ProtoMember(2)]
         public int nDBID;
         [ProtoMember(3)]

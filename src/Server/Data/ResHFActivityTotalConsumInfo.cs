@@ -5,5 +5,7 @@ namespace Server.Data
     [ProtoContract]
     public class ResHFActivityTotalConsumInfo
     {
+        [ProtoMember(1)]
+        public int state;
     }
 }

@@ -5,5 +5,9 @@ namespace Server.Data
     [ProtoContract]
     public class ResNYActivityTotalConsumInfo
     {
+        [ProtoMember(1)]
+        public int id;
+        [ProtoMember(2)]
+        public int state;
     }
 }

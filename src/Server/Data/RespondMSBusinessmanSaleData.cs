@@ -9,7 +9,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public List<MSBusinessmanSaleData> commoditys;
         [ProtoMember(2)]
-        public int endTM;
+        public string endTM;
         [ProtoMember(3)]
         public string refreshTM;
     }

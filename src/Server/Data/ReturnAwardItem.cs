@@ -9,6 +9,8 @@ namespace Server.Data
         [ProtoMember(1)]
         public List<GoodsData> AwardGoods;
         [ProtoMember(2)]
-        public ReturnAwardState State;
+        public int State;
+        [ProtoMember(3)]
+        public int ID;
     }
 }

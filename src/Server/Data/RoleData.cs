@@ -281,7 +281,7 @@ namespace Server.Data
         [ProtoMember(137)]
         public int TitleID2;
         [ProtoMember(138)]
-        public int UiLevel;
+        public string UiLevel;
         [ProtoMember(139)]
         public int UserMoney;
         [ProtoMember(140)]
@@ -346,5 +346,13 @@ namespace Server.Data
         public int TickID;
         [ProtoMember(170)]
         public string UserID;
+        public RoleData Clone()
+        {
+            return Serializer.DeepClone(this);
+        }
+        public BagGridData GetCangKuByID(int id)
+        {
+            return BagGridDataList == null ? null : BagGridDataList.Find(item => item.m_type == id);
+        }
     }
 }

@@ -150,5 +150,10 @@ namespace Server.Data
         public List<SurfaceData> surfaceList;
         [ProtoMember(72)]
         public MohunProperty mohunData;
+        public enum TagIsLuoLanFashion
+        {
+            wing = 0,
+            hunqi = 1,
+        }
     }
 }

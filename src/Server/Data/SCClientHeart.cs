@@ -1,3 +1,4 @@
+using System.IO;
 using ProtoBuf;
 
 namespace Server.Data
@@ -5,5 +6,17 @@ namespace Server.Data
     [ProtoContract]
     public class SCClientHeart
     {
+        [ProtoMember(1)]
+        public string RandToken;
+        [ProtoMember(2)]
+        public int RoleID;
+        [ProtoMember(3)]
+        public long Ticks;
+        public byte[] toBytes()
+        {
+            MemoryStream ms = new MemoryStream();
+            Serializer.Serialize(ms, this);
+            return ms.ToArray();
+        }
     }
 }

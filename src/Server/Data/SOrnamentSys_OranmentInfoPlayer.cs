@@ -10,5 +10,9 @@ namespace Server.Data
         public List<SOrnamentSys_HoleInfo> listHoleInfo;
         [ProtoMember(2)]
         public int nErrCode;
+        public SOrnamentSys_HoleInfo GetHoleInfoByIdx(int index)
+        {
+            return listHoleInfo == null ? null : listHoleInfo.Find(item => item.nIndex == index);
+        }
     }
 }

@@ -13,5 +13,17 @@ namespace Server.Data
         public int milTime;
         [ProtoMember(4)]
         public int state;
+        [ProtoMember(5)]
+        public int goods;
+        [ProtoMember(6)]
+        public string iosProductID;
+        [ProtoMember(7)]
+        public int moneyValue;
+        [ProtoMember(8)]
+        public int rebateValue;
+        [ProtoMember(9)]
+        public string zhiGouDes;
+        [ProtoMember(10)]
+        public string zhiGouName;
     }
 }

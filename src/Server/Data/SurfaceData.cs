@@ -19,5 +19,9 @@ namespace Server.Data
         public int rid;
         [ProtoMember(7)]
         public int state;
+        public bool isAvailable()
+        {
+            return goodId > 0;
+        }
     }
 }

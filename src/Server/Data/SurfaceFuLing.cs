@@ -11,6 +11,6 @@ namespace Server.Data
         [ProtoMember(2)]
         public int errorCode;
         [ProtoMember(3)]
-        public List<int> fulingProps;
+        public List<RandomOutProp> fulingProps;
     }
 }

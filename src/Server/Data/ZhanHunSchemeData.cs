@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ProtoBuf;
 
@@ -7,12 +8,37 @@ namespace Server.Data
     public class ZhanHunSchemeData
     {
         [ProtoMember(1)]
-        public Dictionary<int, int> Items;
+        public Dictionary<int, ZhanHunSchemeItem> Items;
         [ProtoMember(2)]
         public List<int> PartialNums;
         [ProtoMember(3)]
         public int SchemeID;
         [ProtoMember(4)]
         public int[] SkillIDs;
+        public int[] GetSkillIDs(int group)
+        {
+            int[] ids = new int[4];
+            for (int i = 0; i < ids.Length && SkillIDs != null && group * 4 + i < SkillIDs.Length; i++)
+            {
+                ids[i] = SkillIDs[group * 4 + i];
+            }
+            return ids;
+        }
+        public bool ContainSkill(int skillID)
+        {
+            return SkillIDs != null && Array.IndexOf(SkillIDs, skillID) >= 0;
+        }
+        public int GetSkillNum()
+        {
+            int num = 0;
+            for (int i = 0; SkillIDs != null && i < SkillIDs.Length; i++)
+            {
+                if (SkillIDs[i] != 0)
+                {
+                    num++;
+                }
+            }
+            return num;
+        }
     }
 }

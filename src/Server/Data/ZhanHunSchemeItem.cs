@@ -5,5 +5,11 @@ namespace Server.Data
     [ProtoContract]
     public class ZhanHunSchemeItem
     {
+        [ProtoMember(1)]
+        public int X;
+        [ProtoMember(2)]
+        public int Y;
+        [ProtoMember(3)]
+        public int ZhanHunID;
     }
 }

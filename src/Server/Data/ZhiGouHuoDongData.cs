@@ -14,7 +14,7 @@ namespace Server.Data
         [ProtoMember(4)]
         public string jiage;
         [ProtoMember(5)]
-        public int miaoshu;
+        public string miaoshu;
         [ProtoMember(6)]
         public int remainTime;
         [ProtoMember(7)]

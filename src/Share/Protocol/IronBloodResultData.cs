@@ -25,5 +25,9 @@ namespace Share.Protocol
         public int nMoneyAward;
         [ProtoMember(9)]
         public List<IronBloodResult> pIronBloodResultList;
+        public IronBloodResult GetBattleResultByRoleID(int roleID)
+        {
+            return pIronBloodResultList == null ? null : pIronBloodResultList.Find(item => item.nRoleID == roleID);
+        }
     }
 }

@@ -13,5 +13,13 @@ namespace AldaRix.GameEngine.Data
         public int zhanbaoType;
         [ProtoMember(4)]
         public string challengeName;
+        public enum Type
+        {
+            Win = 0,
+            Fail = 1,
+            BeChallenge = 2,
+            BeChallengeSucceed = 3,
+            SelfReport = 4,
+        }
     }
 }

@@ -1,6 +1,0 @@
-using ProtoBuf;
-
-[ProtoContract]
-public class MsgWithGoodsType
-{
-}
