@@ -1,4 +1,6 @@
 using System;
+using AldaRix.GameEngine.Logic;
+using Mellalia.Xml;
 using ProtoBuf;
 
 namespace Server.Data
@@ -30,5 +32,23 @@ namespace Server.Data
         public string uid;
         [ProtoMember(12)]
         public long zoneID;
+        public void Parse(XElement xml)
+        {
+            uid = xml.GetXElementAttributeStr("uid");
+            rid = xml.GetXElementAttributeInt("rid");
+            roleName = xml.GetXElementAttributeStr("roleName");
+            level = xml.GetXElementAttributeInt("level");
+            occupation = xml.GetXElementAttributeInt("occupation");
+            ChangeLifeCount = xml.GetXElementAttributeInt("ChangeLifeCount");
+            combatForce = xml.GetXElementAttributeInt("combatForce");
+            zoneID = xml.GetXElementAttributeInt("zoneID");
+            long.TryParse(xml.GetXElementAttributeStr("lastSendTime"), out lastSendTime);
+            DateTime.TryParse(xml.GetXElementAttributeStr("LogoutDateTime"), out LogoutDateTime);
+        }
+        public override string ToString()
+        {
+            return string.Format("<Friend uid=\"{0}\" rid=\"{1}\" roleName=\"{2}\" level=\"{3}\" occupation=\"{4}\" ChangeLifeCount=\"{5}\" combatForce=\"{6}\" zoneID=\"{7}\" lastSendTime=\"{8}\" LogoutDateTime=\"{9}\" />",
+                System.Security.SecurityElement.Escape(uid), rid, System.Security.SecurityElement.Escape(roleName), level, occupation, ChangeLifeCount, combatForce, zoneID, lastSendTime, LogoutDateTime.ToString("yyyy-MM-dd HH:mm:ss"));
+        }
     }
 }
