@@ -1,10 +1,13 @@
 using ProtoBuf;
+using Server.Data;
 
 [ProtoContract]
 public class ChallengeInviteDataInfo
 {
     [ProtoMember(1)]
-    public long qieCuoDataTime;
+    public ChallengeInviteData challengeInviteData;
     [ProtoMember(2)]
+    public long qieCuoDataTime;
+    [ProtoMember(3)]
     public double qieCuoDelayTime;
 }

@@ -8,7 +8,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public int ItemID;
         [ProtoMember(2)]
-        public string Param1;
+        public int Param1;
         [ProtoMember(3)]
         public int Param2;
     }

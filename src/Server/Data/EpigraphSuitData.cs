@@ -7,13 +7,13 @@ namespace Server.Data
     public class EpigraphSuitData
     {
         [ProtoMember(1)]
-        public Dictionary<int, int> base_props;
+        public Dictionary<int, SuitPropData> base_props;
         [ProtoMember(2)]
-        public Dictionary<int, int> ext_props;
+        public Dictionary<int, SuitPropData> ext_props;
         [ProtoMember(3)]
         public Dictionary<int, Server.Data.SuitPropData> nosave_props;
         [ProtoMember(4)]
-        public List<int> special_props;
+        public Dictionary<int, SuitPropData> special_props;
         [ProtoMember(5)]
         public int suitid;
     }

@@ -10,7 +10,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public string IconName;
         [ProtoMember(3)]
-        public string Rebate;
+        public int Rebate;
         [ProtoMember(4)]
         public long StartTime;
     }

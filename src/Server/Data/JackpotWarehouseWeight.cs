@@ -6,7 +6,7 @@ namespace Server.Data
     public class JackpotWarehouseWeight
     {
         [ProtoMember(1)]
-        public int ItemWeight;
+        public float ItemWeight;
         [ProtoMember(2)]
         public int WarehouseID;
     }

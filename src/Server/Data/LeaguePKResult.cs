@@ -15,6 +15,6 @@ namespace Server.Data
         [ProtoMember(4)]
         public int Result;
         [ProtoMember(5)]
-        public List<int> rankList;
+        public List<LeaguePKResultInfo> rankList;
     }
 }

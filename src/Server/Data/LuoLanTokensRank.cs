@@ -9,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public List<LuoLanRankItemData> rankList;
         [ProtoMember(2)]
-        public List<int> singleRankList;
+        public List<LuoLanSingleRankItemData> singleRankList;
     }
 }

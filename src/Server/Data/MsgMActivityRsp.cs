@@ -13,7 +13,7 @@ namespace Server.Data
         [ProtoMember(3)]
         public Dictionary<int, MsgRankItem> m_awards;
         [ProtoMember(4)]
-        public Dictionary<int, int> m_awardsGoods;
+        public Dictionary<int, List<GoodsData>> m_awardsGoods;
         [ProtoMember(5)]
         public Dictionary<int, MsgDataDailyCharge> m_dailyCharges;
         [ProtoMember(6)]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -5,5 +6,7 @@ namespace Server.Data
     [ProtoContract]
     public class NewYearTotalChargeActivityCfg
     {
+        [ProtoMember(1)]
+        public Dictionary<int, NewYearTotalChargeActivityItem> newYearTotalChargeDic;
     }
 }

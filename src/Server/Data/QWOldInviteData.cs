@@ -8,6 +8,8 @@ namespace Server.Data
         [ProtoMember(1)]
         public int AwardShareGetCount;
         [ProtoMember(2)]
+        public QWInviteData InviteData;
+        [ProtoMember(3)]
         public int ShareCount;
     }
 }

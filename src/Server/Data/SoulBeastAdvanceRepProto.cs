@@ -10,7 +10,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public int errorCode;
         [ProtoMember(3)]
-        public long exp;
+        public int exp;
         [ProtoMember(4)]
         public int jieshu;
         [ProtoMember(5)]

@@ -8,6 +8,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public GoodsData GoodsData;
         [ProtoMember(2)]
-        public int GoodsDataWeight;
+        public float GoodsDataWeight;
     }
 }
