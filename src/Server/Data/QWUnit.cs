@@ -1,5 +1,4 @@
 using System;
-using AldaRix.GameEngine.Logic;
 using Mellalia.Xml;
 using ProtoBuf;
 
@@ -34,16 +33,16 @@ namespace Server.Data
         public long zoneID;
         public void Parse(XElement xml)
         {
-            uid = xml.GetXElementAttributeStr("uid");
-            rid = xml.GetXElementAttributeInt("rid");
-            roleName = xml.GetXElementAttributeStr("roleName");
-            level = xml.GetXElementAttributeInt("level");
-            occupation = xml.GetXElementAttributeInt("occupation");
-            ChangeLifeCount = xml.GetXElementAttributeInt("ChangeLifeCount");
-            combatForce = xml.GetXElementAttributeInt("combatForce");
-            zoneID = xml.GetXElementAttributeInt("zoneID");
-            long.TryParse(xml.GetXElementAttributeStr("lastSendTime"), out lastSendTime);
-            DateTime.TryParse(xml.GetXElementAttributeStr("LogoutDateTime"), out LogoutDateTime);
+            xml.ParseStr("uid", ref uid);
+            xml.ParseInt("rid", ref rid);
+            xml.ParseStr("roleName", ref roleName);
+            xml.ParseInt("level", ref level);
+            xml.ParseInt("occupation", ref occupation);
+            xml.ParseInt("ChangeLifeCount", ref ChangeLifeCount);
+            xml.ParseInt("combatForce", ref combatForce);
+            xml.ParseLong("zoneID", ref zoneID);
+            xml.ParseLong("lastSendTime", ref lastSendTime);
+            DateTime.TryParse(xml.GetAttributeStr("LogoutDateTime"), out LogoutDateTime);
         }
         public override string ToString()
         {
