@@ -12,6 +12,7 @@ using System.Net.Sockets;
 using Mellalia.Xml;
 using UnityEngine;
 using GameEngine = AldaRix.GameEngine;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// Sign-up window for the weekly timed team battle; it shows the level range, schedule and

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using Server.Tools;
 using GameEngine = AldaRix.GameEngine;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// Boss map entry window. Entering costs the amount shown in the resource label, requires a VIP

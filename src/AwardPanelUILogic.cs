@@ -1,6 +1,7 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using System;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 

@@ -13,6 +13,7 @@ using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.GameFramework.ECS.BattleLogic.Comps;
 using Mellalia.Contract.Data;
+using UI_FastSingle_BaBieTa;
 
 /// <summary>
 /// Static helpers for the tower: reward tables, the packed claim state, server requests and reply

@@ -10,6 +10,7 @@ using GameFramework.Data;
 using Server.Tools;
 using Server.ProtoBuf;
 using GameFramework.Loader;
+using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// 兑换界面

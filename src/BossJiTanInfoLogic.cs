@@ -10,6 +10,7 @@ using Server.Tools;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
+using AldaRix.GameEngine;
 
 public class BossJiTanInfoLogic : SelroRel
 {

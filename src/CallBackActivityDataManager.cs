@@ -12,6 +12,7 @@ using Server;
 using AldaRix.GameEngine.UIFramework;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine;
 
 public class CallBackActivityDataManager{
 		

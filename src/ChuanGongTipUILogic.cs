@@ -1,5 +1,6 @@
 using UnityEngine;
 using AldaRix.UIEngine;
+using AldaRix.GameEngine.Logic;
 using Server.Data;
 
 /// <summary>

@@ -5,6 +5,7 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.Argument;
 

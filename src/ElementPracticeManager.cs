@@ -20,6 +20,7 @@ using ICSharpCode.SharpZipLib;
 using Property.Formula.CalcHandlers;
 using RalroTia;
 using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine;
 
 public class ElementPracticeManager : IDisposable
 {

@@ -8,6 +8,7 @@ using AldaRix.UIEngine;
 using ProtoBuf;
 using Server.Data;
 using UnityEngine;
+using AldaRix.GameEngine;
 
 public class ElementPracticeTaskUILogic : SelroRel
 {

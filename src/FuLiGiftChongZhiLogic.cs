@@ -7,6 +7,8 @@ using Server.Handler;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using AldaRix.GameEngine;
+using AldaRix.GameFramework.Logic;
 
 public class FuLiGiftChongZhiLogic : SelroRel
 {

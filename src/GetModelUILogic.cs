@@ -8,6 +8,7 @@ using PCustomDataType;
 using ClientDataModule;
 using AldaRix.GameFramework.Logic;
 using Engine.Utility;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// 获取伙伴（坐骑或者宠物）

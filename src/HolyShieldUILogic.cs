@@ -15,6 +15,7 @@ using Server.Tools;
 using Pandora ;
 using AldaRix.GameEngine.Network.DataDecoding;
 using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine;
 
 public class HolyShieldUILogic : AldaRix.UIEngine.SelroRel
 {

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
+using AldaRix.GameEngine.Network;
 using Server.Data;
 using GameFramework.Hotfix;
 using AldaRix.GameEngine.Logic;

@@ -7,6 +7,7 @@ using AldaRix.GameFramework.Logic;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Data;
+using AldaRix.GameEngine;
 
 public class MaiWangUILogic : SelroRel
 {

@@ -5,6 +5,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using System.Runtime.InteropServices;
 using UnityEngine;
+using AldaRix.GameEngine;
 
 
 /// <summary>

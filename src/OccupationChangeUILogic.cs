@@ -6,6 +6,7 @@ using AldaRix.UIEngine;
 using System;
 using System.Linq;
 using UnityEngine;
+using AldaRix.GameEngine;
 
 public class OccupationChangeUILogic : SelroRel
 {

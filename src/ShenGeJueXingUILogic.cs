@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using Server.Data;
 using System;
 using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// 神格觉醒UI界面

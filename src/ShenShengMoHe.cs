@@ -11,6 +11,7 @@ using Server.Data;
 using TelneTro.Data.Title;
 using UnityEngine;
 using Utage;
+using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// Opens treasure boxes of the item set by SetParam, one or up to ten at a time, with three

@@ -11,6 +11,7 @@ using AldaRix.Json.Core;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
 using Server.Data.Configuration;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// 试炼之塔

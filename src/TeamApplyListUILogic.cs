@@ -4,6 +4,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// List of players asking to join the team, with accept, refuse, clear-all and an auto-accept

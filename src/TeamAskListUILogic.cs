@@ -3,6 +3,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// List of team invitations; one row is selected and the apply button accepts that invite.

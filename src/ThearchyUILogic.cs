@@ -9,6 +9,7 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
+using AldaRix.GameEngine;
 
 public class ThearchyUILogic : SelroRel {
     #region 通用使用

@@ -9,6 +9,7 @@ using AldaRix.GameEngine.Utilities;
 using AldaRix.Tools.AES;
 using Server.Data;
 using Share.Protocol;
+using AldaRix.GameEngine;
 
 //铁血路径
 public class TieXueLuJingManager

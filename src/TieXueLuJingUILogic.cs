@@ -6,6 +6,7 @@ using AldaRix;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameFramework.Logic;
 using UnityEngine;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// Window for the timed battle event; the base class supplies the layout, and this class picks the

@@ -10,6 +10,7 @@ using Server.Data;
 using System.Collections.Generic;
 using UnityEngine;
 using GameFramework = AldaRix.GameFramework;
+using AldaRix.GameEngine;
 
 /// <summary>
 /// Window for spirit layouts. Tabs switch between layouts (schemes), the warehouse lists owned

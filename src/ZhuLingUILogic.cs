@@ -1,5 +1,6 @@
 using Server.Data;
 using AldaRix.Logic;
+using AldaRix.GameEngine.Network;
 using System.Collections.Generic;
 using System.Text;
 using AldaRix.UIEngine;

@@ -6,6 +6,8 @@ using UnityEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
+using AldaRix.GameEngine.GameCore;
+using UI_FastSingle_BaBieTa;
 
 namespace AldaRix.GameEngine
 {

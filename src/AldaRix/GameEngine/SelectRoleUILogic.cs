@@ -8,6 +8,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Skill;
+using AldaRix.GameEngine.AssetManagement;
 
 namespace AldaRix.GameEngine
 {

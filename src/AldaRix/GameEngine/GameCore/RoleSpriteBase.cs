@@ -13,6 +13,7 @@ using RalroTia;
 using AldaRix.GameEngine.Scene;
 using AldaRix.Common;
 using AldaRix.GameEngine.Decoration;
+using AldaRix.GameEngine.AssetManagement;
 
 namespace AldaRix.GameEngine.GameCore
 {

@@ -5,6 +5,7 @@ using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Teleport;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.GameFramework.Logic;
