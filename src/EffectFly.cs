@@ -5,7 +5,7 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic; 
-using AldaRix.GameFramework.Logic.Super;
+using static AldaRix.GameFramework.Logic.Super;
 using AldaRix.Tools.AL;
 using AldaRix.GameFramework;
 using Object = UnityEngine.Object; 

@@ -4,6 +4,7 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
 using Server.Tools;

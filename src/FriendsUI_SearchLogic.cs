@@ -1,6 +1,7 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;

@@ -11,7 +11,7 @@ using ProtoBuf;
 using RalroTia;
 using Server.Tools.Pandora;
 using AldaRix.Common;
-using AldaRix.GameFramework.Logic.Super;
+using static AldaRix.GameFramework.Logic.Super;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Resources;
 using AldaRix.GameEngine;

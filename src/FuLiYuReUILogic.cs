@@ -4,6 +4,7 @@ using Server.Tools;
 using AldaRix.GameFramework.ModuleManager;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine; 

@@ -248,7 +248,7 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 		// tier is held.
 		if (currChooseType <= 0)
 		{
-			Logic.Super.HintMainText(Localization.Get("STR_QINGXIANXUANZHONGYIGE5015"), 0, MainHintLogic.HintIconType.Goods);
+			Super.HintMainText(Localization.Get("STR_QINGXIANXUANZHONGYIGE5015"), 0, MainHintLogic.HintIconType.Goods);
 			return;
 		}
 		// GetAwardBtnState is set by ShowPanelInfoByServerData and Update. 0 means a tier is
@@ -256,7 +256,7 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 		// no server data has arrived yet.
 		if (GetAwardBtnState == 0)
 		{
-			Logic.Super.HintMainText(Localization.Get("STR_YANHUIYIJUBAN5016"), 0, MainHintLogic.HintIconType.Goods);
+			Super.HintMainText(Localization.Get("STR_YANHUIYIJUBAN5016"), 0, MainHintLogic.HintIconType.Goods);
 			return;
 		}
 		if (GetAwardBtnState == 1)

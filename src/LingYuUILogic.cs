@@ -94,7 +94,7 @@ public class LingYuUILogic: SelroRel {
         UtilityFunctions.SetObjActiveState(m_UIObj, false);
         UtilityFunctions.SetObjActiveState(m_UpgradeEfect, false);
 		
-        Logic.Super.ShowNetWaiting(null, false);
+        Super.ShowNetWaiting(null, false);
 	}
 	
 	/// <summary>
@@ -105,7 +105,7 @@ public class LingYuUILogic: SelroRel {
 	{
         UtilityFunctions.SetObjActiveState(m_GongmingUI, false);
         SetAutoUpgradeTxtOfBtn(false);
-		Logic.Super.HideNetWaiting();
+		Super.HideNetWaiting();
         bLockUpgradeBtn = false;
         // The cached lists and dictionaries are set to null here. Open recreates only LyManager.
         LingYuHangingPointList.Clear();
@@ -207,7 +207,7 @@ public class LingYuUILogic: SelroRel {
                 }
                 break;
             case WingLingYuErrorCode.GongNengNotOpen:
-                Logic.Super.HintMainText(TMUITool.GetStringByLocalization("STR_ERROR_NOGOODENOUGH"), 0, MainHintLogic.HintIconType.Goods);
+                Super.HintMainText(TMUITool.GetStringByLocalization("STR_ERROR_NOGOODENOUGH"), 0, MainHintLogic.HintIconType.Goods);
                 break;
             case WingLingYuErrorCode.NotActivate:
                 break;
@@ -218,14 +218,14 @@ public class LingYuUILogic: SelroRel {
             case WingLingYuErrorCode.LevelUpMaterialNotEnough:
                 break;
             case WingLingYuErrorCode.LevelUpJinBiNotEnough:
-                Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi,null, string.Empty, string.Empty);
+                Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi,null, string.Empty, string.Empty);
                 break;
             case WingLingYuErrorCode.ErrorConfig:
                 break;
             case WingLingYuErrorCode.RequestParamErr:
                 break;
             case WingLingYuErrorCode.ZuanShiNotEnough:
-                Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao, null, string.Empty, string.Empty);
+                Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao, null, string.Empty, string.Empty);
                 break;
             case WingLingYuErrorCode.CostJinBiFailed:
                 break;
@@ -244,7 +244,7 @@ public class LingYuUILogic: SelroRel {
     #region 事件处理
     public void ShowGongMingLabelTip()
     {
-        Logic.Super.HintMainText(Localization.Get("STR_NINJIHUOXINDELING445"), 0, MainHintLogic.HintIconType.Goods);
+        Super.HintMainText(Localization.Get("STR_NINJIHUOXINDELING445"), 0, MainHintLogic.HintIconType.Goods);
     }
 	
 	/// <summary>
@@ -714,7 +714,7 @@ public class LingYuUILogic: SelroRel {
             // Each slot captures its own vGoodData, so clicking opens the guide for that slot's
             // goods.
             goodIcon.OnMouseButtonUp = (GameObject p) => {
-                Logic.Super.ShowGuideWindow(vGoodData.GoodsID, null, string.Empty, string.Empty);
+                Super.ShowGuideWindow(vGoodData.GoodsID, null, string.Empty, string.Empty);
             };
         }
         // The button red point honours the diamond toggle: with substitution ticked, missing
@@ -837,7 +837,7 @@ public class LingYuUILogic: SelroRel {
                     TMUITool.MessageBoxCanSelect(TMUITool.GetStringByLocalization("STR_LingYu_DiamondInsteadMat"), delegate(GameObject e) {
                         if (Logic.Global.Data.roleData.UserMoney < nDiamond)
                         {
-                            Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao,null, string.Empty, string.Empty);
+                            Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao,null, string.Empty, string.Empty);
                             SetAutoUpgradeTxtOfBtn(false);
                         }
                         else {
@@ -857,14 +857,14 @@ public class LingYuUILogic: SelroRel {
                         if (LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold > Logic.Global.Data.roleData.Money1)
                         {
                             SetAutoUpgradeTxtOfBtn(false);
-                            Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi,null, string.Empty, string.Empty);
+                            Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi,null, string.Empty, string.Empty);
                             return;
                         }
                         LyManager.CMD_SPR_WINGLINGYU_UPLEVEL_UPMSG(LyManager.SelectedLingYuLocalData.LingyuLocalData.ID, eUpgradeType);
                     }
                     else {
                         SetAutoUpgradeTxtOfBtn(false);
-                        Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao,null, string.Empty, string.Empty);
+                        Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao,null, string.Empty, string.Empty);
                         return;
                     }
                 }
@@ -882,7 +882,7 @@ public class LingYuUILogic: SelroRel {
             if (nNeedGold > Logic.Global.Data.roleData.Money1)
             {
                 SetAutoUpgradeTxtOfBtn(false);
-                Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi,null,string.Empty,string.Empty);
+                Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi,null,string.Empty,string.Empty);
                 return;
             }
             LyManager.CMD_SPR_WINGLINGYU_UPLEVEL_UPMSG(LyManager.SelectedLingYuLocalData.LingyuLocalData.ID, eUpgradeType);

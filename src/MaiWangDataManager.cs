@@ -6,6 +6,7 @@ using AldaRix.GameFramework;
 using AldaRix.GameEngine.Network;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.JavaPlugins;
 
 using Server.Data;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using AldaRix;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using Server.Data;

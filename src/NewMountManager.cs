@@ -5,7 +5,7 @@ using Server.Data;
 using AldaRix.Common;
 using AldaRix.Common.Resource;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.Logic.Super;
+using static AldaRix.GameFramework.Logic.Super;
 
 public sealed class NewMountManager : IDisposable
 {

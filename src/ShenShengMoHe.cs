@@ -4,6 +4,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Game;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.Common;

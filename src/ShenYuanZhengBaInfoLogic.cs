@@ -1,7 +1,7 @@
 using HSGameEditor.TrangleMapEditor;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.Logic.Super;
+using static AldaRix.GameFramework.Logic.Super;
 using AldaRix.UIEngine;
 using HSGameLogic.GamePlay.GameLogic;
 using Server.Data;

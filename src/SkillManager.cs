@@ -5,7 +5,7 @@ using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Logic.Super;
+using static AldaRix.GameFramework.Logic.Super;
 
 /// <summary>
 /// 技能图标的各种状态

@@ -1,5 +1,5 @@
 using UnityEngine;
-using AldaRix.GameFramework.Logic.Super;
+using static AldaRix.GameFramework.Logic.Super;
 
 public class TestCg :MonoBehaviour
 {

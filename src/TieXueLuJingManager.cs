@@ -1,6 +1,7 @@
 using System;
 using CSBattleLib;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using UnityEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic.DBConfig;

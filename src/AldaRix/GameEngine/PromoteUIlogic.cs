@@ -2,7 +2,7 @@ namespace AldaRix.GameEngine
 {
     using AldaRix.Common;
     using AldaRix.GameEngine.Logic;
-    using AldaRix.GameFramework.Logic.Super;
+    using static AldaRix.GameFramework.Logic.Super;
     using AldaRix.UIEngine;
     using Server.Data;
     using System;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Logic.Super;
+using static AldaRix.GameFramework.Logic.Super;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Decoration;

@@ -26,7 +26,7 @@ namespace AldaRix.GameEngine.Scene
 	using AldaRix.GameFramework.ComponentAPI;
 	using AldaRix.GameFramework.Data;
 	using AldaRix.GameFramework.Logic;
-	using AldaRix.GameFramework.Logic.Super;
+	using static AldaRix.GameFramework.Logic.Super;
 	using AldaRix.GameFramework.Sound;
 	using AldaRix.GameFramework.Tools;
 	using AldaRix.IO;

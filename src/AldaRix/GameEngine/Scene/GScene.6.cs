@@ -34,7 +34,7 @@ using GF.Config;
 using AldaRix.GameEngine.Input;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework.Logic.Script;
-using AldaRix.GameFramework.Logic.Super;
+using static AldaRix.GameFramework.Logic.Super;
 using GF.ClientEvent.Render;
 using Pathfinding;
 #endregion
