@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+using AldaRix.GameFramework.Logic;
+
+namespace AldaRix.GameEngine.Logic
+{
+    public static partial class Global
+    {
+        /// <summary>
+        /// A text in the player's language: the language table's entry when the text is one of its
+        /// keys, else the text as it is.
+        /// </summary>
+        public static string GetLang(string text)
+        {
+            return Localization.Get(text);
+        }
+
+        /// <summary>
+        /// Stops the caller with the message when the condition does not hold.
+        /// </summary>
+        public static void AssertException(bool condition, string message)
+        {
+            if (!condition)
+            {
+                throw new InvalidOperationException(message);
+            }
+        }
+
+        public static bool IsAutoFighting()
+        {
+            return Data != null && Data.AutoFightData != null && Data.AutoFightData.Fighting;
+        }
+
+        public static bool IsAutoFollowing()
+        {
+            return Data != null && Data.AutoFightData != null && Data.AutoFightData.FollowFighting;
+        }
+
+        public static bool IsBattleMap()
+        {
+            return GetMapSceneUIClass() == SceneUIClasses.Battle;
+        }
+
+        public static string GetXapParamByName(string name, string defaultValue)
+        {
+            return Super.GetXapParamByName(name, defaultValue);
+        }
+
+        public static bool IsNotNullAndEmpty(ICollection collection)
+        {
+            return collection != null && collection.Count > 0;
+        }
+
+        /// <summary>
+        /// When the server opened, from RoleData.KaiFuStartDay; DateTime.MinValue before it is
+        /// known.
+        /// </summary>
+        public static DateTime GetServerStartTime()
+        {
+            DateTime time;
+            if (Data == null || Data.roleData == null || !DateTime.TryParse(Data.roleData.KaiFuStartDay, out time))
+            {
+                return DateTime.MinValue;
+            }
+            return time;
+        }
+    }
+}
