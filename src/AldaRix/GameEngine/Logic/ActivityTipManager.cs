@@ -33,6 +33,31 @@ namespace AldaRix.GameEngine.Logic
             return item;
         }
 
+        public static ActivityTipItem GetActivityTipItem(ActivityTipTypes type)
+        {
+            return GetActivityTipItem((int)type);
+        }
+
+        public static void RegActivityTipItem(ActivityTipTypes type, ActivityTipEventHandler handler)
+        {
+            RegActivityTipItem((int)type, handler);
+        }
+
+        public static void UnRegActivityTipItem(ActivityTipTypes type, ActivityTipEventHandler handler, bool remove = false)
+        {
+            UnRegActivityTipItem((int)type, handler, remove);
+        }
+
+        public static bool IsActive(ActivityTipTypes type)
+        {
+            return IsActive((int)type);
+        }
+
+        public static void SetActivityTipItemActive(ActivityTipTypes type, bool active)
+        {
+            SetActivityTipItemActive((int)type, active);
+        }
+
         /// <summary>
         /// The handler runs at once with the current state, then at every change.
         /// </summary>
