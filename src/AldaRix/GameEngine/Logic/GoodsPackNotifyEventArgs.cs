@@ -1,0 +1,8 @@
+using System;
+
+namespace AldaRix.GameEngine.Logic
+{
+    public class GoodsPackNotifyEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace AldaRix.GameEngine.Logic
+{
+    public delegate void NotifyYuZhouJiaSuEventHandler(object sender, NotifyYuZhouJiaSuEventArgs e);
+}

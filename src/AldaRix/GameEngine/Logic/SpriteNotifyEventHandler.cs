@@ -1,0 +1,4 @@
+namespace AldaRix.GameEngine.Logic
+{
+    public delegate void SpriteNotifyEventHandler(object sender, SpriteNotifyEventArgs e);
+}

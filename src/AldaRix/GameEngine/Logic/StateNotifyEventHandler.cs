@@ -1,0 +1,4 @@
+namespace AldaRix.GameEngine.Logic
+{
+    public delegate void StateNotifyEventHandler(object sender, StateNotifyEventArgs e);
+}

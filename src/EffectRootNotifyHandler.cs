@@ -1,0 +1,1 @@
+public delegate void EffectRootNotifyHandler(object sender, System.EventArgs e);
