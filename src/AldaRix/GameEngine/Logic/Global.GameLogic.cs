@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using AldaRix.GameFramework.Logic;
+using Server.Data;
 
 namespace AldaRix.GameEngine.Logic
 {
@@ -63,6 +64,33 @@ namespace AldaRix.GameEngine.Logic
                 return DateTime.MinValue;
             }
             return time;
+        }
+    
+        /// <summary>
+        /// The name with its zone in front, "[12区]name".
+        /// </summary>
+        public static string FormatRoleNameZoneid(int zoneID, string roleName)
+        {
+            return string.Format("[{0}{1}]{2}", zoneID, Localization.Get("STR_QU2006"), roleName);
+        }
+
+        /// <summary>
+        /// The name as others see it: with its zone on the cross-server maps, where roles of many
+        /// zones meet, else the plain name.
+        /// </summary>
+        public static string FormatRoleName(int zoneID, string roleName)
+        {
+            return isKuaFuMap() ? FormatRoleNameZoneid(zoneID, roleName) : roleName;
+        }
+
+        public static string FormatRoleName(RoleData roleData)
+        {
+            return roleData == null ? string.Empty : FormatRoleName(roleData.ZoneID, roleData.RoleName);
+        }
+
+        public static string FormatZoneRoleName(RoleData roleData)
+        {
+            return roleData == null ? string.Empty : FormatRoleNameZoneid(roleData.ZoneID, roleData.RoleName);
         }
     }
 }
