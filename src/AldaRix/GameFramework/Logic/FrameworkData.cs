@@ -7,7 +7,7 @@ namespace AldaRix.GameFramework.Logic
     /// What Super.GData keeps between windows: the inspected role, the worn goods, the pending
     /// requests and the quick bar.
     /// </summary>
-    public class FrameworkData
+    public partial class FrameworkData
     {
         public RoleData OtherRoleData;
 
@@ -18,8 +18,6 @@ namespace AldaRix.GameFramework.Logic
         public UIItemQueue<BangHuiUIItem> BangHuiUIItemQueue = new UIItemQueue<BangHuiUIItem>();
 
         public UIItemQueue<TeamUIItem> TeamUIItemQueue = new UIItemQueue<TeamUIItem>();
-
-        public PlayZone PlayZoneRoot;
 
         public bool isShowDead = false;
 

@@ -1,21 +1,16 @@
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.UIEngine;
 
 namespace AldaRix.GameFramework.Logic
 {
     /// <summary>
     /// The framework's shared entry points: hints, the guide and message windows, the network
-    /// waiting state, the login flow and the start-up parameters.
+    /// waiting state, the login flow and the start-up parameters. Each file of it holds the
+    /// members that need the same windows or managers.
     /// </summary>
     public static partial class Super
     {
         public static FrameworkData GData = new FrameworkData();
-
-        public static SpriteSL MainWindowRoot;
 
         public static GameObject TweenConfig;
 
@@ -34,75 +29,6 @@ namespace AldaRix.GameFramework.Logic
         /// prompt off.
         /// </summary>
         public static int[] MessageBoxIsHint = new int[11];
-
-        private static CGCtrlManager m_CgCtrl;
-
-        public static CGCtrlManager CgCtrl
-        {
-            get
-            {
-                if (m_CgCtrl == null && MainGame._current != null)
-                {
-                    m_CgCtrl = MainGame._current.gameObject.AddComponent<CGCtrlManager>();
-                }
-                return m_CgCtrl;
-            }
-        }
-
-        #region 提示
-
-        public static void HintMainText(string text, int goodsId = 0, MainHintLogic.HintIconType iconType = MainHintLogic.HintIconType.Goods, int buffLevel = -1, int limitCount = -1)
-        {
-            MainHintLogic hint = GameUIFrameLogic.GetInstance().m_MainHintLogic;
-            if (hint == null || string.IsNullOrEmpty(text))
-            {
-                return;
-            }
-            hint.AddTextToHint(text, goodsId, iconType, buffLevel, limitCount);
-        }
-
-        public static void ClearHintDatas()
-        {
-            MainHintLogic hint = GameUIFrameLogic.GetInstance().m_MainHintLogic;
-            if (hint != null)
-            {
-                hint.ClearHintData();
-            }
-        }
-
-        public static void ShowGuideWindow(BaodianUILogic.GuideType type, DPSelectedItemEventHandler callback = null, string customLinkIDs = "", string customTitle = "")
-        {
-            ShowGuideWindow((int)type, callback, customLinkIDs, customTitle);
-        }
-
-        /// <summary>
-        /// A type that names no currency is taken as a goods ID, as BaodianUILogic.SetWindowType does.
-        /// </summary>
-        public static void ShowGuideWindow(int type, DPSelectedItemEventHandler callback = null, string customLinkIDs = "", string customTitle = "")
-        {
-            TMUITool.UI(E_UIWindows_Type.E_UIWindows_BaodianGuide, true, false);
-            BaodianUILogic guide = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BaodianGuide) as BaodianUILogic;
-            if (guide != null && guide.isOpen())
-            {
-                guide.SetWindowType(type, customLinkIDs, customTitle, callback);
-            }
-        }
-
-        public static void ShowMessageBox(SpriteSL root, int type, string title, string text)
-        {
-            ShowMessageBoxEx(root, type, title, text);
-        }
-
-        /// <summary>
-        /// A notice with an OK button; the four numbers are the box's position and size, -1 for the
-        /// window's own.
-        /// </summary>
-        public static MsgBoxUILogic ShowMessageBoxEx(SpriteSL root, int type, string title, string text, int left = -1, int top = -1, int width = -1, int height = -1, bool isModal = true)
-        {
-            return TMUITool.MessageBoxStyle1(text, null);
-        }
-
-        #endregion
 
         /// <summary>
         /// Fills GData.MainQuickKeyItems from RoleData.MainQuickBarKeys: slots separated by '|',
@@ -205,86 +131,6 @@ namespace AldaRix.GameFramework.Logic
                 return value;
             }
             return defaultValue;
-        }
-
-        /// <summary>
-        /// Loads the language table and the configuration tables from the bundles already registered;
-        /// reload first marks the cached tables dirty.
-        /// </summary>
-        public static IEnumerator LoadGameConfigs(bool reload, NextStepEventHandler nextStep)
-        {
-            if (reload)
-            {
-                XmlDataManager.SetDataDirty();
-            }
-            UIManage.LoadLocalizationCSV();
-            ConfigThearchyParam.PreLoad();
-            yield return XmlDataManager.PreLoadXmlData();
-            yield return MonsterVOLogic.InitLowMapRes();
-            if (nextStep != null)
-            {
-                nextStep(null, new NextStepEventArgs() { StepType = 0 });
-            }
-        }
-
-        public static void ShowUserLogin(SpriteSL root)
-        {
-            OpenLogin(root, LoginLogic.LoginType.TM_Login, false);
-        }
-
-        public static void ShowPlatformUserLogin(SpriteSL root, bool isReLoad)
-        {
-            OpenLogin(root, LoginLogic.LoginType.PlatformUser_Login, isReLoad);
-        }
-
-        private static void OpenLogin(SpriteSL root, LoginLogic.LoginType loginType, bool isReLoad)
-        {
-            if (root != null)
-            {
-                MainWindowRoot = root;
-            }
-            HideNetWaiting();
-            LoginLogic login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
-            if (login == null)
-            {
-                return;
-            }
-            login.m_GameLoginType = loginType;
-            login.IsReLoad = isReLoad;
-            TMUITool.UI(E_UIWindows_Type.E_UIWindows_LoginUI, true, true);
-        }
-
-        public static void ShowRoleManager(SpriteSL root)
-        {
-            if (root != null)
-            {
-                MainWindowRoot = root;
-            }
-            RoleManagerUILogic roleManager = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_RoleManagerUI) as RoleManagerUILogic;
-            if (roleManager != null)
-            {
-                roleManager.root = MainWindowRoot;
-            }
-            TMUITool.UI(E_UIWindows_Type.E_UIWindows_RoleManagerUI, true, true);
-        }
-
-        public static void OnGameServerLoginSuccess()
-        {
-            ConnectToGameServerFailed = false;
-            HideNetWaiting();
-            ShowRoleManager(MainWindowRoot);
-        }
-
-        /// <summary>
-        /// The first map is loaded: the login windows give way to the play zone.
-        /// </summary>
-        public static void ShowGameManager(SpriteSL root)
-        {
-            if (root != null)
-            {
-                MainWindowRoot = root;
-            }
-            HideNetWaiting();
         }
 
         #endregion

@@ -1,0 +1,28 @@
+using System.Collections;
+using AldaRix.GameEngine.Logic;
+
+namespace AldaRix.GameFramework.Logic
+{
+    public static partial class Super
+    {
+        /// <summary>
+        /// Loads the language table and the configuration tables from the bundles already registered;
+        /// reload first marks the cached tables dirty.
+        /// </summary>
+        public static IEnumerator LoadGameConfigs(bool reload, NextStepEventHandler nextStep)
+        {
+            if (reload)
+            {
+                XmlDataManager.SetDataDirty();
+            }
+            UIManage.LoadLocalizationCSV();
+            ConfigThearchyParam.PreLoad();
+            yield return XmlDataManager.PreLoadXmlData();
+            yield return MonsterVOLogic.InitLowMapRes();
+            if (nextStep != null)
+            {
+                nextStep(null, new NextStepEventArgs() { StepType = 0 });
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using AldaRix.GameEngine;
+using AldaRix.UIEngine;
+
+namespace AldaRix.GameFramework.Logic
+{
+    public static partial class Super
+    {
+        public static void ShowRoleManager(SpriteSL root)
+        {
+            if (root != null)
+            {
+                MainWindowRoot = root;
+            }
+            RoleManagerUILogic roleManager = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_RoleManagerUI) as RoleManagerUILogic;
+            if (roleManager != null)
+            {
+                roleManager.root = MainWindowRoot;
+            }
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_RoleManagerUI, true, true);
+        }
+
+        public static void OnGameServerLoginSuccess()
+        {
+            ConnectToGameServerFailed = false;
+            HideNetWaiting();
+            ShowRoleManager(MainWindowRoot);
+        }
+    }
+}
