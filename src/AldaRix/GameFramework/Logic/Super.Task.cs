@@ -79,7 +79,7 @@ namespace AldaRix.GameFramework.Logic
             {
                 return string.Empty;
             }
-            return string.Format("({0}/{1})", Mathf.Min(doingValue, TaskTargetNeedNum), TaskTargetNeedNum);
+            return string.Format("({0}/{1})", System.Math.Min(doingValue, TaskTargetNeedNum), TaskTargetNeedNum);
         }
 
         /// <summary>
