@@ -748,7 +748,7 @@ public partial class GoodsManager
         int calegory = GoodVOLogic.GetCategoriyByGoodsID(goodsId);
 
         //判断是武器和装备
-        if (calegory >= (int)GoodsPack.EquipCategoriy.MinCategoriy && calegory < (int)GoodsPack.EquipCategoriy.MaxCategoriy)
+        if (calegory >= (int)EquipCategoriy.MinCategoriy && calegory < (int)EquipCategoriy.MaxCategoriy)
         {
             //判断评分损失和能否穿戴
             int score = (int)SetEquipGoodsZhanLiStat(null, goodsData, false, null);
@@ -771,7 +771,7 @@ public partial class GoodsManager
         }
 
         //判断是否道具 （道具分解）
-        if (calegory == (int)GoodsPack.EquipCategoriy.DaoJu)
+        if (calegory == (int)EquipCategoriy.DaoJu)
         {
             return false;
         }
@@ -870,7 +870,7 @@ public partial class GoodsManager
             int calegory = temp.Categoriy;
 
             //判断装备要求的属性是否大于当前属性
-            if (calegory >= (int)GoodsPack.EquipCategoriy.MinCategoriy && calegory < (int)GoodsPack.EquipCategoriy.MaxCategoriy)
+            if (calegory >= (int)EquipCategoriy.MinCategoriy && calegory < (int)EquipCategoriy.MaxCategoriy)
             {
                 //判断各个属性生效情况
                 if ((int)Global.GetCurrentRoleProp((int)CurrentRolePropCategoryEnum.BaseAttrPlusAdd, (int)GamePlayerProcessEnum.Strength) < temp.Strength)

@@ -1,0 +1,37 @@
+namespace AldaRix.GameEngine.Logic
+{
+    public enum CGTriggleType
+    {
+        CancelAutoFightORFindRoad = 0,
+        SetPosition = 1,
+        SetRoation = 2,
+        END = 3,
+        LevelEND = 4,
+        MoveCamera = 5,
+        ZoomCamera = 6,
+        StartGuaJi = 7,
+        Sleep = 8,
+        HideBuildLayer = 9,
+        TalkWithNPC = 10,
+        ResetControlStick = 11,
+        SetHide = 12,
+        SetOtherPlayer = 13,
+        SetWord = 14,
+        CreatModel = 15,
+        OpenUI = 16,
+        CloseUI = 17,
+        PlayAction = 18,
+        PlaySfx = 19,
+        PlayMusic = 20,
+        PlaySoundEffect = 21,
+        WhiteCamera = 22,
+        NormalCamera = 23,
+        MoveTo = 24,
+        ShakeScreen = 25,
+        Destory = 26,
+        ShowBossBorn = 27,
+        PlaySceneAnim = 28,
+        PlayNewerGuide = 29,
+        UnLoadHorse = 30,
+    }
+}

@@ -1,0 +1,6 @@
+public enum AttriXmlValType
+{
+    Error = -1,
+    NormalVal = 0,
+    BetweenVal = 1,
+}

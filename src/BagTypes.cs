@@ -1,0 +1,5 @@
+public enum BagTypes
+{
+    Null = 0,
+    Guard = 1,
+}

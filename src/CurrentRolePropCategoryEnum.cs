@@ -1,0 +1,5 @@
+public enum CurrentRolePropCategoryEnum
+{
+    BaseAttribPlus = 1,
+    BaseAttrPlusAdd = 1,
+}

@@ -1,0 +1,6 @@
+public enum EFuncParams
+{
+    DaTianShiQiLevel = 70,
+    DaTianShiUPNumber = 71,
+    DaTianShiIsShow = 72,
+}

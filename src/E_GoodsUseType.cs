@@ -1,0 +1,4 @@
+public enum E_GoodsUseType
+{
+    GENERAL = 0,
+}

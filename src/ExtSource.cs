@@ -1,0 +1,4 @@
+public enum ExtSource
+{
+    ForceRole = 2,
+}

@@ -1,0 +1,4 @@
+public enum TipUserBtnType
+{
+    ShiYong = 0,
+}
