@@ -1,12 +1,12 @@
 public enum ForbidOptions
 {
+    TeamBloodCastle = 2900,
+    TeamDevilSquarl = 2901,
     CoupleTeam_Fight = 50001,
     TeamBranch = 50002,
-    TeamBloodCastle = 50003,
-    TeamDevilSquarl = 50004,
-    TeamTopClimbingStarFus = 50005,
-    TeamTopClimbingGaia = 50006,
-    TeamTopClimbingArten = 50007,
-    TeamTopClimbingTowerMystery = 50008,
-    TeamTopClimbingLostTower = 50009,
+    TeamTopClimbingStarFus = 50003,
+    TeamTopClimbingGaia = 50004,
+    TeamTopClimbingArten = 50005,
+    TeamTopClimbingTowerMystery = 50006,
+    TeamTopClimbingLostTower = 50007,
 }

@@ -1,0 +1,5 @@
+public enum AngelEffectTypeEnum
+{
+    PKKingIcone = 1,
+    Angel_CITY = 2,
+}

@@ -1,0 +1,5 @@
+public enum EMTransferCareerSchedule
+{
+    None = 0,
+    TransferCompleteWaitting = 1,
+}

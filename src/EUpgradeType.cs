@@ -1,0 +1,5 @@
+public enum EUpgradeType
+{
+    EMaterial = 0,
+    EDiamond = 1,
+}

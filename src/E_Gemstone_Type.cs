@@ -1,0 +1,4 @@
+public enum E_Gemstone_Type
+{
+    GEM_SPECIAL = 10,
+}

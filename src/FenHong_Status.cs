@@ -1,0 +1,5 @@
+public enum FenHong_Status
+{
+    Normal = 0,
+    Disable = 1,
+}

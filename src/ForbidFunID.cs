@@ -1,0 +1,5 @@
+public enum ForbidFunID
+{
+    VIPSweep = 50201,
+    FuBenTongYong = 50401,
+}

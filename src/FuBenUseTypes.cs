@@ -1,0 +1,6 @@
+public enum FuBenUseTypes
+{
+    JuQingFuBen = 1,
+    JingYanFuBen = 2,
+    JinBiFuBen = 3,
+}

@@ -1,0 +1,5 @@
+public enum FubenDifficultyTypes
+{
+    Simple = 0,
+    Nightmare = 1,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A text field whose text the settings windows read and clamp.
+/// </summary>
+public class TextBox
+{
+    public string Text = string.Empty;
+}

@@ -1,0 +1,4 @@
+public enum ZhiYe
+{
+    Wizard = 3,
+}
