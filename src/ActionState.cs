@@ -728,7 +728,7 @@ public class JumpState : ActionBase
                     Global.Data.GameScene.ProcessAutoFindRoad();
                 else
                     Global.Data.GameScene.CancelAutoFindRoad(true);
-                if (Global.GetMapSceneUIClass() != MapSceneUIClass.MSUIC_City && !Global.Data.GameScene.Leader.IsInSafeRegion)
+                if (Global.GetMapSceneUIClass() != AldaRix.GameFramework.Logic.SceneUIClasses.City && !Global.Data.GameScene.Leader.IsInSafeRegion)
                 {    //执行自动打怪
                     Global.Data.GameScene.StartAutoFight();
                 }

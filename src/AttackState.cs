@@ -442,7 +442,7 @@ public class AttackState : ActionBase
         {
             // With no locked target, the caster is passed as the target only for the player's own
             // role when Uifx is 1; otherwise it is null.
-            SpriteBodyManager.DoInjure(mSprite, mSprite.SpriteType == SpriteType.SPRITETYPE_ROLE && magicVO.Uifx == 1 ? mSprite : null, mSprite.EnemyTarget, magicVO.ID, false);
+            SpriteBodyManager.DoInjure(mSprite, (SpriteType)mSprite.SpriteType == SpriteType.SPRITETYPE_ROLE && magicVO.Uifx == 1 ? mSprite : null, mSprite.EnemyTarget, magicVO.ID, false);
         }
         else
         {

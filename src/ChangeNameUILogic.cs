@@ -45,7 +45,7 @@ public class ChangeNameUILogic : SelroRel
     {
         // Renaming is only allowed while the current scene is the wild map; elsewhere a hint is
         // shown and nothing is charged or sent.
-        if (Global.GetMapSceneUIClass(-1) != MapSceneUIClass.WildMap)
+        if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal)
         {
             Super.HintMainText(Localization.Get("STR_DANGQIANCHANGJINGBUZHI150"), 0, MainHintLogic.HintIconType.Goods);
             return;

@@ -30,23 +30,23 @@ public class DeathState : ActionBase
         // Any other occupation leaves the key empty.
         if (CurrentSprite.Occupation == 0)
         {
-            soundkey = CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_ZS" : "MISC_Player_Shout_Death_ZS_Others";
+            soundkey = (SpriteType)CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_ZS" : "MISC_Player_Shout_Death_ZS_Others";
         }
         else if (CurrentSprite.Occupation == 1)
         {
-            soundkey = CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_FS" : "MISC_Player_Shout_Death_FS_Others";
+            soundkey = (SpriteType)CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_FS" : "MISC_Player_Shout_Death_FS_Others";
         }
         else if (CurrentSprite.Occupation == 2)
         {
-            soundkey = CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_GS" : "MISC_Player_Shout_Death_GS_Others";
+            soundkey = (SpriteType)CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_GS" : "MISC_Player_Shout_Death_GS_Others";
         }
         else if (CurrentSprite.Occupation == 3)
         {
-            soundkey = CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_SD" : "MISC_Player_Shout_Death_SD_Others";
+            soundkey = (SpriteType)CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_SD" : "MISC_Player_Shout_Death_SD_Others";
         }
         else if (CurrentSprite.Occupation == 4)
         {
-            soundkey = CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_MJ" : "MISC_Player_Shout_Death_MJ_Others";
+            soundkey = (SpriteType)CurrentSprite.SpriteType == SpriteType.SPRITETYPE_ROLE ? "MISC_Player_Shout_Death_MJ" : "MISC_Player_Shout_Death_MJ_Others";
         }
 
         bool playDeath = true;
@@ -67,7 +67,7 @@ public class DeathState : ActionBase
             RalroTiaManager.Instance.PlaySound(soundkey);
         }
 
-        if (CurrentSprite.SpriteType != SpriteType.SPRITETYPE_ROLE)
+        if ((SpriteType)CurrentSprite.SpriteType != SpriteType.SPRITETYPE_ROLE)
         {
             // Hides the lock-target decoration on non-player sprites.
             CurrentSprite.SetLockTargetDecoVisible(31, false);

@@ -792,7 +792,7 @@ public class FuBenBaseUILogic : SelroRel
 
         // Team entry works only on normal field maps, unless the normalmapteamlimit parameter is
         // 1.
-        if (Global.GetMapSceneUIClass(-1) !=MapSceneUIClass.NormalMap
+        if (Global.GetMapSceneUIClass(-1) !=SceneUIClasses.Normal
             && ConfigSystemParam.GetSystemParamIntByName("normalmapteamlimit") != 1)
         {
             Super.HintMainText(Localization.Get("STR_FEIYEWAIDITUBU280"));

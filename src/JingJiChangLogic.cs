@@ -1543,7 +1543,7 @@ public class JingJiChangLogic : SelroRel
             return;
         }
         // Challenges can only start from a normal map.
-        if (Global.GetMapSceneUIClass(-1) != MapSceneUIClass.NormalMap)
+        if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal)
         {
             Super.HintMainText(Localization.Get("STR_DANGQIANDITUWUFA6154"), 0, MainHintLogic.HintIconType.Goods);  //当前地图无法发起挑战
             return;

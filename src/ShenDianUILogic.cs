@@ -292,7 +292,7 @@ public class ShenDianUILogic : SelroRel
         jingLing.transform.FindChild("JiBan").gameObject.SetActive(false);
         jingLing.transform.FindChild("HasSuiPian").gameObject.SetActive(false);
 
-        if (goods.Categoriy == (int) GoodsManager.GoodsCategory.PetSpirit)
+        if (goods.Categoriy == (int) GoodsCategory.PetSpirit)
         {
             // From here goodsId holds the pet id for pet-spirit goods, and the badge checks below
             // use it.

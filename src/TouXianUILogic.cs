@@ -238,7 +238,7 @@ public class TouXianUILogic : SelroRel
     {
         // Promotion only opens from a common scene. In any other scene the player gets a hint
         // instead.
-        if (Global.GetMapSceneUIClass(-1) != MapSceneUIClass.CommonSceneUIClass)
+        if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal)
         {
             Super.HintMainText(Localization.Get("STR_DANGQIANCHANGJINGBUYUN6944"), 0, MainHintLogic.HintIconType.Goods);
             return;

@@ -1079,7 +1079,7 @@ using RalroTia;
 
                     if (newerData.IsStrongGuide() || newerData.GuideType == (int)TriggleTypes.FirstGoods)
                     {
-                        if (Global.GetMapSceneUIClass(-1) == MapSceneUIClass.OutMap)
+                        if (Global.GetMapSceneUIClass(-1) == AldaRix.GameFramework.Logic.SceneUIClasses.Normal)
                         {
                             if (!Global.IsAutoFighting())
                             {

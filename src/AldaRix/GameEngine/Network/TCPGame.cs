@@ -873,12 +873,12 @@ namespace AldaRix.GameEngine.Network
                 GameSecRoundEndFlowLogHpMp.StartLog(false);
             }
 
-            if (Global.GetMapSceneUIClass(-1) == MapSceneUIClass.SceneryUI)
+            if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.UIMap)
             {
                 MainUILogic.requestH5IconIsShow();
             }
             // The game SDK runs everywhere except in scenery UI maps, where it is stopped.
-            if(Global.GetMapSceneUIClass(-1) != MapSceneUIClass.SceneryUI)
+            if(Global.GetMapSceneUIClass(-1) != SceneUIClasses.UIMap)
             {
                 GSDKGame.Start();
             }else

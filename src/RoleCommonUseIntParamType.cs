@@ -1,0 +1,10 @@
+using Server.Data;
+
+/// <summary>
+/// Indexes into the role's common int params for the daily copy VIP bonus and the awakening spirit toggle.
+/// </summary>
+public enum RoleCommonUseIntParamType
+{
+    ShenGeJueXing = RoleCommonUseIntParamsIndexs.JueXingLingliOpen,
+    Rct_VipPlus = 103,
+}
