@@ -4,6 +4,7 @@ using UnityEngine;
 
 using System.Collections.Generic;
 using AldaRix.GameEngine.AssetManagement;
+using AldaRix.GameEngine.Logic;
 
 public class ShouHuChongLoadData
 {

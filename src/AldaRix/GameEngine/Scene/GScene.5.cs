@@ -54,7 +54,6 @@ namespace AldaRix.GameEngine.Scene
 	using System.Linq;
 	using UIClass;
 	using UnityEngine;
-	using GError = AldaRix.GameEngine.Logic.Error;
 	using Rectangle = Proto.Rectangle;
 	using Scene = AldaRix.GameEngine.Scene;
 	using SlotTuple = AldaRix.GameEngine.Data.SlotTuple;
