@@ -1,31 +1,31 @@
 namespace AldaRix.GameEngine.Logic
 {
     /// <summary>
-    /// MonsterVO.MonsterType. The kinds between None and Monster_501 are the big bosses that auto
-    /// fighting can be told to leave alone; the numbers the code names are kept, the others come
-    /// from the monster table and stand here in their ranges until it is at hand.
+    /// Monster types as MonsterVO.MonsterType and MonsterData.MonsterType carry them. Bosses sit
+    /// between None and Monster_501 (auto-fight's "don't attack big bosses" leaves them alone);
+    /// 1201 and 1601 are gathered, not fought; 1802 flags, 2000 crystals, 1303 towers.
     /// </summary>
     public enum MonsterTypes
     {
         Null = -1,
         None = 0,
-        Boss = 301,
-        Rarity = 302,
-        BingBoss = 303,
-        HuoBoss = 304,
-        TieXueBingBoss = 305,
-        TieXueHuoBossBoss = 306,
-        ZhanMengZhanChangBoss = 307,
+        Rarity = 311,
+        Boss = 401,
+        BingBoss = 402,
+        HuoBoss = 403,
+        TieXueBingBoss = 404,
+        TieXueHuoBossBoss = 405,
+        ZhanMengZhanChangBoss = 406,
         Monster_501 = 501,
-        Noraml = 601,
-        Task = 602,
-        CaiJi = 603,
-        CaiJiByTime = 604,
-        JunQi = 605,
-        LangHunTower = 606,
-        BloodCastleGateAndCrystal = 607,
-        PetMonster = 608,
-        DSPetMonster = 609,
-        JingJiChangRobot = 610,
+        PetMonster = 1001,
+        DSPetMonster = 1002,
+        Noraml = 1101,
+        Task = 1102,
+        CaiJi = 1201,
+        LangHunTower = 1303,
+        CaiJiByTime = 1601,
+        JingJiChangRobot = 1701,
+        JunQi = 1802,
+        BloodCastleGateAndCrystal = 2000,
     }
 }

@@ -1,15 +1,14 @@
 namespace AldaRix.GameEngine.Logic
 {
     /// <summary>
-    /// Where a game message shows: only as an error, as an error and in a box, as a hint and in a
-    /// box, or as a system hint and in the chat box.
+    /// Where a game info message shows: the floating hint, the chat box, or both.
     /// </summary>
     public enum ShowGameInfoTypes
     {
         None = 0,
-        OnlyErr,
-        ErrAndBox,
-        HintAndBox,
-        SysHintAndChatBox,
+        OnlyErr = 1,
+        ErrAndBox = 2,
+        HintAndBox = 3,
+        SysHintAndChatBox = 4,
     }
 }
