@@ -4,6 +4,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Game;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.Common;
@@ -11,6 +12,7 @@ using Server.Data;
 using TelneTro.Data.Title;
 using UnityEngine;
 using Utage;
+using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// Opens treasure boxes of the item set by SetParam, one or up to ten at a time, with three

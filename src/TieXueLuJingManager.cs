@@ -1,6 +1,7 @@
 using System;
 using CSBattleLib;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using UnityEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic.DBConfig;
@@ -9,6 +10,7 @@ using AldaRix.GameEngine.Utilities;
 using AldaRix.Tools.AES;
 using Server.Data;
 using Share.Protocol;
+using AldaRix.GameEngine;
 
 //铁血路径
 public class TieXueLuJingManager
