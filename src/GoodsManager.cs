@@ -16,6 +16,22 @@ using AldaRix.Common;
 /// </summary>
 public partial class GoodsManager {
 
+    /// <summary>
+    /// The start and end time that goods without a time limit carry.
+    /// </summary>
+    public const string ConstGoodsEndTime = "1900-01-01 12:00:00";
+    public static event Action<GoodsData> OnGoodsRemove;
+    public static event EventHandler NotifyGoodsAddCoolDown;
+    public static DictionaryView<int, CoolDownItem> GoodsCoolDownDict = new DictionaryView<int, CoolDownItem>();
+    static MsgBoxUILogic msgLogicParent = null;
+    static Dictionary<int, double> CombatForceInfoArr = null;
+    static List<long> expList = new List<long>();
+    static List<GoodsData> outEffectEquip = null;
+    static int[] ForgeGoodsIDs = null;
+    static int[] ShengyoufuGoodsIDs = null;
+    static int[] LuckyGoodsIDs = null;
+    static Converter<double, int> bny = null;
+
     #region 装备物品属性判断
 
     /// <summary>
@@ -404,6 +420,96 @@ public partial class GoodsManager {
 
         // For example, 58 used of 60 accepts 2 new items but refuses 3.
         return newGoodsCount + goodsUsedGird <= maxBagGird;
+    }
+
+    /// <summary>
+    /// Whether the bag takes count of the goods: first into stacks of the same goods, binding and
+    /// end time (up to GridNum each) when canStack, the rest into free grids.
+    /// </summary>
+    public static bool CanAddGoods(int goodsID, int count, int binding, string endTime, bool canStack = true)
+    {
+        GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goodsID);
+        int gridNum = null == vo ? 1 : Math.Max(1, vo.GridNum);
+        List<GoodsData> list = canStack ? GetGoodsDataListByID(goodsID) : new List<GoodsData>();
+        for (int i = 0; i < list.Count && count > 0; i++)
+        {
+            if (list[i].Binding == binding && list[i].Endtime == endTime)
+                count -= Math.Max(0, gridNum - list[i].GCount);
+        }
+        return count <= 0 || (count + gridNum - 1) / gridNum <= GetBaoGuoSpaceCount();
+    }
+
+    /// <summary>
+    /// Whether the bag has a grid for each of the goods once addGrid grids are freed; with canStack
+    /// a goods that fits whole into a stack of the same goods takes none.
+    /// </summary>
+    public static bool CanAddGoodsList(List<GoodsData> goodsList, bool canStack, int addGrid = 0)
+    {
+        int needGrid = 0;
+        for (int i = 0; null != goodsList && i < goodsList.Count; i++)
+        {
+            GoodsData gd = goodsList[i];
+            GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
+            int gridNum = null == vo ? 1 : Math.Max(1, vo.GridNum);
+            if (!canStack || !GetGoodsDataListByID(gd.GoodsID).Exists(x => x.Binding == gd.Binding && x.Endtime == gd.Endtime && x.GCount + gd.GCount <= gridNum))
+                needGrid++;
+        }
+        return needGrid <= GetBaoGuoSpaceCount() + addGrid;
+    }
+
+    /// <summary>
+    /// The database ID of a bag goods with this goods ID, -1 without one.
+    /// </summary>
+    public static long GetGoodsID(int goodsID)
+    {
+        GoodsData gd = GetGoodsDataByID(goodsID);
+        return null == gd ? -1 : gd.Id;
+    }
+
+    public static int GetGoodsIdByDbID(long dbID)
+    {
+        GoodsData gd = GetGoodsDataByDbID(dbID);
+        return null == gd ? -1 : gd.GoodsID;
+    }
+
+    /// <summary>
+    /// The bag goods of this category.
+    /// </summary>
+    public static List<GoodsData> GetGoodsListByCategory(ItemCategories category)
+    {
+        List<GoodsData> result = new List<GoodsData>();
+        List<GoodsData> goods = Global.Data.roleData.GoodsDataList;
+        for (int i = 0; null != goods && i < goods.Count; i++)
+        {
+            GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goods[i].GoodsID);
+            if (goods[i].Using <= 0 && null != vo && vo.Categoriy == (int)category)
+                result.Add(goods[i]);
+        }
+        return result;
+    }
+
+    public static int GetGoodsCountByCategory(ItemCategories category)
+    {
+        int count = 0;
+        List<GoodsData> list = GetGoodsListByCategory(category);
+        for (int i = 0; i < list.Count; i++)
+            count += list[i].GCount;
+        return count;
+    }
+
+    /// <summary>
+    /// The bag stacks of this goods, by database ID, that together hold num of it.
+    /// </summary>
+    public static List<ItemProto> GetItemProtoListByID(int goodsID, int num)
+    {
+        List<ItemProto> result = new List<ItemProto>();
+        List<GoodsData> list = GetGoodsDataListByID(goodsID);
+        for (int i = 0; i < list.Count && num > 0; i++)
+        {
+            result.Add(new ItemProto() { DBID = (int)list[i].Id });
+            num -= list[i].GCount;
+        }
+        return result;
     }
 
     /// <summary>
