@@ -66,6 +66,7 @@ public partial class ChatUILogic : SelroRel
         Team = 3,
         Private = 4,
         Chat_comprehensive = 0,
+        All = Chat_comprehensive,
         PrivateList = 7,
         MaiWang = 8, // 卖网界面
         QiangMai = 9 //枪麦界面

@@ -17,10 +17,11 @@ namespace AldaRix.GameEngine.Network
 	public partial class TCPGame : InterfaceNet
 	{
 		/// <summary>
-		/// Connection states in the order a client moves through them, from ready to logged on.
+		/// Connection states in the order a client moves through them, from init to logged on.
 		/// </summary>
 		public enum GameStates
 		{
+			CLIENT_INIT,
 			CLIENT_READY,
 			CLIENT_CONNECTING,
 			CLIENT_CONNECTED,

@@ -127,6 +127,26 @@ namespace AldaRix.GameEngine.Scene
             return null == vo ? -1 : Global.GetMagicCode(vo.AttackDistance, Leader);
         }
 
+        /// <summary>
+        /// The leader starts the action (collecting, planting, ...).
+        /// </summary>
+        public void DoAction(GActions action)
+        {
+            if (null != Leader)
+                Leader.Action = action;
+        }
+
+        /// <summary>
+        /// The skill auto-fight uses by default; the server is told when it changes.
+        /// </summary>
+        public void SetDefaultSkillID(int skillID)
+        {
+            if (Global.Data.roleData.DefaultSkillID == skillID)
+                return;
+            Global.Data.roleData.DefaultSkillID = skillID;
+            GameInstance.Game.SpriteModDefSkillID(skillID);
+        }
+
         private bool PickUp()
         {
             if (this.Leader.Action == GActions.Magic && this.Leader.SkillMoveType != GSkillMoveType.MoveAndRotate)
