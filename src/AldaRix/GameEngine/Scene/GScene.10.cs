@@ -109,6 +109,47 @@ namespace AldaRix.GameEngine.Scene
 				GScene.HitUifxList.Add(item);
 			}
 		}
+		/// <summary>
+		/// The skill's hit effect (its TargetDecoration) on the struck sprite, facing from the attacker.
+		/// </summary>
+		private void AddPoolingHitDecoration(int enemy, int magicCode, Quaternion rotation, int attacker)
+		{
+			GSprite sprite = ObjectsManager.FindSprite(enemy);
+			if (sprite != null && sprite.The3DGameObject != null)
+			{
+				AddHitFx(magicCode, sprite.The3DGameObject.transform.position, rotation, ObjectsManager.FindSprite(attacker));
+			}
+		}
+
+		/// <summary>
+		/// The skill's hit effect on the ground at (x, y) in centimetres, at the leader's height.
+		/// </summary>
+		private void AddPoolingHitDecoration(int x, int y, int magicCode)
+		{
+			if (Leader != null && Leader.The3DGameObject != null)
+			{
+				AddHitFx(magicCode, new Vector3(x / 100f, Leader.The3DGameObject.transform.position.y, y / 100f), Quaternion.identity, null);
+			}
+		}
+
+		private void AddHitFx(int magicCode, Vector3 position, Quaternion rotation, GSprite attacker)
+		{
+			MagicInfoVO magicVO = ConfigVO<MagicInfoVO>.Instance.GetData(magicCode);
+			DecorationVO decorationVO;
+			if (magicVO == null || !ConfigVO<DecorationVO>.Instance.GetData().TryGetValue(Global.GetMagicCode(magicVO.TargetDecoration, attacker), out decorationVO))
+			{
+				return;
+			}
+			FxResLoaderData fxResLoaderData = new FxResLoaderData();
+			fxResLoaderData.assetName = decorationVO.ResName;
+			fxResLoaderData.isLimited = decorationVO.Limit && (attacker == null || attacker.SpriteType != GSpriteTypes.Leader);
+			fxResLoaderData.magicID = magicCode;
+			fxResLoaderData.soundName = decorationVO.Sound;
+			fxResLoaderData.localPosition = position;
+			fxResLoaderData.localRotation = rotation;
+			new FxResLoader(fxResLoaderData, null);
+		}
+
 		public void DoUifxHit()
 		{
 			// During a map change all pending effects are dropped, since they belong to the old
