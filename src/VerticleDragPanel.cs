@@ -51,7 +51,8 @@ public class VerticleDragPanel : MonoBehaviour
         None,
         DragStart,
         Draging,
-        DragEnd
+        DragEnd,
+        Ready = None, Free = None,
     }
 
     void DragStartPanel()

@@ -713,6 +713,11 @@ namespace AldaRix.GameEngine
         #endregion     
 
         #region 结算
+        public enum JieSuanLeftBtnCallBackDefind
+        {
+            JieSuanLeft_LeaveMap,
+        }
+
         ///<summary>//离开原地复活
         public void JieSuanLeftBtnCallBack(int i)
         {
