@@ -10,6 +10,14 @@ public class SafeTool {
     public const bool LOG_FORMAT_IS_DEBUG = false;
 
     /// <summary>
+    /// The records by what they count: level is a round's, kept in SafeSecRoundEndFlow.
+    /// </summary>
+    public enum SafeEventTypeEnum : byte
+    {
+        level = SafeLogType.SafeSecRoundEndFlow,
+    }
+
+    /// <summary>
     /// 保存所有日志对象
     /// </summary>
     private static Dictionary<byte, SafeLogBase> dictAllLogObj = null;

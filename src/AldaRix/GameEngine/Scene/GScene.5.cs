@@ -136,6 +136,16 @@ namespace AldaRix.GameEngine.Scene
                 Leader.Action = action;
         }
 
+        private bool IsSittingNow()
+        {
+            return null != Leader && Leader.Action == GActions.Sit;
+        }
+
+        private void StandNow()
+        {
+            DoAction(GActions.Stand);
+        }
+
         /// <summary>
         /// The skill auto-fight uses by default; the server is told when it changes.
         /// </summary>
