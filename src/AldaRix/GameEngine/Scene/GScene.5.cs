@@ -147,6 +147,15 @@ namespace AldaRix.GameEngine.Scene
         }
 
         /// <summary>
+        /// Whether the leader's magic covers what the skill uses (法术不足 otherwise).
+        /// </summary>
+        private bool SkillNeedMagicVOk(int skillID)
+        {
+            int needMagicV = MagicInfoVO.GetSkillUsedMagicV(Global.Data.roleData.Occupation, skillID, 1);
+            return needMagicV <= 0 || Global.Data.roleData.MagicV >= needMagicV;
+        }
+
+        /// <summary>
         /// The skill auto-fight uses by default; the server is told when it changes.
         /// </summary>
         public void SetDefaultSkillID(int skillID)
