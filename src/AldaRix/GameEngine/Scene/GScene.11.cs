@@ -471,7 +471,7 @@ namespace AldaRix.GameEngine.Scene
 				// Only a touch that has just ended counts, so one tap adds at most one try while
 				// the dead-screen is not shown.
 				flag = (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended);
-				if (flag && !GData.isShowDead)
+				if (flag && !Super.GData.isShowDead)
 				{
 					int systemParamIntNumByName = ConfigSystemParam.GetSystemParamIntNumByName("HeroTryMoveMaxSizeReconnect");
 					if (systemParamIntNumByName == -1)
