@@ -92,5 +92,33 @@ namespace AldaRix.GameEngine.Logic
         {
             return roleData == null ? string.Empty : FormatRoleNameZoneid(roleData.ZoneID, roleData.RoleName);
         }
+    
+        public static bool IsHavingBangHui()
+        {
+            return Data != null && Data.roleData != null && Data.roleData.Faction > 0;
+        }
+
+        public static bool IsBangHuiLeader(RoleData roleData, BangHuiDetailData detail)
+        {
+            return roleData != null && detail != null && detail.BHID == roleData.Faction && detail.BZRoleID == roleData.RoleID;
+        }
+
+        /// <summary>
+        /// The role's post in the guild: 1 for its leader, else the post the role data carries, 0
+        /// outside the guild.
+        /// </summary>
+        public static int GetBangHuiZhiWuByRoleID(RoleData roleData, BangHuiDetailData detail)
+        {
+            if (roleData == null || detail == null || detail.BHID != roleData.Faction)
+            {
+                return 0;
+            }
+            return detail.BZRoleID == roleData.RoleID ? 1 : roleData.BHZhiWu;
+        }
+
+        public static string GetCurrentMapName()
+        {
+            return Data == null || Data.roleData == null ? string.Empty : SettingMapVOLogic.GetMapNameByCode(Data.roleData.MapCode);
+        }
     }
 }
