@@ -138,9 +138,9 @@ public class OtherMoHunJueXinLogic : MoHunJueXinLogic,OtherRoleBase
 
             int otherlevel = 0;
             // A missing MoHunFireProperty counts as level 0 for either side.
-            if (Logic.Global.Data.roleData.MoHunFireProperty != null)
+            if (AldaRix.GameEngine.Logic.Global.Data.roleData.MoHunFireProperty != null)
             {
-                level = Logic.Global.Data.roleData.MoHunFireProperty.mohunlevel;
+                level = AldaRix.GameEngine.Logic.Global.Data.roleData.MoHunFireProperty.mohunlevel;
             }
             if (Super.GData.OtherRoleData.MoHunFireProperty != null)
             {
