@@ -226,7 +226,7 @@ public partial class GoodsManager
             return 0;
         }
 
-        if (EquipManager.IsMountEquip(newGoodsVO.Categoriy))//坐骑装备
+        if (EquipManager.IsMountEquip(newGoodsVO))//坐骑装备
         {
             return CompareMountEquipZhanLi(newGoodsData);
         }
