@@ -8,7 +8,7 @@ class StaticDataManager
     {
         EquipManager.ClearData();
         TeamManager.ClearData();
-        VipManager.ClearData();
+        AldaRix.GameEngine.Logic.VipManager.ClearData();
         TeamUIManager.ClearAllData();
         TaskManager.ClearData();
         AldaRix.GameEngine.Logic.Global.ClearData();

@@ -1,0 +1,5 @@
+public enum ActionGoalTypes
+{
+    NoneGoal = 0,
+    DoMagic = 1,
+}

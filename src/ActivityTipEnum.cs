@@ -1,0 +1,4 @@
+public enum ActivityTipEnum
+{
+    Active_GodHead = 200401,
+}

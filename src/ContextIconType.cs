@@ -1,0 +1,4 @@
+public enum ContextIconType
+{
+    Type_ReliveBack = 1,
+}

@@ -1,0 +1,5 @@
+public enum ESkillAwake
+{
+    Lock = 0,
+    Open = 1,
+}

@@ -1,0 +1,5 @@
+public enum E_ActivityType
+{
+    ChiBangZhuLing = 200301,
+    E_ActivityType_SkillStudy = 200302,
+}

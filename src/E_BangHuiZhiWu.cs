@@ -1,0 +1,5 @@
+public enum E_BangHuiZhiWu
+{
+    BHZW_BANGZHU = 1,
+    BHZW_FUBANGZHU = 2,
+}

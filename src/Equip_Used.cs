@@ -1,0 +1,5 @@
+public enum Equip_Used
+{
+    NotUse = 0,
+    ShangZhen = 1,
+}

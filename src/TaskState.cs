@@ -1,0 +1,5 @@
+public enum TaskState
+{
+    Complete = 1,
+    Finish = 2,
+}
