@@ -1,4 +1,5 @@
 using System;
+using Mellalia.Xml;
 using ProtoBuf;
 
 namespace Server.Data
@@ -30,5 +31,23 @@ namespace Server.Data
         public string uid;
         [ProtoMember(12)]
         public long zoneID;
+        public void Parse(XElement xml)
+        {
+            xml.ParseStr("uid", ref uid);
+            xml.ParseInt("rid", ref rid);
+            xml.ParseStr("roleName", ref roleName);
+            xml.ParseInt("level", ref level);
+            xml.ParseInt("occupation", ref occupation);
+            xml.ParseInt("ChangeLifeCount", ref ChangeLifeCount);
+            xml.ParseInt("combatForce", ref combatForce);
+            xml.ParseLong("zoneID", ref zoneID);
+            xml.ParseLong("lastSendTime", ref lastSendTime);
+            DateTime.TryParse(xml.GetAttributeStr("LogoutDateTime"), out LogoutDateTime);
+        }
+        public override string ToString()
+        {
+            return string.Format("<Friend uid=\"{0}\" rid=\"{1}\" roleName=\"{2}\" level=\"{3}\" occupation=\"{4}\" ChangeLifeCount=\"{5}\" combatForce=\"{6}\" zoneID=\"{7}\" lastSendTime=\"{8}\" LogoutDateTime=\"{9}\" />",
+                System.Security.SecurityElement.Escape(uid), rid, System.Security.SecurityElement.Escape(roleName), level, occupation, ChangeLifeCount, combatForce, zoneID, lastSendTime, LogoutDateTime.ToString("yyyy-MM-dd HH:mm:ss"));
+        }
     }
 }
