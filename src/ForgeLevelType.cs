@@ -1,0 +1,6 @@
+public enum ForgeLevelType
+{
+    ForgeLevel11 = 11,
+    ForgeLevel12 = 12,
+    ForgeLevel13 = 13,
+}
