@@ -19,11 +19,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_InstanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -108,6 +103,11 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject clone = go.CloneTree(map);
             clone.name = go.name + "(Clone)";
+            if (parent == null || instantiateInWorldSpace)
+            {
+                clone.transform.position = go.transform.position;
+                clone.transform.rotation = go.transform.rotation;
+            }
             if (parent != null)
             {
                 clone.transform.SetParent(parent, instantiateInWorldSpace);
