@@ -40,12 +40,11 @@ public static class GongnengYugaoMgr
     }
 
     /// <summary>
-    /// Windows have no feature id of their own: a window whose type number is an announced feature
-    /// waits for it, any other window is open.
+    /// The window table gives a window no feature id, so a window waits on no announced feature.
     /// </summary>
     public static bool IsGongNengOpened(E_UIWindows_Type windowType, bool hint = true)
     {
-        return IsGongNengOpened((GongNengIDs)(int)windowType, hint, true);
+        return IsGongNengOpened(GongNengIDs.None, hint, true);
     }
 
     public static string GetUnOpenedStr(GongNengIDs id)
