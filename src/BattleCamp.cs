@@ -1,0 +1,5 @@
+public enum BattleCamp
+{
+    Water = 1,
+    Fire = 2,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// FriendData.FriendType.
+/// </summary>
+public enum EFriendType
+{
+    FRIEND_CHOUREN = 2,
+}

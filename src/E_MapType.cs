@@ -1,0 +1,4 @@
+public enum E_MapType
+{
+    E_MapType_HuangFenghuiBoss = 1,
+}

@@ -1,0 +1,5 @@
+public enum GoodsCatagory
+{
+    PET_EQUIP = 800,
+    ELEMENT_CARD = 801,
+}

@@ -1,0 +1,4 @@
+public enum JEWEL_HOLE_NUMS
+{
+    JEWEL_HOLE_MAX_NUM = 6,
+}

@@ -1,0 +1,4 @@
+public enum LifeChangeTaskTypes
+{
+    TYPE_CHENGJIU = 1,
+}

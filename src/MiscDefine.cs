@@ -1,0 +1,4 @@
+public enum MiscDefine
+{
+    MAX_JEWEL_ID = 100000,
+}

@@ -1,0 +1,4 @@
+public enum PlayerOnlineStates
+{
+    ONLINE_STATE_ONLINE = 1,
+}

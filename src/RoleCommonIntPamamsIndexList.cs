@@ -1,0 +1,9 @@
+using Server.Data;
+
+/// <summary>
+/// Keys of RoleData.RoleCommonUseIntPamams.
+/// </summary>
+public enum RoleCommonIntPamamsIndexList
+{
+    JUEXING_CHONG_ZHI_Num = RoleCommonUseIntParamsIndexs.JueXingChongZhiNum,
+}

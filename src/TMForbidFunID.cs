@@ -1,0 +1,8 @@
+/// <summary>
+/// Feature ids for Global.IsForbidFun (GongNengIDs).
+/// </summary>
+public enum TMForbidFunID
+{
+    ZhanMengRedPacket = GongNengIDs.RedBag,
+    JoinPlatformGroup = GongNengIDs.GroupPush,
+}

@@ -1,0 +1,4 @@
+public enum TeamWishType
+{
+    MapName = 1,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// GoodsData.Using: 1 when the item is worn.
+/// </summary>
+public enum UsingTypes
+{
+    Using = 1,
+}

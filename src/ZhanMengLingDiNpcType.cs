@@ -1,0 +1,4 @@
+public enum ZhanMengLingDiNpcType
+{
+    LingDiNpc = 1,
+}
