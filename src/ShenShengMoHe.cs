@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.Text;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Game;
 using AldaRix.GameFramework;

@@ -289,7 +289,7 @@ namespace AldaRix.GameEngine.Scene
 				// Teleporting by world-map transfer happens only from normal or cross-server
 				// scenes, and only with enough VIP level or gold. The gold cost defaults to 2000
 				// when the map has no settings row.
-				if (Global.GetMapSceneUIClass(-1) == MapSceneUIClassEnum.Normal || Global.isKuaFuMap(-1, true))
+				if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.Normal || Global.isKuaFuMap(-1, true))
 				{
 					SettingMapVO settingMapVo = ConfigVO<SettingMapVO>.Instance.GetData(mapCode);
 					int jinbi = 2000;
@@ -306,7 +306,7 @@ namespace AldaRix.GameEngine.Scene
 						bool ret = this.TransToMap(mapCode);
 						if (ret)
 						{
-							if (Global.GetMapSceneUIClass(-1) == MapSceneUIClassEnum.Normal)
+							if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.Normal)
 							{
 								Global.Data.AutoRoadItemsList = Global.FindRoadItems(mapCode, newPos);
 							}
