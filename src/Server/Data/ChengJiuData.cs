@@ -7,6 +7,6 @@ namespace Server.Data
     public class ChengJiuData
     {
         [ProtoMember(1)]
-        public Dictionary<int, int> AchievementDic;
+        public Dictionary<int, AchievementInfo> AchievementDic;
     }
 }
