@@ -6,6 +6,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private Dictionary<int, object> m_Params = new Dictionary<int, object>();
+        private Dictionary<int, float> m_LayerWeights = new Dictionary<int, float>();
         private int m_State;
         private float m_StateStart;
 
@@ -17,6 +18,7 @@ namespace UnityEngine
         {
             Animator a = (Animator)base.CloneComponent(owner);
             a.m_Params = new Dictionary<int, object>(m_Params);
+            a.m_LayerWeights = new Dictionary<int, float>(m_LayerWeights);
             return a;
         }
 
@@ -34,6 +36,16 @@ namespace UnityEngine
         public AnimatorControllerParameter[] parameters
         {
             get { return new AnimatorControllerParameter[0]; }
+        }
+
+        public int parameterCount
+        {
+            get { return parameters.Length; }
+        }
+
+        public void SetLayerWeight(int layerIndex, float weight)
+        {
+            m_LayerWeights[layerIndex] = weight;
         }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => Play(StringToHash(stateName), layer, normalizedTime);

@@ -5,6 +5,10 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
+        public static AssetBundle LoadFromFile(string path)
+        {
+            return null;
+        }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)
         {

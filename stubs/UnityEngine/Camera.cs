@@ -161,6 +161,11 @@ namespace UnityEngine
             return ScreenPointToRay(ViewportToScreenPoint(position));
         }
 
+        // The projection always follows the camera's settings here, so there is no custom matrix to drop.
+        public void ResetProjectionMatrix()
+        {
+        }
+
         public void Render()
         {
         }

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -68,21 +67,10 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public string tag
         {
             get { return m_Tag; }
             set { m_Tag = value ?? "Untagged"; }
-        }
-
-        public Scene scene
-        {
-            get { return SceneManager.GetActiveScene(); }
         }
 
         public bool CompareTag(string tag)
@@ -168,41 +156,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Component AddComponent(string className)
-        {
-            Type t = FindType(className);
-            return t == null ? null : AddComponent(t);
-        }
-
-        internal static Type FindType(string className)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(className, false);
-                if (t != null)
-                {
-                    return t;
-                }
-            }
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                try
-                {
-                    foreach (Type t in a.GetTypes())
-                    {
-                        if (t.Name == className && typeof(Component).IsAssignableFrom(t))
-                        {
-                            return t;
-                        }
-                    }
-                }
-                catch (ReflectionTypeLoadException)
-                {
-                }
-            }
-            return null;
-        }
-
         private static bool Matches(Component c, Type type)
         {
             return !c.m_Destroyed && type.IsInstanceOfType(c);
@@ -240,20 +193,7 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
-            GetComponents(list);
-            return list.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            Collect(typeof(T), false, true, results);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            Collect(type, false, true, list);
+            Collect(typeof(T), false, true, list);
             return list.ToArray();
         }
 
@@ -288,12 +228,7 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        private Component GetComponentInChildren(Type type, bool includeInactive)
         {
             List<Component> list = new List<Component>();
             Collect(type, true, includeInactive, list);
@@ -312,17 +247,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            Collect(typeof(T), true, includeInactive, results);
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
-        }
-
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             List<Component> list = new List<Component>();
@@ -335,7 +259,7 @@ namespace UnityEngine
             return (T)(object)GetComponentInParent(typeof(T));
         }
 
-        public Component GetComponentInParent(Type type)
+        private Component GetComponentInParent(Type type)
         {
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
             {
@@ -348,22 +272,7 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
             {
@@ -371,22 +280,7 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
             {
