@@ -3,13 +3,13 @@ using ProtoBuf;
 namespace Server.Data
 {
     [ProtoContract]
-    public class PersonInfo
+    public class NewYearTotalChargeActivityItem
     {
         [ProtoMember(1)]
-        public string nickName;
+        public int ID;
         [ProtoMember(2)]
-        public string openId;
+        public string Goods;
         [ProtoMember(3)]
-        public string pictureLarge;
+        public int MinZuanShi;
     }
 }
