@@ -1,3 +1,4 @@
+using System;
 using ProtoBuf;
 using Server.Data;
 
@@ -7,7 +8,7 @@ public class ChallengeInviteDataInfo
     [ProtoMember(1)]
     public ChallengeInviteData challengeInviteData;
     [ProtoMember(2)]
-    public long qieCuoDataTime;
+    public DateTime qieCuoDataTime;
     [ProtoMember(3)]
     public double qieCuoDelayTime;
 }

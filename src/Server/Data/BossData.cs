@@ -10,7 +10,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public string KillMonsterName;
         [ProtoMember(3)]
-        public string Level;
+        public int Level;
         [ProtoMember(4)]
         public int MapCode;
         [ProtoMember(5)]

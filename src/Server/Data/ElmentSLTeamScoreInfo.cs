@@ -7,6 +7,6 @@ namespace Server.Data
     public class ElmentSLTeamScoreInfo
     {
         [ProtoMember(1)]
-        public List<int> MemberScoreList;
+        public List<ElementSLTeamMemberScoreInfo> MemberScoreList;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -18,7 +19,7 @@ namespace Server.Data
         [ProtoMember(6)]
         public int EverOneCanGet;
         [ProtoMember(7)]
-        public int ExcellenceDic;
+        public Dictionary<long, double> ExcellenceDic;
         [ProtoMember(8)]
         public int GoodsQualityType;
         [ProtoMember(9)]

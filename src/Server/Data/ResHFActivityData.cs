@@ -6,7 +6,7 @@ namespace Server.Data
     public class ResHFActivityData
     {
         [ProtoMember(1)]
-        public string objArray;
+        public byte[] objArray;
         [ProtoMember(2)]
         public int type;
     }

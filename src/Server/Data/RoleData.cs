@@ -233,9 +233,9 @@ namespace Server.Data
         [ProtoMember(113)]
         public Dictionary<int, int> PictureJudgeReferInfo;
         [ProtoMember(114)]
-        public double PosX;
+        public int PosX;
         [ProtoMember(115)]
-        public double PosY;
+        public int PosY;
         [ProtoMember(116)]
         public long RegTime;
         [ProtoMember(117)]
