@@ -9,5 +9,7 @@ namespace Server.Data
         public int CurScore;
         [ProtoMember(2)]
         public int CurStage;
+        [ProtoMember(3)]
+        public int RoleId;
     }
 }

@@ -346,6 +346,10 @@ namespace Server.Data
         public int TickID;
         [ProtoMember(170)]
         public string UserID;
+        [ProtoMember(171)]
+        public int BigAwardID;
+        [ProtoMember(172)]
+        public int SongLiID;
         public RoleData Clone()
         {
             return Serializer.DeepClone(this);

@@ -7,7 +7,7 @@ namespace Server.Data
     public class SCClientHeart
     {
         [ProtoMember(1)]
-        public string RandToken;
+        public int RandToken;
         [ProtoMember(2)]
         public int RoleID;
         [ProtoMember(3)]

@@ -11,5 +11,7 @@ namespace Server.Data
         public int propType;
         [ProtoMember(3)]
         public double propValue;
+        [ProtoMember(4)]
+        public int index;
     }
 }

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class AngelTempleRankMini
+{
+    [ProtoMember(1)]
+    public int DamagePoint;
+    [ProtoMember(2)]
+    public string RoleName;
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class BangHuiPaiMaiBuyReq
+    {
+        [ProtoMember(1)]
+        public long ID;
+    }
+}

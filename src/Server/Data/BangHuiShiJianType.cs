@@ -1,0 +1,37 @@
+namespace Server.Data
+{
+    public enum BangHuiShiJianType
+    {
+        ArenaLoss = 0,
+        Donated = 1,
+        EnterArena = 2,
+        ExpLevelUp = 3,
+        Fate = 4,
+        FenHongStateChange = 5,
+        GemForged = 6,
+        GetNewMember = 7,
+        Glory = 8,
+        GuardDamageBlockLog = 9,
+        GuildCreated = 10,
+        GuildDisbanded = 11,
+        GuildEnemy_0 = 12,
+        GuildEnemy_1 = 13,
+        GuildEnemy_2 = 14,
+        GuildEnemy_3 = 15,
+        ItemIntensify = 16,
+        KillingSpree = 17,
+        NewAppTitle = 18,
+        NewMount = 19,
+        NewTitle = 20,
+        PVP = 21,
+        PetGetNew = 22,
+        PetInstensify = 23,
+        PetLevelUp = 24,
+        RoleAttr = 25,
+        SwitchLeader = 26,
+        Transfer = 27,
+        Upgrade = 28,
+        WeihuCoin = 29,
+        WingSuitChanged = 30,
+    }
+}

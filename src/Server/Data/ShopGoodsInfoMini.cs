@@ -1,0 +1,17 @@
+using ProtoBuf;
+
+namespace Server.Data
+{
+    [ProtoContract]
+    public class ShopGoodsInfoMini
+    {
+        [ProtoMember(1)]
+        public int MoneyType;
+        [ProtoMember(2)]
+        public int NewMallID;
+        [ProtoMember(3)]
+        public long Price;
+        [ProtoMember(4)]
+        public int SalesID;
+    }
+}
