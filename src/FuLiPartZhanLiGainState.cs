@@ -1,6 +1,6 @@
 public enum FuLiPartZhanLiGainState
 {
-    CanGain = 0,
-    CanNotGain = 1,
+    CanNotGain = 0,
+    CanGain = 1,
     Gained = 2,
 }

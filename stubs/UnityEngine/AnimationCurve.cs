@@ -7,9 +7,6 @@ namespace UnityEngine
     {
         private List<Keyframe> m_Keys = new List<Keyframe>();
 
-        public WrapMode preWrapMode;
-        public WrapMode postWrapMode;
-
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = keys;
@@ -35,28 +32,6 @@ namespace UnityEngine
             get { return m_Keys[index]; }
         }
 
-        public int AddKey(float time, float value)
-        {
-            return AddKey(new Keyframe(time, value));
-        }
-
-        public int AddKey(Keyframe key)
-        {
-            int i = m_Keys.FindIndex(k => k.time >= key.time);
-            if (i >= 0 && m_Keys[i].time == key.time)
-            {
-                return -1;
-            }
-            i = i < 0 ? m_Keys.Count : i;
-            m_Keys.Insert(i, key);
-            return i;
-        }
-
-        public void RemoveKey(int index)
-        {
-            m_Keys.RemoveAt(index);
-        }
-
         public float Evaluate(float time)
         {
             if (m_Keys.Count == 0)
@@ -64,18 +39,6 @@ namespace UnityEngine
                 return 0f;
             }
             Keyframe first = m_Keys[0], last = m_Keys[m_Keys.Count - 1];
-            float span = last.time - first.time;
-            if (span > 0f && (time < first.time ? preWrapMode : postWrapMode) is WrapMode w && (time < first.time || time > last.time))
-            {
-                if (w == WrapMode.Loop)
-                {
-                    time = first.time + Mathf.Repeat(time - first.time, span);
-                }
-                else if (w == WrapMode.PingPong)
-                {
-                    time = first.time + Mathf.PingPong(time - first.time, span);
-                }
-            }
             if (time <= first.time)
             {
                 return first.value;
