@@ -233,9 +233,9 @@ namespace Server.Data
         [ProtoMember(113)]
         public Dictionary<int, int> PictureJudgeReferInfo;
         [ProtoMember(114)]
-        public double PosX;
+        public int PosX;
         [ProtoMember(115)]
-        public double PosY;
+        public int PosY;
         [ProtoMember(116)]
         public long RegTime;
         [ProtoMember(117)]
@@ -346,6 +346,10 @@ namespace Server.Data
         public int TickID;
         [ProtoMember(170)]
         public string UserID;
+        [ProtoMember(171)]
+        public int BigAwardID;
+        [ProtoMember(172)]
+        public int SongLiID;
         public RoleData Clone()
         {
             return Serializer.DeepClone(this);
