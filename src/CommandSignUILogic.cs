@@ -272,11 +272,11 @@ public class CommandSignUILogic : AldaRix.UIEngine.SelroRel
 
         RefreshCommandSignNum();
 
-        var DataList = ConfigVO<Server.KuaFuSiegeWarfareVO>.Instance.GetData();
+        var DataList = ConfigVO<KuaFuSiegeWarfareVO>.Instance.GetData();
         if (DataList != null && DataList.Count > 0)
         {
             int durationWeek = 0;
-            Server.KuaFuSiegeWarfareVO vActivityData = DataList[1];
+            KuaFuSiegeWarfareVO vActivityData = DataList[1];
             // SubmitEndTime holds two parts split by "|": a day-of-week number and a time text.
             // For example, "0|20:00" becomes the Sunday string followed by "20:00". Any other
             // number of parts leaves strShowMsg empty.

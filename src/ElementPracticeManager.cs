@@ -43,7 +43,7 @@ public class ElementPracticeManager : IDisposable
         // A payload that does not decode shows a hint and is otherwise ignored.
         if (SLState == null)
         {
-            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANSHUJU343" ), 0, AldaRix.GameEngine.MainHintLogic.HintIconType.Goods);
+            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANSHUJU343" ), 0, MainHintLogic.HintIconType.Goods);
             return;
         }
 
@@ -64,7 +64,7 @@ public class ElementPracticeManager : IDisposable
 
         if (SLState == null)
         {
-            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANCHANGJING344" ), 0, AldaRix.GameEngine.MainHintLogic.HintIconType.Goods);
+            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANCHANGJING344" ), 0, MainHintLogic.HintIconType.Goods);
             return;
         }
 
@@ -81,7 +81,7 @@ public class ElementPracticeManager : IDisposable
 
         if (SLBoss == null)
         {
-            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANGUAIWU345" ), 0, AldaRix.GameEngine.MainHintLogic.HintIconType.Goods);
+            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANGUAIWU345" ), 0, MainHintLogic.HintIconType.Goods);
             return;
         }
 
@@ -100,7 +100,7 @@ public class ElementPracticeManager : IDisposable
 
         if (SLBoss == null)
         {
-            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANGUAIWU345" ), 0, AldaRix.GameEngine.MainHintLogic.HintIconType.Goods);
+            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANGUAIWU345" ), 0, MainHintLogic.HintIconType.Goods);
             return;
         }
 
@@ -119,7 +119,7 @@ public class ElementPracticeManager : IDisposable
 
         if (changeEvent == null)
         {
-            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANJIFEN346" ), 0, AldaRix.GameEngine.MainHintLogic.HintIconType.Goods);
+            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YUANSUSHILIANJIFEN346" ), 0, MainHintLogic.HintIconType.Goods);
             return;
         }
         // Shows the contribution hint only for score from a teammate, so a player's own gains are
@@ -128,7 +128,7 @@ public class ElementPracticeManager : IDisposable
         {
             if (changeEvent.AddScore > 0)
             {
-                AldaRix.GameFramework.Logic.Super.HintMainText(AldaRix.GameEngine.Logic.Global.GetLang(string.Format(Localization.Get("STR_HUODEDUIYOUGONGXIANG347" ), changeEvent.AddScore.ToString())), 0, AldaRix.GameEngine.MainHintLogic.HintIconType.Goods);
+                AldaRix.GameFramework.Logic.Super.HintMainText(AldaRix.GameEngine.Logic.Global.GetLang(string.Format(Localization.Get("STR_HUODEDUIYOUGONGXIANG347" ), changeEvent.AddScore.ToString())), 0, MainHintLogic.HintIconType.Goods);
             }
         }
 

@@ -241,7 +241,7 @@ public class FuLiPartQiRiLogic : SelroRel {
         m_Pet3DModal.gameObject.SetActive(true);
         go.transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));
         UIHelper.SetRenderQueue(go, m_Pet3DModal.GetComponent<Modal3DShow>());
-        AldaRix.GameEngine.Logic.PetAnimController _petAnimCtrl = go.AddComponent<AldaRix.GameEngine.Logic.PetAnimController>();
+        PetAnimController _petAnimCtrl = go.AddComponent<PetAnimController>();
         _petAnimCtrl.InitController(go);
         AldaRix.GameEngine.Logic.ManagedObject _petManagedObject = go.GetComponent<AldaRix.GameEngine.Logic.ManagedObject>();
         if (_petManagedObject != null) {

@@ -37,7 +37,7 @@ public partial class GoodsManager
 
         string colorStr = string.Empty;
         if (key >= 0)
-            colorStr = AldaRix.GameEngine.Logic.ExcellentPropVO.GetColorByKey((int)key, value);
+            colorStr = ExcellentPropVO.GetColorByKey((int)key, value);
         string propName = roleTipVO.Name;
 
         //int类型的类型

@@ -918,7 +918,7 @@ public class HunJieYangChengUILogic : SelroRel
     {
         GameObject go = TiShiPool();
         go.SetActive(true);
-        AldaRix.GameEngine.Logic.TipsUI scrollTips = go.GetComponent<AldaRix.GameEngine.Logic.TipsUI>();
+        TipsUI scrollTips = go.GetComponent<TipsUI>();
         scrollTips.tipsLabel.gameObject.transform.localPosition = new Vector3(-108, -237, 0);
         scrollTips.tipsLabel.gameObject.SetActive(true);
         scrollTips.tipsLabel.alpha = 1;

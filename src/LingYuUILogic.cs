@@ -523,7 +523,7 @@ public class LingYuUILogic: SelroRel {
             }
             else {
                 if (LyManager.CheckWhetherHasEnoughMat(false, false, 0)) {
-                    if (LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold > Logic.Global.Data.roleData.Money1) {
+                    if (LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold > Global.Data.roleData.Money1) {
                         UtilityFunctions.SetObjActiveState(redPointObj, false);
                     }
                     else {
@@ -557,7 +557,7 @@ public class LingYuUILogic: SelroRel {
                 var vLocalData = LyManager.LingYuDataList.Find(P => P.LingyuLocalData.ID == vRedPointItem.Key);
                 if (vLocalData.LingyuNextLevelLocalData != null)
                 {
-                    if (vLocalData.LingyuNextLevelLocalData.Gold > Logic.Global.Data.roleData.Money1)
+                    if (vLocalData.LingyuNextLevelLocalData.Gold > Global.Data.roleData.Money1)
                     {
                         UtilityFunctions.SetObjActiveState(vRedPointItem.Value, false);
                     }
@@ -611,7 +611,7 @@ public class LingYuUILogic: SelroRel {
             m_NextLevel_Lbl.text = string.Format(TMUITool.GetStringByLocalization("STR_LEVEL"),
                 LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Level);
             // The cost is shown in red when Money1 is below the next level's Gold.
-            if (Logic.Global.Data.roleData.Money1 >= LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold)
+            if (Global.Data.roleData.Money1 >= LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold)
             {
                 m_CostGoldValue_Lbl.text = LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold.ToString();
             }
@@ -721,7 +721,7 @@ public class LingYuUILogic: SelroRel {
         // materials can still count as enough, but gold must still be sufficient.
         if (LyManager.CheckWhetherHasEnoughMat(m_IsAutoDiamondInsteadToggle.value, false, 0))
         {
-            if (LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold > Logic.Global.Data.roleData.Money1)
+            if (LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold > Global.Data.roleData.Money1)
             {
                 UtilityFunctions.SetObjActiveState(m_RedPoint, false);
             }
@@ -832,10 +832,10 @@ public class LingYuUILogic: SelroRel {
                 // are re-checked inside the callback, and cancelling stops auto mode. This path
                 // sends without the local gold check; the server's LevelUpJinBiNotEnough reply
                 // covers that case.
-                if (Logic.Global.Data.AutoLingYu)
+                if (Global.Data.AutoLingYu)
                 {
                     TMUITool.MessageBoxCanSelect(TMUITool.GetStringByLocalization("STR_LingYu_DiamondInsteadMat"), delegate(GameObject e) {
-                        if (Logic.Global.Data.roleData.UserMoney < nDiamond)
+                        if (Global.Data.roleData.UserMoney < nDiamond)
                         {
                             Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao,null, string.Empty, string.Empty);
                             SetAutoUpgradeTxtOfBtn(false);
@@ -851,10 +851,10 @@ public class LingYuUILogic: SelroRel {
                 else {
                     // Without the dialog, diamonds and then gold are checked here. A shortfall in
                     // either stops auto mode and opens the matching guide window.
-                    if (Logic.Global.Data.roleData.UserMoney >= nDiamond)
+                    if (Global.Data.roleData.UserMoney >= nDiamond)
                     {
                         eUpgradeType = EUpgradeType.EDiamond;
-                        if (LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold > Logic.Global.Data.roleData.Money1)
+                        if (LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold > Global.Data.roleData.Money1)
                         {
                             SetAutoUpgradeTxtOfBtn(false);
                             Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi,null, string.Empty, string.Empty);
@@ -879,7 +879,7 @@ public class LingYuUILogic: SelroRel {
         } else {
             eUpgradeType = EUpgradeType.EMaterial;
             int nNeedGold = LyManager.SelectedLingYuLocalData.LingyuNextLevelLocalData.Gold;
-            if (nNeedGold > Logic.Global.Data.roleData.Money1)
+            if (nNeedGold > Global.Data.roleData.Money1)
             {
                 SetAutoUpgradeTxtOfBtn(false);
                 Logic.Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi,null,string.Empty,string.Empty);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>
@@ -287,7 +288,7 @@ public class OtherMeiLanBookUILogic : MeiLanBookUILogic, OtherRoleBase
                 // The Succeed value is a fraction, so 0.35 shows as "35%". A missing value reads
                 // as -1 and shows "-100%".
                 p_successrateV.text = (willActiveNode.GetFloat("Succeed", -1) * 100) + "%";
-                p_luckyV.text = Logic.Global.Data.roleData.MeiLanLuckyValue.ToString() + "/" + 100;
+                p_luckyV.text = Global.Data.roleData.MeiLanLuckyValue.ToString() + "/" + 100;
 
                 // The slider is filled as a fraction of 100 luck points.
                 p_luckpt.GetComponent<UISlider>().value = Super.GData.OtherRoleData.MeiLanLuckyValue / 100.0f;
@@ -308,13 +309,13 @@ public class OtherMeiLanBookUILogic : MeiLanBookUILogic, OtherRoleBase
             else if (curLevel == 10)
             {
                 int startID = GetBookStartFuWenID(bookID, curLevel);
-                if (startID > Logic.Global.Data.roleData.MeiLanFuWenId)
+                if (startID > Global.Data.roleData.MeiLanFuWenId)
                 {
                     p_nextActiveTitle.transform.parent.gameObject.SetActive(true);
                     p_nextActiveLabel.text = TMUITool.GetStringByLocalization("STR_MEILAN_ACTIVETIPS1");
 
                 }
-                else if (fuwenID <= Logic.Global.Data.roleData.MeiLanFuWenId)
+                else if (fuwenID <= Global.Data.roleData.MeiLanFuWenId)
                 {
                     p_nextActiveTitle.transform.parent.gameObject.SetActive(false);
                 }
@@ -345,9 +346,9 @@ public class OtherMeiLanBookUILogic : MeiLanBookUILogic, OtherRoleBase
 
             // An id missing from meiLanDict, including 0 when no rune is active, counts as having
             // no attributes. Every attribute then compares as "0".
-            if (meiLanDict.ContainsKey(Logic.Global.Data.roleData.MeiLanFuWenId))
+            if (meiLanDict.ContainsKey(Global.Data.roleData.MeiLanFuWenId))
             {
-                willActiveShuXing = meiLanDict[Logic.Global.Data.roleData.MeiLanFuWenId].ParseAttr("AddShuXing");
+                willActiveShuXing = meiLanDict[Global.Data.roleData.MeiLanFuWenId].ParseAttr("AddShuXing");
             }
             else
             {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>
@@ -138,9 +139,9 @@ public class OtherMoHunJueXinLogic : MoHunJueXinLogic,OtherRoleBase
 
             int otherlevel = 0;
             // A missing MoHunFireProperty counts as level 0 for either side.
-            if (Logic.Global.Data.roleData.MoHunFireProperty != null)
+            if (Global.Data.roleData.MoHunFireProperty != null)
             {
-                level = Logic.Global.Data.roleData.MoHunFireProperty.mohunlevel;
+                level = Global.Data.roleData.MoHunFireProperty.mohunlevel;
             }
             if (Super.GData.OtherRoleData.MoHunFireProperty != null)
             {

@@ -44,7 +44,7 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
     protected override AldaRix.Common.ListView<FuBenVO> GetFubenList()
     {
         ListView<FuBenVO> kongxiangjian_fubenlist = new ListView<FuBenVO>();
-        DictionaryView<int, FuBenVO>.Enumerator enumerator = AldaRix.GameEngine.Logic.ConfigVO<FuBenVO>.Instance.GetData().GetEnumerator();
+        DictionaryView<int, FuBenVO>.Enumerator enumerator = ConfigVO<FuBenVO>.Instance.GetData().GetEnumerator();
         while (enumerator.MoveNext())
         {
             if (enumerator.Current.Value.FuBenUse == (int)FuBenType.ExpFb || enumerator.Current.Value.FuBenUse == (int)FuBenType.GoldFb
@@ -158,7 +158,7 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
     private void EnterCopyMapCmd(int FUBENID)
     {
         //副本检查
-        fubenVO = AldaRix.GameEngine.Logic.ConfigVO<FuBenVO>.Instance.GetData(FUBENID);
+        fubenVO = ConfigVO<FuBenVO>.Instance.GetData(FUBENID);
         if (fubenVO == null)
         {
             AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_SHUJUCUOWUQINGSHAO5457"), 0,
@@ -308,7 +308,7 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
         while (tmpEnumerator.MoveNext())
         {
             int key = Global.SafeConvertToInt32(tmpEnumerator.Current.Key);
-            FuBenVO data = AldaRix.GameEngine.Logic.ConfigVO<FuBenVO>.Instance.GetData(key);
+            FuBenVO data = ConfigVO<FuBenVO>.Instance.GetData(key);
             if (data != null)
             {
                 // The first dictionary entry of the matching type wins; a type with no entry
@@ -349,7 +349,7 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
             return;
         }
 
-        fubenVO = AldaRix.GameEngine.Logic.ConfigVO<FuBenVO>.Instance.GetData(curFuBenID);
+        fubenVO = ConfigVO<FuBenVO>.Instance.GetData(curFuBenID);
         if (fubenVO == null)
         {
             AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_FUBENSHUJUCUOWU5460"), 0,
@@ -433,7 +433,7 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
             return;
         }
 
-        fubenVO = AldaRix.GameEngine.Logic.ConfigVO<FuBenVO>.Instance.GetData(curFuBenID);
+        fubenVO = ConfigVO<FuBenVO>.Instance.GetData(curFuBenID);
         if (fubenVO == null)
         {
             Close();

@@ -6,7 +6,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using GameFramework = AldaRix.GameFramework;
 
 public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 {
@@ -79,7 +78,7 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 		fubenVO = ConfigVO<FuBenVO>.Instance.GetData(FUBENID);
 		if(fubenVO == null)
 		{
-			GameFramework.Logic.Super.HintMainText(Localization.Get("STR_SHUJUCUOWUQINGSHAO5457"));
+			AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_SHUJUCUOWUQINGSHAO5457"));
 			return;
 		}
 		
@@ -107,7 +106,7 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 			// data, entry stops without any hint.
 			if (ActivityModuleManager.IsActivityOpen(voDatas[0], out text) == false)
 			{
-				GameFramework.Logic.Super.HintMainText(text);
+				AldaRix.GameFramework.Logic.Super.HintMainText(text);
 				return;
 			}
 		}
@@ -116,7 +115,7 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 		
         if (Global.isKuaFuMap(-1, true))
         {
-            GameFramework.Logic.Super.HintMainText(Localization.Get("STR_CHUYUSHENYUANSHIJIE2626"));
+            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_CHUYUSHENYUANSHIJIE2626"));
             return;
         }
 		
@@ -139,11 +138,11 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 			
 	    if (fubenValue >= num2)
 	    {
-	        GameFramework.Logic.Super.HintMainText(Localization.Get("STR_JINRIJINRUFUBEN5458"));
+	        AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_JINRIJINRUFUBEN5458"));
 	        return;
 	    }
 		// The wait indicator goes up before the enter request is sent.
-		GameFramework.Logic.Super.ShowNetWaiting(string.Empty, false);
+		AldaRix.GameFramework.Logic.Super.ShowNetWaiting(string.Empty, false);
 		GameInstance.Game.SpriteEnterFuBen(FUBENID,true);
 	}
 	

@@ -9,7 +9,6 @@ using MU.Asset2;
 using Server.Data;
 using System.Collections.Generic;
 using UnityEngine;
-using GameFramework = AldaRix.GameFramework;
 using AldaRix.GameEngine;
 
 /// <summary>
@@ -263,7 +262,7 @@ public class ZhanHunSkillUILogic : SelroRel
 
         // The tab setup below must come before SwicthZhanHunTab, which ends by selecting the skill
         // tab through TabArr.
-        GameFramework.Logic.Super.ParseMainQuickKeys(Global.Data.roleData.MainQuickBarKeys, false);
+        AldaRix.GameFramework.Logic.Super.ParseMainQuickKeys(Global.Data.roleData.MainQuickBarKeys, false);
         ProcessTab();
 
         // Without layout data, Instance stays unset and nothing past this point is built.
@@ -448,7 +447,7 @@ public class ZhanHunSkillUILogic : SelroRel
             UIEventListener.Get(sprite.gameObject).onClick = delegate
             {
                 // A locked tab shows only a hint.
-                GameFramework.Logic.Super.HintMainText(Localization.Get("STR_ZANWEIKAIQI7011"));
+                AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_ZANWEIKAIQI7011"));
             };
         }
     }
@@ -646,7 +645,7 @@ public class ZhanHunSkillUILogic : SelroRel
         // Missing skill data closes the window after a hint.
         if (curZhunSchemeData == null || curZhunSchemeData.SkillIDs == null)
         {
-            GameFramework.Logic.Super.HintMainText(Localization.Get("STR_ZHANHUNSHUJUCUOWU6992"));
+            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_ZHANHUNSHUJUCUOWU6992"));
             Close();
             return;
         }
@@ -773,7 +772,7 @@ public class ZhanHunSkillUILogic : SelroRel
         ZhanHunSchemeVO vo = ConfigVO<ZhanHunSchemeVO>.Instance.GetData(Global.Data.roleData.ZhanHunSchemeLvl + 1);
         if (vo == null)
         {
-            GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YIDADAOZUIDADENG2496"));
+            AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YIDADAOZUIDADENG2496"));
             m_UpgradeDlg.gameObject.SetActive(false);
             return;
         }

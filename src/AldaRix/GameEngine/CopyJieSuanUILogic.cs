@@ -580,9 +580,9 @@ namespace AldaRix.GameEngine
                 }
             }
 
-            if (AldaRix.GameEngine.Logic.UserHelpManager.Instance != null)
+            if (UserHelpManager.Instance != null)
             {
-                AldaRix.GameEngine.Logic.UserHelpManager.Instance.OnGuideLeaveMap();
+                UserHelpManager.Instance.OnGuideLeaveMap();
             }
 
             base.Close();

@@ -128,13 +128,13 @@ namespace AldaRix.GameEngine
         /// </summary>
         public void QiangHuaTips(bool isOther = false, QiangHuaType qiangHuaType = QiangHuaType.CharacterEquip)
         {
-            this.Title = AldaRix.GameEngine.Logic.Localization.Get("STR_LianLu_QiangHuaAdd");
+            this.Title = Localization.Get("STR_LianLu_QiangHuaAdd");
             this.DisplayExtra(isOther, qiangHuaType);
         }
 
         public void ZhuiJiaTips(bool isOther = false)
         {
-            this.Title = AldaRix.GameEngine.Logic.Localization.Get("STR_ZHUIJIAXIAOGUOJIACHENG1188");
+            this.Title = Localization.Get("STR_ZHUIJIAXIAOGUOJIACHENG1188");
             this.DisplayZhuiJiaExtra(isOther);
         }
 
@@ -145,9 +145,9 @@ namespace AldaRix.GameEngine
         public void VipTips()
         {
             NGUITools.SetActive(this.m_Next, false);
-            this.Title = AldaRix.GameEngine.Logic.Localization.Get("STR_HUTI5702");
-            this.CurrentEffectTitle = AldaRix.GameEngine.Logic.Localization.Get("STR_JIACHENGXIAOGUO5703");
-            this.CurrentEffectContent = AldaRix.GameEngine.Logic.Localization.Get("STR_DAIJIERU5704");
+            this.Title = Localization.Get("STR_HUTI5702");
+            this.CurrentEffectTitle = Localization.Get("STR_JIACHENGXIAOGUO5703");
+            this.CurrentEffectContent = Localization.Get("STR_DAIJIERU5704");
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace AldaRix.GameEngine
             // next. count carries the matching count of the last tier that was met.
             for (int i = firstId; i <= this.MaxXmlBuffCount; i++)
             {
-                CQQiangHuaBuffVO cQQiangHuaBuffVO = AldaRix.GameEngine.Logic.ConfigVO<CQQiangHuaBuffVO>.Instance.GetData(i);
+                CQQiangHuaBuffVO cQQiangHuaBuffVO = ConfigVO<CQQiangHuaBuffVO>.Instance.GetData(i);
                 if (cQQiangHuaBuffVO != null)
                 {
                     // The config table mixes types, so IDs in range that belong to another type
@@ -222,7 +222,7 @@ namespace AldaRix.GameEngine
         private void setExtraTips(int level, int count1, int count2, QiangHuaType qiangType = QiangHuaType.CharacterEquip)
         {
             string currentText = string.Empty;
-            CQQiangHuaBuffVO data = AldaRix.GameEngine.Logic.ConfigVO<CQQiangHuaBuffVO>.Instance.GetData(level);
+            CQQiangHuaBuffVO data = ConfigVO<CQQiangHuaBuffVO>.Instance.GetData(level);
             AldaRix.Common.ListView<CQQiangHuaBuffVO> countByType = CQQiangHuaBuffVO.GetCountByType((int)qiangType);
             // "No active tier" means level is 0, or level sits just below the first ID of this
             // type (the case passed in as firstId - 1).
@@ -231,7 +231,7 @@ namespace AldaRix.GameEngine
                 this.CurrentEffectContent = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "ffffff",
-                    AldaRix.GameEngine.Logic.Localization.Get("STR_Common_None")
+                    Localization.Get("STR_Common_None")
                 });
             }
             else
@@ -257,7 +257,7 @@ namespace AldaRix.GameEngine
                     currentText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "7ae47a",
-                        " （" + count1.ToString() + "/" + data.Value_1.ToString() + "）" + AldaRix.GameEngine.Logic.Localization.Get("STR_YIJIHUO318")
+                        " （" + count1.ToString() + "/" + data.Value_1.ToString() + "）" + Localization.Get("STR_YIJIHUO318")
                     });
                     currentText += "\n";
                     if (data.propertyDir != null && data.propertyDir.Count > 0)
@@ -305,7 +305,7 @@ namespace AldaRix.GameEngine
                     this.CurrentEffectContent = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "ffffff",
-                        AldaRix.GameEngine.Logic.Localization.Get("STR_Common_None")
+                        Localization.Get("STR_Common_None")
                     });
                 }
             }
@@ -313,7 +313,7 @@ namespace AldaRix.GameEngine
             // The next tier is the following ID. It is shown only if it exists and lies within
             // this type's range, so the last tier shows "None".
             level++;
-            data = AldaRix.GameEngine.Logic.ConfigVO<CQQiangHuaBuffVO>.Instance.GetData(level);
+            data = ConfigVO<CQQiangHuaBuffVO>.Instance.GetData(level);
             if (data != null && level <= this.MaxXmlBuffCount)
             {
                 string[] array2 = data.Show_Value.Split(new char[]
@@ -338,7 +338,7 @@ namespace AldaRix.GameEngine
                 text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "f94f4f",
-                    " （" + count2.ToString() + "/" + data.Value_1.ToString() + "）" + AldaRix.GameEngine.Logic.Localization.Get("STR_WEIJIHUO319")
+                    " （" + count2.ToString() + "/" + data.Value_1.ToString() + "）" + Localization.Get("STR_WEIJIHUO319")
                 });
                 text += "\n";
                 if (data.propertyDir != null && data.propertyDir.Count > 0)
@@ -382,7 +382,7 @@ namespace AldaRix.GameEngine
                 this.NextEffectContent = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "ffffff",
-                    AldaRix.GameEngine.Logic.Localization.Get("STR_Common_None")
+                    Localization.Get("STR_Common_None")
                 });
             }
         }
@@ -460,7 +460,7 @@ namespace AldaRix.GameEngine
             System.Collections.Generic.List<int> list = this.EveryPosForgeLv(true, isOther, QiangHuaType.CharacterEquip);
             for (int i = 1; i < 6; i++)
             {
-                ZhuiJiaBuffVO data = AldaRix.GameEngine.Logic.ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(i);
+                ZhuiJiaBuffVO data = ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(i);
                 if (data != null)
                 {
                     int fitCount = 0;
@@ -496,13 +496,13 @@ namespace AldaRix.GameEngine
         private void setZhuiJiaExtraTips(int level, int count1, int count2)
         {
             string currentText = string.Empty;
-            ZhuiJiaBuffVO data = AldaRix.GameEngine.Logic.ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
+            ZhuiJiaBuffVO data = ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
             if (level == 0)
             {
                 this.CurrentEffectContent = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "ffffff",
-                    AldaRix.GameEngine.Logic.Localization.Get("STR_Common_None")
+                    Localization.Get("STR_Common_None")
                 });
             }
             else if (data != null)
@@ -516,13 +516,13 @@ namespace AldaRix.GameEngine
                 currentText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "7ae47a",
-                    " （" + count1.ToString() + "/" + data.Value_1.ToString() + "）" + AldaRix.GameEngine.Logic.Localization.Get("STR_YIJIHUO318")
+                    " （" + count1.ToString() + "/" + data.Value_1.ToString() + "）" + Localization.Get("STR_YIJIHUO318")
                 });
                 currentText += "\n";
                 currentText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "8dacc8",
-                    AldaRix.GameEngine.Logic.Localization.Get("STR_SHENGMINGJIACHENG295")
+                    Localization.Get("STR_SHENGMINGJIACHENG295")
                 });
                 // MaxLifePercent is a fraction, so 0.1 prints "+10%".
                 currentText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
@@ -538,14 +538,14 @@ namespace AldaRix.GameEngine
                 this.CurrentEffectContent = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "ffffff",
-                    AldaRix.GameEngine.Logic.Localization.Get("STR_Common_None")
+                    Localization.Get("STR_Common_None")
                 });
             }
             string text = string.Empty;
             level++;
             // There is no range check here. The next block is shown whenever the config has an
             // entry for level + 1.
-            data = AldaRix.GameEngine.Logic.ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
+            data = ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
             if (data != null)
             {
                 text = data.Show_Value;
@@ -568,13 +568,13 @@ namespace AldaRix.GameEngine
                 text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "f94f4f",
-                    " （" + count2.ToString() + "/" + data.Value_1.ToString() + "）" + AldaRix.GameEngine.Logic.Localization.Get("STR_WEIJIHUO319")
+                    " （" + count2.ToString() + "/" + data.Value_1.ToString() + "）" + Localization.Get("STR_WEIJIHUO319")
                 });
                 text += "\n";
                 text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "8dacc8",
-                    AldaRix.GameEngine.Logic.Localization.Get("STR_SHENGMINGJIACHENG295")
+                    Localization.Get("STR_SHENGMINGJIACHENG295")
                 });
                 text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
@@ -589,7 +589,7 @@ namespace AldaRix.GameEngine
                 this.NextEffectContent = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "ffffff",
-                    AldaRix.GameEngine.Logic.Localization.Get("STR_Common_None")
+                    Localization.Get("STR_Common_None")
                 });
             }
         }

@@ -101,11 +101,11 @@ namespace AldaRix.GameEngine
         private void SetCurrentGemPoint(int point)
         {
             System.Collections.Generic.Dictionary<int, float> dictionary;
-            AldaRix.GameEngine.GemStoneAttributeVO gemStoneAttributeVO;
-            AldaRix.GameEngine.GemStoneAttributeVO gemStoneAttributeVO2;
+            GemStoneAttributeVO gemStoneAttributeVO;
+            GemStoneAttributeVO gemStoneAttributeVO2;
             // The code treats gemStoneAttributeVO as the current tier and gemStoneAttributeVO2 as
             // the next tier. Either one can be null.
-            AldaRix.GameEngine.GemStoneAttributeVO currentGemStoneAttributeVO = AldaRix.GameEngine.GemStoneAttributeVO.GetCurrentGemStoneAttributeVO(point, out dictionary, out gemStoneAttributeVO, out gemStoneAttributeVO2);
+            GemStoneAttributeVO currentGemStoneAttributeVO = GemStoneAttributeVO.GetCurrentGemStoneAttributeVO(point, out dictionary, out gemStoneAttributeVO, out gemStoneAttributeVO2);
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             int extraLines = 0;
             int maxLines = 5;
@@ -121,7 +121,7 @@ namespace AldaRix.GameEngine
                     stringBuilder.Append(AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "f94f4f",
-                        string.Format(AldaRix.GameEngine.Logic.Localization.Get("STR_WEIJIHUO349"), point, gemStoneAttributeVO.TotalPoint)
+                        string.Format(Localization.Get("STR_WEIJIHUO349"), point, gemStoneAttributeVO.TotalPoint)
                     }));
                 }
                 else
@@ -129,7 +129,7 @@ namespace AldaRix.GameEngine
                     stringBuilder.Append(AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "00ff00",
-                        string.Format(AldaRix.GameEngine.Logic.Localization.Get("STR_YIJIHUO350"), point, gemStoneAttributeVO.TotalPoint)
+                        string.Format(Localization.Get("STR_YIJIHUO350"), point, gemStoneAttributeVO.TotalPoint)
                     }));
                 }
                 stringBuilder.AppendLine();
@@ -147,7 +147,7 @@ namespace AldaRix.GameEngine
             }
             else
             {
-                stringBuilder.Append(AldaRix.GameEngine.Logic.Localization.Get("STR_Common_None"));
+                stringBuilder.Append(Localization.Get("STR_Common_None"));
                 // "None" is padded with maxLines line breaks, so an empty block takes about the
                 // same height as a full one and the layout does not jump.
                 for (int i = 0; i < maxLines; i++)
@@ -169,7 +169,7 @@ namespace AldaRix.GameEngine
                     stringBuilder.Append(AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "f94f4f",
-                        string.Format(AldaRix.GameEngine.Logic.Localization.Get("STR_WEIJIHUO351"), point, gemStoneAttributeVO2.TotalPoint)
+                        string.Format(Localization.Get("STR_WEIJIHUO351"), point, gemStoneAttributeVO2.TotalPoint)
                     }));
                 }
                 stringBuilder.AppendLine();
@@ -184,7 +184,7 @@ namespace AldaRix.GameEngine
             }
             else
             {
-                stringBuilder.Append(AldaRix.GameEngine.Logic.Localization.Get("STR_Common_None"));
+                stringBuilder.Append(Localization.Get("STR_Common_None"));
                 for (int i = 0; i < maxLines; i++)
                 {
                     stringBuilder.AppendLine();

@@ -415,7 +415,7 @@ namespace AldaRix.GameEngine
                     else
                     {
                         Close();
-                        AldaRix.UIEngine.TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa, true, false, true, true);
+                        TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa, true, false, true, true);
                     }
                 };
             }
@@ -746,12 +746,12 @@ namespace AldaRix.GameEngine
             // below apply to them.
             if (CurTab == 101) //金币麻袋
             {
-                AldaRix.UIEngine.TMUITool.UI(E_UIWindows_Type.E_UIWindows_JinBiFuBen, true, false, true, true);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_JinBiFuBen, true, false, true, true);
                 return;
             }
             else if (CurTab == 100) //经验宝箱
             {
-                AldaRix.UIEngine.TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingYanFuBen, true, false, true, true);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingYanFuBen, true, false, true, true);
                 return;
             }
 

@@ -20,7 +20,7 @@ namespace AldaRix.GameEngine.AssetManagement
             // With no parent nothing is requested and the callback is never called.
             if (null != mData.parent )
             {
-                string resname = Logic.GoodVOLogic.GetGoods3DResNameByID(data.data.GoodsID);
+                string resname = GoodVOLogic.GetGoods3DResNameByID(data.data.GoodsID);
                 if (string.IsNullOrEmpty(resname))
                 {
                     // An item with no model name finishes at once and reports null, so the caller
@@ -55,7 +55,7 @@ namespace AldaRix.GameEngine.AssetManagement
             }
             if (null != mData.data && mData.data.Forge_Star > 0)// show the star
             {
-                U3DUtils.ReplaceMaterials(go, Logic.GoodVOLogic.GetGoodsShaderIDsByID(mData.data.GoodsID, mData.data.Forge_Star));
+                U3DUtils.ReplaceMaterials(go, GoodVOLogic.GetGoodsShaderIDsByID(mData.data.GoodsID, mData.data.Forge_Star));
             }
             // The callback runs before the look-at-camera update is applied.
             if (mOnComplete != null) mOnComplete(mData, go);
