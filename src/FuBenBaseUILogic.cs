@@ -637,7 +637,7 @@ public class FuBenBaseUILogic : SelroRel
        if (GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.VIPSweep, false, false) && !Global.IsForbidFun((int)ForbidFunID.VIPSweep, false) 
           && Global.Data.roleData.RoleCommonUseIntPamams[28] > 0)
        {
-           Global.GameInstance.Game.SpriteSaoDangFuBen(fubenVO.MapCode, fubenID, 0, sweepTimes);
+           GameInstance.Game.SpriteSaoDangFuBen(fubenVO.MapCode, fubenID, 0, sweepTimes);
        }
        else
        {
@@ -657,7 +657,7 @@ public class FuBenBaseUILogic : SelroRel
                //弹框确认消耗
                TMUITool.MessageBox(string.Format(Localization.Get("STR_SHIFOUXIAOHAO5444"), swGood.Title, sweepTimes * saoDangPerCount), (sender) =>
                                        {
-                                           Global.GameInstance.Game.SpriteSaoDangFuBen(fubenVO.MapCode, fubenID, 0, sweepTimes);
+                                           GameInstance.Game.SpriteSaoDangFuBen(fubenVO.MapCode, fubenID, 0, sweepTimes);
                                        });
            }
            else
@@ -693,13 +693,13 @@ public class FuBenBaseUILogic : SelroRel
                                                                                           }
                                                                                           else
                                                                                           {
-                                                                                              Global.GameInstance.Game.SpriteSaoDangFuBen(fubenVO.MapCode, fubenID, 0, sweepTimes);
+                                                                                              GameInstance.Game.SpriteSaoDangFuBen(fubenVO.MapCode, fubenID, 0, sweepTimes);
                                                                                           }
                                                                                       }, null, MsgBoxUILogic.MsgBoxBtnType.IsSweep, 40, needMoney);
                                                }
                                                else
                                                {
-                                                   Global.GameInstance.Game.SpriteSaoDangFuBen(fubenVO.MapCode, fubenID, 0, sweepTimes);
+                                                   GameInstance.Game.SpriteSaoDangFuBen(fubenVO.MapCode, fubenID, 0, sweepTimes);
                                                }
                                            }, null, MsgBoxUILogic.MsgBoxBtnType.IsSweep, 50, cost);
            }
