@@ -11,17 +11,11 @@ namespace UnityEngine
         public Vector3[] normals = new Vector3[0];
         public Vector4[] tangents = new Vector4[0];
         public Vector2[] uv = new Vector2[0];
-        public Vector2[] uv2 = new Vector2[0];
         public Color[] colors = new Color[0];
         public Color32[] colors32 = new Color32[0];
         public BoneWeight[] boneWeights = new BoneWeight[0];
         public Matrix4x4[] bindposes = new Matrix4x4[0];
         public Bounds bounds;
-
-        public int vertexCount
-        {
-            get { return vertices.Length; }
-        }
 
         public int subMeshCount
         {
@@ -44,14 +38,8 @@ namespace UnityEngine
         }
 
         public int[] GetTriangles(int submesh) => m_SubMeshes[submesh] ?? new int[0];
-        public void SetTriangles(int[] triangles, int submesh) => m_SubMeshes[submesh] = triangles;
-        public void SetTriangles(List<int> triangles, int submesh) => m_SubMeshes[submesh] = triangles.ToArray();
         public int[] GetIndices(int submesh) => GetTriangles(submesh);
         public void SetIndices(int[] indices, MeshTopology topology, int submesh) => m_SubMeshes[submesh] = indices;
-        public void SetVertices(List<Vector3> inVertices) => vertices = inVertices.ToArray();
-        public void SetNormals(List<Vector3> inNormals) => normals = inNormals.ToArray();
-        public void SetUVs(int channel, List<Vector2> uvs) => uv = channel == 0 ? uvs.ToArray() : uv;
-        public void SetColors(List<Color> inColors) => colors = inColors.ToArray();
 
         public void Clear()
         {
@@ -64,7 +52,6 @@ namespace UnityEngine
             normals = new Vector3[0];
             tangents = new Vector4[0];
             uv = new Vector2[0];
-            uv2 = new Vector2[0];
             colors = new Color[0];
             colors32 = new Color32[0];
             m_SubMeshes = new[] { new int[0] };
@@ -105,10 +92,6 @@ namespace UnityEngine
         }
 
         public void MarkDynamic()
-        {
-        }
-
-        public void UploadMeshData(bool markNoLongerReadable)
         {
         }
 
@@ -160,10 +143,6 @@ namespace UnityEngine
         public int boneIndex1;
         public int boneIndex2;
         public int boneIndex3;
-        public float weight0;
-        public float weight1;
-        public float weight2;
-        public float weight3;
     }
 
     public enum MeshTopology
