@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using TMTools;
 using Server.Data;
 using System.Collections.Generic;
 using AldaRix.GameEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMUI;
-using TMTools;
 
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.Net.Event;
 using AldaRix.UIEngine;
 using RalroTia;
-using TMTools;
 using UnityEngine;
 using UnityGameFramework.Runtime;
 using Vector2 = UnityEngine.Vector2;

@@ -340,7 +340,6 @@ namespace AldaRix.GameEngine.Logic
     {
         None = -1,
         Leader = 0,     //主角
-        Role = Leader,
         Other = 1,      //队员
         Monster = 2,    //怪物
         NPC = 3,        //NPC
