@@ -725,7 +725,7 @@ public class SystemGuaJiUILogic : SelroRel
         {
             CopyAutoFightData.SkillID = SkillManager.GetAutoFightSkillID();
         }
-        MagicInfoVO magicVO = ConfigVO<ConfigVO.MagicInfoVO>.Instance.GetData(304);
+        MagicInfoVO magicVO = ConfigVO<MagicInfoVO>.Instance.GetData(304);
         int icon = magicVO == null ? -1 : magicVO.MagicIcon;
         Global.Data.GameScene.SetDefaultSkillID(CopyAutoFightData.SkillID);
     }
