@@ -513,6 +513,22 @@ public partial class GoodsManager {
     }
 
     /// <summary>
+    /// The bag stacks a use of usenum of the goods takes, and how many from each.
+    /// </summary>
+    public static List<GoodsUseData> GetUseGoodsData(int goodsID, int usenum)
+    {
+        List<GoodsUseData> result = new List<GoodsUseData>();
+        List<GoodsData> list = GetGoodsDataListByID(goodsID);
+        for (int i = 0; i < list.Count && usenum > 0; i++)
+        {
+            int count = Math.Min(usenum, list[i].GCount);
+            result.Add(new GoodsUseData() { goodsDbId = list[i].Id, count = count });
+            usenum -= count;
+        }
+        return result;
+    }
+
+    /// <summary>
     /// 背包使用的格子数
     /// </summary>
     /// <returns></returns>
