@@ -63,7 +63,17 @@ namespace UnityEngine
 
         public static string identifier
         {
+            get { return productName; }
+        }
+
+        public static string productName
+        {
             get { return "Game"; }
+        }
+
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
         public static void Quit()
@@ -75,6 +85,13 @@ namespace UnityEngine
         {
             Debug.Log("OpenURL " + url);
         }
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable = 0,
+        ReachableViaCarrierDataNetwork = 1,
+        ReachableViaLocalAreaNetwork = 2
     }
 
     public enum RuntimePlatform

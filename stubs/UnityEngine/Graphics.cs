@@ -58,6 +58,9 @@ namespace UnityEngine
         public static bool graphicsMultiThreaded => false;
         public static int processorFrequency => 0;
         public static string deviceModel => System.Environment.MachineName;
+        public static string deviceUniqueIdentifier => System.Environment.MachineName;
+        public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
+        public static int systemMemorySize => (int)(System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
         public static string deviceName => System.Environment.MachineName;
     }
 

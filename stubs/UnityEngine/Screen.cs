@@ -6,6 +6,8 @@ namespace UnityEngine
         private static int s_Width = 1280;
         private static int s_Height = 720;
 
+        public static bool fullScreen;
+
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
 
         public static int width
@@ -22,6 +24,7 @@ namespace UnityEngine
         {
             s_Width = width;
             s_Height = height;
+            fullScreen = fullscreen;
         }
     }
 

@@ -9,6 +9,8 @@ namespace UnityEngine
         private static readonly List<string> s_PropertyNames = new List<string>();
         private static readonly Dictionary<string, object> s_Globals = new Dictionary<string, object>();
 
+        public static int globalMaximumLOD = int.MaxValue;
+
         public static Shader Find(string name)
         {
             Shader s;
