@@ -95,10 +95,6 @@ namespace UnityEngine
         // Runs Awake/OnEnable (or OnDisable) on this object and the descendants whose own state lets the change through.
         internal void HierarchyActiveChanged(bool nowActive)
         {
-            if (!m_ActiveSelf)
-            {
-                return;
-            }
             foreach (Component c in m_Components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;
@@ -116,7 +112,10 @@ namespace UnityEngine
             }
             foreach (Transform child in m_Transform.m_Children.ToArray())
             {
-                child.m_GameObject.HierarchyActiveChanged(nowActive);
+                if (child.m_GameObject.m_ActiveSelf)
+                {
+                    child.m_GameObject.HierarchyActiveChanged(nowActive);
+                }
             }
         }
 
