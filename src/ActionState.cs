@@ -6,21 +6,9 @@ using System.Text;
 using UnityEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Player;
-using AldaRix.GameEngine.Enemy;
 using AldaRix.GameEngine.Decoration;
-using AldaRix.GameEngine.Drop;
-using AldaRix.GameEngine.Inspector;
-using AldaRix.GameEngine.Inspector.Scene;
-using AldaRix.GameEngine.Inspector.SideBar;
-using AldaRix.GameEngine.Inspector.SideBar.BossInfoPanel;
-using AldaRix.GameEngine.Collector;
 using AldaRix.GameEngine.Teleport;
-using AldaRix.GameFramework.NovaEngine;
-using AldaRix.GameFramework.NovaEngine.Common;
-using AldaRix.GameFramework.ModuleManager;
 using AldaRix.UIEngine;
-using AldaRix.Tool.Astar;
 using RalroTia;
 
 //闲置状态

@@ -1,4 +1,3 @@
-using GameFramework;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mellalia.Contract.Const;
 using Mellalia.Xml;
 using AldaRix.Common;
 

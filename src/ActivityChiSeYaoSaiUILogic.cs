@@ -6,7 +6,6 @@ using System;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
-using Pandora.Proj.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 

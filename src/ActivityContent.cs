@@ -6,7 +6,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.GS2C;
 
 /// <summary>
 /// Opens one activity panel chosen by its localized title; a title that matches none of the five

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Server.CmdGolds;
 using AldaRix.GameEngine.Network;
-using Pandora.Proj.Logic;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 using AldaRix.UIEngine;

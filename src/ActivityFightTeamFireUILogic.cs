@@ -1,22 +1,15 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Server.Start;
-using Server.Common;
-using GameFramework.Console;
 using Server.Data;
-using GameFramework.Network;
 using Server;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Sound;
-using DangerousRockers.TexturePackerUnity;
 
 public partial class ActivityFightTeamFireUILogic : ActivityShowUIBaseLogic
 {

@@ -5,7 +5,6 @@ using AldaRix.GameFramework.Logic;
 using Server.Data;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework;
-using AldaRix.GameEngine.Data.xmlData;
 using AldaRix.GameEngine.Common;
 using UnityEngine;
 

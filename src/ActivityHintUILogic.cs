@@ -1,14 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using AldaRix.UIEngine;
-using Data.ActivityData.ClientData;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
-using Utils;
-using AldaRix.GameEngine.Sys.Interface;
 using AldaRix.GameFramework.Logic;
-using Data.ClientData;
-using Data.ActivityData;
 
 /// <summary>
 /// Banner that counts down to the end of a timed event. Clicking it opens the event screen that

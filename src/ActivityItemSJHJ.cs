@@ -1,9 +1,7 @@
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
-using Adapter;
 using AldaRix.Common;
 using AldaRix.GameEngine;
-using AldaRix.GameEngineData;
 using System.Collections.Generic;
 using AldaRix.GameFramework.Logic;
 

@@ -1,7 +1,5 @@
-using Adapter;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngineData;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;

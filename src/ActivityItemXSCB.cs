@@ -5,7 +5,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.Sprite;
 
 /// <summary>
 /// Blood castle entry: attempts come from the level bracket config plus VIP bonus, and entering may

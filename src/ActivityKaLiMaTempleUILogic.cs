@@ -7,9 +7,7 @@ using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Network;
 using Server.Data;
-using PD.SDK;
 /// <summary>
 /// 地下城副本窗口
 /// </summary>

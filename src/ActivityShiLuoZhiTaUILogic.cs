@@ -4,7 +4,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.SendPacket;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Server.Data;
-using AldaRix.IO;
 using Server;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;

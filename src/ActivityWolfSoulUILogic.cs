@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Article;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.QianHuDingZhi;
 using AldaRix.UIEngine;
 using UnityEngine;
 

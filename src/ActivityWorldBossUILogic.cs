@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Item;
 using Server.Data;
 using Server.Tools;
 using Mellalia.Xml;
@@ -9,8 +8,6 @@ using Mellalia.Xml;
 using AldaRix.Common;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.QianHuDingZhi;
-using AldaRix.GameEngine.Network.Services.SpriteService;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 

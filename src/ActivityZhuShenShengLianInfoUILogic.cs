@@ -2,28 +2,12 @@ using UnityEngine;
 using System;
 using System.Timers;
 using System.Collections.Generic;
-using MuGame;
-using MuGameAccess;
-using MuGameAccess.Data;
 using Server.Data;
 using Server.Tools;
-using Server.Tools.Configuration;
-using GameFramework;
 using AldaRix;
-using GameFramework.Skill;
 using Object = UnityEngine.Object;
-using UnityEngine.UI;
-using GameFramework.Platform;
 
-using GameFramework.Phy;
-using GameFramework.Data;
-using GameFramework.File;
-using GameFramework.File.Formatter;
-using ComponentAce.Compression.Libs.zlib;
-using ComponentAce.Compression.ZipForge;
 using AldaRix;
-using GameFramework.Res;
-using GameFramework.Skill;
 
 
 

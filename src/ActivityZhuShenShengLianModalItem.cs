@@ -1,8 +1,6 @@
 using UnityEngine;
-using GameFramework;
 using System;
 using System.Timers;
-using MuGame.Logger;
 #if UNITY_IPHONE
 using PandoraTool;
 #endif

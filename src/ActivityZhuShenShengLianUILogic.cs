@@ -1,15 +1,9 @@
-using GameFramework;
 using UnityEngine;
 using System.Collections.Generic;
 using AldaRix.Common;
 using Server.Data;
-using GameFramework.Event;
 using System;
 using UnityEngine.Events;
-using ProtoTable;
-using GameFramework.Network;
-using GameFramework.Data;
-using GameCore.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;

@@ -1,7 +1,6 @@
 using Mellalia.Contract;
 using Mellalia.Xml;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.procedure;
 using AldaRix.Common;
 using System.Collections.Generic;
 using System;

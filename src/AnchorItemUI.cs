@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Plain view holder filled by AnchorListUILogic; data is the key matched against loaded image ids.

@@ -1,10 +1,8 @@
 using UnityEngine;
-using Client.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.UIEngine;
-using UI_Mukuang;
 
 /// <summary>
 /// Ranking window for the boss event. It asks the server for the ranking on load and fills the list

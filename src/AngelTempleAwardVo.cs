@@ -2,9 +2,7 @@ using System;
 using Mellalia.Xml;
 using UnityEngine;
 using AldaRix.Common;
-using AldaRix.Common.Pool;
 using AldaRix.GameEngine.Logic;
-using LuaSystem;
 
 /// <summary>
 /// Ranking reward row. The rank bounds are kept as strings exactly as read.

@@ -2,9 +2,7 @@ using System;
 using Mellalia.Xml;
 using UnityEngine;
 using AldaRix.Common;
-using AldaRix.Common.Pool;
 using AldaRix.GameEngine.Logic;
-using LuaSystem;
 
 /// <summary>
 /// Timed event row for the temple map.

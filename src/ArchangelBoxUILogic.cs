@@ -1,7 +1,4 @@
 using System;
-using AldaRix.SocketEngine;
-using AldaRix.UDPEngine;
-using Common.ServerConfig;
 using UnityEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework;
@@ -9,12 +6,7 @@ using AldaRix.UIEngine;
 using Server;
 using AldaRix.Common;
 using Server.Data;
-using Utils;
-using Script.SkillSystem;
-using AldaRix.GameEngine.Scene;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.GuideHandle;
-using TMAssetBundle;
 using AldaRix.GameEngine.Network;
 
 /// <summary>

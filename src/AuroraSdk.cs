@@ -1,4 +1,3 @@
-using AldaRix.GameEngine.Net;
 using UnityEngine;
 
 public class AuroraSdk

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Module;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;

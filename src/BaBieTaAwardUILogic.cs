@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using AldaRix.UIEngine;
 using Server.Data;
 using Server.Tools;
-using AldaRix.GameFramework.UI;
-using AldaRix.GameFramework.Tool.UtilityHelper;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.Tool.UtilityHelper.ObjectPool;
 using AldaRix.Common;
-using AldaRix.GameFramework.Tool.DC;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
-using AldaRix.GameFramework.Lang;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Lang;
-using AldaRix.GameFramework.Tool.UtilityHelper;
-using AldaRix.GameFramework.UILogic;
 using AldaRix.UIEngine;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
-using AldaRix.GameFramework.ECS.BattleLogic.Comps;
 using Mellalia.Contract.Data;
-using UI_FastSingle_BaBieTa;
 
 /// <summary>
 /// Static helpers for the tower: reward tables, the packed claim state, server requests and reply

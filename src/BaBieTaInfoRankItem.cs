@@ -1,8 +1,6 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.Tool.UtilityHelper;
-using AldaRix.GameFramework.Tool.UtilityHelper.ObjectPool;
 using AldaRix.Common;
 
 /// <summary>

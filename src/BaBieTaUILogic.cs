@@ -1,11 +1,8 @@
-using GUIFramework;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using LinqNds;
-using Module.Log;
 using Server.Data;
 using System;
 using System.Collections.Generic;

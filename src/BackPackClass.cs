@@ -6,7 +6,6 @@ using AldaRix.UIEngine;
 using RalroTia;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using Engine;
 using AldaRix.GameEngine.Network;
 
 //从BackPacklogUI中提取出来，组装背包数据结构，目前两个自然界数据结构强制要必须统一，遵循最小代价的原则

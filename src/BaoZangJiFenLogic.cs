@@ -4,14 +4,12 @@ using Server.Data;
 using AldaRix.GameEngine;
 using Server.Tools;
 using AldaRix.GameEngine.Network;
-using Server.Protocol;
 using AldaRix.Common;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework;
-using Server.CmdGMProtocol;
 using RalroTia;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Server.Data;
 using Server.Tools;
-using Server.Protocol;
 using UnityEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
@@ -10,12 +9,7 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using TMUtils;
 using AldaRix.Common;
-using Logger;
-using AldaRix.GameFramework.Logic.Loading;
-using AldaRix.GameFramework.Time;
-using Server.CmdGMProtocol;
 
 /// <summary>
 /// 功能：宝藏系统

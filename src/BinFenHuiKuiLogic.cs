@@ -1,12 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
-using GameFramework.Data;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using GameFramework.Event;
 using AldaRix.GameEngine.Network;
 using UnityEngine.Events;
-using GameFramework.GameNet;
 using AldaRix.GameFramework;
 using Server.Data;
 using Mellalia.Contract.Data;

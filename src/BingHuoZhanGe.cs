@@ -4,13 +4,10 @@ using System.Collections;
 using UnityEngine;
 using Server;
 using Server.Data;
-using Pandora;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.ObjComponent;
-using AldaRix.GameFramework.Network;
 
 /// <summary>
 /// 冰火战歌界面

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using AldaRix.UIEngine;
 using AldaRix.Common;
 using Server.Data;
-using Client.Data;
 using Server.Tools;
 using Mellalia.Xml;
 using AldaRix.GameEngine.Logic;

@@ -1,8 +1,5 @@
 using Server.Data;
 using Server.Tools;
-using Server.Tools.Pattens;
-using Server.Protocol;
-using AldaRix.GameEngine.Scene;
 using AldaRix.UIEngine;
 
 /// <summary>

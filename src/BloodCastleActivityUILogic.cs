@@ -1,6 +1,5 @@
 using System;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Logic.Manager;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
@@ -8,10 +7,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.MainGameServer;
 using AldaRix.UIEngine;
-using ClientServerCommon;
-using AldaRix.GameFramework.Logic.UISkeletons;
 
 public class BloodCastleActivityUILogic : ActivityShowUIBaseLogic
 {

@@ -1,19 +1,10 @@
 using UnityEngine;
-using UnityEngine.UI;
-using GameFramework.Data;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using GameFramework.Event;
 using AldaRix.GameEngine.Network;
 using UnityEngine.Events;
-using ConfigData;
-using GameFramework.GameNet;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Network.Controllers.Object;
-using GameFramework.GameEngine.Network;
-using PlayerLive;
-using EControlCmds;
 
 /// <summary>
 /// Popup showing the server's opening level, the level cap and the world experience bonus, with a

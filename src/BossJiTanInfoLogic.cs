@@ -1,7 +1,6 @@
 using AldaRix.Common;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.BossLogic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;

@@ -4,7 +4,6 @@ using System;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
-using AldaRix.DBCComponent;
 
 public class BossSayUILogic : SelroRel {
      const string word = "word";//说话

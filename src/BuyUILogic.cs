@@ -7,7 +7,6 @@ using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.GData;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.UIEngine;

@@ -1,6 +1,4 @@
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.ToolKit;
-using AldaRix.GameFramework.VO;
 
 /// <summary>
 /// CG播放新手引导类

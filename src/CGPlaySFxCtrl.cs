@@ -1,13 +1,8 @@
 using System;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine;
-using UiEngine.GameFramework;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.Configuration;
-using TORTENORAccount;
-using TextertLibrary;
 using AldaRix.Drawing;
-using UiEngine.AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using UnityEngine;
 

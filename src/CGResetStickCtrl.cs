@@ -1,7 +1,6 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using UiEngine.AldaRix.UIEngine;
 
 /// <summary>
 /// CG加载摇杆类

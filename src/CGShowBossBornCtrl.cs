@@ -1,7 +1,5 @@
-using TORTENORAccount;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using UiEngine.AldaRix.UIEngine;
 
 /// <summary>
 /// CG显示BOSS出生信息的类

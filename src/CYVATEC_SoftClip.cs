@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utility;
 using System;
 
 [Obsolete("Use CYVATECRendererWidget to render 3D Object in UI",false)]

@@ -8,8 +8,6 @@ using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
-using AldaRix.Platform;
-using AldaRix.GameEngine.GameShopClass;
 
 /// <summary>
 /// Progress-bar window for gathering, treasure digging and planting. It fills over time and, when

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.LightPhysics;
 using AldaRix.UIEngine;
 using Server.Data;
-using UI;
 using AldaRix.GameFramework.Logic;
 /// <summary>
 /// 定制活动UI

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Server.Data;
-using DataTable;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using Server.Data;
 using AldaRix.UIEngine;
 using Server;
-using Module.Log;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Framework;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Data;
 using System;
@@ -13,7 +11,6 @@ using AldaRix.Tools;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
-using Module.Pattern;
 
 public class CallBackShopUILogic : SelroRel
 {

@@ -3,7 +3,6 @@ using Server;
 using Server.Data;
 using System.Collections.Generic;
 using System;
-using AldaRix.GameEngine.SScene;
 using AldaRix.GameEngine.Logic;
 
 public class CastleWarInfoUILogic : AldaRix.UIEngine.SelroRel

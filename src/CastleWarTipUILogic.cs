@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.UI;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;

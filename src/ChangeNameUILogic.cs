@@ -7,7 +7,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Mellalia.Contract.Crypt;
 
 /// <summary>
 /// Rename window: checks the typed name, charges either the selected item or RenameMoneyType

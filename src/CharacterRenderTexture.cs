@@ -1,7 +1,6 @@
 using AldaRix.Common;
 using UnityEngine;
 using UnityEngine.Rendering;
-using UnityEngine.UI;
 
 [RequireComponent(typeof(UITexture))]
 public class CharacterRenderTexture : MonoBehaviour

@@ -7,18 +7,9 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using UIEngine.Sound;
 using System.Collections.Generic;
-using ManagerCode;
-using AldaRix.GameEngine.Logic.Procedure;
-using AldaRix.GameEngine.Logic.ChatFilter;
-using AldaRix.GameEngine.ToolKit;
 using HTMLEngine;
-using PandoraLogger;
 using Server.Tools;
-using Client.Data;
-using Server.CmdPacket;
-using Client.Data.Task;
 
 /// <summary>
 /// Handles clicks on HTML links in chat lines and dispatches on the link text to movement, team,

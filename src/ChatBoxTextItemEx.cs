@@ -1,7 +1,5 @@
 using AldaRix.GameEngine;
 using UnityEngine;
-using AldaRix.GameEngine.Logic.ChatFilter;
-using AldaRix.GameEngine.Horse;
 using AldaRix.GameEngine.Logic;
 /// <summary>
 /// chat box item text mono  behaviour

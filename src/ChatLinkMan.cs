@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Text;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
 
 using AldaRix.GameFramework;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.HotUpdateScript;
 
-using GameEntityWrap;
-using DataTable;
-using LifeSkill;
 using UnityEngine;
 
 /// <summary>

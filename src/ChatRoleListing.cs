@@ -1,14 +1,10 @@
 using System.Windows;
-using System.Windows.Controls;
 
 using AldaRix.GameFramework;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 
-using GameEntityWrap;
-using DataTable;
-using LifeSkill;
 using UnityEngine;
 
 public class ChatRoleListing : UserControl

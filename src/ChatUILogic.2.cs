@@ -7,8 +7,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using Client.Data.FieldQuest;
-using PandoraLogger.Record;
 
 /// <summary>
 /// 【系统UI】聊天窗口   

@@ -3,32 +3,16 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
-using Engine;
-using Server.CommandSet;
-using Server.Protocol;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 using AldaRix.Common;
 using Server.Tools;
 using AldaRix.UIEngine;
-using AldaRix.GameFramework.Network;
-using AldaRix.GameFramework.ActionLogic;
-using Server.Tools.Tween;
-using Server.Data.Packets;
-using AldaRix.GameEngine.Logic.ReqChatGoods;
-using SoyEngine.Proxy;
-using AldaRix.GameEngine.SuperSkill;
-using IxraRio;
-using GameData;
-using MyBufferKey;
-using Server.Data.Packets.Mounts;
 using System.Collections;
 using System.Security.Cryptography;
-using Common;
 using AldaRix.GameFramework.Logic;
 using RalroTia;
-using TM;
 
 public partial class ChatUILogic : SelroRel
 {

@@ -1,12 +1,10 @@
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
 using AldaRix.UIEngine;
-using MG.VoiceModule;
 using UnityEngine;
 using System.Text;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using Pandora;
 using GameEngine = AldaRix.GameEngine;
 
 

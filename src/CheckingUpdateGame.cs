@@ -1,6 +1,4 @@
 using System.Windows;
-using System.Windows.Media;
-using System.Windows.Controls;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

@@ -1,12 +1,9 @@
-using GameFramework;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using NetChannel;
 using Server.Data;
-using ShareData.Client;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,10 +4,8 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.PlayerController;
 using Server.Data;
 using System;
-using AldaRix.GameEngine.Res;
 using System.Collections.Generic;
 using AldaRix.Common;
 

@@ -2,13 +2,9 @@ using UnityEngine;
 using Server.Data;
 using AldaRix.GameFramework;
 using AldaRix.UIEngine;
-using PandoraTool;
-using Pathfinding;
 using System;
-using Data.ClientData;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using Server.Tools.Pandora;
 using AldaRix.GameFramework.Logic;
 /// <summary>
 /// 传送进度显示

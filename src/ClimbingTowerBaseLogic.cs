@@ -6,7 +6,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
-using XEngineCommonLibrary.Util;
 using UnityEngine;
 using AldaRix.UIEngine;
 

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Assets.AssetObject;
 using AldaRix.GameEngine;
-using Local.Data;
 using AldaRix.GameEngine.Common;
 using AldaRix.Common;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Mellalia.Contract;
 using Mellalia.Xml;
-using GameLoader.Utils;
-using GameLoader.Utils.XmlSecurity;
 
 /// <summary>
 /// Combat-power weights for one occupation, read from one table row. The static Rate accessors read

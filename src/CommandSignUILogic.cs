@@ -7,7 +7,6 @@ using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
-using AldaRix.Argument;
 
 public class CommandSignUILogic : AldaRix.UIEngine.SelroRel
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Mellalia.Contract;
 using Mellalia.Xml;
-using GameLoader.Utils;
-using GameLoader.Utils.XmlSecurity;
 
 /// <summary>
 /// Decoration row. DecorationID is a separate value from the row key ID.

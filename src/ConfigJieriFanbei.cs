@@ -4,7 +4,6 @@ using Mellalia.Xml;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Common;
 using System.Threading;
-using AldaRix.GameEngine.Mission;
 
 #region Model
 /// <summary>

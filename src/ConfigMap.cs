@@ -1,25 +1,16 @@
 using System;
 using System.Collections.Generic;
 using Server.Data;
-using Server.CmdProcesser;
-using Server.TCP;
-using Server.Protocol;
 using Server.Tools;
-using System.Windows.Forms;
 using System.Linq;
 using AldaRix.GameEngine.Logic;
 using Mellalia.Contract;
-using Mellalia.Contract.Const;
 using AldaRix.Common;
-using AldaRix.Common.KF;
-using AssetsLib;
 using AldaRix.Drawing;
-using IronPython.Runtime.Exceptions;
 using AldaRix.GameEngine.Network;
 using AldaRix.Tools;
 using Mellalia.Xml;
 using UnityEngine;
-using AldaRix.GameEngine.Pathfinding;
 using System.Collections;
 
 public class ConfigMap

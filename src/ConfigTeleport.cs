@@ -2,18 +2,8 @@ using AldaRix.Drawing;
 using AldaRix.GameEngine.Teleport;
 using Mellalia.Xml;
 using UnityEngine;
-using ZhongShenConfig.Scripts;
-using AldaRix.GameEngine.Client;
-using AldaRix.GameEngine.Core;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.ItemNew;
-using AldaRix.GameEngine.Logic.ItemNew.CombatPower;
-using AldaRix.GameEngine.Logic.UserInterface;
-using AldaRix.GameEngine.Logic.PlayerOwnedSystems.RidingManagement;
-using AldaRix.GameEngine.Logic.PlayerOwnedSystems.Rune;
-using AldaRix.GameEngine.Logic.PlayerOwnedSystems.Skill;
-using AldaRix.GameEngine.Logic.PlayerOwnedSystems.Wings;
 using AldaRix.GameEngine.Network;
 
 public class ConfigTeleport

@@ -4,7 +4,6 @@ using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using Mellalia.Xml;
 using UnityEngine;
-using ZhongShenConfig.Scripts;
 
 /// <summary>
 /// Reads named parameters from Config/ZhongShenConfig.Xml. Raw strings go in _CacheStr and

@@ -1,7 +1,6 @@
 using System;
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
-using MU;
 using AldaRix.GameEngine.Network;
 
 /// <summary>

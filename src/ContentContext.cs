@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using HSCommon.Common;
 using UnityEngine;
-using AldaRix.GameEngine.Display.DynamicAssembly;
 using AldaRix.GameEngine.Data;
 using System.IO;
 using AldaRix.GameEngine.Logic;
@@ -11,7 +9,6 @@ using AldaRix.Common;
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.UIControl.RoleProfileControl;
 using ProtoBuf;
 
 public class ContentContext : MonoBehaviour

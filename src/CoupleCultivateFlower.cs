@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using TMUI;
-using UIEventHandle;
 using UnityEngine;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;

@@ -1,6 +1,5 @@
 using Mellalia.Xml;
 using AldaRix.Common;
-using GameFramework;
 
 
 /// <summary>

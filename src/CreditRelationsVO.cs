@@ -1,5 +1,4 @@
 using Mellalia.Contract;
-using Mellalia.Contract.Const;
 using Mellalia.Xml;
 
 /// <summary>

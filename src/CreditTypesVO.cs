@@ -1,6 +1,5 @@
 using System;
 using Mellalia.Contract;
-using Mellalia.Contract.Const;
 using Mellalia.Xml;
 
 /// <summary>

@@ -1,9 +1,7 @@
-using GameFramework;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using System;
 using Mellalia.Contract;
-using Mellalia.Contract.Const;
 using Mellalia.Xml;
 
 public class CrownVO : TableVO

@@ -1,11 +1,6 @@
 using AldaRix.GameFramework;
 using System.Windows;
-using System.Windows.Media;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 
-using GameEntityWrap;
-using DataTable;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
 

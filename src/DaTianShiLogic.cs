@@ -8,8 +8,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using TMUIWidgetUtil;
-using AldaRix.UI;
 using Server.Data;
 
 public class DaTianShiLogic : SelroRel

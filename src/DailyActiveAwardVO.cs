@@ -1,6 +1,5 @@
 using Mellalia.Xml;
 using AldaRix.Common;
-using GameFramework;
 
 
 public class DailyActiveAwardVO : TableVO

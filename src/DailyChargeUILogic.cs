@@ -1,10 +1,8 @@
-using Device;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using Pandora;
 using Server.Data;
 using System;
 using System.Collections.Generic;

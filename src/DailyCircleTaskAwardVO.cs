@@ -1,4 +1,3 @@
-using GameFramework;
 using Mellalia.Xml;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using AldaRix.BuffEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;

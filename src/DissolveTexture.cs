@@ -1,5 +1,4 @@
 using UnityEngine;
-using MU;
 
 public class DissolveTexture : MonoBehaviour {
  

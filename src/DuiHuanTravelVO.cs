@@ -2,18 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Server.Data;
-using Server.CmdPacket;
-using Server.Protocol;
-using AldaRix.Tools.AStarPathFinding;
-using GameClient.Net;
 using Server.Tools;
-using GameClient;
 using UnityEngine;
-using GameClient.Network;
 using AldaRix.Common;
 using Mellalia.Xml;
-using GameClient.Logic;
-using GameClient.GameLogic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 

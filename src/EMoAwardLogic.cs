@@ -4,14 +4,10 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.ModuleManager;
-using AldaRix.GameFramework.ResourcesManager;
 using Server;
 using AldaRix.GameEngine.Data;
 using System.Collections.Generic;
 using Server.Data;
-using ProtoBuf.IO;
-using Server.CommonEnum;
 
 public class EMoAwardLogic : SelroRel
 {

@@ -6,12 +6,8 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic; 
 using static AldaRix.GameFramework.Logic.Super;
-using AldaRix.Tools.AL;
 using AldaRix.GameFramework;
 using Object = UnityEngine.Object; 
-using AldaRix.GameFramework.Data;
-using AldaRix.GameFramework.Network;
-using AldaRix.Scene;
 //特效飞动
 public class EffectFly : MonoBehaviour
 {

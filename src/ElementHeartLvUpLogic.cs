@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.Common;
-using AldaRix.Net;
-using AldaRix.TableVo;
 using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameEngine;

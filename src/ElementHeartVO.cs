@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Mellalia.Xml;
 using Server.Data;
 using AldaRix.Common;
-using GameClient.Logic;
 
 /// <summary>
 /// 元素之心

@@ -1,7 +1,6 @@
 using Mellalia.Xml;
 using Server.Data;
 using AldaRix.Common;
-using GameClient.Logic;
 
 /// <summary>
 /// 功能：元素之心属性提升信息

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Mellalia.Xml;
 using Server.Data;
 using AldaRix.Common;
-using GameClient.Logic;
 
 /// <summary>
 /// 铭文属性

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using Mellalia.Xml;
 using Server.Data;
 using AldaRix.Common;
-using GameClient.Logic;
-using GameClient.GameLogic;
-using AldaRix.Tools.AStarPathFinding;
 
 /// <summary>
 /// 铭文强化等级提升

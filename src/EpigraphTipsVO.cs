@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Mellalia.Xml;
 using Server.Data;
 using AldaRix.Common;
-using GameClient.Logic;
 
 /// <summary>
 /// 铭文属性点Info提示

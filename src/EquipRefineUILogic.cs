@@ -6,7 +6,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
-using BrisaFen.GameEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;

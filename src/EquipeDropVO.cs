@@ -1,6 +1,5 @@
 using AldaRix.Common;
 using System.Collections.Generic;
-using Mellalia.Contract.Const;
 using AldaRix.GameEngine.Logic;
 
 /// <summary>

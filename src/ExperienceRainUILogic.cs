@@ -1,6 +1,5 @@
 using Server.Data;
 using Server.Tools;
-using Server.Tools.Pattens;
 using AldaRix.UIEngine;
 
 /// <summary>

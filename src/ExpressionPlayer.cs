@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Plays the frames once, holds the last frame until a counter passes StayTime, then loops from

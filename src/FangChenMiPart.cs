@@ -1,13 +1,9 @@
 using System.Windows;
-using System.Windows.Media;
-using System.Windows.Controls;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 
-using GameEntityWrap;
-using DataTable;
 
 public class FangChenMiPart : UserControl
 {

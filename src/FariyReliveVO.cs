@@ -2,7 +2,6 @@
  * xml文件对应的处理 Fairy、FairyAwaken、FairyRelive、FairyUpgrade、FairyWash、FairyYuanQiNeed//释放伙伴作用处理
  */
 using AldaRix.Common;
-using GameLogic;
 using UnityEngine;
 using ProtoBuf;
 using Mellalia.Xml;

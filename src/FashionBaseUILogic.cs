@@ -6,16 +6,12 @@ using UnityEngine;
 using AldaRix.GameFramework.Logic;
 using Server;
 using AldaRix.Common;
-using AldaRix.GameEngine.Network.Net.CallbackDispatcher.ClientNetCallback.LogicEvent;
-using AldaRix.GameEngine.Network.Net.CallbackDispatcher.ClientNetCallback;
 using AldaRix.GameEngine.Network;
 using static AldaRix.GameEngine.Network.GameInstance;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using Template;
 using AldaRix.GameEngine;
 using ProtoBuf;
-using PCustomDataType;
 
 public abstract class FashionBaseUILogic : SelroRel
 {

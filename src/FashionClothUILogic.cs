@@ -1,8 +1,6 @@
-using AldaRix.GameFramework.Component;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
-using AldaRix.GameEngine.Network.Package;
 
 
 /// <summary>

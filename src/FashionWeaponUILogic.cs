@@ -1,4 +1,3 @@
-using Att;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Att;
 using Server.Data;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,14 +2,12 @@ using UnityEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.UI;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 using System.Collections.Generic;
 using System.Collections;
 using System;
 using Server.Data;
-using AldaRix.GameFramework.Network;
 using AldaRix.GameEngine.Network;
 
 /// <summary>

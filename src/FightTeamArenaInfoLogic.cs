@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
-using Zaldara;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 using System;

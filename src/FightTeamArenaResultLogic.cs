@@ -1,16 +1,9 @@
-using Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using GameFramework.Network;
-using GameFramework.Data;
-using Zaldara;
-using AldaRix.Tool.AStarPathFinding;
-using GameFramework;
 using AldaRix.GameEngine.Data;
-using GameFramework.Event;
 using System;
 
 /// <summary>

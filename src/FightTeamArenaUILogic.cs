@@ -5,7 +5,6 @@ using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using static AldaRix.GameEngine.Logic.Global;
-using AldaRix.GameEngine.Logic.Role;
 using AldaRix.GameFramework.Logic;
 
 public class FightTeamArenaUILogic : AldaRix.UIEngine.SelroRel {

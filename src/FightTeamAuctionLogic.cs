@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AldaRix.UIEngine;
 using AldaRix.Common;
 using Server.Data;
-using Cmd;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;

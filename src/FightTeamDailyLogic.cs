@@ -1,6 +1,5 @@
 using UnityEngine;
 using AldaRix.UIEngine;
-using UnityEngine.UI;
 
 public class FightTeamDailyLogic : SelroRel
 {

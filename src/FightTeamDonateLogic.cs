@@ -7,7 +7,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Network.FutureClientSocketEngine;
 using AldaRix.UIEngine;
 using Server.Data;
 using RalroTia;

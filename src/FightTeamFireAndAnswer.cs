@@ -8,12 +8,9 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.UIAPI;
 using AldaRix.GameEngine.Network;
 using Server.Data;
-using AldaRix.GameEngine.Logic.SpriteLib;
 using Object = UnityEngine.Object;
-using AldaRix.GameEngine.Role;
 
 public class FightTeamFireAndAnswer : SelroRel
 {

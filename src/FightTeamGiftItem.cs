@@ -1,5 +1,4 @@
 using System;
-using AldaRix.GameEngine.Logic.UIAPI;
 using AldaRix.UIEngine;
 using UnityEngine;
 

@@ -8,7 +8,6 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.UI;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using Msdk;

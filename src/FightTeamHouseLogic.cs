@@ -1,9 +1,7 @@
 using UnityEngine;
-using GameFramework;
 using AldaRix.Common;
 using Server.Data;
 using System;
-using GameEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

@@ -1,11 +1,8 @@
 using UnityEngine;
-using GameFramework;
-using Newbie;
 using AldaRix.GameEngine.Logic;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using AldaRix.Common;
-using AldaRix.GameEngine.Logic.ConfigVO;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

@@ -1,16 +1,12 @@
-using GameFramework;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using System;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
-using ProtoTable;
 using AldaRix.GameEngine.Network;
 
 using Server.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.ClientData;
-using UnityEngine.UI;
 
 public class FightTeamListUILogic : SelroRel
 {

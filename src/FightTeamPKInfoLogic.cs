@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using tsf.hs.engine;
 using Server.Data;
-using AldaRix.Utils;
-using AldaRix.GameFramework.Resource;
 using Server.Tools;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngineLogic;
 using RalroTia;
 
 public class FightTeamPKInfoLogic : SelroRel

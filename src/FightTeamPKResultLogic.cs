@@ -1,5 +1,4 @@
 using UnityEngine;
-using AldaRix.Utils;
 using AldaRix.GameEngine;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
@@ -7,7 +6,6 @@ using AldaRix.GameEngine.Network;
 using RalroTia;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngineLogic;
 using System;
 
 public class FightTeamPKResultLogic : SelroRel

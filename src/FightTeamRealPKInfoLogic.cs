@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;
-using Server.Protocol;
 using Server.Tools;
 using Server.Data;
 using AldaRix.GameEngine.Logic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AldaRix.UIEngine;
-using Server.Protocol;
 using Server.Tools;
 
 /// <summary>

@@ -1,25 +1,14 @@
 using System;
 
 using UnityEngine;
-using Games.GlobeDefine;
-using Games.GameModules.Battle;
-using Games.GameModules.Item;
-using GameMain.GlobeDefine;
-using GameMain.Entities;
-using Games.Configure;
-using GameMain.GlobeDefine.Message;
-using Vectrosity;
 
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
-using UnityEngine.UI;
-using Game.UI;
 
 using ICSharpCode.SharpZipLib.Zip;
 using System.Linq.Expressions;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using Games;
 using AldaRix.GameFramework;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;
-using Server.Protocol;
 using Server.Tools;
 
 

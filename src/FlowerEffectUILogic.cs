@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
-using Pandora;
 using Server.Data;
 using UnityEngine;
 

@@ -10,7 +10,6 @@ using AldaRix.GameFramework;
 using Server.Tools;
 using Server.Data;
 using Share.Protocol;
-using GameEngine.Event;
 
 /// <summary>
 /// Incoming friend requests. Each row can be selected, a select-all toggle mirrors the rows, and

@@ -3,7 +3,6 @@
 /// </summary>
 using System;
 using AldaRix.Common;
-using GameLogic;
 using UnityEngine;
 using ProtoBuf;
 using Mellalia.Xml;

@@ -1,4 +1,3 @@
-using DataTable;
 using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Data;

@@ -2,7 +2,6 @@
 /// 副本页签页
 /// </summary>
 using AldaRix.Common;
-using GameLogic;
 using UnityEngine;
 using Mellalia.Xml;
 

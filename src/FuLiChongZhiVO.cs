@@ -1,7 +1,6 @@
 using System;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
-using AldaRix.Tools.AStarPathFinding;
 using AldaRix.Common;
 using Mellalia.Xml;
 

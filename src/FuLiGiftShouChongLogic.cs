@@ -6,13 +6,10 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
-using Engine;
 using RalroTia;
 using AldaRix.UIEngine;
 using AldaRix.Common;
-using AldaRix.GameEngine.Resource;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.Utils;
 
 public class FuLiGiftShouChongLogic : SelroRel
 {

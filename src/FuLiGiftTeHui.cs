@@ -4,8 +4,6 @@ using System;
 using System.Linq;
 using Server.Data;
 using AldaRix.UIEngine;
-using CounterEvent;
-using AldaRix.GameEngine.Logic.Combat;
 using UnityEngine;
 using AldaRix.Common;
 using AldaRix.GameEngine.Network;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameUtils;
 using System.Collections.Generic;
 using System;
 using AldaRix.GameEngine.Logic;

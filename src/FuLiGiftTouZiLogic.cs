@@ -1,25 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Server.Data;
-using HSGame.Model;
 using AldaRix.UIEngine;
 using UnityEngine;
-using UnityEngine.UI;
 using AldaRix.GameEngine.Logic;
-using FastBuf;
-using AldaRix.GameEngine.GameCommon.ProtocolHandlerRegister;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.Proto;
-using CollidePathEditor;
-using Security;
-using Localization_Cmd_Msg_CN;
-using vp_Reflect;
-using HSHotFix;
-using DataConfig;
-using DataConfig.VO;
-using Data;
-using UnityEngine.EventSystems;
-using HSUIWindow;
 using AldaRix.Common;
 
 

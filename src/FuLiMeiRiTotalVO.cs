@@ -1,6 +1,5 @@
 using AldaRix.GameEngine.Logic;
 using Server.Data;
-using AldaRix.Tools.AStarPathFinding;
 using AldaRix.Common;
 using Mellalia.Xml;
 

@@ -9,14 +9,11 @@ using AldaRix.GameEngine.Logic;
 using ProtoBuf.Meta;
 using ProtoBuf;
 using RalroTia;
-using Server.Tools.Pandora;
 using AldaRix.Common;
 using static AldaRix.GameFramework.Logic.Super;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Resources;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Net;
 
 /// <summary>
 /// Monthly check-in panel inside the welfare window. The top grid holds one reward per day, and the

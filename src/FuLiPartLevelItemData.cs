@@ -1,7 +1,6 @@
 using Server.Data;
 using System;
 using System.Collections.Generic;
-using UI_EquipTip;
 using UnityEngine;
 
 public class FuLiPartLevelItemData : IComparable

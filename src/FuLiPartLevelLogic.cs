@@ -4,7 +4,6 @@ using UnityEngine;
 using AldaRix.Common;
 using AldaRix.UIEngine;
 using Server.Data;
-using Config;
 
 /// <summary>
 /// Level-up gift page of the welfare screen: one row per gift configured for the player's base

@@ -1,5 +1,3 @@
-using Config;
-using GameFramework.Logic;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Client;
-using CSVFile;
 using Server.Data;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.sdkexport;
 using AldaRix.GameEngine.Data;
 using AldaRix.UIEngine;
 

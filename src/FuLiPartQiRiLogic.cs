@@ -7,7 +7,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 using Server.Data;
-using PandoraLogger;
 
 /// <summary>
 /// Panel for the consecutive-login reward days; item slots 1..8 are keyed by day index in both

@@ -1,4 +1,3 @@
-using Game.UI.UIBinder.Binders.Common;
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Game.UI.UIComponent;
 public class FuLiPartReturnGameLogic : SelroRel
 {
 	protected const string n_BtnGet = "BtnGet";

@@ -1,22 +1,16 @@
 using System.Collections.Generic;
 using Server.Data;
 using Server.Tools;
-using Server.Tools.Pandora;
 using Server;
-using Client_Data;
 using System;
 using UnityEngine;
 using AldaRix.Common;
-using AldaRix.GameFramework.ModuleManager;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Event;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.ResourceManager;
-using Server.Protocol;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

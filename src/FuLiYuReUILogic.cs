@@ -1,7 +1,6 @@
 using UnityEngine;
 using Server.Data;
 using Server.Tools;
-using AldaRix.GameFramework.ModuleManager;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

@@ -1,14 +1,11 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
-using AldaRix.GameFramework.MacrossSignal;
 using AldaRix.GameFramework;
-using AldaRix.GameEngine.Logic.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.NewProto;
 using Server.Data;
 
 /// <summary>

@@ -2,7 +2,6 @@
 /// 副本地图 fuben_map.xml
 /// </summary>
 using AldaRix.Common;
-using GameLogic;
 using UnityEngine;
 using Mellalia.Xml;
 

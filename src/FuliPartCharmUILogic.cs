@@ -6,7 +6,6 @@ using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
-using Server.CMD;
 using AldaRix.Common;
 using AldaRix.GameEngine.Network;
 

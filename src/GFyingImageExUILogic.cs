@@ -3,7 +3,6 @@ using System.Collections;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
-using Data.ActivityData.ClientData;
 using System;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.Event;
 using UnityEngine;
-using AldaRix.Utils;
 
 public class GameSocketCenterManager
 {

@@ -3,11 +3,8 @@ using AldaRix.UIEngine;
 
 using System;
 using AldaRix.GameEngine.Logic;
-using PCustomDataType;
 
-using ClientDataModule;
 using AldaRix.GameFramework.Logic;
-using Engine.Utility;
 using AldaRix.GameEngine;
 
 /// <summary>

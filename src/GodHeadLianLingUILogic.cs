@@ -1,14 +1,10 @@
-using GameFramework;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
-using Module.Log;
 using Server.Data;
 using ProtoBuf;
-using Messager;
-using TMEventHandler;
 using System;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

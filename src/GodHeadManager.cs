@@ -4,13 +4,9 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using sdEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Logic.ArenaSystem;
-using AldaRix.GameEngine.GameCore.GameData;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.GameCore.ObjectData;
 using UnityEngine;
 
 /** 

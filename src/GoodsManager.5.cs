@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using RTextUtil.Manager;
 
 public partial class GoodsManager
 {

@@ -1,7 +1,6 @@
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Logic.Equip;
 using System;
 using System.Collections.Generic;
 using Server.Data;

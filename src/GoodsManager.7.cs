@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using AldaRix.GameEngine.Data;
 using Server.Data;
-using Server.Tools.Pandora;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.ProtocalManager;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.ResourcesSystem;
 using AldaRix.GameEngine;
-using AldaRix.Tools.AutoPatch;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
-using PathologicalGames;
 
 /// <summary>
 /// 物品数据管理类

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using Server.Data;
 using Server.Tools;
-using Server.Model;
-using Server.Protocol;
 using AldaRix;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

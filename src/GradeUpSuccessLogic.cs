@@ -1,6 +1,5 @@
 using UnityEngine;
 using AldaRix.Common;
-using AldaRix.Common.IO;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using Server.Data;

@@ -4,16 +4,10 @@ using Server.Data;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
-using Server.Protocol;
 using AldaRix.GameFramework.Logic;
 using ProtoBuf;
 using AldaRix.GameEngine.Logic;
 using RalroTia;
-using PNGUIRuntimeCore;
-using PNGUIRuntimeComponent;
-using PNGUIRuntimeCore.Components;
-using PNGUIDesignEditor;
-using AldaRix.Tools.AutoFramework;
 
 
 /// <summary>

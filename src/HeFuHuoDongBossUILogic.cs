@@ -4,7 +4,6 @@ using UnityEngine;
 using Server.Data;
 using Server.Tools;
 using AldaRix.GameEngine.Network;
-using Server.Protocol;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.Logic;

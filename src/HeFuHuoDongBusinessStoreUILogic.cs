@@ -7,9 +7,7 @@ using Server.Tools;
 using UnityEngine;
 using Server.Data;
 using AldaRix.GameEngine.Network;
-using Server.Protocol;
 using System;
-using TM;
 
 /// <summary>
 /// Merchant store: lists items with per-role and server-wide purchase limits, and counts down to

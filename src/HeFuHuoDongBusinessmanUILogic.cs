@@ -4,9 +4,7 @@ using AldaRix.UIEngine;
 using Server.Tools;
 using UnityEngine;
 using AldaRix.GameFramework.Logic;
-using Server.Config;
 using Server.Data;
-using TM;
 using AldaRix.Drawing;
 
 /// <summary>

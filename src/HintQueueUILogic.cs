@@ -1,21 +1,14 @@
-using ClientDataModel;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.NetLogic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
-using ServerShared;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
-using AldaRix.GameEngine.GameLogic.Guide;
-using HSPlayQQVip;
-using Wegame;
-using AldaRix.GameEngine.Logic.NetLogic.Data;
 
 
 public class HintQueueUILogic : SelroRel

@@ -9,11 +9,8 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 
 using Server.Data;
-using AldaRix.GameEngine.Datas;
 using Server;
 using Server.Tools;
-using Pandora ;
-using AldaRix.GameEngine.Network.DataDecoding;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 

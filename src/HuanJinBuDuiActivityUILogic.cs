@@ -9,7 +9,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
-using AldaRix.GameEngine.Network.CommProtocol;
 
 /// <summary>
 /// Event screen listing boss maps: shows locks by level, red dots for maps with live bosses, a

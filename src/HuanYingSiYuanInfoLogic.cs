@@ -1,17 +1,11 @@
 using UnityEngine;
-using Server.Protocol;
 using AldaRix.GameEngine.Logic;
 using System;
 using System.Collections.Generic;
-using TableConfig;
-using AldaRix.GameEngine.Logic.CommBattle;
 using Server.Data;
 using AldaRix.UIEngine;
-using PandoraEngine.Utils;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
-using PandoraEngine;
-using AldaRix.Project.Mirage;
 
 
 /// <summary>

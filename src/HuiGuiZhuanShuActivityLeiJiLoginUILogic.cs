@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using Server.Data;
-using AldaRix.NetEngine.Game;
 
 /// <summary>
 /// Cumulative login reward page: lists each goal of one activity with the rewards for the player's

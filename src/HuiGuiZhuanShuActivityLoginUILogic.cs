@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
 using Server.Data;
-using AldaRix.NetEngine.Game;
 
 /// <summary>
 /// Daily login reward page; it works like the cumulative page and adds a VIP level badge for some

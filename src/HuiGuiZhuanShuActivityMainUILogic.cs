@@ -1,12 +1,8 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using Server.Data;
-using AldaRix.NetEngine.Game;
-using AldaRix.GameEngine.Logic.CollectingBugHunting;
 using AldaRix.GameEngine;
 using RalroTia;
-using TableCsv;
-using CSharp;
 using AldaRix.GameEngine.Logic;
 
 /// <summary>

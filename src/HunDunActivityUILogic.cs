@@ -6,16 +6,13 @@ using AldaRix.Drawing;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.DataModel;
 using Server.Data;
-using AldaRix.GameEngine.Network.Http;
 using Server;
 using AldaRix.GameFramework.Logic;
 using RalroTia;
 using UnityEngine;
 using Server.Tools;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.ExcelConfig;
 using AldaRix.UIEngine;
 
 /// <summary>

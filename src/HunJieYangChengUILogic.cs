@@ -7,7 +7,6 @@ using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Network.MessagePattern;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;

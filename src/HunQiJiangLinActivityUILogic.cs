@@ -2,15 +2,12 @@ using UnityEngine;
 using System;
 using System.Text;
 using System.Collections.Generic;
-using Module.Log;
 using AldaRix;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using Server.Data;
-using AldaRix.GameFramework.UIEngine;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.Manager;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.AssetManagement;
 

@@ -8,7 +8,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameFramework.Logic;
-using Server.CmdHandler;
 using Server.Data;
 using AldaRix.Common;
 using AldaRix.UIEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Plain holder for an image address, a grey flag and a type code. When constructed without

@@ -1,16 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
-using Server.Protocol;
 using AldaRix.Drawing;
 using AldaRix.Common;
 using Server.Tools;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GoodsPack;
-using AldaRix.Misc;
 using Server.Data;
-using Server.SomeThing;
-using Server.Data.PlayerTitle;
 
 /// <summary>
 /// Floating name labels over dropped goods packs, one per AutoID. Labels come from a pool on this

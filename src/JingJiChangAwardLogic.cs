@@ -8,7 +8,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using hsnet;
 using Server.Data;
 using GameFramework = AldaRix.GameFramework;
 

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameLoader.Config;
-using AldaRix.Driver;
 using Server;
-using GameLoader.Locale;
 
 
 /// <summary>

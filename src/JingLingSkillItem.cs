@@ -1,7 +1,6 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Logic.Data;
 using AldaRix.GameEngine.Logic;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using UnityEngine;
-using GameLoader.Config;
-using AldaRix.Driver;
 using Server;
-using GameLoader.Locale;
 
 
 /// <summary>

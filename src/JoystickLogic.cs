@@ -3,7 +3,6 @@ using System;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Data.Config;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.UIEngine;
 

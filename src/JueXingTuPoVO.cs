@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
-using GameLoader.Config;
-using AldaRix.Driver;
 using Server;
-using GameLoader.Locale;
 
 
 /// <summary>

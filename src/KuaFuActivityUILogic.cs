@@ -1,7 +1,6 @@
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameFramework.DataModel;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using System;

@@ -7,10 +7,7 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.DataCenter;
-using XmlConfig;
 using AldaRix.GameFramework.Logic;
-using GVoiceFramework;
 using AldaRix.GameEngine.GameCore;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
-using Server.Protocol;
 using UnityEngine;
 using AldaRix.GameFramework.Logic;
 

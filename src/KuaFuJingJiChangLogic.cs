@@ -6,7 +6,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
-using TableConfig;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using RalroTia;

@@ -1,11 +1,9 @@
 using UnityEngine;
 using Server.Data;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.CommProtocol;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Logic.UIELogic.UIMissionTraceLogic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework;
 

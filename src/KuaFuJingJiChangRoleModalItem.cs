@@ -1,6 +1,5 @@
 using UnityEngine;
 using Server.Data;
-using AldaRix.GameEngine.Network.CommProtocol;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

@@ -8,10 +8,7 @@ using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using Server.Tools;
-using TMPools;
-using ProtocolBuffer;
 using RalroTia;
-using AldaRix.GameFramework.Net;
 using AldaRix.Drawing;
 using AldaRix.GameFramework;
 

@@ -3,10 +3,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Tools.AseetPackage;
 using AldaRix.UIEngine;
-using Server.Protocol;
-using SPACE;
 using UnityEngine;
 
 /// <summary>

@@ -1,19 +1,7 @@
 using UnityEngine;
 
-using GameFramework;
-using GameFramework.Logic;
-using GameFramework.UTil;
 
-using TMUIFramework;
-using GameEngine.Utilities;
-using GameEngine.Enums;
-using GameEngine.Source.Commons.Utils;
-using GameEngine.Source.ConfigSystem;
-using GameEngine.Source.UIExtension;
-using GameEngine.Source.KFGameBusiness.Business;
 using AldaRix.UIEngine;
-using GameEngine.Source.Function.TimeDayFun.Timer;
-using GameEngine.Logic;
 using AldaRix.GameEngine.Logic;
 
 /// <summary>

@@ -4,14 +4,10 @@ using System.Collections.Generic;
 using System.Text;
 using AldaRix.GameEngine.Network;
 using Server.Data;
-using GameFramework.Hotfix;
 using AldaRix.GameEngine.Logic;
-using GUISystem;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
 using AldaRix.UIEngine;
-using GhostOnline.GUISystem.InnerClass;
-using GhostOnline.UILogic.Internal_Logic.LogicClass.TerritorySystem;
 
 public class LianLuZhuiJiaLogic : SelroRel
 {

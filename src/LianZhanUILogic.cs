@@ -1,11 +1,8 @@
 using System;
 using UnityEngine;
 
-using AldaRix.GameEngine.Core;
-using AldaRix.GameEngine.Data.Config;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Utilities;
-using AldaRix.GameEngine.AppCode;
 using AldaRix.UIEngine;
 
 /// <summary>

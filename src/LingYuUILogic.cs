@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using AldaRix.UIEngine;
 using UnityEngine;
 using System;
-using boobooSSL;
 using AldaRix.Common;
 using LitJson;
 using AldaRix;

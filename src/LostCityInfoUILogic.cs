@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameFramework.Event;
-using GameFramework.Procedure;
 using ICSharpCode.SharpZipLib.Zip;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
@@ -10,7 +8,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using Server.Tools;
 using Server.Data;
-using GameFramework.Core;
 using Mellalia.Xml;
 
 /// <summary>

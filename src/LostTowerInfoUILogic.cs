@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using GameFramework.Event;
 using System.Collections.Generic;
-using GameFramework.Procedure;
 using ICSharpCode.SharpZipLib.Zip;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
@@ -12,7 +10,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using Server.Tools;
 using Server.Data;
-using GameFramework.Core;
 using Mellalia.Xml;
 
 /// <summary>

@@ -13,9 +13,6 @@ using Server.Data;
 using Object = UnityEngine.Object;
 using ProtoBuf;
 using System.Timers;
-using CustomerProto.Cmoney;
-using Cmoney;
-using ConfigData;
 
 
 

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Core;
-using AldaRix.GameEngine.AppCode;
-using AldaRix.GameEngine.Data.Config;
 using AldaRix.Common;
 using AldaRix.UIEngine;
 

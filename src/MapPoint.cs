@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using GameEngine.Core.GTweens;
-using GameEngine.Core.GTweens.TweenTypes;
 
 /// <summary>
 /// Map marker with static object pools: MapPointQueue keeps every returned marker, and the

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.NetData;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;

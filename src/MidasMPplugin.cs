@@ -3,19 +3,10 @@ using UnityEngine;
 using AldaRix;
 using System;
 using AldaRix.GameEngine;
-using HSGameLogic;
-using PandoraLogger;
 using System.Collections;
 using System.Collections.Generic;
-using AldaRix.Data;
-using AldaRix.DataTable;
-using HSGameLogic.GameStruct;
-using HSGameLogic.Util;
 using Msdk;
 using ICSharpCode.SharpZipLib.Zip;
-using UnityEngine.UI;
-using HSGameLogic.HotUpdate;
-using MTUnity;
 using GameEngine = AldaRix.GameEngine;
 
 public class MidasMPplugin  {

@@ -1,10 +1,6 @@
 using UnityEngine;
 using Server.Data;
-using TelneTro.Data.GuildConfig;
 using AldaRix.UIEngine;
-using Server.CmdPacket;
-using TelneTro.Data.KuaFuJingJiChangModel;
-using GameConfig;
 
 /// <summary>
 /// Variant of MoBaiLogic that differs only in the window type; the class name spelling is kept as

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Server.Data;
-using TelneTro.Data.GuildConfig;
 using AldaRix.UIEngine;
-using Server.CmdPacket;
 
 
 /// <summary>

@@ -1,15 +1,12 @@
-using ASprite;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using PEMessage;
 using Server.Data;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using AldaRix.GameEngine.NetSprite;
 
 /// <summary>
 /// 膜拜界面逻辑

@@ -1,10 +1,5 @@
 using UnityEngine;
-using Server.CmdPacket;
 using Server.Data;
-using Utage;
-using Assets.Scripts.Common.DataManager;
-using GameConfig;
-using TelneTro.Data.PKZhiWang;
 
 
 /// <summary>

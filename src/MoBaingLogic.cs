@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Server.CmdPacket;
 using Server.Data;
-using Utage;
-using Assets.Scripts.Common.DataManager;
-using GameConfig;
-using TelneTro.Data.PKZhiWang;
 
 /// <summary>
 /// Shows elapsed respect time from MoBaiLogic.MoBaiTime, capped at 600 seconds, as mm:ss and a

@@ -2,12 +2,8 @@ using UnityEngine;
 using System;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
-using Module.Log;
-using AldaRix.GameEngine.Manager;
 using AldaRix;
-using AldaRix.GameEngine.Network.SPkt;
 using AldaRix.UIEngine;
-using AldaRix.GameFramework.AssetManagement;
 
 /// <summary>
 /// 魂器行

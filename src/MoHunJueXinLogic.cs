@@ -6,7 +6,6 @@ using AldaRix.GameEngine.Logic;
 using Server.Data;
 using AldaRix.Common;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Sound;
 
 /// <summary>
 /// 魔魂觉醒系统

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameConst;
-using AldaRix.GameBaseConfig;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
-using Server.Common;
 using AldaRix.Common;
 
 /// <summary>

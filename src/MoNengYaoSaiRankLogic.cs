@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NetPacket;
 using UnityEngine;
 using System;
 using Server.Data;

@@ -2,7 +2,6 @@ using AnimationOrTween;
 using UnityEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using ResoureAysnc;
 
 
 public class MonsterMove : ActionBase

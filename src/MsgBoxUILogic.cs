@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AldaRix.UIEngine;
 using System;
 using System.Text.RegularExpressions;
-using ObjectSymbol.CorlorValue;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

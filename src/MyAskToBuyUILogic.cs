@@ -7,7 +7,6 @@ using AldaRix.GameEngine;
 using AldaRix.Common;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.MainGameLogic.GoodsLogic;
 using GameEngine = AldaRix.GameEngine;
 
 public class MyAskToBuyUILogic : SelroRel

@@ -1,7 +1,6 @@
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.UserData;
 using Server.Data;
 
 /// <summary>

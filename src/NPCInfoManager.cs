@@ -4,9 +4,6 @@ using System.Text;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using AldaRix.GameEngine.GameCore;
-using Foundation.Common;
-using AldaRixEx;
-using AldaRix.GameEngine.AI;
 using AldaRix.GameEngine.Teleport;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using Foundation.Common.Compression;
 using UnityEngine;
 
 public class NetAtlasManager

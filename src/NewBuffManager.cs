@@ -7,7 +7,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
 using UnityEngine;
 using AldaRix.UIEngine;
-using WRNetwork;
 using AldaRix.GameFramework.Logic;
 
 public class NewBuffManager

@@ -4,15 +4,10 @@ using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.UIEngine;
 using Server.Data;
-using Server.Protocol;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Data.BagData;
-using AldaRix.GameEngine.BagSystem.LogicModel;
-using AldaRix.GameEngine.ItemSystem;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.UISystem.UIModel;
 
 
 public class NewMountEquipLogic : SelroRel

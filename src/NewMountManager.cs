@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Server.Data;
 using AldaRix.Common;
-using AldaRix.Common.Resource;
 using AldaRix.GameEngine.Logic;
 using static AldaRix.GameFramework.Logic.Super;
 

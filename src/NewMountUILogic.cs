@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Runtime.InteropServices;
-using AldaRix.Network;
 using System.Reflection;
 using AldaRix.Common;
 using AldaRix.UIEngine;

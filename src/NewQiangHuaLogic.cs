@@ -3,23 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using TMUI;
 using AldaRix.UIEngine;
-using TMDebug;
-using TMUI.Bag;
 using Server.Data;
 using Server;
-using Modal3D;
-using ExtendAnimation;
-using TMUI.Skill;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
-using TMUI.Common;
-using Modal3DShowLoad;
-using ghost.resourcesupdater;
 
 public class NewQiangHuaLogic : SelroRel
 {

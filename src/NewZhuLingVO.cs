@@ -1,4 +1,3 @@
-using GameLoader.IO;
 using Mellalia.Xml;
 
 

@@ -2,7 +2,6 @@ using AldaRix.GameEngine.Logic;
 using System;
 using System.Linq;
 using UnityEngine;
-using Wonderful.Function;
 /// <summary>
 /// 
 /// 数据表新手引导_NewerGuide.xml_VO类

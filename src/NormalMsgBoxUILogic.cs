@@ -1,10 +1,6 @@
-using Common;
-using AldaRix.CommonSystem.UI;
-using AldaRix.Const;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Sound;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;

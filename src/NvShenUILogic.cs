@@ -2,16 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AldaRix.Sound;
-using AldaRix.Const;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix;
 using AldaRix.GameFramework.Logic;
-using Servers;
-using Common;
 using AldaRix.Common;
-using AldaRix.CommonSystem.UI;
 using AldaRix.UIEngine;
 
 /// <summary>

@@ -1,12 +1,9 @@
 using UnityEngine;
 using Server.Data;
-using AldaRix.Util;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix;
 using AldaRix.UIEngine;
-using AldaRix.CommonSystem.UI;
-using Common;
 using AldaRix.GameEngine.Network;
 
 /// <summary>

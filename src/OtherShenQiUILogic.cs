@@ -1,9 +1,6 @@
 using UnityEngine;
-using HS.Pbgc;
 using AldaRix.UIEngine;
-using velnevia_analyzer;
 using AldaRix.GameEngine;
-using TableConfig;
 using Super = AldaRix.GameFramework.Logic.Super;
 using Global = AldaRix.GameEngine.Logic.Global;
 public  class OtherShenQiUILogic : ShenQiUILogic, OtherRoleBase

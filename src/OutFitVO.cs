@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using AldaRix.Common;
 using Mellalia.Xml;
 using UnityEngine;
-using Wonderful.Function;
 /// <summary>
 /// 通过GoodId获取VO对象，通过GoodId配置batch打包，按Batch请求
 /// </summary>

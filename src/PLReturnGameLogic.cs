@@ -2,11 +2,8 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
-using AldaRix.GameBaseConfig;
-using AldaRix.GameConst;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
-using Server.Common;
 using AldaRix.Common;
 /// <summary>
 /// Parent window that hides the main buttons, offline reward and mini task panels while it is open

@@ -3,12 +3,10 @@ using System;
 using System.Collections.Generic;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Data;
 using AldaRix.Common;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.ResourceSystem;
 
 // 武林精灵的数据管理类
 public class PetDataController {

@@ -2,21 +2,9 @@ using UnityEngine;
 using AldaRix.GameEngine.Data;
 using Server.Data;
 using AldaRix.UIEngine;
-using Pandora;
-using AldaRix.GameEngine.Sound;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
-using Server.Config;
-using AldaRix.GameEngine.Network.protocol.data;
-using AldaRix.GameEngine.Network.protocol;
-using AldaRix.GameEngine.Sprite.Logic;
-using AldaRix.GameEngine.Sprite;
-using AldaRix.GameFramework.Data;
-using AldaRix.GameEngine.Network.protocol.cmd.bitcode;
-using AldaRix.GameFramework.Data.Loader;
-using AldaRix.GameEngine.Data.Loader;
-using AldaRix.GameEngine.Logic.DataManager;
 
 /// <summary>
 /// Detail window for a single pet, keyed by curGoodsId. Owned pets get the attribute, level and

@@ -1,22 +1,14 @@
 using Server.Data;
 using ICSharpCode.SharpZipLib.Zip;
-using Net;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using TMUIData;
 using UnityEngine;
 using System.Xml.Serialization;
 using RalroTia;
-using AldaRix.GameEngine.Logic.Audio;
-using LH.MobileCommonJar;
-using TSDK;
-using IosPushJar;
-using PandoraKit;
-using PandoraManager;
 /// <summary>
 /// Recycle screen. It holds up to five pet items in top slots, shows the currency they return and
 /// the possible rewards, and sends the queued item IDs to the server.

@@ -1,11 +1,9 @@
 using UnityEngine;
 
 using Server.Data;
-using Server.Tools.Pattern;
 using Server.Tools;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Network.CSProtocol;
 
 
 /// <summary>

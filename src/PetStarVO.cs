@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Mellalia.Xml;
-using GameData;
 using Server.Data;
 using AldaRix.Common;
 

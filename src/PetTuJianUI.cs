@@ -1,6 +1,3 @@
-using Config;
-using Game.UI;
-using Server.Configuration;
 using Server.Data;
 using System;
 using System.Collections;
@@ -12,7 +9,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.Core.Pandora;
 using AldaRix.GameEngine.Network;
 
 public class PetTuJianUI : SelroRel

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.Common;
-using GameLogic;
 using UnityEngine;
 using ProtoBuf;
 using Mellalia.Xml;

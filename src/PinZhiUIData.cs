@@ -1,14 +1,7 @@
-using GameMain;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.BaseUI;
-using AldaRix.GameEngine.Network.TCPServiceData;
-using AldaRix.Logic.Item;
-using MUnityProtoBuf;
-using PandoraLogger;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Pairs a quality value with the name shown for it.

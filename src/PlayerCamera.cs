@@ -1,5 +1,4 @@
 using System;
-using AldaRix.GameEngine.Logic.Util;
 using UnityEngine;
 
 public class PlayerCamera : ManualUpdateBehaviour

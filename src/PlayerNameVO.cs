@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Engine.Utility;
 using ProtoBuf;
-using Client.Data;
-using UIControls;
 using Mellalia.Xml;
 using Mellalia.Contract;
-using Client.Utils;
-using Mellalia.Contract.Config;
 
 /// <summary>
 /// 随机名字表配置VO

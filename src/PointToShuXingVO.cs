@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.Common;
-using Engine;
-using GameMain.GlobeData;
 using Mellalia.Contract;
-using Engine.Utility;
 using ProtoBuf;
-using Client.Data;
-using UIControls;
 /// <summary>
 /// 加点增加属性配置VO
 /// </summary>

@@ -1,10 +1,8 @@
 using UnityEngine;
 using Server.Data;
 using AldaRix.GameEngine;
-using Server.GameData.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using HSConfigTables;
 using System;
 using AldaRix.UIEngine;
 /// <summary>

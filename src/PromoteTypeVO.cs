@@ -1,11 +1,6 @@
 using AldaRix.Common;
-using Engine;
-using GameMain.GlobeData;
 using Mellalia.Contract;
-using Engine.Utility;
 using ProtoBuf;
-using Client.Data;
-using UIControls;
 
 /// <summary>
 /// 晋升类型VO

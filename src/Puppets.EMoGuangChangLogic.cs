@@ -7,10 +7,7 @@ using AldaRix.GameEngine.Interface;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Network;
 using AldaRix.UIEngine;
-using AldaRix.UIControlSystem;
-using MuGame;
 using Server.Data;
 using UnityEngine;
 

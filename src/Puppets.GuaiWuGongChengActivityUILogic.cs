@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using MuGame;
 using Server.Data;
 using UnityEngine;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.Network;
 using AldaRix.UIEngine;
 
 /// <summary>

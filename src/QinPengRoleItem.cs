@@ -1,7 +1,6 @@
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Row in a friend ranking list; it holds the bound widgets and the identity fields of one entry.

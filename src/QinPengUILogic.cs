@@ -5,7 +5,6 @@ using UnityEngine;
 using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Tool;
 using AldaRix.UIEngine;
 
 public class QinPengUILogic : SelroRel

@@ -1,10 +1,6 @@
 using AldaRix.Common;
 using UnityEngine;
-using Client.Data;
-using Engine;
-using GameMain.GlobeData;
 using Mellalia.Contract;
-using Engine.Utility;
 using ProtoBuf;
 
 /// <summary>

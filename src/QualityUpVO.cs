@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using AldaRix.Common;
-using Client.Data;
-using Engine;
-using GameMain.GlobeData;
 using Mellalia.Contract;
-using Engine.Utility;
 using ProtoBuf;
-using UIControls;
 
 /// <summary>
 /// 品质提升表VO

@@ -1,7 +1,6 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
-using AldaRix.Tool;
 using Server.Data;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using Cross;
-using ExitGames.Client.Photon;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using Server.Data;

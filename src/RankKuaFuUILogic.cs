@@ -1,4 +1,3 @@
-using Cross;
 using Server.Data;
 using UnityEngine;
 

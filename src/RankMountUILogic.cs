@@ -1,4 +1,3 @@
-using Cross;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using Server.Data;

@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
-using AldaRix.GameEngine.U3D;
 using AldaRix.GameEngine.Common;
 using AldaRix.Common;
-using ConfigEngine;
 using Server.Data;
-using Engine;
-using App.Utilits;
 using Object = UnityEngine.Object;
 using AldaRix.UIEngine;
-using Item;
 
 /// <summary>
 /// Ranking view of another player's pet. SetParam must run before the UI finishes loading, since

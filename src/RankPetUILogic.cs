@@ -1,4 +1,3 @@
-using GameFramework;
 using Server.Data;
 using System;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using Msdk;
-using UnityEngine.UI;
 
 /// <summary>
 /// Neither class has state or behaviour; construction does nothing.

@@ -4,7 +4,6 @@ using AldaRix;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.sdata;
 
 public class ReconnectionPart : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using Engine;
 using AldaRix.Common;
 using Mellalia.Contract;
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Server.Cmd;
 using Server.Data;
 using UnityEngine;
 using AldaRix.GameEngine.Data;

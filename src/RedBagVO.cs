@@ -1,5 +1,4 @@
 using System;
-using Engine;
 using AldaRix.Common;
 using Mellalia.Contract;
 

@@ -1,6 +1,4 @@
 using Mellalia.Contract;
-using Mellalia.Contract.Const;
-using Mellalia.Contract.Config;
 using AldaRix.Common;
 using Mellalia.Xml;
 using AldaRix.GameEngine.Logic;

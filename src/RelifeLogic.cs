@@ -3,17 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Server.CommonLogic;
 using Server.Data;
 using Server.Tools;
-using TMUI;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.Tools.AStarPathV3;
 using AldaRix.Drawing;
 using AldaRix.UIEngine;
 public class RelifeLogic : SelroRel

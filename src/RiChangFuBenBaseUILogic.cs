@@ -1,14 +1,10 @@
 using System;
 using AldaRix.Common;
 using UnityEngine;
-using UIEngine;
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Service;
-using GameFramework.UIControl;
-using AldaRix.GameEngine.Logic.UI;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 

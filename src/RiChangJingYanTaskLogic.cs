@@ -2,16 +2,12 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using PtcC2G_GetFuBenTargetInfoCmd_CS;
 using UnityEngine;
 using System.Collections;
 using RalroTia;
 using System.Collections.Generic;
 using Server.Data;
-using Server.CommonEnum;
 using Server.Tools;
-using ProtobufCs;
-using Pandora;
 
 public class RiChangJingYanTaskLogic : SelroRel
 {

@@ -1,13 +1,8 @@
 using AldaRix.GameEngine.Logic ;
-using UIEngine;
 
 using AldaRix.GameEngine.Network;
-using ZhongGuoCeShi.MessageBox;
-using AldaRix.GameEngine.Logic.UI;
-using AldaRix.GameFramework.ModuleManager;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
-using HSVector;
 using AldaRix.Common;
 using Server.Data;
 

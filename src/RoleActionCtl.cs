@@ -3,7 +3,6 @@ using AldaRix.Drawing;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.GameUI;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;

@@ -7,7 +7,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using PandoraLogger;
 using UnityEngine;
 
 /// <summary>

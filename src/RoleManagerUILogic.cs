@@ -12,15 +12,7 @@ using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Protocol;
-using AldaRix.GameEngine.Network.Protocol.Battle;
-using AldaRix.GameEngine.Network.Protocol.Goods;
-using AldaRix.GameEngine.Network.Protocol.Item;
-using AldaRix.GameEngine.Network.Protocol.Task;
-using AldaRix.GameEngine.Network.Protocol.UserID;
-using AldaRix.GameEngine.Network.Protocol.UserMagic;
-using AldaRix.GameEngine.Network.Protocol.UserMap;
 using AldaRix.GameEngine.Network.Tools;
-using AldaRix.GameEngine.Scene;
 
 public class RoleManagerUILogic : SelroRel
 {

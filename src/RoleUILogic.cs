@@ -1,12 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Building;
-using Creator;
-using GameFramework;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.DataManager;
-using AldaRix.GameEngine.DataStructManager;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;

@@ -3,7 +3,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using System.Collections.Generic;
 using UnityEngine;
-using Mellalia.Contract.Config;
 
 /// <summary>
 /// One level step of a smelting cost row: the level is stored as ID and RongLian is that level's

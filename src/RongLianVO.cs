@@ -3,7 +3,6 @@ using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using System.Collections.Generic;
-using Mellalia.Contract.Config;
 
 
 /// <summary>

@@ -6,24 +6,12 @@ using AldaRix;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.CommandHandler;
-using AldaRix.GameFramework.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.ModelView;
-using AldaRix.GameFramework.ModuleDependency;
-using AldaRix.GameFramework.PackModelView.Interface;
-using AldaRix.GameLogic.InterfaceImp;
-using AldaRix.GameEngine.Config;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.Commands;
-using AldaRix.GameEngine.Tools.LocalServer;
-using AldaRix.ECSEngine.Core;
 
 using Server.Data;
 using UnityEngine;
-using AldaRix.GameFramework.PackModelView.InterfaceImp;
-using AldaRix.GameFramework.PackModelView;
 /// <summary>
 /// Picker window listing online nearby players, friends or guild members as a target. The title
 /// depends on currType, and the list is filled asynchronously by the Set*Datas methods when server

@@ -3,7 +3,6 @@ using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using Server.Message;
 using UnityEngine;
 /// <summary>
 /// Window for the timed secret store offer. It loads the offer by secreStoreInfo.currStage, shows

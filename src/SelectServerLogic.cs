@@ -4,7 +4,6 @@ using System.Text;
 using AldaRix.UIEngine;
 using UnityEngine;
 using AldaRix.GameFramework.Logic;
-using Stage.Data;
 using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

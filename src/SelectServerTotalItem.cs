@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using PCustomDataType;
 using Server.Data;
-using Server.Event;
 using AldaRix.UIEngine;
 
 /// <summary>

@@ -9,10 +9,7 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.Interface;
-using AldaRix.GameEngine.Network.Pipe;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Base;
 
 public class SellGoodTipsUILogic : SelroRel
 {

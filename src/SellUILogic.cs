@@ -4,7 +4,6 @@ using AldaRix.UIEngine;
 
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Control;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;

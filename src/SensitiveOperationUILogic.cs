@@ -3,7 +3,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 using Msdk;
-using GameMessageAnalyse;
 using Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;

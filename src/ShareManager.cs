@@ -8,12 +8,9 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using AldaRix.NetEngine;
 using Server.Data;
 using Msdk;
 using LitJson;
-using Mellalia.Contract.Const;
-using SwordEditor;
 using AldaRix.JavaPlugins;
 using Mellalia.Xml;
 

@@ -1,4 +1,3 @@
-using FastBuf;
 
 /// <summary>
 /// 战斗中神格觉醒时的技能显示Item

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Apprentice.Game;
 using AldaRix.UIEngine;
-using LuaInterface;
 
 	/// <summary>
 	/// function: 神格觉醒帮助界面

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Apprentice.Game;
 using AldaRix;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.Common;
-using AldaRix.GameCore;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;

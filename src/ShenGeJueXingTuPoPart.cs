@@ -3,11 +3,9 @@ using UnityEngine;
 using ProtoBuf;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using PCustomDataType;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
-using GameFramework;
 
 /// <summary>
 /// 神格觉醒突破页（需要配合逻辑类统一实现逻辑）

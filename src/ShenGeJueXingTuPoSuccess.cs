@@ -6,7 +6,6 @@ using ProtoBuf;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.Cache;
 using AldaRix.GameEngine;
 
 public class ShenGeJueXingTuPoSuccess : SelroRel

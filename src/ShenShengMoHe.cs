@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Game;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
@@ -10,9 +9,7 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.Common;
 using Server.Data;
-using TelneTro.Data.Title;
 using UnityEngine;
-using Utage;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

@@ -5,8 +5,6 @@ using UnityEngine;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
-using Server.CmdPacket;
-using HSGameLogic.GamePlay.GameScene;
 using AldaRix.GameEngine;
 
 /// <summary>

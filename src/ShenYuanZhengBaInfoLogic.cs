@@ -1,9 +1,7 @@
-using HSGameEditor.TrangleMapEditor;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using static AldaRix.GameFramework.Logic.Super;
 using AldaRix.UIEngine;
-using HSGameLogic.GamePlay.GameLogic;
 using Server.Data;
 
 

@@ -8,7 +8,6 @@ using Server.Data;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Util;
 
 //神渊争霸          主界面
 

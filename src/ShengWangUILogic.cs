@@ -4,18 +4,10 @@ using UnityEngine;
 using AldaRix.Common;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Core;
-using AldaRix.GameEngine.Config;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.PublicEvent;
-using AldaRix.GameEngine.StatisticalSystem;
-using AldaRix.GameFramework.Entity;
 using AldaRix.GameFramework.Logic;
 using RalroTia;
-using AldaRix.GameEngine.Network.FormActionMessage;
-using AldaRix.GameEngine.Network.TcpNetWork;
-using AldaRix.GameEngine.Modal_3D;
 
 /// <summary>
 /// 盾牌UI

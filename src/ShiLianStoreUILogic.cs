@@ -1,10 +1,5 @@
 using System;
-using Game.Data;
-using GameFramework;
-using GameFramework.Procedure;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityGameFramework.Runtime;
 
 /// <summary>
 /// Holds only a close callback; nothing here invokes it.

@@ -4,13 +4,9 @@ using AldaRix.GameEngine.Logic;
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using UnityEngine;
-using Server.CmdPacket;
-using Ixlarel.Assets.SubAssetMng;
 using Server.Tools;
-using AldaRix.Json.Core;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
-using Server.Data.Configuration;
 using AldaRix.GameEngine;
 
 /// <summary>

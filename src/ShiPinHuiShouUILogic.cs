@@ -1,20 +1,15 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameFramework.EventProc;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.NetEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
 using Server.Data;
-using Mellalia.Contract.Const;
 using AldaRix.GameFramework;
-using PandoraLogger;
 using Mellalia.Contract.Data;
-using UnityEngine.UI;
 
 public class ShiPinHuiShouUILogic : SelroRel
 {

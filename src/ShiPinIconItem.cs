@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Server.Data;
 using AldaRix.GameEngine.Logic;
-using Mellalia.Contract.Const;
 
 public class ShiPinIconItem: MonoBehaviour {
 

@@ -9,7 +9,6 @@ using AldaRix.GameEngine.Network;
 using Mellalia.Contract.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Tools.AutoFramework;
 
 public class ShiPinManager
 {

@@ -1,14 +1,10 @@
 using UnityEngine;
 using Server.Data;
-using AldaRix.Statistic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
-using AldaRix.GameFramework.Data;
-using AldaRix.GameEngine.Parameters;
-using AldaRix.Tools.AvatarTool;
 using AldaRix.UIEngine;
 
 // 功能：食品图鉴UI逻辑

@@ -4,24 +4,8 @@ using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
 
-using GameFramework;
-using GameFramework.Logic;
-using GameFramework.UTil;
 
-using TMUIFramework;
-using GameEngine.Utilities;
-using GameEngine.Enums;
-using GameEngine.Source.Commons.Utils;
-using GameEngine.Source.ConfigSystem;
-using GameEngine.Source.UIExtension;
 using AldaRix.UIEngine;
-using Network.Defines;
-using GameEngine.Source.Network.Engine;
-using GameEngine.Logic;
-using GameEngine.Source.Engine.Network.Handlers;
-using GameEngine.Source.Render;
-using ZF.Common;
-using GameWindow.Source.Manager;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

@@ -1,5 +1,4 @@
 using System;
-using Holoville.HOTween.Core;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;

@@ -1,13 +1,7 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Logic.Special.Convoy;
-using AldaRix.GameEngine.Weapons;
-using AldaRix.GameEngine.Weapons.ProjectileMovement;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Network;
-using AldaRix.GameFramework.ResourceManage;
 using AldaRix.UIEngine;
-using AldaRix.UIEngine.LitJson;
 using Server.Data;
 
 /// <summary>

@@ -1,8 +1,4 @@
-using Common;
-using AldaRix.CommonSystem.UI;
-using AldaRix.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.ModelEngine;
 using System;
 using UnityEngine;
 

@@ -1,9 +1,7 @@
 using ProtoBuf;
 using System.Collections.Generic;
 using System;
-using GameGlobal;
 using AldaRix.Common;
-using PandoraSdk;
 
 /// <summary>
 /// 魂石套装表格

@@ -1,6 +1,5 @@
 using ProtoBuf;
 using AldaRix.Common;
-using PandoraSdk;
 
 /// <summary>
 /// 魂石升级表格

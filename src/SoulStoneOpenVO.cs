@@ -1,7 +1,5 @@
 using ProtoBuf;
-using GameGlobal;
 using AldaRix.Common;
-using PandoraSdk;
 
 /// <summary>
 /// 魂石开放表格

@@ -1,6 +1,5 @@
 using AldaRix.Common;
 using ProtoBuf;
-using PandoraSdk;
 
 /// <summary>
 /// 魂石碎片表

@@ -1,6 +1,5 @@
 using System;
 using AldaRix.Common;
-using PandoraSdk;
 
 /// <summary>
 /// 求星触发连锁表格

@@ -1,5 +1,4 @@
 using AldaRix.Common;
-using PandoraSdk;
 
 /// <summary>
 /// 星系表格

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Mellalia.Xml;
-using Mellalia.Contract.Const;
 using AldaRix.Common;
 
 public class StarYunShiPropertyVO : TableVO

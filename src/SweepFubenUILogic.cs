@@ -1,6 +1,4 @@
-using AldaRix.Fighting;
 using UnityEngine;
-using TMTask;
 using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;

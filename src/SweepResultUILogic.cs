@@ -1,4 +1,3 @@
-using AldaRix.Fighting;
 using UnityEngine;
 using System;
 using System.Collections;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Holoville.HOTween.Core;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

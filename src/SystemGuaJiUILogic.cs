@@ -9,7 +9,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Drawing;
-using Server.ConfigVO;
 using Server.Data;
 using Server.Tools;
 

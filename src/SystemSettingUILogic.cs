@@ -2,25 +2,17 @@ using System;
 using System.Collections.Generic;
 using RalroTia;
 using Server.Tools;
-using Server.Protocol;
-using Server.Tools.Config;
 using Server.Data;
-using Server.ConfigDefine;
 using UnityEngine;
 using AldaRix.Drawing;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.PostEffects;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.GameCore.Spirit;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.ActivityLogic;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.JavaPlugins;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.Logic.KuaFuData;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.MessageCommon;
 
 public class SystemSettingUILogic : SelroRel
 {

@@ -1,4 +1,3 @@
-using GameGlobal;
 using System;
 using System.Collections.Generic;
 using Mellalia.Xml;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using AldaRix.UIEngine;
-using AldaRix.GameFramework.UnitPropModule;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
-using MyAssets;
 
 public class TakePhotoUILogic : SelroRel
 {

@@ -1,6 +1,4 @@
 using AldaRix.GameFramework.Logic;
-using Selvitor.Framework.Tools.Packet;
-using Selvitor.Framework.Tools.Packet.Client;
 
 public class TalkBubbingVO : TableVO
 {

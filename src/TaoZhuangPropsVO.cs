@@ -1,5 +1,3 @@
-using Selvitor.Framework.Tools.Packet;
-using Selvitor.Framework.Tools.Packet.Client;
 
 public class TaoZhuangPropsVO:TableVO
 {

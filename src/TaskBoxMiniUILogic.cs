@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Server.Data;
-using TableDataModel;
 using AldaRix.GameFramework.Logic;
 using Server.Tools;
 
@@ -14,7 +13,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Common;
 using AldaRix.Drawing;
-using DG.Tweening;
 /// <summary>
 /// Compact task and team side panel. One instance is published through Instance and
 /// GameUIFrameLogic. Most refresh methods assume InitializeComponent has already filled every

@@ -1,8 +1,4 @@
 using System;
-using Server.CmdProcesser;
-using Cross;
-using Server.Protocol;
-using AldaRix.Tools.AutoPatch;
 using ProtoBuf;
 using Server.Data;
 using System.Collections.Generic;
@@ -10,10 +6,7 @@ using Server.Tools;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Bll;
-using AldaRix.GameEngine.Network.MainCommandProcess;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Skill;
 using AldaRix.GameEngine;
 
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using AldaRix.GameFramework.Logic;
-using Selvitor.Framework.Tools.Packet;
-using Selvitor.Framework.Tools.Packet.Client;
 
 /// <summary>
 /// 对话剧情

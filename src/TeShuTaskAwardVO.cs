@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Selvitor;
 
 /// <summary>
 /// 特殊任务配置表

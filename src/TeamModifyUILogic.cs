@@ -5,8 +5,6 @@ using UnityEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Data;
-using Server.Logic;
-using AldaRix.Util;
 
 /// <summary>
 /// 玩家等级筛选

@@ -4,10 +4,7 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.ScriptEngine;
 using System;
-using AldaRix.GameEngine.Animation;
-using AldaRix.GameEngine.Animation.NewbieGuide;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 

@@ -1,20 +1,12 @@
 using AldaRix.GameEngine.Data;
 using Mellalia.Xml;
 
-using AldaRix.GameEngine.Coder;
-using AldaRix.GameEngine.Coral;
-using AldaRix.GameEngine.Logic.NetPackets;
 using System.Security.AccessControl;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using Ionic.Zlib;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.UI;
-using AldaRix.GameEngine.Logic.ProtoBuf;
 using ProtoBuf;
-using GameServer.Core;
-using Server.Protocol;
-using GameServer.Server;
 
 /// <summary>
 /// Talent point requirement row.

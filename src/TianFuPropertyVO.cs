@@ -2,9 +2,6 @@ using AldaRix.GameEngine.Data;
 using Mellalia.Xml;
 
 using AldaRix.Common;
-using AldaRix.GameEngine.Coder;
-using AldaRix.GameEngine.Coral;
-using AldaRix.GameEngine.Logic.NetPackets;
 using System;
 using System.Collections.Generic;
 using System.Security.AccessControl;
@@ -12,12 +9,7 @@ using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using Ionic.Zlib;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.UI;
-using AldaRix.GameEngine.Logic.ProtoBuf;
 using ProtoBuf;
-using GameServer.Core;
-using Server.Protocol;
-using GameServer.Server;
 
 /// <summary>
 /// 天赋表

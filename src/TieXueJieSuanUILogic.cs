@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using SelneNex.Helper;
 using UnityEngine;
 using Share.Protocol;
 using Server.Data;

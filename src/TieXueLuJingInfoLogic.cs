@@ -4,7 +4,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Utilities;
 using UnityEngine;
-using AldaRix.GameEngine.Logic.DBConfig;
 
 //铁血路径
 public class TieXueLuJingInfoLogic : WangZheXiaGuInfo

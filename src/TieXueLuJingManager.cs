@@ -1,13 +1,10 @@
 using System;
-using CSBattleLib;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using UnityEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Logic.DBConfig;
 using AldaRix.Common;
 using AldaRix.GameEngine.Utilities;
-using AldaRix.Tools.AES;
 using Server.Data;
 using Share.Protocol;
 using AldaRix.GameEngine;

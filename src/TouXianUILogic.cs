@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Server.CmdPacket;
 using Server.Data;
-using Cmd;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;

@@ -1,4 +1,3 @@
-using NGUIExtend;
 using System;
 using UnityEngine;
 

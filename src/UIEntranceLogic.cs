@@ -1,17 +1,11 @@
 using UnityEngine;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.AssetPipeline;
-using AldaRix.GameEngine.CampaignProviders.com.HS;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.HejiSkillLogics;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Pandora.Game.UpdateManager;
 using RalroTia;
-using GameMain.Network;
-using AldaRix.GameFramework.Mount;
 
 public class UIEntranceLogic : SelroRel
 {

@@ -4,14 +4,10 @@ using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.NetPackages;
-using AldaRix.GameEngine.Object;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using GAMEAPI;
 
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.Network.NetPackages.GuildPack;
 
 
 using Server.Data;

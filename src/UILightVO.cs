@@ -2,8 +2,6 @@ using AldaRix.GameEngine.Data;
 using Mellalia.Xml;
 
 using UnityEngine;
-using GameServer.Server;
-using GameServer.Core;
 
 //灯光颜色，灯光强度
 public class UILightVO : TableVO

@@ -3,8 +3,6 @@ using Mellalia.Xml;
 
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
-using GameServer.Server;
-using GameServer.Core;
 
 public class UIModelVO : TableVO
 {

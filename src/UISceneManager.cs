@@ -1,10 +1,6 @@
 using System;
-using Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Mgr;
-using AldaRix.GameEngine.Mgr.Task;
-using AldaRix.GameEngine.Mgr.ResManager;
 using AldaRix.UIEngine;
 using UnityEngine;
 using Object = UnityEngine.Object;

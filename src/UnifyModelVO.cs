@@ -3,8 +3,6 @@ using Mellalia.Xml;
 
 using System;
 using System.Collections.Generic;
-using GameServer.Server;
-using GameServer.Core;
 
 public class UnifyModelVO : TableVO
 {

@@ -8,10 +8,6 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
 using AldaRix.GameEngine.Network;
 using Server.Data;
-using AldaRix.GameEngine.Resource;
-using AldaRix.GameEngine.Network.AppNet;
-using AldaRix.Protocol;
-using AldaRix.Logic;
 using AldaRix.GameEngine;
 
 /// <summary>

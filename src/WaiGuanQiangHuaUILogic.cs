@@ -1,12 +1,8 @@
-using Engine;
-using Engine.Utility;
 using AldaRix.UIEngine;
-using AldaRix.Resource;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
 using AldaRix.GameEngine;
-using AldaRix.Config;
 using Server.Data;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,17 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AldaRix.Framework.SceneManage;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.Data;
-using AldaRix.Net.Manager;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using Server.Data;
-using Alert;
 using UnityEngine;
-using AldaRix.Tools.MessageBox;
-using AldaRix.Tools.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Data;
 using GameEngine = AldaRix.GameEngine;

@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.GameClass;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Data;
-using Share.Protocol.Client;
 using Share.Protocol;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.GameShopClass;
 using AldaRix.Common;
-using AldaRix.GameEngine.Json;
 
 /// <summary>
 /// Static client-side state and socket reply handlers for the battleground event; all state lives

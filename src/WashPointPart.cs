@@ -1,6 +1,5 @@
 using UnityEngine;
 using AldaRix.GameEngine;
-using AldaRix.Protocol;
 
 /// <summary>
 /// Confirmation dialog for resetting attribute points. Every close only hides the object, so Awake

@@ -1,4 +1,3 @@
-using Instantiation.LitJson;
 using Mellalia.Xml;
 using UnityEngine;
 

@@ -5,12 +5,10 @@ using UnityEngine;
 using System;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.NetworkLogic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.Drawing;
 using ProtoBuf;
-using AldaRix.GameEngine.NetworkLogic.DataPacked;
 using AldaRix.Common;
 
 /// <summary>

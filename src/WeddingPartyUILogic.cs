@@ -6,7 +6,6 @@ using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using Module.Log;
 using AldaRix.GameFramework.Logic;
 
 

@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using Mellalia.Xml;
 using Server.Tools;
-using Server.Protocol;
 using System.Security.Policy;
-using Server.Tools.Pattern;
 using System.Security.Cryptography.X509Certificates;
 
 public class WingStarVO : TableVO

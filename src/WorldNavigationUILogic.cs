@@ -3,8 +3,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using Server.Data;
-using Utls.Extends;
-using Monster;
 using System;
 using System.Collections.Generic;
 using AldaRix.GameFramework.Logic;

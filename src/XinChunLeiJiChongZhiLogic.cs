@@ -6,7 +6,6 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
-using Server.Protocol;
 
 /// <summary>
 /// Cumulative top-up window. Each configured tier shows its rewards plus one of three states:

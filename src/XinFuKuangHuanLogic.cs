@@ -8,14 +8,12 @@ using AldaRix.UIEngine;
 
 using RalroTia;
 using Server.Tools;
-using Server.CmdOperationSync;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using System;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameFramework;
-using AldaRix.GameEngine.Model;
 
 
 /// <summary>

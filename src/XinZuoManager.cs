@@ -8,8 +8,6 @@ using AldaRix.UIEngine;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Network;
-using AldaRix.Network.NetStatus;
 using ProtoBuf;
 
 

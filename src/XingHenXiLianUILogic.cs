@@ -1,16 +1,12 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DataCenter;
 using Logic;
-using XNGameDataCenter;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.Mod;
 using AldaRix.GameFramework.Logic; 
 using AldaRix.GameEngine; 
 using Server.Data;
-using System.Ext;
 
 public class XingHenXiLianUILogic:SelroRel
 {

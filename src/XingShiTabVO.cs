@@ -1,5 +1,4 @@
 using Mellalia.Xml;
-using Mellalia.Contract.Const;
 using AldaRix.Common;
 
 public class XingShiTabVO : TableVO

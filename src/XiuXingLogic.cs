@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework;
-using AldaRix.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using Server.Data;

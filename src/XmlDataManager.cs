@@ -8,7 +8,6 @@ using System.IO;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
-using XUI;
 using Object = System.Object;
 
 /// <summary>

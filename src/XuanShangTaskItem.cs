@@ -3,8 +3,6 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
-using ClientServiceCommand.Task;
-using GameAutoRoad.Move;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 

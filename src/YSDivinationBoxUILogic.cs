@@ -2,17 +2,13 @@ using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Network.MessageHandle;
 using AldaRix.UIEngine;
 using Server.Data;
-using TableConfig;
 using UnityEngine;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Network;
-using HSGameFramework.Common;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using Server.CmdProto;
 using System.Linq;
 
 public class YSDivinationBoxUILogic : BeiBaoLogic

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Network.MessageHandle;
 using AldaRix.UIEngine;
 using Server.Data;
-using Server.SprCmd;
-using TableConfig;
 using UnityEngine;
 
 public class YSDivinationData : IDisposable

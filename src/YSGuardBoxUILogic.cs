@@ -3,20 +3,14 @@ using Server.Data;
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.Common;
-using AldaRix.Data.Const;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.PointTouchEvent;
 using AldaRix.GameEngine.Network;
 using System.Collections;
-using AldaRix.GameEngine.Utils;
 using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 using AldaRix.GameFramework.Logic;
-using LoggerMgr;
 using System;
-using Da;
 using ICSharpCode.SharpZipLib.Zip;
-using AldaRix.GameEngine.Sys.CommonTimer;
 
 /// <summary>
 /// 元神 镶嵌界面/仓库界面

@@ -6,10 +6,7 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using Server.Model;
 using UnityEngine;
-using AldaRix.GameEngine.Project;
-using Cross;
 
 public class YSRecoveryUILogic : SelroRel
 {

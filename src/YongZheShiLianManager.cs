@@ -2,7 +2,6 @@ using System;
 
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using Server.Tools.Pattern_Singleton;
 using Server.Data;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;

@@ -10,9 +10,6 @@ using AldaRix.GameFramework.Logic;
 using UnityEngine;
 using AldaRix.Common;
 using Server.Data;
-using AldaRix.GameEngine.Network.AI;
-using AldaRix.GameEngine.Data.ConfigData;
-using AldaRix.Tools.AutoPathFinding;
 using AldaRix.Tools;
 
 /// <summary>

@@ -6,8 +6,6 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network.Protocol;
-using AldaRix.GameEngine.GameUI.GamUIScene;
-using AldaRix.GameEngine.Logic.UMng;
 using Server.Tools;
 using Server.Data;
 using GameServerCmds = AldaRix.GameEngine.Network.TCPGameServerCmds;

@@ -7,12 +7,9 @@ using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using AldaRix.Tools.AssetManager;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Tools.ServerFile;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.Proxy;
 
 public class ZhanHunBookUILogoc : SelroRel
 {

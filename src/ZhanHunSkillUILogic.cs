@@ -4,8 +4,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Logger;
-using MU.Asset2;
 using Server.Data;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using TMUI;
 using UnityEngine;
 
 public class ZhanYinChengJiuInfoItemUI : MonoBehaviour

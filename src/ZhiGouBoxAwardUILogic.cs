@@ -1,5 +1,4 @@
 using UnityEngine;
-using Main.Script.MuGame;
 using System.Collections.Generic;
 using System.Text;
 using Server.Data;

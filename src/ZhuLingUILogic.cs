@@ -1,5 +1,4 @@
 using Server.Data;
-using AldaRix.Logic;
 using AldaRix.GameEngine.Network;
 using System.Collections.Generic;
 using System.Text;

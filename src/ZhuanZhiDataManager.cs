@@ -4,7 +4,6 @@ using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
 using System;
 using AldaRix.UIEngine;
-using GameFramework.Network;
 using AldaRix.GameEngine.Logic;
 using System.Collections;
 using AldaRix.GameEngine;

@@ -1,20 +1,9 @@
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Data.DataConfig;
-using AldaRix.GameEngine.DataType;
-using AldaRix.GameEngine.Display.Logic;
-using AldaRix.GameEngine.Display.NetImage;
-using AldaRix.GameEngine.Display.WindowPanels.MainWindowPanel;
-using AldaRix.GameEngine.Display.WindowPanels.ModalNumInput;
-using AldaRix.GameEngine.Logic.Tasks;
-using AldaRix.GameEngine.Logic.UserMiscOperateManager;
-using AldaRix.GameEngine.Network.GameSocketProcess;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using AldaRix;
-using GameFramework.Network;
-using MU2.Res;
 
 public class ZhuanZhiItem : MonoBehaviour {
 

@@ -7,9 +7,6 @@ using ProtoBuf;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.Data.Client;
-using AldaRix.Parse;
-using Calnotro.log;
 using Mellalia.Xml;
 
 

@@ -6,9 +6,7 @@ using Server.Tools;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameFramework.Logic;
-using AldaRix.iFunEngine;
 
-using iFunEngineConst;
 using UnityEngine;
 using AldaRix;
 using AldaRix.UIEngine;

@@ -1,11 +1,7 @@
-using GameUI.JingLing;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Message;
-using AldaRix.GameEngine.UIEngine;
 using AldaRix.UIEngine;
 using Server.Data;
-using Server.Enums;
 using System.Collections.Generic;
 using UnityEngine;
 

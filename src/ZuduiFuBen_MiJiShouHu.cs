@@ -1,14 +1,10 @@
 using UnityEngine;
 using Server.Data;
-using GameFramework;
 using AldaRix.GameEngine.Logic;
 using AldaRix.Common;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
-using Scene.State;
 using AldaRix.GameFramework.Logic;
-using Atts;
-using GameFramework.Data;
 
 /// <summary>
 /// Shared state for the wave-defense dungeon: wave table, current wave, end time and the model

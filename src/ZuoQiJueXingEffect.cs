@@ -1,5 +1,4 @@
 using AldaRix.GameFramework;
-using AldaRix.ModelEngine;
 using UnityEngine;
 
 /// <summary>

@@ -4,11 +4,8 @@
  using Server.Data;
  using Server.Tools;
  using UnityEngine;
- using Server.Results;
  using AldaRix.GameEngine.Data;
- using GCGame.Table;
  using AldaRix.Common;
- using WXG3DEngine;
 
 
 public class MagicVO : TableVO

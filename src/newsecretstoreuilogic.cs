@@ -3,7 +3,6 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
-using UpdateResLib;
 using GameEngine = AldaRix.GameEngine;
 
 /// <summary>

@@ -8,31 +8,15 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Server.CmdPacket;
 using Server.Tools;
-using Server.Tools.Pattern;
 using AldaRix.Common;
-using AG.IO;
 using Mellalia.Contract;
-using GameClient.Dialog;
-using Server.Tools.Events;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.BangHui.BangZhan;
 using System.Xml;
 using Server.Data;
-using UnityEngine.UI;
-using AldaRix.GameEngine.Logic.ShuLianDu;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameBattle.Logic;
-using UnityEngine.Assertions;
 using Mellalia.Xml;
-using GameClient.LuaBehaviour.UI;
-using GameClient.ClientTools;
-using AldaRix.GameEngine.Logic.VIP;
 using ProtoBuf;
-using PandoraLogger;
-using GameClient.Battle;
-using GameClient.LuaBehaviour.UI.FairyLink;
 	/// <summary>
 	/// Static helpers that read config tables. The boss level maps are built on first use and never
 	/// rebuilt, so later changes to the BossInfoVO data are not seen.

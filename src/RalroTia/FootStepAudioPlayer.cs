@@ -1,4 +1,3 @@
-using Archive;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,6 +1,4 @@
 using System;
-using Archive;
-using UnityEngine.Networking;
 using UnityEngine;
 
 namespace RalroTia

@@ -4,14 +4,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Server.Data;
 using AldaRix.UIEngine;
-using Server.CmdProcess;
 using Server.Tools;
 using AldaRix.GameFramework.Logic;
 using Mellalia.Contract.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using GameUI;
-using Process_Logic;
 namespace UI_FastSingle_BaBieTa
 {
 

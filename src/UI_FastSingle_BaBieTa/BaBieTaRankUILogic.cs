@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using GameUI;
-using Process_Logic;
 using Client;
 
 using Server.Data;

@@ -1,6 +1,3 @@
-using GameFramework;
-using GameFramework.Data;
-using GreyReport;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using UnityEngine;
-using UnityEngine.UI;
 using Server;
 using System;
 using AldaRix.UIEngine;

@@ -2,20 +2,15 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Engine;
-using Engine.Utility;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Protocol;
-using AldaRix.GameFramework.Common;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Nanian;
 using AldaRix.UIEngine;
 using Server;
 using Server.Data;
 using UnityEngine;
-using x2CSV;
 
 namespace AldaRix.GameEngine
 {

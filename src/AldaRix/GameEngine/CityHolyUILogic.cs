@@ -1,24 +1,9 @@
 using AldaRix.Common;
-using AldaRix.GameFramework.MiniClient;
-using AldaRix.GameFramework.Sound;
-using AldaRix.GameFramework.Tool.AssetBundleManager;
-using AldaRix.GameFramework.Tool.DC;
-using AldaRix.GameFramework.Lang;
-using AldaRix.GameFramework.Tool.UtilityHelper;
-using AldaRix.GameFramework.UILogic;
-using AldaRix.GameFramework.UI;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.UILogic.MainUI;
-using AldaRix.GameFramework.Settings;
 using AldaRix.UIEngine;
 using Server.Data;
-using Server.Tools.Pandora;
-using Server.UserDataClass;
-using ZalteTor;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameFramework.ECS.BattleLogic.Comps;
-using AldaRix.GameFramework.ECS.BattleLogic.Systems;
 using UnityEngine;
 
 namespace AldaRix.GameEngine

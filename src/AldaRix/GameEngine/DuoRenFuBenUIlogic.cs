@@ -1,14 +1,10 @@
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
-using GameFramework;
 using System;
 using static PlayZone;
-using GameFramework.Data;
 using UnityEngine;
-using GreyReport;
 using AldaRix.GameEngine.Network;
-using Unity_Core.Network;
 using AldaRix.GameEngine.Logic;
 
 namespace AldaRix.GameEngine

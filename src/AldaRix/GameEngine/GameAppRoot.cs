@@ -1,7 +1,6 @@
 using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Sharp;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
 

@@ -6,7 +6,6 @@ using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using Common;
 
 namespace AldaRix.GameEngine
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Server.CmdPacket;
-using Server.Protocol;
 using Server.Data;
 using AldaRix.Common;
 using AldaRix.GameEngine.Network;

@@ -3,7 +3,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
-using ZhuLu_UI;
 
 namespace AldaRix.GameEngine
 {

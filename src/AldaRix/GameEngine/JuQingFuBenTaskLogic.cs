@@ -2,7 +2,6 @@ namespace AldaRix.GameEngine
 {
     using AldaRix.Common;
     using AldaRix.Drawing;
-    using AldaRix.Framework.SoundSystem;
     using AldaRix.GameEngine.Logic;
     using AldaRix.GameEngine.Network;
     using AldaRix.GameFramework.Logic;

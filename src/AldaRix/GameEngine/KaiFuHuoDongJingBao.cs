@@ -7,12 +7,8 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.Common;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.GameInput;
-using AldaRix.UILogicEx;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.UIEx;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.UIExEffect;
 
 namespace AldaRix.GameEngine
 {

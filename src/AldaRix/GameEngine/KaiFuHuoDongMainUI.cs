@@ -8,7 +8,6 @@ using Server.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.GameEngine.UIEx;
 
 namespace AldaRix.GameEngine
 {

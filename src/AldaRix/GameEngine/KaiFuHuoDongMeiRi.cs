@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using Server.Data;
@@ -8,12 +7,8 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using AldaRix.Common;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.GameInput;
-using AldaRix.UILogicEx;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.UIEx;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameEngine.UIExEffect;
 
 namespace AldaRix.GameEngine
 {

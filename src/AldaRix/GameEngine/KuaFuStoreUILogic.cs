@@ -1,5 +1,4 @@
 using UnityEngine;
-using TMUI;
 
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using Server.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.NetEngine;
 using RalroTia;
 using AldaRix.GameEngine.Network;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Engine.Utility;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using HSNetwork.Protocols;
 using Server.Data;
 using UnityEngine;
 

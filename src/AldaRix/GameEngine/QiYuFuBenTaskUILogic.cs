@@ -2,7 +2,6 @@ using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
 using AldaRix.GameEngine.Network;
-using SelneNex;
 using AldaRix.GameFramework.Logic;
 namespace AldaRix.GameEngine
 {

@@ -7,10 +7,6 @@ using UnityEngine;
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.GameCore;
-using TMUI;
-using UDTools.Drawing;
-using UDTools.Utils;
-using GameEngine.Utils;
 namespace AldaRix.GameEngine
 {
     /// <summary>

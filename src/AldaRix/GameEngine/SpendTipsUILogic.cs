@@ -1,6 +1,5 @@
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using PCustomDataType;
 using UnityEngine;
 namespace AldaRix.GameEngine
 {

@@ -1,4 +1,3 @@
-using AldaRix.GameEngine.UI;
 using UnityEngine;
 
 namespace AldaRix.GameEngine

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Engine.Utility;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

@@ -4,8 +4,6 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using Server.Data;
-using Server.CommandSet;
-using ClientServiceCommand.Public;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;

@@ -2,9 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using AldaRix.Common;
-using AldaRix.log;
 using AldaRix.UIEngine;
-using TMUIWidget;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using AldaRix.UIEngine;
-using Server.Protocol;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;

@@ -1,18 +1,12 @@
 using System.Collections.Generic;
-using AldaRix.Common.LogicCenter;
-using AldaRix.Tools.AssertSystem;
 using AldaRix.UIEngine;
 using Server;
 using Server.Data;
 using Server.Tools;
-using Server.Tools.ClassExt;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using UnityEngine;
-using AldaRix.GameEngine.Scene;
 using System.Xml.Serialization;
-using PandoraLogger;
-using LuaInterface;
 namespace AldaRix.GameEngine
 {
     /// <summary>

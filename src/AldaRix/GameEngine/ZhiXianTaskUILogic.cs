@@ -1,25 +1,15 @@
 using System;
 using System.Collections.Generic;
-using Engine;
-using Engine.Utility;
 using AldaRix.Common;
-using AldaRix.Common.LogicCenter;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Scene;
-using AldaRix.GameEngine.Scene;
-using AldaRix.GameEngine.Scene.Role;
-using AldaRix.Tools.AssertSystem;
 using AldaRix.UIEngine;
 using Server;
 using Server.Data;
-using Server.Protocol;
 using Server.Tools;
-using Server.Tools.Pattern;
 using UnityEngine;
-using AldaRix.GameEngine.Logic.ConditionalExpression;
 using AldaRix.GameFramework.Logic;
 
 namespace AldaRix.GameEngine

@@ -2,7 +2,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.Sdk;
 using System;
 using System.Collections;
 using System.Collections.Generic;

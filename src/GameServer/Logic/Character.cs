@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using Server.CmdProcesser;
 using Server.Data;
 using ProtoBuf;
-using Server.Protocol;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;

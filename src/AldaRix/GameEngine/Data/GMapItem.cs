@@ -1,5 +1,4 @@
 using System;
-using Server.CmdExecutor;
 
 namespace AldaRix.GameEngine.Data
 {

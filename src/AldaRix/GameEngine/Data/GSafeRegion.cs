@@ -1,6 +1,4 @@
-using Client.Data;
 using Server.Tools;
-using Server.Protocol;
 using AldaRix.Drawing;
 
 namespace AldaRix.GameEngine.Data

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using AssetBundles;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;
@@ -11,14 +10,10 @@ using AldaRix.GameEngine.Render;
 using AldaRix.GameEngine.AssetManagement;
 using Server.Data;
 using GameServer.Logic;
-using GameServer.Client;
-using GameServer.Core.Executor;
 using AldaRix.GameEngine.Decoration;
-using ItemPath;
 using AldaRix.GameEngine.Interface;
 using AldaRix.Drawing;
 using AldaRix.Common;
-using Pandora.Skill;
 
 namespace AldaRix.GameEngine.GameCore
 {

@@ -5,7 +5,6 @@ using AldaRix.GameEngine.Interface;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.Render;
-using AldaRix.GameEngine.GameData;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;

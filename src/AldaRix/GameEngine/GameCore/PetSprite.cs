@@ -7,7 +7,6 @@ using AldaRix.GameFramework.Logic;
 using Server.Data;
 
 using RalroTia;
-using AldaRix.Server.Data;
 
 namespace AldaRix.GameEngine.GameCore
 {

@@ -1,7 +1,4 @@
-using CoServerLib;
-using GateServer_Message;
 using AldaRix.GameEngine.Network;
-using AldaRix.Tools.AutoLoader;
 using UnityEngine;
 
 namespace AldaRix.GameEngine.Logic

@@ -1,21 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Server.Protocol;
-using GameServer.Server;
 using Server.Data;
 using ProtoBuf;
-using GameServer.Core.GameEvent;
-using GameServer.Core.GameEvent.EventOjectImpl;
 using Ionic.Zlib;
 using ICSharpCode.SharpZipLib.Zip;
-using KF.Client;
-using PathAccess;
-using Server.CmdExecution;
-using Client.Data;
 using Mellalia.Xml;
-using Mellalia.Contract.Const;
 using Mellalia.Contract;
-using Mellalia.Contract.StaticData;
 using Server.Tools;
 
 namespace AldaRix.GameEngine.Logic

@@ -1,6 +1,3 @@
-using AldaRix.GameEngine.Engine;
-using AldaRix.GameEngine.Utility;
-using ResourceSystem;
 
 namespace AldaRix.GameEngine.Logic
 {

@@ -1,23 +1,14 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using AldaRix.UIEngine;
 using AldaRix.Common;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.AI;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Animation;
-using AldaRix.GameEngine.Control;
-using AldaRix.GameEngine.Scene;
-using AldaRix.GameEngine.Audio;
-using AldaRix.Tools.AutoScript;
 using Server.Data;
-using Server.Tools.Pandora;
 
 namespace AldaRix.GameEngine.Logic
 {

@@ -2,7 +2,6 @@
 
 using System.Net.Sockets;
 using System.Security;
-using Core.Network;
 
 #endregion
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Server.Data;
 
 using Server.Tools;
-using AldaRix.Tools.AStarEngine;
 using AldaRix.Tools;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network.Protocol;

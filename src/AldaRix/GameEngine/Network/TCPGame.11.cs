@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Server.CmdPacket;
-using GameServer.Core.Executor;
 using System.Net.Sockets;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network.Protocol;
 using Server.Data;
 using DataHelper = DataHelperEx;
-using GameServer.Core.Executor.Compress;
 using System.Net.NetworkInformation;
-using Assets.Helpers;
 
 namespace AldaRix.GameEngine.Network
 {

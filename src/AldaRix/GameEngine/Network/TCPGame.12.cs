@@ -7,10 +7,7 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Logic;
-using ProjectX.UI.LXBag;
 using ICSharpCode.SharpZipLib.Zip.Compression;
-using TM_Network;
-using ProjectX.UI.New.Bag;
 namespace AldaRix.GameEngine.Network
 {
 	using static AldaRix.GameEngine.Logic.Global;

@@ -1,18 +1,10 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network.Protocol;
-using Server.CmdPacket;
 using Server.Data;
-using AldaRix.GameEngine.Logic.AI;
-using Server.Command;
-using AldaRix.GameEngine.CommandParams;
-using AldaRix.GameEngine.Logic.SeventeenTask;
 using Server.Tools;
 
-using AldaRix.GameEngine.Logic.D3;
 using AldaRix.GameEngine.Network.Tools;
-using AldaRix.GameFramework.ModuleMgr;
-using AldaRix.GameEngine.Network.AccessBase;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 

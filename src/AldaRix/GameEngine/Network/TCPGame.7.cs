@@ -1,10 +1,8 @@
 using UnityEngine;
 using ICSharpCode.SharpZipLib.Zip;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.Common;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameEngine.Logic;
-using UnityEngine.UI;
 using AldaRix.GameFramework.Logic;
 
 namespace AldaRix.GameEngine.Network

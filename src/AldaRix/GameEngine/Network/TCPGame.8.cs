@@ -1,24 +1,11 @@
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.GComponents;
-using AldaRix.GameEngine.Logic.Map;
-using AldaRix.GameEngine.Logic.Sprites;
-using AldaRix.GameEngine.Logic.Sprites.Enemys;
-using AldaRix.GameEngine.Logic.Tabs;
-using AldaRix.GameEngine.Network.Command;
 using AldaRix.GameEngine.Network.Protocol;
-using AldaRix.GameFramework.GameCore.TPLFreamWork;
 using AldaRix.GameFramework.Logic;
-using JetBrains.Annotations;
 using System;
 using System.Runtime.CompilerServices;
 using Server.Data;
-using AldaRix.GameEngine.Logic.Guides;
-using MiscData;
-using MsgPack;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameFramework.GameCore;
-using Client.Data.Inteface;
 
 namespace AldaRix.GameEngine.Network
 {

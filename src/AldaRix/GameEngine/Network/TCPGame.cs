@@ -3,21 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
-using Comutity;
-using AldaRix.GameEngine.Core;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.Mount;
-using AldaRix.GameEngine.MessageRouter;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameEngine.Network.Tools;
 using AldaRix.GameFramework.Logic;
 using AldaRix.JavaPlugins;
-using AldaRix.UI;
 using AldaRix.UIEngine;
 using Msdk;
 using Server.Data;
 using UnityEngine;
-using AldaRix.GameEngine.Scene;
 
 namespace AldaRix.GameEngine.Network
 {

@@ -1,6 +1,5 @@
 using AldaRix.Common;
 using AldaRix.Drawing;
-using AldaRix.GameEngine.Config;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.GameCore;
@@ -11,7 +10,6 @@ using AldaRix.GameEngine.Utilities;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Tools.AStar;
 using Server.Data;
-using Server.Protocol;
 using Server.Tools.AStarEx;
 using System;
 using System.Collections.Generic;

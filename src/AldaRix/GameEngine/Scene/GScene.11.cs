@@ -10,13 +10,8 @@ using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.GoodsPack;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Sprite;
-using AldaRix.IO;
-using AldaRix.Sound;
-using AldaRix.Sprite;
 using Server.Tools.AStarEx;
 using UnityEngine;
-using XNet.Share;
 using Object = UnityEngine.Object;
 
 namespace AldaRix.GameEngine.Scene

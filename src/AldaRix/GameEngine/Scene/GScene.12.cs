@@ -6,8 +6,6 @@ using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.GoodsPack;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.UI;
-using AldaRix.GameFramework.Helpler;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
 using Server.Tools;

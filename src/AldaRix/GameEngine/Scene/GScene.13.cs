@@ -1,5 +1,4 @@
 using AldaRix.Drawing;
-using AldaRix.GameEngine.Auxiliary;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Logic;

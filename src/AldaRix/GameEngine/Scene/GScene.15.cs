@@ -10,7 +10,6 @@ using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Scene;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.Action;
 using AldaRix.GameEngine.GoodsPack;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Drawing;

@@ -3,20 +3,12 @@ using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Utilities;
-using AldaRix.GameEngine.Rules;
 using AldaRix.GameEngine.Data;
-using AldaRix.GameEngine.UI;
-using AldaRix.GameEngine.SoundEngine;
-using AldaRix.GameEngine.Tools;
-using Server.Protocol;
 using Server.Data;
 using Server.Tools;
-using Server.Tools.FortressCreatePlayer;
 using System;
 using AldaRix.GameEngine.Logic;
-using GameEngine.ThirdEntity;
 using UnityEngine;
-using UIBars;
 
 namespace AldaRix.GameEngine.Scene
 {

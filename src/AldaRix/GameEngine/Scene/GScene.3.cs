@@ -1,17 +1,13 @@
 using System;
 using AldaRix.GameEngine.Data;
 using Server.Data;
-using AldaRix.GameEngine.Events;
 using AldaRix.GameEngine.Utilities;
 using UnityEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Direction;
-using AldaRix.GameEngine.Drawing;
 using AldaRix.Drawing;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.UI.Controller;
 
 namespace AldaRix.GameEngine.Scene
 {

@@ -8,35 +8,14 @@ using UnityEngine;
 #region Application Specific
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Core;
 using AldaRix.GameEngine.Decoration;
-using Server.CmdProcesser;
 using AldaRix.Drawing;
 using Server.Data;
 using Server.Tools;
-using Server.Protocol;
 using AldaRix.GameEngine.Network;
-using GameServerInterface;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.Tools.ResCache;
-using GF.ClientEvent;
-using GF.Common;
-using AldaRix.GameEngine.Tools;
-using AldaRix.GameEngine.Performance;
-using GF.GUI;
-using GF.UserInput;
-using GF.ModelViewer;
-using GF.Localize;
-using GF.Platform;
-using GF.Animation;
-using GF.Sound;
-using GF.Config;
-using AldaRix.GameEngine.Input;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Logic.Script;
 using static AldaRix.GameFramework.Logic.Super;
-using GF.ClientEvent.Render;
-using Pathfinding;
 #endregion
 #endregion
 

@@ -1,28 +1,15 @@
 using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using AldaRix.ResourceManagement;
-using AldaRix.GameEngine.Instance;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.GInterface;
-using AldaRix.GameEngine.Network.Protocal.ClientPacket;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.GoodsPack;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.Drawing;
-using AldaRix.GameEngine.Cache;
-using AldaRix.GameFramework.Logic.ItemSys;
-using AldaRix.GameEngine.Utility;
-using AldaRix.Graphics;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.GInterface;
-using AldaRix.GameEngine.Network.Packets;
-using AldaRix.GameEngine.Model;
-using AldaRix.GameEngine.Matrix;
 using AldaRix.GameEngine;
-using AldaRix.CustomUnitySystem.Behaviours;
 
 namespace AldaRix.GameEngine.Scene
 {

@@ -17,7 +17,6 @@ using Server.Data;
 
 using UnityEngine;
 
-using Mellalia.Contract.Const;
 
 using Mellalia.Xml;
 

@@ -1,21 +1,10 @@
 using UnityEngine;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.Animation;
-using SolraViaFramework.Common.VirtualClass;
-using AldaRix.GameEngine.Object;
-using Channel.Channel.Network.Common.Data;
-using Server.Protocol;
 using AldaRix.GameEngine.Data;
 using static AldaRix.GameEngine.Network.GameInstance;
-using AldaRix.GameEngine.Script;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Object.ObjAction;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.GameFramework.Logic;
-using NPCTalkerShow;
-using ChatItemShow;
-using StructData;
-using TeammatesPower;
 using Point = AldaRix.Drawing.Point;
 
 namespace AldaRix.GameEngine.Scene

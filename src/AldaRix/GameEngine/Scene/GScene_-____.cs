@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AldaRix.Common;
 using AldaRix.Drawing;
-using Server.CmdExecutes;
-using Server.Protocol;
 using Server.Data;
-using Server.Utilities;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Data;
@@ -14,16 +11,9 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Interface;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using AldaRix.Tools.AStarLib;
-using MU3D;
-using AldaRix.Network.CmdExecute;
-using AldaRix.Tools.MainPlayerHelper;
-using AldaRix.Tools.AutoPathHelper;
 using ProtoBuf;
 using AldaRix.GameEngine.Network.Protocol;
 using UnityEngine;
-using UIWindowsData;
-using Server.CmdExecutes.CaoZuo;
 
 
 namespace AldaRix.GameEngine.Scene {

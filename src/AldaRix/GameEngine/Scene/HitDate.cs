@@ -1,4 +1,3 @@
-using AldaRix.GameEngine.Tools;
 using UnityEngine;
 using AldaRix.Drawing;
 using AldaRix.GameEngine;

@@ -1,5 +1,4 @@
 using System.Timers;
-using Pathfinding.Serialization.JsonFx;
 
 
 namespace AldaRix.GameFramework.Logic

@@ -1,4 +1,3 @@
-using TaltaRen;
 using UnityEngine;
 
 namespace AldaRix.GameFramework.Logic

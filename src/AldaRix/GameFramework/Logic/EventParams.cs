@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
-using Client.Lib;
 using AldaRix.GameEngine.Logic;
 namespace AldaRix.GameFramework.Logic
 {

@@ -1,4 +1,3 @@
-using DataProperty;
 
 namespace AldaRix.GameFramework.Logic
 {

@@ -1,6 +1,4 @@
-using DataProperty;
 using UnityEngine;
-using TaltaRen;
 
 namespace AldaRix.GameFramework.Logic
 {

@@ -1,5 +1,3 @@
-using DataProperty;
-using TaltaRen;
 
 namespace AldaRix.GameFramework.Logic
 {

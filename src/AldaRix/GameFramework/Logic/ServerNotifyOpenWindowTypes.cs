@@ -1,4 +1,3 @@
-using TaltaRen;
 
 namespace AldaRix.GameFramework.Logic
 {

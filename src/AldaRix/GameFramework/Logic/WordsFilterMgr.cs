@@ -1,4 +1,3 @@
-using AldaRix.GameFramework.Interface.Manager;
 
 namespace AldaRix.GameFramework.Logic
 {

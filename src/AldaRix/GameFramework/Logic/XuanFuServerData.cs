@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Server;
-using Server.Common;
 using Server.Data;
 using AldaRix.GameEngine.Logic;
 namespace AldaRix.GameFramework.Logic
