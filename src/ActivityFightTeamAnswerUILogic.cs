@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using GameFramework;
-using GameFramework.Localization;
 using AldaRix.Common;
-using Mono.Xml;
 using System.Security;
 using Loader = Mono.Xml.SecurityParser;
-using GameFramework.Data;
 using UnityEngine;
 
 /// <summary>

@@ -3,14 +3,9 @@ using UnityEngine;
 using System.Text;
 using System.Collections.Generic;
 using Server.Data;
-using GameFramework;
 using AldaRix.UIEngine;
-using Mono.Xml;
 using System.Security;
 using Loader = Mono.Xml.SecurityParser;
-using GameFramework.Data;
-using GameFramework.Localization;
-using MiJing;
 
 /// <summary>
 /// 战盟战场主界面

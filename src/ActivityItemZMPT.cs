@@ -6,7 +6,6 @@ using UnityEngine;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using Pandora;
 using AldaRix.Common;
 
 /// <summary>

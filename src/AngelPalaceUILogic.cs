@@ -3,7 +3,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using Client.Data;
 
 /// <summary>
 /// Full-screen boss event panel. It shows the countdown for the current stage, the boss's health

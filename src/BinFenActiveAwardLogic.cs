@@ -6,10 +6,7 @@ using AldaRix.Common;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using GameFramework.Data;
 using Server.Tools;
-using Server.ProtoBuf;
-using GameFramework.Loader;
 using AldaRix.GameFramework.Logic;
 
 /// <summary>

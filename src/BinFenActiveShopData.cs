@@ -4,8 +4,6 @@ using System.Text;
 using AldaRix.Common;
 using Server.Data;
 using Server.Tools;
-using Server.ProtoBuf;
-using GameFramework.Loader;
 using AldaRix.GameEngine.Logic;
 
 /// <summary>

@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
-using GameFramework.Data;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using GameFramework.Event;
 using AldaRix.GameEngine.Network;
 using UnityEngine.Events;
-using GameFramework.GameNet;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using Server.Data;

@@ -4,22 +4,14 @@ using UnityEngine;
 using Server;
 using Server.Tools;
 using Server.Data;
-using GameFramework;
-using GameFramework.Msg;
-using GameFramework.Data;
-using GameFramework.Resources;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.UISys;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using ErrorCode = AldaRix.GameEngine.Network.MUErrorCode;
 using UIWindows_Type = AldaRix.UIEngine.E_UIWindows_Type;
 using UIWindow_Level = AldaRix.UIEngine.E_UIWindow_Level;
-using HSTableEntry;
-using AldaRix.GameEngine.Logic.PublicFile;
-using AldaRix.GameEngine.Logic.Template;
 
 
 public class FightTeamManagerLogic : SelroRel

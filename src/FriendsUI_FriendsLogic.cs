@@ -2,18 +2,12 @@ using ProtoBuf;
 using Server.Data;
 using System;
 using UnityEngine;
-using AldaRix.GameFramework.States;
-using Server.BaseDefine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.UIModule;
 using AldaRix.GameFramework;
-using eltavik;
 using RalroTia;
-using AldaRix.GameFramework.Logic.SceneForecast;
-using Server.ConfigData;
 using AldaRix.Common;
 using AldaRix.UIEngine;
 

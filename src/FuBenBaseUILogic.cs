@@ -3,19 +3,13 @@ using System.Collections;
 using Debug = XDebug;
 using System.Collections.Generic;
 using UnityEngine;
-using TMUI.Core;
 using AldaRix.UIEngine;
 using Server.Data;
 using AldaRix.Common;
-using AldaRix.GameFramework.Tool;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.Scene;
-using AldaRix.GameEngine.Network.GConnection;
 using AldaRix.GameEngine;
-using Common.BehaviourTree;
-using AldaRix.GameEngine.NetWork;
 
 
 

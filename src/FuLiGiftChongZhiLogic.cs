@@ -2,8 +2,6 @@ using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
-using AldaRix.Utils;
-using Server.Handler;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

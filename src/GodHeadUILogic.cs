@@ -1,4 +1,3 @@
-using CSProtocol;
 using System;
 using AldaRix.Common;
 using AldaRix.GameEngine;

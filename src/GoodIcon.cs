@@ -5,7 +5,6 @@ using Server.Data;
 using AldaRix.GameFramework.Logic;
 using Server;
 using AldaRix.GameEngine.Logic;
-using PandoraLogger;
 using System.Collections.Generic;
 
 public class GoodIcon : MonoBehaviour, IGoodTipSender

@@ -5,16 +5,11 @@ using AldaRix.GameFramework;
 using AldaRix.UIEngine;
 using UnityEngine;
 using Obj = UnityEngine.Object;
-using MU2Engine.Algorithm;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
-using AldaRix.Config.XResourceConfig;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
-using AldaRix.Config;
-using AldaRix.UIEngine.UIEffect;
-using Newbie;
 
 /// <summary>
 /// 新UI物品管理器

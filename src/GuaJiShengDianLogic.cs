@@ -6,14 +6,10 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Global = AldaRix.GameEngine.Logic.Global;
 
-using ZhuXian;
-using GuideSystem;
 using GameLogic = AldaRix.Logic;
 
 
-using AldaRix.Tools.ObjectPool;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.PurchaseableQuery;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;

@@ -3,15 +3,8 @@ using AldaRix.GameEngine.Data;
 using System.Collections.Generic;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
-using AldaRix.GameFramework.ResourceManage;
 using UnityStandardAssets.ImageEffects;
-using AldaRix.GameFramework.Network;
-using AldaRix.GameEngine.Logic.Special.Convoy;
-using AldaRix.GameEngine.Weapons.ProjectileMovement;
-using AldaRix.GameEngine.Logic.Base;
-using AldaRix.GameEngine.Weapons;
 using AldaRix.UIEngine;
-using AldaRix.UIEngine.LitJson;
 
 /// <summary>
 /// Static client-side state for element heart items, kept in the role's bag list and equipped list,

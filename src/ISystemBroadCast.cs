@@ -1,4 +1,3 @@
-using AldaRix.Tools.AxibDataInfo;
 using System;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;

@@ -1,8 +1,6 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
-using PCustomDataType;
 using UnityEngine;
-using GambeCommon.Common;
 
 /// <summary>
 /// 剧情副本条目

@@ -1,13 +1,10 @@
 using System;
 using UnityEngine;
-using GameEngine.Core.GTweens;
-using GameEngine.Core.GTweens.TweenTypes;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using Server.Data;
-using Server.Protocol;
 
 /// <summary>
 /// List entry that walks the player to a target on the current map, or teleports there when VIP

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Allin.Common.GraphicsTools;
 using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.Logic;
-using Server.AssetAddress;
-using AssetAddress;
 using Server.Data;
 
 //宠物缓存池预制体（测试用）

@@ -1,24 +1,16 @@
-using GCGame;
-using GCGame.Table;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.GameCore;
-using AldaRix.GameEngine.GameData;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using AldaRix.Common;
-using AldaRix.Pandora;
-using AldaRix.Data;
 using System;
 using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
-using TM;
 using LevelFrame = RalroTia.LevelFrame;
-using org.critterai.nmbgen;
-using UnityEngine.UI;
 
 public class SkillUILogic : SelroRel
 {

@@ -4,14 +4,10 @@ using AldaRix.Drawing;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
-using PureMVC.Interfaces;
 using AldaRix.GameEngine.Logic;
-using PureMVC.Patterns;
 using System;
-using LuaInterface;
 using Server.Tools;
 
 

@@ -1,24 +1,7 @@
 using UnityEngine;
 
-using GameFramework;
-using GameFramework.Logic;
-using GameFramework.UTil;
 
-using TMUIFramework;
-using GameEngine.Utilities;
-using GameEngine.Enums;
-using GameEngine.Source.Commons.Utils;
-using GameEngine.Source.ConfigSystem;
-using GameEngine.Source.UIExtension;
 using AldaRix.UIEngine;
-using Network.Defines;
-using GameEngine.Source.Network.Engine;
-using GameEngine.Logic;
-using GameEngine.Source.Engine.Network.Handlers;
-using GameEngine.Source.Network.Cache;
-using GameEngine.Source.KFGameBusiness.Business;
-using GameEngine.Source.KFGameBusiness.HandlePackage;
-using GameEngine.Source.Function.TimeDayFun;
 using Date = GameEngine.Source.Function.TimeDayFun.Date;
 
 /// <summary>

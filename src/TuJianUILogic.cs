@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// 界面逻辑脚本

@@ -1,20 +1,15 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Excel;
 
 using AldaRix.Common;
 using AldaRix.Drawing;
-using AldaRix.Network;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.MsgHandle;
 using Server.Data;
-using AldaRix.GameEngine.Action;
-using TMAction;
 using RalroTia;
 
 namespace AldaRix.GameEngine

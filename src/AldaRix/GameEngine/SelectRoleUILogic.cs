@@ -7,7 +7,6 @@ using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Skill;
 using AldaRix.GameEngine.AssetManagement;
 
 namespace AldaRix.GameEngine

@@ -1,13 +1,8 @@
-using Daixu;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Table;
 using AldaRix.GameFramework;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.ML.VTuple;
 using AldaRix.UIEngine;
-using BeltaVel;
-using PCustomDataType;
 using Server.Data;
 using System;
 using System.Collections;

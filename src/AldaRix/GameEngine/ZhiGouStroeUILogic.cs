@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Game.Data;
-using GameFramework;
-using GameFramework.Procedure;
 using AldaRix.Common;
-using AldaRix.GameEngine.Event;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Net.Event;
 using AldaRix.UIEngine;
 using RalroTia;
 using UnityEngine;
-using UnityGameFramework.Runtime;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 

@@ -4,29 +4,15 @@ using System.Collections.Generic;
 using UnityEngine;
 using Server.Tools;
 using Server.Data;
-using Server.CmdProcessor;
-using GameServer.Server;
-using GameServer.Core.Executor;
 using GameServer.Logic;
-using GameServer.Logic.BangHui;
-using GameServer.Logic.BangHui.ZhanMengShiJian;
-using GameServer.Logic.ActivityNew;
-using GameServer.Logic.Building;
 using AldaRix.Common;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Might;
-using AldaRix.GameEngine.Core;
 using AldaRix.GameEngine.Render;
-using AldaRix.GameEngine.Update;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.Interface;
 using AldaRix.GameFramework.Logic;
-using Server.Protocol;
-using GameServer.Logic.Cross.Battle;
-using AldaRix.GameEngine.MySpecial;
-using GameServer.Logic.KF;
 
 #endregion
 

@@ -5,17 +5,13 @@ using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.Interface;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Main;
 using AldaRix.GameEngine.Render;
-using AldaRix.GameEngine.Trigger;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
 using UnityEngine;
 using Server;
 using Server.Data;
 using Server.Tools;
-using ManagerSpace;
-using Server.Data.UICmpitableData.Dic;
 using AldaRix.GameEngine.Network.Tools;
 
 namespace AldaRix.GameEngine.GameCore

@@ -2,11 +2,9 @@ using AldaRix.Drawing;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
-using AldaRix.Table;
 using AldaRix.Common;
 using System;
 using UnityEngine;
-using AldaRix.Server.Data;
 using Bepop = BepopProtocol.BPMessage.Action;
 
 namespace AldaRix.GameEngine.GameCore

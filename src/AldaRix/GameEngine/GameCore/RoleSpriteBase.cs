@@ -1,14 +1,11 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using AldaRix.GameEngine.Network.Library.TCP;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 using HSDebug = AldaRix.GameEngine.Logic.HSDebug;
 using SceneUIClasses = AldaRix.GameFramework.Logic.SceneUIClasses;
-using AldaRix.GameEngine.RoleMgr;
 using AldaRix.Drawing;
-using LuaInterface;
 using RalroTia;
 using AldaRix.GameEngine.Scene;
 using AldaRix.Common;

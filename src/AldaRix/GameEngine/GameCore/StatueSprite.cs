@@ -2,19 +2,16 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Server.CmdHelper;
 using Server.Data;
 
 using AldaRix.Common;
 using AldaRix.Drawing;
 using AldaRix.Tools;
-using AldaRix.GameEngine.Algorithm;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.Decoration;
 using AldaRix.GameEngine.Interface;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Render;
-using SelneNex.RuntimeSystem.Component;
 using AldaRix.GameFramework.Logic;
 using GameServer.Logic;
 

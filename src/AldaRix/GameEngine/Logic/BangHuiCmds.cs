@@ -1,8 +1,5 @@
-using CoServerLib;
-using GateServer_Message;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.Tools.AutoLoader;
 using UnityEngine;
 using Debug = AldaRix.GameEngine.Logic.Debug;
 

@@ -1,20 +1,16 @@
 using System;
 using System.Collections.Generic;
-using Server.Protocol;
 
 using Server.Data;
 using AldaRix.GameEngine.Network;
 using Server.Tools;
-using PandoraTool;
 using System.Data;
 using UnityEngine;
 using Const = AldaRix.GameEngine.Data.Const;
 using GameData = AldaRix.GameEngine.Data;
 using Server.Data;
-using AldaRix.GameEngine.Config;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;
-using AldaRix.GameFramework.Logic.Role;
 using AldaRix.GameEngine.Common;
 using AldaRix.Common;
 using Mellalia.Xml;

@@ -1,23 +1,12 @@
 using System;
 using Server.Tools;
 using UnityEngine;
-using Server.Protocol;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Logic.ProtocolProcess;
-using AldaRix.GameEngine.Logic.UI;
-using AldaRix.GameEngine.Logic.UI.Script;
-using AldaRix.GameEngine.Logic.UI.Script.DynamicText;
-using AldaRix.GameFramework.Perform;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network.Protocol;
-using AldaRix.GameEngine.Network.Pandora;
-using SolraViaFramework;
-using SolraViaFramework.Data;
-using SolraViaFramework.Resources;
 using Global = AldaRix.GameEngine.Logic.Global;
 using GlobalData = AldaRix.GameEngine.Data.GlobalData;
 using MapInfoData = AldaRix.GameEngine.Data.MapInfoData;
-using Server.CmdHandleSys;
 
 namespace AldaRix.GameEngine.Network
 {

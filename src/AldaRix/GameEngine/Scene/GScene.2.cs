@@ -8,24 +8,15 @@ using Kit = UnityKit.UnityKitBehaviour;
 #endif
 
 using AldaRix.GameEngine;
-using AldaRix.GameEngine.Drawing;
 using AldaRix.Drawing;
-using AldaRix.GameEngine.GameControls;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Utilities;
 using AldaRix.GameFramework;
-using AldaRix.GameFramework.ResourceManager;
-using AldaRix.GameFramework.Scene;
-using Server.Protocol;
 using Server.Tools;
-using GameServerServer.Commands;
 using Server.Data;
-using ProjectX.Logic;
-using RedDotNamespace;
-using AldaRix.GameFramework.UI;
 using SceneUIClasses = AldaRix.GameFramework.Logic.SceneUIClasses;
 using TaskAskUI = AldaRix.GameEngine.Scene.UI.NewTaskAskUI;
 using SMALLMAPPOINT = AldaRix.GameEngine.Scene.UI.NewMiniMapSceneUI;

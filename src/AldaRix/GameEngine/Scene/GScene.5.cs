@@ -1,65 +1,31 @@
 namespace AldaRix.GameEngine.Scene
 {
 	using AldaRix.Drawing;
-	using AldaRix.Drawing.Gdk;
-	using AldaRix.GameEngine.Aggregation;
-	using AldaRix.GameEngine.CacheSystem;
-	using AldaRix.GameEngine.Command;
-	using AldaRix.GameEngine.Control;
 	using AldaRix.GameEngine.Data;
-	using AldaRix.GameEngine.DataAccess.Cache;
 	using AldaRix.GameEngine.GameCore;
 	using AldaRix.UIEngine;
 	using AldaRix.GameEngine.GoodsPack;
 	using AldaRix.GameEngine.Logic;
-	using AldaRix.GameEngine.Logic.MagicSys;
-	using AldaRix.GameEngine.Logic.ProtocolBudget;
 	using AldaRix.GameEngine.Network;
-	using AldaRix.GameEngine.PakDataManager;
-	using AldaRix.GameEngine.Rectangle;
-	using AldaRix.GameEngine.Display;
-	using AldaRix.GameEngine.Others.PacketBackup;
 	using AldaRix.GameEngine.Utilities;
 	using AldaRix.GameFramework;
-	using AldaRix.GameFramework.Cartoon;
-	using AldaRix.GameFramework.Cool;
-	using AldaRix.GameFramework.ComponentAPI;
-	using AldaRix.GameFramework.Data;
 	using AldaRix.GameFramework.Logic;
 	using static AldaRix.GameFramework.Logic.Super;
-	using AldaRix.GameFramework.Sound;
-	using AldaRix.GameFramework.Tools;
-	using AldaRix.IO;
-	using AldaRix.Kernel;
 	using Server.Tools.AStarEx;
-	using AldaRix.Tools.ResourceTool;
-	using AldaRix.Network;
-	using AldaRix.Network.Encription;
-	using AldaRix.Network.Tcp;
 	using AldaRix.Tools;
-	using AldaRix.Tools.AssetBundlePackageTool;
-	using AldaRix.Utility;
-	using AldaRix.Utils;
-	using AldaRix.WorkZone;
 	using ICSharpCode.SharpZipLib.Zip;
-	using Proto;
 	using ProtoBuf;
 	using ProtoBuf.Meta;
 	using Server.Data;
 	using Server.Tools;
-	using Server.Tools.Pattern;
 	using System;
 	using System.Collections.Generic;
 	using System.IO;
 	using System.Linq;
-	using UIClass;
 	using UnityEngine;
 	using Rectangle = Proto.Rectangle;
 	using Scene = AldaRix.GameEngine.Scene;
 	using SlotTuple = AldaRix.GameEngine.Data.SlotTuple;
-    using Server.Protocol;
-    using AldaRix.GameEngine.Logic.Reinforce;
-    using AssetBundles;
 
     public partial class GScene
 	{
