@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Server.Data;
 using AldaRix.UIEngine;
 using System.Security;
-using Loader = Mono.Xml.SecurityParser;
 
 /// <summary>
 /// 战盟战场主界面

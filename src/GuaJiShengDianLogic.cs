@@ -6,14 +6,12 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Global = AldaRix.GameEngine.Logic.Global;
 
-using GameLogic = AldaRix.Logic;
 
 
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using SoMessageBox = AldaRix.UIEngine.SoMessageBox;
 
 // ReSharper disable once CheckNamespace
 public class GuaJiShengDianLogic : SelroRel
