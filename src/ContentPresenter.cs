@@ -3,7 +3,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 
-public class ContentPresenter : Sprite
+public class ContentPresenter : SpriteSL
 {
     public object _Content;
     public SpriteSL _Canvas = new SpriteSL();

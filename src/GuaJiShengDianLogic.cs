@@ -13,7 +13,6 @@ using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using SoMessageBox = AldaRix.UIEngine.SoMessageBox;
 
 // ReSharper disable once CheckNamespace
 public class GuaJiShengDianLogic : SelroRel

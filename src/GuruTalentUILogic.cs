@@ -10,8 +10,6 @@ using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
 using GameEngine = AldaRix.GameEngine;
-using Logger=Pandora.Logger.Logger;
-using Random=AldaRix.GameEngine.Logic.Random;
 
 /// <summary>
 ///  UI-天赋管理面板

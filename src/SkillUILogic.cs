@@ -10,7 +10,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using UnityEngine;
-using LevelFrame = RalroTia.LevelFrame;
 
 public class SkillUILogic : SelroRel
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 
 
 using AldaRix.UIEngine;
-using Date = GameEngine.Source.Function.TimeDayFun.Date;
 
 /// <summary>
 /// Full-screen ladder-match window; Open closes an existing instance before it loads the prefab

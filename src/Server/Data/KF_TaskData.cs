@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -7,5 +8,7 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public int DBID;
+        [ProtoMember(2)]
+        public List<KF_TaskReward> RewardList;
     }
 }

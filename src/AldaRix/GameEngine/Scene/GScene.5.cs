@@ -23,9 +23,7 @@ namespace AldaRix.GameEngine.Scene
 	using System.IO;
 	using System.Linq;
 	using UnityEngine;
-	using Rectangle = Proto.Rectangle;
 	using Scene = AldaRix.GameEngine.Scene;
-	using SlotTuple = AldaRix.GameEngine.Data.SlotTuple;
 
     public partial class GScene
 	{

@@ -1,6 +1,6 @@
 using ProtoBuf;
 
-namespace Server.Data
+namespace AldaRix.GameEngine.Logic
 {
     [ProtoContract]
     public class ChatTextItem

@@ -1,0 +1,6 @@
+namespace AldaRix.GameEngine
+{
+    public class GoodsMovingEvent
+    {
+    }
+}
