@@ -1,3 +1,4 @@
+using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using Mellalia.Xml;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AldaRix.Common;
 using System.Security;
-using Loader = Mono.Xml.SecurityParser;
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using AldaRix.Common;
 using System;
 using UnityEngine;
 using System.Text;
@@ -5,7 +6,6 @@ using System.Collections.Generic;
 using Server.Data;
 using AldaRix.UIEngine;
 using System.Security;
-using Loader = Mono.Xml.SecurityParser;
 
 /// <summary>
 /// 战盟战场主界面

@@ -9,7 +9,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
-using ErrorCode = AldaRix.GameEngine.Network.MUErrorCode;
 using UIWindows_Type = AldaRix.UIEngine.E_UIWindows_Type;
 using UIWindow_Level = AldaRix.UIEngine.E_UIWindow_Level;
 

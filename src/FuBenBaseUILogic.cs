@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Debug = XDebug;
 using System.Collections.Generic;
 using UnityEngine;
 using AldaRix.UIEngine;

@@ -1,3 +1,4 @@
+using Server.Data;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;

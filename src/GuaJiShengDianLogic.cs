@@ -6,7 +6,6 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Global = AldaRix.GameEngine.Logic.Global;
 
-using GameLogic = AldaRix.Logic;
 
 
 using AldaRix.GameEngine.Network;

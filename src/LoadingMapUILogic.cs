@@ -1,3 +1,4 @@
+using Server.Data;
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine;

@@ -12,8 +12,6 @@ using AldaRix.Common;
 using Server.Tools;
 using UnityEngine;
 using AldaRix.GameEngine.Logic;
-using ComputerProxy = GameClient.ComputerProxy;
-using Packet = GameClient.Packet;
 using Random = UnityEngine.Random;
 using System.Diagnostics;
 using Path = System.IO.Path;

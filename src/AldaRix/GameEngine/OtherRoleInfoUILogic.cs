@@ -3,7 +3,6 @@ using System;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
-using D = UnityUtility.Debugger;
 using AldaRix.GameFramework;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameFramework.Logic;

@@ -2,7 +2,6 @@ using AldaRix.Drawing;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
-using Debug = AldaRix.GameEngine.Logic.Debug;
 
 namespace AldaRix.GameEngine.GameCore
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
-using HSDebug = AldaRix.GameEngine.Logic.HSDebug;
 using SceneUIClasses = AldaRix.GameFramework.Logic.SceneUIClasses;
 using AldaRix.Drawing;
 using RalroTia;

@@ -1,7 +1,6 @@
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using UnityEngine;
-using Debug = AldaRix.GameEngine.Logic.Debug;
 
 namespace AldaRix.GameEngine.Logic
 {

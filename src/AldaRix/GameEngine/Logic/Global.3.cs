@@ -6,7 +6,6 @@ using AldaRix.GameEngine.Network;
 using Server.Tools;
 using System.Data;
 using UnityEngine;
-using Const = AldaRix.GameEngine.Data.Const;
 using GameData = AldaRix.GameEngine.Data;
 using Server.Data;
 using AldaRix.GameEngine.Data;
@@ -15,7 +14,6 @@ using AldaRix.GameEngine.Common;
 using AldaRix.Common;
 using Mellalia.Xml;
 using System.Xml;
-using static AldaRix.GameEngine.Data.RoleShowConfigData;
 
 namespace AldaRix.GameEngine.Logic
 {

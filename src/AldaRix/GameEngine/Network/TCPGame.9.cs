@@ -5,8 +5,6 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network.Protocol;
 using Global = AldaRix.GameEngine.Logic.Global;
-using GlobalData = AldaRix.GameEngine.Data.GlobalData;
-using MapInfoData = AldaRix.GameEngine.Data.MapInfoData;
 
 namespace AldaRix.GameEngine.Network
 {

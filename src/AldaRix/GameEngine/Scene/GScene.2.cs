@@ -18,11 +18,6 @@ using AldaRix.GameFramework;
 using Server.Tools;
 using Server.Data;
 using SceneUIClasses = AldaRix.GameFramework.Logic.SceneUIClasses;
-using TaskAskUI = AldaRix.GameEngine.Scene.UI.NewTaskAskUI;
-using SMALLMAPPOINT = AldaRix.GameEngine.Scene.UI.NewMiniMapSceneUI;
-using SkillMagicGoodsItem = AldaRix.GameEngine.Scene.UI.SkillMagicItem;
-using SkillMagicItem = AldaRix.GameEngine.Scene.UI.SkillMagicItem;
-using updateui = AldaRix.GameEngine.Skill.SkillBaoJiItem;
 #if UNITY_EDITOR || UNITY_ANDROID || UNITY_IPHONE
 #endif
 
