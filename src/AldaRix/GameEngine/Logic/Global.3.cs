@@ -14,7 +14,6 @@ using AldaRix.GameEngine.Common;
 using AldaRix.Common;
 using Mellalia.Xml;
 using System.Xml;
-using static AldaRix.GameEngine.Data.RoleShowConfigData;
 
 namespace AldaRix.GameEngine.Logic
 {

@@ -18,7 +18,6 @@ using AldaRix.GameFramework;
 using Server.Tools;
 using Server.Data;
 using SceneUIClasses = AldaRix.GameFramework.Logic.SceneUIClasses;
-using SkillMagicItem = AldaRix.GameEngine.Scene.UI.SkillMagicItem;
 #if UNITY_EDITOR || UNITY_ANDROID || UNITY_IPHONE
 #endif
 
