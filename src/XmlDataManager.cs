@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using Server.Tools;
 using System.IO;
+using AldaRix.Common;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
 using UnityEngine;
