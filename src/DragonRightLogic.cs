@@ -255,7 +255,7 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
                     dragonLogic.isChou = true;
                     PlayCangKuAnim();
                     dragonLogic.PlayAnims();
-                    this.StartCoroutine(DelayResetAnim());
+                    aTmUIPanel.StartCoroutine(DelayResetAnim());
                 }
             }
             else if (baoType == 1 || baoType == 2)
@@ -276,7 +276,7 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
                                 PlayCangKuAnim();
                                 dragonLogic.PlayAnims();
 
-                                this.StartCoroutine(DelayResetAnim());
+                                aTmUIPanel.StartCoroutine(DelayResetAnim());
                             }, null, MsgBoxUILogic.MsgBoxBtnType.YesAndNo,
                       122, cost);
                 }
@@ -299,8 +299,8 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
             {
                 // The panel is hidden after 1.2 s, before the 2 s reset, so the reset happens
                 // while it is already invisible.
-                this.StartCoroutine(DelayPlayCangAnim());
-                this.StartCoroutine(DelayResetAnim());
+                aTmUIPanel.StartCoroutine(DelayPlayCangAnim());
+                aTmUIPanel.StartCoroutine(DelayResetAnim());
             }
         };
     }
@@ -579,7 +579,7 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
 
         if(this.aTmUIPanel != null)
         {
-            this.StartCoroutine(PlayIconAnim());
+            aTmUIPanel.StartCoroutine(PlayIconAnim());
         }
     }
 
@@ -623,7 +623,7 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
     /// </summary>
     public void RefreshUI(int baoType, bool isDouble, int curIndex, int spanType, NewDragonUILogic.QiFuOneTimeType chouType, int dragRet, List<GoodsData> awardDatas,int[] m_costShiPinMoney = null,int[] m_costMoney = null)
     {
-        StartCoroutine(DelayShowKaiQiEffect());
+        aTmUIPanel.StartCoroutine(DelayShowKaiQiEffect());
         ResetAnim();
 
         this.baoType = baoType;
@@ -814,7 +814,7 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
         if (this.aTmUIPanel != null && this.aTmUIPanel.isActiveAndEnabled)
         {
             curIcon = 0;
-            this.StartCoroutine(PlayIconAnim());
+            aTmUIPanel.StartCoroutine(PlayIconAnim());
         }
 
         m_quanbu.Reposition();

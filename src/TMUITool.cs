@@ -871,7 +871,7 @@ public class TMUITool
     /// <param name="isCloseOther">是否是开新UI时候关闭其他UI，true为关闭，false为不关闭</param>
     /// <param name="isUseTween">开UI时播放开启动画，关闭播放Tween动画</param>
     /// <param name="param">传递参数</param>
-    static public void UI(AldaRix.UIEngine.E_UIWindows_Type winType, bool isOpen, bool isCloseOther, bool isUseTween = true, bool isStartShowTween = true, object param = null)
+    static public void UI(AldaRix.UIEngine.E_UIWindows_Type winType, bool isOpen = true, bool isCloseOther = false, bool isUseTween = true, bool isStartShowTween = true, object param = null)
     {
         E_System_Type systemType = E_System_Type.NONE;
 
@@ -1154,6 +1154,20 @@ public class TMUITool
         return Localization.Get(key);
     }
 
+    /// <summary> 界面常用颜色（0xRRGGBB，供 HexToColorEx 使用） /// </summary>
+    public enum MainColor : uint
+    {
+        ItemColorWhite = 0xFFFFFF,
+        ItemColorGreen = 0x7AE47A,
+        BadColor = 0xF94F4F,
+        Red = 0xF94F4F,
+        Red1 = 0x9E2D1E,
+        Blue = 0x89C1F5,
+        Blue1 = 0x8DACC8,
+        Green = 0x88F2A6,
+        Green1 = 0x3EB431,
+    }
+
     /// <summary> 十六进制转换为颜色 /// </summary>
     static public Color HexToColorEx(uint val)
     {
@@ -1285,7 +1299,7 @@ public class TMUITool
         }
     }
 
-    static public MsgBoxUILogic MessageBox(string strText, UIEventListener.VoidDelegate okdel, UIEventListener.VoidDelegate canceldel,
+    static public MsgBoxUILogic MessageBox(string strText, UIEventListener.VoidDelegate okdel = null, UIEventListener.VoidDelegate canceldel = null,
         string OkName = "", string NoName = "", bool closeIsCancel = true, int backtime = -1, int[] param = null, Server.Data.GoodsData goodsData = null, bool clickOutSideToClose = true)
     {
 
@@ -1358,7 +1372,7 @@ public class TMUITool
     }
 
     static public MsgBoxUILogic MessageBoxCanSelect(string strText, UIEventListener.VoidDelegate okdel, UIEventListener.VoidDelegate canceldel,
-        MsgBoxUILogic.MsgBoxBtnType type, int costType = -1, int costNumber = -1, string OkName = "", string NoName = "", int costType1 = -1, int costNumber1 = -1, int activity = -1)
+        MsgBoxUILogic.MsgBoxBtnType type = MsgBoxUILogic.MsgBoxBtnType.All, int costType = -1, int costNumber = -1, string OkName = "", string NoName = "", int costType1 = -1, int costNumber1 = -1, int activity = -1)
     {
         // When the player has turned off confirmation for this kind of dialog, okdel runs at once
         // with null and no dialog is shown; it returns null. IsGodHead is checked twice. okdel
@@ -1449,7 +1463,7 @@ public class TMUITool
         }
     }
 
-    static public MsgBoxUILogic MessageBoxStyle1(string strText, UIEventListener.VoidDelegate okdel, bool isHandleOk = false)
+    static public MsgBoxUILogic MessageBoxStyle1(string strText, UIEventListener.VoidDelegate okdel = null, bool isHandleOk = false)
     {
         MsgBoxUILogic.MsgBoxStyle _style = new MsgBoxUILogic.MsgBoxStyle();
         _style.ContentTxtAlign = NGUIText.Alignment.Center;
@@ -1460,7 +1474,7 @@ public class TMUITool
         return MessageBox(strText, okdel, null, _style);
     }
 
-    static public MsgBoxUILogic MessageBoxStyle1Copy(string strText, UIEventListener.VoidDelegate okdel, bool isHandleOk = false)
+    static public MsgBoxUILogic MessageBoxStyle1Copy(string strText, UIEventListener.VoidDelegate okdel = null, bool isHandleOk = false)
     {
         MsgBoxUILogic.MsgBoxStyle _style = new MsgBoxUILogic.MsgBoxStyle();
         _style.ContentTxtAlign = NGUIText.Alignment.Center;

@@ -763,7 +763,7 @@ namespace AldaRix.UIEngine
 			this.OpenPrevUI = true;
 		}
 
-		public virtual void CloseByPublicUI(Action callBack, bool isUseTween, E_UIWindows_Type type = E_UIWindows_Type.NONE)
+		public virtual void CloseByPublicUI(Action callBack = null, bool isUseTween = true, E_UIWindows_Type type = E_UIWindows_Type.NONE)
 		{
 			if (type == E_UIWindows_Type.NONE)
 			{
