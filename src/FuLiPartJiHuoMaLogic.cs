@@ -131,7 +131,7 @@ public class FuLiPartJiHuoMaLogic : SelroRel
         else
         {
             FuLiBaseLogic.DefaultEnum = (int)UIWinowsType();
-            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, isHideMainUI: true, isFruityLayer: false, isFullScreenUI: true, isOpenBlackUI: true);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, true, true, true, true);
         }
     }
 

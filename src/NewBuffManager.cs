@@ -991,7 +991,7 @@ public class NewBuffManager
                     // When the trial ends, a role below VIP level 1 gets the trial window and
                     // others get a hint with their level.
                     if (Global.Data.roleData.VIPLevel < 1)
-                        TMUITool.UI(E_UIWindows_Type.E_UIWindows_VIPTeQuanTryUI, true, false, true, true, set_param: 1);
+                        TMUITool.UI(E_UIWindows_Type.E_UIWindows_VIPTeQuanTryUI, true, false, true, true, param: 1);
                     else
                         Super.HintMainText(string.Format(Localization.Get("STR_NINYICHENGWEITIYAN2174"), Global.Data.roleData.VIPLevel));
                 }

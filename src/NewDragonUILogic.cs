@@ -1122,7 +1122,7 @@ public class NewDragonUILogic : SelroRel
                     type = UIConst.Probability_Dragon;
                     break;
             }
-            TMUITool.UI(E_UIWindows_Type.E_UIWindows_PROBABILITY, true, false, passobj: type);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_PROBABILITY, true, false, param: type);
         };
         // The probability button is shown only once its feature is open.
         bool isOpen = GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.Probablity, false, false);
@@ -2409,7 +2409,7 @@ public class NewDragonUILogic : SelroRel
 
             TMUITool.MessageBox(content, delegate (GameObject s1)
             {
-                TMUITool.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, true, false, passobj: 0);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, true, false, param: 0);
                 LiBaoDetailUILogic liBao = AldaRix.GameEngine.GameUIFrameLogic.GetInstance()
                     .GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GiftDragon) as LiBaoDetailUILogic;
                 if (liBao != null && liBao.isOpen())
@@ -2475,7 +2475,7 @@ public class NewDragonUILogic : SelroRel
             string content = Localization.Get("STR_NINDANGQIANJULONGBI5691");
             TMUITool.MessageBox(content, delegate (GameObject s1)
             {
-                TMUITool.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, true, false, passobj: 0);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_GiftDragon, true, false, param: 0);
                 LiBaoDetailUILogic liBao = AldaRix.GameEngine.GameUIFrameLogic.GetInstance()
                     .GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_GiftDragon) as LiBaoDetailUILogic;
                 if (liBao != null && liBao.isOpen())
