@@ -2439,7 +2439,7 @@ public class AreaNavigationUILogic : SelroRel
         if (m_modal_bak != null && m_modal_bak.mainTexture == null)
         {
             m_modal_bak.mainTexture = UIManage.GetInstance().GetBlurUIBackground();
-            UIManage.GetInstance().RefreshCameras();
+            UIManage.GetInstance().RefreshCameras(false);
         }
     }
 

@@ -686,7 +686,7 @@ public class BaodianUILogic : SelroRel
                 if (uiInstance != null && uiInstance.isOpen() && data.SubLink >= 0)
                 {
                     uiInstance.SetStore(data.SubLink);
-                    E_UIWindows_Type lastCloseWinType = GameUIFrameLogic.GetInstance().GetLastClosedWinType();
+                    E_UIWindows_Type lastCloseWinType = GameUIFrameLogic.GetInstance().GetLastClosedWinType(uiInstance.UIWindowLevel());
                     // The store only reopens the last closed window when one was recorded.
                     if (lastCloseWinType != E_UIWindows_Type.E_UIWindows_Invalid)
                     uiInstance.OnClose = () =>

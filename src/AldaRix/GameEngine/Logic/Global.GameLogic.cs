@@ -11,7 +11,7 @@ namespace AldaRix.GameEngine.Logic
         /// A text in the player's language: the language table's entry when the text is one of its
         /// keys, else the text as it is.
         /// </summary>
-        public static string GetLang(string text)
+        public static string GetLang(string text = "")
         {
             return Localization.Get(text);
         }

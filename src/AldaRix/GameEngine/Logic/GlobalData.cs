@@ -507,7 +507,7 @@ namespace AldaRix.GameEngine.Logic{
         /// <param name="attributeName"></param>
         /// <param name="gSprite"></param>
         /// <returns></returns>
-        public static int GetMagicCode(string attributeName, GSprite gSprite)
+        public static int GetMagicCode(string attributeName, GSprite gSprite = null)
         {
             int magicCode = -1;
             // Only a numeric attribute name parses; anything else gives -1. gSprite is not used.
