@@ -113,7 +113,7 @@ namespace Server.Data
         [ProtoMember(53)]
         public int FirstAttackerType;
         [ProtoMember(54)]
-        public string FuBenDatas;
+        public List<FuBenData> FuBenDatas;
         [ProtoMember(55)]
         public int GMAuth;
         [ProtoMember(56)]

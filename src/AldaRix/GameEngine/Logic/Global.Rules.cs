@@ -1,0 +1,348 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using AldaRix.Common;
+using AldaRix.GameFramework.Logic;
+using Server.Data;
+using UnityEngine;
+
+namespace AldaRix.GameEngine.Logic
+{
+    public static partial class Global
+    {
+        #region 副本
+
+        /// <summary>
+        /// 副本的次数数据：副本与同一 TimesID 的副本共用一条，没有打过时为 null
+        /// </summary>
+        public static FuBenData GetFuBenData(int fubenID)
+        {
+            if (Data == null || Data.roleData == null || Data.roleData.FuBenDatas == null)
+            {
+                return null;
+            }
+            FuBenVO fubenVO = ConfigVO<FuBenVO>.Instance.GetData(fubenID);
+            int timesID = null != fubenVO ? fubenVO.TimesID : fubenID;
+            for (int i = 0; i < Data.roleData.FuBenDatas.Count; i++)
+            {
+                if (Data.roleData.FuBenDatas[i].TimesID == timesID)
+                {
+                    return Data.roleData.FuBenDatas[i];
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 某类(CopyType)副本的次数数据，fuBenVO 为该类的第一个副本配置
+        /// </summary>
+        public static FuBenData GetFuBenDataByType(int copyType, out FuBenVO fuBenVO)
+        {
+            fuBenVO = null;
+            DictionaryView<int, FuBenVO>.Enumerator enumerator = ConfigVO<FuBenVO>.Instance.GetData().GetEnumerator();
+            while (enumerator.MoveNext())
+            {
+                FuBenVO vo = enumerator.Current.Value;
+                if (vo == null || vo.CopyType != copyType)
+                {
+                    continue;
+                }
+                if (fuBenVO == null)
+                {
+                    fuBenVO = vo;
+                }
+                FuBenData data = GetFuBenData(vo.ID);
+                if (data != null)
+                {
+                    fuBenVO = vo;
+                    return data;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 当前副本地图的限定时间(分钟)，不是副本地图时为 0
+        /// </summary>
+        public static int GetCurrentFuBenMapLimitTimeMinutes()
+        {
+            FubenMapVO fubenMapVO = FubenMapVO.GetFuBenMapElement(Data.roleData.MapCode);
+            return null != fubenMapVO ? fubenMapVO.MaxTime : 0;
+        }
+
+        /// <summary>
+        /// 副本地图的最小扫荡时间(分钟)
+        /// </summary>
+        public static int GetFuBenMapMinSaoDangTime(int mapCode)
+        {
+            FubenMapVO fubenMapVO = FubenMapVO.GetFuBenMapElement(mapCode);
+            return null != fubenMapVO ? fubenMapVO.MinSaoDangTime : 0;
+        }
+
+        #endregion
+
+        #region 地图
+
+        /// <summary>
+        /// 第一张属于该场景类型的地图编号，没有时为 -1
+        /// </summary>
+        public static int GetMapCodeByUIClass(SceneUIClasses sceneUIClass)
+        {
+            DictionaryView<int, SettingMapVO>.Enumerator enumerator = ConfigVO<SettingMapVO>.Instance.GetData().GetEnumerator();
+            while (enumerator.MoveNext())
+            {
+                if (enumerator.Current.Value != null && enumerator.Current.Value.MapType == (int)sceneUIClass)
+                {
+                    return enumerator.Current.Key;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// 是否在竞技场(ArenaBattle)的地图中
+        /// </summary>
+        public static bool IsInArenaBattleMap()
+        {
+            ListView<ArenaBattleVO> list = ArenaBattleVO.GetAllData();
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (list[i].MapCode == Data.roleData.MapCode)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        #endregion
+
+        #region PK
+
+        /// <summary>
+        /// 名字颜色：0 白名，1 黄名(达到 PKValueEqPKPoints)，2 红名(达到 MinRedNamePKPoints)
+        /// </summary>
+        public static int GetNameColorIndexByPKPoints(int pkPoints)
+        {
+            if (pkPoints >= MinRedNamePKPoints)
+            {
+                return 2;
+            }
+            if (pkPoints >= PKValueEqPKPoints)
+            {
+                return 1;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// 是否紫名：紫名从 StartPurpleNameTicks 起持续 MaxPurpleNameTicks 毫秒
+        /// </summary>
+        public static bool IsPurpleName(RoleData roleData)
+        {
+            if (roleData == null || roleData.StartPurpleNameTicks <= 0)
+            {
+                return false;
+            }
+            return GetCorrectLocalTime() - roleData.StartPurpleNameTicks < MaxPurpleNameTicks;
+        }
+
+        #endregion
+
+        #region 聊天
+
+        /// <summary>
+        /// 是否含有被屏蔽的 html 标签
+        /// </summary>
+        public static bool IsHaveHtmlLabel(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return false;
+            }
+            string lowerText = text.ToLower();
+            for (int i = 0; i < htmlLabelArr.Length; i++)
+            {
+                if (lowerText.Contains(htmlLabelArr[i]))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 发送前把输入框里的物品名 "[名字]" 换成物品链接
+        /// </summary>
+        public static string ChatStringIn(string text, List<GoodsData> goodsList)
+        {
+            if (string.IsNullOrEmpty(text) || goodsList == null)
+            {
+                return text;
+            }
+            for (int i = 0; i < goodsList.Count; i++)
+            {
+                GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsList[i].GoodsID);
+                if (goodVO == null)
+                {
+                    continue;
+                }
+                string name = "[" + goodVO.Title + "]";
+                int index = text.IndexOf(name);
+                if (index < 0)
+                {
+                    continue;
+                }
+                text = text.Substring(0, index) + ChatUILogic.GetTextColoeByGoodsIDHTML(goodsList[i]) + text.Substring(index + name.Length);
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// 发送世界聊天要求的最低等级
+        /// </summary>
+        public static int GetMinLevelForSendWorldMessage()
+        {
+            long param = ConfigSystemParam.GetSystemParamIntByName("MinLevelForSendWorldMessage");
+            if (param < 0)
+            {
+                return 0;
+            }
+            return (int)param;
+        }
+
+        /// <summary>
+        /// 两次世界聊天的最小间隔(秒)
+        /// </summary>
+        public static int GetMinIntervalSecsForSendWorldMessage()
+        {
+            long param = ConfigSystemParam.GetSystemParamIntByName("MinIntervalSecsForSendWorldMessage");
+            if (param < 0)
+            {
+                return 0;
+            }
+            return (int)param;
+        }
+
+        #endregion
+
+        #region 时间
+
+        public static DateTime GetServerMergeTime()
+        {
+            return _ServerMergeTime;
+        }
+
+        public static DateTime GetJieriTime()
+        {
+            return _JieriTime;
+        }
+
+        /// <summary>
+        /// 开服第 day 天(开服当天为第 1 天)的 hour:minute:second
+        /// </summary>
+        public static DateTime GetHuodongTimeDateTime(int day, int hour, int minute, int second)
+        {
+            DateTime startDay = GetServerStartTime().Date;
+            return startDay.AddDays(day - 1).AddHours(hour).AddMinutes(minute).AddSeconds(second);
+        }
+
+        #endregion
+
+        #region 队伍
+
+        /// <summary>
+        /// 在队伍中时先询问是否退出队伍，确认后退出并执行 enterAction，返回 true；
+        /// 没有队伍(leaderCanEnter 时队长也算)返回 false，由调用者直接进入
+        /// </summary>
+        public static bool LeaveTeamEnter(int npcID, Action enterAction, bool leaderCanEnter = false)
+        {
+            if (!TeamUIManager.HasTeam)
+            {
+                return false;
+            }
+            if (leaderCanEnter && TeamUIManager.IsMeLeader)
+            {
+                return false;
+            }
+            TMUITool.MessageBox(Localization.Get("STR_TUICHUDUIWUQIANWANG6966"), delegate(GameObject go)
+            {
+                TeamUIManager.RequestLeaveTeam();
+                if (enterAction != null)
+                {
+                    enterAction();
+                }
+            }, null);
+            return true;
+        }
+
+        #endregion
+
+        #region 社交
+
+        /// <summary>
+        /// 战盟职务名称
+        /// </summary>
+        public static string GetBHZhiWu(int zhiWu)
+        {
+            switch ((FightTeamManagerLogic.ZhanMengZhiWus)zhiWu)
+            {
+                case FightTeamManagerLogic.ZhanMengZhiWus.ShouLing:
+                    return Localization.Get("STR_MENGZHU3233");
+                case FightTeamManagerLogic.ZhanMengZhiWus.FuShouLing:
+                    return Localization.Get("STR_FUMENGZHU3232");
+                case FightTeamManagerLogic.ZhanMengZhiWus.NeiZhengGuan:
+                    return Localization.Get("STR_NEIZHENGGUAN5932");
+                case FightTeamManagerLogic.ZhanMengZhiWus.JingYingChengYuan:
+                    return Localization.Get("STR_JINGYINGCHENGYUAN5933");
+                case FightTeamManagerLogic.ZhanMengZhiWus.NormalChengYuan:
+                    return Localization.Get("STR_ZHENGSHICHENGYUAN5934");
+                default:
+                    return Localization.Get("STR_LINSHICHENGYUAN5935");
+            }
+        }
+
+        /// <summary>
+        /// 名字在好友(含屏蔽、仇人)列表里的那一条，没有时为 null
+        /// </summary>
+        public static FriendData FindFriendData(string roleName)
+        {
+            if (Data.FriendDataList == null)
+            {
+                return null;
+            }
+            for (int i = 0; i < Data.FriendDataList.Count; i++)
+            {
+                if (Data.FriendDataList[i].OtherRoleName == roleName)
+                {
+                    return Data.FriendDataList[i];
+                }
+            }
+            return null;
+        }
+
+        #endregion
+
+        #region 挂机设置
+
+        /// <summary>
+        /// 挂机设置的副本，界面改它，保存时再赋回 Data.AutoFightData
+        /// </summary>
+        public static LocalAutoFightData CopyAutoFight(LocalAutoFightData autoFightData)
+        {
+            if (autoFightData == null)
+            {
+                return null;
+            }
+            LocalAutoFightData copy = new LocalAutoFightData();
+            FieldInfo[] fields = typeof(LocalAutoFightData).GetFields(BindingFlags.Public | BindingFlags.Instance);
+            for (int i = 0; i < fields.Length; i++)
+            {
+                fields[i].SetValue(copy, fields[i].GetValue(autoFightData));
+            }
+            return copy;
+        }
+
+        #endregion
+    }
+}
