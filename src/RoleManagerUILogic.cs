@@ -13,6 +13,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameEngine.Network.Tools;
+using AldaRix.GameEngine.Scene;
 
 public class RoleManagerUILogic : SelroRel
 {

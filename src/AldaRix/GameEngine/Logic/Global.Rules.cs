@@ -115,6 +115,50 @@ namespace AldaRix.GameEngine.Logic
             return false;
         }
 
+        /// <summary>
+        /// 试炼之地(古墓)的地图，来自系统参数 GuMuLevelMapList："最小等级,最大等级,地图编号|..."
+        /// </summary>
+        public static List<int> GetGuMuMapList()
+        {
+            LoadGuMuLevelMapList();
+            return GuMuMapList;
+        }
+
+        /// <summary>
+        /// 试炼之地各档的等级范围：最小等级 -> 最大等级
+        /// </summary>
+        public static Dictionary<int, int> GetGuMuMapLevelLimit()
+        {
+            LoadGuMuLevelMapList();
+            return GuMuMaplevelList;
+        }
+
+        private static void LoadGuMuLevelMapList()
+        {
+            if (GuMuMapList != null)
+            {
+                return;
+            }
+            GuMuMapList = new List<int>();
+            GuMuMaplevelList = new Dictionary<int, int>();
+            string param = ConfigSystemParam.GetSystemParamByName("GuMuLevelMapList");
+            if (string.IsNullOrEmpty(param))
+            {
+                return;
+            }
+            string[] items = param.Split('|');
+            for (int i = 0; i < items.Length; i++)
+            {
+                string[] fields = items[i].Split(',');
+                if (fields.Length < 3)
+                {
+                    continue;
+                }
+                GuMuMaplevelList[SafeConvertToInt32(fields[0])] = SafeConvertToInt32(fields[1]);
+                GuMuMapList.Add(SafeConvertToInt32(fields[2]));
+            }
+        }
+
         #endregion
 
         #region PK

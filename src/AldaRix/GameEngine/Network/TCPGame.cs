@@ -6,6 +6,7 @@ using System.Text;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network.Protocol;
 using AldaRix.GameEngine.Network.Tools;
+using AldaRix.GameEngine.Scene;
 using AldaRix.GameFramework.Logic;
 using AldaRix.JavaPlugins;
 using AldaRix.UIEngine;

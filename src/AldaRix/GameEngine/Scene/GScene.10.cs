@@ -556,7 +556,7 @@ namespace AldaRix.GameEngine.Scene
 			}
 			return this.ClientMoveSprite(this.Leader, targetPos, 2, extAction);
 		}
-		private bool ClientMoveSprite(GSprite sprite, Point targetCoord, int action, int extAction)
+		private bool ClientMoveSprite(GSprite sprite, Point targetCoord, int action = 2, int extAction = 0)
 		{
 			if (sprite.VLife <= 0.0)
 			{

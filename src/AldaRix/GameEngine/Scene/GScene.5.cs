@@ -228,7 +228,7 @@ namespace AldaRix.GameEngine.Scene
         }
         #endregion
 
-        public bool AutoFindRoad(int mapCode, Point pos, int gridOffset, ExtActionTypes extActionType, int mapLineID = -1, bool needChangeMap = true)
+        public bool AutoFindRoad(int mapCode, Point pos, int gridOffset = 0, ExtActionTypes extActionType = ExtActionTypes.EXTACTION_NONE, int mapLineID = -1, bool needChangeMap = true)
 		{
 			if (Global.Data.AutoFightData.FollowFighting)
 			{

@@ -21,7 +21,7 @@ namespace AldaRix.GameEngine.Scene
         /// <summary>
         /// 处理鼠标点击事件
         /// </summary>
-        public void HandleMouseDownPoint(Vector3 position, bool shiftPressed, bool ctrlPressed)
+        public void HandleMouseDownPoint(Vector3 position, bool shiftPressed = false, bool ctrlPressed = false)
         {
             // Any click ends a magic-driven move before the new target is resolved.
             Leader.IsMagicMove = false;
