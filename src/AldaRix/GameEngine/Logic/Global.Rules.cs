@@ -387,6 +387,45 @@ namespace AldaRix.GameEngine.Logic
             return copy;
         }
 
+        /// <summary>
+        /// SaveAutoFightSettings 写入 "MstFightSettings_角色ID" 的字段顺序
+        /// </summary>
+        private static readonly string[] AutoFightSettingFields = new string[]
+        {
+            "FightRadius", "MaxFightSecs", "AutoGetEquips", "AutoGetThings", "AutoGoBack", "AutoGoBackWhenNoLifeDrugs",
+            "AutoGoBackWhenNoMagicDrugs", "DontAttackBigBoss", "AutoRealive", "AutoUseExpCard", "AutoUseLifeReserveDrugs",
+            "AutoUseMagicReserveDrugs", "AutoGetMoney", "AutoGetDrugs", "AutoAntiAttack", "AutoOpenLieHuoJianQi",
+            "AutoOpenFSHunDun", "AutoZhaohuanShenshou", "LifeLessThanXDoByVIP", "MagicLessThanXDoByVIP", "LifeLessThanX",
+            "MagicLessThanX", "LifeLessThanXAutoUse", "MagicLessThanXAutoUse", "IsOnlineGuaJi", "Multi", "TimeMax",
+            "YaoPin", "JinBi", "GoldUsed", "AutoPickThingFlags", "SkillID", "AutoCollectWhite", "AutoCollectGreen",
+            "AutoCollectBlue", "AutoCollectPurple", "AutoBuyDrug", "QiTaDaoJu", "ZhuangBei", "YuanBao", "CaiLiao",
+            "RenWuDaoJu", "TuJianSuiPian", "Color_Bai", "Color_Lv", "Color_Lan", "Color_Zi", "Color_Cheng", "AutoPickUp",
+            "Color_Hong",
+        };
+
+        /// <summary>
+        /// 读取玩家自动战斗设置(SaveAutoFightSettings 的逆过程)；没有保存过时保持默认值，
+        /// 旧版本少存的字段也保持默认值
+        /// </summary>
+        public static void LoadAutoFightSettings()
+        {
+            if (Data == null || Data.roleData == null)
+                return;
+
+            string val = LocalStorage.GetString(Server.Tools.StringUtil.substitute("MstFightSettings_{0}", Data.roleData.RoleID));
+            if (string.IsNullOrEmpty(val))
+            {
+                return;
+            }
+
+            string[] sArr = val.Split('|');
+            for (int i = 0; i < AutoFightSettingFields.Length && i < sArr.Length; i++)
+            {
+                FieldInfo field = typeof(LocalAutoFightData).GetField(AutoFightSettingFields[i]);
+                field.SetValue(Data.AutoFightData, Convert.ChangeType(sArr[i], field.FieldType));
+            }
+        }
+
         #endregion
     }
 }
