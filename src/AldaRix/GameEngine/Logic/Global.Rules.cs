@@ -388,6 +388,50 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
+        /// 挂机拾取设置打包成标志位(位序见 GetThingsIndexes)，同时记入 AutoPickThingFlags
+        /// </summary>
+        public static int GetAutoGetThingsFlag(LocalAutoFightData autoFightData)
+        {
+            int flag = 0;
+            foreach (GetThingsIndexes index in Enum.GetValues(typeof(GetThingsIndexes)))
+            {
+                if (index == GetThingsIndexes.Max)
+                {
+                    continue;
+                }
+                object value = typeof(LocalAutoFightData).GetField(index.ToString()).GetValue(autoFightData);
+                if (value is bool ? (bool)value : Convert.ToInt64(value) != 0)
+                {
+                    flag |= 1 << (int)index;
+                }
+            }
+            autoFightData.AutoPickThingFlags = flag.ToString();
+            return flag;
+        }
+
+        /// <summary>
+        /// 从标志位还原各项拾取设置(GetAutoGetThingsFlag 的逆过程)；没有(或不是数字的)标志时保持原值
+        /// </summary>
+        public static void SetAutoGetThingsValus(LocalAutoFightData autoFightData, string flags)
+        {
+            int flag;
+            if (!int.TryParse(flags, out flag))
+            {
+                return;
+            }
+            foreach (GetThingsIndexes index in Enum.GetValues(typeof(GetThingsIndexes)))
+            {
+                if (index == GetThingsIndexes.Max)
+                {
+                    continue;
+                }
+                bool isSet = (flag & (1 << (int)index)) != 0;
+                FieldInfo field = typeof(LocalAutoFightData).GetField(index.ToString());
+                field.SetValue(autoFightData, field.FieldType == typeof(bool) ? (object)isSet : Convert.ChangeType(isSet ? 1 : 0, field.FieldType));
+            }
+        }
+
+        /// <summary>
         /// SaveAutoFightSettings 写入 "MstFightSettings_角色ID" 的字段顺序
         /// </summary>
         private static readonly string[] AutoFightSettingFields = new string[]
