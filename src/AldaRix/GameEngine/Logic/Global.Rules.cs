@@ -159,6 +159,37 @@ namespace AldaRix.GameEngine.Logic
             }
         }
 
+        /// <summary>
+        /// 寻路去别的地图时能否马上骑上坐骑：有在用且没骑着的坐骑，主角没在上坐骑，当前地图不禁止骑乘(MapFlags 第 5 位)
+        /// </summary>
+        public static bool CanAutoUseHorse()
+        {
+            if (Data.GameScene == null || Data.GameScene.Leader == null)
+            {
+                return false;
+            }
+            MountsDataV2 data = Data.roleData.mountsDataV2;
+            if (data == null || !data.IsUse || data.IsRiding)
+            {
+                return false;
+            }
+            if (Data.GameScene.Leader.OnHorse || Data.GameScene.Leader.IsLoadingMount)
+            {
+                return false;
+            }
+            SettingMapVO settingMapVO = ConfigVO<SettingMapVO>.Instance.GetData(Data.roleData.MapCode);
+            return settingMapVO == null || (settingMapVO.MapFlags & 1 << 5) == 0;
+        }
+
+        /// <summary>
+        /// 马上请求骑上坐骑，不等自动上坐骑的间隔
+        /// </summary>
+        public static void QuickUseHorse()
+        {
+            Data.GameScene.ResetAutoLoadMountTime(true);
+            Network.GameInstance.Game.CMD_SPR_MOUNTLIST_RIDE();
+        }
+
         #endregion
 
         #region PK
