@@ -7,7 +7,7 @@ namespace AldaRix.GameEngine.Logic
     /// The red points: one ActivityTipItem a tip type, whose handlers run when it turns on or off,
     /// and the notice shown once when an activity of the tip table opens.
     /// </summary>
-    public static class ActivityTipManager
+    public static partial class ActivityTipManager
     {
         private static DictionaryView<int, ActivityTipItem> m_Items = new DictionaryView<int, ActivityTipItem>();
 
