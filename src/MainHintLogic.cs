@@ -9,7 +9,7 @@ using AldaRix.UIEngine;
 /// Floating notice queue. Requests wait in WaitingQueueList and are played one at a time in three
 /// rotating slots, each animated by its own TweenPosition/TweenAlpha.
 /// </summary>
-public class MainHintLogic : SelroRel
+public partial class MainHintLogic : SelroRel
 {
     const string Lbl_Hint_1 = "Lbl_Hint_1";
     const string Lbl_Hint_2 = "Lbl_Hint_2";

@@ -388,7 +388,6 @@ public partial class PlayZone
         CloseSocket();
         ClearUITimer();
         SystemSettingUILogic.LeaveGame(ntype);
-        Global.Data.PlayGame = false;
         Super.ShowPlatformUserLogin(Super.MainWindowRoot, true);
     }
 
@@ -422,7 +421,8 @@ public partial class PlayZone
                 return;
             }
             CloseSocket();
-            Super.ShowPlatformUserLogin(Super.MainWindowRoot, true);
+            GameInstance.Game = new TCPGame();
+            Super.ShowRoleManager(Super.MainWindowRoot);
         });
     }
 
