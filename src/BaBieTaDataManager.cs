@@ -8,6 +8,7 @@ using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
+using UI_FastSingle_BaBieTa;
 using Mellalia.Contract.Data;
 
 /// <summary>

@@ -5,6 +5,8 @@ public class TMButton : UIImageButton
 {
     public ButtonUpEventHandler MouseLeftButtonUp;
 
+    public UIEventListener.BoolDelegate OnPress;
+
     public UIAudioName AudioName = UIAudioName.ClickButton1;
 
     public string BtnTag = string.Empty;
@@ -112,6 +114,10 @@ public class TMButton : UIImageButton
         if (UsePressedColor && target != null)
         {
             target.color = isPressed ? pressedColor : m_NormalColor;
+        }
+        if (OnPress != null)
+        {
+            OnPress(go, isPressed);
         }
     }
 
