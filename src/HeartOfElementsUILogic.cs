@@ -12,7 +12,7 @@ using UnityEngine;
 /// <summary>
 /// 元素之心
 /// </summary>
-public class HeartOfElementsUILogic : SelroRel
+public partial class HeartOfElementsUILogic : SelroRel
 {
     protected TMButton m_ZhaoHuanOneBtn;               // 一次召唤
     protected const string n_ZhaoHuanOneBtn = "ZhaoHuanOneBtn";
