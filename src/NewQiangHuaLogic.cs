@@ -761,7 +761,7 @@ public class NewQiangHuaLogic : SelroRel
         {
             if ((dragPanel != null))
             {
-                if (dragPanel.panelState != DragPanel.DragState.None)
+                if (dragPanel.panelState != VerticleDragPanel.PanelState.None)
                 {
                     return;
                 }
@@ -935,7 +935,7 @@ public class NewQiangHuaLogic : SelroRel
 
             UIEventListener.Get(EquipItems[i]).onClick = (s) =>
             {
-                if ((dragPanel != null) && (dragPanel.panelState != DragPanel.DragState.None))
+                if ((dragPanel != null) && (dragPanel.panelState != VerticleDragPanel.PanelState.None))
                 {
                     return;
                 }
@@ -994,7 +994,7 @@ public class NewQiangHuaLogic : SelroRel
                 icon.goodsData = curGoods;
                 icon.OnMouseButtonUp = (ev) =>
                 {
-                    if ((dragPanel != null) && (dragPanel.panelState != DragPanel.DragState.None))
+                    if ((dragPanel != null) && (dragPanel.panelState != VerticleDragPanel.PanelState.None))
                     {
                         return;
                     }
