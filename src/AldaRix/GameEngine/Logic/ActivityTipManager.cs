@@ -53,9 +53,9 @@ namespace AldaRix.GameEngine.Logic
             return IsActive((int)type);
         }
 
-        public static void SetActivityTipItemActive(ActivityTipTypes type, bool active)
+        public static ActivityTipItem SetActivityTipItemActive(ActivityTipTypes type, bool active, bool refreshParent = true)
         {
-            SetActivityTipItemActive((int)type, active);
+            return SetActivityTipItemActive((int)type, active, refreshParent);
         }
 
         /// <summary>
@@ -101,14 +101,15 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
-        /// A change of state is counted in the parent, which stays on while any child is on.
+        /// A change of state is counted in the parent, which stays on while any child is on;
+        /// refreshParent false leaves the parent as it is.
         /// </summary>
-        public static void SetActivityTipItemActive(int type, bool active)
+        public static ActivityTipItem SetActivityTipItemActive(int type, bool active, bool refreshParent = true)
         {
             ActivityTipItem item = GetActivityTipItem(type);
             if (item.IsActive == active)
             {
-                return;
+                return item;
             }
             item.IsActive = active;
             if (item.Handler != null)
@@ -116,11 +117,12 @@ namespace AldaRix.GameEngine.Logic
                 item.Handler(type, item);
             }
             ActivityTipItem parent = item.Parent;
-            if (parent != null)
+            if (parent != null && refreshParent)
             {
                 parent.ActiveChildCount += active ? 1 : -1;
                 SetActivityTipItemActive(parent.type, parent.ActiveChildCount > 0);
             }
+            return item;
         }
 
         /// <summary>
