@@ -53,9 +53,9 @@ namespace AldaRix.GameEngine.Logic
             return IsActive((int)type);
         }
 
-        public static ActivityTipItem SetActivityTipItemActive(ActivityTipTypes type, bool active, bool refreshParent = true)
+        public static ActivityTipItem SetActivityTipItemActive(ActivityTipTypes type, bool active, bool notify = true)
         {
-            return SetActivityTipItemActive((int)type, active, refreshParent);
+            return SetActivityTipItemActive((int)type, active, notify);
         }
 
         /// <summary>
@@ -102,9 +102,9 @@ namespace AldaRix.GameEngine.Logic
 
         /// <summary>
         /// A change of state is counted in the parent, which stays on while any child is on;
-        /// refreshParent false leaves the parent as it is.
+        /// notify false leaves the item's own handlers untold.
         /// </summary>
-        public static ActivityTipItem SetActivityTipItemActive(int type, bool active, bool refreshParent = true)
+        public static ActivityTipItem SetActivityTipItemActive(int type, bool active, bool notify = true)
         {
             ActivityTipItem item = GetActivityTipItem(type);
             if (item.IsActive == active)
@@ -112,12 +112,12 @@ namespace AldaRix.GameEngine.Logic
                 return item;
             }
             item.IsActive = active;
-            if (item.Handler != null)
+            if (item.Handler != null && notify)
             {
                 item.Handler(type, item);
             }
             ActivityTipItem parent = item.Parent;
-            if (parent != null && refreshParent)
+            if (parent != null)
             {
                 parent.ActiveChildCount += active ? 1 : -1;
                 SetActivityTipItemActive(parent.type, parent.ActiveChildCount > 0);
