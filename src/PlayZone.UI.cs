@@ -273,6 +273,34 @@ public partial class PlayZone
         }
     }
 
+    /// <summary>
+    /// Tells the player why a guild request failed; codes with no text show nothing.
+    /// </summary>
+    public static void ShowZhanMengResultHint(int result)
+    {
+        string msg = BangHuiErrorCodes.GetErrorMsg(result);
+        if (!string.IsNullOrEmpty(msg))
+        {
+            Super.HintMainText(msg);
+        }
+    }
+
+    /// <summary>
+    /// The text of a failed appearance request: the unknown-error text with the code.
+    /// </summary>
+    public static string GetSurfaceErrorStr(int errorCode)
+    {
+        return Localization.Get("STR_WEIZHICUOWU5730") + errorCode;
+    }
+
+    /// <summary>
+    /// Opens the task window on the tasks of this class.
+    /// </summary>
+    public void ShowTaskWindow(TaskClasses taskClass)
+    {
+        TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, true, true, true, true, (int)taskClass);
+    }
+
     #endregion
 
     #region 私聊
@@ -298,6 +326,15 @@ public partial class PlayZone
         ChatManager.GetInstance().AddRecentChat(otherRole);
         ChatManager.GetInstance().CurPrivateChatRoleID = roleID;
         TMUITool.UI(E_UIWindows_Type.E_UIWindows_ChatUI, true, false);
+    }
+
+    public void ShowPrivateChatUI(RoleData otherRole)
+    {
+        if (otherRole == null)
+        {
+            return;
+        }
+        ShowPrivateChat(otherRole.RoleID, otherRole.RoleName, otherRole.ZoneID, otherRole.Level, otherRole.Occupation, otherRole.RoleSex, otherRole.openid, otherRole.headIconURL);
     }
 
     #endregion

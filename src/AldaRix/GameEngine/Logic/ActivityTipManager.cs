@@ -135,6 +135,14 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
+        /// 1 while some skill can be learned or raised, -1 when none can.
+        /// </summary>
+        public static int OnSkillDataListUpdate()
+        {
+            return SkillUILogic.CheckSkillMenuHongDian() ? 1 : -1;
+        }
+
+        /// <summary>
         /// Called once the role is in the game: from then on CheckAndShowActivityMsgBox looks for
         /// activities that open.
         /// </summary>
