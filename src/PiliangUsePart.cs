@@ -1,6 +1,7 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
