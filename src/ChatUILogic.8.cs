@@ -80,4 +80,12 @@ public partial class ChatUILogic
     {
         OnDragBtn();
     }
+
+    /// <summary>
+    /// Holding the voice button records; letting go sends the message, or drops it when dragged off.
+    /// </summary>
+    public void ProcessPressSpeekerButton(GameObject go, bool state)
+    {
+        OnPressBtn(state, go);
+    }
 }
