@@ -348,6 +348,30 @@ public partial class PlayZone
     }
 
     /// <summary>
+    /// The talk about a task in hand shows in the NPC dialogue window.
+    /// </summary>
+    public bool IsShowNPCDoingTaskWindow()
+    {
+        return IsShowNPCDialogWindow();
+    }
+
+    /// <summary>
+    /// The talk of an NPC's script shows in the NPC dialogue window.
+    /// </summary>
+    public bool IsShowNPCLuaDialogWindow()
+    {
+        return IsShowNPCDialogWindow();
+    }
+
+    /// <summary>
+    /// A task an NPC offers shows in the NPC dialogue window.
+    /// </summary>
+    public bool IsShowNPCNewTaskWindow()
+    {
+        return IsShowNPCDialogWindow();
+    }
+
+    /// <summary>
     /// Clicks the NPC: byRoleID says npcID is the sprite's role id, else its extension id.
     /// </summary>
     public void ClickNPC(int npcID, int byRoleID = 0)
