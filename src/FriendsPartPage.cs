@@ -168,7 +168,7 @@ public class FriendsPartPage : MonoBehaviour
         m_Menu.AddMenuItem(MENU_CHAT, Localization.Get("STR_SILIAO1143"));
         if (PageType != (int)FriendType.Friend)
         {
-            m_Menu.AddMenuItem(MENU_TO_FRIEND, Localization.Get("STR_HAOYOU978"));
+            m_Menu.AddMenuItem(MENU_TO_FRIEND, Localization.Get("STR_JIAWEIHAOYOU1164"));
         }
         if (PageType != (int)FriendType.Sudi)
         {
@@ -178,7 +178,7 @@ public class FriendsPartPage : MonoBehaviour
         {
             m_Menu.AddMenuItem(MENU_TO_ENEMY, Localization.Get("STR_SUDI51"));
         }
-        m_Menu.AddMenuItem(MENU_DELETE, Localization.Get("STR_SHANCHU"));
+        m_Menu.AddMenuItem(MENU_DELETE, Localization.Get("STR_JIECHU5838"));
         m_Menu.RenderMenuUpdate();
         m_Menu.Visibility = true;
     }
