@@ -159,12 +159,14 @@ public class FriendsPartPage : MonoBehaviour
             return;
         }
         m_MenuData = data;
-        if (m_Menu == null)
+        // The menu keeps every item added to it, so each role gets a menu of its own.
+        if (m_Menu != null)
         {
-            m_Menu = UnityEngine.Object.Instantiate(MenuTemplate.gameObject).GetComponent<GTxtFrindMenuPart>();
-            m_Menu.MenuItemClick = OnMenuItemClick;
-            Raise(ShowMenu, new DPSelectedItemEventArgs() { Data = m_Menu });
+            Destroy(m_Menu.gameObject);
         }
+        m_Menu = UnityEngine.Object.Instantiate(MenuTemplate.gameObject).GetComponent<GTxtFrindMenuPart>();
+        m_Menu.MenuItemClick = OnMenuItemClick;
+        Raise(ShowMenu, new DPSelectedItemEventArgs() { Data = m_Menu });
         m_Menu.AddMenuItem(MENU_CHAT, Localization.Get("STR_SILIAO1143"));
         if (PageType != (int)FriendType.Friend)
         {
