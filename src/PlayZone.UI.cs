@@ -426,6 +426,27 @@ public partial class PlayZone
 
     #endregion
 
+    #region GM
+
+    /// <summary>
+    /// Asks the server, by the GM chat command, for goods with these attributes.
+    /// </summary>
+    public void GMGetGoodsByID(int goodsID, int count, int binding, int level, int appendLev, int luck, int excellence)
+    {
+        string command = string.Format("-addid {0} {1} {2} {3} {4} {5} {6} {7}", Global.FormatZoneRoleName(Global.Data.roleData), goodsID, count, binding, level, appendLev, luck, excellence);
+        GameInstance.Game.SpriteSendChat(0, string.Empty, string.Empty, command, ChatType.TextOrSymbol);
+    }
+
+    /// <summary>
+    /// One piece of equipment with these attributes.
+    /// </summary>
+    public void GMGetEquipByID(int goodsID, int binding, int level, int appendLev, int luck, int excellence)
+    {
+        GMGetGoodsByID(goodsID, 1, binding, level, appendLev, luck, excellence);
+    }
+
+    #endregion
+
     #region 登录
 
     public void CloseSocket()
