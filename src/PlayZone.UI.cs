@@ -58,6 +58,22 @@ public partial class PlayZone
     }
 
     /// <summary>
+    /// The experience bar of the open main interface.
+    /// </summary>
+    public LeaderExperiencePart LeaderExperience
+    {
+        get
+        {
+            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
+            if (main == null || !main.isOpen() || main.aTmUIPanel == null)
+            {
+                return null;
+            }
+            return main.aTmUIPanel.GetComponentInChildren<LeaderExperiencePart>(true);
+        }
+    }
+
+    /// <summary>
     /// The stage the play zone draws on.
     /// </summary>
     public GameObject Root
