@@ -3,7 +3,7 @@ using AldaRix.GameEngine.AssetManagement;
 
 /// <summary>
 /// Shows a model from a model folder under this object, such as the marker of where the leader
-/// stands on the world map.
+/// stands on the world map. medalModal holds the model as its first child once it is loaded.
 /// </summary>
 public class AdendaModalHelper : MonoBehaviour
 {
@@ -16,6 +16,8 @@ public class AdendaModalHelper : MonoBehaviour
     /// Degrees a second the model turns about Y while autoRotate is set.
     /// </summary>
     public float RotateSpeed = 30f;
+
+    public GameObject medalModal;
 
     private GameObject m_Model;
     private ChildResLoader m_Loader;
@@ -38,8 +40,15 @@ public class AdendaModalHelper : MonoBehaviour
         }
         ClearModel();
         m_ModalID = id;
+        if (medalModal == null)
+        {
+            medalModal = new GameObject("MedalModal");
+            medalModal.layer = gameObject.layer;
+            AldaRix.GameEngine.Logic.U3DUtils.AddChild(gameObject, medalModal);
+            medalModal.SetActive(m_Active);
+        }
         string bundleID = MuAssetManager.GetBundleID(FolderName, id.ToString());
-        m_Loader = AldaRix.GameEngine.Logic.U3DUtils.LoadChildRes(id.ToString(), bundleID, gameObject, Vector3.zero, 1f, useParentLayer ? gameObject.layer : 0, (data, go) =>
+        m_Loader = AldaRix.GameEngine.Logic.U3DUtils.LoadChildRes(id.ToString(), bundleID, medalModal, Vector3.zero, 1f, useParentLayer ? gameObject.layer : 0, (data, go) =>
         {
             m_Loader = null;
             if (go == null)
@@ -61,16 +70,15 @@ public class AdendaModalHelper : MonoBehaviour
                     anim.Play();
                 }
             }
-            m_Model.SetActive(m_Active);
         });
     }
 
     public void SetModelActive(bool active)
     {
         m_Active = active;
-        if (m_Model != null)
+        if (medalModal != null)
         {
-            m_Model.SetActive(active);
+            medalModal.SetActive(active);
         }
     }
 
@@ -91,7 +99,7 @@ public class AdendaModalHelper : MonoBehaviour
 
     void Update()
     {
-        if (m_AutoRotate && m_Model != null && m_Model.activeSelf)
+        if (m_AutoRotate && m_Model != null && m_Model.activeInHierarchy)
         {
             m_Model.transform.Rotate(0f, RotateSpeed * Time.deltaTime, 0f);
         }
