@@ -272,6 +272,31 @@ public partial class PlayZone
     }
 
     /// <summary>
+    /// The hand button of the main interface that picks up the goods lying nearest the leader.
+    /// </summary>
+    public void ShowPickUpHanderBtn(bool show)
+    {
+        MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
+        if (main == null || !main.isOpen())
+        {
+            return;
+        }
+        TMButton pickUpBtn = main.GetTMButton("PickUpHanderBtn");
+        if (pickUpBtn == null)
+        {
+            return;
+        }
+        pickUpBtn.MouseLeftButtonUp = go =>
+        {
+            if (scene != null)
+            {
+                scene.DoClickHandlerEquip();
+            }
+        };
+        pickUpBtn.gameObject.SetActive(show);
+    }
+
+    /// <summary>
     /// Drops the head menus of the selected role or monster.
     /// </summary>
     public void HideAllFace()
