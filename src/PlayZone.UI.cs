@@ -281,7 +281,7 @@ public partial class PlayZone
         {
             return;
         }
-        TMButton pickUpBtn = main.GetTMButton("PickUpHanderBtn");
+        TMButton pickUpBtn = main.GetTMButtonFromAllPanel("PickUpHanderBtn");
         if (pickUpBtn == null)
         {
             return;
