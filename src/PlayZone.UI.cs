@@ -196,11 +196,10 @@ public partial class PlayZone
             return;
         }
         logic.InitData(data);
-        logic.OnClose = () =>
-        {
-            logic.OnClose = null;
-            OpenAwardTipsWindow(isCloseOther);
-        };
+        // The close handler is cleared right after it runs, so the next pop-up opens on the next
+        // frame, after the close has finished.
+        logic.IsOnClose = true;
+        logic.OnClose = () => MainGame.QueueOnMainThread(() => OpenAwardTipsWindow(isCloseOther));
     }
 
     public void ShowFirstGuide()
