@@ -183,14 +183,16 @@ public partial class PlayZone
     /// </summary>
     public void OpenAwardTipsWindow(bool isCloseOther = false)
     {
-        if (AwardTipsDatas.Count <= 0)
+        AwardGoodsTipsUILogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic) as AwardGoodsTipsUILogic;
+        // While a pop-up shows, the list waits for it to close.
+        if (AwardTipsDatas.Count <= 0 || (logic != null && logic.isOpen()))
         {
             return;
         }
         NotifyMsgWithGoodsData data = AwardTipsDatas[0];
         AwardTipsDatas.RemoveAt(0);
         TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, true, isCloseOther);
-        AwardGoodsTipsUILogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic) as AwardGoodsTipsUILogic;
+        logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic) as AwardGoodsTipsUILogic;
         if (logic == null || !logic.isOpen())
         {
             return;
