@@ -10,11 +10,6 @@ namespace AldaRix.GameEngine
     /// </summary>
     public class EmailListItem : MonoBehaviour
     {
-        /// <summary>
-        /// Days a mail is kept from its send time.
-        /// </summary>
-        private const int MAIL_KEEP_DAYS = 15;
-
         public MailData mailData;
         public long EmailID;
         public int MailGoodsID;
@@ -42,16 +37,16 @@ namespace AldaRix.GameEngine
         }
 
         /// <summary>
-        /// Shows the days left before the mail sent at this time is dropped.
+        /// Shows the time left before the mail sent then is dropped, up to its end time.
         /// </summary>
         public void getShengYuTime(string sendTime)
         {
-            if (null == m_LblShengYuTime || string.IsNullOrEmpty(sendTime))
+            if (null == m_LblShengYuTime || null == mailData || string.IsNullOrEmpty(mailData.EndTime))
             {
                 return;
             }
-            DateTime dt = DateTime.Parse(sendTime);
-            long life = dt.Ticks / 10000000 + MAIL_KEEP_DAYS * 24 * 3600 - Global.GetCorrectLocalTime() / 1000;
+            DateTime dt = DateTime.Parse(mailData.EndTime);
+            long life = dt.Ticks / 10000000 - Global.GetCorrectLocalTime() / 1000;
             if (life <= 0)
             {
                 life = 0;
