@@ -268,8 +268,7 @@ public partial class PlayZone
     /// </summary>
     public void CloseAllWindows()
     {
-        GameUIFrameLogic.GetInstance().CloseAllFullScreenUI();
-        GameUIFrameLogic.GetInstance().CloseOtherUI(E_UIWindow_Level.E_UIWindow_Level_NormalTop);
+        GameUIFrameLogic.GetInstance().CloseOtherUI();
     }
 
     /// <summary>
