@@ -7,7 +7,7 @@ namespace AldaRix.GameEngine.Logic
     /// The red points: one ActivityTipItem a tip type, whose handlers run when it turns on or off,
     /// and the notice shown once when an activity of the tip table opens.
     /// </summary>
-    public static class ActivityTipManager
+    public static partial class ActivityTipManager
     {
         private static DictionaryView<int, ActivityTipItem> m_Items = new DictionaryView<int, ActivityTipItem>();
 
@@ -53,9 +53,9 @@ namespace AldaRix.GameEngine.Logic
             return IsActive((int)type);
         }
 
-        public static void SetActivityTipItemActive(ActivityTipTypes type, bool active)
+        public static ActivityTipItem SetActivityTipItemActive(ActivityTipTypes type, bool active, bool notify = true)
         {
-            SetActivityTipItemActive((int)type, active);
+            return SetActivityTipItemActive((int)type, active, notify);
         }
 
         /// <summary>
@@ -101,17 +101,18 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
-        /// A change of state is counted in the parent, which stays on while any child is on.
+        /// A change of state is counted in the parent, which stays on while any child is on;
+        /// notify false leaves the item's own handlers untold.
         /// </summary>
-        public static void SetActivityTipItemActive(int type, bool active)
+        public static ActivityTipItem SetActivityTipItemActive(int type, bool active, bool notify = true)
         {
             ActivityTipItem item = GetActivityTipItem(type);
             if (item.IsActive == active)
             {
-                return;
+                return item;
             }
             item.IsActive = active;
-            if (item.Handler != null)
+            if (item.Handler != null && notify)
             {
                 item.Handler(type, item);
             }
@@ -121,6 +122,7 @@ namespace AldaRix.GameEngine.Logic
                 parent.ActiveChildCount += active ? 1 : -1;
                 SetActivityTipItemActive(parent.type, parent.ActiveChildCount > 0);
             }
+            return item;
         }
 
         /// <summary>
@@ -130,6 +132,14 @@ namespace AldaRix.GameEngine.Logic
         {
             GetActivityTipItem(type).ActiveChildCount = count;
             SetActivityTipItemActive(type, count > 0);
+        }
+
+        /// <summary>
+        /// 1 while some skill can be learned or raised, -1 when none can.
+        /// </summary>
+        public static int OnSkillDataListUpdate()
+        {
+            return SkillUILogic.CheckSkillMenuHongDian() ? 1 : -1;
         }
 
         /// <summary>
