@@ -1455,7 +1455,7 @@ public class NewQiangHuaLogic : SelroRel
         return sAttrName;
     }
 
-    bool EnoughCaiLiao(GoodsData data)
+    public static bool EnoughCaiLiao(GoodsData data)
     {
         if (data == null)
             return false;

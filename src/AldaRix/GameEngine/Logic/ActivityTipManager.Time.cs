@@ -168,5 +168,43 @@ namespace AldaRix.GameEngine.Logic
             }
             return 0;
         }
+
+        /// <summary>
+        /// maxTimes: the daily entries of the activity's copy (its GuanKa); restTimes: those left
+        /// today. Both 0 when the activity has no copy.
+        /// </summary>
+        public static void GetActivityTimesInfo(ActivityAllVO vo, out int restTimes, out int maxTimes)
+        {
+            restTimes = 0;
+            maxTimes = 0;
+            if (null == vo || string.IsNullOrEmpty(vo.GuanKa))
+            {
+                return;
+            }
+            FuBenVO fuBen = ConfigVO<FuBenVO>.Instance.GetData(Global.SafeConvertToInt32(vo.GuanKa.Split(',')[0]));
+            if (null == fuBen)
+            {
+                return;
+            }
+            maxTimes = fuBen.EnterNumber;
+            int entered = 0;
+            List<Server.Data.FuBenData> datas = Global.Data.roleData.FuBenDatas;
+            if (null != datas)
+            {
+                int today = Global.GetOffsetDay(Global.GetCorrectDateTime());
+                for (int i = 0; i < datas.Count; i++)
+                {
+                    if (datas[i].TimesID == fuBen.ID)
+                    {
+                        if (datas[i].DayID == today)
+                        {
+                            entered = datas[i].EnterNum;
+                        }
+                        break;
+                    }
+                }
+            }
+            restTimes = Math.Max(0, maxTimes - entered);
+        }
     }
 }
