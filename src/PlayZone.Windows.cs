@@ -186,16 +186,22 @@ public partial class PlayZone
     }
 
     /// <summary>
-    /// Completes the current main task with no jump target left.
+    /// Completes the whole main task line at once: the GM command puts the main task on the last
+    /// one of the task table.
     /// </summary>
     public void ClearDupMainTask()
     {
         nSetToTaskID = 0;
-        TaskVO mainTask = TaskUILogic.GetMainTaskVO(TaskClasses.Main);
-        if (mainTask != null)
+        int lastTaskID = 0;
+        foreach (var kvp in ConfigVO<TaskVO>.Instance.GetData())
         {
-            SetTaskToComplete(mainTask.ID);
+            if (kvp.Value.TaskClass == (int)TaskClasses.Main && kvp.Value.ID > lastTaskID)
+            {
+                lastTaskID = kvp.Value.ID;
+            }
         }
+        string command = string.Format("-setmaintask {0} {1}", Global.FormatZoneRoleName(Global.Data.roleData), lastTaskID);
+        GameInstance.Game.SpriteSendChat(0, string.Empty, string.Empty, command, ChatType.TextOrSymbol);
     }
 
     #endregion
