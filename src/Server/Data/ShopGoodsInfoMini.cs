@@ -10,7 +10,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public int NewMallID;
         [ProtoMember(3)]
-        public long Price;
+        public int Price;
         [ProtoMember(4)]
         public int SalesID;
     }
