@@ -656,7 +656,7 @@ public partial class GoodsManager
     /// <summary>
     /// This is a dummy record marked as in use at the given bag slot.
     /// </summary>
-    public static GoodsData GetFakeEquipGoodsData(int goodsID, int forge_Level, int bagIndex = 0)
+    public static GoodsData GetFakeEquipGoodsData(int goodsID, int forge_Level = 0, int bagIndex = 0)
     {
         GoodsData goodsData = GetDummyGoodsData(goodsID);
         if (goodsData == null)

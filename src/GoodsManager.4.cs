@@ -607,7 +607,7 @@ public partial class GoodsManager
             if (!Global.IsForbidFun(359))
             {
                 // The gem point hint is shown only when function 359 is not turned off.
-                int point = GetRoleEquipBaoShiStoneTotalPoint(goodsData);
+                int point = GetRoleEquipBaoShiStoneTotalPoint(goodsData, true);
                 if (point > 0) Super.HintMainText(string.Format(Localization.Get("STR_BAOSHIDIANSHU138"), point));
             }
             goodsData.BagIndex = Super.FindEquipBagIndex(category, handType);

@@ -1056,16 +1056,14 @@ public partial class GoodsManager
     }
 
     //判断背包是否可用
-    public static bool IsBagFull(int type, int usePosNum)
+    public static bool IsBagFull(int type = 0, int usePosNum = 1)
     {
         bool flag = false;
         if (type == 0)
         {
             int count = GetBackEmptyCount();
             int total = GoodsManager.GetTotalMaxBagGridCount();
-            // As written, the main bag compares the empty count plus the needed slots with the
-            // total, rather than the used count.
-            if (count + usePosNum > total)
+            if (usePosNum > count)
             {
                 flag = true;
             }
@@ -1074,12 +1072,12 @@ public partial class GoodsManager
         {
             if (type == 2001)
             {
-                return IsZhongShenCangKuAvailable(usePosNum);
+                return !IsZhongShenCangKuAvailable(usePosNum);
             }
 
             if (type == 2000)
             {
-                return IsJingLingCangKuAvailable(usePosNum);
+                return !IsJingLingCangKuAvailable(usePosNum);
             }
 
             List<GoodsData> tempList = GetGoodsDataListByBagID(type);
