@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using AldaRix.GameEngine.Logic;
 
 public class UIParticleSize : MonoBehaviour {
 	public ParticleSystem[] ps;

@@ -1,6 +1,7 @@
 using AldaRix.GameEngine.AssetManagement;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using AldaRix.GameEngine.Logic;
 
 public delegate void OnGuardLoadComplete(GuardLoaderData pData, GameObject pObj);
 

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using AldaRix.GameEngine.AssetManagement;
+using AldaRix.GameEngine.Logic;
 
 
 public class QiZhiLoaderData

@@ -1,6 +1,7 @@
 using Server.Data;
 using System;
 using UnityEngine;
+using AldaRix.GameEngine.Logic;
 
 /// <summary>
 /// Pet combat ranking. The selected entry's pet comes from its '|'-separated ShieldData, is shown

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Server.Data;
 using AldaRix.GameEngine.AssetManagement;
+using AldaRix.GameEngine.Logic;
 
 public delegate void OnShieldLoadComplete(ShieldLoaderData data, GameObject prefab);
 

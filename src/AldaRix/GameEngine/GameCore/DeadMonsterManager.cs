@@ -1,5 +1,6 @@
 using UnityEngine;
 using AldaRix.Common;
+using AldaRix.GameEngine.Logic;
 
 namespace AldaRix.GameEngine.GameCore
 {
