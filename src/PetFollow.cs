@@ -1,0 +1,65 @@
+using AldaRix.GameEngine.Logic;
+using UnityEngine;
+
+/// <summary>
+/// Keeps a pet at its place beside its target: offsetX along the target's forward, offsetY along
+/// its up and offsetZ along its right, in the space the two share. When the target has moved more
+/// than ActionRange from that place the pet walks after it, and stands again within stopRange.
+/// </summary>
+public class PetFollow : MonoBehaviour
+{
+    private const float MoveSpeed = 4f;
+
+    public Transform target;
+    public float offsetX;
+    public float offsetY;
+    public float offsetZ;
+    public float ActionRange = 1f;
+    public float stopRange = 1f;
+    public PetItemEventHandler PetItemEvent;
+
+    private bool m_Moving;
+
+    void LateUpdate()
+    {
+        if (target == null)
+        {
+            return;
+        }
+        Vector3 place = target.localPosition + target.forward * offsetX + target.up * offsetY + target.right * offsetZ;
+        Vector3 current = transform.localPosition;
+        float distance = Vector3.Distance(current, place);
+        if (!m_Moving)
+        {
+            if (distance <= ActionRange)
+            {
+                return;
+            }
+            m_Moving = true;
+            if (PetItemEvent != null)
+            {
+                PetItemEvent(GPetActions.Walk);
+            }
+        }
+
+        if (distance <= stopRange)
+        {
+            m_Moving = false;
+            transform.localRotation = target.localRotation;
+            if (PetItemEvent != null)
+            {
+                PetItemEvent(GPetActions.Stand);
+            }
+            return;
+        }
+
+        Vector3 step = Vector3.MoveTowards(current, place, MoveSpeed * Time.deltaTime);
+        Vector3 dir = place - current;
+        dir.y = 0;
+        if (dir.sqrMagnitude > 0.0001f)
+        {
+            transform.localRotation = Quaternion.LookRotation(dir);
+        }
+        transform.localPosition = step;
+    }
+}
