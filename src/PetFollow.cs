@@ -53,8 +53,8 @@ public class PetFollow : MonoBehaviour
             return;
         }
 
-        Vector3 step = Vector3.MoveTowards(current, place, MoveSpeed * Time.deltaTime);
         Vector3 dir = place - current;
+        Vector3 step = current + dir.normalized * Mathf.Min(distance, MoveSpeed * Time.deltaTime);
         dir.y = 0;
         if (dir.sqrMagnitude > 0.0001f)
         {
