@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using Server.Data;
 
 /// <summary>
@@ -29,5 +30,53 @@ public static class EquipManager
     public static int GetZhuoyueAttributeCount(Dictionary<long, double> excellenceDic)
     {
         return excellenceDic == null ? 0 : excellenceDic.Count;
+    }
+
+    /// <summary>
+    /// Puts a mount gear on, in place of the one worn of its kind, or takes it off when worn.
+    /// </summary>
+    public static void ProcessMountEquip(GoodsData goodsData)
+    {
+        if (!IsMountEquip(goodsData))
+        {
+            return;
+        }
+        if (goodsData.Using == 1)
+        {
+            GoodsManager.HandleMountEquip(null, goodsData);
+            return;
+        }
+        int categoriy = GoodVOLogic.GetCategoriyByGoodsID(goodsData.GoodsID);
+        GoodsData worn = null;
+        foreach (GoodsData data in GoodsManager.GetMountUsingGoodsDataList().Values)
+        {
+            if (data != null && GoodVOLogic.GetCategoriyByGoodsID(data.GoodsID) == categoriy)
+            {
+                worn = data;
+                break;
+            }
+        }
+        GoodsManager.HandleMountEquip(goodsData, worn);
+    }
+
+    /// <summary>
+    /// The worn mount gear of a strengthen slot: 0 the saddle, 1 the collar, 2 the horse pedal,
+    /// 3 the ornament; null for an empty or other slot.
+    /// </summary>
+    public static GoodsData GetGoodsDataFromMountData(int pos)
+    {
+        if (pos < 0 || pos > (int)ItemCategories.Ornament - (int)ItemCategories.Saddle || Super.GData.MountUsingGoodsDataList == null)
+        {
+            return null;
+        }
+        int categoriy = (int)ItemCategories.Saddle + pos;
+        foreach (GoodsData data in Super.GData.MountUsingGoodsDataList.Values)
+        {
+            if (data != null && GoodVOLogic.GetCategoriyByGoodsID(data.GoodsID) == categoriy)
+            {
+                return data;
+            }
+        }
+        return null;
     }
 }
