@@ -1,10 +1,12 @@
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using UnityEngine;
 
 /// <summary>
 /// Keeps a pet at its place beside its target: offsetX along the target's forward, offsetY along
 /// its up and offsetZ along its right, in the space the two share. When the target has moved more
-/// than ActionRange from that place the pet walks after it, and stands again within stopRange.
+/// than ActionRange from that place the pet walks after it, and stands again within stopRange;
+/// PetItemEvent is told each change, the action (GPetActions) as StepType.
 /// </summary>
 public class PetFollow : MonoBehaviour
 {
@@ -38,7 +40,7 @@ public class PetFollow : MonoBehaviour
             m_Moving = true;
             if (PetItemEvent != null)
             {
-                PetItemEvent(GPetActions.Walk);
+                PetItemEvent(this, new PetEventArgs { StepType = (int)GPetActions.Walk });
             }
         }
 
@@ -48,7 +50,7 @@ public class PetFollow : MonoBehaviour
             transform.localRotation = target.localRotation;
             if (PetItemEvent != null)
             {
-                PetItemEvent(GPetActions.Stand);
+                PetItemEvent(this, new PetEventArgs { StepType = (int)GPetActions.Stand });
             }
             return;
         }

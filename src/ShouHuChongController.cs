@@ -1,4 +1,5 @@
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// The guardian pet's animations, as PetAnimController plays them, driven also by its PetFollow:
@@ -6,8 +7,8 @@ using AldaRix.GameEngine.Logic;
 /// </summary>
 public class ShouHuChongController : PetAnimController
 {
-    public void HandlePetItemEvent(GPetActions action)
+    public void HandlePetItemEvent(object sender, PetEventArgs args)
     {
-        Action = action;
+        Action = (GPetActions)args.StepType;
     }
 }
