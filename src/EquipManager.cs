@@ -79,4 +79,57 @@ public static class EquipManager
         }
         return null;
     }
+
+    /// <summary>
+    /// The forge rate a goods adds to one of its base properties (by property index; the
+    /// properties the forge table does not raise give 0). qianghuaLevel is the forge level to use;
+    /// 1000 means none was given: the role's own piece then takes the forge level of its part, any
+    /// other the goods' own.
+    /// </summary>
+    public static double GetEquipForgeAddBaseValue(GoodsData gd, int extPropIndex, bool isMySelf, int qianghuaLevel)
+    {
+        if (gd == null)
+        {
+            return 0;
+        }
+        int forgeLevel = qianghuaLevel;
+        if (forgeLevel == 1000)
+        {
+            forgeLevel = gd.Forge_level;
+            if (isMySelf)
+            {
+                RoleEquipData partData = UIGlobal.GetRoleEquipDataByEquipType(gd);
+                if (partData != null)
+                {
+                    forgeLevel = partData.byForge_lv;
+                }
+            }
+        }
+        if (forgeLevel <= 0)
+        {
+            return 0;
+        }
+        CQQiangHuaVO vo = ConfigVO<CQQiangHuaVO>.Instance.GetData(forgeLevel);
+        if (vo == null)
+        {
+            return 0;
+        }
+        switch (extPropIndex)
+        {
+            case 3: return vo.MinDefenseV;
+            case 4: return vo.MaxDefenseV;
+            case 5: return vo.MinMDefenseV;
+            case 6: return vo.MaxMDefenseV;
+            case 7: return vo.MinAttackV;
+            case 8: return vo.MaxAttackV;
+            case 9: return vo.MinMAttackV;
+            case 10: return vo.MaxMAttackV;
+            case 13: return vo.Life;
+            case 18: return vo.HitV;
+            case 19: return vo.Dodge;
+            case 47: return vo.MinDAttackV;
+            case 48: return vo.MaxDAttackV;
+        }
+        return 0;
+    }
 }
