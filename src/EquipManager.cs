@@ -132,4 +132,46 @@ public static class EquipManager
         }
         return 0;
     }
+
+    /// <summary>
+    /// The goods IDs of each buffer kind's levels, read once from the system parameters.
+    /// </summary>
+    private static Dictionary<int, int[]> s_BufferGoodsIDs = new Dictionary<int, int[]>();
+
+    /// <summary>
+    /// The goods of a level (from 0) of a buffer kind (BufferGoodTypes): the WuXue levels are
+    /// "WuXueBufferGoodsIDs", the JingMai levels "JingMaiBufferGoodsIDs". 0 for a level past the
+    /// list or a kind without one.
+    /// </summary>
+    public static int GetBufferGoodsID(int bufferType, int index)
+    {
+        int[] goodsIDs;
+        if (!s_BufferGoodsIDs.TryGetValue(bufferType, out goodsIDs))
+        {
+            string paramName = null;
+            if (bufferType == (int)BufferGoodTypes.eWuXue)
+            {
+                paramName = "WuXueBufferGoodsIDs";
+            }
+            else if (bufferType == (int)BufferGoodTypes.eJingMai)
+            {
+                paramName = "JingMaiBufferGoodsIDs";
+            }
+            goodsIDs = paramName != null ? ConfigSystemParam.GetSystemParamIntArrayByName(paramName, ',') : null;
+            s_BufferGoodsIDs[bufferType] = goodsIDs;
+        }
+        if (goodsIDs == null || index < 0 || index >= goodsIDs.Length)
+        {
+            return 0;
+        }
+        return goodsIDs[index];
+    }
+
+    /// <summary>
+    /// Drops the goods IDs read from the system parameters.
+    /// </summary>
+    public static void ClearData()
+    {
+        s_BufferGoodsIDs.Clear();
+    }
 }
