@@ -1062,7 +1062,6 @@ public partial class GoodsManager
         if (type == 0)
         {
             int count = GetBackEmptyCount();
-            int total = GoodsManager.GetTotalMaxBagGridCount();
             if (usePosNum > count)
             {
                 flag = true;
