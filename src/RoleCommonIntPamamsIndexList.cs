@@ -1,4 +1,4 @@
-using Server.Data;
+using AldaRix.GameEngine.Logic;
 
 /// <summary>
 /// Keys of RoleData.RoleCommonUseIntPamams.

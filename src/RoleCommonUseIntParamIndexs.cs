@@ -1,4 +1,4 @@
-using Server.Data;
+using AldaRix.GameEngine.Logic;
 
 /// <summary>
 /// Indexes into the role's common int params (RoleData.RoleCommonUseIntPamams) for the guild daily task.

@@ -1,4 +1,4 @@
-using Server.Data;
+using AldaRix.GameEngine.Logic;
 
 /// <summary>
 /// Indexes into the role's common int params for the daily copy VIP bonus and the awakening spirit toggle.

@@ -350,6 +350,16 @@ namespace Server.Data
         public int BigAwardID;
         [ProtoMember(172)]
         public int SongLiID;
+        [ProtoMember(173)]
+        public int MeiLiValue;
+        /// <summary>
+        /// The level argument of Global.GetCurrentRoleProp: 1 the base attributes, 2 the combat properties.
+        /// </summary>
+        public static class RoleDataKey
+        {
+            public const int RoleAttr = 1;
+            public const int ExtProp = 2;
+        }
         public RoleData Clone()
         {
             return Serializer.DeepClone(this);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
+using Server.Data;
 
 namespace AldaRix.GameEngine.Network
 {
