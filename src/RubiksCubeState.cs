@@ -7,4 +7,8 @@ public enum RubiksCubeState
     StartHandIn = 0,//开始交鲁比克魔方
     EnterBattle = 1,//开始进入战斗
     OverHandIn = 2,//交完鲁比克魔方
+    CommandSignIn = 3,
+    Execute = 4,
+    HandInBattle = 5,
+    NoEndBattle = 6,
 }

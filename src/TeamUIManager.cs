@@ -1943,6 +1943,20 @@ public class TeamUIManager
         /// 情侣修炼
         /// </summary>
         CoupleCultivateFlower = 70,
+        InSide = 71,
+        TowerMystery = 72,
+        TeamLostTower = 73,
+        HongDian = 74,
+        XinShouYinDao = 75,
+        ZhouChaXiangMu = 76,
+        TopClimbingStarFus = 77,
+        TopClimbingGaia = 78,
+        TopClimbingArten = 79,
+        TopClimbingTowerMystery = 80,
+        VocationBranch = 81,
+        FinalBranch = 82,
+        RebornBranch = 83,
+        RebornEliteBranch = 84,
     }
     #endregion
 

@@ -49,6 +49,8 @@ public enum TYPE_SPRITEAWAKEN_STATE
     TOAWAKEN = 1,
     TOSEAL = 2,
     FINISH = 3,
+    SEAL_COMSUME = TOAWAKEN,
+    SEAL_MAX = TOSEAL,
 }
 
 /// <summary>

@@ -44,6 +44,9 @@ namespace AldaRix.GameEngine
 		ElementGuardMoney = 139,  //元素卫士货币
 		Divine = 141,			//神力
 		HighDivine = 142,		//高级神力
+		Jifen = 143,
+		ZhanHunMoney = ZhanHun,
+		SpriteMoney = JingLing,
         /// <summary>
         /// 336 follows 334, leaving 335 unused by this enum.
         /// </summary>

@@ -69,6 +69,9 @@ namespace AldaRix.GameEngine.Logic
 		ElementPractice			= 9000,	// 元素修炼
 		CouoleCultivateFlower		= 9100,	// 情侣雕塑
 		ZMKH = ZhanMengKaoHuo, DevilSquarl = EMoGuangChang, BloodCastle = XueSeChengBao,
+		SoulHunting				= 9200,
+		BingHUo					= 9300,
+		XingZuoZhuLi = XueSeChengBao, PeaceExploit = EMoGuangChang, ShenYuanShangJin = ShenYuanShangJinTask,
     }
     
 }

@@ -297,6 +297,10 @@ namespace AldaRix.GameEngine.Logic
         LiXianGuaJi = 2,    //离线挂机
         DiaoXiang2 = 3,     //雕像普通2
         Monster = 4,        //怪
+        Story = 5,
+        City = 6,
+        KingShop = 7,
+        Normal = DiaoXiang,
     }
 
     //力魂值常量

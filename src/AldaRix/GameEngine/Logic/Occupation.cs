@@ -22,5 +22,15 @@ namespace AldaRix.GameEngine.Logic
         TianShi_XueLunHuShi = Archer,
         QiXinTongZi = Wizzard,
         MinJianShi = SpellSword,
+        Warror = Warrior,
+        FirstPriest = Warrior,
+        MAGICIAN = Magician,
+        Warlock = Magician,
+        MartialArtist = SpellSword,
+        WARRIOR_MALE_ID = Warrior,
+        WARRIOR_FEMALE_ID = Archer,
+        MAGE_MALE_ID = Magician,
+        MAGE_FEMALE_ID = Wizzard,
+        BOTH_MALE_ID = SpellSword,
     }
 }

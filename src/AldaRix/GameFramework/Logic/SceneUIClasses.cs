@@ -76,5 +76,8 @@ namespace AldaRix.GameFramework.Logic
         ZhanMengShenYuanC,
         ZhuShenShengLian,
         MaxCount,
+        UIMap = Normal,
+        TownArea = Normal,
+        Common = Normal,
     }
 }

@@ -1,4 +1,4 @@
-namespace Server.Data
+namespace AldaRix.GameEngine.Logic
 {
     public enum GHAStageType
     {
