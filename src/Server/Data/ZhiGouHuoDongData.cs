@@ -21,5 +21,13 @@ namespace Server.Data
         public int state;
         [ProtoMember(8)]
         public int wupinID;
+        [ProtoMember(9)]
+        public int goumaicishu;
+        [ProtoMember(10)]
+        public int tiaojiancanshu;
+        [ProtoMember(11)]
+        public int yeqian;
+        [ProtoMember(12)]
+        public string zhekou;
     }
 }

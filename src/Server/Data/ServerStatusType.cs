@@ -1,0 +1,10 @@
+namespace Server.Data
+{
+    /// <summary>
+    /// The server run states of server_status_type that the server info list checks.
+    /// </summary>
+    public enum ServerStatusType
+    {
+        eServerRunType_Hide = AldaRix.GameEngine.Logic.server_status_type.eServerRunType_Hide,
+    }
+}
