@@ -40,7 +40,25 @@ public class MonsterVO : TableVO
     public string TargetDecoration;
     public Vector3 CollideCenter;
     public Vector3 CollideSize;
+    public string[] DieSounds;
+    public string DieFx;
+    public int BehitDecoration;
+    public string HangEffectName;
 
+
+    /// <summary>
+    /// Select 0 lets the monster be picked as a target; any other value leaves it out of
+    /// selection and attack alike.
+    /// </summary>
+    public bool CanSelectMosnter()
+    {
+        return Select == 0;
+    }
+
+    public bool CanBeAttack()
+    {
+        return Select == 0;
+    }
 
     public static MonsterVO GetMonsterVOById(int monsterID)
     {

@@ -9,6 +9,10 @@ public class SiegeWarfareVO : TableVO
     public string WeekPoints;
     public string TimePoints;
     public string TimeEnd;
+    /// <summary>
+    /// Seconds before the opening time that enrolment begins.
+    /// </summary>
+    public int EnrollTime;
 
     public override void CopyFrom(Mellalia.Xml.XElement xml)
     {
@@ -16,5 +20,6 @@ public class SiegeWarfareVO : TableVO
         xml.ParseStr("WeekPoints", ref WeekPoints);
         xml.ParseStr("TimePoints", ref TimePoints);
         xml.ParseStr("TimeEnd", ref TimeEnd);
+        xml.ParseInt("EnrollTime", ref EnrollTime);
     }
 }

@@ -21,6 +21,10 @@ public class SkillActionsVO : TableVO
     public int[] ScanPara;
     public int[] BuffPara;
     public int HelpSkill;
+    public float ShakeRange;
+    public float ShakeTime;
+    public float UnHitShakeRange;
+    public float UnHitShakeTime;
 
     private static Dictionary<int, ListView<SkillActionsVO>> s_SkillActions = new Dictionary<int, ListView<SkillActionsVO>>();
 
@@ -40,6 +44,10 @@ public class SkillActionsVO : TableVO
         ScanPara = ToIntArray(xml.GetAttributeStr("ScanPara"));
         BuffPara = ToIntArray(xml.GetAttributeStr("BuffPara"));
         xml.ParseInt("HelpSkill", ref HelpSkill);
+        xml.ParseFloat("ShakeRange", ref ShakeRange);
+        xml.ParseFloat("ShakeTime", ref ShakeTime);
+        xml.ParseFloat("UnHitShakeRange", ref UnHitShakeRange);
+        xml.ParseFloat("UnHitShakeTime", ref UnHitShakeTime);
     }
 
     private static int[] ToIntArray(string str)

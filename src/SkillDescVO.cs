@@ -12,6 +12,9 @@ public class SkillDescVO : TableVO
     public double Origin2;
     public double Rate2;
     public string AoyiDesc;
+    public string Desc2;
+    public bool IsPercent1;
+    public bool IsPercent2;
 
     public override void CopyFrom(Mellalia.Xml.XElement xml)
     {
@@ -22,5 +25,8 @@ public class SkillDescVO : TableVO
         xml.ParseDouble("Origin2", ref Origin2);
         xml.ParseDouble("Rate2", ref Rate2);
         xml.ParseStr("AoyiDesc", ref AoyiDesc);
+        xml.ParseStr("Desc2", ref Desc2);
+        xml.ParseBool("IsPercent1", ref IsPercent1);
+        xml.ParseBool("IsPercent2", ref IsPercent2);
     }
 }

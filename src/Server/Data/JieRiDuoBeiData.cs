@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -7,5 +8,9 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public string XmlStrt;
+        [ProtoMember(2)]
+        public int Version;
+        [ProtoMember(3)]
+        public Dictionary<int, int> ShengYuNumDic;
     }
 }

@@ -10,5 +10,11 @@ namespace Server.Data
         public int DBID;
         [ProtoMember(2)]
         public List<KF_TaskReward> RewardList;
+        [ProtoMember(3)]
+        public int TaskID;
+        [ProtoMember(4)]
+        public int TaskQuality;
+        [ProtoMember(5)]
+        public int State;
     }
 }

@@ -27,5 +27,7 @@ namespace Server.Data
         public int ShopDataID;
         [ProtoMember(11)]
         public ShopGoodsInfo goodsInfo;
+        [ProtoMember(12)]
+        public int FenYeID;
     }
 }
