@@ -326,28 +326,28 @@ namespace AldaRix.GameEngine.Logic
         Intelligence,               //智力
         Dexterity,                  //敏捷
         Constitution,               //体力
-        ExtMinDefV,                 //物理防御(最小-最大)
-        ExtMinAttackV,              //魔法防御(最小-最大)
-        ExtPhyMinAtkV,              //物理攻击(最小-最大)
-        ExtMagMinAtkV,              //魔法攻击(最小-最大)
-        Speed,                      //速度
-        MaxAttackV,                 //最大物理攻击
-        MaxMAttackV,                //最大魔法攻击
-        MaxDSAttackV,               //最大道术攻击
-        Define_1,                   //强化物理防御
-        MDefine_1,                  //强化魔法防御
-        Attack_1,                   //强化物理攻击
-        MAttack_1,                  //强化魔法攻击
-        Critical,                   //物理暴击
-        MCritical,                  //法术暴击
-        Hit,                        //命中
-        miss,                       //闪避
-        dodge,                      //闪避等级
-        block,                      //格挡
-        blockAdjust,                //格挡减伤
-        MisLevel,                   //命中等级
-        ParryLevel,                 //闪避等级
-        ShenGJ,                     //神攻击
+        ExtMinDefV,
+        ExtMinAttackV,
+        ExtPhyMinAtkV,
+        ExtMagMinAtkV,
+        Speed,
+        MaxAttackV,
+        MaxMAttackV,
+        MaxDSAttackV,
+        Define_1,
+        MDefine_1,
+        Attack_1,
+        MAttack_1,
+        Critical,
+        MCritical,
+        Hit,
+        miss,
+        dodge,
+        block,
+        blockAdjust,
+        MisLevel,
+        ParryLevel,
+        ShenGJ,
     }
 
     /// <summary>
