@@ -13,9 +13,9 @@ namespace AldaRix.GameEngine.Logic
 		ShaBaKe = 9,						//莎巴克
 		ShaBaKeYanHui = 10,					//莎巴克宴会
 		KaoHuo = 11,
-		YSGuardEquip = 12,
-		YSStoneEquip = 13,
-		YSGuardLevel = 14,
-		YSStoneLevel = 15,
+		YSGuardEquip = AldaRix.GameFramework.Logic.ActivityTipTypes.YSGuardEquip,
+		YSStoneEquip = AldaRix.GameFramework.Logic.ActivityTipTypes.YSStoneEquip,
+		YSGuardLevel = AldaRix.GameFramework.Logic.ActivityTipTypes.YSGuardLevelUp,
+		YSStoneLevel = AldaRix.GameFramework.Logic.ActivityTipTypes.YSStoneLevelUp,
 	}
 }
