@@ -14,8 +14,8 @@ public enum ROLE_ATT
     ROLEATT_SPELLDEF_MAX = 8,
     ROLEATT_SPELLATTACK = 9,
     ROLEATT_SPELLATTACK_MAX = 10,
-    ROLEATT_PHYDEF_G = ExtProp.PhDefense,
-    ROLEATT_PHYATTRACK_G = ExtProp.Attack,
-    ROLEATT_SPELLDEF_G = ExtProp.MaDefense,
-    ROLEATT_SPELLATTACK_G = ExtProp.Mattack,
+    ROLEATT_PHYDEF_G = (int)ExtProp.PhDefense,
+    ROLEATT_PHYATTRACK_G = (int)ExtProp.Attack,
+    ROLEATT_SPELLDEF_G = (int)ExtProp.MaDefense,
+    ROLEATT_SPELLATTACK_G = (int)ExtProp.Mattack,
 }

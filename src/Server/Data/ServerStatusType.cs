@@ -5,6 +5,6 @@ namespace Server.Data
     /// </summary>
     public enum ServerStatusType
     {
-        eServerRunType_Hide = AldaRix.GameEngine.Logic.server_status_type.eServerRunType_Hide,
+        eServerRunType_Hide = (int)AldaRix.GameEngine.Logic.server_status_type.eServerRunType_Hide,
     }
 }

@@ -13,9 +13,9 @@ namespace AldaRix.GameEngine.Logic
 		ShaBaKe = 9,						//莎巴克
 		ShaBaKeYanHui = 10,					//莎巴克宴会
 		KaoHuo = 11,
-		YSGuardEquip = AldaRix.GameFramework.Logic.ActivityTipTypes.YSGuardEquip,
-		YSStoneEquip = AldaRix.GameFramework.Logic.ActivityTipTypes.YSStoneEquip,
-		YSGuardLevel = AldaRix.GameFramework.Logic.ActivityTipTypes.YSGuardLevelUp,
-		YSStoneLevel = AldaRix.GameFramework.Logic.ActivityTipTypes.YSStoneLevelUp,
+		YSGuardEquip = (int)AldaRix.GameFramework.Logic.ActivityTipTypes.YSGuardEquip,
+		YSStoneEquip = (int)AldaRix.GameFramework.Logic.ActivityTipTypes.YSStoneEquip,
+		YSGuardLevel = (int)AldaRix.GameFramework.Logic.ActivityTipTypes.YSGuardLevelUp,
+		YSStoneLevel = (int)AldaRix.GameFramework.Logic.ActivityTipTypes.YSStoneLevelUp,
 	}
 }
