@@ -25,5 +25,9 @@ public class NPCInfoVO : TableVO
     public string Collide;
     public Vector3 CollideCenter;
     public Vector3 CollideSize;
+    public double Scale;
+    public string Sound;
+    public string TalkSound;
+    public int SoundInterval;
 
 }
