@@ -47,17 +47,17 @@ public class MonsterVO : TableVO
 
 
     /// <summary>
-    /// Select 0 lets the monster be picked as a target; any other value leaves it out of
-    /// selection and attack alike.
+    /// Select 3 and 4 keep the monster from being hit, as the skill hit test has it; 4 also keeps
+    /// it from being selected.
     /// </summary>
-    public bool CanSelectMosnter()
-    {
-        return Select == 0;
-    }
-
     public bool CanBeAttack()
     {
-        return Select == 0;
+        return Select != 3 && Select != 4;
+    }
+
+    public bool CanSelectMosnter()
+    {
+        return Select != 4;
     }
 
     public static MonsterVO GetMonsterVOById(int monsterID)
