@@ -86,11 +86,6 @@ public class GoodVO : TableVO
     /// The equipment's base properties, by property index.
     /// </summary>
     public float[] EquipProps;
-    public int ElementExp;
-    /// <summary>
-    /// The model part variant of a worn piece, 0 for none; RoleResLoader packs it into the parts key.
-    /// </summary>
-    public int PartIndex;
 
 
     /// <summary>
@@ -124,4 +119,10 @@ public class GoodVO : TableVO
             return sb.ToString();
         }
     }
+
+    public int ElementExp;
+    /// <summary>
+    /// The model part variant of a worn piece, 0 for none; RoleResLoader packs it into the parts key.
+    /// </summary>
+    public int PartIndex;
 }
