@@ -1,7 +1,8 @@
 /// <summary>
-/// The button layout of a message box: SpriteOne shows the single confirm button.
+/// The button layout of a message box, as MsgBoxUILogic.MsgBoxBtnType numbers it: SpriteOne shows
+/// the single confirm button.
 /// </summary>
 public enum UIButtonType
 {
-    SpriteOne = 0,
+    SpriteOne = (int)MsgBoxUILogic.MsgBoxBtnType.YesOnly,
 }
