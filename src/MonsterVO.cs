@@ -40,7 +40,25 @@ public class MonsterVO : TableVO
     public string TargetDecoration;
     public Vector3 CollideCenter;
     public Vector3 CollideSize;
+    public string[] DieSounds;
+    public string DieFx;
+    public int BehitDecoration;
+    public string HangEffectName;
 
+
+    /// <summary>
+    /// Select 3 and 4 keep the monster from being hit, as the skill hit test has it; 4 also keeps
+    /// it from being selected.
+    /// </summary>
+    public bool CanBeAttack()
+    {
+        return Select != 3 && Select != 4;
+    }
+
+    public bool CanSelectMosnter()
+    {
+        return Select != 4;
+    }
 
     public static MonsterVO GetMonsterVOById(int monsterID)
     {

@@ -317,6 +317,37 @@ namespace AldaRix.GameEngine.Logic
         /// new attributes belong before it.
         /// </summary>
         Max,
+
+        /// <summary>
+        /// Named by their RoleProp.xml field (the lookup goes by name), past Max so that the
+        /// numbers above keep their places.
+        /// </summary>
+        Strength,                   //力量
+        Intelligence,               //智力
+        Dexterity,                  //敏捷
+        Constitution,               //体力
+        ExtMinDefV,
+        ExtMinAttackV,
+        ExtPhyMinAtkV,
+        ExtMagMinAtkV,
+        Speed,
+        MaxAttackV,
+        MaxMAttackV,
+        MaxDSAttackV,
+        Define_1,
+        MDefine_1,
+        Attack_1,
+        MAttack_1,
+        Critical,
+        MCritical,
+        Hit,
+        miss,
+        dodge,
+        block,
+        blockAdjust,
+        MisLevel,
+        ParryLevel,
+        ShenGJ,
     }
 
     /// <summary>
