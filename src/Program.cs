@@ -53,4 +53,13 @@ public static class Program
         }
         return (w << 16) + x;
     }
+
+    /// <summary>
+    /// Left unwritten on purpose: the game's own encrypted scene, map and version data is not
+    /// decoded in this build, so any such data is refused.
+    /// </summary>
+    public static byte[] DecryptSceneData(byte[] data)
+    {
+        throw new System.NotSupportedException("The game's encrypted scene data is not decoded in this build.");
+    }
 }
