@@ -61,7 +61,7 @@ namespace AldaRix.GameEngine.AssetManagement
             if (mOnComplete != null) mOnComplete(mData, go);
 
             if (mData.lookAtUICamera)
-                Logic.UIHelper.UpdateFxLookAtCamera(go, mData.lookAtUICamera);
+                UIHelper.UpdateFxLookAtCamera(go, mData.lookAtUICamera);
         }
 
         public override void Stop()
