@@ -5,6 +5,8 @@ using Server.Data;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
+using AldaRix.GameEngine.AssetManagement;
+using AldaRix.Common;
 
 /// <summary>
 /// The windows' shared helpers: time and level texts, config string parsing, currency icons and
@@ -602,5 +604,760 @@ public static partial class UIHelper
         DelayInvoke(delay, handler);
     }
 
+
     #endregion 延时调用
+    #region 模型显示
+
+    /// <summary>
+    /// Takes the shown model off the holder: a pooled role skeleton goes back to its pool, any
+    /// other model is destroyed.
+    /// </summary>
+    private static void ReleaseTarget(Modal3DShow modal)
+    {
+        GameObject old = modal._Target;
+        if (old == null)
+        {
+            return;
+        }
+        modal._Target = null;
+        ManagedSkeleton skeleton = old.GetComponent<ManagedSkeleton>();
+        if (skeleton != null)
+        {
+            old.transform.parent = null;
+            skeleton.ManualRelease();
+        }
+        else
+        {
+            UnityEngine.Object.Destroy(old);
+        }
+    }
+
+    /// <summary>
+    /// Hangs a loaded model on the holder (or under parent) as its shown model.
+    /// </summary>
+    private static void SetTarget(Modal3DShow modal, GameObject parent, GameObject go)
+    {
+        if (modal._Target != go)
+        {
+            ReleaseTarget(modal);
+        }
+        U3DUtils.AddChild(parent != null ? parent : modal.gameObject, go);
+        modal._Target = go;
+    }
+
+    /// <summary>
+    /// Loads a role's model with its equipment into the holder. callback runs once the body is
+    /// placed; the returned loader can stop the load.
+    /// </summary>
+    public static RoleResLoader LoadRoleRes(Modal3DShow modal, int occupation, int roleSex, string roleName, List<GoodsData> goodsDataList, List<GoodsData> petDataList, WingData wingData, int roleID, ShieldData shieldData, Dictionary<int, RoleEquipData> roleEquipDic, float scale, int fashionWingGoodsID, MohunProperty moHunData, int hunQiSuit = 0, OnLoadRoleComplete callback = null, List<SurfaceData> surfaceList = null, List<GoodsData> ExteriorList = null)
+    {
+        if (modal == null)
+        {
+            return null;
+        }
+        RoleLoaderData data = new RoleLoaderData();
+        data.parent = modal.gameObject;
+        data.layer = modal.gameObject.layer;
+        data.RoleId = roleID;
+        data.occupation = occupation;
+        data.roleSex = roleSex;
+        data.goodsDataList = goodsDataList;
+        data.petDataList = petDataList;
+        data.wingData = wingData;
+        data.MyShieldData = shieldData;
+        data.RoleEquipDir = roleEquipDic;
+        data.scale = scale;
+        data.fashionWingGoodsID = fashionWingGoodsID;
+        data.moHunData = moHunData;
+        data.HunQiSuit = hunQiSuit;
+        data.surefaceList = surfaceList;
+        if (ExteriorList != null)
+        {
+            data.ExteriorGoodsList = ExteriorList;
+        }
+        return new RoleResLoader(data, (d, go) => OnUIRoleLoaded(modal, d, go, roleName), callback);
+    }
+
+    /// <summary>
+    /// Like LoadRoleRes, but the model stands in the 3D UI scene at pos and rot; the holder only
+    /// turns it.
+    /// </summary>
+    public static RoleResLoader LoadUISceneRoleRes(Modal3DShow modal, int roleID, int occupation, int roleSex, string roleName, List<GoodsData> goodsDataList, List<GoodsData> petDataList, WingData wingData, ShieldData shieldData, Dictionary<int, RoleEquipData> roleEquipDic, float scale, int fashionWingGoodsID, MohunProperty moHunData, Vector3 pos, Vector3 rot, int hunQiSuit, int pkPoint, List<SurfaceData> surfaceList, OnLoadRoleComplete callback, GHAStageType jueXingJieDuan, int jueXingJieShu, List<GoodsData> ExteriorList = null)
+    {
+        if (modal == null)
+        {
+            return null;
+        }
+        RoleLoaderData data = new RoleLoaderData();
+        GameObject sceneRoot = UISceneManager.Instance != null ? UISceneManager.Instance.SceneRoot : null;
+        data.parent = sceneRoot != null ? sceneRoot : modal.gameObject;
+        data.layer = LayerMask.NameToLayer("UIScene");
+        data.offsetLocalPos = pos;
+        data.rotate = rot;
+        data.RoleId = roleID;
+        data.occupation = occupation;
+        data.roleSex = roleSex;
+        data.goodsDataList = goodsDataList;
+        data.petDataList = petDataList;
+        data.wingData = wingData;
+        data.MyShieldData = shieldData;
+        data.RoleEquipDir = roleEquipDic;
+        data.scale = scale;
+        data.fashionWingGoodsID = fashionWingGoodsID;
+        data.moHunData = moHunData;
+        data.HunQiSuit = hunQiSuit;
+        data.PKPoint = pkPoint;
+        data.surefaceList = surfaceList;
+        data.shenGeJueXingJieDuan = jueXingJieDuan;
+        data.shenGeJueXingJieShu = jueXingJieShu;
+        if (ExteriorList != null)
+        {
+            data.ExteriorGoodsList = ExteriorList;
+        }
+        return new RoleResLoader(data, (d, go) => OnUIRoleLoaded(modal, d, go, roleName), callback);
+    }
+
+    private static readonly Vector3 UISceneRolePos = new Vector3(-2f, 5.1f, -17.6f);
+    private static readonly Vector3 UISceneRoleRot = new Vector3(0f, 180f, 0f);
+
+    /// <summary>
+    /// Shows the player's own role in the 3D UI scene; a zero pos or rot takes the usual place.
+    /// </summary>
+    public static RoleResLoader ProcessLoadUIRoleModel(Modal3DShow modal, Vector3 pos = default(Vector3), Vector3 rot = default(Vector3), OnLoadRoleComplete callback = null, GHAStageType jueXingJieDuan = GHAStageType.None, int jueXingJieShu = 0)
+    {
+        RoleData role = Global.Data.roleData;
+        return LoadUISceneRoleRes(modal, role.RoleID, role.Occupation, role.RoleSex, Global.Data.RoleName, role.GoodsDataList, Global.Data.equipPet, role.MyWingData, role.MyShieldData, role.RoleEquipPartDataDic, 1f,
+            Global.GetRoleCommonUseParamsValue(RoleCommonUseIntParamsIndexs.WingFashionID), role.MoHunFireProperty,
+            pos == default(Vector3) ? UISceneRolePos : pos, rot == default(Vector3) ? UISceneRoleRot : rot,
+            Global.GetRoleCommonUseParamsValue(RoleCommonUseIntParamsIndexs.HunQiSuit), role.PKPoint, role.surfaceList, callback, jueXingJieDuan, jueXingJieShu, role.ExteriorGoodsList);
+    }
+
+    /// <summary>
+    /// Shows the role being looked at (Super.GData.OtherRoleData) in the 3D UI scene.
+    /// </summary>
+    public static RoleResLoader ProcessLoadOtherUIRoleModel(Modal3DShow modal, Vector3 pos, Vector3 rot)
+    {
+        RoleData role = Super.GData.OtherRoleData;
+        if (role == null)
+        {
+            return null;
+        }
+        return LoadUISceneRoleRes(modal, role.RoleID, role.Occupation, role.RoleSex, role.RoleName, role.GoodsDataList, null, role.MyWingData, role.MyShieldData, role.RoleEquipPartDataDic, 1f,
+            Global.GetRoleCommonUseParamsValueForOtherRole2(role, RoleCommonUseIntParamsIndexs.WingFashionID), role.MoHunFireProperty,
+            pos == default(Vector3) ? UISceneRolePos : pos, rot == default(Vector3) ? UISceneRoleRot : rot,
+            Global.GetRoleCommonUseParamsValueForOtherRole2(role, RoleCommonUseIntParamsIndexs.HunQiSuit), role.PKPoint, role.surfaceList, null, GHAStageType.None, 0, role.ExteriorGoodsList);
+    }
+
+    /// <summary>
+    /// Places a loaded role body and dresses it: wings, weapons, soul weapon, stand pose, and the
+    /// suit, forge and equipment effects.
+    /// </summary>
+    private static void OnUIRoleLoaded(Modal3DShow modal, RoleLoaderData data, GameObject go, string roleName)
+    {
+        if (go == null || modal == null)
+        {
+            return;
+        }
+        SetTarget(modal, data.parent, go);
+        if (!string.IsNullOrEmpty(roleName))
+        {
+            go.name = roleName;
+        }
+        go.transform.localPosition = data.offsetLocalPos;
+        go.transform.localRotation = Quaternion.Euler(data.rotate);
+        go.transform.localScale = Vector3.one * data.scale;
+        if (data.layer >= 0)
+        {
+            U3DUtils.ReplaceLayerInChildren(go, data.layer);
+        }
+
+        if (null != data.wingData)
+        {
+            WingsLoadData wingLoadData = new WingsLoadData();
+            wingLoadData.SetWingData(data.wingData, data.occupation, false, data.PKPoint, Global.Data.GetFirstSurfaceData(data.surefaceList, OutFitTypeEnum.Wing, false), data.ExteriorGoodsList);
+            if (null != wingLoadData.data)
+            {
+                if (data.fashionWingGoodsID > 0)
+                {
+                    wingLoadData.data.GoodsID = data.fashionWingGoodsID;
+                }
+                wingLoadData.parent = go;
+                new WingsResLoader(wingLoadData, OnUIWingsLoaded);
+            }
+        }
+
+        WeaponLoadData weaponLoadData = new WeaponLoadData();
+        weaponLoadData.occupation = data.occupation;
+        weaponLoadData.roleSex = data.roleSex;
+        weaponLoadData.parent = go;
+        weaponLoadData.surfaceList = data.surefaceList;
+        weaponLoadData.roleEquipData = data.RoleEquipDir != null ? data.RoleEquipDir : new Dictionary<int, RoleEquipData>();
+        weaponLoadData.InitWeaponDataAndHangPoints(data.goodsDataList);
+        new WeaponResLoader(weaponLoadData, OnUIWeaponsLoaded);
+
+        if (0 < data.HunQiSuit)
+        {
+            HunQiLoaderData hunqiLoadData = new HunQiLoaderData();
+            if (hunqiLoadData.InitLoaderData(data.HunQiSuit, Global.Data.GetFirstSurfaceData(data.surefaceList, OutFitTypeEnum.HunQi, false)))
+            {
+                hunqiLoadData.parent = go;
+                new HunQiResLoader(hunqiLoadData, OnUIHunQiLoaded);
+            }
+        }
+
+        PlayRoleActions play = NGUITools.AddMissingComponent<PlayRoleActions>(go);
+        play.Occupation = data.occupation;
+        play.roleSex = data.roleSex;
+        play.AttackName = PlayRoleActions.GetSpecialSkillActionName(weaponLoadData.CalcWeaponState(), out play.StandName);
+
+        LoadUITaoZhuangDecoration(data.goodsDataList, go);
+        LoadUIStrenthenDecoration(data.goodsDataList, go);
+        LoadWaiGuanFx(data, go);
+        LoadEquipFx(data, go);
+    }
+
+    private static void OnUIWingsLoaded(WingsLoadData data, GameObject go)
+    {
+        if (!go)
+        {
+            return;
+        }
+        GameObject hangPoint = U3DUtils.FindGameObjectByName(data.parent, data.hangPointName);
+        if (null == hangPoint)
+        {
+            UnityEngine.Object.Destroy(go);
+            return;
+        }
+        U3DUtils.AddChild(hangPoint, go);
+        U3DUtils.ReplaceLayerInChildren(go, data.parent.layer);
+        if (data.PKPoint > 0)
+        {
+            U3DUtils.SetWingColor(go, Color.red);
+        }
+    }
+
+    private static void OnUIWeaponsLoaded(WeaponLoadData data, List<GameObject> gameObjectList)
+    {
+        if (null == gameObjectList)
+        {
+            return;
+        }
+        for (int i = 0; i < gameObjectList.Count; i++)
+        {
+            if (gameObjectList[i] == null)
+            {
+                continue;
+            }
+            GameObject hangPoint = U3DUtils.FindGameObjectByName(data.parent, data.hangPointList[i]);
+            if (null == hangPoint)
+            {
+                UnityEngine.Object.Destroy(gameObjectList[i]);
+                continue;
+            }
+            if (data.roleSex == 1)
+            {
+                GoodVO good = ConfigVO<GoodVO>.Instance.GetData(data.weaponList[i].GoodsID);
+                if (null != good)
+                {
+                    gameObjectList[i].transform.localScale = Vector3.one * good.ScaleRate;
+                }
+            }
+            U3DUtils.AddChild(hangPoint, gameObjectList[i], true, true);
+            U3DUtils.ReplaceLayerInChildren(gameObjectList[i], data.parent.layer);
+            gameObjectList[i].SetActive(true);
+        }
+    }
+
+    private static void OnUIHunQiLoaded(HunQiLoaderData data, GameObject go)
+    {
+        if (!go)
+        {
+            return;
+        }
+        GameObject hangPoint = U3DUtils.FindGameObjectByName(data.parent, data.hangPointName);
+        if (null == hangPoint)
+        {
+            UnityEngine.Object.Destroy(go);
+            return;
+        }
+        U3DUtils.ReplaceLayerInChildren(go, data.parent.layer);
+        U3DUtils.AddChild(hangPoint, go);
+        go.transform.localScale = Vector3.one * data.scale;
+    }
+
+    /// <summary>
+    /// Loads the effect of a decoration (DecorationVO) onto the model, at the model's layer.
+    /// </summary>
+    private static FxResLoader LoadDecoration(int decorationID, GameObject go, string category, OnLoadFxResComplete callback = null)
+    {
+        DecorationVO vo = ConfigVO<DecorationVO>.Instance.GetData(decorationID);
+        if (go == null || vo == null || string.IsNullOrEmpty(vo.ResName))
+        {
+            return null;
+        }
+        FxResLoaderData loaderData = new FxResLoaderData();
+        loaderData.assetName = vo.ResName;
+        loaderData.isLimited = false;
+        loaderData.parent = go.transform;
+        loaderData.objID = decorationID;
+        loaderData.category = category;
+        loaderData.layer = go.layer;
+        return new FxResLoader(loaderData, callback);
+    }
+
+    /// <summary>
+    /// The suit effect of the worn equipment.
+    /// </summary>
+    public static void LoadUITaoZhuangDecoration(List<GoodsData> goodsDataList, GameObject go)
+    {
+        if (goodsDataList == null)
+        {
+            return;
+        }
+        int suiteEffectId = EquipSuitVO.GetSuitEffectID(GoodsManager.GetUsingGoodsDataList(goodsDataList));
+        if (suiteEffectId != -1)
+        {
+            LoadDecoration(suiteEffectId, go, "TaoZhuang");
+        }
+    }
+
+    /// <summary>
+    /// The forge effect of the worn equipment: the highest QiangHuaFuJiaVO row whose categories
+    /// are all worn at its forge level in one suit.
+    /// </summary>
+    public static void LoadUIStrenthenDecoration(List<GoodsData> goodsDataList, GameObject go)
+    {
+        if (goodsDataList == null || goodsDataList.Count == 0)
+        {
+            return;
+        }
+        List<GoodsData> usingGoods = new List<GoodsData>();
+        for (int i = 0; i < goodsDataList.Count; i++)
+        {
+            if (goodsDataList[i] != null && goodsDataList[i].Using > 0)
+            {
+                usingGoods.Add(goodsDataList[i]);
+            }
+        }
+
+        QiangHuaFuJiaVO eligible = null;
+        DictionaryView<int, QiangHuaFuJiaVO>.Enumerator enumerator = ConfigVO<QiangHuaFuJiaVO>.Instance.GetData().GetEnumerator();
+        while (enumerator.MoveNext())
+        {
+            QiangHuaFuJiaVO vo = enumerator.Current.Value;
+            int suitID = -1;
+            int count = 0;
+            for (int i = 0; i < usingGoods.Count; i++)
+            {
+                GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(usingGoods[i].GoodsID);
+                if (goodVO == null || !vo.EquipType.Contains(goodVO.Categoriy))
+                {
+                    continue;
+                }
+                if (usingGoods[i].Forge_level < vo.QiangHuaLevel)
+                {
+                    count = 0;
+                    break;
+                }
+                if (suitID == -1)
+                {
+                    suitID = goodVO.SuitID;
+                }
+                else if (suitID != goodVO.SuitID)
+                {
+                    break;
+                }
+                count++;
+            }
+            if (count == vo.EquipType.Count && (eligible == null || eligible.QiangHuaLevel < vo.QiangHuaLevel))
+            {
+                eligible = vo;
+            }
+        }
+
+        if (eligible != null)
+        {
+            LoadDecoration(eligible.Decorations, go, "QiangHua");
+        }
+    }
+
+    /// <summary>
+    /// The hang effects of the outfits the role shows (active outfits and used exterior goods).
+    /// </summary>
+    public static void LoadWaiGuanFx(RoleLoaderData data, GameObject go)
+    {
+        if (data == null || go == null)
+        {
+            return;
+        }
+        if (data.surefaceList != null)
+        {
+            for (int i = 0; i < data.surefaceList.Count; i++)
+            {
+                SurfaceData surface = data.surefaceList[i];
+                if (surface != null && surface.state > 0)
+                {
+                    U3DUtils.AddSpecialGameObjects4Goods(go, surface.goodId, go.layer, 1f);
+                }
+            }
+        }
+        if (data.ExteriorGoodsList != null)
+        {
+            for (int i = 0; i < data.ExteriorGoodsList.Count; i++)
+            {
+                GoodsData goods = data.ExteriorGoodsList[i];
+                if (goods != null && goods.Using > 0)
+                {
+                    U3DUtils.AddSpecialGameObjects4Goods(go, goods.GoodsID, go.layer, 1f);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The hang effects of the worn equipment.
+    /// </summary>
+    public static void LoadEquipFx(RoleLoaderData data, GameObject go)
+    {
+        if (data == null || go == null || data.goodsDataList == null)
+        {
+            return;
+        }
+        for (int i = 0; i < data.goodsDataList.Count; i++)
+        {
+            GoodsData goods = data.goodsDataList[i];
+            if (goods != null && goods.Using > 0)
+            {
+                U3DUtils.AddSpecialGameObjects4Goods(go, goods.GoodsID, go.layer, 1f);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Plays a skill's effect on the shown model; the effect is kept with the holder's children
+    /// so clearing the holder removes it.
+    /// </summary>
+    public static FxResLoader LoadSkillEffect(int decorationCode, GameObject model, Modal3DShow modal, bool isLimited)
+    {
+        DecorationVO vo = ConfigVO<DecorationVO>.Instance.GetData(decorationCode);
+        if (model == null || vo == null || string.IsNullOrEmpty(vo.ResName))
+        {
+            return null;
+        }
+        FxResLoaderData loaderData = new FxResLoaderData();
+        loaderData.assetName = vo.ResName;
+        loaderData.soundName = vo.Sound;
+        loaderData.isLimited = isLimited;
+        loaderData.parent = model.transform;
+        loaderData.objID = decorationCode;
+        loaderData.layer = model.layer;
+        return new FxResLoader(loaderData, (d, go) =>
+        {
+            if (go != null && modal != null)
+            {
+                modal.ChildGameObjectList.Add(go);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Ends an action of the shown role: its animator flag goes off, or its clip stops.
+    /// </summary>
+    public static void StopRoleAction(GameObject model, int occupation, string animName, int roleSex, WrapMode wrapMode, bool isUpper, PlayMode playMode)
+    {
+        if (model == null || string.IsNullOrEmpty(animName))
+        {
+            return;
+        }
+        Animator animator = model.GetComponent<Animator>();
+        if (animator != null)
+        {
+            animator.SetBool(animName, false);
+            return;
+        }
+        Animation anim = model.GetComponentInChildren<Animation>();
+        if (anim != null && anim[animName] != null)
+        {
+            anim.Stop(animName);
+        }
+    }
+
+    /// <summary>
+    /// Loads a monster's model (MonsterVO) under parent at scale.
+    /// </summary>
+    public static MonsterNPCResLoader LoadMonsterRes(GameObject parent, int monsterID, float scale, OnLoadMonsterNPCComplete callback)
+    {
+        MonsterVO vo = ConfigVO<MonsterVO>.Instance.GetData(monsterID);
+        if (parent == null || vo == null)
+        {
+            return null;
+        }
+        MonsterNPCLoaderData data = new MonsterNPCLoaderData();
+        data.resName = vo.ResName;
+        data.spriteType = GSpriteTypes.Monster;
+        data.typeID = monsterID;
+        data.parent = parent;
+        data.scale = scale;
+        data.layer = parent.layer;
+        return new MonsterNPCResLoader(data, callback);
+    }
+
+    /// <summary>
+    /// Loads a monster's model as the holder's shown model.
+    /// </summary>
+    public static MonsterNPCResLoader LoadMonsterRes(Modal3DShow modal, int monsterID, float scale, OnLoadMonsterNPCComplete callback)
+    {
+        if (modal == null)
+        {
+            return null;
+        }
+        ReleaseTarget(modal);
+        MonsterNPCResLoader loader = LoadMonsterRes(modal.gameObject, monsterID, scale, (data, go) =>
+        {
+            if (go != null)
+            {
+                modal._Target = go;
+            }
+            if (callback != null)
+            {
+                callback(data, go);
+            }
+        });
+        return loader;
+    }
+
+    /// <summary>
+    /// Loads an NPC's model (NPCInfoVO) as the holder's shown model; isNeedWing hangs its wing too.
+    /// </summary>
+    public static MonsterNPCResLoader LoadNpcRes(Modal3DShow modal, int npcID, float scale, bool isNeedWing, GSpriteTypes spriteType, OnLoadMonsterNPCComplete callback = null)
+    {
+        NPCInfoVO vo = ConfigVO<NPCInfoVO>.Instance.GetData(npcID);
+        if (modal == null || vo == null)
+        {
+            return null;
+        }
+        ReleaseTarget(modal);
+        MonsterNPCLoaderData data = new MonsterNPCLoaderData();
+        data.resName = vo.ResName;
+        data.spriteType = spriteType;
+        data.typeID = npcID;
+        data.parent = modal.gameObject;
+        data.scale = scale;
+        data.layer = modal.gameObject.layer;
+        data.isNeedWing = isNeedWing;
+        return new MonsterNPCResLoader(data, (d, go) =>
+        {
+            if (go != null)
+            {
+                modal._Target = go;
+            }
+            if (callback != null)
+            {
+                callback(d, go);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Loads a model bundle as the holder's shown model at scale (the bundle's own place when
+    /// useOldTransform); callback runs once it is placed.
+    /// </summary>
+    public static UIModelLoader LoadModelResource1(Modal3DShow modal, string bundleID, float scale, string name, OnLoadUIModelComplete callback, bool useOldTransform = false, bool useSoftClipShader = false, bool move = false)
+    {
+        if (modal == null || string.IsNullOrEmpty(bundleID))
+        {
+            return null;
+        }
+        UIModelLoaderData data = new UIModelLoaderData();
+        data.bundleID = bundleID;
+        data.parent = modal.gameObject;
+        data.scale = scale;
+        data.name = name;
+        data.useOldTransform = useOldTransform;
+        data.useSoftClipShader = useSoftClipShader;
+        data.Move = move;
+        return new UIModelLoader(data, (d, go) =>
+        {
+            if (go != null)
+            {
+                PlaceUIModel(modal, d, go);
+            }
+            if (callback != null)
+            {
+                callback(d, go);
+            }
+        });
+    }
+
+    public static UIModelLoader LoadModelResource(Modal3DShow modal, string bundleID, float scale, string name = null, bool useOldTransform = false, bool useSoftClipShader = false, bool move = false)
+    {
+        return LoadModelResource1(modal, bundleID, scale, name, null, useOldTransform, useSoftClipShader, move);
+    }
+
+    /// <summary>
+    /// Loads a model bundle as the holder's shown model and hands the placed model to callback.
+    /// </summary>
+    public static UIModelLoader LoadModelResourceBack(Modal3DShow modal, string bundleID, float scale, Action<GameObject> callback)
+    {
+        if (modal == null || string.IsNullOrEmpty(bundleID))
+        {
+            return null;
+        }
+        UIModelLoaderData data = new UIModelLoaderData();
+        data.bundleID = bundleID;
+        data.parent = modal.gameObject;
+        data.scale = scale;
+        data.callback = callback;
+        return new UIModelLoader(data, (d, go) =>
+        {
+            if (go == null)
+            {
+                return;
+            }
+            PlaceUIModel(modal, d, go);
+            if (d.callback != null)
+            {
+                d.callback(go);
+            }
+        });
+    }
+
+    private static void PlaceUIModel(Modal3DShow modal, UIModelLoaderData data, GameObject go)
+    {
+        if (modal._Target != go)
+        {
+            ReleaseTarget(modal);
+        }
+        go.transform.SetParent(data.parent.transform, data.useOldTransform);
+        if (!data.useOldTransform)
+        {
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localRotation = Quaternion.identity;
+            go.transform.localScale = Vector3.one * data.scale;
+        }
+        if (!string.IsNullOrEmpty(data.name))
+        {
+            go.name = data.name;
+        }
+        U3DUtils.ReplaceLayerInChildren(go, data.parent.layer);
+        if (data.useSoftClipShader)
+        {
+            SetSoftClipShader(go);
+        }
+        modal._Target = go;
+    }
+
+    /// <summary>
+    /// Shows a wing goods model alone in the holder, with its hang effects at particleScale and its
+    /// star look; lookAtCamera turns its effects to the UI camera.
+    /// </summary>
+    public static UIModelLoader LoadWingsRes(Modal3DShow modal, int goodsID, float scale, float particleScale, int forgeStar, bool lookAtCamera)
+    {
+        string resName = GoodVOLogic.GetGoods3DResNameByID(goodsID);
+        if (modal == null || string.IsNullOrEmpty(resName))
+        {
+            return null;
+        }
+        UIWingLoaderData data = new UIWingLoaderData();
+        data.bundleID = MuAssetManager.GetBundleID("Equip", resName);
+        data.parent = modal.gameObject;
+        data.scale = scale;
+        data.particleScale = particleScale;
+        data.LookAtCamera = lookAtCamera;
+        data.wingData = new GoodsData();
+        data.wingData.GoodsID = goodsID;
+        data.wingData.Forge_Star = forgeStar;
+        return new UIModelLoader(data, (d, go) =>
+        {
+            if (go == null)
+            {
+                return;
+            }
+            UIWingLoaderData wing = (UIWingLoaderData)d;
+            PlaceUIModel(modal, wing, go);
+            U3DUtils.AddSpecialGameObjects4Goods(go, wing.wingData.GoodsID, wing.parent.layer, wing.particleScale);
+            if (wing.wingData.Forge_Star > 0)
+            {
+                U3DUtils.ReplaceMaterials(go, GoodVOLogic.GetGoodsShaderIDsByID(wing.wingData.GoodsID, wing.wingData.Forge_Star));
+            }
+            if (wing.LookAtCamera && Global.UICamera != null)
+            {
+                UpdateFxLookAtCamera(go, Global.UICamera.transform);
+            }
+        });
+    }
+
+    /// <summary>
+    /// Sorts the model's renderers against the widget the holder sits on: in front of it, or behind
+    /// it when inFront is false.
+    /// </summary>
+    public static void SetRenderQueue(GameObject go, Modal3DShow modal, bool inFront = true)
+    {
+        if (go == null || modal == null)
+        {
+            return;
+        }
+        UIWidget widget = NGUITools.FindInParents<UIWidget>(modal.gameObject);
+        Renderer[] renderers = go.GetComponentsInChildren<Renderer>(true);
+        for (int i = 0; i < renderers.Length; i++)
+        {
+            TMUIRendererWidget rendererWidget = NGUITools.AddMissingComponent<TMUIRendererWidget>(renderers[i].gameObject);
+            rendererWidget.backWidget = widget;
+            rendererWidget.queue = inFront ? TMUIRendererQueue.InFrontOfWidget : TMUIRendererQueue.BehindWidget;
+        }
+    }
+
+    /// <summary>
+    /// Gives the materials under go the soft-clip form of their shader (name + " (SoftClip)") where
+    /// there is one, so a clipping panel cuts them; the render queue is kept.
+    /// </summary>
+    public static void SetSoftClipShader(GameObject go)
+    {
+        if (go == null)
+        {
+            return;
+        }
+        Renderer[] renderers = go.GetComponentsInChildren<Renderer>(true);
+        for (int i = 0; i < renderers.Length; i++)
+        {
+            Material[] mats = renderers[i].materials;
+            for (int j = 0; j < mats.Length; j++)
+            {
+                if (mats[j] == null || mats[j].shader == null || mats[j].shader.name.EndsWith(" (SoftClip)"))
+                {
+                    continue;
+                }
+                Shader softClip = Shader.Find(mats[j].shader.name + " (SoftClip)");
+                if (softClip != null)
+                {
+                    int renderQueue = mats[j].renderQueue;
+                    mats[j].shader = softClip;
+                    mats[j].renderQueue = renderQueue;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Turns the look-at-camera effects under go to camTrans.
+    /// </summary>
+    public static void UpdateFxLookAtCamera(GameObject go, Transform camTrans, bool includeInactive = false)
+    {
+        if (go == null)
+        {
+            return;
+        }
+        FxLookAtCamera[] lookAts = go.GetComponentsInChildren<FxLookAtCamera>(includeInactive);
+        for (int i = 0; i < lookAts.Length; i++)
+        {
+            lookAts[i].mCamTrans = camTrans;
+        }
+        FxLookAtCameraYRotateOnly[] yLookAts = go.GetComponentsInChildren<FxLookAtCameraYRotateOnly>(includeInactive);
+        for (int i = 0; i < yLookAts.Length; i++)
+        {
+            yLookAts[i].target = camTrans;
+        }
+    }
+
+    #endregion 模型显示
 }
