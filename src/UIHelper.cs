@@ -604,8 +604,8 @@ public static partial class UIHelper
         DelayInvoke(delay, handler);
     }
 
-
     #endregion 延时调用
+
     #region 模型显示
 
     /// <summary>
@@ -1195,9 +1195,10 @@ public static partial class UIHelper
     }
 
     /// <summary>
-    /// Loads a model bundle as the holder's shown model and hands the placed model to callback.
+    /// Loads a model bundle as the holder's shown model, in the look of shaderId when it is above
+    /// 0, and hands the placed model to callback.
     /// </summary>
-    public static UIModelLoader LoadModelResourceBack(Modal3DShow modal, string bundleID, float scale, Action<GameObject> callback)
+    public static UIModelLoader LoadModelResourceBack(Modal3DShow modal, string bundleID, float scale, Action<GameObject> callback, int shaderId = -1)
     {
         if (modal == null || string.IsNullOrEmpty(bundleID))
         {
@@ -1208,6 +1209,7 @@ public static partial class UIHelper
         data.parent = modal.gameObject;
         data.scale = scale;
         data.callback = callback;
+        data.shaderId = shaderId;
         return new UIModelLoader(data, (d, go) =>
         {
             if (go == null)
@@ -1215,6 +1217,10 @@ public static partial class UIHelper
                 return;
             }
             PlaceUIModel(modal, d, go);
+            if (d.shaderId > 0)
+            {
+                U3DUtils.ReplaceMaterials(go, d.shaderId);
+            }
             if (d.callback != null)
             {
                 d.callback(go);
