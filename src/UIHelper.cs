@@ -167,8 +167,8 @@ public static partial class UIHelper
     }
 
     /// <summary>
-    /// "HH:mm-HH:mm|HH:mm-HH:mm" (pairs split by '|' or ',') to (begin, end) pairs of seconds since
-    /// midnight; a time with no end gives itself as the end.
+    /// "HH:mm-HH:mm,HH:mm-HH:mm" to (begin, end) pairs of seconds since midnight; a time with no
+    /// end gives itself as the end.
     /// </summary>
     public static List<KeyValuePair<int, int>> ParserTimeListString(string str)
     {
@@ -177,7 +177,7 @@ public static partial class UIHelper
         {
             return list;
         }
-        string[] ranges = str.Split('|', ',');
+        string[] ranges = str.Split(',');
         for (int i = 0; i < ranges.Length; i++)
         {
             if (string.IsNullOrEmpty(ranges[i].Trim()))
