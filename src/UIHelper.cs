@@ -376,7 +376,7 @@ public static partial class UIHelper
             case MoneyTypes.TongQian:
                 return (int)GoodIconType.BangJin;
             case MoneyTypes.YuanBao:
-                return (int)GoodIconType.ZuanShi;
+                return UIConst.DIAMOND_GOOD_ID;
             case MoneyTypes.BindYuanBao:
                 return (int)GoodIconType.BangZuan;
             case MoneyTypes.ChengJiu:
