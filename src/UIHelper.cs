@@ -31,14 +31,10 @@ public static partial class UIHelper
     }
 
     /// <summary>
-    /// Like FormatSecs, but under an hour only minutes and seconds: "02:05".
+    /// Hours, minutes and seconds as FormatSecs.
     /// </summary>
     public static string FormatSecs1(long secs, string zeroText = null)
     {
-        if (secs < 3600)
-        {
-            return FormatSecsMS(secs, zeroText);
-        }
         return FormatSecs(secs, zeroText);
     }
 
