@@ -717,13 +717,28 @@ public static partial class UIHelper
     private static readonly Vector3 UISceneRoleRot = new Vector3(0f, 180f, 0f);
 
     /// <summary>
+    /// Slot of the role's common parameters that holds the LuoLan wing level.
+    /// </summary>
+    private const int LuoLanWingLevelIndex = 26;
+
+    private static int GetLuoLanFashionWingID(RoleData role)
+    {
+        int level;
+        if (role.RoleCommonUseIntPamams != null && role.RoleCommonUseIntPamams.TryGetValue(LuoLanWingLevelIndex, out level))
+        {
+            return Global.GetLuolanFashionWingID(level);
+        }
+        return 0;
+    }
+
+    /// <summary>
     /// Shows the player's own role in the 3D UI scene; a zero pos or rot takes the usual place.
     /// </summary>
     public static RoleResLoader ProcessLoadUIRoleModel(Modal3DShow modal, Vector3 pos = default(Vector3), Vector3 rot = default(Vector3), OnLoadRoleComplete callback = null, GHAStageType jueXingJieDuan = GHAStageType.None, int jueXingJieShu = 0)
     {
         RoleData role = Global.Data.roleData;
         return LoadUISceneRoleRes(modal, role.RoleID, role.Occupation, role.RoleSex, Global.Data.RoleName, role.GoodsDataList, Global.Data.equipPet, role.MyWingData, role.MyShieldData, role.RoleEquipPartDataDic, 1f,
-            Global.GetRoleCommonUseParamsValue(RoleCommonUseIntParamsIndexs.WingFashionID), role.MoHunFireProperty,
+            GetLuoLanFashionWingID(role), role.MoHunFireProperty,
             pos == default(Vector3) ? UISceneRolePos : pos, rot == default(Vector3) ? UISceneRoleRot : rot,
             Global.GetRoleCommonUseParamsValue(RoleCommonUseIntParamsIndexs.HunQiSuit), role.PKPoint, role.surfaceList, callback, jueXingJieDuan, jueXingJieShu, role.ExteriorGoodsList);
     }
@@ -739,7 +754,7 @@ public static partial class UIHelper
             return null;
         }
         return LoadUISceneRoleRes(modal, role.RoleID, role.Occupation, role.RoleSex, role.RoleName, role.GoodsDataList, null, role.MyWingData, role.MyShieldData, role.RoleEquipPartDataDic, 1f,
-            Global.GetRoleCommonUseParamsValueForOtherRole2(role, RoleCommonUseIntParamsIndexs.WingFashionID), role.MoHunFireProperty,
+            GetLuoLanFashionWingID(role), role.MoHunFireProperty,
             pos == default(Vector3) ? UISceneRolePos : pos, rot == default(Vector3) ? UISceneRoleRot : rot,
             Global.GetRoleCommonUseParamsValueForOtherRole2(role, RoleCommonUseIntParamsIndexs.HunQiSuit), role.PKPoint, role.surfaceList, null, GHAStageType.None, 0, role.ExteriorGoodsList);
     }
