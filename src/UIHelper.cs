@@ -642,6 +642,17 @@ public static partial class UIHelper
     }
 
     /// <summary>
+    /// Tells the holder's listener the model is in place, with the model as sender.
+    /// </summary>
+    private static void RaiseLoadComplete(Modal3DShow modal, GameObject go)
+    {
+        if (modal.LoadCompleteCallBack != null)
+        {
+            modal.LoadCompleteCallBack(go, new DPSelectedItemEventArgs());
+        }
+    }
+
+    /// <summary>
     /// Loads a role's model with its equipment into the holder. callback runs once the body is
     /// placed; the returned loader can stop the load.
     /// </summary>
@@ -825,6 +836,7 @@ public static partial class UIHelper
         LoadUIStrenthenDecoration(data.goodsDataList, go);
         LoadWaiGuanFx(data, go);
         LoadEquipFx(data, go);
+        RaiseLoadComplete(modal, go);
     }
 
     private static void OnUIWingsLoaded(WingsLoadData data, GameObject go)
@@ -1128,6 +1140,7 @@ public static partial class UIHelper
             if (go != null)
             {
                 modal._Target = go;
+                RaiseLoadComplete(modal, go);
             }
             if (callback != null)
             {
@@ -1161,6 +1174,7 @@ public static partial class UIHelper
             if (go != null)
             {
                 modal._Target = go;
+                RaiseLoadComplete(modal, go);
             }
             if (callback != null)
             {
@@ -1262,6 +1276,7 @@ public static partial class UIHelper
             SetSoftClipShader(go);
         }
         modal._Target = go;
+        RaiseLoadComplete(modal, go);
     }
 
     /// <summary>
