@@ -12,7 +12,7 @@ using AldaRix.Common;
 /// The windows' shared helpers: time and level texts, config string parsing, currency icons and
 /// names, delayed calls, and the loading of the 3D models the windows show.
 /// </summary>
-public static partial class UIHelper
+public static class UIHelper
 {
     #region 时间格式
 
@@ -116,9 +116,9 @@ public static partial class UIHelper
     /// <summary>
     /// FormatSecs1 in green, or in red for the last minute.
     /// </summary>
-    public static string FormatSecsWithColor1(long secs, string zeroText = null)
+    public static string FormatSecsWithColor1(long secs)
     {
-        return (secs >= 60 ? UIConst.NewUI_Str_C : UIConst.NewUI_Str_Red) + FormatSecs1(secs, zeroText) + "[-]";
+        return (secs >= 60 ? UIConst.NewUI_Str_C : UIConst.NewUI_Str_Red) + FormatSecs1(secs) + "[-]";
     }
 
     #endregion 时间格式
