@@ -605,37 +605,13 @@ public static class UIHelper
     #region 模型显示
 
     /// <summary>
-    /// Takes the shown model off the holder: a pooled role skeleton goes back to its pool, any
-    /// other model is destroyed.
-    /// </summary>
-    private static void ReleaseTarget(Modal3DShow modal)
-    {
-        GameObject old = modal._Target;
-        if (old == null)
-        {
-            return;
-        }
-        modal._Target = null;
-        ManagedSkeleton skeleton = old.GetComponent<ManagedSkeleton>();
-        if (skeleton != null)
-        {
-            old.transform.parent = null;
-            skeleton.ManualRelease();
-        }
-        else
-        {
-            UnityEngine.Object.Destroy(old);
-        }
-    }
-
-    /// <summary>
     /// Hangs a loaded model on the holder (or under parent) as its shown model.
     /// </summary>
     private static void SetTarget(Modal3DShow modal, GameObject parent, GameObject go)
     {
         if (modal._Target != go)
         {
-            ReleaseTarget(modal);
+            modal.Clear();
         }
         U3DUtils.AddChild(parent != null ? parent : modal.gameObject, go);
         modal._Target = go;
@@ -1134,7 +1110,7 @@ public static class UIHelper
         {
             return null;
         }
-        ReleaseTarget(modal);
+        modal.Clear();
         MonsterNPCResLoader loader = LoadMonsterRes(modal.gameObject, monsterID, scale, (data, go) =>
         {
             if (go != null)
@@ -1160,7 +1136,7 @@ public static class UIHelper
         {
             return null;
         }
-        ReleaseTarget(modal);
+        modal.Clear();
         MonsterNPCLoaderData data = new MonsterNPCLoaderData();
         data.resName = vo.ResName;
         data.spriteType = spriteType;
@@ -1257,7 +1233,7 @@ public static class UIHelper
     {
         if (modal._Target != go)
         {
-            ReleaseTarget(modal);
+            modal.Clear();
         }
         go.transform.SetParent(data.parent.transform, data.useOldTransform);
         if (!data.useOldTransform)
