@@ -1724,7 +1724,7 @@ public class JingJiChangLogic : SelroRel
             return;
         }
 
-        switch (list[0].zhanbaoType)
+        switch ((JingJiChallengeInfoData.Type)list[0].zhanbaoType)
         {
             case JingJiChallengeInfoData.Type.Win:  //胜利
 

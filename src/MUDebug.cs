@@ -24,6 +24,16 @@ public static class MUDebug
         Debug.LogError(Compose(message, args));
     }
 
+    public static void Log<T>(params T[] messages)
+    {
+        Debug.Log(string.Join(" ", messages));
+    }
+
+    public static void LogError<T>(params T[] messages)
+    {
+        Debug.LogError(string.Join(" ", messages));
+    }
+
     public static void LogException(Exception exception)
     {
         Debug.LogException(exception);

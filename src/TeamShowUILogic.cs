@@ -293,7 +293,7 @@ public class TeamShowUILogic : SelroRel
         }
 
         #region 副本类型场景提示
-        if (TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.BloodCastle)
+        if (TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.BloodCastle)
         {
             if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.BloodCastle)
             {
@@ -306,7 +306,7 @@ public class TeamShowUILogic : SelroRel
             }
         }
 
-        else if (TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.DevilSquarl)
+        else if (TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.DevilSquarl)
         {
             if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.Demon)
             {
@@ -319,7 +319,7 @@ public class TeamShowUILogic : SelroRel
             }
         }
 
-        else if (TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.CoupleCultivateFlower)
+        else if (TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.CoupleCultivateFlower)
         {
             //否开启情侣组队
             if (Global.IsForbidFun((int)ForbidOptions.CoupleTeam_Fight, false))
@@ -363,8 +363,8 @@ public class TeamShowUILogic : SelroRel
        // Both ranges depend on the order of TeamTargetType's values. Targets between
        // VocationBranch and FinalBranch, or between RebornBranch and RebornEliteBranch, share the
        // TeamBranch switch.
-       if ((TeamUIManager.TeamTargetType.VocationBranch <= TeamUIManager.CurTeamTarget && TeamUIManager.TeamTargetType.FinalBranch >= TeamUIManager.CurTeamTarget) 
-            || (TeamUIManager.TeamTargetType.RebornBranch <= TeamUIManager.CurTeamTarget && TeamUIManager.TeamTargetType.RebornEliteBranch >= TeamUIManager.CurTeamTarget))
+       if (((int)TeamUIManager.TeamTargetType.VocationBranch <= TeamUIManager.CurTeamTarget && (int)TeamUIManager.TeamTargetType.FinalBranch >= TeamUIManager.CurTeamTarget) 
+            || ((int)TeamUIManager.TeamTargetType.RebornBranch <= TeamUIManager.CurTeamTarget && (int)TeamUIManager.TeamTargetType.RebornEliteBranch >= TeamUIManager.CurTeamTarget))
         {
             if (Global.IsForbidFun((int)ForbidOptions.TeamBranch, true))
             {
@@ -372,49 +372,49 @@ public class TeamShowUILogic : SelroRel
             }
         }
         
-        if (TeamUIManager.TeamTargetType.BloodCastle == TeamUIManager.CurTeamTarget)
+        if ((int)TeamUIManager.TeamTargetType.BloodCastle == TeamUIManager.CurTeamTarget)
         {
             if (Global.IsForbidFun((int)ForbidOptions.TeamBloodCastle, true))
             {
                 return;
             }
         }
-        else if (TeamUIManager.TeamTargetType.DevilSquarl == TeamUIManager.CurTeamTarget)
+        else if ((int)TeamUIManager.TeamTargetType.DevilSquarl == TeamUIManager.CurTeamTarget)
         {
             if (Global.IsForbidFun((int)ForbidOptions.TeamDevilSquarl, true))
             {
                 return;
             }
         }
-        else if (TeamUIManager.TeamTargetType.TopClimbingStarFus == TeamUIManager.CurTeamTarget)
+        else if ((int)TeamUIManager.TeamTargetType.TopClimbingStarFus == TeamUIManager.CurTeamTarget)
         {
             if (Global.IsForbidFun((int)ForbidOptions.TeamTopClimbingStarFus, true))
             {
                 return;
             }
         }
-        else if (TeamUIManager.TeamTargetType.TopClimbingGaia == TeamUIManager.CurTeamTarget)
+        else if ((int)TeamUIManager.TeamTargetType.TopClimbingGaia == TeamUIManager.CurTeamTarget)
         {
             if (Global.IsForbidFun((int)ForbidOptions.TeamTopClimbingGaia, true))
             {
                 return;
             }
         }
-        else if (TeamUIManager.TeamTargetType.TopClimbingArten == TeamUIManager.CurTeamTarget)
+        else if ((int)TeamUIManager.TeamTargetType.TopClimbingArten == TeamUIManager.CurTeamTarget)
         {
             if (Global.IsForbidFun((int)ForbidOptions.TeamTopClimbingArten, true))
             {
                 return;
             }
         }
-        else if (TeamUIManager.TeamTargetType.TopClimbingTowerMystery == TeamUIManager.CurTeamTarget)
+        else if ((int)TeamUIManager.TeamTargetType.TopClimbingTowerMystery == TeamUIManager.CurTeamTarget)
         {
             if (Global.IsForbidFun((int)ForbidOptions.TeamTopClimbingTowerMystery, true))
             {
                 return;
             }
         }
-        else if (TeamUIManager.TeamTargetType.TeamLostTower == TeamUIManager.CurTeamTarget)
+        else if ((int)TeamUIManager.TeamTargetType.TeamLostTower == TeamUIManager.CurTeamTarget)
         {
             // Here IsForbidFun is called with false and a hint is shown by this code. Elsewhere
             // true is passed and no local hint is shown.
@@ -439,7 +439,7 @@ public class TeamShowUILogic : SelroRel
 				}
 			}
         }
-        else if (TeamUIManager.TeamTargetType.CoupleCultivateFlower == TeamUIManager.CurTeamTarget)
+        else if ((int)TeamUIManager.TeamTargetType.CoupleCultivateFlower == TeamUIManager.CurTeamTarget)
         {
             //否开启情侣组队
             if (Global.IsForbidFun((int)ForbidOptions.CoupleTeam_Fight, false))
@@ -462,12 +462,12 @@ public class TeamShowUILogic : SelroRel
             }
         }
 
-        if (TeamUIManager.TeamTargetType.BloodCastle == TeamUIManager.CurTeamTarget ||
-            TeamUIManager.TeamTargetType.DevilSquarl == TeamUIManager.CurTeamTarget)
+        if ((int)TeamUIManager.TeamTargetType.BloodCastle == TeamUIManager.CurTeamTarget ||
+            (int)TeamUIManager.TeamTargetType.DevilSquarl == TeamUIManager.CurTeamTarget)
         {
             if (TeamUIManager.IsMeLeader)
             {
-                ActivityTeamType type = TeamUIManager.CurTeamTarget == TeamUIManager.TeamTargetType.DevilSquarl ?
+                ActivityTeamType type = TeamUIManager.CurTeamTarget == (int)TeamUIManager.TeamTargetType.DevilSquarl ?
                                 ActivityTeamType.DevilSquarl : ActivityTeamType.BloodCastle;
                 TeamUIManager.ShowConsumeGoodDialog(type,
                     delegate(ActivityAllVO activityAllVo, byte actionEvent)
@@ -757,9 +757,9 @@ public class TeamShowUILogic : SelroRel
         // Start is shown only to the leader, and not for the InSide, LostTower or TowerMystery
         // targets. The scene check after this line can still hide it.
         m_StartFightBtn.gameObject.SetActive(isLeader &&
-            TeamUIManager.CurTeamTarget != TeamUIManager.TeamTargetType.InSide &&
-            TeamUIManager.CurTeamTarget != TeamUIManager.TeamTargetType.LostTower &&
-            TeamUIManager.CurTeamTarget != TeamUIManager.TeamTargetType.TowerMystery);
+            TeamUIManager.CurTeamTarget != (int)TeamUIManager.TeamTargetType.InSide &&
+            TeamUIManager.CurTeamTarget != (int)TeamUIManager.TeamTargetType.LostTower &&
+            TeamUIManager.CurTeamTarget != (int)TeamUIManager.TeamTargetType.TowerMystery);
 		SceneUIClasses sceneClass = Global.GetMapSceneUIClass(-1);
 		if(sceneClass == SceneUIClasses.LostTower || sceneClass == SceneUIClasses.ElementPracticeMap)
 		{
@@ -768,11 +768,11 @@ public class TeamShowUILogic : SelroRel
         // Hurry is for members to prompt the leader, so it is hidden for leaders. Unlike Start, it
         // stays visible for TowerMystery.
         m_HurryBtn.gameObject.SetActive(!isLeader &&
-            TeamUIManager.CurTeamTarget != TeamUIManager.TeamTargetType.InSide &&
-            TeamUIManager.CurTeamTarget != TeamUIManager.TeamTargetType.LostTower);
+            TeamUIManager.CurTeamTarget != (int)TeamUIManager.TeamTargetType.InSide &&
+            TeamUIManager.CurTeamTarget != (int)TeamUIManager.TeamTargetType.LostTower);
 
         //失落之塔组队没有召唤队友按钮和自动匹配按钮
-        if (TeamUIManager.TeamTargetType.TeamLostTower == TeamUIManager.CurTeamTarget)
+        if ((int)TeamUIManager.TeamTargetType.TeamLostTower == TeamUIManager.CurTeamTarget)
         {
             m_CallUpBtn.gameObject.SetActive(false);
             m_AutoMatchBtn.gameObject.SetActive(false);

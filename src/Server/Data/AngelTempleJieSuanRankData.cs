@@ -13,6 +13,6 @@ namespace Server.Data
         [ProtoMember(3)]
         public AngelTempleRankData m_SelfRankInfo;
         [ProtoMember(4)]
-        public List<int> m_SpecialList;
+        public List<AngelTempleSpecialAwardData> m_SpecialList;
     }
 }

@@ -6,13 +6,13 @@ namespace Server.Data
     public class ClientServerListData
     {
         [ProtoMember(1)]
-        public int AreaId;
+        public string AreaId;
         [ProtoMember(2)]
-        public int PtId;
+        public string PtId;
         [ProtoMember(3)]
         public string ServerIds;
         [ProtoMember(4)]
-        public string lTime;
+        public long lTime;
         [ProtoMember(5)]
         public string strMD5;
         [ProtoMember(6)]

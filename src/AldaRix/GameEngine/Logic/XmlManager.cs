@@ -213,5 +213,20 @@ namespace AldaRix.GameEngine.Logic
             }
             return str.Split(separator);
         }
+
+        public static int GetXElementAttributeInt(XmlNodeData node, string name)
+        {
+            return node == null ? -1 : node.GetInt(name);
+        }
+
+        public static string GetXElementAttributeStr(XmlNodeData node, string name)
+        {
+            return node == null ? string.Empty : node.GetStr(name);
+        }
+
+        public static int[] GetXElementAttributeIntArray(XmlNodeData node, string name)
+        {
+            return node == null ? new int[0] : node.GetIntArray(name);
+        }
     }
 }
