@@ -6,12 +6,14 @@ namespace Server.Data
     public class ArenaBattleRankData
     {
         [ProtoMember(1)]
-        public int Occupation;
+        public int RoleId;
         [ProtoMember(2)]
-        public string Rank;
-        [ProtoMember(3)]
         public string RoleName;
+        [ProtoMember(3)]
+        public int Score;
         [ProtoMember(4)]
-        public string Score;
+        public int Occupation;
+        [ProtoMember(5)]
+        public int ZhuanZhiLv;
     }
 }

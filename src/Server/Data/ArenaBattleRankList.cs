@@ -9,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public int MyScore;
         [ProtoMember(2)]
-        public List<int> RankList;
+        public List<ArenaBattleRankData> RankList;
     }
 }

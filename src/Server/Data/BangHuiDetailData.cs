@@ -21,7 +21,7 @@ namespace Server.Data
         [ProtoMember(7)]
         public int IsVerify;
         [ProtoMember(8)]
-        public List<int> MgrItemList;
+        public List<BangHuiMemberData> MgrItemList;
         [ProtoMember(9)]
         public bool NormalFenHong;
         [ProtoMember(10)]

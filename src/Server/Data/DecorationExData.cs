@@ -11,7 +11,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public int DecoID;
         [ProtoMember(3)]
-        public string DecoPointList;
+        public List<string> DecoPointList;
         [ProtoMember(4)]
         public List<int> DecoRoleList;
         [ProtoMember(5)]

@@ -22,6 +22,6 @@ namespace Server.Data
         [ProtoMember(7)]
         public ElementPracticePoint Point;
         [ProtoMember(8)]
-        public Dictionary<int, int> ProgressAwards;
+        public Dictionary<int, List<GoodsData>> ProgressAwards;
     }
 }

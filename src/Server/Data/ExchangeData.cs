@@ -9,7 +9,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public int AgreeRoleID;
         [ProtoMember(2)]
-        public Dictionary<int, int> GoodsDict;
+        public Dictionary<int, List<GoodsData>> GoodsDict;
         [ProtoMember(3)]
         public Dictionary<int, int> LockDict;
         [ProtoMember(4)]

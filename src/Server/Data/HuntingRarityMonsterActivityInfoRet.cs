@@ -7,6 +7,6 @@ namespace Server.Data
     public class HuntingRarityMonsterActivityInfoRet
     {
         [ProtoMember(1)]
-        public List<int> rarityMonsterInfoList;
+        public List<HuntingRarityMonsterInfo> rarityMonsterInfoList;
     }
 }

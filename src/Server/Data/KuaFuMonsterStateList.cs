@@ -7,6 +7,6 @@ namespace Server.Data
     public class KuaFuMonsterStateList
     {
         [ProtoMember(1)]
-        public List<int> data;
+        public List<KuaFuMonsterState> data;
     }
 }

@@ -9,7 +9,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public Dictionary<int, MActivityRoleAchievement> m_achievements;
         [ProtoMember(2)]
-        public Dictionary<int, int> m_values;
+        public Dictionary<int, MRoleActivityValues> m_values;
         [ProtoMember(3)]
         public string m_custom;
         [ProtoMember(4)]

@@ -21,6 +21,6 @@ namespace Server.Data
         [ProtoMember(7)]
         public int condition2;
         [ProtoMember(8)]
-        public Dictionary<int, int> m_awards;
+        public Dictionary<int, List<GoodsData>> m_awards;
     }
 }

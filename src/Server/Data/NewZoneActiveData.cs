@@ -13,7 +13,7 @@ namespace Server.Data
         [ProtoMember(3)]
         public int GetState;
         [ProtoMember(4)]
-        public List<int> Ranklist;
+        public List<PaiHangItemData> Ranklist;
         [ProtoMember(5)]
         public int YuanBao;
         [ProtoMember(6)]

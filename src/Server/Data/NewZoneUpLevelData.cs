@@ -11,7 +11,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public long ActiveStartTime;
         [ProtoMember(3)]
-        public List<int> Items;
+        public List<NewZoneUpLevelItemData> Items;
         [ProtoMember(4)]
         public int KillBossNum;
     }

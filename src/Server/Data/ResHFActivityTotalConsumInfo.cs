@@ -6,6 +6,8 @@ namespace Server.Data
     public class ResHFActivityTotalConsumInfo
     {
         [ProtoMember(1)]
+        public int id;
+        [ProtoMember(2)]
         public int state;
     }
 }

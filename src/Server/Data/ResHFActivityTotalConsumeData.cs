@@ -7,7 +7,7 @@ namespace Server.Data
     public class ResHFActivityTotalConsumeData
     {
         [ProtoMember(1)]
-        public List<int> consumeList;
+        public List<ResHFActivityTotalConsumInfo> consumeList;
         [ProtoMember(2)]
         public int nTotalConsume;
         [ProtoMember(3)]

@@ -13,6 +13,6 @@ namespace Server.Data
         [ProtoMember(3)]
         public bool hasChargeValue;
         [ProtoMember(4)]
-        public List<int> rankList;
+        public List<ResNYActivityChargeKingRankData> rankList;
     }
 }

@@ -7,7 +7,7 @@ namespace Mellalia.Contract.Data
     public class MyDamageData
     {
         [ProtoMember(1)]
-        public List<int> DamageList;
+        public List<DamageRankItemData> DamageList;
         [ProtoMember(2)]
         public long DamageValue;
         [ProtoMember(3)]
