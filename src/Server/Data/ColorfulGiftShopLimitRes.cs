@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -6,6 +7,6 @@ namespace Server.Data
     public class ColorfulGiftShopLimitRes
     {
         [ProtoMember(1)]
-        public string ShopCount;
+        public Dictionary<int, int> ShopCount;
     }
 }

@@ -10,6 +10,6 @@ namespace Server.Data
         [ProtoMember(2)]
         public int PickMoneyCount;
         [ProtoMember(3)]
-        public string RoleData;
+        public RoleData RoleData;
     }
 }

@@ -9,12 +9,12 @@ namespace Server.Data
         [ProtoMember(1)]
         public int LoginTaskState;
         [ProtoMember(2)]
-        public Dictionary<int, int> TaskConfig;
+        public Dictionary<int, TaskItem> TaskConfig;
         [ProtoMember(3)]
         public int TaskDay;
         [ProtoMember(4)]
         public Dictionary<int, TaskStateValue> TaskValue;
         [ProtoMember(5)]
-        public List<int> dailyItems;
+        public Dictionary<int, string> dailyItems;
     }
 }
