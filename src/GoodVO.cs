@@ -85,7 +85,7 @@ public class GoodVO : TableVO
     /// <summary>
     /// The equipment's base properties, by property index.
     /// </summary>
-    public float[] EquipProps;
+    public double[] EquipProps;
 
 
     /// <summary>

@@ -421,7 +421,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             if (gdvo.Categoriy == 33 && hasPet != null)
             {
                 int petID = PetStarVO.GetPetIDByGoodID(mGoodsData.GoodsID);
-                MyPetData pData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, petID);
+                GoodsData pData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, petID);
                 hasPet.SetActive(pData != null ? true : false);
             }
             else
@@ -971,7 +971,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
                 if (gdvo.Categoriy == 33 && hasPet != null)
                 {
                     int petID = PetStarVO.GetPetIDByGoodID(mGoodsData.GoodsID);
-                    MyPetData pData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, petID);
+                    GoodsData pData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, petID);
                     hasPet.SetActive(pData != null ? true : false);
                 }
                 else

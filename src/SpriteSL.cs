@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -17,9 +18,23 @@ public class SpriteSL : MonoBehaviour
         set { gameObject.SetActive(value); }
     }
 
-    public GameObject this[int index]
+    private Dictionary<GameObject, Component> m_Elements = new Dictionary<GameObject, Component>();
+
+    /// <summary>
+    /// The child at index: the component it was added as, else its object.
+    /// </summary>
+    public object this[int index]
     {
-        get { return transform.GetChild(index).gameObject; }
+        get
+        {
+            GameObject child = transform.GetChild(index).gameObject;
+            Component element;
+            if (m_Elements.TryGetValue(child, out element) && element != null)
+            {
+                return element;
+            }
+            return child;
+        }
     }
 
     public int Length()
@@ -40,6 +55,7 @@ public class SpriteSL : MonoBehaviour
         if (child != null)
         {
             Add(child.gameObject);
+            m_Elements[child.gameObject] = child;
         }
     }
 
@@ -49,5 +65,6 @@ public class SpriteSL : MonoBehaviour
         {
             Destroy(transform.GetChild(i).gameObject);
         }
+        m_Elements.Clear();
     }
 }

@@ -112,6 +112,10 @@ public class VOBinOperator
         {
             return m_Reader.ReadFloatArray();
         }
+        if (type == typeof(double[]))
+        {
+            return Array.ConvertAll(m_Reader.ReadFloatArray(), f => (double)f);
+        }
         if (type == typeof(string[]))
         {
             return m_Reader.ReadStringArray();

@@ -39,7 +39,7 @@ namespace Server.Data
         [ProtoMember(16)]
         public int TotalNum;
         [ProtoMember(17)]
-        public string ZoneID;
+        public int ZoneID;
         [ProtoMember(18)]
         public string ZoneSeqIDStr;
     }

@@ -7,6 +7,6 @@ namespace Server.Data
     public class EquipZhuiJiaNextLvProps
     {
         [ProtoMember(1)]
-        public Dictionary<long, double> ZhuiJiaDic;
+        public Dictionary<int, double> ZhuiJiaDic;
     }
 }

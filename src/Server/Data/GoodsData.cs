@@ -105,7 +105,7 @@ namespace Server.Data
         [ProtoMember(49)]
         public List<long> WashProps;
         [ProtoMember(50)]
-        public Dictionary<long, double> ZhuiJiaDic;
+        public Dictionary<int, double> ZhuiJiaDic;
         [ProtoMember(51)]
         public int flagType;
         [ProtoMember(52)]

@@ -167,7 +167,7 @@ namespace Server.Data
         [ProtoMember(80)]
         public int MagicV;
         [ProtoMember(81)]
-        public int MainQuickBarKeys;
+        public string MainQuickBarKeys;
         [ProtoMember(82)]
         public int MainTaskNum;
         [ProtoMember(83)]

@@ -75,6 +75,11 @@ namespace AldaRix.GameEngine.Logic
             return string.Format(GoodsIconFormat, icon);
         }
 
+        public static string GetGoodsIconString(string icon)
+        {
+            return string.Format(GoodsIconFormat, icon);
+        }
+
         public static string GetBossIconString(int picCode)
         {
             return string.Format(BossIconFormat, picCode);
