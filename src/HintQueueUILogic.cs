@@ -963,7 +963,7 @@ public class HintQueueUILogic : SelroRel
 	/// hidden and its background texture released, so the next ProcessHintQueue can fill the slot
 	/// again.
 	/// </summary>
-	public	void		RemoveHint(HintTypes type, bool removeAll)
+	public	void		RemoveHint(HintTypes type, bool removeAll = false)
 	{
 		HintData existData;
 		if ((int)type < (int)HintTypes.MaxQueuedHintMsg)

@@ -147,7 +147,7 @@ namespace AldaRix.GameEngine.Network
             strcmd = TMTools.GetStringWithSplitStr(":", Global.Data.RoleID, equipDbId, slotIndex, gemId);
             tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(tcpClient.OutPacketPool, strcmd, 1535));
         }
-        public void CMDSPRGEMREMOVEFROMEQUIP(long equipDbId, int slotIndex)
+        public void CMDSPRGEMREMOVEFROMEQUIP(long equipDbId, int slotIndex = -1)
         {
             if (Global.Data.PlayGame == false) return;
             string strcmd = string.Empty;

@@ -352,7 +352,7 @@ namespace AldaRix.GameEngine.Network
         }
 
         //添加好友
-        public void SpriteAddFriend(long dbID, string otherName, int friendType)
+        public void SpriteAddFriend(long dbID, string otherName, int friendType = 0)
         {
             if (!Global.Data.PlayGame)
                 return;

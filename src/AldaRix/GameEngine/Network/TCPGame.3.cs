@@ -172,7 +172,7 @@ namespace AldaRix.GameEngine.Network
         /// <summary>
         /// 物品交易
         /// </summary>
-        public void SpriteGoodsExchange(int otherRoleID, int exchangeType, long exchangeID)
+        public void SpriteGoodsExchange(int otherRoleID, int exchangeType, long exchangeID = 0)
         {
             if (!Global.Data.PlayGame)
             {
@@ -297,7 +297,7 @@ namespace AldaRix.GameEngine.Network
         /// </summary>
         /// <param name="npcID">交谈的NPC</param>
         /// <param name="scriptID">点击对话选项ID</param>
-        public void SpriteRunNPCScript(int npcID, int scriptID)
+        public void SpriteRunNPCScript(int npcID, int scriptID = 10)
         {
             if (!Global.Data.PlayGame)
             {

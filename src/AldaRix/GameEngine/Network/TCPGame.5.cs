@@ -518,7 +518,7 @@ namespace AldaRix.GameEngine.Network {
 		}
 		
 		//邀请他人加入帮会 不检测发出请求的人的是否是自己 
-		public void SpriteAddBHMember(int bhid, int otherRoleID, string otherRoleName, int toVerify)
+		public void SpriteAddBHMember(int bhid, int otherRoleID, string otherRoleName, int toVerify = 1)
 		{
 			if (!Global.Data.PlayGame)
 			{

@@ -919,7 +919,7 @@ namespace AldaRix.GameEngine.Network
             TCPPing.RecordSendCmd((Int32)TCPGameServerCmds.CMD_SPR_MOVETO);
         }
 
-        public void SpriteMoveEnd(Drawing.Point to, int direction, bool broadcast)
+        public void SpriteMoveEnd(Drawing.Point to, int direction, bool broadcast = true)
         {
             if (!Global.Data.PlayGame)
             {
@@ -996,6 +996,11 @@ namespace AldaRix.GameEngine.Network
             SkillBuffLog.RecordSkillBuffTimes(magicCode);
         }
 
+        public void SpriteAction(double direction, int action, Drawing.Point to, Drawing.Point targetPos, int yAngle)
+        {
+            SpriteAction(direction, action, to, targetPos, yAngle, new Drawing.Point(0, 0));
+        }
+
         public void SpriteAction(double direction, int action, Drawing.Point to, Drawing.Point targetPos, int yAngle, Drawing.Point moveTo)
         {
             if (!Global.Data.PlayGame)
@@ -1054,7 +1059,7 @@ namespace AldaRix.GameEngine.Network
         /// 请求复活
         /// </summary>
         /// <param name="fuType"></param>
-        public void SpriteRealive(int fuType)
+        public void SpriteRealive(int fuType = 0)
         {
             if (!Global.Data.PlayGame)
             {
