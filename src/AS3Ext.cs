@@ -5,7 +5,7 @@ using System;
 /// </summary>
 public static class AS3Ext
 {
-    public static int IndexOf<T>(T[] array, T value)
+    public static int IndexOf<T>(this T[] array, T value)
     {
         return array == null ? -1 : Array.IndexOf(array, value);
     }

@@ -574,7 +574,7 @@ public class ActityBaseUILogic : SelroRel
     /// Refreshes the matching card with the given text, then re-sorts all grids. Nothing happens
     /// when the team has no card in the current view.
     /// </summary>
-    public void UpdateTheItem(ActivityTeamType groupType, string param)
+    public void UpdateTheItem(ActivityTeamType groupType, string param = "")
     {
         if (m_baseItems != null && m_baseItems.Count > 0)
         {

@@ -128,7 +128,7 @@ public class AlchemyVO : TableVO
     /// </summary>
     /// <param name="useNumber">第几次消耗</param>
     /// <returns></returns>
-    public int GetResultNumber(int useNumber)
+    public int GetResultNumber(int useNumber = 0)
     {
         // Type 2 reads GetCNum as "reward,minLevel,maxLevel" bands split by '|' and picks the band
         // that holds the role's level. For "5,1,50|8,51,100" at level 60 it returns 8. The
@@ -205,7 +205,7 @@ public class AlchemyVO : TableVO
     /// </summary>
     /// <param name="useNumber">第几次消耗</param>
     /// <returns></returns>
-    public int GetCostNumber(int useNumber)
+    public int GetCostNumber(int useNumber = 0)
     {
         // This follows the same clamped indexing as GetResultNumber. A single value without a
         // comma gives 0.

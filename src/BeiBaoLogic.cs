@@ -2048,7 +2048,7 @@ public class BeiBaoLogic : SelroRel
     /// </summary>
     /// <param name="gd"></param>
     /// <param name="newIndex"></param>
-    public static void MoveGoodsToNewCangKu(GoodsData gd, int newIndex, int oldIndex)
+    public static void MoveGoodsToNewCangKu(GoodsData gd, int newIndex, int oldIndex = 0)
     {
         // Bags 1014 and 1015 only need one free bag slot and skip the category checks.
         if (oldIndex == 1014)

@@ -2166,7 +2166,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
     /// 设置背包框是否显示
     /// </summary>
     /// <param name="visible"></param>
-    public void SetBackgroundSprite(bool visible)
+    public void SetBackgroundSprite(bool visible = true)
     {
         BackgroundSprite.gameObject.SetActive(visible);
     }

@@ -53,7 +53,7 @@ public class PetAnimController : MonoBehaviour {
 		}
 	}
 	
-	public void InitController(GameObject go, Transform target)
+	public void InitController(GameObject go, Transform target = null)
 	{
 		GameObjectInstance = go;
 		if(GameObjectInstance != null)

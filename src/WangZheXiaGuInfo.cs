@@ -453,7 +453,7 @@ public class WangZheXiaGuInfo : SelroRel
     /// type hides the state and time labels. mTime is reset so the first tick comes a full second
     /// after the server sync.
     /// </summary>
-    public void SceneInit(int type, int leftSecs)
+    public void SceneInit(int type, int leftSecs = 0)
     {
         CurrentState = type;
         if (type == 0)

@@ -432,7 +432,7 @@ public class YSSpiritUILogic : AldaRix.UIEngine.SelroRel
         }
     }
 
-    public void OnElementDataChange(int elementID, int grade, int level, bool isLocked)
+    public void OnElementDataChange(int elementID, int grade, int level, bool isLocked = false)
     {
         YSSpiritManager.YSSpiritType spiritType = YSSpiritManager.ElementIDToSpiritType(elementID);
         YSSpiritItemUI itemUI = GetItemUI(spiritType);

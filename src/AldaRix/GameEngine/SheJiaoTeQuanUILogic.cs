@@ -162,7 +162,7 @@ namespace AldaRix.GameEngine
         /// For QQ, opens the configured privilege link instead of the panel; the panel opens only
         /// when that link is missing, or on WeChat or other platforms.
         /// </summary>
-        public static void OpenSheJiaoTeQuanHandler(bool closeOtherUI)
+        public static void OpenSheJiaoTeQuanHandler(bool closeOtherUI = false)
         {
             // The instance is looked up before TMUITool.UI opens the window; if there was none
             // yet, Show is skipped.

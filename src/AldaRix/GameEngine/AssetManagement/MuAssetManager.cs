@@ -87,6 +87,11 @@ namespace AldaRix.GameEngine.AssetManagement
             m_Pending.RemoveAll(r => !r.m_Many && r.m_Keys[0] == bundleID && Equals(r.m_Callback, callback));
         }
 
+        public void StopInstantiate(int requestID)
+        {
+            m_Pending.RemoveAll(r => r.m_ID == requestID);
+        }
+
         /// <summary>
         /// Loads the leader's part assets and keeps them for InstantiateLeaderGameObject, then
         /// calls back with the keys.

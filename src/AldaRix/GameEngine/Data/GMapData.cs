@@ -47,6 +47,11 @@ namespace AldaRix.GameEngine.Data
             return new Point(centimeter.X / GridSizeX, centimeter.Y / GridSizeY);
         }
 
+        public Point CentiMeter2Grid(int x, int y)
+        {
+            return CentiMeter2Grid(new Point(x, y));
+        }
+
         /// <summary>
         /// The centre of a cell in centimetres.
         /// </summary>

@@ -107,7 +107,7 @@ namespace AldaRix.GameEngine.Utilities
 		/// Offsets are truncated to int, so short lengths can come back as op. Angles outside 0 to
 		/// 360 return op unchanged.
 		/// </summary>
-		public static Point GetExtensionPoint(Point op, double angle, double length)
+		public static Point GetExtensionPoint(Point op, double angle, double length = 100.0)
 		{
 			if (angle == 0.0)
 			{
