@@ -374,7 +374,7 @@ public class CallBackNewPlayerUILogic : SelroRel
             item.SetActive(true);
             item.SetAward(awardGoodsList[i].AwardGoods);
 
-            if (awardGoodsList[i].State == ReturnAwardState.AWARD_STATE_GOT)
+            if (awardGoodsList[i].State == (int)ReturnAwardState.AWARD_STATE_GOT)
             {
                 item.SetRewardDone();
             }
@@ -397,7 +397,7 @@ public class CallBackNewPlayerUILogic : SelroRel
 
             for (int i = 0; i < mActivityData.NewInviteData.AwardPool.Count; i++)
             {
-                if (mActivityData.NewInviteData.AwardPool[i].State == ReturnAwardState.AWARD_STATE_GOT)
+                if (mActivityData.NewInviteData.AwardPool[i].State == (int)ReturnAwardState.AWARD_STATE_GOT)
                 {
                     gotIndex.Add(i);
                 }
@@ -833,7 +833,7 @@ public class CallBackNewPlayerUILogic : SelroRel
         {
             for (int i = 0; i < data.NewInviteData.FriendList.Count; i++)
             {
-                if (data.NewInviteData.FriendList[i].State == ReturnInviteState.INVITE_STATE_FINISH)
+                if (data.NewInviteData.FriendList[i].State == (int)ReturnInviteState.INVITE_STATE_FINISH)
                 {
                     friendCount++;
                 }

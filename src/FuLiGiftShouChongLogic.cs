@@ -711,7 +711,7 @@ public class FuLiGiftShouChongLogic : SelroRel
         {
             return false;
         }
-        int nOccID = goodVO.ToOccupation;
+        int nOccID = (int)goodVO.ToOccupation;
         int nSex = goodVO.ToSex;
 
         // 默认全部可用。

@@ -534,7 +534,7 @@ public class ShenShengMoHe : AldaRix.UIEngine.SelroRel
                             {
                                 GoodVO goods = ConfigVO<GoodVO>.Instance.GetData(enumerator.Current.Key);
 
-                                if (goods != null && goods.ToOccupation == Global.Data.roleData.Occupation)
+                                if (goods != null && (int)goods.ToOccupation == Global.Data.roleData.Occupation)
                                 {
                                     // Needs Goods1 to have produced a dictionary before occupation
                                     // goods are added.

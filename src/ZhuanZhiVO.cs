@@ -145,7 +145,7 @@ public class ZhuanZhiVO : TableVO
 
 				// && binds tighter than ||, so Warrior and Archer always skip magic attack stats,
 				// while SpellSword skips them only when MjsOccupat is 0.
-				if (occ == global::Occupation.Warrior || occ == global::Occupation.Archer || occ == global::Occupation.SpellSword && Global.Data.roleData.MjsOccupat == 0)
+				if (occ == AldaRix.GameEngine.Logic.Occupation.Warrior || occ == AldaRix.GameEngine.Logic.Occupation.Archer || occ == AldaRix.GameEngine.Logic.Occupation.SpellSword && Global.Data.roleData.MjsOccupat == 0)
 					{
 						if
 						(
@@ -165,7 +165,7 @@ public class ZhuanZhiVO : TableVO
 							continue;
 						}
 				}
-				else if ( occ == global::Occupation.Magician || occ == global::Occupation.Wizzard || occ == global::Occupation.SpellSword && Global.Data.roleData.MjsOccupat == 1)
+				else if ( occ == AldaRix.GameEngine.Logic.Occupation.Magician || occ == AldaRix.GameEngine.Logic.Occupation.Wizzard || occ == AldaRix.GameEngine.Logic.Occupation.SpellSword && Global.Data.roleData.MjsOccupat == 1)
 					{
 						if
 						(

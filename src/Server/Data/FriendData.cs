@@ -36,6 +36,6 @@ namespace Server.Data
         [ProtoMember(15)]
         public int OpenId;
         [ProtoMember(16)]
-        public ReturnInviteState State;
+        public int State;
     }
 }
