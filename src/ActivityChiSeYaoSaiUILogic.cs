@@ -8,6 +8,7 @@ using AldaRix.GameEngine.Logic;
 using Server.Data;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Common;
 
 /// <summary>
 /// Event panel that shows the weekly schedule and a countdown for the entry matching the player's

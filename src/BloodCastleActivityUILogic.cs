@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using AldaRix.GameEngine.Data;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
+using Server.Data;
 
 public class BloodCastleActivityUILogic : ActivityShowUIBaseLogic
 {

@@ -8,6 +8,7 @@ using AldaRix.GameFramework.Logic;
 using ProtoBuf;
 using AldaRix.GameEngine.Logic;
 using RalroTia;
+using AldaRix.GameEngine.Network;
 
 
 /// <summary>

@@ -5,6 +5,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using UnityEngine;
+using AldaRix.Common;
 
 /// <summary>
 /// The main screen (HUD): role head, HP/MP, skill icons, chat and loudspeaker, and the entry

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AldaRix.GameEngine.Logic;
 
 public class SystemBroadCast : UserControl
 {

@@ -5,6 +5,7 @@ using UnityEngine;
 using AldaRix.GameEngine.Logic;
 using System.Collections;
 using AldaRix.GameFramework.Logic;
+using Server.Data;
 
 namespace AldaRix.GameEngine
 {

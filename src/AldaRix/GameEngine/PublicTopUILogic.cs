@@ -3,6 +3,7 @@ using AldaRix.GameEngine.Logic;
 using System;
 using AldaRix.UIEngine;
 using AldaRix.GameFramework.Logic;
+using Server;
 
 namespace AldaRix.GameEngine
 {
