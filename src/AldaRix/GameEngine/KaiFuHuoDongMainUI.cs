@@ -49,7 +49,7 @@ namespace AldaRix.GameEngine
 			LoadUIByPath( UIConst.UI_KaiFuHuoDongMainUI );
 			OpenForm();
 			//播放开界面的音效			
-			AldaRix.RalroTia.RalroTiaManager.Instance.PlaySound( "INTERFACE_Window_OpenWelfare", 1.0f, 0f, false );
+			global::RalroTia.RalroTiaManager.Instance.PlaySound( "INTERFACE_Window_OpenWelfare", 1.0f, 0f, false );
 		}
 		
 		public override void Close()

@@ -1217,7 +1217,7 @@ namespace AldaRix.GameEngine
                 {
                     if (epigraphSuitDataTemp.base_props != null && epigraphSuitDataTemp.nosave_props != null)
                     {
-                        IEnumerator<KeyValuePair<int, AldaRix.GameEngine.Server.Data.SuitPropData>> ieTemp =
+                        IEnumerator<KeyValuePair<int, global::Server.Data.SuitPropData>> ieTemp =
                             epigraphSuitDataTemp.nosave_props.GetEnumerator();
 
                         int nosavePropIndex = -1;
@@ -1245,7 +1245,7 @@ namespace AldaRix.GameEngine
                     }
                     if (epigraphSuitDataTemp.ext_props != null && epigraphSuitDataTemp.nosave_props != null)
                     {
-                        IEnumerator<KeyValuePair<int, AldaRix.GameEngine.Server.Data.SuitPropData>> ieTemp =
+                        IEnumerator<KeyValuePair<int, global::Server.Data.SuitPropData>> ieTemp =
                             epigraphSuitDataTemp.nosave_props.GetEnumerator();
 
                         int nosavePropIndex = -1;
@@ -2135,7 +2135,7 @@ namespace AldaRix.GameEngine
 
             if (Global.Data != null && Global.Data.roleData != null && Global.Data.roleData.GoodsDataList != null)
             {
-                List<AldaRix.GameEngine.Server.Data.GoodsData> goodsDataList = Global.Data.roleData.GoodsDataList;
+                List<global::Server.Data.GoodsData> goodsDataList = Global.Data.roleData.GoodsDataList;
 
                 for (int i = 0; i < goodsDataList.Count; i++)//使用中的铭文
                 {

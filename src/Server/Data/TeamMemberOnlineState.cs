@@ -1,0 +1,7 @@
+namespace Server.Data
+{
+    public enum TeamMemberOnlineState
+    {
+        ONLINE = 1,
+    }
+}
