@@ -91,7 +91,7 @@ public class DaTianShiLogic : SelroRel
             GoodsData data = null;
             if (equipIcon != null && equipIcon.Length > 0 && equipIcon[0].Length() > 0)
             {
-                data = (equipIcon[0][0] as GoodsIcon).goodsData;
+                data = equipIcon[0][0].AS<GoodsIcon>().goodsData;
             }
             return data;
         }
@@ -104,7 +104,7 @@ public class DaTianShiLogic : SelroRel
             GoodsData data = null;
             if (equipIcon != null && equipIcon.Length > 1 && equipIcon[1].Length() > 0)
             {
-                data = (equipIcon[1][0] as GoodsIcon).goodsData;
+                data = equipIcon[1][0].AS<GoodsIcon>().goodsData;
             }
             return data;
         }
@@ -117,7 +117,7 @@ public class DaTianShiLogic : SelroRel
             GoodsData data = null;
             if (equipIcon != null && equipIcon.Length > 2 && equipIcon[2].Length() > 0)
             {
-                data = (equipIcon[2][0] as GoodsIcon).goodsData;
+                data = equipIcon[2][0].AS<GoodsIcon>().goodsData;
             }
             return data;
         }
@@ -516,7 +516,7 @@ public class DaTianShiLogic : SelroRel
             return false;
         }
 
-        GoodsData gd1 = (equipIcon[0][0] as GoodsIcon).goodsData;
+        GoodsData gd1 = equipIcon[0][0].AS<GoodsIcon>().goodsData;
         gd1 = GoodsManager.GetGoodsDataByDbID(gd1.Id);
         if (gd1 == null)
         {
@@ -525,7 +525,7 @@ public class DaTianShiLogic : SelroRel
             return false;
         }
 
-        GoodsData gd2 = (equipIcon[1][0] as GoodsIcon).goodsData;
+        GoodsData gd2 = equipIcon[1][0].AS<GoodsIcon>().goodsData;
         gd2 = GoodsManager.GetGoodsDataByDbID(gd2.Id);
         if (gd2 == null)
         {
@@ -534,7 +534,7 @@ public class DaTianShiLogic : SelroRel
             return false;
         }
 
-        GoodsData gd3 = (equipIcon[2][0] as GoodsIcon).goodsData;
+        GoodsData gd3 = equipIcon[2][0].AS<GoodsIcon>().goodsData;
         gd3 = GoodsManager.GetGoodsDataByDbID(gd3.Id);
         if (gd3 == null)
         {
@@ -570,7 +570,7 @@ public class DaTianShiLogic : SelroRel
         {
             if (this.equipIcon[index].Length() > 0)
             {
-                GoodsData gd = (this.equipIcon[index][0] as GoodsIcon).goodsData;
+                GoodsData gd = this.equipIcon[index][0].AS<GoodsIcon>().goodsData;
                 this.rightDataList.Add(gd);
             }
             this.equipIcon[index].Clear();

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -18,23 +17,9 @@ public class SpriteSL : MonoBehaviour
         set { gameObject.SetActive(value); }
     }
 
-    private Dictionary<GameObject, Component> m_Elements = new Dictionary<GameObject, Component>();
-
-    /// <summary>
-    /// The child at index: the component it was added as, else its object.
-    /// </summary>
-    public object this[int index]
+    public GameObject this[int index]
     {
-        get
-        {
-            GameObject child = transform.GetChild(index).gameObject;
-            Component element;
-            if (m_Elements.TryGetValue(child, out element) && element != null)
-            {
-                return element;
-            }
-            return child;
-        }
+        get { return transform.GetChild(index).gameObject; }
     }
 
     public int Length()
@@ -55,7 +40,6 @@ public class SpriteSL : MonoBehaviour
         if (child != null)
         {
             Add(child.gameObject);
-            m_Elements[child.gameObject] = child;
         }
     }
 
@@ -65,6 +49,5 @@ public class SpriteSL : MonoBehaviour
         {
             Destroy(transform.GetChild(i).gameObject);
         }
-        m_Elements.Clear();
     }
 }

@@ -15,5 +15,7 @@ namespace Server.Data
         public int Occupation;
         [ProtoMember(5)]
         public int ZhuanZhiLv;
+        [ProtoMember(6)]
+        public int Rank;
     }
 }
