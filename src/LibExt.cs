@@ -27,6 +27,19 @@ public static class LibExt
         return ConvertExt.SafeConvertToInt32(str);
     }
 
+    /// <summary>
+    /// How many groups of size the count fills, the last one partly: 21 in pages of 10 gives 3.
+    /// </summary>
+    public static int RoundSize(this int count, int size)
+    {
+        return (count + size - 1) / size;
+    }
+
+    public static void LogException(this Exception exception)
+    {
+        MUDebug.LogException(exception);
+    }
+
     public static long SafeConvertToInt64(this string str)
     {
         return ConvertExt.SafeConvertToInt64(str);

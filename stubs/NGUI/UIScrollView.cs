@@ -1,7 +1,7 @@
 // Stands in for the UI widget library: a scroll view moves its panel over the content (keeping the clip region in place) to show one end or the other, or a saved spot.
 using UnityEngine;
 
-public class UIScrollView : MonoBehaviour
+public class UIScrollView : MonoBehaviour, IRecoverable
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
 

@@ -117,6 +117,16 @@ namespace UnityEngine
             Play(animation, mode);
         }
 
+        // Nothing plays over time in the stand-in, so a queued clip starts at once when no clip is playing.
+        public AnimationState CrossFadeQueued(string animation)
+        {
+            if (!m_States.Exists(s => s.enabled))
+            {
+                Play(animation);
+            }
+            return this[animation];
+        }
+
         public void Stop()
         {
             m_States.ForEach(s => s.enabled = false);

@@ -45,6 +45,11 @@ namespace UnityEngine
             return new AssetBundleRequest();
         }
 
+        public AssetBundleRequest LoadAssetAsync<T>(string name)
+        {
+            return LoadAssetAsync(name, typeof(T));
+        }
+
         public Object Load(string name)
         {
             return null;

@@ -38,6 +38,11 @@ namespace UnityEngine
         {
         }
 
+        // No screen backs the stand-in, so there is nothing to read and the pixels stay as they are.
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+        }
+
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false)
         {
         }

@@ -5,7 +5,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
 using System;
 using UnityEngine;
-using Bepop = BepopProtocol.BPMessage.Action;
+using Bepop = AldaRix.GameEngine.Logic.GActions;
 
 namespace AldaRix.GameEngine.GameCore
 {

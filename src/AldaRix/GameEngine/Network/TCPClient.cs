@@ -25,6 +25,11 @@ namespace AldaRix.GameEngine.Network
 
         public event SocketConnectEventHandler SocketConnect;
 
+        public Socket CurrentSocket
+        {
+            get { return m_Socket; }
+        }
+
         public TCPClient(int version)
         {
             Version = version;
