@@ -39,6 +39,11 @@ public static class GongnengYugaoMgr
         return opened;
     }
 
+    public static bool IsGongNengOpened(ushort id, bool hint = true, bool hintUnOpenedStr = true)
+    {
+        return IsGongNengOpened((GongNengIDs)id, hint, hintUnOpenedStr);
+    }
+
     /// <summary>
     /// The window table gives a window no feature id, so a window waits on no announced feature.
     /// </summary>

@@ -587,8 +587,8 @@ public class OtherRoleUILogic : SelroRel
                         TMTools.ShowTip(goodsIcon, TipTypes.GoodsText, GoodsOwnerTypes.OtherRole, goodsIcon.goodsData, false, null, false, true);
                     };
                     goodsIcon.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
-                    goodsIcon.GoodImg.Width = 80.0;
-                    goodsIcon.GoodImg.Height = 80.0;
+                    goodsIcon.GoodImg.Width = 80;
+                    goodsIcon.GoodImg.Height = 80;
                 }
                 else if (this.EquipItems[i].transform.childCount > 0)
                 {

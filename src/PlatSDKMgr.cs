@@ -17,7 +17,7 @@ public static class PlatSDKMgr
     public static int _payMoney;
     public static int _bReConnect;
     public static string _lastCreateRole = string.Empty;
-    public static string _iconImage = string.Empty;
+    public static byte[] _iconImage = new byte[0];
     public static bool TENCENT_LOAD_VERSION;
     public static bool isOpenTencentLogin;
 

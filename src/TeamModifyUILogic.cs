@@ -229,7 +229,7 @@ public class TeamModifyUILogic : SelroRel
 	private void OnFubenSubItemClick(GameObject go)
 	{
 		TeamTargetFubenSubItem subItem = go.GetComponent<TeamTargetFubenSubItem>();
-		TeamUIManager.TeamTargetItemGroupData subFubenData = subItem.GetData();
+		TeamTargetListVO subFubenData = subItem.GetData();
 		SetSelectType(subFubenData.type);
 	}
 

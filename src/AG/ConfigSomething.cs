@@ -514,7 +514,7 @@ using ProtoBuf;
 			}
 			num = (int)Global.Data.roleData.ChangeLifeCount;
 			num2 = num + 1;
-			int systemParamIntByName = ConfigSystemParam.GetSystemParamIntByName("ChangeLifeMaxValue");
+			int systemParamIntByName = (int)ConfigSystemParam.GetSystemParamIntByName("ChangeLifeMaxValue");
 			if (systemParamIntByName < num2)
 			{
 				return false;

@@ -18,6 +18,18 @@ namespace Mellalia.Xml
             Name = name;
         }
 
+        /// <summary>
+        /// The document in UTF-8 bytes, as a downloaded file gives it.
+        /// </summary>
+        public static XElement Parse(byte[] data)
+        {
+            if (data == null)
+            {
+                throw new ArgumentNullException("data");
+            }
+            return Parse(System.Text.Encoding.UTF8.GetString(data));
+        }
+
         public static XElement Parse(string text)
         {
             if (text == null)

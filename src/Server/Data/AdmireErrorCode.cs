@@ -1,9 +1,9 @@
-using ProtoBuf;
-
 namespace Server.Data
 {
-    [ProtoContract]
-    public class AdmireErrorCode
+    /// <summary>
+    /// Reply code of an admire request, read by number: 1 success, -3 the day's admires are used up.
+    /// </summary>
+    public enum AdmireErrorCode
     {
     }
 }

@@ -7,7 +7,7 @@ namespace Server.Data
     public class GalaxyStoneUpgradeProto
     {
         [ProtoMember(1)]
-        public List<int> cost_dbids;
+        public List<long> cost_dbids;
         [ProtoMember(2)]
         public List<int> cost_gcounts;
         [ProtoMember(3)]

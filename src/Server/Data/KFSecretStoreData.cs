@@ -18,13 +18,13 @@ namespace Server.Data
         [ProtoMember(6)]
         public int PlacesID;
         [ProtoMember(7)]
-        public long RoleBuyTimes;
+        public int RoleBuyTimes;
         [ProtoMember(8)]
         public string SDMall;
         [ProtoMember(9)]
         public int SalesID;
         [ProtoMember(10)]
-        public long TotalBuyTimes;
+        public int TotalBuyTimes;
         [ProtoMember(11)]
         public ShopGoodsInfo goodsInfo;
     }

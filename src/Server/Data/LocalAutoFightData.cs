@@ -65,7 +65,7 @@ namespace Server.Data
         [ProtoMember(29)]
         public bool Color_Lan;
         [ProtoMember(30)]
-        public int Color_Lv;
+        public bool Color_Lv;
         [ProtoMember(31)]
         public bool Color_Zi;
         [ProtoMember(32)]

@@ -16,12 +16,12 @@ namespace Server.Data
         [ProtoMember(5)]
         public int Price;
         [ProtoMember(6)]
-        public long RoleBuyTimes;
+        public int RoleBuyTimes;
         [ProtoMember(7)]
         public int SalesID;
         [ProtoMember(8)]
         public int ServerBuyMaxNum;
         [ProtoMember(9)]
-        public long TotalBuyTimes;
+        public int TotalBuyTimes;
     }
 }

@@ -8,8 +8,8 @@ namespace Server.Data
         [ProtoMember(1)]
         public int MallID;
         [ProtoMember(2)]
-        public long RoleBuyTimes;
+        public int RoleBuyTimes;
         [ProtoMember(3)]
-        public long TotalBuyTimes;
+        public int TotalBuyTimes;
     }
 }

@@ -6,7 +6,7 @@ namespace Server.Data
     public class SCtos_CreateRolePreCheck
     {
         [ProtoMember(1)]
-        public int strOpenID;
+        public string strOpenID;
         [ProtoMember(2)]
         public int zoneId;
     }

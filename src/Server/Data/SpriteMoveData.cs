@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -16,7 +17,7 @@ namespace Server.Data
         [ProtoMember(5)]
         public int mapCode;
         [ProtoMember(6)]
-        public string pathString;
+        public List<int> pathString;
         [ProtoMember(7)]
         public int roleID;
         [ProtoMember(8)]
