@@ -58,9 +58,10 @@ namespace AldaRix.JavaPlugins
             return nType == 0 ? SystemInfo.deviceModel : SystemInfo.operatingSystem;
         }
 
-        public static void SetClipBoardData(string text)
+        public static bool SetClipBoardData(string text)
         {
             m_ClipBoard = text ?? string.Empty;
+            return true;
         }
     }
 }

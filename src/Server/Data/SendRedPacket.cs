@@ -6,7 +6,7 @@ namespace Server.Data
     public class SendRedPacket
     {
         [ProtoMember(1)]
-        public int LuckyTxt;
+        public string LuckyTxt;
         [ProtoMember(2)]
         public int MoneyType;
         [ProtoMember(3)]
