@@ -156,7 +156,7 @@ public class BaBieTaUILogic : ClimbingTowerBaseLogic
         m_BtnRank = this.GetTMButton(n_BtnRank, m_ActivityPanel);
         m_TiShi = this.GetGameObject(n_TiShi, m_ActivityPanel);
 
-        ezs.MouseLeftButtonUp = OnTiaoZhanBtnClick;
+        m_BtnStartFight.MouseLeftButtonUp = OnTiaoZhanBtnClick;
 
         m_BtnAward.MouseLeftButtonUp = OnBtnAwardClick;
         m_BtnRank.MouseLeftButtonUp = OnBtnRankClick;
@@ -322,8 +322,8 @@ public class BaBieTaUILogic : ClimbingTowerBaseLogic
         this._isPassed = currentLayer >= MaxLayer;
 
         this._myCurrentLayer = currentLayer;
-        this.ezs.Label.text = Localization.Get("STR_TIAOZHAN74");
-        this.ezs.isEnabled = true;
+        this.m_BtnStartFight.Label.text = Localization.Get("STR_TIAOZHAN74");
+        this.m_BtnStartFight.isEnabled = true;
         // Group index for floor n with _max floors per group is (n - 1) / _max. For example, with
         // _max = 10, floors 1 to 10 go to group 0 and floor 11 goes to group 1. A fight floor of 0
         // also gives group 0.
@@ -430,7 +430,7 @@ public class BaBieTaUILogic : ClimbingTowerBaseLogic
             // The row name encodes "layer|HuoDongMap", and EnterFuBen parses it back.
             tItemObj.name = i.ToString() + "|" + this.m_ActivityAllVo[i - 1].HuoDongMap.ToString();
             tItemObj.SetActive(true);
-            var lable = this.GetLabel(this.Num1, tItemObj);
+            var lable = this.GetLabel(Num1, tItemObj);
             var boss1 = this.GetSprite("Boss", tItemObj);
             lable.text = i.ToString();
 
@@ -451,7 +451,7 @@ public class BaBieTaUILogic : ClimbingTowerBaseLogic
             }
             // This styles the sprite on the currently chosen item, not on the row being built. The
             // boss or normal background is decided by this row's BossId.
-            var bg1 = this.GetSprite(this.ChooseState, this.chooseItemObj);
+            var bg1 = this.GetSprite(ChooseState, this.chooseItemObj);
             if (null != bg1)
             {
                 if (this.m_ActivityAllVo[i - 1].BossId != -1)
