@@ -302,17 +302,17 @@ public class ActivityBossAltarUILogic : ActivityShowUIBaseLogic
         if (type == ActivityTeamType.BossJiTan2)
         {
             XElement element = ConfigMap.GetGameMapSettingsXml(m_CurVO.HuoDongMap, Server.Tools.StringUtil.substitute("Monsters.Xml"));
-            List<XElement> list = XmlManager.GetXElementList(element, "Monster");
-            if (list != null && list.Count > 0)
+            List<XElement> monsterList = XmlManager.GetXElementList(element, "Monster");
+            if (monsterList != null && monsterList.Count > 0)
             {
-                for (int j = 0; j < list.Count; j++)//只需要计算配置有时间拾取的BOSS要出现的点
+                for (int j = 0; j < monsterList.Count; j++)//只需要计算配置有时间拾取的BOSS要出现的点
                 {
-                    if (list[j] == null)
+                    if (monsterList[j] == null)
                     {
                         continue;
                     }
 
-                    string[] timeStr = XmlManager.GetXElementAttributeStr(list[j], "TimePoints").Split('|');
+                    string[] timeStr = XmlManager.GetXElementAttributeStr(monsterList[j], "TimePoints").Split('|');
                     for (int i = 0; i < timeStr.Length; i++)
                     {
                         System.DateTime dateTime = System.DateTime.MinValue;

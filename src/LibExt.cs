@@ -40,6 +40,14 @@ public static class LibExt
         MUDebug.LogException(exception);
     }
 
+    /// <summary>
+    /// Lets a table's enumerator be walked with foreach from where it stands.
+    /// </summary>
+    public static Dictionary<TKey, TValue>.Enumerator GetEnumerator<TKey, TValue>(this Dictionary<TKey, TValue>.Enumerator enumerator)
+    {
+        return enumerator;
+    }
+
     public static long SafeConvertToInt64(this string str)
     {
         return ConvertExt.SafeConvertToInt64(str);

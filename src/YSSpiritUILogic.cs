@@ -212,8 +212,8 @@ public class YSSpiritUILogic : AldaRix.UIEngine.SelroRel
             // existing children, and all children were hidden above so stale rows stay hidden.
             for (int i = 0, count = dicCount - itemChildCount; i < count; i++)
             {
-                GameObject go = NGUITools.AddChild(m_AttributeGrid.gameObject, m_totalPropertyItem);
-                go.SetActive(false);
+                GameObject itemGo = NGUITools.AddChild(m_AttributeGrid.gameObject, m_totalPropertyItem);
+                itemGo.SetActive(false);
             }
 
             List<int> propIDList = new List<int>(dicPropValue.Keys);
@@ -227,16 +227,16 @@ public class YSSpiritUILogic : AldaRix.UIEngine.SelroRel
                 attr = dicPropValue[propID];
                 // Child index i maps to the i-th attribute in sorted order, which relies on the
                 // grid holding at least dicCount children after the loop above.
-                GameObject go = itemParent.GetChild(i).gameObject;
-                go.SetActive(true);
+                GameObject itemGo = itemParent.GetChild(i).gameObject;
+                itemGo.SetActive(true);
 
-                UILabel label = go.GetComponent<UILabel>();
+                UILabel label = itemGo.GetComponent<UILabel>();
                 label.text = attr.ShowName;
 
-                UILabel valueLabel = go.transform.FindChild("value").GetComponent<UILabel>();
+                UILabel valueLabel = itemGo.transform.FindChild("value").GetComponent<UILabel>();
                 valueLabel.text = attr.ShowValue;
 
-                UISprite sprite = go.transform.FindChild("icon").GetComponent<UISprite>();
+                UISprite sprite = itemGo.transform.FindChild("icon").GetComponent<UISprite>();
                 string iconName = attr.GetShowElementIconName();
                 if (!string.IsNullOrEmpty(iconName))
                 {

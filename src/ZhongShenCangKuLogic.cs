@@ -40,7 +40,7 @@ public class ZhongShenCangKuLogic : BeiBaoLogic
     {
         // The cooldown comes from the "CangKuTime" system parameter. It is read only once the
         // layout has loaded, and the item list is requested from the server after that.
-        base.CdTime = StaticData.ConfigSystemParam.GetSystemParamIntNumByName("CangKuTime");
+        base.CdTime = ConfigSystemParam.GetSystemParamIntNumByName("CangKuTime");
         AldaRix.GameEngine.Network.GameInstance.Game.SpriteGetZhongShenCangKuDataList(2001);
     }
 
