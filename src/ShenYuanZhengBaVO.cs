@@ -13,6 +13,11 @@ public class ShenYuanZhengBaVO : TableVO
     public string BgTextureName;
     public string NameBgTextureName;
     public string NameTextureName;
+    /// <summary>
+    /// Where the territory sits on the contest map.
+    /// </summary>
+    public int UiX;
+    public int UiY;
 
     public override void CopyFrom(Mellalia.Xml.XElement xml)
     {
@@ -23,6 +28,8 @@ public class ShenYuanZhengBaVO : TableVO
         xml.ParseStr("BgTextureName", ref BgTextureName);
         xml.ParseStr("NameBgTextureName", ref NameBgTextureName);
         xml.ParseStr("NameTextureName", ref NameTextureName);
+        xml.ParseInt("UiX", ref UiX);
+        xml.ParseInt("UiY", ref UiY);
     }
 
     public static ShenYuanZhengBaVO GetDataByID(int id)

@@ -12,6 +12,15 @@ public class UserControl : MonoBehaviour
 
     public double Height { get; set; }
 
+    /// <summary>
+    /// The control's name, which is its object's name.
+    /// </summary>
+    public string Name
+    {
+        get { return gameObject.name; }
+        set { gameObject.name = value; }
+    }
+
     public SpriteSL Container
     {
         get

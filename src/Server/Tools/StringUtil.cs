@@ -11,7 +11,7 @@ namespace Server.Tools
         /// Puts args[n] in place of each {n}; a slot with no argument and any other brace stay as
         /// they are.
         /// </summary>
-        public static string substitute(string text, params object[] args)
+        public static string substitute(this string text, params object[] args)
         {
             if (text == null || args == null || args.Length == 0)
             {
