@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Server.Data
@@ -14,7 +15,7 @@ namespace Server.Data
         [ProtoMember(4)]
         public int state;
         [ProtoMember(5)]
-        public int goods;
+        public List<DailyZhiGouGoodsInfo> goods;
         [ProtoMember(6)]
         public string iosProductID;
         [ProtoMember(7)]
