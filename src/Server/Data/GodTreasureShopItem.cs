@@ -12,6 +12,6 @@ namespace Server.Data
         [ProtoMember(3)]
         public int ID;
         [ProtoMember(4)]
-        public long NeedShenXi;
+        public int NeedShenXi;
     }
 }
