@@ -1944,6 +1944,14 @@ public class TeamUIManager
         /// </summary>
         CoupleCultivateFlower = 70,
     }
+
+    /// <summary>
+    /// Team targets of the single-room activities; the values are team target ids.
+    /// </summary>
+    public enum SingleRoomNeedRight
+    {
+        TempleMirage = TeamTargetType.HuanYingSiYuan,
+    }
     #endregion
 
     #region TeamTargetItemGroupData
