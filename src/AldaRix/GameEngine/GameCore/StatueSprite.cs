@@ -635,10 +635,10 @@ namespace AldaRix.GameEngine.GameCore
             mAnimator = go.GetComponent<Animator>();
 
             //绑定动作状态
-            SelneNex.RuntimeSystem.Component.RoleActionCtl actionCtl = null;
+            global::RoleActionCtl actionCtl = null;
             if (actionCtl == null)
             {
-                actionCtl = new SelneNex.RuntimeSystem.Component.RoleActionCtl(this);
+                actionCtl = new global::RoleActionCtl(this);
                 actionCtl.SetSpriteState(ActionState.Idle);
             }
             else
