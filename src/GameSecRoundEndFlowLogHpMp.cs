@@ -27,7 +27,7 @@ public static class GameSecRoundEndFlowLogHpMp
         }
     }
 
-    public static void SafeLogEnemyDamage(long before, long after, object target)
+    public static void SafeLogEnemyDamage(double before, double after, object target)
     {
         if (m_Logging)
         {

@@ -79,9 +79,9 @@ namespace Server.Data
         [ProtoMember(36)]
         public WingData MyWingData;
         [ProtoMember(37)]
-        public int NewLifeV;
+        public long NewLifeV;
         [ProtoMember(38)]
-        public int NewMaxLifeV;
+        public long NewMaxLifeV;
         [ProtoMember(39)]
         public int Occupation;
         [ProtoMember(40)]

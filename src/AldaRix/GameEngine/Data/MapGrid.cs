@@ -31,9 +31,10 @@ namespace AldaRix.GameEngine.Data
         }
 
         /// <summary>
-        /// Moves an object from one cell to another (a negative old cell: it was on none).
+        /// Moves an object from one cell to another (a negative old cell: it was on none); true once
+        /// it stands on the new cell.
         /// </summary>
-        public void MoveObjectEx(int oldX, int oldY, int newX, int newY, object obj)
+        public bool MoveObjectEx(int oldX, int oldY, int newX, int newY, object obj)
         {
             List<object> list;
             if (oldX >= 0 && oldY >= 0 && mCells.TryGetValue(Key(oldX, oldY), out list))
@@ -49,6 +50,7 @@ namespace AldaRix.GameEngine.Data
             {
                 list.Add(obj);
             }
+            return true;
         }
 
         /// <summary>
