@@ -26,17 +26,32 @@ public static class MUDebug
 
     public static void Log<T>(params T[] messages)
     {
-        Debug.Log(string.Join(" ", messages));
+        Debug.Log(Compose(messages));
     }
 
     public static void LogError<T>(params T[] messages)
     {
-        Debug.LogError(string.Join(" ", messages));
+        Debug.LogError(Compose(messages));
     }
 
     public static void LogException(Exception exception)
     {
         Debug.LogException(exception);
+    }
+
+    // The first message is the text, the rest its arguments.
+    private static string Compose<T>(T[] messages)
+    {
+        if (messages == null || messages.Length == 0)
+        {
+            return string.Empty;
+        }
+        object[] args = new object[messages.Length - 1];
+        for (int i = 1; i < messages.Length; i++)
+        {
+            args[i - 1] = messages[i];
+        }
+        return Compose(messages[0], args);
     }
 
     private static string Compose(object message, object[] args)
