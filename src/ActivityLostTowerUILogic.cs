@@ -299,7 +299,7 @@ public class ActivityLostTowerUILogic : ActivityShowUIBaseLogic
         }
         // Team entry is blocked in any special scene unless the system parameter
         // normalmapteamlimit equals 1.
-        if (Global.GetMapSceneUIClass() != eMapSceneUIClass.None && 1 != ConfigSystemParam.GetSystemParamIntByName("normalmapteamlimit"))
+        if (Global.GetMapSceneUIClass() != SceneUIClasses.None && 1 != ConfigSystemParam.GetSystemParamIntByName("normalmapteamlimit"))
         {
             Super.HintMainText(Localization.Get("STR_FEIYEWAIDITUBU280"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
             return;

@@ -228,7 +228,7 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
                 Super.HintMainText(Localization.Get("STR_CHUYUSHENYUANSHIJIE2626"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
                 return;
             }
-            if (Global.GetMapSceneUIClass() != eMapSceneUIClass.None)
+            if (Global.GetMapSceneUIClass() != SceneUIClasses.None)
             {
                 Super.HintMainText(Localization.Get("STR_DANGQIANCHANGJINGBUNENG5276"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
                 return;
