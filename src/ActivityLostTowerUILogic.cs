@@ -352,7 +352,7 @@ public class ActivityLostTowerUILogic : ActivityShowUIBaseLogic
         }
         // The team goal request replaces a direct dungeon entry; the window then closes regardless
         // of the reply.
-        TeamUIManager.TeamEnterHandler((int)eGoalType.LostTower);
+        TeamUIManager.TeamEnterHandler((int)TeamUIManager.TeamTargetType.LostTower);
         Close();
     }
     #endregion
