@@ -497,7 +497,7 @@ public class MaiWangUILogic : SelroRel
                 _roleData.RoleID = data.KingRoleData.RoleID;
                 _roleData.RoleSex = data.KingRoleData.RoleSex;
                 _roleData.Occupation = data.KingRoleData.Occupation;
-                _roleData.RoleDirection = (int)E_Direction.Down;
+                _roleData.RoleDirection = (int)MapDirections.Down;
                 _roleData.NewLifeV = long.MaxValue;
                 _roleData.NewMaxLifeV = long.MaxValue;
                 _roleData.GoodsDataList = data.KingRoleData.GoodsDataList;

@@ -628,7 +628,7 @@ public class UIGlobal : MonoBehaviour
             while (Super.GData.TeamUIItemQueue.Count > 0)
             {
                 TeamUIItem item = Super.GData.TeamUIItemQueue.shift();
-                GameInstance.Game.SpriteTeam((int)TeamType.Refuse, item.OtherRoleID,0,1);
+                GameInstance.Game.SpriteTeam((int)TeamCmds.Refuse, item.OtherRoleID,0,1);
             }
         }
         else
