@@ -103,7 +103,7 @@ public class MoBaingLogic : AldaRix.UIEngine.SelroRel
         {
             // Counts only while under the cap and a respect type is active, so an idle window
             // shows a frozen time.
-            if (MoBaiLogic.MoBaiTime < 600 && MoBaiLogic.admireType != E_Admire_Type.Type_Unknown)
+            if (MoBaiLogic.MoBaiTime < 600 && MoBaiLogic.admireType != EDiaoXiangAdmireType.Type_Unknown)
             {
                 MoBaiLogic.MoBaiTime++;
             }

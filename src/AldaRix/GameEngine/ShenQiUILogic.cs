@@ -1297,7 +1297,7 @@ namespace AldaRix.GameEngine
         private void SetDaTianShiWuQiIsShow(bool isShow)
         {
             // Showing the artifact needs an equipped weapon. Hiding it is allowed without one.
-            if (RoleDataHelper.GetWeaponState(Global.Data.roleData) == WeaponState.UnEquip)
+            if (RoleDataHelper.GetWeaponState(Global.Data.roleData) == WeaponStates.None)
             {
                 if (isShow)
                 {

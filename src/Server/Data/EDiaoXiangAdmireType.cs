@@ -1,9 +1,10 @@
-using ProtoBuf;
-
 namespace Server.Data
 {
-    [ProtoContract]
-    public class EDiaoXiangAdmireType
+    /// <summary>
+    /// How the statue was last admired; Type_Unknown (the default) until an admire is made.
+    /// </summary>
+    public enum EDiaoXiangAdmireType
     {
+        Type_Unknown = 0,
     }
 }
