@@ -101,7 +101,7 @@ public class TouXianPreviewUILogic : SelroRel
     {
         // Promotion is only allowed from a city map; anywhere else a hint is shown and nothing
         // opens.
-        if (AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass() != SceneUIClasses.City)
+        if (AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass() != AldaRix.GameFramework.Logic.SceneUIClasses.City)
         {
             AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_DANGQIANCHANGJINGBUYUN6944"));
             return;
