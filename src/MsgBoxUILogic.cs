@@ -1089,6 +1089,11 @@ public class MsgBoxUILogic : SelroRel
             otherId = -1;
         }
     }
+
+    public void SetParam(int otherId, int closeOutClose)
+    {
+        SetParam(new int[] { otherId, closeOutClose });
+    }
     private float delta = 0;
     /// <summary>
     /// While backtime is positive, close the box once accumulated time reaches backtime or the
