@@ -243,7 +243,7 @@ public class FightTeamFamilyLogic : SelroRel
 		m_bIsFullScreenUI = true;
 		// Reopening while already open closes first, so loading and form setup always start from a
 		// closed state.
-		if (isOpen)
+		if (isOpen())
 		{
 			Close();
 		}
