@@ -669,7 +669,7 @@ public partial class GoodsManager
                 // With isForMe, items for other classes are dropped, except those marked for all
                 // classes.
                 if (vo._ToOccupation != Global.Data.roleData.Occupation 
-                    &&vo._ToOccupation != (int)ToOccupation.All)
+                    &&vo._ToOccupation != (int)Occupation.All)
                 {
                     continue;
                 }
