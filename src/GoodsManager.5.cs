@@ -868,7 +868,7 @@ public partial class GoodsManager
                 {
                     // Each coefficient used here is divided by without a zero check, unlike the
                     // guarded terms above.
-                    if ((Global.Data.roleData.Occupation == gdXmlData.ToOccupation || gdXmlData.ToOccupation >= (int)Occupation.All) && (Global.Data.roleData.RoleSex == gdXmlData.ToSex || gdXmlData.ToSex == -1))
+                    if ((Global.Data.roleData.Occupation == (int)gdXmlData.ToOccupation || (int)gdXmlData.ToOccupation >= (int)Occupation.All) && (Global.Data.roleData.RoleSex == gdXmlData.ToSex || gdXmlData.ToSex == -1))
                     {
                         zhilian += GetGoodsWashProps(gd, (int)RoleExtProps.AttackLow) / dirCoef[13];
                         zhilian += GetGoodsWashProps(gd, (int)RoleExtProps.CriticalLevel) / dirCoef[18];
