@@ -783,7 +783,7 @@ public class CallBackOldPlayerUILogic : SelroRel
 		Global.SetParamOb<string>(inviteBtn.gameObject, personInfo.openId);
 		Global.SetParamOb<string>(getAwardBtn.gameObject, personInfo.openId);
 		
-		SetHeadIconTex(QinPengItemIcon.gameObject, playerData.occupation,
+		SetHeadIconTex(QinPengItemIcon.gameObject, (Occupation)playerData.occupation,
 			personInfo.openId, personInfo.pictureLarge, 80, 80, 5, 
 			true, true, true);
 		

@@ -36,11 +36,11 @@ public class MyServerHeadInGameItem : MonoBehaviour
         {
             // The icon is looked up by the ID that Global.CalcOriginalOccupationID returns, not by
             // the raw value.
-            int ConfigTableID = Global.CalcOriginalOccupationID(value);
+            int ConfigTableID = (int)Global.CalcOriginalOccupationID(value);
 
             if (HeadTexture != null)
             {
-                HeadTexture.URL = ZhuanZhiDataManager.GetOccupationHeadIcon(ConfigTableID);
+                HeadTexture.URL = ZhuanZhiDataManager.GetOccupationHeadIcon((Occupation)ConfigTableID);
             }
 
         }

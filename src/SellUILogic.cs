@@ -611,11 +611,11 @@ public override E_UIWindows_Type UIWinowsType()
         // A negative ToOccupation means any occupation may use the item.
         if (toOccupation >= 0)
         {
-            if(Global.CalcOriginalOccupationID((int)Global.Data.roleData.Occupation) != toOccupation)
+            if((int)Global.CalcOriginalOccupationID((int)Global.Data.roleData.Occupation) != toOccupation)
             {
                 text2.color = TMUITool.HexToColorEx(0x9e2d1e);
             }
-            text2.text = Localization.Get("STR_SHIYONGZHIYE374") + Global.GetOccupationStr(toOccupation, false);
+            text2.text = Localization.Get("STR_SHIYONGZHIYE374") + Global.GetOccupationStr((Occupation)toOccupation, false);
         }
         else
         {
