@@ -421,7 +421,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             if (gdvo.Categoriy == 33 && hasPet != null)
             {
                 int petID = PetStarVO.GetPetIDByGoodID(mGoodsData.GoodsID);
-                MyPetData pData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, petID);
+                GoodsData pData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, petID);
                 hasPet.SetActive(pData != null ? true : false);
             }
             else
@@ -971,7 +971,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
                 if (gdvo.Categoriy == 33 && hasPet != null)
                 {
                     int petID = PetStarVO.GetPetIDByGoodID(mGoodsData.GoodsID);
-                    MyPetData pData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, petID);
+                    GoodsData pData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, petID);
                     hasPet.SetActive(pData != null ? true : false);
                 }
                 else
@@ -2166,7 +2166,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
     /// 设置背包框是否显示
     /// </summary>
     /// <param name="visible"></param>
-    public void SetBackgroundSprite(bool visible)
+    public void SetBackgroundSprite(bool visible = true)
     {
         BackgroundSprite.gameObject.SetActive(visible);
     }

@@ -1958,6 +1958,14 @@ public class TeamUIManager
         RebornBranch = 83,
         RebornEliteBranch = 84,
     }
+
+    /// <summary>
+    /// Team targets of the single-room activities; the values are team target ids.
+    /// </summary>
+    public enum SingleRoomNeedRight
+    {
+        TempleMirage = TeamTargetType.HuanYingSiYuan,
+    }
     #endregion
 
     #region TeamTargetItemGroupData
