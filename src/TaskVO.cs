@@ -26,6 +26,7 @@ public class TaskVO : TableVO
     public int Teleports;
     public int TaskZhangJieID;
     public int TaskIndexOfZhangJie;
+    public string DoingTalk;
 
     public override void CopyFrom(Mellalia.Xml.XElement xml)
     {
@@ -50,5 +51,6 @@ public class TaskVO : TableVO
         xml.ParseInt("Teleports", ref Teleports);
         xml.ParseInt("TaskZhangJieID", ref TaskZhangJieID);
         xml.ParseInt("TaskIndexOfZhangJie", ref TaskIndexOfZhangJie);
+        xml.ParseStr("DoingTalk", ref DoingTalk);
     }
 }

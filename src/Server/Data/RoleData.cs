@@ -25,7 +25,7 @@ namespace Server.Data
         [ProtoMember(9)]
         public int BangGong;
         [ProtoMember(10)]
-        public Dictionary<int, int> BangHuiLingDiItemsDict;
+        public Dictionary<int, BangHuiLingDiItemData> BangHuiLingDiItemsDict;
         [ProtoMember(11)]
         public long BattleMoney;
         [ProtoMember(12)]

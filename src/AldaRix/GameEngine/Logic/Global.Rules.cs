@@ -502,5 +502,133 @@ namespace AldaRix.GameEngine.Logic
         }
 
         #endregion
+
+        #region 系统参数
+
+        /// <summary>
+        /// 创建战盟所需道具，-1 为不需要
+        /// </summary>
+        public static int CreateBangHuiNeedDaoju
+        {
+            get { return ConfigSystemParam.GetSystemParamIntNumByName("CreateBangHuiNeedDaoju"); }
+        }
+
+        /// <summary>
+        /// 创建战盟所需金币
+        /// </summary>
+        public static int CreateBangHuiNeedTongQian
+        {
+            get { return ConfigSystemParam.GetSystemParamIntNumByName("CreateBangHuiNeedTongQian"); }
+        }
+
+        /// <summary>
+        /// 创建战盟所需转生次数
+        /// </summary>
+        public static int CreateBangHuiZhuansheng
+        {
+            get { return ConfigSystemParam.GetSystemParamIntNumByName("CreateBangHuiZhuansheng"); }
+        }
+
+        /// <summary>
+        /// 创建战盟所需等级
+        /// </summary>
+        public static int CreateBangHuiNeedLevel
+        {
+            get { return ConfigSystemParam.GetSystemParamIntNumByName("CreateBangHuiNeedLevel"); }
+        }
+
+        /// <summary>
+        /// 战盟每日维护消耗的资金
+        /// </summary>
+        public static int ZhanMengWeiHuXiaoHao
+        {
+            get { return ConfigSystemParam.GetSystemParamIntNumByName("ZhanMengWeiHuXiaoHao"); }
+        }
+
+        #endregion
+
+        #region 功能禁用
+
+        /// <summary>
+        /// 可被后台禁用的功能
+        /// </summary>
+        public enum FUNCTION_ID
+        {
+            CHENGHAO_ATTRIBUTE = GongNengIDs.ChengHao,
+        }
+
+        #endregion
+
+        #region 地图限时
+
+        /// <summary>
+        /// 限时地图今日剩余的时间(秒)：地图编号 -> 剩余秒数，由服务器的回复填入
+        /// </summary>
+        public static Dictionary<int, long> MapLimitTimes = new Dictionary<int, long>();
+
+        /// <summary>
+        /// 限时地图今日剩余的时间(秒)，没有时为 0
+        /// </summary>
+        public static long GetMapLimitTime(int mapCode)
+        {
+            long limitTime;
+            return MapLimitTimes.TryGetValue(mapCode, out limitTime) ? limitTime : 0;
+        }
+
+        #endregion
+
+        #region 领地、阵营
+
+        /// <summary>
+        /// 领地的占领战盟数据，没有时为 null
+        /// </summary>
+        public static BangHuiLingDiItemData GetBHIDByLingDiID(int lingDiID)
+        {
+            if (Data == null || Data.roleData == null || Data.roleData.BangHuiLingDiItemsDict == null)
+            {
+                return null;
+            }
+            BangHuiLingDiItemData itemData;
+            Data.roleData.BangHuiLingDiItemsDict.TryGetValue(lingDiID, out itemData);
+            return itemData;
+        }
+
+        /// <summary>
+        /// 角色头顶的阵营名，没有阵营(BattleWhichSide 小于 1)时为空
+        /// </summary>
+        public static string FormatZhenYingName(RoleData roleData)
+        {
+            if (roleData == null || roleData.BattleWhichSide < 1)
+            {
+                return string.Empty;
+            }
+            return ((BattleWhichSides)roleData.BattleWhichSide).ToString();
+        }
+
+        #endregion
+
+        #region 物品
+
+        /// <summary>
+        /// 物品绑定的 buff：物品 ExecMagic 括号中的第一个参数，没有配置时为 -1
+        /// </summary>
+        public static int GetGoodsBindBufferID(int goodsID)
+        {
+            GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsID);
+            if (goodVO == null || string.IsNullOrEmpty(goodVO.ExecMagic))
+            {
+                return -1;
+            }
+            int start = goodVO.ExecMagic.IndexOf('(');
+            int end = goodVO.ExecMagic.IndexOf(')');
+            if (start < 0 || end <= start + 1)
+            {
+                return -1;
+            }
+            string[] fields = goodVO.ExecMagic.Substring(start + 1, end - start - 1).Split(',');
+            return SafeConvertToInt32(fields[0]);
+        }
+
+        #endregion
     }
 }

@@ -274,6 +274,20 @@ namespace AldaRix.GameFramework.Logic
         }
 
         /// <summary>
+        /// The talk lines of a task held in its talk field of that name (such as "DoingTalk").
+        /// </summary>
+        public static List<TalkTextNode> GetTaskTalkTextInfo(int taskID, string talkName)
+        {
+            TaskVO task = ConfigVO<TaskVO>.Instance.GetData(taskID);
+            System.Reflection.FieldInfo field = typeof(TaskVO).GetField(talkName);
+            if (task == null || field == null)
+            {
+                return new List<TalkTextNode>();
+            }
+            return ParseTalkTextInfo(field.GetValue(task) as string);
+        }
+
+        /// <summary>
         /// Talk lines "npcID,text" separated by '|'; an npcID of 0 is the role itself.
         /// </summary>
         public static List<TalkTextNode> ParseTalkTextInfo(string text)
