@@ -7,7 +7,8 @@ namespace AldaRix.GameEngine.Scene
     {
         /// <summary>
         /// 自动喝药：生命(魔法)低于设置的百分比(LifeLessThanX、MagicLessThanX)时，用背包里有的第一种药
-        /// (系统参数 AutoAddLifeVGoodsIDs、AutoAddMagicVGoodsIDs 的顺序)；喝过一次后，回到百分比以上才再喝
+        /// (系统参数 AutoAddLifeVGoodsIDs、AutoAddMagicVGoodsIDs 的顺序)；喝过一次后，回到百分比以上才再喝；
+        /// 背包里没有药时，设置了自动买药(AutoBuyDrug)就买第一种
         /// </summary>
         private void AutoDrinkOptions()
         {
@@ -21,9 +22,16 @@ namespace AldaRix.GameEngine.Scene
 
             if (roleData.NewLifeV * 100 < roleData.NewMaxLifeV * autoFightData.LifeLessThanX)
             {
-                if (CanAutoDrinkBlood && AutoDrinkGoods(AutoDrinkAddLifeVGoodsIDs))
+                if (CanAutoDrinkBlood)
                 {
-                    CanAutoDrinkBlood = false;
+                    if (AutoDrinkGoods(AutoDrinkAddLifeVGoodsIDs))
+                    {
+                        CanAutoDrinkBlood = false;
+                    }
+                    else if (autoFightData.AutoBuyDrug && null != AutoDrinkAddLifeVGoodsIDs)
+                    {
+                        BuyGoodsId(AutoDrinkAddLifeVGoodsIDs[0]);
+                    }
                 }
             }
             else
@@ -33,9 +41,16 @@ namespace AldaRix.GameEngine.Scene
 
             if (roleData.MagicV * 100L < roleData.MaxMagicV * (long)autoFightData.MagicLessThanX)
             {
-                if (CanAutoDrinkMagic && AutoDrinkGoods(AutoDrinkAddMagicVGoodsIDs))
+                if (CanAutoDrinkMagic)
                 {
-                    CanAutoDrinkMagic = false;
+                    if (AutoDrinkGoods(AutoDrinkAddMagicVGoodsIDs))
+                    {
+                        CanAutoDrinkMagic = false;
+                    }
+                    else if (autoFightData.AutoBuyDrug && null != AutoDrinkAddMagicVGoodsIDs)
+                    {
+                        BuyGoodsId(AutoDrinkAddMagicVGoodsIDs[0]);
+                    }
                 }
             }
             else
