@@ -19,19 +19,6 @@ namespace AldaRix.GameFramework.Logic
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_RoleManagerUI, true, true);
         }
 
-        /// <summary>
-        /// The second password windows live on the play zone, beside its set and change ones.
-        /// </summary>
-        public static void ShowVerifySecondPasswordWindow(int roleID)
-        {
-            GData.PlayZoneRoot.ShowVerifySecondPasswordWindow(roleID);
-        }
-
-        public static void CloseVerifySecondPasswordWindow()
-        {
-            GData.PlayZoneRoot.CloseVerifySecondPasswordWindow();
-        }
-
         public static void OnGameServerLoginSuccess()
         {
             ConnectToGameServerFailed = false;
