@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -19,18 +18,13 @@ namespace AldaRix.GameEngine.Logic
         private const int OnlineSecsPerGridYuanBao = 300;
 
         /// <summary>
-        /// 读取开背包、随身仓库第n格所花的元宝：系统参数 OpenBagGridCost、OpenPortableGridCost，
+        /// 读取开第n格所花的元宝：系统参数 OpenBagGridCost，
         /// 格式与仓库表的 UnlockBagFGridDiamond 相同："起始格,结束格,这段格子共花元宝|..."
         /// </summary>
         public static void InitBagParams()
         {
-            ParseGridCost(ConfigSystemParam.GetSystemParamByName("OpenBagGridCost"), OpenBagGridCost);
-            ParseGridCost(ConfigSystemParam.GetSystemParamByName("OpenPortableGridCost"), OpenPortableGridCost);
-        }
-
-        private static void ParseGridCost(string param, List<int[]> gridCost)
-        {
-            gridCost.Clear();
+            OpenBagGridCost.Clear();
+            string param = ConfigSystemParam.GetSystemParamByName("OpenBagGridCost");
             if (string.IsNullOrEmpty(param))
             {
                 return;
@@ -43,55 +37,37 @@ namespace AldaRix.GameEngine.Logic
                 {
                     continue;
                 }
-                gridCost.Add(new int[] { SafeConvertToInt32(fields[0]), SafeConvertToInt32(fields[1]), SafeConvertToInt32(fields[2]) });
+                OpenBagGridCost.Add(new int[] { SafeConvertToInt32(fields[0]), SafeConvertToInt32(fields[1]), SafeConvertToInt32(fields[2]) });
             }
         }
 
         /// <summary>
-        /// 第gridNum格所花元宝：落在哪一段就是那一段的元宝平分到每格，没有配置时为每格的默认元宝
+        /// 开第gridNum格所需元宝：落在哪一段就是那一段的元宝平分到每格，没有配置时为 OneBagGridYuanBao
         /// </summary>
-        private static int GetGridCost(List<int[]> gridCost, int gridNum, int defaultYuanBao)
+        public static int GetOneBagGridExtendNeedYuanBao(int gridNum)
         {
-            for (int i = 0; i < gridCost.Count; i++)
+            for (int i = 0; i < OpenBagGridCost.Count; i++)
             {
-                int[] cost = gridCost[i];
+                int[] cost = OpenBagGridCost[i];
                 if (gridNum >= cost[0] && gridNum <= cost[1])
                 {
                     return cost[2] / (cost[1] - cost[0] + 1);
                 }
             }
-            return defaultYuanBao;
+            return OneBagGridYuanBao;
         }
 
         /// <summary>
-        /// 开背包第gridNum格所需元宝
-        /// </summary>
-        public static int GetOneBagGridExtendNeedYuanBao(int gridNum)
-        {
-            return GetGridCost(OpenBagGridCost, gridNum, OneBagGridYuanBao);
-        }
-
-        /// <summary>
-        /// 再开addNum格所需元宝，减去在线时间已抵掉的元宝(可能为负)；mode 为 CangKu 时是随身仓库的格子，否则是背包的
+        /// 再开addNum格所需元宝，减去在线时间已抵掉的元宝(可能为负)；mode 为 CangKu 时从随身仓库已开的格子数往后算，
+        /// 否则从背包的
         /// </summary>
         public static int GetExtBagGridNeedYuanBao(int addNum, int onlineExtTime, BaoGuoMode mode = BaoGuoMode.BackPack)
         {
+            int openedNum = mode == BaoGuoMode.CangKu ? Data.roleData.MyPortableBagData.ExtGridNum : Data.roleData.BagNum;
             int needYuanBao = 0;
-            if (mode == BaoGuoMode.CangKu)
+            for (int i = 1; i <= addNum; i++)
             {
-                int extGridNum = Data.roleData.MyPortableBagData.ExtGridNum;
-                for (int i = 1; i <= addNum; i++)
-                {
-                    needYuanBao += GetGridCost(OpenPortableGridCost, extGridNum + i, OnePortableGridYuanBao);
-                }
-            }
-            else
-            {
-                int bagNum = Data.roleData.BagNum;
-                for (int i = 1; i <= addNum; i++)
-                {
-                    needYuanBao += GetOneBagGridExtendNeedYuanBao(bagNum + i);
-                }
+                needYuanBao += GetOneBagGridExtendNeedYuanBao(openedNum + i);
             }
             return needYuanBao - onlineExtTime / OnlineSecsPerGridYuanBao;
         }
