@@ -21,7 +21,7 @@ namespace Server.Data
         [ProtoMember(7)]
         public int IsVerify;
         [ProtoMember(8)]
-        public List<int> MgrItemList;
+        public List<BangHuiMemberData> MgrItemList;
         [ProtoMember(9)]
         public bool NormalFenHong;
         [ProtoMember(10)]
@@ -39,7 +39,7 @@ namespace Server.Data
         [ProtoMember(16)]
         public int TotalNum;
         [ProtoMember(17)]
-        public string ZoneID;
+        public int ZoneID;
         [ProtoMember(18)]
         public string ZoneSeqIDStr;
     }

@@ -25,7 +25,7 @@ namespace Server.Data
         [ProtoMember(9)]
         public int BangGong;
         [ProtoMember(10)]
-        public Dictionary<int, int> BangHuiLingDiItemsDict;
+        public Dictionary<int, BangHuiLingDiItemData> BangHuiLingDiItemsDict;
         [ProtoMember(11)]
         public long BattleMoney;
         [ProtoMember(12)]
@@ -167,7 +167,7 @@ namespace Server.Data
         [ProtoMember(80)]
         public int MagicV;
         [ProtoMember(81)]
-        public int MainQuickBarKeys;
+        public string MainQuickBarKeys;
         [ProtoMember(82)]
         public int MainTaskNum;
         [ProtoMember(83)]
@@ -350,6 +350,16 @@ namespace Server.Data
         public int BigAwardID;
         [ProtoMember(172)]
         public int SongLiID;
+        [ProtoMember(173)]
+        public int MeiLiValue;
+        /// <summary>
+        /// The level argument of Global.GetCurrentRoleProp: 1 the base attributes, 2 the combat properties.
+        /// </summary>
+        public static class RoleDataKey
+        {
+            public const int RoleAttr = 1;
+            public const int ExtProp = 2;
+        }
         public RoleData Clone()
         {
             return Serializer.DeepClone(this);
