@@ -170,6 +170,49 @@ public partial class PlayZone
     }
 
     /// <summary>
+    /// The copy pass window of a copy's pass data; callBack runs on its button.
+    /// </summary>
+    public void ShowFuBenPassWindow(Server.Data.FuBenTongGuanData fuBenTongGuanData, JieSuanCallBack callBack)
+    {
+        if (fuBenTongGuanData == null)
+        {
+            return;
+        }
+        TMUITool.UI(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic, true, false, true, true);
+        CopyJieSuanUILogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic) as CopyJieSuanUILogic;
+        if (logic == null || !logic.isOpen())
+        {
+            return;
+        }
+        JieSuanData data = new JieSuanData();
+        data.CopyId = fuBenTongGuanData.FuBenID;
+        data.IsWin = fuBenTongGuanData.ResultMark == 0;
+        data.PassTime = fuBenTongGuanData.UsedSecs * 1000;
+        data.JingYanRewardNum = fuBenTongGuanData.AwardExp;
+        data.JinBiRewardNum = fuBenTongGuanData.AwardJinBi;
+        data.ZhanGongRewardNum = fuBenTongGuanData.AwardZhanGong;
+        data.OverDeFen = fuBenTongGuanData.TotalScore;
+        if (fuBenTongGuanData.nState != null)
+        {
+            data.PingXing = fuBenTongGuanData.nState.ToArray();
+        }
+        if (fuBenTongGuanData.GoodsIDList != null)
+        {
+            for (int i = 0; i < fuBenTongGuanData.GoodsIDList.Count; i++)
+            {
+                Server.Data.GoodsData gd = GoodsManager.GetDummyGoodsData(fuBenTongGuanData.GoodsIDList[i]);
+                if (gd != null)
+                {
+                    data.ItemRewardList.Add(gd);
+                }
+            }
+        }
+        data.CenterBtnName = Localization.Get("STR_Close");
+        data.OneBtnCallBack = callBack;
+        logic.ShowJieSuanPanelType7(data);
+    }
+
+    /// <summary>
     /// The task window, on the tab of this task class.
     /// </summary>
     public void ShowTaskPart(int taskClass, int npcID, int taskID, int extensionID, bool fromNpc, int param)
