@@ -138,7 +138,7 @@ public partial class PlayZone
     #region GM
 
     /// <summary>
-    /// The copy result window: the three scores add up to the total shown, star lights that many
+    /// The copy result window: the three scores add up to the total score, star lights that many
     /// of the three stars, goods are "id,count,binding,forge,append,lucky,excellence|...".
     /// </summary>
     public void ShowBattleEndPart(bool isWin, int usedSecs, int exp, int jinBi, int killScore, int timeScore, int dieScore, int star, string goods)
@@ -166,7 +166,7 @@ public partial class PlayZone
             data.ItemRewardList = list;
         }
         data.CenterBtnName = Localization.Get("STR_Close");
-        logic.ShowJieSuanPanelType7(data);
+        logic.ShowJieSuanPanelType6(data);
     }
 
     /// <summary>
@@ -209,7 +209,7 @@ public partial class PlayZone
         }
         data.CenterBtnName = Localization.Get("STR_Close");
         data.OneBtnCallBack = callBack;
-        logic.ShowJieSuanPanelType7(data);
+        logic.ShowJieSuanPanelType6(data);
     }
 
     /// <summary>
