@@ -1453,6 +1453,14 @@ public class TMUITool
         }
     }
 
+    /// <summary>
+    /// A prompt of the given box type, shown as MessageBoxCanSelect shows it, with no cancel action.
+    /// </summary>
+    static public MsgBoxUILogic TmuiMessageBoxP(string strText, MsgBoxUILogic.MsgBoxBtnType type, int activity, UIEventListener.VoidDelegate okdel)
+    {
+        return MessageBoxCanSelect(strText, okdel, null, type, activity: activity);
+    }
+
     public static void ShowSpendTipsUI(AldaRix.GameEngine.TipsCallBack okBack, AldaRix.GameEngine.TipsCallBack cancleBack, string Str, int num, MoneyTypes type)
     {
         UI(E_UIWindows_Type.E_UIWindows_SpendTipsUI, true, false, true, true);

@@ -630,5 +630,13 @@ namespace AldaRix.GameEngine.Logic
         }
 
         #endregion
+
+        /// <summary>
+        /// The silver a cost needs: no rule lowers it, so the configured amount stands.
+        /// </summary>
+        public static long RecalcNeedYinLiang(long needYinLiang)
+        {
+            return needYinLiang;
+        }
     }
 }
