@@ -6,6 +6,8 @@ using Server.Data;
 /// <summary>
 /// The equipment questions: which goods are a mount's gear (saddle, collar, horse pedal and
 /// ornament; the mount itself is not), and how many excellence attributes a piece has.
+/// An awakened piece can be used only once the role's god-head level reaches the limit of its
+/// awakening level.
 /// </summary>
 public static class EquipManager
 {
@@ -173,5 +175,105 @@ public static class EquipManager
     public static void ClearData()
     {
         s_BufferGoodsIDs.Clear();
+    }
+
+    public static bool IsCanUseJueXing(GoodsData goodsData)
+    {
+        if (goodsData == null || goodsData.EquipAwakeLevel <= 0)
+        {
+            return true;
+        }
+        EquipJueXingVO vo = EquipJueXingVO.GetDataByID(goodsData.EquipAwakeLevel);
+        return vo == null || Global.Data.roleData.GodHeadLevel >= vo.ShenGeLimit;
+    }
+
+    /// <summary>
+    /// The rate a piece's excellence attributes add to its defence (DefensePercent).
+    /// </summary>
+    public static double GetZhuoYueAddRates(GoodsData gd)
+    {
+        return GetZhuoYuePropValue(gd, (int)ExtProp.DefensePercent);
+    }
+
+    /// <summary>
+    /// The rate a piece's excellence attributes add to its attack (AttackPercent).
+    /// </summary>
+    public static double GetZhuoYueAddAttackRates(GoodsData gd)
+    {
+        return GetZhuoYuePropValue(gd, (int)ExtProp.AttackPercent);
+    }
+
+    private static double GetZhuoYuePropValue(GoodsData gd, int propID)
+    {
+        double value = 0;
+        if (gd == null || gd.ExcellenceDic == null)
+        {
+            return value;
+        }
+        foreach (KeyValuePair<long, double> item in gd.ExcellenceDic)
+        {
+            if (GoodsManager.GetIDByStoreKey(item.Key) == propID)
+            {
+                value += item.Value;
+            }
+        }
+        return value;
+    }
+
+    /// <summary>
+    /// How many worn mount gears are of this quality or better.
+    /// </summary>
+    public static int GetMountQualityNum(int quality)
+    {
+        int num = 0;
+        foreach (GoodsData data in Super.GData.MountUsingGoodsDataList.Values)
+        {
+            if (data != null && Super.GetGoodsQuality(data.GoodsID) >= quality)
+            {
+                num++;
+            }
+        }
+        return num;
+    }
+
+    /// <summary>
+    /// How many worn mount gears are of this tier (suit) or higher.
+    /// </summary>
+    public static int GetMountQualityClassLv(int classLv)
+    {
+        int num = 0;
+        foreach (GoodsData data in Super.GData.MountUsingGoodsDataList.Values)
+        {
+            if (data == null)
+            {
+                continue;
+            }
+            GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(data.GoodsID);
+            if (goodVO != null && goodVO.SuitID >= classLv)
+            {
+                num++;
+            }
+        }
+        return num;
+    }
+
+    /// <summary>
+    /// A worn equipment piece whose durability (Strong) has run out, or null.
+    /// </summary>
+    public static GoodsData GetAnyBrokenEquip()
+    {
+        foreach (GoodsData data in Super.GData.RoleUsingGoodsDataList.Values)
+        {
+            if (data == null)
+            {
+                continue;
+            }
+            int categoriy = GoodVOLogic.GetCategoriyByGoodsID(data.GoodsID);
+            if (categoriy >= (int)EquipCategoriy.MinCategoriy && categoriy < (int)EquipCategoriy.MaxCategoriy && data.Strong <= 0)
+            {
+                return data;
+            }
+        }
+        return null;
     }
 }
