@@ -40,6 +40,29 @@ public class MaiWangDataManager
     /// </summary>
     public static MaiWangJoinRoleData MaiWangKingData { get; private set; }
 
+    /// <summary>
+    /// The days of the live show: the system parameter "MaiWangShowTime", two times split by '|'.
+    /// Unset or unreadable times are DateTime.MinValue.
+    /// </summary>
+    public static void GetShowTime(out DateTime startTime, out DateTime endTime)
+    {
+        startTime = DateTime.MinValue;
+        endTime = DateTime.MinValue;
+        string[] times = ConfigSystemParam.GetStringArray("MaiWangShowTime", '|');
+        if (times == null)
+        {
+            return;
+        }
+        if (times.Length > 0)
+        {
+            DateTime.TryParse(times[0], out startTime);
+        }
+        if (times.Length > 1)
+        {
+            DateTime.TryParse(times[1], out endTime);
+        }
+    }
+
     #region 拷贝拉票字符串
 
     public static void CopyLaPiaoStr(string headStr, int tick)
