@@ -181,14 +181,28 @@ public partial class GoodsManager
     /// <summary>
     /// Checks the item's requirements in this order: occupation, sex, PK points, mount level,
     /// attributes, then the HP/MP and SUB_ZUIEZHI hints. It returns false at the first failure.
-    /// Pass gVO to skip the config lookup.
+    /// Pass gVO to skip the config lookup. isShowMessage off silences the hints as errHint does;
+    /// isCheckPlayZone refuses goods the current map does not allow, ignoreCoolTime off refuses
+    /// goods still cooling down, ignoreLevel skips the level requirement.
     /// </summary>
-    public static bool CanUseGoods(int goodsID, bool errHint = true, bool jugeOccupation = true, bool jugeAttr = true, GoodVO gVO = null)
+    public static bool CanUseGoods(int goodsID, bool errHint = true, bool jugeOccupation = true, bool jugeAttr = true, GoodVO gVO = null,
+            bool ignoreLevel = false, bool ignoreCoolTime = true, bool isShowMessage = true, bool isCheckPlayZone = false)
     {
+        errHint = errHint && isShowMessage;
         GoodVO goodVO = gVO;
         if (goodVO == null)
             goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsID);
         if (goodVO == null)
+            return false;
+
+        if (isCheckPlayZone && !Global.Data.GameScene.CurrentMapData.CanMapUseGoods(goodsID))
+        {
+            if (errHint)
+                Super.HintMainText(Localization.Get("STR_DANGQIANCHANGJINGWUFA2136"));
+            return false;
+        }
+
+        if (!ignoreCoolTime && GoodsCoolDown(goodsID))
             return false;
 
         string title = goodVO.Title;
@@ -234,7 +248,7 @@ public partial class GoodsManager
 
         // CanUseGoodsAttr always runs, so its hint still shows even when jugeAttr is false; only
         // the result is ignored.
-        if (!CanUseGoodsAttr(goodsID, errHint) && jugeAttr)
+        if (!CanUseGoodsAttr(goodsID, errHint, null, ignoreLevel) && jugeAttr)
             return false;
 
         // The HP/MP-full and SUB_ZUIEZHI checks run only when errHint is true. Silent callers are
@@ -294,7 +308,7 @@ public partial class GoodsManager
     /// Checks extra-type, sex, level and stat requirements, showing a hint for the first failure
     /// when errHint is true.
     /// </summary>
-    public static bool CanUseGoodsAttr(int goodsID, bool errHint, GoodVO gVO = null)
+    public static bool CanUseGoodsAttr(int goodsID, bool errHint, GoodVO gVO = null, bool ignoreLevel = false)
     {
         GoodVO goodVO = gVO;
         if (goodVO == null)
@@ -319,7 +333,7 @@ public partial class GoodsManager
         }
 
         // Categories 301 and 302 skip the level requirement. A negative toLevel means no limit.
-        if (categoriy != 301 && categoriy != 302 && toLevel >= 0 && Global.Data.roleData.Level < toLevel)
+        if (!ignoreLevel && categoriy != 301 && categoriy != 302 && toLevel >= 0 && Global.Data.roleData.Level < toLevel)
         {
             if (errHint)
                 Super.HintMainText(string.Format(Localization.Get("STR_DENGJIDADAOJICAI77"), toLevel), 0, MainHintLogic.HintIconType.Goods, -1, -1);
