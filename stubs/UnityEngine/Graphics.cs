@@ -54,6 +54,7 @@ namespace UnityEngine
     public class SystemInfo
     {
         public static bool SupportsRenderTextureFormat(RenderTextureFormat format) => true;
+        public static bool SupportsTextureFormat(TextureFormat format) => true;
 
         public static bool graphicsMultiThreaded => false;
         public static int processorFrequency => 0;

@@ -4,6 +4,7 @@ namespace gcloud_voice
     public enum GCloudVoiceMode
     {
         RealTime,
+        Messages,
         Undefine,
     }
 }
