@@ -72,7 +72,7 @@ public class ActivityItemSLZD : ActivityItemBase
     public override void OnJoinBtnClick()
     {
         // Checked before base.OnJoinBtnClick so a forbidden function does nothing at all.
-        if(Global.IsForbidFun( (int)ForbidFunType.ShiLian, true) )
+        if(Global.IsForbidFun( (int)GongNengIDs.ShiLianZhiDi, true) )
             return;
 
         base.OnJoinBtnClick();

@@ -475,7 +475,7 @@ public abstract class ActivityShowUIBaseLogic : SelroRel
     }
     
     /// <summary>
-    /// Appends to whatever the grid already holds; isFirst marks every added icon with the Tip
+    /// Appends to whatever the grid already holds; isFirst marks every added icon with the ShouTong
     /// flag.
     /// </summary>
     public void AddRewardGoods(string goodsStr, bool isFirst = false)
@@ -487,7 +487,7 @@ public abstract class ActivityShowUIBaseLogic : SelroRel
             icon.goodsData = goodsDataList[i];
             icon.SetPartent(m_RewardGrid.transform);
             icon.TipType = (int)TipTypes.GoodsText;
-            icon.flagType = isFirst ? GoodsIcon.GoodsFlagType.Tip : GoodsIcon.GoodsFlagType.None; 
+            icon.flagType = isFirst ? GoodsIcon.GoodsFlagType.ShouTong : GoodsIcon.GoodsFlagType.None; 
             icon.OnMouseButtonUp = (GameObject e) =>
             {
                 TMTools.ShowTip(icon, TipTypes.GoodsText, AldaRix.GameFramework.Logic.GoodsOwnerTypes.SysGifts, icon.goodsData, true);

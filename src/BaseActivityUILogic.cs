@@ -922,7 +922,7 @@ public class ActivityItemTXLJ : ActivityItemBHZG
 
     public override void OnJoinBtnClick()
     {
-        if (Global.IsForbidFun(GameFunctionType.FunctionType_TianXueLieJing,true))
+        if (Global.IsForbidFun((int)GongNengIDs.TieXueLuJing,true))
         {
             return;
         }

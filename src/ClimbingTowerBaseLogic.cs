@@ -638,7 +638,7 @@ public abstract class ClimbingTowerBaseLogic : SelroRel
       Super.HintMainText(Localization.Get("STR_CHUYUSHENYUANSHIJIE2626"));
       return;
     }
-    if (Global.GetMapSceneUIClass(-1) != MapCopyAreaType.Null)
+    if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.Normal)
     {
       Super.HintMainText(Localization.Get("STR_DANGQIANCHANGJINGBUNENG5276"));
       return;

@@ -717,12 +717,12 @@ public class FightTeamListUILogic : SelroRel
 
     public static bool CanDeclareWar
     {
-        get { return !Global.IsForbidFun(ConfigSystemParam.SystemFunc.ZhanMengZhanLue); }
+        get { return !Global.IsForbidFun((int)GongNengIDs.ZhanMengXuanZhan); }
     }
 
     public static bool CanBeLeague
     {
-        get { return !Global.IsForbidFun(ConfigSystemParam.SystemFunc.ZhanMengGuanXi); }
+        get { return !Global.IsForbidFun((int)GongNengIDs.ZhanMengJieMeng); }
     }
 
     /// <summary>

@@ -519,7 +519,7 @@ public class FightTeamManagerLogic : SelroRel
                 text = Global.StringReplaceAll(text, "【", "『");
                 text = Global.StringReplaceAll(text, "】", "』");
 
-                GameInstance.Game.SpriteSendChat((int)ChatPD.E_ChatType.World, Global.FormatRoleName(Global.Data.roleData), string.Empty, text, ChatType.TextOrSymbol, (ChatMsgState)2);
+                GameInstance.Game.SpriteSendChat((int)ENUM_ChatChannel.World, Global.FormatRoleName(Global.Data.roleData), string.Empty, text, ChatType.TextOrSymbol, (ChatMsgState)2);
                 Super.HintMainText(Localization.Get("STR_FABUZHAOMUCHENGGONG5928"));
                 LastRecuritTime = curTime;
             }

@@ -322,7 +322,7 @@ public class FightTeamSkillUILogic : SelroRel
             {
                 // The message distinguishes a function that is forbidden from one that only needs
                 // a higher guild level.
-                bool forbid = Global.IsForbidFun((int)Games.GlobeDefine.FunForbid.GuildSkill);
+                bool forbid = Global.IsForbidFun((int)GongNengIDs.ZhanMengSkill);
                 if (forbid)
                 {
                     Super.HintMainText(Localization.Get("STR_ZANWEIKAIQIJINGQING344"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
@@ -358,7 +358,7 @@ public class FightTeamSkillUILogic : SelroRel
         int openLevel = ZhanMengJiBieVO.GetOpenLevel((int)LvType.GuildSkill);
         if (Global.Data != null && Global.Data.roleData != null)
         {
-            bool forbid = Global.IsForbidFun((int)Games.GlobeDefine.FunForbid.GuildSkill);
+            bool forbid = Global.IsForbidFun((int)GongNengIDs.ZhanMengSkill);
             isFunctionOpen = !forbid && Global.Data.roleData.ZhanMengLevel >= openLevel;
         }
 

@@ -331,6 +331,7 @@ public class FuLiPartHappyDayLogic : SelroRel
     public void InitItemList(ClientConfigExchange result)
     {
         string str = result.Time;
+        OpenTimeClass.openTime = str;
         string[] timeStr = str.Split(',');
         if (timeStr != null && timeStr.Length > 0)
         {

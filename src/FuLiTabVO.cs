@@ -54,6 +54,7 @@ public class FuLiTabVO : TableVO
         /// </summary>
         PRIVILEGEP_MALL = 10,
         TYPE_30 = 30, TYPE_31 = 31, TYPE_49 = 49,
+        Activity = FULI_XINCHUN,
     }
 
     public string name;

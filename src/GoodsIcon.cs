@@ -43,6 +43,12 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
         ShouSheng = 3
     }
 
+    public enum GoodsTipType
+    {
+        ShouJiBag,
+        Configure,
+    }
+
     private const string QualityPurple = "zhuangbeipinzhi_zise";
     private const string QualityOrange = "zhuangbeipinzhi_cheng";
     private const string QualityPink = "zhuangbeipinzhi_hongse";

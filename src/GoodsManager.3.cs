@@ -585,7 +585,7 @@ public partial class GoodsManager
                         //是否在冷却中
                         if (categoriy == 122) // 宝箱
                         {
-                            if (Global.GetMapSceneUIClass() == E_MAP_SCENE_INDEX.PRIVATE_SCENE)
+                            if (Global.GetMapSceneUIClass() == SceneUIClasses.Normal)
                             {
                                 // Batch use of a stack larger than 1 opens the batch window and
                                 // calls the callback with false. Otherwise the callback gets true

@@ -360,7 +360,7 @@ public class HeFuHuoDongBusinessStoreUILogic : SelroRel
         m_JingLing.transform.FindChild("JiBan").gameObject.SetActive(false);
         m_JingLing.transform.FindChild("HasSuiPian").gameObject.SetActive(false);
         //如果是精灵的话处理相关条件
-        if (gvo.Categoriy == (int)GoodsSortIndex.GoodTypePetCypher)
+        if (gvo.Categoriy == (int)GoodsCategory.PetSpirit)
         {
             // For pet cipher goods the id is turned into a pet id, and the badge checks below use
             // that pet id.

@@ -800,7 +800,7 @@ public class HintQueueUILogic : SelroRel
 		else
 		{
 			var flag = false;
-			if ( TaskManager.GetTaskDataByTaskType((int)TaskType.ZhanMeng)!=null)
+			if ( TaskManager.GetTaskDataByTaskType((int)TaskClasses.ZhanMengDaily)!=null)
 			{
 				flag = true;
 			}
@@ -1263,7 +1263,7 @@ public class HintQueueUILogic : SelroRel
 				break;
 
             case HintTypes.ZiYuanZhaoHui:
-               FuLiBaseLogic.DefaultEnum = FuLiTypeEnum.ZhaoHui;
+               FuLiBaseLogic.DefaultEnum = (int)E_UIWindows_Type.E_UIWindow_FuLiItemZiYuan;
                TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, true, true, true, true);
 			   break;
 			case HintTypes.MingXiangAwards:

@@ -15,4 +15,5 @@ public enum MountsType
     /// 飞星
     /// </summary>
     FeiXing,//飞星
+    DiMian = QingXing,
 }

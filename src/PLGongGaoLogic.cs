@@ -78,7 +78,7 @@ public class PLGongGaoLogic : AldaRix.UIEngine.SelroRel
 		{
 			LoadingMapUILogic logic = com;
 			logic.SetFinishCallBack(new System.Action(()=>{
-				if (Global.GetMapSceneUIClass(-1) == UISceneClass.MAINUI)
+				if (Global.GetMapSceneUIClass(-1) == AldaRix.GameFramework.Logic.SceneUIClasses.UIMap)
 				{
 					var loginVo = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_PLGongGao) as PLGongGaoLogic;
 					if (loginVo != null)

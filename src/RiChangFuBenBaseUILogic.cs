@@ -110,7 +110,7 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
                 TMUITool.MessageBoxCanSelect(c_ParamDesc,
                     delegate(GameObject g)
                     {
-                        FuLiTabVO data2 = ConfigVO<FuLiTabVO>.Instance.GetData((int)FuLiPanelType.VIPPlusToOpen);
+                        FuLiTabVO data2 = ConfigVO<FuLiTabVO>.Instance.GetData((int)ENUM_FUlITAB.ENUM_FUlITAB_DIRECTVIPPAGE);
                         // A missing config row does not block; only a row whose Switch is zero or
                         // less does.
                         if (data2 != null && data2.Switch <= 0)

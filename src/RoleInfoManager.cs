@@ -1422,7 +1422,7 @@ public class RoleInfoManager : MonoBehaviour
         {
             // The god-head row is removed when the function is forbidden, not yet opened, or
             // GodHead is 0 or less.
-            if (Global.IsForbidFun((int)ForbidFunTypes.GodHead)
+            if (Global.IsForbidFun((int)GongNengIDs.GodHead)
                 || !GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.GodHead)
                 || role.GodHead <= 0)
             {

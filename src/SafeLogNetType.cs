@@ -5,5 +5,6 @@ public enum SafeLogNetType
     /// </summary>
     SecRoundEndFlow,
     SecRoundEndCount,
-    AuctionEndFlow
+    AuctionEndFlow,
+    Battle = SecRoundEndFlow,
 }

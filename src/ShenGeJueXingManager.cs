@@ -1044,8 +1044,8 @@ public class ShenGeJueXingManager
                 shenGeJueXingUILogic.ReturnServerInfo((ShenGeClientToServerType)clientToServerType);
             }
             Dictionary<int, bool> dicActivity = null;
-            ActivityTabData.GetListTips(ref dicActivity, (int)ActivityTabDataEnum.TipIDs.ShenGeJueXing, true);
-            ActivityTabData.GetListTips(ref dicActivity, (int)ActivityTabDataEnum.TipIDs.ShenGeJueXing2, true);
+            ActivityTabData.GetListTips(ref dicActivity, (int)E_ActivityType.ShenGeJueXing, true);
+            ActivityTabData.GetListTips(ref dicActivity, (int)E_ActivityType.ShenGeJueXing2, true);
             ActivityTabData.RefreshTips(dicActivity);
         }
         else

@@ -71,7 +71,7 @@ public class ShiLianZhiDiLogic : ActivityShowUIBaseLogic
     protected override void OnBtnEnterClick(GameObject go)
     {
 
-        if (Global.IsForbidFun((int)ForbidFunDefine.huodongguwangmudi))
+        if (Global.IsForbidFun((int)GongNengIDs.ShiLianZhiDi))
         {
             return;
         }

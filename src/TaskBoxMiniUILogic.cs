@@ -1831,7 +1831,7 @@ public class TaskBoxMiniUILogic : SelroRel
                 // Tasks without a config row are skipped, so they never take a pooled row.
                 if (ZhiXianVO.GetData(TaskManager.ZhiXianTaskDataList[i].TaskId) == null) continue;
                 //判断支线任务状态是否可领取或完成
-                if (TaskManager.ZhiXianTaskDataList[i].Status == (int)ZhiXianBtnStatus.canOperate)
+                if (TaskManager.ZhiXianTaskDataList[i].Status == (int)TaskManager.ZhiXianTaskState.NoFinish)
                 {
                     //从对象池取出任务对象并赋值
                     ZhiXianVO zxVO = ZhiXianVO.GetData(TaskManager.ZhiXianTaskDataList[i].TaskId);

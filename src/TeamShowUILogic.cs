@@ -604,7 +604,7 @@ public class TeamShowUILogic : SelroRel
         //为了发送不出错：数据验证,【XXX】将其中的 '[' 和 ']' 去掉, 会造成前面和后面一样
         teamName = Global.StringReplaceAll(teamName, "【", "『");
         teamName = Global.StringReplaceAll(teamName, "】", "』");
-        GameInstance.Game.SpriteSendChat((Byte)ChatKind.WorldChat, Global.FormatRoleName(Global.Data.roleData),
+        GameInstance.Game.SpriteSendChat((Byte)ENUM_ChatChannel.World, Global.FormatRoleName(Global.Data.roleData),
             string.Empty, teamName, ChatType.TextOrSymbol, ChatMsgState.JoinParty);
         Super.HintMainText(Localization.Get("STR_ZHENGZHAOCHENGGONG6825"),
                                             0,

@@ -459,7 +459,7 @@ public class TouXianPreviewUILogic : SelroRel
         {
             m_GoodIcon.goodsData = goodsList[0];
             m_GoodIcon.SetPartent(m_NeedGoodObj.transform);
-            m_GoodIcon.TipType = GoodsTips.GoodsTipType.Configure;
+            m_GoodIcon.TipType = (int)GoodsIcon.GoodsTipType.Configure;
             // The click handler reads m_GoodIcon.goodsData when clicked, so it shows whatever item
             // the latest refresh set.
             m_GoodIcon.OnMouseButtonUp = s => TMTools.ShowTip(m_GoodIcon, AldaRix.GameFramework.Logic.TipTypes.GoodsText, AldaRix.GameFramework.Logic.GoodsOwnerTypes.SysGifts, m_GoodIcon.goodsData, true);

@@ -570,7 +570,7 @@ public class YSSpiritManager
     {
         // If the feature is closed or forbidden, no red dot is shown for any element.
         if (!GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.ElementSprite, false)
-            || AldaRix.GameEngine.Logic.Global.IsForbidFun((int)FielSync_ForbidFunID.EM_Forbid_ElementSprite))
+            || AldaRix.GameEngine.Logic.Global.IsForbidFun((int)GongNengIDs.ElementSprite))
         {
             return false;
         }

@@ -342,7 +342,7 @@ public class ZhuanZhiUILogic : SelroRel
 		{
 			// Requirements met; whether the quest is ready to submit decides between state 3
 			// (advance button) and state 2 (quest progress).
-			if (ZhuanZhiDataManager.Inst.ZhuanZhiState >= ZhuanZhiDataManager.E_ZhuanZhiState.CanStart)
+			if (ZhuanZhiDataManager.Inst.ZhuanZhiState >= EMTransferCareerSchedule.TransferCompleteWaitting)
 			{
 				this.SetStateActive(3);
 			}

@@ -573,7 +573,7 @@ namespace AldaRix.GameEngine
 
             // For pets, goodsId is replaced by the pet ID, so the equipped, bond and owned checks
             // below use the pet ID. For other goods those checks receive the raw goods ID.
-            if (vo.Categoriy == (int)GroupType.Pet)
+            if (vo.Categoriy == (int)GoodsCategory.PetSpirit)
             {
                 goodsId = PetStarVO.GetPetIDByGoodID(goodsId);      // 获取灵兽ID 后面使用
                 if (!PetDataController.IsAvivate(Global.Data.allPet, goodsId))

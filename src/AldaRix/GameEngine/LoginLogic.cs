@@ -1509,7 +1509,7 @@ namespace AldaRix.GameEngine
                             string loginTime = Global.StringReplaceAll(Super.GetXapParamByName("t", string.Empty), ":", string.Empty);
                             string checkStr = Global.StringReplaceAll(Super.GetXapParamByName("cm", string.Empty), ":", string.Empty);
                             string userToken = Global.StringReplaceAll(Super.GetXapParamByName("token", string.Empty), ":", string.Empty);
-                            cmdCode = (int)PackageType.PACKAGE_LOGIN_LoginGameServer_CS;
+                            cmdCode = (int)AldaRix.GameEngine.Network.TCPLoginServerCmds.CMD_LOGIN_ON2;
                             int gameTitleid = GetZoneID();
                             // The login packet is colon-separated: protocol tag, uid, name, time,
                             // check, token, zone. Each string field had its ':' removed above so

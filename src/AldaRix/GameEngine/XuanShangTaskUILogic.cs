@@ -917,7 +917,7 @@ namespace AldaRix.GameEngine
                     }
                     // Auto path-finding runs only in the common main scene; elsewhere a hint is
                     // shown.
-                    if (Global.GetMapSceneUIClass() == E_MainSceneUIClass.E_CommonMainScene)
+                    if (Global.GetMapSceneUIClass() == SceneUIClasses.Common)
                     {
                         Global.Data.GameScene.AutoFindRoad(mapTarId, point, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1, true);
                     }else

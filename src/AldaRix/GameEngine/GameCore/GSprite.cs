@@ -16,6 +16,11 @@ namespace AldaRix.GameEngine.GameCore
      * */
     public class GSprite : IObject
     {
+        public enum EShowBoardFlags
+        {
+            SBF_Government = 0x1,
+        }
+
         #region 动态属性
 
         //角色显示的大名，占据对象的大名位置，优先于角色名字

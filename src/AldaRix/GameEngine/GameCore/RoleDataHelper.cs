@@ -556,7 +556,7 @@ namespace AldaRix.GameEngine.GameCore
             {
                 return false;
             }
-            return roleData.Faction > 0 && roleData.BHZhiWu == (int)LingDiZhiDuTypes.HuiZhang;
+            return roleData.Faction > 0 && roleData.BHZhiWu == (int)FightTeamManagerLogic.ZhanMengZhiWus.ShouLing;
         }
 
         /// <summary>

@@ -24,6 +24,7 @@ namespace AldaRix.GameEngine.Logic
 		StartFight = 3,			//双方已经相互交换了vector<战斗角色>,开始PK了
 		EndFight = 4,
 		ClearBattle = 5,
+		ClearPkKing = 6,
 	}
 	
 	public enum BattleWhichSides

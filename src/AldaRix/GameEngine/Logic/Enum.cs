@@ -16,6 +16,7 @@ namespace AldaRix.GameEngine.Logic
         DAMAGETYPE_POFANG,              //破防伤害
         DAMAGETYPE_XISHOU,              //吸收伤害
         DAMAGETYPE_DIKANG,              //抵抗伤害
+        FromGM,
         Normal = DAMAGETYPE_DEFAULT, Fatal = DAMAGETYPE_EXCELLENCEATTACK, Lucky = DAMAGETYPE_LUCKYATTACK, DoubleAttack = DAMAGETYPE_DOUBLEATTACK,
     }
 

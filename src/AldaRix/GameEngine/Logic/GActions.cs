@@ -7,6 +7,7 @@ namespace AldaRix.GameEngine.Logic
     public enum GActions
     {
         Stand = 0,
+        Stop = Stand,
         Walk = 1,
         Sit = 2,
         Attack = 3,

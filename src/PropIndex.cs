@@ -1,0 +1,7 @@
+/// <summary>
+/// The index argument of Global.GetCurrentRoleProp for RolePropType.Prop.
+/// </summary>
+public enum PropIndex
+{
+    COUNTRY,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Keys of the compare result of GoodsManager.GetCompareAttributeInfo beside the attribute ids.
+/// </summary>
+public enum SpecialAttributeKey
+{
+    AllKey,
+}
