@@ -6,6 +6,7 @@ public enum DPSelectedItemType
 {
     Close = 0,
     Jump = 1,
+    GoodsSwitch = 8,
     ID9 = 9,
     ID12 = 12,
     RemoveRecoveryItem = 0,

@@ -310,7 +310,7 @@ public class HeFuHuoDongBusinessStoreUILogic : SelroRel
             // send a buy.
             goodsIcon.DPSelectedItem = delegate(System.Object s, DPSelectedItemEventArgs ev)
             {
-                if (ev.IDType == (int)EnumDataPanelIDType.GoodsSwitch && ev.ID > 0)
+                if (ev.IDType == (int)DPSelectedItemType.GoodsSwitch && ev.ID > 0)
                 {
                     BuyGoodsFun(data.SalesID, ev.ID, goodsID);
                 }

@@ -2223,7 +2223,7 @@ public class RoleInfoManager : MonoBehaviour
         }
 
         // 转职
-        int MaxZhuanZhiLv = ZhuanZhiVO.GetMaxZhuanZhiLv((int)EOccupationType.None);// 最大环数
+        int MaxZhuanZhiLv = ZhuanZhiVO.GetMaxZhuanZhiLv((int)Occupation.None);// 最大环数
         int MaxOccu = 5; // 职业数量
         for (int i = 0; i < MaxOccu; ++i)
         {

@@ -477,7 +477,7 @@ namespace AldaRix.GameEngine
                 var temp = enumor.Current.Value;
                 if (temp == null)
                     continue;
-                if (temp.ActivityTeam == (int)ActivityTeamEnum.WZCJTAG)
+                if (temp.ActivityTeam == (int)ActivityTeamType.WuZiCaiJi)
                 {
                     data = temp;
                     break;

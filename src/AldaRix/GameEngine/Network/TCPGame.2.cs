@@ -725,7 +725,7 @@ namespace AldaRix.GameEngine.Network
             // 1, because the command choice below tests the original index, not scCP.ChatIndex.
             if (chatState == ChatMsgState.Voice)
             {
-                scCP.ChatIndex = (int)ChatIndexType.Area;
+                scCP.ChatIndex = (int)ENUM_ChatChannel.Map;
             }
 
             byte[] strcmd = DataHelperEx.ObjectToBytes<ChatMsgData>(scCP);

@@ -1,0 +1,10 @@
+namespace AldaRix.GameEngine.Logic
+{
+    /// <summary>
+    /// Keys of RoleData.BangHuiLingDiItemsDict.
+    /// </summary>
+    public enum BangHuiLingDiItemTypes
+    {
+        Tax,
+    }
+}

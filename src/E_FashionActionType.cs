@@ -1,0 +1,7 @@
+/// <summary>
+/// The ActionType of a fashion accessory.
+/// </summary>
+public enum E_FashionActionType
+{
+    E_Show,
+}
