@@ -176,7 +176,7 @@ public class ActivityItemXSCB : ActivityItemBase
                     ISymbolParamParser parser = null;
                     if (SymbolPaserManager.Inst.TryGetSymbolParser(SymbolFlag.Currency, out parser))
                     {
-                        zuanShiStr = parser.Encode((int)CurrencySymbol.DIAMOND, 1);
+                        zuanShiStr = parser.Encode((int)AldaRix.GameEngine.Logic.MoneyTypes.BindYuanBao, 1);
                     }
 
                     // Only the missing items are priced. Example: 5 needed, 2 owned, price 10, so

@@ -920,7 +920,7 @@ public class HintQueueUILogic : SelroRel
 		if (Global.Data.roleData.MapCode == 6090)
 			return;
 
-		var count = (int)Global.GetCurrentRoleProp((int)MainRoleProperties.Bonus_Remain_Point, 1);
+		var count = (int)Global.GetCurrentRoleProp((int)RolePropType.Bonus_Remain_Point, 1);
 		if (count > 0)
 		{
 			// Points left over are only hinted when auto-assign is off. If it is on, the JiaDian

@@ -3178,7 +3178,7 @@ public class SkillUILogic : SelroRel
     #region 填充数据
     private static List<int> skillIDList = null;
     /// <summary>
-    /// For MartialArtist the list is rebuilt on every call from MjsSkill, defaulting to D_Hui, so a
+    /// For MartialArtist the list is rebuilt on every call from MjsSkill, defaulting to JianHun, so a
     /// scheme change is picked up. Other classes build it once and keep it until ResetSkillData
     /// clears it.
     /// </summary>
@@ -3189,7 +3189,7 @@ public class SkillUILogic : SelroRel
             int MJSSkill = Global.Data.roleData.MjsSkill;
             if (MJSSkill <= 0)
             {
-                MJSSkill = (int)SkillScheme.D_Hui;
+                MJSSkill = (int)MJSSchemeType.JianHun;
             }
             skillIDList = SkillManager.GetOccupationSkillIds(Global.Data.roleData.Occupation, MJSSkill);
         }
