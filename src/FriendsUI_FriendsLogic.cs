@@ -119,7 +119,7 @@ public class FriendsUI_FriendsLogic : SelroRel
 
 
         //PageType--列表类型(F：FriendsListPage  E:FriendsSearchResultPage)
-        page.PageType = (byte)PageType.F;
+        page.PageType = (byte)Server.Data.FriendType.Friend;
         page.InitTextInPrefabs();
         page.RefreshStatus = false;
 

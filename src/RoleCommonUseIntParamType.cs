@@ -7,4 +7,5 @@ public enum RoleCommonUseIntParamType
 {
     ShenGeJueXing = RoleCommonUseIntParamsIndexs.JueXingLingliOpen,
     Rct_VipPlus = 103,
+    Meilizhi,
 }

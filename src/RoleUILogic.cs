@@ -694,7 +694,7 @@ public class RoleUILogic : SelroRel
         if (GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.Flower, false))
         {
             int number = 0;
-            Global.Data.roleData.RoleCommonUseIntPamams.TryGetValue((int)EntityCommonUseIntParamType.Meilizhi, out number);
+            Global.Data.roleData.RoleCommonUseIntPamams.TryGetValue((int)RoleCommonUseIntParamType.Meilizhi, out number);
             m_meilizhi.text = Localization.Get("STR_MEILIZHI460") + number;
         }
         else

@@ -413,6 +413,7 @@ namespace AldaRix.GameEngine.Logic
         Team = 3,       //队伍攻击
         Kind = 4,       //善良制度
         Enemy = 5,      //仇敌
+        Peace = Normal,
     }
 
 
