@@ -1,7 +1,7 @@
 using AldaRix.GameEngine.Logic;
 
 /// <summary>
-/// Indexes into the role's common int params for the daily copy VIP bonus and the awakening spirit toggle.
+/// Indexes into the role's common int params for the daily copy VIP bonus, the awakening spirit toggle and the charm.
 /// </summary>
 public enum RoleCommonUseIntParamType
 {
