@@ -310,7 +310,7 @@ public class HeFuHuoDongBusinessStoreUILogic : SelroRel
             // send a buy.
             goodsIcon.DPSelectedItem = delegate(System.Object s, DPSelectedItemEventArgs ev)
             {
-                if (ev.IDType == (int)EnumDataPanelIDType.GoodsSwitch && ev.ID > 0)
+                if (ev.IDType == (int)DPSelectedItemType.GoodsSwitch && ev.ID > 0)
                 {
                     BuyGoodsFun(data.SalesID, ev.ID, goodsID);
                 }
@@ -360,7 +360,7 @@ public class HeFuHuoDongBusinessStoreUILogic : SelroRel
         m_JingLing.transform.FindChild("JiBan").gameObject.SetActive(false);
         m_JingLing.transform.FindChild("HasSuiPian").gameObject.SetActive(false);
         //如果是精灵的话处理相关条件
-        if (gvo.Categoriy == (int)GoodsSortIndex.GoodTypePetCypher)
+        if (gvo.Categoriy == (int)GoodsCategory.PetSpirit)
         {
             // For pet cipher goods the id is turned into a pet id, and the badge checks below use
             // that pet id.

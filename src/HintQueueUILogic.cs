@@ -800,7 +800,7 @@ public class HintQueueUILogic : SelroRel
 		else
 		{
 			var flag = false;
-			if ( TaskManager.GetTaskDataByTaskType((int)TaskType.ZhanMeng)!=null)
+			if ( TaskManager.GetTaskDataByTaskType((int)TaskClasses.ZhanMengDaily)!=null)
 			{
 				flag = true;
 			}
@@ -920,7 +920,7 @@ public class HintQueueUILogic : SelroRel
 		if (Global.Data.roleData.MapCode == 6090)
 			return;
 
-		var count = (int)Global.GetCurrentRoleProp((int)MainRoleProperties.Bonus_Remain_Point, 1);
+		var count = (int)Global.GetCurrentRoleProp((int)RolePropType.Bonus_Remain_Point, 1);
 		if (count > 0)
 		{
 			// Points left over are only hinted when auto-assign is off. If it is on, the JiaDian
@@ -1263,7 +1263,7 @@ public class HintQueueUILogic : SelroRel
 				break;
 
             case HintTypes.ZiYuanZhaoHui:
-               FuLiBaseLogic.DefaultEnum = FuLiTypeEnum.ZhaoHui;
+               FuLiBaseLogic.DefaultEnum = (int)E_UIWindows_Type.E_UIWindow_FuLiItemZiYuan;
                TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, true, true, true, true);
 			   break;
 			case HintTypes.MingXiangAwards:

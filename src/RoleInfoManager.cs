@@ -1422,7 +1422,7 @@ public class RoleInfoManager : MonoBehaviour
         {
             // The god-head row is removed when the function is forbidden, not yet opened, or
             // GodHead is 0 or less.
-            if (Global.IsForbidFun((int)ForbidFunTypes.GodHead)
+            if (Global.IsForbidFun((int)GongNengIDs.GodHead)
                 || !GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.GodHead)
                 || role.GodHead <= 0)
             {
@@ -2223,7 +2223,7 @@ public class RoleInfoManager : MonoBehaviour
         }
 
         // 转职
-        int MaxZhuanZhiLv = ZhuanZhiVO.GetMaxZhuanZhiLv((int)EOccupationType.None);// 最大环数
+        int MaxZhuanZhiLv = ZhuanZhiVO.GetMaxZhuanZhiLv((int)Occupation.None);// 最大环数
         int MaxOccu = 5; // 职业数量
         for (int i = 0; i < MaxOccu; ++i)
         {

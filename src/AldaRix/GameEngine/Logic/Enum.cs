@@ -16,6 +16,7 @@ namespace AldaRix.GameEngine.Logic
         DAMAGETYPE_POFANG,              //破防伤害
         DAMAGETYPE_XISHOU,              //吸收伤害
         DAMAGETYPE_DIKANG,              //抵抗伤害
+        FromGM,
         Normal = DAMAGETYPE_DEFAULT, Fatal = DAMAGETYPE_EXCELLENCEATTACK, Lucky = DAMAGETYPE_LUCKYATTACK, DoubleAttack = DAMAGETYPE_DOUBLEATTACK,
     }
 
@@ -412,6 +413,7 @@ namespace AldaRix.GameEngine.Logic
         Team = 3,       //队伍攻击
         Kind = 4,       //善良制度
         Enemy = 5,      //仇敌
+        Peace = Normal,
     }
 
 
