@@ -10,7 +10,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
 using AldaRix.Common;
 
-public class TMUITool
+public partial class TMUITool
 {
     public struct OpenUIParam 
     {

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace AldaRix.UIEngine
 {
-	public abstract class SelroRel : TMLogicBase
+	public abstract partial class SelroRel : TMLogicBase
 	{
 		public class NeedResourceInfo
 		{

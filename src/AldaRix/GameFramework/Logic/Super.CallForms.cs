@@ -1,0 +1,10 @@
+namespace AldaRix.GameFramework.Logic
+{
+    public static partial class Super
+    {
+        public static void HintMainText(string text, MainHintLogic.HintType hintType, MainHintLogic.HintIconType iconType = MainHintLogic.HintIconType.Goods)
+        {
+            HintMainText(text, (int)hintType, iconType);
+        }
+    }
+}
