@@ -301,7 +301,7 @@ public partial class ChatUILogic : SelroRel
         if (null != mLaBaHeadIconGO)
         {
             // The head icon is 80x80.
-            SetHeadIconTex(mLaBaHeadIconGO, GameEngine.Logic.Global.CalcOriginalOccupationID(msg.occupation), msg.openid, msg.headIconURL, 80, 80, 5, true, isAddTextureToList: true);
+            SetHeadIconTex(mLaBaHeadIconGO, GameEngine.Logic.Global.CalcOriginalOccupationID(msg.occupation), msg.openid, msg.headIconURL, 80, 80, 5, true, isNB: false);
         }
 
         //qq vip show           

@@ -167,7 +167,7 @@ class MarrySystemUIManager
 
         // The function lock is checked after eligibility, so an eligibility hint takes precedence
         // over the not-open hint.
-        if (Global.IsForbidFun(84, isShowHint: false))
+        if (Global.IsForbidFun(84, isHint: false))
         {
             Super.HintMainText(Localization.Get("STR_GONGNENGSHANGWEIKAIQI3444"));
             return;

@@ -19,12 +19,13 @@ namespace AldaRix.GameEngine.Logic
         /// <summary>
         /// Stops the caller with the message when the condition does not hold.
         /// </summary>
-        public static void AssertException(bool condition, string message)
+        public static bool AssertException(bool condition, string message)
         {
             if (!condition)
             {
                 throw new InvalidOperationException(message);
             }
+            return condition;
         }
 
         public static bool IsAutoFighting()

@@ -613,7 +613,7 @@ namespace AldaRix.GameEngine.Scene
 				if (sprite.SpriteType == GSpriteTypes.Leader && sprite.IsAutoFindRoad)
 				{
 					GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, Localization.Get("STR_WUFAZIDONGXUNLU2268"), 0, -1, -1, 0, 10000);
-					GScene.CancelAutoFindRoad(true);
+					this.CancelAutoFindRoad(true);
 				}
 				else
 				{
@@ -871,13 +871,13 @@ namespace AldaRix.GameEngine.Scene
 				// The extra action is saved before CancelAutoFindRoad, then run after the leader's
 				// own extra action is cleared.
 				ExtActionTypes autoRoadExtActionType = Global.Data.AutoRoadExtActionType;
-				GScene.CancelAutoFindRoad(true);
+				this.CancelAutoFindRoad(true);
 				this.Leader.ExtAction = ExtActionTypes.EXTACTION_NONE;
 				this.ProcessExtAction(autoRoadExtActionType);
 			}
 			else
 			{
-				GScene.CancelAutoFindRoad(true);
+				this.CancelAutoFindRoad(true);
 			}
 			StoryBoard.RemoveStoryBoard(this.Leader.RoleID);
 		}
