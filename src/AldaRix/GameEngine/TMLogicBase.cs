@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace AldaRix.GameEngine
 {
     /*逻辑接口类*/
-    public class TMLogicBase
+    public partial class TMLogicBase
     {
         /*SOCKET接口*/
         protected InterfaceNet m_iNet      = null;

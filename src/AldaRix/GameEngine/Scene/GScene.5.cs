@@ -721,7 +721,7 @@ namespace AldaRix.GameEngine.Scene
 
 		public void UpdateAutoFindWayOnPartMap()
 		{
-			IUIBase iuibase = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_AreaNavigation);
+			AldaRix.UIEngine.SelroRel iuibase = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_AreaNavigation);
 			AreaNavigationUILogic mapNavi = iuibase as AreaNavigationUILogic;
 			if (Global.Data.AutoRoadItemsList == null)
 			{
