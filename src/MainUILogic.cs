@@ -37,6 +37,7 @@ public class MainUILogic : SelroRel
     private const string n_ShenGeJueXingEffect = "ShenGeJueXingEffect";
     private const string n_LaBaTalk = "LaBaTalk";
     private const string n_LaBaText = "LaBaText";
+    private const string n_ChatContent = "ChatContent";
     private const string n_LunchFromCenter = "LunchFromCenter";
     private const string n_BtnSuperR = "BtnSuperR";
     private const string n_BtnH5YunYing = "BtnH5YunYing";
@@ -338,6 +339,21 @@ public class MainUILogic : SelroRel
             m_ChatNum.gameObject.SetActive(m_UnreadChatCount > 0);
             m_ChatNum.text = m_UnreadChatCount.ToString();
         }
+    }
+
+    /// <summary>
+    /// Puts the channel's newest message, after the channel's name, on the main screen's chat line.
+    /// </summary>
+    public void ShowChatContent(int chatIndex)
+    {
+        ENUM_ChatChannel channel = (ENUM_ChatChannel)chatIndex;
+        UILabel text = GetLabel(n_ChatContent);
+        if (text == null || ChatManager.GetInstance().GetMsgCount(channel) <= 0)
+        {
+            return;
+        }
+        ChatMsg msg = ChatManager.GetInstance().GetNewMsg(channel);
+        text.text = ChatManager.GetInstance().GetNameStrByChatChannel(msg.eChatType) + msg.Content;
     }
 
     public void SetYuYinChatTiShi(int chatIndex)

@@ -2,7 +2,7 @@ namespace AldaRix.GameFramework.Logic
 {
     public static partial class Super
     {
-        public static void HintMainText(string text, MainHintLogic.HintType hintType, MainHintLogic.HintIconType iconType = MainHintLogic.HintIconType.Goods)
+        public static void HintMainText(string text, MainHintLogic.HintType hintType, MainHintLogic.HintIconType iconType)
         {
             HintMainText(text, (int)hintType, iconType);
         }
