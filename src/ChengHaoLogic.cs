@@ -717,19 +717,19 @@ public class ChengHaoLogic : SelroRel
                     ChengJiuVO chengJiuVO = ChengJiuVO.GetChengJiuVOByChengJiuID(data.type);
                     switch (chengJiuVO.chengJiuID)
                     {
-                        case (int)ChengJiuVO.ChengJiuType.YOULI:
+                        case (int)ChengJiuTypes.YOULI:
                             windowtype = E_UIWindows_Type.E_UIWindow_ChengJiuUiYouLi;
                             break;
-                        case (int)ChengJiuVO.ChengJiuType.QIANGZHE:
+                        case (int)ChengJiuTypes.QIANGZHE:
                             windowtype = E_UIWindows_Type.E_UIWindow_ChengJiuUiQiangZhe;
                             break;
-                        case (int)ChengJiuVO.ChengJiuType.XUEYU:
+                        case (int)ChengJiuTypes.XUEYU:
                             windowtype = E_UIWindows_Type.E_UIWindow_ChengJiuUiXueYu;
                             break;
-                        case (int)ChengJiuVO.ChengJiuType.LIANLU:
+                        case (int)ChengJiuTypes.LIANLU:
                             windowtype = E_UIWindows_Type.E_UIWindow_ChengJiuUiLianLu;
                             break;
-                        case (int)ChengJiuVO.ChengJiuType.SHENGMING:
+                        case (int)ChengJiuTypes.SHENGMING:
                             windowtype = E_UIWindows_Type.E_UIWindow_ChengJiuUiShengMing;
                             break;
                         default:

@@ -9,6 +9,6 @@ namespace Server.Data
         [ProtoMember(1)]
         public Dictionary<int, int> HadPickedDict;
         [ProtoMember(2)]
-        public List<RedPacketData> RedPackets;
+        public List<BangHuiRedPacketData> RedPackets;
     }
 }

@@ -7,8 +7,6 @@ namespace Server.Data
     {
         [ProtoMember(1)]
         public string HeadUrl;
-        [ProtoMember(2)]
-        public bool IsHideName;
         [ProtoMember(3)]
         public int Occupation;
         [ProtoMember(4)]
@@ -18,14 +16,18 @@ namespace Server.Data
         [ProtoMember(6)]
         public int flowerNum;
         [ProtoMember(7)]
-        public string hideName;
+        public int hideName;
         [ProtoMember(8)]
         public string roleName;
         [ProtoMember(9)]
         public string toRoleName;
+        public bool IsHideName
+        {
+            get { return hideName != 0; }
+        }
         public string GetShowSendFlowerRolename()
         {
-            return IsHideName ? hideName : roleName;
+            return roleName;
         }
     }
 }

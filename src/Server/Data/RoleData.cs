@@ -55,7 +55,7 @@ namespace Server.Data
         [ProtoMember(24)]
         public int ChangeLifeCount;
         [ProtoMember(25)]
-        public ReqChuanGongData ChuanGongData;
+        public ChuanGongData ChuanGongData;
         [ProtoMember(26)]
         public List<ClimbingTowerData> ClimbingTowerList;
         [ProtoMember(27)]

@@ -37,7 +37,7 @@ namespace Server.Data
         [ProtoMember(15)]
         public int ChangeLifeLev;
         [ProtoMember(16)]
-        public ReqChuanGongData ChuanGongData;
+        public ChuanGongData ChuanGongData;
         [ProtoMember(17)]
         public int CurrZhanYin;
         [ProtoMember(18)]

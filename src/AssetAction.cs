@@ -1,0 +1,6 @@
+/// <summary>
+/// Load mode of an AssetState record.
+/// </summary>
+public enum AssetAction
+{
+}
