@@ -32,6 +32,6 @@ namespace Server.Data
         [ProtoMember(13)]
         public string headIconURL;
         [ProtoMember(14)]
-        public int openid;
+        public string openid;
     }
 }

@@ -11,7 +11,7 @@ namespace Server.Data
         [ProtoMember(2)]
         public int AddBindZuan;
         [ProtoMember(3)]
-        public int AddGoods;
+        public List<GoodsData> AddGoods;
         [ProtoMember(4)]
         public List<KFLDJieSuanRankItem> JieSuanRank;
         [ProtoMember(5)]

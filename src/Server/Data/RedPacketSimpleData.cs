@@ -8,7 +8,7 @@ namespace Server.Data
         [ProtoMember(1)]
         public long MoneyCount;
         [ProtoMember(2)]
-        public long MoneyType;
+        public int MoneyType;
         [ProtoMember(3)]
         public string MsgTime;
         [ProtoMember(4)]

@@ -10,6 +10,6 @@ namespace Server.Data
         [ProtoMember(2)]
         public int Moneyaward;
         [ProtoMember(3)]
-        public int TaskawardList;
+        public string TaskawardList;
     }
 }
