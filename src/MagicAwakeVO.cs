@@ -18,6 +18,7 @@ public class MagicAwakeVO : TableVO
     public int SuccessRate;
     public string FaYinName;
     public string FaYinIcon;
+    public string AwakeFaYinIcon;
     public string Description;
     public string TSDescription;
     public int TSAttack;
@@ -37,6 +38,7 @@ public class MagicAwakeVO : TableVO
         xml.ParseInt("SuccessRate", ref SuccessRate);
         xml.ParseStr("FaYinName", ref FaYinName);
         xml.ParseStr("FaYinIcon", ref FaYinIcon);
+        xml.ParseStr("AwakeFaYinIcon", ref AwakeFaYinIcon);
         xml.ParseStr("Description", ref Description);
         xml.ParseStr("TSDescription", ref TSDescription);
         xml.ParseInt("TSAttack", ref TSAttack);

@@ -30,6 +30,26 @@ public class ShowNetImage : URLNetImage
         }
     }
 
+    /// <summary>
+    /// The URL last given to this image.
+    /// </summary>
+    public string ImageURL
+    {
+        get
+        {
+            return m_URL;
+        }
+    }
+
+    /// <summary>
+    /// Download-failure handler: shows the unknown-goods picture in place of the missing one.
+    /// </summary>
+    public void ShowDownloadedErrImage(object obj)
+    {
+        ImageDownloadedErr = null;
+        URL = "NetImages/GameRes/MU2Images/Goods/-1.png";
+    }
+
     void OnEnable()
     {
         if (OverrideTexture && !string.IsNullOrEmpty(m_URL))
