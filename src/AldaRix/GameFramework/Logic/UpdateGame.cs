@@ -3,7 +3,7 @@ namespace AldaRix.GameFramework.Logic
     /// <summary>
     /// One version check through the cloud updater; NextStep runs when it ends.
     /// </summary>
-    public class UpdateGame
+    public partial class UpdateGame
     {
         public bool IsLoginUpdate;
 
