@@ -202,7 +202,7 @@ public class AskToBuyUILogic : SelroRel
     {
         get
         {
-            UIBase ub = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy);
+            SelroRel ub = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy);
             return ub as AskToBuyUILogic;
         }
     }
