@@ -65,6 +65,11 @@ public class GSkillIcon : MonoBehaviour
         ShowCoolDown();
     }
 
+    void OnPress(bool isPressed)
+    {
+        UICtrlBar.SetPress(isPressed);
+    }
+
     void Update()
     {
         if (!m_IsCooldown)

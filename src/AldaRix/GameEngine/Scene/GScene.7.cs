@@ -570,7 +570,7 @@ namespace AldaRix.GameEngine.Scene
                     // 法术效果提示
                     if (hint)
                     {
-                        AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_DANGQIANDEMOFAZHI2259"), MainHintType.None,  MainHintLogic.HintIconType.Goods, -1, TileBarHintLogic.GridType.Magic);
+                        AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_DANGQIANDEMOFAZHI2259"), MainHintType.None,  MainHintLogic.HintIconType.Goods, -1, 1);
                     }
                     return false;
                 }
