@@ -686,7 +686,7 @@ namespace AldaRix.GameEngine.Scene
             // Monsters other than pets can always be hit. Players can be hit only when the leader
             // is outside a safe region, not in Peace mode, and the sprite is an opponent under the
             // map's PK mode.
-            return ((sp.SpriteType == GSpriteTypes.Monster && sp.MonsterType != MonsterTypes.DSPetMonster && sp.MonsterType != MonsterTypes.PetMonster) || (!Leader.IsInSafeRegion && Leader.PKMode != PKMode.Peace && Global.IsOpposition(Leader, sp, false, CurrentMapData.PKMode)));
+            return ((sp.SpriteType == GSpriteTypes.Monster && sp.MonsterType != MonsterTypes.DSPetMonster && sp.MonsterType != MonsterTypes.PetMonster) || (!Leader.IsInSafeRegion && Leader.PKMode != GPKModes.Peace && Global.IsOpposition(Leader, sp, false, CurrentMapData.PKMode)));
         }
         public void HitEnemyBySkill(Vector2 Src, HitDate date)
         {
