@@ -290,7 +290,7 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 					// The value passed to AutoFindRoad depends only on whether the feast NPC is
 					// 60900.
 					int num = ((data[currChooseType].NPCID != 60900) ? 2 : 32);
-					Global.Data.GameScene.AutoFindRoad(data[currChooseType].MapCode, target, num, ExtActionTypes.EXTACTION_NPCDLG, -1, isActiveStop: true);
+					Global.Data.GameScene.AutoFindRoad(data[currChooseType].MapCode, target, num, ExtActionTypes.EXTACTION_NPCDLG, -1, needChangeMap: true);
 					// The window closes before the top panel is dismissed, so the walk is not
 					// hidden behind this full-screen UI.
 					Close();
