@@ -650,5 +650,6 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_XIUXING_GET_AWARD = 31642,
         CMD_SPR_XIUXING_INFO = 31643,
         CMD_SPR_ZHANMENGBUILDUPLEVEL = 31644,
+        CMD_SPR_ACTIVE_TITLE = 31645,
     }
 }
