@@ -883,7 +883,7 @@ public class ZhuLingUILogic : SelroRel
                                    (GameObject e) =>
                                    {
                                        SetIsAuto(false);
-                                   }, MsgBoxUILogic.MsgBoxBtnType.IsZhuLing, (int)UserBuyGoods.Zhuling, price);
+                                   }, MsgBoxUILogic.MsgBoxBtnType.IsZhuLing, (int)MoneyTypes.ZuanShi, price);
                         }
                     }
                     else
