@@ -182,7 +182,7 @@ public class YSGuardBoxUILogic : SelroRel
 
     private void OnBtnGetClick(UnityEngine.GameObject go)
     {
-        if (Global.IsForbidFun((int) FunctionControlLogic.CtrlType.RecognitionBox))
+        if (Global.IsForbidFun((int) GongNengIDs.YSDivination))
         {
             Super.HintMainText(TMUITool.GetStringByLocalization("STR_ERROR_NOOPEN"));
             return;
@@ -640,7 +640,7 @@ public class YSGuardBoxUILogic : SelroRel
 
                     if (YSDivBoxUILogic!= null && YSDivBoxUILogic.isOpen())
                     {
-                        if (Global.IsForbidFun(FunctionControlLogic.FunctionKeys.YS_INLAYUI))
+                        if (Global.IsForbidFun(CommandID.CMD_SOULSTONE))
                         {
                             Super.HintMainText(TMUITool.GetStringByLocalization("STR_ERROR_NOOPEN"));
                             return;
