@@ -34,6 +34,11 @@ public static class EquipManager
         return excellenceDic == null ? 0 : excellenceDic.Count;
     }
 
+    public static int GetZhuoyueAttributeCount(GoodsData goodsData)
+    {
+        return goodsData == null ? 0 : GetZhuoyueAttributeCount(goodsData.ExcellenceDic);
+    }
+
     /// <summary>
     /// Puts a mount gear on, in place of the one worn of its kind, or takes it off when worn.
     /// </summary>
