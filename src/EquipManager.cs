@@ -36,7 +36,7 @@ public static class EquipManager
 
     public static int GetZhuoyueAttributeCount(GoodsData goodsData)
     {
-        return goodsData == null ? 0 : GetZhuoyueAttributeCount(goodsData.ExcellenceDic);
+        return GetZhuoyueAttributeCount(goodsData.ExcellenceDic);
     }
 
     /// <summary>
