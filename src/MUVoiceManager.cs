@@ -16,6 +16,7 @@ using UnityEngine;
 public class MUVoiceManager
 {
     private const int TimeOutMS = 6000;
+    public const int MaxMicLevel = 65535;
 
     public static int VoiceAPP_ID;
     public static string VoiceAPP_Key;
@@ -171,6 +172,14 @@ public class MUVoiceManager
         }
         IsRecording = false;
         Engine.StopRecording();
+    }
+
+    /// <summary>
+    /// The microphone level of the recording under way (0 to MaxMicLevel); 0 when not recording.
+    /// </summary>
+    public int GetMicLevel()
+    {
+        return IsRecording ? Engine.GetMicLevel() : 0;
     }
 
     /// <summary>

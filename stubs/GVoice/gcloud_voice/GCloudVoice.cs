@@ -1,5 +1,6 @@
 // Stand-in for the GVoice voice SDK: hands out the voice engine. There is no voice here: the engine
-// answers every call with GCLOUD_VOICE_NO_ENGINE and never completes anything.
+// answers every call with GCLOUD_VOICE_NO_ENGINE and never completes anything; the microphone level
+// is 0 (no device).
 namespace gcloud_voice
 {
     public class GCloudVoice
@@ -41,6 +42,7 @@ namespace gcloud_voice
             public override int QuitRoom(string roomName, int msTimeout) { return NoEngine; }
             public override int OpenSpeaker() { return NoEngine; }
             public override int CloseSpeaker() { return NoEngine; }
+            public override int GetMicLevel() { return 0; }
         }
     }
 }

@@ -40,5 +40,6 @@ namespace gcloud_voice
         public abstract int QuitRoom(string roomName, int msTimeout);
         public abstract int OpenSpeaker();
         public abstract int CloseSpeaker();
+        public abstract int GetMicLevel();
     }
 }
