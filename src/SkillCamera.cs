@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The camera of the skill window.
+/// </summary>
+public class SkillCamera : Camera
+{
+}
