@@ -3,6 +3,7 @@ using System.Text;
 using UnityEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
 
 /// <summary>
 /// Verifies the platform sign-in with the verify-account server (the verifyaccountserverip root
