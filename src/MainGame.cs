@@ -71,6 +71,8 @@ public class MainGame : TTMonoBehaviour
     private void Awake()
     {
         _current = this;
+        // The game's own object outlives the scenes it loads (the login scene, then the maps).
+        DontDestroyOnLoad(gameObject);
         buglyTime = PlayerPrefs.GetInt("buglychecktime", 0);
         Stage = MakeStage("Stage");
         NewStage = MakeStage("NewStage");

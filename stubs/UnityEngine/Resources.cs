@@ -1,23 +1,26 @@
-// Stand-in for the game engine's Resources: the project holds no packed assets, so every load gives null.
+// Stand-in for the game engine's Resources: the project holds no packed assets, so a load gives what the
+// host's maker of blank placeholders gives for it (Placeholder), or null.
 using System;
 
 namespace UnityEngine
 {
     public class Resources
     {
+        public static Func<string, Type, Object> Placeholder;
+
         public static Object Load(string path)
         {
-            return null;
+            return Load(path, typeof(Object));
         }
 
         public static T Load<T>(string path) where T : Object
         {
-            return null;
+            return Load(path, typeof(T)) as T;
         }
 
         public static Object Load(string path, Type systemTypeInstance)
         {
-            return null;
+            return Placeholder != null ? Placeholder(path, systemTypeInstance) : null;
         }
 
         public static AsyncOperation UnloadUnusedAssets()

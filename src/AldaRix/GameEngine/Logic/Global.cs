@@ -915,7 +915,7 @@ namespace AldaRix.GameEngine.Logic
         #endregion
 
         //创建GData单体对象
-        public static AldaRix.GameEngine.Data.GData Data = null;
+        public static AldaRix.GameEngine.Data.GData Data = new AldaRix.GameEngine.Data.GData();
         public static AldaRix.GameEngine.Data.GMapData CurrentMapData = null;
 
         //是否安全场景
