@@ -638,9 +638,18 @@ public static class UIHelper
         {
             return null;
         }
+        RoleLoaderData data = NewRoleLoaderData(modal.gameObject, modal.gameObject.layer, roleID, occupation, roleSex, goodsDataList, petDataList, wingData, shieldData, roleEquipDic, scale, fashionWingGoodsID, moHunData, hunQiSuit, surfaceList, ExteriorList);
+        return new RoleResLoader(data, (d, go) => OnUIRoleLoaded(modal, d, go, roleName), callback);
+    }
+
+    /// <summary>
+    /// The loader data of a role's model with its equipment, hung under parent on layer.
+    /// </summary>
+    private static RoleLoaderData NewRoleLoaderData(GameObject parent, int layer, int roleID, int occupation, int roleSex, List<GoodsData> goodsDataList, List<GoodsData> petDataList, WingData wingData, ShieldData shieldData, Dictionary<int, RoleEquipData> roleEquipDic, float scale, int fashionWingGoodsID, MohunProperty moHunData, int hunQiSuit, List<SurfaceData> surfaceList, List<GoodsData> ExteriorList)
+    {
         RoleLoaderData data = new RoleLoaderData();
-        data.parent = modal.gameObject;
-        data.layer = modal.gameObject.layer;
+        data.parent = parent;
+        data.layer = layer;
         data.RoleId = roleID;
         data.occupation = occupation;
         data.roleSex = roleSex;
@@ -658,7 +667,7 @@ public static class UIHelper
         {
             data.ExteriorGoodsList = ExteriorList;
         }
-        return new RoleResLoader(data, (d, go) => OnUIRoleLoaded(modal, d, go, roleName), callback);
+        return data;
     }
 
     /// <summary>
@@ -671,32 +680,13 @@ public static class UIHelper
         {
             return null;
         }
-        RoleLoaderData data = new RoleLoaderData();
         GameObject sceneRoot = UISceneManager.Instance != null ? UISceneManager.Instance.SceneRoot : null;
-        data.parent = sceneRoot != null ? sceneRoot : modal.gameObject;
-        data.layer = LayerMask.NameToLayer("UIScene");
+        RoleLoaderData data = NewRoleLoaderData(sceneRoot != null ? sceneRoot : modal.gameObject, LayerMask.NameToLayer("UIScene"), roleID, occupation, roleSex, goodsDataList, petDataList, wingData, shieldData, roleEquipDic, scale, fashionWingGoodsID, moHunData, hunQiSuit, surfaceList, ExteriorList);
         data.offsetLocalPos = pos;
         data.rotate = rot;
-        data.RoleId = roleID;
-        data.occupation = occupation;
-        data.roleSex = roleSex;
-        data.goodsDataList = goodsDataList;
-        data.petDataList = petDataList;
-        data.wingData = wingData;
-        data.MyShieldData = shieldData;
-        data.RoleEquipDir = roleEquipDic;
-        data.scale = scale;
-        data.fashionWingGoodsID = fashionWingGoodsID;
-        data.moHunData = moHunData;
-        data.HunQiSuit = hunQiSuit;
         data.PKPoint = pkPoint;
-        data.surefaceList = surfaceList;
         data.shenGeJueXingJieDuan = jueXingJieDuan;
         data.shenGeJueXingJieShu = jueXingJieShu;
-        if (ExteriorList != null)
-        {
-            data.ExteriorGoodsList = ExteriorList;
-        }
         return new RoleResLoader(data, (d, go) => OnUIRoleLoaded(modal, d, go, roleName), callback);
     }
 
@@ -815,16 +805,28 @@ public static class UIHelper
         RaiseLoadComplete(modal, go);
     }
 
+    /// <summary>
+    /// The hang point of a loaded part under the model; without one the part is destroyed.
+    /// </summary>
+    private static GameObject FindHangPointOrDestroy(GameObject parent, string hangPointName, GameObject go)
+    {
+        GameObject hangPoint = U3DUtils.FindGameObjectByName(parent, hangPointName);
+        if (null == hangPoint)
+        {
+            UnityEngine.Object.Destroy(go);
+        }
+        return hangPoint;
+    }
+
     private static void OnUIWingsLoaded(WingsLoadData data, GameObject go)
     {
         if (!go)
         {
             return;
         }
-        GameObject hangPoint = U3DUtils.FindGameObjectByName(data.parent, data.hangPointName);
+        GameObject hangPoint = FindHangPointOrDestroy(data.parent, data.hangPointName, go);
         if (null == hangPoint)
         {
-            UnityEngine.Object.Destroy(go);
             return;
         }
         U3DUtils.AddChild(hangPoint, go);
@@ -847,10 +849,9 @@ public static class UIHelper
             {
                 continue;
             }
-            GameObject hangPoint = U3DUtils.FindGameObjectByName(data.parent, data.hangPointList[i]);
+            GameObject hangPoint = FindHangPointOrDestroy(data.parent, data.hangPointList[i], gameObjectList[i]);
             if (null == hangPoint)
             {
-                UnityEngine.Object.Destroy(gameObjectList[i]);
                 continue;
             }
             if (data.roleSex == 1)
@@ -873,10 +874,9 @@ public static class UIHelper
         {
             return;
         }
-        GameObject hangPoint = U3DUtils.FindGameObjectByName(data.parent, data.hangPointName);
+        GameObject hangPoint = FindHangPointOrDestroy(data.parent, data.hangPointName, go);
         if (null == hangPoint)
         {
-            UnityEngine.Object.Destroy(go);
             return;
         }
         U3DUtils.ReplaceLayerInChildren(go, data.parent.layer);
@@ -885,9 +885,10 @@ public static class UIHelper
     }
 
     /// <summary>
-    /// Loads the effect of a decoration (DecorationVO) onto the model, at the model's layer.
+    /// Loads the effect of a decoration (DecorationVO) onto the model, at the model's layer;
+    /// withSound plays the decoration's sound with it.
     /// </summary>
-    private static FxResLoader LoadDecoration(int decorationID, GameObject go, string category, OnLoadFxResComplete callback = null)
+    private static FxResLoader LoadDecoration(int decorationID, GameObject go, string category, OnLoadFxResComplete callback = null, bool isLimited = false, bool withSound = false)
     {
         DecorationVO vo = ConfigVO<DecorationVO>.Instance.GetData(decorationID);
         if (go == null || vo == null || string.IsNullOrEmpty(vo.ResName))
@@ -896,7 +897,11 @@ public static class UIHelper
         }
         FxResLoaderData loaderData = new FxResLoaderData();
         loaderData.assetName = vo.ResName;
-        loaderData.isLimited = false;
+        if (withSound)
+        {
+            loaderData.soundName = vo.Sound;
+        }
+        loaderData.isLimited = isLimited;
         loaderData.parent = go.transform;
         loaderData.objID = decorationID;
         loaderData.category = category;
@@ -1002,14 +1007,7 @@ public static class UIHelper
         }
         if (data.ExteriorGoodsList != null)
         {
-            for (int i = 0; i < data.ExteriorGoodsList.Count; i++)
-            {
-                GoodsData goods = data.ExteriorGoodsList[i];
-                if (goods != null && goods.Using > 0)
-                {
-                    U3DUtils.AddSpecialGameObjects4Goods(go, goods.GoodsID, go.layer, 1f);
-                }
-            }
+            LoadUsingGoodsFx(data.ExteriorGoodsList, go);
         }
     }
 
@@ -1022,9 +1020,17 @@ public static class UIHelper
         {
             return;
         }
-        for (int i = 0; i < data.goodsDataList.Count; i++)
+        LoadUsingGoodsFx(data.goodsDataList, go);
+    }
+
+    /// <summary>
+    /// The hang effects of the goods of the list that are in use.
+    /// </summary>
+    private static void LoadUsingGoodsFx(List<GoodsData> goodsList, GameObject go)
+    {
+        for (int i = 0; i < goodsList.Count; i++)
         {
-            GoodsData goods = data.goodsDataList[i];
+            GoodsData goods = goodsList[i];
             if (goods != null && goods.Using > 0)
             {
                 U3DUtils.AddSpecialGameObjects4Goods(go, goods.GoodsID, go.layer, 1f);
@@ -1038,25 +1044,13 @@ public static class UIHelper
     /// </summary>
     public static FxResLoader LoadSkillEffect(int decorationCode, GameObject model, Modal3DShow modal, bool isLimited)
     {
-        DecorationVO vo = ConfigVO<DecorationVO>.Instance.GetData(decorationCode);
-        if (model == null || vo == null || string.IsNullOrEmpty(vo.ResName))
-        {
-            return null;
-        }
-        FxResLoaderData loaderData = new FxResLoaderData();
-        loaderData.assetName = vo.ResName;
-        loaderData.soundName = vo.Sound;
-        loaderData.isLimited = isLimited;
-        loaderData.parent = model.transform;
-        loaderData.objID = decorationCode;
-        loaderData.layer = model.layer;
-        return new FxResLoader(loaderData, (d, go) =>
+        return LoadDecoration(decorationCode, model, null, (d, go) =>
         {
             if (go != null && modal != null)
             {
                 modal.ChildGameObjectList.Add(go);
             }
-        });
+        }, isLimited, true);
     }
 
     /// <summary>
@@ -1091,14 +1085,38 @@ public static class UIHelper
         {
             return null;
         }
+        return new MonsterNPCResLoader(NewMonsterNPCLoaderData(vo.ResName, GSpriteTypes.Monster, monsterID, parent, scale), callback);
+    }
+
+    private static MonsterNPCLoaderData NewMonsterNPCLoaderData(string resName, GSpriteTypes spriteType, int typeID, GameObject parent, float scale)
+    {
         MonsterNPCLoaderData data = new MonsterNPCLoaderData();
-        data.resName = vo.ResName;
-        data.spriteType = GSpriteTypes.Monster;
-        data.typeID = monsterID;
+        data.resName = resName;
+        data.spriteType = spriteType;
+        data.typeID = typeID;
         data.parent = parent;
         data.scale = scale;
         data.layer = parent.layer;
-        return new MonsterNPCResLoader(data, callback);
+        return data;
+    }
+
+    /// <summary>
+    /// The load callback that makes the loaded model the holder's shown model before callback runs.
+    /// </summary>
+    private static OnLoadMonsterNPCComplete ShowLoadedAsTarget(Modal3DShow modal, OnLoadMonsterNPCComplete callback)
+    {
+        return (data, go) =>
+        {
+            if (go != null)
+            {
+                modal._Target = go;
+                RaiseLoadComplete(modal, go);
+            }
+            if (callback != null)
+            {
+                callback(data, go);
+            }
+        };
     }
 
     /// <summary>
@@ -1111,18 +1129,7 @@ public static class UIHelper
             return null;
         }
         modal.Clear();
-        MonsterNPCResLoader loader = LoadMonsterRes(modal.gameObject, monsterID, scale, (data, go) =>
-        {
-            if (go != null)
-            {
-                modal._Target = go;
-                RaiseLoadComplete(modal, go);
-            }
-            if (callback != null)
-            {
-                callback(data, go);
-            }
-        });
+        MonsterNPCResLoader loader = LoadMonsterRes(modal.gameObject, monsterID, scale, ShowLoadedAsTarget(modal, callback));
         return loader;
     }
 
@@ -1137,26 +1144,9 @@ public static class UIHelper
             return null;
         }
         modal.Clear();
-        MonsterNPCLoaderData data = new MonsterNPCLoaderData();
-        data.resName = vo.ResName;
-        data.spriteType = spriteType;
-        data.typeID = npcID;
-        data.parent = modal.gameObject;
-        data.scale = scale;
-        data.layer = modal.gameObject.layer;
+        MonsterNPCLoaderData data = NewMonsterNPCLoaderData(vo.ResName, spriteType, npcID, modal.gameObject, scale);
         data.isNeedWing = isNeedWing;
-        return new MonsterNPCResLoader(data, (d, go) =>
-        {
-            if (go != null)
-            {
-                modal._Target = go;
-                RaiseLoadComplete(modal, go);
-            }
-            if (callback != null)
-            {
-                callback(d, go);
-            }
-        });
+        return new MonsterNPCResLoader(data, ShowLoadedAsTarget(modal, callback));
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -24,20 +25,15 @@ namespace AldaRix.GameEngine.Logic
         public static void InitBagParams()
         {
             OpenBagGridCost.Clear();
-            string param = ConfigSystemParam.GetSystemParamByName("OpenBagGridCost");
-            if (string.IsNullOrEmpty(param))
+            Dictionary<int, int[]> items = ConfigSystemParam.GetSystemParamIntDictByName("OpenBagGridCost");
+            for (int i = 0; i < items.Count; i++)
             {
-                return;
-            }
-            string[] items = param.Split('|');
-            for (int i = 0; i < items.Length; i++)
-            {
-                string[] fields = items[i].Split(',');
+                int[] fields = items[i];
                 if (fields.Length < 3)
                 {
                     continue;
                 }
-                OpenBagGridCost.Add(new int[] { SafeConvertToInt32(fields[0]), SafeConvertToInt32(fields[1]), SafeConvertToInt32(fields[2]) });
+                OpenBagGridCost.Add(new int[] { fields[0], fields[1], fields[2] });
             }
         }
 

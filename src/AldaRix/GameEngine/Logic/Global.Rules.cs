@@ -141,21 +141,16 @@ namespace AldaRix.GameEngine.Logic
             }
             GuMuMapList = new List<int>();
             GuMuMaplevelList = new Dictionary<int, int>();
-            string param = ConfigSystemParam.GetSystemParamByName("GuMuLevelMapList");
-            if (string.IsNullOrEmpty(param))
+            Dictionary<int, int[]> items = ConfigSystemParam.GetSystemParamIntDictByName("GuMuLevelMapList");
+            for (int i = 0; i < items.Count; i++)
             {
-                return;
-            }
-            string[] items = param.Split('|');
-            for (int i = 0; i < items.Length; i++)
-            {
-                string[] fields = items[i].Split(',');
+                int[] fields = items[i];
                 if (fields.Length < 3)
                 {
                     continue;
                 }
-                GuMuMaplevelList[SafeConvertToInt32(fields[0])] = SafeConvertToInt32(fields[1]);
-                GuMuMapList.Add(SafeConvertToInt32(fields[2]));
+                GuMuMaplevelList[fields[0]] = fields[1];
+                GuMuMapList.Add(fields[2]);
             }
         }
 
