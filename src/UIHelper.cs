@@ -198,7 +198,16 @@ public static class UIHelper
     /// </summary>
     public static Dictionary<int, int> GetSplitDic(string str, char groupSplit = '|', char valueSplit = ',')
     {
-        Dictionary<int, int> dic = new Dictionary<int, int>();
+        return SplitToDic(str, groupSplit, valueSplit, Global.SafeConvertToInt32, Global.SafeConvertToInt32);
+    }
+
+    /// <summary>
+    /// "key,value|key,value" to a dictionary, each part read by its parse; an entry without both
+    /// parts is skipped and a repeated key keeps the last value.
+    /// </summary>
+    private static Dictionary<TKey, TValue> SplitToDic<TKey, TValue>(string str, char groupSplit, char valueSplit, Func<string, TKey> parseKey, Func<string, TValue> parseValue)
+    {
+        Dictionary<TKey, TValue> dic = new Dictionary<TKey, TValue>();
         if (string.IsNullOrEmpty(str))
         {
             return dic;
@@ -211,7 +220,7 @@ public static class UIHelper
             {
                 continue;
             }
-            dic[Global.SafeConvertToInt32(kv[0])] = Global.SafeConvertToInt32(kv[1]);
+            dic[parseKey(kv[0])] = parseValue(kv[1]);
         }
         return dic;
     }
@@ -249,22 +258,7 @@ public static class UIHelper
 
     public static Dictionary<float, float> GetSplitDicFloat(string str, char groupSplit, char valueSplit)
     {
-        Dictionary<float, float> dic = new Dictionary<float, float>();
-        if (string.IsNullOrEmpty(str))
-        {
-            return dic;
-        }
-        string[] groups = str.Split(groupSplit);
-        for (int i = 0; i < groups.Length; i++)
-        {
-            string[] kv = groups[i].Split(valueSplit);
-            if (kv.Length < 2)
-            {
-                continue;
-            }
-            dic[Global.SafeConvertToFloat(kv[0])] = Global.SafeConvertToFloat(kv[1]);
-        }
-        return dic;
+        return SplitToDic(str, groupSplit, valueSplit, Global.SafeConvertToFloat, Global.SafeConvertToFloat);
     }
 
     /// <summary>
@@ -272,22 +266,7 @@ public static class UIHelper
     /// </summary>
     public static Dictionary<string, float> GetSplitDicStr(string str, char groupSplit, char valueSplit)
     {
-        Dictionary<string, float> dic = new Dictionary<string, float>();
-        if (string.IsNullOrEmpty(str))
-        {
-            return dic;
-        }
-        string[] groups = str.Split(groupSplit);
-        for (int i = 0; i < groups.Length; i++)
-        {
-            string[] kv = groups[i].Split(valueSplit);
-            if (kv.Length < 2)
-            {
-                continue;
-            }
-            dic[kv[0].Trim()] = Global.SafeConvertToFloat(kv[1]);
-        }
-        return dic;
+        return SplitToDic(str, groupSplit, valueSplit, key => key.Trim(), Global.SafeConvertToFloat);
     }
 
     #endregion 配置字符串解析
