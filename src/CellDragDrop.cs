@@ -24,8 +24,6 @@ public class CellDragDrop : MonoBehaviour
     public int GridX;
     public int GridY;
 
-    private Vector3 m_PressOffset;
-
     void Awake()
     {
         UIEventListener listener = UIEventListener.Get(gameObject);

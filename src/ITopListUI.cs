@@ -43,6 +43,10 @@ public class ITopListUI
     /// </summary>
     public static long[] _lastRankDataTime = new long[(int)RankType.Max];
 
+    /// <summary>
+    /// The lists received, by rank type. Nothing fills it yet: the client has no handler for the
+    /// server's rank list reply.
+    /// </summary>
     private Dictionary<int, PaiHangData> m_RankDatas = new Dictionary<int, PaiHangData>();
 
     private List<int> m_AdmiredRoleIDs = new List<int>();
@@ -74,22 +78,6 @@ public class ITopListUI
         }
         _lastRankDataTime[index] = now;
         GameInstance.Game.SpriteGetPaiHang(index);
-    }
-
-    /// <summary>
-    /// Keeps a list the server sent and shows it on the open rank screen.
-    /// </summary>
-    public void SetRankData(PaiHangData data)
-    {
-        if (null == data)
-        {
-            return;
-        }
-        m_RankDatas[data.PaiHangType] = data;
-        if (null != RankUILogic.Inst)
-        {
-            RankUILogic.Inst.RefreshRankInfo(data);
-        }
     }
 
     /// <summary>
