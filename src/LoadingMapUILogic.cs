@@ -1,13 +1,19 @@
 using Server.Data;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using UnityEngine;
 
 /// <summary>
-/// The screen shown while a map loads. Once it is shown, it raises WorkFinished (the caller's
-/// map work), then runs the callbacks queued with SetFinishCallBack, and closes.
+/// The screen shown while a map loads. Once it is up it loads the map's bundle (its scene, mask
+/// and obstruction data, CurrentMapLoader) and the map's settings bundle (CurrentMapSettingsLoader);
+/// on a map change it then loads the new map into the scene at the role's position. Then it
+/// raises WorkFinished (the caller's map work), runs the callbacks queued with SetFinishCallBack,
+/// and closes.
 /// </summary>
 public class LoadingMapUILogic : SelroRel
 {
@@ -25,6 +31,7 @@ public class LoadingMapUILogic : SelroRel
 
     private List<Action> m_FinishCallBacks = new List<Action>();
     private UISlider m_Progress;
+    private float m_ProgressValue;
 
     public override E_UIWindows_Type UIWinowsType()
     {
@@ -43,18 +50,17 @@ public class LoadingMapUILogic : SelroRel
             return;
         }
         m_bIsFullScreenUI = true;
+        m_ProgressValue = 0f;
         base.Open();
         LoadUIByPath(UIConst.UI_LOADINGMAP_PATH);
         OpenForm();
+        StartCoroutine(LoadMap(), "LoadMap", true);
     }
 
     protected override void OnUILoadFinish(bool bSuccess)
     {
         m_Progress = bSuccess ? GetSlider("Progress") : null;
-        if (m_Progress != null)
-        {
-            m_Progress.value = 0f;
-        }
+        SetProgress(m_ProgressValue);
         UILabel tip = bSuccess ? GetLabel("AntiAddiction") : null;
         if (tip != null)
         {
@@ -62,19 +68,67 @@ public class LoadingMapUILogic : SelroRel
         }
     }
 
-    /// <summary>
-    /// Finishes on the first frame after the screen is up, so it shows before the map work.
-    /// </summary>
-    public override void Update(float deltaTime)
+    private void SetProgress(float value)
     {
-        if (!isUILoadFinish)
-        {
-            return;
-        }
+        m_ProgressValue = value;
         if (m_Progress != null)
         {
-            m_Progress.value = 1f;
+            m_Progress.value = value;
         }
+    }
+
+    /// <summary>
+    /// The map work, a frame after the screen is up so it shows first.
+    /// </summary>
+    private IEnumerator LoadMap()
+    {
+        yield return null;
+        if (CameraShake.Instance != null)
+        {
+            CameraShake.Instance.StopShake();
+        }
+        ClearSpeicalMapEffect();
+        if (null != Global.CurrentMapLoader)
+        {
+            Global.CurrentMapLoader.Unload(false);
+            Global.CurrentMapLoader = null;
+        }
+        if (null != Global.CurrentMapSettingsLoader)
+        {
+            Global.CurrentMapSettingsLoader.Unload(false);
+            Global.CurrentMapSettingsLoader = null;
+        }
+
+        string levelName = SettingMapVOLogic.GetMapPicCodeByCode(MapCode).ToString();
+        CubeApmAgent.MarkLoadlevel(levelName + ".unity3d", 0);
+        AssetBundle[] loaded = new AssetBundle[1];
+        yield return LoadBundle(string.Format("Map/{0}.unity3d", levelName), loaded);
+        Global.CurrentMapLoader = loaded[0];
+        SetProgress(0.4f);
+
+        loaded[0] = null;
+        yield return LoadBundle(string.Format("MapSettings/{0}.unity3d", MapCode), loaded);
+        Global.CurrentMapSettingsLoader = loaded[0];
+        SetProgress(0.6f);
+
+        // The scene is loaded by name only once its bundle is in memory.
+        if (null != Global.CurrentMapLoader)
+        {
+            AsyncOperation async = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(levelName);
+            yield return async;
+        }
+        CubeApmAgent.MarkLoadlevelCompleted();
+        SetProgress(0.8f);
+
+        // A map change (any load but the entry from the role list, which the game manager's
+        // start loads): the scene is there, so the new map is loaded into it.
+        if (LoadType != 2 && Global.Data.GameScene != null)
+        {
+            PlayZone.GetInstance().LoadGameMap();
+            GameInstance.Game.StartPlayGame();
+        }
+        SetProgress(1f);
+
         EventHandler work = WorkFinished;
         WorkFinished = null;
         if (work != null)
@@ -90,8 +144,35 @@ public class LoadingMapUILogic : SelroRel
         Close();
     }
 
+    /// <summary>
+    /// Loads a bundle under the web root into loaded[0]: as it is, or, when it is not a plain
+    /// bundle, through the scene data decryption. A bundle that is not there leaves it null.
+    /// </summary>
+    private IEnumerator LoadBundle(string path, AssetBundle[] loaded)
+    {
+        WWW www = new WWW(PathUtils.WebPath(path));
+        yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Debug.LogWarning("Load Scene Error:" + www.error);
+        }
+        else if (www.assetBundle != null)
+        {
+            loaded[0] = www.assetBundle;
+        }
+        else
+        {
+            byte[] decryptData = Program.DecryptSceneData(www.bytes);
+            AssetBundleCreateRequest request = AssetBundle.LoadFromMemoryAsync(decryptData);
+            yield return request;
+            loaded[0] = request.assetBundle;
+        }
+        www.Dispose();
+    }
+
     public override void Close()
     {
+        LoadType = 0;
         WorkFinished = null;
         m_FinishCallBacks.Clear();
         base.Close();

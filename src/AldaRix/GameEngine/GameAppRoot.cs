@@ -96,6 +96,12 @@ namespace AldaRix.GameEngine
             FightTeamFightManager.UpdateTime(deltaTime);
 
             Super.UpdateNetWaiting(deltaTime);
+
+            // The play zone, once the game has started, runs its scene.
+            if (Super.GData.PlayZoneRoot != null)
+            {
+                Super.GData.PlayZoneRoot.Update(deltaTime);
+            }
         }
     }
 }

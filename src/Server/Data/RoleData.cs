@@ -239,7 +239,7 @@ namespace Server.Data
         [ProtoMember(116)]
         public long RegTime;
         [ProtoMember(117)]
-        public Dictionary<int, int> RoleCommonUseIntPamams;
+        public Dictionary<int, int> RoleCommonUseIntPamams = new Dictionary<int, int>();
         [ProtoMember(118)]
         public int RoleDirection;
         [ProtoMember(119)]

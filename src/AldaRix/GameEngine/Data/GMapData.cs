@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Utilities;
 
 namespace AldaRix.GameEngine.Data
 {
     /// <summary>
     /// The current map: its size, its grid of cells (GridSizeX by GridSizeY centimetres each)
-    /// with the obstructions (1 blocks; safe cells, 255 in TerrainWithTeleports, block too) and
-    /// the portal keys, its sections and its settings.
+    /// with the obstructions (1 is open ground, 0 a map obstacle, 2 a light curtain) and the
+    /// portal keys, its sections and its settings.
     /// </summary>
     public class GMapData
     {
@@ -66,11 +67,12 @@ namespace AldaRix.GameEngine.Data
         }
 
         /// <summary>
-        /// A cell outside the map counts as blocked.
+        /// A cell outside the map counts as blocked; inside, a map obstacle or a light curtain
+        /// blocks (MovingUtils.IsObstruct).
         /// </summary>
         public bool OnObstructionByGrid(Point grid)
         {
-            return !InGrid(grid.X, grid.Y) || fixedObstruction[grid.X, grid.Y] == 1;
+            return !InGrid(grid.X, grid.Y) || MovingUtils.IsObstruct(fixedObstruction[grid.X, grid.Y], (int)(MovingUtils.ObstructType.Map | MovingUtils.ObstructType.GuangMu));
         }
 
         public bool OnObstruction(Point centimeter)

@@ -6,7 +6,7 @@ namespace AldaRix.GameFramework.Logic
         public static SpriteSL MainWindowRoot;
 
         /// <summary>
-        /// The first map is loaded and the game shows: the waiting ends.
+        /// The first map has loaded: the play zone starts the world on it and the waiting ends.
         /// </summary>
         public static void ShowGameManager(SpriteSL root)
         {
@@ -14,6 +14,9 @@ namespace AldaRix.GameFramework.Logic
             {
                 MainWindowRoot = root;
             }
+            PlayZone playZone = PlayZone.GetInstance();
+            GData.PlayZoneRoot = playZone;
+            playZone.InitGameScene();
             HideNetWaiting();
         }
     }

@@ -1,0 +1,91 @@
+using Server.Data;
+using AldaRix.UIEngine;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Scene;
+
+/// <summary>
+/// The world the play zone shows: the scene made once the first map has loaded, the map and the
+/// leader loaded where the role data puts them, the main screen, and the frame tick of the scene.
+/// </summary>
+public partial class PlayZone
+{
+    /// <summary>
+    /// The game starts on the map the role data names: the scene is made, the map and the leader
+    /// load, the main screen opens and the server is told the role has entered the map.
+    /// </summary>
+    public void InitGameScene()
+    {
+        if (Global.Data.GameScene == null)
+        {
+            GScene gameScene = new GScene();
+            gameScene.LeftButtonClickOnSprite = LeftButtonClickOnSprite;
+            gameScene.MapConversion = OnMapConversion;
+            Global.Data.GameScene = gameScene;
+        }
+        LoadGameMap();
+        ShowMainUI();
+        // The world starts here: the reply dispatch's start (the play zone taking the game
+        // server's commands) is called at this point, before the server is told of the role.
+        GameInstance.Game.StartPlayGame();
+    }
+
+    /// <summary>
+    /// Loads the map of the role data into the scene, with the leader at the role's position and
+    /// facing; a map already loaded is cleared first.
+    /// </summary>
+    public void LoadGameMap()
+    {
+        GScene gameScene = scene;
+        RoleData roleData = Global.Data.roleData;
+        if (gameScene.CurrentMapData != null)
+        {
+            gameScene.ClearScene();
+        }
+        gameScene.LoadScene(roleData.MapCode, roleData.PosX, roleData.PosY, roleData.RoleDirection, true);
+        Global.Data.LastMapCode = roleData.MapCode;
+    }
+
+    /// <summary>
+    /// The main screen and its stick.
+    /// </summary>
+    private void ShowMainUI()
+    {
+        GameUIFrameLogic frame = GameUIFrameLogic.GetInstance();
+        if (frame.m_MainUILogic == null)
+        {
+            frame.m_MainUILogic = new MainUILogic();
+        }
+        frame.m_MainUILogic.Open();
+        if (frame.m_JoystickLogic != null && !frame.m_JoystickLogic.isOpen())
+        {
+            frame.m_JoystickLogic.Open();
+        }
+    }
+
+    /// <summary>
+    /// The leader stepped on a portal: the server is asked for the map behind it, unless the
+    /// leader runs a stall.
+    /// </summary>
+    private void OnMapConversion(object sender, MapConversionByTeleportCodeEventArgs e)
+    {
+        if (OnPreChangeMap() || e.Teleport == null)
+        {
+            return;
+        }
+        scene.ToMapConversionByTeleportCode(e.Teleport.Key);
+    }
+
+    /// <summary>
+    /// Runs the scene once a frame while it is there.
+    /// </summary>
+    public void Update(float deltaTime)
+    {
+        GScene gameScene = scene;
+        if (gameScene != null && gameScene.CurrentMapData != null)
+        {
+            gameScene.Update();
+        }
+    }
+}
