@@ -126,9 +126,15 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
+        private AnimationClip[] m_Clips = new AnimationClip[0];
+
+        /// <summary>
+        /// The clips of the controller; the engine reads them from the controller asset, a host gives them.
+        /// </summary>
         public AnimationClip[] animationClips
         {
-            get { return new AnimationClip[0]; }
+            get { return m_Clips; }
+            set { m_Clips = value ?? new AnimationClip[0]; }
         }
     }
 

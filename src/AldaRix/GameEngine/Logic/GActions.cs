@@ -1,17 +1,18 @@
 namespace AldaRix.GameEngine.Logic
 {
     /// <summary>
-    /// A sprite's action, as the server sends it: 0 stand, 2 rest, 3 attack, 5 collect (mining),
-    /// 6 cast a magic.
+    /// A sprite's action, as the server sends it: 0 stand, 1 walk, 2 run (the moves send 1 and 2,
+    /// and the stick passes Walk and Run as 1 and 2), 3 attack, 5 collect (mining), 6 cast a
+    /// magic.
     /// </summary>
     public enum GActions
     {
         Stand = 0,
         Stop = Stand,
         Walk = 1,
-        Sit = 2,
+        Run = 2,
         Attack = 3,
-        Run = 4,
+        Sit = 4,
         Collect = 5,
         Magic = 6,
         Injured = 7,
