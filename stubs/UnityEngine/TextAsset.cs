@@ -16,6 +16,11 @@ namespace UnityEngine
             m_Bytes = Encoding.UTF8.GetBytes(text);
         }
 
+        internal TextAsset(byte[] bytes)
+        {
+            m_Bytes = bytes;
+        }
+
         public string text
         {
             get { return Encoding.UTF8.GetString(m_Bytes); }

@@ -1,4 +1,5 @@
 // Stand-in for the game engine's WWW: reads file:// and http(s):// addresses for real; done once the read ends.
+// Its asset bundle is a file:// folder or the zip archive read (see AssetBundle).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,7 @@ namespace UnityEngine
         private readonly Task m_Task;
         private byte[] m_Bytes;
         private string m_Error;
+        private AssetBundle m_Bundle;
         private Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, (byte[])null, null)
@@ -42,6 +44,11 @@ namespace UnityEngine
             {
                 if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
                 {
+                    if (Directory.Exists(new Uri(url).LocalPath))
+                    {
+                        m_Bundle = AssetBundle.LoadFromFile(new Uri(url).LocalPath);
+                        return;
+                    }
                     m_Bytes = File.ReadAllBytes(new Uri(url).LocalPath);
                     return;
                 }
@@ -128,7 +135,14 @@ namespace UnityEngine
 
         public AssetBundle assetBundle
         {
-            get { return null; }
+            get
+            {
+                if (isDone && m_Bundle == null)
+                {
+                    m_Bundle = AssetBundle.LoadFromMemory(m_Bytes);
+                }
+                return isDone ? m_Bundle : null;
+            }
         }
 
         public void Dispose()

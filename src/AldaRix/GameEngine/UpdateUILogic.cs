@@ -241,6 +241,8 @@ namespace AldaRix.GameEngine
             try
             {
                 pramsMap["uid"] = "-1";
+                // The web root of the bundles is the one the host gives (a folder on this machine).
+                pramsMap["XapWebPath"] = GameFramework.Logic.Super.GetXapParamByName("XapWebPath", string.Empty);
 
                 // In the editor and the Windows player, hard-coded addresses replace the values
                 // from the version XML.

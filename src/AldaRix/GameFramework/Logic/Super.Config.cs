@@ -15,6 +15,8 @@ namespace AldaRix.GameFramework.Logic
             {
                 XmlDataManager.SetDataDirty();
             }
+            // The split index first: a table the index lists is read from its binary parts.
+            XmlDataManager.InitMultiSplitVO();
             UIManage.LoadLocalizationCSV();
             ConfigThearchyParam.PreLoad();
             yield return XmlDataManager.PreLoadXmlData();
