@@ -142,6 +142,8 @@ public class TableVODict
         tagDict.Add(typeof(LevelUpVO).ToString(), "Experience");
         xmlDict.Add(typeof(XuanShangTaskVO).ToString(), "Config/XuanShangTask.Xml");
         tagDict.Add(typeof(XuanShangTaskVO).ToString(), "Task");
+        xmlDict.Add(typeof(TaskVO).ToString(), "Config/Tasks.xml");
+        tagDict.Add(typeof(TaskVO).ToString(), "Task");
         xmlDict.Add(typeof(JinYanFuBenVO).ToString(), "Config/JinYanFuBen.Xml");
         tagDict.Add(typeof(JinYanFuBenVO).ToString(), "FuBen");
         xmlDict.Add(typeof(DailyActiveInforVO).ToString(), "Config/DailyActiveInfor.Xml");

@@ -114,7 +114,8 @@ public class VOBinOperator
         }
         if (type == typeof(double[]))
         {
-            return Array.ConvertAll(m_Reader.ReadFloatArray(), f => (double)f);
+            float[] values = m_Reader.ReadFloatArray();
+            return values == null ? null : Array.ConvertAll(values, f => (double)f);
         }
         if (type == typeof(string[]))
         {
