@@ -33,6 +33,14 @@ namespace Game.Tests.Config
             return www.assetBundle;
         }
 
+        // As UpdateUILogic.InitGame does: the two bundles under the web root, registered by name.
+        private static void LoadShippedBundles()
+        {
+            Context.XapAbsoluteWebPath = WebRoot();
+            AssetBundleManager.AddAssetBundle("GameRes_VO", Download("GameSite/local/GameRes_VO.unity3d"));
+            AssetBundleManager.AddAssetBundle("GameRes", Download("GameSite/local/GameRes.unity3d"));
+        }
+
         // The table caches start empty, as at the program's start, whatever other tests looked up before.
         private static void FreshTable<T>() where T : TableVO, new()
         {
@@ -48,9 +56,7 @@ namespace Game.Tests.Config
         [Fact]
         public void ShippedTablesLoadThroughTheGameLoaders()
         {
-            Context.XapAbsoluteWebPath = WebRoot();
-            AssetBundleManager.AddAssetBundle("GameRes_VO", Download("GameSite/local/GameRes_VO.unity3d"));
-            AssetBundleManager.AddAssetBundle("GameRes", Download("GameSite/local/GameRes.unity3d"));
+            LoadShippedBundles();
             ConfigGoods.SetDataDirty();
             ConfigSystemParam.SetDataDirty();
             FreshTable<GoodVO>();
@@ -61,11 +67,30 @@ namespace Game.Tests.Config
             Assert.Equal(1, equip.Categoriy);
             Assert.Equal(1, equip.ToLevel);
             Assert.Equal(237, equip.EquipProps.Length);
+            // The next row empties the properties the equipment's row set.
             GoodVO drug = ConfigVO<GoodVO>.Instance.GetData(2001);
             Assert.Equal(1, drug.UsingMode);
             Assert.Null(drug.EquipProps);
             Assert.Equal(2, ConfigVO<TaskVO>.Instance.GetData(1).NextTask);
             Assert.Equal(1, ConfigSystemParam.GetSystemParamIntByName("FirstMainTaskID"));
+        }
+
+        [Fact]
+        public void ConfigAssetIsReadSectionAfterSection()
+        {
+            LoadShippedBundles();
+            // A reload's short path reads the config asset again, the name parts after the task awards.
+            XmlDataManager.isDirty = true;
+            try
+            {
+                XmlDataManager.PreLoadXmlData().MoveNext();
+            }
+            finally
+            {
+                XmlDataManager.isDirty = false;
+            }
+            Assert.Equal("102", PlayerNameVO.GetRandomName(0));
+            Assert.Equal("103", PlayerNameVO.GetRandomName(1));
         }
 
         private static byte[] Zip(params (string name, byte[] bytes)[] files)
