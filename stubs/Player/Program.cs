@@ -12,9 +12,7 @@ public static class PlayerMain
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
         Resources.Placeholder = BlankPrefab;
-        // The web root of the game's bundles (root parameter XapWebPath): the data folder src/GameRes, the
-        // player being run from the repository's root.
-        AldaRix.GameEngine.Logic.Global.RootParams["XapWebPath"] = new System.Uri(System.IO.Path.GetFullPath("src/GameRes") + "/").AbsoluteUri;
+        AldaRix.GameEngine.Logic.Global.RootParams["XapWebPath"] = GameData.WebRoot();
         GameObject main = new GameObject("MainGame");
         main.AddComponent<MainGame>();
         Stopwatch clock = Stopwatch.StartNew();
