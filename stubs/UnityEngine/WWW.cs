@@ -1,5 +1,4 @@
 // Stand-in for the game engine's WWW: reads file:// and http(s):// addresses for real; done once the read ends.
-// Its asset bundle is a file:// folder or the zip archive read (see AssetBundle).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -133,6 +132,9 @@ namespace UnityEngine
             get { return texture; }
         }
 
+        /// <summary>
+        /// The bundle read: a file:// folder, or the zip archive of the bytes (see AssetBundle); else null.
+        /// </summary>
         public AssetBundle assetBundle
         {
             get
