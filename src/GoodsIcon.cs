@@ -9,6 +9,10 @@ using UnityEngine;
 public enum IconType
 {
     /// <summary>
+    /// BackPack is 0, so it is also the default.
+    /// </summary>
+    BackPack = 0,
+    /// <summary>
     /// Each member's place in the list gives its value, so adding or reordering members changes the
     /// values of the ones after it.
     /// </summary>
@@ -21,8 +25,7 @@ public enum IconType
     /// 符文
     /// </summary>
     TypesRUneTablet,
-    TypesSoulStone,
-    BackPack
+    TypesSoulStone
 }
 public class GoodsIcon : MonoBehaviour, IGoodTipSender
 {
