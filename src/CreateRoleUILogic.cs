@@ -26,6 +26,10 @@ public class CreateRoleUILogic : SelroRel
     private int m_WindowType;
     private string m_PendingName;
 
+    /// <summary>
+    /// The address of the name web service. The project names none, so it is empty and
+    /// ChangeNameUILogic sends a new name straight to the game server.
+    /// </summary>
     public static string GetCreateRoleRequestURL()
     {
         return string.Empty;

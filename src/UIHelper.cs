@@ -31,16 +31,18 @@ public static class UIHelper
     }
 
     /// <summary>
-    /// Hours, minutes and seconds as FormatSecs.
+    /// A scene panel's countdown: minutes and seconds, "02:05", under an hour, and hours, minutes
+    /// and seconds, "01:02:05", from an hour up, as the panels' end-time labels switch between
+    /// FormatSecsMS and FormatSecs2 (QiYuFuBenTaskUILogic, JuQingFuBenTaskLogic).
     /// </summary>
     public static string FormatSecs1(long secs, string zeroText = null)
     {
-        return FormatSecs(secs, zeroText);
+        return secs < 3600 ? FormatSecsMS(secs, zeroText) : FormatSecs2(secs, zeroText);
     }
 
     /// <summary>
-    /// Hours, minutes and seconds whatever the length; the form the callers switch to from an hour
-    /// up.
+    /// Hours, minutes and seconds, "01:02:05": the form its callers show from an hour up
+    /// (XuanShangTaskUILogic: "from an hour up it is shown as hh:mm:ss"), which is FormatSecs's.
     /// </summary>
     public static string FormatSecs2(long secs, string zeroText = null)
     {

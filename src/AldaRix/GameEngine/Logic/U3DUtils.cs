@@ -349,18 +349,58 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
-        /// Swaps a model's materials for the ones of a shader id (a goods' forge or star look).
-        /// The shader table (Config/Shaders.xml, MaterialConfig) holds no material per id in the
-        /// project, so models keep their own materials.
+        /// Swaps a model's materials for the ones of a shader id (a goods' forge or star look), slot
+        /// by slot as RoleModelMergeHelper does: a slot MaterialManager has a replacement for takes
+        /// it, the others keep theirs, and a shader id of 0 or less keeps them all.
+        /// sharedMaterials sets the renderers' shared materials, else each renderer's own.
         /// </summary>
         public static void ReplaceMaterials(GameObject go, int shaderID, bool includeInactive = true, bool sharedMaterials = false)
         {
+            if (!go || shaderID <= 0)
+            {
+                return;
+            }
+            Renderer[] renderers = go.GetComponentsInChildren<Renderer>(includeInactive);
+            for (int i = 0; i < renderers.Length; ++i)
+            {
+                Material[] mats = renderers[i].sharedMaterials;
+                bool replaced = false;
+                for (int j = 0; j < mats.Length; ++j)
+                {
+                    Material newMat;
+                    if (MaterialManager.GetReplacedMaterial(mats[j], shaderID, out newMat) && newMat)
+                    {
+                        mats[j] = newMat;
+                        replaced = true;
+                    }
+                }
+                if (!replaced)
+                {
+                    continue;
+                }
+                if (sharedMaterials)
+                {
+                    renderers[i].sharedMaterials = mats;
+                }
+                else
+                {
+                    renderers[i].materials = mats;
+                }
+            }
         }
 
+        /// <summary>
+        /// The monster table of the project gives a monster no shader id, so a monster keeps the
+        /// materials of its model.
+        /// </summary>
         public static void ReplaceMaterials4Monster(GameObject go, int monsterID)
         {
         }
 
+        /// <summary>
+        /// The NPC table of the project gives an NPC no shader id, so an NPC keeps the materials of
+        /// its model.
+        /// </summary>
         public static void ReplaceMaterials4NPC(GameObject go, int npcID)
         {
         }

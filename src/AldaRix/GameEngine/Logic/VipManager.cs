@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace AldaRix.GameEngine.Logic
 {
     /// <summary>
@@ -49,13 +51,27 @@ namespace AldaRix.GameEngine.Logic
             return ConfigSystemParam.GetSystemParamIntNumByName("VIPChuanSong");
         }
 
+        /// <summary>
+        /// The per-level lists read so far, by system param name; ClearData empties it.
+        /// </summary>
+        private static Dictionary<string, int[]> m_VipLevelValues = new Dictionary<string, int[]>();
+
+        /// <summary>
+        /// Drops the lists read so far, so they are read again from the system params.
+        /// </summary>
         public static void ClearData()
         {
+            m_VipLevelValues.Clear();
         }
 
         private static int GetVipLevelValue(string name, int vipLevel)
         {
-            int[] values = ConfigSystemParam.GetSystemParamIntArrayByName(name);
+            int[] values;
+            if (!m_VipLevelValues.TryGetValue(name, out values))
+            {
+                values = ConfigSystemParam.GetSystemParamIntArrayByName(name);
+                m_VipLevelValues[name] = values;
+            }
             return values != null && vipLevel >= 0 && vipLevel < values.Length ? values[vipLevel] : 0;
         }
     }

@@ -20,16 +20,28 @@ namespace AldaRix.GameFramework.Logic
         }
 
         /// <summary>
-        /// No window type exists for verifying the second password, so the role selection can
-        /// only log that it is missing.
+        /// The box shown while the second password waits to be verified.
+        /// </summary>
+        private static MsgBoxUILogic m_VerifySecondPasswordBox;
+
+        /// <summary>
+        /// No window type takes the second password, so the role selection shows the second-password
+        /// message it shows when the server asks for the password (SelectRoleUILogic.RemoveRole);
+        /// a verified password closes it.
         /// </summary>
         public static void ShowVerifySecondPasswordWindow(int roleID)
         {
-            MUDebug.LogError("[Super]+[ShowVerifySecondPasswordWindow] no second password verify window, roleID = " + roleID);
+            CloseVerifySecondPasswordWindow();
+            m_VerifySecondPasswordBox = TMUITool.MessageBoxStyle1(Localization.Get("STR_RoleManager_ErJiMiMa"), null, false);
         }
 
         public static void CloseVerifySecondPasswordWindow()
         {
+            if (m_VerifySecondPasswordBox != null)
+            {
+                m_VerifySecondPasswordBox.Close();
+                m_VerifySecondPasswordBox = null;
+            }
         }
 
         public static void OnGameServerLoginSuccess()
