@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests.Network
 {
-    // Issue 8: the protobuf contracts the game's connection unpacks from the server and packs for it.
+    // The protobuf contracts the game's connection unpacks from the server and packs for it.
     public class TCPGameProtoTests
     {
         [Fact]
