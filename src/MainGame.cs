@@ -74,16 +74,11 @@ public class MainGame : TTMonoBehaviour
         // The game's own object outlives the scenes it loads (the login scene, then the maps).
         DontDestroyOnLoad(gameObject);
         buglyTime = PlayerPrefs.GetInt("buglychecktime", 0);
-        Stage = MakeStage("Stage");
-        NewStage = MakeStage("NewStage");
-        SpecialStage = MakeStage("SpecialStage");
-        GameObject cameraObject = new GameObject("MainCamera");
-        cameraObject.transform.SetParent(transform, false);
-        MainCamera = cameraObject.AddComponent<Camera>();
         Global.MainCamera = MainCamera;
 
         m_AppRoot = new GameAppRoot(this);
         m_AppRoot.Create();
+        Global.UICamera = UIManage.GetInstance().UICamera;
     }
 
     /// <summary>
@@ -92,13 +87,6 @@ public class MainGame : TTMonoBehaviour
     private void Start()
     {
         GameUIFrameLogic.GetInstance().m_iUpdateUILogic.Open();
-    }
-
-    private StageSL MakeStage(string stageName)
-    {
-        GameObject stageObject = new GameObject(stageName);
-        stageObject.transform.SetParent(transform, false);
-        return stageObject.AddComponent<StageSL>();
     }
 
     private void Update()

@@ -1,7 +1,8 @@
-// Stand-in for the engine's player: makes the first scene's GameObject carrying MainGame, then runs frames
-// through the engine stand-in, at the frame rate in real time, until the game quits or for the number of
-// frames given on the command line. The game's art is not here: a prefab it loads is a blank window
-// placeholder, an empty panel.
+// Stand-in for the engine's player: loads the first scene (FirstScene: its objects and the one carrying
+// MainGame), then runs frames through the engine stand-in, at the frame rate in real time, until the game
+// quits or for the number of frames given on the command line. A prefab is built from its view under
+// src/Resources; the game's art is not here: a prefab with no view is a blank window placeholder, an
+// empty panel.
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
@@ -12,8 +13,7 @@ public static class PlayerMain
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
         Resources.Placeholder = BlankPrefab;
-        GameObject main = new GameObject("MainGame");
-        main.AddComponent<MainGame>();
+        FirstScene.Load();
         Stopwatch clock = Stopwatch.StartNew();
         for (int i = 0; i < frames && !FrameLoop.QuitRequested; i++)
         {

@@ -13,6 +13,8 @@ namespace UnityEngine
         internal List<Component> m_Components = new List<Component>();
         internal Transform m_Transform;
         internal bool m_DontDestroyOnLoad;
+        // The root of a prefab asset: in no scene, never active in a hierarchy (ViewReader).
+        internal bool m_Asset;
         private bool m_ActiveSelf = true;
         private string m_Tag = "Untagged";
 
@@ -58,7 +60,7 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Destroyed || !m_ActiveSelf)
+                if (m_Destroyed || !m_ActiveSelf || m_Asset)
                 {
                     return false;
                 }
@@ -146,7 +148,10 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                FrameLoop.Register(mb);
+                if (!m_Transform.root.m_GameObject.m_Asset)
+                {
+                    FrameLoop.Register(mb);
+                }
                 if (activeInHierarchy)
                 {
                     mb.Activated();
@@ -409,6 +414,7 @@ namespace UnityEngine
             GameObject c = (GameObject)base.CloneObject();
             c.m_Components = new List<Component>();
             c.m_DontDestroyOnLoad = false;
+            c.m_Asset = false;
             return c;
         }
 
@@ -445,51 +451,76 @@ namespace UnityEngine
             return copy;
         }
 
-        // Points the copies' fields that held an original of the copied hierarchy at its copy.
+        // Points the copies' fields that held an original of the copied hierarchy at its copy; serializable
+        // nested classes (and arrays and lists of them) are copied by value, as the engine's copy is.
         internal static void RemapReferences(Dictionary<Object, Object> map)
         {
             foreach (Object o in map.Values)
             {
-                if (!(o is MonoBehaviour))
+                if (o is MonoBehaviour)
                 {
-                    continue;
+                    RemapFields(o, typeof(MonoBehaviour), map, 0);
                 }
-                for (Type t = o.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+            }
+        }
+
+        private static void RemapFields(object o, Type stop, Dictionary<Object, Object> map, int depth)
+        {
+            for (Type t = o.GetType(); t != stop && t != null; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    object v = f.GetValue(o);
+                    object copy = Remap(v, map, depth);
+                    if (!ReferenceEquals(copy, v) && !f.IsInitOnly)
                     {
-                        object v = f.GetValue(o);
-                        Object mapped;
-                        if (v is Object && map.TryGetValue((Object)v, out mapped))
-                        {
-                            f.SetValue(o, mapped);
-                        }
-                        else if (v is IList && !f.IsInitOnly && (v is Array || v.GetType().IsGenericType) && typeof(Object).IsAssignableFrom(ElementType(v.GetType())))
-                        {
-                            f.SetValue(o, RemapList((IList)v, map));
-                        }
+                        f.SetValue(o, copy);
                     }
                 }
             }
         }
 
-        private static Type ElementType(Type listType)
+        private static readonly MethodInfo s_Clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private static bool ByValue(Type t)
         {
-            return listType.IsArray ? listType.GetElementType() : listType.GetGenericArguments()[0];
+            return t.IsSerializable && !t.IsPrimitive && !t.IsEnum && t != typeof(string) && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IEnumerable).IsAssignableFrom(t)
+                && t.Namespace != "UnityEngine" && (t.Namespace == null || !t.Namespace.StartsWith("System"));
         }
 
-        private static IList RemapList(IList list, Dictionary<Object, Object> map)
+        private static object Remap(object v, Dictionary<Object, Object> map, int depth)
         {
-            IList copy = list is Array ? (IList)((Array)list).Clone() : (IList)Activator.CreateInstance(list.GetType(), list);
-            for (int i = 0; i < copy.Count; i++)
+            Object mapped;
+            if (v == null || depth > 10)
             {
-                Object mapped;
-                if (copy[i] is Object && map.TryGetValue((Object)copy[i], out mapped))
-                {
-                    copy[i] = mapped;
-                }
+                return v;
             }
-            return copy;
+            if (v is Object)
+            {
+                return map.TryGetValue((Object)v, out mapped) ? mapped : v;
+            }
+            Type type = v.GetType();
+            if (v is IList && (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))))
+            {
+                Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                if (!typeof(Object).IsAssignableFrom(item) && !ByValue(item))
+                {
+                    return v;
+                }
+                IList copy = type.IsArray ? (IList)((Array)v).Clone() : (IList)Activator.CreateInstance(type, v);
+                for (int i = 0; i < copy.Count; i++)
+                {
+                    copy[i] = Remap(copy[i], map, depth + 1);
+                }
+                return copy;
+            }
+            if (ByValue(type))
+            {
+                object copy = s_Clone.Invoke(v, null);
+                RemapFields(copy, typeof(object), map, depth + 1);
+                return copy;
+            }
+            return v;
         }
 
         internal void ActivateNew()

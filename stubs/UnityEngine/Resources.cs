@@ -1,12 +1,19 @@
-// Stand-in for the game engine's Resources: the project holds no packed assets, so a load gives what the
-// host's maker of blank placeholders gives for it (Placeholder), or null.
+// Stand-in for the game engine's Resources: a prefab the project keeps as a view (ViewFolder/<path>.view,
+// set by the host) is built from it once and kept; else a load gives what the host's maker of blank
+// placeholders gives for it (Placeholder), or null.
 using System;
+using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
     public class Resources
     {
         public static Func<string, Type, Object> Placeholder;
+
+        public static string ViewFolder;
+
+        private static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
 
         public static Object Load(string path)
         {
@@ -20,7 +27,32 @@ namespace UnityEngine
 
         public static Object Load(string path, Type systemTypeInstance)
         {
+            GameObject prefab = LoadView(path);
+            if (prefab != null && systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+            {
+                return prefab;
+            }
+            if (prefab != null && typeof(Component).IsAssignableFrom(systemTypeInstance))
+            {
+                return prefab.GetComponent(systemTypeInstance);
+            }
             return Placeholder != null ? Placeholder(path, systemTypeInstance) : null;
+        }
+
+        private static GameObject LoadView(string path)
+        {
+            GameObject prefab;
+            if (!s_Prefabs.TryGetValue(path, out prefab))
+            {
+                string file = ViewFolder == null ? null : Path.Combine(ViewFolder, path + ".view");
+                if (file == null || !File.Exists(file))
+                {
+                    return null;
+                }
+                prefab = ViewReader.Build(file);
+                s_Prefabs[path] = prefab;
+            }
+            return prefab;
         }
 
         public static AsyncOperation UnloadUnusedAssets()

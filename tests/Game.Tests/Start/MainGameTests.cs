@@ -14,8 +14,7 @@ namespace Game.Tests.Start
         [Fact]
         public void MainGameCreatesGameAppRootAndTicksItEveryFrame()
         {
-            GameObject host = new GameObject("MainGame");
-            MainGame game = host.AddComponent<MainGame>();
+            MainGame game = GameStart.Start();
             Assert.Same(game, MainGame._current);
             Assert.Same(game, GameAppRoot.m_MainGame);
 
@@ -33,8 +32,6 @@ namespace Game.Tests.Start
                 FrameLoop.RunFrame();
             }
             Assert.False(Super.IsNetWaiting);
-            Object.Destroy(host);
-            FrameLoop.RunFrame();
         }
     }
 }

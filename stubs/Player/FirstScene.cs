@@ -1,0 +1,87 @@
+// Stand-in for the game's first scene, as the engine's player loads it: the objects that the game's code
+// finds there and that nothing in the code makes, carrying the game's own components with plain settings,
+// and the object that carries MainGame with its fields wired to them. The views of the prefabs the game
+// loads are read from src/Resources.
+using System.IO;
+using RalroTia;
+using UnityEngine;
+
+public static class FirstScene
+{
+    /// <summary>
+    /// The folder of the views: src/Resources of the repository the program was built from.
+    /// </summary>
+    public static string ViewFolder()
+    {
+        for (DirectoryInfo dir = new DirectoryInfo(System.AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+        {
+            if (File.Exists(Path.Combine(dir.FullName, "src", "Game.csproj")))
+            {
+                return Path.Combine(dir.FullName, "src", "Resources");
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Loads the scene: the UI root with its camera and the stages the windows stand on, the main camera,
+    /// the sound manager, the UI scene's cameras and light, the data object, then MainGame, which wakes
+    /// last and starts the game. They all outlive the scenes the game loads later (the login scene, the
+    /// maps), as MainGame and the sound manager keep themselves.
+    /// </summary>
+    public static MainGame Load()
+    {
+        Resources.ViewFolder = ViewFolder();
+
+        GameObject uiRoot = new GameObject("UI Root (2D)");
+        UIRoot root = uiRoot.AddComponent<UIRoot>();
+        root.manualWidth = 960;
+        root.manualHeight = 540;
+        GameObject uiCamera = Child(uiRoot, "Camera");
+        uiCamera.AddComponent<Camera>().orthographic = true;
+        uiCamera.AddComponent<UICamera>();
+        uiCamera.AddComponent<MyAnchorCamera>();
+
+        GameObject mainCamera = new GameObject("Main Camera");
+        mainCamera.tag = "MainCamera";
+        Camera camera = mainCamera.AddComponent<Camera>();
+        mainCamera.AddComponent<CameraShake>();
+
+        new GameObject("RalroTiaManager").AddComponent<RalroTiaManager>();
+        new GameObject("DataObject").AddComponent<DataObject>();
+
+        GameObject uiScene = new GameObject("UISceneManager");
+        uiScene.SetActive(false);
+        UISceneManager scene = uiScene.AddComponent<UISceneManager>();
+        scene.UISceneCamera = Child(uiScene, "UISceneCamera").AddComponent<Camera>();
+        scene.UIShadowCaster = Child(uiScene, "UIShadowCaster");
+        scene.UISceneLight = Child(uiScene, "UISceneLight").AddComponent<Light>();
+        scene.RoleSkillCamera = Child(uiScene, "RoleSkillCamera").AddComponent<Camera>();
+        scene.JingJiChangCamera = Child(uiScene, "JingJiChangCamera").AddComponent<Camera>();
+        scene._jingJiChangCtrl = Child(uiScene, "JingJiChangCtrl");
+        scene._jingJiChangCtrl.AddComponent<TweenRotation>();
+        scene.RoleModel = Child(uiScene, "RoleModel");
+        uiScene.SetActive(true);
+
+        GameObject main = new GameObject("MainGame");
+        main.SetActive(false);
+        MainGame game = main.AddComponent<MainGame>();
+        game.Stage = Child(uiCamera, "Stage").AddComponent<StageSL>();
+        game.NewStage = Child(uiCamera, "NewStage").AddComponent<StageSL>();
+        game.SpecialStage = Child(uiCamera, "SpecialStage").AddComponent<StageSL>();
+        game.MainCamera = camera;
+        main.SetActive(true);
+        foreach (GameObject go in new[] { uiRoot, mainCamera, uiScene, DataObject.Instance.gameObject })
+        {
+            Object.DontDestroyOnLoad(go);
+        }
+        return game;
+    }
+
+    private static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+}

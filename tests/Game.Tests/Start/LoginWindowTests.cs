@@ -1,0 +1,34 @@
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    // The start opens the login window (the update window's InitGame, then the platform login) and binds its view.
+    public class LoginWindowTests
+    {
+        [Fact]
+        public void TheStartOpensTheLoginWindowWithItsWidgetsBound()
+        {
+            LoginLogic login = null;
+            Assert.True(GameStart.RunUntil(() =>
+            {
+                login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
+                return login != null && login.isUILoadFinish;
+            }));
+            Assert.True(login.isOpen());
+            Transform panel = login.aTmUIPanel.transform;
+            Assert.Same(GameAppRoot.m_MainGame.NewStage.transform, panel.parent);
+            Assert.Same(panel.Find("LoginUI").gameObject, login.MainLoginUI);
+
+            // InitializeComponent wired the buttons; OnUILoadFinish wrote the labels and showed the platform sign-in.
+            Assert.NotNull(panel.Find("LoginUI/PlatformUserLogin/Login_Button").GetComponent<TMButton>().MouseLeftButtonUp);
+            Assert.NotNull(panel.Find("LoginUI/TecentLogin/TecentLoginBtns/iosParent/QQBtn").GetComponent<TMButton>().MouseLeftButtonUp);
+            Assert.Equal(Localization.Get("STR_Common_StartGame"), panel.Find("LoginUI/PlatformUserLogin/Login_Button/Login_Lable").GetComponent<UILabel>().text);
+            Assert.StartsWith("version:", panel.Find("TextVersion").GetComponent<UILabel>().text);
+            Assert.True(panel.Find(Context.IsHaiwai ? "LoginUI/PlatformUserLogin" : "LoginUI/TecentLogin").gameObject.activeSelf);
+        }
+    }
+}
