@@ -1,7 +1,8 @@
 // Stand-in for the game's first scene, as the engine's player loads it: the objects that the game's code
 // finds there and that nothing in the code makes, carrying the game's own components with plain settings,
-// and the object that carries MainGame with its fields wired to them. The views of the prefabs the game
-// loads are read from src/Resources.
+// and the object that carries MainGame with its fields wired to them. The game's prefabs are built from their
+// views under src/Resources; the game's art is not here: a prefab with no view is a blank window
+// placeholder, an empty panel.
 using System.IO;
 using RalroTia;
 using UnityEngine;
@@ -32,6 +33,7 @@ public static class FirstScene
     public static MainGame Load()
     {
         Resources.ViewFolder = ViewFolder();
+        Resources.Placeholder = BlankPrefab;
 
         GameObject uiRoot = new GameObject("UI Root (2D)");
         UIRoot root = uiRoot.AddComponent<UIRoot>();
@@ -48,7 +50,8 @@ public static class FirstScene
         mainCamera.AddComponent<CameraShake>();
 
         new GameObject("RalroTiaManager").AddComponent<RalroTiaManager>();
-        new GameObject("DataObject").AddComponent<DataObject>();
+        GameObject data = new GameObject("DataObject");
+        data.AddComponent<DataObject>();
 
         GameObject uiScene = new GameObject("UISceneManager");
         uiScene.SetActive(false);
@@ -71,7 +74,7 @@ public static class FirstScene
         game.SpecialStage = Child(uiCamera, "SpecialStage").AddComponent<StageSL>();
         game.MainCamera = camera;
         main.SetActive(true);
-        foreach (GameObject go in new[] { uiRoot, mainCamera, uiScene, DataObject.Instance.gameObject })
+        foreach (GameObject go in new[] { uiRoot, mainCamera, uiScene, data })
         {
             Object.DontDestroyOnLoad(go);
         }
@@ -83,5 +86,18 @@ public static class FirstScene
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
         return go;
+    }
+
+    private static Object BlankPrefab(string path, System.Type type)
+    {
+        if (type != typeof(Object) && type != typeof(GameObject))
+        {
+            return null;
+        }
+        GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+        prefab.SetActive(false);
+        prefab.AddComponent<UIPanel>();
+        prefab.AddComponent<TMUIModulePanel>();
+        return prefab;
     }
 }

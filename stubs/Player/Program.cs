@@ -1,8 +1,6 @@
-// Stand-in for the engine's player: loads the first scene (FirstScene: its objects and the one carrying
-// MainGame), then runs frames through the engine stand-in, at the frame rate in real time, until the game
-// quits or for the number of frames given on the command line. A prefab is built from its view under
-// src/Resources; the game's art is not here: a prefab with no view is a blank window placeholder, an
-// empty panel.
+// Stand-in for the engine's player: loads the first scene (FirstScene: the game's assets, the scene's objects
+// and the one carrying MainGame), then runs frames through the engine stand-in, at the frame rate in real
+// time, until the game quits or for the number of frames given on the command line.
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
@@ -12,7 +10,6 @@ public static class PlayerMain
     public static int Main(string[] args)
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
-        Resources.Placeholder = BlankPrefab;
         FirstScene.Load();
         Stopwatch clock = Stopwatch.StartNew();
         for (int i = 0; i < frames && !FrameLoop.QuitRequested; i++)
@@ -25,18 +22,5 @@ public static class PlayerMain
             }
         }
         return 0;
-    }
-
-    private static Object BlankPrefab(string path, System.Type type)
-    {
-        if (type != typeof(Object) && type != typeof(GameObject))
-        {
-            return null;
-        }
-        GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-        prefab.SetActive(false);
-        prefab.AddComponent<UIPanel>();
-        prefab.AddComponent<TMUIModulePanel>();
-        return prefab;
     }
 }
