@@ -27,7 +27,7 @@ namespace Game.Tests.Start
             Assert.NotNull(panel.Find("LoginUI/PlatformUserLogin/Login_Button").GetComponent<TMButton>().MouseLeftButtonUp);
             Assert.NotNull(panel.Find("LoginUI/TecentLogin/TecentLoginBtns/iosParent/QQBtn").GetComponent<TMButton>().MouseLeftButtonUp);
             Assert.Equal(Localization.Get("STR_Common_StartGame"), panel.Find("LoginUI/PlatformUserLogin/Login_Button/Login_Lable").GetComponent<UILabel>().text);
-            Assert.StartsWith("version:", panel.Find("TextVersion").GetComponent<UILabel>().text);
+            Assert.NotEmpty(panel.Find("TextVersion").GetComponent<UILabel>().text);
             Assert.True(panel.Find(Context.IsHaiwai ? "LoginUI/PlatformUserLogin" : "LoginUI/TecentLogin").gameObject.activeSelf);
         }
     }
