@@ -117,7 +117,7 @@ namespace UnityEngine
             Destroyed();
             if (m_GameObject != null)
             {
-                m_GameObject.m_Components.Remove(this);
+                m_GameObject.m_Components.RemoveAll(c => ReferenceEquals(c, this));
             }
         }
     }

@@ -552,7 +552,8 @@ namespace UnityEngine
             Transform parent = m_Transform.m_Parent;
             if (parent != null)
             {
-                parent.m_Children.Remove(m_Transform);
+                // By reference: a destroyed object equals no live one (nor itself, to Equals).
+                parent.m_Children.RemoveAll(t => ReferenceEquals(t, m_Transform));
                 m_Transform.m_Parent = null;
             }
             s_All.Remove(this);

@@ -9,8 +9,7 @@ namespace Game.Tests.Start
     // The start opens the login window (the update window's InitGame, then the platform login) and binds its view.
     public class LoginWindowTests
     {
-        [Fact]
-        public void TheStartOpensTheLoginWindowWithItsWidgetsBound()
+        private static LoginLogic StartToLogin()
         {
             LoginLogic login = null;
             Assert.True(GameStart.RunUntil(() =>
@@ -18,6 +17,13 @@ namespace Game.Tests.Start
                 login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
                 return login != null && login.isUILoadFinish;
             }));
+            return login;
+        }
+
+        [Fact]
+        public void TheStartOpensTheLoginWindowWithItsWidgetsBound()
+        {
+            LoginLogic login = StartToLogin();
             Assert.True(login.isOpen());
             Transform panel = login.aTmUIPanel.transform;
             Assert.Same(GameAppRoot.m_MainGame.NewStage.transform, panel.parent);
@@ -29,6 +35,29 @@ namespace Game.Tests.Start
             Assert.Equal(Localization.Get("STR_Common_StartGame"), panel.Find("LoginUI/PlatformUserLogin/Login_Button/Login_Lable").GetComponent<UILabel>().text);
             Assert.NotEmpty(panel.Find("TextVersion").GetComponent<UILabel>().text);
             Assert.True(panel.Find(Context.IsHaiwai ? "LoginUI/PlatformUserLogin" : "LoginUI/TecentLogin").gameObject.activeSelf);
+        }
+    
+
+        [Fact]
+        public void AcceptingTheTermsOnTheLoginWindowRecordsItAndTakesTheDialogAway()
+        {
+            LoginLogic login = StartToLogin();
+            string agreement = string.Format("{0}_GameLoginAgreement2", Msdk.WGPlatformUnity.openId);
+            int agreed = PlayerPrefs.GetInt(agreement);
+            PlayerPrefs.SetInt(agreement, 0);
+            GameObject entry = login.aTmUIPanel.transform.Find("LoginUI/FuWuTiaoKuanRuKou").gameObject;
+            FuWuTiaoKuanQuestLogic.OpenFuWuTiaoKuanQuestDialog(entry);
+            FrameLoop.RunFrame();
+            Transform root = entry.transform.Find("QuestDialogRoot");
+            FuWuTiaoKuanQuestLogic dialog = root.GetComponentInChildren<FuWuTiaoKuanQuestLogic>();
+
+            dialog.G_BtnYes.SendMessage("OnClick");
+            FrameLoop.RunFrame();
+            Assert.Equal(1, PlayerPrefs.GetInt(agreement));
+            Assert.Equal(0, root.childCount);
+            Assert.Null(root.GetComponentInChildren<FuWuTiaoKuanQuestLogic>(true));
+            Object.Destroy(root.gameObject);
+            PlayerPrefs.SetInt(agreement, agreed);
         }
     }
 }
