@@ -31,6 +31,9 @@ public class MainGame : TTMonoBehaviour
 
     public GameStatus CurrAppStatus = GameStatus.ERuning;
 
+    /// <summary>
+    /// The stages the windows stand on and the world camera are the first scene's objects, wired here in the scene.
+    /// </summary>
     public StageSL Stage;
 
     public StageSL NewStage;
