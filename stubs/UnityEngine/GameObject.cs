@@ -451,8 +451,9 @@ namespace UnityEngine
             return copy;
         }
 
-        // Points the copies' fields that held an original of the copied hierarchy at its copy; serializable
-        // nested classes (and arrays and lists of them) are copied by value, as the engine's copy is.
+        // Points the copies' fields that held an original of the copied hierarchy at its copy; the serializable
+        // nested classes of serialized fields (and arrays and lists of them) are copied by value, as the
+        // engine's copy is.
         internal static void RemapReferences(Dictionary<Object, Object> map)
         {
             foreach (Object o in map.Values)
@@ -471,7 +472,8 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object v = f.GetValue(o);
-                    object copy = Remap(v, map, depth);
+                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized;
+                    object copy = Remap(v, map, serialized, depth);
                     if (!ReferenceEquals(copy, v) && !f.IsInitOnly)
                     {
                         f.SetValue(o, copy);
@@ -488,7 +490,7 @@ namespace UnityEngine
                 && t.Namespace != "UnityEngine" && (t.Namespace == null || !t.Namespace.StartsWith("System"));
         }
 
-        private static object Remap(object v, Dictionary<Object, Object> map, int depth)
+        private static object Remap(object v, Dictionary<Object, Object> map, bool serialized, int depth)
         {
             Object mapped;
             if (v == null || depth > 10)
@@ -503,18 +505,18 @@ namespace UnityEngine
             if (v is IList && (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))))
             {
                 Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                if (!typeof(Object).IsAssignableFrom(item) && !ByValue(item))
+                if (!typeof(Object).IsAssignableFrom(item) && !(serialized && ByValue(item)))
                 {
                     return v;
                 }
                 IList copy = type.IsArray ? (IList)((Array)v).Clone() : (IList)Activator.CreateInstance(type, v);
                 for (int i = 0; i < copy.Count; i++)
                 {
-                    copy[i] = Remap(copy[i], map, depth + 1);
+                    copy[i] = Remap(copy[i], map, serialized, depth + 1);
                 }
                 return copy;
             }
-            if (ByValue(type))
+            if (serialized && ByValue(type))
             {
                 object copy = s_Clone.Invoke(v, null);
                 RemapFields(copy, typeof(object), map, depth + 1);
