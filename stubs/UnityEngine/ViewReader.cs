@@ -42,9 +42,9 @@ namespace UnityEngine
                 int eq = text.IndexOf('=');
                 if (eq >= 0)
                 {
-                    if (depth < 1 || depth > stack.Count)
+                    if (depth < 1 || depth != stack.Count)
                     {
-                        throw new FormatException(where + ": a setting one level under its object");
+                        throw new FormatException(where + ": a setting goes one level under its object, before its children");
                     }
                     settings.Add(new Setting { m_Object = stack[depth - 1], m_Key = text.Substring(0, eq).Trim(), m_Value = text.Substring(eq + 1).Trim(), m_Line = n + 1 });
                     continue;
@@ -119,6 +119,54 @@ namespace UnityEngine
             {
                 return found;
             }
+            found = Search(name, where);
+            if (found == null && !s_AllLoaded)
+            {
+                LoadReferences();
+                found = Search(name, where);
+            }
+            if (found == null)
+            {
+                throw new FormatException(where + ": no component " + name);
+            }
+            s_Types[name] = found;
+            return found;
+        }
+
+        private static bool s_AllLoaded;
+
+        // Loads the assemblies the loaded ones refer to, as the engine has every script assembly loaded.
+        private static void LoadReferences()
+        {
+            s_AllLoaded = true;
+            HashSet<string> seen = new HashSet<string>();
+            Queue<Assembly> queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            while (queue.Count > 0)
+            {
+                Assembly asm = queue.Dequeue();
+                if (!seen.Add(asm.GetName().Name))
+                {
+                    continue;
+                }
+                foreach (AssemblyName reference in asm.GetReferencedAssemblies())
+                {
+                    if (!seen.Contains(reference.Name))
+                    {
+                        try
+                        {
+                            queue.Enqueue(Assembly.Load(reference));
+                        }
+                        catch (IOException)
+                        {
+                        }
+                    }
+                }
+            }
+        }
+
+        private static Type Search(string name, string where)
+        {
+            Type found = null;
             foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type[] types;
@@ -142,11 +190,6 @@ namespace UnityEngine
                     }
                 }
             }
-            if (found == null)
-            {
-                throw new FormatException(where + ": no component " + name);
-            }
-            s_Types[name] = found;
             return found;
         }
 
