@@ -19,6 +19,7 @@ public partial class PlayZone
     {
         if (Global.Data.GameScene == null)
         {
+            RoleInfoManager.Instance.PreloadAssets();
             GScene gameScene = new GScene();
             gameScene.LeftButtonClickOnSprite = LeftButtonClickOnSprite;
             gameScene.MapConversion = OnMapConversion;

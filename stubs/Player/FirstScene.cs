@@ -67,6 +67,27 @@ public static class FirstScene
         scene.RoleModel = Child(uiScene, "RoleModel");
         uiScene.SetActive(true);
 
+        // The heads-up displays over the map's sprites: the roles' names, life bars and hints, the monsters'
+        // and the NPCs', each on a panel of the UI root, with the UI's font and atlas.
+        GameObject hud = Child(uiRoot, "HUD");
+        hud.SetActive(false);
+        UIFont hudFont = Child(hud, "HUDFont").AddComponent<UIFont>();
+        UIAtlas hudAtlas = Child(hud, "HUDAtlas").AddComponent<UIAtlas>();
+        RoleInfoManager roleInfo = hud.AddComponent<RoleInfoManager>();
+        roleInfo.roleNamePanel = Child(hud, "RoleNamePanel").AddComponent<UIPanel>();
+        roleInfo.roleTitlePanel = Child(hud, "RoleTitlePanel").AddComponent<UIPanel>();
+        roleInfo.leaderHeadHintPanel = Child(hud, "LeaderHeadHintPanel").AddComponent<UIPanel>();
+        roleInfo.textFont = hudFont;
+        roleInfo.roleAtlas = hudAtlas;
+        MonsterInfoManager monsterInfo = hud.AddComponent<MonsterInfoManager>();
+        monsterInfo.nameTextPanel = Child(hud, "MonsterNamePanel").AddComponent<UIPanel>();
+        monsterInfo.lifeBarAtlas = hudAtlas;
+        monsterInfo.textFont = new Font();
+        NPCInfoManager npcInfo = hud.AddComponent<NPCInfoManager>();
+        npcInfo.panel = Child(hud, "NPCNamePanel").AddComponent<UIPanel>();
+        npcInfo.font = monsterInfo.textFont;
+        hud.SetActive(true);
+
         GameObject main = new GameObject("MainGame");
         main.SetActive(false);
         MainGame game = main.AddComponent<MainGame>();

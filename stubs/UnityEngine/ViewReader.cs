@@ -260,7 +260,7 @@ namespace UnityEngine
                 }
                 return list;
             }
-            if (typeof(Object).IsAssignableFrom(type))
+            if (typeof(Object).IsAssignableFrom(type) && !(value.StartsWith("{") && value.EndsWith("}")))
             {
                 Transform t = value == "." ? root.transform : root.transform.Find(value);
                 if (t == null)
