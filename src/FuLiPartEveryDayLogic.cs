@@ -124,6 +124,18 @@ public class FuLiPartEveryDayLogic : SelroRel
         return E_UIWindows_Type.E_UIWindow_FuLiMeiRi;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the sign-in replies reach the panel while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SIGN_INFO, GetDengluChouJiangNum);
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SIGN_UP, SignTodayResult);
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SIGN_SUPPLEMENT, SignTodayResult);
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SIGN_RANDOM_AWARD, DengLuHaoLiChouJiangWuPin);
+    }
+
     public override void Open()
     {
         // This panel only lives inside the welfare container. If the container isn't open, the

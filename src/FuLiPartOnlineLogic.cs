@@ -79,6 +79,15 @@ public class FuLiPartOnlineLogic : SelroRel
     }
 
     /// <summary>
+    /// 注册网络通信处理函数
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, MeiZiZaiXianChouJiangWuPin);
+    }
+
+    /// <summary>
     /// 界面打开
     /// </summary>
     public override void Open()

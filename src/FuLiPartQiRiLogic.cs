@@ -71,6 +71,15 @@ public class FuLiPartQiRiLogic : SelroRel {
         return E_UIWindows_Type.E_UIWindow_FuLiQiRi;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the login-days info and the claim's answer carry the same counts.
+    /// </summary>
+    protected override void RegisterSocketEvent() {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYTOTALLOGININFO, RespondServerData);
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETTOTALLOGINAWARD, RespondServerData);
+    }
+
     public override void Open() {
         FuLiPartLogic logic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_FuLiLogic) as FuLiPartLogic;
         // When the parent welfare window is not open, this panel does not open itself; it records

@@ -784,12 +784,26 @@ namespace AldaRix.UIEngine
 		{
 		}
 
+		/// <summary>
+		/// An opening window registers its server messages (RegisterSocketEvent); closing drops
+		/// them all, so a closed window receives none.
+		/// </summary>
 		protected override void AddListenerToGameEventComMangerPtr()
 		{
+			this.RegisterSocketEvent();
 		}
 
 		protected override void RemoveListenerGameEventToComMangerPtr()
 		{
+			if (this.mEvents == null)
+			{
+				return;
+			}
+			foreach (KeyValuePair<int, Action<MUSocketConnectEventArgs>> item in this.mEvents)
+			{
+				MELLALIA.Framework.NotificationCenter.Instance.UnRegisterObserver(item.Key, item.Value);
+			}
+			this.mEvents.Clear();
 		}
 
 		/// <summary>

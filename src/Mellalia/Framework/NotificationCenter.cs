@@ -32,6 +32,19 @@ namespace MELLALIA.Framework
             m_Observers[messageId] = observers + action;
         }
 
+        /// <summary>
+        /// Hands a server message to every observer of its id, in the order they registered; a
+        /// message nobody observes is dropped.
+        /// </summary>
+        public void PostNotification(int messageId, MUSocketConnectEventArgs e)
+        {
+            Action<MUSocketConnectEventArgs> observers;
+            if (m_Observers.TryGetValue(messageId, out observers))
+            {
+                observers(e);
+            }
+        }
+
         public void UnRegisterObserver(int messageId, Action<MUSocketConnectEventArgs> action)
         {
             Action<MUSocketConnectEventArgs> observers;

@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using AldaRix.GameEngine.Network;
+using ProtoBuf;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Network
+{
+    // The server's replies once the world starts: the play zone takes the connection's commands and
+    // hands each to the handler registered for it.
+    public class PlayZoneDispatchTests
+    {
+        [Fact]
+        public void TeamMatchReplyReachesTeamUIManager()
+        {
+            using (World world = new World())
+            {
+                world.Send(TCPGameServerCmds.CMD_SPR_NEW_TEAM_AUTO_MATCH_ROLE, "7:1:23:2");
+                Assert.True(world.RunUntil(() => TeamUIManager.CurTeamTarget == 23));
+                Assert.Equal(TeamUIManager.NewTeamAutoMatchState.Matching, TeamUIManager.MatchState);
+            }
+        }
+
+        [Fact]
+        public void WindowReceivesItsRepliesOnlyWhileOpen()
+        {
+            using (World world = new World())
+            {
+                SignInWindow window = new SignInWindow();
+                window.Open();
+                world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:3");
+                Assert.True(world.RunUntil(() => window.Received == 1));
+
+                window.Close();
+                world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:4");
+                world.Send(TCPGameServerCmds.CMD_SPR_NEW_TEAM_AUTO_MATCH_ROLE, "7:1:24:2");
+                Assert.True(world.RunUntil(() => TeamUIManager.CurTeamTarget == 24));
+                Assert.Equal(1, window.Received);
+
+                window.Open();
+                world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:5");
+                Assert.True(world.RunUntil(() => window.Received == 2));
+                window.Close();
+            }
+        }
+
+        // A window that observes one reply while it is open, as the game's windows do in their
+        // RegisterSocketEvent.
+        private sealed class SignInWindow : AldaRix.UIEngine.SelroRel
+        {
+            public int Received;
+
+            public override AldaRix.UIEngine.E_UIWindows_Type UIWinowsType()
+            {
+                return AldaRix.UIEngine.E_UIWindows_Type.E_UIWindow_FuLiMeiRi;
+            }
+
+            protected override void OnUILoadFinish(bool bSuccess)
+            {
+            }
+
+            protected override void RegisterSocketEvent()
+            {
+                RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SIGN_INFO, e => Received++);
+            }
+        }
+
+        // A game connection to a server on this machine, with the world started on it.
+        private sealed class World : IDisposable
+        {
+            private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
+            private readonly GameObject m_Host;
+            private readonly TcpClient m_Server;
+
+            public World()
+            {
+                m_Host = new GameObject("MainGame");
+                m_Host.AddComponent<MainGame>();
+                m_Listener.Start();
+                GameInstance.Game.Connect("127.0.0.1", ((IPEndPoint)m_Listener.LocalEndpoint).Port);
+                m_Server = m_Listener.AcceptTcpClient();
+                PlayZone.GetInstance().InitPlayZone();
+            }
+
+            public void Send(TCPGameServerCmds cmd, string text)
+            {
+                Send(cmd, Encoding.UTF8.GetBytes(text));
+            }
+
+            public void Send<T>(TCPGameServerCmds cmd, T data)
+            {
+                MemoryStream body = new MemoryStream();
+                Serializer.Serialize(body, data);
+                Send(cmd, body.ToArray());
+            }
+
+            private void Send(TCPGameServerCmds cmd, byte[] body)
+            {
+                NetworkStream stream = m_Server.GetStream();
+                stream.Write(BitConverter.GetBytes(body.Length + 2));
+                stream.Write(BitConverter.GetBytes((short)cmd));
+                stream.Write(body);
+            }
+
+            // Runs frames (the main thread's queue) until the condition holds or five seconds pass.
+            public bool RunUntil(Func<bool> condition)
+            {
+                DateTime end = DateTime.Now.AddSeconds(5);
+                while (DateTime.Now < end)
+                {
+                    FrameLoop.RunFrame();
+                    if (condition())
+                    {
+                        return true;
+                    }
+                    Thread.Sleep(10);
+                }
+                return false;
+            }
+
+            public void Dispose()
+            {
+                TCPGame game = GameInstance.Game;
+                m_Server.Dispose();
+                game.Release();
+                game.ResetGameClient();
+                game.GameState = TCPGame.GameStates.CLIENT_INIT;
+                game.CurrentSession = new Session();
+                m_Listener.Stop();
+                UnityEngine.Object.Destroy(m_Host);
+                FrameLoop.RunFrame();
+            }
+        }
+    }
+}
