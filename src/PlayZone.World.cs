@@ -1,25 +1,480 @@
+using System;
+using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
+using Server.Data;
 
 /// <summary>
-/// The world's own commands: the leader, the other roles, monsters, goods and tasks on the map,
-/// handed to the scene that shows them.
+/// The world's own commands: the leader's goods, tasks and friends, and the roles, monsters, NPCs,
+/// goods packs and decorations on the map, handed to the data and the scene that show them. Text
+/// commands carry their fields in the order of the method that takes them.
 /// </summary>
 public partial class PlayZone
 {
     private void ProcessWorldCommand(MUSocketConnectEventArgs e)
     {
+        switch ((TCPGameServerCmds)e.CmdID)
+        {
+            case TCPGameServerCmds.CMD_SPR_GOODSCHANGE:
+                {
+                    SCModGoods modGoods = e.objectData as SCModGoods;
+                    if (null != modGoods && modGoods.RoleID == Global.Data.roleData.RoleID)
+                    {
+                        ModGoodsData(modGoods.ID, modGoods.IsUsing, modGoods.Site, modGoods.GCount, modGoods.BagIndex);
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_USEGOODS:
+                {
+                    SC_SprUseGoods useGoods = e.objectData as SC_SprUseGoods;
+                    if (null != useGoods && useGoods.Result >= 0)
+                    {
+                        GoodsData gd = GoodsManager.GetGoodsDataByDbID(useGoods.DbId);
+                        if (null != gd)
+                        {
+                            ModGoodsData(gd.Id, gd.Using, gd.Site, useGoods.GCount, gd.BagIndex);
+                        }
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_ADD_GOODS:
+                {
+                    GoodsData gd = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
+                    if (null != gd && null != Global.Data.roleData.GoodsDataList)
+                    {
+                        Global.Data.roleData.GoodsDataList.Add(gd);
+                        if (null != CommonBackPackUILogic.CommonBackInstance && CommonBackPackUILogic.CommonBackInstance.isOpen())
+                        {
+                            CommonBackPackUILogic.CommonBackInstance.AddBackpackGoods(gd);
+                        }
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_NEWTASK:
+                {
+                    TaskData taskData = DataHelperEx.BytesToObject<TaskData>(e.bytesData, 0, e.bytesData.Length);
+                    if (null != taskData)
+                    {
+                        if (null == Global.Data.roleData.TaskDataList)
+                        {
+                            Global.Data.roleData.TaskDataList = new List<TaskData>();
+                        }
+                        Global.Data.roleData.TaskDataList.Add(taskData);
+                        RefreshTasks(taskData.DoingTaskID);
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_ABANDONTASK:
+                {
+                    int dbID = Int(e.fields, 1);
+                    if (null != Global.Data.roleData.TaskDataList)
+                    {
+                        Global.Data.roleData.TaskDataList.RemoveAll(x => x.DbID == dbID);
+                    }
+                    RefreshTasks(-1);
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_QUERYFRIENDS:
+                Global.Data.FriendDataList = DataHelperEx.BytesToObject<List<FriendData>>(e.bytesData, 0, e.bytesData.Length);
+                FriendsManager.RefreshFriendsUI();
+                return;
+            case TCPGameServerCmds.CMD_SPR_FRIEND_ADD:
+                {
+                    FriendData friendData = DataHelperEx.BytesToObject<FriendData>(e.bytesData, 0, e.bytesData.Length);
+                    if (null != friendData)
+                    {
+                        if (null == Global.Data.FriendDataList)
+                        {
+                            Global.Data.FriendDataList = new List<FriendData>();
+                        }
+                        Global.Data.FriendDataList.RemoveAll(x => x.DbID == friendData.DbID);
+                        Global.Data.FriendDataList.Add(friendData);
+                        FriendsManager.AddFriendsItem(friendData);
+                    }
+                }
+                return;
+        }
+
         GScene gameScene = scene;
         if (null == gameScene)
         {
             return;
         }
+        string[] fields = null;
         switch ((TCPGameServerCmds)e.CmdID)
         {
             case TCPGameServerCmds.CMD_SPR_NEWUSER:
                 gameScene.ServerPlayGame(Global.SafeConvertToInt32(e.fields[0]));
                 break;
+            case TCPGameServerCmds.CMD_SPR_OTHERROLE:
+                {
+                    RoleData roleData = DataHelperEx.BytesToObject<RoleData>(e.bytesData, 0, e.bytesData.Length);
+                    if (null != roleData && roleData.RoleID != Global.Data.RoleID)
+                    {
+                        Global.Data.OtherRoles[roleData.RoleID] = roleData;
+                        gameScene.AddRoleToLoadingList(roleData, roleData.PosX, roleData.PosY, roleData.RoleDirection);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_NEWMONSTER:
+                {
+                    MonsterData monsterData = DataHelperEx.BytesToObject<MonsterData>(e.bytesData, 0, e.bytesData.Length);
+                    if (null != monsterData)
+                    {
+                        Global.Data.SystemMonsters[monsterData.RoleID] = monsterData;
+                        gameScene.AddMonsterToLoadingList(monsterData, monsterData.PosX, monsterData.PosY, monsterData.RoleDirection);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_LEAVE:
+                fields = e.fields;
+                gameScene.ServerRoleLeave(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_SPR_MOVETO:
+                {
+                    SpriteNotifyOtherMoveData move = e.objectData as SpriteNotifyOtherMoveData;
+                    if (null != move)
+                    {
+                        gameScene.ServerLinearMove(move.roleID, move.mapCode, move.action, move.toX, move.toY, move.moveCost,
+                            move.extAction, move.fromX, move.fromY, 0, move.pathString ?? new List<int>());
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_CS_MOVE_END:
+                {
+                    SCMoveEnd moveEnd = e.objectData as SCMoveEnd;
+                    if (null != moveEnd)
+                    {
+                        gameScene.ServerMoveEnd(moveEnd.RoleID, moveEnd.MapCode, (int)GActions.Stand, moveEnd.ToMapX, moveEnd.ToMapY, moveEnd.ToDiection, 0);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_EX_LOAD_ALREADY:
+                {
+                    LoadAlreadyData load = e.objectData as LoadAlreadyData;
+                    if (null != load)
+                    {
+                        gameScene.ServerLoadAlready(load.roleID, load.mapCode, load.currentX, load.currentY, load.currentDirection,
+                            load.action, load.toX, load.toY, load.moveCost, load.extAction, load.startMoveTicks,
+                            load.pathString ?? new List<int>(), load.currentPathIndex);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_STOPMOVE:
+                fields = e.fields;
+                gameScene.ServerStopMove(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_SPR_ACTION:
+                {
+                    SpriteActionData action = e.objectData as SpriteActionData;
+                    if (null != action)
+                    {
+                        gameScene.ServerRunAction(action.roleID, action.mapCode, action.direction, action.action, action.toX, action.toY,
+                            action.targetX, action.targetY, action.yAngle, action.moveToX, action.moveToY);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_CHANGEANGLE:
+                fields = e.fields;
+                gameScene.ServerChangeAngle(Int(fields, 0), Int(fields, 1), Int(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_CHANGEPOS:
+                fields = e.fields;
+                gameScene.ServerChangePos(Int(fields, 0), Int(fields, 1), Int(fields, 2), Int(fields, 3), Int(fields, 4));
+                break;
+            case TCPGameServerCmds.CMD_SPR_FINDMONSTER:
+                fields = e.fields;
+                gameScene.ServerFindMonster(Int(fields, 0), Int(fields, 1), Int(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_MAGIC_CODE:
+                {
+                    SpriteMagicCodeData magic = e.objectData as SpriteMagicCodeData;
+                    if (null != magic)
+                    {
+                        gameScene.ServerMagicCode(magic.roleID, magic.mapCode, magic.magicCode, magic.targetPosX, magic.targetPosY, magic.attackRoleID);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_ATTACK:
+                {
+                    SpriteAttackResultData attack = e.objectData as SpriteAttackResultData;
+                    if (null != attack)
+                    {
+                        gameScene.ServerAttack(attack);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_INJURED:
+                {
+                    SpriteInjuredData injured = e.objectData as SpriteInjuredData;
+                    if (null != injured)
+                    {
+                        gameScene.ServerInjured(injured.attackerRoleID, injured.injuredRoleID, injured.burst, injured.injure, injured.injuredRoleLife,
+                            injured.attackerLevel, injured.toHitGridX, injured.toHitGridY, injured.injureElement);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_HITED:
+                {
+                    SpriteHitedData hited = e.objectData as SpriteHitedData;
+                    if (null != hited)
+                    {
+                        gameScene.ServerHited(hited.attacker, hited.enemy, hited.enemyX, hited.enemyY, hited.magicCode);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_HITED_EX:
+                {
+                    SpriteHitedDataEx hited = e.objectData as SpriteHitedDataEx;
+                    if (null != hited)
+                    {
+                        gameScene.ServerHited(hited.attacker, hited.enemy, hited.enemyX, hited.enemyY, hited.magicCode);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_REALIVE:
+                fields = e.fields;
+                gameScene.ServerRealive(Int(fields, 0), Int(fields, 1), Int(fields, 2), Int(fields, 3));
+                break;
+            case TCPGameServerCmds.CMD_SPR_RELIFE:
+                {
+                    SpriteRelifeData relife = e.objectData as SpriteRelifeData;
+                    if (null != relife)
+                    {
+                        gameScene.ServerRealife(relife.roleID, relife.x, relife.y, relife.direction, relife.lifeV, relife.magicV, relife.force);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_CHGCODE:
+                gameScene.ServerChangeCode(DataHelperEx.BytesToObject<ChangeEquipData>(e.bytesData, 0, e.bytesData.Length));
+                break;
+            case TCPGameServerCmds.CMD_SPR_COMPLETETASK:
+                fields = e.fields;
+                gameScene.ServerCompeteTask(Int(fields, 0), Int(fields, 1), Int(fields, 2), Int(fields, 3));
+                if (Int(fields, 0) == Global.Data.RoleID)
+                {
+                    int taskID = Int(fields, 2);
+                    TaskManager.UpdateCompleteTaskID(taskID);
+                    if (null != Global.Data.roleData.TaskDataList)
+                    {
+                        Global.Data.roleData.TaskDataList.RemoveAll(x => x.DoingTaskID == taskID);
+                    }
+                    RefreshTasks(-1);
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_EXPCHANGE:
+                fields = e.fields;
+                gameScene.ServerExpChange(Int(fields, 0), Long(fields, 1), Int(fields, 2), Long(fields, 3), Int(fields, 4), Int(fields, 5), Int(fields, 6));
+                break;
+            case TCPGameServerCmds.CMD_DB_GOODS_LIST:
+                {
+                    NewGoodsPackData goodsPack = e.objectData as NewGoodsPackData;
+                    if (null != goodsPack)
+                    {
+                        gameScene.ServerNewGoodsPack(goodsPack);
+                    }
+                }
+                break;
+            case TCPGameServerCmds.CMD_SPR_DELGOODSPACK:
+                fields = e.fields;
+                gameScene.ServerDelGoodsPack(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_SPR_GETTHINGS:
+                fields = e.fields;
+                gameScene.ServerPickUpGoodsPack(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_SPR_NEWNPC:
+                gameScene.ServerNewNPC(DataHelperEx.BytesToObject<NPCRole>(e.bytesData, 0, e.bytesData.Length));
+                break;
+            case TCPGameServerCmds.CMD_SPR_DELNPC:
+                gameScene.ServerDelNPC(Int(e.fields, 0));
+                break;
+            case TCPGameServerCmds.CMD_SPR_UPDATENPCSTATE:
+                fields = e.fields;
+                gameScene.ServerUpdateNPCTaskState(Int(fields, 0), Int(fields, 1), true);
+                break;
+            case TCPGameServerCmds.CMD_SPR_UPDATE_ROLEDATA:
+                fields = e.fields;
+                gameScene.ServerUpdateRoleData(Int(fields, 0), Double(fields, 1), Int(fields, 2), Double(fields, 3), Int(fields, 4));
+                break;
+            case TCPGameServerCmds.CMD_SPR_UPDATE_OTHERLIFE:
+                fields = e.fields;
+                gameScene.ServerUpdateOtherRoleLifeData(Int(fields, 0), Long(fields, 1), Long(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_UPDATE_ROLEMAGIC:
+                fields = e.fields;
+                gameScene.ServerUpdateRoleMagicData(Int(fields, 0), Int(fields, 1), Int(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_UPDATEPKMODE:
+                fields = e.fields;
+                gameScene.ServerChangePKMode(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_SPR_UPDATEPKVALUE:
+                fields = e.fields;
+                gameScene.ServerChangePKValue(Int(fields, 0), Int(fields, 1), Int(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_STALLNAME:
+                fields = e.fields;
+                gameScene.ServerChangeStallName(Int(fields, 0), fields.Length > 1 ? fields[1] : string.Empty);
+                break;
+            case TCPGameServerCmds.CMD_SPR_OPENMARKET:
+                fields = e.fields;
+                gameScene.ServerOpenMarket(Int(fields, 0), fields.Length > 1 ? fields[1] : string.Empty);
+                break;
+            case TCPGameServerCmds.CMD_SPR_CHANGE_TEAMID:
+                fields = e.fields;
+                gameScene.ServerChangeTeamID(Int(fields, 0), Long(fields, 1), Int(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_PLAY_DECO:
+                fields = e.fields;
+                gameScene.ServerPlayDeco(Int(fields, 0), Int(fields, 1), Int(fields, 2), Int(fields, 3), Int(fields, 4), Int(fields, 5),
+                    Int(fields, 6), Int(fields, 7), Int(fields, 8), Int(fields, 9), Int(fields, 10));
+                break;
+            case TCPGameServerCmds.CMD_SPR_NEWDECO:
+                gameScene.ServerNewDeco(DataHelperEx.BytesToObject<DecorationData>(e.bytesData, 0, e.bytesData.Length));
+                break;
+            case TCPGameServerCmds.CMD_SPR_NEWDECO_EX:
+                gameScene.ServerNewDecoEx(DataHelperEx.BytesToObject<DecorationExData>(e.bytesData, 0, e.bytesData.Length));
+                break;
+            case TCPGameServerCmds.CMD_SPR_DELDECO:
+                gameScene.ServerDelDeco(Int(e.fields, 0));
+                break;
+            case TCPGameServerCmds.CMD_SPR_BIAOCHE_LIFE:
+                fields = e.fields;
+                gameScene.ServerBiaoCheChageLife(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_SPR_CHGBATTLENAME:
+                fields = e.fields;
+                gameScene.ServerChangeBattleName(Int(fields, 0), Long(fields, 1), Int(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_CHGBANGHUIINFO:
+                fields = e.fields;
+                gameScene.ServerChangeBangHuiInfo(Int(fields, 0), Int(fields, 1), fields.Length > 2 ? fields[2] : string.Empty, Int(fields, 3));
+                break;
+            case TCPGameServerCmds.CMD_SPR_CHGBHZHIWU:
+                fields = e.fields;
+                gameScene.ServerChangeBHZhiWu(Int(fields, 0), Int(fields, 1), Int(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_CHGBHLINGDI:
+                fields = e.fields;
+                gameScene.ServerChangeBHLingDi(Int(fields, 0), Int(fields, 1), Int(fields, 2), Int(fields, 3),
+                    fields.Length > 4 ? fields[4] : string.Empty, Int(fields, 5));
+                break;
+            case TCPGameServerCmds.CMD_SPR_NEWJUNQI:
+                gameScene.ServerNewJunQi(DataHelperEx.BytesToObject<JunQiData>(e.bytesData, 0, e.bytesData.Length));
+                break;
+            case TCPGameServerCmds.CMD_SPR_DELJUNQI:
+                gameScene.ServerHideJunQi(Int(e.fields, 0));
+                break;
+            case TCPGameServerCmds.CMD_SPR_JUNQI_LIFE:
+                fields = e.fields;
+                gameScene.ServerJunQiChageLife(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_SPR_NEWSTATUE:
+                gameScene.ServerNewStatueRole(DataHelperEx.BytesToObject<StatueRoleData>(e.bytesData, 0, e.bytesData.Length));
+                break;
+            case TCPGameServerCmds.CMD_SPR_DELSTATUE:
+                gameScene.ServerHideStatueRole(Int(e.fields, 0));
+                break;
+            case TCPGameServerCmds.CMD_SPR_NEWFAKEROLE:
+                gameScene.ServerNewFakeRole(DataHelperEx.BytesToObject<FakeRoleData>(e.bytesData, 0, e.bytesData.Length));
+                break;
+            case TCPGameServerCmds.CMD_SPR_DELFAKEROLE:
+                gameScene.ServerHideFakeRole(Int(e.fields, 0));
+                break;
+            case TCPGameServerCmds.CMD_SPR_FAKEROLE_LIFE:
+                fields = e.fields;
+                gameScene.ServerFakeRoleChageLife(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_SPR_AUTOFIGHT_PROTECT:
+                gameScene.ServerEnterAutoFightingProtect(Int(e.fields, 0));
+                break;
+            case TCPGameServerCmds.CMD_SPR_ROLESTATUS:
+                fields = e.fields;
+                gameScene.ServerRoleStatusChanged(Int(fields, 0), Int(fields, 1), Long(fields, 2), Int(fields, 3), Double(fields, 4));
+                break;
+            case TCPGameServerCmds.CMD_SPR_JIERICHENGHAO:
+                fields = e.fields;
+                gameScene.ServerJieriChengHaoChanged(Int(fields, 0), Int(fields, 1));
+                break;
+            case TCPGameServerCmds.CMD_CLIENT_HEART:
+                fields = e.fields;
+                gameScene.ServerClientHeart(Int(fields, 0), Double(fields, 1), Int(fields, 2));
+                break;
+            case TCPGameServerCmds.CMD_SPR_STARTMEDITATE:
+                fields = e.fields;
+                gameScene.ServerStartMeditate(Int(fields, 0), Int(fields, 1));
+                break;
         }
+    }
+
+    /// <summary>
+    /// The leader's goods with that database id take the server's site, use, count and grid; a
+    /// count of zero takes them out of the bag. The open bag shows the change.
+    /// </summary>
+    private void ModGoodsData(long id, int isUsing, int site, int gcount, int bagIndex)
+    {
+        GoodsData gd = GoodsManager.GetGoodsDataByDbID(id);
+        if (null == gd)
+        {
+            return;
+        }
+        CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
+        bool showBackpack = null != backpack && backpack.isOpen();
+        if (gcount <= 0)
+        {
+            GoodsManager.RemoveGoodsData(gd);
+            if (showBackpack)
+            {
+                backpack.RemoveBackpackGoods(gd);
+            }
+            return;
+        }
+        gd.Using = isUsing;
+        gd.Site = site;
+        gd.GCount = gcount;
+        gd.BagIndex = bagIndex;
+        if (showBackpack)
+        {
+            backpack.UpdataBackpackGoods(gd);
+        }
+    }
+
+    /// <summary>
+    /// The task tracker shows the leader's tasks again (newTaskID: the task just taken, or -1).
+    /// </summary>
+    private void RefreshTasks(int newTaskID)
+    {
+        TaskBoxMiniUILogic taskBoxMini = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic;
+        if (null != taskBoxMini && taskBoxMini.isOpen())
+        {
+            taskBoxMini.RefreshTasks(newTaskID);
+        }
+    }
+
+    private static int Int(string[] fields, int index)
+    {
+        return index < fields.Length ? Global.SafeConvertToInt32(fields[index]) : 0;
+    }
+
+    private static long Long(string[] fields, int index)
+    {
+        long value = 0;
+        if (index < fields.Length)
+        {
+            long.TryParse(fields[index], out value);
+        }
+        return value;
+    }
+
+    private static double Double(string[] fields, int index)
+    {
+        double value = 0;
+        if (index < fields.Length)
+        {
+            double.TryParse(fields[index], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+        }
+        return value;
     }
 }

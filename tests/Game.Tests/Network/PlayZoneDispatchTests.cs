@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -6,6 +7,7 @@ using System.Text;
 using System.Threading;
 using AldaRix.GameEngine.Network;
 using ProtoBuf;
+using Server.Data;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +25,23 @@ namespace Game.Tests.Network
                 world.Send(TCPGameServerCmds.CMD_SPR_NEW_TEAM_AUTO_MATCH_ROLE, "7:1:23:2");
                 Assert.True(world.RunUntil(() => TeamUIManager.CurTeamTarget == 23));
                 Assert.Equal(TeamUIManager.NewTeamAutoMatchState.Matching, TeamUIManager.MatchState);
+            }
+        }
+
+        [Fact]
+        public void GoodsChangeArrivesUnpackedAndChangesTheLeadersGoods()
+        {
+            using (World world = new World())
+            {
+                GoodsData goods = new GoodsData { Id = 100, GoodsID = 1001, GCount = 5, Site = 0 };
+                GameInstance.Game.CurrentSession.roleData = new RoleData { RoleID = 9, GoodsDataList = new List<GoodsData> { goods } };
+
+                world.Send(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, new SCModGoods { RoleID = 9, ID = 100, GoodsID = 1001, GCount = 3, BagIndex = 4 });
+                Assert.True(world.RunUntil(() => goods.GCount == 3));
+                Assert.Equal(4, goods.BagIndex);
+
+                world.Send(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, new SCModGoods { RoleID = 9, ID = 100, GoodsID = 1001, GCount = 0 });
+                Assert.True(world.RunUntil(() => GameInstance.Game.CurrentSession.roleData.GoodsDataList.Count == 0));
             }
         }
 
