@@ -16,6 +16,17 @@ using RalroTia;
 /// 功能：宝藏系统
 /// </summary>
 public class BaoZangJiFenLogic:SelroRel {
+    /// <summary>
+    /// 注册网络通信处理函数: the exchange counts and the answer to an exchange (type:goodsID:left) reach the
+    /// window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DIG_DUIHUAN_TIMES, e => LoadDuiHuanDir(DataHelperEx.BytesToObject<Dictionary<int, int>>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DIG_DUIHUAN_ITEM, e => LoadDuiHuanDir(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
+    }
+
     #region Construction
     public BaoZangJiFenLogic() {
 

@@ -15,6 +15,15 @@ using Msdk;
 
 public class BuyUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the market's search result reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MARKETGOODSLIST2, e => InitGoodItemList(DataHelperEx.BytesToObject<SaleGoodsSearchResultData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     protected const string n_Type = "Type";
     protected const string n_Label = "Label";
     protected const string n_Tween = "Tween";

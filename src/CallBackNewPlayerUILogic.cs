@@ -12,6 +12,15 @@ using UnityEngine;
 // 召回线：新回归玩家 界面
 public class CallBackNewPlayerUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the activity's data reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => ResponseActivityData(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     #region inset UI
 	protected const string n_BtnGet = "BtnGet";
     protected const string n_refreshBtn = "refreshBtn";

@@ -13,6 +13,15 @@ using UnityEngine;
 /// </summary>
 public class DailyChargeRebateUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the activity's data reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => ResponseActivityData(DataHelperEx.BytesToObject<Server.Data.MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
 
 
     protected const string n_BtnGet = "BtnGet";

@@ -10,6 +10,15 @@ using UnityEngine;
 
 public class DailyChargeUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the activity's data reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => ResponseActivityData_DownMsg(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     #region UI控件名称
 
     protected const string n_GetSelectContitionAward_Btn = "GetSelectContitionAward_Btn";

@@ -15,6 +15,24 @@ using ProtoBuf;
 
 public abstract class FashionBaseUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the looks put on, taken off, shown and timed out (roleID:dbID:category[:show]),
+    /// and the chests reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_LOAD, e => SURFACE_LOAD_Respond(Global.SafeConvertToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]), (ItemCategories)Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]) == 1));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_UNLOAD, e => SURFACE_UNLOAD_Respond(Global.SafeConvertToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]), (ItemCategories)Global.SafeConvertToInt32(e.fields[2])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_SETTING, e => SURFACE_SETTING_Respond(Global.SafeConvertToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]), (ItemCategories)Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]) == 1));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_OVERTIME, e => SURFACE_OVERTIME_Respond(Convert.ToInt64(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]) == 1));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_CHEST_LIST, e => ChestListResponse(DataHelperEx.BytesToObject<SurfaceChestListProto>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_CHEST_LOAD, e => ChestLoadRespond(Convert.ToInt64(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_CHEST_OPEN_POSITION, e => OpenPositionRespond(DataHelperEx.BytesToObject<SurfaceChestDataOpenProto>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_CHEST_UNLOAD, e => UnLoadChestPostionResponse(DataHelperEx.BytesToObject<UnLoadDataProto>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SURFACE_CHEST_OVERTIME, e => ChestOverTimeResond(Convert.ToInt64(e.fields[0])));
+    }
+
     public static FashionBaseUILogic FashionBaseInstance;
 
     protected List<GoodsData> mFashionGoodList = new List<GoodsData>();

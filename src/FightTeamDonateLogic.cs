@@ -17,6 +17,18 @@ using UnityEngine;
 
 public class FightTeamDonateLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the donation info and the answers to donating and taking its gift reach the
+    /// window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BANGHUI_QUERY_JUAN_XIAN, e => NotifyJuanXianDataFromServer(DataHelperEx.BytesToObject<BangHuiQueryJuanXianData>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BANGHUI_JUAN_XIAN_REQUEST, e => NotifyJuanXianResultFromServer(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BANGHUI_GET_JUAN_XIAN_AWARD, e => NotifyGetGiftResultFromServer(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+    }
+
     protected const string n_Btn_JuanXian_1 = "Btn_JuanXian_1";
     protected const string n_Btn_JuanXian_2 = "Btn_JuanXian_2";
     protected const string n_Btn_JuanXian_3 = "Btn_JuanXian_3";

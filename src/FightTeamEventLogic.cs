@@ -16,6 +16,15 @@ using AldaRix.GameFramework.Logic;
 /// </summary>
 public class FightTeamEventLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the guild's events reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETZHANMENGSHIJIAN, e => DisplayEventList(DataHelperEx.BytesToObject<List<ZhanMengShiJianData>>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     #region UI名称定义 
     private const string BtnTab_Event = "BtnTab_Event";
     private const string BtnTab_Apply = "BtnTab_Apply";

@@ -17,6 +17,17 @@ using AldaRix.GameFramework.Logic;
 /// window and are hidden when it loads; they are opened from the flower list and the record button.
 /// </summary>
 public class FlowerUILogic : SelroRel {
+    /// <summary>
+    /// 注册网络通信处理函数: the target's info and the answer to sending flowers (meiLi:qinMiDu:roleID) reach
+    /// the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETFLOWERTARGETROLEINFO, e => RequestTargetInfoBack(DataHelperEx.BytesToObject<FlowerRoleMinitInfo>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SENDFLOWER, e => SendFlowerCallBack(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
+    }
+
     #region Const
     //ui name const
     protected const string n_BtnClose = "BtnClose";

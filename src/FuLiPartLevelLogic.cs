@@ -12,6 +12,17 @@ using Server.Data;
 /// </summary>
 public class FuLiPartLevelLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the level gifts taken and the answer to taking one reach the window while it is
+    /// open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_QUERYUPLEVELGIFTINFO, e => UpdateAwardGainStates(DataHelperEx.BytesToObject<List<int>>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_GETUPLEVELGIFTAWARD, e => UpdateAwardGainState(AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[0])));
+    }
+
     #region 控件常量
     protected const string n_BtnGet = "BtnGet";
     protected const string n_day = "day";

@@ -16,6 +16,16 @@ using Server.Data;
 public class FuLiPartZhiGouLogic : SelroRel
 {
     /// <summary>
+    /// 注册网络通信处理函数: whether today's free gift is there (1) or taken (0) reach the window while it is
+    /// open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_DAILY_ZHIGOU_FREE_GIFT, e => NotifyGiftFree(Global.SafeConvertToInt32(e.fields[0]) == 1));
+    }
+
+    /// <summary>
     /// Keyed by stage ID, not by position; Close nulls it and RefreshList rebuilds it.
     /// </summary>
     DictionaryView<int, FuLiPartZhiGouData> zhiGouDic = new DictionaryView<int, FuLiPartZhiGouData>();

@@ -16,6 +16,19 @@ using GameEngine = AldaRix.GameEngine;
 /// </summary>
 public class GuruTalentUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the talent info and the answers to clearing, feeding experience and adding
+    /// points reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_CTOS_GURUTALENT_GETINFO, e => HandleGURUTALENT_GETINFO(DataHelperEx.BytesToObject<SSTOC_GuruTalent_GetInfoRet>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_CTOS_GURUTALENT_CLEARALLTALENTPOINTS, e => HandleCLEARALLTALENTPOINTSRET(DataHelperEx.BytesToObject<SSTOC_GuruTalent_ClearAllTalentPointsRet>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_CTOS_GURUTALENT_INPUTEXP, e => HandleGURUTALENT_TALENTSKILLADDPOINTRET(DataHelperEx.BytesToObject<SSTOC_GuruTalent_InputExpRet>(e.bytesData, 0, e.bytesData.Length), true));
+        RegisterObserver((int)TCPGameServerCmds.CMD_CTOS_GURUTALENT_TALENTSKILLADDPOINT, e => HandleTALENTSKILLADDPOINTRET(DataHelperEx.BytesToObject<SSTOC_GuruTalent_TalentSkillAddPointRet>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     #region UI面板管理
 
     /// <summary>

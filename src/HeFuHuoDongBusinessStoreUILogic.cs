@@ -15,6 +15,16 @@ using System;
 /// </summary>
 public class HeFuHuoDongBusinessStoreUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the store's goods and the answer to buying reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MERGESERVER_BUSINESSMAN_QUERY_ITEMS, e => SetStoreData(DataHelperEx.BytesToObject<RespondMSBusinessmanSaleData>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MERGESERVER_BUSINESSMAN_BUY_ITEM, e => SetBuyStoreRespond(DataHelperEx.BytesToObject<RespondBuyMSBusinessmanItem>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     protected const string n_NextRefreshTime = "NextRefreshTime";
     protected const string n_huodongshijianValue = "huodongshijianValue";
     protected const string n_StoreItem = "StoreItem";

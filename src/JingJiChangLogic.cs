@@ -13,6 +13,16 @@ using RalroTia;
 
 public class JingJiChangLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the arena records and details reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_JINGJI_CHALLENGEINFO, e => refreshFlag(DataHelperEx.BytesToObject<List<JingJiChallengeInfoData>>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL, e => ReceiveJingJiDetailData(DataHelperEx.BytesToObject<JingJiDetailData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
 
     #region UIName
     private const string Item_1_Btn = "Item_1_Btn";

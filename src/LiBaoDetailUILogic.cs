@@ -13,6 +13,18 @@ using AldaRix.UIEngine;
 using Server.Tools;
 public class LiBaoDetailUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answers to buying the treasure, god-treasure and divination gifts reach the
+    /// window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DIG_BUY_GIFT, e => HandleBuyGift(Global.SafeConvertToInt32(e.fields[0])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GODTREASURE_BUYGIFT, e => HandleThearchyBuyGift(Global.SafeConvertToInt32(e.fields[0])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DIVINE_BUYGIFT, e => HandleYSDivinationBuyGift(Global.SafeConvertToInt32(e.fields[0])));
+    }
+
     protected const string n_RaiseBtn = "RaiseBtn";
     protected const string n_AddBtn = "AddBtn";
     protected const string n_MaxBtn = "MaxBtn";

@@ -14,6 +14,15 @@ using AldaRix.Common;
 /// </summary>
 public class MoJianShiGuiLai : SelroRel
 {
+	/// <summary>
+	/// 注册网络通信处理函数: the activity's data reach the window while it is open.
+	/// </summary>
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => ResponseActivityData(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+	}
+
 	protected const string n_BtnGet = "BtnGet";
 	protected const string n_totalLoginDayLb = "totalLoginDayLb";
 	protected const string n_lastDayLb = "lastDayLb";

@@ -16,6 +16,16 @@ using System;
 
 public class NewDragonUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the dig log and the answer to digging reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DIG_GET_DIGLOGINFO, e => AddLog(DataHelperEx.BytesToObject<List<DigLog>>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_CTOS_TTOO_DIG, e => ProcessShiPinDigAward(DataHelperEx.BytesToObject<STTOO_DIG_RET>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     private const string BANGZUAN = "Bangzuan";
     private const string JULONGB = "JuLongYB";
     private const string JINGLINGB = "LingJingBi";

@@ -15,6 +15,16 @@ using AldaRix.UIEngine;
 /// </summary>
 public class NvShenUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to a prayer (type:count:baoji:free:time) reach the window while it is
+    /// open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmd.CMD_NVSHEN_PRAIS_BLESS_REQUEST, e => HandleGoddessParise(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]) == 1, Convert.ToInt64(e.fields[4])));
+    }
+
 
     #region string
     private const string modelName = "Venus";

@@ -207,6 +207,11 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_MaiWang_GetRoomID, MaiWangDataManager.RespondKingRoomID);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_MaiWang_KingLiveState, MaiWangDataManager.RespondKingLiveState);
 
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_UPSKILLLEVEL, delegate(MUSocketConnectEventArgs e)
+        {
+            SkillManager.UpdateRoleSkillList(DataHelperEx.BytesToObject<Server.Data.SCSkillLevelUp>(e.bytesData, 0, e.bytesData.Length));
+        });
+
         RegisterSocketEvent(TCPGameServerCmds.CMD_ELEMENT_GUARD_STONE_LEVEL_UP, YSGuardUILogic.CMD_ELEMENT_GUARD_STONE_LEVEL_UPResponse);
         RegisterSocketEvent(TCPGameServerCmds.CMD_ELEMENT_SOUL_STONE_LEVEL_UP, YSGuardUILogic.CMD_ELEMENT_SOUL_STONE_LEVEL_UPResponse);
         RegisterSocketEvent(TCPGameServerCmds.CMD_ELEMENT_STONE_RECYCLE, YSGuardUILogic.CMD_ELEMENT_STONE_RECYCLEResponse);
@@ -327,6 +332,10 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_ElEMENT_SPRITE_UPGRADE, YSSpiritManager.RespondElementSpriteUpgrade);
 
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GET_LUCKY_BAG_SHARE_URL, ShareBoxUILogic.RespondShareWXBox);
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETUSERMAILDATA, delegate(MUSocketConnectEventArgs e)
+        {
+            ShareBoxUILogic.RespondMailDetailInfo(DataHelperEx.BytesToObject<Server.Data.MailData>(e.bytesData, 0, e.bytesData.Length));
+        });
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_NEW_SHARE_MAIL, ShareBoxUILogic.RespondNewShareMail);
 
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SIR_BUY_GOODS, PrivilegeMallManager.ReturnHeFuHuoDongStoreBuyItem);

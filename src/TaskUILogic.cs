@@ -13,6 +13,17 @@ using Server.Tools;
 
 public class TaskUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answers to raising a daily task's stars (ret:taskID:star) and finishing them
+    /// at once (ret) reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DAILYTASK_UPDATE_STAR, e => NotifyShuaXingResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DAILYTASK_ONCE_FINISH, e => NotifyYiJianWanChengResult(Global.SafeConvertToInt32(e.fields[0])));
+    }
+
     const string GoTask = "GoTask";
     const string FastFinish = "FastFinish";
     const string GODaily = "GODaily";

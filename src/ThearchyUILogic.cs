@@ -12,6 +12,15 @@ using Server.Data;
 using AldaRix.GameEngine;
 
 public class ThearchyUILogic : SelroRel {
+    /// <summary>
+    /// 注册网络通信处理函数: the draw records reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GODTREASURE_DRAW_RECORD, e => RefreshRecord(DataHelperEx.BytesToObject<MsgGodTreasureDrawRecordRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     #region 通用使用
     protected const string n_RankClose = "RankClose";
     protected const string n_RankTitle = "RankTitle";

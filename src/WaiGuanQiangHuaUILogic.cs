@@ -10,6 +10,15 @@ using UnityEngine;
 
 public class WaiGuanQiangHuaUILogic : FashionBaseUILogic
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to raising a look's stars reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SURFACE_STARUP, e => UpStarS2CRespond(DataHelperEx.BytesToObject<SurfaceStarUp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     const string n_ModalShow = "Role3DModal";
     const string n_Fashion = "Fashion";
     const string n_Weapon = "Weapon";

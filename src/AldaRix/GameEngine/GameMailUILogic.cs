@@ -101,6 +101,36 @@ namespace AldaRix.GameEngine
         }
 
         /// <summary>
+        /// 注册网络通信处理函数: the mail list, a mail's detail, and the answers to claiming,
+        /// claiming all and deleting reach the window while it is open. The answers carry
+        /// result:roleID:mailID(s).
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)Network.TCPGameServerCmds.CMD_SPR_GETUSERMAILLIST, (Network.MUSocketConnectEventArgs e) =>
+            {
+                InitMaillPanel(DataHelperEx.BytesToObject<List<MailData>>(e.bytesData, 0, e.bytesData.Length));
+            });
+            RegisterObserver((int)Network.TCPGameServerCmds.CMD_SPR_GETUSERMAILDATA, (Network.MUSocketConnectEventArgs e) =>
+            {
+                ShowMailItemInfo(DataHelperEx.BytesToObject<MailData>(e.bytesData, 0, e.bytesData.Length));
+            });
+            RegisterObserver((int)Network.TCPGameServerCmds.CMD_SPR_FETCHMAILGOODS, (Network.MUSocketConnectEventArgs e) =>
+            {
+                GetChooseMailDataBack(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Convert.ToInt64(e.fields[2]));
+            });
+            RegisterObserver((int)Network.TCPGameServerCmds.CMD_SPR_BATCHFETCHMAILGOODS, (Network.MUSocketConnectEventArgs e) =>
+            {
+                PiLiangGetGoodsBack(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Convert.ToInt64(e.fields[2]));
+            });
+            RegisterObserver((int)Network.TCPGameServerCmds.CMD_SPR_DELETEUSERMAIL, (Network.MUSocketConnectEventArgs e) =>
+            {
+                DeleteMailBack(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), e.fields.Length > 2 ? e.fields[2] : string.Empty);
+            });
+        }
+
+        /// <summary>
         /// UI层级类型
         /// </summary>
         public override E_UIWindow_Level UIWindowLevel()

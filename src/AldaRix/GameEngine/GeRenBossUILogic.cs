@@ -12,6 +12,17 @@ namespace AldaRix.GameEngine
 {
     public class GeRenBossUILogic : SelroRel
     {
+        /// <summary>
+        /// 注册网络通信处理函数: the bosses' counts (all:over) and the answer to buying an entry reach the
+        /// window while it is open.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmds.CMD_GETFUBENTIMES, e => GetServerBossCount(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ADDFUBENENTERNUM, e => BuyBack());
+        }
+
         #region Public Method
 
         public override E_UIWindows_Type UIWinowsType()

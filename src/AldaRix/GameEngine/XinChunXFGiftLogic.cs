@@ -13,6 +13,15 @@ namespace AldaRix.GameEngine
 {
     public class XinChunXFGiftLogic : SelroRel
     {
+        /// <summary>
+        /// 注册网络通信处理函数: the answer to taking a new-year award reach the window while it is open.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_NEWYEAR_AWARD, e => GetAwardResponse(DataHelperEx.BytesToObject<ResNYActivityAwardData>(e.bytesData, 0, e.bytesData.Length)));
+        }
+
         private int chongZhiNum;
         public Dictionary<int, NewYearTotalConsumeActivityConfigItem> AwardDict = new Dictionary<int, NewYearTotalConsumeActivityConfigItem>();
         private Dictionary<int, string> AwardState = new Dictionary<int, string>();

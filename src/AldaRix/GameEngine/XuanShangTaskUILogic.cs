@@ -13,6 +13,17 @@ namespace AldaRix.GameEngine
 {
     public class XuanShangTaskUILogic : SelroRel
     {
+        /// <summary>
+        /// 注册网络通信处理函数: the helpers to invite and the guild's members reach the window while it is
+        /// open.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_YAOQINGLIST_REQUEST, e => ShowTuiJianList(DataHelperEx.BytesToObject<List<HuZhuPlayerInfo>>(e.bytesData, 0, e.bytesData.Length)));
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBHMEMBERDATALIST, e => ShowMengYouList(DataHelperEx.BytesToObject<List<BangHuiMemberData>>(e.bytesData, 0, e.bytesData.Length)));
+        }
+
         //控件
         private const String RefreshBtn = "RefreshBtn";//刷新任务按钮
         private const String XSTimeLabel = "XSTimeLabel";//刷新时间倒计时
