@@ -19,6 +19,15 @@ using AldaRix.GameEngine;
 /// </summary>
 public class ActivityBossAltarUILogic : ActivityShowUIBaseLogic
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the altar's boss count (count:mapCode) reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_CHECKBOSS, e => SetBossNum(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+    }
+
     #region 分支
     protected TMButton m_EnterBtn;
 

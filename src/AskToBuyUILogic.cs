@@ -19,6 +19,15 @@ using AldaRix.GameEngine.Logic;
 public class AskToBuyUILogic : SelroRel
 {
     /// <summary>
+    /// 注册网络通信处理函数: the answer to selling to an ask-to-buy reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD, e => ProccessSellCallBack());
+    }
+
+    /// <summary>
     /// 搜索物品按钮
     /// </summary>
     const string SearchItem = "SearchItem";

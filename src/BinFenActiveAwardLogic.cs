@@ -14,6 +14,17 @@ using AldaRix.GameFramework.Logic;
 /// </summary>
 public class BinFenActiveAwardLogic : SelroRel
 {
+	/// <summary>
+	/// 注册网络通信处理函数: the exchange limits and the answer to an exchange reach the window while it is
+	/// open.
+	/// </summary>
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_CG_GET_EXCHANGE_LIMITS, e => DuiHuanDataBackInfo(DataHelperEx.BytesToObject<ColorfulGiftShopLimitResData>(e.bytesData, 0, e.bytesData.Length)));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DUIHUANAWARD, e => SetDataInfo(DataHelperEx.BytesToObject<ColorfulGiftEGRes>(e.bytesData, 0, e.bytesData.Length)));
+	}
+
 	protected const string n_BtnHint = "BtnHint";
 	protected const string n_Collider = "Collider";
 	protected const string n_ActivityTime = "ActivityTime";

@@ -15,6 +15,15 @@ using Server.Data;
 /// </summary>
 public class BinFenGetGiftLogic : SelroRel
 {
+	/// <summary>
+	/// 注册网络通信处理函数: the gift data reach the window while it is open.
+	/// </summary>
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBINFENAWARDDATA, e => NetDataCallBack());
+	}
+
 	protected const string n_BtnGet = "BtnGet";
 	protected const string n_TIME = "TIME";
 	protected const string n_kuang = "kuang";

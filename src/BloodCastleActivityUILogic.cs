@@ -12,6 +12,16 @@ using Server.Data;
 
 public class BloodCastleActivityUILogic : ActivityShowUIBaseLogic
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the activity's info (selfScore:enterNum:topName:topScore) reach the window while
+    /// it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_BLOODCASTLE_INFO, e => HandleYongZheInfo(e.fields[0], Global.SafeConvertToInt32(e.fields[1]), e.fields[2], e.fields[3]));
+    }
+
     public class YongZheData
     {
         public ListView<ActivityAllVO> staticDataList = null;

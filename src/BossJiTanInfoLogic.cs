@@ -13,6 +13,15 @@ using AldaRix.GameEngine;
 
 public class BossJiTanInfoLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the bosses' info reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBOSSINFODICT, e => ShowMiWangBossInfo(DataHelperEx.BytesToObject<Dictionary<int, BossData>>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     private const string n_Btn_Leave = "Btn_Leave";
     private const string n_TitleLb = "TitleLb";
     private const string n_LblTimeTic = "LblTimeTic";

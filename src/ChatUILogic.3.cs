@@ -17,6 +17,15 @@ using RalroTia;
 public partial class ChatUILogic : SelroRel
 {
     /// <summary>
+    /// 注册网络通信处理函数: a role's lines to clear reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_CLEARCHAT, e => ClearRoleMsg(DataHelperEx.BytesToObject<Server.Data.ClearChatTalk>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
+    /// <summary>
     /// //!< 处理点击替我求物品
     /// </summary>
     /// <param name="data"></param>

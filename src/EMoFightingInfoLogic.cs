@@ -13,6 +13,15 @@ using Server.Data;
 
 public class EMoFightingInfoLogic : SelroRel
 {
+	/// <summary>
+	/// 注册网络通信处理函数: the ranks reach the window while it is open.
+	/// </summary>
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		RegisterObserver((int)TCPGameServerCmds.CMD_DAIMON_RANKLIST, e => HandleRankData(DataHelperEx.BytesToObject<List<ArenaBattleRankData>>(e.bytesData, 0, e.bytesData.Length)));
+	}
+
 	private const string Btn_Leave       = "Btn_Leave";
 	private const string Btn_Hide       = "Btn_Hide";
 	private const string Lbl_Info1       = "Lbl_Info1";  

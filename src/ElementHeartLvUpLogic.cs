@@ -12,6 +12,15 @@ using AldaRix.GameFramework.Logic;
 
 public class ElementHeartLvUpLogic :SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to strengthening reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ELEMENTQIANGHUA, e => ClearQiangHuaRight(DataHelperEx.BytesToObject<ElementHeartCultivateRes>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     protected const string n_BtnLvUp = "BtnLvUp";
     protected const string n_BtnClearUp = "BtnClearUp";
     protected const string n_CloseBtn = "CloseBtn";

@@ -8,6 +8,18 @@ using UnityEngine;
 
 public class FightTeamFamilyLogic : SelroRel
 {
+	/// <summary>
+	/// 注册网络通信处理函数: the red envelope's records and the answers to sending (result) and picking one
+	/// (result:id) reach the window while it is open.
+	/// </summary>
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_RED_PACKET_LOOK_PICK_RECORD, e => RefreshHongBaoDetal(DataHelperEx.BytesToObject<List<BangHuiRedPacketRecord>>(e.bytesData, 0, e.bytesData.Length)));
+		RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_RED_PACKET_SEND, e => FaHongBaoResult(Global.SafeConvertToInt32(e.fields[0])));
+		RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_RED_PACKET_PICK, e => QiangHongBaoResult(Global.SafeConvertToInt32(e.fields[0]), Convert.ToInt64(e.fields[1])));
+	}
+
 	private const string Btn_HongBaoTips = "Btn_HongBaoTips";
 
 	private const string GiftPanel = "GiftPanel";

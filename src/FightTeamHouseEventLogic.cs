@@ -15,6 +15,17 @@ using LitJson;
 
 public class FightTeamHouseEventLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the dividend state and the answer to raising a building (level:cost) reach the
+    /// window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ZHANMENG_UPDATE_FENHONG_STATUS, e => RefreshFengHongState(Global.SafeConvertToInt32(e.fields[0])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ZHANMENGBUILDUPLEVEL, e => NotifyBuildingLevelUpSucess(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+    }
+
     public const int MaxSwearWords = 80;
 
     public static FightTeamHouseEventLogic Instance = null;

@@ -13,6 +13,16 @@ using AldaRix.GameFramework.Logic;
     /// </summary>
     public class FightTeamHouseLogic:SelroRel
     {
+        /// <summary>
+        /// 注册网络通信处理函数: the answer to raising a building (level:cost) reach the window while it is
+        /// open.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ZHANMENGBUILDUPLEVEL, e => NotifyBuildingLevelUpSucess(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+        }
+
         //建筑升级按钮
         private const string Btn_UpZhanMeng = "Btn_UpZhanMeng";
         //公会名称

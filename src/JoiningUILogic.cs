@@ -12,6 +12,15 @@ using Server;
 /// </summary>
 public class JoiningUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the bounty tasks' panel data reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, e => SetRewardTaskMainData(DataHelperEx.BytesToObject<RewardTaskMainData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
 
     public enum JoinTabType
     {        

@@ -13,6 +13,15 @@ using UnityEngine;
 
 public class PetCommonUI : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to awakening a pet (1 on success) reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_FAIRY_AWAKE, e => OnJueXIngSuccess(Global.SafeConvertToInt32(e.fields[0]) == 1));
+    }
+
     #region 常量和枚举
     protected const string ShuXingBtn = "ShuXingBtn";
     protected const string ShengJiBtn = "ShengJiBtn";

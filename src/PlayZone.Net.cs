@@ -207,6 +207,10 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_MaiWang_GetRoomID, MaiWangDataManager.RespondKingRoomID);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_MaiWang_KingLiveState, MaiWangDataManager.RespondKingLiveState);
 
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_COPYTEAM, delegate(MUSocketConnectEventArgs e)
+        {
+            AldaRix.GameEngine.DuoRenFuBenUIlogic.ProcessErrorCode(e.fields);
+        });
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_UPSKILLLEVEL, delegate(MUSocketConnectEventArgs e)
         {
             SkillManager.UpdateRoleSkillList(DataHelperEx.BytesToObject<Server.Data.SCSkillLevelUp>(e.bytesData, 0, e.bytesData.Length));

@@ -75,6 +75,12 @@ public partial class PlayZone
                     RefreshTasks(-1);
                 }
                 return;
+            case TCPGameServerCmds.CMD_SPR_CHAT:
+                ProcessChatMessage(e.fields);
+                return;
+            case TCPGameServerCmds.CMD_SPR_CLEARCHAT:
+                AldaRix.GameEngine.ChatManager.GetInstance().ClearRoleMsg(DataHelperEx.BytesToObject<ClearChatTalk>(e.bytesData, 0, e.bytesData.Length));
+                return;
             case TCPGameServerCmds.CMD_SPR_QUERYFRIENDS:
                 Global.Data.FriendDataList = DataHelperEx.BytesToObject<List<FriendData>>(e.bytesData, 0, e.bytesData.Length);
                 FriendsManager.RefreshFriendsUI();
@@ -451,6 +457,43 @@ public partial class PlayZone
         {
             taskBoxMini.RefreshTasks(newTaskID);
         }
+    }
+
+    /// <summary>
+    /// A chat line (fromRoleID:fromRoleName:status:toRoleName:chatIndex:textMsg:chatType:occupation:
+    /// roleSex:speakZoneID:listenZoneID) goes into its channel's list; the chat window and the main
+    /// screen show it.
+    /// </summary>
+    private void ProcessChatMessage(string[] fields)
+    {
+        int fromRoleID = Int(fields, 0);
+        AldaRix.GameEngine.ENUM_ChatChannel channel = (AldaRix.GameEngine.ENUM_ChatChannel)Int(fields, 4);
+        AldaRix.GameEngine.ChatMsg msg = new AldaRix.GameEngine.ChatMsg(fromRoleID, channel);
+        msg.sSpeakerName = Text(fields, 1);
+        msg.ToRoleName = Text(fields, 3);
+        msg.Content = Text(fields, 5);
+        msg.occupation = Int(fields, 7);
+        msg.roleSex = Int(fields, 8);
+        msg.SpeakZoneID = Int(fields, 9);
+        msg.ListenZoneID = Int(fields, 10);
+        msg.bIsSelf = fromRoleID == Global.Data.RoleID;
+        AldaRix.GameEngine.ChatManager.GetInstance().AddMsg(msg);
+        ChatUILogic.ParseChatMessage(fromRoleID, msg.sSpeakerName, Int(fields, 2), msg.ToRoleName, (int)channel, msg.Content, Int(fields, 6),
+            msg.occupation, msg.roleSex, Text(fields, 9), Text(fields, 10));
+        if (null != ChatUILogic.Instance)
+        {
+            ChatUILogic.Instance.GetNewMsg(channel);
+        }
+        MainUILogic mainUI = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_MainUILogic;
+        if (null != mainUI && mainUI.isOpen())
+        {
+            mainUI.ShowChatContent((int)channel);
+        }
+    }
+
+    private static string Text(string[] fields, int index)
+    {
+        return index < fields.Length ? fields[index] : string.Empty;
     }
 
     private static int Int(string[] fields, int index)

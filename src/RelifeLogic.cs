@@ -14,6 +14,18 @@ using AldaRix.Drawing;
 using AldaRix.UIEngine;
 public class RelifeLogic : SelroRel
 {
+	/// <summary>
+	/// 注册网络通信处理函数: the answers to asking the guild for help (result) and cancelling it, and a
+	/// helper's name reach the window while it is open.
+	/// </summary>
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GUILD_HELP_SHENGYUAN, e => OnClickShenYuanBack(Global.SafeConvertToInt32(e.fields[0])));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GUILD_HELP_CANCEL, e => CancelShengYuanBack());
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GUILD_HELP, e => HandShengYuanSuccessBack(e.fields[0]));
+	}
+
 	public class RelifeData
 	{
 		public int TimeCount = 0;

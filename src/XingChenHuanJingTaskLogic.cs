@@ -14,6 +14,15 @@ using AldaRix.GameFramework.Logic;
 /// </summary>
 public class XingChenHuanJingTaskLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the gatherings left reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYCAIJILASTNUM, e => HandleSceneInfo(Global.SafeConvertToInt32(e.fields[0])));
+    }
+
 
     #region 常量定义
 

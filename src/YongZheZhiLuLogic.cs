@@ -16,6 +16,16 @@ using Server.Data;
 [System.Obsolete("废弃的血色城堡脚本，BloodCastleActivityUILogic代替")]
 public class YongZheZhiLuLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the activity's info (selfScore:enterNum:topName:topScore) reach the window while
+    /// it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_BLOODCASTLE_INFO, e => HandleYongZheInfo(e.fields[0], Global.SafeConvertToInt32(e.fields[1]), e.fields[2], e.fields[3]));
+    }
+
     #region 控件名
 
     private const string Btn_CloseHelp = "Btn_CloseHelp";

@@ -14,6 +14,16 @@ namespace AldaRix.GameEngine
     /// </summary>
     public class ShenQiUILogic : SelroRel
     {
+        /// <summary>
+        /// 注册网络通信处理函数: the answer to raising the artifact (1 on success) reach the window while it
+        /// is open.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_UPDATEARTIFACTDATA, e => HandleShenQiUpdate(Global.SafeConvertToInt32(e.fields[0]) == 1));
+        }
+
         //组件
         #region UI组件
         #region 组件常量

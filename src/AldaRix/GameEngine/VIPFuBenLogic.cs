@@ -16,6 +16,16 @@ namespace AldaRix.GameEngine
     /// </summary>
     public class VIPFuBenLogic : SelroRel
     {
+        /// <summary>
+        /// 注册网络通信处理函数: the dungeon's info (copyID:seconds:entered:bestName:bestTime:finished:open)
+        /// reach the window while it is open.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYFUBENINFO, e => NotifyFuBenData(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), e.fields[3], Global.SafeConvertToInt32(e.fields[4]), Global.SafeConvertToInt32(e.fields[5]), Global.SafeConvertToInt32(e.fields[6]) == 1));
+        }
+
         #region UI控件
         private const string FuBenItem = "FuBenItem";
 

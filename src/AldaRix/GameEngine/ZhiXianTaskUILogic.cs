@@ -20,6 +20,16 @@ namespace AldaRix.GameEngine
     /// </summary>
     public class ZhiXianTaskUILogic : SelroRel
     {
+        /// <summary>
+        /// 注册网络通信处理函数: the answer to taking the branch task's award reach the window while it is
+        /// open.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETZHIXIANTASKAWARD, e => GetRwardBack());
+        }
+
         #region UI组件名
 
         private const string GoButton = "GoButton";
