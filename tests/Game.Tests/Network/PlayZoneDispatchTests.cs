@@ -101,6 +101,8 @@ namespace Game.Tests.Network
                 m_Host = new GameObject("MainGame");
                 m_Host.AddComponent<MainGame>();
                 m_Listener.Start();
+                // A connection of its own, as a new login makes one.
+                GameInstance.Game = new TCPGame();
                 GameInstance.Game.Connect("127.0.0.1", ((IPEndPoint)m_Listener.LocalEndpoint).Port);
                 m_Server = m_Listener.AcceptTcpClient();
                 PlayZone.GetInstance().InitPlayZone();
@@ -144,12 +146,9 @@ namespace Game.Tests.Network
 
             public void Dispose()
             {
-                TCPGame game = GameInstance.Game;
                 m_Server.Dispose();
-                game.Release();
-                game.ResetGameClient();
-                game.GameState = TCPGame.GameStates.CLIENT_INIT;
-                game.CurrentSession = new Session();
+                GameInstance.Game.Release();
+                GameInstance.Game = new TCPGame();
                 m_Listener.Stop();
                 UnityEngine.Object.Destroy(m_Host);
                 FrameLoop.RunFrame();
