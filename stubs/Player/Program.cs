@@ -12,6 +12,7 @@ public static class PlayerMain
     {
         int frames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
         Resources.Placeholder = BlankPrefab;
+        AldaRix.GameEngine.Logic.Global.RootParams["XapWebPath"] = GameData.WebRoot();
         GameObject main = new GameObject("MainGame");
         main.AddComponent<MainGame>();
         Stopwatch clock = Stopwatch.StartNew();
