@@ -53,8 +53,10 @@ namespace UnityEngine
                 {
                     throw new FormatException(where + ": an object line out of place");
                 }
-                int colon = text.IndexOf(':');
-                GameObject go = new GameObject(colon < 0 ? text.Trim() : text.Substring(0, colon).Trim());
+                // A name in double quotes is taken as written (spaces at its ends, '/').
+                int quote = text[0] == '"' ? text.IndexOf('"', 1) : -1;
+                int colon = text.IndexOf(':', quote + 1);
+                GameObject go = new GameObject(quote > 0 ? text.Substring(1, quote - 1) : colon < 0 ? text.Trim() : text.Substring(0, colon).Trim());
                 if (depth == 0)
                 {
                     root = go;
@@ -262,7 +264,7 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(type))
             {
-                Transform t = value == "." ? root.transform : root.transform.Find(value);
+                Transform t = value == "." ? root.transform : value.Length > 1 && value[0] == '"' && value[value.Length - 1] == '"' ? FindNamed(root.transform, value.Substring(1, value.Length - 2)) : root.transform.Find(value);
                 if (t == null)
                 {
                     throw new FormatException(where + ": no object " + value);
@@ -318,6 +320,24 @@ namespace UnityEngine
         }
 
         // The items between separators outside braces, trimmed; an empty value has none.
+        // The first object in the tree, depth first, whose name is exactly this one.
+        private static Transform FindNamed(Transform t, string name)
+        {
+            if (t.name == name)
+            {
+                return t;
+            }
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform found = FindNamed(t.GetChild(i), name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         private static List<string> Split(string value, char separator)
         {
             List<string> parts = new List<string>();
