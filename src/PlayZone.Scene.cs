@@ -27,8 +27,9 @@ public partial class PlayZone
         }
         LoadGameMap();
         ShowMainUI();
-        // The world starts here: the reply dispatch's start (the play zone taking the game
-        // server's commands) is called at this point, before the server is told of the role.
+        // The world starts here: the play zone takes the game server's commands before the server is
+        // told of the role.
+        InitPlayZone();
         GameInstance.Game.StartPlayGame();
     }
 

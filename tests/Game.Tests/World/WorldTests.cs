@@ -19,21 +19,26 @@ namespace Game.Tests.World
 {
     // Entering the world after the time check (RoleManagerUILogic.StartGameByRole) with the role data as the game
     // server delivers it, on the start map src/GameRes ships (48 by 48 cells, a rock at cells 34-37, 28-31, a
-    // walled yard round 11-13, 35-37); a socket here takes what the client tells the server.
+    // walled yard round 11-13, 35-37); a socket here takes what the client tells the server and answers its entry.
     public class WorldTests : IClassFixture<WorldTests.Connection>
     {
-        // The socket standing for the game server while these tests run; after them the game takes a fresh
-        // connection, as it does when it goes back to the login.
+        // The socket standing for the game server while these tests run; after them the game goes back to the
+        // login on a fresh connection, as the play zone's return to the login does.
         public sealed class Connection : IDisposable
         {
             public void Dispose()
             {
                 if (s_Server != null)
                 {
-                    GameInstance.Game.Disconnect();
+                    PlayZone.GetInstance().ReturnLogin();
                     GameInstance.Game = new TCPGame();
                     s_Server.Close();
                     s_Server = null;
+                    GameStart.RunUntil(() =>
+                    {
+                        LoginLogic login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
+                        return login != null && login.isOpen() && login.isUILoadFinish;
+                    }, 300);
                 }
             }
         }
@@ -81,6 +86,13 @@ namespace Game.Tests.World
             roleManager.StartGameByRole(null, EventArgs.Empty);
             Assert.True(GameStart.RunUntil(() => Global.Data.GameScene != null && Global.Data.GameScene.Leader != null, 600));
             s_EntrySent = Sent();
+            // The server's answer to CMD_SPR_NEWUSER lets the role play.
+            byte[] body = Encoding.UTF8.GetBytes(RoleID.ToString());
+            NetworkStream stream = s_Server.GetStream();
+            stream.Write(BitConverter.GetBytes(body.Length + 2));
+            stream.Write(BitConverter.GetBytes((short)TCPGameServerCmds.CMD_SPR_NEWUSER));
+            stream.Write(body);
+            Assert.True(GameStart.RunUntil(() => Global.Data.PlayGame, 300));
             return Global.Data.GameScene;
         }
 
@@ -116,7 +128,6 @@ namespace Game.Tests.World
         // leader stands.
         private static void WalkTo(GScene scene, Point pos)
         {
-            GameInstance.Game.CurrentSession.PlayGame = true;
             Assert.True(scene.AutoFindRoad(1, pos));
             Assert.True(GameStart.RunUntil(() => !StoryBoard.ContainStoryBoard(RoleID), 600));
         }
