@@ -1,4 +1,5 @@
 // Stands in for the UI widget library: the localized strings, loaded from a CSV table (a KEY column, then one column a language); Get gives the key back where the table has none.
+// As the library does, the first look-up before any table was loaded reads the player's own table, Resources "Localization".
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -46,6 +47,7 @@ public static class Localization
     public static string Get(string key)
     {
         if (key == null) return null;
+        if (!localizationHasBeenSet) LoadCSV(Resources.Load("Localization", typeof(TextAsset)) as TextAsset);
         string[] values;
         if (mDictionary.TryGetValue(key, out values) && values.Length > 0)
         {

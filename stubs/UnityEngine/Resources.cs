@@ -1,6 +1,7 @@
 // Stand-in for the game engine's Resources: a prefab the project keeps as a view (ViewFolder/<path>.view,
-// set by the host) is built from it once and kept; else a load gives what the host's maker of blank
-// placeholders gives for it (Placeholder), or null.
+// set by the host) is built from it once and kept; a text file kept there (<path>.csv, .txt, ...) loads as a
+// TextAsset of its bytes; else a load gives what the host's maker of blank placeholders gives for it
+// (Placeholder), or null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +37,11 @@ namespace UnityEngine
             {
                 return prefab.GetComponent(systemTypeInstance);
             }
+            TextAsset text = LoadText(path);
+            if (text != null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+            {
+                return text;
+            }
             return Placeholder != null ? Placeholder(path, systemTypeInstance) : null;
         }
 
@@ -53,6 +59,23 @@ namespace UnityEngine
                 s_Prefabs[path] = prefab;
             }
             return prefab;
+        }
+
+        private static TextAsset LoadText(string path)
+        {
+            string folder = ViewFolder == null ? null : Path.GetDirectoryName(Path.Combine(ViewFolder, path));
+            if (folder == null || !Directory.Exists(folder))
+            {
+                return null;
+            }
+            foreach (string file in Directory.GetFiles(folder, Path.GetFileName(path) + ".*"))
+            {
+                if (Path.GetFileNameWithoutExtension(file) == Path.GetFileName(path) && Path.GetExtension(file) != ".view")
+                {
+                    return new TextAsset(File.ReadAllBytes(file));
+                }
+            }
+            return null;
         }
 
         public static AsyncOperation UnloadUnusedAssets()

@@ -1,4 +1,5 @@
 using AldaRix.UIEngine;
+using Game.Tests.Start;
 using Xunit;
 
 namespace Game.Tests.UI
@@ -10,6 +11,8 @@ namespace Game.Tests.UI
         [Fact]
         public void TitleAndTabTablesNameTheWindowsTheirTextsMean()
         {
+            // The tables are built at TMUITool's first use, reading the tab titles from the player's assets.
+            GameStart.Start();
             Assert.Equal("biaotizi_juese", TMUITool.GetBtnIconName(E_UIWindows_Type.E_UIWindows_RoleUI));
             Assert.Equal("beibao", TMUITool.GetBtnIconName(E_UIWindows_Type.E_UIWindows_BeiBao));
             Assert.Equal(TMUITool.E_System_Type.E_Role_System, TMUITool.GetSystemByWindowType(E_UIWindows_Type.E_UIWindows_RoleUI));
