@@ -8,7 +8,8 @@ using AldaRix.UIEngine;
 /// <summary>
 /// Verifies the platform sign-in with the verify-account server (the verifyaccountserverip root
 /// param): the sign-in message goes up, the game account (uid, n, t, cm, token) comes back into the
-/// root params the login reads. Without an answer carrying a uid the sign-in view is shown again.
+/// root params the login reads, and the account's server list is fetched. Without an answer carrying a uid the
+/// sign-in view is shown again.
 /// </summary>
 public static class PlatformAccountVerify
 {
@@ -48,6 +49,7 @@ public static class PlatformAccountVerify
         }
         LoginLogic login = (LoginLogic)GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI);
         login.ShowLogin(0);
+        login.GetDataForCallBack();
     }
 
     private static void OnVerifyFailed()

@@ -1,4 +1,5 @@
-// Stands in for the UI widget library: the UI camera and the last touch its events came from (no input is read).
+// Stands in for the UI widget library: the UI camera and the last touch its events came from (no input is read), and
+// its notification of a widget (the message a touch sends it), which a host's stand-in for touch calls.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -35,6 +36,17 @@ public class UICamera : MonoBehaviour
     }
 
     public static Camera currentCamera { get { return mainCamera != null ? mainCamera.cachedCamera : null; } }
+
+    /// <summary>
+    /// Sends the widget the message of a touch (OnPress, OnClick, OnSelect, ...), as the camera does on input.
+    /// </summary>
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go != null && go.activeInHierarchy)
+        {
+            go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+        }
+    }
 
     public static bool IsPressed(GameObject go)
     {

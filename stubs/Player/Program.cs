@@ -10,6 +10,8 @@ public static class PlayerMain
 {
     public static int Main(string[] args)
     {
+        Application.isEditor = true;
+        args = HostOptions.Take(args);
         int frames = args.Length > 0 ? int.Parse(args[0]) : int.MaxValue;
         Resources.Placeholder = BlankPrefab;
         GameObject main = new GameObject("MainGame");

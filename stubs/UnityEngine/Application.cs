@@ -14,10 +14,10 @@ namespace UnityEngine
             get { return true; }
         }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
+        /// <summary>
+        /// What the host sets: a host that runs the game's scripts from source, as the editor does, sets it.
+        /// </summary>
+        public static bool isEditor { get; set; }
 
         public static bool isMobilePlatform
         {

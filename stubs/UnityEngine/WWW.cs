@@ -1,7 +1,10 @@
 // Stand-in for the game engine's WWW: reads file:// and http(s):// addresses for real; done once the read ends.
+// An address without a scheme is taken as http://, as the engine does. http:// requests go through the standard HTTP
+// proxy setting: what the host sets in WWW.proxy, else the http_proxy environment variable.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -10,7 +13,12 @@ namespace UnityEngine
 {
     public class WWW : IDisposable
     {
-        private static readonly HttpClient s_Client = new HttpClient();
+        private static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { Proxy = new HostProxy(), UseProxy = true });
+
+        /// <summary>
+        /// The HTTP proxy (host:port or a URL) that the host sets; null takes the http_proxy environment variable.
+        /// </summary>
+        public static string proxy;
 
         private readonly string m_Url;
         private readonly Task m_Task;
@@ -32,6 +40,10 @@ namespace UnityEngine
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
+            if (!string.IsNullOrEmpty(url) && !url.Contains("://"))
+            {
+                url = "http://" + url;
+            }
             m_Url = url;
             m_Task = Task.Run(() => Fetch(url, postData, headers));
         }
@@ -143,6 +155,31 @@ namespace UnityEngine
         public static string EscapeURL(string s)
         {
             return Uri.EscapeDataString(s);
+        }
+    }
+
+    internal class HostProxy : IWebProxy
+    {
+        public ICredentials Credentials { get; set; }
+
+        public Uri GetProxy(Uri destination)
+        {
+            return ProxyUri();
+        }
+
+        public bool IsBypassed(Uri host)
+        {
+            return host.Scheme != Uri.UriSchemeHttp || ProxyUri() == null;
+        }
+
+        private static Uri ProxyUri()
+        {
+            string setting = WWW.proxy ?? Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+            if (string.IsNullOrEmpty(setting))
+            {
+                return null;
+            }
+            return new Uri(setting.Contains("://") ? setting : "http://" + setting);
         }
     }
 

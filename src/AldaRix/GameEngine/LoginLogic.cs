@@ -916,6 +916,8 @@ namespace AldaRix.GameEngine
 
             if (Context.IsHaiwai)
             {
+                //设置登录回调函数
+                TencentPluginMgr.SetTencentloginCallback();
                 this.ShowLogin(1);
             }
             else
@@ -1316,6 +1318,11 @@ namespace AldaRix.GameEngine
                         Global.RootParams["loginport"] = string.Empty + infoVo.nServerPort;
                     }
                     #endregion
+
+                    // The role manager connects to the game server at the chosen server's address and game port.
+                    Global.CurrentListData = new LineData();
+                    Global.CurrentListData.GameServerIP = Global.RootParams["serverip"];
+                    Global.CurrentListData.GameServerPort = Global.SafeConvertToInt32(Global.RootParams["gameport"]);
 
                     if (Global.Data.ServerData != null)
                     {

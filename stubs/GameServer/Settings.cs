@@ -1,0 +1,40 @@
+// Stand-in for the game's servers: its settings, read from a small JSON file shipped beside it (settings.json):
+// the one server it lists, where a new role starts, how long a role takes to delete, and the parts of random names.
+using System.IO;
+using System.Text.Json;
+
+namespace ServerStandIn
+{
+    public sealed class Settings
+    {
+        public int ServerId { get; set; }
+
+        public string ServerName { get; set; }
+
+        /// <summary>
+        /// From this many players online on, the server list shows the server busy.
+        /// </summary>
+        public int BusyOnline { get; set; }
+
+        public int StartMapCode { get; set; }
+
+        public int StartPosX { get; set; }
+
+        public int StartPosY { get; set; }
+
+        public int StartDirection { get; set; }
+
+        public int StartLevel { get; set; }
+
+        public int DeleteRoleSeconds { get; set; }
+
+        public string[] NameStarts { get; set; }
+
+        public string[] NameEnds { get; set; }
+
+        public static Settings Load(string path)
+        {
+            return JsonSerializer.Deserialize<Settings>(File.ReadAllText(path));
+        }
+    }
+}

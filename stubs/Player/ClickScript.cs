@@ -1,0 +1,201 @@
+// Stand-in for the touch screen: plays a short script of clicks and typed text on the game's widgets, named by their
+// names in the loaded window trees (a path of names, the last ones enough: "Login_Button", "LoginUI/Panel/MsgLable"),
+// through the widgets' own handlers, as the UI camera sends a touch (OnPress, OnClick; OnSelect and the value of a
+// UIInput). One command a line; '#' starts a comment:
+//   wait N                  let N frames pass
+//   waitfor PATH [N]        wait (up to N frames, 900 by default) for the widget to be shown
+//   waitcmd NAME [N]        wait (up to N frames) until the game client has received the server command NAME
+//   click PATH              press, release and click the widget
+//   type PATH TEXT          select the input, set its text (the rest of the line, maybe empty), deselect it
+//   submit PATH             submit the input, as the Enter key does
+//   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
+//                           game's windows), which the sign-in stand-in answers for
+//   quit                    end the player
+// A step that cannot be done ends the player with exit code 1.
+using System;
+using System.Collections.Generic;
+using AldaRix.GameEngine.Network;
+using UnityEngine;
+
+public class ClickScript : MonoBehaviour
+{
+    private const int DefaultTimeout = 900;
+
+    private static readonly HashSet<string> s_Received = new HashSet<string>();
+
+    private List<string> m_Lines;
+    private int m_Line;
+    private int m_Waited;
+
+    public static void Play(List<string> lines)
+    {
+        WatchCommands();
+        GameObject host = new GameObject("ClickScript");
+        UnityEngine.Object.DontDestroyOnLoad(host);
+        host.AddComponent<ClickScript>().m_Lines = lines;
+    }
+
+    /// <summary>
+    /// Notes and logs each command the game's connections receive.
+    /// </summary>
+    private static void WatchCommands()
+    {
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCPGame).TypeHandle);
+        ProcessServerCmdHandler game = TCPClient.ProcessServerCmd;
+        TCPClient.ProcessServerCmd = (client, id, data, count) =>
+        {
+            string name = Enum.IsDefined(typeof(TCPGameServerCmds), id) ? ((TCPGameServerCmds)id).ToString() : id.ToString();
+            lock (s_Received)
+            {
+                s_Received.Add(name);
+            }
+            Console.WriteLine("[Player] received {0} ({1} bytes)", name, count);
+            return game(client, id, data, count);
+        };
+    }
+
+    /// <summary>
+    /// One step a frame, so that what a touch starts runs before the next.
+    /// </summary>
+    private void Update()
+    {
+        while (m_Line < m_Lines.Count)
+        {
+            string line = m_Lines[m_Line].Trim();
+            int hash = line.IndexOf('#');
+            if (hash >= 0)
+            {
+                line = line.Substring(0, hash).Trim();
+            }
+            if (line.Length == 0)
+            {
+                m_Line++;
+                continue;
+            }
+            if (!Step(line))
+            {
+                m_Waited++;
+                return;
+            }
+            Console.WriteLine("[ClickScript] {0}", line);
+            m_Line++;
+            m_Waited = 0;
+            return;
+        }
+    }
+
+    /// <summary>
+    /// Does the line; false while it waits for a later frame.
+    /// </summary>
+    private bool Step(string line)
+    {
+        string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        string command = words[0];
+        string arg = words.Length > 1 ? words[1] : string.Empty;
+        switch (command)
+        {
+            case "wait":
+                return m_Waited >= int.Parse(arg);
+            case "waitfor":
+                return Find(arg) != null || TimedOut(line, words);
+            case "waitcmd":
+                lock (s_Received)
+                {
+                    if (s_Received.Contains(arg))
+                    {
+                        return true;
+                    }
+                }
+                return TimedOut(line, words);
+            case "click":
+                GameObject button = Shown(arg, line);
+                UICamera.Notify(button, "OnPress", true);
+                UICamera.Notify(button, "OnPress", false);
+                UICamera.Notify(button, "OnClick", null);
+                return true;
+            case "type":
+                GameObject field = Shown(arg, line);
+                UIInput input = field.GetComponent<UIInput>();
+                if (input == null)
+                {
+                    Fail(line, "not a text input");
+                }
+                int start = line.IndexOf(arg, command.Length, StringComparison.Ordinal) + arg.Length;
+                UICamera.Notify(field, "OnSelect", true);
+                input.value = line.Substring(start).Trim();
+                UICamera.Notify(field, "OnSelect", false);
+                return true;
+            case "submit":
+                UIInput submitted = Shown(arg, line).GetComponent<UIInput>();
+                if (submitted == null)
+                {
+                    Fail(line, "not a text input");
+                }
+                submitted.Submit();
+                return true;
+            case "account":
+                Msdk.WGPlatformUnity.openId = arg;
+                return true;
+            case "quit":
+                Application.Quit();
+                return true;
+            default:
+                Fail(line, "no such command");
+                return true;
+        }
+    }
+
+    private bool TimedOut(string line, string[] words)
+    {
+        int limit = words.Length > 2 ? int.Parse(words[2]) : DefaultTimeout;
+        if (m_Waited >= limit)
+        {
+            Fail(line, "not done after " + limit + " frames");
+        }
+        return false;
+    }
+
+    private GameObject Shown(string path, string line)
+    {
+        GameObject go = Find(path);
+        if (go == null)
+        {
+            Fail(line, "no such widget shown");
+        }
+        return go;
+    }
+
+    private static void Fail(string line, string why)
+    {
+        Console.WriteLine("[ClickScript] {0}: {1}", line, why);
+        Environment.Exit(1);
+    }
+
+    /// <summary>
+    /// The shown widget whose names, up its parents, end with the path's names.
+    /// </summary>
+    public static GameObject Find(string path)
+    {
+        string[] names = path.Split('/');
+        foreach (Transform t in Resources.FindObjectsOfTypeAll<Transform>())
+        {
+            if (t.gameObject.activeInHierarchy && Matches(t, names))
+            {
+                return t.gameObject;
+            }
+        }
+        return null;
+    }
+
+    private static bool Matches(Transform t, string[] names)
+    {
+        for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+        {
+            if (t == null || t.name.Replace("(Clone)", string.Empty) != names[i])
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+}
