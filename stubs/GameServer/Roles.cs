@@ -61,7 +61,8 @@ namespace ServerStandIn
 
         /// <summary>
         /// uid:zone:xinyue. Roles whose deletion has ended go first. Answers CMD_ROLE_LIST count:entries|...; with no
-        /// roles, CMD_ROLE_LOGIN 0 (the client then opens role creation); for another account, CMD_ROLE_LOGIN -4.
+        /// roles, CMD_ROLE_LOGIN 0 (the client then opens role creation); for another account, CMD_ROLE_LOGIN -4. Then
+        /// CMD_SEND_SECONDARY_PASSWD, which the client waits for before it enters with a role from the list.
         /// </summary>
         private static void RoleList(Connection connection, Request request)
         {
@@ -80,9 +81,13 @@ namespace ServerStandIn
             if (roles.Count == 0)
             {
                 connection.Send(TCPGameServerCmds.CMD_ROLE_LOGIN, "0:");
-                return;
             }
-            connection.Send(TCPGameServerCmds.CMD_ROLE_LIST, roles.Count + ":" + string.Join("|", roles.Select(Entry)));
+            else
+            {
+                connection.Send(TCPGameServerCmds.CMD_ROLE_LIST, roles.Count + ":" + string.Join("|", roles.Select(Entry)));
+            }
+            // The account's second password: set, and to be verified; none is kept here.
+            connection.Send(TCPGameServerCmds.CMD_SEND_SECONDARY_PASSWD, "0:0");
         }
 
         /// <summary>
@@ -213,8 +218,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// uid:roleID|version|token:systemInfo. Answers the RoleData of the account's role: what creation gave it and
-        /// where it is; a RoleID of -1 for a role not the account's.
+        /// uid:roleID|version|token:systemInfo. Answers the RoleData of the account's role: what creation gave it, where
+        /// it is, its common values (none yet raised from 0); a RoleID of -1 for a role not the account's.
         /// </summary>
         private static void BeginGame(Connection connection, Request request)
         {
@@ -245,6 +250,11 @@ namespace ServerStandIn
             data.PosY = role.PosY;
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
+            data.RoleCommonUseIntPamams = new Dictionary<int, int>();
+            foreach (RoleCommonUseIntParamsIndexs index in Enum.GetValues(typeof(RoleCommonUseIntParamsIndexs)))
+            {
+                data.RoleCommonUseIntPamams[(int)index] = 0;
+            }
             connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, data);
         }
     }
