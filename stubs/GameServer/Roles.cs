@@ -86,7 +86,7 @@ namespace ServerStandIn
             {
                 connection.Send(TCPGameServerCmds.CMD_ROLE_LIST, roles.Count + ":" + string.Join("|", roles.Select(Entry)));
             }
-            // The account's second password: set, and to be verified; none is kept here.
+            // The account's second password, whether one is set and must be verified: none is kept here.
             connection.Send(TCPGameServerCmds.CMD_SEND_SECONDARY_PASSWD, "0:0");
         }
 
