@@ -60,9 +60,9 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// uid:zone:xinyue. Roles whose deletion has ended go first. Answers CMD_ROLE_LIST count:entries|...; with no
-        /// roles, CMD_ROLE_LOGIN 0 (the client then opens role creation); for another account, CMD_ROLE_LOGIN -4. Then
-        /// CMD_SEND_SECONDARY_PASSWD, which the client waits for before it enters with a role from the list.
+        /// uid:zone:xinyue. Roles whose deletion has ended go first. Answers count:entries|...; with no roles, 0 (the
+        /// client then opens role creation); for another account, -4. Then CMD_SEND_SECONDARY_PASSWD, which the
+        /// client waits for before it enters with a role from the list.
         /// </summary>
         private static void RoleList(Connection connection, Request request)
         {

@@ -21,7 +21,7 @@ public class ClickScript : MonoBehaviour
 {
     private const int DefaultTimeout = 900;
 
-    private static readonly HashSet<string> s_Received = new HashSet<string>();
+    private static readonly HashSet<int> s_Received = new HashSet<int>();
 
     private List<string> m_Lines;
     private int m_Line;
@@ -44,12 +44,11 @@ public class ClickScript : MonoBehaviour
         ProcessServerCmdHandler game = TCPClient.ProcessServerCmd;
         TCPClient.ProcessServerCmd = (client, id, data, count) =>
         {
-            string name = Enum.IsDefined(typeof(TCPGameServerCmds), id) ? ((TCPGameServerCmds)id).ToString() : id.ToString();
             lock (s_Received)
             {
-                s_Received.Add(name);
+                s_Received.Add(id);
             }
-            Console.WriteLine("[Player] received {0} ({1} bytes)", name, count);
+            Console.WriteLine("[Player] received command {0} ({1} bytes)", id, count);
             return game(client, id, data, count);
         };
     }
@@ -99,9 +98,14 @@ public class ClickScript : MonoBehaviour
             case "waitfor":
                 return Find(arg) != null || TimedOut(line, words);
             case "waitcmd":
+                int id = CommandId(arg);
+                if (id < 0)
+                {
+                    Fail(line, "no such command");
+                }
                 lock (s_Received)
                 {
-                    if (s_Received.Contains(arg))
+                    if (s_Received.Contains(id))
                     {
                         return true;
                     }
@@ -143,6 +147,24 @@ public class ClickScript : MonoBehaviour
                 Fail(line, "no such command");
                 return true;
         }
+    }
+
+    /// <summary>
+    /// The id of a command named as the game names it (TCPGameServerCmds, TCPGameServerCmd, TCPLoginServerCmds), or
+    /// given as a number; -1 for none.
+    /// </summary>
+    private static int CommandId(string name)
+    {
+        foreach (Type type in new[] { typeof(TCPGameServerCmds), typeof(TCPGameServerCmd), typeof(TCPLoginServerCmds) })
+        {
+            object value;
+            if (Enum.TryParse(type, name, out value))
+            {
+                return Convert.ToInt32(value);
+            }
+        }
+        int id;
+        return int.TryParse(name, out id) ? id : -1;
     }
 
     private bool TimedOut(string line, string[] words)
