@@ -24,6 +24,7 @@ namespace UnityEngine
         private readonly Task m_Task;
         private byte[] m_Bytes;
         private string m_Error;
+        private AssetBundle m_Bundle;
         private Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, (byte[])null, null)
@@ -54,6 +55,11 @@ namespace UnityEngine
             {
                 if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
                 {
+                    if (Directory.Exists(new Uri(url).LocalPath))
+                    {
+                        m_Bundle = AssetBundle.LoadFromFile(new Uri(url).LocalPath);
+                        return;
+                    }
                     m_Bytes = File.ReadAllBytes(new Uri(url).LocalPath);
                     return;
                 }
@@ -138,9 +144,19 @@ namespace UnityEngine
             get { return texture; }
         }
 
+        /// <summary>
+        /// The bundle read: a file:// folder, or the zip archive of the bytes (see AssetBundle); else null.
+        /// </summary>
         public AssetBundle assetBundle
         {
-            get { return null; }
+            get
+            {
+                if (isDone && m_Bundle == null)
+                {
+                    m_Bundle = AssetBundle.LoadFromMemory(m_Bytes);
+                }
+                return isDone ? m_Bundle : null;
+            }
         }
 
         public void Dispose()
