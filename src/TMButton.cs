@@ -28,7 +28,7 @@ public class TMButton : UIImageButton
         {
             if (m_Label == null)
             {
-                m_Label = GetComponentInChildren<UILabel>();
+                m_Label = GetComponentInChildren<UILabel>(true);
             }
             return m_Label;
         }

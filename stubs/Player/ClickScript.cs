@@ -48,7 +48,7 @@ public class ClickScript : MonoBehaviour
             {
                 s_Received.Add(id);
             }
-            Console.WriteLine("[Player] received command {0} ({1} bytes)", id, count);
+            Console.WriteLine("[Player] received {0} ({1} bytes)", CommandName(id), count);
             return game(client, id, data, count);
         };
     }
@@ -165,6 +165,25 @@ public class ClickScript : MonoBehaviour
         }
         int id;
         return int.TryParse(name, out id) ? id : -1;
+    }
+
+    /// <summary>
+    /// The names the game gives the command id (a reply shares its request's id), or the id.
+    /// </summary>
+    private static string CommandName(int id)
+    {
+        List<string> names = new List<string>();
+        foreach (Type type in new[] { typeof(TCPGameServerCmds), typeof(TCPGameServerCmd), typeof(TCPLoginServerCmds) })
+        {
+            foreach (string name in Enum.GetNames(type))
+            {
+                if (Convert.ToInt32(Enum.Parse(type, name)) == id)
+                {
+                    names.Add(name);
+                }
+            }
+        }
+        return names.Count > 0 ? string.Join("/", names) : id.ToString();
     }
 
     private bool TimedOut(string line, string[] words)

@@ -13,6 +13,8 @@ namespace Game.Tests.Start
         {
             if (s_Game == null)
             {
+                // The host runs the scripts from source, as the editor does (stubs/Player).
+                Application.isEditor = true;
                 s_Game = FirstScene.Load();
             }
             return s_Game;
