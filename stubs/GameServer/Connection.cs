@@ -80,14 +80,14 @@ namespace ServerStandIn
 
         public void Send<TCmd>(TCmd cmd, string text) where TCmd : Enum
         {
-            Server.Log("{0} <- {1} {2}", Remote, cmd, text);
+            Server.Log("{0} <- {1} {2}", Remote, CommandTable.NameOf(Convert.ToInt32(cmd)), text);
             Send(Convert.ToInt32(cmd), Encoding.UTF8.GetBytes(text));
         }
 
         public void SendProto<TCmd, T>(TCmd cmd, T data) where TCmd : Enum
         {
             byte[] bytes = DataHelperEx.ObjectToBytes<T>(data);
-            Server.Log("{0} <- {1} {2} ({3} bytes)", Remote, cmd, typeof(T).Name, bytes.Length);
+            Server.Log("{0} <- {1} {2} ({3} bytes)", Remote, CommandTable.NameOf(Convert.ToInt32(cmd)), typeof(T).Name, bytes.Length);
             Send(Convert.ToInt32(cmd), bytes);
         }
 

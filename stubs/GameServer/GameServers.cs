@@ -168,10 +168,10 @@ namespace ServerStandIn
                     CommandHandler handler = m_Commands.Find(request.CmdId);
                     if (handler == null)
                     {
-                        Log("{0} -> {1} {2}: no handler, not answered", connection.Remote, m_Commands.NameOf(request.CmdId), request.Describe());
+                        Log("{0} -> {1} {2}: no handler, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), request.Describe());
                         continue;
                     }
-                    Log("{0} -> {1} {2}", connection.Remote, m_Commands.NameOf(request.CmdId), request.Describe());
+                    Log("{0} -> {1} {2}", connection.Remote, CommandTable.NameOf(request.CmdId), request.Describe());
                     handler(connection, request);
                 }
             }
@@ -203,18 +203,18 @@ namespace ServerStandIn
     /// </summary>
     public sealed class CommandTable
     {
+        private static readonly Type[] s_CommandEnums = { typeof(AldaRix.GameEngine.Network.TCPGameServerCmds), typeof(AldaRix.GameEngine.Network.TCPGameServerCmd), typeof(AldaRix.GameEngine.Network.TCPLoginServerCmds) };
+
         private readonly Dictionary<int, CommandHandler> m_Handlers = new Dictionary<int, CommandHandler>();
-        private readonly Dictionary<int, string> m_Names = new Dictionary<int, string>();
 
         public void Add<TCmd>(TCmd cmd, CommandHandler handler) where TCmd : Enum
         {
             int id = Convert.ToInt32(cmd);
             if (m_Handlers.ContainsKey(id))
             {
-                throw new InvalidOperationException("two handlers for " + cmd);
+                throw new InvalidOperationException("two handlers for " + NameOf(id));
             }
             m_Handlers[id] = handler;
-            m_Names[id] = cmd.ToString();
         }
 
         public CommandHandler Find(int id)
@@ -223,22 +223,23 @@ namespace ServerStandIn
             return m_Handlers.TryGetValue(id, out handler) ? handler : null;
         }
 
-        public string NameOf(int id)
+        /// <summary>
+        /// The names the client gives the command id (a reply shares its request's id), or the id.
+        /// </summary>
+        public static string NameOf(int id)
         {
-            string name;
-            if (m_Names.TryGetValue(id, out name))
+            List<string> names = new List<string>();
+            foreach (Type type in s_CommandEnums)
             {
-                return name;
+                foreach (string name in Enum.GetNames(type))
+                {
+                    if (Convert.ToInt32(Enum.Parse(type, name)) == id)
+                    {
+                        names.Add(name);
+                    }
+                }
             }
-            if (Enum.IsDefined(typeof(AldaRix.GameEngine.Network.TCPGameServerCmds), id))
-            {
-                return ((AldaRix.GameEngine.Network.TCPGameServerCmds)id).ToString();
-            }
-            if (Enum.IsDefined(typeof(AldaRix.GameEngine.Network.TCPGameServerCmd), id))
-            {
-                return ((AldaRix.GameEngine.Network.TCPGameServerCmd)id).ToString();
-            }
-            return id.ToString();
+            return names.Count > 0 ? string.Join("/", names) : id.ToString();
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stands in for the UI widget library: a widget showing a whole texture; keeps the texture and shader.
+// Stands in for the UI widget library: a widget showing a whole texture; keeps the texture and shader (by default the
+// library's Unlit/Transparent Colored).
 using UnityEngine;
 
 public class UITexture : UIBasicSprite
@@ -9,7 +10,15 @@ public class UITexture : UIBasicSprite
 
     public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
 
-    public Shader shader { get { return mShader; } set { mShader = value; } }
+    public Shader shader
+    {
+        get
+        {
+            if (mShader == null) mShader = Shader.Find("Unlit/Transparent Colored");
+            return mShader;
+        }
+        set { mShader = value; }
+    }
 
     public Material GetDrawCallMaterial()
     {

@@ -8,6 +8,7 @@
 //   click PATH              press, release and click the widget
 //   type PATH TEXT          select the input, set its text (the rest of the line, maybe empty), deselect it
 //   submit PATH             submit the input, as the Enter key does
+//   show PATH               log the text the widget shows (its label)
 //   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
 //                           game's windows), which the sign-in stand-in answers for
 //   quit                    end the player
@@ -136,6 +137,10 @@ public class ClickScript : MonoBehaviour
                     Fail(line, "not a text input");
                 }
                 submitted.Submit();
+                return true;
+            case "show":
+                UILabel shown = Shown(arg, line).GetComponentInChildren<UILabel>(true);
+                Console.WriteLine("[ClickScript] {0} shows \"{1}\"", arg, shown != null ? shown.text : string.Empty);
                 return true;
             case "account":
                 Msdk.WGPlatformUnity.openId = arg;
