@@ -49,8 +49,8 @@ namespace Game.Tests.Login
                 FrameLoop.RunFrame();
             }
             Super.HideNetWaiting();
+            // The proxy setting stays on this machine: a request made later finds no server there.
             m_Servers.Stop();
-            WWW.proxy = null;
             File.Delete(m_StorePath);
         }
 
