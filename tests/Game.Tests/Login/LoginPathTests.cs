@@ -79,7 +79,11 @@ namespace Game.Tests.Login
             Msdk.WGPlatformUnity.openId = "newplayer";
             LoginLogic login = Login();
 
-            Click(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi");
+            // The terms agreed to, as the login button asks.
+            if (!Widget(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi").GetComponent<UIToggle>().value)
+            {
+                Click(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi");
+            }
             Click(login, "LoginUI/PlatformUserLogin/Login_Button");
             Assert.True(RunUntil(() => Global.RootParams["uid"] == m_Store.UidOfKnown("newplayer") && login.CurServerInfo != null));
 

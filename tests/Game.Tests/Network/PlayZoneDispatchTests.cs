@@ -93,13 +93,12 @@ namespace Game.Tests.Network
         private sealed class World : IDisposable
         {
             private readonly TcpListener m_Listener = new TcpListener(IPAddress.Loopback, 0);
-            private readonly GameObject m_Host;
             private readonly TcpClient m_Server;
 
             public World()
             {
-                m_Host = new GameObject("MainGame");
-                m_Host.AddComponent<MainGame>();
+                // The game of this test run, whose MainGame runs the main thread's queue.
+                global::Game.Tests.Start.GameStart.Start();
                 m_Listener.Start();
                 // A connection of its own, as a new login makes one.
                 GameInstance.Game = new TCPGame();
@@ -150,7 +149,6 @@ namespace Game.Tests.Network
                 GameInstance.Game.Release();
                 GameInstance.Game = new TCPGame();
                 m_Listener.Stop();
-                UnityEngine.Object.Destroy(m_Host);
                 FrameLoop.RunFrame();
             }
         }
