@@ -9,6 +9,14 @@ namespace Game.Tests.Start
     {
         private static MainGame s_Game;
 
+        // The player's resources are there from the start of the process, before any test touches the game's
+        // code (TMUITool's tables read the localization table the first time the class is used).
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void PointAtTheViews()
+        {
+            Resources.ViewFolder = FirstScene.ViewFolder();
+        }
+
         public static MainGame Start()
         {
             if (s_Game == null)
