@@ -219,7 +219,8 @@ namespace ServerStandIn
 
         /// <summary>
         /// uid:roleID|version|token:systemInfo. Answers the RoleData of the account's role: what creation gave it, where
-        /// it is, its common values (none yet raised from 0); a RoleID of -1 for a role not the account's.
+        /// it is, its life and magic full (settings), its common values (none yet raised from 0); a RoleID of -1 for a
+        /// role not the account's.
         /// </summary>
         private static void BeginGame(Connection connection, Request request)
         {
@@ -250,6 +251,8 @@ namespace ServerStandIn
             data.PosY = role.PosY;
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
+            data.NewLifeV = data.NewMaxLifeV = connection.Server.Settings.LifeV;
+            data.MagicV = data.MaxMagicV = connection.Server.Settings.MagicV;
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();
             foreach (RoleCommonUseIntParamsIndexs index in Enum.GetValues(typeof(RoleCommonUseIntParamsIndexs)))
             {

@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: its settings, read from a small JSON file shipped beside it (settings.json):
-// the one server it lists, where a new role starts, how long a role takes to delete, and the parts of random names.
+// the one server it lists, where a new role starts, the life and magic a role begins with, how long a role takes to
+// delete, and the parts of random names.
 using System.IO;
 using System.Text.Json;
 
@@ -25,6 +26,13 @@ namespace ServerStandIn
         public int StartDirection { get; set; }
 
         public int StartLevel { get; set; }
+
+        /// <summary>
+        /// The life and magic a role has, full, when it begins the game.
+        /// </summary>
+        public long LifeV { get; set; }
+
+        public int MagicV { get; set; }
 
         public int DeleteRoleSeconds { get; set; }
 
