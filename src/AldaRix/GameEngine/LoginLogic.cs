@@ -1684,8 +1684,8 @@ namespace AldaRix.GameEngine
             {
                 this.tcpClient.Disconnect(SocketShutdown.Both);
                 this.tcpClient.Destroy();
-                this.tcpClient = new AldaRix.GameEngine.Network.TCPClient(2);
             }
+            this.tcpClient = new AldaRix.GameEngine.Network.TCPClient(2);
         }
 
         #endregion

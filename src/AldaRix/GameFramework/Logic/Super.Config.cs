@@ -20,6 +20,9 @@ namespace AldaRix.GameFramework.Logic
             UIManage.LoadLocalizationCSV();
             ConfigThearchyParam.PreLoad();
             yield return XmlDataManager.PreLoadXmlData();
+            // The sounds' table (Sound.xml in GameRes_VO), then the sound manager's players and clips.
+            RalroTia.ConfigSounds.PreloadConfig(AssetBundleManager.GetAssetBundle("GameRes_VO"));
+            RalroTia.RalroTiaManager.Instance.InitializeConfigSettings();
             yield return MonsterVOLogic.InitLowMapRes();
             if (nextStep != null)
             {
