@@ -4,6 +4,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
+using AldaRix.GameEngine.Data;
 
 /// <summary>
 /// The world the play zone shows: the scene made once the first map has loaded, the map and the
@@ -27,6 +28,7 @@ public partial class PlayZone
         }
         LoadGameMap();
         ShowMainUI();
+        MUDebug.Log("the main screen opens");
         // The world starts here: the play zone takes the game server's commands before the server is
         // told of the role.
         InitPlayZone();
@@ -47,6 +49,11 @@ public partial class PlayZone
         }
         gameScene.LoadScene(roleData.MapCode, roleData.PosX, roleData.PosY, roleData.RoleDirection, true);
         Global.Data.LastMapCode = roleData.MapCode;
+        GMapData mapData = gameScene.CurrentMapData;
+        AldaRix.Drawing.Point cell = mapData.CentiMeter2Grid(gameScene.Leader.Coordinate);
+        MUDebug.Log(string.Format("map {0} loaded ({1} by {2} cm{3}), the leader {4} at ({5}, {6}), cell ({7}, {8})", roleData.MapCode,
+            mapData.MapWidth, mapData.MapHeight, Global.CurrentMapLoader == null ? ", no map bundle" : string.Empty,
+            roleData.RoleName, gameScene.Leader.Coordinate.X, gameScene.Leader.Coordinate.Y, cell.X, cell.Y));
     }
 
     /// <summary>

@@ -11,6 +11,9 @@
 //   show PATH               log the text the widget shows (its label)
 //   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
 //                           game's windows), which the sign-in stand-in answers for
+//   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
+//                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
+//                           done when the leader stands again (up to N frames), then logs where it stands
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -145,6 +148,25 @@ public class ClickScript : MonoBehaviour
             case "account":
                 Msdk.WGPlatformUnity.openId = arg;
                 return true;
+            case "walkto":
+                AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
+                if (scene == null || scene.Leader == null)
+                {
+                    Fail(line, "no leader on a map");
+                }
+                if (m_Waited == 0)
+                {
+                    scene.CancelLockObject(false);
+                    scene.AutoFindRoad(AldaRix.GameEngine.Logic.Global.Data.roleData.MapCode, new AldaRix.Drawing.Point(int.Parse(words[1]), int.Parse(words[2])));
+                    return false;
+                }
+                if (AldaRix.GameEngine.Logic.StoryBoard.ContainStoryBoard(scene.Leader.RoleID))
+                {
+                    return TimedOut(line, words, 3);
+                }
+                AldaRix.Drawing.Point at = scene.Leader.Coordinate;
+                Console.WriteLine("[ClickScript] the leader stands at ({0}, {1}), cell ({2}, {3})", at.X, at.Y, at.X / scene.CurrentMapData.GridSizeX, at.Y / scene.CurrentMapData.GridSizeY);
+                return true;
             case "quit":
                 Application.Quit();
                 return true;
@@ -191,9 +213,9 @@ public class ClickScript : MonoBehaviour
         return names.Count > 0 ? string.Join("/", names) : id.ToString();
     }
 
-    private bool TimedOut(string line, string[] words)
+    private bool TimedOut(string line, string[] words, int limitAt = 2)
     {
-        int limit = words.Length > 2 ? int.Parse(words[2]) : DefaultTimeout;
+        int limit = words.Length > limitAt ? int.Parse(words[limitAt]) : DefaultTimeout;
         if (m_Waited >= limit)
         {
             Fail(line, "not done after " + limit + " frames");
