@@ -25,10 +25,11 @@ public static class FirstScene
     }
 
     /// <summary>
-    /// Loads the scene: the UI root with its camera and the stages the windows stand on, the main camera,
-    /// the sound manager, the UI scene's cameras and light, the data object, then MainGame, which wakes
-    /// last and starts the game. They all outlive the scenes the game loads later (the login scene, the
-    /// maps), as MainGame and the sound manager keep themselves.
+    /// Loads the scene: the UI root with its camera (which grabs the blurred background behind pop-ups)
+    /// and the stages the windows stand on, the main camera, the sound manager, the UI scene's cameras and
+    /// light, the data object, then MainGame, which wakes last and starts the game. They all outlive the
+    /// scenes the game loads later (the login scene, the maps), as MainGame and the sound manager keep
+    /// themselves.
     /// </summary>
     public static MainGame Load()
     {
@@ -44,6 +45,7 @@ public static class FirstScene
         uiCamera.AddComponent<Camera>().orthographic = true;
         uiCamera.AddComponent<UICamera>();
         uiCamera.AddComponent<MyAnchorCamera>();
+        uiCamera.AddComponent<FxGrabBlurBackground>();
 
         GameObject mainCamera = new GameObject("Main Camera");
         mainCamera.tag = "MainCamera";

@@ -22,19 +22,20 @@ namespace Game.Tests.UI
                 GameInstance.Game.CurrentSession.roleData = new Server.Data.RoleData { RoleID = 1, Level = 1, GoodsDataList = new List<Server.Data.GoodsData>() };
             }
 
-            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ChiBangUI, true);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_BeiBao, true);
             FrameLoop.RunFrame();
 
             PublicNewLeftUILogic left = GameUIFrameLogic.GetInstance().m_iPublicNewLeftUILogic;
-            Assert.True(GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_ChiBangUI).isOpen());
+            Assert.True(GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BeiBao).isOpen());
             Assert.True(left.isOpen());
             Transform tabs = left.aTmUIPanel.transform.Find("LeftUI/BtnTable");
-            Assert.Equal(3, tabs.childCount);
-            Assert.Equal("E_UIWindows_ChiBangUI", tabs.GetChild(0).name);
-            Assert.Equal("STR_CHIBANG522", tabs.GetChild(0).Find("NormalState/Button_LabelNormal").GetComponent<UILabel>().text);
-            Assert.Equal("STR_LINGYU552", tabs.GetChild(2).Find("ActiveState/Button_LabelActive").GetComponent<UILabel>().text);
+            Assert.Equal(7, tabs.childCount);
+            Assert.Equal("E_UIWindows_RoleUI", tabs.GetChild(0).name);
+            Assert.Equal("STR_SHUXING7031", tabs.GetChild(0).Find("NormalState/Button_LabelNormal").GetComponent<UILabel>().text);
+            Assert.Equal("E_UIWindows_BeiBao", tabs.GetChild(1).name);
+            Assert.Equal("STR_BEIBAO7032", tabs.GetChild(1).Find("ActiveState/Button_LabelActive").GetComponent<UILabel>().text);
 
-            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ChiBangUI, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_BeiBao, false);
             FrameLoop.RunFrame();
         }
     }
