@@ -27,9 +27,9 @@ public static class FirstScene
     /// <summary>
     /// Loads the scene: the UI root with its camera (which grabs the blurred background behind pop-ups)
     /// and the stages the windows stand on, the main camera, the sound manager, the UI scene's cameras and
-    /// light, the data object, then MainGame, which wakes last and starts the game. They all outlive the
-    /// scenes the game loads later (the login scene, the maps), as MainGame and the sound manager keep
-    /// themselves.
+    /// light, the data object (with the debug flags the debug panel switches), then MainGame, which wakes
+    /// last and starts the game. They all outlive the scenes the game loads later (the login scene, the
+    /// maps), as MainGame and the sound manager keep themselves.
     /// </summary>
     public static MainGame Load()
     {
@@ -55,6 +55,7 @@ public static class FirstScene
         new GameObject("RalroTiaManager").AddComponent<RalroTiaManager>();
         GameObject data = new GameObject("DataObject");
         data.AddComponent<DataObject>();
+        data.AddComponent<DebugInfo>();
 
         GameObject uiScene = new GameObject("UISceneManager");
         uiScene.SetActive(false);
