@@ -1271,8 +1271,9 @@ public class ThearchyUILogic : SelroRel {
         }        
     }
     /// <summary>
-    /// Rank reward rows reuse existing grid children, and new ones are made from m_RankItem when
-    /// there are not enough. Extra children are hidden. A null list leaves the rows as they were.
+    /// Rank reward rows reuse existing grid children, and new ones are made from m_RankAwardItem
+    /// when there are not enough. Extra children are hidden. A null list leaves the rows as they
+    /// were.
     /// </summary>
     void InitRankPanel(List<TreasureRankAwardItem> awardList)
     {
@@ -1350,7 +1351,7 @@ public class ThearchyUILogic : SelroRel {
                     }
                     else
                     {
-                        rankItem = NGUITools.AddChild(m_RankAwardGrid.gameObject, m_RankItem);
+                        rankItem = NGUITools.AddChild(m_RankAwardGrid.gameObject, m_RankAwardItem);
                     }
 
                     if (rankItem != null)

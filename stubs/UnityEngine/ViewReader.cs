@@ -262,7 +262,7 @@ namespace UnityEngine
                 }
                 return list;
             }
-            if (typeof(Object).IsAssignableFrom(type))
+            if (typeof(Object).IsAssignableFrom(type) && !(value.StartsWith("{") && value.EndsWith("}")))
             {
                 Transform t = value == "." ? root.transform : value.Length > 1 && value[0] == '"' && value[value.Length - 1] == '"' ? FindNamed(root.transform, value.Substring(1, value.Length - 2)) : root.transform.Find(value);
                 if (t == null)
