@@ -44,6 +44,7 @@ public static class FirstScene
         uiCamera.AddComponent<Camera>().orthographic = true;
         uiCamera.AddComponent<UICamera>();
         uiCamera.AddComponent<MyAnchorCamera>();
+        uiCamera.AddComponent<FxGrabBlurBackground>();
 
         GameObject mainCamera = new GameObject("Main Camera");
         mainCamera.tag = "MainCamera";
