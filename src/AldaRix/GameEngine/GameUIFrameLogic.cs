@@ -273,7 +273,7 @@ namespace AldaRix.GameEngine
 
             Add(new FightTeamCreateLogic(), Localization.Get("STR_ZHANMENG172"));
             Add(new FightTeamManagerLogic(), Localization.Get("STR_ZHANMENG172"));
-            Add(new FightTeamEventLogic());
+            Add(new FightTeamEventLogic(), Localization.Get("STR_ZHANMENG172"));
             Add(new FightTeamFamilyLogic(), Localization.Get("STR_ZHANMENG172"));
             Add(new FightTeamDonateLogic(), Localization.Get("STR_ZHANMENG172"));
             Add(new FightTeamHouseEventLogic(), Localization.Get("STR_ZHANMENG172"));
