@@ -61,11 +61,17 @@ public static class FirstScene
         UISceneManager scene = uiScene.AddComponent<UISceneManager>();
         scene.UISceneCamera = Child(uiScene, "UISceneCamera").AddComponent<Camera>();
         scene.UIShadowCaster = Child(uiScene, "UIShadowCaster");
+        scene.UIShadowCaster.AddComponent<UIShadowCaster>();
         scene.UISceneLight = Child(uiScene, "UISceneLight").AddComponent<Light>();
         scene.RoleSkillCamera = Child(uiScene, "RoleSkillCamera").AddComponent<Camera>();
         scene.JingJiChangCamera = Child(uiScene, "JingJiChangCamera").AddComponent<Camera>();
         scene._jingJiChangCtrl = Child(uiScene, "JingJiChangCtrl");
         scene._jingJiChangCtrl.AddComponent<TweenRotation>();
+        for (int i = 1; i <= 5; i++)
+        {
+            // The turntable's pedestals, which the arena window shows its challengers' models on.
+            Child(scene._jingJiChangCtrl, "TaiZi" + i).AddComponent<Modal3DShow>();
+        }
         scene.RoleModel = Child(uiScene, "RoleModel");
         uiScene.SetActive(true);
 
