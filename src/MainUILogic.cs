@@ -22,6 +22,10 @@ public class MainUILogic : SelroRel
     private const string n_MapTip = "MapTip";
     private const string n_TopBtns = "TopBtns";
     private const string n_RTopBtnJoin = "RTopBtnJoin";
+    private const string n_BtnGongNeng = "BtnGongNeng";
+    private const string n_BtnBeiBao = "BtnBeiBao";
+    private const string n_BtnMap = "BtnMap";
+    private const string n_BtnChat = "BtnChat";
     private const string n_ChatNum = "ChatNum";
     private const string n_YuYinTiShi = "YuYinTiShi";
     private const string n_BtnDuiWuChat = "BtnDuiWuChat";
@@ -59,6 +63,10 @@ public class MainUILogic : SelroRel
     public static bool CloseGongNeng;
 
     public TMButton m_RTopBtnJoin;
+    public TMButton m_BtnGongNeng;
+    public TMButton m_BtnBeiBao;
+    public TMButton m_BtnMap;
+    public TMButton m_BtnChat;
     public GSkillIcon[] SkillIcons;
     public LaBaPanelControl MainLaBaControl;
 
@@ -107,7 +115,41 @@ public class MainUILogic : SelroRel
         {
             m_RTopBtnJoin.MouseLeftButtonUp = s => TMUITool.UI(E_UIWindows_Type.E_UIWindows_Joining, true, false, param: m_CurRankingType);
         }
+        m_BtnGongNeng = GetTMButton(n_BtnGongNeng);
+        if (m_BtnGongNeng != null)
+        {
+            // The main screen steps aside for the function grid; the grid's close shows it again
+            // (UIEntranceLogic.ProcessClose calls ShowCloseTween).
+            m_BtnGongNeng.MouseLeftButtonUp = s => PlayCloseTween(() => TMUITool.UI(E_UIWindows_Type.E_UIWindows_UIEntrance, true));
+        }
+        m_BtnBeiBao = GetTMButton(n_BtnBeiBao);
+        if (m_BtnBeiBao != null)
+        {
+            m_BtnBeiBao.MouseLeftButtonUp = s => TMUITool.UI(E_UIWindows_Type.E_UIWindows_BeiBao, true);
+        }
+        m_BtnMap = GetTMButton(n_BtnMap);
+        if (m_BtnMap != null)
+        {
+            m_BtnMap.MouseLeftButtonUp = s =>
+            {
+                HideMapTip();
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_AreaNavigation, true);
+            };
+        }
+        m_BtnChat = GetTMButton(n_BtnChat);
+        if (m_BtnChat != null)
+        {
+            m_BtnChat.MouseLeftButtonUp = s => OpenChat();
+        }
+        SetButtonClick(n_BtnSecretStore, () => TMUITool.UI(E_UIWindows_Type.E_UIWindows_SecretStore, true));
+        SetButtonClick(n_BtnShenGeJueXing, () => TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, true));
+        SetButtonClick(n_BtnH5YunYing, () => PlayZone.GetInstance().ShowUI(ChuanQiUI.YunYingHuoDongH5));
         SkillIcons = aTmUIPanel.GetComponentsInChildren<GSkillIcon>(true);
+        for (int i = 0; i < SkillIcons.Length; i++)
+        {
+            GSkillIcon icon = SkillIcons[i];
+            UIEventListener.Get(icon.gameObject).onClick = go => UseIconSkill(icon);
+        }
         MainLaBaControl = aTmUIPanel.GetComponentInChildren<LaBaPanelControl>(true);
         if (MainLaBaControl != null)
         {
@@ -124,6 +166,7 @@ public class MainUILogic : SelroRel
         UpdateLunchFromCenterState();
         CheckOpenSuperR();
         CheckBackpackHint();
+        OpenTaskBox();
     }
 
     public override void Update(float deltaTime)
@@ -154,6 +197,56 @@ public class MainUILogic : SelroRel
         {
             go.SetActive(active);
         }
+    }
+
+    /// <summary>
+    /// Wires a click on the named entry of the main screen, wherever it sits under it.
+    /// </summary>
+    private void SetButtonClick(string name, Action onClick)
+    {
+        GameObject go = FindChild(name);
+        if (go != null)
+        {
+            UIEventListener.Get(go).onClick = s => onClick();
+        }
+    }
+
+    /// <summary>
+    /// The task tracker beside the main screen: its registered window opens with it.
+    /// </summary>
+    private void OpenTaskBox()
+    {
+        SelroRel taskBox = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TaskBox);
+        if (taskBox != null && !taskBox.isOpen())
+        {
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskBox, true);
+        }
+    }
+
+    /// <summary>
+    /// The chat line opens the chat window; its messages count as read.
+    /// </summary>
+    private void OpenChat()
+    {
+        m_UnreadChatCount = 0;
+        if (m_ChatNum != null)
+        {
+            m_ChatNum.gameObject.SetActive(false);
+        }
+        SetChildActive(n_YuYinTiShi, false);
+        TMUITool.UI(E_UIWindows_Type.E_UIWindows_ChatUI, true);
+    }
+
+    /// <summary>
+    /// A skill button of the quick bar: the leader casts the skill it shows.
+    /// </summary>
+    private void UseIconSkill(GSkillIcon icon)
+    {
+        if (icon.TagCode <= 0 || PlayZone.GetInstance().scene == null)
+        {
+            return;
+        }
+        PlayZone.GetInstance().scene.ExternalSkillAttack(icon.TagCode, true);
     }
 
     private static MainUILogic OpenInstance()
