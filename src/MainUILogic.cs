@@ -172,7 +172,13 @@ public class MainUILogic : SelroRel
     public override void Update(float deltaTime)
     {
         base.Update(deltaTime);
-        if (curShowAwakenEquipTime < 0f || !isOpen())
+        if (!isOpen())
+        {
+            return;
+        }
+        // The leader's life and magic bars follow the role data the server's replies change.
+        InitHpMpStste();
+        if (curShowAwakenEquipTime < 0f)
         {
             return;
         }
