@@ -45,10 +45,11 @@ namespace Game.Tests.UI
 
         private static MainUILogic OpenMainScreen()
         {
+            // The start is over once the login window is up (or the world already holds the main screen).
             Assert.True(GameStart.RunUntil(() =>
             {
                 SelroRel login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI);
-                return login != null && login.isUILoadFinish;
+                return login != null && login.isUILoadFinish || GameUIFrameLogic.GetInstance().m_MainUILogic.isUILoadFinish;
             }));
             LoadShippedTables();
             if (Global.Data.roleData == null)
