@@ -12,12 +12,12 @@ using Xunit;
 
 namespace Game.Tests.UI
 {
-    // The main screen as the world opens it: its function-grid button opens the grid over it, and the grid's close
-    // gives it back.
+    // The main screen as the world opens it: its function-grid button opens the grid over it, the grid's close
+    // gives it back, and its bag button opens the bag.
     public class MainScreenTests
     {
-        // The shipped tables under the editor's game id, reloaded as a reload of the configs does (the start finds
-        // the game id in version.xml, which is not shipped).
+        // The shipped tables as the start loads them (under the editor's game id), reloaded as a reload of the
+        // configs does: a test that took a connection of its own while the start ran leaves them unloaded.
         private static void LoadShippedTables()
         {
             DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
@@ -59,8 +59,12 @@ namespace Game.Tests.UI
                     RoleID = 1, RoleName = "1", Level = 1, Occupation = 0, MapCode = 1,
                     GoodsDataList = new List<Server.Data.GoodsData>(),
                     SkillDataList = new List<Server.Data.SkillData>(),
-                    RoleCommonUseIntPamams = new Dictionary<int, int>(),
                 };
+            }
+            if (Global.Data.roleData.RoleCommonUseIntPamams == null)
+            {
+                // As the server's role data carries them (all 0 for a new role).
+                Global.Data.roleData.RoleCommonUseIntPamams = new Dictionary<int, int>();
             }
             MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
             main.Open();
@@ -69,7 +73,7 @@ namespace Game.Tests.UI
         }
 
         [Fact]
-        public void TheFunctionButtonOpensTheGridOverTheMainScreenAndItsCloseGivesItBack()
+        public void TheFunctionButtonOpensTheGridOverTheMainScreenAndTheBagButtonTheBag()
         {
             MainUILogic main = OpenMainScreen();
             SelroRel taskBox = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TaskBox);
@@ -86,6 +90,14 @@ namespace Game.Tests.UI
             FrameLoop.RunFrame();
             Assert.False(grid.isOpen());
             Assert.True(main.bSetVisible);
+
+            // The bag button opens the bag.
+            main.aTmUIPanel.transform.Find("RightBottomAnchor/BtnBeiBao").gameObject.SendMessage("OnClick");
+            FrameLoop.RunFrame();
+            SelroRel bag = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BeiBao);
+            Assert.True(bag.isOpen() && bag.isUILoadFinish);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_BeiBao, false);
+            FrameLoop.RunFrame();
         }
     }
 }
