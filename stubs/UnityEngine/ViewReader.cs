@@ -262,6 +262,11 @@ namespace UnityEngine
                 }
                 return list;
             }
+            if (type == typeof(Material))
+            {
+                // A material (art the prefab carries) is named by its shader.
+                return new Material(Shader.Find(value));
+            }
             if (typeof(Object).IsAssignableFrom(type))
             {
                 Transform t = value == "." ? root.transform : value.Length > 1 && value[0] == '"' && value[value.Length - 1] == '"' ? FindNamed(root.transform, value.Substring(1, value.Length - 2)) : root.transform.Find(value);
