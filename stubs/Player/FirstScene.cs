@@ -61,6 +61,7 @@ public static class FirstScene
         UISceneManager scene = uiScene.AddComponent<UISceneManager>();
         scene.UISceneCamera = Child(uiScene, "UISceneCamera").AddComponent<Camera>();
         scene.UIShadowCaster = Child(uiScene, "UIShadowCaster");
+        scene.UIShadowCaster.AddComponent<UIShadowCaster>();
         scene.UISceneLight = Child(uiScene, "UISceneLight").AddComponent<Light>();
         scene.RoleSkillCamera = Child(uiScene, "RoleSkillCamera").AddComponent<Camera>();
         scene.JingJiChangCamera = Child(uiScene, "JingJiChangCamera").AddComponent<Camera>();
