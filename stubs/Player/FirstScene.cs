@@ -67,6 +67,11 @@ public static class FirstScene
         scene.JingJiChangCamera = Child(uiScene, "JingJiChangCamera").AddComponent<Camera>();
         scene._jingJiChangCtrl = Child(uiScene, "JingJiChangCtrl");
         scene._jingJiChangCtrl.AddComponent<TweenRotation>();
+        for (int i = 1; i <= 5; i++)
+        {
+            // The turntable's pedestals, which the arena window shows its challengers' models on.
+            Child(scene._jingJiChangCtrl, "TaiZi" + i).AddComponent<Modal3DShow>();
+        }
         scene.RoleModel = Child(uiScene, "RoleModel");
         uiScene.SetActive(true);
 
