@@ -1,4 +1,4 @@
-// Stands in for the UI widget library: a checkbox or radio button; keeps its value, switches off the others of its group and runs onChange.
+// Stands in for the UI widget library: a checkbox or radio button; keeps its value, switches off the others of its group and runs onChange (also once on Start, for its starting state).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -64,12 +64,13 @@ public class UIToggle : MonoBehaviour
         list.Remove(this);
     }
 
+    // As the library does, the toggle takes its starting state on Start through Set, so onChange runs once for it.
     protected virtual void Start()
     {
         if (mStarted) return;
+        mIsActive = !startsActive;
         mStarted = true;
-        mIsActive = startsActive;
-        if (activeSprite != null) activeSprite.alpha = mIsActive ? 1f : 0f;
+        Set(startsActive);
     }
 
     private void OnClick()
@@ -82,8 +83,11 @@ public class UIToggle : MonoBehaviour
         if (validator != null && !validator(state)) return;
         if (!mStarted)
         {
-            mStarted = true;
-            mIsActive = startsActive;
+            // Before Start the state is only kept: Start applies it.
+            mIsActive = state;
+            startsActive = state;
+            if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
+            return;
         }
         if (mIsActive == state) return;
         if (group != 0 && state)
@@ -97,9 +101,18 @@ public class UIToggle : MonoBehaviour
         }
         mIsActive = state;
         if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
-        UIToggle before = current;
-        current = this;
-        EventDelegate.Execute(onChange);
-        current = before;
+        // As the library does, a change made while another toggle's onChange runs does not notify again.
+        if (current == null)
+        {
+            current = this;
+            try
+            {
+                EventDelegate.Execute(onChange);
+            }
+            finally
+            {
+                current = null;
+            }
+        }
     }
 }
