@@ -45,12 +45,13 @@ public partial class ChatUILogic
     }
 
     /// <summary>
-    /// A message came on this channel: the tab showing it adds it at once, or while the list is
-    /// locked counts it and shows the new message tip.
+    /// A message came on this channel: the tab showing it (the comprehensive tab shows every channel) adds it at
+    /// once, or while the list is locked counts it and shows the new message tip.
     /// </summary>
     public void GetNewMsg(ENUM_ChatChannel chatChannel)
     {
-        if (!isOpen() || CurChatUITab == ENUM_ChatUI.Private || chatChannel != GetChatChannelByChatTab(CurChatUITab))
+        ENUM_ChatChannel tabChannel = GetChatChannelByChatTab(CurChatUITab);
+        if (!isOpen() || CurChatUITab == ENUM_ChatUI.Private || (chatChannel != tabChannel && CurChatUITab != ENUM_ChatUI.All))
         {
             return;
         }
@@ -63,7 +64,7 @@ public partial class ChatUILogic
             }
             return;
         }
-        ChatMsg msg = ChatManager.GetInstance().GetNewMsg(chatChannel);
+        ChatMsg msg = ChatManager.GetInstance().GetNewMsg(tabChannel);
         if (msg == null)
         {
             return;

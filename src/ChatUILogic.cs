@@ -554,6 +554,228 @@ public partial class ChatUILogic : SelroRel
     protected override void OnUILoadFinish(bool bSuccess)
     {
         Instance = this;
+        if (!bSuccess)
+        {
+            return;
+        }
+        // The loudspeaker's voice button takes Instance's drag handler, so it is set up once Instance is this.
+        InitLoudSpeak();
+        // The last chosen channel tab comes back; the first time, the comprehensive tab.
+        aTmUIPanel.InItTabStateControlForOpenUI(OnSelectChatTab, LastChannelSelect == -1 ? (int)ENUM_ChatUI.All : LastChannelSelect);
+    }
+
+    protected override void InitializeComponent(bool bSuccess)
+    {
+        if (!bSuccess)
+        {
+            Close();
+            return;
+        }
+
+        //bottom
+        m_Send_Button = GetTMButton(Send_Button);
+        m_Other_Button = GetTMButton(Other_Button);
+        m_Speaker_Button = GetTMButton(Speaker_Button);
+        m_VoiceInput_Button = GetTMButton(VoiceInput_Button);
+        m_KeyBoard_Button = GetTMButton(KeyBoard_Button);
+        m_Voice_Button = GetTMButton(Voice_Button);
+        m_TextContainer = GetGameObject(TextContainer);
+        m_VoiceContainer = GetGameObject(VoiceContainer);
+        m_Input = GetUIInput(Input);
+        m_PopupList = GetGameObject(PopupList);
+        mUIPopupList = m_PopupList.GetComponent<UIPopupList>();
+        m_XiaoLaBa = GetTMButton(XiaoLaBa);
+        m_Close_Button = GetTMButton(Close_Button);
+        m_DisableChat = GetGameObject(DisableChat);
+        mLoudSpeakObj = GetGameObject(LoudSpeak);
+        m_SpeakeringOBJ = GetGameObject(SpeakeringOBJ);
+
+        //channel buttons
+        m_ButtonOBJ = GetGameObject(ButtonOBJ);
+        m_SiLiao_Button = GetTMButton(SiLiao_Button);
+
+        //list
+        m_Panel = GetUIScrollView(Panel);
+        m_TextList = GetTable(TextList);
+        m_ChatScrollBar = GetScrollBar(ChatScrollBar);
+        mSpringPanel = m_Panel.GetComponent<SpringPanel>();
+        m_Suo_Button = GetSprite(Suo_Button);
+        m_NewMessageTip = GetLabel(NewMessageTip);
+        m_AutoPlay = GetToggle(AutoPlay);
+
+        //prefabs
+        m_MineChatItem = GetGameObject(MineChatItem);
+        m_OtherChatItem = GetGameObject(OtherChatItem);
+        m_SystemChatItem = GetGameObject(SystemChatItem);
+        m_HongBaoResultLbl = GetGameObject(HongBaoResultLbl);
+        m_ExpressionItem = GetGameObject(ExpressionItem);
+        m_ChatRecord = GetGameObject(ChatRecord);
+        m_GoodContainer = GetGameObject(GoodContainer);
+        m_PageDot = GetSprite(PageDot);
+        m_SpeakeringObj = GetGameObject(SpeakeringObj);
+
+        //other panel
+        m_OtherPanel = GetGameObject(OtherPanel);
+        m_OtherPanelClose_Button = GetTMButton(OtherPanelClose_Button);
+        m_ContentScrollView = GetUIScrollView(ContentScrollView);
+        m_ContentGrid = GetGrid(ContentGrid);
+        m_PageTable = GetTable(PageTable);
+        m_nullText = GetLabel(nullText);
+        m_HongBao_Button = GetTMButton(HongBao_Button);
+        m_HongdianButton = GetGameObject(HongdianButton);
+        m_HongdianOther = GetGameObject(HongdianOther);
+
+        //role info
+        m_RoleInfoCaiDan = GetGameObject(RoleInfoCaiDan);
+        m_CloseRoleInfo = GetGameObject(CloseRoleInfo);
+        m_scrollView = GetUIScrollView(scrollView);
+        m_ShowRoleAttributeBtn = GetTMButton(ShowRoleAttributeBtn);
+        m_SiLiangBtn = GetTMButton(SiLiangBtn);
+        m_JiaoYiBtn = GetTMButton(JiaoYiBtn);
+        m_ZuDuiBtn = GetTMButton(ZuDuiBtn);
+        m_BangHuiBtn = GetTMButton(BangHuiBtn);
+        m_AddFriendBtn = GetTMButton(AddFriendBtn);
+        m_CopyName = GetTMButton(CopyName);
+        m_DontSeeIt = GetTMButton(DontSeeIt);
+        m_TipOff = GetTMButton(TipOff);
+        m_QiuHunBtn = GetTMButton("QiuHunBtn");
+
+        //MaiWang
+        m_HaveZhuBoObj = GetGameObject("HaveZhuBoObj");
+        m_NoHaveZhuBoObj = GetGameObject("NoHaveZhuBoObj");
+        m_ZhuBoHeadTex = GetUITexture("ZhuBoHeadTex");
+        m_ZhuBoNameLb = GetLabel("ZhuBoNameLb");
+        m_ZhuBoStateLb = GetLabel("ZhuBoStateLb");
+        m_Play_Button = GetTMButton("Play_Button");
+        m_Stop_Button = GetTMButton("Stop_Button");
+        m_More_Button = GetTMButton("More_Button");
+
+        //QiangMai
+        m_QiangMaiObj = GetGameObject("QiangMaiObj");
+        m_QMHaveObj = GetGameObject("QMHaveObj");
+        m_QMNoHaveObj = GetGameObject("QMNoHaveObj");
+        m_QMZhuBoHeadTex = GetUITexture("QMZhuBoHeadTex");
+        m_QMZhuBoNameLb = GetLabel("QMZhuBoNameLb");
+        m_QMZhuBoLastTimeLb = GetLabel("QMZhuBoLastTimeLb");
+        m_QMCountDownTimeLb = GetLabel("QMCountDownTimeLb");
+        m_QMQiangMai_Button = GetTMButton("QMQiangMai_Button");
+        m_QMMore_Button = GetTMButton("QMMore_Button");
+        m_QMPlay_Button = GetTMButton("QMPlay_Button");
+        m_QMStop_Button = GetTMButton("QMStop_Button");
+        m_CostNotEnougthObj = GetGameObject("CostNotEnougthObj");
+        m_QMCostGoodIconParent = GetGameObject("QMCostGoodIconParent");
+
+        m_Send_Button.MouseLeftButtonUp = (GameObject s) =>
+        {
+            // The loudspeaker's input is reset when it opens again; the chat input is emptied for the next line.
+            if (SendMessage() && !mLoudSpeakObj.activeSelf)
+            {
+                m_Input.value = string.Empty;
+            }
+        };
+        m_Other_Button.MouseLeftButtonUp = (GameObject s) =>
+        {
+            if (m_OtherPanel.activeSelf)
+            {
+                m_OtherPanel.SetActive(false);
+            }
+            else
+            {
+                m_OtherPanel.SetActive(true);
+                m_OtherPanel.GetComponent<TMUIModulePanel>().InItTabStateControlForOpenUI(ShowOtherPanel, (int)ENUM_ChildUIPanel.BiaoQing);
+            }
+        };
+        m_OtherPanelClose_Button.MouseLeftButtonUp = (GameObject s) => { CloseOtherPanel(); };
+        m_Close_Button.MouseLeftButtonUp = (GameObject s) => { Close(); };
+        m_XiaoLaBa.MouseLeftButtonUp = (GameObject s) =>
+        {
+            mLoudSpeakObj.SetActive(true);
+            ShowLoudSpeakContent();
+        };
+        m_Voice_Button.MouseLeftButtonUp = (GameObject s) => { SwitchTextOrVoice(false); };
+        m_KeyBoard_Button.MouseLeftButtonUp = (GameObject s) => { SwitchTextOrVoice(true); };
+        m_Speaker_Button.OnPress = ProcessPressSpeekerButton;
+        UIEventListener.Get(m_Speaker_Button.gameObject).onDrag = ProcessDragSpeekerButton;
+        m_VoiceInput_Button.OnPress = ProcessPressSpeekerButton;
+        UIEventListener.Get(m_VoiceInput_Button.gameObject).onDrag = ProcessDragSpeekerButton;
+        UIEventListener.Get(m_Suo_Button.gameObject).onClick = OnClicktLockBtn;
+        EventDelegate.Add(m_ChatScrollBar.onChange, OnScrollViewBarChange);
+        m_Panel.onDragFinished = OnChatUIScrollViewDragFinished;
+
+        // The channel a message on the comprehensive tab goes out on.
+        mUIPopupList.items.Clear();
+        mUIPopupList.items.Add(ChatManager.GetInstance().GetNameStrByChatChannel(ENUM_ChatChannel.World));
+        mUIPopupList.items.Add(ChatManager.GetInstance().GetNameStrByChatChannel(ENUM_ChatChannel.Map));
+        mUIPopupList.items.Add(ChatManager.GetInstance().GetNameStrByChatChannel(ENUM_ChatChannel.Faction));
+        mUIPopupList.items.Add(ChatManager.GetInstance().GetNameStrByChatChannel(ENUM_ChatChannel.Team));
+        mUIPopupList.items.Add(ChatManager.GetInstance().GetNameStrByChatChannel(ENUM_ChatChannel.Private));
+        mUIPopupList.value = mUIPopupList.items[0];
+        EventDelegate.Add(mUIPopupList.onChange, OnChatChannelSelectionChange);
+
+        UIEventListener.Get(m_CloseRoleInfo).onClick = (GameObject s) => { m_RoleInfoCaiDan.SetActive(false); };
+        m_ShowRoleAttributeBtn.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(1, 0, nCurClickRoleName, nCurClickRoleID); };
+        m_SiLiangBtn.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(2, 0, nCurClickRoleName, nCurClickRoleID); };
+        m_JiaoYiBtn.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(3, 0, nCurClickRoleName, nCurClickRoleID); };
+        m_ZuDuiBtn.MouseLeftButtonUp = (GameObject s) =>
+        {
+            // A role near by in a team is asked to take us in; any other is invited to ours.
+            RoleData other = null;
+            bool isTeam = Global.Data.OtherRoles.TryGetValue(nCurClickRoleID, out other) && other.TeamID > 0;
+            ClickBtnFun(4, isTeam ? 2 : 1, nCurClickRoleName, nCurClickRoleID);
+        };
+        m_BangHuiBtn.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(5, 0, nCurClickRoleName, nCurClickRoleID); };
+        m_AddFriendBtn.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(6, 0, nCurClickRoleName, nCurClickRoleID); };
+        m_CopyName.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(7, 0, nCurClickRoleName, nCurClickRoleID); };
+        m_DontSeeIt.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(8, 0, nCurClickRoleName, nCurClickRoleID); };
+        m_TipOff.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(9, 0, nCurClickRoleName, nCurClickRoleID); };
+        m_QiuHunBtn.MouseLeftButtonUp = (GameObject s) => { ClickBtnFun(10, 0, nCurClickRoleName, nCurClickRoleID); };
+
+        m_Play_Button.MouseLeftButtonUp = OnPlayBtnClick;
+        m_Stop_Button.MouseLeftButtonUp = OnStopBtnClick;
+        m_More_Button.MouseLeftButtonUp = OnPlayMoreBtnClick;
+        m_QMQiangMai_Button.MouseLeftButtonUp = OnQMQiangMai_ButtonClick;
+        m_QMMore_Button.MouseLeftButtonUp = OnQMMore_ButtonClick;
+        m_QMPlay_Button.MouseLeftButtonUp = OnQMPlay_ButtonClick;
+        m_QMStop_Button.MouseLeftButtonUp = OnQMStop_ButtonClick;
+
+        SetLockObj(false);
+    }
+
+    /// <summary>
+    /// A channel tab chosen: its messages, the channel a message goes out on (on the comprehensive tab, the one
+    /// the list picks), and the live voice panels of the MaiWang and QiangMai tabs.
+    /// </summary>
+    private bool OnSelectChatTab(int tab)
+    {
+        if (CurChatUITab == ENUM_ChatUI.QiangMai && tab != (int)ENUM_ChatUI.QiangMai)
+        {
+            QiangMaiDataManager.RequestSetInQiangMaiChannel(false);
+        }
+        CurChatUITab = (ENUM_ChatUI)tab;
+        LastChannelSelect = tab;
+        CurENUM_ChatChannel = GetChatChannelByChatTab(CurChatUITab);
+        m_PopupList.SetActive(CurChatUITab == ENUM_ChatUI.All);
+        if (CurChatUITab == ENUM_ChatUI.All)
+        {
+            OnChatChannelSelectionChange();
+        }
+        else if (CurChatUITab == ENUM_ChatUI.MaiWang)
+        {
+            RefreshZhuBoInfo();
+            MaiWangDataManager.RequestLastKingData();
+        }
+        else if (CurChatUITab == ENUM_ChatUI.QiangMai)
+        {
+            QiangMaiDataManager.RequestSetInQiangMaiChannel(true);
+            QiangMaiDataManager.RequestOnMicPeopleData();
+            RefreshQiangMaiUI();
+        }
+        ChatInfoTotal = 0;
+        SetLockObj(false);
+        m_NewMessageTip.gameObject.SetActive(false);
+        UpdateChatContext();
+        ProcessHongBaoBtn();
+        return true;
     }
 
     /// <summary>

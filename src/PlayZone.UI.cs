@@ -366,6 +366,7 @@ public partial class PlayZone
         otherRole.headIconURL = headIconURL;
         ChatManager.GetInstance().AddRecentChat(otherRole);
         ChatManager.GetInstance().CurPrivateChatRoleID = roleID;
+        ChatUILogic.LastChannelSelect = (int)ChatUILogic.ENUM_ChatUI.Private;
         TMUITool.UI(E_UIWindows_Type.E_UIWindows_ChatUI, true, false);
     }
 
