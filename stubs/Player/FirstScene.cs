@@ -25,8 +25,9 @@ public static class FirstScene
     }
 
     /// <summary>
-    /// Loads the scene: the UI root with its camera and the stages the windows stand on, the main camera,
-    /// the sound manager, the UI scene's cameras and light, the data object, then MainGame, which wakes
+    /// Loads the scene: the UI root with its camera (which grabs the blurred background behind pop-ups)
+    /// and the stages the windows stand on, the main camera, the sound manager, the UI scene's cameras and
+    /// light, the data object (with the debug flags the debug panel switches), then MainGame, which wakes
     /// last and starts the game. They all outlive the scenes the game loads later (the login scene, the
     /// maps), as MainGame and the sound manager keep themselves.
     /// </summary>
@@ -54,17 +55,24 @@ public static class FirstScene
         new GameObject("RalroTiaManager").AddComponent<RalroTiaManager>();
         GameObject data = new GameObject("DataObject");
         data.AddComponent<DataObject>();
+        data.AddComponent<DebugInfo>();
 
         GameObject uiScene = new GameObject("UISceneManager");
         uiScene.SetActive(false);
         UISceneManager scene = uiScene.AddComponent<UISceneManager>();
         scene.UISceneCamera = Child(uiScene, "UISceneCamera").AddComponent<Camera>();
         scene.UIShadowCaster = Child(uiScene, "UIShadowCaster");
+        scene.UIShadowCaster.AddComponent<UIShadowCaster>();
         scene.UISceneLight = Child(uiScene, "UISceneLight").AddComponent<Light>();
         scene.RoleSkillCamera = Child(uiScene, "RoleSkillCamera").AddComponent<Camera>();
         scene.JingJiChangCamera = Child(uiScene, "JingJiChangCamera").AddComponent<Camera>();
         scene._jingJiChangCtrl = Child(uiScene, "JingJiChangCtrl");
         scene._jingJiChangCtrl.AddComponent<TweenRotation>();
+        for (int i = 1; i <= 5; i++)
+        {
+            // The turntable's pedestals, which the arena window shows its challengers' models on.
+            Child(scene._jingJiChangCtrl, "TaiZi" + i).AddComponent<Modal3DShow>();
+        }
         scene.RoleModel = Child(uiScene, "RoleModel");
         uiScene.SetActive(true);
 
