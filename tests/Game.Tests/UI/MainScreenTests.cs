@@ -97,6 +97,8 @@ namespace Game.Tests.UI
             SelroRel bag = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BeiBao);
             Assert.True(bag.isOpen() && bag.isUILoadFinish);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_BeiBao, false);
+            // The login goes on under the main screen opened without the world: the screen closes again.
+            main.Close();
             FrameLoop.RunFrame();
         }
     }
