@@ -88,12 +88,11 @@ namespace Game.Tests.World
             Assert.True(RunUntil(() => login.isUILoadFinish));
             BackToLogin();
             Global.RootParams["login"] = "1";
-            TCPGame game = GameInstance.Game;
-            game.Disconnect();
-            game.Release();
-            game.ResetGameClient();
-            game.GameState = TCPGame.GameStates.CLIENT_INIT;
-            game.CurrentSession = new Session();
+            // A fresh connection, as the reconnect dialog makes one: what an earlier connection still has queued
+            // for the main thread stays with it.
+            GameInstance.Game.Disconnect();
+            GameInstance.Game.Release();
+            GameInstance.Game = new TCPGame();
 
             Msdk.WGPlatformUnity.openId = "walker";
             if (!Widget(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi").GetComponent<UIToggle>().value)
