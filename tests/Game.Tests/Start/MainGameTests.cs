@@ -18,6 +18,8 @@ namespace Game.Tests.Start
             Assert.Same(game, MainGame._current);
             Assert.Same(game, GameAppRoot.m_MainGame);
 
+            // What an earlier test's connection queued runs first.
+            FrameLoop.RunFrame();
             bool queued = false;
             MainGame.QueueOnMainThread(() => queued = true);
             Super.ShowNetWaiting("wait", true);

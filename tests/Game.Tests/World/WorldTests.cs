@@ -62,7 +62,7 @@ namespace Game.Tests.World
 
         // Back from the world to the login on a fresh connection, signed out of the platform as switching the account
         // does, and with no account known, as at the start.
-        private static void BackToLogin()
+        internal static void BackToLogin()
         {
             MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
             if (main != null && main.isOpen())
@@ -79,7 +79,7 @@ namespace Game.Tests.World
         private GScene EnterWorld()
         {
             GScene entered = Global.Data.GameScene;
-            if (entered != null && entered.Leader != null && Global.Data.roleData.RoleName == "Walker")
+            if (entered != null && entered.Leader != null && Global.Data.roleData != null && Global.Data.roleData.RoleName == "Walker")
             {
                 return entered;
             }
