@@ -7,6 +7,10 @@ namespace AldaRix.GameFramework.Logic
     {
         None = -1,
         Normal = 0,
+        /// <summary>
+        /// The world's plain maps, where the ranks open from the function grid: the class of a plain map.
+        /// </summary>
+        GameScene = Normal,
         NormalCopy = 1,
         TaskCopy = 4,
         BloodCastle = 5,
@@ -30,7 +34,6 @@ namespace AldaRix.GameFramework.Logic
         DragonBattle,
         ElementPracticeMap,
         GameLoading,
-        GameScene,
         GuZhanChang,
         HuanYingSiYuan,
         InitScene,
