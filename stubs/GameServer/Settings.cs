@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: its settings, read from a small JSON file shipped beside it (settings.json):
 // the one server it lists, where a new role starts, the life and magic a role begins with, how long a role takes to
-// delete, and the parts of random names.
+// delete, the parts of random names, and the NPCs on the maps.
 using System.IO;
 using System.Text.Json;
 
@@ -40,9 +40,14 @@ namespace ServerStandIn
 
         public string[] NameEnds { get; set; }
 
+        /// <summary>
+        /// The NPCs standing on the maps: the NPC's id (NPCInfoVO), its map, place and facing.
+        /// </summary>
+        public Server.Data.NPCRole[] Npcs { get; set; } = new Server.Data.NPCRole[0];
+
         public static Settings Load(string path)
         {
-            return JsonSerializer.Deserialize<Settings>(File.ReadAllText(path));
+            return JsonSerializer.Deserialize<Settings>(File.ReadAllText(path), new JsonSerializerOptions { IncludeFields = true });
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the game server's part in the world for the role that began the game on a
-// connection: its entry on its map (CMD_SPR_NEWUSER), which lets it play, and the end of its moves
-// (CMD_CS_MOVE_END): where it now stands is kept for its next begin and told to the others on its map.
+// connection: its entry on its map (CMD_SPR_NEWUSER), which lets it play and puts the map's NPCs (settings.json)
+// before it, and the end of its moves (CMD_CS_MOVE_END): where it now stands is kept for its next begin and told to
+// the others on its map.
 using System;
 using AldaRix.GameEngine.Network;
 using Server.Data;
@@ -17,7 +18,8 @@ namespace ServerStandIn
 
         /// <summary>
         /// roleID:ticks, once the client has loaded the role's map. Answers roleID for the role that began the game on
-        /// this connection (the client then plays); nothing for another.
+        /// this connection (the client then plays), then each NPC the settings place on the role's map (NPCRole);
+        /// nothing for another.
         /// </summary>
         private static void NewUser(Connection connection, Request request)
         {
@@ -26,6 +28,14 @@ namespace ServerStandIn
                 return;
             }
             connection.Send(TCPGameServerCmds.CMD_SPR_NEWUSER, connection.RoleID.ToString());
+            Store.Role role = connection.Server.Store.Find(connection.RoleID);
+            foreach (NPCRole npc in connection.Server.Settings.Npcs)
+            {
+                if (role != null && npc.MapCode == role.MapCode)
+                {
+                    connection.SendProto(TCPGameServerCmds.CMD_SPR_NEWNPC, npc);
+                }
+            }
         }
 
         /// <summary>
