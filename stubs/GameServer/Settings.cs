@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: its settings, read from a small JSON file shipped beside it (settings.json):
 // the one server it lists, where a new role starts, the life and magic a role begins with, how long a role takes to
-// delete, the parts of random names, and the NPCs on the maps.
+// delete, and the parts of random names.
 using System.IO;
 using System.Text.Json;
 
