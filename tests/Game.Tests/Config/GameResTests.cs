@@ -61,6 +61,7 @@ namespace Game.Tests.Config
             ConfigSystemParam.SetDataDirty();
             FreshTable<GoodVO>();
             FreshTable<TaskVO>();
+            FreshTable<TaskZhangJieVO>();
             LoadSplitIndex();
 
             GoodVO equip = ConfigVO<GoodVO>.Instance.GetData(1001);
@@ -72,6 +73,8 @@ namespace Game.Tests.Config
             Assert.Equal(1, drug.UsingMode);
             Assert.Null(drug.EquipProps);
             Assert.Equal(2, ConfigVO<TaskVO>.Instance.GetData(1).NextTask);
+            // A split table whose part is XML: the task chapters, which only the split index names.
+            Assert.Equal(2, ConfigVO<TaskZhangJieVO>.Instance.GetData(1).EndTaskID);
             Assert.Equal(1, ConfigSystemParam.GetSystemParamIntByName("FirstMainTaskID"));
         }
 
