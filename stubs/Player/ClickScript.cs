@@ -11,12 +11,12 @@
 //   show PATH               log the text the widget shows (its label)
 //   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
 //                           game's windows), which the sign-in stand-in answers for
-//   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
-//                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
-//                           done when the leader stands again (up to N frames), then logs where it stands
 //   talk ID                 a touch on the NPC of that id on the leader's map, as the scene takes one
 //                           (GScene.ExternalCallNpcDialog, as the task tracker calls it): near the leader its
 //                           dialogue opens, else the leader runs to it first
+//   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
+//                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
+//                           done when the leader stands again (up to N frames), then logs where it stands
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -151,6 +151,14 @@ public class ClickScript : MonoBehaviour
             case "account":
                 Msdk.WGPlatformUnity.openId = arg;
                 return true;
+            case "talk":
+                AldaRix.GameEngine.Scene.GScene map = PlayZone.GetInstance().scene;
+                if (map == null || map.Leader == null || AldaRix.GameEngine.Logic.ObjectsManager.FindSprite(int.Parse(arg) + 0x7F000000) == null)
+                {
+                    Fail(line, "no such NPC on the leader's map");
+                }
+                map.ExternalCallNpcDialog(int.Parse(arg));
+                return true;
             case "walkto":
                 AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
                 if (scene == null || scene.Leader == null)
@@ -169,14 +177,6 @@ public class ClickScript : MonoBehaviour
                 }
                 AldaRix.Drawing.Point at = scene.Leader.Coordinate;
                 Console.WriteLine("[ClickScript] the leader stands at ({0}, {1}), cell ({2}, {3})", at.X, at.Y, at.X / scene.CurrentMapData.GridSizeX, at.Y / scene.CurrentMapData.GridSizeY);
-                return true;
-            case "talk":
-                AldaRix.GameEngine.Scene.GScene map = PlayZone.GetInstance().scene;
-                if (map == null || map.Leader == null || AldaRix.GameEngine.Logic.ObjectsManager.FindSprite(int.Parse(arg) + 0x7F000000) == null)
-                {
-                    Fail(line, "no such NPC on the leader's map");
-                }
-                map.ExternalCallNpcDialog(int.Parse(arg));
                 return true;
             case "quit":
                 Application.Quit();
