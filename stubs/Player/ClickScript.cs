@@ -11,6 +11,9 @@
 //   show PATH               log the text the widget shows (its label)
 //   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
 //                           game's windows), which the sign-in stand-in answers for
+//   talk ID                 a touch on the NPC of that id on the leader's map, as the scene takes one
+//                           (GScene.ExternalCallNpcDialog, as the task tracker calls it): near the leader its
+//                           dialogue opens, else the leader runs to it first
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
 //                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
 //                           done when the leader stands again (up to N frames), then logs where it stands
@@ -147,6 +150,14 @@ public class ClickScript : MonoBehaviour
                 return true;
             case "account":
                 Msdk.WGPlatformUnity.openId = arg;
+                return true;
+            case "talk":
+                AldaRix.GameEngine.Scene.GScene map = PlayZone.GetInstance().scene;
+                if (map == null || map.Leader == null || AldaRix.GameEngine.Logic.ObjectsManager.FindSprite(int.Parse(arg) + 0x7F000000) == null)
+                {
+                    Fail(line, "no such NPC on the leader's map");
+                }
+                map.ExternalCallNpcDialog(int.Parse(arg));
                 return true;
             case "walkto":
                 AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
