@@ -4,7 +4,8 @@
 // (TCPGameServerCmds by name) and contract classes, and computes every answer from the request and its store of
 // accounts and roles (a file kept for the run, Store.cs); a new role starts where its settings file says.
 // Command handling is a table, one handler a command id: each area's file (Login.cs, Roles.cs, ...) is an
-// ICommandArea that adds its handlers, found when the servers start.
+// ICommandArea that adds its handlers, found when the servers start; an area may also add what the server sends
+// unasked once a command has been handled (the friends list once the role has entered the map).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,6 +39,11 @@ namespace ServerStandIn
         public Settings Settings { get; private set; }
 
         public Store Store { get; private set; }
+
+        /// <summary>
+        /// What each role is given as it first enters the game (the --seed file); null for nothing.
+        /// </summary>
+        public Seed Seed { get; set; }
 
         /// <summary>
         /// Where the log lines go (the console in the console program).
@@ -169,10 +175,16 @@ namespace ServerStandIn
                     if (handler == null)
                     {
                         Log("{0} -> {1} {2}: no handler, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), request.Describe());
-                        continue;
                     }
-                    Log("{0} -> {1} {2}", connection.Remote, CommandTable.NameOf(request.CmdId), request.Describe());
-                    handler(connection, request);
+                    else
+                    {
+                        Log("{0} -> {1} {2}", connection.Remote, CommandTable.NameOf(request.CmdId), request.Describe());
+                        handler(connection, request);
+                    }
+                    foreach (CommandHandler next in m_Commands.FindAfter(request.CmdId))
+                    {
+                        next(connection, request);
+                    }
                 }
             }
             catch (Exception ex)
@@ -206,6 +218,7 @@ namespace ServerStandIn
         private static readonly Type[] s_CommandEnums = { typeof(AldaRix.GameEngine.Network.TCPGameServerCmds), typeof(AldaRix.GameEngine.Network.TCPGameServerCmd), typeof(AldaRix.GameEngine.Network.TCPLoginServerCmds) };
 
         private readonly Dictionary<int, CommandHandler> m_Handlers = new Dictionary<int, CommandHandler>();
+        private readonly Dictionary<int, List<CommandHandler>> m_After = new Dictionary<int, List<CommandHandler>>();
 
         public void Add<TCmd>(TCmd cmd, CommandHandler handler) where TCmd : Enum
         {
@@ -221,6 +234,27 @@ namespace ServerStandIn
         {
             CommandHandler handler;
             return m_Handlers.TryGetValue(id, out handler) ? handler : null;
+        }
+
+        /// <summary>
+        /// What the server sends unasked once the command has been handled (by whichever area answers it).
+        /// </summary>
+        public void After<TCmd>(TCmd cmd, CommandHandler handler) where TCmd : Enum
+        {
+            int id = Convert.ToInt32(cmd);
+            List<CommandHandler> handlers;
+            if (!m_After.TryGetValue(id, out handlers))
+            {
+                handlers = new List<CommandHandler>();
+                m_After[id] = handlers;
+            }
+            handlers.Add(handler);
+        }
+
+        public IEnumerable<CommandHandler> FindAfter(int id)
+        {
+            List<CommandHandler> handlers;
+            return m_After.TryGetValue(id, out handlers) ? handlers : Enumerable.Empty<CommandHandler>();
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for the game's servers on this machine, as a console program:
-//   dotnet run --project stubs/GameServer -- [--http-port N] [--tcp-port N] [--store FILE] [--settings FILE]
+//   dotnet run --project stubs/GameServer -- [--http-port N] [--tcp-port N] [--store FILE] [--settings FILE] [--seed FILE]
 // serves the server lists and the account verify page over HTTP (the client's HTTP proxy setting points at it) and
 // the login and game server over TCP, on 127.0.0.1, until the process is stopped (Ctrl+C).
 using System;
@@ -21,6 +21,7 @@ namespace ServerStandIn
             int tcpPort = DefaultTcpPort;
             string store = DefaultStore;
             string settings = Path.Combine(AppContext.BaseDirectory, "settings.json");
+            string seed = null;
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -42,12 +43,20 @@ namespace ServerStandIn
                         settings = value;
                         i++;
                         break;
+                    case "--seed":
+                        seed = value;
+                        i++;
+                        break;
                     default:
-                        Console.Error.WriteLine("usage: GameServer [--http-port N] [--tcp-port N] [--store FILE] [--settings FILE]");
+                        Console.Error.WriteLine("usage: GameServer [--http-port N] [--tcp-port N] [--store FILE] [--settings FILE] [--seed FILE]");
                         return 2;
                 }
             }
             GameServers servers = new GameServers(Settings.Load(settings), new Store(store));
+            if (seed != null)
+            {
+                servers.Seed = Seed.Load(seed);
+            }
             servers.Start(IPAddress.Loopback, httpPort, tcpPort);
             Console.WriteLine("[GameServer] listening; the player's HTTP proxy setting: --proxy 127.0.0.1:{0}", servers.HttpPort);
             ManualResetEvent stop = new ManualResetEvent(false);

@@ -151,6 +151,7 @@ namespace ServerStandIn
             role.PosX = server.Settings.StartPosX;
             role.PosY = server.Settings.StartPosY;
             role.Direction = server.Settings.StartDirection;
+            role.BagNum = server.Settings.StartBagNum;
             role.RegTime = Now();
             role = server.Store.Add(role);
             if (role == null)
@@ -219,7 +220,8 @@ namespace ServerStandIn
 
         /// <summary>
         /// uid:roleID|version|token:systemInfo. Answers the RoleData of the account's role: what creation gave it, where
-        /// it is, its common values (none yet raised from 0); a RoleID of -1 for a role not the account's.
+        /// it is, its common values (none yet raised from 0), its money, bag, goods and tasks (the run's seed file given
+        /// to it first, once); a RoleID of -1 for a role not the account's.
         /// </summary>
         private static void BeginGame(Connection connection, Request request)
         {
@@ -238,6 +240,18 @@ namespace ServerStandIn
                 return;
             }
             connection.RoleID = role.RoleID;
+            GameServers server = connection.Server;
+            server.Store.Change(role, r =>
+            {
+                if (r.BagNum <= 0)
+                {
+                    r.BagNum = server.Settings.StartBagNum;
+                }
+                if (server.Seed != null && !r.Seeded)
+                {
+                    server.Seed.Give(server.Store, r);
+                }
+            });
             data.RoleID = role.RoleID;
             data.UserID = role.UserID;
             data.ZoneID = role.ZoneID;
@@ -250,6 +264,7 @@ namespace ServerStandIn
             data.PosY = role.PosY;
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
+            Leader.Fill(server.Store, role, data);
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();
             foreach (RoleCommonUseIntParamsIndexs index in Enum.GetValues(typeof(RoleCommonUseIntParamsIndexs)))
             {

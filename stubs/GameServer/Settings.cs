@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: its settings, read from a small JSON file shipped beside it (settings.json):
-// the one server it lists, where a new role starts, how long a role takes to delete, and the parts of random names.
+// the one server it lists, where a new role starts and the open grids of its bag, how long a role takes to delete, and the parts of random names.
 using System.IO;
 using System.Text.Json;
 
@@ -25,6 +25,8 @@ namespace ServerStandIn
         public int StartDirection { get; set; }
 
         public int StartLevel { get; set; }
+
+        public int StartBagNum { get; set; }
 
         public int DeleteRoleSeconds { get; set; }
 

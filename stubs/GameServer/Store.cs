@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: their database, a JSON file kept for the run (the path from the command line,
 // by default under the working directory): the accounts that signed in, each with the uid the verify page gave it,
-// and the roles they made. Written again after each change, so a second run finds them.
+// the roles they made, and what each role holds in the world (its money, bag, tasks, friends and mails). Written
+// again after each change, so a second run finds them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +45,126 @@ namespace ServerStandIn
             /// When a deletion asked for ends (unix seconds); 0 when none is pending.
             /// </summary>
             public long DeleteAt { get; set; }
+
+            /// <summary>
+            /// Whether the seed file of a run has been given to the role (once, as it first enters the game).
+            /// </summary>
+            public bool Seeded { get; set; }
+
+            /// <summary>
+            /// The open grids of the bag.
+            /// </summary>
+            public int BagNum { get; set; }
+
+            // The money, by the names RoleData gives them.
+            public long Money1 { get; set; }
+
+            public long YinLiang { get; set; }
+
+            public int Gold { get; set; }
+
+            public int UserMoney { get; set; }
+
+            public int CompletedMainTaskID { get; set; }
+
+            public List<Goods> Goods { get; set; } = new List<Goods>();
+
+            public List<Task> Tasks { get; set; } = new List<Task>();
+
+            public List<Friend> Friends { get; set; } = new List<Friend>();
+
+            public List<Mail> Mails { get; set; } = new List<Mail>();
+        }
+
+        /// <summary>
+        /// Goods the role holds: in the bag (Site 0, not in use) or worn (Using 1), at a grid (BagIndex).
+        /// </summary>
+        public sealed class Goods
+        {
+            public long Id { get; set; }
+
+            public int GoodsID { get; set; }
+
+            public int GCount { get; set; }
+
+            public int Site { get; set; }
+
+            public int Using { get; set; }
+
+            public int BagIndex { get; set; }
+
+            public int Binding { get; set; }
+        }
+
+        /// <summary>
+        /// A task the role is doing, with its two target counts.
+        /// </summary>
+        public sealed class Task
+        {
+            public int DbID { get; set; }
+
+            public int TaskID { get; set; }
+
+            public int Val1 { get; set; }
+
+            public int Val2 { get; set; }
+
+            public int StarLevel { get; set; }
+
+            public long AddTime { get; set; }
+        }
+
+        /// <summary>
+        /// A role on the role's friends list (or enemies, or black list: FriendType).
+        /// </summary>
+        public sealed class Friend
+        {
+            public long DbID { get; set; }
+
+            public int RoleID { get; set; }
+
+            public string Name { get; set; }
+
+            public int Level { get; set; }
+
+            public int Occupation { get; set; }
+
+            public int FriendType { get; set; }
+        }
+
+        /// <summary>
+        /// A mail to the role, with the goods and money attached to it.
+        /// </summary>
+        public sealed class Mail
+        {
+            public long MailID { get; set; }
+
+            public string Sender { get; set; }
+
+            public string Subject { get; set; }
+
+            public string Content { get; set; }
+
+            public long SendTime { get; set; }
+
+            public bool IsRead { get; set; }
+
+            public bool Fetched { get; set; }
+
+            public int Money1 { get; set; }
+
+            public int Gold { get; set; }
+
+            public List<MailGoods> Goods { get; set; } = new List<MailGoods>();
+        }
+
+        public sealed class MailGoods
+        {
+            public int GoodsID { get; set; }
+
+            public int GCount { get; set; }
+
+            public int Binding { get; set; }
         }
 
         public sealed class Data
@@ -51,6 +172,14 @@ namespace ServerStandIn
             public int NextUid { get; set; } = 10001;
 
             public int NextRoleID { get; set; } = 1;
+
+            public long NextGoodsID { get; set; } = 1;
+
+            public int NextTaskDbID { get; set; } = 1;
+
+            public long NextFriendDbID { get; set; } = 1;
+
+            public long NextMailID { get; set; } = 1;
 
             public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
 
@@ -162,6 +291,71 @@ namespace ServerStandIn
             {
                 change(role);
                 Save();
+            }
+        }
+
+        /// <summary>
+        /// Reads the role's holdings under the store's lock, changing nothing.
+        /// </summary>
+        public T Read<T>(Role role, Func<Role, T> read)
+        {
+            lock (m_Lock)
+            {
+                return read(role);
+            }
+        }
+
+        /// <summary>
+        /// A new id for a role not made by an account (a friend the seed file names), so that no role takes it later.
+        /// </summary>
+        public int NewRoleID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextRoleID++;
+            }
+        }
+
+        public long NewGoodsID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextGoodsID++;
+            }
+        }
+
+        public int NewTaskDbID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextTaskDbID++;
+            }
+        }
+
+        public long NewFriendDbID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextFriendDbID++;
+            }
+        }
+
+        public long NewMailID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextMailID++;
+            }
+        }
+
+        /// <summary>
+        /// The role of that name in the zone; null for none.
+        /// </summary>
+        public Role FindByName(int zoneID, string name)
+        {
+            lock (m_Lock)
+            {
+                return m_Data.Roles.FirstOrDefault(r => r.ZoneID == zoneID && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase));
             }
         }
 

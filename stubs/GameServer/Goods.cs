@@ -1,0 +1,249 @@
+// Stand-in for the game's servers: the leader's goods in the bag. Using goods answers under its request
+// (CMD_SPR_USEGOODS: SC_SprUseGoods, the count left); moving, wearing, taking off, dropping, selling, sorting and
+// splitting goods answer with what the client's world takes for a change of its goods: CMD_SPR_GOODSCHANGE
+// (SCModGoods: the goods' new site, use, count and grid; a count of 0 takes them out) for each goods changed, and
+// CMD_SPR_ADD_GOODS (GoodsData) for goods that are new. Prices and the goods' effects are the config tables',
+// which this stand-in does not read: a sale takes the goods and gives no money, a use only spends the goods.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using Server.Data;
+
+namespace ServerStandIn
+{
+    public sealed class Goods : ICommandArea
+    {
+        // SC_SprUseGoods.Result: used, no such goods of the role, fewer than asked.
+        private const int UseDone = 0;
+        private const int UseNoGoods = -1;
+        private const int UseTooFew = -2;
+
+        public void Register(CommandTable table)
+        {
+            table.Add(TCPGameServerCmds.CMD_SPR_USEGOODS, Use);
+            table.Add(TCPGameServerCmds.CMD_SPR_MODIFYGOODS, Modify);
+            table.Add(TCPGameServerCmds.CMD_SPR_MOD_GOODS, Modify);
+            table.Add(TCPGameServerCmds.CMD_SPR_ONEKEYQUICKSALEOUT, Sell);
+            table.Add(TCPGameServerCmds.CMD_SPR_RESETBAG, Sort);
+            table.Add(TCPGameServerCmds.CMD_SPR_SPLITGOODS, Split);
+            table.Add(TCPGameServerCmds.CMD_SPR_SPLIT_GOODS, Split);
+        }
+
+        /// <summary>
+        /// The goods change as the client's world reads it.
+        /// </summary>
+        public static SCModGoods Change(int roleID, int modType, Store.Goods goods, int gcount)
+        {
+            SCModGoods change = new SCModGoods();
+            change.RoleID = roleID;
+            change.ModType = modType;
+            change.ID = goods.Id;
+            change.GoodsID = goods.GoodsID;
+            change.IsUsing = goods.Using;
+            change.Site = goods.Site;
+            change.GCount = gcount;
+            change.BagIndex = goods.BagIndex;
+            return change;
+        }
+
+        /// <summary>
+        /// CS_SprUseGoods (roleID, dbID, goodsID, count). The count is spent (the goods go when none is left);
+        /// answers SC_SprUseGoods with the count left, or a negative result for goods the role does not hold or
+        /// holds fewer of.
+        /// </summary>
+        private static void Use(Connection connection, Request request)
+        {
+            CS_SprUseGoods use = DataHelperEx.BytesToObject<CS_SprUseGoods>(request.Bytes, 0, request.Bytes.Length);
+            if (use == null)
+            {
+                return;
+            }
+            Store.Role role = Leader.Of(connection, use.RoleId, request);
+            if (role == null)
+            {
+                return;
+            }
+            SC_SprUseGoods answer = new SC_SprUseGoods();
+            answer.DbId = use.DbId;
+            answer.GoodsId = use.GoodsId;
+            int count = Math.Max(1, use.UseNum);
+            connection.Server.Store.Change(role, r =>
+            {
+                Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == use.DbId && g.GoodsID == use.GoodsId);
+                if (goods == null)
+                {
+                    answer.Result = UseNoGoods;
+                    return;
+                }
+                if (goods.GCount < count)
+                {
+                    answer.Result = UseTooFew;
+                    answer.GCount = goods.GCount;
+                    return;
+                }
+                goods.GCount -= count;
+                if (goods.GCount <= 0)
+                {
+                    r.Goods.Remove(goods);
+                }
+                answer.Result = UseDone;
+                answer.GCount = goods.GCount;
+            });
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_USEGOODS, answer);
+        }
+
+        /// <summary>
+        /// roleID:modType:dbID:goodsID:using:site:count:bagIndex[:extra] (ModGoodsTypes). Dropping, destroying or
+        /// selling to an NPC takes the goods; wearing, taking off and moving give them the use, site, count (no more
+        /// than held) and grid asked. Answers CMD_SPR_GOODSCHANGE; goods the role does not hold are not answered.
+        /// </summary>
+        private static void Modify(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int modType = request.IntField(1);
+            long id;
+            long.TryParse(request.Field(2), out id);
+            SCModGoods change = null;
+            connection.Server.Store.Change(role, r =>
+            {
+                Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == id);
+                if (goods == null)
+                {
+                    return;
+                }
+                if (modType == (int)ModGoodsTypes.Abandon || modType == (int)ModGoodsTypes.Destroy || modType == (int)ModGoodsTypes.SaleToNpc)
+                {
+                    r.Goods.Remove(goods);
+                    change = Change(r.RoleID, modType, goods, 0);
+                    return;
+                }
+                int count = request.IntField(6);
+                goods.Using = request.IntField(4);
+                goods.Site = request.IntField(5);
+                goods.GCount = count > 0 ? Math.Min(count, goods.GCount) : goods.GCount;
+                goods.BagIndex = request.IntField(7);
+                change = Change(r.RoleID, modType, goods, goods.GCount);
+            });
+            if (change == null)
+            {
+                connection.Server.Log("{0} -> {1}: role {2} holds no goods {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
+                return;
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
+        }
+
+        /// <summary>
+        /// roleID:saleType:dbIDs:count, the ids separated by ','. Each goods the role holds goes (sold or recycled):
+        /// CMD_SPR_GOODSCHANGE with a count of 0 for each.
+        /// </summary>
+        private static void Sell(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            HashSet<long> ids = new HashSet<long>();
+            foreach (string field in request.Field(2).Split(new[] { ',', '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                long id;
+                if (long.TryParse(field, out id))
+                {
+                    ids.Add(id);
+                }
+            }
+            List<SCModGoods> changes = new List<SCModGoods>();
+            connection.Server.Store.Change(role, r =>
+            {
+                foreach (Store.Goods goods in r.Goods.Where(g => ids.Contains(g.Id) && g.Using == 0).ToList())
+                {
+                    r.Goods.Remove(goods);
+                    changes.Add(Change(r.RoleID, (int)ModGoodsTypes.SaleToNpc, goods, 0));
+                }
+            });
+            foreach (SCModGoods change in changes)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
+            }
+        }
+
+        /// <summary>
+        /// roleID. The goods in the bag take its grids from the first, ordered by goods id (then as they were):
+        /// CMD_SPR_GOODSCHANGE for each that moved.
+        /// </summary>
+        private static void Sort(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            List<SCModGoods> changes = new List<SCModGoods>();
+            connection.Server.Store.Change(role, r =>
+            {
+                int index = 0;
+                foreach (Store.Goods goods in r.Goods.Where(g => g.Site == Leader.BagSite && g.Using == 0).OrderBy(g => g.GoodsID).ThenBy(g => g.BagIndex).ToList())
+                {
+                    if (goods.BagIndex != index)
+                    {
+                        goods.BagIndex = index;
+                        changes.Add(Change(r.RoleID, (int)ModGoodsTypes.ModValue, goods, goods.GCount));
+                    }
+                    index++;
+                }
+            });
+            foreach (SCModGoods change in changes)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
+            }
+        }
+
+        /// <summary>
+        /// roleID:dbID:site:goodsID:newCount. newCount of the goods go to new goods in the bag's first free grid:
+        /// CMD_SPR_GOODSCHANGE for the goods split, CMD_SPR_ADD_GOODS for the new. Not answered when the count is not
+        /// fewer than held or the bag is full.
+        /// </summary>
+        private static void Split(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            long id;
+            long.TryParse(request.Field(1), out id);
+            int newCount = request.IntField(4);
+            SCModGoods change = null;
+            Store.Goods added = null;
+            GameServers server = connection.Server;
+            server.Store.Change(role, r =>
+            {
+                Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == id && g.GoodsID == request.IntField(3));
+                if (goods == null || newCount <= 0 || newCount >= goods.GCount)
+                {
+                    return;
+                }
+                added = Leader.AddToBag(server.Store, r, goods.GoodsID, newCount, goods.Binding);
+                if (added == null)
+                {
+                    return;
+                }
+                goods.GCount -= newCount;
+                change = Change(r.RoleID, (int)ModGoodsTypes.ModValue, goods, goods.GCount);
+            });
+            if (change == null)
+            {
+                server.Log("{0} -> {1}: goods {2} cannot be split by {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), id, newCount);
+                return;
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_ADD_GOODS, Leader.ToGoodsData(added));
+        }
+    }
+}

@@ -1,0 +1,133 @@
+// Stand-in for the game's servers: the role that plays on a connection as the in-world commands find it (the role
+// that began the game there, named by the request), what the game server tells the client of it as the game begins
+// (RoleData: its money, bag grids, goods and tasks), and its goods in the contract the client reads.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Server.Data;
+
+namespace ServerStandIn
+{
+    public static class Leader
+    {
+        /// <summary>
+        /// The bag's site; the goods in it are not in use.
+        /// </summary>
+        public const int BagSite = 0;
+
+        /// <summary>
+        /// A goods record with no time limit has these times.
+        /// </summary>
+        public const string NoTime = "1900-01-01 12:00:00";
+
+        /// <summary>
+        /// The role that began the game on the connection, when the request's field (most in-world requests start
+        /// with the role id) names it; else null, logged as not answered.
+        /// </summary>
+        public static Store.Role Of(Connection connection, Request request, int field = 0)
+        {
+            return Of(connection, request.IntField(field), request);
+        }
+
+        /// <summary>
+        /// The role that began the game on the connection, when roleID (from a protobuf request) is it.
+        /// </summary>
+        public static Store.Role Of(Connection connection, int roleID, Request request)
+        {
+            if (connection.RoleID < 0 || roleID != connection.RoleID)
+            {
+                connection.Server.Log("{0} -> {1}: role {2} has not begun the game on this connection, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), roleID);
+                return null;
+            }
+            return connection.Server.Store.Find(roleID);
+        }
+
+        /// <summary>
+        /// The open connection on which the role plays; null when it is not in the game.
+        /// </summary>
+        public static Connection ConnectionOf(GameServers server, int roleID)
+        {
+            return server.Connections.FirstOrDefault(c => c.RoleID == roleID);
+        }
+
+        /// <summary>
+        /// What RoleData carries of the role's holdings as the game begins.
+        /// </summary>
+        public static void Fill(Store store, Store.Role role, RoleData data)
+        {
+            store.Read(role, r =>
+            {
+                data.BagNum = r.BagNum;
+                data.Money1 = r.Money1;
+                data.YinLiang = r.YinLiang;
+                data.Gold = r.Gold;
+                data.UserMoney = r.UserMoney;
+                data.CompletedMainTaskID = r.CompletedMainTaskID;
+                data.GoodsDataList = r.Goods.Select(ToGoodsData).ToList();
+                data.TaskDataList = r.Tasks.Select(ToTaskData).ToList();
+                return data;
+            });
+        }
+
+        public static GoodsData ToGoodsData(Store.Goods goods)
+        {
+            GoodsData data = new GoodsData();
+            data.Id = goods.Id;
+            data.GoodsID = goods.GoodsID;
+            data.GCount = goods.GCount;
+            data.Site = goods.Site;
+            data.Using = goods.Using;
+            data.BagIndex = goods.BagIndex;
+            data.Binding = goods.Binding;
+            data.Starttime = NoTime;
+            data.Endtime = NoTime;
+            data.Props = string.Empty;
+            data.Jewellist = string.Empty;
+            data.ExcellenceDic = new Dictionary<long, double>();
+            return data;
+        }
+
+        public static TaskData ToTaskData(Store.Task task)
+        {
+            TaskData data = new TaskData();
+            data.DbID = task.DbID;
+            data.DoingTaskID = task.TaskID;
+            data.DoingTaskVal1 = task.Val1;
+            data.DoingTaskVal2 = task.Val2;
+            data.StarLevel = task.StarLevel;
+            data.AddDateTime = task.AddTime;
+            return data;
+        }
+
+        /// <summary>
+        /// The first grid of the bag that no goods take, or -1 when all its open grids are taken.
+        /// </summary>
+        public static int FreeBagIndex(Store.Role role)
+        {
+            HashSet<int> taken = new HashSet<int>(role.Goods.Where(g => g.Site == BagSite && g.Using == 0).Select(g => g.BagIndex));
+            for (int i = 0; i < role.BagNum; i++)
+            {
+                if (!taken.Contains(i))
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// New goods in the bag's first free grid, under the store's lock; null when the bag is full.
+        /// </summary>
+        public static Store.Goods AddToBag(Store store, Store.Role role, int goodsID, int count, int binding)
+        {
+            int index = FreeBagIndex(role);
+            if (index < 0 || count <= 0)
+            {
+                return null;
+            }
+            Store.Goods goods = new Store.Goods { Id = store.NewGoodsID(), GoodsID = goodsID, GCount = count, Site = BagSite, BagIndex = index, Binding = binding };
+            role.Goods.Add(goods);
+            return goods;
+        }
+    }
+}

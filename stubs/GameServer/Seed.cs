@@ -1,0 +1,168 @@
+// Stand-in for the game's servers: what a run gives each role as it first enters the game, from the JSON file that
+// the command line names (--seed FILE; seed.example.json beside this file is one): a level, the bag's open grids,
+// money (by RoleData's names), goods in the bag, the tasks it is doing, friends, and mails with their attachments.
+// Goods and tasks are ids of the client's config tables; a friend is the role of that name in the store, or a role
+// of its own (a new role id) when no account made one. What the file leaves out the role keeps.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace ServerStandIn
+{
+    public sealed class Seed
+    {
+        public sealed class SeedGoods
+        {
+            public int GoodsID { get; set; }
+
+            public int GCount { get; set; } = 1;
+
+            public int Binding { get; set; }
+        }
+
+        public sealed class SeedTask
+        {
+            public int TaskID { get; set; }
+
+            public int Val1 { get; set; }
+
+            public int Val2 { get; set; }
+        }
+
+        public sealed class SeedFriend
+        {
+            public string Name { get; set; }
+
+            public int Level { get; set; } = 1;
+
+            public int Occupation { get; set; }
+
+            /// <summary>
+            /// FriendType by name (Friends, Enemy, BlackList); Friends when left out.
+            /// </summary>
+            public string FriendType { get; set; }
+        }
+
+        public sealed class SeedMail
+        {
+            public string Sender { get; set; }
+
+            public string Subject { get; set; }
+
+            public string Content { get; set; }
+
+            public int Money1 { get; set; }
+
+            public int Gold { get; set; }
+
+            public List<SeedGoods> Goods { get; set; } = new List<SeedGoods>();
+        }
+
+        public int Level { get; set; }
+
+        public int BagNum { get; set; }
+
+        public long Money1 { get; set; }
+
+        public long YinLiang { get; set; }
+
+        public int Gold { get; set; }
+
+        public int UserMoney { get; set; }
+
+        public int CompletedMainTaskID { get; set; }
+
+        public List<SeedGoods> Goods { get; set; } = new List<SeedGoods>();
+
+        public List<SeedTask> Tasks { get; set; } = new List<SeedTask>();
+
+        public List<SeedFriend> Friends { get; set; } = new List<SeedFriend>();
+
+        public List<SeedMail> Mails { get; set; } = new List<SeedMail>();
+
+        public static Seed Load(string path)
+        {
+            JsonSerializerOptions options = new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+            return JsonSerializer.Deserialize<Seed>(File.ReadAllText(path), options);
+        }
+
+        /// <summary>
+        /// Gives the role what the file names, under the store's lock (Store.Change): goods go to the bag's free
+        /// grids (those past its open grids are left out), tasks and mails are added, friends not yet on its list
+        /// are added.
+        /// </summary>
+        public void Give(Store store, Store.Role role)
+        {
+            if (Level > 0)
+            {
+                role.Level = Level;
+            }
+            if (BagNum > 0)
+            {
+                role.BagNum = BagNum;
+            }
+            role.Money1 += Money1;
+            role.YinLiang += YinLiang;
+            role.Gold += Gold;
+            role.UserMoney += UserMoney;
+            role.CompletedMainTaskID = Math.Max(role.CompletedMainTaskID, CompletedMainTaskID);
+            foreach (SeedGoods goods in Goods ?? new List<SeedGoods>())
+            {
+                if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)
+                {
+                    break;
+                }
+            }
+            foreach (SeedTask task in Tasks ?? new List<SeedTask>())
+            {
+                if (!role.Tasks.Any(t => t.TaskID == task.TaskID))
+                {
+                    role.Tasks.Add(new Store.Task { DbID = store.NewTaskDbID(), TaskID = task.TaskID, Val1 = task.Val1, Val2 = task.Val2, AddTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+                }
+            }
+            foreach (SeedFriend friend in Friends ?? new List<SeedFriend>())
+            {
+                if (string.IsNullOrEmpty(friend.Name) || role.Friends.Any(f => string.Equals(f.Name, friend.Name, StringComparison.OrdinalIgnoreCase)))
+                {
+                    continue;
+                }
+                Store.Role other = store.FindByName(role.ZoneID, friend.Name);
+                Server.Data.FriendType type = Server.Data.FriendType.Friends;
+                if (!string.IsNullOrEmpty(friend.FriendType))
+                {
+                    type = Enum.Parse<Server.Data.FriendType>(friend.FriendType, true);
+                }
+                role.Friends.Add(new Store.Friend
+                {
+                    DbID = store.NewFriendDbID(),
+                    RoleID = other != null ? other.RoleID : store.NewRoleID(),
+                    Name = other != null ? other.Name : friend.Name,
+                    Level = other != null ? other.Level : friend.Level,
+                    Occupation = other != null ? other.Occupation : friend.Occupation,
+                    FriendType = (int)type,
+                });
+            }
+            foreach (SeedMail mail in Mails ?? new List<SeedMail>())
+            {
+                Store.Mail given = new Store.Mail
+                {
+                    MailID = store.NewMailID(),
+                    Sender = mail.Sender ?? string.Empty,
+                    Subject = mail.Subject ?? string.Empty,
+                    Content = mail.Content ?? string.Empty,
+                    SendTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                    Money1 = mail.Money1,
+                    Gold = mail.Gold,
+                };
+                foreach (SeedGoods goods in mail.Goods ?? new List<SeedGoods>())
+                {
+                    given.Goods.Add(new Store.MailGoods { GoodsID = goods.GoodsID, GCount = goods.GCount, Binding = goods.Binding });
+                }
+                role.Mails.Add(given);
+            }
+            role.Seeded = true;
+        }
+    }
+}
