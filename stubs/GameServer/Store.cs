@@ -67,6 +67,20 @@ namespace ServerStandIn
 
             public int CompletedMainTaskID { get; set; }
 
+            /// <summary>
+            /// The days the role has begun the game on, and the last (yyyy-MM-dd, the server's date).
+            /// </summary>
+            public int LoginDays { get; set; }
+
+            public string LastLoginDate { get; set; }
+
+            /// <summary>
+            /// The days of the month (yyyyMM) signed in on: bit d-1 for day d.
+            /// </summary>
+            public int SignMonth { get; set; }
+
+            public int SignMask { get; set; }
+
             public List<Goods> Goods { get; set; } = new List<Goods>();
 
             public List<Task> Tasks { get; set; } = new List<Task>();
