@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Network;
+using AldaRix.UIEngine;
+using Game.Tests.Start;
+using Server.Data;
+using ServerStandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.UI
+{
+    // The mail window, opened in the world, asks the game server for the role's mails and lists them as the answer
+    // comes: the connection logs on and begins the game with the role, as the client does, then the play zone takes
+    // its commands.
+    public class MailWindowTests : IDisposable
+    {
+        private readonly string m_StorePath = Path.Combine(Path.GetTempPath(), "mail-window-" + Guid.NewGuid().ToString("N") + ".json");
+        private readonly GameServers m_Servers;
+
+        public MailWindowTests()
+        {
+            Settings settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
+            Store store = new Store(m_StorePath);
+            m_Servers = new GameServers(settings, store);
+            m_Servers.Output = null;
+            m_Servers.Seed = new Seed();
+            m_Servers.Seed.Mails.Add(new Seed.SeedMail { Sender = "Mira", Subject = "Hello" });
+            m_Servers.Seed.Mails.Add(new Seed.SeedMail { Sender = "System", Subject = "Supplies", Goods = { new Seed.SeedGoods { GoodsID = 2001, GCount = 5 } } });
+            m_Servers.Start(IPAddress.Loopback, 0, 0);
+
+            string uid = store.UidOf("reader");
+            Store.Role role = store.Add(new Store.Role { UserID = uid, ZoneID = settings.ServerId, Name = "Reader", Level = 1 });
+            GameStart.Start();
+            GameInstance.Game = new TCPGame();
+            Session session = GameInstance.Game.CurrentSession;
+            session.UserID = uid;
+            session.UserName = "reader";
+            session.UserToken = m_Servers.AccountToken(uid, "reader");
+            session.RoleID = role.RoleID;
+            GameInstance.Game.Connect("127.0.0.1", m_Servers.TcpPort);
+            Assert.True(RunUntil(() => GameInstance.Game.GameState == TCPGame.GameStates.CLIENT_LOGON));
+
+            GameInstance.Game.SocketCommand += (s, e) =>
+            {
+                if (e.CmdID == (int)TCPGameServerCmds.CMD_ROLEDATA)
+                {
+                    session.roleData = DataHelperEx.BytesToObject<RoleData>(e.bytesData, 0, e.bytesData.Length);
+                }
+            };
+            GameInstance.Game.InitPlayGame();
+            Assert.True(RunUntil(() => session.roleData != null));
+            session.PlayGame = true;
+            PlayZone.GetInstance().InitPlayZone();
+        }
+
+        public void Dispose()
+        {
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_MailUI, false);
+            GameInstance.Game.Release();
+            GameInstance.Game = new TCPGame();
+            m_Servers.Stop();
+            FrameLoop.RunFrame();
+            File.Delete(m_StorePath);
+        }
+
+        private static bool RunUntil(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (DateTime.Now < end)
+            {
+                FrameLoop.RunFrame();
+                if (condition())
+                {
+                    return true;
+                }
+                System.Threading.Thread.Sleep(10);
+            }
+            return false;
+        }
+
+        [Fact]
+        public void TheMailWindowListsTheRolesMails()
+        {
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_MailUI, true);
+            SelroRel window = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MailUI);
+            Func<Transform[]> rows = () =>
+            {
+                Transform grid = window.aTmUIPanel == null ? null : window.aTmUIPanel.transform.GetComponentsInChildren<UIGrid>(true).FirstOrDefault(g => g.name == "MailGrid")?.transform;
+                return grid == null ? new Transform[0] : Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(t => t.gameObject.activeSelf).ToArray();
+            };
+            Assert.True(RunUntil(() => rows().Length == 2));
+
+            string[] subjects = rows().Select(r => r.GetComponentsInChildren<UILabel>(true).First(l => l.name == "SendNameLabelValue").text).ToArray();
+            Assert.Equal(new[] { "Hello", "Supplies" }, subjects.OrderBy(s => s).ToArray());
+        }
+    }
+}
