@@ -220,8 +220,8 @@ namespace ServerStandIn
 
         /// <summary>
         /// uid:roleID|version|token:systemInfo. Answers the RoleData of the account's role: what creation gave it, where
-        /// it is, its common values (none yet raised from 0), its money, bag, goods and tasks (the run's seed file given
-        /// to it first, once); a RoleID of -1 for a role not the account's.
+        /// it is, its life and magic full (settings), its common values (none yet raised from 0), its money, bag, goods
+        /// and tasks (the run's seed file given to it first, once); a RoleID of -1 for a role not the account's.
         /// </summary>
         private static void BeginGame(Connection connection, Request request)
         {
@@ -265,6 +265,8 @@ namespace ServerStandIn
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
+            data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
+            data.MagicV = data.MaxMagicV = server.Settings.MagicV;
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();
             foreach (RoleCommonUseIntParamsIndexs index in Enum.GetValues(typeof(RoleCommonUseIntParamsIndexs)))
             {

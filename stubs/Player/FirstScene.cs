@@ -27,9 +27,9 @@ public static class FirstScene
     /// <summary>
     /// Loads the scene: the UI root with its camera (which grabs the blurred background behind pop-ups)
     /// and the stages the windows stand on, the main camera, the sound manager, the UI scene's cameras and
-    /// light, the data object, then MainGame, which wakes last and starts the game. They all outlive the
-    /// scenes the game loads later (the login scene, the maps), as MainGame and the sound manager keep
-    /// themselves.
+    /// light, the data object (with the debug flags the debug panel switches), then MainGame, which wakes
+    /// last and starts the game. They all outlive the scenes the game loads later (the login scene, the
+    /// maps), as MainGame and the sound manager keep themselves.
     /// </summary>
     public static MainGame Load()
     {
@@ -55,6 +55,7 @@ public static class FirstScene
         new GameObject("RalroTiaManager").AddComponent<RalroTiaManager>();
         GameObject data = new GameObject("DataObject");
         data.AddComponent<DataObject>();
+        data.AddComponent<DebugInfo>();
 
         GameObject uiScene = new GameObject("UISceneManager");
         uiScene.SetActive(false);
@@ -74,6 +75,27 @@ public static class FirstScene
         }
         scene.RoleModel = Child(uiScene, "RoleModel");
         uiScene.SetActive(true);
+
+        // The heads-up displays over the map's sprites: the roles' names, life bars and hints, the monsters'
+        // and the NPCs', each on a panel of the UI root, with the UI's font and atlas.
+        GameObject hud = Child(uiRoot, "HUD");
+        hud.SetActive(false);
+        UIFont hudFont = Child(hud, "HUDFont").AddComponent<UIFont>();
+        UIAtlas hudAtlas = Child(hud, "HUDAtlas").AddComponent<UIAtlas>();
+        RoleInfoManager roleInfo = hud.AddComponent<RoleInfoManager>();
+        roleInfo.roleNamePanel = Child(hud, "RoleNamePanel").AddComponent<UIPanel>();
+        roleInfo.roleTitlePanel = Child(hud, "RoleTitlePanel").AddComponent<UIPanel>();
+        roleInfo.leaderHeadHintPanel = Child(hud, "LeaderHeadHintPanel").AddComponent<UIPanel>();
+        roleInfo.textFont = hudFont;
+        roleInfo.roleAtlas = hudAtlas;
+        MonsterInfoManager monsterInfo = hud.AddComponent<MonsterInfoManager>();
+        monsterInfo.nameTextPanel = Child(hud, "MonsterNamePanel").AddComponent<UIPanel>();
+        monsterInfo.lifeBarAtlas = hudAtlas;
+        monsterInfo.textFont = new Font();
+        NPCInfoManager npcInfo = hud.AddComponent<NPCInfoManager>();
+        npcInfo.panel = Child(hud, "NPCNamePanel").AddComponent<UIPanel>();
+        npcInfo.font = monsterInfo.textFont;
+        hud.SetActive(true);
 
         GameObject main = new GameObject("MainGame");
         main.SetActive(false);

@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using AldaRix.Drawing;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Scene;
+using AldaRix.GameFramework.Logic;
+using AldaRix.UIEngine;
+using Game.Tests.Start;
+using ServerStandIn;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Login.Touch;
+
+namespace Game.Tests.World
+{
+    // The world, entered as a player enters it: signed in against the servers' stand-in, a role made and the game
+    // begun with it. The role starts on the start map src/GameRes ships (48 by 48 cells of 1 m, a rock at cells
+    // 34-37, 28-31, a walled yard round 11-13, 35-37).
+    public class WorldTests : IClassFixture<WorldTests.Servers>
+    {
+        private readonly Servers m_Servers;
+
+        public WorldTests(Servers servers)
+        {
+            m_Servers = servers;
+        }
+
+        // The servers' stand-in for these tests, whose new roles start at (3099, 3001) on map 1; after them the game
+        // goes back to the login on a fresh connection, signed out.
+        public sealed class Servers : IDisposable
+        {
+            private readonly string m_StorePath = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid().ToString("N") + ".json");
+            private readonly GameServers m_Servers;
+
+            public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
+            public readonly Store Store;
+
+            public Servers()
+            {
+                Store = new Store(m_StorePath);
+                Settings.StartMapCode = 1;
+                Settings.StartPosX = 3099;
+                Settings.StartPosY = 3001;
+                m_Servers = new GameServers(Settings, Store);
+                m_Servers.Output = null;
+                m_Servers.Start(IPAddress.Loopback, 0, 0);
+                WWW.proxy = "127.0.0.1:" + m_Servers.HttpPort;
+            }
+
+            public void Dispose()
+            {
+                BackToLogin();
+                Super.HideNetWaiting();
+                m_Servers.Stop();
+                File.Delete(m_StorePath);
+            }
+        }
+
+        // Back from the world to the login on a fresh connection, signed out of the platform as switching the account
+        // does, and with no account known, as at the start.
+        private static void BackToLogin()
+        {
+            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
+            if (main != null && main.isOpen())
+            {
+                PlayZone.GetInstance().ReturnLogin();
+                GameInstance.Game = new TCPGame();
+            }
+            LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
+            Assert.True(RunUntil(() => login.isOpen() && login.isUILoadFinish));
+            PlatSDKMgr.ReLogin();
+            Global.RootParams["uid"] = "-1";
+        }
+
+        private GScene EnterWorld()
+        {
+            GScene entered = Global.Data.GameScene;
+            if (entered != null && entered.Leader != null && Global.Data.roleData.RoleName == "Walker")
+            {
+                return entered;
+            }
+            GameStart.Start();
+            LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
+            Assert.True(RunUntil(() => login.isUILoadFinish));
+            BackToLogin();
+            Global.RootParams["login"] = "1";
+            TCPGame game = GameInstance.Game;
+            game.Disconnect();
+            game.Release();
+            game.ResetGameClient();
+            game.GameState = TCPGame.GameStates.CLIENT_INIT;
+            game.CurrentSession = new Session();
+
+            Msdk.WGPlatformUnity.openId = "walker";
+            if (!Widget(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi").GetComponent<UIToggle>().value)
+            {
+                Click(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi");
+            }
+            Click(login, "LoginUI/PlatformUserLogin/Login_Button");
+            // The server the list recommends, the one the stand-in runs.
+            Assert.True(RunUntil(() => Global.RootParams["uid"] == m_Servers.Store.UidOfKnown("walker") && login.CurServerInfo != null));
+            Click(login, "LoginUI/PlatformUserLogin/Login_Button");
+
+            // The account has no role yet: the role made begins the game.
+            CreateRoleUILogic create = Window<CreateRoleUILogic>(E_UIWindows_Type.E_UIWindows_CreateRoleUI);
+            Assert.True(RunUntil(() => create.isOpen() && create.isUILoadFinish));
+            Type(create, "NameInput", "Walker");
+            Click(create, "BtnCreate");
+            Assert.True(RunUntil(() => Global.Data.GameScene != null && Global.Data.GameScene.Leader != null && Global.Data.PlayGame));
+            return Global.Data.GameScene;
+        }
+
+        private static Point Cell(GScene scene)
+        {
+            return scene.CurrentMapData.CentiMeter2Grid(scene.Leader.Coordinate);
+        }
+
+        // Walks to the cell of the point given on the map, as the area map's ground click does (running), until the
+        // leader stands; gives the path of cells the client sent with the move (its start cell first).
+        private static List<int> WalkTo(GScene scene, Point pos)
+        {
+            List<int> path = GameInstance.Game.CurrentSession.RolePathString;
+            path.Clear();
+            Assert.True(scene.AutoFindRoad(1, pos));
+            if (StoryBoard.ContainStoryBoard(scene.Leader.RoleID))
+            {
+                Assert.Equal(GActions.Run, scene.Leader.Action);
+            }
+            Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
+            return new List<int>(path);
+        }
+
+        [Fact]
+        public void BeginGamePutsTheLeaderOnItsMapAtTheCellOfItsPositionAndTheServerLetsItPlay()
+        {
+            GScene scene = EnterWorld();
+
+            Assert.Equal("Walker", Global.Data.roleData.RoleName);
+            Assert.Equal(new Point(3099, 3001), scene.Leader.Coordinate);
+            Assert.Equal(new Point(30, 30), Cell(scene));
+            Assert.Equal(4800, scene.CurrentMapData.MapWidth);
+            Assert.True(scene.CurrentMapData.OnObstructionByGrid(new Point(35, 29)));
+            Assert.True(GameUIFrameLogic.GetInstance().m_MainUILogic.isOpen());
+            Assert.Same(scene, PlayZone.GetInstance().scene);
+        }
+
+        [Fact]
+        public void AClickOnTheGroundWalksTheLeaderAlongTheFoundPathToThatCellAndTheServerKeepsWhereItStops()
+        {
+            GScene scene = EnterWorld();
+            WalkTo(scene, new Point(2000, 3000));
+            Point from = Cell(scene);
+
+            List<int> path = WalkTo(scene, new Point(1050, 2050));
+
+            Assert.Equal(new Point(1050, 2050), scene.Leader.Coordinate);
+            Assert.Equal(new[] { from.X, from.Y }, path.GetRange(0, 2).ToArray());
+            Assert.Equal(new[] { 10, 20 }, path.GetRange(path.Count - 2, 2).ToArray());
+            for (int i = 2; i < path.Count; i += 2)
+            {
+                Assert.True(Math.Abs(path[i] - path[i - 2]) <= 1 && Math.Abs(path[i + 1] - path[i - 1]) <= 1);
+                Assert.False(scene.CurrentMapData.OnObstructionByGrid(new Point(path[i], path[i + 1])));
+            }
+            Assert.True(RunUntil(() =>
+            {
+                Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
+                return role.PosX == 1050 && role.PosY == 2050;
+            }));
+        }
+
+        [Fact]
+        public void AWalkToABlockedOrWalledOffCellEndsOnAnOpenCellOutsideIt()
+        {
+            GScene scene = EnterWorld();
+            WalkTo(scene, new Point(3050, 3050));
+
+            List<int> path = WalkTo(scene, new Point(3550, 2950));
+
+            Point stop = Cell(scene);
+            Assert.False(scene.CurrentMapData.OnObstructionByGrid(stop));
+            Assert.True(stop.X >= 33 && stop.X <= 38 && stop.Y >= 27 && stop.Y <= 32 && (stop.X == 33 || stop.X == 38 || stop.Y == 27 || stop.Y == 32));
+            for (int i = 0; i < path.Count; i += 2)
+            {
+                Assert.False(scene.CurrentMapData.OnObstructionByGrid(new Point(path[i], path[i + 1])));
+            }
+
+            WalkTo(scene, new Point(1250, 3650));
+
+            stop = Cell(scene);
+            Assert.False(scene.CurrentMapData.OnObstructionByGrid(stop));
+            Assert.False(stop.X >= 10 && stop.X <= 14 && stop.Y >= 34 && stop.Y <= 38);
+        }
+
+        [Fact]
+        public void HoldingTheStickRunsTheLeaderCellAfterCellUntilItIsLetGo()
+        {
+            GScene scene = EnterWorld();
+            WalkTo(scene, new Point(2050, 2050));
+            Point from = scene.Leader.Coordinate;
+            JoystickLogic stick = GameUIFrameLogic.GetInstance().m_JoystickLogic;
+
+            stick.position = new Vector2(30f, 0f);
+            Assert.True(RunUntil(() => Math.Abs(scene.Leader.Coordinate.X - from.X) + Math.Abs(scene.Leader.Coordinate.Y - from.Y) >= 400, 5));
+            Assert.Equal(GActions.Run, scene.Leader.Action);
+            stick.position = Vector2.zero;
+            Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
+
+            Point stopped = scene.Leader.Coordinate;
+            Assert.False(scene.CurrentMapData.OnObstruction(stopped));
+            for (int i = 0; i < 30; i++)
+            {
+                FrameLoop.RunFrame();
+            }
+            Assert.Equal(stopped, scene.Leader.Coordinate);
+        }
+    }
+}
