@@ -125,7 +125,7 @@ public class MainUILogic : SelroRel
         m_BtnBeiBao = GetTMButton(n_BtnBeiBao);
         if (m_BtnBeiBao != null)
         {
-            m_BtnBeiBao.MouseLeftButtonUp = s => TMUITool.UI(E_UIWindows_Type.E_UIWindows_BeiBao, true);
+            m_BtnBeiBao.MouseLeftButtonUp = s => TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, true);
         }
         m_BtnMap = GetTMButton(n_BtnMap);
         if (m_BtnMap != null)
@@ -218,7 +218,8 @@ public class MainUILogic : SelroRel
     }
 
     /// <summary>
-    /// The task tracker beside the main screen: its registered window opens with it.
+    /// The task tracker beside the main screen: its registered window opens with it and is shown with it, as the
+    /// main screen and the tracker are shown again together after a scene hides both.
     /// </summary>
     private void OpenTaskBox()
     {
@@ -226,6 +227,10 @@ public class MainUILogic : SelroRel
         if (taskBox != null && !taskBox.isOpen())
         {
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskBox, true);
+        }
+        if (taskBox != null && taskBox.isUILoadFinish)
+        {
+            taskBox.bSetVisible = bSetVisible;
         }
     }
 

@@ -96,6 +96,8 @@ namespace ServerStandIn
             data.DoingTaskVal2 = task.Val2;
             data.StarLevel = task.StarLevel;
             data.AddDateTime = task.AddTime;
+            // The awards come from the task tables the stand-in does not read: none.
+            data.TaskAwards = new TaskAwardsData { TaskawardList = string.Empty };
             return data;
         }
 

@@ -9,6 +9,7 @@
 //   type PATH TEXT          select the input, set its text (the rest of the line, maybe empty), deselect it
 //   submit PATH             submit the input, as the Enter key does
 //   show PATH               log the text the widget shows (its label)
+//   rows PATH               log the rows a list (a grid or table) shows: a row's goods (a goods icon's) and its labels' texts
 //   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
 //                           game's windows), which the sign-in stand-in answers for
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
@@ -145,6 +146,23 @@ public class ClickScript : MonoBehaviour
                 UILabel shown = Shown(arg, line).GetComponentInChildren<UILabel>(true);
                 Console.WriteLine("[ClickScript] {0} shows \"{1}\"", arg, shown != null ? shown.text : string.Empty);
                 return true;
+            case "rows":
+                Transform list = Shown(arg, line).transform;
+                List<string> rows = new List<string>();
+                for (int i = 0; i < list.childCount; i++)
+                {
+                    string row = Row(list.GetChild(i));
+                    if (row.Length > 0)
+                    {
+                        rows.Add(row);
+                    }
+                }
+                Console.WriteLine("[ClickScript] {0} shows {1} rows", arg, rows.Count);
+                foreach (string row in rows)
+                {
+                    Console.WriteLine("[ClickScript]   {0}", row);
+                }
+                return true;
             case "account":
                 Msdk.WGPlatformUnity.openId = arg;
                 return true;
@@ -211,6 +229,32 @@ public class ClickScript : MonoBehaviour
             }
         }
         return names.Count > 0 ? string.Join("/", names) : id.ToString();
+    }
+
+    /// <summary>
+    /// What a shown row of a list shows: the goods of its goods icon, and the texts of its shown labels; empty for
+    /// a hidden or blank row.
+    /// </summary>
+    private static string Row(Transform row)
+    {
+        if (!row.gameObject.activeInHierarchy)
+        {
+            return string.Empty;
+        }
+        List<string> texts = new List<string>();
+        GoodsIcon icon = row.GetComponent<GoodsIcon>();
+        if (icon != null && icon.goodsData != null)
+        {
+            texts.Add(string.Format("goods {0} x{1}", icon.goodsData.GoodsID, icon.goodsData.GCount));
+        }
+        foreach (UILabel label in row.GetComponentsInChildren<UILabel>())
+        {
+            if (!string.IsNullOrEmpty(label.text))
+            {
+                texts.Add(label.text);
+            }
+        }
+        return string.Join(" | ", texts);
     }
 
     private bool TimedOut(string line, string[] words, int limitAt = 2)

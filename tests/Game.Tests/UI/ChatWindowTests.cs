@@ -27,7 +27,10 @@ namespace Game.Tests.UI
                 SelroRel login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI);
                 return login != null && login.isUILoadFinish;
             }));
-            TCPGame game = GameInstance.Game;
+            // A connection of its own, whatever state another test class left the game's in; that one is put back after.
+            TCPGame previous = GameInstance.Game;
+            TCPGame game = new TCPGame();
+            GameInstance.Game = game;
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             game.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
@@ -76,6 +79,7 @@ namespace Game.Tests.UI
                 game.ResetGameClient();
                 game.GameState = TCPGame.GameStates.CLIENT_INIT;
                 game.CurrentSession = new Session();
+                GameInstance.Game = previous;
                 listener.Stop();
             }
         }

@@ -94,9 +94,9 @@ namespace Game.Tests.UI
             // The bag button opens the bag.
             main.aTmUIPanel.transform.Find("RightBottomAnchor/BtnBeiBao").gameObject.SendMessage("OnClick");
             FrameLoop.RunFrame();
-            SelroRel bag = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BeiBao);
+            SelroRel bag = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_NewBackPack);
             Assert.True(bag.isOpen() && bag.isUILoadFinish);
-            TMUITool.UI(E_UIWindows_Type.E_UIWindows_BeiBao, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, false);
             // The login goes on under the main screen opened without the world: the screen closes again.
             main.Close();
             FrameLoop.RunFrame();
