@@ -40,7 +40,7 @@ namespace ServerStandIn
             public int Occupation { get; set; }
 
             /// <summary>
-            /// FriendType by name (Friends, Enemy, BlackList); Friends when left out.
+            /// FriendType by name (Friends, Shield, Enemy); Friends when left out.
             /// </summary>
             public string FriendType { get; set; }
         }

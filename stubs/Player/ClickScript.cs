@@ -9,6 +9,9 @@
 //   type PATH TEXT          select the input, set its text (the rest of the line, maybe empty), deselect it
 //   submit PATH             submit the input, as the Enter key does
 //   show PATH               log the text the widget shows (its label)
+//   open WINDOW             open the window (E_UIWindows_Type name) as the game's code does (TMUITool.UI), for a window
+//                           whose entry the game cannot reach here (the mail hint, the friends' platform tab)
+//   close WINDOW            close it so, for a full-screen window whose close is the shared top bar it does not get
 //   rows PATH               log the rows a list (a grid or table) shows: a row's goods (a goods icon's) and its labels' texts
 //   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
 //                           game's windows), which the sign-in stand-in answers for
@@ -162,6 +165,15 @@ public class ClickScript : MonoBehaviour
                 {
                     Console.WriteLine("[ClickScript]   {0}", row);
                 }
+                return true;
+            case "open":
+            case "close":
+                AldaRix.UIEngine.E_UIWindows_Type window;
+                if (!Enum.TryParse(arg, out window))
+                {
+                    Fail(line, "no such window");
+                }
+                TMUITool.UI(window, command == "open");
                 return true;
             case "account":
                 Msdk.WGPlatformUnity.openId = arg;

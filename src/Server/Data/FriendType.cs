@@ -1,15 +1,19 @@
 namespace Server.Data
 {
+    /// <summary>
+    /// The list a role is on: the friends (0), the blocked (1) and the enemies (2), as the friends window's
+    /// SubOperType and the enemies window's page type 2 number them; the code names each list several ways.
+    /// </summary>
     public enum FriendType
     {
-        BlackList = 0,
-        Enemy = 1,
-        FRT_BLACKLIST = 2,
-        FRT_ENEMY = 3,
-        FRT_FRIEND = 4,
-        Friend = 5,
-        Friends = 6,
-        Shield = 7,
-        Sudi = 8,
+        FRT_FRIEND = 0,
+        Friend = FRT_FRIEND,
+        Friends = FRT_FRIEND,
+        FRT_BLACKLIST = 1,
+        Shield = FRT_BLACKLIST,
+        Sudi = FRT_BLACKLIST,
+        FRT_ENEMY = 2,
+        Enemy = FRT_ENEMY,
+        BlackList = FRT_ENEMY,
     }
 }
