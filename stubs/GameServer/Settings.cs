@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: its settings, read from a small JSON file shipped beside it (settings.json):
-// the one server it lists, where a new role starts, the life and magic a role begins with, how long a role takes to
-// delete, and the parts of random names.
+// the one server it lists, where a new role starts and the open grids of its bag, the life and magic a role begins
+// with, how long a role takes to delete, and the parts of random names.
 using System.IO;
 using System.Text.Json;
 
@@ -26,6 +26,8 @@ namespace ServerStandIn
         public int StartDirection { get; set; }
 
         public int StartLevel { get; set; }
+
+        public int StartBagNum { get; set; }
 
         /// <summary>
         /// The life and magic a role has, full, when it begins the game.
