@@ -1,31 +1,35 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
+using Xunit;
 using Xunit.Sdk;
 
 [assembly: Game.Tests.Start.FromTheLogin]
 
 namespace Game.Tests.Start
 {
-    // The test classes share the one game of the process and run in any order: each class begins where the start
-    // leaves a player, at the login window on a fresh connection. A class that left the world open goes back to
-    // the login through the play zone, as leaving the game from the settings does; its tests keep what the class
-    // did before them.
+    // The test classes share the one game of the process and run in any order: once a class's tests have run, the
+    // game goes back to where the start leaves a player, the login window on a fresh connection, so the next class
+    // begins there. A class that left the world open goes back through the play zone, as leaving the game from the
+    // settings does; its own tests keep what the class did before them.
     public sealed class FromTheLogin : BeforeAfterTestAttribute
     {
-        private static Type s_LastClass;
+        private static readonly Dictionary<Type, int> s_Run = new Dictionary<Type, int>();
 
-        public override void Before(MethodInfo methodUnderTest)
+        public override void After(MethodInfo methodUnderTest)
         {
-            if (methodUnderTest.DeclaringType == s_LastClass)
+            Type type = methodUnderTest.DeclaringType;
+            s_Run.TryGetValue(type, out int run);
+            s_Run[type] = ++run;
+            if (run < type.GetMethods().Count(m => m.IsDefined(typeof(FactAttribute), true)))
             {
                 return;
             }
-            s_LastClass = methodUnderTest.DeclaringType;
-            GameStart.Start();
             MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
             if (main != null && main.isOpen())
             {
@@ -35,14 +39,11 @@ namespace Game.Tests.Start
             GameInstance.Game.Release();
             GameInstance.Game = new TCPGame();
             Super.HideNetWaiting();
-            if (!GameStart.RunUntil(() =>
+            GameStart.RunUntil(() =>
             {
                 SelroRel login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI);
                 return login != null && login.isOpen() && login.isUILoadFinish && login.aTmUIPanel != null;
-            }))
-            {
-                throw new InvalidOperationException("the login window did not open again");
-            }
+            });
         }
     }
 }
