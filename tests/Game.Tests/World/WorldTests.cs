@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
 using AldaRix.Drawing;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
-using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
-using Game.Tests.Start;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -17,101 +13,20 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World
 {
-    // The world, entered as a player enters it: signed in against the servers' stand-in, a role made and the game
-    // begun with it. The role starts on the start map src/GameRes ships (48 by 48 cells of 1 m, a rock at cells
-    // 34-37, 28-31, a walled yard round 11-13, 35-37).
-    public class WorldTests : IClassFixture<WorldTests.Servers>
+    // The world as WorldTests' fixture enters it (InWorld): the role starts on the start map src/GameRes ships (48 by
+    // 48 cells of 1 m, a rock at cells 34-37, 28-31, a walled yard round 11-13, 35-37) at (3099, 3001).
+    public class WorldTests : IClassFixture<InWorld>
     {
-        private readonly Servers m_Servers;
+        private readonly InWorld m_Servers;
 
-        public WorldTests(Servers servers)
+        public WorldTests(InWorld servers)
         {
             m_Servers = servers;
         }
 
-        // The servers' stand-in for these tests, whose new roles start at (3099, 3001) on map 1; after them the game
-        // goes back to the login on a fresh connection, signed out.
-        public sealed class Servers : IDisposable
-        {
-            private readonly string m_StorePath = Path.Combine(Path.GetTempPath(), "world-" + Guid.NewGuid().ToString("N") + ".json");
-            private readonly GameServers m_Servers;
-
-            public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
-            public readonly Store Store;
-
-            public Servers()
-            {
-                Store = new Store(m_StorePath);
-                Settings.StartMapCode = 1;
-                Settings.StartPosX = 3099;
-                Settings.StartPosY = 3001;
-                m_Servers = new GameServers(Settings, Store);
-                m_Servers.Output = null;
-                m_Servers.Start(IPAddress.Loopback, 0, 0);
-                WWW.proxy = "127.0.0.1:" + m_Servers.HttpPort;
-            }
-
-            public void Dispose()
-            {
-                BackToLogin();
-                Super.HideNetWaiting();
-                m_Servers.Stop();
-                File.Delete(m_StorePath);
-            }
-        }
-
-        // Back from the world to the login on a fresh connection, signed out of the platform as switching the account
-        // does, and with no account known, as at the start.
-        private static void BackToLogin()
-        {
-            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
-            if (main != null && main.isOpen())
-            {
-                PlayZone.GetInstance().ReturnLogin();
-                GameInstance.Game = new TCPGame();
-            }
-            LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
-            Assert.True(RunUntil(() => login.isOpen() && login.isUILoadFinish));
-            PlatSDKMgr.ReLogin();
-            Global.RootParams["uid"] = "-1";
-        }
-
         private GScene EnterWorld()
         {
-            GScene entered = Global.Data.GameScene;
-            if (entered != null && entered.Leader != null && Global.Data.roleData.RoleName == "Walker")
-            {
-                return entered;
-            }
-            GameStart.Start();
-            LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
-            Assert.True(RunUntil(() => login.isUILoadFinish));
-            BackToLogin();
-            Global.RootParams["login"] = "1";
-            TCPGame game = GameInstance.Game;
-            game.Disconnect();
-            game.Release();
-            game.ResetGameClient();
-            game.GameState = TCPGame.GameStates.CLIENT_INIT;
-            game.CurrentSession = new Session();
-
-            Msdk.WGPlatformUnity.openId = "walker";
-            if (!Widget(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi").GetComponent<UIToggle>().value)
-            {
-                Click(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi");
-            }
-            Click(login, "LoginUI/PlatformUserLogin/Login_Button");
-            // The server the list recommends, the one the stand-in runs.
-            Assert.True(RunUntil(() => Global.RootParams["uid"] == m_Servers.Store.UidOfKnown("walker") && login.CurServerInfo != null));
-            Click(login, "LoginUI/PlatformUserLogin/Login_Button");
-
-            // The account has no role yet: the role made begins the game.
-            CreateRoleUILogic create = Window<CreateRoleUILogic>(E_UIWindows_Type.E_UIWindows_CreateRoleUI);
-            Assert.True(RunUntil(() => create.isOpen() && create.isUILoadFinish));
-            Type(create, "NameInput", "Walker");
-            Click(create, "BtnCreate");
-            Assert.True(RunUntil(() => Global.Data.GameScene != null && Global.Data.GameScene.Leader != null && Global.Data.PlayGame));
-            return Global.Data.GameScene;
+            return m_Servers.EnterWorld();
         }
 
         private static Point Cell(GScene scene)
