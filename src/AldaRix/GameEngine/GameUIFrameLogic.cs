@@ -283,8 +283,8 @@ namespace AldaRix.GameEngine
             Add(new FightTeamDailyLogic());
             Add(new FightTeamShopLogic());
 
-            Add(new TuJianUILogic());
-            Add(new MoHunJueXinLogic());
+            Add(new TuJianUILogic(), string.Empty);
+            Add(new MoHunJueXinLogic(), Localization.Get("STR_MOHUNJUEXING7064"));
             Add(new ActivityChiSeYaoSaiUILogic(), Localization.Get("STR_HUODONG21"));
             Add(new ChiSeYaoSaiTaskUILogic());
 
@@ -314,7 +314,7 @@ namespace AldaRix.GameEngine
             Add(new ChatUILogic(), Localization.Get("STR_LIAOTIAN783"));
             Add(new ZhanYinUILogic());
             Add(new P2PTradeUILogic(), Localization.Get("STR_JIAOYI545"));
-            Add(new NvShenUILogic());
+            Add(new NvShenUILogic(), string.Empty);
             Add(new NewChengJiuTipMgrLogic(), string.Empty);
 
             Add(new PromoteUIlogic(), Localization.Get("STR_Lift"));
