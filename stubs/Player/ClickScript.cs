@@ -14,6 +14,9 @@
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
 //                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
 //                           done when the leader stands again (up to N frames), then logs where it stands
+//   window TYPE [N]         wait (up to N frames) until the game's window of that type (E_UIWindows_Type name) is
+//                           open and its first display done (its view loaded and shown), then log it; a step that
+//                           fails if the game logged an exception since the last click (the one that opened it)
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -27,13 +30,17 @@ public class ClickScript : MonoBehaviour
 
     private static readonly HashSet<int> s_Received = new HashSet<int>();
 
+    private static readonly ExceptionCount s_Exceptions = new ExceptionCount(Console.Error);
+
     private List<string> m_Lines;
     private int m_Line;
     private int m_Waited;
+    private int m_ExceptionsAtClick;
 
     public static void Play(List<string> lines)
     {
         WatchCommands();
+        Console.SetError(s_Exceptions);
         GameObject host = new GameObject("ClickScript");
         UnityEngine.Object.DontDestroyOnLoad(host);
         host.AddComponent<ClickScript>().m_Lines = lines;
@@ -117,6 +124,7 @@ public class ClickScript : MonoBehaviour
                 return TimedOut(line, words);
             case "click":
                 GameObject button = Shown(arg, line);
+                m_ExceptionsAtClick = s_Exceptions.Count;
                 UICamera.Notify(button, "OnPress", true);
                 UICamera.Notify(button, "OnPress", false);
                 UICamera.Notify(button, "OnClick", null);
@@ -166,6 +174,23 @@ public class ClickScript : MonoBehaviour
                 }
                 AldaRix.Drawing.Point at = scene.Leader.Coordinate;
                 Console.WriteLine("[ClickScript] the leader stands at ({0}, {1}), cell ({2}, {3})", at.X, at.Y, at.X / scene.CurrentMapData.GridSizeX, at.Y / scene.CurrentMapData.GridSizeY);
+                return true;
+            case "window":
+                AldaRix.UIEngine.E_UIWindows_Type type;
+                if (!Enum.TryParse(arg, out type))
+                {
+                    Fail(line, "no such window type");
+                }
+                AldaRix.UIEngine.SelroRel window = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(type);
+                if (window == null || !window.isOpen() || !window.isUILoadFinish)
+                {
+                    return TimedOut(line, words);
+                }
+                if (s_Exceptions.Count > m_ExceptionsAtClick)
+                {
+                    Fail(line, window.GetType().Name + " open, but its opening or first display threw (above)");
+                }
+                Console.WriteLine("[ClickScript] {0} ({1}) open, its first display done", arg, window.GetType().Name);
                 return true;
             case "quit":
                 Application.Quit();
@@ -265,5 +290,43 @@ public class ClickScript : MonoBehaviour
             }
         }
         return true;
+    }
+
+    /// <summary>
+    /// The error console, counting the exceptions the engine logs (Debug.LogException: "Exception: ...").
+    /// </summary>
+    private sealed class ExceptionCount : System.IO.TextWriter
+    {
+        private readonly System.IO.TextWriter m_Out;
+        private int m_Count;
+
+        public ExceptionCount(System.IO.TextWriter output)
+        {
+            m_Out = output;
+        }
+
+        public int Count
+        {
+            get { return System.Threading.Volatile.Read(ref m_Count); }
+        }
+
+        public override System.Text.Encoding Encoding
+        {
+            get { return m_Out.Encoding; }
+        }
+
+        public override void Write(char value)
+        {
+            m_Out.Write(value);
+        }
+
+        public override void WriteLine(string value)
+        {
+            if (value != null && value.StartsWith("Exception: ", StringComparison.Ordinal))
+            {
+                System.Threading.Interlocked.Increment(ref m_Count);
+            }
+            m_Out.WriteLine(value);
+        }
     }
 }
