@@ -20,6 +20,7 @@ namespace AldaRix.GameFramework.Logic
             UIManage.LoadLocalizationCSV();
             ConfigThearchyParam.PreLoad();
             yield return XmlDataManager.PreLoadXmlData();
+            LoadLevelUpExperience();
             // The sounds' table (Sound.xml in GameRes_VO), then the sound manager's players and clips.
             RalroTia.ConfigSounds.PreloadConfig(AssetBundleManager.GetAssetBundle("GameRes_VO"));
             RalroTia.RalroTiaManager.Instance.InitializeConfigSettings();
@@ -28,6 +29,26 @@ namespace AldaRix.GameFramework.Logic
             {
                 nextStep(null, new NextStepEventArgs() { StepType = 0 });
             }
+        }
+
+        /// <summary>
+        /// The experience each level needs to reach the next, by level (LevelUp.Xml), which the experience bars
+        /// read from Global.Data.LevelUpExperienceList.
+        /// </summary>
+        private static void LoadLevelUpExperience()
+        {
+            AldaRix.Common.DictionaryView<int, LevelUpVO> levels = ConfigVO<LevelUpVO>.Instance.GetData();
+            int maxLevel = -1;
+            foreach (var pair in levels)
+            {
+                maxLevel = System.Math.Max(maxLevel, pair.Key);
+            }
+            long[] experience = new long[maxLevel + 1];
+            foreach (var pair in levels)
+            {
+                experience[pair.Key] = pair.Value.Value;
+            }
+            Global.Data.LevelUpExperienceList = experience;
         }
     }
 }
