@@ -68,7 +68,7 @@ namespace Game.Tests.World
         public GScene EnterWorld()
         {
             GScene entered = Global.Data.GameScene;
-            if (entered != null && entered.Leader != null && Global.Data.roleData.RoleName == "Walker")
+            if (entered != null && entered.Leader != null && Global.Data.roleData != null && Global.Data.roleData.RoleName == "Walker")
             {
                 return entered;
             }
