@@ -17,6 +17,9 @@ namespace Game.Tests.Network
         [Fact]
         public void GameUnpacksAProtobufCommandAndPacksOneForTheServer()
         {
+            // The game runs, so the connection's success, which the client takes on the main thread, is taken in this
+            // test's last frame and does not mark a later test's game connected.
+            global::Game.Tests.Start.GameStart.Start();
             TCPGame game = GameInstance.Game;
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -55,6 +58,7 @@ namespace Game.Tests.Network
             }
             finally
             {
+                UnityEngine.FrameLoop.RunFrame();
                 game.SocketCommand -= onCommand;
                 game.Release();
                 game.ResetGameClient();
