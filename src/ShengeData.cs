@@ -9,7 +9,7 @@ public class ShengeData
     [ProtoMember(2)]
     public int mainID;
     [ProtoMember(3)]
-    public Dictionary<int, int> noSaveProps;
+    public Dictionary<int, int> noSaveProps = new Dictionary<int, int>();
     [ProtoMember(4)]
-    public Dictionary<int, int> totalProps;
+    public Dictionary<int, int> totalProps = new Dictionary<int, int>();
 }

@@ -221,8 +221,22 @@ namespace ServerStandIn
         /// <summary>
         /// uid:roleID|version|token:systemInfo. Answers the RoleData of the account's role: what creation gave it, where
         /// it is, its life and magic full (settings), its common values (none yet raised from 0), its money, bag, goods
-        /// and tasks (the run's seed file given to it first, once); a RoleID of -1 for a role not the account's.
+        /// and tasks (the run's seed file given to it first, once), its skill bar's sets (no skill set on them yet) and the
+        /// element guards' stores; a RoleID of -1 for a role not the account's.
         /// </summary>
+        // The common values the client reads by number, not through RoleCommonUseIntParamsIndexs or EFuncParams.
+        private static readonly int[] CommonParamsByNumber = { 20, 26, 28, 33, 35, 37, 41, 42, 45, 47, 52, 59, 60, 61, 62 };
+
+        // The skill bar's sets (ZhanHunSchemes, 1-based as ZhanHunSchemeID): two sets, each of two groups of four keys.
+        private const int SkillSchemes = 2;
+        private const int SkillBarGroups = 2;
+        private const int SkillBarKeys = 4;
+
+        // The element guards' stores (BagGridData.m_type): the guards worn (1008) and each guard's stones (1009-1013),
+        // none of their grids opened yet.
+        private const int GuardStoreFirst = 1008;
+        private const int GuardStoreLast = 1013;
+
         private static void BeginGame(Connection connection, Request request)
         {
             string[] roleField = request.Field(1).Split('|');
@@ -271,6 +285,25 @@ namespace ServerStandIn
             foreach (RoleCommonUseIntParamsIndexs index in Enum.GetValues(typeof(RoleCommonUseIntParamsIndexs)))
             {
                 data.RoleCommonUseIntPamams[(int)index] = 0;
+            }
+            foreach (int index in Enum.GetValues(typeof(EFuncParams)))
+            {
+                data.RoleCommonUseIntPamams[index] = 0;
+            }
+            foreach (int index in CommonParamsByNumber)
+            {
+                data.RoleCommonUseIntPamams[index] = 0;
+            }
+            data.ZhanHunSchemeID = 1;
+            data.ZhanHunSchemes = new Dictionary<int, ZhanHunSchemeData>();
+            for (int scheme = 1; scheme <= SkillSchemes; scheme++)
+            {
+                data.ZhanHunSchemes[scheme] = new ZhanHunSchemeData { SchemeID = scheme, SkillIDs = new int[SkillBarGroups * SkillBarKeys] };
+            }
+            data.BagGridDataList = new List<BagGridData>();
+            for (int type = GuardStoreFirst; type <= GuardStoreLast; type++)
+            {
+                data.BagGridDataList.Add(new BagGridData { m_type = type });
             }
             connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, data);
         }

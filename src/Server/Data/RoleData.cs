@@ -333,7 +333,7 @@ namespace Server.Data
         [ProtoMember(163)]
         public string openid;
         [ProtoMember(164)]
-        public List<SurfaceData> surfaceList;
+        public List<SurfaceData> surfaceList = new List<SurfaceData>();
         [ProtoMember(165)]
         public string HeadURL;
         [ProtoMember(166)]
