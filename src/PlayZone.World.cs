@@ -6,7 +6,7 @@ using AldaRix.GameEngine.Scene;
 using Server.Data;
 
 /// <summary>
-/// The world's own commands: the leader's goods, tasks and friends, and the roles, monsters, NPCs,
+/// The world's own commands: the leader's goods, tasks, friends and properties, and the roles, monsters, NPCs,
 /// goods packs and decorations on the map, handed to the data and the scene that show them. Text
 /// commands carry their fields in the order of the method that takes them.
 /// </summary>
@@ -77,6 +77,16 @@ public partial class PlayZone
                 return;
             case TCPGameServerCmds.CMD_SPR_CHAT:
                 ProcessChatMessage(e.fields);
+                return;
+            case TCPGameServerCmds.CMD_SPR_EQUIPPROPS:
+                {
+                    Global.Data.CurrentPropData = DataHelperEx.BytesToObject<EquipPropsData>(e.bytesData, 0, e.bytesData.Length);
+                    RoleUILogic roleUI = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_RoleUI) as RoleUILogic;
+                    if (null != roleUI)
+                    {
+                        roleUI.RefreshUI(RefreshUIBecause.Data);
+                    }
+                }
                 return;
             case TCPGameServerCmds.CMD_SPR_CLEARCHAT:
                 AldaRix.GameEngine.ChatManager.GetInstance().ClearRoleMsg(DataHelperEx.BytesToObject<ClearChatTalk>(e.bytesData, 0, e.bytesData.Length));

@@ -82,6 +82,8 @@ namespace Game.Tests.World
             GameInstance.Game.Disconnect();
             GameInstance.Game.Release();
             GameInstance.Game = new TCPGame();
+            // The leader's properties an earlier world told are not this one's.
+            Global.Data.CurrentPropData = null;
 
             Msdk.WGPlatformUnity.openId = "walker";
             if (!Widget(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi").GetComponent<UIToggle>().value)
@@ -98,7 +100,9 @@ namespace Game.Tests.World
             Assert.True(RunUntil(() => create.isOpen() && create.isUILoadFinish));
             Type(create, "NameInput", "Walker");
             Click(create, "BtnCreate");
-            Assert.True(RunUntil(() => Global.Data.GameScene != null && Global.Data.GameScene.Leader != null && Global.Data.PlayGame));
+            // In the world once the leader is on its map and the server has told it the leader's properties, as it
+            // does when the role enters the map.
+            Assert.True(RunUntil(() => Global.Data.GameScene != null && Global.Data.GameScene.Leader != null && Global.Data.PlayGame && Global.Data.CurrentPropData != null));
             return Global.Data.GameScene;
         }
     }

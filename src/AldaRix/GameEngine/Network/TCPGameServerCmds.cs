@@ -760,6 +760,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SURFACE_CHEST_OVERTIME = 31737,
         CMD_CTOS_GURUTALENT_GETINFO = 31738,
         CMD_SPR_CLEARCHAT = 31739,
+        CMD_SPR_EQUIPPROPS = 31740,
         // Requests that TCPGame sends as bare numbers and whose replies a handler answers.
         CMD_SPR_CHANGEPOS = 160,
         CMD_SPR_UPSKILLLEVEL = 217,

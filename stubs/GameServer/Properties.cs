@@ -1,0 +1,50 @@
+// Stand-in for the game's servers: what the game server tells the client unasked of the leader as it enters its map
+// (CMD_SPR_NEWUSER): its properties (CMD_SPR_EQUIPPROPS: EquipPropsData, the base attributes and the combat
+// properties by ExtProp, here its life and magic limits as begin game gives them, no points to add, no fruits eaten)
+// and its god-head (CMD_SHENGE_DATA: ShengeData at god-head level 0, the store keeping no god-head).
+using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using Server.Data;
+
+namespace ServerStandIn
+{
+    public sealed class Properties : ICommandArea
+    {
+        public void Register(CommandTable table)
+        {
+            table.After(TCPGameServerCmds.CMD_SPR_NEWUSER, Send);
+        }
+
+        /// <summary>
+        /// Once the role has entered the map (roleID:ticks), its properties and god-head.
+        /// </summary>
+        private static void Send(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role != null)
+            {
+                SendProperties(connection);
+                SendGodHead(connection);
+            }
+        }
+
+        private static void SendProperties(Connection connection)
+        {
+            Settings settings = connection.Server.Settings;
+            EquipPropsData data = new EquipPropsData();
+            data.DicProperty = new Dictionary<int, double>();
+            data.DicProperty[(int)ExtProp.MaxLifeV] = settings.LifeV;
+            data.DicProperty[(int)ExtProp.MaxMagicV] = settings.MagicV;
+            data.DicElementFruitUseNum = new Dictionary<int, int>();
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPPROPS, data);
+        }
+
+        private static void SendGodHead(Connection connection)
+        {
+            ShengeData data = new ShengeData();
+            data.level = 0;
+            connection.SendProto(TCPGameServerCmds.CMD_SHENGE_DATA, data);
+        }
+    }
+}
