@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -42,6 +43,40 @@ namespace Game.Tests.Network
 
                 world.Send(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, new SCModGoods { RoleID = 9, ID = 100, GoodsID = 1001, GCount = 0 });
                 Assert.True(world.RunUntil(() => GameInstance.Game.CurrentSession.roleData.GoodsDataList.Count == 0));
+            }
+        }
+
+        [Fact]
+        public void FriendsListReplyFillsTheFriendsWindowWithTheFriendsOnly()
+        {
+            using (World world = new World())
+            {
+                GameInstance.Game.CurrentSession.roleData = new RoleData { RoleID = 9, Level = 10, GoodsDataList = new List<GoodsData>() };
+                // The list as the server names its parts: friends as the add request names them, an enemy, a blocked role.
+                world.Send(TCPGameServerCmds.CMD_SPR_QUERYFRIENDS, new List<FriendData>
+                {
+                    new FriendData { DbID = 1, OtherRoleID = 11, OtherRoleName = "Mira", FriendType = (int)FriendType.Friends },
+                    new FriendData { DbID = 2, OtherRoleID = 12, OtherRoleName = "Toren", FriendType = (int)FriendType.FRT_FRIEND },
+                    new FriendData { DbID = 3, OtherRoleID = 13, OtherRoleName = "Vex", FriendType = (int)FriendType.Enemy },
+                    new FriendData { DbID = 4, OtherRoleID = 14, OtherRoleName = "Nox", FriendType = (int)FriendType.Shield },
+                });
+                Assert.True(world.RunUntil(() => AldaRix.GameEngine.Logic.Global.Data.FriendDataList != null));
+
+                TMUITool.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_FriendUIFriends, true);
+                try
+                {
+                    AldaRix.UIEngine.SelroRel window = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_FriendUIFriends);
+                    Assert.True(world.RunUntil(() => window.isUILoadFinish));
+                    Transform grid = window.aTmUIPanel.GetComponentsInChildren<UIGrid>(true).First(g => g.name == "ItemGrid").transform;
+                    string[] names = Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(t => t.gameObject.activeSelf)
+                        .Select(t => t.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Name").text).ToArray();
+                    Assert.Equal(new[] { "Mira", "Toren" }, names.OrderBy(n => n).ToArray());
+                }
+                finally
+                {
+                    TMUITool.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_FriendUIFriends, false);
+                    AldaRix.GameEngine.Logic.Global.Data.FriendDataList = null;
+                }
             }
         }
 
