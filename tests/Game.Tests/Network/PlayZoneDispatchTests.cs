@@ -134,6 +134,13 @@ namespace Game.Tests.Network
             {
                 // The game of this test run, whose MainGame runs the main thread's queue.
                 global::Game.Tests.Start.GameStart.Start();
+                // The start is over once the login window is up (or the world holds the main screen): its connection is
+                // not the one taken here.
+                Assert.True(global::Game.Tests.Start.GameStart.RunUntil(() =>
+                {
+                    AldaRix.UIEngine.SelroRel login = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoginUI);
+                    return login != null && login.isUILoadFinish || AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_MainUILogic.isUILoadFinish;
+                }));
                 m_Listener.Start();
                 // A connection of its own, as a new login makes one.
                 GameInstance.Game = new TCPGame();
