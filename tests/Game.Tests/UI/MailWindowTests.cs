@@ -35,6 +35,12 @@ namespace Game.Tests.UI
             string uid = store.UidOf("reader");
             Store.Role role = store.Add(new Store.Role { UserID = uid, ZoneID = settings.ServerId, Name = "Reader", Level = 1 });
             GameStart.Start();
+            // The start is over once the login window is up (or the world holds the main screen).
+            Assert.True(GameStart.RunUntil(() =>
+            {
+                SelroRel login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI);
+                return login != null && login.isUILoadFinish || GameUIFrameLogic.GetInstance().m_MainUILogic.isUILoadFinish;
+            }));
             GameInstance.Game = new TCPGame();
             Session session = GameInstance.Game.CurrentSession;
             session.UserID = uid;
