@@ -15,9 +15,15 @@
 //   rows PATH               log the rows a list (a grid or table) shows: a row's goods (a goods icon's) and its labels' texts
 //   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
 //                           game's windows), which the sign-in stand-in answers for
+//   talk ID                 a touch on the NPC of that id on the leader's map, as the scene takes one
+//                           (GScene.ExternalCallNpcDialog, as the task tracker calls it): near the leader its
+//                           dialogue opens, else the leader runs to it first
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
 //                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
 //                           done when the leader stands again (up to N frames), then logs where it stands
+//   window TYPE [N]         wait (up to N frames) until the game's window of that type (E_UIWindows_Type name) is
+//                           open and its first display done (its view loaded and shown), then log it; a step that
+//                           fails if the game logged an exception since the last click (the one that opened it)
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -31,13 +37,17 @@ public class ClickScript : MonoBehaviour
 
     private static readonly HashSet<int> s_Received = new HashSet<int>();
 
+    private static readonly ExceptionCount s_Exceptions = new ExceptionCount(Console.Error);
+
     private List<string> m_Lines;
     private int m_Line;
     private int m_Waited;
+    private int m_ExceptionsAtClick;
 
     public static void Play(List<string> lines)
     {
         WatchCommands();
+        Console.SetError(s_Exceptions);
         GameObject host = new GameObject("ClickScript");
         UnityEngine.Object.DontDestroyOnLoad(host);
         host.AddComponent<ClickScript>().m_Lines = lines;
@@ -121,6 +131,7 @@ public class ClickScript : MonoBehaviour
                 return TimedOut(line, words);
             case "click":
                 GameObject button = Shown(arg, line);
+                m_ExceptionsAtClick = s_Exceptions.Count;
                 UICamera.Notify(button, "OnPress", true);
                 UICamera.Notify(button, "OnPress", false);
                 UICamera.Notify(button, "OnClick", null);
@@ -168,15 +179,23 @@ public class ClickScript : MonoBehaviour
                 return true;
             case "open":
             case "close":
-                AldaRix.UIEngine.E_UIWindows_Type window;
-                if (!Enum.TryParse(arg, out window))
+                AldaRix.UIEngine.E_UIWindows_Type opened;
+                if (!Enum.TryParse(arg, out opened))
                 {
                     Fail(line, "no such window");
                 }
-                TMUITool.UI(window, command == "open");
+                TMUITool.UI(opened, command == "open");
                 return true;
             case "account":
                 Msdk.WGPlatformUnity.openId = arg;
+                return true;
+            case "talk":
+                AldaRix.GameEngine.Scene.GScene map = PlayZone.GetInstance().scene;
+                if (map == null || map.Leader == null || AldaRix.GameEngine.Logic.ObjectsManager.FindSprite(int.Parse(arg) + 0x7F000000) == null)
+                {
+                    Fail(line, "no such NPC on the leader's map");
+                }
+                map.ExternalCallNpcDialog(int.Parse(arg));
                 return true;
             case "walkto":
                 AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
@@ -196,6 +215,23 @@ public class ClickScript : MonoBehaviour
                 }
                 AldaRix.Drawing.Point at = scene.Leader.Coordinate;
                 Console.WriteLine("[ClickScript] the leader stands at ({0}, {1}), cell ({2}, {3})", at.X, at.Y, at.X / scene.CurrentMapData.GridSizeX, at.Y / scene.CurrentMapData.GridSizeY);
+                return true;
+            case "window":
+                AldaRix.UIEngine.E_UIWindows_Type type;
+                if (!Enum.TryParse(arg, out type))
+                {
+                    Fail(line, "no such window type");
+                }
+                AldaRix.UIEngine.SelroRel window = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(type);
+                if (window == null || !window.isOpen() || !window.isUILoadFinish)
+                {
+                    return TimedOut(line, words);
+                }
+                if (s_Exceptions.Count > m_ExceptionsAtClick)
+                {
+                    Fail(line, window.GetType().Name + " open, but its opening or first display threw (above)");
+                }
+                Console.WriteLine("[ClickScript] {0} ({1}) open, its first display done", arg, window.GetType().Name);
                 return true;
             case "quit":
                 Application.Quit();
@@ -321,5 +357,43 @@ public class ClickScript : MonoBehaviour
             }
         }
         return true;
+    }
+
+    /// <summary>
+    /// The error console, counting the exceptions the engine logs (Debug.LogException: "Exception: ...").
+    /// </summary>
+    private sealed class ExceptionCount : System.IO.TextWriter
+    {
+        private readonly System.IO.TextWriter m_Out;
+        private int m_Count;
+
+        public ExceptionCount(System.IO.TextWriter output)
+        {
+            m_Out = output;
+        }
+
+        public int Count
+        {
+            get { return System.Threading.Volatile.Read(ref m_Count); }
+        }
+
+        public override System.Text.Encoding Encoding
+        {
+            get { return m_Out.Encoding; }
+        }
+
+        public override void Write(char value)
+        {
+            m_Out.Write(value);
+        }
+
+        public override void WriteLine(string value)
+        {
+            if (value != null && value.StartsWith("Exception: ", StringComparison.Ordinal))
+            {
+                System.Threading.Interlocked.Increment(ref m_Count);
+            }
+            m_Out.WriteLine(value);
+        }
     }
 }
