@@ -186,6 +186,25 @@ public class ClickScript : MonoBehaviour
                 }
                 TMUITool.UI(opened, command == "open");
                 return true;
+            case "goods":
+                GoodsIcon touched = null;
+                foreach (GoodsIcon icon in Resources.FindObjectsOfTypeAll<GoodsIcon>())
+                {
+                    if (icon.gameObject.activeInHierarchy && icon.goodsData != null && icon.goodsData.GoodsID.ToString() == arg)
+                    {
+                        touched = icon;
+                        break;
+                    }
+                }
+                if (touched == null)
+                {
+                    Fail(line, "no such goods shown");
+                }
+                m_ExceptionsAtClick = s_Exceptions.Count;
+                UICamera.Notify(touched.gameObject, "OnPress", true);
+                UICamera.Notify(touched.gameObject, "OnPress", false);
+                UICamera.Notify(touched.gameObject, "OnClick", null);
+                return true;
             case "account":
                 Msdk.WGPlatformUnity.openId = arg;
                 return true;
