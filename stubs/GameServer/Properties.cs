@@ -1,10 +1,13 @@
 // Stand-in for the game's servers: what the game server tells the client unasked of the leader as it enters its map
 // (CMD_SPR_NEWUSER): its properties (CMD_SPR_EQUIPPROPS: EquipPropsData, the base attributes and the combat
 // properties by ExtProp, here its life and magic limits as begin game gives them, no points to add, no fruits eaten)
-// and its god-head (CMD_SHENGE_DATA: ShengeData at god-head level 0, the store keeping no god-head).
+// its god-head (CMD_SHENGE_DATA: ShengeData at god-head level 0, the store keeping no god-head) and its element
+// spirits (CMD_ElEMENT_SPRITE_LIST: no list, the store keeping none, so the client takes each at its first grade, as
+// when the role asks for them).
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
+using Mellalia.Contract.Data;
 using Server.Data;
 
 namespace ServerStandIn
@@ -17,7 +20,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// Once the role has entered the map (roleID:ticks), its properties and god-head.
+        /// Once the role has entered the map (roleID:ticks), its properties, god-head and element spirits.
         /// </summary>
         private static void Send(Connection connection, Request request)
         {
@@ -26,6 +29,7 @@ namespace ServerStandIn
             {
                 SendProperties(connection);
                 SendGodHead(connection);
+                connection.SendProto(TCPGameServerCmds.CMD_ElEMENT_SPRITE_LIST, new ElementSpriteDataListProto());
             }
         }
 
