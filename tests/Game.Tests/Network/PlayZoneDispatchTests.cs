@@ -47,6 +47,26 @@ namespace Game.Tests.Network
         }
 
         [Fact]
+        public void PropertiesTheServerTellsBecomeTheLeadersProperties()
+        {
+            using (World world = new World())
+            {
+                AldaRix.GameEngine.Logic.Global.Data.CurrentPropData = null;
+                try
+                {
+                    world.Send(TCPGameServerCmds.CMD_SPR_EQUIPPROPS, new EquipPropsData { Strength = 17, Dexterity = 4, DicProperty = new Dictionary<int, double> { { 13, 500 } } });
+                    Assert.True(world.RunUntil(() => AldaRix.GameEngine.Logic.Global.Data.CurrentPropData != null));
+                    Assert.Equal(17, AldaRix.GameEngine.Logic.Global.GetCurrentRoleProp(1, 0));
+                    Assert.Equal(4, AldaRix.GameEngine.Logic.Global.GetCurrentRoleProp(1, 2));
+                }
+                finally
+                {
+                    AldaRix.GameEngine.Logic.Global.Data.CurrentPropData = null;
+                }
+            }
+        }
+
+        [Fact]
         public void FriendsListReplyFillsTheFriendsWindowWithTheFriendsOnly()
         {
             using (World world = new World())
