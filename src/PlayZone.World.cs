@@ -85,6 +85,9 @@ public partial class PlayZone
                 Global.Data.FriendDataList = DataHelperEx.BytesToObject<List<FriendData>>(e.bytesData, 0, e.bytesData.Length);
                 FriendsManager.RefreshFriendsUI();
                 return;
+            case TCPGameServerCmds.CMD_SPR_GETHUODONGDATA:
+                Global.Data.MyHuoDongData = DataHelperEx.BytesToObject<HuodongData>(e.bytesData, 0, e.bytesData.Length);
+                return;
             case TCPGameServerCmds.CMD_SPR_FRIEND_ADD:
                 {
                     FriendData friendData = DataHelperEx.BytesToObject<FriendData>(e.bytesData, 0, e.bytesData.Length);

@@ -3,10 +3,13 @@
 // d): the info answers roleID:day:mask:claimed (CMD_SPR_SIGN_INFO; no milestone gift is ever claimed here), signing
 // today and making up the first day missed this month answer result:roleID:mask (CMD_SPR_SIGN_UP,
 // CMD_SPR_SIGN_SUPPLEMENT: 0 done, 1 not today's date, 2 signed already, 9 no day to make up). The login days answer
-// roleID:days:claimed (CMD_SPR_QUERYTOTALLOGININFO). The gifts, the milestones and the make-up's price are the
+// roleID:days:claimed (CMD_SPR_QUERYTOTALLOGININFO). The role's activity data (CMD_SPR_GETHUODONGDATA: HuodongData, the
+// online gifts' goods and steps and the sign-in milestones claimed, none here) is sent as the role enters the map and
+// when asked. The gifts, the milestones and the make-up's price are the
 // config tables', which this stand-in does not read: no gift is given, no claim of one answered, nothing charged.
 using System;
 using AldaRix.GameEngine.Network;
+using Server.Data;
 
 namespace ServerStandIn
 {
@@ -29,6 +32,8 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_SIGN_INFO, SignInfo);
             table.Add(TCPGameServerCmds.CMD_SPR_SIGN_UP, SignToday);
             table.Add(TCPGameServerCmds.CMD_SPR_SIGN_SUPPLEMENT, MakeUp);
+            table.Add(TCPGameServerCmds.CMD_SPR_GETHUODONGDATA, ActivityData);
+            table.After(TCPGameServerCmds.CMD_SPR_NEWUSER, ActivityData);
         }
 
         private static int Month(DateTime date)
@@ -79,6 +84,19 @@ namespace ServerStandIn
             if (role != null)
             {
                 connection.Send(TCPGameServerCmds.CMD_SPR_QUERYTOTALLOGININFO, string.Join(":", role.RoleID, connection.Server.Store.Read(role, r => r.LoginDays), 0));
+            }
+        }
+
+        /// <summary>
+        /// roleID (the entry on the map: roleID:ticks). Answers the role's HuodongData: no online gift given nor
+        /// sign-in milestone claimed (the gifts are the config tables').
+        /// </summary>
+        private static void ActivityData(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role != null)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_GETHUODONGDATA, new HuodongData { EveryDayOnLineAwardGoodsID = string.Empty });
             }
         }
 
