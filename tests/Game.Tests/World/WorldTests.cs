@@ -64,6 +64,18 @@ namespace Game.Tests.World
         }
 
         [Fact]
+        public void TheRolesActivityDataTheServerAnswersIsKeptForTheWelfarePanels()
+        {
+            EnterWorld();
+            Global.Data.MyHuoDongData = null;
+
+            GameInstance.Game.SpriteGetHuoDongData();
+
+            Assert.True(RunUntil(() => Global.Data.MyHuoDongData != null));
+            Assert.Equal(0, Global.Data.MyHuoDongData.SeriesLoginGetAwardStep);
+        }
+
+        [Fact]
         public void AClickOnTheGroundWalksTheLeaderAlongTheFoundPathToThatCellAndTheServerKeepsWhereItStops()
         {
             GScene scene = EnterWorld();
