@@ -268,6 +268,11 @@ namespace ServerStandIn
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             data.MagicV = data.MaxMagicV = server.Settings.MagicV;
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();
+            // The gathering and bounty tasks' values (RoleCommonUseIntParamIndex), which the supply-gathering panel reads.
+            foreach (int index in Enum.GetValues(typeof(RoleCommonUseIntParamIndex)))
+            {
+                data.RoleCommonUseIntPamams[index] = 0;
+            }
             foreach (RoleCommonUseIntParamsIndexs index in Enum.GetValues(typeof(RoleCommonUseIntParamsIndexs)))
             {
                 data.RoleCommonUseIntPamams[(int)index] = 0;
