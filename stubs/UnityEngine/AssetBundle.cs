@@ -1,7 +1,8 @@
 // Stand-in for the game engine's AssetBundle: a bundle is a folder of files, or one zip archive of them. An
 // asset is found by its file name, with or without the extension, in any sub-folder (the first in path order).
 // A file loads as a TextAsset of its bytes; an asset of another type (art) is what Resources gives for it, the
-// host's blank placeholder or null.
+// host's blank placeholder or null. A bundle file that is not here is art the project does not hold: an empty
+// bundle, whose main asset is a blank model (an empty renderer of an empty mesh).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +12,7 @@ namespace UnityEngine
 {
     public class AssetBundle : Object
     {
+        private bool m_NotHere;
         private readonly Dictionary<string, Func<byte[]>> m_Files = new Dictionary<string, Func<byte[]>>(StringComparer.OrdinalIgnoreCase);
 
         private void AddFile(string path, Func<byte[]> read)
@@ -21,7 +23,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A folder, or a file holding a zip archive; null for anything else.
+        /// A folder, or a file holding a zip archive; null for a file that is not one; an empty bundle where there is
+        /// nothing (art not held).
         /// </summary>
         public static AssetBundle LoadFromFile(string path)
         {
@@ -31,7 +34,7 @@ namespace UnityEngine
             }
             if (!Directory.Exists(path))
             {
-                return null;
+                return new AssetBundle { name = Path.GetFileNameWithoutExtension(path), m_NotHere = true };
             }
             List<string> files = new List<string>(Directory.GetFiles(path, "*", SearchOption.AllDirectories));
             files.Sort(StringComparer.Ordinal);
@@ -88,7 +91,16 @@ namespace UnityEngine
 
         public Object mainAsset
         {
-            get { return null; }
+            get
+            {
+                if (!m_NotHere)
+                {
+                    return null;
+                }
+                GameObject blank = new GameObject(name);
+                blank.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh();
+                return blank;
+            }
         }
 
         public Object LoadAsset(string name)
