@@ -76,6 +76,8 @@ namespace Game.Tests.World
             LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
             Assert.True(RunUntil(() => login.isUILoadFinish));
             BackToLogin();
+            // The login window the return opened (a world left by a class before makes the windows anew).
+            login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
             Global.RootParams["login"] = "1";
             // A fresh connection, as the reconnect dialog makes one: what an earlier connection still has queued
             // for the main thread stays with it.
