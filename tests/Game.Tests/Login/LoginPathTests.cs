@@ -108,8 +108,10 @@ namespace Game.Tests.Login
             // A taken name: the server refuses it, the client says so and stays at role creation.
             Type(create, "NameInput", "Taken");
             Click(create, "BtnCreate");
-            Assert.True(RunUntil(() => MsgBoxUILogic.CurrentInstance != null));
-            Assert.Equal(Localization.Get("STR_CHUANGJIANJIAOSESHIBAI6635"), Widget(MsgBoxUILogic.CurrentInstance, "Context").GetComponent<UILabel>().text);
+            // (A box an earlier connection of the run left behind is not this one.)
+            Assert.True(RunUntil(() => MsgBoxUILogic.CurrentInstance != null && MsgBoxUILogic.CurrentInstance.aTmUIPanel != null
+                && MsgBoxUILogic.CurrentInstance.aTmUIPanel.transform.Find("Context").GetComponent<UILabel>().text == Localization.Get("STR_CHUANGJIANJIAOSESHIBAI6635")));
+            Widget(MsgBoxUILogic.CurrentInstance, "Context");
             MsgBoxUILogic.CurrentInstance.Close();
             Assert.True(create.isOpen());
             Assert.Null(GameInstance.Game.CurrentSession.roleData);
