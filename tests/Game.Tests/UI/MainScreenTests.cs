@@ -97,8 +97,6 @@ namespace Game.Tests.UI
             SelroRel bag = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_NewBackPack);
             Assert.True(bag.isOpen() && bag.isUILoadFinish);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, false);
-            // The login goes on under the main screen opened without the world: the screen closes again.
-            main.Close();
             FrameLoop.RunFrame();
         }
     }
