@@ -42,11 +42,6 @@ namespace ServerStandIn
 
         public string[] NameEnds { get; set; }
 
-        /// <summary>
-        /// The NPCs standing on the maps: the NPC's id (NPCInfoVO), its map, place and facing.
-        /// </summary>
-        public Server.Data.NPCRole[] Npcs { get; set; } = new Server.Data.NPCRole[0];
-
         public static Settings Load(string path)
         {
             return JsonSerializer.Deserialize<Settings>(File.ReadAllText(path), new JsonSerializerOptions { IncludeFields = true });

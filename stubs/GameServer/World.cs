@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the game server's part in the world for the role that began the game on a
-// connection: its entry on its map (CMD_SPR_NEWUSER), which lets it play and puts the map's NPCs (settings.json)
+// connection: its entry on its map (CMD_SPR_NEWUSER), which lets it play and puts the map's NPCs (its map settings)
 // before it, and the end of its moves (CMD_CS_MOVE_END): where it now stands is kept for its next begin and told to
 // the others on its map.
 using System;
@@ -18,7 +18,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// roleID:ticks, once the client has loaded the role's map. Answers roleID for the role that began the game on
-        /// this connection (the client then plays), then each NPC the settings place on the role's map (NPCRole);
+        /// this connection (the client then plays), then each NPC the map's settings place on the role's map (NPCRole);
         /// nothing for another.
         /// </summary>
         private static void NewUser(Connection connection, Request request)
@@ -29,12 +29,9 @@ namespace ServerStandIn
             }
             connection.Send(TCPGameServerCmds.CMD_SPR_NEWUSER, connection.RoleID.ToString());
             Store.Role role = connection.Server.Store.Find(connection.RoleID);
-            foreach (NPCRole npc in connection.Server.Settings.Npcs)
+            foreach (NPCRole npc in role != null ? MapSettings.Npcs(role.MapCode) : new System.Collections.Generic.List<NPCRole>())
             {
-                if (role != null && npc.MapCode == role.MapCode)
-                {
-                    connection.SendProto(TCPGameServerCmds.CMD_SPR_NEWNPC, npc);
-                }
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_NEWNPC, npc);
             }
         }
 
