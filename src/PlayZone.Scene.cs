@@ -24,9 +24,13 @@ public partial class PlayZone
             GScene gameScene = new GScene();
             gameScene.LeftButtonClickOnSprite = LeftButtonClickOnSprite;
             gameScene.MapConversion = OnMapConversion;
+            gameScene.KillSpriteNotify = OnKillSprite;
+            gameScene.SpriteDeadNotify = OnSpriteDead;
+            gameScene.GoodsPackNotify = OnGoodsPack;
             Global.Data.GameScene = gameScene;
         }
         LoadGameMap();
+        SkillManager.ResetSkillData();
         ShowMainUI();
         MUDebug.Log("the main screen opens");
         // The world starts here: the play zone takes the game server's commands before the server is
@@ -84,6 +88,40 @@ public partial class PlayZone
             return;
         }
         scene.ToMapConversionByTeleportCode(e.Teleport.Key);
+    }
+
+    /// <summary>
+    /// A sprite was killed: the leader gets the revive window; the head menu of a killed target goes.
+    /// </summary>
+    private void OnKillSprite(object sender, SpriteNotifyEventArgs e)
+    {
+        if (e.RoleID == Global.Data.RoleID)
+        {
+            RelifeLogic.ShowRelife();
+        }
+        else if (e.RoleID == Global.LockedSpriteID)
+        {
+            HideAllFace();
+        }
+    }
+
+    /// <summary>
+    /// A sprite's body leaves the map (dead or gone): its head menu goes if it was the target.
+    /// </summary>
+    private void OnSpriteDead(object sender, SpriteNotifyEventArgs e)
+    {
+        if (e.RoleID == Global.LockedSpriteID)
+        {
+            HideAllFace();
+        }
+    }
+
+    /// <summary>
+    /// A goods pack touched on the ground: the leader picks up the goods lying round it.
+    /// </summary>
+    private void OnGoodsPack(object sender, GoodsPackNotifyEventArgs e)
+    {
+        GameInstance.Game.SpriteGetAroundDropGoods();
     }
 
     /// <summary>

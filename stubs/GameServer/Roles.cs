@@ -221,8 +221,10 @@ namespace ServerStandIn
         /// <summary>
         /// uid:roleID|version|token:systemInfo. Answers the RoleData of the account's role: what creation gave it, where
         /// it is, its life and magic full (settings), its common values (none yet raised from 0), its money, bag, goods
-        /// and tasks (the run's seed file given to it first, once), its skill bar's sets (no skill set on them yet) and the
-        /// element guards' stores; a RoleID of -1 for a role not the account's.
+        /// and tasks (the run's seed file given to it first, once), its experience, its learned skills (a role with none
+        /// learns its occupation's normal attack and main skills, Fight.FirstSkills), its skill bar's sets (the first set
+        /// holding the skills learned but the normal attack) and the element guards' stores; a RoleID of -1 for a role
+        /// not the account's.
         /// </summary>
         // The common values the client reads by number, not through RoleCommonUseIntParamsIndexs or EFuncParams.
         private static readonly int[] CommonParamsByNumber = { 20, 26, 28, 33, 35, 37, 41, 42, 45, 47, 52, 59, 60, 61, 62 };
@@ -265,6 +267,10 @@ namespace ServerStandIn
                 {
                     server.Seed.Give(server.Store, r);
                 }
+                if (r.Skills.Count == 0)
+                {
+                    r.Skills.AddRange(Fight.FirstSkills(r.Occupation).Select(id => new Store.Skill { DbID = server.Store.NewSkillDbID(), SkillID = id, SkillLevel = 1 }));
+                }
             });
             data.RoleID = role.RoleID;
             data.UserID = role.UserID;
@@ -299,11 +305,20 @@ namespace ServerStandIn
             {
                 data.RoleCommonUseIntPamams[index] = 0;
             }
+            data.SkillDataList = server.Store.Read(role, r => r.Skills.Select(k => new SkillData { DbID = k.DbID, SkillID = k.SkillID, SkillLevel = k.SkillLevel }).ToList());
+            // The first set's keys hold the skills learned but the normal attack (the bar's own first button).
+            int normalAttack = Fight.FirstSkills(role.Occupation).FirstOrDefault();
+            int[] firstKeys = data.SkillDataList.Select(k => k.SkillID).Where(id => id != normalAttack).Take(SkillBarGroups * SkillBarKeys).ToArray();
             data.ZhanHunSchemeID = 1;
             data.ZhanHunSchemes = new Dictionary<int, ZhanHunSchemeData>();
             for (int scheme = 1; scheme <= SkillSchemes; scheme++)
             {
-                data.ZhanHunSchemes[scheme] = new ZhanHunSchemeData { SchemeID = scheme, SkillIDs = new int[SkillBarGroups * SkillBarKeys] };
+                int[] keys = new int[SkillBarGroups * SkillBarKeys];
+                if (scheme == 1)
+                {
+                    firstKeys.CopyTo(keys, 0);
+                }
+                data.ZhanHunSchemes[scheme] = new ZhanHunSchemeData { SchemeID = scheme, SkillIDs = keys };
             }
             data.BagGridDataList = new List<BagGridData>();
             for (int type = GuardStoreFirst; type <= GuardStoreLast; type++)

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: its settings, read from a small JSON file shipped beside it (settings.json):
 // the one server it lists, where a new role starts and the open grids of its bag, the life and magic a role begins
-// with, how long a role takes to delete, and the parts of random names.
+// with, how long a role takes to delete, the parts of random names and the fight's plain rule.
 using System.IO;
 using System.Text.Json;
 
@@ -37,6 +37,25 @@ namespace ServerStandIn
         public int MagicV { get; set; }
 
         public int DeleteRoleSeconds { get; set; }
+
+        /// <summary>
+        /// The fight's plain rule (Fight.cs): the life a hit takes, of the occupation's normal attack and of another
+        /// skill; a monster's strike back and the experience of a kill, each a level of the monster; the goods a
+        /// monster drops; the seconds a body lies before it leaves and before a new monster stands at its spawn.
+        /// </summary>
+        public int AttackInjure { get; set; }
+
+        public int SkillInjure { get; set; }
+
+        public int MonsterInjure { get; set; }
+
+        public int KillExperience { get; set; }
+
+        public int DropGoodsID { get; set; }
+
+        public int CorpseSeconds { get; set; }
+
+        public int RespawnSeconds { get; set; }
 
         public string[] NameStarts { get; set; }
 

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: their database, a JSON file kept for the run (the path from the command line,
 // by default under the working directory): the accounts that signed in, each with the uid the verify page gave it,
-// the roles they made, and what each role holds in the world (its money, bag, tasks, friends and mails). Written
+// the roles they made, and what each role holds in the world (its money, experience, bag, tasks, skills, friends and
+// mails). Written
 // again after each change, so a second run finds them.
 using System;
 using System.Collections.Generic;
@@ -81,9 +82,19 @@ namespace ServerStandIn
 
             public int SignMask { get; set; }
 
+            /// <summary>
+            /// The experience the role has gained.
+            /// </summary>
+            public long Experience { get; set; }
+
             public List<Goods> Goods { get; set; } = new List<Goods>();
 
             public List<Task> Tasks { get; set; } = new List<Task>();
+
+            /// <summary>
+            /// The skills the role has learned.
+            /// </summary>
+            public List<Skill> Skills { get; set; } = new List<Skill>();
 
             public List<Friend> Friends { get; set; } = new List<Friend>();
 
@@ -126,6 +137,18 @@ namespace ServerStandIn
             public int StarLevel { get; set; }
 
             public long AddTime { get; set; }
+        }
+
+        /// <summary>
+        /// A skill the role has learned, at its level.
+        /// </summary>
+        public sealed class Skill
+        {
+            public int DbID { get; set; }
+
+            public int SkillID { get; set; }
+
+            public int SkillLevel { get; set; }
         }
 
         /// <summary>
@@ -194,6 +217,8 @@ namespace ServerStandIn
             public long NextFriendDbID { get; set; } = 1;
 
             public long NextMailID { get; set; } = 1;
+
+            public int NextSkillDbID { get; set; } = 1;
 
             public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
 
@@ -359,6 +384,14 @@ namespace ServerStandIn
             lock (m_Lock)
             {
                 return m_Data.NextMailID++;
+            }
+        }
+
+        public int NewSkillDbID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextSkillDbID++;
             }
         }
 

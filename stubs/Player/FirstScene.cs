@@ -2,7 +2,7 @@
 // finds there and that nothing in the code makes, carrying the game's own components with plain settings,
 // and the object that carries MainGame with its fields wired to them. The game's prefabs are built from their
 // views under src/Resources; the game's art is not here: a prefab with no view is a blank window
-// placeholder, an empty panel.
+// placeholder, an empty panel, an animation clip a blank clip.
 using System.IO;
 using RalroTia;
 using UnityEngine;
@@ -95,6 +95,29 @@ public static class FirstScene
         NPCInfoManager npcInfo = hud.AddComponent<NPCInfoManager>();
         npcInfo.panel = Child(hud, "NPCNamePanel").AddComponent<UIPanel>();
         npcInfo.font = monsterInfo.textFont;
+        // The hit and gain numbers that rise over the sprites, and the pool of HUD labels, images and life bars
+        // (the dropped goods' names among them), made from the widgets under an inactive holder.
+        DamageInfoManager damageInfo = hud.AddComponent<DamageInfoManager>();
+        damageInfo.dmgInfoPanel = Child(hud, "DmgInfoPanel").AddComponent<UIPanel>();
+        foreach (System.Reflection.FieldInfo font in typeof(DamageInfoManager).GetFields())
+        {
+            if (font.FieldType == typeof(UIFont))
+            {
+                font.SetValue(damageInfo, hudFont);
+            }
+        }
+        GameObject widgets = Child(hud, "HUDWidgets");
+        widgets.SetActive(false);
+        GameObject textRoot = Child(hud, "HUDTextRoot");
+        textRoot.SetActive(false);
+        HUDTextRoot hudText = textRoot.AddComponent<HUDTextRoot>();
+        hudText.labelPrefab = Child(widgets, "Label");
+        hudText.labelPrefab.AddComponent<UILabel>().bitmapFont = hudFont;
+        hudText.imgPrefab = Child(widgets, "Image");
+        hudText.imgPrefab.AddComponent<UITexture>();
+        hudText.HPPrefab = Child(widgets, "LifeBar");
+        hudText.HPPrefab.AddComponent<UILifeBar>();
+        textRoot.SetActive(true);
         hud.SetActive(true);
 
         GameObject main = new GameObject("MainGame");
@@ -121,6 +144,11 @@ public static class FirstScene
 
     private static Object BlankPrefab(string path, System.Type type)
     {
+        if (type == typeof(AnimationClip))
+        {
+            // An animation the project does not hold (the rising hit numbers' Anim/*): a blank clip.
+            return new AnimationClip();
+        }
         if (type != typeof(Object) && type != typeof(GameObject))
         {
             return null;

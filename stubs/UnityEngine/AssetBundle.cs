@@ -2,7 +2,8 @@
 // asset is found by its file name, with or without the extension, in any sub-folder (the first in path order).
 // A file loads as a TextAsset of its bytes; an asset of another type (art) is what Resources gives for it, the
 // host's blank placeholder or null. A bundle file that is not here is art the project does not hold: an empty
-// bundle, whose main asset is a blank model (an empty renderer of an empty mesh), its skin a child alike.
+// bundle, whose main asset is a blank model (an empty skinned and an empty static renderer of empty meshes), its skin
+// a child alike.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -99,6 +100,9 @@ namespace UnityEngine
                 }
                 GameObject blank = new GameObject(name);
                 blank.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh();
+                // A static model's renderer too (a shadow's, a decoration's), of an empty mesh.
+                blank.AddComponent<MeshFilter>().sharedMesh = new Mesh();
+                blank.AddComponent<MeshRenderer>();
                 GameObject skin = new GameObject(name);
                 skin.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh();
                 skin.transform.SetParent(blank.transform, false);

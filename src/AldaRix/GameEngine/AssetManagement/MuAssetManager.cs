@@ -138,33 +138,46 @@ namespace AldaRix.GameEngine.AssetManagement
             m_Pending.Clear();
             foreach (Request r in due)
             {
-                if (r.m_Preload)
+                try
                 {
-                    foreach (string key in r.m_Keys)
-                    {
-                        LoadAsset(key, r.m_CacheType);
-                    }
-                    r.m_Callback.DynamicInvoke(new object[] { r.m_Keys });
+                    Complete(r);
                 }
-                else if (r.m_Many)
+                catch (Exception ex)
                 {
-                    GameObject[] objects = new GameObject[r.m_Keys.Length];
-                    for (int i = 0; i < objects.Length; ++i)
-                    {
-                        objects[i] = Make(r.m_Keys[i], LoadAsset(r.m_Keys[i], r.m_CacheType));
-                    }
-                    if (r.m_Callback != null)
-                    {
-                        r.m_Callback.DynamicInvoke(new object[] { objects });
-                    }
+                    // One load's callback failing does not lose the other loads due this frame.
+                    MUDebug.LogException(ex);
                 }
-                else
+            }
+        }
+
+        private void Complete(Request r)
+        {
+            if (r.m_Preload)
+            {
+                foreach (string key in r.m_Keys)
                 {
-                    GameObject go = Make(r.m_Keys[0], LoadAsset(r.m_Keys[0], r.m_CacheType));
-                    if (r.m_Callback != null)
-                    {
-                        r.m_Callback.DynamicInvoke(new object[] { go });
-                    }
+                    LoadAsset(key, r.m_CacheType);
+                }
+                r.m_Callback.DynamicInvoke(new object[] { r.m_Keys });
+            }
+            else if (r.m_Many)
+            {
+                GameObject[] objects = new GameObject[r.m_Keys.Length];
+                for (int i = 0; i < objects.Length; ++i)
+                {
+                    objects[i] = Make(r.m_Keys[i], LoadAsset(r.m_Keys[i], r.m_CacheType));
+                }
+                if (r.m_Callback != null)
+                {
+                    r.m_Callback.DynamicInvoke(new object[] { objects });
+                }
+            }
+            else
+            {
+                GameObject go = Make(r.m_Keys[0], LoadAsset(r.m_Keys[0], r.m_CacheType));
+                if (r.m_Callback != null)
+                {
+                    r.m_Callback.DynamicInvoke(new object[] { go });
                 }
             }
         }

@@ -474,8 +474,8 @@ namespace AldaRix.GameEngine.Logic
         };
 
         /// <summary>
-        /// 读取玩家自动战斗设置(SaveAutoFightSettings 的逆过程)；没有保存过时保持默认值，
-        /// 旧版本少存的字段也保持默认值
+        /// 读取玩家自动战斗设置(SaveAutoFightSettings 的逆过程)；没有保存过时取挂机窗口的初值，
+        /// 旧版本少存的字段保持默认值
         /// </summary>
         public static void LoadAutoFightSettings()
         {
@@ -485,6 +485,9 @@ namespace AldaRix.GameEngine.Logic
             string val = LocalStorage.GetString(Server.Tools.StringUtil.substitute("MstFightSettings_{0}", Data.roleData.RoleID));
             if (string.IsNullOrEmpty(val))
             {
+                // Never saved: the hang-up window's widest fight radius, every kind of goods picked up.
+                Data.AutoFightData.FightRadius = SystemGuaJiUILogic.FightRadiu2;
+                SetAutoGetThingsValus(Data.AutoFightData, int.MaxValue.ToString());
                 return;
             }
 

@@ -723,7 +723,6 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_NEWMONSTER = 31700,
         CMD_SPR_LEAVE = 31701,
         CMD_SPR_CHANGEANGLE = 31702,
-        CMD_SPR_FINDMONSTER = 31703,
         CMD_SPR_CHGCODE = 31704,
         CMD_SPR_EXPCHANGE = 31705,
         CMD_SPR_DELGOODSPACK = 31706,
@@ -793,5 +792,7 @@ namespace AldaRix.GameEngine.Network
         CMD_ELEMENT_GUARD_GET_PORPS = 17305,
         CMD_ELEMENT_GUARD_SET_MAIN = 17306,
         CMD_ELEMENT_GUARD_GET_MAIN_SETTIME = 17307,
+        CMD_SPR_AUTOFIGHT = 183,
+        CMD_SPR_FINDMONSTER = 269,
     }
 }

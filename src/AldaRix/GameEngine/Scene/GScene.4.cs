@@ -683,6 +683,7 @@ namespace AldaRix.GameEngine.Scene
                 this.CurrentFintMonsterSlot = 1;
                 this.AttackingMeMonsterID = -1;
                 this.settingVO = ConfigVO<SettingMapVO>.Instance.GetData(Global.Data.roleData.MapCode);
+                Global.Data.AutoFightData.Fighting = true;
                 this.AddAutoFightDeco();
                 int autoGetThingsFlag = Global.GetAutoGetThingsFlag(Global.Data.AutoFightData);
                 Global.Data.AutoFightData.FightStartTicks = Global.GetCorrectLocalTime();
