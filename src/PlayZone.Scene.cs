@@ -27,6 +27,9 @@ public partial class PlayZone
             gameScene.KillSpriteNotify = OnKillSprite;
             gameScene.SpriteDeadNotify = OnSpriteDead;
             gameScene.GoodsPackNotify = OnGoodsPack;
+            gameScene.AutoFightDecoNotify = (s, e) => ShowLeaderHint(RoleInfoManager.Instance.LeaderAutoFight, e);
+            gameScene.AutoFindRoadDecoNotify = (s, e) => ShowLeaderHint(RoleInfoManager.Instance.LeaderAutoFindRoad, e);
+            gameScene.AutoFollowDecoNotify = (s, e) => ShowLeaderHint(RoleInfoManager.Instance.LeaderAutoFollow, e);
             Global.Data.GameScene = gameScene;
         }
         LoadGameMap();
@@ -122,6 +125,17 @@ public partial class PlayZone
     private void OnGoodsPack(object sender, GoodsPackNotifyEventArgs e)
     {
         GameInstance.Game.SpriteGetAroundDropGoods();
+    }
+
+    /// <summary>
+    /// A mark over the leader's head: shown while what it marks runs (state 0), hidden when it ends (1).
+    /// </summary>
+    private static void ShowLeaderHint(UnityEngine.GameObject hint, StateNotifyEventArgs e)
+    {
+        if (hint != null)
+        {
+            hint.SetActive(e.state == 0);
+        }
     }
 
     /// <summary>

@@ -88,6 +88,10 @@ public static class FirstScene
         roleInfo.leaderHeadHintPanel = Child(hud, "LeaderHeadHintPanel").AddComponent<UIPanel>();
         roleInfo.textFont = hudFont;
         roleInfo.roleAtlas = hudAtlas;
+        // The marks over the leader's head while it fights, finds its way or follows on its own, hidden until then.
+        roleInfo.LeaderAutoFight = HiddenSprite(hud, "LeaderAutoFight");
+        roleInfo.LeaderAutoFindRoad = HiddenSprite(hud, "LeaderAutoFindRoad");
+        roleInfo.LeaderAutoFollow = HiddenSprite(hud, "LeaderAutoFollow");
         MonsterInfoManager monsterInfo = hud.AddComponent<MonsterInfoManager>();
         monsterInfo.nameTextPanel = Child(hud, "MonsterNamePanel").AddComponent<UIPanel>();
         monsterInfo.lifeBarAtlas = hudAtlas;
@@ -139,6 +143,14 @@ public static class FirstScene
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    private static GameObject HiddenSprite(GameObject parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<UISprite>();
+        go.SetActive(false);
         return go;
     }
 
