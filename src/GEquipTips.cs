@@ -9,7 +9,8 @@ using UnityEngine;
 /// <summary>
 /// The tip of a piece of equipment: picture, name, level, the base attributes and the combat
 /// power, with the compare lines against the worn piece and the switch between the left and
-/// right hand worn pieces (raised as DPSelectedItemType.ID9, Flag = the hand).
+/// right hand worn pieces (raised as DPSelectedItemType.ID9, Flag = the hand). The bottom buttons
+/// (Menus) are those the owner's handler takes, as the goods' tip gives them (GGoodTips).
 /// </summary>
 public class GEquipTips : TMUIModulePanel
 {
@@ -115,10 +116,6 @@ public class GEquipTips : TMUIModulePanel
     public void ShowEquip(bool show)
     {
         gameObject.SetActive(true);
-        if (Menus != null)
-        {
-            Menus.SetActive(show);
-        }
     }
 
     public void RenderTips(GoodsOwnerTypes goodsOwner, GoodsData data, bool selfBagOnly = true, string priceInfo = null, int goodsHand = -1,
@@ -184,6 +181,11 @@ public class GEquipTips : TMUIModulePanel
         if (FootIntro != null)
         {
             FootIntro.SetActive(!string.IsNullOrEmpty(priceInfo));
+        }
+        if (Menus != null)
+        {
+            GGoodTips.ShowOperations(Menus, GGoodTips.GetOperations(goodsOwner, data, selfBagOnly, icon, true), args => Raise(DPSelectedItem, args),
+                () => Raise(DPCloseTipsPart, new DPSelectedItemEventArgs()), icon, data, priceInfo);
         }
         gameObject.SetActive(true);
     }

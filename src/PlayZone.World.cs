@@ -21,7 +21,7 @@ public partial class PlayZone
                     SCModGoods modGoods = e.objectData as SCModGoods;
                     if (null != modGoods && modGoods.RoleID == Global.Data.roleData.RoleID)
                     {
-                        ModGoodsData(modGoods.ID, modGoods.IsUsing, modGoods.Site, modGoods.GCount, modGoods.BagIndex);
+                        ModGoodsData(modGoods.ID, modGoods.IsUsing, modGoods.Site, modGoods.GCount, modGoods.BagIndex, modGoods.ModType);
                     }
                 }
                 return;
@@ -33,7 +33,7 @@ public partial class PlayZone
                         GoodsData gd = GoodsManager.GetGoodsDataByDbID(useGoods.DbId);
                         if (null != gd)
                         {
-                            ModGoodsData(gd.Id, gd.Using, gd.Site, useGoods.GCount, gd.BagIndex);
+                            ModGoodsData(gd.Id, gd.Using, gd.Site, useGoods.GCount, gd.BagIndex, (int)ModGoodsTypes.ModValue);
                         }
                     }
                 }
@@ -50,6 +50,12 @@ public partial class PlayZone
                         }
                     }
                 }
+                return;
+            case TCPGameServerCmds.CMD_GETGOODSLISTBYSITE:
+                SetWarehouseGoods(DataHelperEx.BytesToObject<List<GoodsData>>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_RESETBAG:
+                EndBagSort();
                 return;
             case TCPGameServerCmds.CMD_SPR_NEWTASK:
                 {
@@ -429,24 +435,44 @@ public partial class PlayZone
     }
 
     /// <summary>
-    /// The leader's goods with that database id take the server's site, use, count and grid; a
-    /// count of zero takes them out of the bag. The open bag shows the change.
+    /// The leader's goods with that database id (in the bag's list, or in the warehouse's) take the server's site,
+    /// use, count and grid; a count of zero takes them out. Goods moved into or out of the warehouse (Global's
+    /// PortableBagSite) move between the two lists. The open bag, its worn slots and the warehouse show the change;
+    /// a piece worn or taken off (modType EquipLoad or EquipUnload: the client marks its use as it asks) leaves the
+    /// bag's grid for its worn slot or comes back.
     /// </summary>
-    private void ModGoodsData(long id, int isUsing, int site, int gcount, int bagIndex)
+    private void ModGoodsData(long id, int isUsing, int site, int gcount, int bagIndex, int modType)
     {
+        List<GoodsData> warehouse = Global.Data.PortableGoodsDataList;
         GoodsData gd = GoodsManager.GetGoodsDataByDbID(id);
+        if (null == gd && null != warehouse)
+        {
+            gd = GoodsManager.GetGoodsDataByDbID(id, warehouse);
+        }
         if (null == gd)
         {
             return;
         }
         CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
         bool showBackpack = null != backpack && backpack.isOpen();
+        bool wasInWarehouse = gd.Site == Global.PortableBagSite;
+        bool wasUsing = gd.Using > 0;
         if (gcount <= 0)
         {
+            if (wasInWarehouse)
+            {
+                warehouse.Remove(gd);
+                CangKuUILogic.RemoveGoods(gd);
+                return;
+            }
             GoodsManager.RemoveGoodsData(gd);
             if (showBackpack)
             {
                 backpack.RemoveBackpackGoods(gd);
+            }
+            if (wasUsing)
+            {
+                RefreshRoleEquip();
             }
             return;
         }
@@ -454,9 +480,103 @@ public partial class PlayZone
         gd.Site = site;
         gd.GCount = gcount;
         gd.BagIndex = bagIndex;
+        if (wasInWarehouse != (site == Global.PortableBagSite))
+        {
+            if (wasInWarehouse)
+            {
+                warehouse.Remove(gd);
+                Global.Data.roleData.GoodsDataList.Add(gd);
+                CangKuUILogic.RemoveGoods(gd);
+                if (showBackpack)
+                {
+                    backpack.AddBackpackGoods(gd);
+                }
+            }
+            else
+            {
+                Global.Data.roleData.GoodsDataList.Remove(gd);
+                if (null == Global.Data.PortableGoodsDataList)
+                {
+                    Global.Data.PortableGoodsDataList = new List<GoodsData>();
+                }
+                Global.Data.PortableGoodsDataList.Add(gd);
+                if (showBackpack)
+                {
+                    backpack.RemoveBackpackGoods(gd);
+                }
+                CangKuUILogic.AddGoods(gd);
+            }
+            return;
+        }
+        if (wasUsing != (isUsing > 0) || modType == (int)ModGoodsTypes.EquipLoad || modType == (int)ModGoodsTypes.EquipUnload)
+        {
+            if (showBackpack)
+            {
+                if (isUsing > 0)
+                {
+                    backpack.RemoveBackpackGoods(gd);
+                }
+                else
+                {
+                    backpack.AddBackpackGoods(gd);
+                }
+            }
+            RefreshRoleEquip();
+            return;
+        }
         if (showBackpack)
         {
             backpack.UpdataBackpackGoods(gd);
+        }
+    }
+
+    /// <summary>
+    /// The open bag's worn slots and its goods' worn marks after a piece is worn or taken off.
+    /// </summary>
+    private static void RefreshRoleEquip()
+    {
+        NewBackpackUILogic bag = NewBackpackUILogic.Instance;
+        if (null != bag && bag.isOpen())
+        {
+            bag.LoadRoleEquip();
+            bag.RefreshGoodsUsing();
+        }
+    }
+
+    /// <summary>
+    /// The goods of the site asked (CMD_GETGOODSLISTBYSITE, the warehouse's -1000) by their grids: the warehouse's
+    /// list, which the open warehouse shows.
+    /// </summary>
+    private static void SetWarehouseGoods(List<GoodsData> goods)
+    {
+        goods = null != goods ? goods : new List<GoodsData>();
+        goods.Sort((x, y) => x.BagIndex - y.BagIndex);
+        Global.Data.PortableGoodsDataList = goods;
+        CangKuUILogic warehouse = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_CangKu) as CangKuUILogic;
+        if (null != warehouse && warehouse.isOpen())
+        {
+            warehouse.RefreshStaticUI();
+        }
+    }
+
+    /// <summary>
+    /// The end of the bag's sort (CMD_SPR_RESETBAG, after the goods' new grids): the bag's goods in grid order, and
+    /// the open bag drawn again, which lets it sort again.
+    /// </summary>
+    private static void EndBagSort()
+    {
+        List<GoodsData> goods = Global.Data.roleData.GoodsDataList;
+        if (null != goods)
+        {
+            List<GoodsData> sorted = new List<GoodsData>(goods);
+            sorted.Sort((x, y) => x.BagIndex != y.BagIndex ? x.BagIndex - y.BagIndex : goods.IndexOf(x) - goods.IndexOf(y));
+            goods.Clear();
+            goods.AddRange(sorted);
+        }
+        CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
+        if (null != backpack && backpack.isOpen())
+        {
+            backpack.RefreshGoods(backpack.CurrentTab, true);
         }
     }
 

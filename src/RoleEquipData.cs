@@ -9,7 +9,7 @@ public class RoleEquipData
     [ProtoMember(2)]
     public byte byZhuling_lv;
     [ProtoMember(3)]
-    public Dictionary<int, double> enchant_props;
+    public Dictionary<int, double> enchant_props = new Dictionary<int, double>();
     [ProtoMember(4)]
     public int nCategory;
     [ProtoMember(5)]

@@ -1,9 +1,11 @@
-// Stand-in for the game's servers: the leader's goods in the bag. Using goods answers under its request
-// (CMD_SPR_USEGOODS: SC_SprUseGoods, the count left); moving, wearing, taking off, dropping, selling, sorting and
-// splitting goods answer with what the client's world takes for a change of its goods: CMD_SPR_GOODSCHANGE
-// (SCModGoods: the goods' new site, use, count and grid; a count of 0 takes them out) for each goods changed, and
-// CMD_SPR_ADD_GOODS (GoodsData) for goods that are new. Prices and the goods' effects are the config tables',
-// which this stand-in does not read: a sale takes the goods and gives no money, a use only spends the goods.
+// Stand-in for the game's servers: the leader's goods in the bag and the warehouse. Using goods answers under its
+// request (CMD_SPR_USEGOODS: SC_SprUseGoods, the count left); moving (between the bag and the warehouse too),
+// wearing, taking off, dropping, selling, sorting and splitting goods answer with what the client's world takes for
+// a change of its goods: CMD_SPR_GOODSCHANGE (SCModGoods: the goods' new site, use, count and grid; a count of 0
+// takes them out) for each goods changed, and CMD_SPR_ADD_GOODS (GoodsData) for goods that are new; the sort ends
+// with CMD_SPR_RESETBAG. The goods of a site (CMD_GETGOODSLISTBYSITE: the warehouse's) answer as a GoodsData list.
+// Prices and the goods' effects are the config tables', which this stand-in does not read: a sale takes the goods
+// and gives no money, a use only spends the goods.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,8 +22,14 @@ namespace ServerStandIn
         private const int UseNoGoods = -1;
         private const int UseTooFew = -2;
 
+        /// <summary>
+        /// The warehouse's site (the client's Global.PortableBagSite); its open grids are those begin game gives.
+        /// </summary>
+        public const int WarehouseSite = Global.PortableBagSite;
+
         public void Register(CommandTable table)
         {
+            table.Add(TCPGameServerCmds.CMD_GETGOODSLISTBYSITE, ListBySite);
             table.Add(TCPGameServerCmds.CMD_SPR_USEGOODS, Use);
             table.Add(TCPGameServerCmds.CMD_SPR_MODIFYGOODS, Modify);
             table.Add(TCPGameServerCmds.CMD_SPR_MOD_GOODS, Modify);
@@ -95,9 +103,52 @@ namespace ServerStandIn
         }
 
         /// <summary>
+        /// roleID:site. The role's goods at that site, not worn, by their grids: a GoodsData list.
+        /// </summary>
+        private static void ListBySite(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int site = request.IntField(1);
+            List<GoodsData> goods = connection.Server.Store.Read(role, r => r.Goods.Where(g => g.Site == site && g.Using == 0).OrderBy(g => g.BagIndex).Select(Leader.ToGoodsData).ToList());
+            connection.SendProto(TCPGameServerCmds.CMD_GETGOODSLISTBYSITE, goods);
+        }
+
+        /// <summary>
+        /// The grid of the bag or the warehouse that the goods take there: the one asked when no other goods take it,
+        /// else the first free one; -1 when all are taken. Other sites keep the grid asked.
+        /// </summary>
+        private static int FreeGrid(Store.Role role, Store.Goods goods, int site, int asked)
+        {
+            int grids = site == Leader.BagSite ? role.BagNum : site == WarehouseSite ? Global.DefaultPortableGridNum : -1;
+            if (grids < 0)
+            {
+                return asked;
+            }
+            HashSet<int> taken = new HashSet<int>(role.Goods.Where(g => g != goods && g.Site == site && g.Using == 0).Select(g => g.BagIndex));
+            if (asked >= 0 && asked < grids && !taken.Contains(asked))
+            {
+                return asked;
+            }
+            for (int i = 0; i < grids; i++)
+            {
+                if (!taken.Contains(i))
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// roleID:modType:dbID:goodsID:using:site:count:bagIndex[:extra] (ModGoodsTypes). Dropping, destroying or
-        /// selling to an NPC takes the goods; wearing, taking off and moving give them the use, site, count (no more
-        /// than held) and grid asked. Answers CMD_SPR_GOODSCHANGE; goods the role does not hold are not answered.
+        /// selling to an NPC takes the goods; wearing, taking off and moving give them the use, site and count (no
+        /// more than held) asked, and the grid asked, or the first free one of the bag or warehouse when other goods
+        /// take it. Answers CMD_SPR_GOODSCHANGE; goods the role does not hold, or a full bag or warehouse, are not
+        /// answered.
         /// </summary>
         private static void Modify(Connection connection, Request request)
         {
@@ -124,15 +175,22 @@ namespace ServerStandIn
                     return;
                 }
                 int count = request.IntField(6);
-                goods.Using = request.IntField(4);
-                goods.Site = request.IntField(5);
+                int isUsing = request.IntField(4);
+                int site = request.IntField(5);
+                int grid = isUsing > 0 ? request.IntField(7) : FreeGrid(r, goods, site, request.IntField(7));
+                if (grid < 0)
+                {
+                    return;
+                }
+                goods.Using = isUsing;
+                goods.Site = site;
                 goods.GCount = count > 0 ? Math.Min(count, goods.GCount) : goods.GCount;
-                goods.BagIndex = request.IntField(7);
+                goods.BagIndex = grid;
                 change = Change(r.RoleID, modType, goods, goods.GCount);
             });
             if (change == null)
             {
-                connection.Server.Log("{0} -> {1}: role {2} holds no goods {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
+                connection.Server.Log("{0} -> {1}: role {2} holds no goods {3}, or no grid is free there, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
                 return;
             }
             connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
@@ -175,7 +233,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// roleID. The goods in the bag take its grids from the first, ordered by goods id (then as they were):
-        /// CMD_SPR_GOODSCHANGE for each that moved.
+        /// CMD_SPR_GOODSCHANGE for each that moved, then CMD_SPR_RESETBAG (roleID), the sort's end.
         /// </summary>
         private static void Sort(Connection connection, Request request)
         {
@@ -202,6 +260,7 @@ namespace ServerStandIn
             {
                 connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
             }
+            connection.Send(TCPGameServerCmds.CMD_SPR_RESETBAG, role.RoleID.ToString());
         }
 
         /// <summary>

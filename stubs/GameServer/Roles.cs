@@ -280,6 +280,10 @@ namespace ServerStandIn
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
+            if (role.LifeV > 0)
+            {
+                data.NewLifeV = Math.Min(role.LifeV, data.NewMaxLifeV);
+            }
             data.MagicV = data.MaxMagicV = server.Settings.MagicV;
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();
             // The gathering and bounty tasks' values (RoleCommonUseIntParamIndex), which the supply-gathering panel reads.
@@ -304,6 +308,14 @@ namespace ServerStandIn
             for (int scheme = 1; scheme <= SkillSchemes; scheme++)
             {
                 data.ZhanHunSchemes[scheme] = new ZhanHunSchemeData { SchemeID = scheme, SkillIDs = new int[SkillBarGroups * SkillBarKeys] };
+            }
+            // The warehouse (its goods at Goods.WarehouseSite, listed when asked) has the client's default grids open.
+            data.MyPortableBagData = new PortableBagData { ExtGridNum = Global.DefaultPortableGridNum };
+            // The worn slots' records (EquipGridIndex 0 to Max-1): no forging, no enchantment yet.
+            data.RoleEquipPartDataDic = new Dictionary<int, RoleEquipData>();
+            for (int slot = 0; slot < (int)EquipGridIndex.Max; slot++)
+            {
+                data.RoleEquipPartDataDic[slot] = new RoleEquipData { nRoleID = role.RoleID, nCategory = slot };
             }
             data.BagGridDataList = new List<BagGridData>();
             for (int type = GuardStoreFirst; type <= GuardStoreLast; type++)

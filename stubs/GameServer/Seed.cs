@@ -1,8 +1,9 @@
 // Stand-in for the game's servers: what a run gives each role as it first enters the game, from the JSON file that
 // the command line names (--seed FILE; seed.example.json beside this file is one): a level, the bag's open grids,
-// money (by RoleData's names), goods in the bag, the tasks it is doing, friends, and mails with their attachments.
-// Goods and tasks are ids of the client's config tables; a friend is the role of that name in the store, or a role
-// of its own (a new role id) when no account made one. What the file leaves out the role keeps.
+// the life it begins with, money (by RoleData's names), goods in the bag, the tasks it is doing, friends, and mails
+// with their attachments. Goods and tasks are ids of the client's config tables; a friend is the role of that name
+// in the store, or a role of its own (a new role id) when no account made one. What the file leaves out the role
+// keeps.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,6 +65,12 @@ namespace ServerStandIn
 
         public int BagNum { get; set; }
 
+        /// <summary>
+        /// The life the role begins the game with (below the settings' LifeV, so a life drug can be used); full when
+        /// left out.
+        /// </summary>
+        public long LifeV { get; set; }
+
         public long Money1 { get; set; }
 
         public long YinLiang { get; set; }
@@ -102,6 +109,10 @@ namespace ServerStandIn
             if (BagNum > 0)
             {
                 role.BagNum = BagNum;
+            }
+            if (LifeV > 0)
+            {
+                role.LifeV = LifeV;
             }
             role.Money1 += Money1;
             role.YinLiang += YinLiang;

@@ -56,6 +56,11 @@ namespace ServerStandIn
             /// </summary>
             public int BagNum { get; set; }
 
+            /// <summary>
+            /// The life the role begins the game with; 0 for full (the settings' LifeV).
+            /// </summary>
+            public long LifeV { get; set; }
+
             // The money, by the names RoleData gives them.
             public long Money1 { get; set; }
 

@@ -75,7 +75,7 @@ namespace Server.Data
         [ProtoMember(34)]
         public Dictionary<long, double> Refining_NoSave_Props;
         [ProtoMember(35)]
-        public Dictionary<long, double> Refining_Props;
+        public Dictionary<long, double> Refining_Props = new Dictionary<long, double>();
         [ProtoMember(36)]
         public int RongLianLevel;
         [ProtoMember(37)]
@@ -115,7 +115,7 @@ namespace Server.Data
         [ProtoMember(54)]
         public int nIsPick;
         [ProtoMember(55)]
-        public Dictionary<int, double> propDir;
+        public Dictionary<int, double> propDir = new Dictionary<int, double>();
         public GoodsData Clone()
         {
             return Serializer.DeepClone(this);

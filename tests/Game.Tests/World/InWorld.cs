@@ -39,6 +39,12 @@ namespace Game.Tests.World
             WWW.proxy = "127.0.0.1:" + m_Servers.HttpPort;
         }
 
+        // What the role is given as it first begins the game (the stand-in's seed); set before EnterWorld.
+        public Seed Seed
+        {
+            set { m_Servers.Seed = value; }
+        }
+
         public void Dispose()
         {
             BackToLogin();

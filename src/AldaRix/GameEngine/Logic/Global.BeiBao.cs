@@ -11,7 +11,7 @@ namespace AldaRix.GameEngine.Logic
         /// <summary>
         /// 随身仓库物品的位置(Site)
         /// </summary>
-        private const int PortableBagSite = -1000;
+        public const int PortableBagSite = -1000;
 
         /// <summary>
         /// 在线时每多少秒抵一个开背包、随身仓库格子的元宝
