@@ -44,8 +44,7 @@ public class ITopListUI
     public static long[] _lastRankDataTime = new long[(int)RankType.Max];
 
     /// <summary>
-    /// The lists received, by rank type. Nothing fills it yet: the client has no handler for the
-    /// server's rank list reply.
+    /// The lists received, by rank type.
     /// </summary>
     private Dictionary<int, PaiHangData> m_RankDatas = new Dictionary<int, PaiHangData>();
 
@@ -78,6 +77,22 @@ public class ITopListUI
         }
         _lastRankDataTime[index] = now;
         GameInstance.Game.SpriteGetPaiHang(index);
+    }
+
+    /// <summary>
+    /// The server's rank list of a type: kept, and shown by the open rank window.
+    /// </summary>
+    public void SetRankData(PaiHangData data)
+    {
+        if (null == data)
+        {
+            return;
+        }
+        m_RankDatas[data.PaiHangType] = data;
+        if (null != RankUILogic.Inst && RankUILogic.Inst.isOpen())
+        {
+            RankUILogic.Inst.RefreshRankInfo(data);
+        }
     }
 
     /// <summary>

@@ -447,7 +447,7 @@ public partial class PlayZone
 
     /// <summary>
     /// A click on a sprite of the scene: an NPC asked to talk opens its dialogue, any other
-    /// sprite becomes the target.
+    /// sprite becomes the target, and another player's role shows the actions on it.
     /// </summary>
     public void LeftButtonClickOnSprite(object sender, SpriteNotifyEventArgs e)
     {
@@ -464,6 +464,10 @@ public partial class PlayZone
             return;
         }
         Global.LockedSpriteID = e.RoleID;
+        if (e.SpriteType == GSpriteTypes.Other)
+        {
+            ShowOtherRoleFace(e.RoleID);
+        }
     }
 
     #endregion

@@ -94,6 +94,49 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_QUERYFRIENDS:
                 Global.Data.FriendDataList = DataHelperEx.BytesToObject<List<FriendData>>(e.bytesData, 0, e.bytesData.Length);
                 FriendsManager.RefreshFriendsUI();
+                if (null != OpenInviteList())
+                {
+                    OpenInviteList().SetFriendDatas(TeamInviteListUILogic.UITeamInviteRoleType.Friend, Global.Data.FriendDataList);
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_LISTMAPROLE:
+                if (null != OpenInviteList())
+                {
+                    OpenInviteList().SetNearDatas(TeamInviteListUILogic.UITeamInviteRoleType.NearRole, DataHelperEx.BytesToObject<ListRolesData>(e.bytesData, 0, e.bytesData.Length));
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_FRIEND_SERCH:
+                ShowFriendSearch(DataHelperEx.BytesToObject<SearchFriendData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB:
+            case TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB2:
+                ShowOtherRole(DataHelperEx.BytesToObject<RoleData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_OTHER_INFO:
+            case TCPGameServerCmds.CMD_SPR_GETUSINGDATALIST:
+                ShowRoleData4Selector(DataHelperEx.BytesToObject<RoleData4Selector>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETPAIHANG:
+                ITopListUI.instance.SetRankData(DataHelperEx.BytesToObject<PaiHangData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GOODSEXCHANGE:
+                ProcessGoodsExchange(e.fields);
+                return;
+            case TCPGameServerCmds.CMD_SPR_EXCHANGEDATA:
+                Global.Data.ExchangeDataItem = DataHelperEx.BytesToObject<ExchangeData>(e.bytesData, 0, e.bytesData.Length);
+                if (null != P2PTradeUILogic.Instance && P2PTradeUILogic.Instance.isOpen())
+                {
+                    P2PTradeUILogic.Instance.RefreshExchangeData();
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETTASKGOODS:
+                {
+                    GoodIconTip tip = Window(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_GoodIconTip) as GoodIconTip;
+                    if (null != tip)
+                    {
+                        tip.NotifyGetGoodsDataByDBID(DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length));
+                    }
+                }
                 return;
             case TCPGameServerCmds.CMD_SPR_GETHUODONGDATA:
                 Global.Data.MyHuoDongData = DataHelperEx.BytesToObject<HuodongData>(e.bytesData, 0, e.bytesData.Length);

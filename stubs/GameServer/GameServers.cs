@@ -19,6 +19,7 @@ namespace ServerStandIn
     public sealed class GameServers
     {
         private readonly CommandTable m_Commands = new CommandTable();
+        private readonly List<ICommandArea> m_Areas = new List<ICommandArea>();
         private readonly List<Connection> m_Connections = new List<Connection>();
         private readonly string m_Secret = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
         private HttpPages m_Http;
@@ -32,8 +33,18 @@ namespace ServerStandIn
             Store = store;
             foreach (Type type in typeof(GameServers).Assembly.GetTypes().Where(t => typeof(ICommandArea).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface))
             {
-                ((ICommandArea)Activator.CreateInstance(type)).Register(m_Commands);
+                ICommandArea area = (ICommandArea)Activator.CreateInstance(type);
+                area.Register(m_Commands);
+                m_Areas.Add(area);
             }
+        }
+
+        /// <summary>
+        /// The area of that type, for what another area asks of what it keeps (a role's team).
+        /// </summary>
+        public T Area<T>() where T : ICommandArea
+        {
+            return m_Areas.OfType<T>().First();
         }
 
         public Settings Settings { get; private set; }
@@ -197,6 +208,13 @@ namespace ServerStandIn
                 m_Connections.Remove(connection);
             }
             Log("{0} closed", connection.Remote);
+            if (connection.RoleID >= 0)
+            {
+                foreach (Action<Connection> left in m_Commands.Left)
+                {
+                    left(connection);
+                }
+            }
         }
     }
 
@@ -250,6 +268,11 @@ namespace ServerStandIn
             }
             handlers.Add(handler);
         }
+
+        /// <summary>
+        /// What the areas do when the role of a connection leaves the game (its connection closed).
+        /// </summary>
+        public readonly List<Action<Connection>> Left = new List<Action<Connection>>();
 
         public IEnumerable<CommandHandler> FindAfter(int id)
         {

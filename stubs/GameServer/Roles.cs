@@ -266,6 +266,15 @@ namespace ServerStandIn
                     server.Seed.Give(server.Store, r);
                 }
             });
+            connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, RoleDataOf(server, role));
+        }
+
+        /// <summary>
+        /// The role as begin game tells it, and as the others on its map and a look at it see it.
+        /// </summary>
+        public static RoleData RoleDataOf(GameServers server, Store.Role role)
+        {
+            RoleData data = new RoleData();
             data.RoleID = role.RoleID;
             data.UserID = role.UserID;
             data.ZoneID = role.ZoneID;
@@ -310,7 +319,7 @@ namespace ServerStandIn
             {
                 data.BagGridDataList.Add(new BagGridData { m_type = type });
             }
-            connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, data);
+            return data;
         }
     }
 }

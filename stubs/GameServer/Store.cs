@@ -273,6 +273,17 @@ namespace ServerStandIn
             }
         }
 
+        /// <summary>
+        /// The roles of the zone, by id.
+        /// </summary>
+        public List<Role> RolesIn(int zoneID)
+        {
+            lock (m_Lock)
+            {
+                return m_Data.Roles.Where(r => r.ZoneID == zoneID).OrderBy(r => r.RoleID).ToList();
+            }
+        }
+
         public bool NameTaken(int zoneID, string name)
         {
             lock (m_Lock)

@@ -74,6 +74,39 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_NEW_TEAM_AGREE_REFUSE_APPLY, AnswerApply);
             table.Add(TCPGameServerCmds.CMD_SPR_NEW_TEAM_INVITE, Invite);
             table.Add(TCPGameServerCmds.CMD_SPR_NEW_TEAM_AGREE_REFUSE_INVITE, AnswerInvite);
+            table.Left.Add(LeaveGame);
+        }
+
+        /// <summary>
+        /// The members of the role's team (none when it is in no team).
+        /// </summary>
+        public List<int> MembersOf(int roleID)
+        {
+            lock (m_Lock)
+            {
+                TeamState team = TeamOf(roleID);
+                return team != null ? team.Members.ToList() : new List<int>();
+            }
+        }
+
+        /// <summary>
+        /// A role that leaves the game leaves its team, and the invitations to it go.
+        /// </summary>
+        private void LeaveGame(Connection connection)
+        {
+            lock (m_Lock)
+            {
+                foreach (TeamState invited in m_Teams)
+                {
+                    invited.Invited.Remove(connection.RoleID);
+                    invited.Applicants.Remove(connection.RoleID);
+                }
+                TeamState team = TeamOf(connection.RoleID);
+                if (team != null)
+                {
+                    RemoveMember(connection.Server, team, connection.RoleID);
+                }
+            }
         }
 
         private TeamState TeamOf(int roleID)
@@ -532,7 +565,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID:teamID:agree. The invited role joins the team or refuses: answers roleID:result:teamID.
+        /// roleID:teamID:agree. The invited role joins the team or refuses: answers roleID:result:teamID. The list's
+        /// clear (agree 2) drops every invitation to the role: answered as refused (0).
         /// </summary>
         private void AnswerInvite(Connection connection, Request request)
         {
@@ -546,6 +580,12 @@ namespace ServerStandIn
             bool agree = request.IntField(2) == Agree;
             lock (m_Lock)
             {
+                if (request.IntField(2) == ClearAll)
+                {
+                    m_Teams.ForEach(t => t.Invited.Remove(role.RoleID));
+                    connection.Send(TCPGameServerCmds.CMD_SPR_NEW_TEAM_AGREE_REFUSE_INVITE, string.Join(":", role.RoleID, InviteRefused, teamID));
+                    return;
+                }
                 TeamState team = TeamByID(teamID);
                 int result;
                 if (team == null || !team.Invited.Contains(role.RoleID))

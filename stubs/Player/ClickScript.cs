@@ -18,6 +18,11 @@
 //   talk ID                 a touch on the NPC of that id on the leader's map, as the scene takes one
 //                           (GScene.ExternalCallNpcDialog, as the task tracker calls it): near the leader its
 //                           dialogue opens, else the leader runs to it first
+//   touch NAME [N]          a touch on the role of that name that another player plays on the leader's map, once the
+//                           map shows it (up to N frames), as the scene hands its touched sprite on
+//                           (PlayZone.LeftButtonClickOnSprite)
+//   choose ID TYPE          the shown goods icon of that goods id given the choice TYPE its goods tip's buttons send
+//                           (the icon's DPSelectedItem: 5 the tip's put-in, 6 its take-back)
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
 //                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
 //                           done when the leader stands again (up to N frames), then logs where it stands
@@ -215,6 +220,39 @@ public class ClickScript : MonoBehaviour
                     Fail(line, "no such NPC on the leader's map");
                 }
                 map.ExternalCallNpcDialog(int.Parse(arg));
+                return true;
+            case "touch":
+                AldaRix.GameEngine.GameCore.GSprite role = null;
+                foreach (Server.Data.RoleData other in AldaRix.GameEngine.Logic.Global.Data.OtherRoles.Values)
+                {
+                    if (other.RoleName == arg)
+                    {
+                        role = AldaRix.GameEngine.Logic.ObjectsManager.FindSprite(other.RoleID);
+                    }
+                }
+                if (role == null || PlayZone.GetInstance().scene == null)
+                {
+                    return TimedOut(line, words);
+                }
+                m_ExceptionsAtClick = s_Exceptions.Count;
+                PlayZone.GetInstance().LeftButtonClickOnSprite(PlayZone.GetInstance().scene, new AldaRix.GameEngine.Logic.SpriteNotifyEventArgs { RoleID = role.RoleID, SpriteType = role.SpriteType, ShowDlg = false, ExtensionID = role.ExtensionID });
+                return true;
+            case "choose":
+                GoodsIcon chosen = null;
+                foreach (GoodsIcon icon in Resources.FindObjectsOfTypeAll<GoodsIcon>())
+                {
+                    if (icon.gameObject.activeInHierarchy && icon.goodsData != null && icon.goodsData.GoodsID.ToString() == arg && icon.DPSelectedItem != null)
+                    {
+                        chosen = icon;
+                        break;
+                    }
+                }
+                if (chosen == null || words.Length < 3)
+                {
+                    Fail(line, "no such goods shown");
+                }
+                m_ExceptionsAtClick = s_Exceptions.Count;
+                chosen.DPSelectedItem(chosen, new AldaRix.GameFramework.Logic.DPSelectedItemEventArgs { IDType = int.Parse(words[2]) });
                 return true;
             case "walkto":
                 AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
