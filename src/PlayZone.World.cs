@@ -65,6 +65,20 @@ public partial class PlayZone
                     }
                 }
                 return;
+            case TCPGameServerCmds.CMD_SPR_MODTASK:
+                {
+                    // roleID:dbID:taskID:val1:val2, the task's new values.
+                    string[] mod = e.fields;
+                    TaskData taskData = Int(mod, 0) == Global.Data.roleData.RoleID && null != Global.Data.roleData.TaskDataList
+                        ? Global.Data.roleData.TaskDataList.Find(x => x.DbID == Int(mod, 1)) : null;
+                    if (null != taskData)
+                    {
+                        taskData.DoingTaskVal1 = Int(mod, 3);
+                        taskData.DoingTaskVal2 = Int(mod, 4);
+                        RefreshTasks(-1);
+                    }
+                }
+                return;
             case TCPGameServerCmds.CMD_SPR_ABANDONTASK:
                 {
                     int dbID = Int(e.fields, 1);

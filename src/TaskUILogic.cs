@@ -22,6 +22,7 @@ public class TaskUILogic : SelroRel
         base.RegisterSocketEvent();
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DAILYTASK_UPDATE_STAR, e => NotifyShuaXingResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DAILYTASK_ONCE_FINISH, e => NotifyYiJianWanChengResult(Global.SafeConvertToInt32(e.fields[0])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MODTASK, e => ShowMainTask());
     }
 
     const string GoTask = "GoTask";

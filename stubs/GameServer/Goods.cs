@@ -3,7 +3,8 @@
 // splitting goods answer with what the client's world takes for a change of its goods: CMD_SPR_GOODSCHANGE
 // (SCModGoods: the goods' new site, use, count and grid; a count of 0 takes them out) for each goods changed, and
 // CMD_SPR_ADD_GOODS (GoodsData) for goods that are new. Prices and the goods' effects are the config tables',
-// which this stand-in does not read: a sale takes the goods and gives no money, a use only spends the goods.
+// which this stand-in does not read: a sale takes the goods and gives no money, a use only spends the goods (and moves
+// on the role's tasks that target them, Tasks.GoodsUsed).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -92,6 +93,10 @@ namespace ServerStandIn
                 answer.GCount = goods.GCount;
             });
             connection.SendProto(TCPGameServerCmds.CMD_SPR_USEGOODS, answer);
+            if (answer.Result == UseDone)
+            {
+                Tasks.GoodsUsed(connection, use.GoodsId);
+            }
         }
 
         /// <summary>

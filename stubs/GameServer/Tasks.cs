@@ -2,8 +2,11 @@
 // request (CMD_SPR_NEWTASK), handing one in answers roleID:npcID:taskID:state (CMD_SPR_COMPLETETASK, as
 // GScene.ServerCompeteTask takes them), giving one up roleID:dbID:taskID (CMD_SPR_ABANDONTASK), raising a task's
 // stars ret:taskID:starLevel (CMD_SPR_DAILYTASK_UPDATE_STAR). A main task handed in is the role's last completed main
-// task: the class of a task is the one the game's task table gives (Config/Tasks.xml of src/GameRes, as the client
-// downloads it). Awards and targets are the table's, which this stand-in does not apply.
+// task: the class and target of a task are the ones the game's task table gives (Config/Tasks.xml of src/GameRes, as
+// the client downloads it). A task's progress: when the role's act meets a task's target (a kill of its monster, a
+// use of its goods), its value goes on to the target and the client is told roleID:dbID:taskID:val1:val2
+// (CMD_SPR_MODTASK); the values are kept for the next begin and the hand-in. Awards are the table's, which this
+// stand-in does not apply.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +24,23 @@ namespace ServerStandIn
         private const int StarDone = 0;
         private const int StarNoTask = -1;
 
-        private readonly Dictionary<int, int> m_TaskClasses = ReadTaskClasses();
+        // The task table's target types: kill monsters (TargetNPC1), use goods (PropsName1). A target is reached at 1,
+        // as the client counts it (Super.TaskTargetNeedNum: the table carries no amount).
+        private const int TargetKillMonster = 1;
+        private const int TargetUseGoods = 4;
+        private const int TargetNeedNum = 1;
+
+        /// <summary>
+        /// A row of the task table: its class, its target type and what it targets (a monster, a goods id).
+        /// </summary>
+        private sealed class TaskRow
+        {
+            public int TaskClass;
+            public int TargetType;
+            public int Target;
+        }
+
+        private static readonly Dictionary<int, TaskRow> s_Tasks = ReadTasks();
 
         public void Register(CommandTable table)
         {
@@ -32,12 +51,12 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The task table's class of each task, from the repository's src/GameRes found above the program's folder;
-        /// none when it is not there.
+        /// The task table's rows, from the repository's src/GameRes found above the program's folder; none when it is
+        /// not there.
         /// </summary>
-        private static Dictionary<int, int> ReadTaskClasses()
+        private static Dictionary<int, TaskRow> ReadTasks()
         {
-            Dictionary<int, int> classes = new Dictionary<int, int>();
+            Dictionary<int, TaskRow> rows = new Dictionary<int, TaskRow>();
             for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
             {
                 string path = Path.Combine(dir.FullName, "src", "GameRes", "GameSite", "local", "GameRes.unity3d", "Config", "Tasks.xml");
@@ -45,12 +64,61 @@ namespace ServerStandIn
                 {
                     foreach (XElement task in XDocument.Load(path).Root.Elements("Task"))
                     {
-                        classes[(int)task.Attribute("ID")] = (int?)task.Attribute("TaskClass") ?? 0;
+                        int type = (int?)task.Attribute("TargetType1") ?? 0;
+                        int target;
+                        int.TryParse(type == TargetUseGoods ? (string)task.Attribute("PropsName1") : (string)task.Attribute("TargetNPC1"), out target);
+                        rows[(int)task.Attribute("ID")] = new TaskRow { TaskClass = (int?)task.Attribute("TaskClass") ?? 0, TargetType = type, Target = target };
                     }
                     break;
                 }
             }
-            return classes;
+            return rows;
+        }
+
+        /// <summary>
+        /// The connection's role killed a monster of that MonsterVO id: its tasks that target the monster go on.
+        /// </summary>
+        public static void MonsterKilled(Connection connection, int monsterID)
+        {
+            Advance(connection, TargetKillMonster, monsterID);
+        }
+
+        /// <summary>
+        /// The connection's role used goods of that id: its tasks that target the goods go on.
+        /// </summary>
+        public static void GoodsUsed(Connection connection, int goodsID)
+        {
+            Advance(connection, TargetUseGoods, goodsID);
+        }
+
+        /// <summary>
+        /// Each task of the connection's role whose target is of that type and id, and not reached, goes on by one;
+        /// the client is told each task's new values.
+        /// </summary>
+        private static void Advance(Connection connection, int targetType, int target)
+        {
+            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            if (role == null)
+            {
+                return;
+            }
+            List<string> told = new List<string>();
+            connection.Server.Store.Change(role, r =>
+            {
+                foreach (Store.Task task in r.Tasks)
+                {
+                    TaskRow row;
+                    if (s_Tasks.TryGetValue(task.TaskID, out row) && row.TargetType == targetType && row.Target == target && task.Val1 < TargetNeedNum)
+                    {
+                        task.Val1++;
+                        told.Add(string.Join(":", r.RoleID, task.DbID, task.TaskID, task.Val1, task.Val2));
+                    }
+                }
+            });
+            foreach (string text in told)
+            {
+                connection.Send(TCPGameServerCmds.CMD_SPR_MODTASK, text);
+            }
         }
 
         /// <summary>
@@ -87,7 +155,7 @@ namespace ServerStandIn
         /// roleID:npcID:taskID:dbID:useYuanBao. The role's task goes; answers roleID:npcID:taskID:0. A task the role
         /// is not doing is not answered.
         /// </summary>
-        private void Complete(Connection connection, Request request)
+        private static void Complete(Connection connection, Request request)
         {
             Store.Role role = Leader.Of(connection, request);
             if (role == null)
@@ -97,8 +165,8 @@ namespace ServerStandIn
             int taskID = request.IntField(2);
             int dbID = request.IntField(3);
             bool done = false;
-            int taskClass;
-            bool main = m_TaskClasses.TryGetValue(taskID, out taskClass) && taskClass == (int)TaskClasses.Main;
+            TaskRow row;
+            bool main = s_Tasks.TryGetValue(taskID, out row) && row.TaskClass == (int)TaskClasses.Main;
             connection.Server.Store.Change(role, r =>
             {
                 done = r.Tasks.RemoveAll(t => t.DbID == dbID && t.TaskID == taskID) > 0;

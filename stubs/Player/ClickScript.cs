@@ -21,6 +21,8 @@
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
 //                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
 //                           done when the leader stands again (up to N frames), then logs where it stands
+//   stands [N]              wait (up to N frames) until the leader stands (walks no path, as after a touch that walks
+//                           it), then log where it stands
 //   window TYPE [N]         wait (up to N frames) until the game's window of that type (E_UIWindows_Type name) is
 //                           open and its first display done (its view loaded and shown), then log it; a step that
 //                           fails if the game logged an exception since the last click (the one that opened it)
@@ -228,13 +230,13 @@ public class ClickScript : MonoBehaviour
                     scene.AutoFindRoad(AldaRix.GameEngine.Logic.Global.Data.roleData.MapCode, new AldaRix.Drawing.Point(int.Parse(words[1]), int.Parse(words[2])));
                     return false;
                 }
-                if (AldaRix.GameEngine.Logic.StoryBoard.ContainStoryBoard(scene.Leader.RoleID))
+                return Stands(line, words, 3);
+            case "stands":
+                if (PlayZone.GetInstance().scene == null || PlayZone.GetInstance().scene.Leader == null)
                 {
-                    return TimedOut(line, words, 3);
+                    Fail(line, "no leader on a map");
                 }
-                AldaRix.Drawing.Point at = scene.Leader.Coordinate;
-                Console.WriteLine("[ClickScript] the leader stands at ({0}, {1}), cell ({2}, {3})", at.X, at.Y, at.X / scene.CurrentMapData.GridSizeX, at.Y / scene.CurrentMapData.GridSizeY);
-                return true;
+                return Stands(line, words, 1);
             case "window":
                 AldaRix.UIEngine.E_UIWindows_Type type;
                 if (!Enum.TryParse(arg, out type))
@@ -322,6 +324,21 @@ public class ClickScript : MonoBehaviour
             }
         }
         return string.Join(" | ", texts);
+    }
+
+    /// <summary>
+    /// Once the leader walks no path, logs where it stands; false while it walks.
+    /// </summary>
+    private bool Stands(string line, string[] words, int limitAt)
+    {
+        AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
+        if (AldaRix.GameEngine.Logic.StoryBoard.ContainStoryBoard(scene.Leader.RoleID))
+        {
+            return TimedOut(line, words, limitAt);
+        }
+        AldaRix.Drawing.Point at = scene.Leader.Coordinate;
+        Console.WriteLine("[ClickScript] the leader stands at ({0}, {1}), cell ({2}, {3})", at.X, at.Y, at.X / scene.CurrentMapData.GridSizeX, at.Y / scene.CurrentMapData.GridSizeY);
+        return true;
     }
 
     private bool TimedOut(string line, string[] words, int limitAt = 2)

@@ -15,7 +15,8 @@ namespace AldaRix.GameFramework.Logic
         public const int TaskTargetWalkTo = 20;
 
         /// <summary>
-        /// Result target types of GetTaskTargetID: 2 a monster, 3 an NPC, -1 a place.
+        /// Result target types of GetTaskTargetID: 2 a monster, 3 an NPC, 4 goods to use at a place
+        /// (TaskTargetUseGoods), -1 a place.
         /// </summary>
         public const int FindRoadMonster = 2;
         public const int FindRoadNPC = 3;
@@ -147,6 +148,7 @@ namespace AldaRix.GameFramework.Logic
             {
                 ParseTaskPos(task.TargetPos1, out toPosX, out toPosY);
                 tArg = type == TaskTargetUseGoods ? Global.SafeConvertToInt32(task.PropsName1) : 0;
+                targetType = type == TaskTargetUseGoods ? TaskTargetUseGoods : -1;
                 return;
             }
             targetID = task.TargetNPC1;
