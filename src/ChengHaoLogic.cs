@@ -13,6 +13,17 @@ using UnityEngine;
 /// </summary>
 public class ChengHaoLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the role's titles and the answer to wearing or taking one off reach the window while
+    /// it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_FASHION_SLIST, e => SetDressList(DataHelperEx.BytesToObject<List<GoodsData>>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MODIFY_FASHION, e => SetEquipedFashion(Global.SafeConvertToInt32(e.fields[0])));
+    }
+
     #region 枚举
 
     /// <summary>
@@ -1270,6 +1281,8 @@ public class ChengHaoLogic : SelroRel
         {
             gdata.data.Using = 0;
         }
+        Global.Data.roleData.TitleID1 = titleID1;
+        Global.Data.roleData.TitleID2 = titleID2;
         int index = GetItemDataIndex(gdata.ID);
         UpdateItemData(itemList[index], gdata);
     }
@@ -1346,6 +1359,8 @@ public class ChengHaoLogic : SelroRel
                     }
                     titleID2 = attrChengHaoInfo.ID;
                 }
+                Global.Data.roleData.TitleID1 = titleID1;
+                Global.Data.roleData.TitleID2 = titleID2;
             }
             int currIndex = GetItemDataIndex(gdata.ID);
             UpdateItemData(itemList[currIndex], gdata);

@@ -14,6 +14,23 @@ using AldaRix.GameFramework.Logic;
 public class TouXianUILogic : SelroRel
 {
     /// <summary>
+    /// 注册网络通信处理函数: the answer to the class change (ret:rank, 0 done) gives the role its rank and the window
+    /// shows it.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ZHUANZHI, e =>
+        {
+            if (Global.SafeConvertToInt32(e.fields[0]) == 0)
+            {
+                Global.Data.roleData.ZhuanZhiLv = Global.SafeConvertToInt32(e.fields[1]);
+                RefreshUI();
+            }
+        });
+    }
+
+    /// <summary>
     /// Cached maximum rank for the IsMaxZhuanZhi getter. -1 means not yet loaded. It is filled once
     /// and never reset, so a later occupation change keeps the old value.
     /// </summary>

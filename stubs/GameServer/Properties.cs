@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: what the game server tells the client unasked of the leader as it enters its map
 // (CMD_SPR_NEWUSER): its properties (CMD_SPR_EQUIPPROPS: EquipPropsData, the base attributes and the combat
-// properties by ExtProp, here its life and magic limits as begin game gives them, no points to add, no fruits eaten)
+// properties by ExtProp, here its life and magic limits as begin game gives them, the attribute points the role has earned and put in, no fruits eaten)
 // its god-head (CMD_SHENGE_DATA: ShengeData at god-head level 0, the store keeping no god-head) and its element
 // spirits (CMD_ElEMENT_SPRITE_LIST: no list, the store keeping none, so the client takes each at its first grade, as
 // when the role asks for them).
@@ -27,13 +27,13 @@ namespace ServerStandIn
             Store.Role role = Leader.Of(connection, request);
             if (role != null)
             {
-                SendProperties(connection);
+                SendProperties(connection, role);
                 SendGodHead(connection);
                 connection.SendProto(TCPGameServerCmds.CMD_ElEMENT_SPRITE_LIST, new ElementSpriteDataListProto());
             }
         }
 
-        private static void SendProperties(Connection connection)
+        public static void SendProperties(Connection connection, Store.Role role)
         {
             Settings settings = connection.Server.Settings;
             EquipPropsData data = new EquipPropsData();
@@ -41,6 +41,7 @@ namespace ServerStandIn
             data.DicProperty[(int)ExtProp.MaxLifeV] = settings.LifeV;
             data.DicProperty[(int)ExtProp.MaxMagicV] = settings.MagicV;
             data.DicElementFruitUseNum = new Dictionary<int, int>();
+            Growth.FillPoints(connection.Server.Store, role, data);
             connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPPROPS, data);
         }
 

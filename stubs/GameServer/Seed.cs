@@ -82,6 +82,11 @@ namespace ServerStandIn
 
         public List<SeedMail> Mails { get; set; } = new List<SeedMail>();
 
+        /// <summary>
+        /// The role's record in the growth systems (Growth.cs).
+        /// </summary>
+        public Growth.SeedPart Growth { get; set; }
+
         public static Seed Load(string path)
         {
             JsonSerializerOptions options = new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -161,6 +166,10 @@ namespace ServerStandIn
                     given.Goods.Add(new Store.MailGoods { GoodsID = goods.GoodsID, GCount = goods.GCount, Binding = goods.Binding });
                 }
                 role.Mails.Add(given);
+            }
+            if (Growth != null)
+            {
+                Growth.Give(store, role);
             }
             role.Seeded = true;
         }

@@ -88,6 +88,11 @@ namespace ServerStandIn
             public List<Friend> Friends { get; set; } = new List<Friend>();
 
             public List<Mail> Mails { get; set; } = new List<Mail>();
+
+            /// <summary>
+            /// The role's record in the growth systems (Growth.cs).
+            /// </summary>
+            public Growth Growth { get; set; } = new Growth();
         }
 
         /// <summary>

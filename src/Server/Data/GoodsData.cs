@@ -75,7 +75,7 @@ namespace Server.Data
         [ProtoMember(34)]
         public Dictionary<long, double> Refining_NoSave_Props;
         [ProtoMember(35)]
-        public Dictionary<long, double> Refining_Props;
+        public Dictionary<long, double> Refining_Props = new Dictionary<long, double>();
         [ProtoMember(36)]
         public int RongLianLevel;
         [ProtoMember(37)]

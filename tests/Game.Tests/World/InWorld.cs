@@ -27,6 +27,14 @@ namespace Game.Tests.World
         public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
         public readonly Store Store;
 
+        /// <summary>
+        /// The servers' stand-in, to give what a class's role needs (its Seed) before the role first begins the game.
+        /// </summary>
+        public GameServers Servers
+        {
+            get { return m_Servers; }
+        }
+
         public InWorld()
         {
             Store = new Store(m_StorePath);

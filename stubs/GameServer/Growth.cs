@@ -1,0 +1,208 @@
+// Stand-in for the game's servers: the role's record in the growth systems of the character, equipment, synthesis,
+// wings and mounts (kept in the store with the role, given at begin game as RoleData carries it), what a run's seed
+// file gives of it (--seed, its "Growth" part), and the client's config tables these systems' answers read (the XML
+// tables of src/GameRes, found above the program's folder, as MapSettings finds the map settings).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
+using Server.Data;
+
+namespace ServerStandIn
+{
+    public sealed class Growth
+    {
+        /// <summary>
+        /// The attribute points the role has earned, and those it has put into each attribute.
+        /// </summary>
+        public int Points { get; set; }
+
+        public int Strength { get; set; }
+
+        public int Intelligence { get; set; }
+
+        public int Dexterity { get; set; }
+
+        public int Constitution { get; set; }
+
+        /// <summary>
+        /// The titles the role holds (goods of the titles' table, out of the bag) and the two worn (ChengHaoVO ids:
+        /// a permanent one and a limited one).
+        /// </summary>
+        public List<Store.Goods> Titles { get; set; } = new List<Store.Goods>();
+
+        public int TitleID1 { get; set; }
+
+        public int TitleID2 { get; set; }
+
+        /// <summary>
+        /// The class rank reached (NewZhuanZhi.xml's Rank).
+        /// </summary>
+        public int ZhuanZhiLv { get; set; }
+
+        /// <summary>
+        /// What the seed file gives of the record, once.
+        /// </summary>
+        public sealed class SeedPart
+        {
+            public int Points { get; set; }
+
+            public List<int> Titles { get; set; } = new List<int>();
+
+            /// <summary>
+            /// Goods given worn (equipment: the client puts each at the place its goods' category takes).
+            /// </summary>
+            public List<Seed.SeedGoods> Wear { get; set; } = new List<Seed.SeedGoods>();
+
+            public void Give(Store store, Store.Role role)
+            {
+                Growth growth = role.Growth;
+                growth.Points += Points;
+                foreach (int title in Titles ?? new List<int>())
+                {
+                    if (!growth.Titles.Any(t => t.GoodsID == title))
+                    {
+                        growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title, GCount = 1, Site = TitleSite });
+                    }
+                }
+                foreach (Seed.SeedGoods goods in Wear ?? new List<Seed.SeedGoods>())
+                {
+                    role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = goods.GoodsID, GCount = 1, Site = Leader.BagSite, Using = 1, Binding = goods.Binding });
+                }
+            }
+        }
+
+        /// <summary>
+        /// The site the titles' goods stand at, out of the bag.
+        /// </summary>
+        public const int TitleSite = 4000;
+
+        /// <summary>
+        /// What RoleData carries of the record as the game begins.
+        /// </summary>
+        public static void Fill(Store store, Store.Role role, RoleData data)
+        {
+            store.Read(role, r =>
+            {
+                data.TitleID1 = r.Growth.TitleID1;
+                data.TitleID2 = r.Growth.TitleID2;
+                data.ZhuanZhiLv = r.Growth.ZhuanZhiLv;
+                return data;
+            });
+        }
+
+        /// <summary>
+        /// The attribute points in the leader's properties: those earned, and those put into each attribute.
+        /// </summary>
+        public static void FillPoints(Store store, Store.Role role, EquipPropsData data)
+        {
+            store.Read(role, r =>
+            {
+                data.PointsByLevelUp = r.Growth.Points;
+                data.Strength = r.Growth.Strength;
+                data.Intelligence = r.Growth.Intelligence;
+                data.Dexterity = r.Growth.Dexterity;
+                data.Constitution = r.Growth.Constitution;
+                return data;
+            });
+        }
+
+        /// <summary>
+        /// The rows of a config table of the client (Config/&lt;file&gt; of the GameRes bundle): the root's children;
+        /// none when src/GameRes ships no such file.
+        /// </summary>
+        public static IEnumerable<XElement> Rows(string file)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string path = Path.Combine(dir.FullName, "src", "GameRes", "GameSite", "local", "GameRes.unity3d", "Config", file);
+                if (File.Exists(path))
+                {
+                    return XDocument.Load(path).Root.Elements();
+                }
+            }
+            return new XElement[0];
+        }
+
+        public static int Int(XElement row, string name)
+        {
+            int value;
+            return int.TryParse((string)row.Attribute(name), out value) ? value : 0;
+        }
+
+        public static string Text(XElement row, string name)
+        {
+            return (string)row.Attribute(name) ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The goods of a config cost ("goodsID,count|goodsID,count").
+        /// </summary>
+        public static List<KeyValuePair<int, int>> Costs(string text)
+        {
+            List<KeyValuePair<int, int>> costs = new List<KeyValuePair<int, int>>();
+            foreach (string item in (text ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = item.Split(',');
+                int goodsID, count;
+                if (parts.Length > 1 && int.TryParse(parts[0], out goodsID) && int.TryParse(parts[1], out count) && goodsID > 0)
+                {
+                    costs.Add(new KeyValuePair<int, int>(goodsID, count));
+                }
+            }
+            return costs;
+        }
+
+        /// <summary>
+        /// How many of the goods the role holds in its bag.
+        /// </summary>
+        public static int Held(Store.Role role, int goodsID)
+        {
+            return role.Goods.Where(g => g.GoodsID == goodsID && g.Site == Leader.BagSite && g.Using == 0).Sum(g => g.GCount);
+        }
+
+        /// <summary>
+        /// Takes the goods from the role's bag, under the store's lock, when it holds them all: the goods changes the
+        /// client's bag takes (a count of 0 for goods used up); null, taking nothing, when it does not.
+        /// </summary>
+        public static List<SCModGoods> Take(Store.Role role, IEnumerable<KeyValuePair<int, int>> costs)
+        {
+            List<KeyValuePair<int, int>> all = costs.GroupBy(c => c.Key).Select(g => new KeyValuePair<int, int>(g.Key, g.Sum(c => c.Value))).ToList();
+            if (all.Any(c => Held(role, c.Key) < c.Value))
+            {
+                return null;
+            }
+            List<SCModGoods> changes = new List<SCModGoods>();
+            foreach (KeyValuePair<int, int> cost in all)
+            {
+                int left = cost.Value;
+                foreach (Store.Goods goods in role.Goods.Where(g => g.GoodsID == cost.Key && g.Site == Leader.BagSite && g.Using == 0).ToList())
+                {
+                    if (left <= 0)
+                    {
+                        break;
+                    }
+                    int used = Math.Min(left, goods.GCount);
+                    goods.GCount -= used;
+                    left -= used;
+                    if (goods.GCount <= 0)
+                    {
+                        role.Goods.Remove(goods);
+                    }
+                    changes.Add(Goods.Change(role.RoleID, (int)ModGoodsTypes.ModValue, goods, goods.GCount));
+                }
+            }
+            return changes;
+        }
+
+        public static void Send(Connection connection, IEnumerable<SCModGoods> changes)
+        {
+            foreach (SCModGoods change in changes ?? new List<SCModGoods>())
+            {
+                connection.SendProto(AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
+            }
+        }
+    }
+}
