@@ -288,6 +288,7 @@ namespace ServerStandIn
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
+            Growth.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             if (role.LifeV > 0)
             {
