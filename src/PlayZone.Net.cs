@@ -356,5 +356,17 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_FRIEND_DATA_MODIFY, FriendsManager.RespondFriendItemDataChange);
 
         RegisterSocketEvent(TCPGameServerCmds.CMD_SURFACE_FULING, FashionFuLingManager.RespondFashionFuLing);
+
+        // The leader's worn looks (roleID:dbID:category[:show]), before the fashion windows redraw from them.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SURFACE_LOAD, delegate(MUSocketConnectEventArgs e)
+        {
+            Server.Data.GoodsData gd = GoodsManager.GetGoodsDataByDbID(Convert.ToInt64(e.fields[1]));
+            AldaRix.GameEngine.Logic.Global.Data.UpdateSurfaceData(Convert.ToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]), Convert.ToInt32(e.fields[2]),
+                Convert.ToInt32(e.fields[3]) == 1, null != gd ? gd.GoodsID : -1, true, -1, null != gd ? gd.Forge_Star : 0);
+        });
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SURFACE_UNLOAD, delegate(MUSocketConnectEventArgs e)
+        {
+            AldaRix.GameEngine.Logic.Global.Data.RemoveSurfaceData(Convert.ToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]));
+        });
     }
 }

@@ -279,6 +279,7 @@ namespace ServerStandIn
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
+            Growb.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             data.MagicV = data.MaxMagicV = server.Settings.MagicV;
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();

@@ -82,6 +82,12 @@ namespace ServerStandIn
 
         public List<SeedMail> Mails { get; set; } = new List<SeedMail>();
 
+        /// <summary>
+        /// The role's record in the growth systems of pets, fashion, accessories, shield, god-head, constellation and
+        /// element guard (Growb.cs).
+        /// </summary>
+        public Growb.SeedPart Growb { get; set; }
+
         public static Seed Load(string path)
         {
             JsonSerializerOptions options = new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -161,6 +167,10 @@ namespace ServerStandIn
                     given.Goods.Add(new Store.MailGoods { GoodsID = goods.GoodsID, GCount = goods.GCount, Binding = goods.Binding });
                 }
                 role.Mails.Add(given);
+            }
+            if (Growb != null)
+            {
+                Growb.Give(store, role);
             }
             role.Seeded = true;
         }

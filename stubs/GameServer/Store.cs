@@ -88,6 +88,12 @@ namespace ServerStandIn
             public List<Friend> Friends { get; set; } = new List<Friend>();
 
             public List<Mail> Mails { get; set; } = new List<Mail>();
+
+            /// <summary>
+            /// The role's record in the growth systems of pets, fashion, accessories, shield, god-head, constellation
+            /// and element guard (Growb.cs).
+            /// </summary>
+            public Growb Growb { get; set; } = new Growb();
         }
 
         /// <summary>

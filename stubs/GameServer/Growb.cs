@@ -1,0 +1,232 @@
+// Stand-in for the game's servers: the role's record in the growth systems of pets, fashion, accessories, the holy
+// shield, the god-head, the constellation and the element guard (kept in the store with the role, given at begin
+// game as RoleData carries it), what a run's seed file gives of it (--seed, its "Growb" part), and the client's config
+// rows these systems' answers read: the XML tables and the goods' binary rows (GoodVO parts) of src/GameRes, found
+// above the program's folder as MapSettings finds the map settings, read with the client's own reader.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using AldaRix.Common;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using Server.Data;
+
+namespace ServerStandIn
+{
+    public sealed class Growb
+    {
+        /// <summary>
+        /// What a goods of the role has risen to beyond its count: its level (Forge_level), its stars
+        /// (AppendPropLev) and its awakening (EquipAwakeLevel), by the goods' id.
+        /// </summary>
+        public sealed class Levels
+        {
+            public int Forge_level { get; set; }
+
+            public int AppendPropLev { get; set; }
+
+            public int EquipAwakeLevel { get; set; }
+        }
+
+        public Dictionary<long, Levels> GoodsLevels { get; set; } = new Dictionary<long, Levels>();
+
+        /// <summary>
+        /// The worn fashions the role hides (their goods' ids).
+        /// </summary>
+        public List<long> HiddenSurfaces { get; set; } = new List<long>();
+
+        /// <summary>
+        /// What the seed file gives of the record, once.
+        /// </summary>
+        public sealed class SeedPart
+        {
+            public void Give(Store store, Store.Role role)
+            {
+            }
+        }
+
+        public static Levels LevelsOf(Store.Role role, long id)
+        {
+            Levels levels;
+            if (!role.Growb.GoodsLevels.TryGetValue(id, out levels))
+            {
+                levels = new Levels();
+                role.Growb.GoodsLevels[id] = levels;
+            }
+            return levels;
+        }
+
+        /// <summary>
+        /// The goods as the client reads them, with what they have risen to.
+        /// </summary>
+        public static GoodsData ToGoodsData(Store.Role role, Store.Goods goods)
+        {
+            GoodsData data = Leader.ToGoodsData(goods);
+            Levels levels;
+            if (role.Growb.GoodsLevels.TryGetValue(goods.Id, out levels))
+            {
+                data.Forge_level = levels.Forge_level;
+                data.AppendPropLev = levels.AppendPropLev;
+                data.EquipAwakeLevel = levels.EquipAwakeLevel;
+            }
+            return data;
+        }
+
+        /// <summary>
+        /// What RoleData carries of the record as the game begins: the goods' levels and the fashions worn.
+        /// </summary>
+        public static void Fill(Store store, Store.Role role, RoleData data)
+        {
+            store.Read(role, r =>
+            {
+                foreach (GoodsData goods in data.GoodsDataList)
+                {
+                    Store.Goods held = r.Goods.First(g => g.Id == goods.Id);
+                    GoodsData risen = ToGoodsData(r, held);
+                    goods.Forge_level = risen.Forge_level;
+                    goods.AppendPropLev = risen.AppendPropLev;
+                    goods.EquipAwakeLevel = risen.EquipAwakeLevel;
+                }
+                data.surfaceList = Fashion.Worn(r);
+                return data;
+            });
+        }
+
+        /// <summary>
+        /// The rows of a config table of the client (&lt;file&gt; of the GameRes bundle, Config/... or at its root):
+        /// the root's children; none when src/GameRes ships no such file.
+        /// </summary>
+        public static IEnumerable<XElement> Rows(string file)
+        {
+            string path = GameRes(Path.Combine("GameRes.unity3d", file));
+            return path != null ? XDocument.Load(path).Root.Elements() : new XElement[0];
+        }
+
+        public static int Int(XElement row, string name)
+        {
+            int value;
+            return int.TryParse((string)row.Attribute(name), out value) ? value : 0;
+        }
+
+        public static string Text(XElement row, string name)
+        {
+            return (string)row.Attribute(name) ?? string.Empty;
+        }
+
+        private static Dictionary<int, GoodVO> s_Goods;
+
+        /// <summary>
+        /// The goods' row of the client's binary goods table (every GoodVO part of the GameRes_VO bundle, read with the
+        /// client's VOBinOperator); null for goods it has no row of.
+        /// </summary>
+        public static GoodVO GoodsRow(int goodsID)
+        {
+            if (s_Goods == null)
+            {
+                Dictionary<int, GoodVO> rows = new Dictionary<int, GoodVO>();
+                string dir = GameRes("GameRes_VO.unity3d");
+                foreach (string part in dir != null ? Directory.GetFiles(dir, "GoodVO_*.bytes") : new string[0])
+                {
+                    DictionaryView<int, GoodVO> read = new DictionaryView<int, GoodVO>();
+                    VOBinOperator reader = new VOBinOperator();
+                    reader.SetBuffer(File.ReadAllBytes(part));
+                    reader.ParseBinToVOByTrdPairs(new GoodVO(), new GoodVO(), read, VOBinOperator.BuildPropertyIndexDict(typeof(GoodVO)));
+                    foreach (KeyValuePair<int, GoodVO> row in read)
+                    {
+                        rows[row.Key] = row.Value;
+                    }
+                }
+                s_Goods = rows;
+            }
+            GoodVO vo;
+            return s_Goods.TryGetValue(goodsID, out vo) ? vo : null;
+        }
+
+        /// <summary>
+        /// A file or folder of the web root's GameSite/local of the repository's src/GameRes, found above the program's
+        /// folder; null when there is none.
+        /// </summary>
+        private static string GameRes(string name)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string path = Path.Combine(dir.FullName, "src", "GameRes", "GameSite", "local", name);
+                if (File.Exists(path) || Directory.Exists(path))
+                {
+                    return path;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The goods of a config cost ("goodsID,count|goodsID,count").
+        /// </summary>
+        public static List<KeyValuePair<int, int>> Costs(string text)
+        {
+            List<KeyValuePair<int, int>> costs = new List<KeyValuePair<int, int>>();
+            foreach (string item in (text ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] parts = item.Split(',');
+                int goodsID, count;
+                if (parts.Length > 1 && int.TryParse(parts[0], out goodsID) && int.TryParse(parts[1], out count) && goodsID > 0)
+                {
+                    costs.Add(new KeyValuePair<int, int>(goodsID, count));
+                }
+            }
+            return costs;
+        }
+
+        /// <summary>
+        /// How many of the goods the role holds in its bag.
+        /// </summary>
+        public static int Held(Store.Role role, int goodsID)
+        {
+            return role.Goods.Where(g => g.GoodsID == goodsID && g.Site == Leader.BagSite && g.Using == 0).Sum(g => g.GCount);
+        }
+
+        /// <summary>
+        /// Takes the goods from the role's bag, under the store's lock, when it holds them all: the goods changes the
+        /// client's bag takes (a count of 0 for goods used up); null, taking nothing, when it does not.
+        /// </summary>
+        public static List<SCModGoods> Take(Store.Role role, IEnumerable<KeyValuePair<int, int>> costs)
+        {
+            List<KeyValuePair<int, int>> all = costs.GroupBy(c => c.Key).Select(g => new KeyValuePair<int, int>(g.Key, g.Sum(c => c.Value))).ToList();
+            if (all.Any(c => Held(role, c.Key) < c.Value))
+            {
+                return null;
+            }
+            List<SCModGoods> changes = new List<SCModGoods>();
+            foreach (KeyValuePair<int, int> cost in all)
+            {
+                int left = cost.Value;
+                foreach (Store.Goods goods in role.Goods.Where(g => g.GoodsID == cost.Key && g.Site == Leader.BagSite && g.Using == 0).ToList())
+                {
+                    if (left <= 0)
+                    {
+                        break;
+                    }
+                    int used = Math.Min(left, goods.GCount);
+                    goods.GCount -= used;
+                    left -= used;
+                    if (goods.GCount <= 0)
+                    {
+                        role.Goods.Remove(goods);
+                    }
+                    changes.Add(Goods.Change(role.RoleID, (int)ModGoodsTypes.ModValue, goods, goods.GCount));
+                }
+            }
+            return changes;
+        }
+
+        public static void Send(Connection connection, IEnumerable<SCModGoods> changes)
+        {
+            foreach (SCModGoods change in changes ?? new List<SCModGoods>())
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
+            }
+        }
+    }
+}
