@@ -94,6 +94,12 @@ namespace ServerStandIn
         /// </summary>
         public Growth.SeedPart Growth { get; set; }
 
+        /// <summary>
+        /// The role's record in the growth systems of pets, fashion, accessories, shield, god-head, constellation and
+        /// element guard (Growb.cs).
+        /// </summary>
+        public Growb.SeedPart Growb { get; set; }
+
         public static Seed Load(string path)
         {
             JsonSerializerOptions options = new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -181,6 +187,10 @@ namespace ServerStandIn
             if (Growth != null)
             {
                 Growth.Give(store, role);
+            }
+            if (Growb != null)
+            {
+                Growb.Give(store, role);
             }
             role.Seeded = true;
         }

@@ -98,6 +98,12 @@ namespace ServerStandIn
             /// The role's record in the growth systems (Growth.cs).
             /// </summary>
             public Growth Growth { get; set; } = new Growth();
+
+            /// <summary>
+            /// The role's record in the growth systems of pets, fashion, accessories, shield, god-head, constellation
+            /// and element guard (Growb.cs).
+            /// </summary>
+            public Growb Growb { get; set; } = new Growb();
         }
 
         /// <summary>
