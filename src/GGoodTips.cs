@@ -26,6 +26,7 @@ public class GGoodTips : TMUIModulePanel
     public UILabel GoodsDesc;
     public UILabel GoodsPrice;
     public TMButton BtnClose;
+    public TMButton BtnBuy;
 
     public GoodsData ShowData;
 
@@ -96,6 +97,20 @@ public class GGoodTips : TMUIModulePanel
         {
             GoodsPrice.gameObject.SetActive(!string.IsNullOrEmpty(priceInfo));
             GoodsPrice.text = priceInfo;
+        }
+        if (BtnBuy != null)
+        {
+            // A shop's goods: the buy goes to the goods' icon as a buy of one (IDType 8, the count in ID).
+            bool canBuy = goodsOwner == GoodsOwnerTypes.mallSale && icon != null && icon.TipOperationHandler != null;
+            BtnBuy.gameObject.SetActive(canBuy);
+            BtnBuy.MouseLeftButtonUp = go =>
+            {
+                if (canBuy)
+                {
+                    icon.TipOperationHandler(this, new DPSelectedItemEventArgs() { IDType = (int)DPSelectedItemType.GoodsSwitch, ID = 1 });
+                }
+                RaiseClose();
+            };
         }
         gameObject.SetActive(true);
     }

@@ -109,7 +109,7 @@ public class GameStore
     /// </summary>
     public static void RequestAllShopData()
     {
-        GameInstance.Game.GetGameStoreData((int)StoreType.None);
+        GameInstance.Game.GetAllShopInfo();
     }
 
     /// <summary>

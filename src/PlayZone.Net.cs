@@ -356,5 +356,10 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_FRIEND_DATA_MODIFY, FriendsManager.RespondFriendItemDataChange);
 
         RegisterSocketEvent(TCPGameServerCmds.CMD_SURFACE_FULING, FashionFuLingManager.RespondFashionFuLing);
+
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETALLSHOPINFO, delegate(MUSocketConnectEventArgs e)
+        {
+            GameStore.instance.AllShopInfo = DataHelperEx.BytesToObject<Server.Data.AllShopInfoData>(e.bytesData, 0, e.bytesData.Length);
+        });
     }
 }

@@ -88,6 +88,11 @@ namespace ServerStandIn
             public List<Friend> Friends { get; set; } = new List<Friend>();
 
             public List<Mail> Mails { get; set; } = new List<Mail>();
+
+            /// <summary>
+            /// The mall, VIP, welfare, events and draws (EventRecord.cs).
+            /// </summary>
+            public EventRecord Events { get; set; } = new EventRecord();
         }
 
         /// <summary>

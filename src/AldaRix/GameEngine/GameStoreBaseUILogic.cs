@@ -628,6 +628,17 @@ namespace AldaRix.GameEngine
       _param = param;
     }
 
+    protected override void RegisterSocketEvent()
+    {
+      base.RegisterSocketEvent();
+      RegisterObserver((int)Network.TCPGameServerCmds.CMD_SPR_GETSHOPITEMS, e =>
+      {
+        GameStore.instance.storeData = DataHelperEx.BytesToObject<RespondFreshShopItemsData>(e.bytesData, 0, e.bytesData.Length);
+        InitStorePanel(GameStore.instance.storeData);
+      });
+      RegisterObserver((int)Network.TCPGameServerCmds.CMD_SPR_BUYSHOPITEM, e => SetGoodsBuyNums(DataHelperEx.BytesToObject<ShopItemData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     public void SetStore(int value)
     {
       isNeedPlayAudio = true;

@@ -39,6 +39,12 @@ namespace Game.Tests.World
             WWW.proxy = "127.0.0.1:" + m_Servers.HttpPort;
         }
 
+        // What the servers give each role as it first begins the game, as a run's --seed file does; none unless set.
+        public Seed Seed
+        {
+            set { m_Servers.Seed = value; }
+        }
+
         public void Dispose()
         {
             BackToLogin();

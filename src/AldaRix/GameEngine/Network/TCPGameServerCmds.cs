@@ -793,5 +793,9 @@ namespace AldaRix.GameEngine.Network
         CMD_ELEMENT_GUARD_GET_PORPS = 17305,
         CMD_ELEMENT_GUARD_SET_MAIN = 17306,
         CMD_ELEMENT_GUARD_GET_MAIN_SETTIME = 17307,
+        // The mall (GameStore): a shop's offers and a buy, sent as bare numbers; the list of its shops.
+        CMD_SPR_GETSHOPITEMS = 1920,
+        CMD_SPR_BUYSHOPITEM = 1922,
+        CMD_SPR_GETALLSHOPINFO = 32300,
     }
 }

@@ -1,0 +1,145 @@
+// Stand-in for the game's servers: what their database keeps of a role in the mall, VIP, welfare, operator events and
+// draws (a part of the role's record in the store, Store.Role.Events), and how the server gives goods and takes
+// money for them: goods to the bag's free grids, told with CMD_SPR_ADD_GOODS as Goods.cs does; money taken from the
+// role's by the currency ids the client names (MoneyTypes: 1 Money1, 8 YinLiang, 40 UserMoney, 50 Gold).
+using System.Collections.Generic;
+using System.Linq;
+using AldaRix.GameEngine.Network;
+
+namespace ServerStandIn
+{
+    public sealed class EventRecord
+    {
+        /// <summary>
+        /// The mall: how many of each offer the role has bought, by "shopID:salesID".
+        /// </summary>
+        public Dictionary<string, int> ShopBuys { get; set; } = new Dictionary<string, int>();
+
+        /// <summary>
+        /// The VIP experience (the VIP level is the highest MuVip row it reaches), and the levels whose gift is
+        /// claimed and whose pack is bought (bit n for level n).
+        /// </summary>
+        public int VipExp { get; set; }
+
+        public int VipAwardFlag { get; set; }
+
+        public int VipBoughtFlag { get; set; }
+
+        /// <summary>
+        /// The online gifts claimed today (yyyy-MM-dd, the server's date): how many.
+        /// </summary>
+        public string OnlineDate { get; set; }
+
+        public int OnlineStep { get; set; }
+
+        /// <summary>
+        /// The level gifts claimed (UpLevelGift IDs) and the gift codes redeemed.
+        /// </summary>
+        public List<int> LevelGifts { get; set; } = new List<int>();
+
+        public List<string> GiftCodes { get; set; } = new List<string>();
+
+        /// <summary>
+        /// The seven-day goals claimed, by "day:itemID", and the merged-server login gifts claimed (MergeLogin IDs).
+        /// </summary>
+        public List<string> SevenDayClaims { get; set; } = new List<string>();
+
+        public List<int> MergeLoginClaims { get; set; } = new List<int>();
+
+        /// <summary>
+        /// The returning players' awards claimed, by "activityID:achievementID".
+        /// </summary>
+        public List<string> ActivityClaims { get; set; } = new List<string>();
+    }
+
+    public static class Award
+    {
+        /// <summary>
+        /// The role's money of a currency id; -1 for one the role's record does not hold.
+        /// </summary>
+        public static long Money(Store.Role role, int moneyType)
+        {
+            switch (moneyType)
+            {
+                case 1:
+                    return role.Money1;
+                case 8:
+                    return role.YinLiang;
+                case 40:
+                    return role.UserMoney;
+                case 50:
+                    return role.Gold;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Takes the amount of the currency from the role, under the store's lock; false (nothing taken) when it
+        /// holds less.
+        /// </summary>
+        public static bool Take(Store.Role role, int moneyType, long amount)
+        {
+            if (amount <= 0)
+            {
+                return true;
+            }
+            if (Money(role, moneyType) < amount)
+            {
+                return false;
+            }
+            switch (moneyType)
+            {
+                case 1:
+                    role.Money1 -= amount;
+                    break;
+                case 8:
+                    role.YinLiang -= amount;
+                    break;
+                case 40:
+                    role.UserMoney -= (int)amount;
+                    break;
+                case 50:
+                    role.Gold -= (int)amount;
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Whether the bag has a free grid for each of the goods.
+        /// </summary>
+        public static bool HasRoom(Store.Role role, int count)
+        {
+            int taken = role.Goods.Count(g => g.Site == Leader.BagSite && g.Using == 0);
+            return role.BagNum - taken >= count;
+        }
+
+        /// <summary>
+        /// Puts the goods in the bag's free grids, under the store's lock (call HasRoom first); gives what was added.
+        /// </summary>
+        public static List<Store.Goods> Give(Store store, Store.Role role, IEnumerable<Seed.SeedGoods> goods)
+        {
+            List<Store.Goods> added = new List<Store.Goods>();
+            foreach (Seed.SeedGoods g in goods)
+            {
+                Store.Goods one = Leader.AddToBag(store, role, g.GoodsID, g.GCount, g.Binding);
+                if (one != null)
+                {
+                    added.Add(one);
+                }
+            }
+            return added;
+        }
+
+        /// <summary>
+        /// Tells the client of the goods put in its bag.
+        /// </summary>
+        public static void Send(Connection connection, IEnumerable<Store.Goods> added)
+        {
+            foreach (Store.Goods goods in added)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_ADD_GOODS, Leader.ToGoodsData(goods));
+            }
+        }
+    }
+}

@@ -1,0 +1,232 @@
+// Stand-in for the game's servers: the mall (GameStore). Its shops and their offers are the stand-in's own settings
+// (shops.json beside it, as the NPCs are the map settings': the client holds no table of the mall's goods). The list
+// of shops answers AllShopInfoData (CMD_SPR_GETALLSHOPINFO), a shop's offers RespondFreshShopItemsData with what the
+// role has bought of each (CMD_SPR_GETSHOPITEMS), and a buy the offer's ShopItemData with the role's count bought
+// (CMD_SPR_BUYSHOPITEM): the price times the count is taken from the role's money of the offer's currency and the
+// goods go to the bag (CMD_SPR_ADD_GOODS). A buy past the offer's limit, of an offer of the guild shop (the stand-in
+// keeps no guild), with too little money or no room in the bag changes nothing: the offer's count stays.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using AldaRix.GameEngine.Network;
+using Server.Data;
+
+namespace ServerStandIn
+{
+    public sealed class Mall : ICommandArea
+    {
+        public sealed class Offer
+        {
+            public int ShopDataID { get; set; }
+
+            public int SalesID { get; set; }
+
+            public int PlacesID { get; set; }
+
+            public int FenYeID { get; set; }
+
+            public int GoodsID { get; set; }
+
+            public int Price { get; set; }
+
+            public int MoneyType { get; set; }
+
+            /// <summary>
+            /// How many a role may buy; 0 for no limit.
+            /// </summary>
+            public int GouMaiNum { get; set; }
+
+            public int BangDing { get; set; }
+
+            public int Discount { get; set; }
+
+            /// <summary>
+            /// The guild level an offer of the guild shop asks; -1 for none.
+            /// </summary>
+            public int ZhanMengLv { get; set; } = -1;
+        }
+
+        public sealed class Shop
+        {
+            public int Id { get; set; }
+
+            public string Name { get; set; }
+
+            public int Cost { get; set; }
+
+            public int OpenVal { get; set; }
+
+            public int OpenBeginTime { get; set; }
+
+            public int OpenEndTime { get; set; }
+
+            public int Style { get; set; }
+
+            public List<Offer> Goods { get; set; } = new List<Offer>();
+        }
+
+        public sealed class ShopSettings
+        {
+            public List<Shop> Shops { get; set; } = new List<Shop>();
+        }
+
+        private static ShopSettings s_Shops;
+
+        /// <summary>
+        /// The shops of shops.json beside the program.
+        /// </summary>
+        public static ShopSettings Shops
+        {
+            get
+            {
+                if (s_Shops == null)
+                {
+                    s_Shops = JsonSerializer.Deserialize<ShopSettings>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "shops.json")));
+                }
+                return s_Shops;
+            }
+        }
+
+        public void Register(CommandTable table)
+        {
+            table.Add(TCPGameServerCmds.CMD_SPR_GETALLSHOPINFO, ShopList);
+            table.Add(TCPGameServerCmds.CMD_SPR_GETSHOPITEMS, ShopItems);
+            table.Add(TCPGameServerCmds.CMD_SPR_BUYSHOPITEM, Buy);
+        }
+
+        private static string Key(Shop shop, Offer offer)
+        {
+            return shop.Id + ":" + offer.SalesID;
+        }
+
+        private static ShopItemData ToItem(Store.Role role, Shop shop, Offer offer)
+        {
+            int bought;
+            role.Events.ShopBuys.TryGetValue(Key(shop, offer), out bought);
+            string goods = offer.GoodsID.ToString();
+            ShopItemData item = new ShopItemData
+            {
+                RoleID = role.RoleID,
+                ShopDataID = offer.ShopDataID,
+                SalesID = offer.SalesID,
+                PlacesID = offer.PlacesID,
+                FenYeID = offer.FenYeID,
+                BuyTimes = bought,
+                // The goods of the offer for each occupation's class.
+                JSMall = goods,
+                GSMall = goods,
+                FSMall = goods,
+                SDMall = goods,
+                MJSMall = goods,
+            };
+            item.goodsInfo = new ShopGoodsInfo
+            {
+                GoodsID = offer.GoodsID,
+                Price = offer.Price,
+                MoneyType = offer.MoneyType,
+                GouMaiNum = offer.GouMaiNum,
+                BangDing = offer.BangDing,
+                Discount = offer.Discount,
+                ZhanMengLv = offer.ZhanMengLv,
+            };
+            return item;
+        }
+
+        /// <summary>
+        /// roleID. Answers the shops.
+        /// </summary>
+        private static void ShopList(Connection connection, Request request)
+        {
+            if (Leader.Of(connection, request) == null)
+            {
+                return;
+            }
+            AllShopInfoData data = new AllShopInfoData { ShopInfoList = new List<ShopInfoData>() };
+            foreach (Shop shop in Shops.Shops)
+            {
+                data.ShopInfoList.Add(new ShopInfoData
+                {
+                    Id = shop.Id,
+                    Name = shop.Name,
+                    Cost = shop.Cost,
+                    OpenVal = shop.OpenVal,
+                    OpenBeginTime = shop.OpenBeginTime,
+                    OpenEndTime = shop.OpenEndTime,
+                    Style = shop.Style,
+                    Picture = string.Empty,
+                    RefreshTimePointStr = string.Empty,
+                    RefreshWeekPointStr = string.Empty,
+                });
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_GETALLSHOPINFO, data);
+        }
+
+        /// <summary>
+        /// roleID:shopID. Answers the shop's offers with the role's counts bought; a shop not kept, none.
+        /// </summary>
+        private static void ShopItems(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            Shop shop = Shops.Shops.FirstOrDefault(s => s.Id == request.IntField(1));
+            RespondFreshShopItemsData data = new RespondFreshShopItemsData { nShopType = request.IntField(1), shopItemDatas = new List<ShopItemData>() };
+            if (shop != null)
+            {
+                connection.Server.Store.Read(role, r =>
+                {
+                    data.shopItemDatas.AddRange(shop.Goods.Select(o => ToItem(r, shop, o)));
+                    return data;
+                });
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_GETSHOPITEMS, data);
+        }
+
+        /// <summary>
+        /// roleID:shopDataID:count:salesID:buyMode. Answers the offer's ShopItemData with the role's count bought,
+        /// after the goods of a buy that could be made; an offer not kept is not answered.
+        /// </summary>
+        private static void Buy(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int shopDataID = request.IntField(1);
+            int count = request.IntField(2);
+            int salesID = request.IntField(3);
+            Shop shop = Shops.Shops.FirstOrDefault(s => s.Goods.Any(o => o.ShopDataID == shopDataID && o.SalesID == salesID));
+            if (shop == null || count <= 0)
+            {
+                connection.Server.Log("{0} -> {1}: no offer {2} of sale {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), shopDataID, salesID);
+                return;
+            }
+            Offer offer = shop.Goods.First(o => o.ShopDataID == shopDataID && o.SalesID == salesID);
+            GameServers server = connection.Server;
+            List<Store.Goods> added = new List<Store.Goods>();
+            ShopItemData item = null;
+            server.Store.Change(role, r =>
+            {
+                int bought;
+                r.Events.ShopBuys.TryGetValue(Key(shop, offer), out bought);
+                bool canBuy = (offer.GouMaiNum <= 0 || bought + count <= offer.GouMaiNum)
+                    && offer.ZhanMengLv <= 0
+                    && Award.HasRoom(r, 1)
+                    && Award.Take(r, offer.MoneyType, (long)offer.Price * count);
+                if (canBuy)
+                {
+                    added = Award.Give(server.Store, r, new[] { new Seed.SeedGoods { GoodsID = offer.GoodsID, GCount = count, Binding = offer.BangDing } });
+                    r.Events.ShopBuys[Key(shop, offer)] = bought + count;
+                }
+                item = ToItem(r, shop, offer);
+            });
+            Award.Send(connection, added);
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_BUYSHOPITEM, item);
+        }
+    }
+}
