@@ -489,6 +489,21 @@ public class ChongZhiUILogic : SelroRel
         LoadStaticInfo();
 	}
 	
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		// roleID:exp:awardFlag:boughtFlag
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_VIP_INFO, e =>
+		{
+			CurLevelExp = Global.SafeConvertToInt32(e.fields[1]);
+			nVipAwardFlag = Global.SafeConvertToInt32(e.fields[2]);
+			nVipBoughtFlag = Global.SafeConvertToInt32(e.fields[3]);
+		});
+		// result:roleID:vipLevel:flag
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETVIPLEVELAWARD, e => nVipAwardFlag = Global.SafeConvertToInt32(e.fields[3]));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BUYVIPLEVELAWARD, e => HandleBought(Global.SafeConvertToInt32(e.fields[3])));
+	}
+
 	protected override void OnUILoadFinish(bool bSuccess)
 	{
 		GameInstance.Game.SpriteGetVipInfo();

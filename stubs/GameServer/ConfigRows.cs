@@ -57,8 +57,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The goods of an award field as the client reads it: entries separated by '|', each "goodsID,count[,...]"
-        /// (the binding last of the seven-field form, goodsID,count,...,binding).
+        /// The goods of an award field as the client reads it: entries separated by '|', each
+        /// "goodsID,count[,binding,...]".
         /// </summary>
         public static List<Seed.SeedGoods> Goods(string award)
         {
@@ -70,11 +70,7 @@ namespace ServerStandIn
                 if (fields.Length >= 2 && int.TryParse(fields[0], out id) && int.TryParse(fields[1], out count) && id > 0 && count > 0)
                 {
                     int binding = 0;
-                    if (fields.Length >= 7)
-                    {
-                        int.TryParse(fields[6], out binding);
-                    }
-                    else if (fields.Length == 3)
+                    if (fields.Length >= 3)
                     {
                         int.TryParse(fields[2], out binding);
                     }

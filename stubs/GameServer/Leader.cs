@@ -63,6 +63,7 @@ namespace ServerStandIn
                 data.Gold = r.Gold;
                 data.UserMoney = r.UserMoney;
                 data.CompletedMainTaskID = r.CompletedMainTaskID;
+                data.VIPLevel = Vip.Level(r.Events.VipExp);
                 data.GoodsDataList = r.Goods.Select(ToGoodsData).ToList();
                 data.TaskDataList = r.Tasks.Select(ToTaskData).ToList();
                 return data;

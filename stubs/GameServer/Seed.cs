@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: what a run gives each role as it first enters the game, from the JSON file that
 // the command line names (--seed FILE; seed.example.json beside this file is one): a level, the bag's open grids,
-// money (by RoleData's names), goods in the bag, the tasks it is doing, friends, and mails with their attachments.
+// money (by RoleData's names), VIP experience, goods in the bag, the tasks it is doing, friends, and mails with their attachments.
 // Goods and tasks are ids of the client's config tables; a friend is the role of that name in the store, or a role
 // of its own (a new role id) when no account made one. What the file leaves out the role keeps.
 using System;
@@ -74,6 +74,11 @@ namespace ServerStandIn
 
         public int CompletedMainTaskID { get; set; }
 
+        /// <summary>
+        /// VIP experience, which recharges give (EventRecord.VipExp).
+        /// </summary>
+        public int VipExp { get; set; }
+
         public List<SeedGoods> Goods { get; set; } = new List<SeedGoods>();
 
         public List<SeedTask> Tasks { get; set; } = new List<SeedTask>();
@@ -108,6 +113,7 @@ namespace ServerStandIn
             role.Gold += Gold;
             role.UserMoney += UserMoney;
             role.CompletedMainTaskID = Math.Max(role.CompletedMainTaskID, CompletedMainTaskID);
+            role.Events.VipExp += VipExp;
             foreach (SeedGoods goods in Goods ?? new List<SeedGoods>())
             {
                 if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)

@@ -102,10 +102,14 @@ public class UIGrid : MonoBehaviour
         Reposition();
     }
 
+    /// <summary>
+    /// Takes out every row of the grid, those added to the list box and those parented under it alike.
+    /// </summary>
     public void ClearListBox()
     {
         foreach (GameObject go in ListBox) NGUITools.Destroy(go);
         ListBox.Clear();
+        NGUITools.DestroyChildren(transform);
     }
 
     public void Clear()

@@ -797,5 +797,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GETSHOPITEMS = 1920,
         CMD_SPR_BUYSHOPITEM = 1922,
         CMD_SPR_GETALLSHOPINFO = 32300,
+        // A VIP level's pack bought, sent as a bare number.
+        CMD_SPR_BUYVIPLEVELAWARD = 884,
     }
 }
