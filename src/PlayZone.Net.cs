@@ -368,5 +368,9 @@ public partial class PlayZone
         {
             AldaRix.GameEngine.Logic.Global.Data.RemoveSurfaceData(Convert.ToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]));
         });
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETALLSHOPINFO, delegate(MUSocketConnectEventArgs e)
+        {
+            GameStore.instance.AllShopInfo = DataHelperEx.BytesToObject<Server.Data.AllShopInfoData>(e.bytesData, 0, e.bytesData.Length);
+        });
     }
 }

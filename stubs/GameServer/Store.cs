@@ -104,6 +104,11 @@ namespace ServerStandIn
             /// and element guard (Growb.cs).
             /// </summary>
             public Growb Growb { get; set; } = new Growb();
+
+            /// <summary>
+            /// The mall, VIP, welfare, events and draws (EventRecord.cs).
+            /// </summary>
+            public EventRecord Events { get; set; } = new EventRecord();
         }
 
         /// <summary>
