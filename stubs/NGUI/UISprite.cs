@@ -4,7 +4,7 @@ using UnityEngine;
 public class UISprite : UIBasicSprite
 {
     protected UIAtlas mAtlas;
-    protected string mSpriteName;
+    protected string mSpriteName = "";
 
     public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 
