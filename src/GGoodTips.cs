@@ -73,95 +73,85 @@ public class GGoodTips : TMUIModulePanel
         {
             return ops;
         }
-        bool hasSender = icon.TipOperationHandler != null;
+        if (goodsOwner == GoodsOwnerTypes.SelfStall)
+        {
+            ops.Add(TipsOperationTypes.ShangJia);
+            return ops;
+        }
+        if (goodsOwner == GoodsOwnerTypes.HunQi)
+        {
+            GoodsIcon goodsIcon = icon as GoodsIcon;
+            if (isEquip)
+            {
+                ops.Add(goodsIcon != null && goodsIcon.SelectSprite != null && goodsIcon.SelectSprite.gameObject.activeSelf ? TipsOperationTypes.CheXiao : TipsOperationTypes.XuanZhong);
+            }
+            return ops;
+        }
+        if (icon.TipOperationHandler == null)
+        {
+            return ops;
+        }
         switch (goodsOwner)
         {
             case GoodsOwnerTypes.SelfBag:
-                if (!hasSender)
-                {
-                    break;
-                }
+                List<GoodsData> traded = null;
+                CommonBackPackUILogic bag = CommonBackPackUILogic.CommonBackInstance;
+                GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(data.GoodsID);
                 if (data.Using > 0)
                 {
                     ops.Add(TipsOperationTypes.Xiexia);
-                    break;
                 }
-                List<GoodsData> traded = null;
-                if (Global.Data.ExchangeDataItem != null && Global.Data.ExchangeDataItem.GoodsDict != null &&
+                else if (Global.Data.ExchangeDataItem != null && Global.Data.ExchangeDataItem.GoodsDict != null &&
                     Global.Data.ExchangeDataItem.GoodsDict.TryGetValue(Global.Data.roleData.RoleID, out traded) && traded != null && traded.Contains(data))
                 {
                     ops.Add(TipsOperationTypes.Quhui);
-                    break;
                 }
-                CommonBackPackUILogic bag = CommonBackPackUILogic.CommonBackInstance;
-                if (bag != null && bag.isOpen() && (bag.iBaoGuoMode == BaoGuoMode.CangKu || bag.iBaoGuoMode == BaoGuoMode.JiaoYi))
+                else if (bag != null && bag.isOpen() && (bag.iBaoGuoMode == BaoGuoMode.CangKu || bag.iBaoGuoMode == BaoGuoMode.JiaoYi))
                 {
                     ops.Add(TipsOperationTypes.Fangru);
-                    break;
                 }
-                GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(data.GoodsID);
-                if (isEquip)
+                else
                 {
-                    ops.Add(TipsOperationTypes.Peidai);
-                }
-                else if (vo != null && vo.Categoriy == 33)
-                {
-                    ops.Add(TipsOperationTypes.UsePet);
-                }
-                else if (GoodsManager.CanDirectUseGoods(data.GoodsID, false))
-                {
-                    ops.Add(TipsOperationTypes.Shiyong);
-                }
-                if (icon.GoodCanSell || Super.CanSaleOutGoods(data))
-                {
-                    ops.Add(TipsOperationTypes.Chushou);
-                }
-                if (data.GCount > 1)
-                {
-                    ops.Add(TipsOperationTypes.Caifen);
+                    if (isEquip)
+                    {
+                        ops.Add(TipsOperationTypes.Peidai);
+                    }
+                    else if (vo != null && vo.Categoriy == 33)
+                    {
+                        ops.Add(TipsOperationTypes.UsePet);
+                    }
+                    else if (GoodsManager.CanDirectUseGoods(data.GoodsID, false))
+                    {
+                        ops.Add(TipsOperationTypes.Shiyong);
+                    }
+                    if (icon.GoodCanSell || Super.CanSaleOutGoods(data))
+                    {
+                        ops.Add(TipsOperationTypes.Chushou);
+                    }
+                    if (data.GCount > 1)
+                    {
+                        ops.Add(TipsOperationTypes.Caifen);
+                    }
                 }
                 break;
             case GoodsOwnerTypes.SelfPet:
-                if (hasSender && !selfBagOnly)
+                if (!selfBagOnly)
                 {
                     ops.Add(TipsOperationTypes.Quhui);
                 }
                 break;
             case GoodsOwnerTypes.DaTianShi:
             case GoodsOwnerTypes.LianLuChuanChen:
-                if (hasSender)
-                {
-                    ops.Add(TipsOperationTypes.Quhui);
-                }
+                ops.Add(TipsOperationTypes.Quhui);
                 break;
             case GoodsOwnerTypes.Lianlu:
-                if (hasSender)
-                {
-                    ops.Add(TipsOperationTypes.Fangru);
-                }
+                ops.Add(TipsOperationTypes.Fangru);
                 break;
             case GoodsOwnerTypes.JiaoYiShuo:
-                if (hasSender)
-                {
-                    ops.Add(TipsOperationTypes.JiaoYiShuoGouMai);
-                }
+                ops.Add(TipsOperationTypes.JiaoYiShuoGouMai);
                 break;
             case GoodsOwnerTypes.mallSale:
-                if (hasSender)
-                {
-                    ops.Add(TipsOperationTypes.Goumai);
-                }
-                break;
-            case GoodsOwnerTypes.SelfStall:
-                ops.Add(TipsOperationTypes.ShangJia);
-                break;
-            case GoodsOwnerTypes.HunQi:
-                if (!isEquip)
-                {
-                    break;
-                }
-                GoodsIcon goodsIcon = icon as GoodsIcon;
-                ops.Add(goodsIcon != null && goodsIcon.SelectSprite != null && goodsIcon.SelectSprite.gameObject.activeSelf ? TipsOperationTypes.CheXiao : TipsOperationTypes.XuanZhong);
+                ops.Add(TipsOperationTypes.Goumai);
                 break;
         }
         return ops;
@@ -206,15 +196,15 @@ public class GGoodTips : TMUIModulePanel
     }
 
     /// <summary>
-    /// Shows the named button under menus with its label and click; false when the view has none.
+    /// Shows the named button under menus, if the view has it, with its label and click.
     /// </summary>
-    public static bool ShowButton(GameObject menus, string name, string labelKey, ButtonUpEventHandler click)
+    public static void ShowButton(GameObject menus, string name, string labelKey, ButtonUpEventHandler click)
     {
         Transform button = menus.transform.Find(name);
         TMButton tmButton = button != null ? button.GetComponent<TMButton>() : null;
         if (tmButton == null)
         {
-            return false;
+            return;
         }
         if (labelKey != null)
         {
@@ -222,7 +212,6 @@ public class GGoodTips : TMUIModulePanel
         }
         tmButton.MouseLeftButtonUp = click;
         button.gameObject.SetActive(true);
-        return true;
     }
 
     /// <summary>

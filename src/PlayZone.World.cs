@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
@@ -568,8 +569,7 @@ public partial class PlayZone
         List<GoodsData> goods = Global.Data.roleData.GoodsDataList;
         if (null != goods)
         {
-            List<GoodsData> sorted = new List<GoodsData>(goods);
-            sorted.Sort((x, y) => x.BagIndex != y.BagIndex ? x.BagIndex - y.BagIndex : goods.IndexOf(x) - goods.IndexOf(y));
+            List<GoodsData> sorted = goods.OrderBy(g => g.BagIndex).ToList();
             goods.Clear();
             goods.AddRange(sorted);
         }
