@@ -42,8 +42,12 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_ADD_GOODS:
                 {
                     GoodsData gd = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
-                    if (null != gd && null != Global.Data.roleData.GoodsDataList)
+                    if (null != gd)
                     {
+                        if (null == Global.Data.roleData.GoodsDataList)
+                        {
+                            Global.Data.roleData.GoodsDataList = new List<GoodsData>();
+                        }
                         Global.Data.roleData.GoodsDataList.Add(gd);
                         if (null != CommonBackPackUILogic.CommonBackInstance && CommonBackPackUILogic.CommonBackInstance.isOpen())
                         {
@@ -69,6 +73,20 @@ public partial class PlayZone
                         }
                         Global.Data.roleData.TaskDataList.Add(taskData);
                         RefreshTasks(taskData.DoingTaskID);
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_MODTASK:
+                {
+                    // roleID:dbID:taskID:val1:val2, the task's new values.
+                    string[] mod = e.fields;
+                    TaskData taskData = Int(mod, 0) == Global.Data.roleData.RoleID && null != Global.Data.roleData.TaskDataList
+                        ? Global.Data.roleData.TaskDataList.Find(x => x.DbID == Int(mod, 1)) : null;
+                    if (null != taskData)
+                    {
+                        taskData.DoingTaskVal1 = Int(mod, 3);
+                        taskData.DoingTaskVal2 = Int(mod, 4);
+                        RefreshTasks(-1);
                     }
                 }
                 return;
@@ -101,6 +119,49 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_QUERYFRIENDS:
                 Global.Data.FriendDataList = DataHelperEx.BytesToObject<List<FriendData>>(e.bytesData, 0, e.bytesData.Length);
                 FriendsManager.RefreshFriendsUI();
+                if (null != OpenInviteList())
+                {
+                    OpenInviteList().SetFriendDatas(TeamInviteListUILogic.UITeamInviteRoleType.Friend, Global.Data.FriendDataList);
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_LISTMAPROLE:
+                if (null != OpenInviteList())
+                {
+                    OpenInviteList().SetNearDatas(TeamInviteListUILogic.UITeamInviteRoleType.NearRole, DataHelperEx.BytesToObject<ListRolesData>(e.bytesData, 0, e.bytesData.Length));
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_FRIEND_SERCH:
+                ShowFriendSearch(DataHelperEx.BytesToObject<SearchFriendData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB:
+            case TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB2:
+                ShowOtherRole(DataHelperEx.BytesToObject<RoleData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_OTHER_INFO:
+            case TCPGameServerCmds.CMD_SPR_GETUSINGDATALIST:
+                ShowRoleData4Selector(DataHelperEx.BytesToObject<RoleData4Selector>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETPAIHANG:
+                ITopListUI.instance.SetRankData(DataHelperEx.BytesToObject<PaiHangData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GOODSEXCHANGE:
+                ProcessGoodsExchange(e.fields);
+                return;
+            case TCPGameServerCmds.CMD_SPR_EXCHANGEDATA:
+                Global.Data.ExchangeDataItem = DataHelperEx.BytesToObject<ExchangeData>(e.bytesData, 0, e.bytesData.Length);
+                if (null != P2PTradeUILogic.Instance && P2PTradeUILogic.Instance.isOpen())
+                {
+                    P2PTradeUILogic.Instance.RefreshExchangeData();
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETTASKGOODS:
+                {
+                    GoodIconTip tip = Window(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_GoodIconTip) as GoodIconTip;
+                    if (null != tip)
+                    {
+                        tip.NotifyGetGoodsDataByDBID(DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length));
+                    }
+                }
                 return;
             case TCPGameServerCmds.CMD_SPR_GETHUODONGDATA:
                 Global.Data.MyHuoDongData = DataHelperEx.BytesToObject<HuodongData>(e.bytesData, 0, e.bytesData.Length);

@@ -5,7 +5,8 @@
 // takes them out) for each goods changed, and CMD_SPR_ADD_GOODS (GoodsData) for goods that are new; the sort ends
 // with CMD_SPR_RESETBAG. The goods of a site (CMD_GETGOODSLISTBYSITE: the warehouse's) answer as a GoodsData list.
 // Prices and the goods' effects are the config tables', which this stand-in does not read: a sale takes the goods
-// and gives no money, a use only spends the goods.
+// and gives no money, a use only spends the goods (and moves
+// on the role's tasks that target them, Tasks.GoodsUsed).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,6 +101,10 @@ namespace ServerStandIn
                 answer.GCount = goods.GCount;
             });
             connection.SendProto(TCPGameServerCmds.CMD_SPR_USEGOODS, answer);
+            if (answer.Result == UseDone)
+            {
+                Tasks.GoodsUsed(connection, use.GoodsId);
+            }
         }
 
         /// <summary>

@@ -266,6 +266,15 @@ namespace ServerStandIn
                     server.Seed.Give(server.Store, r);
                 }
             });
+            connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, RoleDataOf(server, role));
+        }
+
+        /// <summary>
+        /// The role as begin game tells it, and as the others on its map and a look at it see it.
+        /// </summary>
+        public static RoleData RoleDataOf(GameServers server, Store.Role role)
+        {
+            RoleData data = new RoleData();
             data.RoleID = role.RoleID;
             data.UserID = role.UserID;
             data.ZoneID = role.ZoneID;
@@ -279,6 +288,8 @@ namespace ServerStandIn
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
+            Growth.Fill(server.Store, role, data);
+            Growb.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             if (role.LifeV > 0)
             {
@@ -322,7 +333,7 @@ namespace ServerStandIn
             {
                 data.BagGridDataList.Add(new BagGridData { m_type = type });
             }
-            connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, data);
+            return data;
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: what a run gives each role as it first enters the game, from the JSON file that
 // the command line names (--seed FILE; seed.example.json beside this file is one): a level, the bag's open grids,
-// the life it begins with, money (by RoleData's names), goods in the bag, the tasks it is doing, friends, and mails
+// the life it begins with, money (by RoleData's names), VIP experience, goods in the bag, the tasks it is doing, friends, and mails
 // with their attachments. Goods and tasks are ids of the client's config tables; a friend is the role of that name
 // in the store, or a role of its own (a new role id) when no account made one. What the file leaves out the role
 // keeps.
@@ -81,6 +81,11 @@ namespace ServerStandIn
 
         public int CompletedMainTaskID { get; set; }
 
+        /// <summary>
+        /// VIP experience, which recharges give (EventRecord.VipExp).
+        /// </summary>
+        public int VipExp { get; set; }
+
         public List<SeedGoods> Goods { get; set; } = new List<SeedGoods>();
 
         public List<SeedTask> Tasks { get; set; } = new List<SeedTask>();
@@ -88,6 +93,17 @@ namespace ServerStandIn
         public List<SeedFriend> Friends { get; set; } = new List<SeedFriend>();
 
         public List<SeedMail> Mails { get; set; } = new List<SeedMail>();
+
+        /// <summary>
+        /// The role's record in the growth systems (Growth.cs).
+        /// </summary>
+        public Growth.SeedPart Growth { get; set; }
+
+        /// <summary>
+        /// The role's record in the growth systems of pets, fashion, accessories, shield, god-head, constellation and
+        /// element guard (Growb.cs).
+        /// </summary>
+        public Growb.SeedPart Growb { get; set; }
 
         public static Seed Load(string path)
         {
@@ -119,6 +135,7 @@ namespace ServerStandIn
             role.Gold += Gold;
             role.UserMoney += UserMoney;
             role.CompletedMainTaskID = Math.Max(role.CompletedMainTaskID, CompletedMainTaskID);
+            role.Events.VipExp += VipExp;
             foreach (SeedGoods goods in Goods ?? new List<SeedGoods>())
             {
                 if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)
@@ -172,6 +189,14 @@ namespace ServerStandIn
                     given.Goods.Add(new Store.MailGoods { GoodsID = goods.GoodsID, GCount = goods.GCount, Binding = goods.Binding });
                 }
                 role.Mails.Add(given);
+            }
+            if (Growth != null)
+            {
+                Growth.Give(store, role);
+            }
+            if (Growb != null)
+            {
+                Growb.Give(store, role);
             }
             role.Seeded = true;
         }

@@ -18,7 +18,7 @@ namespace Game.Tests.World
         public BagTests(InWorld servers)
         {
             m_Servers = servers;
-            servers.Seed = new Seed
+            servers.Servers.Seed = new Seed
             {
                 LifeV = 50,
                 Goods =
