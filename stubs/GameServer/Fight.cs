@@ -5,7 +5,8 @@
 // SkillInjure for another skill the role has learned), told to the map (CMD_SPR_INJURED); the monster strikes back at
 // its attacker (MonsterInjure a level of the monster), so a role can die. The attack of the same cast
 // (CMD_SPR_ATTACK) is answered with that hit's numbers (SpriteAttackResultData). A monster killed gives its killer
-// experience (KillExperience a level of the monster, CMD_SPR_EXPCHANGE) and drops goods of its (DropGoodsID,
+// experience (KillExperience a level of the monster, CMD_SPR_EXPCHANGE), counts for its tasks that target the
+// monster (Tasks.MonsterKilled) and drops goods of its (DropGoodsID,
 // CMD_DB_GOODS_LIST); its body leaves after CorpseSeconds (CMD_SPR_LEAVE) and a new one stands at its spawn after
 // RespawnSeconds. Goods dropped for a role are picked up when it asks for those round it
 // (CMD_SPR_GETAROUNDDROPGOODS) or, while it fights on its own with pick-up on (the flags of request 183), when it
@@ -404,6 +405,7 @@ namespace ServerStandIn
             long experience = 0;
             server.Store.Change(role, r => experience = r.Experience += gain);
             connection.Send(TCPGameServerCmds.CMD_SPR_EXPCHANGE, string.Join(":", role.RoleID, experience, role.Level, gain, 0, 0, 1));
+            Tasks.MonsterKilled(connection, monster.Code);
             Pack pack = null;
             if (server.Settings.DropGoodsID > 0)
             {

@@ -57,6 +57,11 @@ namespace ServerStandIn
             /// </summary>
             public int BagNum { get; set; }
 
+            /// <summary>
+            /// The life the role begins the game with; 0 for full (the settings' LifeV).
+            /// </summary>
+            public long LifeV { get; set; }
+
             // The money, by the names RoleData gives them.
             public long Money1 { get; set; }
 
@@ -99,6 +104,22 @@ namespace ServerStandIn
             public List<Friend> Friends { get; set; } = new List<Friend>();
 
             public List<Mail> Mails { get; set; } = new List<Mail>();
+
+            /// <summary>
+            /// The role's record in the growth systems (Growth.cs).
+            /// </summary>
+            public Growth Growth { get; set; } = new Growth();
+
+            /// <summary>
+            /// The role's record in the growth systems of pets, fashion, accessories, shield, god-head, constellation
+            /// and element guard (Growb.cs).
+            /// </summary>
+            public Growb Growb { get; set; } = new Growb();
+
+            /// <summary>
+            /// The mall, VIP, welfare, events and draws (EventRecord.cs).
+            /// </summary>
+            public EventRecord Events { get; set; } = new EventRecord();
         }
 
         /// <summary>
@@ -295,6 +316,17 @@ namespace ServerStandIn
             lock (m_Lock)
             {
                 return m_Data.Roles.FirstOrDefault(r => r.RoleID == roleID);
+            }
+        }
+
+        /// <summary>
+        /// The roles of the zone, by id.
+        /// </summary>
+        public List<Role> RolesIn(int zoneID)
+        {
+            lock (m_Lock)
+            {
+                return m_Data.Roles.Where(r => r.ZoneID == zoneID).OrderBy(r => r.RoleID).ToList();
             }
         }
 

@@ -18,9 +18,16 @@
 //   talk ID                 a touch on the NPC of that id on the leader's map, as the scene takes one
 //                           (GScene.ExternalCallNpcDialog, as the task tracker calls it): near the leader its
 //                           dialogue opens, else the leader runs to it first
+//   touch NAME [N]          a touch on the role of that name that another player plays on the leader's map, once the
+//                           map shows it (up to N frames), as the scene hands its touched sprite on
+//                           (PlayZone.LeftButtonClickOnSprite)
+//   choose ID TYPE          the shown goods icon of that goods id given the choice TYPE its goods tip's buttons send
+//                           (the icon's DPSelectedItem: 5 the tip's put-in, 6 its take-back)
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
 //                           AreaNavigationUILogic.OnMapClick walks there (GScene.AutoFindRoad on the leader's map);
 //                           done when the leader stands again (up to N frames), then logs where it stands
+//   stands [N]              wait (up to N frames) until the leader stands (walks no path, as after a touch that walks
+//                           it), then log where it stands
 //   window TYPE [N]         wait (up to N frames) until the game's window of that type (E_UIWindows_Type name) is
 //                           open and its first display done (its view loaded and shown), then log it; a step that
 //                           fails if the game logged an exception since the last click (the one that opened it)
@@ -216,6 +223,39 @@ public class ClickScript : MonoBehaviour
                 }
                 map.ExternalCallNpcDialog(int.Parse(arg));
                 return true;
+            case "touch":
+                AldaRix.GameEngine.GameCore.GSprite role = null;
+                foreach (Server.Data.RoleData other in AldaRix.GameEngine.Logic.Global.Data.OtherRoles.Values)
+                {
+                    if (other.RoleName == arg)
+                    {
+                        role = AldaRix.GameEngine.Logic.ObjectsManager.FindSprite(other.RoleID);
+                    }
+                }
+                if (role == null || PlayZone.GetInstance().scene == null)
+                {
+                    return TimedOut(line, words);
+                }
+                m_ExceptionsAtClick = s_Exceptions.Count;
+                PlayZone.GetInstance().LeftButtonClickOnSprite(PlayZone.GetInstance().scene, new AldaRix.GameEngine.Logic.SpriteNotifyEventArgs { RoleID = role.RoleID, SpriteType = role.SpriteType, ShowDlg = false, ExtensionID = role.ExtensionID });
+                return true;
+            case "choose":
+                GoodsIcon chosen = null;
+                foreach (GoodsIcon icon in Resources.FindObjectsOfTypeAll<GoodsIcon>())
+                {
+                    if (icon.gameObject.activeInHierarchy && icon.goodsData != null && icon.goodsData.GoodsID.ToString() == arg && icon.DPSelectedItem != null)
+                    {
+                        chosen = icon;
+                        break;
+                    }
+                }
+                if (chosen == null || words.Length < 3)
+                {
+                    Fail(line, "no such goods shown");
+                }
+                m_ExceptionsAtClick = s_Exceptions.Count;
+                chosen.DPSelectedItem(chosen, new AldaRix.GameFramework.Logic.DPSelectedItemEventArgs { IDType = int.Parse(words[2]) });
+                return true;
             case "walkto":
                 AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
                 if (scene == null || scene.Leader == null)
@@ -228,13 +268,13 @@ public class ClickScript : MonoBehaviour
                     scene.AutoFindRoad(AldaRix.GameEngine.Logic.Global.Data.roleData.MapCode, new AldaRix.Drawing.Point(int.Parse(words[1]), int.Parse(words[2])));
                     return false;
                 }
-                if (AldaRix.GameEngine.Logic.StoryBoard.ContainStoryBoard(scene.Leader.RoleID))
+                return Stands(line, words, 3);
+            case "stands":
+                if (PlayZone.GetInstance().scene == null || PlayZone.GetInstance().scene.Leader == null)
                 {
-                    return TimedOut(line, words, 3);
+                    Fail(line, "no leader on a map");
                 }
-                AldaRix.Drawing.Point at = scene.Leader.Coordinate;
-                Console.WriteLine("[ClickScript] the leader stands at ({0}, {1}), cell ({2}, {3})", at.X, at.Y, at.X / scene.CurrentMapData.GridSizeX, at.Y / scene.CurrentMapData.GridSizeY);
-                return true;
+                return Stands(line, words, 1);
             case "window":
                 AldaRix.UIEngine.E_UIWindows_Type type;
                 if (!Enum.TryParse(arg, out type))
@@ -322,6 +362,21 @@ public class ClickScript : MonoBehaviour
             }
         }
         return string.Join(" | ", texts);
+    }
+
+    /// <summary>
+    /// Once the leader walks no path, logs where it stands; false while it walks.
+    /// </summary>
+    private bool Stands(string line, string[] words, int limitAt)
+    {
+        AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
+        if (AldaRix.GameEngine.Logic.StoryBoard.ContainStoryBoard(scene.Leader.RoleID))
+        {
+            return TimedOut(line, words, limitAt);
+        }
+        AldaRix.Drawing.Point at = scene.Leader.Coordinate;
+        Console.WriteLine("[ClickScript] the leader stands at ({0}, {1}), cell ({2}, {3})", at.X, at.Y, at.X / scene.CurrentMapData.GridSizeX, at.Y / scene.CurrentMapData.GridSizeY);
+        return true;
     }
 
     private bool TimedOut(string line, string[] words, int limitAt = 2)
