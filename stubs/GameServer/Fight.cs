@@ -5,16 +5,16 @@
 // SkillInjure for another skill the role has learned), told to the map (CMD_SPR_INJURED); the monster strikes back at
 // its attacker (MonsterInjure a level of the monster), so a role can die. The attack of the same cast
 // (CMD_SPR_ATTACK) is answered with that hit's numbers (SpriteAttackResultData). A monster killed gives its killer
-// experience (KillExperience a level of the monster, CMD_SPR_EXPCHANGE), counts for its tasks that target the
-// monster (Tasks.MonsterKilled) and drops goods of its (DropGoodsID,
-// CMD_DB_GOODS_LIST); its body leaves after CorpseSeconds (CMD_SPR_LEAVE) and a new one stands at its spawn after
-// RespawnSeconds. Goods dropped for a role are picked up when it asks for those round it
-// (CMD_SPR_GETAROUNDDROPGOODS) or, while it fights on its own with pick-up on (the flags of request 183), when it
-// stops on them (CMD_CS_MOVE_END): the pack goes (CMD_SPR_DELGOODSPACK) and the goods go into the bag
-// (CMD_SPR_ADD_GOODS). A dead role revives (CMD_SPR_REALIVE, roleID:fuType) where it lies or, for fuType 0, at the
-// start point of the settings, with full life (CMD_SPR_REALIVE and CMD_SPR_RELIFE). Auto-fight's search for monsters
-// (request 269, SCFindMonster) is answered with the place of the nearest live monster of the role's map within the
-// grids asked. Life and monsters are kept for the run; experience, goods and places in the store.
+// experience (KillExperience a level of the monster, CMD_SPR_EXPCHANGE), counts for the killer's tasks that target
+// it (Tasks.MonsterKilled) and drops goods (DropGoodsID, CMD_DB_GOODS_LIST) beside its body, which leaves after
+// CorpseSeconds (CMD_SPR_LEAVE); a new monster stands at its spawn after RespawnSeconds. Goods dropped for a role are
+// picked up when it asks for those round it (CMD_SPR_GETAROUNDDROPGOODS) or, while it fights on its own with pick-up
+// on (the flags of request 183), when it stops by them (CMD_CS_MOVE_END): the pack goes (CMD_SPR_DELGOODSPACK) and
+// the goods go into the bag (CMD_SPR_ADD_GOODS). A dead role revives (CMD_SPR_REALIVE, roleID:fuType) where it lies
+// or, for fuType 0, at the settings' start point, with full life (CMD_SPR_REALIVE and CMD_SPR_RELIFE). Auto-fight's
+// search for monsters (request 269, SCFindMonster) is answered with the place of the nearest live monster of the
+// role's map within the grids asked. Life, monsters and goods on the ground are kept for the run; experience, goods
+// and places in the store.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,7 +95,7 @@ namespace ServerStandIn
         /// The path of a file under the repository's src/GameRes found above the program's folder; null when it is
         /// not there.
         /// </summary>
-        public static string GameRes(params string[] parts)
+        private static string GameRes(params string[] parts)
         {
             for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
             {
@@ -152,16 +152,13 @@ namespace ServerStandIn
         public static List<int> FirstSkills(int occupation)
         {
             List<int> skills = new List<int>();
-            string occupations = GameRes("GameSite", "local", "GameRes.unity3d", "Config", "Roles", "Occupation.xml");
-            XElement row = occupations == null ? null : XDocument.Load(occupations).Root.Elements("Occupation").FirstOrDefault(o => (int?)o.Attribute("ID") == occupation);
+            XElement row = ConfigRows.Row("Config/Roles/Occupation.xml", "Occupation", occupation);
             if (row != null)
             {
-                skills.Add((int)row.Attribute("NormSkills"));
+                skills.Add(ConfigRows.Int(row, "NormSkills"));
             }
-            string parameters = GameRes("GameSite", "local", "GameRes.unity3d", "Config", "SystemParams.xml");
-            XElement param = parameters == null ? null : XDocument.Load(parameters).Root.Elements("Param").FirstOrDefault(p => (string)p.Attribute("Name") == "OccupationSkill");
-            string[] byOccupation = param == null ? new string[0] : ((string)param.Attribute("Value")).Split('|');
-            if (occupation >= 0 && occupation < byOccupation.Length)
+            string[] byOccupation = ConfigRows.SystemParam("OccupationSkill").Split('|');
+            if (occupation >= 0 && occupation < byOccupation.Length && byOccupation[occupation].Length > 0)
             {
                 skills.AddRange(byOccupation[occupation].Split(',').Select(int.Parse));
             }

@@ -37,12 +37,14 @@ namespace Game.Tests.Game
             Assert.False(loaded.Color_Zi);
             Assert.True(loaded.Color_Hong);
 
-            // Another role that never saved keeps what it has.
+            // Another role that never saved starts from the hang-up window's first settings: its widest fight radius,
+            // every kind of goods picked up.
             GameInstance.Game.CurrentSession.roleData = new RoleData { RoleID = 7002 };
             Global.Data.AutoFightData = new LocalAutoFightData { FightRadius = 4 };
             Global.LoadAutoFightSettings();
-            Assert.Equal(4, Global.Data.AutoFightData.FightRadius);
-            Assert.False(Global.Data.AutoFightData.Color_Hong);
+            Assert.Equal(SystemGuaJiUILogic.FightRadiu2, Global.Data.AutoFightData.FightRadius);
+            Assert.True(Global.Data.AutoFightData.AutoPickUp);
+            Assert.True(Global.Data.AutoFightData.Color_Hong);
 
             GameInstance.Game.CurrentSession.roleData = old;
             Global.Data.AutoFightData = oldSettings;
