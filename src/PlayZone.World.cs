@@ -41,8 +41,12 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_ADD_GOODS:
                 {
                     GoodsData gd = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
-                    if (null != gd && null != Global.Data.roleData.GoodsDataList)
+                    if (null != gd)
                     {
+                        if (null == Global.Data.roleData.GoodsDataList)
+                        {
+                            Global.Data.roleData.GoodsDataList = new List<GoodsData>();
+                        }
                         Global.Data.roleData.GoodsDataList.Add(gd);
                         if (null != CommonBackPackUILogic.CommonBackInstance && CommonBackPackUILogic.CommonBackInstance.isOpen())
                         {

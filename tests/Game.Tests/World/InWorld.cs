@@ -27,6 +27,11 @@ namespace Game.Tests.World
         public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
         public readonly Store Store;
 
+        public GameServers Servers
+        {
+            get { return m_Servers; }
+        }
+
         public InWorld()
         {
             Store = new Store(m_StorePath);
