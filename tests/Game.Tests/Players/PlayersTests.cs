@@ -157,8 +157,7 @@ namespace Game.Tests.Players
                 ITopListUI._lastRankDataTime[(int)ITopListUI.RankType.DengJi] = 0;
                 TMUITool.UI(E_UIWindows_Type.E_UIWindows_Rank_Level, true);
 
-                Assert.True(RunUntil(() => ITopListUI.instance.GetSelfRankNum(ITopListUI.RankType.DengJi) > 0));
-                Assert.Equal(2, ITopListUI.instance.GetSelfRankNum(ITopListUI.RankType.DengJi));
+                Assert.True(RunUntil(() => ITopListUI.instance.GetSelfRankNum(ITopListUI.RankType.DengJi) == 2));
                 Assert.Equal(AskRoleSelect.TopList, PlayZone.GetInstance().RoleSelectDataEnum);
                 TMUITool.UI(E_UIWindows_Type.E_UIWindows_Rank_Level, false);
             }
