@@ -9,6 +9,30 @@ using UnityEngine;
 
 public class BaoShiEquipUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to setting a gem (1535: result:equipDbId:groove:gemDbId:gemGoodsID, 0 done)
+    /// puts the gem in the equipment's groove and among the role's gems in use, and the window shows it set.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GEMINSERTTOEQUIP, e =>
+        {
+            GoodsData equip = GoodsManager.GetGoodsDataByDbID(Global.SafeConvertToInt64(e.fields[1]));
+            int groove = Global.SafeConvertToInt32(e.fields[2]);
+            if (Global.SafeConvertToInt32(e.fields[0]) != 0 || equip == null)
+            {
+                RefreshSelectedIcon();
+                return;
+            }
+            string[] grooves = equip.Jewellist.Split('|');
+            grooves[groove - 1] = e.fields[3];
+            equip.Jewellist = string.Join("|", grooves);
+            Global.Data.roleData.UsingGemGoodsList.Add(new GoodsData { Id = Global.SafeConvertToInt64(e.fields[3]), GoodsID = Global.SafeConvertToInt32(e.fields[4]), GCount = 1, Using = 1 });
+            RefreshSelectedIcon(true, groove);
+        });
+    }
+
     private const string MOUNTBEIBAO = "NetImages/GameRes/MU2ImagesNew/NewMount/ZuoQiBeiBao.png";
     private const string RENWUBEIBAO = "NetImages/GameRes/MU2ImagesNew/NewMount/RenWuZhuangBei.png";
     protected const string IconName = "Icon";

@@ -14,6 +14,21 @@ using AldaRix.GameEngine;
 
 public class NewQiangHuaLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to strengthening (866: result:dbId:level:luck:binding) ends the wait the request
+    /// put up and reaches NotifyForgetResult while the window is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_FORGE, e =>
+        {
+            Super.HideNetWaiting();
+            NotifyForgetResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt64(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]),
+                Global.SafeConvertToInt32(e.fields[3]), Global.SafeConvertToInt32(e.fields[4]));
+        });
+    }
+
     const string MOUNTBEIBAO = "NetImages/GameRes/MU2ImagesNew/NewMount/ZuoQiBeiBao.png";
     const string RENWUBEIBAO = "NetImages/GameRes/MU2ImagesNew/NewMount/RenWuZhuangBei.png";
 

@@ -38,6 +38,11 @@ namespace ServerStandIn
         public int TitleID2 { get; set; }
 
         /// <summary>
+        /// The gems set in the role's equipment (the ids its grooves hold).
+        /// </summary>
+        public List<Store.Goods> Gems { get; set; } = new List<Store.Goods>();
+
+        /// <summary>
         /// The class rank reached (NewZhuanZhi.xml's Rank).
         /// </summary>
         public int ZhuanZhiLv { get; set; }
@@ -52,9 +57,10 @@ namespace ServerStandIn
             public List<int> Titles { get; set; } = new List<int>();
 
             /// <summary>
-            /// Goods given worn (equipment: the client puts each at the place its goods' category takes).
+            /// Goods given worn (equipment: the client puts each at the place its goods' category takes), with its gem
+            /// grooves.
             /// </summary>
-            public List<Seed.SeedGoods> Wear { get; set; } = new List<Seed.SeedGoods>();
+            public List<WornGoods> Wear { get; set; } = new List<WornGoods>();
 
             public void Give(Store store, Store.Role role)
             {
@@ -67,17 +73,29 @@ namespace ServerStandIn
                         growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title, GCount = 1, Site = TitleSite });
                     }
                 }
-                foreach (Seed.SeedGoods goods in Wear ?? new List<Seed.SeedGoods>())
+                foreach (WornGoods goods in Wear ?? new List<WornGoods>())
                 {
-                    role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = goods.GoodsID, GCount = 1, Site = Leader.BagSite, Using = 1, Binding = goods.Binding });
+                    role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = goods.GoodsID, GCount = 1, Site = Leader.BagSite, Using = 1, Jewellist = goods.Jewellist });
                 }
             }
+        }
+
+        public sealed class WornGoods
+        {
+            public int GoodsID { get; set; }
+
+            public string Jewellist { get; set; }
         }
 
         /// <summary>
         /// The site the titles' goods stand at, out of the bag.
         /// </summary>
         public const int TitleSite = 4000;
+
+        /// <summary>
+        /// The site the gems set in equipment stand at, out of the bag.
+        /// </summary>
+        public const int GemSite = 4001;
 
         /// <summary>
         /// What RoleData carries of the record as the game begins.
@@ -89,6 +107,7 @@ namespace ServerStandIn
                 data.TitleID1 = r.Growth.TitleID1;
                 data.TitleID2 = r.Growth.TitleID2;
                 data.ZhuanZhiLv = r.Growth.ZhuanZhiLv;
+                data.UsingGemGoodsList = r.Growth.Gems.Select(Leader.ToGoodsData).ToList();
                 return data;
             });
         }

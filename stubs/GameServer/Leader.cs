@@ -82,7 +82,8 @@ namespace ServerStandIn
             data.Starttime = NoTime;
             data.Endtime = NoTime;
             data.Props = string.Empty;
-            data.Jewellist = string.Empty;
+            data.Jewellist = goods.Jewellist ?? string.Empty;
+            data.Forge_level = goods.ForgeLevel;
             data.ExcellenceDic = new Dictionary<long, double>();
             return data;
         }

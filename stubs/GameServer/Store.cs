@@ -113,6 +113,14 @@ namespace ServerStandIn
             public int BagIndex { get; set; }
 
             public int Binding { get; set; }
+
+            /// <summary>
+            /// Equipment's strengthening level and its gem grooves (GoodsData.Jewellist: a groove's colour, or the id of
+            /// the gem in it, separated by '|').
+            /// </summary>
+            public int ForgeLevel { get; set; }
+
+            public string Jewellist { get; set; }
         }
 
         /// <summary>

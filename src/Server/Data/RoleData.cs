@@ -287,7 +287,7 @@ namespace Server.Data
         [ProtoMember(140)]
         public List<GoodsData> UsingElementHeartList;
         [ProtoMember(141)]
-        public List<GoodsData> UsingGemGoodsList;
+        public List<GoodsData> UsingGemGoodsList = new List<GoodsData>();
         [ProtoMember(142)]
         public int VIPLevel;
         [ProtoMember(143)]

@@ -39,7 +39,11 @@ namespace Game.Tests.Growa
 
         public static void Press(string path)
         {
-            GameObject go = Shown(path);
+            Press(Shown(path));
+        }
+
+        public static void Press(GameObject go)
+        {
             UICamera.Notify(go, "OnPress", true);
             UICamera.Notify(go, "OnPress", false);
             UICamera.Notify(go, "OnClick", null);

@@ -40,8 +40,8 @@ namespace AldaRix.GameEngine.Network
             {
                 return;
             }
-            // This shows the network-wait indicator. Nothing here hides it, so the handler for the
-            // 866 reply must do that.
+            // This shows the network-wait indicator. Nothing here hides it: the strengthening
+            // window's handler of the 866 reply does (NewQiangHuaLogic).
             Super.ShowNetWaiting();
             string strcmd = "";
             // Unlike most messages here, this one carries no role ID. The middle field is always
