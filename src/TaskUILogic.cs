@@ -875,33 +875,33 @@ public class TaskUILogic : SelroRel
         m_wuZiCaiJiBtn.spriteName = "2JiYeQian_02";
         m_shangJinTaskBtn.spriteName = "2JiYeQian_01";
 
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline2x;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().applyGradient = false;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline2x;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = false;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
         m_zhiXianTaskBtn.MakePixelPerfect();
         m_dailyTaskBtn.MakePixelPerfect();
@@ -1445,33 +1445,33 @@ public class TaskUILogic : SelroRel
         m_wuZiCaiJiBtn.spriteName = "2JiYeQian_02";
         m_shangJinTaskBtn.spriteName = "2JiYeQian_02";
 
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline2x;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().applyGradient = false;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline2x;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).applyGradient = false;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
         m_zhiXianTaskBtn.MakePixelPerfect();
         m_dailyTaskBtn.MakePixelPerfect();
@@ -1835,33 +1835,33 @@ public class TaskUILogic : SelroRel
         m_zhanMengRiChangBtn.spriteName = "2JiYeQian_02";
         m_shangJinTaskBtn.spriteName = "2JiYeQian_02";
 
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline2x;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().applyGradient = false;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline2x;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).applyGradient = false;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
         m_zhiXianTaskBtn.MakePixelPerfect();
         m_dailyTaskBtn.MakePixelPerfect();
@@ -2040,33 +2040,33 @@ public class TaskUILogic : SelroRel
         m_zhanMengRiChangBtn.spriteName = "2JiYeQian_02";
         m_shangJinTaskBtn.spriteName = "2JiYeQian_02";
 
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline2x;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().applyGradient = false;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.None;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline2x;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = false;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.None;
 
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
         m_zhiXianTaskBtn.MakePixelPerfect();
         m_dailyTaskBtn.MakePixelPerfect();
@@ -2103,29 +2103,29 @@ public class TaskUILogic : SelroRel
         m_wuZiCaiJiBtn.spriteName = "2JiYeQian_02";
         m_zhanMengRiChangBtn.spriteName = "2JiYeQian_02";
 
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline2x;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().applyGradient = false;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.None;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline2x;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = false;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.None;
 
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
         m_zhiXianTaskBtn.MakePixelPerfect();
         m_dailyTaskBtn.MakePixelPerfect();
@@ -2164,33 +2164,33 @@ public class TaskUILogic : SelroRel
         m_zhanMengRiChangBtn.spriteName = "2JiYeQian_02";
         m_shangJinTaskBtn.spriteName = "2JiYeQian_02";
 
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline2x;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().applyGradient = false;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.None;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline2x;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = false;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.None;
 
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
         m_zhiXianTaskBtn.MakePixelPerfect();
         m_dailyTaskBtn.MakePixelPerfect();
@@ -2240,33 +2240,33 @@ public class TaskUILogic : SelroRel
         m_zhanMengRiChangBtn.spriteName = "2JiYeQian_02";
         m_shangJinTaskBtn.spriteName = "2JiYeQian_02";
 
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline2x;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().applyGradient = false;
-        m_dailyTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.None;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline2x;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = false;
+        m_dailyTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.None;
 
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_mainTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_mainTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhiXianTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_xuanShangTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_wuZiCaiJiBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_zhanMengRiChangBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().renderStyle = UILabel.RenderStyle.Outline;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().applyGradient = true;
-        m_shangJinTaskBtn.GetComponentInChildren<UILabel>().effectStyle = UILabel.Effect.Outline8;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).renderStyle = UILabel.RenderStyle.Outline;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).applyGradient = true;
+        m_shangJinTaskBtn.GetComponentInChildren<UILabel>(true).effectStyle = UILabel.Effect.Outline8;
 
         m_zhiXianTaskBtn.MakePixelPerfect();
         m_dailyTaskBtn.MakePixelPerfect();

@@ -6,7 +6,8 @@
 // the client downloads it). A task's progress: when the role's act meets a task's target (a kill of its monster, a
 // use of its goods), its value goes on to the target and the client is told roleID:dbID:taskID:val1:val2
 // (CMD_SPR_MODTASK); the values are kept for the next begin and the hand-in. Awards are the table's, which this
-// stand-in does not apply.
+// stand-in does not apply. The bounty window's tasks (CMD_XUANSHANG_INFO_REQUEST): the rows of the bounty table
+// (Config/XuanShangTask.Xml) within the role's level, none taken or done, all four takes left, no free refresh.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +41,9 @@ namespace ServerStandIn
             public int Target;
         }
 
+        // The bounty tasks a role may take a day, as the bounty window counts them.
+        private const int BountyTakes = 4;
+
         private static readonly Dictionary<int, TaskRow> s_Tasks = ReadTasks();
 
         public void Register(CommandTable table)
@@ -48,31 +52,64 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_COMPLETETASK, Complete);
             table.Add(TCPGameServerCmds.CMD_SPR_ABANDONTASK, Abandon);
             table.Add(TCPGameServerCmds.CMD_SPR_DAILYTASK_UPDATE_STAR, RaiseStars);
+            table.Add(TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, Bounties);
         }
 
         /// <summary>
-        /// The task table's rows, from the repository's src/GameRes found above the program's folder; none when it is
-        /// not there.
+        /// A table of the game's config (Config/<file> of src/GameRes, as the client downloads it), from the
+        /// repository found above the program's folder; null when it is not there.
+        /// </summary>
+        private static XDocument ReadConfig(string file)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string path = Path.Combine(dir.FullName, "src", "GameRes", "GameSite", "local", "GameRes.unity3d", "Config", file);
+                if (File.Exists(path))
+                {
+                    return XDocument.Load(path);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The task table's rows; none when it is not there.
         /// </summary>
         private static Dictionary<int, TaskRow> ReadTasks()
         {
             Dictionary<int, TaskRow> rows = new Dictionary<int, TaskRow>();
-            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            XDocument table = ReadConfig("Tasks.xml");
+            foreach (XElement task in table != null ? table.Root.Elements("Task") : new XElement[0])
             {
-                string path = Path.Combine(dir.FullName, "src", "GameRes", "GameSite", "local", "GameRes.unity3d", "Config", "Tasks.xml");
-                if (File.Exists(path))
-                {
-                    foreach (XElement task in XDocument.Load(path).Root.Elements("Task"))
-                    {
-                        int type = (int?)task.Attribute("TargetType1") ?? 0;
-                        int target;
-                        int.TryParse(type == TargetUseGoods ? (string)task.Attribute("PropsName1") : (string)task.Attribute("TargetNPC1"), out target);
-                        rows[(int)task.Attribute("ID")] = new TaskRow { TaskClass = (int?)task.Attribute("TaskClass") ?? 0, TargetType = type, Target = target };
-                    }
-                    break;
-                }
+                int type = (int?)task.Attribute("TargetType1") ?? 0;
+                int target;
+                int.TryParse(type == TargetUseGoods ? (string)task.Attribute("PropsName1") : (string)task.Attribute("TargetNPC1"), out target);
+                rows[(int)task.Attribute("ID")] = new TaskRow { TaskClass = (int?)task.Attribute("TaskClass") ?? 0, TargetType = type, Target = target };
             }
             return rows;
+        }
+
+        /// <summary>
+        /// roleID. Answers RewardTaskMainData: the bounty table's tasks the role's level allows, the role's own, none
+        /// taken or done.
+        /// </summary>
+        private static void Bounties(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            RewardTaskMainData answer = new RewardTaskMainData { ReceiveCount = BountyTakes, RewardTaskDataList = new List<RewardTaskData>() };
+            XDocument table = ReadConfig("XuanShangTask.Xml");
+            foreach (XElement task in table != null ? table.Root.Elements("Task") : new XElement[0])
+            {
+                if (((int?)task.Attribute("MinLevel") ?? 0) <= role.Level)
+                {
+                    answer.RewardTaskDataList.Add(new RewardTaskData { TaskId = (int)task.Attribute("ID"), RoleId = role.RoleID });
+                }
+            }
+            connection.SendProto(TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, answer);
         }
 
         /// <summary>

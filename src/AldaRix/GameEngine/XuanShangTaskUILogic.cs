@@ -14,12 +14,13 @@ namespace AldaRix.GameEngine
     public class XuanShangTaskUILogic : SelroRel
     {
         /// <summary>
-        /// 注册网络通信处理函数: the helpers to invite and the guild's members reach the window while it is
-        /// open.
+        /// 注册网络通信处理函数: the role's bounty tasks, the helpers to invite and the guild's members reach the
+        /// window while it is open.
         /// </summary>
         protected override void RegisterSocketEvent()
         {
             base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, e => InitData(DataHelperEx.BytesToObject<RewardTaskMainData>(e.bytesData, 0, e.bytesData.Length)));
             RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_YAOQINGLIST_REQUEST, e => ShowTuiJianList(DataHelperEx.BytesToObject<List<HuZhuPlayerInfo>>(e.bytesData, 0, e.bytesData.Length)));
             RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBHMEMBERDATALIST, e => ShowMengYouList(DataHelperEx.BytesToObject<List<BangHuiMemberData>>(e.bytesData, 0, e.bytesData.Length)));
         }

@@ -52,6 +52,24 @@ namespace Game.Tests.World
             return scene.CurrentMapData.CentiMeter2Grid(scene.Leader.Coordinate);
         }
 
+        // Runs the touches with the error console taken; fails with what the game logged there as an exception (a
+        // touch's handler that throws is logged, as the engine logs it).
+        private static void NoExceptionLogged(System.Action touches)
+        {
+            System.IO.TextWriter err = System.Console.Error;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetError(log);
+            try
+            {
+                touches();
+            }
+            finally
+            {
+                System.Console.SetError(err);
+            }
+            Assert.DoesNotContain("Exception: ", log.ToString());
+        }
+
         [Fact]
         public void TheTrackersTouchWalksToTheSpawnOfTheMonsterToKillAndTheKillTheServerTellsShowsTheHandIn()
         {
@@ -92,6 +110,37 @@ namespace Game.Tests.World
             Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
             Assert.Equal(1, role.Tasks.Single().Val1);
             Assert.Equal(held - 1, role.Goods.Single(g => g.GoodsID == 2001).GCount);
+        }
+
+        [Fact]
+        public void TheTaskWindowsTabsSwitchOverTheHiddenTabsAndTheBountyTabListsTheRolesBountyTasks()
+        {
+            m_Servers.EnterWorld();
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, true);
+            SelroRel taskWindow = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskUI);
+            Assert.True(RunUntil(() => taskWindow.isUILoadFinish));
+            Assert.False(taskWindow.aTmUIPanel.transform.Find("dailyTaskBtn").gameObject.activeSelf);
+
+            XuanShangTaskUILogic bounty = Window<XuanShangTaskUILogic>(E_UIWindows_Type.E_UIWindows_XuanShangTask);
+            UIGrid grid = null;
+            NoExceptionLogged(() =>
+            {
+                Click(taskWindow, "xuanShangTaskBtn");
+                Assert.True(RunUntil(() => bounty.isOpen() && bounty.isUILoadFinish));
+                grid = Widget(bounty, "XSTaskGrid").GetComponent<UIGrid>();
+                Assert.True(RunUntil(() => grid.GetChildList().Count == 2));
+            });
+            Assert.Equal(new[] { "5001 0/1", "5002 0/1" }, grid.GetChildList().Select(row => row.Find("OnlyMeTargetLabel").GetComponent<UILabel>().text).OrderBy(t => t).ToArray());
+            Assert.Equal("4/4", Widget(bounty, "XSChallengeNumLabel").GetComponent<UILabel>().text);
+
+            NoExceptionLogged(() =>
+            {
+                Click(taskWindow, "zhiXianTaskBtn");
+                Assert.False(bounty.isOpen());
+                Click(taskWindow, "mainTaskBtn");
+            });
+            Assert.True(taskWindow.aTmUIPanel.transform.Find("maintask").gameObject.activeSelf);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
         }
     }
 }
