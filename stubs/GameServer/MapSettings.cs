@@ -34,6 +34,26 @@ namespace ServerStandIn
             return npcs;
         }
 
+        /// <summary>
+        /// The operations (NPC script ids, NPCScripts) the NPC of that code offers on the map: its Scripts, ids
+        /// separated by ','; none for an NPC the map does not place or that names none.
+        /// </summary>
+        public static List<int> NpcScripts(int mapCode, int npcID)
+        {
+            List<int> scripts = new List<int>();
+            foreach (XElement el in Elements(mapCode, "npcs.xml", "NPCs"))
+            {
+                if (Int(el, "Code") == npcID)
+                {
+                    foreach (string id in ((string)el.Attribute("Scripts") ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        scripts.Add(int.Parse(id));
+                    }
+                }
+            }
+            return scripts;
+        }
+
         public static List<Spawn> Monsters(int mapCode)
         {
             List<Spawn> spawns = new List<Spawn>();

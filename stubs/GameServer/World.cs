@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: the game server's part in the world for the role that began the game on a
 // connection: its entry on its map (CMD_SPR_NEWUSER), which lets it play and puts the map's NPCs (its map settings)
 // before it, and the end of its moves (CMD_CS_MOVE_END): where it now stands is kept for its next begin and told to
-// the others on its map.
+// the others on its map; a talk with an NPC of its map (CMD_SPR_CLICKED_NPC), answered with the NPC's operations
+// (NPCData).
 using System;
 using AldaRix.GameEngine.Network;
 using Server.Data;
@@ -14,6 +15,28 @@ namespace ServerStandIn
         {
             table.Add(TCPGameServerCmds.CMD_SPR_NEWUSER, NewUser);
             table.Add(TCPGameServerCmds.CMD_CS_MOVE_END, MoveEnd);
+            table.Add(TCPGameServerCmds.CMD_SPR_CLICKED_NPC, ClickNpc);
+        }
+
+        /// <summary>
+        /// CS_ClickOn: the role talks to the NPC (ExtId, its sprite NpcId) on its map. Answers NPCData with the operations
+        /// the map's settings give the NPC; an NPC the role's map does not place is not answered.
+        /// </summary>
+        private static void ClickNpc(Connection connection, Request request)
+        {
+            CS_ClickOn click = DataHelperEx.BytesToObject<CS_ClickOn>(request.Bytes, 0, request.Bytes.Length);
+            Store.Role role = click != null ? Leader.Of(connection, click.RoleId, request) : null;
+            if (role == null)
+            {
+                return;
+            }
+            if (click.MapCode != role.MapCode || !MapSettings.Npcs(role.MapCode).Exists(n => n.NpcID == click.ExtId))
+            {
+                connection.Server.Log("{0} -> {1}: no NPC {2} on map {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), click.ExtId, click.MapCode);
+                return;
+            }
+            NPCData npc = new NPCData { ExtensionID = click.ExtId, MapCode = role.MapCode, NPCID = click.NpcId, OperationIDs = MapSettings.NpcScripts(role.MapCode, click.ExtId) };
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_CLICKED_NPC, npc);
         }
 
         /// <summary>

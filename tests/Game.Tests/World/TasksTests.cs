@@ -9,6 +9,7 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using ServerStandIn;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.Login.Touch;
 
@@ -140,6 +141,31 @@ namespace Game.Tests.World
                 Click(taskWindow, "mainTaskBtn");
             });
             Assert.True(taskWindow.aTmUIPanel.transform.Find("maintask").gameObject.activeSelf);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
+        }
+
+        [Fact]
+        public void NPC1sDialogueShowsItsGreetingAndTheOperationsTheServerAnswersAndItsWindowOperationOpensTheTaskWindow()
+        {
+            GScene scene = m_Servers.EnterWorld();
+            Global.Data.npcData = null;
+
+            scene.ExternalCallNpcDialog(1);
+
+            NPCDialogUILogic dialogue = Window<NPCDialogUILogic>(E_UIWindows_Type.E_UIWindows_NPCDialogUI);
+            Assert.True(RunUntil(() => dialogue.isOpen() && dialogue.isUILoadFinish && Global.Data.npcData != null));
+            Assert.Equal(1, Global.Data.npcData.ExtensionID);
+            Assert.Equal(0x7F000000 + 1, Global.Data.npcData.NPCID);
+            Assert.Equal("5001", Widget(dialogue, "NpcTalk").GetComponent<UILabel>().text);
+            UIGrid options = Widget(dialogue, "OptionGrid").GetComponent<UIGrid>();
+            Transform operation = options.GetChildList().Single(o => o.name == (options.GetChildList().Count - 1).ToString());
+            Assert.Equal("1", operation.Find("OptionName").GetComponent<UILabel>().text);
+
+            Click(dialogue, "OptionGrid/" + operation.name);
+
+            Assert.False(dialogue.isOpen());
+            SelroRel taskWindow = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskUI);
+            Assert.True(RunUntil(() => taskWindow.isOpen() && taskWindow.isUILoadFinish));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
         }
     }
