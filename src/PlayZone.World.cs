@@ -79,6 +79,9 @@ public partial class PlayZone
                     }
                 }
                 return;
+            case TCPGameServerCmds.CMD_SPR_TRANSPORT:
+                ChangeMap(DataHelperEx.BytesToObject<SCMapChange>(e.bytesData, 0, e.bytesData.Length));
+                return;
             case TCPGameServerCmds.CMD_SPR_ABANDONTASK:
                 {
                     int dbID = Int(e.fields, 1);
@@ -472,6 +475,28 @@ public partial class PlayZone
         {
             backpack.UpdataBackpackGoods(gd);
         }
+    }
+
+    /// <summary>
+    /// The server carried the leader to another map: the role data takes the map, place and facing,
+    /// and the loading window loads the new map into the scene and tells the server the role is there.
+    /// </summary>
+    private void ChangeMap(SCMapChange change)
+    {
+        RoleData roleData = Global.Data.roleData;
+        if (null == change || null == roleData || change.RoleID != roleData.RoleID)
+        {
+            return;
+        }
+        Global.Data.LeaderTeleporting = false;
+        roleData.MapCode = change.NewMapCode;
+        roleData.PosX = change.ToNewMapX;
+        roleData.PosY = change.ToNewMapY;
+        roleData.RoleDirection = change.ToNewDiection;
+        TMUITool.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI, true, true);
+        LoadingMapUILogic loading = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI) as LoadingMapUILogic;
+        loading.MapCode = change.NewMapCode;
+        loading.LoadType = 0;
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: what stands on each map, read from the map settings the client downloads
-// (src/GameRes/MapSettings/<map code>.unity3d: npcs.xml and Monsters.xml), so the server places the NPCs and
-// monsters where the client's map and task tracker look for them.
+// (src/GameRes/MapSettings/<map code>.unity3d: npcs.xml, Monsters.xml and teleports.xml), so the server places the
+// NPCs and monsters where the client's map and task tracker look for them and carries a role through the portals the
+// client shows; and where a role carried to a map lands.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,6 +65,51 @@ namespace ServerStandIn
             return spawns;
         }
 
+        /// <summary>
+        /// Where the portal of that key on the map leads (teleports.xml: To, ToX, ToY); false for no such portal.
+        /// </summary>
+        public static bool Teleport(int mapCode, int key, out int toMapCode, out int toX, out int toY)
+        {
+            toMapCode = toX = toY = -1;
+            foreach (XElement el in Elements(mapCode, "teleports.xml", "Teleports"))
+            {
+                if (Int(el, "Key") == key)
+                {
+                    toMapCode = Int(el, "To");
+                    toX = Int(el, "ToX");
+                    toY = Int(el, "ToY");
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Where a role lands on the map when carried there with no place given: the middle of its obstruction grid
+        /// (Map/<picture code>.unity3d/obs.bytes, the picture code of Config/Settings.Xml or the map code); false for a
+        /// map that ships no grid, which cannot be entered.
+        /// </summary>
+        public static bool Landing(int mapCode, out int posX, out int posY)
+        {
+            posX = posY = -1;
+            XElement map = null;
+            string settings = GameRes("GameSite", "local", "GameRes.unity3d", "Config", "Settings.Xml");
+            foreach (XElement el in settings != null ? XDocument.Load(settings).Root.Elements("Map") : new XElement[0])
+            {
+                map = Int(el, "ID") == mapCode ? el : map;
+            }
+            int picCode = map != null && Int(map, "PicCode") > 0 ? Int(map, "PicCode") : mapCode;
+            string obs = GameRes("Map", picCode + ".unity3d", "obs.bytes");
+            if (obs == null)
+            {
+                return false;
+            }
+            byte[] grid = File.ReadAllBytes(obs);
+            posX = BitConverter.ToInt32(grid, 0) / 2 * 100 + 50;
+            posY = BitConverter.ToInt32(grid, 4) / 2 * 100 + 50;
+            return true;
+        }
+
         private static int Int(XElement el, string name)
         {
             return (int?)el.Attribute(name) ?? 0;
@@ -84,6 +130,23 @@ namespace ServerStandIn
                 }
             }
             return new XElement[0];
+        }
+
+        /// <summary>
+        /// The file of the client's data (src/GameRes, as the client downloads it) in the repository found above the
+        /// program's folder; null when it is not there.
+        /// </summary>
+        public static string GameRes(params string[] names)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string path = Path.Combine(dir.FullName, "src", "GameRes", Path.Combine(names));
+                if (File.Exists(path))
+                {
+                    return path;
+                }
+            }
+            return null;
         }
     }
 }

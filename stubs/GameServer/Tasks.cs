@@ -56,20 +56,12 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// A table of the game's config (Config/<file> of src/GameRes, as the client downloads it), from the
-        /// repository found above the program's folder; null when it is not there.
+        /// A table of the game's config (Config/<file>, as the client downloads it); null when it is not there.
         /// </summary>
         private static XDocument ReadConfig(string file)
         {
-            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "src", "GameRes", "GameSite", "local", "GameRes.unity3d", "Config", file);
-                if (File.Exists(path))
-                {
-                    return XDocument.Load(path);
-                }
-            }
-            return null;
+            string path = MapSettings.GameRes("GameSite", "local", "GameRes.unity3d", "Config", file);
+            return path != null ? XDocument.Load(path) : null;
         }
 
         /// <summary>

@@ -2,7 +2,10 @@
 // connection: its entry on its map (CMD_SPR_NEWUSER), which lets it play and puts the map's NPCs (its map settings)
 // before it, and the end of its moves (CMD_CS_MOVE_END): where it now stands is kept for its next begin and told to
 // the others on its map; a talk with an NPC of its map (CMD_SPR_CLICKED_NPC), answered with the NPC's operations
-// (NPCData).
+// (NPCData); the change of its map (ChangeMap: the world map's request CMD_SPR_GOTOMAP, a portal's CMD_SPR_TRANSPORT,
+// the entry of a copy), told to the client as CMD_SPR_TRANSPORT (SCMapChange), after which the client enters the new
+// map (CMD_SPR_NEWUSER).
+// The map table's costs are not read: a change costs nothing.
 using System;
 using AldaRix.GameEngine.Network;
 using Server.Data;
@@ -16,6 +19,72 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_NEWUSER, NewUser);
             table.Add(TCPGameServerCmds.CMD_CS_MOVE_END, MoveEnd);
             table.Add(TCPGameServerCmds.CMD_SPR_CLICKED_NPC, ClickNpc);
+            table.Add(TCPGameServerCmds.CMD_SPR_GOTOMAP, GoToMap);
+            table.Add(TCPGameServerCmds.CMD_SPR_TRANSPORT, Transport);
+        }
+
+        /// <summary>
+        /// SCMapChange: the role stepped on the portal TeleportID of its map. The role goes where the map's settings
+        /// say the portal leads; a portal its map does not have is not answered.
+        /// </summary>
+        private static void Transport(Connection connection, Request request)
+        {
+            SCMapChange asked = DataHelperEx.BytesToObject<SCMapChange>(request.Bytes, 0, request.Bytes.Length);
+            Store.Role role = asked != null ? Leader.Of(connection, asked.RoleID, request) : null;
+            if (role == null)
+            {
+                return;
+            }
+            int mapCode, posX, posY;
+            if (!MapSettings.Teleport(role.MapCode, asked.TeleportID, out mapCode, out posX, out posY))
+            {
+                connection.Server.Log("{0} -> {1}: no portal {2} on map {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), asked.TeleportID, role.MapCode);
+                return;
+            }
+            ChangeMap(connection, mapCode, posX, posY);
+        }
+
+        /// <summary>
+        /// Moves the connection's role to (posX, posY) on the map, kept for its next begin, and tells the client the
+        /// change: SCMapChange (RoleID, NewMapCode, ToNewMapX, ToNewMapY, ToNewDiection its facing, TeleportID -1) under
+        /// CMD_SPR_TRANSPORT.
+        /// </summary>
+        public static void ChangeMap(Connection connection, int mapCode, int posX, int posY)
+        {
+            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            if (role == null)
+            {
+                return;
+            }
+            connection.Server.Store.Change(role, r =>
+            {
+                r.MapCode = mapCode;
+                r.PosX = posX;
+                r.PosY = posY;
+            });
+            SCMapChange change = new SCMapChange { RoleID = role.RoleID, TeleportID = -1, NewMapCode = mapCode, ToNewMapX = posX, ToNewMapY = posY, ToNewDiection = role.Direction };
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_TRANSPORT, change);
+        }
+
+        /// <summary>
+        /// roleID:mapCode, from the world map. The role goes to the map where it lands (MapSettings.Landing); a map
+        /// it is on, or one that cannot be entered, is not answered.
+        /// </summary>
+        private static void GoToMap(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int mapCode = request.IntField(1);
+            int posX, posY;
+            if (mapCode == role.MapCode || !MapSettings.Landing(mapCode, out posX, out posY))
+            {
+                connection.Server.Log("{0} -> {1}: role {2} on map {3} cannot go to map {4}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, role.MapCode, mapCode);
+                return;
+            }
+            ChangeMap(connection, mapCode, posX, posY);
         }
 
         /// <summary>

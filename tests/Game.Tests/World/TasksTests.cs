@@ -168,5 +168,28 @@ namespace Game.Tests.World
             Assert.True(RunUntil(() => taskWindow.isOpen() && taskWindow.isUILoadFinish));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
         }
+
+        [Fact]
+        public void TheWorldMapCarriesTheLeaderToMap10WhichLoadsAndItsPortalCarriesItBackToMap1()
+        {
+            GScene scene = m_Servers.EnterWorld();
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_WorldNavigation, true);
+            SelroRel worldMap = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_WorldNavigation);
+            Assert.True(RunUntil(() => worldMap.isUILoadFinish));
+
+            Click(worldMap, "Yongzhedalu");
+
+            Assert.True(RunUntil(() => Global.Data.LastMapCode == 10 && Global.Data.PlayGame && !Window<SelroRel>(E_UIWindows_Type.E_UIWindows_LoadingMapUI).isOpen()));
+            Assert.Equal(new Point(2450, 2450), scene.Leader.Coordinate);
+            Assert.Equal(10, Global.Data.roleData.MapCode);
+            Assert.False(Global.Data.LeaderTeleporting);
+            Assert.Equal(10, m_Servers.Store.Find(Global.Data.RoleID).MapCode);
+
+            Assert.True(scene.AutoFindRoad(10, new Point(2450, 3450)));
+
+            Assert.True(RunUntil(() => Global.Data.LastMapCode == 1 && !Window<SelroRel>(E_UIWindows_Type.E_UIWindows_LoadingMapUI).isOpen()));
+            Assert.Equal(new Point(3000, 3000), scene.Leader.Coordinate);
+            Assert.Equal(1, m_Servers.Store.Find(Global.Data.RoleID).MapCode);
+        }
     }
 }

@@ -793,5 +793,6 @@ namespace AldaRix.GameEngine.Network
         CMD_ELEMENT_GUARD_GET_PORPS = 17305,
         CMD_ELEMENT_GUARD_SET_MAIN = 17306,
         CMD_ELEMENT_GUARD_GET_MAIN_SETTIME = 17307,
+        CMD_SPR_GOTOMAP = 194,
     }
 }

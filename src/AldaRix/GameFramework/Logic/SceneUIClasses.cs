@@ -2,10 +2,11 @@ namespace AldaRix.GameFramework.Logic
 {
     /// <summary>
     /// The scene class of a map: SettingMapVO.MapType, whose first numbers are those of MapTypes.
+    /// The code reads None and NULL as the class of a plain map, as it reads Normal.
     /// </summary>
     public enum SceneUIClasses
     {
-        None = -1,
+        None = 0,
         Normal = 0,
         /// <summary>
         /// The world's plain maps, where the ranks open from the function grid: the class of a plain map.
@@ -55,7 +56,6 @@ namespace AldaRix.GameFramework.Logic
         LuoLanChengZhan,
         LuolanFazhen,
         MainCity,
-        NULL,
         NoWhere,
         NotOnScene,
         PKKing,
@@ -79,6 +79,7 @@ namespace AldaRix.GameFramework.Logic
         ZhanMengShenYuanC,
         ZhuShenShengLian,
         MaxCount,
+        NULL = Normal,
         UIMap = Normal,
         TownArea = Normal,
         Common = Normal,
