@@ -15,11 +15,11 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World
 {
-    // Tasks in the world (InWorld's role, which begins with goods 2001 in its bag and task 1 handed in, so that task 2 is
-    // the main task it does next): the tracker's touch walks to the
-    // target of the main task held, and the progress the server tells reaches the tracker and the task window. Main
-    // task 1 kills monster 101 (its spawn on map 1 at (3000, 4000)), task 2 uses goods 2001 at (2000, 2500); NPC 1 gives
-    // and takes both.
+    // Tasks and maps in the world (InWorld's role, which begins with goods 2001 in its bag and task 1 handed in, so that
+    // task 2 is the main task it does next): the tracker's touch walks to the target of the main task held, and the
+    // progress the server tells reaches the tracker and the task window; the task window's tabs and the bounty list;
+    // NPC 1's dialogue; the world map's and the portal's map changes. Main task 1 kills monster 101 (its spawn on map 1
+    // at (3000, 4000)), task 2 uses goods 2001 at (2000, 2500); NPC 1 gives and takes both.
     public class TasksTests : IClassFixture<InWorld>
     {
         private const int Npc1RoleID = 0x7F000000 + 1;
