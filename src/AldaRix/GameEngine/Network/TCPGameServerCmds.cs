@@ -807,5 +807,6 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GETALLSHOPINFO = 32300,
         // A VIP level's pack bought, sent as a bare number.
         CMD_SPR_BUYVIPLEVELAWARD = 884,
+        CMD_SPR_GOTOMAP = 194,
     }
 }
