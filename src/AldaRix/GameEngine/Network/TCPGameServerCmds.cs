@@ -771,7 +771,9 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_QUERYFUBENINFO = 523,
         CMD_SPR_COPYTEAM = 622,
         CMD_SPR_QUERYCAIJILASTNUM = 683,
+        CMD_SPR_FORGE = 866,
         CMD_SPR_CHECKBOSS = 879,
+        CMD_SPR_GEMINSERTTOEQUIP = 1535,
         CMD_SPR_GETZHIXIANTASKAWARD = 1644,
         CMD_SPR_ELEMENTQIANGHUA = 2014,
         CMD_SPR_GETBINFENAWARDDATA = 3069,
@@ -804,6 +806,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GETALLSHOPINFO = 32300,
         // A VIP level's pack bought, sent as a bare number.
         CMD_SPR_BUYVIPLEVELAWARD = 884,
+        CMD_SPR_GOTOMAP = 194,
         CMD_SPR_AUTOFIGHT = 183,
         CMD_SPR_FINDMONSTER = 269,
     }
