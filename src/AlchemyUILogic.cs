@@ -11,6 +11,21 @@ using Common = AldaRix.Common;
 
 public class AlchemyUILogic : UIEngine.SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the exchanges' uses today and the answer to an exchange (QueryLianZhiData) reach
+    /// NotifyLianzhiCount and NotifyLianzhiResult while the window is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_LIANZHICOUNT, e =>
+        {
+            QueryLianZhiData data = DataHelperEx.BytesToObject<QueryLianZhiData>(e.bytesData, 0, e.bytesData.Length);
+            NotifyLianzhiCount(data.ErrorCode, data.HadDoCnt);
+        });
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_EXEC_LIANZHI, e => NotifyLianzhiResult(DataHelperEx.BytesToObject<QueryLianZhiData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     public AlchemyUILogic()
     {
     }

@@ -11,6 +11,16 @@ using RalroTia;
 
 public class HeChengLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to making goods (its code: the count made, or a failure) reaches
+    /// RefreshData while the window is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_MERGENEWGOODS, e => RefreshData(Global.SafeConvertToInt32(e.fields[0])));
+    }
+
     #region 常量定义
     private const string Btn_Clear_1 = "Btn_Clear_1";
     private const string Btn_Clear_2 = "Btn_Clear_2";

@@ -283,6 +283,7 @@ public class XmlDataManager
         ParseBuffAndNameVO();
         yield return Resources.UnloadUnusedAssets();
         ConfigVO<MaterialConfig>.Instance.GetData(); //物品合成配置
+        ConfigJieriFanbei.InitData(); //节日翻倍活动时间
         ConfigVO<DuiHuanMountsVO>.Instance.GetData(); //兑换坐骑表
         ConfigVO<MountLevelUpVO>.Instance.GetData(); //坐骑升级表
         ConfigVO<MountRankUpVO>.Instance.GetData(); //坐骑升阶表

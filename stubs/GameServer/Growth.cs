@@ -48,6 +48,13 @@ namespace ServerStandIn
         public int ZhuanZhiLv { get; set; }
 
         /// <summary>
+        /// The alchemy exchanges' uses (by ZhiHuan.xml ID) on the day (yyyy-MM-dd) they count for.
+        /// </summary>
+        public string LianZhiDate { get; set; }
+
+        public Dictionary<int, int> LianZhi { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
         /// What the seed file gives of the record, once.
         /// </summary>
         public sealed class SeedPart
