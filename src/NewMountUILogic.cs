@@ -15,6 +15,45 @@ using TMTool = TMTools;
 
 public class NewMountUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answers to a star's training and a rank's try (the mount, MountsDataV2) become the
+    /// role's mount while the window is open, which shows what they gained.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2LEVELUP, e => MountChanged(DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2RANKUP, e => MountChanged(DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
+    /// <summary>
+    /// The mount the server answers becomes the role's; the requests are let go again. A new rank shows its
+    /// rank-up, else the exp or luck gained.
+    /// </summary>
+    private void MountChanged(MountsDataV2 mountsData)
+    {
+        MountsDataV2 old = Global.Data.roleData.mountsDataV2;
+        Global.Data.roleData.mountsDataV2 = mountsData;
+        isLockUp = false;
+        isLockUpGrade = false;
+        MountLevelUpVO oldVo = old != null ? ConfigVO<MountLevelUpVO>.Instance.GetData(old.MountID) : null;
+        MountLevelUpVO newVo = ConfigVO<MountLevelUpVO>.Instance.GetData(mountsData.MountID);
+        if (oldVo != null && newVo != null && newVo.Rank > oldVo.Rank)
+        {
+            UpdgradeFinish((o, a) =>
+            {
+                UpButtonRefresh(true);
+                ShowUpGradeTip(newVo.Rank);
+            });
+            return;
+        }
+        if (old != null)
+        {
+            ShowExpTips(mountsData, old.MountID, old.StarExp, old.FailedNum);
+        }
+        UpButtonRefresh(true);
+    }
+
     enum TYPE_MOUNT_STATE
     { 
         NOW_UP,

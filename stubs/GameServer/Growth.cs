@@ -48,6 +48,25 @@ namespace ServerStandIn
         public int ZhuanZhiLv { get; set; }
 
         /// <summary>
+        /// The role's mount; null for none.
+        /// </summary>
+        public MountRecord Mount { get; set; }
+
+        public sealed class MountRecord
+        {
+            /// <summary>
+            /// The row of Config/MountsLevelUp.xml (its rank and star) the mount stands at.
+            /// </summary>
+            public int MountID { get; set; }
+
+            public int StarExp { get; set; }
+
+            public int FailedNum { get; set; }
+
+            public int Level { get; set; }
+        }
+
+        /// <summary>
         /// The alchemy exchanges' uses (by ZhiHuan.xml ID) on the day (yyyy-MM-dd) they count for.
         /// </summary>
         public string LianZhiDate { get; set; }
@@ -62,6 +81,11 @@ namespace ServerStandIn
             public int Points { get; set; }
 
             public List<int> Titles { get; set; } = new List<int>();
+
+            /// <summary>
+            /// The mount given: the row of Config/MountsLevelUp.xml it stands at; 0 for none.
+            /// </summary>
+            public int Mount { get; set; }
 
             /// <summary>
             /// Goods given worn (equipment: the client puts each at the place its goods' category takes), with its gem
@@ -79,6 +103,10 @@ namespace ServerStandIn
                     {
                         growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title, GCount = 1, Site = TitleSite });
                     }
+                }
+                if (Mount > 0 && growth.Mount == null)
+                {
+                    growth.Mount = new MountRecord { MountID = Mount };
                 }
                 foreach (WornGoods goods in Wear ?? new List<WornGoods>())
                 {
@@ -115,6 +143,7 @@ namespace ServerStandIn
                 data.TitleID2 = r.Growth.TitleID2;
                 data.ZhuanZhiLv = r.Growth.ZhuanZhiLv;
                 data.UsingGemGoodsList = r.Growth.Gems.Select(Leader.ToGoodsData).ToList();
+                data.mountsDataV2 = GrowthMounts.ToMountsData(r.Growth.Mount);
                 return data;
             });
         }
