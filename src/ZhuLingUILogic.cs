@@ -10,6 +10,27 @@ using UnityEngine;
 
 public class ZhuLingUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to an infusion (ret:value, 0 done) gives the role its wing's infusion, which
+    /// the window shows.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_WINGZHULING, e =>
+        {
+            if (Global.SafeConvertToInt32(e.fields[0]) == (int)PlayZone.WingZhuLingErrorCode.WZLEC_Success)
+            {
+                Global.Data.roleData.WingZhuLingValue = Global.SafeConvertToInt32(e.fields[1]);
+            }
+            else
+            {
+                SetIsAuto(false);
+            }
+            RefreshUI();
+        });
+    }
+
     #region Name
 
     protected const string n_ZhuLingButton = "ZhuLingButton";

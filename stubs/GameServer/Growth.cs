@@ -48,6 +48,16 @@ namespace ServerStandIn
         public int ZhuanZhiLv { get; set; }
 
         /// <summary>
+        /// The role's wing (its row of Config/Wing/Wing_&lt;occupation&gt;.xml; 0 for none), its infusion and its
+        /// feathers' levels (by Lingyu.xml ID).
+        /// </summary>
+        public int WingID { get; set; }
+
+        public int WingZhuLingValue { get; set; }
+
+        public Dictionary<int, int> LingYu { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
         /// The role's mount; null for none.
         /// </summary>
         public MountRecord Mount { get; set; }
@@ -88,6 +98,11 @@ namespace ServerStandIn
             public int Mount { get; set; }
 
             /// <summary>
+            /// The wing given: its row of Config/Wing/Wing_&lt;occupation&gt;.xml; 0 for none.
+            /// </summary>
+            public int Wing { get; set; }
+
+            /// <summary>
             /// Goods given worn (equipment: the client puts each at the place its goods' category takes), with its gem
             /// grooves.
             /// </summary>
@@ -103,6 +118,10 @@ namespace ServerStandIn
                     {
                         growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title, GCount = 1, Site = TitleSite });
                     }
+                }
+                if (Wing > 0 && growth.WingID == 0)
+                {
+                    growth.WingID = Wing;
                 }
                 if (Mount > 0 && growth.Mount == null)
                 {
@@ -144,6 +163,8 @@ namespace ServerStandIn
                 data.ZhuanZhiLv = r.Growth.ZhuanZhiLv;
                 data.UsingGemGoodsList = r.Growth.Gems.Select(Leader.ToGoodsData).ToList();
                 data.mountsDataV2 = GrowthMounts.ToMountsData(r.Growth.Mount);
+                data.MyWingData = GrowthWings.ToWingData(r.Growth);
+                data.WingZhuLingValue = r.Growth.WingZhuLingValue;
                 return data;
             });
         }
