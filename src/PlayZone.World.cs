@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
@@ -21,7 +22,7 @@ public partial class PlayZone
                     SCModGoods modGoods = e.objectData as SCModGoods;
                     if (null != modGoods && modGoods.RoleID == Global.Data.roleData.RoleID)
                     {
-                        ModGoodsData(modGoods.ID, modGoods.IsUsing, modGoods.Site, modGoods.GCount, modGoods.BagIndex);
+                        ModGoodsData(modGoods.ID, modGoods.IsUsing, modGoods.Site, modGoods.GCount, modGoods.BagIndex, modGoods.ModType);
                     }
                 }
                 return;
@@ -33,7 +34,7 @@ public partial class PlayZone
                         GoodsData gd = GoodsManager.GetGoodsDataByDbID(useGoods.DbId);
                         if (null != gd)
                         {
-                            ModGoodsData(gd.Id, gd.Using, gd.Site, useGoods.GCount, gd.BagIndex);
+                            ModGoodsData(gd.Id, gd.Using, gd.Site, useGoods.GCount, gd.BagIndex, (int)ModGoodsTypes.ModValue);
                         }
                     }
                 }
@@ -41,8 +42,12 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_ADD_GOODS:
                 {
                     GoodsData gd = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
-                    if (null != gd && null != Global.Data.roleData.GoodsDataList)
+                    if (null != gd)
                     {
+                        if (null == Global.Data.roleData.GoodsDataList)
+                        {
+                            Global.Data.roleData.GoodsDataList = new List<GoodsData>();
+                        }
                         Global.Data.roleData.GoodsDataList.Add(gd);
                         if (null != CommonBackPackUILogic.CommonBackInstance && CommonBackPackUILogic.CommonBackInstance.isOpen())
                         {
@@ -50,6 +55,12 @@ public partial class PlayZone
                         }
                     }
                 }
+                return;
+            case TCPGameServerCmds.CMD_GETGOODSLISTBYSITE:
+                SetWarehouseGoods(DataHelperEx.BytesToObject<List<GoodsData>>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_RESETBAG:
+                EndBagSort();
                 return;
             case TCPGameServerCmds.CMD_SPR_NEWTASK:
                 {
@@ -64,6 +75,23 @@ public partial class PlayZone
                         RefreshTasks(taskData.DoingTaskID);
                     }
                 }
+                return;
+            case TCPGameServerCmds.CMD_SPR_MODTASK:
+                {
+                    // roleID:dbID:taskID:val1:val2, the task's new values.
+                    string[] mod = e.fields;
+                    TaskData taskData = Int(mod, 0) == Global.Data.roleData.RoleID && null != Global.Data.roleData.TaskDataList
+                        ? Global.Data.roleData.TaskDataList.Find(x => x.DbID == Int(mod, 1)) : null;
+                    if (null != taskData)
+                    {
+                        taskData.DoingTaskVal1 = Int(mod, 3);
+                        taskData.DoingTaskVal2 = Int(mod, 4);
+                        RefreshTasks(-1);
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_TRANSPORT:
+                ChangeMap(DataHelperEx.BytesToObject<SCMapChange>(e.bytesData, 0, e.bytesData.Length));
                 return;
             case TCPGameServerCmds.CMD_SPR_ABANDONTASK:
                 {
@@ -94,6 +122,49 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_QUERYFRIENDS:
                 Global.Data.FriendDataList = DataHelperEx.BytesToObject<List<FriendData>>(e.bytesData, 0, e.bytesData.Length);
                 FriendsManager.RefreshFriendsUI();
+                if (null != OpenInviteList())
+                {
+                    OpenInviteList().SetFriendDatas(TeamInviteListUILogic.UITeamInviteRoleType.Friend, Global.Data.FriendDataList);
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_LISTMAPROLE:
+                if (null != OpenInviteList())
+                {
+                    OpenInviteList().SetNearDatas(TeamInviteListUILogic.UITeamInviteRoleType.NearRole, DataHelperEx.BytesToObject<ListRolesData>(e.bytesData, 0, e.bytesData.Length));
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_FRIEND_SERCH:
+                ShowFriendSearch(DataHelperEx.BytesToObject<SearchFriendData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB:
+            case TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB2:
+                ShowOtherRole(DataHelperEx.BytesToObject<RoleData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_OTHER_INFO:
+            case TCPGameServerCmds.CMD_SPR_GETUSINGDATALIST:
+                ShowRoleData4Selector(DataHelperEx.BytesToObject<RoleData4Selector>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETPAIHANG:
+                ITopListUI.instance.SetRankData(DataHelperEx.BytesToObject<PaiHangData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GOODSEXCHANGE:
+                ProcessGoodsExchange(e.fields);
+                return;
+            case TCPGameServerCmds.CMD_SPR_EXCHANGEDATA:
+                Global.Data.ExchangeDataItem = DataHelperEx.BytesToObject<ExchangeData>(e.bytesData, 0, e.bytesData.Length);
+                if (null != P2PTradeUILogic.Instance && P2PTradeUILogic.Instance.isOpen())
+                {
+                    P2PTradeUILogic.Instance.RefreshExchangeData();
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETTASKGOODS:
+                {
+                    GoodIconTip tip = Window(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_GoodIconTip) as GoodIconTip;
+                    if (null != tip)
+                    {
+                        tip.NotifyGetGoodsDataByDBID(DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length));
+                    }
+                }
                 return;
             case TCPGameServerCmds.CMD_SPR_GETHUODONGDATA:
                 Global.Data.MyHuoDongData = DataHelperEx.BytesToObject<HuodongData>(e.bytesData, 0, e.bytesData.Length);
@@ -429,24 +500,44 @@ public partial class PlayZone
     }
 
     /// <summary>
-    /// The leader's goods with that database id take the server's site, use, count and grid; a
-    /// count of zero takes them out of the bag. The open bag shows the change.
+    /// The leader's goods with that database id (in the bag's list, or in the warehouse's) take the server's site,
+    /// use, count and grid; a count of zero takes them out. Goods moved into or out of the warehouse (Global's
+    /// PortableBagSite) move between the two lists. The open bag, its worn slots and the warehouse show the change;
+    /// a piece worn or taken off (modType EquipLoad or EquipUnload: the client marks its use as it asks) leaves the
+    /// bag's grid for its worn slot or comes back.
     /// </summary>
-    private void ModGoodsData(long id, int isUsing, int site, int gcount, int bagIndex)
+    private void ModGoodsData(long id, int isUsing, int site, int gcount, int bagIndex, int modType)
     {
+        List<GoodsData> warehouse = Global.Data.PortableGoodsDataList;
         GoodsData gd = GoodsManager.GetGoodsDataByDbID(id);
+        if (null == gd && null != warehouse)
+        {
+            gd = GoodsManager.GetGoodsDataByDbID(id, warehouse);
+        }
         if (null == gd)
         {
             return;
         }
         CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
         bool showBackpack = null != backpack && backpack.isOpen();
+        bool wasInWarehouse = gd.Site == Global.PortableBagSite;
+        bool wasUsing = gd.Using > 0;
         if (gcount <= 0)
         {
+            if (wasInWarehouse)
+            {
+                warehouse.Remove(gd);
+                CangKuUILogic.RemoveGoods(gd);
+                return;
+            }
             GoodsManager.RemoveGoodsData(gd);
             if (showBackpack)
             {
                 backpack.RemoveBackpackGoods(gd);
+            }
+            if (wasUsing)
+            {
+                RefreshRoleEquip();
             }
             return;
         }
@@ -454,9 +545,124 @@ public partial class PlayZone
         gd.Site = site;
         gd.GCount = gcount;
         gd.BagIndex = bagIndex;
+        if (wasInWarehouse != (site == Global.PortableBagSite))
+        {
+            if (wasInWarehouse)
+            {
+                warehouse.Remove(gd);
+                Global.Data.roleData.GoodsDataList.Add(gd);
+                CangKuUILogic.RemoveGoods(gd);
+                if (showBackpack)
+                {
+                    backpack.AddBackpackGoods(gd);
+                }
+            }
+            else
+            {
+                Global.Data.roleData.GoodsDataList.Remove(gd);
+                if (null == Global.Data.PortableGoodsDataList)
+                {
+                    Global.Data.PortableGoodsDataList = new List<GoodsData>();
+                }
+                Global.Data.PortableGoodsDataList.Add(gd);
+                if (showBackpack)
+                {
+                    backpack.RemoveBackpackGoods(gd);
+                }
+                CangKuUILogic.AddGoods(gd);
+            }
+            return;
+        }
+        if (wasUsing != (isUsing > 0) || modType == (int)ModGoodsTypes.EquipLoad || modType == (int)ModGoodsTypes.EquipUnload)
+        {
+            if (showBackpack)
+            {
+                if (isUsing > 0)
+                {
+                    backpack.RemoveBackpackGoods(gd);
+                }
+                else
+                {
+                    backpack.AddBackpackGoods(gd);
+                }
+            }
+            RefreshRoleEquip();
+            return;
+        }
         if (showBackpack)
         {
             backpack.UpdataBackpackGoods(gd);
+        }
+    }
+
+    /// <summary>
+    /// The server carried the leader to another map: the role data takes the map, place and facing,
+    /// and the loading window loads the new map into the scene and tells the server the role is there.
+    /// </summary>
+    private void ChangeMap(SCMapChange change)
+    {
+        RoleData roleData = Global.Data.roleData;
+        if (null == change || null == roleData || change.RoleID != roleData.RoleID)
+        {
+            return;
+        }
+        Global.Data.LeaderTeleporting = false;
+        roleData.MapCode = change.NewMapCode;
+        roleData.PosX = change.ToNewMapX;
+        roleData.PosY = change.ToNewMapY;
+        roleData.RoleDirection = change.ToNewDiection;
+        TMUITool.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI, true, true);
+        LoadingMapUILogic loading = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI) as LoadingMapUILogic;
+        loading.MapCode = change.NewMapCode;
+        loading.LoadType = 0;
+    }
+
+    /// <summary>
+    /// The open bag's worn slots and its goods' worn marks after a piece is worn or taken off.
+    /// </summary>
+    private static void RefreshRoleEquip()
+    {
+        NewBackpackUILogic bag = NewBackpackUILogic.Instance;
+        if (null != bag && bag.isOpen())
+        {
+            bag.LoadRoleEquip();
+            bag.RefreshGoodsUsing();
+        }
+    }
+
+    /// <summary>
+    /// The goods of the site asked (CMD_GETGOODSLISTBYSITE, the warehouse's -1000) by their grids: the warehouse's
+    /// list, which the open warehouse shows.
+    /// </summary>
+    private static void SetWarehouseGoods(List<GoodsData> goods)
+    {
+        goods = null != goods ? goods : new List<GoodsData>();
+        goods.Sort((x, y) => x.BagIndex - y.BagIndex);
+        Global.Data.PortableGoodsDataList = goods;
+        CangKuUILogic warehouse = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_CangKu) as CangKuUILogic;
+        if (null != warehouse && warehouse.isOpen())
+        {
+            warehouse.RefreshStaticUI();
+        }
+    }
+
+    /// <summary>
+    /// The end of the bag's sort (CMD_SPR_RESETBAG, after the goods' new grids): the bag's goods in grid order, and
+    /// the open bag drawn again, which lets it sort again.
+    /// </summary>
+    private static void EndBagSort()
+    {
+        List<GoodsData> goods = Global.Data.roleData.GoodsDataList;
+        if (null != goods)
+        {
+            List<GoodsData> sorted = goods.OrderBy(g => g.BagIndex).ToList();
+            goods.Clear();
+            goods.AddRange(sorted);
+        }
+        CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
+        if (null != backpack && backpack.isOpen())
+        {
+            backpack.RefreshGoods(backpack.CurrentTab, true);
         }
     }
 

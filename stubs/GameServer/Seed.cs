@@ -1,8 +1,9 @@
 // Stand-in for the game's servers: what a run gives each role as it first enters the game, from the JSON file that
 // the command line names (--seed FILE; seed.example.json beside this file is one): a level, the bag's open grids,
-// money (by RoleData's names), goods in the bag, the tasks it is doing, friends, and mails with their attachments.
-// Goods and tasks are ids of the client's config tables; a friend is the role of that name in the store, or a role
-// of its own (a new role id) when no account made one. What the file leaves out the role keeps.
+// the life it begins with, money (by RoleData's names), VIP experience, goods in the bag, the tasks it is doing, friends, and mails
+// with their attachments. Goods and tasks are ids of the client's config tables; a friend is the role of that name
+// in the store, or a role of its own (a new role id) when no account made one. What the file leaves out the role
+// keeps.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,6 +65,12 @@ namespace ServerStandIn
 
         public int BagNum { get; set; }
 
+        /// <summary>
+        /// The life the role begins the game with (below the settings' LifeV, so a life drug can be used); full when
+        /// left out.
+        /// </summary>
+        public long LifeV { get; set; }
+
         public long Money1 { get; set; }
 
         public long YinLiang { get; set; }
@@ -73,6 +80,11 @@ namespace ServerStandIn
         public int UserMoney { get; set; }
 
         public int CompletedMainTaskID { get; set; }
+
+        /// <summary>
+        /// VIP experience, which recharges give (EventRecord.VipExp).
+        /// </summary>
+        public int VipExp { get; set; }
 
         public List<SeedGoods> Goods { get; set; } = new List<SeedGoods>();
 
@@ -86,6 +98,12 @@ namespace ServerStandIn
         /// The role's record in the growth systems (Growth.cs).
         /// </summary>
         public Growth.SeedPart Growth { get; set; }
+
+        /// <summary>
+        /// The role's record in the growth systems of pets, fashion, accessories, shield, god-head, constellation and
+        /// element guard (Growb.cs).
+        /// </summary>
+        public Growb.SeedPart Growb { get; set; }
 
         public static Seed Load(string path)
         {
@@ -108,11 +126,16 @@ namespace ServerStandIn
             {
                 role.BagNum = BagNum;
             }
+            if (LifeV > 0)
+            {
+                role.LifeV = LifeV;
+            }
             role.Money1 += Money1;
             role.YinLiang += YinLiang;
             role.Gold += Gold;
             role.UserMoney += UserMoney;
             role.CompletedMainTaskID = Math.Max(role.CompletedMainTaskID, CompletedMainTaskID);
+            role.Events.VipExp += VipExp;
             foreach (SeedGoods goods in Goods ?? new List<SeedGoods>())
             {
                 if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)
@@ -170,6 +193,10 @@ namespace ServerStandIn
             if (Growth != null)
             {
                 Growth.Give(store, role);
+            }
+            if (Growb != null)
+            {
+                Growb.Give(store, role);
             }
             role.Seeded = true;
         }

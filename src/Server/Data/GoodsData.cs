@@ -115,7 +115,7 @@ namespace Server.Data
         [ProtoMember(54)]
         public int nIsPick;
         [ProtoMember(55)]
-        public Dictionary<int, double> propDir;
+        public Dictionary<int, double> propDir = new Dictionary<int, double>();
         public GoodsData Clone()
         {
             return Serializer.DeepClone(this);

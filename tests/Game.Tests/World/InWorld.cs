@@ -27,9 +27,7 @@ namespace Game.Tests.World
         public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
         public readonly Store Store;
 
-        /// <summary>
-        /// The servers' stand-in, to give what a class's role needs (its Seed) before the role first begins the game.
-        /// </summary>
+        // The servers' stand-in itself: what it gives a role as it first begins (Seed), its connections.
         public GameServers Servers
         {
             get { return m_Servers; }
@@ -45,6 +43,12 @@ namespace Game.Tests.World
             m_Servers.Output = null;
             m_Servers.Start(IPAddress.Loopback, 0, 0);
             WWW.proxy = "127.0.0.1:" + m_Servers.HttpPort;
+        }
+
+        // What the role is given as it first begins the game (the stand-in's seed); set before EnterWorld.
+        public Seed Seed
+        {
+            set { m_Servers.Seed = value; }
         }
 
         public void Dispose()
