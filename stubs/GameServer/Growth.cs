@@ -48,6 +48,42 @@ namespace ServerStandIn
         public int ZhuanZhiLv { get; set; }
 
         /// <summary>
+        /// The role's wing (its row of Config/Wing/Wing_&lt;occupation&gt;.xml; 0 for none), its infusion and its
+        /// feathers' levels (by Lingyu.xml ID).
+        /// </summary>
+        public int WingID { get; set; }
+
+        public int WingZhuLingValue { get; set; }
+
+        public Dictionary<int, int> LingYu { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
+        /// The role's mount; null for none.
+        /// </summary>
+        public MountRecord Mount { get; set; }
+
+        public sealed class MountRecord
+        {
+            /// <summary>
+            /// The row of Config/MountsLevelUp.xml (its rank and star) the mount stands at.
+            /// </summary>
+            public int MountID { get; set; }
+
+            public int StarExp { get; set; }
+
+            public int FailedNum { get; set; }
+
+            public int Level { get; set; }
+        }
+
+        /// <summary>
+        /// The alchemy exchanges' uses (by ZhiHuan.xml ID) on the day (yyyy-MM-dd) they count for.
+        /// </summary>
+        public string LianZhiDate { get; set; }
+
+        public Dictionary<int, int> LianZhi { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
         /// What the seed file gives of the record, once.
         /// </summary>
         public sealed class SeedPart
@@ -55,6 +91,16 @@ namespace ServerStandIn
             public int Points { get; set; }
 
             public List<int> Titles { get; set; } = new List<int>();
+
+            /// <summary>
+            /// The mount given: the row of Config/MountsLevelUp.xml it stands at; 0 for none.
+            /// </summary>
+            public int Mount { get; set; }
+
+            /// <summary>
+            /// The wing given: its row of Config/Wing/Wing_&lt;occupation&gt;.xml; 0 for none.
+            /// </summary>
+            public int Wing { get; set; }
 
             /// <summary>
             /// Goods given worn (equipment: the client puts each at the place its goods' category takes), with its gem
@@ -72,6 +118,14 @@ namespace ServerStandIn
                     {
                         growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title, GCount = 1, Site = TitleSite });
                     }
+                }
+                if (Wing > 0 && growth.WingID == 0)
+                {
+                    growth.WingID = Wing;
+                }
+                if (Mount > 0 && growth.Mount == null)
+                {
+                    growth.Mount = new MountRecord { MountID = Mount };
                 }
                 foreach (WornGoods goods in Wear ?? new List<WornGoods>())
                 {
@@ -108,6 +162,9 @@ namespace ServerStandIn
                 data.TitleID2 = r.Growth.TitleID2;
                 data.ZhuanZhiLv = r.Growth.ZhuanZhiLv;
                 data.UsingGemGoodsList = r.Growth.Gems.Select(Leader.ToGoodsData).ToList();
+                data.mountsDataV2 = GrowthMounts.ToMountsData(r.Growth.Mount);
+                data.MyWingData = GrowthWings.ToWingData(r.Growth);
+                data.WingZhuLingValue = r.Growth.WingZhuLingValue;
                 return data;
             });
         }
