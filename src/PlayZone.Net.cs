@@ -368,5 +368,22 @@ public partial class PlayZone
         {
             AldaRix.GameEngine.Logic.Global.Data.RemoveSurfaceData(Convert.ToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]));
         });
+        // The holy shield raised (result:shieldID:exp:expAdded): the leader's shield, then the open window's refresh.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_HOLYSHIELDUP, delegate(MUSocketConnectEventArgs e)
+        {
+            Server.Data.RoleData roleData = AldaRix.GameEngine.Logic.Global.Data.roleData;
+            int oldID = roleData.HolyShieldID;
+            if (Convert.ToInt32(e.fields[0]) != 0)
+            {
+                return;
+            }
+            roleData.HolyShieldID = Convert.ToInt32(e.fields[1]);
+            roleData.HolyShieldExp = Convert.ToInt32(e.fields[2]);
+            HolyShieldUILogic shield = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_HolyShield) as HolyShieldUILogic;
+            if (null != shield && shield.isOpen())
+            {
+                shield.RefreshUI(Convert.ToInt32(e.fields[3]), oldID);
+            }
+        });
     }
 }

@@ -148,6 +148,9 @@ public partial class PlayZone
             case ChuanQiUI.ShiLianZhiDi:
                 winType = E_UIWindows_Type.E_UIWindows_ShiLianZhiDiLogic;
                 break;
+            case ChuanQiUI.ShenQiUI:
+                winType = E_UIWindows_Type.E_UIWindows_ShenQiUI;
+                break;
         }
         if (winType == E_UIWindows_Type.NONE)
         {

@@ -38,6 +38,21 @@ namespace ServerStandIn
         public List<long> HiddenSurfaces { get; set; } = new List<long>();
 
         /// <summary>
+        /// The holy shield: its HolyShield.xml row (0 before the first raise: the table's first) and the exp gathered
+        /// towards the next.
+        /// </summary>
+        public int HolyShieldID { get; set; }
+
+        public int HolyShieldExp { get; set; }
+
+        /// <summary>
+        /// The artifact (archangel weapon): its DaTianShiLevelUp level and the steps raised in it.
+        /// </summary>
+        public int ArtifactLevel { get; set; }
+
+        public int ArtifactSteps { get; set; }
+
+        /// <summary>
         /// What the seed file gives of the record, once.
         /// </summary>
         public sealed class SeedPart
@@ -75,7 +90,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// What RoleData carries of the record as the game begins: the goods' levels and the fashions worn.
+        /// What RoleData carries of the record as the game begins (over the values begin game gives first): the goods'
+        /// levels, the fashions worn, the holy shield and the artifact.
         /// </summary>
         public static void Fill(Store store, Store.Role role, RoleData data)
         {
@@ -90,6 +106,10 @@ namespace ServerStandIn
                     goods.EquipAwakeLevel = risen.EquipAwakeLevel;
                 }
                 data.surfaceList = Fashion.Worn(r);
+                data.HolyShieldID = HolyShield.Current(r);
+                data.HolyShieldExp = r.Growb.HolyShieldExp;
+                data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiQiLevel] = r.Growb.ArtifactLevel;
+                data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] = r.Growb.ArtifactSteps;
                 return data;
             });
         }

@@ -279,7 +279,6 @@ namespace ServerStandIn
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
-            Growb.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             data.MagicV = data.MaxMagicV = server.Settings.MagicV;
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();
@@ -311,6 +310,7 @@ namespace ServerStandIn
             {
                 data.BagGridDataList.Add(new BagGridData { m_type = type });
             }
+            Growb.Fill(server.Store, role, data);
             connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, data);
         }
     }

@@ -61,5 +61,36 @@ namespace Game.Tests.Growb
             Assert.Equal(0, Widget(wardrobe, "BagScrollView/BagGrid").transform.childCount);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_Cloth, false);
         }
+
+        [Fact]
+        public void RaisingTheHolyShieldPaysAStoneAndItsExpFillsTheNextStar()
+        {
+            m_Servers.EnterWorld();
+            int stones = Held(20301).GCount;
+            HolyShieldUILogic shield = Open<HolyShieldUILogic>(E_UIWindows_Type.E_UIWindows_HolyShield);
+
+            Click(shield, "PromoteBtn");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.HolyShieldID == 2));
+            Assert.Equal(0, Global.Data.roleData.HolyShieldExp);
+            Assert.True(RunUntil(() => Held(20301).GCount == stones - 1));
+            Assert.Equal("11", Widget(shield, "ZhanDouLiValueLabel").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_HolyShield, false);
+        }
+
+        [Fact]
+        public void TheArtifactOpensFromItsJumpAndAStepCountsTowardsItsLevel()
+        {
+            m_Servers.EnterWorld();
+
+            Assert.True(PlayZone.GetInstance().ShowUI(ChuanQiUI.ShenQiUI));
+            ShenQiUILogic artifact = Window<ShenQiUILogic>(E_UIWindows_Type.E_UIWindows_ShenQiUI);
+            Assert.True(RunUntil(() => artifact.isOpen() && artifact.isUILoadFinish));
+            Click(artifact, "UP_Button");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] == 1));
+            Assert.Equal("10%", Widget(artifact, "ProgressBarNum_Label").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenQiUI, false);
+        }
     }
 }
