@@ -53,12 +53,34 @@ namespace ServerStandIn
         public int ArtifactSteps { get; set; }
 
         /// <summary>
+        /// The god-head: its step, its main personality, the points of each personality saved and those rolled by the
+        /// last refining, not yet saved; the LingLi its refining and awakening cost; the awakening's stage and level (0
+        /// before it is awakened).
+        /// </summary>
+        public int GodHeadLevel { get; set; }
+
+        public int GodHeadMain { get; set; }
+
+        public Dictionary<int, int> GodHeadProps { get; set; } = new Dictionary<int, int>();
+
+        public Dictionary<int, int> GodHeadUnsaved { get; set; } = new Dictionary<int, int>();
+
+        public int LingLi { get; set; }
+
+        public int AwakenStage { get; set; }
+
+        public int AwakenLevel { get; set; }
+
+        /// <summary>
         /// What the seed file gives of the record, once.
         /// </summary>
         public sealed class SeedPart
         {
+            public int LingLi { get; set; }
+
             public void Give(Store store, Store.Role role)
             {
+                role.Growb.LingLi += LingLi;
             }
         }
 
@@ -91,7 +113,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// What RoleData carries of the record as the game begins (over the values begin game gives first): the goods'
-        /// levels, the fashions worn, the holy shield and the artifact.
+        /// levels, the fashions worn, the holy shield, the artifact, the LingLi and the god-head's awakening.
         /// </summary>
         public static void Fill(Store store, Store.Role role, RoleData data)
         {
@@ -110,6 +132,8 @@ namespace ServerStandIn
                 data.HolyShieldExp = r.Growb.HolyShieldExp;
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiQiLevel] = r.Growb.ArtifactLevel;
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] = r.Growb.ArtifactSteps;
+                data.LingLi = r.Growb.LingLi;
+                data.MyGHAData = r.Growb.AwakenStage > 0 ? new GodHoodArousalData { Stage = r.Growb.AwakenStage, Level = r.Growb.AwakenLevel } : null;
                 return data;
             });
         }

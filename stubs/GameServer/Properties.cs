@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: what the game server tells the client unasked of the leader as it enters its map
 // (CMD_SPR_NEWUSER): its properties (CMD_SPR_EQUIPPROPS: EquipPropsData, the base attributes and the combat
 // properties by ExtProp, here its life and magic limits as begin game gives them, no points to add, no fruits eaten)
-// its god-head (CMD_SHENGE_DATA: ShengeData at god-head level 0, the store keeping no god-head) and its element
+// its god-head (CMD_SHENGE_DATA: ShengeData, the god-head the role has, GodHead.cs) and its element
 // spirits (CMD_ElEMENT_SPRITE_LIST: no list, the store keeping none, so the client takes each at its first grade, as
 // when the role asks for them).
 using System.Collections.Generic;
@@ -28,7 +28,7 @@ namespace ServerStandIn
             if (role != null)
             {
                 SendProperties(connection);
-                SendGodHead(connection);
+                connection.SendProto(TCPGameServerCmds.CMD_SHENGE_DATA, GodHead.Data(connection.Server.Store, role));
                 connection.SendProto(TCPGameServerCmds.CMD_ElEMENT_SPRITE_LIST, new ElementSpriteDataListProto());
             }
         }
@@ -42,13 +42,6 @@ namespace ServerStandIn
             data.DicProperty[(int)ExtProp.MaxMagicV] = settings.MagicV;
             data.DicElementFruitUseNum = new Dictionary<int, int>();
             connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPPROPS, data);
-        }
-
-        private static void SendGodHead(Connection connection)
-        {
-            ShengeData data = new ShengeData();
-            data.level = 0;
-            connection.SendProto(TCPGameServerCmds.CMD_SHENGE_DATA, data);
         }
     }
 }
