@@ -368,6 +368,10 @@ public partial class PlayZone
         {
             AldaRix.GameEngine.Logic.Global.Data.RemoveSurfaceData(Convert.ToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]));
         });
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETALLSHOPINFO, delegate(MUSocketConnectEventArgs e)
+        {
+            GameStore.instance.AllShopInfo = DataHelperEx.BytesToObject<Server.Data.AllShopInfoData>(e.bytesData, 0, e.bytesData.Length);
+        });
         // The holy shield raised (result:shieldID:exp:expAdded): the leader's shield, then the open window's refresh.
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_HOLYSHIELDUP, delegate(MUSocketConnectEventArgs e)
         {

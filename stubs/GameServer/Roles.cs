@@ -266,6 +266,15 @@ namespace ServerStandIn
                     server.Seed.Give(server.Store, r);
                 }
             });
+            connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, RoleDataOf(server, role));
+        }
+
+        /// <summary>
+        /// The role as begin game tells it, and as the others on its map and a look at it see it.
+        /// </summary>
+        public static RoleData RoleDataOf(GameServers server, Store.Role role)
+        {
+            RoleData data = new RoleData();
             data.RoleID = role.RoleID;
             data.UserID = role.UserID;
             data.ZoneID = role.ZoneID;
@@ -279,7 +288,12 @@ namespace ServerStandIn
             data.RoleDirection = role.Direction;
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
+            Growth.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
+            if (role.LifeV > 0)
+            {
+                data.NewLifeV = Math.Min(role.LifeV, data.NewMaxLifeV);
+            }
             data.MagicV = data.MaxMagicV = server.Settings.MagicV;
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();
             // The gathering and bounty tasks' values (RoleCommonUseIntParamIndex), which the supply-gathering panel reads.
@@ -305,13 +319,21 @@ namespace ServerStandIn
             {
                 data.ZhanHunSchemes[scheme] = new ZhanHunSchemeData { SchemeID = scheme, SkillIDs = new int[SkillBarGroups * SkillBarKeys] };
             }
+            // The warehouse (its goods at Goods.WarehouseSite, listed when asked) has the client's default grids open.
+            data.MyPortableBagData = new PortableBagData { ExtGridNum = Global.DefaultPortableGridNum };
+            // The worn slots' records (EquipGridIndex 0 to Max-1): no forging, no enchantment yet.
+            data.RoleEquipPartDataDic = new Dictionary<int, RoleEquipData>();
+            for (int slot = 0; slot < (int)EquipGridIndex.Max; slot++)
+            {
+                data.RoleEquipPartDataDic[slot] = new RoleEquipData { nRoleID = role.RoleID, nCategory = slot };
+            }
             data.BagGridDataList = new List<BagGridData>();
             for (int type = GuardStoreFirst; type <= GuardStoreLast; type++)
             {
                 data.BagGridDataList.Add(new BagGridData { m_type = type });
             }
             Growb.Fill(server.Store, role, data);
-            connection.SendProto(TCPGameServerCmds.CMD_ROLEDATA, data);
+            return data;
         }
     }
 }

@@ -92,5 +92,34 @@ namespace Game.Tests.Growb
             Assert.Equal("10%", Widget(artifact, "ProgressBarNum_Label").GetComponent<UILabel>().text);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenQiUI, false);
         }
+
+        [Fact]
+        public void RefiningTheGodHeadAddsSavedPointsWhichLetItAdvanceAndItsAwakeningTakesItsGoods()
+        {
+            m_Servers.EnterWorld();
+            GodHeadUILogic godHead = Open<GodHeadUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadUI);
+            GodHeadsData data = GodHeadManager.Instance.GodHeadData;
+
+            // Step 1's rolls are 8 a personality, capped at 15: two refinings saved pass its limit of 20 points.
+            for (int i = 1; i <= 2; i++)
+            {
+                Click(godHead, "ManuallyUpgrade_Btn");
+                Assert.True(RunUntil(() => data.RefiningNoSaveProps.Count == 2));
+                Click(godHead, "SaveResult_Btn");
+                Assert.True(RunUntil(() => data.RefiningNoSaveProps.Count == 0 && data.PersonalityCount == 16 * i - 2 * (i - 1)));
+            }
+            Assert.Equal(15, data.RefiningProps[1]);
+            Click(godHead, "JinJie_Toggle");
+            Click(godHead, "UpStage_Btn");
+            Assert.True(RunUntil(() => Global.Data.roleData.GodHeadLevel == 2));
+
+            int goods = Held(3001).GCount;
+            RunUntil(() => false, 1);
+            ShenGeJueXingUILogic awakening = Open<ShenGeJueXingUILogic>(E_UIWindows_Type.E_UIWindows_ShenGeJueXing);
+            Click(awakening, "attributePartParent/jueXingBtn");
+            Assert.True(RunUntil(() => ShenGeJueXingManager.IsJueXing && Held(3001).GCount == goods - 1));
+            Assert.Equal(1, ShenGeJueXingManager.CurJieShu);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, false);
+        }
     }
 }

@@ -27,6 +27,12 @@ namespace Game.Tests.World
         public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
         public readonly Store Store;
 
+        // The servers' stand-in itself: what it gives a role as it first begins (Seed), its connections.
+        public GameServers Servers
+        {
+            get { return m_Servers; }
+        }
+
         public InWorld()
         {
             Store = new Store(m_StorePath);
@@ -39,7 +45,7 @@ namespace Game.Tests.World
             WWW.proxy = "127.0.0.1:" + m_Servers.HttpPort;
         }
 
-        // What the servers give each role as it first begins the game, as a run's --seed file does; none unless set.
+        // What the role is given as it first begins the game (the stand-in's seed); set before EnterWorld.
         public Seed Seed
         {
             set { m_Servers.Seed = value; }
