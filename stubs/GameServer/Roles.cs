@@ -295,7 +295,6 @@ namespace ServerStandIn
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
             Growth.Fill(server.Store, role, data);
-            Growb.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             if (role.LifeV > 0)
             {
@@ -348,6 +347,7 @@ namespace ServerStandIn
             {
                 data.BagGridDataList.Add(new BagGridData { m_type = type });
             }
+            Growb.Fill(server.Store, role, data);
             return data;
         }
     }

@@ -61,5 +61,65 @@ namespace Game.Tests.Growb
             Assert.Equal(0, Widget(wardrobe, "BagScrollView/BagGrid").transform.childCount);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_Cloth, false);
         }
+
+        [Fact]
+        public void RaisingTheHolyShieldPaysAStoneAndItsExpFillsTheNextStar()
+        {
+            m_Servers.EnterWorld();
+            int stones = Held(20301).GCount;
+            HolyShieldUILogic shield = Open<HolyShieldUILogic>(E_UIWindows_Type.E_UIWindows_HolyShield);
+
+            Click(shield, "PromoteBtn");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.HolyShieldID == 2));
+            Assert.Equal(0, Global.Data.roleData.HolyShieldExp);
+            Assert.True(RunUntil(() => Held(20301).GCount == stones - 1));
+            Assert.Equal("11", Widget(shield, "ZhanDouLiValueLabel").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_HolyShield, false);
+        }
+
+        [Fact]
+        public void TheArtifactOpensFromItsJumpAndAStepCountsTowardsItsLevel()
+        {
+            m_Servers.EnterWorld();
+
+            Assert.True(PlayZone.GetInstance().ShowUI(ChuanQiUI.ShenQiUI));
+            ShenQiUILogic artifact = Window<ShenQiUILogic>(E_UIWindows_Type.E_UIWindows_ShenQiUI);
+            Assert.True(RunUntil(() => artifact.isOpen() && artifact.isUILoadFinish));
+            Click(artifact, "UP_Button");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] == 1));
+            Assert.Equal("10%", Widget(artifact, "ProgressBarNum_Label").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenQiUI, false);
+        }
+
+        [Fact]
+        public void RefiningTheGodHeadAddsSavedPointsWhichLetItAdvanceAndItsAwakeningTakesItsGoods()
+        {
+            m_Servers.EnterWorld();
+            GodHeadUILogic godHead = Open<GodHeadUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadUI);
+            GodHeadsData data = GodHeadManager.Instance.GodHeadData;
+
+            // Step 1's rolls are 8 a personality, capped at 15: two refinings saved pass its limit of 20 points.
+            for (int i = 1; i <= 2; i++)
+            {
+                Click(godHead, "ManuallyUpgrade_Btn");
+                Assert.True(RunUntil(() => data.RefiningNoSaveProps.Count == 2));
+                Click(godHead, "SaveResult_Btn");
+                Assert.True(RunUntil(() => data.RefiningNoSaveProps.Count == 0 && data.PersonalityCount == 16 * i - 2 * (i - 1)));
+            }
+            Assert.Equal(15, data.RefiningProps[1]);
+            Click(godHead, "JinJie_Toggle");
+            Click(godHead, "UpStage_Btn");
+            Assert.True(RunUntil(() => Global.Data.roleData.GodHeadLevel == 2));
+
+            int goods = Held(3001).GCount;
+            RunUntil(() => false, 1);
+            ShenGeJueXingUILogic awakening = Open<ShenGeJueXingUILogic>(E_UIWindows_Type.E_UIWindows_ShenGeJueXing);
+            Click(awakening, "attributePartParent/jueXingBtn");
+            Assert.True(RunUntil(() => ShenGeJueXingManager.IsJueXing && Held(3001).GCount == goods - 1));
+            Assert.Equal(1, ShenGeJueXingManager.CurJieShu);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, false);
+        }
     }
 }
