@@ -85,6 +85,12 @@ public class FuLiPartOnlineLogic : SelroRel
     {
         base.RegisterSocketEvent();
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, MeiZiZaiXianChouJiangWuPin);
+        // roleID:step, the gifts claimed today
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_UPDATEEVERYDAYONLINEAWARDGIFTINFO, e =>
+        {
+            Global.Data.MyHuoDongData.EveryDayOnLineAwardStep = Global.SafeConvertToInt32(e.fields[1]);
+            GetMeiRiZaiXianChouJiangNum();
+        });
     }
 
     /// <summary>
@@ -513,6 +519,7 @@ public class FuLiPartOnlineLogic : SelroRel
     {
         if (null != e)
         {
+            Super.HideNetWaiting();
             m_BtnGet.isEnabled = false;
             m_HuoDongTipIcon.SetActive(false);
 

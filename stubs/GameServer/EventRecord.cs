@@ -26,9 +26,12 @@ namespace ServerStandIn
         public int VipBoughtFlag { get; set; }
 
         /// <summary>
-        /// The online gifts claimed today (yyyy-MM-dd, the server's date): how many.
+        /// The online gifts claimed today (yyyy-MM-dd, the server's date): how many; and when the role first began
+        /// the game today (unix seconds), from which its time online today counts.
         /// </summary>
         public string OnlineDate { get; set; }
+
+        public long OnlineSince { get; set; }
 
         public int OnlineStep { get; set; }
 

@@ -2,9 +2,9 @@
 // HTTP/1.1. The client reaches them through its HTTP proxy setting, so a request names the page by the address the
 // client was given (absolute form) and is answered by the page's name, whatever the host: getuserserverlist.php
 // (BuffServerListDataEx: the account's servers and the recommended ones), getserverlist.aspx/.php
-// (BuffServerListData: all servers), getuserserverid.php/.aspx (the ids of the account's servers, as text) and
-// PlatformVerify.aspx (the game account of a platform sign-in, as JSON). Each lists the one server these
-// stand-ins run.
+// (BuffServerListData: all servers), getuserserverid.php/.aspx (the ids of the account's servers, as text),
+// PlatformVerify.aspx (the game account of a platform sign-in, as JSON) and validate.php (a gift code redeemed,
+// Welfare.cs). Each lists the one server these stand-ins run.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -188,6 +188,10 @@ namespace ServerStandIn
             {
                 contentType = "application/json";
                 return Encoding.UTF8.GetBytes(Verify(body));
+            }
+            if (page.EndsWith("validate.php"))
+            {
+                return Encoding.UTF8.GetBytes(Welfare.RedeemCode(m_Server, body));
             }
             return null;
         }

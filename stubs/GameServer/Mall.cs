@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the mall (GameStore). Its shops and their offers are the stand-in's own settings
-// (shops.json beside it, as the NPCs are the map settings': the client holds no table of the mall's goods). The list
+// (events.json beside it, as the NPCs are the map settings': the client holds no table of the mall's goods). The list
 // of shops answers AllShopInfoData (CMD_SPR_GETALLSHOPINFO), a shop's offers RespondFreshShopItemsData with what the
 // role has bought of each (CMD_SPR_GETSHOPITEMS), and a buy the offer's ShopItemData with the role's count bought
 // (CMD_SPR_BUYSHOPITEM): the price times the count is taken from the role's money of the offer's currency and the
@@ -67,25 +67,37 @@ namespace ServerStandIn
             public List<Offer> Goods { get; set; } = new List<Offer>();
         }
 
-        public sealed class ShopSettings
+        /// <summary>
+        /// A gift code and the goods it gives (Welfare.RedeemCode).
+        /// </summary>
+        public sealed class GiftCode
         {
-            public List<Shop> Shops { get; set; } = new List<Shop>();
+            public string Code { get; set; }
+
+            public List<Seed.SeedGoods> Goods { get; set; } = new List<Seed.SeedGoods>();
         }
 
-        private static ShopSettings s_Shops;
+        public sealed class EventSettings
+        {
+            public List<Shop> Shops { get; set; } = new List<Shop>();
+
+            public List<GiftCode> GiftCodes { get; set; } = new List<GiftCode>();
+        }
+
+        private static EventSettings s_Setup;
 
         /// <summary>
-        /// The shops of shops.json beside the program.
+        /// The shops and gift codes of events.json beside the program.
         /// </summary>
-        public static ShopSettings Shops
+        public static EventSettings Setup
         {
             get
             {
-                if (s_Shops == null)
+                if (s_Setup == null)
                 {
-                    s_Shops = JsonSerializer.Deserialize<ShopSettings>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "shops.json")));
+                    s_Setup = JsonSerializer.Deserialize<EventSettings>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "events.json")));
                 }
-                return s_Shops;
+                return s_Setup;
             }
         }
 
@@ -144,7 +156,7 @@ namespace ServerStandIn
                 return;
             }
             AllShopInfoData data = new AllShopInfoData { ShopInfoList = new List<ShopInfoData>() };
-            foreach (Shop shop in Shops.Shops)
+            foreach (Shop shop in Setup.Shops)
             {
                 data.ShopInfoList.Add(new ShopInfoData
                 {
@@ -173,7 +185,7 @@ namespace ServerStandIn
             {
                 return;
             }
-            Shop shop = Shops.Shops.FirstOrDefault(s => s.Id == request.IntField(1));
+            Shop shop = Setup.Shops.FirstOrDefault(s => s.Id == request.IntField(1));
             RespondFreshShopItemsData data = new RespondFreshShopItemsData { nShopType = request.IntField(1), shopItemDatas = new List<ShopItemData>() };
             if (shop != null)
             {
@@ -200,7 +212,7 @@ namespace ServerStandIn
             int shopDataID = request.IntField(1);
             int count = request.IntField(2);
             int salesID = request.IntField(3);
-            Shop shop = Shops.Shops.FirstOrDefault(s => s.Goods.Any(o => o.ShopDataID == shopDataID && o.SalesID == salesID));
+            Shop shop = Setup.Shops.FirstOrDefault(s => s.Goods.Any(o => o.ShopDataID == shopDataID && o.SalesID == salesID));
             if (shop == null || count <= 0)
             {
                 connection.Server.Log("{0} -> {1}: no offer {2} of sale {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), shopDataID, salesID);

@@ -1,13 +1,26 @@
-// Stand-in for the game's servers: the welfare panels' sign-in and login days, from the role's own record. Each day
-// the role begins the game counts once (the server's date). The sign-in of the month is a day mask (bit d-1 for day
-// d): the info answers roleID:day:mask:claimed (CMD_SPR_SIGN_INFO; no milestone gift is ever claimed here), signing
-// today and making up the first day missed this month answer result:roleID:mask (CMD_SPR_SIGN_UP,
-// CMD_SPR_SIGN_SUPPLEMENT: 0 done, 1 not today's date, 2 signed already, 9 no day to make up). The login days answer
-// roleID:days:claimed (CMD_SPR_QUERYTOTALLOGININFO). The role's activity data (CMD_SPR_GETHUODONGDATA: HuodongData, the
-// online gifts' goods and steps and the sign-in milestones claimed, none here) is sent as the role enters the map and
-// when asked. The gifts, the milestones and the make-up's price are the
-// config tables', which this stand-in does not read: no gift is given, no claim of one answered, nothing charged.
+// Stand-in for the game's servers: the welfare panels, from the role's own record and the shipped rows of Config/FuLi.
+// Each day the role begins the game counts once (the server's date). The sign-in of the month is a day mask (bit d-1
+// for day d): the info answers roleID:day:mask:claimed (CMD_SPR_SIGN_INFO; no milestone gift is ever claimed here),
+// signing today and making up the first day missed this month answer result:roleID:mask (CMD_SPR_SIGN_UP,
+// CMD_SPR_SIGN_SUPPLEMENT: 0 done, 1 not today's date, 2 signed already, 6 no room in the bag, 9 no day to make up, 11
+// too few diamonds) and give the day's QianDaoGift goods (GoodsOne, GoodsTwo); a make-up costs the BuQian parameter
+// in diamonds. The login days answer roleID:days:claimed (CMD_SPR_QUERYTOTALLOGININFO). The role's activity data
+// (CMD_SPR_GETHUODONGDATA: HuodongData, the online gifts claimed today and their goods; no sign-in milestone claimed)
+// is sent as the role enters the map and when asked.
+// The online gifts (OnLineGift.Xml, in ID order) count the role's time since its first begin game of the day: the
+// info answers roleID:claimed (CMD_SPR_UPDATEEVERYDAYONLINEAWARDGIFTINFO), a claim gives every gift whose Timemins
+// that time has reached and that is not claimed, answering 0:count:claimed:0:goodsID... (one goods id a gift given,
+// CMD_SPR_GETEVERYDAYONLINEAWARDGIFT). The level gifts (UpLevelGift.xml, the role's occupation's rows) answer the
+// claimed ones as a bit list (bit ID*2+1, CMD_SPR_QUERYUPLEVELGIFTINFO) and a claim of one the role's level reaches
+// its GoodsIDs and its ID (CMD_SPR_GETUPLEVELGIFTAWARD; -1 a level not reached or no such row, -2 claimed already,
+// -3 no room in the bag). A gift code (the page validate.php that ActiveCodeURL names, JSON codeNo and roleId) gives
+// the role playing in the game the code's goods of the stand-in's settings (events.json: the client holds no table of
+// codes), answering 0, or 2 no room in the bag, -11 no such code, -14 used already by the role.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -18,7 +31,20 @@ namespace ServerStandIn
         private const int SignDone = 0;
         private const int SignWrongDate = 1;
         private const int SignedAlready = 2;
+        private const int SignBagFull = 6;
         private const int NothingToMakeUp = 9;
+        private const int MakeUpTooFewDiamonds = 11;
+
+        private const int GiftNotReached = -1;
+        private const int GiftClaimedAlready = -2;
+        private const int GiftBagFull = -3;
+
+        private const int CodeDone = 0;
+        private const int CodeBagFull = 2;
+        private const int CodeUnknown = -11;
+        private const int CodeUsed = -14;
+
+        private const int Diamonds = 40;
 
         /// <summary>
         /// The sign-in panel counts make-up days among the month's first 29.
@@ -34,6 +60,32 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_SIGN_SUPPLEMENT, MakeUp);
             table.Add(TCPGameServerCmds.CMD_SPR_GETHUODONGDATA, ActivityData);
             table.After(TCPGameServerCmds.CMD_SPR_NEWUSER, ActivityData);
+            table.Add(TCPGameServerCmds.CMD_SPR_UPDATEEVERYDAYONLINEAWARDGIFTINFO, OnlineInfo);
+            table.Add(TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, OnlineClaim);
+            table.Add(TCPGameServerCmds.CMD_SPR_QUERYUPLEVELGIFTINFO, LevelGiftInfo);
+            table.Add(TCPGameServerCmds.CMD_SPR_GETUPLEVELGIFTAWARD, LevelGiftClaim);
+        }
+
+        /// <summary>
+        /// The goods of the day's sign-in gift (QianDaoGift.Xml, keyed by Day).
+        /// </summary>
+        private static List<Seed.SeedGoods> SignGift(int day)
+        {
+            XElement row = ConfigRows.Row("Config/FuLi/QianDaoGift.Xml", "QianDaoGift", day, "Day");
+            return ConfigRows.Goods(ConfigRows.Str(row, "GoodsOne")).Concat(ConfigRows.Goods(ConfigRows.Str(row, "GoodsTwo"))).ToList();
+        }
+
+        /// <summary>
+        /// The online gifts claimed today, under the store's lock (a new day starts with none).
+        /// </summary>
+        private static int OnlineToday(Store.Role role, string today)
+        {
+            if (role.Events.OnlineDate != today)
+            {
+                role.Events.OnlineDate = today;
+                role.Events.OnlineStep = 0;
+            }
+            return role.Events.OnlineStep;
         }
 
         private static int Month(DateTime date)
@@ -71,6 +123,7 @@ namespace ServerStandIn
                 {
                     r.LastLoginDate = today;
                     r.LoginDays++;
+                    r.Events.OnlineSince = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 }
             });
         }
@@ -88,15 +141,22 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID (the entry on the map: roleID:ticks). Answers the role's HuodongData: no online gift given nor
-        /// sign-in milestone claimed (the gifts are the config tables').
+        /// roleID (the entry on the map: roleID:ticks). Answers the role's HuodongData: the online gifts claimed
+        /// today and their goods; no sign-in milestone claimed.
         /// </summary>
         private static void ActivityData(Connection connection, Request request)
         {
             Store.Role role = Leader.Of(connection, request);
             if (role != null)
             {
-                connection.SendProto(TCPGameServerCmds.CMD_SPR_GETHUODONGDATA, new HuodongData { EveryDayOnLineAwardGoodsID = string.Empty });
+                string today = DateTime.Now.ToString("yyyy-MM-dd");
+                HuodongData data = new HuodongData();
+                connection.Server.Store.Change(role, r =>
+                {
+                    data.EveryDayOnLineAwardStep = OnlineToday(r, today);
+                    data.EveryDayOnLineAwardGoodsID = string.Join(",", OnlineGifts().Take(data.EveryDayOnLineAwardStep).Select(g => g.Goods.Count > 0 ? g.Goods[0].GoodsID : 0));
+                });
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_GETHUODONGDATA, data);
             }
         }
 
@@ -117,7 +177,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID:day. Today's day is signed.
+        /// roleID:day. Today's day is signed and its gift given.
         /// </summary>
         private static void SignToday(Connection connection, Request request)
         {
@@ -130,7 +190,10 @@ namespace ServerStandIn
             int day = request.IntField(1);
             int result = SignDone;
             int mask = 0;
-            connection.Server.Store.Change(role, r =>
+            List<Seed.SeedGoods> gift = SignGift(day);
+            List<Store.Goods> added = new List<Store.Goods>();
+            GameServers server = connection.Server;
+            server.Store.Change(role, r =>
             {
                 mask = ThisMonth(r, today);
                 if (day != today.Day)
@@ -141,16 +204,23 @@ namespace ServerStandIn
                 {
                     result = SignedAlready;
                 }
+                else if (!Award.HasRoom(r, gift.Count))
+                {
+                    result = SignBagFull;
+                }
                 else
                 {
                     mask = r.SignMask = mask | (1 << (day - 1));
+                    added = Award.Give(server.Store, r, gift);
                 }
             });
+            Award.Send(connection, added);
             connection.Send(TCPGameServerCmds.CMD_SPR_SIGN_UP, string.Join(":", result, role.RoleID, mask));
         }
 
         /// <summary>
-        /// roleID. The first day of this month before today not signed is signed.
+        /// roleID. The first day of this month before today not signed is signed and its gift given, for BuQian
+        /// diamonds.
         /// </summary>
         private static void MakeUp(Connection connection, Request request)
         {
@@ -162,20 +232,223 @@ namespace ServerStandIn
             DateTime today = DateTime.Now;
             int result = NothingToMakeUp;
             int mask = 0;
-            connection.Server.Store.Change(role, r =>
+            int price = Global.SafeConvertToInt32(ConfigRows.SystemParam("BuQian"));
+            List<Store.Goods> added = new List<Store.Goods>();
+            GameServers server = connection.Server;
+            server.Store.Change(role, r =>
             {
                 mask = ThisMonth(r, today);
                 for (int d = 1; d < today.Day && d <= MakeUpDays; d++)
                 {
                     if ((mask & (1 << (d - 1))) == 0)
                     {
-                        mask = r.SignMask = mask | (1 << (d - 1));
-                        result = SignDone;
+                        List<Seed.SeedGoods> gift = SignGift(d);
+                        if (!Award.HasRoom(r, gift.Count))
+                        {
+                            result = SignBagFull;
+                        }
+                        else if (!Award.Take(r, Diamonds, price))
+                        {
+                            result = MakeUpTooFewDiamonds;
+                        }
+                        else
+                        {
+                            mask = r.SignMask = mask | (1 << (d - 1));
+                            added = Award.Give(server.Store, r, gift);
+                            result = SignDone;
+                        }
                         break;
                     }
                 }
             });
+            Award.Send(connection, added);
             connection.Send(TCPGameServerCmds.CMD_SPR_SIGN_SUPPLEMENT, string.Join(":", result, role.RoleID, mask));
+        }
+    
+        private sealed class OnlineGift
+        {
+            public int Minutes;
+            public List<Seed.SeedGoods> Goods;
+        }
+
+        /// <summary>
+        /// The online gifts (OnLineGift.Xml) in ID order, as the panel lists them.
+        /// </summary>
+        private static List<OnlineGift> OnlineGifts()
+        {
+            return ConfigRows.Rows("Config/FuLi/OnLineGift.Xml", "OnLineGift").OrderBy(r => ConfigRows.Int(r, "ID"))
+                .Select(r => new OnlineGift { Minutes = ConfigRows.Int(r, "Timemins"), Goods = ConfigRows.Goods(ConfigRows.Str(r, "Goods")) }).ToList();
+        }
+
+        /// <summary>
+        /// roleID. Answers roleID:claimed (the online gifts claimed today).
+        /// </summary>
+        private static void OnlineInfo(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role != null)
+            {
+                string today = DateTime.Now.ToString("yyyy-MM-dd");
+                int step = 0;
+                connection.Server.Store.Change(role, r => step = OnlineToday(r, today));
+                connection.Send(TCPGameServerCmds.CMD_SPR_UPDATEEVERYDAYONLINEAWARDGIFTINFO, role.RoleID + ":" + step);
+            }
+        }
+
+        /// <summary>
+        /// roleID:slot. The gifts not claimed whose minutes the role's time since its first begin game today has
+        /// reached, in order, while the bag has room; answers 0:gifts:claimed:0:goodsID...
+        /// </summary>
+        private static void OnlineClaim(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            List<OnlineGift> gifts = OnlineGifts();
+            List<int> given = new List<int>();
+            List<Store.Goods> added = new List<Store.Goods>();
+            int step = 0;
+            GameServers server = connection.Server;
+            server.Store.Change(role, r =>
+            {
+                step = OnlineToday(r, today);
+                long seconds = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - r.Events.OnlineSince;
+                while (step < gifts.Count && gifts[step].Minutes * 60L <= seconds && Award.HasRoom(r, gifts[step].Goods.Count))
+                {
+                    added.AddRange(Award.Give(server.Store, r, gifts[step].Goods));
+                    given.Add(gifts[step].Goods.Count > 0 ? gifts[step].Goods[0].GoodsID : 0);
+                    step++;
+                }
+                r.Events.OnlineStep = step;
+            });
+            Award.Send(connection, added);
+            connection.Send(TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, string.Join(":", new[] { 0, gifts.Count, step, 0 }.Concat(given)));
+        }
+
+        /// <summary>
+        /// The level gifts of the occupation (UpLevelGift.xml rows of its original occupation).
+        /// </summary>
+        private static List<XElement> LevelGifts(Store.Role role)
+        {
+            int occupation = (int)Global.CalcOriginalOccupationID(role.Occupation);
+            return ConfigRows.Rows("Config/FuLi/UpLevelGift.xml", "UpLevelGift").Where(r => ConfigRows.Int(r, "Occupation") == occupation).ToList();
+        }
+
+        /// <summary>
+        /// roleID. Answers the claimed gifts as a list of bits (bit ID*2+1 of the ints in order).
+        /// </summary>
+        private static void LevelGiftInfo(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            List<int> bits = new List<int>();
+            foreach (int id in connection.Server.Store.Read(role, r => r.Events.LevelGifts.ToList()))
+            {
+                int bit = id * 2 + 1;
+                while (bits.Count <= bit / 32)
+                {
+                    bits.Add(0);
+                }
+                bits[bit / 32] |= 1 << (bit % 32);
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_QUERYUPLEVELGIFTINFO, bits);
+        }
+
+        /// <summary>
+        /// roleID:giftID. A gift of the role's occupation whose level (ToZhuanSheng*180+ToLevel, as the panel
+        /// counts) the role has reached, once: its GoodsIDs; answers the gift's ID, or a negative code.
+        /// </summary>
+        private static void LevelGiftClaim(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int id = request.IntField(1);
+            int result = id;
+            List<Store.Goods> added = new List<Store.Goods>();
+            GameServers server = connection.Server;
+            server.Store.Change(role, r =>
+            {
+                XElement row = LevelGifts(r).FirstOrDefault(g => ConfigRows.Int(g, "ID") == id);
+                List<Seed.SeedGoods> goods = ConfigRows.Goods(ConfigRows.Str(row, "GoodsIDs"));
+                if (row == null || r.Level < ConfigRows.Int(row, "ToZhuanSheng") * 180 + ConfigRows.Int(row, "ToLevel"))
+                {
+                    result = GiftNotReached;
+                }
+                else if (r.Events.LevelGifts.Contains(id))
+                {
+                    result = GiftClaimedAlready;
+                }
+                else if (!Award.HasRoom(r, goods.Count))
+                {
+                    result = GiftBagFull;
+                }
+                else
+                {
+                    added = Award.Give(server.Store, r, goods);
+                    r.Events.LevelGifts.Add(id);
+                }
+            });
+            Award.Send(connection, added);
+            connection.Send(TCPGameServerCmds.CMD_SPR_GETUPLEVELGIFTAWARD, result.ToString());
+        }
+
+        /// <summary>
+        /// The gift code page (validate.php): a JSON body with codeNo and roleId. The code's goods of the settings
+        /// go to the role, which must be playing (its connection is told); answers the result as text.
+        /// </summary>
+        public static string RedeemCode(GameServers server, byte[] body)
+        {
+            string code = null;
+            int roleID = -1;
+            try
+            {
+                using (System.Text.Json.JsonDocument json = System.Text.Json.JsonDocument.Parse(body))
+                {
+                    code = json.RootElement.GetProperty("codeNo").ToString();
+                    roleID = int.Parse(json.RootElement.GetProperty("roleId").ToString());
+                }
+            }
+            catch (Exception)
+            {
+                return CodeUnknown.ToString();
+            }
+            Mall.GiftCode gift = Mall.Setup.GiftCodes.FirstOrDefault(c => string.Equals(c.Code, code, StringComparison.OrdinalIgnoreCase));
+            Connection connection = Leader.ConnectionOf(server, roleID);
+            Store.Role role = server.Store.Find(roleID);
+            if (gift == null || connection == null || role == null)
+            {
+                return CodeUnknown.ToString();
+            }
+            int result = CodeDone;
+            List<Store.Goods> added = new List<Store.Goods>();
+            server.Store.Change(role, r =>
+            {
+                if (r.Events.GiftCodes.Contains(gift.Code))
+                {
+                    result = CodeUsed;
+                }
+                else if (!Award.HasRoom(r, gift.Goods.Count))
+                {
+                    result = CodeBagFull;
+                }
+                else
+                {
+                    added = Award.Give(server.Store, r, gift.Goods);
+                    r.Events.GiftCodes.Add(gift.Code);
+                }
+            });
+            server.Log("gift code {0} of role {1}: {2}", code, roleID, result);
+            Award.Send(connection, added);
+            return result.ToString();
         }
     }
 }

@@ -55,6 +55,12 @@ namespace Game.Tests.Events
             return t != null && t.gameObject.activeInHierarchy;
         }
 
+        // The first shown widget of that name under the window (a clone's name without its "(Clone)"), or null.
+        private static Transform Named(SelroRel window, string name)
+        {
+            return window.aTmUIPanel == null ? null : window.aTmUIPanel.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.Replace("(Clone)", string.Empty) == name);
+        }
+
         private static T Open<T>(E_UIWindows_Type type) where T : SelroRel
         {
             TMUITool.UI(type, true);
