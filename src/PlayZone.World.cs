@@ -21,7 +21,7 @@ public partial class PlayZone
                     SCModGoods modGoods = e.objectData as SCModGoods;
                     if (null != modGoods && modGoods.RoleID == Global.Data.roleData.RoleID)
                     {
-                        ModGoodsData(modGoods.ID, modGoods.IsUsing, modGoods.Site, modGoods.GCount, modGoods.BagIndex);
+                        ModGoodsData(modGoods.ID, modGoods.IsUsing, modGoods.Site, modGoods.GCount, modGoods.BagIndex, modGoods.ModType);
                     }
                 }
                 return;
@@ -33,7 +33,7 @@ public partial class PlayZone
                         GoodsData gd = GoodsManager.GetGoodsDataByDbID(useGoods.DbId);
                         if (null != gd)
                         {
-                            ModGoodsData(gd.Id, gd.Using, gd.Site, useGoods.GCount, gd.BagIndex);
+                            ModGoodsData(gd.Id, gd.Using, gd.Site, useGoods.GCount, gd.BagIndex, (int)ModGoodsTypes.ModValue);
                         }
                     }
                 }
@@ -55,6 +55,12 @@ public partial class PlayZone
                     }
                 }
                 return;
+            case TCPGameServerCmds.CMD_GETGOODSLISTBYSITE:
+                SetWarehouseGoods(DataHelperEx.BytesToObject<List<GoodsData>>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_RESETBAG:
+                EndBagSort();
+                return;
             case TCPGameServerCmds.CMD_SPR_NEWTASK:
                 {
                     TaskData taskData = DataHelperEx.BytesToObject<TaskData>(e.bytesData, 0, e.bytesData.Length);
@@ -66,6 +72,20 @@ public partial class PlayZone
                         }
                         Global.Data.roleData.TaskDataList.Add(taskData);
                         RefreshTasks(taskData.DoingTaskID);
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_MODTASK:
+                {
+                    // roleID:dbID:taskID:val1:val2, the task's new values.
+                    string[] mod = e.fields;
+                    TaskData taskData = Int(mod, 0) == Global.Data.roleData.RoleID && null != Global.Data.roleData.TaskDataList
+                        ? Global.Data.roleData.TaskDataList.Find(x => x.DbID == Int(mod, 1)) : null;
+                    if (null != taskData)
+                    {
+                        taskData.DoingTaskVal1 = Int(mod, 3);
+                        taskData.DoingTaskVal2 = Int(mod, 4);
+                        RefreshTasks(-1);
                     }
                 }
                 return;
@@ -98,6 +118,49 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_QUERYFRIENDS:
                 Global.Data.FriendDataList = DataHelperEx.BytesToObject<List<FriendData>>(e.bytesData, 0, e.bytesData.Length);
                 FriendsManager.RefreshFriendsUI();
+                if (null != OpenInviteList())
+                {
+                    OpenInviteList().SetFriendDatas(TeamInviteListUILogic.UITeamInviteRoleType.Friend, Global.Data.FriendDataList);
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_LISTMAPROLE:
+                if (null != OpenInviteList())
+                {
+                    OpenInviteList().SetNearDatas(TeamInviteListUILogic.UITeamInviteRoleType.NearRole, DataHelperEx.BytesToObject<ListRolesData>(e.bytesData, 0, e.bytesData.Length));
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_FRIEND_SERCH:
+                ShowFriendSearch(DataHelperEx.BytesToObject<SearchFriendData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB:
+            case TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB2:
+                ShowOtherRole(DataHelperEx.BytesToObject<RoleData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_OTHER_INFO:
+            case TCPGameServerCmds.CMD_SPR_GETUSINGDATALIST:
+                ShowRoleData4Selector(DataHelperEx.BytesToObject<RoleData4Selector>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETPAIHANG:
+                ITopListUI.instance.SetRankData(DataHelperEx.BytesToObject<PaiHangData>(e.bytesData, 0, e.bytesData.Length));
+                return;
+            case TCPGameServerCmds.CMD_SPR_GOODSEXCHANGE:
+                ProcessGoodsExchange(e.fields);
+                return;
+            case TCPGameServerCmds.CMD_SPR_EXCHANGEDATA:
+                Global.Data.ExchangeDataItem = DataHelperEx.BytesToObject<ExchangeData>(e.bytesData, 0, e.bytesData.Length);
+                if (null != P2PTradeUILogic.Instance && P2PTradeUILogic.Instance.isOpen())
+                {
+                    P2PTradeUILogic.Instance.RefreshExchangeData();
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_GETTASKGOODS:
+                {
+                    GoodIconTip tip = Window(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_GoodIconTip) as GoodIconTip;
+                    if (null != tip)
+                    {
+                        tip.NotifyGetGoodsDataByDBID(DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length));
+                    }
+                }
                 return;
             case TCPGameServerCmds.CMD_SPR_GETHUODONGDATA:
                 Global.Data.MyHuoDongData = DataHelperEx.BytesToObject<HuodongData>(e.bytesData, 0, e.bytesData.Length);
@@ -433,24 +496,44 @@ public partial class PlayZone
     }
 
     /// <summary>
-    /// The leader's goods with that database id take the server's site, use, count and grid; a
-    /// count of zero takes them out of the bag. The open bag shows the change.
+    /// The leader's goods with that database id (in the bag's list, or in the warehouse's) take the server's site,
+    /// use, count and grid; a count of zero takes them out. Goods moved into or out of the warehouse (Global's
+    /// PortableBagSite) move between the two lists. The open bag, its worn slots and the warehouse show the change;
+    /// a piece worn or taken off (modType EquipLoad or EquipUnload: the client marks its use as it asks) leaves the
+    /// bag's grid for its worn slot or comes back.
     /// </summary>
-    private void ModGoodsData(long id, int isUsing, int site, int gcount, int bagIndex)
+    private void ModGoodsData(long id, int isUsing, int site, int gcount, int bagIndex, int modType)
     {
+        List<GoodsData> warehouse = Global.Data.PortableGoodsDataList;
         GoodsData gd = GoodsManager.GetGoodsDataByDbID(id);
+        if (null == gd && null != warehouse)
+        {
+            gd = GoodsManager.GetGoodsDataByDbID(id, warehouse);
+        }
         if (null == gd)
         {
             return;
         }
         CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
         bool showBackpack = null != backpack && backpack.isOpen();
+        bool wasInWarehouse = gd.Site == Global.PortableBagSite;
+        bool wasUsing = gd.Using > 0;
         if (gcount <= 0)
         {
+            if (wasInWarehouse)
+            {
+                warehouse.Remove(gd);
+                CangKuUILogic.RemoveGoods(gd);
+                return;
+            }
             GoodsManager.RemoveGoodsData(gd);
             if (showBackpack)
             {
                 backpack.RemoveBackpackGoods(gd);
+            }
+            if (wasUsing)
+            {
+                RefreshRoleEquip();
             }
             return;
         }
@@ -458,9 +541,103 @@ public partial class PlayZone
         gd.Site = site;
         gd.GCount = gcount;
         gd.BagIndex = bagIndex;
+        if (wasInWarehouse != (site == Global.PortableBagSite))
+        {
+            if (wasInWarehouse)
+            {
+                warehouse.Remove(gd);
+                Global.Data.roleData.GoodsDataList.Add(gd);
+                CangKuUILogic.RemoveGoods(gd);
+                if (showBackpack)
+                {
+                    backpack.AddBackpackGoods(gd);
+                }
+            }
+            else
+            {
+                Global.Data.roleData.GoodsDataList.Remove(gd);
+                if (null == Global.Data.PortableGoodsDataList)
+                {
+                    Global.Data.PortableGoodsDataList = new List<GoodsData>();
+                }
+                Global.Data.PortableGoodsDataList.Add(gd);
+                if (showBackpack)
+                {
+                    backpack.RemoveBackpackGoods(gd);
+                }
+                CangKuUILogic.AddGoods(gd);
+            }
+            return;
+        }
+        if (wasUsing != (isUsing > 0) || modType == (int)ModGoodsTypes.EquipLoad || modType == (int)ModGoodsTypes.EquipUnload)
+        {
+            if (showBackpack)
+            {
+                if (isUsing > 0)
+                {
+                    backpack.RemoveBackpackGoods(gd);
+                }
+                else
+                {
+                    backpack.AddBackpackGoods(gd);
+                }
+            }
+            RefreshRoleEquip();
+            return;
+        }
         if (showBackpack)
         {
             backpack.UpdataBackpackGoods(gd);
+        }
+    }
+
+    /// <summary>
+    /// The open bag's worn slots and its goods' worn marks after a piece is worn or taken off.
+    /// </summary>
+    private static void RefreshRoleEquip()
+    {
+        NewBackpackUILogic bag = NewBackpackUILogic.Instance;
+        if (null != bag && bag.isOpen())
+        {
+            bag.LoadRoleEquip();
+            bag.RefreshGoodsUsing();
+        }
+    }
+
+    /// <summary>
+    /// The goods of the site asked (CMD_GETGOODSLISTBYSITE, the warehouse's -1000) by their grids: the warehouse's
+    /// list, which the open warehouse shows.
+    /// </summary>
+    private static void SetWarehouseGoods(List<GoodsData> goods)
+    {
+        goods = null != goods ? goods : new List<GoodsData>();
+        goods.Sort((x, y) => x.BagIndex - y.BagIndex);
+        Global.Data.PortableGoodsDataList = goods;
+        CangKuUILogic warehouse = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_CangKu) as CangKuUILogic;
+        if (null != warehouse && warehouse.isOpen())
+        {
+            warehouse.RefreshStaticUI();
+        }
+    }
+
+    /// <summary>
+    /// The end of the bag's sort (CMD_SPR_RESETBAG, after the goods' new grids): the bag's goods in grid order, and
+    /// the open bag drawn again, which lets it sort again.
+    /// </summary>
+    private static void EndBagSort()
+    {
+        List<GoodsData> goods = Global.Data.roleData.GoodsDataList;
+        if (null != goods)
+        {
+            List<GoodsData> sorted = new List<GoodsData>(goods);
+            sorted.Sort((x, y) => x.BagIndex != y.BagIndex ? x.BagIndex - y.BagIndex : goods.IndexOf(x) - goods.IndexOf(y));
+            goods.Clear();
+            goods.AddRange(sorted);
+        }
+        CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
+        if (null != backpack && backpack.isOpen())
+        {
+            backpack.RefreshGoods(backpack.CurrentTab, true);
         }
     }
 

@@ -22,8 +22,8 @@ namespace Game.Tests.Events
 
             Touch(Icon(mall, 2001));
             GoodIconTip tip = Window<GoodIconTip>(E_UIWindows_Type.E_UIWindows_GoodIconTip);
-            Assert.True(RunUntil(() => tip.GoodTipsPart != null && tip.GoodTipsPart.BtnBuy.gameObject.activeInHierarchy));
-            Touch(tip.GoodTipsPart.BtnBuy);
+            Assert.True(RunUntil(() => tip.GoodTipsPart != null && tip.GoodTipsPart.Menus.transform.Find("Goumai").gameObject.activeInHierarchy));
+            Touch(tip.GoodTipsPart.Menus.transform.Find("Goumai"));
 
             Assert.True(RunUntil(() => Held(2001) == held + 1));
             Assert.True(RunUntil(() => Widget(mall, "StoreScrollView/Table/1_0/CanBuyNumValue").GetComponent<UILabel>().text == (int.Parse(left) - 1).ToString()));
