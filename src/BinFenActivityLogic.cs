@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Generic;
+using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
 
 /// <summary>
-/// The colourful (BinFen) event window. HuiKuiVO is the event of the table that is running now;
-/// CurrentBinFenData is the role's event data from the server.
+/// The colourful (BinFen) events: a tab for each event of the welfare tabs' colourful group (FuLiTab), each opening
+/// its window beside it. HuiKuiVO is the event of the table that is running now; CurrentBinFenData is the role's
+/// event data from the server.
 /// </summary>
-public class BinFenActivityLogic : SelroRel
+public class BinFenActivityLogic : FuLiBaseLogic
 {
     public static BinFenActivityLogic Instance;
 
@@ -68,28 +70,49 @@ public class BinFenActivityLogic : SelroRel
 
     public override void Open()
     {
+        m_bIsFullScreenUI = true;
         if (isOpen())
         {
             Close();
         }
-        m_bIsFullScreenUI = true;
         base.Open();
         LoadUIByPath(UIConst.UI_BINFENACTIVITY_PATH);
         OpenForm();
         GameInstance.Game.GetBinFenMainData();
     }
 
-    protected override void OnUILoadFinish(bool bSuccess)
+    public override void InitBtnType()
     {
-        if (!bSuccess)
+        BtnType.Clear();
+        BtnRecommand.Clear();
+        DictionaryView<int, FuLiTabVO> tabs = ConfigVO<FuLiTabVO>.Instance.GetData();
+        if (tabs == null)
         {
-            Close();
             return;
         }
-        TMButton close = GetTMButton("BtnClose");
-        if (close != null)
+        foreach (KeyValuePair<int, FuLiTabVO> item in tabs)
         {
-            close.MouseLeftButtonUp = s => Close();
+            FuLiTabVO tab = item.Value;
+            if (tab.Switch <= 0 || tab.group != (int)FuLiTabVO.TYPE_FULITAB.BINFEN)
+            {
+                continue;
+            }
+            BtnType.Add(item.Key);
+            if (tab.recommand)
+            {
+                BtnRecommand.Add(item.Key);
+            }
         }
+    }
+
+    public override string GetUINameByIndex(int index)
+    {
+        FuLiTabVO tab = ConfigVO<FuLiTabVO>.Instance.GetData(index);
+        return tab != null ? tab.name.Replace("\\n", "\n") : string.Empty;
+    }
+
+    public override FuLiTabVO.TYPE_FULITAB ActivityGroup()
+    {
+        return FuLiTabVO.TYPE_FULITAB.BINFEN;
     }
 }

@@ -1,9 +1,13 @@
+using System.Collections.Generic;
+using AldaRix.Common;
 using AldaRix.UIEngine;
+using RalroTia;
 
 /// <summary>
-/// The server-merge event window.
+/// The merged-server events: a tab for each event of the welfare tabs' merged-server group (FuLiTab), each tab
+/// opening its event's window beside it.
 /// </summary>
-public class HeFuHuoDongMainUILogic : SelroRel
+public class HeFuHuoDongMainUILogic : FuLiBaseLogic
 {
     public override E_UIWindows_Type UIWinowsType()
     {
@@ -17,27 +21,49 @@ public class HeFuHuoDongMainUILogic : SelroRel
 
     public override void Open()
     {
+        m_bIsFullScreenUI = true;
         if (isOpen())
         {
             Close();
         }
-        m_bIsFullScreenUI = true;
         base.Open();
         LoadUIByPath(UIConst.UI_HEFUHUODONG_MAIN_PATH);
         OpenForm();
+        RalroTiaManager.Instance.PlaySound("INTERFACE_Window_OpenWelfare", 1, 0, false);
     }
 
-    protected override void OnUILoadFinish(bool bSuccess)
+    public override void InitBtnType()
     {
-        if (!bSuccess)
+        BtnType.Clear();
+        BtnRecommand.Clear();
+        DictionaryView<int, FuLiTabVO> tabs = ConfigVO<FuLiTabVO>.Instance.GetData();
+        if (tabs == null)
         {
-            Close();
             return;
         }
-        TMButton close = GetTMButton("BtnClose");
-        if (close != null)
+        foreach (KeyValuePair<int, FuLiTabVO> item in tabs)
         {
-            close.MouseLeftButtonUp = s => Close();
+            FuLiTabVO tab = item.Value;
+            if (tab.Switch <= 0 || tab.group != (int)FuLiTabVO.TYPE_FULITAB.HEFU)
+            {
+                continue;
+            }
+            BtnType.Add(item.Key);
+            if (tab.recommand)
+            {
+                BtnRecommand.Add(item.Key);
+            }
         }
+    }
+
+    public override string GetUINameByIndex(int index)
+    {
+        FuLiTabVO tab = ConfigVO<FuLiTabVO>.Instance.GetData(index);
+        return tab != null ? tab.name.Replace("\\n", "\n") : string.Empty;
+    }
+
+    public override FuLiTabVO.TYPE_FULITAB ActivityGroup()
+    {
+        return FuLiTabVO.TYPE_FULITAB.HEFU;
     }
 }

@@ -198,6 +198,15 @@ public class XinFuKuangHuanLogic : SelroRel
 
     }
 
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_7DAY_INFO, e => NotifyServerInitData(DataHelperEx.BytesToObject<Dictionary<int, List<SevenDaysActivityData2Client>>>(e.bytesData, 0, e.bytesData.Length)));
+        // day:tabId:itemId:result:value_1:value_2:state
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_FEACH_7DAY_AWARD, e => NotifyServerResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]),
+            Global.SafeConvertToInt32(e.fields[3]), Global.SafeConvertToInt32(e.fields[4]), Global.SafeConvertToInt32(e.fields[5]), Global.SafeConvertToInt32(e.fields[6])));
+    }
+
     public override void Open()
     {
         m_bIsFullScreenUI = true;

@@ -43,11 +43,12 @@ namespace ServerStandIn
         public List<string> GiftCodes { get; set; } = new List<string>();
 
         /// <summary>
-        /// The seven-day goals claimed, by "day:itemID", and the merged-server login gifts claimed (MergeLogin IDs).
+        /// The seven-day goals claimed, by "day:itemID", and the merged-server login gifts claimed, by
+        /// "yyyy-MM-dd:MergeLogin ID" (a gift a day).
         /// </summary>
         public List<string> SevenDayClaims { get; set; } = new List<string>();
 
-        public List<int> MergeLoginClaims { get; set; } = new List<int>();
+        public List<string> MergeLoginClaims { get; set; } = new List<string>();
 
         /// <summary>
         /// The returning players' awards claimed, by "activityID:achievementID".
