@@ -108,6 +108,13 @@ public class HuiGuiZhuanShuActivityLoginUILogic : SelroRel
         }
     }
 
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => UpdateUI(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length), true));
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ACTIVITY_AWARD, e => UpdateUI(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     /// <summary>
     /// Asks the server for this activity's data; the reply is expected to come back through
     /// UpdateUI.

@@ -11,6 +11,12 @@
 // state: 1 to claim, 2 claimed, 0 neither; CMD_SPR_MERGESERVER_INFOS), a claim gives the row's goods and answers
 // ResHFActivityAwardData with the row's id (CMD_SPR_MERGESERVER_AWARD; MergeActivityErrorCode: 16 done, 12 claimed
 // already, 13 not its VIP level, 3 no room in the bag, 5 no such row). The other merged-server events are not answered.
+// The operators' activities asked by id (the returning players' awards: MsgMActivityReq, 17225) are the stand-in's own
+// settings (events.json: the client holds no table of them): the info answers MsgMActivityRsp with the awards, each
+// with its goods for every occupation, and the role's value and state of each (0 not reached, 1 to claim, 2 claimed;
+// the value the role's VIP level for an award of Type 25, else the days it has begun the game on); a claim of a
+// reached award (MsgMActivityAwardReq, CMD_SPR_ACTIVITY_AWARD) gives its goods and answers the activity again. An
+// activity not kept is not answered.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,6 +65,8 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_MERGESERVER_OPENTIME, MergeOpenTime);
             table.Add(TCPGameServerCmds.CMD_SPR_MERGESERVER_INFOS, MergeInfo);
             table.Add(TCPGameServerCmds.CMD_SPR_MERGESERVER_AWARD, MergeClaim);
+            table.Add(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, ActivityInfo);
+            table.Add(TCPGameServerCmds.CMD_SPR_ACTIVITY_AWARD, ActivityClaim);
         }
 
         /// <summary>
@@ -284,6 +292,96 @@ namespace ServerStandIn
             });
             Award.Send(connection, added);
             connection.SendProto(TCPGameServerCmds.CMD_SPR_MERGESERVER_AWARD, new ResHFActivityAwardData { type = MergeLoginType, value = asked.value, resCode = result });
+        }
+    
+        private const int VipAward = 25;
+        private const int AwardNotReached = 0;
+        private const int AwardToClaim = 1;
+        private const int AwardClaimed = 2;
+
+        private static int AwardValue(Store.Role role, Mall.Achievement award)
+        {
+            return award.Type == VipAward ? Vip.Level(role.Events.VipExp) : role.LoginDays;
+        }
+
+        private static int AwardState(Store.Role role, Mall.Activity activity, Mall.Achievement award)
+        {
+            if (role.Events.ActivityClaims.Contains(activity.Id + ":" + award.ID))
+            {
+                return AwardClaimed;
+            }
+            return AwardValue(role, award) >= award.Condition1 ? AwardToClaim : AwardNotReached;
+        }
+
+        /// <summary>
+        /// The activity's awards and the role's value and state of each.
+        /// </summary>
+        private static MsgMActivityRsp ActivityOf(Store.Role role, Mall.Activity activity)
+        {
+            MsgMActivityRsp rsp = new MsgMActivityRsp
+            {
+                m_activity = new MActivityData { m_Id = activity.Id, m_beginDate = DateTime.Now.Date, m_endDate = DateTime.Now.Date.AddDays(7) },
+                m_archiements = new Dictionary<int, MsgAchievementItem>(),
+                m_roleActivity = new MRoleActivity { m_achievements = new Dictionary<int, MActivityRoleAchievement>(), m_custom = string.Empty },
+            };
+            foreach (Mall.Achievement award in activity.Achievements)
+            {
+                Dictionary<int, List<GoodsData>> goods = new Dictionary<int, List<GoodsData>>();
+                for (int occupation = (int)AldaRix.GameEngine.Logic.Occupation.Warrior; occupation < (int)AldaRix.GameEngine.Logic.Occupation.MaxOccupation; occupation++)
+                {
+                    goods[occupation] = award.Goods.Select(g => new GoodsData { GoodsID = g.GoodsID, GCount = g.GCount, Binding = g.Binding, Props = string.Empty, Jewellist = string.Empty, Starttime = Leader.NoTime, Endtime = Leader.NoTime }).ToList();
+                }
+                rsp.m_archiements[award.ID] = new MsgAchievementItem { ActID = activity.Id, ID = award.ID, Name = award.Name, Type = award.Type, Condition1 = award.Condition1, Description = string.Empty, Awards = goods };
+                rsp.m_roleActivity.m_achievements[award.ID] = new MActivityRoleAchievement { m_id = award.ID, m_value = AwardValue(role, award), m_awardState = AwardState(role, activity, award) };
+            }
+            return rsp;
+        }
+
+        /// <summary>
+        /// MsgMActivityReq. Answers the activity kept of that id.
+        /// </summary>
+        private static void ActivityInfo(Connection connection, Request request)
+        {
+            MsgMActivityReq asked = DataHelperEx.BytesToObject<MsgMActivityReq>(request.Bytes, 0, request.Bytes.Length);
+            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            Mall.Activity activity = asked != null ? Mall.Setup.Activities.FirstOrDefault(a => a.Id == asked.m_Id) : null;
+            if (role == null || activity == null)
+            {
+                connection.Server.Log("{0} -> {1}: no such activity, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                return;
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, connection.Server.Store.Read(role, r => ActivityOf(r, activity)));
+        }
+
+        /// <summary>
+        /// MsgMActivityAwardReq. A reached award, once (and while the bag has room): its goods; answers the
+        /// activity.
+        /// </summary>
+        private static void ActivityClaim(Connection connection, Request request)
+        {
+            MsgMActivityAwardReq asked = DataHelperEx.BytesToObject<MsgMActivityAwardReq>(request.Bytes, 0, request.Bytes.Length);
+            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            Mall.Activity activity = asked != null ? Mall.Setup.Activities.FirstOrDefault(a => a.Id == asked.m_Id) : null;
+            Mall.Achievement award = activity != null ? activity.Achievements.FirstOrDefault(a => a.ID == asked.m_achiementId) : null;
+            if (role == null || award == null)
+            {
+                connection.Server.Log("{0} -> {1}: no such award, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                return;
+            }
+            List<Store.Goods> added = new List<Store.Goods>();
+            MsgMActivityRsp rsp = null;
+            GameServers server = connection.Server;
+            server.Store.Change(role, r =>
+            {
+                if (AwardState(r, activity, award) == AwardToClaim && Award.HasRoom(r, award.Goods.Count))
+                {
+                    added = Award.Give(server.Store, r, award.Goods);
+                    r.Events.ActivityClaims.Add(activity.Id + ":" + award.ID);
+                }
+                rsp = ActivityOf(r, activity);
+            });
+            Award.Send(connection, added);
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_ACTIVITY_AWARD, rsp);
         }
     }
 }

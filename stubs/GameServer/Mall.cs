@@ -77,17 +77,43 @@ namespace ServerStandIn
             public List<Seed.SeedGoods> Goods { get; set; } = new List<Seed.SeedGoods>();
         }
 
+        /// <summary>
+        /// An award of an operator's activity (Events.cs): its condition (Type 25 a VIP level, any other the
+        /// days the role has begun the game on) and goods.
+        /// </summary>
+        public sealed class Achievement
+        {
+            public int ID { get; set; }
+
+            public string Name { get; set; }
+
+            public int Type { get; set; }
+
+            public int Condition1 { get; set; }
+
+            public List<Seed.SeedGoods> Goods { get; set; } = new List<Seed.SeedGoods>();
+        }
+
+        public sealed class Activity
+        {
+            public int Id { get; set; }
+
+            public List<Achievement> Achievements { get; set; } = new List<Achievement>();
+        }
+
         public sealed class EventSettings
         {
             public List<Shop> Shops { get; set; } = new List<Shop>();
 
             public List<GiftCode> GiftCodes { get; set; } = new List<GiftCode>();
+
+            public List<Activity> Activities { get; set; } = new List<Activity>();
         }
 
         private static EventSettings s_Setup;
 
         /// <summary>
-        /// The shops and gift codes of events.json beside the program.
+        /// The shops, gift codes and operators' activities of events.json beside the program.
         /// </summary>
         public static EventSettings Setup
         {

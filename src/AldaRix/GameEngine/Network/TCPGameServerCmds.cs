@@ -805,5 +805,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GETALLSHOPINFO = 32300,
         // A VIP level's pack bought, sent as a bare number.
         CMD_SPR_BUYVIPLEVELAWARD = 884,
+        // An activity's award claimed (MsgMActivityAwardReq), sent as a bare number.
+        CMD_SPR_ACTIVITY_AWARD = 17226,
     }
 }
