@@ -26,9 +26,12 @@ namespace ServerStandIn
         public int VipBoughtFlag { get; set; }
 
         /// <summary>
-        /// The online gifts claimed today (yyyy-MM-dd, the server's date): how many.
+        /// The online gifts claimed today (yyyy-MM-dd, the server's date): how many; and when the role first began
+        /// the game today (unix seconds), from which its time online today counts.
         /// </summary>
         public string OnlineDate { get; set; }
+
+        public long OnlineSince { get; set; }
 
         public int OnlineStep { get; set; }
 
@@ -40,11 +43,12 @@ namespace ServerStandIn
         public List<string> GiftCodes { get; set; } = new List<string>();
 
         /// <summary>
-        /// The seven-day goals claimed, by "day:itemID", and the merged-server login gifts claimed (MergeLogin IDs).
+        /// The seven-day goals claimed, by "day:itemID", and the merged-server login gifts claimed, by
+        /// "yyyy-MM-dd:MergeLogin ID" (a gift a day).
         /// </summary>
         public List<string> SevenDayClaims { get; set; } = new List<string>();
 
-        public List<int> MergeLoginClaims { get; set; } = new List<int>();
+        public List<string> MergeLoginClaims { get; set; } = new List<string>();
 
         /// <summary>
         /// The returning players' awards claimed, by "activityID:achievementID".

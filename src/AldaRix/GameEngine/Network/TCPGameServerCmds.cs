@@ -809,5 +809,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GOTOMAP = 194,
         CMD_SPR_AUTOFIGHT = 183,
         CMD_SPR_FINDMONSTER = 269,
+        // An activity's award claimed (MsgMActivityAwardReq), sent as a bare number.
+        CMD_SPR_ACTIVITY_AWARD = 17226,
     }
 }
