@@ -103,6 +103,9 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_CHAT:
                 ProcessChatMessage(e.fields);
                 return;
+            case TCPGameServerCmds.CMD_SPR_QUERY_CHENGJIU_DATA:
+                Global.Data.ChengJiuData = DataHelperEx.BytesToObject<ChengJiuData>(e.bytesData, 0, e.bytesData.Length);
+                return;
             case TCPGameServerCmds.CMD_SPR_EQUIPPROPS:
                 {
                     Global.Data.CurrentPropData = DataHelperEx.BytesToObject<EquipPropsData>(e.bytesData, 0, e.bytesData.Length);

@@ -105,6 +105,11 @@ namespace ServerStandIn
         /// </summary>
         public Growb.SeedPart Growb { get; set; }
 
+        /// <summary>
+        /// The role's record in the achievements, copies, towers, bosses, arenas and battle activities (CopyRecord.cs).
+        /// </summary>
+        public CopyRecord.SeedPart Copies { get; set; }
+
         public static Seed Load(string path)
         {
             JsonSerializerOptions options = new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -197,6 +202,10 @@ namespace ServerStandIn
             if (Growb != null)
             {
                 Growb.Give(store, role);
+            }
+            if (Copies != null)
+            {
+                Copies.Give(role);
             }
             role.Seeded = true;
         }

@@ -109,6 +109,11 @@ namespace ServerStandIn
             /// The mall, VIP, welfare, events and draws (EventRecord.cs).
             /// </summary>
             public EventRecord Events { get; set; } = new EventRecord();
+
+            /// <summary>
+            /// The achievements, copies, towers, bosses, arenas and battle activities (CopyRecord.cs).
+            /// </summary>
+            public CopyRecord Copies { get; set; } = new CopyRecord();
         }
 
         /// <summary>

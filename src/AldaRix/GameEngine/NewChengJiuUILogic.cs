@@ -37,6 +37,23 @@ namespace AldaRix.GameEngine
             return UIEngine.E_UIWindows_Type.E_UIWindows_ChengJiuBase;
         }
 
+        /// <summary>
+        /// 注册网络通信处理函数: the achievements' list (kept by the world in Global.Data.ChengJiuData) and a claim's
+        /// result:chengJiuID.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_CHENGJIU_DATA, e => RefreshChengJiuData());
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_FETCH_CHENGJIU_AWARD, e =>
+            {
+                if (Convert.ToInt32(e.fields[0]) >= 0)
+                {
+                    delayYiJianLingQu(Convert.ToInt32(e.fields[1]));
+                }
+            });
+        }
+
         public override E_UIWindow_Level UIWindowLevel()
         {
             return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
