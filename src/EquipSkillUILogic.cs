@@ -5,6 +5,15 @@ using Server.Data;
 
 public class EquipSkillUILogic : AldaRix.UIEngine.SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the set answered after a skill is put in a key reaches the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ZHANHUN_SCHEME_SKILL, e => RefreshSkill(DataHelperEx.BytesToObject<ZhanHunSchemeData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     private const string AttrLabel = "AttrLabel";
     private const string AttrValue = "AttrValue";
     private const string addValue = "addValue";

@@ -215,6 +215,11 @@ public partial class PlayZone
         {
             SkillManager.UpdateRoleSkillList(DataHelperEx.BytesToObject<Server.Data.SCSkillLevelUp>(e.bytesData, 0, e.bytesData.Length));
         });
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_ACTIVE_SKILL, delegate(MUSocketConnectEventArgs e)
+        {
+            Server.Data.SkillData skill = DataHelperEx.BytesToObject<Server.Data.SkillData>(e.bytesData, 0, e.bytesData.Length);
+            SkillManager.AddSkillData(skill.DbID, skill.SkillID, skill.SkillLevel);
+        });
 
         RegisterSocketEvent(TCPGameServerCmds.CMD_ELEMENT_GUARD_STONE_LEVEL_UP, YSGuardUILogic.CMD_ELEMENT_GUARD_STONE_LEVEL_UPResponse);
         RegisterSocketEvent(TCPGameServerCmds.CMD_ELEMENT_SOUL_STONE_LEVEL_UP, YSGuardUILogic.CMD_ELEMENT_SOUL_STONE_LEVEL_UPResponse);

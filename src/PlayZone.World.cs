@@ -169,6 +169,17 @@ public partial class PlayZone
                     }
                 }
                 return;
+            case TCPGameServerCmds.CMD_SPR_ZHANHUN_SCHEME_SKILL:
+                {
+                    ZhanHunSchemeData scheme = DataHelperEx.BytesToObject<ZhanHunSchemeData>(e.bytesData, 0, e.bytesData.Length);
+                    AldaRix.GameFramework.Logic.Super.HideNetWaiting();
+                    if (null != scheme)
+                    {
+                        Global.Data.roleData.ZhanHunSchemes[scheme.SchemeID] = scheme;
+                        SkillManager.ResetSkillData();
+                    }
+                }
+                return;
             case TCPGameServerCmds.CMD_SPR_GETHUODONGDATA:
                 Global.Data.MyHuoDongData = DataHelperEx.BytesToObject<HuodongData>(e.bytesData, 0, e.bytesData.Length);
                 return;

@@ -14,8 +14,8 @@ using UnityEngine;
 public class SkillUILogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the answers to raising, activating and awakening skills reach the window while
-    /// it is open.
+    /// 注册网络通信处理函数: the answers to raising, activating and awakening skills and to setting a skill in a
+    /// bar's key reach the window while it is open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
@@ -23,6 +23,7 @@ public class SkillUILogic : SelroRel
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_UPSKILLLEVEL, e => RefreshUpgradeSkill(DataHelperEx.BytesToObject<Server.Data.SCSkillLevelUp>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVE_SKILL, e => RefreshActiveSkill(DataHelperEx.BytesToObject<Server.Data.SkillData>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVE_TALENT, e => ActiveSkillTalent(DataHelperEx.BytesToObject<Server.Data.SkillData>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ZHANHUN_SCHEME_SKILL, e => SwitchSkillRespond());
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_UPSKILLAWAKE, e => AwakeRespond(Global.SafeConvertToInt32(e.fields[0]) > 0, Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
     }
 

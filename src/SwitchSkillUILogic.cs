@@ -13,6 +13,15 @@ using UnityEngine;
 /// </summary>
 public class SwitchSkillUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the set answered after a skill is put in a key reaches the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ZHANHUN_SCHEME_SKILL, e => RefreshSkill(DataHelperEx.BytesToObject<ZhanHunSchemeData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     private const string Lock = "Lock";
     private const string SkillState = "SkillState";
     private const string ActiveSprite = "ActiveSprite";

@@ -77,6 +77,11 @@ namespace ServerStandIn
         }
 
         /// <summary>
+        /// The skill bar's sets as the role has changed them (by scheme: the skills of its keys).
+        /// </summary>
+        public Dictionary<int, int[]> SkillBars { get; set; } = new Dictionary<int, int[]>();
+
+        /// <summary>
         /// The alchemy exchanges' uses (by ZhiHuan.xml ID) on the day (yyyy-MM-dd) they count for.
         /// </summary>
         public string LianZhiDate { get; set; }

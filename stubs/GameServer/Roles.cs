@@ -334,6 +334,7 @@ namespace ServerStandIn
                 }
                 data.ZhanHunSchemes[scheme] = new ZhanHunSchemeData { SchemeID = scheme, SkillIDs = keys };
             }
+            GrowthSkills.FillBars(server.Store, role, data);
             // The warehouse (its goods at Goods.WarehouseSite, listed when asked) has the client's default grids open.
             data.MyPortableBagData = new PortableBagData { ExtGridNum = Global.DefaultPortableGridNum };
             // The worn slots' records (EquipGridIndex 0 to Max-1): no forging, no enchantment yet.
