@@ -1,12 +1,10 @@
 // Stand-in for the game's servers: the role's record in the growth systems of the character, equipment, synthesis,
 // wings and mounts (kept in the store with the role, given at begin game as RoleData carries it), what a run's seed
-// file gives of it (--seed, its "Growth" part), and the client's config tables these systems' answers read (the XML
-// tables of src/GameRes, found above the program's folder, as MapSettings finds the map settings).
+// file gives of it (--seed, its "Growth" part), and the costs of the client's config tables (ConfigRows) these systems'
+// answers take from what the role holds.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 
@@ -188,34 +186,6 @@ namespace ServerStandIn
                 data.Constitution = r.Growth.Constitution;
                 return data;
             });
-        }
-
-        /// <summary>
-        /// The rows of a config table of the client (Config/&lt;file&gt; of the GameRes bundle): the root's children;
-        /// none when src/GameRes ships no such file.
-        /// </summary>
-        public static IEnumerable<XElement> Rows(string file)
-        {
-            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "src", "GameRes", "GameSite", "local", "GameRes.unity3d", "Config", file);
-                if (File.Exists(path))
-                {
-                    return XDocument.Load(path).Root.Elements();
-                }
-            }
-            return new XElement[0];
-        }
-
-        public static int Int(XElement row, string name)
-        {
-            int value;
-            return int.TryParse((string)row.Attribute(name), out value) ? value : 0;
-        }
-
-        public static string Text(XElement row, string name)
-        {
-            return (string)row.Attribute(name) ?? string.Empty;
         }
 
         /// <summary>

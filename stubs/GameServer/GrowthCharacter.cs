@@ -93,12 +93,12 @@ namespace ServerStandIn
             }
             int titleID = request.IntField(2);
             bool wear = request.IntField(3) == Wear;
-            XElement row = Growth.Rows("Fashion.xml").FirstOrDefault(x => Growth.Int(x, "ID") == titleID);
+            XElement row = ConfigRows.Rows("Config/Fashion.xml", "Fashion").FirstOrDefault(x => ConfigRows.Int(x, "ID") == titleID);
             int result = TitleUnknown;
             if (row != null)
             {
-                int goodsID = Growth.Int(row, "Title");
-                bool permanent = Growth.Int(row, "Sort") == 1;
+                int goodsID = ConfigRows.Int(row, "Title");
+                bool permanent = ConfigRows.Int(row, "Sort") == 1;
                 connection.Server.Store.Change(role, r =>
                 {
                     Growth g = r.Growth;
@@ -138,19 +138,19 @@ namespace ServerStandIn
             connection.Server.Store.Change(role, r =>
             {
                 int next = r.Growth.ZhuanZhiLv + 1;
-                XElement row = Growth.Rows("NewZhuanZhi.xml").FirstOrDefault(x => Growth.Int(x, "Occupation") == r.Occupation && Growth.Int(x, "Rank") == next);
+                XElement row = ConfigRows.Rows("Config/NewZhuanZhi.xml", "ZhuanZhi").FirstOrDefault(x => ConfigRows.Int(x, "Occupation") == r.Occupation && ConfigRows.Int(x, "Rank") == next);
                 if (row == null)
                 {
                     ret = ZhuanZhiNoRank;
                     return;
                 }
-                if (r.Level < Growth.Int(row, "NeedLevel"))
+                if (r.Level < ConfigRows.Int(row, "NeedLevel"))
                 {
                     ret = ZhuanZhiLevel;
                     return;
                 }
-                int money = Growth.Int(row, "NeedMoney");
-                if (r.Money1 < money || (changes = Growth.Take(r, Growth.Costs(Growth.Text(row, "NeedGoods")))) == null)
+                int money = ConfigRows.Int(row, "NeedMoney");
+                if (r.Money1 < money || (changes = Growth.Take(r, Growth.Costs(ConfigRows.Str(row, "NeedGoods")))) == null)
                 {
                     ret = ZhuanZhiCost;
                     return;

@@ -75,21 +75,21 @@ namespace ServerStandIn
                 }
                 level = goods.ForgeLevel;
                 binding = goods.Binding;
-                XElement row = Growth.Rows("QiangHua.xml").FirstOrDefault(x => Growth.Int(x, "Level") == level + 1);
+                XElement row = ConfigRows.Rows("Config/QiangHua.xml", "QiangHua").FirstOrDefault(x => ConfigRows.Int(x, "Level") == level + 1);
                 if (row == null)
                 {
                     return;
                 }
-                List<KeyValuePair<int, int>> costs = Growth.Costs(Growth.Text(row, "Prop_0"));
+                List<KeyValuePair<int, int>> costs = Growth.Costs(ConfigRows.Str(row, "Prop_0"));
                 if (type == ProtectStone)
                 {
-                    costs.AddRange(Growth.Costs(Growth.Text(row, "Protect_stone")));
+                    costs.AddRange(Growth.Costs(ConfigRows.Str(row, "Protect_stone")));
                 }
                 else if (type == SureStone)
                 {
-                    costs.AddRange(Growth.Costs(Growth.Text(row, "QiangHuaBiChengXiaoHao")).Take(1));
+                    costs.AddRange(Growth.Costs(ConfigRows.Str(row, "QiangHuaBiChengXiaoHao")).Take(1));
                 }
-                long money = Growth.Int(row, "Money");
+                long money = ConfigRows.Int(row, "Money");
                 if (r.Money1 + r.YinLiang < money || (changes = Growth.Take(r, costs)) == null)
                 {
                     return;
@@ -133,13 +133,13 @@ namespace ServerStandIn
                 {
                     return;
                 }
-                XElement row = Growth.Rows("BaoShi.xml").FirstOrDefault(x => Growth.Int(x, "Id") == stack.GoodsID);
-                if (row == null || Growth.Int(row, "GemToGroove") != colour || r.Money1 < Growth.Int(row, "InsertGold"))
+                XElement row = ConfigRows.Rows("Config/BaoShi.xml", "BaoShi").FirstOrDefault(x => ConfigRows.Int(x, "Id") == stack.GoodsID);
+                if (row == null || ConfigRows.Int(row, "GemToGroove") != colour || r.Money1 < ConfigRows.Int(row, "InsertGold"))
                 {
                     return;
                 }
                 changes = Growth.Take(r, new[] { new KeyValuePair<int, int>(stack.GoodsID, 1) });
-                r.Money1 -= Growth.Int(row, "InsertGold");
+                r.Money1 -= ConfigRows.Int(row, "InsertGold");
                 // The client reads a groove's number up to 10 as a colour, above it as the gem's id.
                 long id = server.Store.NewGoodsID();
                 while (id <= MaxColour)

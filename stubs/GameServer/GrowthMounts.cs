@@ -34,12 +34,12 @@ namespace ServerStandIn
 
         private static XElement LevelRow(int id)
         {
-            return Growth.Rows("MountsLevelUp.xml").FirstOrDefault(x => Growth.Int(x, "ID") == id);
+            return ConfigRows.Rows("Config/MountsLevelUp.xml", "MountsLevelUp").FirstOrDefault(x => ConfigRows.Int(x, "ID") == id);
         }
 
         private static XElement LevelRow(int rank, int star)
         {
-            return Growth.Rows("MountsLevelUp.xml").FirstOrDefault(x => Growth.Int(x, "Rank") == rank && Growth.Int(x, "Star") == star);
+            return ConfigRows.Rows("Config/MountsLevelUp.xml", "MountsLevelUp").FirstOrDefault(x => ConfigRows.Int(x, "Rank") == rank && ConfigRows.Int(x, "Star") == star);
         }
 
         /// <summary>
@@ -48,8 +48,8 @@ namespace ServerStandIn
         /// </summary>
         private static List<SCModGoods> TakeCost(Store.Role role, XElement row)
         {
-            int money = Growth.Int(row, "NeedJinBi");
-            List<SCModGoods> changes = role.Money1 >= money ? Growth.Take(role, Growth.Costs(Growth.Text(row, "NeedGoods"))) : null;
+            int money = ConfigRows.Int(row, "NeedJinBi");
+            List<SCModGoods> changes = role.Money1 >= money ? Growth.Take(role, Growth.Costs(ConfigRows.Str(row, "NeedGoods"))) : null;
             if (changes != null)
             {
                 role.Money1 -= money;
@@ -73,14 +73,14 @@ namespace ServerStandIn
             {
                 Growth.MountRecord mount = r.Growth.Mount;
                 XElement row = mount != null ? LevelRow(mount.MountID) : null;
-                XElement next = row != null ? LevelRow(Growth.Int(row, "Rank"), Growth.Int(row, "Star") + 1) : null;
+                XElement next = row != null ? LevelRow(ConfigRows.Int(row, "Rank"), ConfigRows.Int(row, "Star") + 1) : null;
                 if (next != null && (changes = TakeCost(r, row)) != null)
                 {
-                    mount.StarExp += Growth.Int(row, "GoodExp");
-                    if (mount.StarExp >= Growth.Int(row, "LevelUpExp"))
+                    mount.StarExp += ConfigRows.Int(row, "GoodExp");
+                    if (mount.StarExp >= ConfigRows.Int(row, "LevelUpExp"))
                     {
-                        mount.StarExp -= Growth.Int(row, "LevelUpExp");
-                        mount.MountID = Growth.Int(next, "ID");
+                        mount.StarExp -= ConfigRows.Int(row, "LevelUpExp");
+                        mount.MountID = ConfigRows.Int(next, "ID");
                     }
                 }
                 answer = ToMountsData(mount);
@@ -113,17 +113,17 @@ namespace ServerStandIn
                 {
                     return;
                 }
-                int rank = Growth.Int(row, "Rank");
-                XElement rankRow = Growth.Rows("MountsRankUp.xml").FirstOrDefault(x => Growth.Int(x, "Rank") == rank + 1);
+                int rank = ConfigRows.Int(row, "Rank");
+                XElement rankRow = ConfigRows.Rows("Config/MountsRankUp.xml", "MountsRankUp").FirstOrDefault(x => ConfigRows.Int(x, "Rank") == rank + 1);
                 XElement first = LevelRow(rank + 1, 0);
-                if (LevelRow(rank, Growth.Int(row, "Star") + 1) == null && rankRow != null && first != null && (changes = TakeCost(r, rankRow)) != null)
+                if (LevelRow(rank, ConfigRows.Int(row, "Star") + 1) == null && rankRow != null && first != null && (changes = TakeCost(r, rankRow)) != null)
                 {
                     mount.FailedNum++;
-                    if (mount.FailedNum >= Growth.Int(rankRow, "RankUpExp"))
+                    if (mount.FailedNum >= ConfigRows.Int(rankRow, "RankUpExp"))
                     {
                         mount.FailedNum = 0;
                         mount.StarExp = 0;
-                        mount.MountID = Growth.Int(first, "ID");
+                        mount.MountID = ConfigRows.Int(first, "ID");
                     }
                 }
                 answer = ToMountsData(mount);

@@ -55,29 +55,29 @@ namespace ServerStandIn
                 return;
             }
             int skillID = request.IntField(1);
-            XElement act = Growth.Rows("SkillAct.xml").FirstOrDefault(x => Growth.Int(x, "ID") == skillID);
+            XElement act = ConfigRows.Rows("Config/SkillAct.xml", "SkillAct").FirstOrDefault(x => ConfigRows.Int(x, "ID") == skillID);
             Store.Skill learned = null;
             List<SCModGoods> changes = null;
             GameServers server = connection.Server;
             server.Store.Change(role, r =>
             {
-                int main = act != null ? Growth.Int(act, "MainSkillID") : 0;
+                int main = act != null ? ConfigRows.Int(act, "MainSkillID") : 0;
                 Store.Skill mainSkill = r.Skills.FirstOrDefault(k => k.SkillID == main);
-                if (act == null || r.Skills.Any(k => k.SkillID == skillID) || r.Level < Growth.Int(act, "NeedLevel")
-                    || (main != 0 && (mainSkill == null || mainSkill.SkillLevel < Growth.Int(act, "MainSLevel"))) || r.Money1 < Growth.Int(act, "NeedMoney"))
+                if (act == null || r.Skills.Any(k => k.SkillID == skillID) || r.Level < ConfigRows.Int(act, "NeedLevel")
+                    || (main != 0 && (mainSkill == null || mainSkill.SkillLevel < ConfigRows.Int(act, "MainSLevel"))) || r.Money1 < ConfigRows.Int(act, "NeedMoney"))
                 {
                     return;
                 }
                 List<KeyValuePair<int, int>> costs = new List<KeyValuePair<int, int>>();
-                if (Growth.Int(act, "NeedGoods") > 0)
+                if (ConfigRows.Int(act, "NeedGoods") > 0)
                 {
-                    costs.Add(new KeyValuePair<int, int>(Growth.Int(act, "NeedGoods"), Growth.Int(act, "NeedGoodsNum")));
+                    costs.Add(new KeyValuePair<int, int>(ConfigRows.Int(act, "NeedGoods"), ConfigRows.Int(act, "NeedGoodsNum")));
                 }
                 if ((changes = Growth.Take(r, costs)) == null)
                 {
                     return;
                 }
-                r.Money1 -= Growth.Int(act, "NeedMoney");
+                r.Money1 -= ConfigRows.Int(act, "NeedMoney");
                 learned = new Store.Skill { DbID = server.Store.NewSkillDbID(), SkillID = skillID, SkillLevel = 1 };
                 r.Skills.Add(learned);
             });
@@ -103,7 +103,7 @@ namespace ServerStandIn
             }
             int skillID = request.IntField(1);
             bool oneKey = request.IntField(2) == 1;
-            XElement row = Growth.Rows("SkillLevelUp.xml").FirstOrDefault(x => Growth.Int(x, "ID") == skillID);
+            XElement row = ConfigRows.Rows("Config/SkillLevelUp.xml", "JiNeng").FirstOrDefault(x => ConfigRows.Int(x, "ID") == skillID);
             SCSkillLevelUp answer = null;
             connection.Server.Store.Change(role, r =>
             {
@@ -113,11 +113,11 @@ namespace ServerStandIn
                     return;
                 }
                 int raised = 0;
-                while (skill.SkillLevel < r.Level && skill.SkillLevel < Growth.Int(row, "MaxLevel"))
+                while (skill.SkillLevel < r.Level && skill.SkillLevel < ConfigRows.Int(row, "MaxLevel"))
                 {
                     double rate;
-                    double.TryParse(Growth.Text(row, "MoneyRate"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out rate);
-                    long cost = (long)Math.Round(Growth.Int(row, "NeedJinBi") + Growth.Int(row, "MoneyMulti") * Math.Pow(skill.SkillLevel - 1, rate));
+                    double.TryParse(ConfigRows.Str(row, "MoneyRate"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out rate);
+                    long cost = (long)Math.Round(ConfigRows.Int(row, "NeedJinBi") + ConfigRows.Int(row, "MoneyMulti") * Math.Pow(skill.SkillLevel - 1, rate));
                     if (r.Money1 < cost)
                     {
                         break;

@@ -57,20 +57,20 @@ namespace ServerStandIn
             List<SCModGoods> changes = null;
             Store.Goods made = null;
             GameServers server = connection.Server;
-            XElement row = Growth.Rows("GoodsMergeItems.xml").FirstOrDefault(x => Growth.Int(x, "ID") == request.IntField(1));
+            XElement row = ConfigRows.Rows("Config/GoodsMergeItems.xml", "Item").FirstOrDefault(x => ConfigRows.Int(x, "ID") == request.IntField(1));
             server.Store.Change(role, r =>
             {
                 if (row == null || Leader.FreeBagIndex(r) < 0)
                 {
                     return;
                 }
-                long money = (long)Math.Max(0, Growth.Int(row, "Money")) * count;
+                long money = (long)Math.Max(0, ConfigRows.Int(row, "Money")) * count;
                 if (r.Money1 + r.YinLiang < money)
                 {
                     code = MergeNoMoney;
                     return;
                 }
-                changes = Growth.Take(r, Growth.Costs(Growth.Text(row, "OrigGoodsIDs")).Select(c => new KeyValuePair<int, int>(c.Key, c.Value * count)));
+                changes = Growth.Take(r, Growth.Costs(ConfigRows.Str(row, "OrigGoodsIDs")).Select(c => new KeyValuePair<int, int>(c.Key, c.Value * count)));
                 if (changes == null)
                 {
                     return;
@@ -78,7 +78,7 @@ namespace ServerStandIn
                 long fromYinLiang = Math.Min(money, r.YinLiang);
                 r.YinLiang -= fromYinLiang;
                 r.Money1 -= money - fromYinLiang;
-                made = Leader.AddToBag(server.Store, r, Growth.Int(row, "NewGoodsCode"), count, 0);
+                made = Leader.AddToBag(server.Store, r, ConfigRows.Int(row, "NewGoodsCode"), count, 0);
                 code = count;
             });
             Growth.Send(connection, changes);
@@ -117,9 +117,9 @@ namespace ServerStandIn
             connection.Server.Store.Change(role, r =>
             {
                 Dictionary<int, int> uses = UsesToday(r);
-                foreach (XElement row in Growth.Rows("ZhiHuan.xml"))
+                foreach (XElement row in ConfigRows.Rows("Config/ZhiHuan.xml", "ZhiHuan"))
                 {
-                    int id = Growth.Int(row, "ID");
+                    int id = ConfigRows.Int(row, "ID");
                     int used;
                     data.HadDoCnt[id] = uses.TryGetValue(id, out used) ? used : 0;
                 }
@@ -191,7 +191,7 @@ namespace ServerStandIn
                 return;
             }
             int type = request.IntField(1);
-            XElement row = Growth.Rows("ZhiHuan.xml").FirstOrDefault(x => Growth.Int(x, "ID") == type);
+            XElement row = ConfigRows.Rows("Config/ZhiHuan.xml", "ZhiHuan").FirstOrDefault(x => ConfigRows.Int(x, "ID") == type);
             QueryLianZhiData data = new QueryLianZhiData { ErrorCode = LianZhiRefused, HadDoCnt = new Dictionary<int, int>() };
             List<Store.Goods> given = new List<Store.Goods>();
             GameServers server = connection.Server;
@@ -200,24 +200,24 @@ namespace ServerStandIn
                 Dictionary<int, int> uses = UsesToday(r);
                 int used;
                 uses.TryGetValue(type, out used);
-                int free = row != null ? Growth.Int(row, "FreeTime") : 0;
-                if (row == null || used >= free + AtUse(Growth.Text(row, "ChangeTimeVIP"), 0))
+                int free = row != null ? ConfigRows.Int(row, "FreeTime") : 0;
+                if (row == null || used >= free + AtUse(ConfigRows.Str(row, "ChangeTimeVIP"), 0))
                 {
                     return;
                 }
-                List<KeyValuePair<int, int>> items = Growth.Costs(Growth.Text(row, "GetItem"));
+                List<KeyValuePair<int, int>> items = Growth.Costs(ConfigRows.Str(row, "GetItem"));
                 if (r.Goods.Count(g => g.Site == Leader.BagSite && g.Using == 0) + items.Count > r.BagNum)
                 {
                     data.ErrorCode = LianZhiBagFull;
                     return;
                 }
                 int paid = Math.Max(0, used - free);
-                if (used >= free && !ChangeMoney(r, Growth.Int(row, "ConsumeType"), -AtUse(Growth.Text(row, "ConsumeNum"), paid)))
+                if (used >= free && !ChangeMoney(r, ConfigRows.Int(row, "ConsumeType"), -AtUse(ConfigRows.Str(row, "ConsumeNum"), paid)))
                 {
                     data.ErrorCode = LianZhiNoMoney;
                     return;
                 }
-                ChangeMoney(r, Growth.Int(row, "GetCType"), AtUse(Growth.Text(row, "GetCNum"), paid));
+                ChangeMoney(r, ConfigRows.Int(row, "GetCType"), AtUse(ConfigRows.Str(row, "GetCNum"), paid));
                 foreach (KeyValuePair<int, int> item in items)
                 {
                     given.Add(Leader.AddToBag(server.Store, r, item.Key, item.Value, 0));

@@ -47,9 +47,9 @@ namespace ServerStandIn
         /// </summary>
         private static int FeatherLevel(Growth growth, XElement feather)
         {
-            int id = Growth.Int(feather, "ID");
+            int id = ConfigRows.Int(feather, "ID");
             int level;
-            if (growth.WingID <= 0 || Growth.Int(feather, "Level") > growth.WingID)
+            if (growth.WingID <= 0 || ConfigRows.Int(feather, "Level") > growth.WingID)
             {
                 return 0;
             }
@@ -68,7 +68,7 @@ namespace ServerStandIn
             }
             SCWingLingYuItemList list = connection.Server.Store.Read(role, r => new SCWingLingYuItemList
             {
-                lingyus = Growth.Rows("Lingyu.xml").Select(x => new SCWingLingYuItem { ID = Growth.Int(x, "ID"), Level = FeatherLevel(r.Growth, x) }).ToList(),
+                lingyus = ConfigRows.Rows("Config/Lingyu.xml", "Lingyu").Select(x => new SCWingLingYuItem { ID = ConfigRows.Int(x, "ID"), Level = FeatherLevel(r.Growth, x) }).ToList(),
             });
             connection.SendProto(TCPGameServerCmds.CMD_SPR_GET_WINGLINGYU_LIST, list);
         }
@@ -107,16 +107,16 @@ namespace ServerStandIn
             int id = request.IntField(2);
             SCWingLingYuLevel answer = new SCWingLingYuLevel { ErrorCode = LingYuFailed, LingYuID = id };
             List<SCModGoods> changes = null;
-            XElement feather = Growth.Rows("Lingyu.xml").FirstOrDefault(x => Growth.Int(x, "ID") == id);
+            XElement feather = ConfigRows.Rows("Config/Lingyu.xml", "Lingyu").FirstOrDefault(x => ConfigRows.Int(x, "ID") == id);
             connection.Server.Store.Change(role, r =>
             {
                 int level = feather != null ? FeatherLevel(r.Growth, feather) : 0;
-                XElement next = Growth.Rows("Lingyulevel.xml").FirstOrDefault(x => Growth.Int(x, "Type") == id && Growth.Int(x, "Level") == level + 1);
+                XElement next = ConfigRows.Rows("Config/Lingyulevel.xml", "Lingyulevel").FirstOrDefault(x => ConfigRows.Int(x, "Type") == id && ConfigRows.Int(x, "Level") == level + 1);
                 if (level <= 0 || next == null)
                 {
                     return;
                 }
-                changes = TakeCost(r, request.IntField(1) == ByDiamonds, Growth.Text(next, "Item"), Growth.Int(next, "Diamond"), Growth.Int(next, "Gold"));
+                changes = TakeCost(r, request.IntField(1) == ByDiamonds, ConfigRows.Str(next, "Item"), ConfigRows.Int(next, "Diamond"), ConfigRows.Int(next, "Gold"));
                 if (changes == null)
                 {
                     return;
@@ -154,9 +154,9 @@ namespace ServerStandIn
                 }
                 int reached = 0;
                 XElement stage = null;
-                foreach (XElement row in Growth.Rows("ZhuLing.xml").Where(x => Growth.Int(x, "LeVel") <= g.WingID).OrderBy(x => Growth.Int(x, "LeVel")))
+                foreach (XElement row in ConfigRows.Rows("Config/ZhuLing.xml", "ZhuLing").Where(x => ConfigRows.Int(x, "LeVel") <= g.WingID).OrderBy(x => ConfigRows.Int(x, "LeVel")))
                 {
-                    reached += Growth.Int(row, "MaxValue");
+                    reached += ConfigRows.Int(row, "MaxValue");
                     if (g.WingZhuLingValue < reached)
                     {
                         stage = row;
@@ -168,7 +168,7 @@ namespace ServerStandIn
                     ret = ZhuLingFull;
                     return;
                 }
-                changes = TakeCost(r, request.IntField(1) == ByDiamonds, Growth.Text(stage, "Goods"), Growth.Int(stage, "ZuanShi"), Growth.Int(stage, "JinBi"));
+                changes = TakeCost(r, request.IntField(1) == ByDiamonds, ConfigRows.Str(stage, "Goods"), ConfigRows.Int(stage, "ZuanShi"), ConfigRows.Int(stage, "JinBi"));
                 if (changes == null)
                 {
                     return;
