@@ -1,5 +1,5 @@
 public enum BagTypes
 {
     Null = 0,
-    Guard = 1,
+    Guard = 1008,
 }

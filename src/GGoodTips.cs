@@ -60,7 +60,7 @@ public class GGoodTips : TMUIModulePanel
 
     /// <summary>
     /// The operations the owner's handler takes for these goods: the own bag's (CommonBackPackUILogic) wear or
-    /// use, sell and split, the pet bag for a pet, and put in while the bag serves the warehouse or a trade; take
+    /// use (the element guard box's wear of a guard or soul stone), sell and split, the pet bag for a pet, and put in while the bag serves the warehouse or a trade; take
     /// off for a worn piece; take back for the trade's own goods, the warehouse side and the furnace slots; put in
     /// for the furnace's list; buy in the market and the stores; put on sale from the stall's bag; select or
     /// cancel for the soul weapon. A tip with no sender (the worn piece compared) has none, and the operations raised
@@ -112,7 +112,7 @@ public class GGoodTips : TMUIModulePanel
                 }
                 else
                 {
-                    if (isEquip)
+                    if (isEquip || (vo != null && vo.Categoriy >= 1000 && vo.Categoriy <= 1002 && IsGuardBoxOpen()))
                     {
                         ops.Add(TipsOperationTypes.Peidai);
                     }
@@ -155,6 +155,15 @@ public class GGoodTips : TMUIModulePanel
                 break;
         }
         return ops;
+    }
+
+    /// <summary>
+    /// The element guard's box lists the guards and soul stones of the bag, which its tips wear (EnumSourceInType).
+    /// </summary>
+    private static bool IsGuardBoxOpen()
+    {
+        SelroRel box = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARDBOX);
+        return box != null && box.isOpen();
     }
 
     /// <summary>

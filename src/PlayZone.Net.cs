@@ -389,5 +389,44 @@ public partial class PlayZone
                 shield.RefreshUI(Convert.ToInt32(e.fields[3]), oldID);
             }
         });
+        // Goods moved between stores (MsgBagGoodsMoveRsp): out of the source store's list and into the destination's,
+        // then the element guard's windows (GoodsManager.Remove/AddSoulStoneByBagID).
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BAG_MOVE_GOODS, delegate(MUSocketConnectEventArgs e)
+        {
+            Server.Data.MsgBagGoodsMoveRsp moved = DataHelperEx.BytesToObject<Server.Data.MsgBagGoodsMoveRsp>(e.bytesData, 0, e.bytesData.Length);
+            if (null == moved || moved.m_errorCode != 0 || null == moved.m_goodsData)
+            {
+                return;
+            }
+            System.Collections.Generic.List<Server.Data.GoodsData> from = GoodsManager.GetGoodsDataListByBagID(moved.m_src_type);
+            Server.Data.GoodsData gd = null != from ? from.Find(x => x.Id == moved.m_goodsDbId) : null;
+            CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
+            if (null != gd)
+            {
+                if (moved.m_src_type == 0)
+                {
+                    GoodsManager.RemoveGoodsData(gd);
+                    if (null != backpack && backpack.isOpen())
+                    {
+                        backpack.RemoveBackpackGoods(gd);
+                    }
+                }
+                else
+                {
+                    from.Remove(gd);
+                }
+                GoodsManager.RemoveSoulStoneByBagID(moved.m_src_type, gd, moved.m_goodsDbId);
+            }
+            System.Collections.Generic.List<Server.Data.GoodsData> to = GoodsManager.GetGoodsDataListByBagID(moved.m_dest_type);
+            if (null != to)
+            {
+                to.Add(moved.m_goodsData);
+                if (moved.m_dest_type == 0 && null != backpack && backpack.isOpen())
+                {
+                    backpack.AddBackpackGoods(moved.m_goodsData);
+                }
+                GoodsManager.AddSoulStoneByBagID(moved.m_dest_type, moved.m_goodsData);
+            }
+        });
     }
 }

@@ -119,6 +119,8 @@ namespace ServerStandIn
         {
             store.Read(role, r =>
             {
+                data.GoodsDataList.RemoveAll(g => g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones);
+                ElementGuard.FillGrids(r, data);
                 foreach (GoodsData goods in data.GoodsDataList)
                 {
                     Store.Goods held = r.Goods.First(g => g.Id == goods.Id);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
 using Server.Data;
@@ -120,6 +121,34 @@ namespace Game.Tests.Growb
             Assert.True(RunUntil(() => ShenGeJueXingManager.IsJueXing && Held(3001).GCount == goods - 1));
             Assert.Equal(1, ShenGeJueXingManager.CurJieShu);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, false);
+        }
+
+        [Fact]
+        public void TheGuardBoxsTipWearsAGuardInTheFirstSlotAndItsLevelUpTakesTheLevelsMaterials()
+        {
+            m_Servers.EnterWorld();
+            GoodsData guard = Held(20501);
+            int materials = Held(20511).GCount;
+            YSGuardUILogic guards = Open<YSGuardUILogic>(E_UIWindows_Type.E_UIWindows_YSGUARD);
+            YSGuardBoxUILogic box = Window<YSGuardBoxUILogic>(E_UIWindows_Type.E_UIWindows_YSGUARDBOX);
+            Assert.True(RunUntil(() => box.isOpen() && box.isUILoadFinish));
+            GoodsIcon icon = null;
+            Assert.True(RunUntil(() => (icon = System.Array.Find(box.aTmUIPanel.GetComponentsInChildren<GoodsIcon>(), i => i.goodsData == guard)) != null));
+
+            GGoodTips.RaiseOperation(null, icon, TipsOperationTypes.Peidai, guard, null);
+
+            Assert.True(RunUntil(() => GoodsManager.GetCurGuard(0) != null));
+            Assert.Equal(guard.Id, GoodsManager.GetCurGuard(0).Id);
+            Assert.Null(Held(20501));
+            Assert.Equal("20501", Widget(guards, "TitleBg/Title").GetComponent<UILabel>().text);
+
+            Click(guards, "BtnUp");
+            YSGuardLvUpUILogic levelUp = Window<YSGuardLvUpUILogic>(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP);
+            Assert.True(RunUntil(() => levelUp.isOpen() && levelUp.isUILoadFinish));
+            Click(levelUp, "LevelUpBtn");
+            Assert.True(RunUntil(() => GoodsManager.GetCurGuard(0).Forge_level == 1 && Held(20511).GCount == materials - 1));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUARD, false);
         }
     }
 }
