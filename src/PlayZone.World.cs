@@ -13,6 +13,12 @@ using Server.Data;
 /// </summary>
 public partial class PlayZone
 {
+    /// <summary>
+    /// The star marks' bag, as the star chart's moves name it (XingHenDataManager.RequestGalaxyStoneLoad): new goods there
+    /// go to it, not to the leader's bag.
+    /// </summary>
+    private const int StarMarksBag = 1005;
+
     private void ProcessWorldCommand(MUSocketConnectEventArgs e)
     {
         switch ((TCPGameServerCmds)e.CmdID)
@@ -42,7 +48,11 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_ADD_GOODS:
                 {
                     GoodsData gd = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
-                    if (null != gd)
+                    if (null != gd && gd.Site == StarMarksBag)
+                    {
+                        XingHenDataManager.AddGoodsDataToXingHenBag(gd);
+                    }
+                    else if (null != gd)
                     {
                         if (null == Global.Data.roleData.GoodsDataList)
                         {

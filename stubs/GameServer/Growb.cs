@@ -72,15 +72,23 @@ namespace ServerStandIn
         public int AwakenLevel { get; set; }
 
         /// <summary>
+        /// The constellation's call money, which summons star marks.
+        /// </summary>
+        public int GalaxyCallMoney { get; set; }
+
+        /// <summary>
         /// What the seed file gives of the record, once.
         /// </summary>
         public sealed class SeedPart
         {
             public int LingLi { get; set; }
 
+            public int GalaxyCallMoney { get; set; }
+
             public void Give(Store store, Store.Role role)
             {
                 role.Growb.LingLi += LingLi;
+                role.Growb.GalaxyCallMoney += GalaxyCallMoney;
             }
         }
 
@@ -113,13 +121,13 @@ namespace ServerStandIn
 
         /// <summary>
         /// What RoleData carries of the record as the game begins (over the values begin game gives first): the goods'
-        /// levels, the fashions worn, the holy shield, the artifact, the LingLi and the god-head's awakening.
+        /// levels, the fashions worn, the holy shield, the artifact, the LingLi, the god-head's awakening and the call money.
         /// </summary>
         public static void Fill(Store store, Store.Role role, RoleData data)
         {
             store.Read(role, r =>
             {
-                data.GoodsDataList.RemoveAll(g => g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones);
+                data.GoodsDataList.RemoveAll(g => (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones) || g.Site == Constellation.Chart || g.Site == Constellation.MarksBag);
                 ElementGuard.FillGrids(r, data);
                 foreach (GoodsData goods in data.GoodsDataList)
                 {
@@ -135,6 +143,7 @@ namespace ServerStandIn
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiQiLevel] = r.Growb.ArtifactLevel;
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] = r.Growb.ArtifactSteps;
                 data.LingLi = r.Growb.LingLi;
+                data.GalaxyCallMoney = r.Growb.GalaxyCallMoney;
                 data.MyGHAData = r.Growb.AwakenStage > 0 ? new GodHoodArousalData { Stage = r.Growb.AwakenStage, Level = r.Growb.AwakenLevel } : null;
                 return data;
             });
@@ -148,6 +157,15 @@ namespace ServerStandIn
         {
             string path = GameRes(Path.Combine("GameRes.unity3d", file));
             return path != null ? XDocument.Load(path).Root.Elements() : new XElement[0];
+        }
+
+        /// <summary>
+        /// The value of a system parameter of Config/SystemParams.xml; empty for one it does not name.
+        /// </summary>
+        public static string Param(string name)
+        {
+            XElement param = Rows("Config/SystemParams.xml").FirstOrDefault(r => Text(r, "Name") == name);
+            return param != null ? Text(param, "Value") : string.Empty;
         }
 
         public static int Int(XElement row, string name)

@@ -150,5 +150,23 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUARD, false);
         }
+
+        [Fact]
+        public void ASummonCostsCallMoneyAndPutsTheStarMarkInItsBagEndingTheWait()
+        {
+            m_Servers.EnterWorld();
+            int callMoney = Global.Data.roleData.GalaxyCallMoney;
+            int marks = XingHenDataManager.GetBagAllXingHenGoodsData().Count;
+            XingHenZhaoHuanUILogic summon = Open<XingHenZhaoHuanUILogic>(E_UIWindows_Type.E_UIWindows_XingHenZhaoHuan);
+
+            summon.RequestChouJiang(XingHenZhaoHuanUILogic.DrawType.One);
+
+            Assert.True(Super.IsNetWaiting);
+            Assert.True(RunUntil(() => XingHenDataManager.GetBagAllXingHenGoodsData().Count == marks + 1 && !Super.IsNetWaiting));
+            Assert.Equal(callMoney - 1, Global.Data.roleData.GalaxyCallMoney);
+            Assert.Equal(600, ConfigVO<GoodVO>.Instance.GetData(XingHenDataManager.GetBagAllXingHenGoodsData()[marks].GoodsID).Categoriy);
+            Assert.DoesNotContain(Global.Data.roleData.GoodsDataList, g => g.Site == 1005);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_XingHenZhaoHuan, false);
+        }
     }
 }
