@@ -5,9 +5,10 @@
 public class BasePlayZone
 {
     /// <summary>
-    /// Milliseconds without a ping reply before the connection counts as lost.
+    /// Milliseconds without a ping reply (a command of the server) before the connection counts as
+    /// lost: longer than the minute between the client's heartbeats, which the server answers.
     /// </summary>
-    public const int PING_TIMEOUT = 10000;
+    public const int PING_TIMEOUT = 90000;
 
     public static int InWaitPingCount = 0;
     public static bool IsSpeedCheck = false;

@@ -80,9 +80,14 @@ public static class PlatSDKMgr
         Msdk.WGPlatform.Instance.WGLogout();
     }
 
+    /// <summary>
+    /// Switching the account: signed out, the account is forgotten ("uid" -1), so the next sign-in
+    /// asks the platform for an account again.
+    /// </summary>
     public static void ReLogin()
     {
         LoginOut(string.Empty);
+        Global.RootParams["uid"] = "-1";
         TencentPluginMgr._loginPlat = "none";
         LoginLogic login = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
         if (login != null)
@@ -95,6 +100,7 @@ public static class PlatSDKMgr
     {
         _payMoney = money;
         productId = productID;
+        MUDebug.Log(string.Format("PlatSDKMgr.Pay {0} (product {1}): unpaid", money, productID));
         if (callback != null)
         {
             callback(false, zhigouId, string.Empty);

@@ -18,8 +18,8 @@ public partial class PlayZone
 
     /// <summary>
     /// 游戏世界开始: the game manager calls this when the first map shows. The play zone takes the
-    /// commands of this login's connection; calling it again (the next map, or a new connection
-    /// after a reconnect) subscribes the current connection once.
+    /// commands and the loss of this login's connection; calling it again (the next map, or a new
+    /// connection after a reconnect) subscribes the current connection once.
     /// </summary>
     public void InitPlayZone()
     {
@@ -31,6 +31,17 @@ public partial class PlayZone
         }
         GameInstance.Game.SocketCommand -= GameSocketCommand;
         GameInstance.Game.SocketCommand += GameSocketCommand;
+        GameInstance.Game.SocketFailed -= GameSocketFailed;
+        GameInstance.Game.SocketFailed += GameSocketFailed;
+    }
+
+    /// <summary>
+    /// The connection is lost (told on the connection's thread): the reconnection follows on the
+    /// main thread.
+    /// </summary>
+    private void GameSocketFailed(object sender, MUSocketConnectEventArgs e)
+    {
+        MainGame.QueueOnMainThread(EnterReconnection);
     }
 
     /// <summary>
@@ -52,6 +63,8 @@ public partial class PlayZone
     /// </summary>
     private void ProcessSocketCommand(MUSocketConnectEventArgs e)
     {
+        // The server is there: a command of it answers the ping's wait (GScene.PingTimeTick).
+        BasePlayZone.InWaitPingCount = 0;
         try
         {
             ProcessWorldCommand(e);

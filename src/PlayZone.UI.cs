@@ -9,7 +9,8 @@ using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// The windows and parts the play zone opens and hands on to: the reward pop-ups waiting their
-/// turn, the NPC dialogue, private chat, the guide windows and the way back to the login.
+/// turn, the NPC dialogue, private chat, the guide windows, the settings' buttons and the way back
+/// to the login or the role selection.
 /// </summary>
 public partial class PlayZone
 {
@@ -154,7 +155,32 @@ public partial class PlayZone
             return false;
         }
         TMUITool.UI(winType, true, true, true, true, index);
+        if (ui == ChuanQiUI.Setting)
+        {
+            SystemSettingUILogic setting = GameUIFrameLogic.GetInstance().GetUIInstanceByType(winType) as SystemSettingUILogic;
+            setting.DPSelectedItem = OnSettingSelected;
+        }
         return true;
+    }
+
+    /// <summary>
+    /// The settings window's buttons: 103 switches the role (back to the role selection), 104 the
+    /// account (back to the login), 105 quits; its close (E_CloseUI) only closes it.
+    /// </summary>
+    private void OnSettingSelected(object sender, DPSelectedItemEventArgs e)
+    {
+        switch (e.ID)
+        {
+            case 103:
+                ReturnRoleManager();
+                break;
+            case 104:
+                ReturnLogin();
+                break;
+            case 105:
+                PlatSDKMgr.OnAppQuit();
+                break;
+        }
     }
 
     /// <summary>
@@ -505,13 +531,17 @@ public partial class PlayZone
     }
 
     /// <summary>
-    /// Leaves the game (ntype as SystemSettingUILogic.LeaveGame takes it) and goes back to the login.
+    /// Leaves the game (ntype as SystemSettingUILogic.LeaveGame takes it) and goes back to the login,
+    /// with a new connection for its sign-in, which opens the role manager on the login server's
+    /// answer.
     /// </summary>
     public void ReLoadGame(int ntype)
     {
         CloseSocket();
         ClearUITimer();
+        Global.g_bReconnRoleManager = false;
         SystemSettingUILogic.LeaveGame(ntype);
+        GameInstance.Game = new TCPGame();
         Super.ShowPlatformUserLogin(Super.MainWindowRoot, true);
     }
 
@@ -533,7 +563,8 @@ public partial class PlayZone
 
     /// <summary>
     /// The connection looks lost: the reconnect dialog follows, reconnecting or going back to the
-    /// login as the player picks.
+    /// login as the player picks. The dialog's own try before that (not a click) is let pass: the
+    /// reconnection goes through the role selection, which only the player's pick opens.
     /// </summary>
     public void EnterReconnection()
     {
@@ -544,10 +575,24 @@ public partial class PlayZone
                 ReturnLogin();
                 return;
             }
-            CloseSocket();
-            GameInstance.Game = new TCPGame();
-            Super.ShowRoleManager(Super.MainWindowRoot);
+            if (args.BtnIsClick)
+            {
+                ReturnRoleManager();
+            }
         });
+    }
+
+    /// <summary>
+    /// Leaves the game for the role selection on a new connection, on which the role manager signs
+    /// in again as the account signed in (Global.g_bReconnRoleManager).
+    /// </summary>
+    private void ReturnRoleManager()
+    {
+        CloseSocket();
+        ClearUITimer();
+        GameInstance.Game = new TCPGame();
+        Global.g_bReconnRoleManager = true;
+        Super.ShowRoleManager(Super.MainWindowRoot);
     }
 
     #endregion

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Threading;
 
 namespace ServerStandIn
@@ -20,7 +19,6 @@ namespace ServerStandIn
     {
         private readonly CommandTable m_Commands = new CommandTable();
         private readonly List<Connection> m_Connections = new List<Connection>();
-        private readonly string m_Secret = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
         private HttpPages m_Http;
         private TcpListener m_Tcp;
         private Thread m_TcpThread;
@@ -119,12 +117,12 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The token that the login server gives an account and the game server checks: from the account and
-        /// this run's secret, so no other account's token fits.
+        /// The token that the login server gives an account and the game server checks: from the account and the
+        /// servers' key (kept in the store), so no other account's token fits.
         /// </summary>
         public string AccountToken(string uid, string name)
         {
-            return Server.Tools.MD5Helper.get_md5_string(m_Secret + "|" + uid + "|" + name);
+            return Server.Tools.MD5Helper.get_md5_string(Store.Secret + "|" + uid + "|" + name);
         }
 
         /// <summary>
@@ -132,7 +130,7 @@ namespace ServerStandIn
         /// </summary>
         public string SignInCheck(string uid, string name, string time)
         {
-            return Server.Tools.MD5Helper.get_md5_string(m_Secret + "|" + uid + "|" + name + "|" + time);
+            return Server.Tools.MD5Helper.get_md5_string(Store.Secret + "|" + uid + "|" + name + "|" + time);
         }
 
         private void AcceptLoop()

@@ -1,7 +1,9 @@
-// Stand-in for the game's servers: the login server's sign-on (CMD_LOGIN_ON2), the game server's logon of an account
-// (CMD_CS_CLIENT_COMMAND), and the time (CMD_CS_TIME).
+// Stand-in for the game's servers: the login server's sign-on (CMD_LOGIN_ON2, and CMD_KF_VERIFY_ACCOUNT, the role
+// manager's sign-on when it signs in again to reconnect), the game server's logon of an account
+// (CMD_CS_CLIENT_COMMAND), the time (CMD_CS_TIME) and the client's heartbeat (CMD_CLIENT_HEART).
 using System.Security.Cryptography;
 using AldaRix.GameEngine.Network;
+using Server.Data;
 
 namespace ServerStandIn
 {
@@ -15,14 +17,16 @@ namespace ServerStandIn
         public void Register(CommandTable table)
         {
             table.Add(TCPLoginServerCmds.CMD_LOGIN_ON2, SignOn);
+            table.Add(TCPGameServerCmds.CMD_KF_VERIFY_ACCOUNT, SignOn);
             table.Add(TCPGameServerCmds.CMD_CS_CLIENT_COMMAND, LogOn);
             table.Add(TCPGameServerCmds.CMD_CS_TIME, Time);
+            table.Add(TCPGameServerCmds.CMD_CLIENT_HEART, Heart);
         }
 
         /// <summary>
         /// tag:uid:name:time:check:token:zone, as the verify page gave them, for the server chosen. Answers
         /// uid:name:token:adult with the token that the game server takes, or -2 (another protocol), -1 (no such
-        /// account or a token that does not fit it), -11008 (a server not run here).
+        /// account or a token that does not fit it), -11008 (a server not run here), under the request's command.
         /// </summary>
         private static void SignOn(Connection connection, Request request)
         {
@@ -46,7 +50,7 @@ namespace ServerStandIn
             {
                 answer = string.Join(":", uid, name, server.AccountToken(uid, name), 1);
             }
-            connection.Send(TCPLoginServerCmds.CMD_LOGIN_ON2, answer);
+            connection.Send((TCPGameServerCmds)request.CmdId, answer);
         }
 
         /// <summary>
@@ -79,6 +83,21 @@ namespace ServerStandIn
                 return;
             }
             connection.Send(TCPGameServerCmds.CMD_ASK_TIME, string.Join(":", request.Field(0), request.Field(1), AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks));
+        }
+
+        /// <summary>
+        /// SCClientHeart, the heartbeat of the role playing on this connection. Answers roleID:serverTicks:allowTicks,
+        /// the server's time in milliseconds since 1970 and 0 (no clock check).
+        /// </summary>
+        private static void Heart(Connection connection, Request request)
+        {
+            SCClientHeart heart = DataHelperEx.BytesToObject<SCClientHeart>(request.Bytes, 0, request.Bytes.Length);
+            if (heart == null || connection.RoleID < 0 || heart.RoleID != connection.RoleID)
+            {
+                return;
+            }
+            long now = (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000;
+            connection.Send(TCPGameServerCmds.CMD_CLIENT_HEART, string.Join(":", connection.RoleID, now, 0));
         }
     }
 }

@@ -273,6 +273,8 @@ namespace ServerStandIn
             data.RoleSex = role.Sex;
             data.Occupation = role.Occupation;
             data.Level = role.Level;
+            // The level as the windows show it (the settings' level label).
+            data.UiLevel = role.Level.ToString();
             data.MapCode = role.MapCode;
             data.PosX = role.PosX;
             data.PosY = role.PosY;

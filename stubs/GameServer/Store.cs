@@ -1,11 +1,12 @@
 // Stand-in for the game's servers: their database, a JSON file kept for the run (the path from the command line,
-// by default under the working directory): the accounts that signed in, each with the uid the verify page gave it,
-// the roles they made, and what each role holds in the world (its money, bag, tasks, friends and mails). Written
-// again after each change, so a second run finds them.
+// by default under the working directory): the servers' key, the accounts that signed in, each with the uid the
+// verify page gave it, the roles they made, and what each role holds in the world (its money, bag, tasks, friends and
+// mails). Written again after each change, so a second run finds them.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text.Json;
 
 namespace ServerStandIn
@@ -195,6 +196,12 @@ namespace ServerStandIn
 
             public long NextMailID { get; set; } = 1;
 
+            /// <summary>
+            /// The key the servers make their tokens and sign-in checks with, kept with the accounts so that the
+            /// servers started again take the sign-ins they gave before.
+            /// </summary>
+            public string Secret { get; set; }
+
             public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
 
             public List<Role> Roles { get; set; } = new List<Role>();
@@ -204,9 +211,19 @@ namespace ServerStandIn
         {
             Path = System.IO.Path.GetFullPath(path);
             m_Data = File.Exists(Path) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(Path)) : new Data();
+            if (string.IsNullOrEmpty(m_Data.Secret))
+            {
+                m_Data.Secret = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
+                Save();
+            }
         }
 
         public string Path { get; private set; }
+
+        public string Secret
+        {
+            get { return m_Data.Secret; }
+        }
 
         /// <summary>
         /// The uid of the account, given at its first sign-in.

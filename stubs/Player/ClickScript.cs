@@ -24,6 +24,8 @@
 //   window TYPE [N]         wait (up to N frames) until the game's window of that type (E_UIWindows_Type name) is
 //                           open and its first display done (its view loaded and shown), then log it; a step that
 //                           fails if the game logged an exception since the last click (the one that opened it)
+//   shell COMMAND           run the rest of the line with /bin/sh and wait until it ends (a run that stops and starts
+//                           the servers' stand-in while the player is in the world); fails unless it exits with 0
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -251,6 +253,14 @@ public class ClickScript : MonoBehaviour
                     Fail(line, window.GetType().Name + " open, but its opening or first display threw (above)");
                 }
                 Console.WriteLine("[ClickScript] {0} ({1}) open, its first display done", arg, window.GetType().Name);
+                return true;
+            case "shell":
+                System.Diagnostics.Process shell = System.Diagnostics.Process.Start("/bin/sh", new[] { "-c", line.Substring(command.Length).Trim() });
+                shell.WaitForExit();
+                if (shell.ExitCode != 0)
+                {
+                    Fail(line, "exit code " + shell.ExitCode);
+                }
                 return true;
             case "quit":
                 Application.Quit();

@@ -64,7 +64,7 @@ public static class FirstScene
         scene.UIShadowCaster = Child(uiScene, "UIShadowCaster");
         scene.UIShadowCaster.AddComponent<UIShadowCaster>();
         scene.UISceneLight = Child(uiScene, "UISceneLight").AddComponent<Light>();
-        scene.RoleSkillCamera = Child(uiScene, "RoleSkillCamera").AddComponent<Camera>();
+        scene.RoleSkillCamera = Child(uiScene, "RoleSkillCamera").AddComponent<SkillCamera>();
         scene.JingJiChangCamera = Child(uiScene, "JingJiChangCamera").AddComponent<Camera>();
         scene._jingJiChangCtrl = Child(uiScene, "JingJiChangCtrl");
         scene._jingJiChangCtrl.AddComponent<TweenRotation>();

@@ -827,7 +827,8 @@ namespace AldaRix.UIEngine
 		/// <summary>
 		/// Handler on the panel's visibility callback. The first show starts the delayed camera
 		/// refresh. A hide unregisters the handler, so it fires for only one show cycle after it is
-		/// hooked.
+		/// hooked; the hide that the destroy of a panel CloseForm has dropped brings needs nothing
+		/// undone.
 		/// </summary>
 		private void OnUIVisble(bool show)
 		{
@@ -835,7 +836,7 @@ namespace AldaRix.UIEngine
 			{
 				this.aTmUIPanel.StartCoroutine(this.SetMainCameraEnable());
 			}
-			else
+			else if (this.aTmUIPanel != null)
 			{
 				this.aTmUIPanel.Callback -= new DisableBack(this.OnUIVisble);
 			}

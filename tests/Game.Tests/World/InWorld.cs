@@ -27,6 +27,12 @@ namespace Game.Tests.World
         public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
         public readonly Store Store;
 
+        // The servers' stand-in of the class, which a test may stop and start again on its ports.
+        public GameServers Servers
+        {
+            get { return m_Servers; }
+        }
+
         public InWorld()
         {
             Store = new Store(m_StorePath);

@@ -21,9 +21,13 @@ namespace AldaRix.GameFramework.Logic
             ConfigThearchyParam.PreLoad();
             yield return XmlDataManager.PreLoadXmlData();
             LoadLevelUpExperience();
-            // The sounds' table (Sound.xml in GameRes_VO), then the sound manager's players and clips.
-            RalroTia.ConfigSounds.PreloadConfig(AssetBundleManager.GetAssetBundle("GameRes_VO"));
-            RalroTia.RalroTiaManager.Instance.InitializeConfigSettings();
+            // The sounds' table (Sound.xml in GameRes_VO), then the sound manager's players and clips: once, as
+            // PreloadConfig keeps the first load and a player added again is refused.
+            if (RalroTia.ConfigSounds.AudioClips == null)
+            {
+                RalroTia.ConfigSounds.PreloadConfig(AssetBundleManager.GetAssetBundle("GameRes_VO"));
+                RalroTia.RalroTiaManager.Instance.InitializeConfigSettings();
+            }
             yield return MonsterVOLogic.InitLowMapRes();
             if (nextStep != null)
             {
