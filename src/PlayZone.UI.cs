@@ -149,6 +149,9 @@ public partial class PlayZone
             case ChuanQiUI.ShiLianZhiDi:
                 winType = E_UIWindows_Type.E_UIWindows_ShiLianZhiDiLogic;
                 break;
+            case ChuanQiUI.ShenQiUI:
+                winType = E_UIWindows_Type.E_UIWindows_ShenQiUI;
+                break;
         }
         if (winType == E_UIWindows_Type.NONE)
         {
@@ -473,7 +476,7 @@ public partial class PlayZone
 
     /// <summary>
     /// A click on a sprite of the scene: an NPC asked to talk opens its dialogue, any other
-    /// sprite becomes the target.
+    /// sprite becomes the target, and another player's role shows the actions on it.
     /// </summary>
     public void LeftButtonClickOnSprite(object sender, SpriteNotifyEventArgs e)
     {
@@ -490,6 +493,10 @@ public partial class PlayZone
             return;
         }
         Global.LockedSpriteID = e.RoleID;
+        if (e.SpriteType == GSpriteTypes.Other)
+        {
+            ShowOtherRoleFace(e.RoleID);
+        }
     }
 
     #endregion

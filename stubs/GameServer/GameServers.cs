@@ -18,6 +18,7 @@ namespace ServerStandIn
     public sealed class GameServers
     {
         private readonly CommandTable m_Commands = new CommandTable();
+        private readonly List<ICommandArea> m_Areas = new List<ICommandArea>();
         private readonly List<Connection> m_Connections = new List<Connection>();
         private HttpPages m_Http;
         private TcpListener m_Tcp;
@@ -30,8 +31,18 @@ namespace ServerStandIn
             Store = store;
             foreach (Type type in typeof(GameServers).Assembly.GetTypes().Where(t => typeof(ICommandArea).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface))
             {
-                ((ICommandArea)Activator.CreateInstance(type)).Register(m_Commands);
+                ICommandArea area = (ICommandArea)Activator.CreateInstance(type);
+                area.Register(m_Commands);
+                m_Areas.Add(area);
             }
+        }
+
+        /// <summary>
+        /// The area of that type, for what another area asks of what it keeps (a role's team).
+        /// </summary>
+        public T Area<T>() where T : ICommandArea
+        {
+            return m_Areas.OfType<T>().First();
         }
 
         public Settings Settings { get; private set; }
@@ -195,6 +206,13 @@ namespace ServerStandIn
                 m_Connections.Remove(connection);
             }
             Log("{0} closed", connection.Remote);
+            if (connection.RoleID >= 0)
+            {
+                foreach (Action<Connection> left in m_Commands.Left)
+                {
+                    left(connection);
+                }
+            }
         }
     }
 
@@ -248,6 +266,11 @@ namespace ServerStandIn
             }
             handlers.Add(handler);
         }
+
+        /// <summary>
+        /// What the areas do when the role of a connection leaves the game (its connection closed).
+        /// </summary>
+        public readonly List<Action<Connection>> Left = new List<Action<Connection>>();
 
         public IEnumerable<CommandHandler> FindAfter(int id)
         {

@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: their database, a JSON file kept for the run (the path from the command line,
 // by default under the working directory): the servers' key, the accounts that signed in, each with the uid the
-// verify page gave it, the roles they made, and what each role holds in the world (its money, bag, tasks, friends and
-// mails). Written again after each change, so a second run finds them.
+// verify page gave it, the roles they made, and what each role holds in the world (its money, experience, bag, tasks,
+// skills, friends and mails). Written again after each change, so a second run finds them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,6 +57,11 @@ namespace ServerStandIn
             /// </summary>
             public int BagNum { get; set; }
 
+            /// <summary>
+            /// The life the role begins the game with; 0 for full (the settings' LifeV).
+            /// </summary>
+            public long LifeV { get; set; }
+
             // The money, by the names RoleData gives them.
             public long Money1 { get; set; }
 
@@ -82,13 +87,44 @@ namespace ServerStandIn
 
             public int SignMask { get; set; }
 
+            /// <summary>
+            /// The experience the role has gained.
+            /// </summary>
+            public long Experience { get; set; }
+
             public List<Goods> Goods { get; set; } = new List<Goods>();
 
             public List<Task> Tasks { get; set; } = new List<Task>();
 
+            /// <summary>
+            /// The skills the role has learned.
+            /// </summary>
+            public List<Skill> Skills { get; set; } = new List<Skill>();
+
             public List<Friend> Friends { get; set; } = new List<Friend>();
 
             public List<Mail> Mails { get; set; } = new List<Mail>();
+
+            /// <summary>
+            /// The role's record in the growth systems (Growth.cs).
+            /// </summary>
+            public Growth Growth { get; set; } = new Growth();
+
+            /// <summary>
+            /// The role's record in the growth systems of pets, fashion, accessories, shield, god-head, constellation
+            /// and element guard (Growb.cs).
+            /// </summary>
+            public Growb Growb { get; set; } = new Growb();
+
+            /// <summary>
+            /// The mall, VIP, welfare, events and draws (EventRecord.cs).
+            /// </summary>
+            public EventRecord Events { get; set; } = new EventRecord();
+
+            /// <summary>
+            /// The achievements, copies, towers, bosses, arenas and battle activities (CopyRecord.cs).
+            /// </summary>
+            public CopyRecord Copies { get; set; } = new CopyRecord();
         }
 
         /// <summary>
@@ -109,6 +145,14 @@ namespace ServerStandIn
             public int BagIndex { get; set; }
 
             public int Binding { get; set; }
+
+            /// <summary>
+            /// Equipment's strengthening level and its gem grooves (GoodsData.Jewellist: a groove's colour, or the id of
+            /// the gem in it, separated by '|').
+            /// </summary>
+            public int ForgeLevel { get; set; }
+
+            public string Jewellist { get; set; }
         }
 
         /// <summary>
@@ -127,6 +171,18 @@ namespace ServerStandIn
             public int StarLevel { get; set; }
 
             public long AddTime { get; set; }
+        }
+
+        /// <summary>
+        /// A skill the role has learned, at its level.
+        /// </summary>
+        public sealed class Skill
+        {
+            public int DbID { get; set; }
+
+            public int SkillID { get; set; }
+
+            public int SkillLevel { get; set; }
         }
 
         /// <summary>
@@ -195,6 +251,8 @@ namespace ServerStandIn
             public long NextFriendDbID { get; set; } = 1;
 
             public long NextMailID { get; set; } = 1;
+
+            public int NextSkillDbID { get; set; } = 1;
 
             /// <summary>
             /// The key the servers make their tokens and sign-in checks with, kept with the accounts so that the
@@ -290,6 +348,17 @@ namespace ServerStandIn
             }
         }
 
+        /// <summary>
+        /// The roles of the zone, by id.
+        /// </summary>
+        public List<Role> RolesIn(int zoneID)
+        {
+            lock (m_Lock)
+            {
+                return m_Data.Roles.Where(r => r.ZoneID == zoneID).OrderBy(r => r.RoleID).ToList();
+            }
+        }
+
         public bool NameTaken(int zoneID, string name)
         {
             lock (m_Lock)
@@ -376,6 +445,14 @@ namespace ServerStandIn
             lock (m_Lock)
             {
                 return m_Data.NextMailID++;
+            }
+        }
+
+        public int NewSkillDbID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextSkillDbID++;
             }
         }
 

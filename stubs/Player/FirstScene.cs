@@ -2,7 +2,7 @@
 // finds there and that nothing in the code makes, carrying the game's own components with plain settings,
 // and the object that carries MainGame with its fields wired to them. The game's prefabs are built from their
 // views under src/Resources; the game's art is not here: a prefab with no view is a blank window
-// placeholder, an empty panel.
+// placeholder, an empty panel, an animation clip a blank clip.
 using System.IO;
 using RalroTia;
 using UnityEngine;
@@ -88,6 +88,10 @@ public static class FirstScene
         roleInfo.leaderHeadHintPanel = Child(hud, "LeaderHeadHintPanel").AddComponent<UIPanel>();
         roleInfo.textFont = hudFont;
         roleInfo.roleAtlas = hudAtlas;
+        // The marks over the leader's head while it fights, finds its way or follows on its own, hidden until then.
+        roleInfo.LeaderAutoFight = HiddenSprite(hud, "LeaderAutoFight");
+        roleInfo.LeaderAutoFindRoad = HiddenSprite(hud, "LeaderAutoFindRoad");
+        roleInfo.LeaderAutoFollow = HiddenSprite(hud, "LeaderAutoFollow");
         MonsterInfoManager monsterInfo = hud.AddComponent<MonsterInfoManager>();
         monsterInfo.nameTextPanel = Child(hud, "MonsterNamePanel").AddComponent<UIPanel>();
         monsterInfo.lifeBarAtlas = hudAtlas;
@@ -95,6 +99,29 @@ public static class FirstScene
         NPCInfoManager npcInfo = hud.AddComponent<NPCInfoManager>();
         npcInfo.panel = Child(hud, "NPCNamePanel").AddComponent<UIPanel>();
         npcInfo.font = monsterInfo.textFont;
+        // The hit and gain numbers that rise over the sprites, and the pool of HUD labels, images and life bars
+        // (the dropped goods' names among them), made from the widgets under an inactive holder.
+        DamageInfoManager damageInfo = hud.AddComponent<DamageInfoManager>();
+        damageInfo.dmgInfoPanel = Child(hud, "DmgInfoPanel").AddComponent<UIPanel>();
+        foreach (System.Reflection.FieldInfo font in typeof(DamageInfoManager).GetFields())
+        {
+            if (font.FieldType == typeof(UIFont))
+            {
+                font.SetValue(damageInfo, hudFont);
+            }
+        }
+        GameObject widgets = Child(hud, "HUDWidgets");
+        widgets.SetActive(false);
+        GameObject textRoot = Child(hud, "HUDTextRoot");
+        textRoot.SetActive(false);
+        HUDTextRoot hudText = textRoot.AddComponent<HUDTextRoot>();
+        hudText.labelPrefab = Child(widgets, "Label");
+        hudText.labelPrefab.AddComponent<UILabel>().bitmapFont = hudFont;
+        hudText.imgPrefab = Child(widgets, "Image");
+        hudText.imgPrefab.AddComponent<UITexture>();
+        hudText.HPPrefab = Child(widgets, "LifeBar");
+        hudText.HPPrefab.AddComponent<UILifeBar>();
+        textRoot.SetActive(true);
         hud.SetActive(true);
 
         GameObject main = new GameObject("MainGame");
@@ -119,8 +146,21 @@ public static class FirstScene
         return go;
     }
 
+    private static GameObject HiddenSprite(GameObject parent, string name)
+    {
+        GameObject go = Child(parent, name);
+        go.AddComponent<UISprite>();
+        go.SetActive(false);
+        return go;
+    }
+
     private static Object BlankPrefab(string path, System.Type type)
     {
+        if (type == typeof(AnimationClip))
+        {
+            // An animation the project does not hold (the rising hit numbers' Anim/*): a blank clip.
+            return new AnimationClip();
+        }
         if (type != typeof(Object) && type != typeof(GameObject))
         {
             return null;

@@ -27,7 +27,8 @@ namespace Game.Tests.World
         public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
         public readonly Store Store;
 
-        // The servers' stand-in of the class, which a test may stop and start again on its ports.
+        // The servers' stand-in itself: what it gives a role as it first begins (Seed), its connections; a test may
+        // stop it and start it again on its ports.
         public GameServers Servers
         {
             get { return m_Servers; }
@@ -43,6 +44,12 @@ namespace Game.Tests.World
             m_Servers.Output = null;
             m_Servers.Start(IPAddress.Loopback, 0, 0);
             WWW.proxy = "127.0.0.1:" + m_Servers.HttpPort;
+        }
+
+        // What the role is given as it first begins the game (the stand-in's seed); set before EnterWorld.
+        public Seed Seed
+        {
+            set { m_Servers.Seed = value; }
         }
 
         public void Dispose()

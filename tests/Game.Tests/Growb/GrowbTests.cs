@@ -1,0 +1,125 @@
+using System.Collections.Generic;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using Game.Tests.World;
+using Server.Data;
+using ServerStandIn;
+using Xunit;
+using static Game.Tests.Login.Touch;
+
+namespace Game.Tests.Growb
+{
+    // The growth systems of pets, fashion, accessories, the holy shield, the god-head, the constellation and the element
+    // guard, each action done as its window does it, answered by the servers' stand-in (InWorld) for a role given what
+    // stubs/GameServer/seed.growb.json gives: the goods of src/GameRes these systems act on.
+    public class GrowbTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_Servers;
+
+        public GrowbTests(InWorld servers)
+        {
+            m_Servers = servers;
+            m_Servers.Seed = Seed.Load(System.IO.Path.Combine(Root(), "stubs", "GameServer", "seed.growb.json"));
+        }
+
+        private static string Root()
+        {
+            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
+            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growb.json")))
+            {
+                dir = dir.Parent;
+            }
+            return dir.FullName;
+        }
+
+        private static T Open<T>(E_UIWindows_Type type) where T : SelroRel
+        {
+            TMUITool.UI(type, true);
+            T window = Window<T>(type);
+            Assert.True(RunUntil(() => window.isOpen() && window.isUILoadFinish));
+            return window;
+        }
+
+        private static GoodsData Held(int goodsID)
+        {
+            return Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == goodsID);
+        }
+
+        [Fact]
+        public void PuttingOnAFashionWearsItInItsPlaceAndTakesItOutOfTheWardrobesList()
+        {
+            m_Servers.EnterWorld();
+            GoodsData fashion = Held(20101);
+            FashionClothUILogic wardrobe = Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+
+            Click(wardrobe, "BagScrollView/BagGrid/Item/EquipBtn");
+
+            Assert.True(RunUntil(() => Global.Data.GetSurfaceData(OutFitTypeEnum.Cloth).Exists(s => s.goods_dbid == fashion.Id && s.goodId == 20101)));
+            Assert.Equal(1, fashion.Using);
+            Assert.Same(fashion, Widget(wardrobe, "Left/SecondPos").GetComponentInChildren<GoodsIcon>().goodsData);
+            Assert.Equal(0, Widget(wardrobe, "BagScrollView/BagGrid").transform.childCount);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_Cloth, false);
+        }
+
+        [Fact]
+        public void RaisingTheHolyShieldPaysAStoneAndItsExpFillsTheNextStar()
+        {
+            m_Servers.EnterWorld();
+            int stones = Held(20301).GCount;
+            HolyShieldUILogic shield = Open<HolyShieldUILogic>(E_UIWindows_Type.E_UIWindows_HolyShield);
+
+            Click(shield, "PromoteBtn");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.HolyShieldID == 2));
+            Assert.Equal(0, Global.Data.roleData.HolyShieldExp);
+            Assert.True(RunUntil(() => Held(20301).GCount == stones - 1));
+            Assert.Equal("11", Widget(shield, "ZhanDouLiValueLabel").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_HolyShield, false);
+        }
+
+        [Fact]
+        public void TheArtifactOpensFromItsJumpAndAStepCountsTowardsItsLevel()
+        {
+            m_Servers.EnterWorld();
+
+            Assert.True(PlayZone.GetInstance().ShowUI(ChuanQiUI.ShenQiUI));
+            ShenQiUILogic artifact = Window<ShenQiUILogic>(E_UIWindows_Type.E_UIWindows_ShenQiUI);
+            Assert.True(RunUntil(() => artifact.isOpen() && artifact.isUILoadFinish));
+            Click(artifact, "UP_Button");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] == 1));
+            Assert.Equal("10%", Widget(artifact, "ProgressBarNum_Label").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenQiUI, false);
+        }
+
+        [Fact]
+        public void RefiningTheGodHeadAddsSavedPointsWhichLetItAdvanceAndItsAwakeningTakesItsGoods()
+        {
+            m_Servers.EnterWorld();
+            GodHeadUILogic godHead = Open<GodHeadUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadUI);
+            GodHeadsData data = GodHeadManager.Instance.GodHeadData;
+
+            // Step 1's rolls are 8 a personality, capped at 15: two refinings saved pass its limit of 20 points.
+            for (int i = 1; i <= 2; i++)
+            {
+                Click(godHead, "ManuallyUpgrade_Btn");
+                Assert.True(RunUntil(() => data.RefiningNoSaveProps.Count == 2));
+                Click(godHead, "SaveResult_Btn");
+                Assert.True(RunUntil(() => data.RefiningNoSaveProps.Count == 0 && data.PersonalityCount == 16 * i - 2 * (i - 1)));
+            }
+            Assert.Equal(15, data.RefiningProps[1]);
+            Click(godHead, "JinJie_Toggle");
+            Click(godHead, "UpStage_Btn");
+            Assert.True(RunUntil(() => Global.Data.roleData.GodHeadLevel == 2));
+
+            int goods = Held(3001).GCount;
+            RunUntil(() => false, 1);
+            ShenGeJueXingUILogic awakening = Open<ShenGeJueXingUILogic>(E_UIWindows_Type.E_UIWindows_ShenGeJueXing);
+            Click(awakening, "attributePartParent/jueXingBtn");
+            Assert.True(RunUntil(() => ShenGeJueXingManager.IsJueXing && Held(3001).GCount == goods - 1));
+            Assert.Equal(1, ShenGeJueXingManager.CurJieShu);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, false);
+        }
+    }
+}
