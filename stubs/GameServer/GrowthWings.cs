@@ -35,11 +35,12 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The role's wing as RoleData carries it; null for none.
+        /// The role's wing as RoleData carries it, a record for every role (the client reads the wing's id without
+        /// asking whether there is one): WingID 0, not worn, for none.
         /// </summary>
         public static WingData ToWingData(Growth growth)
         {
-            return growth.WingID > 0 ? new WingData { DbID = 1, Using = 1, WingID = growth.WingID } : null;
+            return new WingData { DbID = 1, Using = growth.WingID > 0 ? 1 : 0, WingID = growth.WingID };
         }
 
         /// <summary>
