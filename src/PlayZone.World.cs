@@ -66,6 +66,15 @@ public partial class PlayZone
                     }
                 }
                 return;
+            case TCPGameServerCmds.CMD_CTOS_OrnamentSys_Inlay:
+                {
+                    SOrnamentSys_Inlay_Ret inlay = DataHelperEx.BytesToObject<SOrnamentSys_Inlay_Ret>(e.bytesData, 0, e.bytesData.Length);
+                    if (null != inlay && inlay.nErrCode == (int)ErrCode_OrnamentSys.ERR_OrnamentSys_SUCCESS && null != inlay.listHoleInfo)
+                    {
+                        MoveOrnaments(inlay.listHoleInfo);
+                    }
+                }
+                return;
             case TCPGameServerCmds.CMD_GETGOODSLISTBYSITE:
                 SetWarehouseGoods(DataHelperEx.BytesToObject<List<GoodsData>>(e.bytesData, 0, e.bytesData.Length));
                 return;
@@ -648,6 +657,48 @@ public partial class PlayZone
         if (null != backpack && backpack.isOpen())
         {
             backpack.RefreshGoods(backpack.CurrentTab, true);
+        }
+    }
+
+    /// <summary>
+    /// The ornaments the holes now hold go from the bag into the ornament bag, those no hole holds back into the bag.
+    /// </summary>
+    private void MoveOrnaments(List<SOrnamentSys_HoleInfo> holes)
+    {
+        HashSet<long> fitted = new HashSet<long>();
+        foreach (SOrnamentSys_HoleInfo hole in holes)
+        {
+            if (null != hole.ItemInfo)
+            {
+                fitted.Add(hole.ItemInfo.nDBID);
+            }
+        }
+        CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
+        bool showBackpack = null != backpack && backpack.isOpen();
+        foreach (long id in fitted)
+        {
+            GoodsData gd = Global.Data.roleData.GoodsDataList.Find(x => x.Id == id);
+            if (null != gd)
+            {
+                GoodsManager.RemoveGoodsData(gd);
+                if (showBackpack)
+                {
+                    backpack.RemoveBackpackGoods(gd);
+                }
+                gd.Using = 1;
+                ShiPinManager.AddToOrnamentBagList(gd);
+            }
+        }
+        List<GoodsData> ornaments = Global.Data.roleData.OrnamentGoodsList;
+        foreach (GoodsData gd in null != ornaments ? ornaments.FindAll(x => !fitted.Contains(x.Id)) : new List<GoodsData>())
+        {
+            ShiPinManager.RemoveFromOrnamentBagList(gd);
+            gd.Using = 0;
+            Global.Data.roleData.GoodsDataList.Add(gd);
+            if (showBackpack)
+            {
+                backpack.AddBackpackGoods(gd);
+            }
         }
     }
 

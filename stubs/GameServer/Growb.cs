@@ -77,6 +77,11 @@ namespace ServerStandIn
         public int GalaxyCallMoney { get; set; }
 
         /// <summary>
+        /// The ornaments fitted, by their hole (ShiPinLanWei.xml's ID).
+        /// </summary>
+        public Dictionary<int, long> OrnamentHoles { get; set; } = new Dictionary<int, long>();
+
+        /// <summary>
         /// What the seed file gives of the record, once.
         /// </summary>
         public sealed class SeedPart
@@ -137,6 +142,7 @@ namespace ServerStandIn
                     goods.AppendPropLev = risen.AppendPropLev;
                     goods.EquipAwakeLevel = risen.EquipAwakeLevel;
                 }
+                Ornaments.Fill(r, data);
                 data.surfaceList = Fashion.Worn(r);
                 data.HolyShieldID = HolyShield.Current(r);
                 data.HolyShieldExp = r.Growb.HolyShieldExp;

@@ -168,5 +168,26 @@ namespace Game.Tests.Growb
             Assert.DoesNotContain(Global.Data.roleData.GoodsDataList, g => g.Site == 1005);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_XingHenZhaoHuan, false);
         }
+
+        [Fact]
+        public void TheAccessoriesWindowsHolesEndItsWaitAndAnOrnamentFittedLeavesTheBagForTheOrnamentBag()
+        {
+            m_Servers.EnterWorld();
+            GoodsData ornament = Held(20201);
+            ShiPinZhuangPeiUILogic accessories = Open<ShiPinZhuangPeiUILogic>(E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei);
+            Assert.True(RunUntil(() => !Super.IsNetWaiting));
+
+            Click(accessories, "ShiPinIconGrid/Slot1");
+            ShiPinListUILogic list = Window<ShiPinListUILogic>(E_UIWindows_Type.E_UIWindows_ShiPin_List);
+            Assert.True(RunUntil(() => list.isOpen() && list.isUILoadFinish));
+            GoodsIcon icon = list.aTmUIPanel.GetComponentInChildren<GoodsIcon>();
+            Assert.Same(ornament, icon.goodsData);
+            icon.OnMouseButtonUp(icon.gameObject);
+
+            Assert.True(RunUntil(() => ShiPinManager.GetOrnamentFromBagList(ornament.Id) != null));
+            Assert.Null(Held(20201));
+            Assert.Equal(20201, Widget(accessories, "ShiPinIconGrid/Slot1/IconParent").GetComponentInChildren<GoodsIcon>().goodsData.GoodsID);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei, false);
+        }
     }
 }
