@@ -155,23 +155,23 @@ public class ConfigThearchyParam
             return;
         }
 
-        // Stores the raw Value string under each Name. Dictionary.Add throws on a duplicate Name
-        // or on a name already cached, which stops the load.
+        // Stores the raw Value string under each Name, as GetSystemParamByName caches it. Dictionary.Add
+        // throws on a duplicate Name or on a name already cached, which stops the load.
         List<XElement> lParams = xXmlSystemParams.ElementsList("Param");
         for (int i = 0; i < lParams.Count; i++)
         {
             var temData = lParams[i];
             String key = temData.GetAttributeStr("Name");
             String value = temData.GetAttributeStr("Value");
-            _CachingSystemParams.Add(key, value);
+            _CacheStr.Add(key, value);
         }
     }
 
     public static void PreLoad()
     {
-        // InitData runs only while the cache is empty, so after any getter has cached a value this
-        // does nothing.
-        if (_CachingSystemParams.Count == 0)
+        // InitData runs only while the string cache is empty, so after any getter has cached a string
+        // this does nothing.
+        if (_CacheStr.Count == 0)
         {
             InitData();
         }

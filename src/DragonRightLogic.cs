@@ -292,6 +292,7 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
                 return;
             if (cangKuAnim.enabled == true)
                 return;
+            dragonLogic.ContinueClick();
             PlayAwardAnim();
             PlayCangKuAnim();
 

@@ -24,6 +24,12 @@ public class NewDragonUILogic : SelroRel
         base.RegisterSocketEvent();
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DIG_GET_DIGLOGINFO, e => AddLog(DataHelperEx.BytesToObject<List<DigLog>>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_CTOS_TTOO_DIG, e => ProcessShiPinDigAward(DataHelperEx.BytesToObject<STTOO_DIG_RET>(e.bytesData, 0, e.bytesData.Length)));
+        // isFirst:remainTime
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYIMPETRATEINFO, e => RefreshByServerData(e.fields[0] == "1", Global.SafeConvertToInt32(e.fields[1])));
+        // qiFuType:goodsDbIDs:spanType:counts:isDouble, the lists separated by ','
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_EXECUTEIMPETRATE, e => HandleChouBack(Global.SafeConvertToInt32(e.fields[0]),
+            new List<long>(Array.ConvertAll(e.fields[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), long.Parse)), Global.SafeConvertToInt32(e.fields[2]),
+            new List<int>(Array.ConvertAll(e.fields[3].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), int.Parse)), e.fields[4] == "1"));
     }
 
     private const string BANGZUAN = "Bangzuan";

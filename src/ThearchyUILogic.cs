@@ -19,6 +19,8 @@ public class ThearchyUILogic : SelroRel {
     {
         base.RegisterSocketEvent();
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GODTREASURE_DRAW_RECORD, e => RefreshRecord(DataHelperEx.BytesToObject<MsgGodTreasureDrawRecordRsp>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GODTREASURE_GETDRAWPOOL, e => RefreshUI(DataHelperEx.BytesToObject<MsgGodTreasureGetDrawPoolRsp>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GODTREASURE_DRAW, e => ResponseDraw(DataHelperEx.BytesToObject<MsgDrawGoodsList>(e.bytesData, 0, e.bytesData.Length)));
     }
 
     #region 通用使用
@@ -1033,6 +1035,8 @@ public class ThearchyUILogic : SelroRel {
         // respond again.
         if (tweenTime >= 3.0f)
         {
+            // The awards' window closes the other windows, this one too, so it opens once this one is done.
+            bool showAwardTips = false;
             thearchyData.isChou = false;
             // Awards and the bonus bar are only shown while the main view is visible. The queries
             // below run either way, so the data stays current after switching views.
@@ -1077,7 +1081,7 @@ public class ThearchyUILogic : SelroRel {
                 if (data.goodsDataList.Count > 0)
                 {
                     PlayZone.GetInstance().AwardTipsDatas.Add(data);
-                    PlayZone.GetInstance().OpenAwardTipsWindow(true);
+                    showAwardTips = true;
                 }
 
                 // Uses the progress the server sent with the draw result, so the bar only moves
@@ -1093,8 +1097,10 @@ public class ThearchyUILogic : SelroRel {
                 GameInstance.Game.CMD_SPR_THEARCHY_QUERY_REQUEST();
             }
             GameInstance.Game.CMD_SPR_THEARCHY_RECORD_REQUEST();
-
-
+            if (showAwardTips)
+            {
+                PlayZone.GetInstance().OpenAwardTipsWindow(true);
+            }
         }
         else
         {

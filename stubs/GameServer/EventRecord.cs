@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: what their database keeps of a role in the mall, VIP, welfare, operator events and
 // draws (a part of the role's record in the store, Store.Role.Events), and how the server gives goods and takes
 // money for them: goods to the bag's free grids, told with CMD_SPR_ADD_GOODS as Goods.cs does; money taken from the
-// role's by the currency ids the client names (MoneyTypes: 1 Money1, 8 YinLiang, 40 UserMoney, 50 Gold).
+// role's by the currency ids the client names (MoneyTypes: 1 Money1, 8 YinLiang, 40 UserMoney, 50 Gold, 128 DigMoney).
 using System.Collections.Generic;
 using System.Linq;
 using AldaRix.GameEngine.Network;
@@ -54,6 +54,23 @@ namespace ServerStandIn
         /// The returning players' awards claimed, by "activityID:achievementID".
         /// </summary>
         public List<string> ActivityClaims { get; set; } = new List<string>();
+
+        /// <summary>
+        /// The dragon treasure's currency (RoleData.DigMoney, MoneyTypes 128).
+        /// </summary>
+        public int DigMoney { get; set; }
+
+        /// <summary>
+        /// The gods' treasure: the role's keys, points and progress, and how many of each prize of its pool it has
+        /// drawn (by the prize's id).
+        /// </summary>
+        public int GodTreasureKeys { get; set; }
+
+        public int GodTreasurePoints { get; set; }
+
+        public int GodTreasureProgress { get; set; }
+
+        public Dictionary<string, int> GodTreasureDrawn { get; set; } = new Dictionary<string, int>();
     }
 
     public static class Award
@@ -73,6 +90,8 @@ namespace ServerStandIn
                     return role.UserMoney;
                 case 50:
                     return role.Gold;
+                case 128:
+                    return role.Events.DigMoney;
             }
             return -1;
         }
@@ -104,6 +123,9 @@ namespace ServerStandIn
                     break;
                 case 50:
                     role.Gold -= (int)amount;
+                    break;
+                case 128:
+                    role.Events.DigMoney -= (int)amount;
                     break;
             }
             return true;

@@ -64,6 +64,7 @@ namespace ServerStandIn
                 data.UserMoney = r.UserMoney;
                 data.CompletedMainTaskID = r.CompletedMainTaskID;
                 data.VIPLevel = Vip.Level(r.Events.VipExp);
+                data.DigMoney = r.Events.DigMoney;
                 data.GoodsDataList = r.Goods.Select(ToGoodsData).ToList();
                 data.TaskDataList = r.Tasks.Select(ToTaskData).ToList();
                 return data;

@@ -108,12 +108,32 @@ namespace ServerStandIn
             public List<GiftCode> GiftCodes { get; set; } = new List<GiftCode>();
 
             public List<Activity> Activities { get; set; } = new List<Activity>();
+
+            /// <summary>
+            /// The gods' treasure: its pool (each prize's goods and how many a role may draw of it) and the
+            /// progress its bar runs to.
+            /// </summary>
+            public List<PoolPrize> GodTreasurePool { get; set; } = new List<PoolPrize>();
+
+            public int GodTreasureProgress { get; set; }
+        }
+
+        public sealed class PoolPrize
+        {
+            public int ID { get; set; }
+
+            public int GoodsID { get; set; }
+
+            public int GoodsCount { get; set; }
+
+            public int Count { get; set; }
         }
 
         private static EventSettings s_Setup;
 
         /// <summary>
-        /// The shops, gift codes and operators' activities of events.json beside the program.
+        /// The shops, gift codes, operators' activities and the gods' treasure's pool of events.json beside the
+        /// program.
         /// </summary>
         public static EventSettings Setup
         {

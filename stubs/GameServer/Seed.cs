@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: what a run gives each role as it first enters the game, from the JSON file that
 // the command line names (--seed FILE; seed.example.json beside this file is one): a level, the bag's open grids,
-// the life it begins with, money (by RoleData's names), VIP experience, goods in the bag, the tasks it is doing, friends, and mails
+// the life it begins with, money (by RoleData's names), VIP experience, the draws' currency and keys, goods in the bag, the tasks it is doing, friends, and mails
 // with their attachments. Goods and tasks are ids of the client's config tables; a friend is the role of that name
 // in the store, or a role of its own (a new role id) when no account made one. What the file leaves out the role
 // keeps.
@@ -86,6 +86,13 @@ namespace ServerStandIn
         /// </summary>
         public int VipExp { get; set; }
 
+        /// <summary>
+        /// The dragon treasure's currency and the gods' treasure's keys (EventRecord).
+        /// </summary>
+        public int DigMoney { get; set; }
+
+        public int GodTreasureKey { get; set; }
+
         public List<SeedGoods> Goods { get; set; } = new List<SeedGoods>();
 
         public List<SeedTask> Tasks { get; set; } = new List<SeedTask>();
@@ -136,6 +143,8 @@ namespace ServerStandIn
             role.UserMoney += UserMoney;
             role.CompletedMainTaskID = Math.Max(role.CompletedMainTaskID, CompletedMainTaskID);
             role.Events.VipExp += VipExp;
+            role.Events.DigMoney += DigMoney;
+            role.Events.GodTreasureKeys += GodTreasureKey;
             foreach (SeedGoods goods in Goods ?? new List<SeedGoods>())
             {
                 if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)
