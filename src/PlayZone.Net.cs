@@ -215,6 +215,11 @@ public partial class PlayZone
         {
             SkillManager.UpdateRoleSkillList(DataHelperEx.BytesToObject<Server.Data.SCSkillLevelUp>(e.bytesData, 0, e.bytesData.Length));
         });
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_ACTIVE_SKILL, delegate(MUSocketConnectEventArgs e)
+        {
+            Server.Data.SkillData skill = DataHelperEx.BytesToObject<Server.Data.SkillData>(e.bytesData, 0, e.bytesData.Length);
+            SkillManager.AddSkillData(skill.DbID, skill.SkillID, skill.SkillLevel);
+        });
 
         RegisterSocketEvent(TCPGameServerCmds.CMD_ELEMENT_GUARD_STONE_LEVEL_UP, YSGuardUILogic.CMD_ELEMENT_GUARD_STONE_LEVEL_UPResponse);
         RegisterSocketEvent(TCPGameServerCmds.CMD_ELEMENT_SOUL_STONE_LEVEL_UP, YSGuardUILogic.CMD_ELEMENT_SOUL_STONE_LEVEL_UPResponse);
@@ -371,6 +376,62 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETALLSHOPINFO, delegate(MUSocketConnectEventArgs e)
         {
             GameStore.instance.AllShopInfo = DataHelperEx.BytesToObject<Server.Data.AllShopInfoData>(e.bytesData, 0, e.bytesData.Length);
+        });
+        // The holy shield raised (result:shieldID:exp:expAdded): the leader's shield, then the open window's refresh.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_HOLYSHIELDUP, delegate(MUSocketConnectEventArgs e)
+        {
+            Server.Data.RoleData roleData = AldaRix.GameEngine.Logic.Global.Data.roleData;
+            int oldID = roleData.HolyShieldID;
+            if (Convert.ToInt32(e.fields[0]) != 0)
+            {
+                return;
+            }
+            roleData.HolyShieldID = Convert.ToInt32(e.fields[1]);
+            roleData.HolyShieldExp = Convert.ToInt32(e.fields[2]);
+            HolyShieldUILogic shield = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_HolyShield) as HolyShieldUILogic;
+            if (null != shield && shield.isOpen())
+            {
+                shield.RefreshUI(Convert.ToInt32(e.fields[3]), oldID);
+            }
+        });
+        // Goods moved between stores (MsgBagGoodsMoveRsp): out of the source store's list and into the destination's,
+        // then the element guard's windows (GoodsManager.Remove/AddSoulStoneByBagID).
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BAG_MOVE_GOODS, delegate(MUSocketConnectEventArgs e)
+        {
+            Server.Data.MsgBagGoodsMoveRsp moved = DataHelperEx.BytesToObject<Server.Data.MsgBagGoodsMoveRsp>(e.bytesData, 0, e.bytesData.Length);
+            if (null == moved || moved.m_errorCode != 0 || null == moved.m_goodsData)
+            {
+                return;
+            }
+            System.Collections.Generic.List<Server.Data.GoodsData> from = GoodsManager.GetGoodsDataListByBagID(moved.m_src_type);
+            Server.Data.GoodsData gd = null != from ? from.Find(x => x.Id == moved.m_goodsDbId) : null;
+            CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
+            if (null != gd)
+            {
+                if (moved.m_src_type == 0)
+                {
+                    GoodsManager.RemoveGoodsData(gd);
+                    if (null != backpack && backpack.isOpen())
+                    {
+                        backpack.RemoveBackpackGoods(gd);
+                    }
+                }
+                else
+                {
+                    from.Remove(gd);
+                }
+                GoodsManager.RemoveSoulStoneByBagID(moved.m_src_type, gd, moved.m_goodsDbId);
+            }
+            System.Collections.Generic.List<Server.Data.GoodsData> to = GoodsManager.GetGoodsDataListByBagID(moved.m_dest_type);
+            if (null != to)
+            {
+                to.Add(moved.m_goodsData);
+                if (moved.m_dest_type == 0 && null != backpack && backpack.isOpen())
+                {
+                    backpack.AddBackpackGoods(moved.m_goodsData);
+                }
+                GoodsManager.AddSoulStoneByBagID(moved.m_dest_type, moved.m_goodsData);
+            }
         });
     }
 }

@@ -24,9 +24,16 @@ public partial class PlayZone
             GScene gameScene = new GScene();
             gameScene.LeftButtonClickOnSprite = LeftButtonClickOnSprite;
             gameScene.MapConversion = OnMapConversion;
+            gameScene.KillSpriteNotify = OnKillSprite;
+            gameScene.SpriteDeadNotify = OnSpriteDead;
+            gameScene.GoodsPackNotify = OnGoodsPack;
+            gameScene.AutoFightDecoNotify = (s, e) => ShowLeaderHint(RoleInfoManager.Instance.LeaderAutoFight, e);
+            gameScene.AutoFindRoadDecoNotify = (s, e) => ShowLeaderHint(RoleInfoManager.Instance.LeaderAutoFindRoad, e);
+            gameScene.AutoFollowDecoNotify = (s, e) => ShowLeaderHint(RoleInfoManager.Instance.LeaderAutoFollow, e);
             Global.Data.GameScene = gameScene;
         }
         LoadGameMap();
+        SkillManager.ResetSkillData();
         ShowMainUI();
         MUDebug.Log("the main screen opens");
         // The world starts here: the play zone takes the game server's commands before the server is
@@ -84,6 +91,51 @@ public partial class PlayZone
             return;
         }
         scene.ToMapConversionByTeleportCode(e.Teleport.Key);
+    }
+
+    /// <summary>
+    /// A sprite was killed: the leader gets the revive window; the head menu of a killed target goes.
+    /// </summary>
+    private void OnKillSprite(object sender, SpriteNotifyEventArgs e)
+    {
+        if (e.RoleID == Global.Data.RoleID)
+        {
+            RelifeLogic.ShowRelife();
+        }
+        else if (e.RoleID == Global.LockedSpriteID)
+        {
+            HideAllFace();
+        }
+    }
+
+    /// <summary>
+    /// A sprite's body leaves the map (dead or gone): its head menu goes if it was the target.
+    /// </summary>
+    private void OnSpriteDead(object sender, SpriteNotifyEventArgs e)
+    {
+        if (e.RoleID == Global.LockedSpriteID)
+        {
+            HideAllFace();
+        }
+    }
+
+    /// <summary>
+    /// A goods pack touched on the ground: the leader picks up the goods lying round it.
+    /// </summary>
+    private void OnGoodsPack(object sender, GoodsPackNotifyEventArgs e)
+    {
+        GameInstance.Game.SpriteGetAroundDropGoods();
+    }
+
+    /// <summary>
+    /// A mark over the leader's head: shown while what it marks runs (state 0), hidden when it ends (1).
+    /// </summary>
+    private static void ShowLeaderHint(UnityEngine.GameObject hint, StateNotifyEventArgs e)
+    {
+        if (hint != null)
+        {
+            hint.SetActive(e.state == 0);
+        }
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
@@ -12,6 +13,12 @@ using Server.Data;
 /// </summary>
 public partial class PlayZone
 {
+    /// <summary>
+    /// The star marks' bag, as the star chart's moves name it (XingHenDataManager.RequestGalaxyStoneLoad): new goods there
+    /// go to it, not to the leader's bag.
+    /// </summary>
+    private const int StarMarksBag = 1005;
+
     private void ProcessWorldCommand(MUSocketConnectEventArgs e)
     {
         switch ((TCPGameServerCmds)e.CmdID)
@@ -41,7 +48,11 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_ADD_GOODS:
                 {
                     GoodsData gd = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
-                    if (null != gd)
+                    if (null != gd && gd.Site == StarMarksBag)
+                    {
+                        XingHenDataManager.AddGoodsDataToXingHenBag(gd);
+                    }
+                    else if (null != gd)
                     {
                         if (null == Global.Data.roleData.GoodsDataList)
                         {
@@ -89,6 +100,9 @@ public partial class PlayZone
                     }
                 }
                 return;
+            case TCPGameServerCmds.CMD_SPR_TRANSPORT:
+                ChangeMap(DataHelperEx.BytesToObject<SCMapChange>(e.bytesData, 0, e.bytesData.Length));
+                return;
             case TCPGameServerCmds.CMD_SPR_ABANDONTASK:
                 {
                     int dbID = Int(e.fields, 1);
@@ -101,6 +115,9 @@ public partial class PlayZone
                 return;
             case TCPGameServerCmds.CMD_SPR_CHAT:
                 ProcessChatMessage(e.fields);
+                return;
+            case TCPGameServerCmds.CMD_SPR_QUERY_CHENGJIU_DATA:
+                Global.Data.ChengJiuData = DataHelperEx.BytesToObject<ChengJiuData>(e.bytesData, 0, e.bytesData.Length);
                 return;
             case TCPGameServerCmds.CMD_SPR_EQUIPPROPS:
                 {
@@ -159,6 +176,17 @@ public partial class PlayZone
                     if (null != tip)
                     {
                         tip.NotifyGetGoodsDataByDBID(DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length));
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_ZHANHUN_SCHEME_SKILL:
+                {
+                    ZhanHunSchemeData scheme = DataHelperEx.BytesToObject<ZhanHunSchemeData>(e.bytesData, 0, e.bytesData.Length);
+                    AldaRix.GameFramework.Logic.Super.HideNetWaiting();
+                    if (null != scheme)
+                    {
+                        Global.Data.roleData.ZhanHunSchemes[scheme.SchemeID] = scheme;
+                        SkillManager.ResetSkillData();
                     }
                 }
                 return;
@@ -592,6 +620,28 @@ public partial class PlayZone
     }
 
     /// <summary>
+    /// The server carried the leader to another map: the role data takes the map, place and facing,
+    /// and the loading window loads the new map into the scene and tells the server the role is there.
+    /// </summary>
+    private void ChangeMap(SCMapChange change)
+    {
+        RoleData roleData = Global.Data.roleData;
+        if (null == change || null == roleData || change.RoleID != roleData.RoleID)
+        {
+            return;
+        }
+        Global.Data.LeaderTeleporting = false;
+        roleData.MapCode = change.NewMapCode;
+        roleData.PosX = change.ToNewMapX;
+        roleData.PosY = change.ToNewMapY;
+        roleData.RoleDirection = change.ToNewDiection;
+        TMUITool.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI, true, true);
+        LoadingMapUILogic loading = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI) as LoadingMapUILogic;
+        loading.MapCode = change.NewMapCode;
+        loading.LoadType = 0;
+    }
+
+    /// <summary>
     /// The open bag's worn slots and its goods' worn marks after a piece is worn or taken off.
     /// </summary>
     private static void RefreshRoleEquip()
@@ -629,8 +679,7 @@ public partial class PlayZone
         List<GoodsData> goods = Global.Data.roleData.GoodsDataList;
         if (null != goods)
         {
-            List<GoodsData> sorted = new List<GoodsData>(goods);
-            sorted.Sort((x, y) => x.BagIndex != y.BagIndex ? x.BagIndex - y.BagIndex : goods.IndexOf(x) - goods.IndexOf(y));
+            List<GoodsData> sorted = goods.OrderBy(g => g.BagIndex).ToList();
             goods.Clear();
             goods.AddRange(sorted);
         }

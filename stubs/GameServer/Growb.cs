@@ -38,12 +38,57 @@ namespace ServerStandIn
         public List<long> HiddenSurfaces { get; set; } = new List<long>();
 
         /// <summary>
+        /// The holy shield: its HolyShield.xml row (0 before the first raise: the table's first) and the exp gathered
+        /// towards the next.
+        /// </summary>
+        public int HolyShieldID { get; set; }
+
+        public int HolyShieldExp { get; set; }
+
+        /// <summary>
+        /// The artifact (archangel weapon): its DaTianShiLevelUp level and the steps raised in it.
+        /// </summary>
+        public int ArtifactLevel { get; set; }
+
+        public int ArtifactSteps { get; set; }
+
+        /// <summary>
+        /// The god-head: its step, its main personality, the points of each personality saved and those rolled by the
+        /// last refining, not yet saved; the LingLi its refining and awakening cost; the awakening's stage and level (0
+        /// before it is awakened).
+        /// </summary>
+        public int GodHeadLevel { get; set; }
+
+        public int GodHeadMain { get; set; }
+
+        public Dictionary<int, int> GodHeadProps { get; set; } = new Dictionary<int, int>();
+
+        public Dictionary<int, int> GodHeadUnsaved { get; set; } = new Dictionary<int, int>();
+
+        public int LingLi { get; set; }
+
+        public int AwakenStage { get; set; }
+
+        public int AwakenLevel { get; set; }
+
+        /// <summary>
+        /// The constellation's call money, which summons star marks.
+        /// </summary>
+        public int GalaxyCallMoney { get; set; }
+
+        /// <summary>
         /// What the seed file gives of the record, once.
         /// </summary>
         public sealed class SeedPart
         {
+            public int LingLi { get; set; }
+
+            public int GalaxyCallMoney { get; set; }
+
             public void Give(Store store, Store.Role role)
             {
+                role.Growb.LingLi += LingLi;
+                role.Growb.GalaxyCallMoney += GalaxyCallMoney;
             }
         }
 
@@ -75,12 +120,15 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// What RoleData carries of the record as the game begins: the goods' levels and the fashions worn.
+        /// What RoleData carries of the record as the game begins (over the values begin game gives first): the goods'
+        /// levels, the fashions worn, the holy shield, the artifact, the LingLi, the god-head's awakening and the call money.
         /// </summary>
         public static void Fill(Store store, Store.Role role, RoleData data)
         {
             store.Read(role, r =>
             {
+                data.GoodsDataList.RemoveAll(g => (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones) || g.Site == Constellation.Chart || g.Site == Constellation.MarksBag);
+                ElementGuard.FillGrids(r, data);
                 foreach (GoodsData goods in data.GoodsDataList)
                 {
                     Store.Goods held = r.Goods.First(g => g.Id == goods.Id);
@@ -90,6 +138,13 @@ namespace ServerStandIn
                     goods.EquipAwakeLevel = risen.EquipAwakeLevel;
                 }
                 data.surfaceList = Fashion.Worn(r);
+                data.HolyShieldID = HolyShield.Current(r);
+                data.HolyShieldExp = r.Growb.HolyShieldExp;
+                data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiQiLevel] = r.Growb.ArtifactLevel;
+                data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] = r.Growb.ArtifactSteps;
+                data.LingLi = r.Growb.LingLi;
+                data.GalaxyCallMoney = r.Growb.GalaxyCallMoney;
+                data.MyGHAData = r.Growb.AwakenStage > 0 ? new GodHoodArousalData { Stage = r.Growb.AwakenStage, Level = r.Growb.AwakenLevel } : null;
                 return data;
             });
         }
@@ -102,6 +157,15 @@ namespace ServerStandIn
         {
             string path = GameRes(Path.Combine("GameRes.unity3d", file));
             return path != null ? XDocument.Load(path).Root.Elements() : new XElement[0];
+        }
+
+        /// <summary>
+        /// The value of a system parameter of Config/SystemParams.xml; empty for one it does not name.
+        /// </summary>
+        public static string Param(string name)
+        {
+            XElement param = Rows("Config/SystemParams.xml").FirstOrDefault(r => Text(r, "Name") == name);
+            return param != null ? Text(param, "Value") : string.Empty;
         }
 
         public static int Int(XElement row, string name)

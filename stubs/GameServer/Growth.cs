@@ -1,12 +1,10 @@
 // Stand-in for the game's servers: the role's record in the growth systems of the character, equipment, synthesis,
 // wings and mounts (kept in the store with the role, given at begin game as RoleData carries it), what a run's seed
-// file gives of it (--seed, its "Growth" part), and the client's config tables these systems' answers read (the XML
-// tables of src/GameRes, found above the program's folder, as MapSettings finds the map settings).
+// file gives of it (--seed, its "Growth" part), and the costs of the client's config tables (ConfigRows) these systems'
+// answers take from what the role holds.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using Server.Data;
 
@@ -38,9 +36,55 @@ namespace ServerStandIn
         public int TitleID2 { get; set; }
 
         /// <summary>
+        /// The gems set in the role's equipment (the ids its grooves hold).
+        /// </summary>
+        public List<Store.Goods> Gems { get; set; } = new List<Store.Goods>();
+
+        /// <summary>
         /// The class rank reached (NewZhuanZhi.xml's Rank).
         /// </summary>
         public int ZhuanZhiLv { get; set; }
+
+        /// <summary>
+        /// The role's wing (its row of Config/Wing/Wing_&lt;occupation&gt;.xml; 0 for none), its infusion and its
+        /// feathers' levels (by Lingyu.xml ID).
+        /// </summary>
+        public int WingID { get; set; }
+
+        public int WingZhuLingValue { get; set; }
+
+        public Dictionary<int, int> LingYu { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
+        /// The role's mount; null for none.
+        /// </summary>
+        public MountRecord Mount { get; set; }
+
+        public sealed class MountRecord
+        {
+            /// <summary>
+            /// The row of Config/MountsLevelUp.xml (its rank and star) the mount stands at.
+            /// </summary>
+            public int MountID { get; set; }
+
+            public int StarExp { get; set; }
+
+            public int FailedNum { get; set; }
+
+            public int Level { get; set; }
+        }
+
+        /// <summary>
+        /// The skill bar's sets as the role has changed them (by scheme: the skills of its keys).
+        /// </summary>
+        public Dictionary<int, int[]> SkillBars { get; set; } = new Dictionary<int, int[]>();
+
+        /// <summary>
+        /// The alchemy exchanges' uses (by ZhiHuan.xml ID) on the day (yyyy-MM-dd) they count for.
+        /// </summary>
+        public string LianZhiDate { get; set; }
+
+        public Dictionary<int, int> LianZhi { get; set; } = new Dictionary<int, int>();
 
         /// <summary>
         /// What the seed file gives of the record, once.
@@ -52,9 +96,20 @@ namespace ServerStandIn
             public List<int> Titles { get; set; } = new List<int>();
 
             /// <summary>
-            /// Goods given worn (equipment: the client puts each at the place its goods' category takes).
+            /// The mount given: the row of Config/MountsLevelUp.xml it stands at; 0 for none.
             /// </summary>
-            public List<Seed.SeedGoods> Wear { get; set; } = new List<Seed.SeedGoods>();
+            public int Mount { get; set; }
+
+            /// <summary>
+            /// The wing given: its row of Config/Wing/Wing_&lt;occupation&gt;.xml; 0 for none.
+            /// </summary>
+            public int Wing { get; set; }
+
+            /// <summary>
+            /// Goods given worn (equipment: the client puts each at the place its goods' category takes), with its gem
+            /// grooves.
+            /// </summary>
+            public List<WornGoods> Wear { get; set; } = new List<WornGoods>();
 
             public void Give(Store store, Store.Role role)
             {
@@ -67,17 +122,37 @@ namespace ServerStandIn
                         growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title, GCount = 1, Site = TitleSite });
                     }
                 }
-                foreach (Seed.SeedGoods goods in Wear ?? new List<Seed.SeedGoods>())
+                if (Wing > 0 && growth.WingID == 0)
                 {
-                    role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = goods.GoodsID, GCount = 1, Site = Leader.BagSite, Using = 1, Binding = goods.Binding });
+                    growth.WingID = Wing;
+                }
+                if (Mount > 0 && growth.Mount == null)
+                {
+                    growth.Mount = new MountRecord { MountID = Mount };
+                }
+                foreach (WornGoods goods in Wear ?? new List<WornGoods>())
+                {
+                    role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = goods.GoodsID, GCount = 1, Site = Leader.BagSite, Using = 1, Jewellist = goods.Jewellist });
                 }
             }
+        }
+
+        public sealed class WornGoods
+        {
+            public int GoodsID { get; set; }
+
+            public string Jewellist { get; set; }
         }
 
         /// <summary>
         /// The site the titles' goods stand at, out of the bag.
         /// </summary>
         public const int TitleSite = 4000;
+
+        /// <summary>
+        /// The site the gems set in equipment stand at, out of the bag.
+        /// </summary>
+        public const int GemSite = 4001;
 
         /// <summary>
         /// What RoleData carries of the record as the game begins.
@@ -89,6 +164,10 @@ namespace ServerStandIn
                 data.TitleID1 = r.Growth.TitleID1;
                 data.TitleID2 = r.Growth.TitleID2;
                 data.ZhuanZhiLv = r.Growth.ZhuanZhiLv;
+                data.UsingGemGoodsList = r.Growth.Gems.Select(Leader.ToGoodsData).ToList();
+                data.mountsDataV2 = GrowthMounts.ToMountsData(r.Growth.Mount);
+                data.MyWingData = GrowthWings.ToWingData(r.Growth);
+                data.WingZhuLingValue = r.Growth.WingZhuLingValue;
                 return data;
             });
         }
@@ -107,34 +186,6 @@ namespace ServerStandIn
                 data.Constitution = r.Growth.Constitution;
                 return data;
             });
-        }
-
-        /// <summary>
-        /// The rows of a config table of the client (Config/&lt;file&gt; of the GameRes bundle): the root's children;
-        /// none when src/GameRes ships no such file.
-        /// </summary>
-        public static IEnumerable<XElement> Rows(string file)
-        {
-            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "src", "GameRes", "GameSite", "local", "GameRes.unity3d", "Config", file);
-                if (File.Exists(path))
-                {
-                    return XDocument.Load(path).Root.Elements();
-                }
-            }
-            return new XElement[0];
-        }
-
-        public static int Int(XElement row, string name)
-        {
-            int value;
-            return int.TryParse((string)row.Attribute(name), out value) ? value : 0;
-        }
-
-        public static string Text(XElement row, string name)
-        {
-            return (string)row.Attribute(name) ?? string.Empty;
         }
 
         /// <summary>

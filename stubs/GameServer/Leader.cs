@@ -63,6 +63,7 @@ namespace ServerStandIn
                 data.Gold = r.Gold;
                 data.UserMoney = r.UserMoney;
                 data.CompletedMainTaskID = r.CompletedMainTaskID;
+                data.Experience = r.Experience;
                 data.VIPLevel = Vip.Level(r.Events.VipExp);
                 data.DigMoney = r.Events.DigMoney;
                 data.GoodsDataList = r.Goods.Select(ToGoodsData).ToList();
@@ -84,7 +85,8 @@ namespace ServerStandIn
             data.Starttime = NoTime;
             data.Endtime = NoTime;
             data.Props = string.Empty;
-            data.Jewellist = string.Empty;
+            data.Jewellist = goods.Jewellist ?? string.Empty;
+            data.Forge_level = goods.ForgeLevel;
             data.ExcellenceDic = new Dictionary<long, double>();
             return data;
         }

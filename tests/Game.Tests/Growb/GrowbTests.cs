@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
 using Server.Data;
@@ -60,6 +61,112 @@ namespace Game.Tests.Growb
             Assert.Same(fashion, Widget(wardrobe, "Left/SecondPos").GetComponentInChildren<GoodsIcon>().goodsData);
             Assert.Equal(0, Widget(wardrobe, "BagScrollView/BagGrid").transform.childCount);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_Cloth, false);
+        }
+
+        [Fact]
+        public void RaisingTheHolyShieldPaysAStoneAndItsExpFillsTheNextStar()
+        {
+            m_Servers.EnterWorld();
+            int stones = Held(20301).GCount;
+            HolyShieldUILogic shield = Open<HolyShieldUILogic>(E_UIWindows_Type.E_UIWindows_HolyShield);
+
+            Click(shield, "PromoteBtn");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.HolyShieldID == 2));
+            Assert.Equal(0, Global.Data.roleData.HolyShieldExp);
+            Assert.True(RunUntil(() => Held(20301).GCount == stones - 1));
+            Assert.Equal("11", Widget(shield, "ZhanDouLiValueLabel").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_HolyShield, false);
+        }
+
+        [Fact]
+        public void TheArtifactOpensFromItsJumpAndAStepCountsTowardsItsLevel()
+        {
+            m_Servers.EnterWorld();
+
+            Assert.True(PlayZone.GetInstance().ShowUI(ChuanQiUI.ShenQiUI));
+            ShenQiUILogic artifact = Window<ShenQiUILogic>(E_UIWindows_Type.E_UIWindows_ShenQiUI);
+            Assert.True(RunUntil(() => artifact.isOpen() && artifact.isUILoadFinish));
+            Click(artifact, "UP_Button");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] == 1));
+            Assert.Equal("10%", Widget(artifact, "ProgressBarNum_Label").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenQiUI, false);
+        }
+
+        [Fact]
+        public void RefiningTheGodHeadAddsSavedPointsWhichLetItAdvanceAndItsAwakeningTakesItsGoods()
+        {
+            m_Servers.EnterWorld();
+            GodHeadUILogic godHead = Open<GodHeadUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadUI);
+            GodHeadsData data = GodHeadManager.Instance.GodHeadData;
+
+            // Step 1's rolls are 8 a personality, capped at 15: two refinings saved pass its limit of 20 points.
+            for (int i = 1; i <= 2; i++)
+            {
+                Click(godHead, "ManuallyUpgrade_Btn");
+                Assert.True(RunUntil(() => data.RefiningNoSaveProps.Count == 2));
+                Click(godHead, "SaveResult_Btn");
+                Assert.True(RunUntil(() => data.RefiningNoSaveProps.Count == 0 && data.PersonalityCount == 16 * i - 2 * (i - 1)));
+            }
+            Assert.Equal(15, data.RefiningProps[1]);
+            Click(godHead, "JinJie_Toggle");
+            Click(godHead, "UpStage_Btn");
+            Assert.True(RunUntil(() => Global.Data.roleData.GodHeadLevel == 2));
+
+            int goods = Held(3001).GCount;
+            RunUntil(() => false, 1);
+            ShenGeJueXingUILogic awakening = Open<ShenGeJueXingUILogic>(E_UIWindows_Type.E_UIWindows_ShenGeJueXing);
+            Click(awakening, "attributePartParent/jueXingBtn");
+            Assert.True(RunUntil(() => ShenGeJueXingManager.IsJueXing && Held(3001).GCount == goods - 1));
+            Assert.Equal(1, ShenGeJueXingManager.CurJieShu);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, false);
+        }
+
+        [Fact]
+        public void TheGuardBoxsTipWearsAGuardInTheFirstSlotAndItsLevelUpTakesTheLevelsMaterials()
+        {
+            m_Servers.EnterWorld();
+            GoodsData guard = Held(20501);
+            int materials = Held(20511).GCount;
+            YSGuardUILogic guards = Open<YSGuardUILogic>(E_UIWindows_Type.E_UIWindows_YSGUARD);
+            YSGuardBoxUILogic box = Window<YSGuardBoxUILogic>(E_UIWindows_Type.E_UIWindows_YSGUARDBOX);
+            Assert.True(RunUntil(() => box.isOpen() && box.isUILoadFinish));
+            GoodsIcon icon = null;
+            Assert.True(RunUntil(() => (icon = System.Array.Find(box.aTmUIPanel.GetComponentsInChildren<GoodsIcon>(), i => i.goodsData == guard)) != null));
+
+            GGoodTips.RaiseOperation(null, icon, TipsOperationTypes.Peidai, guard, null);
+
+            Assert.True(RunUntil(() => GoodsManager.GetCurGuard(0) != null));
+            Assert.Equal(guard.Id, GoodsManager.GetCurGuard(0).Id);
+            Assert.Null(Held(20501));
+            Assert.Equal("20501", Widget(guards, "TitleBg/Title").GetComponent<UILabel>().text);
+
+            Click(guards, "BtnUp");
+            YSGuardLvUpUILogic levelUp = Window<YSGuardLvUpUILogic>(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP);
+            Assert.True(RunUntil(() => levelUp.isOpen() && levelUp.isUILoadFinish));
+            Click(levelUp, "LevelUpBtn");
+            Assert.True(RunUntil(() => GoodsManager.GetCurGuard(0).Forge_level == 1 && Held(20511).GCount == materials - 1));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUARD, false);
+        }
+
+        [Fact]
+        public void ASummonCostsCallMoneyAndPutsTheStarMarkInItsBagEndingTheWait()
+        {
+            m_Servers.EnterWorld();
+            int callMoney = Global.Data.roleData.GalaxyCallMoney;
+            int marks = XingHenDataManager.GetBagAllXingHenGoodsData().Count;
+            XingHenZhaoHuanUILogic summon = Open<XingHenZhaoHuanUILogic>(E_UIWindows_Type.E_UIWindows_XingHenZhaoHuan);
+
+            summon.RequestChouJiang(XingHenZhaoHuanUILogic.DrawType.One);
+
+            Assert.True(Super.IsNetWaiting);
+            Assert.True(RunUntil(() => XingHenDataManager.GetBagAllXingHenGoodsData().Count == marks + 1 && !Super.IsNetWaiting));
+            Assert.Equal(callMoney - 1, Global.Data.roleData.GalaxyCallMoney);
+            Assert.Equal(600, ConfigVO<GoodVO>.Instance.GetData(XingHenDataManager.GetBagAllXingHenGoodsData()[marks].GoodsID).Categoriy);
+            Assert.DoesNotContain(Global.Data.roleData.GoodsDataList, g => g.Site == 1005);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_XingHenZhaoHuan, false);
         }
     }
 }
