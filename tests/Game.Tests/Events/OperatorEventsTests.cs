@@ -34,7 +34,7 @@ namespace Game.Tests.Events
             Assert.Equal(new[] { (int)E_UIWindows_Type.E_UIWindows_HeFuHuoDong_DengLuLiBao }, merged.BtnType.ToArray());
             HeFuHuoDongDengLuLiBaoUILogic gift = Window<HeFuHuoDongDengLuLiBaoUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_DengLuLiBao);
             TMButton claim = null;
-            Assert.True(RunUntil(() => gift.isOpen() && (claim = gift.aTmUIPanel.GetComponentsInChildren<TMButton>().FirstOrDefault(b => b.name == "GetRewardBtn" && b.isEnabled)) != null));
+            Assert.True(RunUntil(() => gift.isOpen() && gift.isUILoadFinish && (claim = gift.aTmUIPanel.GetComponentsInChildren<TMButton>().FirstOrDefault(b => b.name == "GetRewardBtn" && b.isEnabled)) != null));
             int held = Held(2001);
 
             Touch(claim);

@@ -18,7 +18,7 @@ namespace Game.Tests.Events
             FuLiPartLogic welfare = Open<FuLiPartLogic>(E_UIWindows_Type.E_UIWindow_FuLiLogic);
             Assert.Equal(new[] { 271, 272, 273, 275 }, welfare.BtnType.ToArray());
             FuLiPartEveryDayLogic signIn = Window<FuLiPartEveryDayLogic>(E_UIWindows_Type.E_UIWindow_FuLiMeiRi);
-            Assert.True(RunUntil(() => signIn.isOpen() && Named(signIn, "BtnSign") != null));
+            Assert.True(RunUntil(() => signIn.isOpen() && signIn.isUILoadFinish && Named(signIn, "BtnSign") != null));
             int held = Held(2001);
 
             Touch(Named(signIn, "BtnSign"));
