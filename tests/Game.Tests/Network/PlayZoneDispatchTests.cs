@@ -105,21 +105,31 @@ namespace Game.Tests.Network
         {
             using (World world = new World())
             {
+                // A window closed is made anew in its type's place as its own class: the game's sign-in window goes
+                // back there after.
+                AldaRix.UIEngine.SelroRel signIn = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindow_FuLiMeiRi);
                 SignInWindow window = new SignInWindow();
-                window.Open();
-                world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:3");
-                Assert.True(world.RunUntil(() => window.Received == 1));
+                try
+                {
+                    window.Open();
+                    world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:3");
+                    Assert.True(world.RunUntil(() => window.Received == 1));
 
-                window.Close();
-                world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:4");
-                world.Send(TCPGameServerCmds.CMD_SPR_NEW_TEAM_AUTO_MATCH_ROLE, "7:1:24:2");
-                Assert.True(world.RunUntil(() => TeamUIManager.CurTeamTarget == 24));
-                Assert.Equal(1, window.Received);
+                    window.Close();
+                    world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:4");
+                    world.Send(TCPGameServerCmds.CMD_SPR_NEW_TEAM_AUTO_MATCH_ROLE, "7:1:24:2");
+                    Assert.True(world.RunUntil(() => TeamUIManager.CurTeamTarget == 24));
+                    Assert.Equal(1, window.Received);
 
-                window.Open();
-                world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:5");
-                Assert.True(world.RunUntil(() => window.Received == 2));
-                window.Close();
+                    window.Open();
+                    world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:5");
+                    Assert.True(world.RunUntil(() => window.Received == 2));
+                }
+                finally
+                {
+                    window.Close();
+                    AldaRix.GameEngine.GameUIFrameLogic.GetInstance().Add(signIn);
+                }
             }
         }
 
