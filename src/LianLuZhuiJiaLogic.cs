@@ -89,6 +89,44 @@ public class LianLuZhuiJiaLogic : SelroRel
         return E_UIWindows_Type.E_UIWindows_LianLuZhuiJia;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the next append level's attributes (888, none past the highest) fill the panel; an append
+    /// (867: the piece as it stands after it) ends the wait the request put up, gives the piece its level and
+    /// attributes, and the list and the panel are drawn again.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_EQUIPAPPEND_NEXTPROPS, e =>
+        {
+            EquipZhuiJiaNextLvProps props = DataHelperEx.BytesToObject<EquipZhuiJiaNextLvProps>(e.bytesData, 0, e.bytesData.Length);
+            SeverData(null != props && null != props.ZhuiJiaDic && props.ZhuiJiaDic.Count > 0 ? props : null);
+        });
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_EQUIPAPPEND, e =>
+        {
+            Super.HideNetWaiting();
+            GoodsData piece = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
+            GoodsData goodsData = null != piece ? GoodsManager.GetGoodsDataByDbID(piece.Id) : null;
+            if (null == goodsData)
+            {
+                return;
+            }
+            goodsData.AppendPropLev = piece.AppendPropLev;
+            goodsData.ZhuiJiaDic = piece.ZhuiJiaDic;
+            isReFresh = true;
+            g_PlayAnim = false;
+            if (NowList == m_BeiBaoBtn.gameObject)
+            {
+                m_BeiBaoBtn_Click(NowList);
+            }
+            else
+            {
+                m_ChuanDaiBtn_Click(m_ChuanDaiBtn.gameObject);
+            }
+            SetLeftData();
+        });
+    }
+
     public override E_UIWindow_Level UIWindowLevel()
     {
         return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;

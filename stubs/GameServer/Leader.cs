@@ -87,6 +87,11 @@ namespace ServerStandIn
             data.Props = string.Empty;
             data.Jewellist = goods.Jewellist ?? string.Empty;
             data.Forge_level = goods.ForgeLevel;
+            data.AppendPropLev = goods.AppendPropLev;
+            data.ZhuiJiaDic = goods.ZhuiJiaDic;
+            data.Refining_Props = new Dictionary<long, double>(goods.RefiningProps);
+            data.Refining_NoSave_Props = new Dictionary<long, double>(goods.RefiningNoSave);
+            data.EquipAwakeLevel = goods.EquipAwakeLevel;
             data.ExcellenceDic = new Dictionary<long, double>();
             return data;
         }

@@ -153,6 +153,20 @@ namespace ServerStandIn
             public int ForgeLevel { get; set; }
 
             public string Jewellist { get; set; }
+
+            /// <summary>
+            /// Equipment's append level and the attributes it gives (GoodsData.ZhuiJiaDic), its refined attributes,
+            /// saved and rolled but not yet saved, and its awakening level.
+            /// </summary>
+            public int AppendPropLev { get; set; }
+
+            public Dictionary<int, double> ZhuiJiaDic { get; set; }
+
+            public Dictionary<long, double> RefiningProps { get; set; } = new Dictionary<long, double>();
+
+            public Dictionary<long, double> RefiningNoSave { get; set; } = new Dictionary<long, double>();
+
+            public int EquipAwakeLevel { get; set; }
         }
 
         /// <summary>

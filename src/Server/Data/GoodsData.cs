@@ -73,7 +73,7 @@ namespace Server.Data
         [ProtoMember(33)]
         public int Quality;
         [ProtoMember(34)]
-        public Dictionary<long, double> Refining_NoSave_Props;
+        public Dictionary<long, double> Refining_NoSave_Props = new Dictionary<long, double>();
         [ProtoMember(35)]
         public Dictionary<long, double> Refining_Props = new Dictionary<long, double>();
         [ProtoMember(36)]

@@ -9,17 +9,17 @@ using static Game.Tests.Login.Touch;
 namespace Game.Tests.Growa
 {
     // What the growth systems' tests share: the role of InWorld given what stubs/GameServer/seed.growa.json gives (the
-    // run's seed file of growa.script) as it first begins the game, and touches on the widgets shown, found by name as
-    // the click script finds them (a path, its last names enough).
+    // run's seed file of growa.script), or another seed file, as it first begins the game, and touches on the widgets
+    // shown, found by name as the click script finds them (a path, its last names enough).
     public static class Growa
     {
-        public static void Seed(InWorld world)
+        public static void Seed(InWorld world, string file = "seed.growa.json")
         {
             if (world.Servers.Seed == null)
             {
                 for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
                 {
-                    string path = Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growa.json");
+                    string path = Path.Combine(dir.FullName, "stubs", "GameServer", file);
                     if (File.Exists(path))
                     {
                         world.Servers.Seed = ServerStandIn.Seed.Load(path);

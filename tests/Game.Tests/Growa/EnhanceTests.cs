@@ -1,0 +1,54 @@
+using System.Linq;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
+using AldaRix.UIEngine;
+using Game.Tests.World;
+using Server.Data;
+using Xunit;
+using static Game.Tests.Growa.Growa;
+using static Game.Tests.Login.Touch;
+
+namespace Game.Tests.Growa
+{
+    // The enhancement windows' other actions on the armour the role of stubs/GameServer/seed.equip.json wears (goods
+    // 1001) and a second one in its bag: the append (Config/EquipZhuiJia.xml, one goods 3001 a level).
+    public class EnhanceTests : IClassFixture<InWorld>
+    {
+        public EnhanceTests(InWorld world)
+        {
+            Seed(world, "seed.equip.json");
+        }
+
+        private static GoodsData Armour()
+        {
+            return Global.Data.roleData.GoodsDataList.First(g => g.GoodsID == 1001 && g.Using == 1);
+        }
+
+        private static void Open(E_UIWindows_Type type)
+        {
+            TMUITool.UI(type, true);
+            SelroRel window = GameUIFrameLogic.GetInstance().GetUIInstanceByType(type);
+            Assert.True(RunUntil(() => window.isOpen() && window.isUILoadFinish));
+        }
+
+        [Fact]
+        public void AnAppendRaisesTheWornPieceALevelForItsMaterialAndShowsTheNextLevel()
+        {
+            Open(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia);
+            int level = Armour().AppendPropLev;
+            int held = GoodsManager.GetTotalGoodsCountByID(3001);
+            Assert.True(RunUntil(() => Text("Center/ShuXingNextValue") == ((level + 1) * 10).ToString()));
+
+            Press("Bottom/QianHuaBtn");
+
+            Assert.True(RunUntil(() => Armour().AppendPropLev == level + 1));
+            Assert.False(Super.IsNetWaiting);
+            Assert.Equal(held - 1, GoodsManager.GetTotalGoodsCountByID(3001));
+            Assert.Equal((level + 1) * 10, Armour().ZhuiJiaDic[2]);
+            Assert.True(RunUntil(() => Text("Center/ShuXingNextValue") == ((level + 2) * 10).ToString()));
+            Assert.Equal(((level + 1) * 10).ToString(), Text("Center/ShuXingLastValue"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia, false);
+        }
+    }
+}
