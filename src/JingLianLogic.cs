@@ -116,6 +116,43 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
     {
         return AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_JingLian;
     }
+
+    /// <summary>
+    /// 注册网络通信处理函数: a refining (15125: RefiningResult, the attributes rolled) gives the chosen piece the rolled
+    /// attributes to save, or for the ten-diamond refining adds them at once; its save (15126: the piece as it stands)
+    /// gives the piece its attributes; either way the panel is drawn again once the reply is in.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_EQUIPREFINING, e =>
+        {
+            ServerData = DataHelperEx.BytesToObject<RefiningResult>(e.bytesData, 0, e.bytesData.Length);
+            if (ServerData.refiningType == (int)JingLianCostType.TenDiamond)
+            {
+                SetAutoJingLianProp(nowJingLianGoods);
+            }
+            else
+            {
+                nowJingLianGoods.Refining_NoSave_Props = ServerData.props ?? new Dictionary<long, double>();
+            }
+            isJingLianMsgBack = true;
+            RefreshSelectItemState(nowJingLianGoods);
+        });
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_EQUIPREFINING_SAVE, e =>
+        {
+            GoodsData piece = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
+            GoodsData goodsData = null != piece ? GoodsManager.GetGoodsDataByDbID(piece.Id) : null;
+            if (null == goodsData)
+            {
+                return;
+            }
+            goodsData.Refining_Props = piece.Refining_Props;
+            goodsData.Refining_NoSave_Props = piece.Refining_NoSave_Props;
+            isJingLianMsgBack = true;
+            RefreshSelectItemState(goodsData);
+        });
+    }
     public override AldaRix.UIEngine.E_UIWindow_Level UIWindowLevel()
     {
         return AldaRix.UIEngine.E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;

@@ -1,7 +1,9 @@
 // Stand-in for the game's servers: the enhancement windows' other actions on the role's equipment (each piece's append
 // level and attributes, refined attributes and awakening kept in the store with it) and the client's config tables:
 // the append (867: the next level of Config/EquipZhuiJia.xml for its material and money, answered with the piece;
-// 888: that level's attributes, EquipZhuiJiaNextLvProps).
+// 888: that level's attributes, EquipZhuiJiaNextLvProps) and the refining (15125: the attributes of the piece's row of
+// Config/JingLianShuXing.xml rolled for its material and money, answered RefiningResult; 15126: those saved, answered
+// with the piece).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -13,10 +15,14 @@ namespace ServerStandIn
 {
     public sealed class GrowthEnhance : ICommandArea
     {
+        private static readonly System.Random s_Random = new System.Random();
+
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPAPPEND, Append);
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPAPPEND_NEXTPROPS, AppendNextProps);
+            table.Add(TCPGameServerCmds.CMD_SPR_EQUIPREFINING, Refine);
+            table.Add(TCPGameServerCmds.CMD_SPR_EQUIPREFINING_SAVE, SaveRefining);
         }
 
         /// <summary>
@@ -112,6 +118,101 @@ namespace ServerStandIn
             }
             Growth.Send(connection, changes);
             connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPAPPEND, piece);
+        }
+
+        /// <summary>
+        /// roleID:costType:dbId:bound. The piece's refining row (Config/JingLianShuXing.xml, ID its goods' JingLianID)
+        /// takes its NeedGoods and its NeedJinBi (Money1) for gold, 0, else its NeedZuanShi (UserMoney), and rolls each
+        /// attribute of its JinBiShuXing or, for diamonds, ZuanShiShuXing ("attribute,min,max,cap,power") between min
+        /// and max, the attribute staying within cap times the quality's JingLianXiShu. The rolls wait to be saved, or
+        /// for the ten-diamond refining, 2, are added at once. Sends the goods changes, then RefiningResult: the rolls
+        /// (none when refused) and the cost type.
+        /// </summary>
+        private static void Refine(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            long dbId;
+            if (role == null || !long.TryParse(request.Field(2), out dbId))
+            {
+                return;
+            }
+            int costType = request.IntField(1);
+            RefiningResult result = new RefiningResult { props = new Dictionary<long, double>(), refiningType = costType };
+            List<SCModGoods> changes = null;
+            connection.Server.Store.Change(role, r =>
+            {
+                Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == dbId);
+                GoodVO vo = goods != null ? Growb.GoodsRow(goods.GoodsID) : null;
+                XElement row = vo != null ? ConfigRows.Row("Config/JingLianShuXing.xml", "JingLianShuXing", vo.JingLianID) : null;
+                int gold = costType == 0 ? ConfigRows.Int(row, "NeedJinBi") : 0;
+                int diamonds = costType == 0 ? 0 : ConfigRows.Int(row, "NeedZuanShi");
+                if (row == null || r.Money1 < gold || r.UserMoney < diamonds || (changes = Growth.Take(r, Growth.Costs(ConfigRows.Str(row, "NeedGoods")))) == null)
+                {
+                    return;
+                }
+                r.Money1 -= gold;
+                r.UserMoney -= diamonds;
+                string[] factors = ConfigRows.SystemParam("JingLianXiShu").Split(',');
+                double factor = vo.GoodsQuality < factors.Length ? double.Parse(factors[vo.GoodsQuality]) : 1;
+                foreach (string entry in ConfigRows.Str(row, costType == 0 ? "JinBiShuXing" : "ZuanShiShuXing").Split(';'))
+                {
+                    string[] f = entry.Split(',');
+                    long attribute = long.Parse(f[0]);
+                    double held;
+                    goods.RefiningProps.TryGetValue(attribute, out held);
+                    int roll = s_Random.Next(int.Parse(f[1]), int.Parse(f[2]) + 1);
+                    result.props[attribute] = System.Math.Min(roll, (int)(double.Parse(f[3]) * factor) - held);
+                }
+                if (costType == (int)JingLianCostType.TenDiamond)
+                {
+                    foreach (KeyValuePair<long, double> roll in result.props)
+                    {
+                        double held;
+                        goods.RefiningProps.TryGetValue(roll.Key, out held);
+                        goods.RefiningProps[roll.Key] = held + roll.Value;
+                    }
+                }
+                else
+                {
+                    goods.RefiningNoSave = new Dictionary<long, double>(result.props);
+                }
+            });
+            Growth.Send(connection, changes);
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPREFINING, result);
+        }
+
+        /// <summary>
+        /// roleID:dbId. The piece's rolled attributes are added to its refined ones. Sends the piece as it stands.
+        /// </summary>
+        private static void SaveRefining(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            long dbId;
+            if (role == null || !long.TryParse(request.Field(1), out dbId))
+            {
+                return;
+            }
+            GoodsData piece = null;
+            connection.Server.Store.Change(role, r =>
+            {
+                Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == dbId);
+                if (goods == null)
+                {
+                    return;
+                }
+                foreach (KeyValuePair<long, double> roll in goods.RefiningNoSave)
+                {
+                    double held;
+                    goods.RefiningProps.TryGetValue(roll.Key, out held);
+                    goods.RefiningProps[roll.Key] = held + roll.Value;
+                }
+                goods.RefiningNoSave.Clear();
+                piece = Leader.ToGoodsData(goods);
+            });
+            if (piece != null)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPREFINING_SAVE, piece);
+            }
         }
     }
 }

@@ -12,7 +12,8 @@ using static Game.Tests.Login.Touch;
 namespace Game.Tests.Growa
 {
     // The enhancement windows' other actions on the armour the role of stubs/GameServer/seed.equip.json wears (goods
-    // 1001) and a second one in its bag: the append (Config/EquipZhuiJia.xml, one goods 3001 a level).
+    // 1001) and a second one in its bag: the append (Config/EquipZhuiJia.xml, one goods 3001 a level) and the refining
+    // (Config/JingLianShuXing.xml: attribute 2 +5 for one goods 3001, to 20).
     public class EnhanceTests : IClassFixture<InWorld>
     {
         public EnhanceTests(InWorld world)
@@ -49,6 +50,30 @@ namespace Game.Tests.Growa
             Assert.True(RunUntil(() => Text("Center/ShuXingNextValue") == ((level + 2) * 10).ToString()));
             Assert.Equal(((level + 1) * 10).ToString(), Text("Center/ShuXingLastValue"));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia, false);
+        }
+
+        [Fact]
+        public void ARefiningRollsAttributesForItsMaterialThatTheSaveAddsToThePiece()
+        {
+            Open(E_UIWindows_Type.E_UIWindows_JingLian);
+            double held;
+            Armour().Refining_Props.TryGetValue(2, out held);
+            int material = GoodsManager.GetTotalGoodsCountByID(3001);
+
+            Press("Bottom/JingLianBtn");
+
+            Assert.True(RunUntil(() => Armour().Refining_NoSave_Props.Count == 1));
+            Assert.Equal(5, Armour().Refining_NoSave_Props[2]);
+            Assert.Equal(held, Armour().Refining_Props.ContainsKey(2) ? Armour().Refining_Props[2] : 0);
+            Assert.Equal(material - 1, GoodsManager.GetTotalGoodsCountByID(3001));
+            Assert.True(RunUntil(() => Shown("Center/PropGrid").GetComponentsInChildren<UILabel>().Any(l => l.name == "PropAddValue" && l.text == "+5")));
+
+            Press("Bottom/SaveBtn");
+
+            Assert.True(RunUntil(() => Armour().Refining_NoSave_Props.Count == 0));
+            Assert.Equal(held + 5, Armour().Refining_Props[2]);
+            Assert.True(RunUntil(() => ClickScript.Find("PropGrid/2/PropValue") != null && Text("PropGrid/2/PropValue") == (held + 5).ToString()));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLian, false);
         }
     }
 }
