@@ -423,6 +423,37 @@ public class ChuanChenLogic : SelroRel
         return E_UIWindows_Type.E_UIWindows_LianLuChuanCheng;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: an inheritance (1949: EquipInheritResult, both pieces as they stand after it) gives the
+    /// role's two pieces their enhancement, and the window shows the pair (OnEquipInheritCompleted).
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_EQUIPINHERIT, e =>
+        {
+            EquipInheritResult inherit = DataHelperEx.BytesToObject<EquipInheritResult>(e.bytesData, 0, e.bytesData.Length);
+            GoodsData left = GoodsManager.GetGoodsDataByDbID(inherit.LeftGoods.Id);
+            GoodsData right = GoodsManager.GetGoodsDataByDbID(inherit.RightGoods.Id);
+            if (null == left || null == right)
+            {
+                return;
+            }
+            TakeEnhancement(left, inherit.LeftGoods);
+            TakeEnhancement(right, inherit.RightGoods);
+            OnEquipInheritCompleted(inherit.Result, left, right);
+        });
+    }
+
+    private static void TakeEnhancement(GoodsData goods, GoodsData from)
+    {
+        goods.Forge_level = from.Forge_level;
+        goods.AppendPropLev = from.AppendPropLev;
+        goods.ZhuiJiaDic = from.ZhuiJiaDic;
+        goods.Refining_Props = from.Refining_Props;
+        goods.EquipAwakeLevel = from.EquipAwakeLevel;
+    }
+
     public override E_UIWindow_Level UIWindowLevel()
     {
         return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;

@@ -3,7 +3,8 @@
 // the append (867: the next level of Config/EquipZhuiJia.xml for its material and money, answered with the piece;
 // 888: that level's attributes, EquipZhuiJiaNextLvProps) and the refining (15125: the attributes of the piece's row of
 // Config/JingLianShuXing.xml rolled for its material and money, answered RefiningResult; 15126: those saved, answered
-// with the piece).
+// with the piece) and the inheritance (1949: what one piece has risen to passed on to another for the diamonds the rows
+// set, answered EquipInheritResult).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -23,6 +24,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPAPPEND_NEXTPROPS, AppendNextProps);
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPREFINING, Refine);
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPREFINING_SAVE, SaveRefining);
+            table.Add(TCPGameServerCmds.CMD_SPR_EQUIPINHERIT, Inherit);
         }
 
         /// <summary>
@@ -212,6 +214,88 @@ namespace ServerStandIn
             if (piece != null)
             {
                 connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPREFINING_SAVE, piece);
+            }
+        }
+    
+        /// <summary>
+        /// The number at place i of a comma-separated value; 0 past its end.
+        /// </summary>
+        private static int Nth(string text, int i)
+        {
+            string[] fields = (text ?? string.Empty).Split(',');
+            int value;
+            return i >= 0 && i < fields.Length && int.TryParse(fields[i], out value) ? value : 0;
+        }
+
+        /// <summary>
+        /// roleID:leftDbId:rightDbId:diamonds:type. The left piece passes on to the right one what the type names (as
+        /// Inherit_Type: 0 the strengthening, 1 the append, 2 both, from 4 on the sum of strengthening 1, append 2,
+        /// refining 4 and awakening 8) and keeps none of it, for the diamonds the rows set for the left piece
+        /// (SystemParams ChuanChengXiaoHaoZhuanShi by its strengthening level, the second field of its append level's
+        /// InheritanceCost, JingLianChuanChengZhuanShi by its SuitID from 1, the InheritCost of its awakening level's row
+        /// of Config/EquipJueXing.xml), bound diamonds (Gold) first. Sends EquipInheritResult: 1 done, 0 refused (a piece
+        /// missing, the diamonds short), and both pieces as they stand.
+        /// </summary>
+        private static void Inherit(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            long leftId, rightId;
+            if (role == null || !long.TryParse(request.Field(1), out leftId) || !long.TryParse(request.Field(2), out rightId))
+            {
+                return;
+            }
+            int type = request.IntField(4);
+            int bits = type < 3 ? type + 1 : type;
+            EquipInheritResult result = null;
+            connection.Server.Store.Change(role, r =>
+            {
+                Store.Goods left = r.Goods.FirstOrDefault(g => g.Id == leftId);
+                Store.Goods right = r.Goods.FirstOrDefault(g => g.Id == rightId);
+                if (left == null || right == null || left == right)
+                {
+                    return;
+                }
+                result = new EquipInheritResult();
+                string awaken = ConfigRows.Str(ConfigRows.Row("Config/EquipJueXing.xml", "EquipJueXing", left.EquipAwakeLevel, "JueXingLevel"), "InheritCost");
+                int diamonds = ((bits & 1) != 0 ? Nth(ConfigRows.SystemParam("ChuanChengXiaoHaoZhuanShi"), left.ForgeLevel) : 0)
+                    + ((bits & 2) != 0 ? Nth(ConfigRows.Str(ConfigRows.Row("Config/EquipZhuiJia.xml", "ZhuiJia", left.AppendPropLev), "InheritanceCost"), 1) : 0)
+                    + ((bits & 4) != 0 ? Nth(ConfigRows.SystemParam("JingLianChuanChengZhuanShi"), Growb.GoodsRow(left.GoodsID).SuitID - 1) : 0)
+                    + ((bits & 8) != 0 ? Nth(awaken, awaken.Contains(",") ? 1 : 0) : 0);
+                if (r.Gold + r.UserMoney >= diamonds)
+                {
+                    int bound = System.Math.Min(r.Gold, diamonds);
+                    r.Gold -= bound;
+                    r.UserMoney -= diamonds - bound;
+                    if ((bits & 1) != 0)
+                    {
+                        right.ForgeLevel = left.ForgeLevel;
+                        left.ForgeLevel = 0;
+                    }
+                    if ((bits & 2) != 0)
+                    {
+                        right.AppendPropLev = left.AppendPropLev;
+                        right.ZhuiJiaDic = left.ZhuiJiaDic;
+                        left.AppendPropLev = 0;
+                        left.ZhuiJiaDic = null;
+                    }
+                    if ((bits & 4) != 0)
+                    {
+                        right.RefiningProps = left.RefiningProps;
+                        left.RefiningProps = new Dictionary<long, double>();
+                    }
+                    if ((bits & 8) != 0)
+                    {
+                        right.EquipAwakeLevel = left.EquipAwakeLevel;
+                        left.EquipAwakeLevel = 0;
+                    }
+                    result.Result = 1;
+                }
+                result.LeftGoods = Leader.ToGoodsData(left);
+                result.RightGoods = Leader.ToGoodsData(right);
+            });
+            if (result != null)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPINHERIT, result);
             }
         }
     }

@@ -1,6 +1,7 @@
 using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
@@ -13,7 +14,8 @@ namespace Game.Tests.Growa
 {
     // The enhancement windows' other actions on the armour the role of stubs/GameServer/seed.equip.json wears (goods
     // 1001) and a second one in its bag: the append (Config/EquipZhuiJia.xml, one goods 3001 a level) and the refining
-    // (Config/JingLianShuXing.xml: attribute 2 +5 for one goods 3001, to 20).
+    // (Config/JingLianShuXing.xml: attribute 2 +5 for one goods 3001, to 20), the inheritance to the armour 12001 in the
+    // bag.
     public class EnhanceTests : IClassFixture<InWorld>
     {
         public EnhanceTests(InWorld world)
@@ -74,6 +76,25 @@ namespace Game.Tests.Growa
             Assert.Equal(held + 5, Armour().Refining_Props[2]);
             Assert.True(RunUntil(() => ClickScript.Find("PropGrid/2/PropValue") != null && Text("PropGrid/2/PropValue") == (held + 5).ToString()));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLian, false);
+        }
+    
+        [Fact]
+        public void AnInheritancePassesTheStrengtheningOnToTheOtherPieceAndTheWindowShowsThePair()
+        {
+            Open(E_UIWindows_Type.E_UIWindows_LianLuQiangHua);
+            int level = Armour().Forge_level;
+            Press("HasSelected/QiangHuaBtn");
+            Assert.True(RunUntil(() => Armour().Forge_level == level + 1));
+            Open(E_UIWindows_Type.E_UIWindows_LianLuChuanCheng);
+            GoodsData spare = Global.Data.roleData.GoodsDataList.First(g => g.GoodsID == 12001);
+
+            GameInstance.Game.SpriteDoEquipInherit(Armour().Id, spare.Id, 1, (int)Inherit_Type.Strength);
+
+            Assert.True(RunUntil(() => spare.Forge_level == level + 1));
+            Assert.Equal(0, Armour().Forge_level);
+            Assert.True(ShownSoon("fuKuang/GoodsIcon"));
+            Assert.Equal(spare.Id, Shown("fuKuang").GetComponentInChildren<GoodsIcon>().goodsData.Id);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_LianLuChuanCheng, false);
         }
     }
 }
