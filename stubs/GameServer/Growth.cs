@@ -80,6 +80,11 @@ namespace ServerStandIn
         public Dictionary<int, int[]> SkillBars { get; set; } = new Dictionary<int, int[]>();
 
         /// <summary>
+        /// The power tempering gives and awakening takes (RoleData.EquipPower).
+        /// </summary>
+        public int EquipPower { get; set; }
+
+        /// <summary>
         /// The alchemy exchanges' uses (by ZhiHuan.xml ID) on the day (yyyy-MM-dd) they count for.
         /// </summary>
         public string LianZhiDate { get; set; }
@@ -168,6 +173,7 @@ namespace ServerStandIn
                 data.mountsDataV2 = GrowthMounts.ToMountsData(r.Growth.Mount);
                 data.MyWingData = GrowthWings.ToWingData(r.Growth);
                 data.WingZhuLingValue = r.Growth.WingZhuLingValue;
+                data.EquipPower = r.Growth.EquipPower;
                 return data;
             });
         }

@@ -3,8 +3,10 @@
 // the append (867: the next level of Config/EquipZhuiJia.xml for its material and money, answered with the piece;
 // 888: that level's attributes, EquipZhuiJiaNextLvProps) and the refining (15125: the attributes of the piece's row of
 // Config/JingLianShuXing.xml rolled for its material and money, answered RefiningResult; 15126: those saved, answered
-// with the piece) and the inheritance (1949: what one piece has risen to passed on to another for the diamonds the rows
-// set, answered EquipInheritResult).
+// with the piece), the inheritance (1949: what one piece has risen to passed on to another for the diamonds the rows
+// set, answered EquipInheritResult), the tempering (15166: goods of the bag turned into power by Config/EquipTiLian.xml,
+// answered GoodsTiLianResultProto) and the awakening (15168: the next level of Config/EquipJueXing.xml for its goods,
+// money and power, answered EquipAwakeResultProto).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -16,6 +18,17 @@ namespace ServerStandIn
 {
     public sealed class GrowthEnhance : ICommandArea
     {
+        // The tempering's and the awakening's results (EquipRefineData.DualErrorCodeByEquipAwaken): done, nothing chosen,
+        // no such goods (or not one to temper), short of the strengthening level, the highest level, money or power
+        // short, goods short.
+        private const int AwakeDone = 0;
+        private const int AwakeNoSelect = -5;
+        private const int AwakeNoFind = -8;
+        private const int AwakeForgeShort = -10;
+        private const int AwakeLevelMax = -11;
+        private const int AwakeNoMoney = -12;
+        private const int AwakeNoGoods = -13;
+
         private static readonly System.Random s_Random = new System.Random();
 
         public void Register(CommandTable table)
@@ -25,6 +38,8 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPREFINING, Refine);
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPREFINING_SAVE, SaveRefining);
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPINHERIT, Inherit);
+            table.Add(TCPGameServerCmds.CMD_EQUIPAWAKE_TILIAN, Temper);
+            table.Add(TCPGameServerCmds.CMD_EQUIPAWAKE, Awaken);
         }
 
         /// <summary>
@@ -83,7 +98,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// category:dbId:bound. The piece's next append level takes the row's MaterialCost goods and its CurrencyCost
-        /// money (Money1) and gives the piece the level and its attributes. Sends the goods changes, then the piece as it
+        /// money ("currency,amount") and gives the piece the level and its attributes. Sends the goods changes, then the piece as it
         /// stands (GoodsData), raised or not.
         /// </summary>
         private static void Append(Connection connection, Request request)
@@ -104,11 +119,8 @@ namespace ServerStandIn
                     return;
                 }
                 XElement row = NextAppendRow(goods);
-                string[] money = ConfigRows.Str(row, "CurrencyCost").Split(',');
-                long cost = money.Length > 1 ? long.Parse(money[1]) : 0;
-                if (row != null && r.Money1 >= cost && (changes = Growth.Take(r, Growth.Costs(ConfigRows.Str(row, "MaterialCost")))) != null)
+                if (row != null && (changes = Pay(r, ConfigRows.Str(row, "MaterialCost"), ConfigRows.Str(row, "CurrencyCost"))) != null)
                 {
-                    r.Money1 -= cost;
                     goods.AppendPropLev++;
                     goods.ZhuiJiaDic = AppendProps(row, goods);
                 }
@@ -218,6 +230,25 @@ namespace ServerStandIn
         }
     
         /// <summary>
+        /// Takes the goods ("goodsID,count|...") and the money ("currency,amount", a currency GrowthSynthesis.ChangeMoney
+        /// names; none when empty) of a cost when the role holds both: the goods changes; null, taking nothing, when it
+        /// does not.
+        /// </summary>
+        private static List<SCModGoods> Pay(Store.Role role, string goods, string money)
+        {
+            if (!string.IsNullOrEmpty(money) && !GrowthSynthesis.ChangeMoney(role, Nth(money, 0), -Nth(money, 1)))
+            {
+                return null;
+            }
+            List<SCModGoods> changes = Growth.Take(role, Growth.Costs(goods));
+            if (changes == null && !string.IsNullOrEmpty(money))
+            {
+                GrowthSynthesis.ChangeMoney(role, Nth(money, 0), Nth(money, 1));
+            }
+            return changes;
+        }
+
+        /// <summary>
         /// The number at place i of a comma-separated value; 0 past its end.
         /// </summary>
         private static int Nth(string text, int i)
@@ -297,6 +328,137 @@ namespace ServerStandIn
             {
                 connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPINHERIT, result);
             }
+        }
+    
+        /// <summary>
+        /// The power a goods gives when tempered from a tab (1 the role's equipment): the TiLianBasics of the row of
+        /// Config/EquipTiLian.xml for its suit and that tab, times the TLParam at its quality (1 when none); null for goods
+        /// none of whose rows fits, worn or awakened, or of a quality SystemParams EquipTL_QualityLimit does not list (4
+        /// and 5 when it lists none).
+        /// </summary>
+        private static float? TemperPower(Store.Goods goods, int tab)
+        {
+            GoodVO vo = Growb.GoodsRow(goods.GoodsID);
+            string qualities = ConfigRows.SystemParam("EquipTL_QualityLimit");
+            List<string> listed = (qualities.Contains(",") ? qualities : "4,5").Split(',').ToList();
+            XElement row = vo != null ? ConfigRows.Rows("Config/EquipTiLian.xml", "EquipTiLian").FirstOrDefault(x => ConfigRows.Int(x, "EquipSuitID") == vo.SuitID && ConfigRows.Int(x, "EquipType") == tab) : null;
+            if (row == null || goods.Using != 0 || goods.Site != Leader.BagSite || goods.EquipAwakeLevel > 0 || !listed.Contains(vo.GoodsQuality.ToString()))
+            {
+                return null;
+            }
+            string[] factors = ConfigRows.Str(row, "TLParam").Split(',');
+            float factor;
+            return float.Parse(ConfigRows.Str(row, "TiLianBasics")) * (vo.GoodsQuality < factors.Length && float.TryParse(factors[vo.GoodsQuality], out factor) ? System.Math.Max(factor, 0) : 1);
+        }
+
+        /// <summary>
+        /// GoodsTiLianProto (the tab, the goods chosen). Every goods chosen, when each is one to temper (TemperPower),
+        /// leaves the bag and adds its power to the role's. Sends the goods changes, the role's power
+        /// (CMD_EQUIPPOWER_CHANGE roleID:power:1), then GoodsTiLianResultProto: 0, the goods and the power added; or -5
+        /// none chosen, -8 one not to temper.
+        /// </summary>
+        private static void Temper(Connection connection, Request request)
+        {
+            GoodsTiLianProto temper = DataHelperEx.BytesToObject<GoodsTiLianProto>(request.Bytes, 0, request.Bytes.Length);
+            Store.Role role = temper != null ? Leader.Of(connection, temper.rid, request) : null;
+            if (role == null)
+            {
+                return;
+            }
+            List<long> chosen = temper.dbids ?? new List<long>();
+            GoodsTiLianResultProto result = new GoodsTiLianResultProto { errorCode = chosen.Count == 0 ? AwakeNoSelect : AwakeNoFind, dbids = chosen };
+            List<SCModGoods> changes = new List<SCModGoods>();
+            int power = 0;
+            connection.Server.Store.Change(role, r =>
+            {
+                List<Store.Goods> goods = r.Goods.Where(g => chosen.Contains(g.Id)).ToList();
+                List<float?> powers = goods.Select(g => TemperPower(g, temper.equipType)).ToList();
+                if (chosen.Count == 0 || goods.Count != chosen.Distinct().Count() || powers.Any(p => p == null))
+                {
+                    return;
+                }
+                foreach (Store.Goods g in goods)
+                {
+                    r.Goods.Remove(g);
+                    changes.Add(Goods.Change(r.RoleID, (int)ModGoodsTypes.ModValue, g, 0));
+                }
+                result.addEquipPower = (int)powers.Sum(p => p.Value);
+                r.Growth.EquipPower += result.addEquipPower;
+                power = r.Growth.EquipPower;
+                result.errorCode = AwakeDone;
+            });
+            Growth.Send(connection, changes);
+            if (result.errorCode == AwakeDone)
+            {
+                connection.Send(TCPGameServerCmds.CMD_EQUIPPOWER_CHANGE, string.Join(":", role.RoleID, power, 1));
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_EQUIPAWAKE_TILIAN, result);
+        }
+
+        /// <summary>
+        /// roleID:dbId. The piece, of the SuitID and strengthening level SystemParams EquipJueXingLimit ("suit,forge")
+        /// asks at least, rises to the next awakening level of Config/EquipJueXing.xml (JueXingLevel its own + 1) when the
+        /// role's god-head step reaches the row's ShenGeLimit: its Material goods, its CostMoney ("currency,amount") and
+        /// its CostTiLianZhi of the role's power are taken, and the piece's strengthening goes back to 0. Sends the goods
+        /// changes, the role's power, then EquipAwakeResultProto: 0, the piece and its level; or -8 no such piece, -10 its
+        /// suit or strengthening short, -11 no next level (or the god-head short of it), -12 money or power short, -13
+        /// goods short.
+        /// </summary>
+        private static void Awaken(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            long dbId;
+            if (role == null || !long.TryParse(request.Field(1), out dbId))
+            {
+                return;
+            }
+            EquipAwakeResultProto result = new EquipAwakeResultProto { dbid = dbId, errorCode = AwakeNoFind };
+            List<SCModGoods> changes = null;
+            int power = 0;
+            connection.Server.Store.Change(role, r =>
+            {
+                Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == dbId);
+                GoodVO vo = goods != null ? Growb.GoodsRow(goods.GoodsID) : null;
+                if (vo == null)
+                {
+                    return;
+                }
+                result.awakeLevel = goods.EquipAwakeLevel;
+                string limit = ConfigRows.SystemParam("EquipJueXingLimit");
+                XElement row = ConfigRows.Row("Config/EquipJueXing.xml", "EquipJueXing", goods.EquipAwakeLevel + 1, "JueXingLevel");
+                int cost = ConfigRows.Int(row, "CostTiLianZhi");
+                if (vo.SuitID < Nth(limit, 0) || goods.ForgeLevel < Nth(limit, 1))
+                {
+                    result.errorCode = AwakeForgeShort;
+                }
+                else if (row == null || r.Growb.GodHeadLevel < ConfigRows.Int(row, "ShenGeLimit"))
+                {
+                    result.errorCode = AwakeLevelMax;
+                }
+                else if (r.Growth.EquipPower < cost)
+                {
+                    result.errorCode = AwakeNoMoney;
+                }
+                else if ((changes = Pay(r, ConfigRows.Str(row, "Material"), ConfigRows.Str(row, "CostMoney"))) == null)
+                {
+                    result.errorCode = Growth.Costs(ConfigRows.Str(row, "Material")).Any(c => Growth.Held(r, c.Key) < c.Value) ? AwakeNoGoods : AwakeNoMoney;
+                }
+                else
+                {
+                    r.Growth.EquipPower -= cost;
+                    power = r.Growth.EquipPower;
+                    goods.EquipAwakeLevel++;
+                    goods.ForgeLevel = 0;
+                    result.awakeLevel = goods.EquipAwakeLevel;
+                    result.errorCode = AwakeDone;
+                }
+            });
+            Growth.Send(connection, changes);
+            if (result.errorCode == AwakeDone)
+            {
+                connection.Send(TCPGameServerCmds.CMD_EQUIPPOWER_CHANGE, string.Join(":", role.RoleID, power, 0));
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_EQUIPAWAKE, result);
         }
     }
 }

@@ -141,7 +141,7 @@ namespace ServerStandIn
         /// The role's money of a currency, changed by a count (negative to take); false, changing nothing, when it
         /// has too little or the currency is none the role holds.
         /// </summary>
-        private static bool ChangeMoney(Store.Role role, int currency, long change)
+        public static bool ChangeMoney(Store.Role role, int currency, long change)
         {
             switch (currency)
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
@@ -15,7 +16,8 @@ namespace Game.Tests.Growa
     // The enhancement windows' other actions on the armour the role of stubs/GameServer/seed.equip.json wears (goods
     // 1001) and a second one in its bag: the append (Config/EquipZhuiJia.xml, one goods 3001 a level) and the refining
     // (Config/JingLianShuXing.xml: attribute 2 +5 for one goods 3001, to 20), the inheritance to the armour 12001 in the
-    // bag.
+    // bag, the tempering of the armour 12002 (Config/EquipTiLian.xml: 100 power) and the awakening (Config/EquipJueXing.xml:
+    // level 1 for one goods 3001, 100 money and 50 power).
     public class EnhanceTests : IClassFixture<InWorld>
     {
         public EnhanceTests(InWorld world)
@@ -95,6 +97,39 @@ namespace Game.Tests.Growa
             Assert.True(ShownSoon("fuKuang/GoodsIcon"));
             Assert.Equal(spare.Id, Shown("fuKuang").GetComponentInChildren<GoodsIcon>().goodsData.Id);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_LianLuChuanCheng, false);
+        }
+    
+        [Fact]
+        public void TemperingTurnsAChosenPieceIntoPowerThatTheAwakeningOfTheWornPieceTakes()
+        {
+            Open(E_UIWindows_Type.E_UIWindows_EQUIPREFINE);
+            int power = Global.Data.roleData.EquipPower;
+            GoodsIcon fodder = null;
+            Assert.True(RunUntil(() => (fodder = Shown("Left/ScrollView/ItemPrefabGrid").GetComponentsInChildren<GoodsIcon>().FirstOrDefault(i => i.goodsData != null && i.goodsData.GoodsID == 12002)) != null));
+            Press(fodder.gameObject);
+            Assert.Equal("100", Text("RightAnchor/CostType/CostValue"));
+
+            Press("RightAnchor/TiLianBtn");
+
+            Assert.True(RunUntil(() => Text("RightAnchor/CostType/CostValue") == "0"));
+            Assert.Equal(power + 100, Global.Data.roleData.EquipPower);
+            Assert.Equal(0, GoodsManager.GetTotalGoodsCountByID(12002));
+
+            Open(E_UIWindows_Type.E_UIWindows_EQUIPAWAKEN);
+            int material = GoodsManager.GetTotalGoodsCountByID(3001);
+            Assert.True(ShownSoon("ItemPrefabGrid/" + Armour().Id));
+            Press("ItemPrefabGrid/" + Armour().Id);
+            Press("RightAnchor/AwakeBtn");
+            Assert.True(ShownSoon("Normalmsgbox/BtnGrid/BtnOk"));
+            Press("Normalmsgbox/BtnGrid/BtnOk");
+
+            Assert.True(RunUntil(() => Armour().EquipAwakeLevel == 1));
+            Assert.Equal(0, Armour().Forge_level);
+            Assert.Equal(power + 50, Global.Data.roleData.EquipPower);
+            Assert.Equal(material - 1, GoodsManager.GetTotalGoodsCountByID(3001));
+            Assert.True(RunUntil(() => GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic).isOpen()));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_EQUIPAWAKEN, false);
         }
     }
 }
