@@ -5,8 +5,9 @@
 // Config/JingLianShuXing.xml rolled for its material and money, answered RefiningResult; 15126: those saved, answered
 // with the piece), the inheritance (1949: what one piece has risen to passed on to another for the diamonds the rows
 // set, answered EquipInheritResult), the tempering (15166: goods of the bag turned into power by Config/EquipTiLian.xml,
-// answered GoodsTiLianResultProto) and the awakening (15168: the next level of Config/EquipJueXing.xml for its goods,
-// money and power, answered EquipAwakeResultProto).
+// answered GoodsTiLianResultProto), the awakening (15168: the next level of Config/EquipJueXing.xml for its goods,
+// money and power, answered EquipAwakeResultProto) and the inscriptions' recycling (15062: the inscriptions of
+// Config/Epigraph.xml chosen for their RecoveryForMoney, answered with its result).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -40,6 +41,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_EQUIPINHERIT, Inherit);
             table.Add(TCPGameServerCmds.CMD_EQUIPAWAKE_TILIAN, Temper);
             table.Add(TCPGameServerCmds.CMD_EQUIPAWAKE, Awaken);
+            table.Add(TCPGameServerCmds.CMD_SPR_EPIGRAPH_RECYCLE, Recycle);
         }
 
         /// <summary>
@@ -459,6 +461,42 @@ namespace ServerStandIn
                 connection.Send(TCPGameServerCmds.CMD_EQUIPPOWER_CHANGE, string.Join(":", role.RoleID, power, 0));
             }
             connection.SendProto(TCPGameServerCmds.CMD_EQUIPAWAKE, result);
+        }
+    
+        /// <summary>
+        /// roleID:dbId,dbId,... The inscriptions chosen (goods of the bag a row of Config/Epigraph.xml names by GoodsID),
+        /// when each is one, leave the bag for their rows' RecoveryForMoney ("currency,amount"). Sends the goods changes,
+        /// then 0 done, or -1 refused (none chosen, one not an inscription of the bag).
+        /// </summary>
+        private static void Recycle(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            List<long> chosen = request.Field(1).Split(',').Select(f => { long id; return long.TryParse(f, out id) ? id : 0; }).Distinct().ToList();
+            List<SCModGoods> changes = new List<SCModGoods>();
+            int result = -1;
+            connection.Server.Store.Change(role, r =>
+            {
+                List<Store.Goods> goods = r.Goods.Where(g => chosen.Contains(g.Id) && g.Site == Leader.BagSite && g.Using == 0).ToList();
+                List<XElement> rows = goods.Select(g => ConfigRows.Row("Config/Epigraph.xml", "Epigraph", g.GoodsID, "GoodsID")).ToList();
+                if (goods.Count == 0 || goods.Count != chosen.Count || rows.Any(x => x == null))
+                {
+                    return;
+                }
+                foreach (Store.Goods g in goods)
+                {
+                    string money = ConfigRows.Str(rows[goods.IndexOf(g)], "RecoveryForMoney");
+                    GrowthSynthesis.ChangeMoney(r, Nth(money, 0), Nth(money, 1));
+                    r.Goods.Remove(g);
+                    changes.Add(Goods.Change(r.RoleID, (int)ModGoodsTypes.ModValue, g, 0));
+                }
+                result = 0;
+            });
+            Growth.Send(connection, changes);
+            connection.Send(TCPGameServerCmds.CMD_SPR_EPIGRAPH_RECYCLE, result.ToString());
         }
     }
 }

@@ -207,6 +207,21 @@ namespace AldaRix.GameEngine
             return AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_MingWenUI;
         }
 
+        /// <summary>
+        /// 注册网络通信处理函数: the recycling of the inscriptions chosen (15062: 0 done) empties the recycle bag.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_EPIGRAPH_RECYCLE, e =>
+            {
+                if (Global.SafeConvertToInt32(e.fields[0]) == 0)
+                {
+                    HuiShouServerData();
+                }
+            });
+        }
+
         public override AldaRix.UIEngine.E_UIWindow_Level UIWindowLevel()
         {
             return AldaRix.UIEngine.E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;

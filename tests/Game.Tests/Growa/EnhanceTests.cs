@@ -17,7 +17,7 @@ namespace Game.Tests.Growa
     // 1001) and a second one in its bag: the append (Config/EquipZhuiJia.xml, one goods 3001 a level) and the refining
     // (Config/JingLianShuXing.xml: attribute 2 +5 for one goods 3001, to 20), the inheritance to the armour 12001 in the
     // bag, the tempering of the armour 12002 (Config/EquipTiLian.xml: 100 power) and the awakening (Config/EquipJueXing.xml:
-    // level 1 for one goods 3001, 100 money and 50 power).
+    // level 1 for one goods 3001, 100 money and 50 power); the recycling of inscription 12101 (Config/Epigraph.xml).
     public class EnhanceTests : IClassFixture<InWorld>
     {
         public EnhanceTests(InWorld world)
@@ -130,6 +130,24 @@ namespace Game.Tests.Growa
             Assert.True(RunUntil(() => GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic).isOpen()));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_EQUIPAWAKEN, false);
+        }
+    
+        [Fact]
+        public void AnInscriptionChosenInTheRecyclingTabIsRecycledAndTheTabEmptied()
+        {
+            Open(E_UIWindows_Type.E_UIWindows_MingWenUI);
+            Press("Tabs/HuiShou");
+            Assert.True(ShownSoon("HuiShouRigthGrid/GoodIconItem/12101"));
+            Press("HuiShouRigthGrid/GoodIconItem/12101");
+            Assert.True(ShownSoon("HuiShouLeftGrid/GoodIconItem/12101"));
+            Assert.Equal("50", Text("SellMoney/CostValue"));
+
+            Press("HuiShouRight/QuanBuHuiShouBtn");
+
+            Assert.True(RunUntil(() => GoodsManager.GetTotalGoodsCountByID(12101) == 0));
+            Assert.True(RunUntil(() => Text("SellMoney/CostValue") == "0"));
+            Assert.Null(ClickScript.Find("HuiShouLeftGrid/GoodIconItem/12101"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_MingWenUI, false);
         }
     }
 }

@@ -812,11 +812,12 @@ namespace AldaRix.GameEngine.Network
         // An activity's award claimed (MsgMActivityAwardReq), sent as a bare number.
         CMD_SPR_ACTIVITY_AWARD = 17226,
         // Equipment enhancement's requests sent as bare numbers: an append and the next append level's attributes, an
-        // inheritance, a refining and its save.
+        // inheritance, a refining and its save, the inscriptions' recycling.
         CMD_SPR_EQUIPAPPEND = 867,
         CMD_SPR_EQUIPAPPEND_NEXTPROPS = 888,
         CMD_SPR_EQUIPINHERIT = 1949,
         CMD_SPR_EQUIPREFINING = 15125,
         CMD_SPR_EQUIPREFINING_SAVE = 15126,
+        CMD_SPR_EPIGRAPH_RECYCLE = 15062,
     }
 }
