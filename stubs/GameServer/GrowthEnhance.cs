@@ -230,7 +230,7 @@ namespace ServerStandIn
                 connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPREFINING_SAVE, piece);
             }
         }
-    
+
         /// <summary>
         /// Takes the goods ("goodsID,count|...") and the money ("currency,amount", a currency GrowthSynthesis.ChangeMoney
         /// names; none when empty) of a cost when the role holds both: the goods changes; null, taking nothing, when it
@@ -331,7 +331,7 @@ namespace ServerStandIn
                 connection.SendProto(TCPGameServerCmds.CMD_SPR_EQUIPINHERIT, result);
             }
         }
-    
+
         /// <summary>
         /// The power a goods gives when tempered from a tab (1 the role's equipment): the TiLianBasics of the row of
         /// Config/EquipTiLian.xml for its suit and that tab, times the TLParam at its quality (1 when none); null for goods
@@ -462,7 +462,7 @@ namespace ServerStandIn
             }
             connection.SendProto(TCPGameServerCmds.CMD_EQUIPAWAKE, result);
         }
-    
+
         /// <summary>
         /// roleID:dbId,dbId,... The inscriptions chosen (goods of the bag a row of Config/Epigraph.xml names by GoodsID),
         /// when each is one, leave the bag for their rows' RecoveryForMoney ("currency,amount"). Sends the goods changes,

@@ -20,9 +20,30 @@ namespace Game.Tests.Growa
     // level 1 for one goods 3001, 100 money and 50 power); the recycling of inscription 12101 (Config/Epigraph.xml).
     public class EnhanceTests : IClassFixture<InWorld>
     {
+        private readonly InWorld m_World;
+
         public EnhanceTests(InWorld world)
         {
+            m_World = world;
             Seed(world, "seed.equip.json");
+        }
+
+        // The role's goods as the stand-in's store keeps them, changed there (what the client holds stays as it was).
+        private void InStore(long id, System.Action<ServerStandIn.Store.Goods> change)
+        {
+            m_World.Store.Change(m_World.Store.Find(Global.Data.roleData.RoleID), r => change(r.Goods.First(g => g.Id == id)));
+        }
+
+        // The armour's refined attribute 2 at a value, none rolled, on both sides.
+        private void Refined(double value)
+        {
+            InStore(Armour().Id, g =>
+            {
+                g.RefiningProps = new Dictionary<long, double> { { 2, value } };
+                g.RefiningNoSave.Clear();
+            });
+            Armour().Refining_Props = new Dictionary<long, double> { { 2, value } };
+            Armour().Refining_NoSave_Props.Clear();
         }
 
         private static GoodsData Armour()
@@ -60,26 +81,25 @@ namespace Game.Tests.Growa
         public void ARefiningRollsAttributesForItsMaterialThatTheSaveAddsToThePiece()
         {
             Open(E_UIWindows_Type.E_UIWindows_JingLian);
-            double held;
-            Armour().Refining_Props.TryGetValue(2, out held);
+            Refined(0);
             int material = GoodsManager.GetTotalGoodsCountByID(3001);
 
             Press("Bottom/JingLianBtn");
 
             Assert.True(RunUntil(() => Armour().Refining_NoSave_Props.Count == 1));
             Assert.Equal(5, Armour().Refining_NoSave_Props[2]);
-            Assert.Equal(held, Armour().Refining_Props.ContainsKey(2) ? Armour().Refining_Props[2] : 0);
+            Assert.Equal(0, Armour().Refining_Props[2]);
             Assert.Equal(material - 1, GoodsManager.GetTotalGoodsCountByID(3001));
             Assert.True(RunUntil(() => Shown("Center/PropGrid").GetComponentsInChildren<UILabel>().Any(l => l.name == "PropAddValue" && l.text == "+5")));
 
             Press("Bottom/SaveBtn");
 
             Assert.True(RunUntil(() => Armour().Refining_NoSave_Props.Count == 0));
-            Assert.Equal(held + 5, Armour().Refining_Props[2]);
-            Assert.True(RunUntil(() => ClickScript.Find("PropGrid/2/PropValue") != null && Text("PropGrid/2/PropValue") == (held + 5).ToString()));
+            Assert.Equal(5, Armour().Refining_Props[2]);
+            Assert.True(RunUntil(() => ClickScript.Find("PropGrid/2/PropValue") != null && Text("PropGrid/2/PropValue") == "5"));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLian, false);
         }
-    
+
         [Fact]
         public void AnInheritancePassesTheStrengtheningOnToTheOtherPieceAndTheWindowShowsThePair()
         {
@@ -98,7 +118,7 @@ namespace Game.Tests.Growa
             Assert.Equal(spare.Id, Shown("fuKuang").GetComponentInChildren<GoodsIcon>().goodsData.Id);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_LianLuChuanCheng, false);
         }
-    
+
         [Fact]
         public void TemperingTurnsAChosenPieceIntoPowerThatTheAwakeningOfTheWornPieceTakes()
         {
@@ -131,7 +151,7 @@ namespace Game.Tests.Growa
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_EQUIPAWAKEN, false);
         }
-    
+
         [Fact]
         public void AnInscriptionChosenInTheRecyclingTabIsRecycledAndTheTabEmptied()
         {
@@ -148,6 +168,35 @@ namespace Game.Tests.Growa
             Assert.True(RunUntil(() => Text("SellMoney/CostValue") == "0"));
             Assert.Null(ClickScript.Find("HuiShouLeftGrid/GoodIconItem/12101"));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_MingWenUI, false);
+        }
+
+        [Fact]
+        public void AnAppendPastTheHighestLevelOfThePiecesQualityIsRefusedAndTakesNothing()
+        {
+            Open(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia);
+            GoodsData spare = Global.Data.roleData.GoodsDataList.First(g => g.GoodsID == 12001);
+            InStore(spare.Id, g => g.AppendPropLev = 5);
+            int held = GoodsManager.GetTotalGoodsCountByID(3001);
+
+            GameInstance.Game.ZhuangBeiZhuiJiaCMD(1, spare.Id, 0);
+
+            Assert.True(RunUntil(() => spare.AppendPropLev == 5));
+            Assert.False(Super.IsNetWaiting);
+            Assert.Equal(held, GoodsManager.GetTotalGoodsCountByID(3001));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_LianLuZhuiJia, false);
+        }
+
+        [Fact]
+        public void ARefiningRollsNoFurtherThanTheAttributesCap()
+        {
+            Open(E_UIWindows_Type.E_UIWindows_JingLian);
+            Refined(18);
+
+            Press("Bottom/JingLianBtn");
+
+            Assert.True(RunUntil(() => Armour().Refining_NoSave_Props.Count == 1));
+            Assert.Equal(2, Armour().Refining_NoSave_Props[2]);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLian, false);
         }
     }
 }
