@@ -16,12 +16,17 @@ using Msdk;
 public class BuyUILogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the market's search result reach the window while it is open.
+    /// 注册网络通信处理函数: the market's search result reaches the window while it is open, ending the wait its
+    /// request showed.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
-        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MARKETGOODSLIST2, e => InitGoodItemList(DataHelperEx.BytesToObject<SaleGoodsSearchResultData>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MARKETGOODSLIST2, e =>
+        {
+            Super.HideNetWaiting();
+            InitGoodItemList(DataHelperEx.BytesToObject<SaleGoodsSearchResultData>(e.bytesData, 0, e.bytesData.Length));
+        });
     }
 
     protected const string n_Type = "Type";

@@ -13,13 +13,19 @@ using AldaRix.GameEngine.Logic;
 public class FightTeamCreateLogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the guild list and the answer to applying reach the window while it is open.
+    /// 注册网络通信处理函数: the guild list, the answer to applying and the creation's result (retCode:roleID:bhid,
+    /// which ends the wait the request showed) reach the window while it is open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBANGHUILIST, e => GetDataFromServer(DataHelperEx.BytesToObject<BangHuiListData>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_APPLYTOBHMEMBER, e => NotifyApplyResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_CREATEBANGHUI, e =>
+        {
+            Super.HideNetWaiting();
+            NotifyCreateBangHuiResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]));
+        });
     }
 
     protected const string Btn_CheckBox = "Btn_CheckBox";

@@ -16,12 +16,13 @@ using LitJson;
 public class FightTeamHouseEventLogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the dividend state and the answer to raising a building (level:cost) reach the
-    /// window while it is open.
+    /// 注册网络通信处理函数: the dividend state, the answer to raising a building (level:cost) and the guild's
+    /// details reach the window while it is open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYBANGHUIDETAIL, e => RefreshZhanMengInfo(DataHelperEx.BytesToObject<BangHuiDetailData>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ZHANMENG_UPDATE_FENHONG_STATUS, e => RefreshFengHongState(Global.SafeConvertToInt32(e.fields[0])));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ZHANMENGBUILDUPLEVEL, e => NotifyBuildingLevelUpSucess(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
     }
@@ -2343,7 +2344,6 @@ public class FightTeamHouseEventLogic : SelroRel
     /// </summary>
     private void RefreshEventItem()
     {
-        this.m_EventTable.Clear();
         if (zhanMengEventList == null || zhanMengEventList.Count <= 0)
         {
             return;

@@ -433,5 +433,6 @@ public partial class PlayZone
                 GoodsManager.AddSoulStoneByBagID(moved.m_dest_type, moved.m_goodsData);
             }
         });
+        RegisterSocialEvents();
     }
 }

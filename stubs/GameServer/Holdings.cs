@@ -1,8 +1,7 @@
 // Stand-in for the game's servers: the role's records in systems the stand-in keeps nothing of, asked for with the
 // role id as their windows open, answered with the contract the handler reads holding none: the element spirits
 // (ElementSpriteDataListProto, no list: the client takes each spirit at its first grade), the god-head extraction
-// record (ShengeExtractInfo, no error and nothing extracted), the marriage applications to the role (an empty
-// MarryApplyPlayerData list) and the tower floors passed (MyBabelTowerData, none).
+// record (ShengeExtractInfo, no error and nothing extracted) and the tower floors passed (MyBabelTowerData, none).
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
@@ -17,7 +16,6 @@ namespace ServerStandIn
         {
             table.Add(TCPGameServerCmds.CMD_ElEMENT_SPRITE_LIST, None(TCPGameServerCmds.CMD_ElEMENT_SPRITE_LIST, () => new ElementSpriteDataListProto()));
             table.Add(TCPGameServerCmds.CMD_SHENGE_EXTRACT_INFO, None(TCPGameServerCmds.CMD_SHENGE_EXTRACT_INFO, () => new ShengeExtractInfo()));
-            table.Add(TCPGameServerCmds.CMD_SPR_MARRY_GETMARRYAPPLY, None(TCPGameServerCmds.CMD_SPR_MARRY_GETMARRYAPPLY, () => new List<MarryApplyPlayerData>()));
             table.Add(TCPGameServerCmds.CMD_SPR_GET_BABELTOWER_DATA, None(TCPGameServerCmds.CMD_SPR_GET_BABELTOWER_DATA, () => new MyBabelTowerData()));
         }
 

@@ -288,6 +288,8 @@ namespace ServerStandIn
             data.RoleSex = role.Sex;
             data.Occupation = role.Occupation;
             data.Level = role.Level;
+            // The level as the windows show it.
+            data.UiLevel = role.Level.ToString();
             data.MapCode = role.MapCode;
             data.PosX = role.PosX;
             data.PosY = role.PosY;
@@ -295,6 +297,7 @@ namespace ServerStandIn
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
             Growth.Fill(server.Store, role, data);
+            Social.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             if (role.LifeV > 0)
             {

@@ -125,6 +125,11 @@ namespace ServerStandIn
             /// The achievements, copies, towers, bosses, arenas and battle activities (CopyRecord.cs).
             /// </summary>
             public CopyRecord Copies { get; set; } = new CopyRecord();
+
+            /// <summary>
+            /// The marriage, flowers, guild and the guild's wars (Social.cs).
+            /// </summary>
+            public SocialRecord Social { get; set; } = new SocialRecord();
         }
 
         /// <summary>
@@ -257,6 +262,11 @@ namespace ServerStandIn
             public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
 
             public List<Role> Roles { get; set; } = new List<Role>();
+
+            /// <summary>
+            /// What belongs to no one role: the guilds and the market's sales (Social.cs).
+            /// </summary>
+            public SocialWorld Social { get; set; } = new SocialWorld();
         }
 
         public Store(string path)
@@ -386,6 +396,20 @@ namespace ServerStandIn
             lock (m_Lock)
             {
                 return read(role);
+            }
+        }
+
+        /// <summary>
+        /// Reads or changes the guilds and the market's sales under the store's lock (the roles' records may be
+        /// changed in it too).
+        /// </summary>
+        public T ChangeSocial<T>(Func<SocialWorld, T> change)
+        {
+            lock (m_Lock)
+            {
+                T result = change(m_Data.Social);
+                Save();
+                return result;
             }
         }
 

@@ -21,6 +21,8 @@
 //   touch NAME [N]          a touch on the role of that name that another player plays on the leader's map, once the
 //                           map shows it (up to N frames), as the scene hands its touched sprite on
 //                           (PlayZone.LeftButtonClickOnSprite)
+//   pick PATH TEXT          click the shown widget at PATH that shows TEXT (its own or a child's label), of several rows
+//                           that share a name (a pop-up menu's items, a list's rows)
 //   choose ID TYPE          the shown goods icon of that goods id given the choice TYPE its goods tip's buttons send
 //                           (the icon's DPSelectedItem: 5 the tip's put-in, 6 its take-back)
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
@@ -142,6 +144,25 @@ public class ClickScript : MonoBehaviour
                 UICamera.Notify(button, "OnPress", true);
                 UICamera.Notify(button, "OnPress", false);
                 UICamera.Notify(button, "OnClick", null);
+                return true;
+            case "pick":
+                string text = line.Substring(line.IndexOf(arg, command.Length, StringComparison.Ordinal) + arg.Length).Trim();
+                GameObject picked = null;
+                foreach (Transform t in Resources.FindObjectsOfTypeAll<Transform>())
+                {
+                    if (picked == null && t.gameObject.activeInHierarchy && Matches(t, arg.Split('/')) && Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == text))
+                    {
+                        picked = t.gameObject;
+                    }
+                }
+                if (picked == null)
+                {
+                    Fail(line, "no such widget shown");
+                }
+                m_ExceptionsAtClick = s_Exceptions.Count;
+                UICamera.Notify(picked, "OnPress", true);
+                UICamera.Notify(picked, "OnPress", false);
+                UICamera.Notify(picked, "OnClick", null);
                 return true;
             case "type":
                 GameObject field = Shown(arg, line);

@@ -505,6 +505,12 @@ namespace UnityEngine
             if (v is IList && (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))))
             {
                 Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                if (serialized && !typeof(Object).IsAssignableFrom(item) && !item.IsSerializable)
+                {
+                    // Items the engine cannot serialize (callbacks added at run time) are not copied: the copy starts
+                    // with none.
+                    return type.IsArray ? Array.CreateInstance(item, 0) : Activator.CreateInstance(type);
+                }
                 if (!typeof(Object).IsAssignableFrom(item) && !(serialized && ByValue(item)))
                 {
                     return v;

@@ -811,5 +811,9 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_FINDMONSTER = 269,
         // An activity's award claimed (MsgMActivityAwardReq), sent as a bare number.
         CMD_SPR_ACTIVITY_AWARD = 17226,
+        // The guild's creation and its details, and the castle's holder, sent as bare numbers.
+        CMD_SPR_CREATEBANGHUI = 296,
+        CMD_SPR_QUERYBANGHUIDETAIL = 298,
+        CMD_SPR_GETLUOLANCHENGZHUINFO = 706,
     }
 }

@@ -1,0 +1,149 @@
+// Stand-in for the game's servers: what their database keeps of the roles' social systems. A role's own part
+// (Store.Role.Social): its marriage and the proposals made to it, the charm flowers gave it and the intimacy with each
+// role that sent or took them, its guild and post, its donations of the day and its league arena sign-up. What
+// belongs to no one role (Store.Data.Social, changed through Store.ChangeSocial): the guilds and the market's sales.
+// Begin game tells the role its guild, post, guild level and charm as RoleData carries them.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Server.Data;
+
+namespace ServerStandIn
+{
+    public sealed class SocialRecord
+    {
+        /// <summary>
+        /// The spouse's role id (0 for none), the side of the marriage (1 the proposer, 2 the one who accepted), the
+        /// ring and when it was made (yyyy-MM-dd HH:mm:ss).
+        /// </summary>
+        public int SpouseID { get; set; }
+
+        public int MarryType { get; set; }
+
+        public int RingID { get; set; }
+
+        public string MarriageTime { get; set; }
+
+        /// <summary>
+        /// The roles whose proposals to this role wait for its answer.
+        /// </summary>
+        public List<int> Proposals { get; set; } = new List<int>();
+
+        /// <summary>
+        /// The charm flowers gave the role, and the intimacy with each role flowers went to or came from.
+        /// </summary>
+        public int Charm { get; set; }
+
+        public Dictionary<int, int> Intimacy { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
+        /// The guild (0 for none) and the post in it (1 the leader, 5 a member).
+        /// </summary>
+        public int GuildID { get; set; }
+
+        public int ZhiWu { get; set; }
+
+        /// <summary>
+        /// The merit donations gave; the day (yyyy-MM-dd) of the donations counted, by tier.
+        /// </summary>
+        public int BangGong { get; set; }
+
+        public string DonateDate { get; set; }
+
+        public Dictionary<int, int> Donations { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
+        /// Signed up for the league arena (matching).
+        /// </summary>
+        public bool ArenaMatching { get; set; }
+    }
+
+    public sealed class SocialWorld
+    {
+        public int NextGuildID { get; set; } = 1;
+
+        public List<Guild> Guilds { get; set; } = new List<Guild>();
+
+        public List<Sale> Sales { get; set; } = new List<Sale>();
+    }
+
+    /// <summary>
+    /// A guild: its name, bulletin, leader and members, level, fund, the fund donated today, whether an application
+    /// waits for the leader's approval (IsVerify 1; 0 lets an applicant in at once) and the week its guild battle
+    /// sign-up is for (the Monday, yyyy-MM-dd; empty for none).
+    /// </summary>
+    public sealed class Guild
+    {
+        public int ID { get; set; }
+
+        public string Name { get; set; }
+
+        public string Bulletin { get; set; }
+
+        public int LeaderID { get; set; }
+
+        public int Level { get; set; } = 1;
+
+        public int Money { get; set; }
+
+        public string TodayDate { get; set; }
+
+        public int TodayMoney { get; set; }
+
+        public int IsVerify { get; set; }
+
+        public List<int> Members { get; set; } = new List<int>();
+
+        public string BattleWeek { get; set; }
+    }
+
+    /// <summary>
+    /// Goods on sale in the market: the goods as they left the seller's bag, and their price in diamonds.
+    /// </summary>
+    public sealed class Sale
+    {
+        public long GoodsDbID { get; set; }
+
+        public int SellerID { get; set; }
+
+        public int GoodsID { get; set; }
+
+        public int GCount { get; set; }
+
+        public int Binding { get; set; }
+
+        public int SaleYuanBao { get; set; }
+    }
+
+    public static class Social
+    {
+        /// <summary>
+        /// The server's date, the day donations and the guild's fund of the day are counted by.
+        /// </summary>
+        public static string Today()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd");
+        }
+
+        /// <summary>
+        /// What RoleData carries of the role's guild and charm as the game begins.
+        /// </summary>
+        public static void Fill(Store store, Store.Role role, RoleData data)
+        {
+            store.ChangeSocial(world =>
+            {
+                Guild guild = world.Guilds.FirstOrDefault(g => g.ID == role.Social.GuildID);
+                data.MeiLiValue = role.Social.Charm;
+                data.BangGong = role.Social.BangGong;
+                if (guild != null)
+                {
+                    data.Faction = guild.ID;
+                    data.BHName = guild.Name;
+                    data.BHZhiWu = role.Social.ZhiWu;
+                    data.ZhanMengLevel = guild.Level;
+                }
+                return data;
+            });
+        }
+    }
+}
