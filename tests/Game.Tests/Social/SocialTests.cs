@@ -199,7 +199,7 @@ namespace Game.Tests.Social
             Assert.True(RunUntil(() => FightTeamFightManager.FightTeamFightData != null && Shown(page, "BtnEnter") && Widget(page, "BtnEnter").GetComponent<TMButton>().isEnabled));
 
             Click(page, "BtnEnter");
-            Assert.True(RunUntil(() => MsgBoxUILogic.CurrentInstance != null && MsgBoxUILogic.CurrentInstance.isUILoadFinish));
+            Assert.True(RunUntil(() => MsgBoxUILogic.CurrentInstance != null && MsgBoxUILogic.CurrentInstance.isUILoadFinish && MsgBoxUILogic.CurrentInstance.Message.Contains("STR_SHIFOUHUAFEIBAOMING5236")));
             Click(MsgBoxUILogic.CurrentInstance, "BtnOk");
 
             Assert.True(RunUntil(() => FightTeamFightManager.FightTeamFightData.FightTeamIsSignUp && !Widget(page, "BtnEnter").GetComponent<TMButton>().isEnabled));
