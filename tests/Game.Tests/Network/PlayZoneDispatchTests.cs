@@ -105,6 +105,8 @@ namespace Game.Tests.Network
         {
             using (World world = new World())
             {
+                // The test window takes the sign-in page's number; the page is put back after.
+                AldaRix.UIEngine.SelroRel page = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindow_FuLiMeiRi);
                 SignInWindow window = new SignInWindow();
                 window.Open();
                 world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:3");
@@ -120,6 +122,7 @@ namespace Game.Tests.Network
                 world.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, "0:1:5");
                 Assert.True(world.RunUntil(() => window.Received == 2));
                 window.Close();
+                AldaRix.GameEngine.GameUIFrameLogic.GetInstance().Add(page);
             }
         }
 
