@@ -37,11 +37,17 @@ public partial class PlayZone
 
     /// <summary>
     /// The connection is lost (told on the connection's thread): the reconnection follows on the
-    /// main thread.
+    /// main thread, unless the game has let that connection go for a new one by then.
     /// </summary>
     private void GameSocketFailed(object sender, MUSocketConnectEventArgs e)
     {
-        MainGame.QueueOnMainThread(EnterReconnection);
+        MainGame.QueueOnMainThread(delegate
+        {
+            if (sender == GameInstance.Game)
+            {
+                EnterReconnection();
+            }
+        });
     }
 
     /// <summary>
