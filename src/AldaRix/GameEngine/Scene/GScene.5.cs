@@ -669,7 +669,7 @@ namespace AldaRix.GameEngine.Scene
 			if (!GameInstance.Game.ActiveDisconnect)
 			{
 				// Each tick without a ping reply adds one; the check counts each tick as 2000 ms,
-				// so it assumes this timer runs every 2 s. With PING_TIMEOUT at 10000, the sixth
+				// so it assumes this timer runs every 2 s. With PING_TIMEOUT at 90000, the 46th
 				// waiting tick triggers the timeout.
 				BasePlayZone.InWaitPingCount++;
 				if (BasePlayZone.InWaitPingCount * 2000 > BasePlayZone.PING_TIMEOUT)
