@@ -297,6 +297,7 @@ namespace ServerStandIn
             data.RegTime = role.RegTime;
             Leader.Fill(server.Store, role, data);
             Growth.Fill(server.Store, role, data);
+            Social.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             if (role.LifeV > 0)
             {
