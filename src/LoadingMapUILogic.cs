@@ -12,8 +12,8 @@ using UnityEngine;
 /// The screen shown while a map loads. Once it is up it loads the map's bundle (its scene, mask
 /// and obstruction data, CurrentMapLoader) and the map's settings bundle (CurrentMapSettingsLoader);
 /// on a map change it then loads the new map into the scene at the role's position. Then it
-/// raises WorkFinished (the caller's map work), runs the callbacks queued with SetFinishCallBack,
-/// and closes.
+/// raises WorkFinished (the caller's map work), closes, and runs the callbacks queued with
+/// SetFinishCallBack.
 /// </summary>
 public class LoadingMapUILogic : SelroRel
 {
@@ -137,11 +137,11 @@ public class LoadingMapUILogic : SelroRel
         }
         List<Action> callBacks = new List<Action>(m_FinishCallBacks);
         m_FinishCallBacks.Clear();
+        Close();
         for (int i = 0; i < callBacks.Count; i++)
         {
             callBacks[i]();
         }
-        Close();
     }
 
     /// <summary>

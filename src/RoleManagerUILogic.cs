@@ -200,6 +200,8 @@ public static readonly string TITLE_NORMAL_SPRITENAME = "ZhiYeZhuangShiKuang";  
             LoginLogic.DestroyLogin3Map();
             Super.ConnectToGameServerFailed = false;
             TMUITool.RoleManagerOpenLoadingUIMap(root);
+            // The login notice: it waits for the map's loading, then the first-time guide follows it.
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_PLGongGao, true);
         }
         else
         {
