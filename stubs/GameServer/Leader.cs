@@ -63,7 +63,9 @@ namespace ServerStandIn
                 data.Gold = r.Gold;
                 data.UserMoney = r.UserMoney;
                 data.CompletedMainTaskID = r.CompletedMainTaskID;
+                data.Experience = r.Experience;
                 data.VIPLevel = Vip.Level(r.Events.VipExp);
+                data.DigMoney = r.Events.DigMoney;
                 data.GoodsDataList = r.Goods.Select(ToGoodsData).ToList();
                 data.TaskDataList = r.Tasks.Select(ToTaskData).ToList();
                 return data;

@@ -1,11 +1,12 @@
 // Stand-in for the game's servers: their database, a JSON file kept for the run (the path from the command line,
-// by default under the working directory): the accounts that signed in, each with the uid the verify page gave it,
-// the roles they made, and what each role holds in the world (its money, bag, tasks, friends and mails). Written
-// again after each change, so a second run finds them.
+// by default under the working directory): the servers' key, the accounts that signed in, each with the uid the
+// verify page gave it, the roles they made, and what each role holds in the world (its money, experience, bag, tasks,
+// skills, friends and mails). Written again after each change, so a second run finds them.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text.Json;
 
 namespace ServerStandIn
@@ -86,9 +87,19 @@ namespace ServerStandIn
 
             public int SignMask { get; set; }
 
+            /// <summary>
+            /// The experience the role has gained.
+            /// </summary>
+            public long Experience { get; set; }
+
             public List<Goods> Goods { get; set; } = new List<Goods>();
 
             public List<Task> Tasks { get; set; } = new List<Task>();
+
+            /// <summary>
+            /// The skills the role has learned.
+            /// </summary>
+            public List<Skill> Skills { get; set; } = new List<Skill>();
 
             public List<Friend> Friends { get; set; } = new List<Friend>();
 
@@ -163,6 +174,18 @@ namespace ServerStandIn
         }
 
         /// <summary>
+        /// A skill the role has learned, at its level.
+        /// </summary>
+        public sealed class Skill
+        {
+            public int DbID { get; set; }
+
+            public int SkillID { get; set; }
+
+            public int SkillLevel { get; set; }
+        }
+
+        /// <summary>
         /// A role on the role's friends list (or enemies, or black list: FriendType).
         /// </summary>
         public sealed class Friend
@@ -229,6 +252,14 @@ namespace ServerStandIn
 
             public long NextMailID { get; set; } = 1;
 
+            public int NextSkillDbID { get; set; } = 1;
+
+            /// <summary>
+            /// The key the servers make their tokens and sign-in checks with, kept with the accounts so that the
+            /// servers started again take the sign-ins they gave before.
+            /// </summary>
+            public string Secret { get; set; }
+
             public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
 
             public List<Role> Roles { get; set; } = new List<Role>();
@@ -238,9 +269,19 @@ namespace ServerStandIn
         {
             Path = System.IO.Path.GetFullPath(path);
             m_Data = File.Exists(Path) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(Path)) : new Data();
+            if (string.IsNullOrEmpty(m_Data.Secret))
+            {
+                m_Data.Secret = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
+                Save();
+            }
         }
 
         public string Path { get; private set; }
+
+        public string Secret
+        {
+            get { return m_Data.Secret; }
+        }
 
         /// <summary>
         /// The uid of the account, given at its first sign-in.
@@ -404,6 +445,14 @@ namespace ServerStandIn
             lock (m_Lock)
             {
                 return m_Data.NextMailID++;
+            }
+        }
+
+        public int NewSkillDbID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextSkillDbID++;
             }
         }
 

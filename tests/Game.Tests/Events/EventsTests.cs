@@ -19,7 +19,7 @@ namespace Game.Tests.Events
         public EventsTests(InWorld servers)
         {
             m_Servers = servers;
-            m_Servers.Seed = new Seed { Level = 10, UserMoney = 1000, Gold = 500, Money1 = 5000, YinLiang = 5000, VipExp = 60 };
+            m_Servers.Seed = new Seed { Level = 10, UserMoney = 1000, Gold = 500, Money1 = 5000, YinLiang = 5000, VipExp = 60, DigMoney = 500, GodTreasureKey = 20 };
             m_Servers.EnterWorld();
         }
 
@@ -53,6 +53,12 @@ namespace Game.Tests.Events
         {
             Transform t = window.aTmUIPanel != null ? window.aTmUIPanel.transform.Find(path) : null;
             return t != null && t.gameObject.activeInHierarchy;
+        }
+
+        // The first shown widget of that name under the window (a clone's name without its "(Clone)"), or null.
+        private static Transform Named(SelroRel window, string name)
+        {
+            return window.aTmUIPanel == null ? null : window.aTmUIPanel.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.Replace("(Clone)", string.Empty) == name);
         }
 
         private static T Open<T>(E_UIWindows_Type type) where T : SelroRel

@@ -9,16 +9,17 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 using ServerStandIn;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World
 {
-    // Tasks in the world (InWorld's role, which begins with goods 2001 in its bag and task 1 handed in, so that task 2 is
-    // the main task it does next): the tracker's touch walks to the
-    // target of the main task held, and the progress the server tells reaches the tracker and the task window. Main
-    // task 1 kills monster 101 (its spawn on map 1 at (3000, 4000)), task 2 uses goods 2001 at (2000, 2500); NPC 1 gives
-    // and takes both.
+    // Tasks and maps in the world (InWorld's role, which begins with goods 2001 in its bag and task 1 handed in, so that
+    // task 2 is the main task it does next): the tracker's touch walks to the target of the main task held, and the
+    // progress the server tells reaches the tracker and the task window; the task window's tabs and the bounty list;
+    // NPC 1's dialogue; the world map's and the portal's map changes. Main task 1 kills monster 101 (its spawn on map 1
+    // at (3000, 4000)), task 2 uses goods 2001 at (2000, 2500); NPC 1 gives and takes both.
     public class TasksTests : IClassFixture<InWorld>
     {
         private const int Npc1RoleID = 0x7F000000 + 1;
@@ -50,6 +51,24 @@ namespace Game.Tests.World
             Click(tracker, "TaskTransform/TaskScrollView/TaskTable/A|MainTaskInfo");
             Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
             return scene.CurrentMapData.CentiMeter2Grid(scene.Leader.Coordinate);
+        }
+
+        // Runs the touches with the error console taken; fails with what the game logged there as an exception (a
+        // touch's handler that throws is logged, as the engine logs it).
+        private static void NoExceptionLogged(System.Action touches)
+        {
+            System.IO.TextWriter err = System.Console.Error;
+            System.IO.StringWriter log = new System.IO.StringWriter();
+            System.Console.SetError(log);
+            try
+            {
+                touches();
+            }
+            finally
+            {
+                System.Console.SetError(err);
+            }
+            Assert.DoesNotContain("Exception: ", log.ToString());
         }
 
         [Fact]
@@ -92,6 +111,85 @@ namespace Game.Tests.World
             Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
             Assert.Equal(1, role.Tasks.Single().Val1);
             Assert.Equal(held - 1, role.Goods.Single(g => g.GoodsID == 2001).GCount);
+        }
+
+        [Fact]
+        public void TheTaskWindowsTabsSwitchOverTheHiddenTabsAndTheBountyTabListsTheRolesBountyTasks()
+        {
+            m_Servers.EnterWorld();
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, true);
+            SelroRel taskWindow = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskUI);
+            Assert.True(RunUntil(() => taskWindow.isUILoadFinish));
+            Assert.False(taskWindow.aTmUIPanel.transform.Find("dailyTaskBtn").gameObject.activeSelf);
+
+            XuanShangTaskUILogic bounty = Window<XuanShangTaskUILogic>(E_UIWindows_Type.E_UIWindows_XuanShangTask);
+            UIGrid grid = null;
+            NoExceptionLogged(() =>
+            {
+                Click(taskWindow, "xuanShangTaskBtn");
+                Assert.True(RunUntil(() => bounty.isOpen() && bounty.isUILoadFinish));
+                grid = Widget(bounty, "XSTaskGrid").GetComponent<UIGrid>();
+                Assert.True(RunUntil(() => grid.GetChildList().Count == 2));
+            });
+            Assert.Equal(new[] { "5001 0/1", "5002 0/1" }, grid.GetChildList().Select(row => row.Find("OnlyMeTargetLabel").GetComponent<UILabel>().text).OrderBy(t => t).ToArray());
+            Assert.Equal("4/4", Widget(bounty, "XSChallengeNumLabel").GetComponent<UILabel>().text);
+
+            NoExceptionLogged(() =>
+            {
+                Click(taskWindow, "zhiXianTaskBtn");
+                Assert.False(bounty.isOpen());
+                Click(taskWindow, "mainTaskBtn");
+            });
+            Assert.True(taskWindow.aTmUIPanel.transform.Find("maintask").gameObject.activeSelf);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
+        }
+
+        [Fact]
+        public void NPC1sDialogueShowsItsGreetingAndTheOperationsTheServerAnswersAndItsWindowOperationOpensTheTaskWindow()
+        {
+            GScene scene = m_Servers.EnterWorld();
+            Global.Data.npcData = null;
+
+            scene.ExternalCallNpcDialog(1);
+
+            NPCDialogUILogic dialogue = Window<NPCDialogUILogic>(E_UIWindows_Type.E_UIWindows_NPCDialogUI);
+            Assert.True(RunUntil(() => dialogue.isOpen() && dialogue.isUILoadFinish && Global.Data.npcData != null));
+            Assert.Equal(1, Global.Data.npcData.ExtensionID);
+            Assert.Equal(0x7F000000 + 1, Global.Data.npcData.NPCID);
+            Assert.Equal("5001", Widget(dialogue, "NpcTalk").GetComponent<UILabel>().text);
+            UIGrid options = Widget(dialogue, "OptionGrid").GetComponent<UIGrid>();
+            Transform operation = options.GetChildList().Single(o => o.name == (options.GetChildList().Count - 1).ToString());
+            Assert.Equal("1", operation.Find("OptionName").GetComponent<UILabel>().text);
+
+            Click(dialogue, "OptionGrid/" + operation.name);
+
+            Assert.False(dialogue.isOpen());
+            SelroRel taskWindow = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskUI);
+            Assert.True(RunUntil(() => taskWindow.isOpen() && taskWindow.isUILoadFinish));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
+        }
+
+        [Fact]
+        public void TheWorldMapCarriesTheLeaderToMap10WhichLoadsAndItsPortalCarriesItBackToMap1()
+        {
+            GScene scene = m_Servers.EnterWorld();
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_WorldNavigation, true);
+            SelroRel worldMap = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_WorldNavigation);
+            Assert.True(RunUntil(() => worldMap.isUILoadFinish));
+
+            Click(worldMap, "Yongzhedalu");
+
+            Assert.True(RunUntil(() => Global.Data.LastMapCode == 10 && Global.Data.PlayGame && !Window<SelroRel>(E_UIWindows_Type.E_UIWindows_LoadingMapUI).isOpen()));
+            Assert.Equal(new Point(2450, 2450), scene.Leader.Coordinate);
+            Assert.Equal(10, Global.Data.roleData.MapCode);
+            Assert.False(Global.Data.LeaderTeleporting);
+            Assert.Equal(10, m_Servers.Store.Find(Global.Data.RoleID).MapCode);
+
+            Assert.True(scene.AutoFindRoad(10, new Point(2450, 3450)));
+
+            Assert.True(RunUntil(() => Global.Data.LastMapCode == 1 && !Window<SelroRel>(E_UIWindows_Type.E_UIWindows_LoadingMapUI).isOpen()));
+            Assert.Equal(new Point(3000, 3000), scene.Leader.Coordinate);
+            Assert.Equal(1, m_Servers.Store.Find(Global.Data.RoleID).MapCode);
         }
     }
 }
