@@ -65,6 +65,7 @@ namespace ServerStandIn
                 data.CompletedMainTaskID = r.CompletedMainTaskID;
                 data.Experience = r.Experience;
                 data.VIPLevel = Vip.Level(r.Events.VipExp);
+                data.DigMoney = r.Events.DigMoney;
                 data.GoodsDataList = r.Goods.Select(ToGoodsData).ToList();
                 data.TaskDataList = r.Tasks.Select(ToTaskData).ToList();
                 return data;

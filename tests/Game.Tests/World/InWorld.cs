@@ -27,7 +27,8 @@ namespace Game.Tests.World
         public readonly Settings Settings = Settings.Load(Path.Combine(AppContext.BaseDirectory, "settings.json"));
         public readonly Store Store;
 
-        // The servers' stand-in itself: what it gives a role as it first begins (Seed), its connections.
+        // The servers' stand-in itself: what it gives a role as it first begins (Seed), its connections; a test may
+        // stop it and start it again on its ports.
         public GameServers Servers
         {
             get { return m_Servers; }
