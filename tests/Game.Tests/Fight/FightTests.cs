@@ -19,8 +19,8 @@ namespace Game.Tests.Fight
 {
     // The fight on map 1 (InWorld's role, new, with the occupation's normal attack and main skills): monster 101 stands
     // at its spawn (3000, 4000) with the life of its row (100); the stand-in's settings give the hits (the normal
-    // attack's, a skill's), the monster's strike back, a kill's experience and drop; its body leaves and it comes back
-    // a second later here.
+    // attack's, a skill's), the monster's strike back, a kill's experience and drop; its body leaves a second later here
+    // and it comes back after three, once the casts the auto-fight sent as it died are answered.
     public class FightTests : IClassFixture<InWorld>
     {
         private const int Npc1RoleID = 0x7F000000 + 1;
@@ -31,7 +31,7 @@ namespace Game.Tests.Fight
         {
             m_Servers = servers;
             m_Servers.Settings.CorpseSeconds = 1;
-            m_Servers.Settings.RespawnSeconds = 1;
+            m_Servers.Settings.RespawnSeconds = 3;
         }
 
         // The live monster 101 on the map, once the map shows it.
@@ -51,13 +51,17 @@ namespace Game.Tests.Fight
             return scene;
         }
 
-        // The main screen's skill button pressed until the condition holds.
+        // The main screen's skill button pressed until the condition holds, each press once the one before is answered
+        // (the strike back, or the condition): the placeholder body has no attack clip, so each press is a cast, and
+        // casts the stand-in has not come to yet as the monster dies would hit the one come back, striking the leader.
         private static void PressUntil(string skill, Func<bool> condition)
         {
             MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
             Assert.True(RunUntil(() =>
             {
+                long life = Global.Data.roleData.NewLifeV;
                 Click(main, "RightBottomAnchor/Skills/" + skill);
+                RunUntil(() => condition() || Global.Data.roleData.NewLifeV != life, 5);
                 return condition();
             }));
         }
