@@ -13,6 +13,12 @@ using Server.Data;
 /// </summary>
 public partial class PlayZone
 {
+    /// <summary>
+    /// The star marks' bag, as the star chart's moves name it (XingHenDataManager.RequestGalaxyStoneLoad): new goods there
+    /// go to it, not to the leader's bag.
+    /// </summary>
+    private const int StarMarksBag = 1005;
+
     private void ProcessWorldCommand(MUSocketConnectEventArgs e)
     {
         switch ((TCPGameServerCmds)e.CmdID)
@@ -42,7 +48,11 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_ADD_GOODS:
                 {
                     GoodsData gd = DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length);
-                    if (null != gd)
+                    if (null != gd && gd.Site == StarMarksBag)
+                    {
+                        XingHenDataManager.AddGoodsDataToXingHenBag(gd);
+                    }
+                    else if (null != gd)
                     {
                         if (null == Global.Data.roleData.GoodsDataList)
                         {
@@ -53,6 +63,15 @@ public partial class PlayZone
                         {
                             CommonBackPackUILogic.CommonBackInstance.AddBackpackGoods(gd);
                         }
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_CTOS_OrnamentSys_Inlay:
+                {
+                    SOrnamentSys_Inlay_Ret inlay = DataHelperEx.BytesToObject<SOrnamentSys_Inlay_Ret>(e.bytesData, 0, e.bytesData.Length);
+                    if (null != inlay && inlay.nErrCode == (int)ErrCode_OrnamentSys.ERR_OrnamentSys_SUCCESS && null != inlay.listHoleInfo)
+                    {
+                        MoveOrnaments(inlay.listHoleInfo);
                     }
                 }
                 return;
@@ -166,6 +185,17 @@ public partial class PlayZone
                     if (null != tip)
                     {
                         tip.NotifyGetGoodsDataByDBID(DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length));
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_ZHANHUN_SCHEME_SKILL:
+                {
+                    ZhanHunSchemeData scheme = DataHelperEx.BytesToObject<ZhanHunSchemeData>(e.bytesData, 0, e.bytesData.Length);
+                    AldaRix.GameFramework.Logic.Super.HideNetWaiting();
+                    if (null != scheme)
+                    {
+                        Global.Data.roleData.ZhanHunSchemes[scheme.SchemeID] = scheme;
+                        SkillManager.ResetSkillData();
                     }
                 }
                 return;
@@ -666,6 +696,48 @@ public partial class PlayZone
         if (null != backpack && backpack.isOpen())
         {
             backpack.RefreshGoods(backpack.CurrentTab, true);
+        }
+    }
+
+    /// <summary>
+    /// The ornaments the holes now hold go from the bag into the ornament bag, those no hole holds back into the bag.
+    /// </summary>
+    private void MoveOrnaments(List<SOrnamentSys_HoleInfo> holes)
+    {
+        HashSet<long> fitted = new HashSet<long>();
+        foreach (SOrnamentSys_HoleInfo hole in holes)
+        {
+            if (null != hole.ItemInfo)
+            {
+                fitted.Add(hole.ItemInfo.nDBID);
+            }
+        }
+        CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
+        bool showBackpack = null != backpack && backpack.isOpen();
+        foreach (long id in fitted)
+        {
+            GoodsData gd = Global.Data.roleData.GoodsDataList.Find(x => x.Id == id);
+            if (null != gd)
+            {
+                GoodsManager.RemoveGoodsData(gd);
+                if (showBackpack)
+                {
+                    backpack.RemoveBackpackGoods(gd);
+                }
+                gd.Using = 1;
+                ShiPinManager.AddToOrnamentBagList(gd);
+            }
+        }
+        List<GoodsData> ornaments = Global.Data.roleData.OrnamentGoodsList;
+        foreach (GoodsData gd in null != ornaments ? ornaments.FindAll(x => !fitted.Contains(x.Id)) : new List<GoodsData>())
+        {
+            ShiPinManager.RemoveFromOrnamentBagList(gd);
+            gd.Using = 0;
+            Global.Data.roleData.GoodsDataList.Add(gd);
+            if (showBackpack)
+            {
+                backpack.AddBackpackGoods(gd);
+            }
         }
     }
 

@@ -1,12 +1,12 @@
 // Stand-in for the game's servers: their database, a JSON file kept for the run (the path from the command line,
-// by default under the working directory): the accounts that signed in, each with the uid the verify page gave it,
-// the roles they made, and what each role holds in the world (its money, experience, bag, tasks, skills, friends and
-// mails). Written
-// again after each change, so a second run finds them.
+// by default under the working directory): the servers' key, the accounts that signed in, each with the uid the
+// verify page gave it, the roles they made, and what each role holds in the world (its money, experience, bag, tasks,
+// skills, friends and mails). Written again after each change, so a second run finds them.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text.Json;
 
 namespace ServerStandIn
@@ -125,6 +125,11 @@ namespace ServerStandIn
             /// The achievements, copies, towers, bosses, arenas and battle activities (CopyRecord.cs).
             /// </summary>
             public CopyRecord Copies { get; set; } = new CopyRecord();
+
+            /// <summary>
+            /// The marriage, flowers, guild and the guild's wars (Social.cs).
+            /// </summary>
+            public SocialRecord Social { get; set; } = new SocialRecord();
         }
 
         /// <summary>
@@ -254,18 +259,39 @@ namespace ServerStandIn
 
             public int NextSkillDbID { get; set; } = 1;
 
+            /// <summary>
+            /// The key the servers make their tokens and sign-in checks with, kept with the accounts so that the
+            /// servers started again take the sign-ins they gave before.
+            /// </summary>
+            public string Secret { get; set; }
+
             public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
 
             public List<Role> Roles { get; set; } = new List<Role>();
+
+            /// <summary>
+            /// What belongs to no one role: the guilds and the market's sales (Social.cs).
+            /// </summary>
+            public SocialWorld Social { get; set; } = new SocialWorld();
         }
 
         public Store(string path)
         {
             Path = System.IO.Path.GetFullPath(path);
             m_Data = File.Exists(Path) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(Path)) : new Data();
+            if (string.IsNullOrEmpty(m_Data.Secret))
+            {
+                m_Data.Secret = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
+                Save();
+            }
         }
 
         public string Path { get; private set; }
+
+        public string Secret
+        {
+            get { return m_Data.Secret; }
+        }
 
         /// <summary>
         /// The uid of the account, given at its first sign-in.
@@ -386,6 +412,20 @@ namespace ServerStandIn
             lock (m_Lock)
             {
                 return read(role);
+            }
+        }
+
+        /// <summary>
+        /// Reads or changes the guilds and the market's sales under the store's lock (the roles' records may be
+        /// changed in it too).
+        /// </summary>
+        public T ChangeSocial<T>(Func<SocialWorld, T> change)
+        {
+            lock (m_Lock)
+            {
+                T result = change(m_Data.Social);
+                Save();
+                return result;
             }
         }
 

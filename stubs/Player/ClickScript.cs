@@ -21,6 +21,8 @@
 //   touch NAME [N]          a touch on the role of that name that another player plays on the leader's map, once the
 //                           map shows it (up to N frames), as the scene hands its touched sprite on
 //                           (PlayZone.LeftButtonClickOnSprite)
+//   pick PATH TEXT          click the shown widget at PATH that shows TEXT (its own or a child's label), of several rows
+//                           that share a name (a pop-up menu's items, a list's rows)
 //   choose ID TYPE          the shown goods icon of that goods id given the choice TYPE its goods tip's buttons send
 //                           (the icon's DPSelectedItem: 5 the tip's put-in, 6 its take-back)
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
@@ -31,6 +33,8 @@
 //   window TYPE [N]         wait (up to N frames) until the game's window of that type (E_UIWindows_Type name) is
 //                           open and its first display done (its view loaded and shown), then log it; a step that
 //                           fails if the game logged an exception since the last click (the one that opened it)
+//   shell COMMAND           run the rest of the line with /bin/sh and wait until it ends (a run that stops and starts
+//                           the servers' stand-in while the player is in the world); fails unless it exits with 0
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -142,6 +146,25 @@ public class ClickScript : MonoBehaviour
                 UICamera.Notify(button, "OnPress", true);
                 UICamera.Notify(button, "OnPress", false);
                 UICamera.Notify(button, "OnClick", null);
+                return true;
+            case "pick":
+                string text = line.Substring(line.IndexOf(arg, command.Length, StringComparison.Ordinal) + arg.Length).Trim();
+                GameObject picked = null;
+                foreach (Transform t in Resources.FindObjectsOfTypeAll<Transform>())
+                {
+                    if (picked == null && t.gameObject.activeInHierarchy && Matches(t, arg.Split('/')) && Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == text))
+                    {
+                        picked = t.gameObject;
+                    }
+                }
+                if (picked == null)
+                {
+                    Fail(line, "no such widget shown");
+                }
+                m_ExceptionsAtClick = s_Exceptions.Count;
+                UICamera.Notify(picked, "OnPress", true);
+                UICamera.Notify(picked, "OnPress", false);
+                UICamera.Notify(picked, "OnClick", null);
                 return true;
             case "type":
                 GameObject field = Shown(arg, line);
@@ -291,6 +314,14 @@ public class ClickScript : MonoBehaviour
                     Fail(line, window.GetType().Name + " open, but its opening or first display threw (above)");
                 }
                 Console.WriteLine("[ClickScript] {0} ({1}) open, its first display done", arg, window.GetType().Name);
+                return true;
+            case "shell":
+                System.Diagnostics.Process shell = System.Diagnostics.Process.Start("/bin/sh", new[] { "-c", line.Substring(command.Length).Trim() });
+                shell.WaitForExit();
+                if (shell.ExitCode != 0)
+                {
+                    Fail(line, "exit code " + shell.ExitCode);
+                }
                 return true;
             case "quit":
                 Application.Quit();

@@ -207,7 +207,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_ENTERFUBEN = 31186,
         CMD_SPR_EQUIP_ADVANCE = 31187,
         CMD_SPR_EXCHANGE_MOJING_AND_QIFU = 31188,
-        CMD_SPR_EXECUTEIMPETRATE = 31189,
+        CMD_SPR_EXECUTEIMPETRATE = 652,
         CMD_SPR_EXECUTE_YUEDUCHOUJIANG = 31190,
         CMD_SPR_EXEC_LIANZHI = 31191,
         CMD_SPR_EXEC_ZHUANSHENG = 31192,
@@ -464,7 +464,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_QUERYCHONGZHIMONEY = 31443,
         CMD_SPR_QUERYDAIMONSQUAREINFO = 31444,
         CMD_SPR_QUERYFRIENDS = 31445,
-        CMD_SPR_QUERYIMPETRATEINFO = 31446,
+        CMD_SPR_QUERYIMPETRATEINFO = 651,
         CMD_SPR_QUERYOPENGRIDTICK = 31447,
         CMD_SPR_QUERYOPENPORTABLEGRIDTICK = 31448,
         CMD_SPR_QUERYTOTALLOGININFO = 31449,
@@ -811,5 +811,9 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_FINDMONSTER = 269,
         // An activity's award claimed (MsgMActivityAwardReq), sent as a bare number.
         CMD_SPR_ACTIVITY_AWARD = 17226,
+        // The guild's creation and its details, and the castle's holder, sent as bare numbers.
+        CMD_SPR_CREATEBANGHUI = 296,
+        CMD_SPR_QUERYBANGHUIDETAIL = 298,
+        CMD_SPR_GETLUOLANCHENGZHUINFO = 706,
     }
 }
