@@ -2,8 +2,8 @@
 // proposal may go to (CMD_SPR_MARRY_GETSPINSTERHOOD by tab: 0 those playing on the role's map, 1 its friends, 2 its
 // guild's members); a proposal (CMD_SPR_MARRY_INIT), kept with the role it goes to and told to it
 // (CMD_SPR_MARRY_NOTIFY 0); the proposals to a role (CMD_SPR_MARRY_GETMARRYAPPLY); the answer (CMD_SPR_MARRY_REPLY):
-// accepted, the proposer's ring (JieHunCost) is taken and both are married, each told its marriage
-// (CMD_SPR_MARRY_UPDATE: MarriageData) and its spouse's (CMD_SPR_MARRY_SPOUSE_DATA), as again each time a married role
+// accepted, the proposer's ring (JieHunCost) is taken and both are married, each told its spouse's marriage
+// (CMD_SPR_MARRY_SPOUSE_DATA) and then its own (CMD_SPR_MARRY_UPDATE: MarriageData), as again each time a married role
 // enters its map; refused, the proposer is told (CMD_SPR_MARRY_NOTIFY 1). The result codes are the client's
 // (MarrySystemUIManager.MarryResult). Flowers: the target's look (10248: FlowerRoleMinitInfo) and a gift (10245): the
 // flowers leave the bag (the missing ones bought with diamonds where the flower's XianHua row lets it) and give the
@@ -102,8 +102,9 @@ namespace ServerStandIn
             {
                 return;
             }
-            connection.SendProto(TCPGameServerCmds.CMD_SPR_MARRY_UPDATE, server.Store.Read(role, MarriageOf));
+            // The spouse's first: the marriage page, open as the role's own arrives, shows both from them.
             connection.SendProto(TCPGameServerCmds.CMD_SPR_MARRY_SPOUSE_DATA, new MarriageData_EX { myMarriageData = server.Store.Read(spouse, MarriageOf) });
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_MARRY_UPDATE, server.Store.Read(role, MarriageOf));
         }
 
         /// <summary>

@@ -196,7 +196,7 @@ namespace Game.Tests.Social
             Assert.True(RunUntil(() => guild.Money >= 100));
             int fund = guild.Money;
             ActivityFightTeamFightUILogic page = Open<ActivityFightTeamFightUILogic>(E_UIWindows_Type.E_UIWindows_ActivityFightTeamFightUI);
-            Assert.True(RunUntil(() => FightTeamFightManager.FightTeamFightData != null && Shown(page, "BtnEnter") && Widget(page, "BtnEnter").GetComponent<TMButton>().isEnabled));
+            Assert.True(RunUntil(() => Shown(page, "BtnEnter") && Widget(page, "BtnEnter").GetComponent<TMButton>().Text == "STR_LIJIBAOMING5256"));
 
             Click(page, "BtnEnter");
             Assert.True(RunUntil(() => MsgBoxUILogic.CurrentInstance != null && MsgBoxUILogic.CurrentInstance.isUILoadFinish && MsgBoxUILogic.CurrentInstance.Message.Contains("STR_SHIFOUHUAFEIBAOMING5236")));
