@@ -14,12 +14,32 @@ using UnityEngine;
 public class PetCommonUI : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the answer to awakening a pet (1 on success) reach the window while it is open.
+    /// 注册网络通信处理函数: the answers to awakening a pet (AwakeResultProto, the awakening it has reached) and to
+    /// undoing one of its seals (UnsealResultProto, the seals undone) reach the window while it is open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
-        RegisterObserver((int)TCPGameServerCmds.CMD_FAIRY_AWAKE, e => OnJueXIngSuccess(Global.SafeConvertToInt32(e.fields[0]) == 1));
+        RegisterObserver((int)TCPGameServerCmds.CMD_FAIRY_AWAKE, e =>
+        {
+            AwakeResultProto awake = DataHelperEx.BytesToObject<AwakeResultProto>(e.bytesData, 0, e.bytesData.Length);
+            bool awakened = awake != null && petData != null && petData.Id == awake.fairyDBID && awake.awakeLevel > petData.EquipAwakeLevel;
+            UpdateData(awake);
+            if (awakened)
+            {
+                OnJueXIngSuccess(true);
+            }
+        });
+        RegisterObserver((int)TCPGameServerCmds.CMD_FAIRY_UNSEAL, e =>
+        {
+            UnsealResultProto unseal = DataHelperEx.BytesToObject<UnsealResultProto>(e.bytesData, 0, e.bytesData.Length);
+            bool unsealed = unseal != null && petData != null && petData.Id == unseal.fairyDBID && unseal.unSealNum > petData.UnSealNum;
+            UpdateData(unseal);
+            if (unsealed)
+            {
+                OnJueXIngSuccess(false);
+            }
+        });
     }
 
     #region 常量和枚举
@@ -680,6 +700,9 @@ public class PetCommonUI : SelroRel
         }
         SelroRelManager.GetInstance().AddUI(this);
         m_bIsOpen = true;
+        // This open skips SelroRel._Open, which is where a window registers its server messages;
+        // Close drops them again.
+        AddListenerToGameEventComMangerPtr();
         LoadUIByPath(UIConst.UI_JINGLING_COMMON_PATH);
         OpenForm();
         LoadStaticInfo();
@@ -4344,7 +4367,7 @@ public class PetCommonUI : SelroRel
             {
                 if (!string.IsNullOrEmpty(tAwaVO.AwarkExpend))
                 {
-                    goodsDic = GoodsManager.ParseArray(tAwaVO.AwarkExpend);
+                    goodsDic = GoodsManager.ParseArray(tAwaVO.AwarkExpend, true);
                 }
                 m_TipLabel.text = tAwaVO.AwarkTip;
                 m_TipLabel.gameObject.SetActive(true);
@@ -4356,7 +4379,7 @@ public class PetCommonUI : SelroRel
             {
                 if (!string.IsNullOrEmpty(sealVO.SealExpend))
                 {
-                    goodsDic = GoodsManager.ParseArray(sealVO.SealExpend);
+                    goodsDic = GoodsManager.ParseArray(sealVO.SealExpend, true);
                 }
             }
             m_TipLabel.text = string.Empty;
@@ -4604,7 +4627,7 @@ public class PetCommonUI : SelroRel
                 Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi);
                 return;
             }
-            goodsDic = GoodsManager.ParseArray(awaVO.AwarkExpend);
+            goodsDic = GoodsManager.ParseArray(awaVO.AwarkExpend, true);
             
         }
         else if (state == TYPE_SPRITEAWAKEN_STATE.TOSEAL)
@@ -4619,7 +4642,7 @@ public class PetCommonUI : SelroRel
                 Super.ShowGuideWindow(BaodianUILogic.GuideType.LingJing);
                 return;
             }
-            goodsDic = GoodsManager.ParseArray(sealVO.SealExpend);
+            goodsDic = GoodsManager.ParseArray(sealVO.SealExpend, true);
         }
 
         // Any cost item with fewer owned (GCount) than needed (NeedCount) opens that item's source

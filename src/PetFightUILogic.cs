@@ -1,16 +1,19 @@
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
 
 /// <summary>
-/// The spirit (pet) main window: the shown pet, its model and combat power.
+/// The spirit (pet) main window: the pets on battle (asked for as it opens, Global.Data.equipPet), the shown one's model
+/// and combat power, and the common pet panel (PetCommonUI) of the shown pet beside them, opened when it is not open.
 /// </summary>
 public class PetFightUILogic : SelroRel
 {
     public GoodsData curPetData;
 
     private GameObject m_Model;
+    private GameObject m_CommonParent;
     private UILabel m_CombatForce;
 
     public override E_UIWindows_Type UIWinowsType()
@@ -33,6 +36,13 @@ public class PetFightUILogic : SelroRel
         base.Open();
         LoadUIByPath(UIConst.UI_PETFIGHT_PATH);
         OpenForm();
+        GameInstance.Game.GetBeiZhanPetList();
+    }
+
+    public override void Close()
+    {
+        PetCommonUI.OpenCommonUI(false);
+        base.Close();
     }
 
     protected override void OnUILoadFinish(bool bSuccess)
@@ -48,6 +58,7 @@ public class PetFightUILogic : SelroRel
             close.MouseLeftButtonUp = s => Close();
         }
         m_Model = GetGameObject("Model");
+        m_CommonParent = GetGameObject("CommonParent");
         m_CombatForce = GetLabel("CombatForce");
         RefreshUI(true);
     }
@@ -58,6 +69,11 @@ public class PetFightUILogic : SelroRel
         {
             curPetData = Global.Data.equipPet != null && Global.Data.equipPet.Count > 0 ? Global.Data.equipPet[0] : null;
         }
+        else if (Global.Data.equipPet != null)
+        {
+            long shown = curPetData.Id;
+            curPetData = Global.Data.equipPet.Find(x => x.Id == shown) ?? curPetData;
+        }
         SetCurShow(curPetData);
     }
 
@@ -65,6 +81,11 @@ public class PetFightUILogic : SelroRel
     {
         curPetData = petData;
         RefreshCombatForce();
+        SelroRel common = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_PetCommon);
+        if (petData != null && m_CommonParent != null && (common == null || !common.isOpen()))
+        {
+            PetCommonUI.OpenCommonUI(true, UIWinowsType(), petData, m_CommonParent.transform);
+        }
     }
 
     public void RefreshEquipPet()

@@ -389,6 +389,36 @@ public partial class PlayZone
                 shield.RefreshUI(Convert.ToInt32(e.fields[3]), oldID);
             }
         });
+        // The pets on battle (the goods of site 5000, GetBeiZhanPetList), which the pets' main window shows.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETBEIZHANPETLIST, delegate(MUSocketConnectEventArgs e)
+        {
+            AldaRix.GameEngine.Logic.Global.Data.equipPet = DataHelperEx.BytesToObject<System.Collections.Generic.List<Server.Data.GoodsData>>(e.bytesData, 0, e.bytesData.Length)
+                ?? new System.Collections.Generic.List<Server.Data.GoodsData>();
+            PetFightUILogic pets = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_JingLin_Main) as PetFightUILogic;
+            if (null != pets && pets.isOpen())
+            {
+                pets.RefreshUI(true);
+            }
+        });
+        // A pet levelled up (its GoodsData): the pet's record, then the common pet panel shows it (PetCommonUI).
+        RegisterSocketEvent((TCPGameServerCmds)TCPGameServerCmd.CMD_SPR_STARUPG, delegate(MUSocketConnectEventArgs e)
+        {
+            Server.Data.GoodsData pet = DataHelperEx.BytesToObject<Server.Data.GoodsData>(e.bytesData, 0, e.bytesData.Length);
+            System.Collections.Generic.List<Server.Data.GoodsData> pets = AldaRix.GameEngine.Logic.Global.Data.equipPet;
+            int index = null != pet && null != pets ? pets.FindIndex(x => x.Id == pet.Id) : -1;
+            if (index < 0)
+            {
+                return;
+            }
+            pets[index] = pet;
+            PetCommonUI common = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_PetCommon) as PetCommonUI;
+            if (null != common && common.isOpen())
+            {
+                common.isLevelUp = false;
+                PetCommonUI.UpdateCommonUI(pet);
+                common.OpenShengJiSuccess();
+            }
+        });
         // Goods moved between stores (MsgBagGoodsMoveRsp): out of the source store's list and into the destination's,
         // then the element guard's windows (GoodsManager.Remove/AddSoulStoneByBagID).
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BAG_MOVE_GOODS, delegate(MUSocketConnectEventArgs e)

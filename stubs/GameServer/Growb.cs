@@ -19,7 +19,7 @@ namespace ServerStandIn
     {
         /// <summary>
         /// What a goods of the role has risen to beyond its count: its level (Forge_level), its stars
-        /// (AppendPropLev) and its awakening (EquipAwakeLevel), by the goods' id.
+        /// (AppendPropLev) and its awakening (EquipAwakeLevel, with the seals undone, UnSealNum), by the goods' id.
         /// </summary>
         public sealed class Levels
         {
@@ -28,6 +28,8 @@ namespace ServerStandIn
             public int AppendPropLev { get; set; }
 
             public int EquipAwakeLevel { get; set; }
+
+            public int UnSealNum { get; set; }
         }
 
         public Dictionary<long, Levels> GoodsLevels { get; set; } = new Dictionary<long, Levels>();
@@ -82,6 +84,18 @@ namespace ServerStandIn
         public Dictionary<int, long> OrnamentHoles { get; set; } = new Dictionary<int, long>();
 
         /// <summary>
+        /// The pets' spirit crystal (FairyLingJingMoney), which their levels cost.
+        /// </summary>
+        public long FairyLingJing { get; set; }
+
+        public sealed class SeedPet
+        {
+            public int GoodsID { get; set; }
+
+            public int Level { get; set; } = 1;
+        }
+
+        /// <summary>
         /// What the seed file gives of the record, once.
         /// </summary>
         public sealed class SeedPart
@@ -90,8 +104,23 @@ namespace ServerStandIn
 
             public int GalaxyCallMoney { get; set; }
 
+            public long FairyLingJing { get; set; }
+
+            /// <summary>
+            /// Pets on battle, in their slots from the first (the one worn), at the level given.
+            /// </summary>
+            public List<SeedPet> Pets { get; set; } = new List<SeedPet>();
+
             public void Give(Store store, Store.Role role)
             {
+                role.Growb.FairyLingJing += FairyLingJing;
+                foreach (SeedPet pet in Pets ?? new List<SeedPet>())
+                {
+                    int slot = role.Goods.Count(g => g.Site == ServerStandIn.Pets.BattleSite);
+                    Store.Goods goods = new Store.Goods { Id = store.NewGoodsID(), GoodsID = pet.GoodsID, GCount = 1, Site = ServerStandIn.Pets.BattleSite, BagIndex = slot, Using = slot == 0 ? 1 : 0 };
+                    role.Goods.Add(goods);
+                    LevelsOf(role, goods.Id).Forge_level = pet.Level;
+                }
                 role.Growb.LingLi += LingLi;
                 role.Growb.GalaxyCallMoney += GalaxyCallMoney;
             }
@@ -120,19 +149,20 @@ namespace ServerStandIn
                 data.Forge_level = levels.Forge_level;
                 data.AppendPropLev = levels.AppendPropLev;
                 data.EquipAwakeLevel = levels.EquipAwakeLevel;
+                data.UnSealNum = levels.UnSealNum;
             }
             return data;
         }
 
         /// <summary>
         /// What RoleData carries of the record as the game begins (over the values begin game gives first): the goods'
-        /// levels, the fashions worn, the holy shield, the artifact, the LingLi, the god-head's awakening and the call money.
+        /// levels, the fashions worn, the holy shield, the artifact, the LingLi, the god-head's awakening, the call money and the pets' crystal.
         /// </summary>
         public static void Fill(Store store, Store.Role role, RoleData data)
         {
             store.Read(role, r =>
             {
-                data.GoodsDataList.RemoveAll(g => (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones) || g.Site == Constellation.Chart || g.Site == Constellation.MarksBag);
+                data.GoodsDataList.RemoveAll(g => g.Site == Pets.BattleSite || (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones) || g.Site == Constellation.Chart || g.Site == Constellation.MarksBag);
                 ElementGuard.FillGrids(r, data);
                 foreach (GoodsData goods in data.GoodsDataList)
                 {
@@ -141,6 +171,7 @@ namespace ServerStandIn
                     goods.Forge_level = risen.Forge_level;
                     goods.AppendPropLev = risen.AppendPropLev;
                     goods.EquipAwakeLevel = risen.EquipAwakeLevel;
+                    goods.UnSealNum = risen.UnSealNum;
                 }
                 Ornaments.Fill(r, data);
                 data.surfaceList = Fashion.Worn(r);
@@ -150,6 +181,7 @@ namespace ServerStandIn
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] = r.Growb.ArtifactSteps;
                 data.LingLi = r.Growb.LingLi;
                 data.GalaxyCallMoney = r.Growb.GalaxyCallMoney;
+                data.FairyLingJingMoney = r.Growb.FairyLingJing;
                 data.MyGHAData = r.Growb.AwakenStage > 0 ? new GodHoodArousalData { Stage = r.Growb.AwakenStage, Level = r.Growb.AwakenLevel } : null;
                 return data;
             });

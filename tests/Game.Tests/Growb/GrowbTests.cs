@@ -189,5 +189,31 @@ namespace Game.Tests.Growb
             Assert.Equal(20201, Widget(accessories, "ShiPinIconGrid/Slot1/IconParent").GetComponentInChildren<GoodsIcon>().goodsData.GoodsID);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShiPin_ZhuangPei, false);
         }
+
+        [Fact]
+        public void ThePetsWindowLevelsThePetOnBattleAndItsAwakeningAndFirstSealTakeTheirGoods()
+        {
+            m_Servers.EnterWorld();
+            int materials = Held(20011).GCount;
+            PetFightUILogic pets = Open<PetFightUILogic>(E_UIWindows_Type.E_UIWindows_JingLin_Main);
+            PetCommonUI common = Window<PetCommonUI>(E_UIWindows_Type.E_UIWindows_PetCommon);
+            Assert.True(RunUntil(() => common.isOpen() && common.isUILoadFinish && Global.Data.equipPet != null && Global.Data.equipPet.Count == 1));
+            Assert.Equal(20001, Global.Data.equipPet[0].GoodsID);
+            Assert.Equal(1, Global.Data.equipPet[0].Forge_level);
+
+            Click(common, "ShengJiBtn");
+            Click(common, "LevelUpPanel/LevelUpBtn");
+            Assert.True(RunUntil(() => Global.Data.equipPet[0].Forge_level == 2));
+            Assert.True(RunUntil(() => Widget(common, "LevelUpPanel/PetLevelLeft").GetComponent<UILabel>().text == "STR_JI1986 2"));
+
+            Click(common, "JueXingBtn");
+            Click(common, "JueXingPanel/AwakenBtn");
+            Assert.True(RunUntil(() => Global.Data.equipPet[0].EquipAwakeLevel == 1 && Held(20011).GCount == materials - 1));
+            RunUntil(() => false, 120);
+            Click(common, "JueXingPanel/AwakenBtn");
+            Assert.True(RunUntil(() => Global.Data.equipPet[0].UnSealNum == 1 && Held(20011).GCount == materials - 2));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLin_Main, false);
+            Assert.False(common.isOpen());
+        }
     }
 }
