@@ -109,6 +109,9 @@ public partial class PlayZone
                     }
                 }
                 return;
+            case TCPGameServerCmds.CMD_SPR_TRANSPORT:
+                ChangeMap(DataHelperEx.BytesToObject<SCMapChange>(e.bytesData, 0, e.bytesData.Length));
+                return;
             case TCPGameServerCmds.CMD_SPR_ABANDONTASK:
                 {
                     int dbID = Int(e.fields, 1);
@@ -121,6 +124,9 @@ public partial class PlayZone
                 return;
             case TCPGameServerCmds.CMD_SPR_CHAT:
                 ProcessChatMessage(e.fields);
+                return;
+            case TCPGameServerCmds.CMD_SPR_QUERY_CHENGJIU_DATA:
+                Global.Data.ChengJiuData = DataHelperEx.BytesToObject<ChengJiuData>(e.bytesData, 0, e.bytesData.Length);
                 return;
             case TCPGameServerCmds.CMD_SPR_EQUIPPROPS:
                 {
@@ -179,6 +185,17 @@ public partial class PlayZone
                     if (null != tip)
                     {
                         tip.NotifyGetGoodsDataByDBID(DataHelperEx.BytesToObject<GoodsData>(e.bytesData, 0, e.bytesData.Length));
+                    }
+                }
+                return;
+            case TCPGameServerCmds.CMD_SPR_ZHANHUN_SCHEME_SKILL:
+                {
+                    ZhanHunSchemeData scheme = DataHelperEx.BytesToObject<ZhanHunSchemeData>(e.bytesData, 0, e.bytesData.Length);
+                    AldaRix.GameFramework.Logic.Super.HideNetWaiting();
+                    if (null != scheme)
+                    {
+                        Global.Data.roleData.ZhanHunSchemes[scheme.SchemeID] = scheme;
+                        SkillManager.ResetSkillData();
                     }
                 }
                 return;
@@ -609,6 +626,28 @@ public partial class PlayZone
         {
             backpack.UpdataBackpackGoods(gd);
         }
+    }
+
+    /// <summary>
+    /// The server carried the leader to another map: the role data takes the map, place and facing,
+    /// and the loading window loads the new map into the scene and tells the server the role is there.
+    /// </summary>
+    private void ChangeMap(SCMapChange change)
+    {
+        RoleData roleData = Global.Data.roleData;
+        if (null == change || null == roleData || change.RoleID != roleData.RoleID)
+        {
+            return;
+        }
+        Global.Data.LeaderTeleporting = false;
+        roleData.MapCode = change.NewMapCode;
+        roleData.PosX = change.ToNewMapX;
+        roleData.PosY = change.ToNewMapY;
+        roleData.RoleDirection = change.ToNewDiection;
+        TMUITool.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI, true, true);
+        LoadingMapUILogic loading = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI) as LoadingMapUILogic;
+        loading.MapCode = change.NewMapCode;
+        loading.LoadType = 0;
     }
 
     /// <summary>

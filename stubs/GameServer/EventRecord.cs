@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: what their database keeps of a role in the mall, VIP, welfare, operator events and
 // draws (a part of the role's record in the store, Store.Role.Events), and how the server gives goods and takes
 // money for them: goods to the bag's free grids, told with CMD_SPR_ADD_GOODS as Goods.cs does; money taken from the
-// role's by the currency ids the client names (MoneyTypes: 1 Money1, 8 YinLiang, 40 UserMoney, 50 Gold).
+// role's by the currency ids the client names (MoneyTypes: 1 Money1, 8 YinLiang, 40 UserMoney, 50 Gold, 128 DigMoney).
 using System.Collections.Generic;
 using System.Linq;
 using AldaRix.GameEngine.Network;
@@ -26,9 +26,12 @@ namespace ServerStandIn
         public int VipBoughtFlag { get; set; }
 
         /// <summary>
-        /// The online gifts claimed today (yyyy-MM-dd, the server's date): how many.
+        /// The online gifts claimed today (yyyy-MM-dd, the server's date): how many; and when the role first began
+        /// the game today (unix seconds), from which its time online today counts.
         /// </summary>
         public string OnlineDate { get; set; }
+
+        public long OnlineSince { get; set; }
 
         public int OnlineStep { get; set; }
 
@@ -40,16 +43,34 @@ namespace ServerStandIn
         public List<string> GiftCodes { get; set; } = new List<string>();
 
         /// <summary>
-        /// The seven-day goals claimed, by "day:itemID", and the merged-server login gifts claimed (MergeLogin IDs).
+        /// The seven-day goals claimed, by "day:itemID", and the merged-server login gifts claimed, by
+        /// "yyyy-MM-dd:MergeLogin ID" (a gift a day).
         /// </summary>
         public List<string> SevenDayClaims { get; set; } = new List<string>();
 
-        public List<int> MergeLoginClaims { get; set; } = new List<int>();
+        public List<string> MergeLoginClaims { get; set; } = new List<string>();
 
         /// <summary>
         /// The returning players' awards claimed, by "activityID:achievementID".
         /// </summary>
         public List<string> ActivityClaims { get; set; } = new List<string>();
+
+        /// <summary>
+        /// The dragon treasure's currency (RoleData.DigMoney, MoneyTypes 128).
+        /// </summary>
+        public int DigMoney { get; set; }
+
+        /// <summary>
+        /// The gods' treasure: the role's keys, points and progress, and how many of each prize of its pool it has
+        /// drawn (by the prize's id).
+        /// </summary>
+        public int GodTreasureKeys { get; set; }
+
+        public int GodTreasurePoints { get; set; }
+
+        public int GodTreasureProgress { get; set; }
+
+        public Dictionary<string, int> GodTreasureDrawn { get; set; } = new Dictionary<string, int>();
     }
 
     public static class Award
@@ -69,6 +90,8 @@ namespace ServerStandIn
                     return role.UserMoney;
                 case 50:
                     return role.Gold;
+                case 128:
+                    return role.Events.DigMoney;
             }
             return -1;
         }
@@ -100,6 +123,9 @@ namespace ServerStandIn
                     break;
                 case 50:
                     role.Gold -= (int)amount;
+                    break;
+                case 128:
+                    role.Events.DigMoney -= (int)amount;
                     break;
             }
             return true;

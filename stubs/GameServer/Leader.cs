@@ -63,7 +63,9 @@ namespace ServerStandIn
                 data.Gold = r.Gold;
                 data.UserMoney = r.UserMoney;
                 data.CompletedMainTaskID = r.CompletedMainTaskID;
+                data.Experience = r.Experience;
                 data.VIPLevel = Vip.Level(r.Events.VipExp);
+                data.DigMoney = r.Events.DigMoney;
                 data.GoodsDataList = r.Goods.Select(ToGoodsData).ToList();
                 data.TaskDataList = r.Tasks.Select(ToTaskData).ToList();
                 return data;
@@ -85,6 +87,11 @@ namespace ServerStandIn
             data.Props = string.Empty;
             data.Jewellist = goods.Jewellist ?? string.Empty;
             data.Forge_level = goods.ForgeLevel;
+            data.AppendPropLev = goods.AppendPropLev;
+            data.ZhuiJiaDic = goods.ZhuiJiaDic;
+            data.Refining_Props = new Dictionary<long, double>(goods.RefiningProps);
+            data.Refining_NoSave_Props = new Dictionary<long, double>(goods.RefiningNoSave);
+            data.EquipAwakeLevel = goods.EquipAwakeLevel;
             data.ExcellenceDic = new Dictionary<long, double>();
             return data;
         }

@@ -1,11 +1,12 @@
 // Stand-in for the game's servers: their database, a JSON file kept for the run (the path from the command line,
-// by default under the working directory): the accounts that signed in, each with the uid the verify page gave it,
-// the roles they made, and what each role holds in the world (its money, bag, tasks, friends and mails). Written
-// again after each change, so a second run finds them.
+// by default under the working directory): the servers' key, the accounts that signed in, each with the uid the
+// verify page gave it, the roles they made, and what each role holds in the world (its money, experience, bag, tasks,
+// skills, friends and mails). Written again after each change, so a second run finds them.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text.Json;
 
 namespace ServerStandIn
@@ -86,9 +87,19 @@ namespace ServerStandIn
 
             public int SignMask { get; set; }
 
+            /// <summary>
+            /// The experience the role has gained.
+            /// </summary>
+            public long Experience { get; set; }
+
             public List<Goods> Goods { get; set; } = new List<Goods>();
 
             public List<Task> Tasks { get; set; } = new List<Task>();
+
+            /// <summary>
+            /// The skills the role has learned.
+            /// </summary>
+            public List<Skill> Skills { get; set; } = new List<Skill>();
 
             public List<Friend> Friends { get; set; } = new List<Friend>();
 
@@ -109,6 +120,16 @@ namespace ServerStandIn
             /// The mall, VIP, welfare, events and draws (EventRecord.cs).
             /// </summary>
             public EventRecord Events { get; set; } = new EventRecord();
+
+            /// <summary>
+            /// The achievements, copies, towers, bosses, arenas and battle activities (CopyRecord.cs).
+            /// </summary>
+            public CopyRecord Copies { get; set; } = new CopyRecord();
+
+            /// <summary>
+            /// The marriage, flowers, guild and the guild's wars (Social.cs).
+            /// </summary>
+            public SocialRecord Social { get; set; } = new SocialRecord();
         }
 
         /// <summary>
@@ -137,6 +158,20 @@ namespace ServerStandIn
             public int ForgeLevel { get; set; }
 
             public string Jewellist { get; set; }
+
+            /// <summary>
+            /// Equipment's append level and the attributes it gives (GoodsData.ZhuiJiaDic), its refined attributes,
+            /// saved and rolled but not yet saved, and its awakening level.
+            /// </summary>
+            public int AppendPropLev { get; set; }
+
+            public Dictionary<int, double> ZhuiJiaDic { get; set; }
+
+            public Dictionary<long, double> RefiningProps { get; set; } = new Dictionary<long, double>();
+
+            public Dictionary<long, double> RefiningNoSave { get; set; } = new Dictionary<long, double>();
+
+            public int EquipAwakeLevel { get; set; }
         }
 
         /// <summary>
@@ -155,6 +190,18 @@ namespace ServerStandIn
             public int StarLevel { get; set; }
 
             public long AddTime { get; set; }
+        }
+
+        /// <summary>
+        /// A skill the role has learned, at its level.
+        /// </summary>
+        public sealed class Skill
+        {
+            public int DbID { get; set; }
+
+            public int SkillID { get; set; }
+
+            public int SkillLevel { get; set; }
         }
 
         /// <summary>
@@ -224,18 +271,41 @@ namespace ServerStandIn
 
             public long NextMailID { get; set; } = 1;
 
+            public int NextSkillDbID { get; set; } = 1;
+
+            /// <summary>
+            /// The key the servers make their tokens and sign-in checks with, kept with the accounts so that the
+            /// servers started again take the sign-ins they gave before.
+            /// </summary>
+            public string Secret { get; set; }
+
             public Dictionary<string, string> Accounts { get; set; } = new Dictionary<string, string>();
 
             public List<Role> Roles { get; set; } = new List<Role>();
+
+            /// <summary>
+            /// What belongs to no one role: the guilds and the market's sales (Social.cs).
+            /// </summary>
+            public SocialWorld Social { get; set; } = new SocialWorld();
         }
 
         public Store(string path)
         {
             Path = System.IO.Path.GetFullPath(path);
             m_Data = File.Exists(Path) ? JsonSerializer.Deserialize<Data>(File.ReadAllText(Path)) : new Data();
+            if (string.IsNullOrEmpty(m_Data.Secret))
+            {
+                m_Data.Secret = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
+                Save();
+            }
         }
 
         public string Path { get; private set; }
+
+        public string Secret
+        {
+            get { return m_Data.Secret; }
+        }
 
         /// <summary>
         /// The uid of the account, given at its first sign-in.
@@ -360,6 +430,20 @@ namespace ServerStandIn
         }
 
         /// <summary>
+        /// Reads or changes the guilds and the market's sales under the store's lock (the roles' records may be
+        /// changed in it too).
+        /// </summary>
+        public T ChangeSocial<T>(Func<SocialWorld, T> change)
+        {
+            lock (m_Lock)
+            {
+                T result = change(m_Data.Social);
+                Save();
+                return result;
+            }
+        }
+
+        /// <summary>
         /// A new id for a role not made by an account (a friend the seed file names), so that no role takes it later.
         /// </summary>
         public int NewRoleID()
@@ -399,6 +483,14 @@ namespace ServerStandIn
             lock (m_Lock)
             {
                 return m_Data.NextMailID++;
+            }
+        }
+
+        public int NewSkillDbID()
+        {
+            lock (m_Lock)
+            {
+                return m_Data.NextSkillDbID++;
             }
         }
 

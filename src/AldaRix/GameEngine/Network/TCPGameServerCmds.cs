@@ -207,7 +207,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_ENTERFUBEN = 31186,
         CMD_SPR_EQUIP_ADVANCE = 31187,
         CMD_SPR_EXCHANGE_MOJING_AND_QIFU = 31188,
-        CMD_SPR_EXECUTEIMPETRATE = 31189,
+        CMD_SPR_EXECUTEIMPETRATE = 652,
         CMD_SPR_EXECUTE_YUEDUCHOUJIANG = 31190,
         CMD_SPR_EXEC_LIANZHI = 31191,
         CMD_SPR_EXEC_ZHUANSHENG = 31192,
@@ -464,7 +464,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_QUERYCHONGZHIMONEY = 31443,
         CMD_SPR_QUERYDAIMONSQUAREINFO = 31444,
         CMD_SPR_QUERYFRIENDS = 31445,
-        CMD_SPR_QUERYIMPETRATEINFO = 31446,
+        CMD_SPR_QUERYIMPETRATEINFO = 651,
         CMD_SPR_QUERYOPENGRIDTICK = 31447,
         CMD_SPR_QUERYOPENPORTABLEGRIDTICK = 31448,
         CMD_SPR_QUERYTOTALLOGININFO = 31449,
@@ -723,7 +723,6 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_NEWMONSTER = 31700,
         CMD_SPR_LEAVE = 31701,
         CMD_SPR_CHANGEANGLE = 31702,
-        CMD_SPR_FINDMONSTER = 31703,
         CMD_SPR_CHGCODE = 31704,
         CMD_SPR_EXPCHANGE = 31705,
         CMD_SPR_DELGOODSPACK = 31706,
@@ -809,5 +808,21 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GETALLSHOPINFO = 32300,
         // A VIP level's pack bought, sent as a bare number.
         CMD_SPR_BUYVIPLEVELAWARD = 884,
+        CMD_SPR_GOTOMAP = 194,
+        CMD_SPR_AUTOFIGHT = 183,
+        CMD_SPR_FINDMONSTER = 269,
+        // An activity's award claimed (MsgMActivityAwardReq), sent as a bare number.
+        CMD_SPR_ACTIVITY_AWARD = 17226,
+        // The guild's creation and its details, and the castle's holder, sent as bare numbers.
+        CMD_SPR_CREATEBANGHUI = 296,
+        CMD_SPR_QUERYBANGHUIDETAIL = 298,
+        CMD_SPR_GETLUOLANCHENGZHUINFO = 706,
+        // Equipment enhancement's requests sent as bare numbers: an append and the next append level's attributes, an
+        // inheritance, a refining and its save.
+        CMD_SPR_EQUIPAPPEND = 867,
+        CMD_SPR_EQUIPAPPEND_NEXTPROPS = 888,
+        CMD_SPR_EQUIPINHERIT = 1949,
+        CMD_SPR_EQUIPREFINING = 15125,
+        CMD_SPR_EQUIPREFINING_SAVE = 15126,
     }
 }
