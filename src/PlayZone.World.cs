@@ -125,6 +125,17 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_CHAT:
                 ProcessChatMessage(e.fields);
                 return;
+            case TCPGameServerCmds.CMD_SPR_ENTERFUBEN:
+                // roleID:result, ending the wait the entry put up; the map change follows an entry.
+                AldaRix.GameFramework.Logic.Super.HideNetWaiting();
+                return;
+            case TCPGameServerCmds.CMD_GETFUBENTIMES:
+                Global.Data.roleData.FuBenDatas = DataHelperEx.BytesToObject<List<FuBenData>>(e.bytesData, 0, e.bytesData.Length) ?? new List<FuBenData>();
+                foreach (FuBenData fuBenData in Global.Data.roleData.FuBenDatas)
+                {
+                    FuBenBaseUILogic.UpdateFubenTimes(fuBenData);
+                }
+                return;
             case TCPGameServerCmds.CMD_SPR_QUERY_CHENGJIU_DATA:
                 Global.Data.ChengJiuData = DataHelperEx.BytesToObject<ChengJiuData>(e.bytesData, 0, e.bytesData.Length);
                 return;

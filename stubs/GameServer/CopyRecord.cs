@@ -8,17 +8,60 @@ namespace ServerStandIn
     public sealed class CopyRecord
     {
         /// <summary>
+        /// A copy's counts of the day (FuBenData): entered, passed, its best grade and stars, by the copy row's TimesID.
+        /// </summary>
+        public sealed class Count
+        {
+            public int TimesID { get; set; }
+
+            public int DayID { get; set; }
+
+            public int EnterNum { get; set; }
+
+            public int FinishNum { get; set; }
+
+            public int Level { get; set; }
+
+            public int StarCount { get; set; }
+        }
+
+        /// <summary>
         /// The achievements whose award the role has claimed (ChengJiu.Xml ChengJiuID).
         /// </summary>
         public List<int> ChengJiuClaimed { get; set; } = new List<int>();
 
+        public List<Count> Counts { get; set; } = new List<Count>();
+
+        /// <summary>
+        /// The copy the role is in (FuBen.Xml ID; 0 for none), the monsters it has killed there, and the map and place
+        /// it came from, where it goes back.
+        /// </summary>
+        public int InCopy { get; set; }
+
+        public int Kills { get; set; }
+
+        public int FromMap { get; set; }
+
+        public int FromX { get; set; }
+
+        public int FromY { get; set; }
+
         public sealed class SeedPart
         {
+            /// <summary>
+            /// Copies the role has passed (FuBen.Xml IDs), each once, today.
+            /// </summary>
+            public List<int> Passed { get; set; } = new List<int>();
+
             /// <summary>
             /// Gives the role what the part names, under the store's lock.
             /// </summary>
             public void Give(Store.Role role)
             {
+                foreach (int id in Passed ?? new List<int>())
+                {
+                    Copies.Pass(role, id);
+                }
             }
         }
     }

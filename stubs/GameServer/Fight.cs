@@ -403,6 +403,7 @@ namespace ServerStandIn
             server.Store.Change(role, r => experience = r.Experience += gain);
             connection.Send(TCPGameServerCmds.CMD_SPR_EXPCHANGE, string.Join(":", role.RoleID, experience, role.Level, gain, 0, 0, 1));
             Tasks.MonsterKilled(connection, monster.Code);
+            Copies.MonsterKilled(connection, monster.MapCode);
             Pack pack = null;
             if (server.Settings.DropGoodsID > 0)
             {

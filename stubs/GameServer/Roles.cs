@@ -351,6 +351,7 @@ namespace ServerStandIn
                 data.BagGridDataList.Add(new BagGridData { m_type = type });
             }
             Growb.Fill(server.Store, role, data);
+            Copies.Fill(server.Store, role, data);
             return data;
         }
     }

@@ -1,4 +1,6 @@
-// Stand-in for the game engine's legacy Animation: named clip states whose play time follows game time (nothing moves).
+// Stand-in for the game engine's legacy Animation: named clip states whose play time follows game time (nothing moves);
+// its default clip is one of them, and a playing clip's events are sent to its object (SendMessage) as its time passes
+// theirs.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,6 +8,8 @@ namespace UnityEngine
 {
     public sealed class Animation : Behaviour, IEnumerable
     {
+        private static readonly List<Animation> s_Playing = new List<Animation>();
+
         private List<AnimationState> m_States = new List<AnimationState>();
 
         public AnimationClip clip;
@@ -15,7 +19,14 @@ namespace UnityEngine
 
         public AnimationState this[string name]
         {
-            get { return m_States.Find(s => s.name == name); }
+            get
+            {
+                if (clip != null && clip.name == name && !m_States.Exists(s => s.clip == clip))
+                {
+                    m_States.Add(new AnimationState(clip, clip.name, this));
+                }
+                return m_States.Find(s => s.name == name);
+            }
         }
 
         public bool isPlaying
@@ -99,7 +110,46 @@ namespace UnityEngine
             }
             state.enabled = true;
             state.time = 0f;
+            state.m_EventsSent = -1f;
+            if (!s_Playing.Contains(this))
+            {
+                s_Playing.Add(this);
+            }
             return true;
+        }
+
+        // Once a frame (FrameLoop): each playing clip's events whose time its state has passed since the last frame
+        // go to the object, the receivers of that method on it.
+        internal static void SendEvents()
+        {
+            foreach (Animation a in s_Playing.ToArray())
+            {
+                if (a.m_Destroyed || a.m_GameObject == null)
+                {
+                    s_Playing.Remove(a);
+                    continue;
+                }
+                if (!a.isActiveAndEnabled)
+                {
+                    continue;
+                }
+                foreach (AnimationState s in a.m_States.ToArray())
+                {
+                    if (!s.enabled || s.clip == null)
+                    {
+                        continue;
+                    }
+                    float now = Mathf.Min(s.time, s.length);
+                    foreach (AnimationEvent e in s.clip.events)
+                    {
+                        if (e.time > s.m_EventsSent && e.time <= now)
+                        {
+                            a.m_GameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+                        }
+                    }
+                    s.m_EventsSent = now;
+                }
+            }
         }
 
         public void CrossFade(string animation)
@@ -152,6 +202,7 @@ namespace UnityEngine
         private float m_StartTime;
         private float m_Speed = 1f;
         private float m_Paused = -1f;
+        internal float m_EventsSent = -1f;
 
         public AnimationClip clip;
         public string name;

@@ -45,6 +45,7 @@ namespace UnityEngine
                 Call(all, "FixedUpdate");
             }
             Call(all, "Update");
+            Animation.SendEvents();
             foreach (MonoBehaviour mb in all)
             {
                 if (Live(mb))

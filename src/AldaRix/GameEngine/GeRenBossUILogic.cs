@@ -13,13 +13,22 @@ namespace AldaRix.GameEngine
     public class GeRenBossUILogic : SelroRel
     {
         /// <summary>
-        /// 注册网络通信处理函数: the bosses' counts (all:over) and the answer to buying an entry reach the
-        /// window while it is open.
+        /// 注册网络通信处理函数: the copies' counts (the world keeps them in the role data: the bosses' entries of
+        /// the day against SingleBossFreeNum) and the answer to buying an entry reach the window while it is open.
         /// </summary>
         protected override void RegisterSocketEvent()
         {
             base.RegisterSocketEvent();
-            RegisterObserver((int)TCPGameServerCmds.CMD_GETFUBENTIMES, e => GetServerBossCount(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+            RegisterObserver((int)TCPGameServerCmds.CMD_GETFUBENTIMES, e =>
+            {
+                int overNum = 0;
+                foreach (GeRenBossVO boss in GeRenBossVO.GetAllBossData())
+                {
+                    FuBenData data = Global.GetFuBenData(boss.FuBenID);
+                    overNum += data != null ? data.EnterNum : 0;
+                }
+                GetServerBossCount(Math.Max(0, (int)ConfigSystemParam.GetSystemParamIntByName("SingleBossFreeNum") - overNum), overNum);
+            });
             RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ADDFUBENENTERNUM, e => BuyBack());
         }
 
