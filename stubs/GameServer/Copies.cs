@@ -6,7 +6,9 @@
 // remembering where it came from. A copy is passed when the role has killed as many monsters there as the map's
 // settings place (Monsters.xml; the fight tells each kill, MonsterKilled): the pass counts (grade and stars 1), the
 // row's RewardGoods (goods ids separated by '|') come to the bag one each, and PassSeconds later the role goes back to
-// where it came from. The code names no command for the copy-pass notice, so none is sent.
+// where it came from. The code names no command for the copy-pass notice, so none is sent. A copy's info (523,
+// CMD_SPR_QUERYFUBENINFO, CS_QueryFuBen) answers copyID:stars:entered:bestName:bestTime:passed:open (the best role's
+// name -1 and time 0: the stand-in keeps no ranks; open 1 for a copy whose MinLevel the role has).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +32,7 @@ namespace ServerStandIn
         {
             table.Add(TCPGameServerCmds.CMD_GETFUBENTIMES, Times);
             table.Add(TCPGameServerCmds.CMD_SPR_ENTERFUBEN, Enter);
+            table.Add(TCPGameServerCmds.CMD_SPR_QUERYFUBENINFO, Info);
         }
 
         public static XElement Row(int fuBenID)
@@ -106,6 +109,24 @@ namespace ServerStandIn
             {
                 connection.SendProto(TCPGameServerCmds.CMD_GETFUBENTIMES, connection.Server.Store.Read(role, DataOf));
             }
+        }
+
+        private static void Info(Connection connection, Request request)
+        {
+            CS_QueryFuBen asked = DataHelperEx.BytesToObject<CS_QueryFuBen>(request.Bytes, 0, request.Bytes.Length);
+            Store.Role role = asked != null ? Leader.Of(connection, asked.RoleId, request) : null;
+            XElement row = asked != null ? Row(asked.FuBenId) : null;
+            if (role == null || row == null)
+            {
+                return;
+            }
+            string info = connection.Server.Store.Read(role, r =>
+            {
+                CopyRecord.Count count = r.Copies.Counts.FirstOrDefault(c => c.TimesID == ConfigRows.Int(row, "TimesID") && c.DayID == Today());
+                int stars = r.Copies.Counts.Where(c => c.TimesID == ConfigRows.Int(row, "TimesID")).Select(c => c.StarCount).DefaultIfEmpty(0).Max();
+                return string.Join(":", asked.FuBenId, stars, count != null ? count.EnterNum : 0, -1, 0, count != null ? count.FinishNum : 0, r.Level >= ConfigRows.Int(row, "MinLevel") ? 1 : 0);
+            });
+            connection.Send(TCPGameServerCmds.CMD_SPR_QUERYFUBENINFO, info);
         }
 
         private static void Enter(Connection connection, Request request)

@@ -23,6 +23,22 @@ namespace Game.Tests.Copies
             return Global.Data.roleData.MapCode == mapCode && scene != null && scene.Leader != null && Global.Data.PlayGame && (loading == null || !loading.isOpen());
         }
 
+        // The copy map's one monster (101, at 2400, 3000) killed with the skill bar, from beside it.
+        private static void KillTheCopysMonster()
+        {
+            GScene scene = Global.Data.GameScene;
+            scene.AutoFindRoad(Global.Data.roleData.MapCode, new Point(2400, 2700));
+            Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
+            MonsterData monster = null;
+            Assert.True(RunUntil(() => (monster = Global.Data.SystemMonsters.Values.FirstOrDefault(m => m.ExtensionID == 101 && m.LifeV > 0 && ObjectsManager.FindSprite(m.RoleID) != null)) != null));
+            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
+            Assert.True(RunUntil(() =>
+            {
+                Click(main, "RightBottomAnchor/Skills/Skill1");
+                return monster.LifeV <= 0;
+            }));
+        }
+
         // Copy 1's entries of the day (its TimesID 0) in the servers' record, which the client is told.
         private void SetEntered(int entered)
         {
@@ -54,17 +70,7 @@ namespace Game.Tests.Copies
 
             Assert.True(RunUntil(() => OnMap(1001)));
             Assert.Equal(1, Global.GetFuBenData(1).EnterNum);
-            GScene scene = Global.Data.GameScene;
-            scene.AutoFindRoad(1001, new Point(2400, 2700));
-            Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
-            MonsterData monster = null;
-            Assert.True(RunUntil(() => (monster = Global.Data.SystemMonsters.Values.FirstOrDefault(m => m.ExtensionID == 101 && m.LifeV > 0 && ObjectsManager.FindSprite(m.RoleID) != null)) != null));
-            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
-            Assert.True(RunUntil(() =>
-            {
-                Click(main, "RightBottomAnchor/Skills/Skill1");
-                return monster.LifeV <= 0;
-            }));
+            KillTheCopysMonster();
 
             Assert.True(RunUntil(() => OnMap(1), 30));
             Assert.Equal(1, Global.GetFuBenData(1).FinishNum);
