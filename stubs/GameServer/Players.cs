@@ -189,7 +189,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// roleID:askPart[:serverID], the role asked for first. Answers its RoleData4Selector: its name, occupation,
-        /// sex and the goods it wears; RoleID -1 for none.
+        /// sex, the goods it wears and its wing (as begin game gives it); RoleID -1 for none.
         /// </summary>
         private static void Selector(Connection connection, Request request)
         {
@@ -208,6 +208,7 @@ namespace ServerStandIn
                 data.RoleSex = role.Sex;
                 data.ZoneID = role.ZoneID;
                 data.GoodsDataList = connection.Server.Store.Read(role, r => r.Goods.Where(g => g.Using > 0).Select(Leader.ToGoodsData).ToList());
+                data.MyWingData = connection.Server.Store.Read(role, r => GrowthWings.ToWingData(r.Growth));
             }
             connection.SendProto(request.CmdId == (int)TCPGameServerCmds.CMD_SPR_OTHER_INFO ? TCPGameServerCmds.CMD_SPR_OTHER_INFO : TCPGameServerCmds.CMD_SPR_GETUSINGDATALIST, data);
         }
