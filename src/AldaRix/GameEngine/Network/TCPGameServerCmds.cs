@@ -771,6 +771,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_QUERYFUBENINFO = 523,
         CMD_SPR_COPYTEAM = 622,
         CMD_SPR_QUERYCAIJILASTNUM = 683,
+        CMD_SPR_GETBEIZHANPETLIST = 740,
         CMD_SPR_FORGE = 866,
         CMD_SPR_CHECKBOSS = 879,
         CMD_SPR_GEMINSERTTOEQUIP = 1535,
@@ -787,6 +788,7 @@ namespace AldaRix.GameEngine.Network
         CMD_EQUIPAWAKE_TILIAN = 15166,
         CMD_EQUIPAWAKE = 15168,
         CMD_FAIRY_AWAKE = 15200,
+        CMD_FAIRY_UNSEAL = 15201,
         CMD_SPR_ACTIVITY_GET_INFO = 17225,
         CMD_ELEMENT_GUARD_STONE_LEVEL_UP = 17301,
         CMD_ELEMENT_SOUL_STONE_LEVEL_UP = 17302,
@@ -811,6 +813,10 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_FINDMONSTER = 269,
         // An activity's award claimed (MsgMActivityAwardReq), sent as a bare number.
         CMD_SPR_ACTIVITY_AWARD = 17226,
+        // The guild's creation and its details, and the castle's holder, sent as bare numbers.
+        CMD_SPR_CREATEBANGHUI = 296,
+        CMD_SPR_QUERYBANGHUIDETAIL = 298,
+        CMD_SPR_GETLUOLANCHENGZHUINFO = 706,
         // Equipment enhancement's requests sent as bare numbers: an append and the next append level's attributes, an
         // inheritance, a refining and its save, the inscriptions' recycling.
         CMD_SPR_EQUIPAPPEND = 867,
