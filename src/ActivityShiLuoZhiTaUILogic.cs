@@ -187,6 +187,52 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
     #endregion
     #region 重载函数
 
+    /// <summary>
+    /// 注册网络通信处理函数: the tower's info (result:currentLayer:maxLayer:sweeps:sweepIndex:reboot:record) and a
+    /// sweep's answer (result:sweeps:firstCopy:lastCopy), whose floors' awards the sweep results window shows.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYWANMOTAINFO, e =>
+        {
+            Super.HideNetWaiting();
+            NotifyTiaozhanData(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]), Global.SafeConvertToInt32(e.fields[4]), Global.SafeConvertToInt32(e.fields[5]), Global.SafeConvertToInt32(e.fields[6]));
+        });
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_PATA_SWEEP, e =>
+        {
+            if (Global.SafeConvertToInt32(e.fields[0]) != 0)
+            {
+                return;
+            }
+            OnSaoDangOver();
+            Queue<SweepResultUILogic.AwardData> awards = new Queue<SweepResultUILogic.AwardData>();
+            for (int fuBenID = Global.SafeConvertToInt32(e.fields[2]); fuBenID <= Global.SafeConvertToInt32(e.fields[3]); fuBenID++)
+            {
+                FuBenVO fuBenVO = ConfigVO<FuBenVO>.Instance.GetData(fuBenID);
+                SweepResultUILogic.AwardData award = new SweepResultUILogic.AwardData();
+                award.mapID = fuBenID;
+                award.fuBenId = fuBenID;
+                award.isSuccess = true;
+                // A floor's award goods are its RewardGoods, one of each.
+                List<GoodsData> goods = new List<GoodsData>();
+                foreach (string goodsID in (fuBenVO != null ? fuBenVO.RewardGoods : string.Empty).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    goods.Add(new GoodsData { GoodsID = Global.SafeConvertToInt32(goodsID), GCount = 1, Binding = 1 });
+                }
+                award.AddGoods(goods);
+                awards.Enqueue(award);
+            }
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_SweepResult, true);
+            SweepResultUILogic sweepResult = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_SweepResult) as SweepResultUILogic;
+            if (sweepResult != null && sweepResult.isOpen())
+            {
+                sweepResult.SetData(awards);
+                sweepResult.StartCount(true);
+            }
+        });
+    }
+
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa;

@@ -40,7 +40,7 @@ namespace ServerStandIn
             return ConfigRows.Row(Table, "Copy", fuBenID);
         }
 
-        private static int Today()
+        public static int Today()
         {
             return (int)(DateTime.Now.Date - new DateTime(2000, 1, 1)).TotalDays;
         }
@@ -99,6 +99,7 @@ namespace ServerStandIn
                 count.FinishNum++;
                 count.Level = Math.Max(count.Level, 1);
                 count.StarCount = Math.Max(count.StarCount, 1);
+                Towers.Passed(role, fuBenID);
             }
         }
 

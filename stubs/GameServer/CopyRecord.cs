@@ -46,6 +46,15 @@ namespace ServerStandIn
 
         public int FromY { get; set; }
 
+        /// <summary>
+        /// The trial (WanMo) tower: the highest floor passed, and the sweeps of the day (WanMoSweepDay the day).
+        /// </summary>
+        public int WanMoFloor { get; set; }
+
+        public int WanMoSweepDay { get; set; }
+
+        public int WanMoSweeps { get; set; }
+
         public sealed class SeedPart
         {
             /// <summary>
