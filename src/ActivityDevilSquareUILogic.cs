@@ -174,6 +174,15 @@ public class ActivityDevilSquareUILogic : ActivityShowUIBaseLogic
         base.Close();
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the devil square's info (selfScore:entered:topName:topScore).
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYDAIMONSQUAREINFO, e => NotifyHuoDongData(e.fields[0], Global.SafeConvertToInt32(e.fields[1]), e.fields[2], e.fields[3]));
+    }
+
     public override string GetPrefabPath()
     {
         return UIConst.UI_ACTIVITY_EMOGUANGCHANG_PATH;

@@ -8,7 +8,10 @@
 // row's RewardGoods (goods ids separated by '|') come to the bag one each, and PassSeconds later the role goes back to
 // where it came from. The code names no command for the copy-pass notice, so none is sent. A copy's info (523,
 // CMD_SPR_QUERYFUBENINFO, CS_QueryFuBen) answers copyID:stars:entered:bestName:bestTime:passed:open (the best role's
-// name -1 and time 0: the stand-in keeps no ranks; open 1 for a copy whose MinLevel the role has).
+// name -1 and time 0: the stand-in keeps no ranks; open 1 for a copy whose MinLevel the role has). The battle
+// activities' info, the devil square's (CMD_SPR_QUERYDAIMONSQUAREINFO roleID) and the blood castle's
+// (CMD_BLOODCASTLE_INFO roleID), answers selfScore:entered:topName:topScore, the entries today of the copy its
+// ActivityAll team enters (HuoDongMap) and -1 for the scores and name the stand-in keeps none of.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +36,8 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_GETFUBENTIMES, Times);
             table.Add(TCPGameServerCmds.CMD_SPR_ENTERFUBEN, Enter);
             table.Add(TCPGameServerCmds.CMD_SPR_QUERYFUBENINFO, Info);
+            table.Add(TCPGameServerCmds.CMD_SPR_QUERYDAIMONSQUAREINFO, ActivityInfo(1000));
+            table.Add(TCPGameServerCmds.CMD_BLOODCASTLE_INFO, ActivityInfo(1001));
         }
 
         public static XElement Row(int fuBenID)
@@ -128,6 +133,22 @@ namespace ServerStandIn
                 return string.Join(":", asked.FuBenId, stars, count != null ? count.EnterNum : 0, -1, 0, count != null ? count.FinishNum : 0, r.Level >= ConfigRows.Int(row, "MinLevel") ? 1 : 0);
             });
             connection.Send(TCPGameServerCmds.CMD_SPR_QUERYFUBENINFO, info);
+        }
+
+        private static CommandHandler ActivityInfo(int team)
+        {
+            return (connection, request) =>
+            {
+                Store.Role role = Leader.Of(connection, request);
+                XElement activity = ConfigRows.Rows("Config/ActivityAll.xml", "ActivityAll").FirstOrDefault(r => ConfigRows.Int(r, "ActivityTeam") == team);
+                XElement row = Row(ConfigRows.Int(activity, "HuoDongMap"));
+                if (role == null)
+                {
+                    return;
+                }
+                int entered = connection.Server.Store.Read(role, r => row != null ? r.Copies.Counts.Where(c => c.TimesID == ConfigRows.Int(row, "TimesID") && c.DayID == Today()).Sum(c => c.EnterNum) : 0);
+                connection.Send((TCPGameServerCmds)request.CmdId, string.Join(":", -1, entered, -1, -1));
+            };
         }
 
         private static void Enter(Connection connection, Request request)
