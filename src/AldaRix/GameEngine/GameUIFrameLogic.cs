@@ -2199,9 +2199,11 @@ namespace AldaRix.GameEngine
 
         public void CloseAllFullScreenUI()
         {
-            for (int i = 0; i < m_StackOpenedUI.Count; ++i)
+            // Walked on a copy: each close takes its window off m_StackOpenedUI.
+            List<int> opened = new List<int>(m_StackOpenedUI);
+            for (int i = 0; i < opened.Count; ++i)
             {
-                E_UIWindows_Type winType = (E_UIWindows_Type)m_StackOpenedUI[i];
+                E_UIWindows_Type winType = (E_UIWindows_Type)opened[i];
                 SelroRel ui = null;
                 UIDic.TryGetValue((int)winType, out ui);
                 if (ui != null && ui.isOpen()
