@@ -268,6 +268,7 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JINGJI_TIMES_KF, KuaFuJingJiChangLogic.RespondTimesInfo);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL_KF, KuaFuJingJiChangLogic.RespondDetailInfo);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JINGJI_REQUEST_CHALLENGE_KF, KuaFuJingJiChangLogic.RespondChallengeSomeBody);
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JINGJI_REQUEST_CHALLENGE, KuaFuJingJiChangLogic.RespondChallengeSomeBody);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JINGJI_CHALLENGEINFO_KF, KuaFuJingJiChangLogic.RespondChallengeInfo);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JINGJI_SWEEP_KF, KuaFuJingJiChangLogic.RespondSweep);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JINGJI_KF_GET_RANK, KuaFuJingJiChangLogic.RespondRankList);

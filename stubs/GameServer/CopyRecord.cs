@@ -55,8 +55,35 @@ namespace ServerStandIn
 
         public int WanMoSweeps { get; set; }
 
+        /// <summary>
+        /// The arena: the role's rank (0 before it first takes part) and its free challenges made on ArenaDay.
+        /// </summary>
+        public int ArenaRank { get; set; }
+
+        public int ArenaDay { get; set; }
+
+        public int ArenaChallenges { get; set; }
+
+        /// <summary>
+        /// A role of the arena that no account plays (a seed file's rival).
+        /// </summary>
+        public sealed class Rival
+        {
+            public string Name { get; set; }
+
+            public int Level { get; set; } = 1;
+
+            public int Occupation { get; set; }
+        }
+
         public sealed class SeedPart
         {
+            /// <summary>
+            /// Roles of the role's zone that no account plays, made in the store (their names not taken), each ranked
+            /// in the arena in this order before the role takes part.
+            /// </summary>
+            public List<Rival> Rivals { get; set; } = new List<Rival>();
+
             /// <summary>
             /// Copies the role has passed (FuBen.Xml IDs), each once, today.
             /// </summary>
@@ -65,8 +92,16 @@ namespace ServerStandIn
             /// <summary>
             /// Gives the role what the part names, under the store's lock.
             /// </summary>
-            public void Give(Store.Role role)
+            public void Give(Store store, Store.Role role)
             {
+                foreach (Rival rival in Rivals ?? new List<Rival>())
+                {
+                    Store.Role made = store.Add(new Store.Role { Name = rival.Name, Level = rival.Level, Occupation = rival.Occupation, ZoneID = role.ZoneID, MapCode = role.MapCode, BagNum = role.BagNum, Seeded = true });
+                    if (made != null)
+                    {
+                        made.Copies.ArenaRank = Arena.NextRank(store, role.ZoneID);
+                    }
+                }
                 foreach (int id in Passed ?? new List<int>())
                 {
                     Copies.Pass(role, id);

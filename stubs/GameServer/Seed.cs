@@ -214,7 +214,7 @@ namespace ServerStandIn
             }
             if (Copies != null)
             {
-                Copies.Give(role);
+                Copies.Give(store, role);
             }
             role.Seeded = true;
         }
