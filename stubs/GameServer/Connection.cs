@@ -98,7 +98,20 @@ namespace ServerStandIn
             packet.FinalWriteData(body, 0, body.Length);
             lock (m_SendLock)
             {
-                m_Stream.Write(packet.GetPacketBytes(), 0, packet.PacketDataSize);
+                // A connection whose client has gone (told of another role, as that one's client closes it) takes
+                // nothing; its own loop ends on its next read.
+                try
+                {
+                    m_Stream.Write(packet.GetPacketBytes(), 0, packet.PacketDataSize);
+                }
+                catch (System.IO.IOException ex)
+                {
+                    Server.Log("{0} <- not sent: {1}", Remote, ex.Message);
+                }
+                catch (ObjectDisposedException ex)
+                {
+                    Server.Log("{0} <- not sent: {1}", Remote, ex.Message);
+                }
             }
         }
 
