@@ -139,6 +139,9 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_QUERY_CHENGJIU_DATA:
                 Global.Data.ChengJiuData = DataHelperEx.BytesToObject<ChengJiuData>(e.bytesData, 0, e.bytesData.Length);
                 return;
+            case TCPGameServerCmds.CMD_SPR_CHALLENGE_INVITE:
+                ShowDuelInvitation(DataHelperEx.BytesToObject<ChallengeInviteData>(e.bytesData, 0, e.bytesData.Length));
+                return;
             case TCPGameServerCmds.CMD_SPR_EQUIPPROPS:
                 {
                     Global.Data.CurrentPropData = DataHelperEx.BytesToObject<EquipPropsData>(e.bytesData, 0, e.bytesData.Length);
@@ -659,6 +662,27 @@ public partial class PlayZone
         LoadingMapUILogic loading = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_LoadingMapUI) as LoadingMapUILogic;
         loading.MapCode = change.NewMapCode;
         loading.LoadType = 0;
+    }
+
+    /// <summary>
+    /// Another role invites the leader to a duel: the invitation waits in the queue the duel window shows, valid for the
+    /// InviteCD of the leader's level, and the window opens on it.
+    /// </summary>
+    private static void ShowDuelInvitation(ChallengeInviteData data)
+    {
+        if (null == data)
+        {
+            return;
+        }
+        if (null == Global.Data.qieCuoQueue)
+        {
+            Global.Data.qieCuoQueue = new AldaRix.Common.DictionaryView<int, ChallengeInviteDataInfo>();
+        }
+        lock (Global.Data.qieCuoQueue)
+        {
+            Global.Data.qieCuoQueue[data.roleId] = new ChallengeInviteDataInfo { challengeInviteData = data, qieCuoDataTime = AldaRix.GameEngine.Network.Tools.MyDateTime.Now(), qieCuoDelayTime = QieCuoVO.GetCDTime(Global.Data.roleData.Level) };
+        }
+        TMUITool.UI(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_QieCuoUI);
     }
 
     /// <summary>

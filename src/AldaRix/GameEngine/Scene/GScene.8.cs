@@ -660,6 +660,7 @@ namespace AldaRix.GameEngine.Scene
             var xml = this.LoadMapXML();
             this.LoadMapSections(xml);
             this.LoadMapConfig();
+            this.LoadAnQuanQuXml();
             this.InitTeleports();
             this.InitGuangMus();
             this.InitLinkLine();
