@@ -64,6 +64,14 @@ namespace ServerStandIn
 
             public int Style { get; set; }
 
+            /// <summary>
+            /// When its offers' counts start again: the time of day, and the weekday (1 Monday) of a shop that
+            /// refreshes once a week, whose offers the mall shows in the award box.
+            /// </summary>
+            public string RefreshTimePointStr { get; set; } = string.Empty;
+
+            public string RefreshWeekPointStr { get; set; } = string.Empty;
+
             public List<Offer> Goods { get; set; } = new List<Offer>();
         }
 
@@ -214,8 +222,8 @@ namespace ServerStandIn
                     OpenEndTime = shop.OpenEndTime,
                     Style = shop.Style,
                     Picture = string.Empty,
-                    RefreshTimePointStr = string.Empty,
-                    RefreshWeekPointStr = string.Empty,
+                    RefreshTimePointStr = shop.RefreshTimePointStr,
+                    RefreshWeekPointStr = shop.RefreshWeekPointStr,
                 });
             }
             connection.SendProto(TCPGameServerCmds.CMD_SPR_GETALLSHOPINFO, data);
