@@ -39,7 +39,7 @@ namespace ServerStandIn
                 {
                     return;
                 }
-                changes = Growb.Take(r, Growb.Costs(Growb.Text(row, "CostAngelTears")));
+                changes = Growth.Take(r, Growth.Costs(Growb.Text(row, "CostAngelTears")));
                 if (changes == null)
                 {
                     return;
@@ -52,7 +52,7 @@ namespace ServerStandIn
                     r.Growb.ArtifactSteps = 0;
                 }
             });
-            Growb.Send(connection, changes);
+            Growth.Send(connection, changes);
             connection.Send(TCPGameServerCmds.CMD_SPR_UPDATEARTIFACTDATA, changes != null ? "1" : "0");
         }
     }

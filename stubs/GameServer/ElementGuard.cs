@@ -133,7 +133,7 @@ namespace ServerStandIn
                     answer.m_errorCode = NoMoney;
                     return;
                 }
-                changes = Growb.Take(r, Growb.Costs(Growb.Text(row, "GoodsExpend")));
+                changes = Growth.Take(r, Growth.Costs(Growb.Text(row, "GoodsExpend")));
                 if (changes == null)
                 {
                     answer.m_errorCode = NoGoods;
@@ -143,7 +143,7 @@ namespace ServerStandIn
                 levels.Forge_level++;
                 answer.m_goodsData = Growb.ToGoodsData(r, goods);
             });
-            Growb.Send(connection, changes);
+            Growth.Send(connection, changes);
             connection.SendProto(TCPGameServerCmds.CMD_ELEMENT_GUARD_STONE_LEVEL_UP, answer);
         }
     }

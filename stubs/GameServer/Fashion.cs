@@ -82,7 +82,7 @@ namespace ServerStandIn
                 connection.Server.Log("{0} -> {1}: role {2} holds no fashion {3} off, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
                 return;
             }
-            Growb.Send(connection, changes);
+            Growth.Send(connection, changes);
             connection.Send(TCPGameServerCmds.CMD_SURFACE_LOAD, string.Join(":", role.RoleID, id, category, role.Growb.HiddenSurfaces.Contains(id) ? 0 : 1));
         }
 

@@ -219,7 +219,7 @@ namespace ServerStandIn
                     result = s_AwakenNoMoney[type];
                     return;
                 }
-                changes = Growb.Take(r, Growb.Costs(Growb.Text(row, "GoodSId")));
+                changes = Growth.Take(r, Growth.Costs(Growb.Text(row, "GoodSId")));
                 if (changes == null)
                 {
                     result = s_AwakenNoGoods[type];
@@ -242,7 +242,7 @@ namespace ServerStandIn
                     r.Growb.AwakenLevel = 1;
                 }
             });
-            Growb.Send(connection, changes);
+            Growth.Send(connection, changes);
             connection.Send(TCPGameServerCmds.CMD_SPR_GODHOODOPT, string.Join(":", type, result, role.Growb.AwakenStage, role.Growb.AwakenLevel));
         }
     }

@@ -202,19 +202,17 @@ namespace ServerStandIn
         /// </summary>
         public static string Param(string name)
         {
-            XElement param = Rows("Config/SystemParams.xml").FirstOrDefault(r => Text(r, "Name") == name);
-            return param != null ? Text(param, "Value") : string.Empty;
+            return ConfigRows.SystemParam(name);
         }
 
         public static int Int(XElement row, string name)
         {
-            int value;
-            return int.TryParse((string)row.Attribute(name), out value) ? value : 0;
+            return ConfigRows.Int(row, name);
         }
 
         public static string Text(XElement row, string name)
         {
-            return (string)row.Attribute(name) ?? string.Empty;
+            return ConfigRows.Str(row, name);
         }
 
         private static Dictionary<int, GoodVO> s_Goods;
@@ -261,74 +259,6 @@ namespace ServerStandIn
                 }
             }
             return null;
-        }
-
-        /// <summary>
-        /// The goods of a config cost ("goodsID,count|goodsID,count").
-        /// </summary>
-        public static List<KeyValuePair<int, int>> Costs(string text)
-        {
-            List<KeyValuePair<int, int>> costs = new List<KeyValuePair<int, int>>();
-            foreach (string item in (text ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] parts = item.Split(',');
-                int goodsID, count;
-                if (parts.Length > 1 && int.TryParse(parts[0], out goodsID) && int.TryParse(parts[1], out count) && goodsID > 0)
-                {
-                    costs.Add(new KeyValuePair<int, int>(goodsID, count));
-                }
-            }
-            return costs;
-        }
-
-        /// <summary>
-        /// How many of the goods the role holds in its bag.
-        /// </summary>
-        public static int Held(Store.Role role, int goodsID)
-        {
-            return role.Goods.Where(g => g.GoodsID == goodsID && g.Site == Leader.BagSite && g.Using == 0).Sum(g => g.GCount);
-        }
-
-        /// <summary>
-        /// Takes the goods from the role's bag, under the store's lock, when it holds them all: the goods changes the
-        /// client's bag takes (a count of 0 for goods used up); null, taking nothing, when it does not.
-        /// </summary>
-        public static List<SCModGoods> Take(Store.Role role, IEnumerable<KeyValuePair<int, int>> costs)
-        {
-            List<KeyValuePair<int, int>> all = costs.GroupBy(c => c.Key).Select(g => new KeyValuePair<int, int>(g.Key, g.Sum(c => c.Value))).ToList();
-            if (all.Any(c => Held(role, c.Key) < c.Value))
-            {
-                return null;
-            }
-            List<SCModGoods> changes = new List<SCModGoods>();
-            foreach (KeyValuePair<int, int> cost in all)
-            {
-                int left = cost.Value;
-                foreach (Store.Goods goods in role.Goods.Where(g => g.GoodsID == cost.Key && g.Site == Leader.BagSite && g.Using == 0).ToList())
-                {
-                    if (left <= 0)
-                    {
-                        break;
-                    }
-                    int used = Math.Min(left, goods.GCount);
-                    goods.GCount -= used;
-                    left -= used;
-                    if (goods.GCount <= 0)
-                    {
-                        role.Goods.Remove(goods);
-                    }
-                    changes.Add(Goods.Change(role.RoleID, (int)ModGoodsTypes.ModValue, goods, goods.GCount));
-                }
-            }
-            return changes;
-        }
-
-        public static void Send(Connection connection, IEnumerable<SCModGoods> changes)
-        {
-            foreach (SCModGoods change in changes ?? new List<SCModGoods>())
-            {
-                connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
-            }
         }
     }
 }

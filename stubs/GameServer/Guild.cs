@@ -180,7 +180,7 @@ namespace ServerStandIn
                 {
                     return BHNameAlreadyExist;
                 }
-                if (goodsID > 0 && Growb.Held(role, goodsID) < 1)
+                if (goodsID > 0 && Growth.Held(role, goodsID) < 1)
                 {
                     return GoodsNotEnough;
                 }
@@ -191,7 +191,7 @@ namespace ServerStandIn
                 }
                 if (goodsID > 0)
                 {
-                    taken = Growb.Take(role, new[] { new KeyValuePair<int, int>(goodsID, 1) });
+                    taken = Growth.Take(role, new[] { new KeyValuePair<int, int>(goodsID, 1) });
                 }
                 Award.Take(role, 50, cost - lacking);
                 Award.Take(role, 40, lacking);
@@ -202,7 +202,7 @@ namespace ServerStandIn
                 role.Social.ZhiWu = ZhiWuLeader;
                 return 0;
             });
-            Growb.Send(connection, taken);
+            Growth.Send(connection, taken);
             if (made != null)
             {
                 TellGuild(connection, role, made, ZhiWuLeader);

@@ -55,7 +55,7 @@ namespace ServerStandIn
                     return;
                 }
                 XElement row = rows[index];
-                changes = Growb.Take(r, Growb.Costs(Growb.Text(row, "GoodsCost")));
+                changes = Growth.Take(r, Growth.Costs(Growb.Text(row, "GoodsCost")));
                 if (changes != null)
                 {
                     added = Growb.Int(row, "GoodsToExp");
@@ -79,7 +79,7 @@ namespace ServerStandIn
                 r.Growb.HolyShieldExp = exp;
                 result = Raised;
             });
-            Growb.Send(connection, changes);
+            Growth.Send(connection, changes);
             connection.Send(TCPGameServerCmds.CMD_SPR_HOLYSHIELDUP, string.Join(":", result, Current(role), role.Growb.HolyShieldExp, added));
         }
     }

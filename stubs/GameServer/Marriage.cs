@@ -197,7 +197,7 @@ namespace ServerStandIn
                 {
                     result = InvalidSex;
                 }
-                else if (Growb.Held(role, ring.Key) < ring.Value)
+                else if (Growth.Held(role, ring.Key) < ring.Value)
                 {
                     result = RingNoEnough;
                 }
@@ -275,7 +275,7 @@ namespace ServerStandIn
                 {
                     result = TargetMarried;
                 }
-                else if ((ringTaken = Growb.Take(proposer, new[] { ring })) == null)
+                else if ((ringTaken = Growth.Take(proposer, new[] { ring })) == null)
                 {
                     result = CostRingFailed;
                 }
@@ -308,7 +308,7 @@ namespace ServerStandIn
             }
             if (proposerConnection != null)
             {
-                Growb.Send(proposerConnection, ringTaken);
+                Growth.Send(proposerConnection, ringTaken);
             }
             Tell(server, proposer);
             Tell(server, role);
@@ -373,13 +373,13 @@ namespace ServerStandIn
                 {
                     return false;
                 }
-                int held = Math.Min(Growb.Held(role, req.flowerId), req.flowerNum);
+                int held = Math.Min(Growth.Held(role, req.flowerId), req.flowerNum);
                 int missing = req.flowerNum - held;
                 if (missing > 0 && (ConfigRows.Int(row, "ZuanShiSwitch") != 1 || !Award.Take(role, 40, (long)missing * ConfigRows.Int(row, "ZuanShi"))))
                 {
                     return false;
                 }
-                changes = Growb.Take(role, new[] { new KeyValuePair<int, int>(req.flowerId, held) });
+                changes = Growth.Take(role, new[] { new KeyValuePair<int, int>(req.flowerId, held) });
                 int gain = ConfigRows.Int(row, "Charm") * req.flowerNum;
                 target.Social.Charm += gain;
                 role.Social.Intimacy[target.RoleID] = IntimacyOf(role, target.RoleID) + gain;
@@ -393,7 +393,7 @@ namespace ServerStandIn
                 server.Log("{0} -> {1}: role {2} cannot give {3} of goods {4} to role {5}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, req.flowerNum, req.flowerId, req.toRoleId);
                 return;
             }
-            Growb.Send(connection, changes);
+            Growth.Send(connection, changes);
             connection.Send(TCPGameServerCmds.CMD_SPR_SENDFLOWER, string.Join(":", charm, intimacy, target.RoleID));
         }
     }

@@ -53,7 +53,7 @@ namespace ServerStandIn
                 XElement awark = seal != null ? Growb.Rows("Config/Fairy/FairyAwark.xml").FirstOrDefault(x => Growb.Int(x, "AwarkId") == Growb.Int(seal, "AwarkId")) : null;
                 if (awark != null && levels.Forge_level >= Growb.Int(awark, "LevelLimit") && levels.AppendPropLev >= Growb.Int(awark, "StarLimit") && r.Money1 >= Growb.Int(awark, "AwarkGold"))
                 {
-                    changes = Growb.Take(r, Growb.Costs(Growb.Text(awark, "AwarkExpend")));
+                    changes = Growth.Take(r, Growth.Costs(Growb.Text(awark, "AwarkExpend")));
                     if (changes != null)
                     {
                         r.Money1 -= Growb.Int(awark, "AwarkGold");
@@ -68,7 +68,7 @@ namespace ServerStandIn
                 connection.Server.Log("{0} -> {1}: role {2} holds no pet {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
                 return;
             }
-            Growb.Send(connection, changes);
+            Growth.Send(connection, changes);
             connection.SendProto(TCPGameServerCmds.CMD_FAIRY_AWAKE, answer);
         }
 
@@ -103,7 +103,7 @@ namespace ServerStandIn
                 if (awark != null && levels.EquipAwakeLevel > 0 && levels.UnSealNum < Growb.Int(awark, "SumSealNum")
                     && r.Money1 >= Growb.Int(seal, "SealGold") && r.Growb.FairyLingJing >= Growb.Int(seal, "SealCrystal"))
                 {
-                    changes = Growb.Take(r, Growb.Costs(Growb.Text(seal, "SealExpend")));
+                    changes = Growth.Take(r, Growth.Costs(Growb.Text(seal, "SealExpend")));
                     if (changes != null)
                     {
                         r.Money1 -= Growb.Int(seal, "SealGold");
@@ -118,7 +118,7 @@ namespace ServerStandIn
                 connection.Server.Log("{0} -> {1}: role {2} holds no pet {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
                 return;
             }
-            Growb.Send(connection, changes);
+            Growth.Send(connection, changes);
             connection.SendProto(TCPGameServerCmds.CMD_FAIRY_UNSEAL, answer);
         }
 
