@@ -63,6 +63,11 @@ public class GameSocketCenterManager
         {
             MainGame.QueueOnMainThread(delegate
             {
+                // A connection the game has let go for a new one by now is no longer heard.
+                if (sender != GameInstance.Game)
+                {
+                    return;
+                }
                 // An exception in one handler is logged with its command id and does not stop
                 // later queued work.
                 try

@@ -52,14 +52,18 @@ public partial class PlayZone
 
     /// <summary>
     /// Runs on the connection's thread: the managers' handlers and the world's part are both
-    /// queued to the main thread, in the order the commands came.
+    /// queued to the main thread, in the order the commands came, and dropped there if the game
+    /// has let that connection go for a new one by then.
     /// </summary>
     private void GameSocketCommand(object sender, MUSocketConnectEventArgs e)
     {
         GameSocketCenterManager.GetInstance().GameSocketCommand(sender, e);
         MainGame.QueueOnMainThread(delegate
         {
-            ProcessSocketCommand(e);
+            if (sender == GameInstance.Game)
+            {
+                ProcessSocketCommand(e);
+            }
         });
     }
 

@@ -73,6 +73,12 @@ public partial class PlayZone
         {
             frame.m_MainUILogic = new MainUILogic();
         }
+        // The main screen of a world left before stays open through the login: a new world makes it
+        // anew, with its tracker shown, whatever that world had hidden.
+        else if (frame.m_MainUILogic.isOpen())
+        {
+            frame.m_MainUILogic.Close();
+        }
         frame.m_MainUILogic.Open();
         if (frame.m_JoystickLogic != null && !frame.m_JoystickLogic.isOpen())
         {

@@ -18,6 +18,9 @@ namespace Game.Tests.Copies
             // The copy's info (its level, 5) chooses it for the enter button.
             Assert.True(RunUntil(() => Shown("KaiQiDengJiValueLabel") != null && Text("KaiQiDengJiValueLabel") == "5"));
             Assert.True(RunUntil(() => Text("TiaoZhanValueLabel") == (2 - entered).ToString()));
+            // The window asks for the copy's info again as its difficulty list centres, its enter button grey till that
+            // answer too has come.
+            Assert.True(RunUntil(() => Shown("EnterCopyBtn").GetComponent<TMButton>().isEnabled));
 
             Press("EnterCopyBtn");
 
