@@ -173,6 +173,7 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_GALAXY_STONE_RECYCLE, XingHenDataManager.RespondGalaxyRecycle);
         RegisterSocketEvent(TCPGameServerCmds.CMD_GALAXY_REFRESH_YUNSHI, XingHenDataManager.RespondRefreshYunShi);
         RegisterSocketEvent(TCPGameServerCmds.CMD_GALAXY_MONEY_CHANGE, XingHenDataManager.RespondGalaxyMoneyChange);
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_MONEYCHANGE, RespondMoneyChange);
         RegisterSocketEvent(TCPGameServerCmds.CMD_GALAXY_CALL_MONEY_CHANGE, XingHenDataManager.RespondGalaxyCallMoneyChange);
         RegisterSocketEvent(TCPGameServerCmds.CMD_GALAXY_INIT_YUNSHI, XingHenDataManager.RespondGalaxyInitYunShi);
         RegisterSocketEvent(TCPGameServerCmds.CMD_GALAXY_BUY_GIFT, XingHenDataManager.RespondBuyGalaxy);

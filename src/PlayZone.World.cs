@@ -820,6 +820,38 @@ public partial class PlayZone
         }
     }
 
+    /// <summary>
+    /// A change of the leader's money (roleID:moneyType:value, the type by MoneyTypes): the RoleData field the type names
+    /// takes the new value, and the windows showing money are refreshed, as the galaxy money's change does.
+    /// </summary>
+    public static void RespondMoneyChange(MUSocketConnectEventArgs e)
+    {
+        if (e == null || e.fields == null || Int(e.fields, 0) != Global.Data.roleData.RoleID)
+        {
+            return;
+        }
+        int moneyType = Int(e.fields, 1);
+        long value = Long(e.fields, 2);
+        switch ((MoneyTypes)moneyType)
+        {
+            case MoneyTypes.TongQian:
+                Global.Data.roleData.Money1 = value;
+                break;
+            case MoneyTypes.YinLiang:
+                Global.Data.roleData.YinLiang = value;
+                break;
+            case MoneyTypes.ZuanShi:
+                Global.Data.roleData.UserMoney = (int)value;
+                break;
+            case MoneyTypes.BindYuanBao:
+                Global.Data.roleData.Gold = (int)value;
+                break;
+            default:
+                return;
+        }
+        UIGlobal.RefreshHuoBi(moneyType);
+    }
+
     private static string Text(string[] fields, int index)
     {
         return index < fields.Length ? fields[index] : string.Empty;

@@ -1,5 +1,6 @@
 using System.Linq;
 using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Xunit;
 using static Game.Tests.Login.Touch;
@@ -9,7 +10,7 @@ namespace Game.Tests.Events
     public partial class EventsTests
     {
         // The mall lists the servers' shops as tabs, opens the first with its first page's offers, and a goods bought
-        // from its tip comes to the bag, the offer's count left going down and its price taken.
+        // from its tip comes to the bag, the offer's count left going down and its price taken, which the client is told.
         [Fact]
         public void AGoodsBoughtInTheMallComesToTheBagAndItsOfferCountsIt()
         {
@@ -28,6 +29,7 @@ namespace Game.Tests.Events
             Assert.True(RunUntil(() => Held(2001) == held + 1));
             Assert.True(RunUntil(() => Widget(mall, "StoreScrollView/Table/1_0/CanBuyNumValue").GetComponent<UILabel>().text == (int.Parse(left) - 1).ToString()));
             Assert.Equal(money - 10, Role.UserMoney);
+            Assert.True(RunUntil(() => Global.Data.roleData.UserMoney == money - 10));
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_BaseStore, false);
         }
     }

@@ -825,5 +825,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_EQUIPREFINING = 15125,
         CMD_SPR_EQUIPREFINING_SAVE = 15126,
         CMD_SPR_EPIGRAPH_RECYCLE = 15062,
+        // A change of the role's money (roleID:moneyType:value, the type by MoneyTypes), told after each.
+        CMD_SPR_MONEYCHANGE = 31772,
     }
 }
