@@ -76,6 +76,7 @@ public class MainUILogic : SelroRel
     private UILabel m_ChatNum;
     private int m_UnreadChatCount;
     private JoinItemType m_CurRankingType = JoinItemType.None;
+    private RealTimeRoomType m_GFMRoomType = RealTimeRoomType.None;
 
     public override E_UIWindows_Type UIWinowsType()
     {
@@ -141,6 +142,11 @@ public class MainUILogic : SelroRel
         {
             m_BtnChat.MouseLeftButtonUp = s => OpenChat();
         }
+        // The role's head opens the role window, as the function grid's role button does.
+        SetButtonClick(n_RoleHead, () => TMUITool.UI(E_UIWindows_Type.E_UIWindows_RoleUI, true));
+        SetButtonClick(n_BtnDuiWuChat, () => OpenChat(ChatUILogic.ENUM_ChatUI.Team));
+        // The live voice room SetGFMBtnState showed the button for: its tab of the chat.
+        SetButtonClick(n_BtnGFM, () => OpenChat(m_GFMRoomType == RealTimeRoomType.QiangMai ? ChatUILogic.ENUM_ChatUI.QiangMai : ChatUILogic.ENUM_ChatUI.MaiWang));
         SetButtonClick(n_BtnSecretStore, () => TMUITool.UI(E_UIWindows_Type.E_UIWindows_SecretStore, true));
         SetButtonClick(n_BtnShenGeJueXing, () => TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, true));
         SetButtonClick(n_BtnH5YunYing, () => PlayZone.GetInstance().ShowUI(ChuanQiUI.YunYingHuoDongH5));
@@ -235,10 +241,15 @@ public class MainUILogic : SelroRel
     }
 
     /// <summary>
-    /// The chat line opens the chat window; its messages count as read.
+    /// The chat line opens the chat window (on the channel tab given, else on the last chosen); its messages count as
+    /// read.
     /// </summary>
-    private void OpenChat()
+    private void OpenChat(ChatUILogic.ENUM_ChatUI? tab = null)
     {
+        if (tab.HasValue)
+        {
+            ChatUILogic.LastChannelSelect = (int)tab.Value;
+        }
         m_UnreadChatCount = 0;
         if (m_ChatNum != null)
         {
@@ -508,6 +519,7 @@ public class MainUILogic : SelroRel
 
     public void SetGFMBtnState(RealTimeRoomType type)
     {
+        m_GFMRoomType = type;
         SetChildActive(n_BtnGFM, type != RealTimeRoomType.None);
     }
 

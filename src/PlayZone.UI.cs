@@ -152,6 +152,10 @@ public partial class PlayZone
             case ChuanQiUI.ShenQiUI:
                 winType = E_UIWindows_Type.E_UIWindows_ShenQiUI;
                 break;
+            case ChuanQiUI.FanKui:
+                // Feedback has no window of the game's: the settings' feedback page, in the platform's web view.
+                SystemSettingUILogic.OpenFanKui();
+                return true;
         }
         if (winType == E_UIWindows_Type.NONE)
         {

@@ -240,6 +240,18 @@ public class SystemSettingUILogic : SelroRel
         base.Close();
     }
 
+    /// <summary>
+    /// The feedback page (FanKuiURL, else the forum's), opened in the platform's web view: the settings' feedback
+    /// button and the function grid's (PlayZone.ShowUI's ChuanQiUI.FanKui).
+    /// </summary>
+    public static void OpenFanKui()
+    {
+        string ibaseUrl = "https://forum.example/forum.php?mod=forumdisplay&fid=57724&ADTAG=game.app.qjjx";
+        Msdk.WGPlatform.Instance.WGOpenUrl(string.IsNullOrEmpty(ConfigSystemParam.GetSystemParamByName("FanKuiURL"))
+            ? ibaseUrl
+            : ConfigSystemParam.GetSystemParamByName("FanKuiURL"));
+    }
+
     System.Text.StringBuilder stringBuilder;
 
     /// <summary>
@@ -420,10 +432,7 @@ public class SystemSettingUILogic : SelroRel
         GetTMButton("BtnFanKui").gameObject.SetActive (true);
         var buttonFanKui = GetTMButton("BtnFanKui");
         buttonFanKui.MouseLeftButtonUp=delegate (GameObject s) {
-            string ibaseUrl = "https://forum.example/forum.php?mod=forumdisplay&fid=57724&ADTAG=game.app.qjjx";
-            Msdk.WGPlatform.Instance.WGOpenUrl(string.IsNullOrEmpty(ConfigSystemParam.GetSystemParamByName("FanKuiURL"))
-                ? ibaseUrl
-                : ConfigSystemParam.GetSystemParamByName("FanKuiURL"));
+            OpenFanKui();
         };  
                     
         }        

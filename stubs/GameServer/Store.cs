@@ -130,6 +130,11 @@ namespace ServerStandIn
             /// The marriage, flowers, guild and the guild's wars (Social.cs).
             /// </summary>
             public SocialRecord Social { get; set; } = new SocialRecord();
+
+            /// <summary>
+            /// The daily activity of the day (DailyActive.cs).
+            /// </summary>
+            public DailyActive.Record Daily { get; set; } = new DailyActive.Record();
         }
 
         /// <summary>

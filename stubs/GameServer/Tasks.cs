@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the leader's tasks. Taking a task from an NPC answers the new TaskData under its
 // request (CMD_SPR_NEWTASK), handing one in answers roleID:npcID:taskID:state (CMD_SPR_COMPLETETASK, as
-// GScene.ServerCompeteTask takes them), giving one up roleID:dbID:taskID (CMD_SPR_ABANDONTASK), raising a task's
+// GScene.ServerCompeteTask takes them) and counts for the day's activity (DailyActive.cs), giving one up roleID:dbID:taskID (CMD_SPR_ABANDONTASK), raising a task's
 // stars ret:taskID:starLevel (CMD_SPR_DAILYTASK_UPDATE_STAR). A main task handed in is the role's last completed main
 // task: the class and target of a task are the ones the game's task table gives (Config/Tasks.xml of src/GameRes, as
 // the client downloads it). A task's progress: when the role's act meets a task's target (a kill of its monster, a
@@ -199,6 +199,10 @@ namespace ServerStandIn
             connection.Server.Store.Change(role, r =>
             {
                 done = r.Tasks.RemoveAll(t => t.DbID == dbID && t.TaskID == taskID) > 0;
+                if (done)
+                {
+                    DailyActive.TaskHandedIn(r);
+                }
                 if (done && main)
                 {
                     r.CompletedMainTaskID = taskID;

@@ -30,6 +30,9 @@
 //                           done when the leader stands again (up to N frames), then logs where it stands
 //   stands [N]              wait (up to N frames) until the leader stands (walks no path, as after a touch that walks
 //                           it), then log where it stands
+//   drag PATH DX DY [N]     a finger on the widget at PATH (the stick, JoystickLogic's Joystick): pressed where it
+//                           shows, moved DX, DY screen pixels (y up), held there N frames (30 by default), lifted;
+//                           logs where the leader stood as it was pressed and as it was lifted, and what it did
 //   window TYPE [N]         wait (up to N frames) until the game's window of that type (E_UIWindows_Type name) is
 //                           open and its first display done (its view loaded and shown), then log it; a step that
 //                           fails if the game logged an exception since the last click (the one that opened it)
@@ -298,6 +301,8 @@ public class ClickScript : MonoBehaviour
                     Fail(line, "no leader on a map");
                 }
                 return Stands(line, words, 1);
+            case "drag":
+                return Drag(line, words);
             case "window":
                 AldaRix.UIEngine.E_UIWindows_Type type;
                 if (!Enum.TryParse(arg, out type))
@@ -410,6 +415,42 @@ public class ClickScript : MonoBehaviour
         return true;
     }
 
+    /// <summary>
+    /// A finger's drag on the widget: pressed where the UI camera shows it and moved on the first frame, lifted once
+    /// held; false while it is held.
+    /// </summary>
+    private bool Drag(string line, string[] words)
+    {
+        AldaRix.GameEngine.Scene.GScene scene = PlayZone.GetInstance().scene;
+        if (scene == null || scene.Leader == null || words.Length < 4)
+        {
+            Fail(line, "no leader on a map, or no move given");
+        }
+        GameObject widget = Shown(words[1], line);
+        AldaRix.Drawing.Point at = scene.Leader.Coordinate;
+        if (m_Waited == 0)
+        {
+            m_ExceptionsAtClick = s_Exceptions.Count;
+            Vector3 pressed = UICamera.currentCamera.WorldToScreenPoint(widget.transform.position);
+            Vector2 move = new Vector2(float.Parse(words[2]), float.Parse(words[3]));
+            UICamera.lastTouchPosition = new Vector2(pressed.x, pressed.y);
+            UICamera.currentTouch.pressed = widget;
+            UICamera.Notify(widget, "OnPress", true);
+            UICamera.lastTouchPosition += move;
+            UICamera.Notify(widget, "OnDrag", move);
+            Console.WriteLine("[ClickScript] pressed at ({0}, {1}) on the screen, moved ({2}, {3}): the leader at ({4}, {5})", pressed.x, pressed.y, move.x, move.y, at.X, at.Y);
+            return false;
+        }
+        if (m_Waited < (words.Length > 4 ? int.Parse(words[4]) : 30))
+        {
+            return false;
+        }
+        UICamera.Notify(widget, "OnPress", false);
+        UICamera.currentTouch.pressed = null;
+        Console.WriteLine("[ClickScript] lifted: the leader at ({0}, {1}), {2}", at.X, at.Y, scene.Leader.Action);
+        return true;
+    }
+
     private bool TimedOut(string line, string[] words, int limitAt = 2)
     {
         int limit = words.Length > limitAt ? int.Parse(words[limitAt]) : DefaultTimeout;
@@ -502,3 +543,4 @@ public class ClickScript : MonoBehaviour
         }
     }
 }
+

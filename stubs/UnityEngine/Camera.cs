@@ -98,10 +98,11 @@ namespace UnityEngine
             }
         }
 
-        // The view looks down +z in the engine; the projection (as in GL) looks down -z, hence the flip.
+        // The view looks down +z in the engine; the projection (as in GL) looks down -z, hence the flip. The camera's
+        // place and turn only: the scale of its object (the UI root's) is no part of the view, as in the engine.
         public Matrix4x4 worldToCameraMatrix
         {
-            get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * transform.worldToLocalMatrix; }
+            get { return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse; }
         }
 
         public Vector3 WorldToViewportPoint(Vector3 position)

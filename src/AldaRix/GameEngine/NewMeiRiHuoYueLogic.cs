@@ -18,12 +18,13 @@ namespace AldaRix.GameEngine
     public class NewMeiRiHuoYueLogic : SelroRel
     {
         /// <summary>
-        /// 注册网络通信处理函数: the answers to taking an activity award (awardID:error) and a right award
-        /// (activeID:param) reach the window while it is open.
+        /// 注册网络通信处理函数: the day's activity (DailyActiveData), the answers to taking an activity award
+        /// (awardID:error) and a right award (activeID:param) reach the window while it is open.
         /// </summary>
         protected override void RegisterSocketEvent()
         {
             base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmd.CMD_SPR_MRHY_SEND_CS, e => InitDailyActiveInfo(DataHelperEx.BytesToObject<DailyActiveData>(e.bytesData, 0, e.bytesData.Length)));
             RegisterObserver((int)TCPGameServerCmd.CMD_SPR_MRHY_GIFT_GOT, e => FuWuQiMsg(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
             RegisterObserver((int)TCPGameServerCmd.CMD_SPR_ACTIVITY_MRHY_AWARD_REQUEST, e => RightLingQuFunction_SeverReturn(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
         }

@@ -7,8 +7,8 @@ namespace Server.Data
     public class DailyActiveData
     {
         [ProtoMember(1)]
-        public List<int> HadGotAwardID;
+        public List<int> HadGotAwardID = new List<int>();
         [ProtoMember(2)]
-        public List<DailyActiveItemData> ItemDatas;
+        public List<DailyActiveItemData> ItemDatas = new List<DailyActiveItemData>();
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the MSDK, built into the game library beside its SDK half. Sign-in checks nothing: a login call is answered at
 // once, through MsdkEvent.LoginEvent, as a success for the account in WGPlatformUnity.openId on the platform asked.
-// No platform app is installed; shares, group calls, links and reports are taken and go nowhere.
+// No platform app is installed; shares, group calls and reports are taken and go nowhere; a link opened in the platform's
+// web view (WGOpenUrl) is logged and shown nowhere.
 using System.Collections.Generic;
 
 namespace Msdk
@@ -82,6 +83,7 @@ namespace Msdk
 
         public void WGOpenUrl(string url)
         {
+            UnityEngine.Debug.Log("[MSDK] WGOpenUrl " + url);
         }
 
         public void WGReportEvent(string name, Dictionary<string, string> eventParams, bool isRealTime = false)

@@ -722,6 +722,8 @@ namespace AldaRix.GameEngine.GameCore
             mRootObject.layer = LayerMask.NameToLayer(LayerName);
 
             LeaderInfo leader = mRootObject.AddComponent<LeaderInfo>();
+            // The main camera follows the leader at the heights MoveCamera finds on the "Leader" object.
+            mRootObject.AddComponent<CameraController>();
             mRootTrans = mRootObject.transform;
             // Coordinate is divided by 100 to get world units, just as in OnPositionChanged.
             mRootTrans.localPosition = Global.GetGroundPos(this.Coordinate.X / 100f, Coordinate.Y / 100f, 0);

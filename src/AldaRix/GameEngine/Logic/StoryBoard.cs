@@ -152,9 +152,13 @@ namespace AldaRix.GameEngine.Logic
             return mStopped;
         }
 
+        /// <summary>
+        /// The centre of the path's cell; the last cell's, the destination given where it lies in that cell (a
+        /// step of the stick, GScene.RunTo and WalkTo, gives the cell itself: the walk ends at its centre).
+        /// </summary>
         private Point Target(int index)
         {
-            if (index >= Path.Count - 1)
+            if (index >= Path.Count - 1 && mTo.X / mGridSizeX == Path[index].x && mTo.Y / mGridSizeY == Path[index].y)
             {
                 return mTo;
             }

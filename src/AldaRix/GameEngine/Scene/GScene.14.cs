@@ -858,18 +858,18 @@ namespace AldaRix.GameEngine.Scene
 				{
 					if (roleID == Global.Data.RoleID)
 					{
-						// Pending team invites are cleared and the team chat button refreshed only
-						// when the team id really changes; the ids are stored after that check.
+						// Pending team invites are cleared only when the team id really changes; the team
+						// chat button is refreshed from the ids stored after that check.
 						if (Global.Data.roleData.TeamID != teamID)
 						{
 							UIGlobal.ClearAllTeamAsk(true);
-							if (GameUIFrameLogic.GetInstance().m_MainUILogic != null)
-							{
-								GameUIFrameLogic.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
-							}
 						}
 						Global.Data.roleData.TeamID = teamID;
 						Global.Data.roleData.TeamLeaderRoleID = teamLeaderRoleID;
+						if (GameUIFrameLogic.GetInstance().m_MainUILogic != null)
+						{
+							GameUIFrameLogic.GetInstance().m_MainUILogic.SetDuiWuChatBtn();
+						}
 					}
 					else
 					{
