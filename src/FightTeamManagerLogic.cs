@@ -16,8 +16,8 @@ using UIWindow_Level = AldaRix.UIEngine.E_UIWindow_Level;
 public class FightTeamManagerLogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the answer to changing a member's post (retCode:bhid:roleID:zhiWu), the guild's
-    /// details and its members reach the window while it is open.
+    /// 注册网络通信处理函数: the answer to changing a member's post (retCode:bhid:roleID:zhiWu), to putting a member
+    /// out (retCode:bhid:roleID), the guild's details and its members reach the window while it is open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
@@ -25,6 +25,7 @@ public class FightTeamManagerLogic : SelroRel
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYBANGHUIDETAIL, e => RefreshZhanMengInfo(DataHelperEx.BytesToObject<BangHuiDetailData>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBHMEMBERDATALIST, e => RefreshUI(DataHelperEx.BytesToObject<List<BangHuiMemberData>>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_UPDATEBHMEMBERZHIWU, e => NotifyBangHuiMemberZhiWu(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_REMOVEBHMEMBER, e => RefreshItemList(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
     }
 
     #region variable

@@ -19,7 +19,7 @@ public class GameStore
         Store_SpriteStore = 4,
         Store_SpriteTempStore = 5,
         Store_WarriorStore = 6,
-        Store_ZhanMengStore = 7,
+        Store_ZhanMengStore = 600,
         Store_HunJingStore = 8,
         Store_LuckyStore = 9,
         Store_QiYuStore = 10,

@@ -652,7 +652,8 @@ public class TeamUIManager
 
     public static void RespondNewTeamData(MUSocketConnectEventArgs e)
     {
-        CopyTeamData teamData = DataHelperEx.BytesToObject<CopyTeamData>(e.bytesData, 0, e.bytesData.Length);
+        // An empty body is the server's "no team" (protobuf writes no null).
+        CopyTeamData teamData = e.bytesData.Length > 0 ? DataHelperEx.BytesToObject<CopyTeamData>(e.bytesData, 0, e.bytesData.Length) : null;
         // The target is reset on every team packet. From then on CurTeamTarget reads the team's
         // own TeamTargetType, or -1 if there is no team.
         _curTeamTarget = -1;//不管什么情况都将当前目标值置为-1

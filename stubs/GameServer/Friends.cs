@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: the leader's friends, enemies and black list. The list (CMD_SPR_QUERYFRIENDS:
 // the FriendData list) is sent as the role enters the map and when asked; adding a friend answers the new entry's
-// FriendData (CMD_SPR_FRIEND_ADD); moving roles between the lists (CMD_SPR_TRANSLATE_FRIEND) answers with the whole
-// list again, the client having no other command for it. A friend's level and name are the store's when an account
+// FriendData (CMD_SPR_FRIEND_ADD); taking roles off the lists and adding them to one (CMD_SPR_TRANSLATE_FRIEND) answers
+// with the whole list again, the client having no other command for it. A friend's level and name are the store's when an account
 // made the role, and it is online while a connection plays it.
 using System;
 using System.Collections.Generic;
@@ -13,8 +13,9 @@ namespace ServerStandIn
 {
     public sealed class Friends : ICommandArea
     {
-        // FriendTranslate.nOpType: an entry takes another list, roles are added to a list.
-        private const int TranslateChangeType = 2;
+        // FriendTranslate.nOpType: an entry leaves the lists (a delete, and a move before its add), roles are added to a
+        // list.
+        private const int TranslateRemove = 2;
         private const int TranslateAdd = 3;
 
         public void Register(CommandTable table)
@@ -137,8 +138,9 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// FriendTranslate (roleID, opType, friendType, the other roles' ids): the other roles take the list type
-        /// (an entry moved, or roles added). Answers the whole list.
+        /// FriendTranslate (roleID, opType, friendType, the other roles' ids): the other roles' entries leave the lists
+        /// (op 2: the client sends it alone for a delete, and before the add of a move) or the roles are added to the
+        /// list type (op 3). Answers the whole list.
         /// </summary>
         private static void Translate(Connection connection, Request request)
         {
@@ -159,9 +161,9 @@ namespace ServerStandIn
                 server.Store.Change(role, r =>
                 {
                     Store.Friend friend = r.Friends.FirstOrDefault(f => f.RoleID == otherID);
-                    if (translate.nOpType == TranslateChangeType && friend != null)
+                    if (translate.nOpType == TranslateRemove && friend != null)
                     {
-                        friend.FriendType = translate.nFriendType;
+                        r.Friends.Remove(friend);
                     }
                     else if (translate.nOpType == TranslateAdd)
                     {

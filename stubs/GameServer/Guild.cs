@@ -2,7 +2,10 @@
 // BangHuiListData, by page), a guild made (296: its cost taken, CMD_SPR_CHGBANGHUIINFO told to the roles on the map,
 // then retCode:roleID:bhid), its details (298: BangHuiDetailData), an application (302: a guild that needs no approval,
 // IsVerify 0 as every guild made here, takes the role in at once; bhid:retCode), its members (300:
-// BangHuiMemberData), the donations (the day's record,
+// BangHuiMemberData), a post given by the leader (309: retCode:bhid:otherRoleID:zhiWu, the post told as
+// CMD_SPR_CHGBHZHIWU; the leader's post given hands the lead over), a member put out (304: retCode:bhid:otherRoleID) and
+// a role leaving (305; the last, its leader, ends the guild), each told its guild is none (CMD_SPR_CHGBANGHUIINFO), the
+// donations (the day's record,
 // CMD_SPR_BANGHUI_QUERY_JUAN_XIAN, and a donation of a Config/ZhanMengJuanXian.xml tier, ret:tier then the record
 // again), the guild battle's page and sign-up (CMD_SPR_KINGOFBATTLE_GET_PAGE_INFOR: KingOfBattlePageInfo, sign-up open
 // till the week's end, no battle being fought here; CMD_SPR_KINGOFBATTLE_JOIN: the leader signs the guild up for the
@@ -49,6 +52,9 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_QUERYBANGHUIDETAIL, Detail);
             table.Add(TCPGameServerCmds.CMD_SPR_APPLYTOBHMEMBER, Apply);
             table.Add(TCPGameServerCmds.CMD_SPR_GETBHMEMBERDATALIST, Members);
+            table.Add(TCPGameServerCmds.CMD_SPR_UPDATEBHMEMBERZHIWU, Appoint);
+            table.Add(TCPGameServerCmds.CMD_SPR_REMOVEBHMEMBER, Remove);
+            table.Add(TCPGameServerCmds.CMD_SPR_QUITFROMBANGHUI, Quit);
             table.Add(TCPGameServerCmds.CMD_SPR_BANGHUI_QUERY_JUAN_XIAN, Donations);
             table.Add(TCPGameServerCmds.CMD_SPR_BANGHUI_JUAN_XIAN_REQUEST, Donate);
             table.Add(TCPGameServerCmds.CMD_SPR_KINGOFBATTLE_GET_PAGE_INFOR, BattlePage);
@@ -96,12 +102,159 @@ namespace ServerStandIn
         /// </summary>
         private static void TellGuild(Connection connection, Store.Role role, Guild guild, int zhiWu)
         {
-            string info = string.Join(":", role.RoleID, guild.ID, guild.Name, zhiWu);
-            connection.Send(TCPGameServerCmds.CMD_SPR_CHGBANGHUIINFO, info);
-            foreach (Connection other in Players.OnMap(connection.Server, role.MapCode, connection))
+            Tell(connection.Server, role, TCPGameServerCmds.CMD_SPR_CHGBANGHUIINFO, string.Join(":", role.RoleID, guild.ID, guild.Name, zhiWu));
+        }
+
+        /// <summary>
+        /// Tells the role, if it plays, and the roles playing on its map.
+        /// </summary>
+        private static void Tell(GameServers server, Store.Role role, TCPGameServerCmds cmd, string text)
+        {
+            Connection own = Leader.ConnectionOf(server, role.RoleID);
+            if (own != null)
             {
-                other.Send(TCPGameServerCmds.CMD_SPR_CHGBANGHUIINFO, info);
+                own.Send(cmd, text);
             }
+            foreach (Connection other in Players.OnMap(server, role.MapCode, own))
+            {
+                other.Send(cmd, text);
+            }
+        }
+
+        /// <summary>
+        /// The guild bhid when the role is in it (and leads it, where asked); else null and the code (-1001 no such
+        /// guild, -1021 not in it, -1204 not its leader).
+        /// </summary>
+        private static Guild GuildOf(SocialWorld world, Store.Role role, int bhid, bool leading, out int code)
+        {
+            Guild guild = world.Guilds.FirstOrDefault(g => g.ID == bhid);
+            code = guild == null ? FactionNotExist : !guild.Members.Contains(role.RoleID) ? NotInFaction : leading && guild.LeaderID != role.RoleID ? OnlyBangZhu : 0;
+            return code == 0 ? guild : null;
+        }
+
+        /// <summary>
+        /// roleID:bhid:otherRoleID:zhiWu. The guild's leader gives a member the post; given the leader's post, the member
+        /// leads and the leader becomes a member. Answers retCode:bhid:otherRoleID:zhiWu (-1204 not the leader, -1021
+        /// the other not in the guild) after each changed post is told (CMD_SPR_CHGBHZHIWU roleID:bhid:zhiWu).
+        /// </summary>
+        private static void Appoint(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            GameServers server = connection.Server;
+            int bhid = request.IntField(1);
+            int zhiWu = request.IntField(3);
+            Store.Role other = server.Store.Find(request.IntField(2));
+            List<Store.Role> changed = new List<Store.Role>();
+            int code = server.Store.ChangeSocial(world =>
+            {
+                int found;
+                Guild guild = GuildOf(world, role, bhid, true, out found);
+                if (guild == null)
+                {
+                    return found;
+                }
+                if (other == null || other.RoleID == role.RoleID || !guild.Members.Contains(other.RoleID) || zhiWu < ZhiWuLeader || zhiWu > ZhiWuMember)
+                {
+                    return NotInFaction;
+                }
+                if (zhiWu == ZhiWuLeader)
+                {
+                    guild.LeaderID = other.RoleID;
+                    role.Social.ZhiWu = ZhiWuMember;
+                    changed.Add(role);
+                }
+                other.Social.ZhiWu = zhiWu;
+                changed.Add(other);
+                return 0;
+            });
+            foreach (Store.Role r in changed)
+            {
+                Tell(server, r, TCPGameServerCmds.CMD_SPR_CHGBHZHIWU, string.Join(":", r.RoleID, bhid, r.Social.ZhiWu));
+            }
+            connection.Send(TCPGameServerCmds.CMD_SPR_UPDATEBHMEMBERZHIWU, string.Join(":", code, bhid, request.Field(2), zhiWu));
+        }
+
+        /// <summary>
+        /// roleID:bhid:otherRoleID:otherName. The guild's leader puts a member out: it is told its guild is none, then
+        /// retCode:bhid:otherRoleID (-1204 not the leader, -1021 the other not in the guild or its leader).
+        /// </summary>
+        private static void Remove(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            GameServers server = connection.Server;
+            int bhid = request.IntField(1);
+            Store.Role other = server.Store.Find(request.IntField(2));
+            int code = server.Store.ChangeSocial(world =>
+            {
+                int found;
+                Guild guild = GuildOf(world, role, bhid, true, out found);
+                if (guild == null)
+                {
+                    return found;
+                }
+                if (other == null || other.RoleID == role.RoleID || !guild.Members.Remove(other.RoleID))
+                {
+                    return NotInFaction;
+                }
+                other.Social.GuildID = 0;
+                other.Social.ZhiWu = 0;
+                return 0;
+            });
+            if (code == 0)
+            {
+                Tell(server, other, TCPGameServerCmds.CMD_SPR_CHGBANGHUIINFO, string.Join(":", other.RoleID, 0, string.Empty, 0));
+            }
+            connection.Send(TCPGameServerCmds.CMD_SPR_REMOVEBHMEMBER, string.Join(":", code, bhid, request.Field(2)));
+        }
+
+        /// <summary>
+        /// roleID:bhid. The role leaves its guild, told its guild is none; its leader leaves only as the last, which ends
+        /// the guild. The client reads no answer but that; a refusal is logged.
+        /// </summary>
+        private static void Quit(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            GameServers server = connection.Server;
+            int bhid = request.IntField(1);
+            int code = server.Store.ChangeSocial(world =>
+            {
+                int found;
+                Guild guild = GuildOf(world, role, bhid, false, out found);
+                if (guild == null)
+                {
+                    return found;
+                }
+                if (guild.LeaderID == role.RoleID && guild.Members.Count > 1)
+                {
+                    return OnlyBangZhu;
+                }
+                guild.Members.Remove(role.RoleID);
+                if (guild.Members.Count == 0)
+                {
+                    world.Guilds.Remove(guild);
+                }
+                role.Social.GuildID = 0;
+                role.Social.ZhiWu = 0;
+                return 0;
+            });
+            if (code != 0)
+            {
+                server.Log("{0} -> {1}: role {2} may not leave guild {3} ({4}), not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, bhid, code);
+                return;
+            }
+            Tell(server, role, TCPGameServerCmds.CMD_SPR_CHGBANGHUIINFO, string.Join(":", role.RoleID, 0, string.Empty, 0));
         }
 
         /// <summary>

@@ -3,8 +3,9 @@
 // of shops answers AllShopInfoData (CMD_SPR_GETALLSHOPINFO), a shop's offers RespondFreshShopItemsData with what the
 // role has bought of each (CMD_SPR_GETSHOPITEMS), and a buy the offer's ShopItemData with the role's count bought
 // (CMD_SPR_BUYSHOPITEM): the price times the count is taken from the role's money of the offer's currency and the
-// goods go to the bag (CMD_SPR_ADD_GOODS). A buy past the offer's limit, of an offer of the guild shop (the stand-in
-// keeps no guild), with too little money or no room in the bag changes nothing: the offer's count stays.
+// goods go to the bag (CMD_SPR_ADD_GOODS). A buy past the offer's limit, of an offer of the guild shop asking a guild
+// level above the role's guild's (none for a role in no guild), with too little money or no room in the bag changes
+// nothing: the offer's count stays.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -274,6 +275,7 @@ namespace ServerStandIn
             }
             Offer offer = shop.Goods.First(o => o.ShopDataID == shopDataID && o.SalesID == salesID);
             GameServers server = connection.Server;
+            int guildLevel = server.Store.ChangeSocial(world => world.Guilds.Where(g => g.ID == role.Social.GuildID).Select(g => g.Level).FirstOrDefault());
             List<Store.Goods> added = new List<Store.Goods>();
             ShopItemData item = null;
             server.Store.Change(role, r =>
@@ -281,7 +283,7 @@ namespace ServerStandIn
                 int bought;
                 r.Events.ShopBuys.TryGetValue(Key(shop, offer), out bought);
                 bool canBuy = (offer.GouMaiNum <= 0 || bought + count <= offer.GouMaiNum)
-                    && offer.ZhanMengLv <= 0
+                    && offer.ZhanMengLv <= guildLevel
                     && Award.HasRoom(r, 1)
                     && Award.Take(r, offer.MoneyType, (long)offer.Price * count);
                 if (canBuy)

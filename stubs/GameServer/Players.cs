@@ -1,10 +1,11 @@
 // Stand-in for the game's servers: the other players. The roles playing on a map see each other: a role entering its
 // map (CMD_SPR_NEWUSER) is told each other role playing there and they it (CMD_SPR_OTHERROLE: the RoleData begin game
 // gives), and a role leaving the game is taken from the others' maps (CMD_SPR_LEAVE roleID:spriteType). Chat lines
-// (CMD_SPR_CHATTOONE, CMD_SPR_SENDCHAT: ChatMsgData) reach their channel's listeners and the speaker as CMD_SPR_CHAT.
+// (CMD_SPR_CHATTOONE, CMD_SPR_SENDCHAT: ChatMsgData) reach their channel's listeners and the speaker as CMD_SPR_CHAT,
+// but a listener that has blocked the speaker.
 // The answers on other roles, from the store: the friend search (SearchFriendData), the roles on the leader's map
 // (ListRolesData), the look at a role (its RoleData), a role's look for a screen (RoleData4Selector), the rank lists
-// (PaiHangData) and goods a chat line links to (GoodsData).
+// (PaiHangData: levels, combat power, wings) and goods a chat line links to (GoodsData).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +18,9 @@ namespace ServerStandIn
 {
     public sealed class Players : ICommandArea
     {
+        // FriendType of the black list (the friends window's blocked page).
+        private const int BlackList = 1;
+
         public void Register(CommandTable table)
         {
             table.After(TCPGameServerCmds.CMD_SPR_NEWUSER, Enter);
@@ -122,6 +126,8 @@ namespace ServerStandIn
                     }
                     break;
             }
+            // A listener that has the speaker on its black list gets none of its lines.
+            to.RemoveAll(c => c != connection && server.Store.Read(server.Store.Find(c.RoleID), r => r.Friends.Any(f => f.RoleID == role.RoleID && f.FriendType == BlackList)));
             string line = string.Join(":", role.RoleID, role.Name, chat.State, chat.ToRoleName ?? string.Empty, chat.ChatIndex, chat.Content ?? string.Empty,
                 chat.chatType, role.Occupation, role.Sex, role.ZoneID, chat.ToRoleZoneID);
             foreach (Connection c in to)
@@ -214,8 +220,28 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID:rankType. Answers the rank list of that type from the zone's roles: the levels (rank type 0, highest
-        /// first, the level as Val1); the store keeps nothing that the other types rank, so their lists are empty.
+        /// The value a rank type (ITopListUI.RankType) orders a role by, as Val1 and Val2; null for a role it does not
+        /// rank, and for the types whose value the store keeps nothing of.
+        /// </summary>
+        private static PaiHangItemData RankValue(GameServers server, Store.Role r, int rankType)
+        {
+            switch (rankType)
+            {
+                case 0:
+                    return new PaiHangItemData { Val1 = r.Level };
+                case 1:
+                    return new PaiHangItemData { Val1 = Roles.RoleDataOf(server, r).CombatForce };
+                case 3:
+                    WingData wing = server.Store.Read(r, x => GrowthWings.ToWingData(x.Growth));
+                    return wing.WingID > 0 ? new PaiHangItemData { Val1 = wing.WingID, Val2 = wing.ForgeLevel } : null;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// roleID:rankType. Answers the rank list of that type from the zone's roles, highest first: the levels (rank
+        /// type 0, the level as Val1), the combat power (1, as begin game tells it) and the wings (3, its stage and star,
+        /// roles with one); the store keeps nothing that the other types rank, so their lists are empty.
         /// </summary>
         private static void Ranks(Connection connection, Request request)
         {
@@ -224,16 +250,27 @@ namespace ServerStandIn
             {
                 return;
             }
+            GameServers server = connection.Server;
             PaiHangData data = new PaiHangData();
             data.PaiHangType = request.IntField(1);
-            data.PaiHangList = new List<PaiHangItemData>();
-            if (data.PaiHangType == 0)
-            {
-                data.PaiHangList = connection.Server.Store.RolesIn(role.ZoneID)
-                    .OrderByDescending(r => r.Level).ThenBy(r => r.RoleID)
-                    .Select(r => new PaiHangItemData { RoleID = r.RoleID, RoleName = r.Name, Occupation = r.Occupation, ServerID = r.ZoneID, Val1 = r.Level, FactionName = string.Empty, ShieldData = string.Empty, headIconURL = string.Empty, openid = string.Empty })
-                    .ToList();
-            }
+            data.PaiHangList = server.Store.RolesIn(role.ZoneID)
+                .Select(r => new { Role = r, Item = RankValue(server, r, data.PaiHangType) })
+                .Where(x => x.Item != null)
+                .OrderByDescending(x => x.Item.Val1).ThenByDescending(x => x.Item.Val2).ThenBy(x => x.Role.RoleID)
+                .Select(x =>
+                {
+                    PaiHangItemData item = x.Item;
+                    item.RoleID = x.Role.RoleID;
+                    item.RoleName = x.Role.Name;
+                    item.Occupation = x.Role.Occupation;
+                    item.ServerID = x.Role.ZoneID;
+                    item.FactionName = string.Empty;
+                    item.ShieldData = string.Empty;
+                    item.headIconURL = string.Empty;
+                    item.openid = string.Empty;
+                    return item;
+                })
+                .ToList();
             connection.SendProto(TCPGameServerCmds.CMD_SPR_GETPAIHANG, data);
         }
 

@@ -181,7 +181,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The role is in no team: an empty team to it, its team id 0 to every role in the game.
+        /// The role is in no team: an empty body to it (no CopyTeamData, which the client's reader takes as no team),
+        /// its team id 0 to every role in the game.
         /// </summary>
         private static void SendNoTeam(GameServers server, int roleID)
         {

@@ -467,12 +467,20 @@ namespace UnityEngine
 
         private static void RemapFields(object o, Type stop, Dictionary<Object, Object> map, int depth)
         {
+            object made = null;
             for (Type t = o.GetType(); t != stop && t != null; t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object v = f.GetValue(o);
                     bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized;
+                    if (!serialized && depth == 0 && v is IEnumerable && !(v is string) && !f.IsInitOnly)
+                    {
+                        // A collection the engine does not serialize is the copy's own, as the class makes it.
+                        made = made ?? Activator.CreateInstance(o.GetType(), true);
+                        f.SetValue(o, f.GetValue(made));
+                        continue;
+                    }
                     object copy = Remap(v, map, serialized, depth);
                     if (!ReferenceEquals(copy, v) && !f.IsInitOnly)
                     {

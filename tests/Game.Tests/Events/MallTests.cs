@@ -16,7 +16,7 @@ namespace Game.Tests.Events
         {
             GameStoreBaseUILogic mall = Open<GameStoreBaseUILogic>(E_UIWindows_Type.E_UIWindow_BaseStore);
             Assert.True(RunUntil(() => GameStore.instance.storeData.nShopType == 2 && Icon(mall, 2001) != null));
-            Assert.Equal(new[] { "2", "3", "7" }, new[] { 0, 1, 2 }.Select(i => Widget(mall, "BottomGrid").transform.GetChild(i).name).ToArray());
+            Assert.Equal(new[] { "2", "3", "600" }, new[] { 0, 1, 2 }.Select(i => Widget(mall, "BottomGrid").transform.GetChild(i).name).ToArray());
             int held = Held(2001);
             int money = Role.UserMoney;
             string left = Widget(mall, "StoreScrollView/Table/1_0/CanBuyNumValue").GetComponent<UILabel>().text;
