@@ -17,7 +17,7 @@ namespace Game.Tests.Social
     // Marriage, flowers, the guild, its wars and the market, used in the world as a player uses them: Walker (the game
     // under test, occupation 0) beside Rival (a second connection the test drives, occupation 2), both of level 50,
     // Walker given the ring goods 3001, flowers 40001 and money as it first begins the game.
-    public class SocialTests : IClassFixture<InWorld>
+    public partial class SocialTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_World;
 
