@@ -59,7 +59,11 @@ public partial class PlayZone
         }
         Super.GData.OtherRoleData = roleData;
         OtherRoleUILogic otherRole = Window(E_UIWindows_Type.E_UIWindows_OtherRole) as OtherRoleUILogic;
-        otherRole.InitData(new EquipPropsData { CombatForce = roleData.CombatForce, DicProperty = new Dictionary<int, double>(), DicElementFruitUseNum = new Dictionary<int, int>() });
+        // Of the properties the window reads (Global.GetOtherRoleProp), the RoleData carries the life limit, which the
+        // window sets beside the leader's RoleData.NewMaxLifeV; keyed by ExtProp as the leader's EquipPropsData is.
+        Dictionary<int, double> props = new Dictionary<int, double>();
+        props[(int)ExtProp.MaxLifeV] = roleData.NewMaxLifeV;
+        otherRole.InitData(new EquipPropsData { CombatForce = roleData.CombatForce, DicProperty = props, DicElementFruitUseNum = new Dictionary<int, int>() });
         TMUITool.UI(E_UIWindows_Type.E_UIWindows_OtherRole, true);
     }
 

@@ -64,7 +64,7 @@ public partial class PlayZone
     }
 
     /// <summary>
-    /// The main screen and its stick.
+    /// The main screen, the hint queue on it and its stick.
     /// </summary>
     private void ShowMainUI()
     {
@@ -73,17 +73,32 @@ public partial class PlayZone
         {
             frame.m_MainUILogic = new MainUILogic();
         }
-        // The main screen of a world left before stays open through the login: a new world makes it
-        // anew, with its tracker shown, whatever that world had hidden.
-        else if (frame.m_MainUILogic.isOpen())
-        {
-            frame.m_MainUILogic.Close();
-        }
         frame.m_MainUILogic.Open();
+        frame.m_HintQueueUILogic.Open();
         if (frame.m_JoystickLogic != null && !frame.m_JoystickLogic.isOpen())
         {
             frame.m_JoystickLogic.Open();
         }
+    }
+
+    /// <summary>
+    /// The world left: the windows on the stack close (SystemSettingUILogic.LeaveGame has dropped their close
+    /// callbacks), and the main screen with the hint queue on it and the task tracker it opened, so the next world
+    /// opens them anew, with what this one had hidden shown.
+    /// </summary>
+    private void CloseWorldWindows()
+    {
+        GameUIFrameLogic frame = GameUIFrameLogic.GetInstance();
+        frame.CloseAllUIInStack();
+        if (frame.m_MainUILogic != null && frame.m_MainUILogic.isOpen())
+        {
+            frame.m_MainUILogic.Close();
+        }
+        if (frame.m_HintQueueUILogic.isOpen())
+        {
+            frame.m_HintQueueUILogic.Close();
+        }
+        TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskBox, false);
     }
 
     /// <summary>

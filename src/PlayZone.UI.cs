@@ -548,6 +548,7 @@ public partial class PlayZone
         ClearUITimer();
         Global.g_bReconnRoleManager = false;
         SystemSettingUILogic.LeaveGame(ntype);
+        CloseWorldWindows();
         GameInstance.Game = new TCPGame();
         Super.ShowPlatformUserLogin(Super.MainWindowRoot, true);
     }
@@ -597,6 +598,8 @@ public partial class PlayZone
     {
         CloseSocket();
         ClearUITimer();
+        SystemSettingUILogic.LeaveGame();
+        CloseWorldWindows();
         GameInstance.Game = new TCPGame();
         Global.g_bReconnRoleManager = true;
         Super.ShowRoleManager(Super.MainWindowRoot);

@@ -126,6 +126,13 @@ public class ClickScript : MonoBehaviour
                 return m_Waited >= int.Parse(arg);
             case "waitfor":
                 return Find(arg) != null || TimedOut(line, words);
+            case "gone":
+                if (Find(arg) != null)
+                {
+                    return TimedOut(line, words);
+                }
+                Console.WriteLine("[ClickScript] {0}: none shown", arg);
+                return true;
             case "waitcmd":
                 int id = CommandId(arg);
                 if (id < 0)

@@ -1983,13 +1983,15 @@ namespace AldaRix.GameEngine
         /// <summary>
         /// 关闭所有栈上的窗口
         /// </summary>
-        private void CloseAllUIInStack()
+        public void CloseAllUIInStack()
         {
             if (m_StackOpenedUI != null)
             {
-                for (int i = 0; i < m_StackOpenedUI.Count; i++)
+                // Walked on a copy: each close takes its window off m_StackOpenedUI.
+                List<int> opened = new List<int>(m_StackOpenedUI);
+                for (int i = 0; i < opened.Count; i++)
                 {
-                    E_UIWindows_Type winType = (E_UIWindows_Type)m_StackOpenedUI[i];
+                    E_UIWindows_Type winType = (E_UIWindows_Type)opened[i];
                     SelroRel ui = null;
                     UIDic.TryGetValue((int)winType, out ui);
                     if (ui != null && ui.isOpen())

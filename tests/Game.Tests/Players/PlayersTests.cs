@@ -145,6 +145,8 @@ namespace Game.Tests.Players
                 Assert.True(RunUntil(() => other.isOpen() && other.isUILoadFinish));
                 Assert.Equal("Rival", Super.GData.OtherRoleData.RoleName);
                 Assert.Equal(12, Super.GData.OtherRoleData.Level);
+                // The life limit its RoleData carries, among the properties the window shows.
+                Assert.Equal(m_World.Settings.LifeV, Global.GetOtherRoleProp(2, (int)ExtProp.MaxLifeV));
                 other.Close();
             }
         }

@@ -50,15 +50,22 @@ namespace Game.Tests.Sessions
             return Widget(window, path).GetComponent<UILabel>().text;
         }
 
-        // The role selection the way back to it opens, with the role listed, and the game begun again with it.
+        // The role selection the way back to it opens, with the role listed and the world's windows closed, and the
+        // game begun again with it, its main screen opened anew.
         private static void EnterAgainFromTheRoleSelection()
         {
             SelectRoleUILogic select = Opened<SelectRoleUILogic>(E_UIWindows_Type.E_UIWindows_SelectRoleUI);
             Assert.True(RunUntil(() => Label(select, "RightObj/RoleName") == "Walker"));
+            GameUIFrameLogic frame = GameUIFrameLogic.GetInstance();
+            Assert.False(frame.m_MainUILogic.isOpen());
+            Assert.False(frame.m_HintQueueUILogic.isOpen());
+            Assert.False(Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskBox).isOpen());
             string roleClass = Label(select, "RightObj/typeLb");
             Click(select, "RightObj/EnterGame_Button");
             Assert.True(RunUntil(() => Global.Data.roleData != null && Global.Data.PlayGame && Global.Data.GameScene.Leader != null));
             Assert.Equal("Walker", Global.Data.roleData.RoleName);
+            Assert.True(RunUntil(() => frame.m_MainUILogic.isUILoadFinish && frame.m_HintQueueUILogic.isOpen()));
+            Assert.Equal("Walker", Label(frame.m_MainUILogic, "LeftAnchor/RoleInformation/Panel/RoleName"));
             // The class of the role's occupation (0), rank 0 (Config/NewZhuanZhi.xml).
             Assert.NotEqual(string.Empty, roleClass);
             Assert.Equal(ZhuanZhiVO.GetZhuanZhiName(0, 0), roleClass);

@@ -15,8 +15,8 @@ namespace Game.Tests.Start
 {
     // The test classes share the one game of the process and run in any order: once a class's tests have run, the
     // game goes back to where the start leaves a player, the login window on a fresh connection, so the next class
-    // begins there. A class that left the world open goes back through the play zone, as leaving the game from the
-    // settings does; its own tests keep what the class did before them.
+    // begins there. A class that left the world open, or the role screens a sign-in opened, goes back through the play
+    // zone, as leaving the game from the settings does; its own tests keep what the class did before them.
     public sealed class FromTheLogin : BeforeAfterTestAttribute
     {
         private static readonly Dictionary<Type, int> s_Run = new Dictionary<Type, int>();
@@ -30,8 +30,7 @@ namespace Game.Tests.Start
             {
                 return;
             }
-            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
-            if (main != null && main.isOpen())
+            if (World.InWorld.PastTheLogin())
             {
                 PlayZone.GetInstance().ReturnLogin();
             }

@@ -64,8 +64,7 @@ namespace Game.Tests.World
         // does, and with no account known, as at the start.
         public static void BackToLogin()
         {
-            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
-            if (main != null && main.isOpen())
+            if (PastTheLogin())
             {
                 PlayZone.GetInstance().ReturnLogin();
                 GameInstance.Game = new TCPGame();
@@ -74,6 +73,14 @@ namespace Game.Tests.World
             Assert.True(RunUntil(() => login.isOpen() && login.isUILoadFinish));
             PlatSDKMgr.ReLogin();
             Global.RootParams["uid"] = "-1";
+        }
+
+        // The world open, or the role selection or creation a sign-in opened (leaving the world closes its main screen).
+        public static bool PastTheLogin()
+        {
+            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
+            SelroRel roles = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_RoleManagerUI);
+            return (main != null && main.isOpen()) || (roles != null && roles.isOpen());
         }
 
         // The scene the role "Walker" of the account "walker" plays in: the one it is in already, else the game is

@@ -1,0 +1,38 @@
+using System.Linq;
+using Game.Tests.World;
+using AldaRix.UIEngine;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using Xunit;
+using static Game.Tests.Login.Touch;
+
+namespace Game.Tests.Players
+{
+    // The hint queue on the main screen, with Walker (InWorld) in no team: a class of its own, as the other players'
+    // tests put Walker in a team, and leaving it is not this part's.
+    public class HintQueueTests(InWorld world) : IClassFixture<InWorld>
+    {
+        [Fact]
+        public void AnotherPlayersTeamInvitationShowsItsIconInTheHintQueueWhoseTouchOpensTheInvitations()
+        {
+            world.EnterWorld();
+            using (OtherPlayer rival = new OtherPlayer(world.Servers, "rival", "Rival"))
+            {
+                rival.Send(TCPGameServerCmds.CMD_SPR_NEW_TEAM_CREATE, rival.Role.RoleID + ":0:0:0:0");
+                rival.Next(TCPGameServerCmds.CMD_SPR_NEW_TEAM_DATA);
+                rival.Send(TCPGameServerCmds.CMD_SPR_NEW_TEAM_INVITE, rival.Role.RoleID + ":" + Global.Data.RoleID);
+
+                HintQueueUILogic queue = GameUIFrameLogic.GetInstance().m_HintQueueUILogic;
+                Assert.True(RunUntil(() => queue.aTmUIPanel.transform.Find("BotActivityBtn_2").gameObject.activeInHierarchy));
+                Click(queue, "BotActivityBtn_2");
+
+                TeamAskListUILogic ask = Window<TeamAskListUILogic>(E_UIWindows_Type.E_UIWindows_TeamNewAsk);
+                Assert.True(RunUntil(() => ask.isOpen() && ask.isUILoadFinish));
+                Assert.Equal("Rival", TeamUIManager.TeamBeInvitedData.Single().ByRoleName);
+                Assert.False(queue.aTmUIPanel.transform.Find("BotActivityBtn_2").gameObject.activeSelf);
+                ask.Close();
+            }
+        }
+    }
+}
