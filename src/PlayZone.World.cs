@@ -81,6 +81,9 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_RESETBAG:
                 EndBagSort();
                 return;
+            case TCPGameServerCmds.CMD_SPR_RESETPORTABLEBAG:
+                SetWarehouseGoods(Global.Data.PortableGoodsDataList);
+                return;
             case TCPGameServerCmds.CMD_SPR_NEWTASK:
                 {
                     TaskData taskData = DataHelperEx.BytesToObject<TaskData>(e.bytesData, 0, e.bytesData.Length);
@@ -700,7 +703,8 @@ public partial class PlayZone
 
     /// <summary>
     /// The goods of the site asked (CMD_GETGOODSLISTBYSITE, the warehouse's -1000) by their grids: the warehouse's
-    /// list, which the open warehouse shows.
+    /// list, which the open warehouse shows; at the end of the warehouse's sort (CMD_SPR_RESETPORTABLEBAG, after the
+    /// goods' new grids) its own list, drawn again, which lets it sort again.
     /// </summary>
     private static void SetWarehouseGoods(List<GoodsData> goods)
     {

@@ -10,8 +10,9 @@
 // CorpseSeconds (CMD_SPR_LEAVE); a new monster stands at its spawn after RespawnSeconds. Goods dropped for a role are
 // picked up when it asks for those round it (CMD_SPR_GETAROUNDDROPGOODS) or, while it fights on its own with pick-up
 // on (the flags of request 183), when it stops by them (CMD_CS_MOVE_END): the pack goes (CMD_SPR_DELGOODSPACK) and
-// the goods go into the bag (CMD_SPR_ADD_GOODS). A dead role revives (CMD_SPR_REALIVE, roleID:fuType) where it lies
-// or, for fuType 0, at the settings' start point, with full life (CMD_SPR_REALIVE and CMD_SPR_RELIFE). Auto-fight's
+// the goods go into the bag, onto a stack of the same goods first (Leader.PutInBag). A dead role revives
+// (CMD_SPR_REALIVE, roleID:fuType) where it lies or, for fuType 0, at the settings' start point, with full life
+// (CMD_SPR_REALIVE and CMD_SPR_RELIFE); a life drug raises the life (AddLife). Auto-fight's
 // search for monsters (request 269, SCFindMonster) is answered with the place of the nearest live monster of the
 // role's map within the grids asked. Life, monsters and goods on the ground are kept for the run; experience, goods
 // and places in the store.
@@ -258,7 +259,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The role's life, full as the game begins (settings' LifeV, as RoleData gives it).
+        /// The role's life, as RoleData gives it as the game begins (the settings' LifeV, or the role's LifeV below it).
         /// </summary>
         private long LifeOf(GameServers server, int roleID)
         {
@@ -266,13 +267,30 @@ namespace ServerStandIn
             return m_Life.TryGetValue(roleID, out life) ? life : server.Settings.LifeV;
         }
 
+        /// <summary>
+        /// The role's life raised by that much, up to the settings' LifeV (a life drug used): told to it as its life
+        /// and magic limits and values (CMD_SPR_UPDATE_ROLEDATA roleID:maxLife:maxMagic:life:magic).
+        /// </summary>
+        public void AddLife(Connection connection, Store.Role role, long add)
+        {
+            GameServers server = connection.Server;
+            long life;
+            lock (m_Lock)
+            {
+                life = Math.Min(server.Settings.LifeV, LifeOf(server, role.RoleID) + add);
+                m_Life[role.RoleID] = life;
+            }
+            connection.Send(TCPGameServerCmds.CMD_SPR_UPDATE_ROLEDATA, string.Join(":", role.RoleID, server.Settings.LifeV, server.Settings.MagicV, life, server.Settings.MagicV));
+        }
+
         private void BeginGame(Connection connection, Request request)
         {
             if (connection.RoleID >= 0)
             {
+                Store.Role role = connection.Server.Store.Find(connection.RoleID);
                 lock (m_Lock)
                 {
-                    m_Life[connection.RoleID] = connection.Server.Settings.LifeV;
+                    m_Life[connection.RoleID] = role != null && role.LifeV > 0 ? Math.Min(role.LifeV, connection.Server.Settings.LifeV) : connection.Server.Settings.LifeV;
                     m_AutoPick.Remove(connection.RoleID);
                 }
             }
@@ -518,8 +536,8 @@ namespace ServerStandIn
             }
             foreach (Pack pack in packs)
             {
-                Store.Goods goods = null;
-                server.Store.Change(role, r => goods = Leader.AddToBag(server.Store, r, pack.GoodsID, pack.Count, 0));
+                Leader.Put goods = null;
+                server.Store.Change(role, r => goods = Leader.PutInBag(server.Store, r, pack.GoodsID, pack.Count, 0));
                 if (goods == null)
                 {
                     server.Log("{0}: role {1}'s bag is full, goods pack {2} stays", connection.Remote, role.RoleID, pack.AutoID);
@@ -530,7 +548,7 @@ namespace ServerStandIn
                     m_Packs.Remove(pack.AutoID);
                 }
                 SendToMap(server, role.MapCode, TCPGameServerCmds.CMD_SPR_DELGOODSPACK, string.Join(":", pack.AutoID, role.RoleID));
-                connection.SendProto(TCPGameServerCmds.CMD_SPR_ADD_GOODS, Leader.ToGoodsData(goods));
+                goods.Tell(connection);
             }
         }
 

@@ -3,10 +3,11 @@
 // wearing, taking off, dropping, selling, sorting and splitting goods answer with what the client's world takes for
 // a change of its goods: CMD_SPR_GOODSCHANGE (SCModGoods: the goods' new site, use, count and grid; a count of 0
 // takes them out) for each goods changed, and CMD_SPR_ADD_GOODS (GoodsData) for goods that are new; the sort ends
-// with CMD_SPR_RESETBAG. The goods of a site (CMD_GETGOODSLISTBYSITE: the warehouse's) answer as a GoodsData list.
-// Prices and the goods' effects are the config tables', which this stand-in does not read: a sale takes the goods
-// and gives no money, a use only spends the goods (and moves
-// on the role's tasks that target them, Tasks.GoodsUsed).
+// with CMD_SPR_RESETBAG, the warehouse's (CMD_SPR_RESETPORTABLEBAG) with its own command. The goods of a site
+// (CMD_GETGOODSLISTBYSITE: the warehouse's) answer as a GoodsData list. Prices and effects are the goods' rows
+// (GoodVO): a sale gives PriceOne of Money1 and PriceTwo of YinLiang a goods (MoneyTypes TongQian and YinLiang, as
+// GoodVOLogic.GetGoodsPriceByMoneyType reads them); a use spends the goods, does what the row's ExecMagic names
+// (ADD_LIFE(n): n life a goods, Fight.AddLife) and moves on the role's tasks that target them (Tasks.GoodsUsed).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +24,9 @@ namespace ServerStandIn
         private const int UseNoGoods = -1;
         private const int UseTooFew = -2;
 
+        // The row's ExecMagic of a life drug: ADD_LIFE(life a goods).
+        private const string AddLife = "ADD_LIFE";
+
         /// <summary>
         /// The warehouse's site (the client's Global.PortableBagSite); its open grids are those begin game gives.
         /// </summary>
@@ -36,6 +40,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_MOD_GOODS, Modify);
             table.Add(TCPGameServerCmds.CMD_SPR_ONEKEYQUICKSALEOUT, Sell);
             table.Add(TCPGameServerCmds.CMD_SPR_RESETBAG, Sort);
+            table.Add(TCPGameServerCmds.CMD_SPR_RESETPORTABLEBAG, Sort);
             table.Add(TCPGameServerCmds.CMD_SPR_SPLITGOODS, Split);
             table.Add(TCPGameServerCmds.CMD_SPR_SPLIT_GOODS, Split);
         }
@@ -103,7 +108,28 @@ namespace ServerStandIn
             connection.SendProto(TCPGameServerCmds.CMD_SPR_USEGOODS, answer);
             if (answer.Result == UseDone)
             {
+                GoodVO row = Growb.GoodsRow(use.GoodsId);
+                string magic = row != null ? row.ExecMagic ?? string.Empty : string.Empty;
+                if (magic.StartsWith(AddLife + "("))
+                {
+                    int life;
+                    int.TryParse(magic.Substring(AddLife.Length + 1).TrimEnd(')'), out life);
+                    connection.Server.Area<Fight>().AddLife(connection, role, (long)life * count);
+                }
                 Tasks.GoodsUsed(connection, use.GoodsId);
+            }
+        }
+
+        /// <summary>
+        /// The money a sale of the goods gives the role: the row's PriceOne of Money1 and PriceTwo of YinLiang a goods.
+        /// </summary>
+        private static void Pay(Store.Role role, Store.Goods goods)
+        {
+            GoodVO row = Growb.GoodsRow(goods.GoodsID);
+            if (row != null)
+            {
+                role.Money1 += (long)Math.Max(0, row.PriceOne) * goods.GCount;
+                role.YinLiang += (long)Math.Max(0, row.PriceTwo) * goods.GCount;
             }
         }
 
@@ -175,6 +201,10 @@ namespace ServerStandIn
                 }
                 if (modType == (int)ModGoodsTypes.Abandon || modType == (int)ModGoodsTypes.Destroy || modType == (int)ModGoodsTypes.SaleToNpc)
                 {
+                    if (modType == (int)ModGoodsTypes.SaleToNpc)
+                    {
+                        Pay(r, goods);
+                    }
                     r.Goods.Remove(goods);
                     change = Change(r.RoleID, modType, goods, 0);
                     return;
@@ -202,8 +232,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID:saleType:dbIDs:count, the ids separated by ','. Each goods the role holds goes (sold or recycled):
-        /// CMD_SPR_GOODSCHANGE with a count of 0 for each.
+        /// roleID:saleType:dbIDs:count, the ids separated by ','. Each goods the role holds goes (sold or recycled) for
+        /// its row's price: CMD_SPR_GOODSCHANGE with a count of 0 for each.
         /// </summary>
         private static void Sell(Connection connection, Request request)
         {
@@ -226,6 +256,7 @@ namespace ServerStandIn
             {
                 foreach (Store.Goods goods in r.Goods.Where(g => ids.Contains(g.Id) && g.Using == 0).ToList())
                 {
+                    Pay(r, goods);
                     r.Goods.Remove(goods);
                     changes.Add(Change(r.RoleID, (int)ModGoodsTypes.SaleToNpc, goods, 0));
                 }
@@ -237,8 +268,9 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID. The goods in the bag take its grids from the first, ordered by goods id (then as they were):
-        /// CMD_SPR_GOODSCHANGE for each that moved, then CMD_SPR_RESETBAG (roleID), the sort's end.
+        /// roleID. The goods in the bag (CMD_SPR_RESETBAG) or the warehouse (CMD_SPR_RESETPORTABLEBAG) take its grids
+        /// from the first, ordered by goods id (then as they were): CMD_SPR_GOODSCHANGE for each that moved, then the
+        /// request's command (roleID), the sort's end.
         /// </summary>
         private static void Sort(Connection connection, Request request)
         {
@@ -247,11 +279,12 @@ namespace ServerStandIn
             {
                 return;
             }
+            int site = request.CmdId == (int)TCPGameServerCmds.CMD_SPR_RESETPORTABLEBAG ? WarehouseSite : Leader.BagSite;
             List<SCModGoods> changes = new List<SCModGoods>();
             connection.Server.Store.Change(role, r =>
             {
                 int index = 0;
-                foreach (Store.Goods goods in r.Goods.Where(g => g.Site == Leader.BagSite && g.Using == 0).OrderBy(g => g.GoodsID).ThenBy(g => g.BagIndex).ToList())
+                foreach (Store.Goods goods in r.Goods.Where(g => g.Site == site && g.Using == 0).OrderBy(g => g.GoodsID).ThenBy(g => g.BagIndex).ToList())
                 {
                     if (goods.BagIndex != index)
                     {
@@ -265,7 +298,7 @@ namespace ServerStandIn
             {
                 connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
             }
-            connection.Send(TCPGameServerCmds.CMD_SPR_RESETBAG, role.RoleID.ToString());
+            connection.Send((TCPGameServerCmds)request.CmdId, role.RoleID.ToString());
         }
 
         /// <summary>

@@ -56,6 +56,19 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_LEAGUEARENA_PLAYER, Arena);
             table.Add(TCPGameServerCmds.CMD_SPR_LEAGUEARENA_SINGUP, ArenaSignUp);
             table.Add(TCPGameServerCmds.CMD_SPR_GETLUOLANCHENGZHUINFO, Castle);
+            table.Left.Add(LeaveGame);
+        }
+
+        /// <summary>
+        /// The time the role leaves the game is kept, as its guild's members show it (in the client's milliseconds).
+        /// </summary>
+        private static void LeaveGame(Connection connection)
+        {
+            Store.Role role = connection.Server.Store.Find(connection.RoleID);
+            if (role != null)
+            {
+                connection.Server.Store.Change(role, r => r.Social.LogOffTime = (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000);
+            }
         }
 
         private static int Param(string name)
@@ -323,6 +336,7 @@ namespace ServerStandIn
                     BangGong = r.Social.BangGong,
                     TotalBangGong = r.Social.BangGong.ToString(),
                     OnlineState = Leader.ConnectionOf(server, r.RoleID) != null ? 1 : 0,
+                    LogOffTime = r.Social.LogOffTime,
                     headIconURL = string.Empty,
                     openid = string.Empty,
                 }).ToList());
@@ -413,9 +427,9 @@ namespace ServerStandIn
                     {
                         return JinBiNotEnough;
                     }
-                    long fromBound = Math.Min(role.YinLiang, bangJin);
-                    Award.Take(role, 8, fromBound);
-                    Award.Take(role, 1, bangJin - fromBound);
+                    long fromBound = Math.Min(role.Money1, bangJin);
+                    Award.Take(role, 1, fromBound);
+                    Award.Take(role, 8, bangJin - fromBound);
                 }
                 else if (!Award.Take(role, tier == 2 ? 50 : 40, bangZuan))
                 {

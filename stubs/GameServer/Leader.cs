@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AldaRix.GameEngine.Logic;
 using Server.Data;
 
 namespace ServerStandIn
@@ -66,7 +67,7 @@ namespace ServerStandIn
                 data.Experience = r.Experience;
                 data.VIPLevel = Vip.Level(r.Events.VipExp);
                 data.DigMoney = r.Events.DigMoney;
-                data.GoodsDataList = r.Goods.Select(ToGoodsData).ToList();
+                data.GoodsDataList = r.Goods.OrderBy(g => g.BagIndex).Select(ToGoodsData).ToList();
                 data.TaskDataList = r.Tasks.Select(ToTaskData).ToList();
                 return data;
             });
@@ -139,6 +140,67 @@ namespace ServerStandIn
             Store.Goods goods = new Store.Goods { Id = store.NewGoodsID(), GoodsID = goodsID, GCount = count, Site = BagSite, BagIndex = index, Binding = binding };
             role.Goods.Add(goods);
             return goods;
+        }
+
+        /// <summary>
+        /// Goods put in the bag: the stacks of the bag raised and the goods new in it.
+        /// </summary>
+        public sealed class Put
+        {
+            public readonly List<Store.Goods> Raised = new List<Store.Goods>();
+
+            public readonly List<Store.Goods> Added = new List<Store.Goods>();
+
+            /// <summary>
+            /// Tells the client: CMD_SPR_GOODSCHANGE for each stack raised, CMD_SPR_ADD_GOODS for each goods new.
+            /// </summary>
+            public void Tell(Connection connection)
+            {
+                foreach (Store.Goods goods in Raised)
+                {
+                    connection.SendProto(AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_GOODSCHANGE, Goods.Change(connection.RoleID, (int)ModGoodsTypes.ModValue, goods, goods.GCount));
+                }
+                foreach (Store.Goods goods in Added)
+                {
+                    connection.SendProto(AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ADD_GOODS, ToGoodsData(goods));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Goods put in the bag, under the store's lock, as the client's GoodsManager.CanAddGoods counts them: onto the
+        /// stacks of the same goods and binding the bag holds, up to the goods row's stack limit (GridNum), the rest in
+        /// free grids, a stack limit each; null, with nothing put, when the rest finds too few free grids.
+        /// </summary>
+        public static Put PutInBag(Store store, Store.Role role, int goodsID, int count, int binding)
+        {
+            GoodVO row = Growb.GoodsRow(goodsID);
+            int limit = row != null ? Math.Max(1, row.GridNum) : 1;
+            List<Store.Goods> stacks = role.Goods.Where(g => g.GoodsID == goodsID && g.Binding == binding && g.Site == BagSite && g.Using == 0 && g.GCount < limit).OrderBy(g => g.BagIndex).ToList();
+            int rest = count - stacks.Sum(g => limit - g.GCount);
+            int free = role.BagNum - role.Goods.Count(g => g.Site == BagSite && g.Using == 0);
+            if (count <= 0 || (rest > 0 && (rest + limit - 1) / limit > free))
+            {
+                return null;
+            }
+            Put put = new Put();
+            foreach (Store.Goods stack in stacks)
+            {
+                if (count <= 0)
+                {
+                    break;
+                }
+                int added = Math.Min(count, limit - stack.GCount);
+                stack.GCount += added;
+                count -= added;
+                put.Raised.Add(stack);
+            }
+            while (count > 0)
+            {
+                put.Added.Add(AddToBag(store, role, goodsID, Math.Min(count, limit), binding));
+                count -= Math.Min(count, limit);
+            }
+            return put;
         }
     }
 }

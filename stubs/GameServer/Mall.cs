@@ -3,7 +3,7 @@
 // of shops answers AllShopInfoData (CMD_SPR_GETALLSHOPINFO), a shop's offers RespondFreshShopItemsData with what the
 // role has bought of each (CMD_SPR_GETSHOPITEMS), and a buy the offer's ShopItemData with the role's count bought
 // (CMD_SPR_BUYSHOPITEM): the price times the count is taken from the role's money of the offer's currency and the
-// goods go to the bag (CMD_SPR_ADD_GOODS). A buy past the offer's limit, of an offer of the guild shop (the stand-in
+// goods go to the bag, onto a stack of the same goods first (Leader.PutInBag). A buy past the offer's limit, of an offer of the guild shop (the stand-in
 // keeps no guild), with too little money or no room in the bag changes nothing: the offer's count stays.
 using System;
 using System.Collections.Generic;
@@ -274,7 +274,7 @@ namespace ServerStandIn
             }
             Offer offer = shop.Goods.First(o => o.ShopDataID == shopDataID && o.SalesID == salesID);
             GameServers server = connection.Server;
-            List<Store.Goods> added = new List<Store.Goods>();
+            Leader.Put added = null;
             ShopItemData item = null;
             server.Store.Change(role, r =>
             {
@@ -282,16 +282,19 @@ namespace ServerStandIn
                 r.Events.ShopBuys.TryGetValue(Key(shop, offer), out bought);
                 bool canBuy = (offer.GouMaiNum <= 0 || bought + count <= offer.GouMaiNum)
                     && offer.ZhanMengLv <= 0
-                    && Award.HasRoom(r, 1)
-                    && Award.Take(r, offer.MoneyType, (long)offer.Price * count);
+                    && Award.Money(r, offer.MoneyType) >= (long)offer.Price * count
+                    && (added = Leader.PutInBag(server.Store, r, offer.GoodsID, count, offer.BangDing)) != null;
                 if (canBuy)
                 {
-                    added = Award.Give(server.Store, r, new[] { new Seed.SeedGoods { GoodsID = offer.GoodsID, GCount = count, Binding = offer.BangDing } });
+                    Award.Take(r, offer.MoneyType, (long)offer.Price * count);
                     r.Events.ShopBuys[Key(shop, offer)] = bought + count;
                 }
                 item = ToItem(r, shop, offer);
             });
-            Award.Send(connection, added);
+            if (added != null)
+            {
+                added.Tell(connection);
+            }
             connection.SendProto(TCPGameServerCmds.CMD_SPR_BUYSHOPITEM, item);
         }
     }

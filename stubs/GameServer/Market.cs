@@ -132,7 +132,7 @@ namespace ServerStandIn
             }
             return ConfigRows.Rows("Config/JiaoYiType.xml", "JiaoYiType")
                 .Where(r => ConfigRows.Int(r, "Type") == tab && (type <= 0 || ConfigRows.Int(r, "ID") == type))
-                .Any(r => ConfigRows.Str(r, "Categoriy").Split(',').Contains(goods.Categoriy.ToString()));
+                .Any(r => ConfigRows.Str(r, "Categoriy").Split('|').Contains(goods.Categoriy.ToString()));
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace ServerStandIn
             long dbID;
             long.TryParse(request.Field(1), out dbID);
             int count = request.IntField(5);
-            Store.Goods added = null;
+            Leader.Put added = null;
             GoodsData left = null;
             Sale bought = null;
             int code = store.ChangeSocial(world =>
@@ -200,7 +200,7 @@ namespace ServerStandIn
                 {
                     return MoneyNotEnough;
                 }
-                if ((added = Leader.AddToBag(store, role, bought.GoodsID, count, bought.Binding)) == null)
+                if ((added = Leader.PutInBag(store, role, bought.GoodsID, count, bought.Binding)) == null)
                 {
                     return BagFull;
                 }
@@ -217,7 +217,7 @@ namespace ServerStandIn
             });
             if (added != null)
             {
-                connection.SendProto(TCPGameServerCmds.CMD_SPR_ADD_GOODS, Leader.ToGoodsData(added));
+                added.Tell(connection);
                 Connection seller = Leader.ConnectionOf(connection.Server, bought.SellerID);
                 if (seller != null)
                 {

@@ -56,6 +56,11 @@ namespace ServerStandIn
         /// Signed up for the league arena (matching).
         /// </summary>
         public bool ArenaMatching { get; set; }
+
+        /// <summary>
+        /// When the role last left the game, in the client's milliseconds since 1970 (its guild's members show it).
+        /// </summary>
+        public long LogOffTime { get; set; }
     }
 
     public sealed class SocialWorld

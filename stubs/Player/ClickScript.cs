@@ -8,7 +8,7 @@
 //   click PATH              press, release and click the widget
 //   type PATH TEXT          select the input, set its text (the rest of the line, maybe empty), deselect it
 //   submit PATH             submit the input, as the Enter key does
-//   show PATH               log the text the widget shows (its label)
+//   show PATH               log the text the widget shows (its label; a bar without one, its value)
 //   open WINDOW             open the window (E_UIWindows_Type name) as the game's code does (TMUITool.UI), for a window
 //                           whose entry the game cannot reach here (the mail hint, the friends' platform tab)
 //   close WINDOW            close it so, for a full-screen window whose close is the shared top bar it does not get
@@ -187,8 +187,10 @@ public class ClickScript : MonoBehaviour
                 submitted.Submit();
                 return true;
             case "show":
-                UILabel shown = Shown(arg, line).GetComponentInChildren<UILabel>(true);
-                Console.WriteLine("[ClickScript] {0} shows \"{1}\"", arg, shown != null ? shown.text : string.Empty);
+                GameObject shownWidget = Shown(arg, line);
+                UILabel shown = shownWidget.GetComponentInChildren<UILabel>(true);
+                UISlider bar = shownWidget.GetComponent<UISlider>();
+                Console.WriteLine("[ClickScript] {0} shows \"{1}\"", arg, shown != null ? shown.text : bar != null ? bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : string.Empty);
                 return true;
             case "rows":
                 Transform list = Shown(arg, line).transform;

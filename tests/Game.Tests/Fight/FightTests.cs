@@ -116,7 +116,7 @@ namespace Game.Tests.Fight
         // How many goods of that id the leader's bag holds.
         private static int Held(int goodsID)
         {
-            return Global.Data.roleData.GoodsDataList == null ? 0 : Global.Data.roleData.GoodsDataList.Count(g => g.GoodsID == goodsID);
+            return Global.Data.roleData.GoodsDataList == null ? 0 : Global.Data.roleData.GoodsDataList.Where(g => g.GoodsID == goodsID).Sum(g => g.GCount);
         }
 
         [Fact]

@@ -179,12 +179,38 @@ namespace Game.Tests.Social
                 house.Close();
 
                 int done = m_World.Store.Read(m_World.Store.Find(Global.Data.RoleID), r => r.Social.Donations.Values.Sum());
+                long bound = Global.Data.roleData.Money1;
+                long silver = Global.Data.roleData.YinLiang;
                 FightTeamDonateLogic donate = Open<FightTeamDonateLogic>(E_UIWindows_Type.E_UIWindows_FightTeamDonate);
                 Assert.True(RunUntil(() => Text(donate, "Lbl_JuanXian_Count/Value") == done + "/10"));
                 Click(donate, "Donate1/Btn_JuanXian_1");
                 Assert.True(RunUntil(() => Text(donate, "Lbl_JuanXian_Count/Value") == (done + 1) + "/10"));
+                // The first tier's cost is the bound gold the window names (Money1), told to the client.
+                Assert.True(RunUntil(() => Global.Data.roleData.Money1 == bound - 1000));
+                Assert.Equal(silver, Global.Data.roleData.YinLiang);
                 donate.Close();
             }
+        }
+
+        // A member off the game shows how long ago it left: the time its connection closed.
+        [Fact]
+        public void AMemberOffTheGameShowsItLeftJustNow()
+        {
+            InGuild();
+            Store.Role left;
+            using (OtherPlayer rival = Rival())
+            {
+                left = rival.Role;
+                rival.Send(TCPGameServerCmds.CMD_SPR_APPLYTOBHMEMBER, string.Join(":", left.RoleID, Global.Data.roleData.Faction, "Walkers"));
+                rival.NextText(TCPGameServerCmds.CMD_SPR_APPLYTOBHMEMBER);
+            }
+            long now = Global.GetCorrectLocalTime() - 1000;
+            Assert.True(RunUntil(() => ObjectsManager.FindSprite(left.RoleID) == null && left.Social.LogOffTime >= now));
+
+            FightTeamManagerLogic members = Open<FightTeamManagerLogic>(E_UIWindows_Type.E_UIWindows_FightTeamManager);
+
+            Assert.True(RunUntil(() => members.aTmUIPanel.GetComponentsInChildren<FightTeamManagerItem>().Any(i => i.RoleId == left.RoleID && i.Lbl_PlayerLastOnline.text == "STR_GANGGANGXIAXIAN5923")));
+            members.Close();
         }
 
         [Fact]

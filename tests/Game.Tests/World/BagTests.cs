@@ -40,12 +40,12 @@ namespace Game.Tests.World
         }
 
         // The goods icons shown under the window's widget.
-        private static GoodsIcon[] Icons(SelroRel window, string path)
+        internal static GoodsIcon[] Icons(SelroRel window, string path)
         {
             return window.aTmUIPanel.transform.Find(path).GetComponentsInChildren<GoodsIcon>().Where(i => i.goodsData != null).ToArray();
         }
 
-        private static GoodsIcon Icon(SelroRel window, string path, int goodsID)
+        internal static GoodsIcon Icon(SelroRel window, string path, int goodsID)
         {
             return Icons(window, path).FirstOrDefault(i => i.goodsData.GoodsID == goodsID);
         }
@@ -61,7 +61,7 @@ namespace Game.Tests.World
         }
 
         // Touches the icon, as a finger does, and then its tip's bottom button of that name.
-        private static void TipButton(GoodsIcon icon, string button)
+        internal static void TipButton(GoodsIcon icon, string button)
         {
             UICamera.Notify(icon.gameObject, "OnPress", true);
             UICamera.Notify(icon.gameObject, "OnPress", false);
