@@ -46,6 +46,7 @@ public class MainUILogic : SelroRel
     private const string n_BtnSuperR = "BtnSuperR";
     private const string n_BtnH5YunYing = "BtnH5YunYing";
     private const string n_BagFullHint = "BagFullHint";
+    private const string n_BtnGuaJi = "BtnGuaJi";
     private const string n_AwakenEquip = "AwakenEquip";
     private const string n_YaoQingTip = "YaoQingTip";
     private const string n_IDIP = "IDIP_";
@@ -144,6 +145,7 @@ public class MainUILogic : SelroRel
         SetButtonClick(n_BtnSecretStore, () => TMUITool.UI(E_UIWindows_Type.E_UIWindows_SecretStore, true));
         SetButtonClick(n_BtnShenGeJueXing, () => TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, true));
         SetButtonClick(n_BtnH5YunYing, () => PlayZone.GetInstance().ShowUI(ChuanQiUI.YunYingHuoDongH5));
+        SetButtonClick(n_BtnGuaJi, SwitchAutoFight);
         SkillIcons = aTmUIPanel.GetComponentsInChildren<GSkillIcon>(true);
         for (int i = 0; i < SkillIcons.Length; i++)
         {
@@ -246,6 +248,26 @@ public class MainUILogic : SelroRel
         }
         SetChildActive(n_YuYinTiShi, false);
         TMUITool.UI(E_UIWindows_Type.E_UIWindows_ChatUI, true);
+    }
+
+    /// <summary>
+    /// The auto-fight button (UIObjIDs.MainIconStartAutoFight): the leader starts fighting on its own, or stops.
+    /// </summary>
+    private void SwitchAutoFight()
+    {
+        if (PlayZone.GetInstance().scene == null)
+        {
+            return;
+        }
+        SystemHelpMgr.OnAction(UIObjIDs.MainIconStartAutoFight, HelpStateEvents.Clicked);
+        if (Global.IsAutoFighting())
+        {
+            PlayZone.GetInstance().scene.CancelAutoFight();
+        }
+        else
+        {
+            PlayZone.GetInstance().scene.StartAutoFight();
+        }
     }
 
     /// <summary>

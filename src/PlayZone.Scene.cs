@@ -100,15 +100,12 @@ public partial class PlayZone
     }
 
     /// <summary>
-    /// A sprite was killed: the leader gets the revive window; the head menu of a killed target goes.
+    /// A sprite was killed: the head menu of a killed target goes (the leader's revive window opens on the death's
+    /// notice, CMD_SPR_RELIFEINFO, with what it shows).
     /// </summary>
     private void OnKillSprite(object sender, SpriteNotifyEventArgs e)
     {
-        if (e.RoleID == Global.Data.RoleID)
-        {
-            RelifeLogic.ShowRelife();
-        }
-        else if (e.RoleID == Global.LockedSpriteID)
+        if (e.RoleID == Global.LockedSpriteID)
         {
             HideAllFace();
         }

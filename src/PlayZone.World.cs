@@ -373,6 +373,10 @@ public partial class PlayZone
             case TCPGameServerCmds.CMD_SPR_REALIVE:
                 fields = e.fields;
                 gameScene.ServerRealive(Int(fields, 0), Int(fields, 1), Int(fields, 2), Int(fields, 3));
+                if (Int(fields, 0) == Global.Data.RoleID)
+                {
+                    RelifeLogic.CloseRelife();
+                }
                 break;
             case TCPGameServerCmds.CMD_SPR_RELIFE:
                 {
@@ -382,6 +386,10 @@ public partial class PlayZone
                         gameScene.ServerRealife(relife.roleID, relife.x, relife.y, relife.direction, relife.lifeV, relife.magicV, relife.force);
                     }
                 }
+                break;
+            case TCPGameServerCmds.CMD_SPR_RELIFEINFO:
+                fields = e.fields;
+                RelifeLogic.ShowRelife(Int(fields, 0), Int(fields, 1), Int(fields, 2), Int(fields, 3), Int(fields, 4), Int(fields, 5), Long(fields, 6), Int(fields, 7));
                 break;
             case TCPGameServerCmds.CMD_SPR_CHGCODE:
                 gameScene.ServerChangeCode(DataHelperEx.BytesToObject<ChangeEquipData>(e.bytesData, 0, e.bytesData.Length));

@@ -10,8 +10,10 @@
 // CorpseSeconds (CMD_SPR_LEAVE); a new monster stands at its spawn after RespawnSeconds. Goods dropped for a role are
 // picked up when it asks for those round it (CMD_SPR_GETAROUNDDROPGOODS) or, while it fights on its own with pick-up
 // on (the flags of request 183), when it stops by them (CMD_CS_MOVE_END): the pack goes (CMD_SPR_DELGOODSPACK) and
-// the goods go into the bag (CMD_SPR_ADD_GOODS). A dead role revives (CMD_SPR_REALIVE, roleID:fuType) where it lies
-// or, for fuType 0, at the settings' start point, with full life (CMD_SPR_REALIVE and CMD_SPR_RELIFE). Auto-fight's
+// the goods go into the bag (CMD_SPR_ADD_GOODS). A role killed is told what its revive window shows
+// (CMD_SPR_RELIFEINFO: the countdown, the revives in place its VIP level gives free that it has used, their cost); it
+// revives (CMD_SPR_REALIVE, roleID:fuType) where it lies, for a free one or the diamonds, or, for fuType 0, at the
+// settings' start point, with full life (CMD_SPR_REALIVE and CMD_SPR_RELIFE). Auto-fight's
 // search for monsters (request 269, SCFindMonster) is answered with the place of the nearest live monster of the
 // role's map within the grids asked. Life, monsters and goods on the ground are kept for the run; experience, goods
 // and places in the store.
@@ -43,6 +45,10 @@ namespace ServerStandIn
         // How far past a killed monster its goods land (cm): a cell and a half, so never in the killer's cell.
         private const int DropAway = 150;
 
+        // The revive stones a revive in place takes instead of diamonds: the stand-in knows no stone goods, so a role
+        // never holds them and the diamonds are taken.
+        private const int ReliveStones = 1;
+
         private sealed class Monster
         {
             public int RoleID;
@@ -73,6 +79,7 @@ namespace ServerStandIn
         private readonly Dictionary<int, List<Monster>> m_Monsters = new Dictionary<int, List<Monster>>();
         private readonly Dictionary<int, long> m_Life = new Dictionary<int, long>();
         private readonly Dictionary<int, int> m_AutoPick = new Dictionary<int, int>();
+        private readonly Dictionary<int, int> m_VipRevives = new Dictionary<int, int>();
         private readonly Dictionary<int, Pack> m_Packs = new Dictionary<int, Pack>();
         private readonly Dictionary<int, MonsterVO> m_MonsterRows = ReadMonsterRows();
         private int m_NextMonster;
@@ -385,6 +392,38 @@ namespace ServerStandIn
                 injuredRoleLife = roleLife,
                 attackerLevel = hit.Level,
             });
+            if (roleLife <= 0)
+            {
+                Died(connection, role);
+            }
+        }
+
+        /// <summary>
+        /// The free revives in place of the role's VIP level (the system parameter VIPResurrectionAdd, by level).
+        /// </summary>
+        private static int FreeRevives(Store.Role role)
+        {
+            string[] byLevel = ConfigRows.SystemParam("VIPResurrectionAdd").Split(',');
+            int level = Vip.Level(role.Events.VipExp);
+            int free;
+            return level < byLevel.Length && int.TryParse(byLevel[level], out free) ? free : 0;
+        }
+
+        /// <summary>
+        /// The role is dead: its revive window's fields (type 0, a death; the countdown; the free revives in place
+        /// used; the stones and the diamonds one takes; the guild's and the spouse's help used, none here; the time
+        /// of the death, ms since 1970).
+        /// </summary>
+        private void Died(Connection connection, Store.Role role)
+        {
+            GameServers server = connection.Server;
+            int used;
+            lock (m_Lock)
+            {
+                m_VipRevives.TryGetValue(role.RoleID, out used);
+            }
+            long now = (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000;
+            connection.Send(TCPGameServerCmds.CMD_SPR_RELIFEINFO, string.Join(":", 0, server.Settings.ReliveSeconds, used, ReliveStones, server.Settings.ReliveDiamonds, 0, now, 0));
         }
 
         private static double Distance(int x1, int y1, int x2, int y2)
@@ -605,9 +644,10 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID:fuType. A dead role comes back with full life, where it lies (1) or at the settings' start point
-        /// (0): CMD_SPR_REALIVE roleID:x:y:direction to the map, then CMD_SPR_RELIFE (its life and magic) to it. A
-        /// role alive is not answered.
+        /// roleID:fuType. A dead role comes back with full life, where it lies (1: a free revive of its VIP level, else
+        /// the settings' ReliveDiamonds taken) or at the settings' start point (0): CMD_SPR_REALIVE roleID:x:y:direction
+        /// to the map, then CMD_SPR_RELIFE (its life and magic) to it. A role alive, or one short of the diamonds, is
+        /// not answered.
         /// </summary>
         private void Realive(Connection connection, Request request)
         {
@@ -621,15 +661,20 @@ namespace ServerStandIn
             lock (m_Lock)
             {
                 dead = LifeOf(server, role.RoleID) <= 0;
-                if (dead)
-                {
-                    m_Life[role.RoleID] = server.Settings.LifeV;
-                }
             }
             if (!dead)
             {
                 server.Log("{0} -> {1}: role {2} is alive, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID);
                 return;
+            }
+            if (request.IntField(1) == 1 && !PayRevive(server, role))
+            {
+                server.Log("{0} -> {1}: role {2} has not the {3} diamonds, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, server.Settings.ReliveDiamonds);
+                return;
+            }
+            lock (m_Lock)
+            {
+                m_Life[role.RoleID] = server.Settings.LifeV;
             }
             if (request.IntField(1) == 0)
             {
@@ -649,6 +694,34 @@ namespace ServerStandIn
                 lifeV = server.Settings.LifeV,
                 magicV = server.Settings.MagicV,
             });
+        }
+
+        /// <summary>
+        /// A revive in place: one of the role's free ones while it has them, else the diamonds; false when it has
+        /// neither.
+        /// </summary>
+        private bool PayRevive(GameServers server, Store.Role role)
+        {
+            lock (m_Lock)
+            {
+                int used;
+                m_VipRevives.TryGetValue(role.RoleID, out used);
+                if (used < FreeRevives(role))
+                {
+                    m_VipRevives[role.RoleID] = used + 1;
+                    return true;
+                }
+            }
+            bool paid = false;
+            server.Store.Change(role, r =>
+            {
+                if (r.UserMoney >= server.Settings.ReliveDiamonds)
+                {
+                    r.UserMoney -= server.Settings.ReliveDiamonds;
+                    paid = true;
+                }
+            });
+            return paid;
         }
     }
 }

@@ -57,6 +57,14 @@ namespace ServerStandIn
 
         public int RespawnSeconds { get; set; }
 
+        /// <summary>
+        /// The revive window's countdown (its return to the start at the end), and the diamonds a revive where the
+        /// role fell takes once its VIP level's free ones (the system parameter VIPResurrectionAdd) are used.
+        /// </summary>
+        public int ReliveSeconds { get; set; }
+
+        public int ReliveDiamonds { get; set; }
+
         public string[] NameStarts { get; set; }
 
         public string[] NameEnds { get; set; }

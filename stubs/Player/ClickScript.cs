@@ -188,7 +188,8 @@ public class ClickScript : MonoBehaviour
                 return true;
             case "show":
                 UILabel shown = Shown(arg, line).GetComponentInChildren<UILabel>(true);
-                Console.WriteLine("[ClickScript] {0} shows \"{1}\"", arg, shown != null ? shown.text : string.Empty);
+                UIToggle ticked = Shown(arg, line).GetComponent<UIToggle>();
+                Console.WriteLine("[ClickScript] {0} shows \"{1}\"{2}", arg, shown != null ? shown.text : string.Empty, ticked == null ? string.Empty : ticked.value ? ", on" : ", off");
                 return true;
             case "rows":
                 Transform list = Shown(arg, line).transform;

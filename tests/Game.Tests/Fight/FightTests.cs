@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using AldaRix.Drawing;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameEngine.GameCore;
 using AldaRix.GameEngine.GoodsPack;
+using AldaRix.GameEngine.Interface;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
@@ -12,14 +14,16 @@ using AldaRix.UIEngine;
 using Game.Tests.Start;
 using Game.Tests.World;
 using Server.Data;
+using ServerStandIn;
 using Xunit;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Fight
 {
-    // The fight on map 1 (InWorld's role, new, with the occupation's normal attack and main skills): monster 101 stands
-    // at its spawn (3000, 4000) with the life of its row (100); the stand-in's settings give the hits (the normal
-    // attack's, a skill's), the monster's strike back, a kill's experience and drop; its body leaves a second later here
+    // The fight on map 1 (InWorld's role, new, with the occupation's normal attack and main skills, and 20 diamonds):
+    // monster 101 stands at its spawn (3000, 4000) with the life of its row (100); the stand-in's settings give the hits
+    // (the normal attack's, a skill's), the monster's strike back, a kill's experience and drop (goods 5001, confirmed at
+    // sale, which the hand button takes), the revive's countdown and its diamonds; its body leaves a second later here
     // and it comes back after three, once the casts the auto-fight sent as it died are answered.
     public class FightTests : IClassFixture<InWorld>
     {
@@ -30,6 +34,7 @@ namespace Game.Tests.Fight
         public FightTests(InWorld servers)
         {
             m_Servers = servers;
+            m_Servers.Seed = new Seed { UserMoney = 20 };
             m_Servers.Settings.CorpseSeconds = 1;
             m_Servers.Settings.RespawnSeconds = 3;
         }
@@ -113,6 +118,51 @@ namespace Game.Tests.Fight
             return scene.GetNearestPickableGoodsPack(cell.X, cell.Y, 6);
         }
 
+        // The goods packs lying on the leader's map.
+        private static int[] Packs()
+        {
+            List<int> packs = new List<int>();
+            Dictionary<string, IObject>.Enumerator objects = ObjectsManager.GetEnumerator();
+            while (objects.MoveNext())
+            {
+                GGoodsPack pack = objects.Current.Value as GGoodsPack;
+                if (pack != null)
+                {
+                    packs.Add(pack.AutoID);
+                }
+            }
+            return packs.ToArray();
+        }
+
+        [Fact]
+        public void WithAutoFightOffTheHandButtonShowsBesideAFreshDropAndPicksItUp()
+        {
+            GScene scene = BesideTheMonster();
+            MonsterData monster = Monster101();
+            int[] before = Packs();
+            int held = Held(m_Servers.Settings.DropGoodsID);
+
+            PressUntil("Skill1", () => monster.LifeV <= 0);
+
+            int fresh = 0;
+            Assert.True(RunUntil(() => (fresh = Packs().Except(before).FirstOrDefault()) != 0));
+            MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
+            UnityEngine.GameObject hand = main.aTmUIPanel.transform.Find("RightBottomAnchor/PickUpHanderBtn").gameObject;
+            Assert.True(RunUntil(() => hand.activeInHierarchy));
+            Assert.False(Global.IsAutoFighting());
+            // A touch picks up the nearest pack, or walks to it first; older packs of the class may lie nearer.
+            Assert.True(RunUntil(() =>
+            {
+                if (hand.activeInHierarchy && !StoryBoard.ContainStoryBoard(scene.Leader.RoleID))
+                {
+                    Click(main, "RightBottomAnchor/PickUpHanderBtn");
+                    RunUntil(() => StoryBoard.ContainStoryBoard(scene.Leader.RoleID) || ObjectsManager.FindGoodsPack(fresh) == null, 2);
+                }
+                return ObjectsManager.FindGoodsPack(fresh) == null;
+            }));
+            Assert.True(RunUntil(() => Held(m_Servers.Settings.DropGoodsID) > held));
+        }
+
         // How many goods of that id the leader's bag holds.
         private static int Held(int goodsID)
         {
@@ -147,11 +197,11 @@ namespace Game.Tests.Fight
             Assert.Equal(1, m_Servers.Store.Find(Global.Data.RoleID).Tasks.Single(t => t.TaskID == 1).Val1);
         }
 
-        [Fact]
-        public void TheLeaderKilledByTheMonsterGetsTheReviveWindowAndRevivesAtTheStartWithFullLife()
+        // The leader, beside the monster, hits it until its strike back (the leader's whole life here) kills it: the revive
+        // window the death's notice opens.
+        private RelifeLogic KilledByTheMonster()
         {
-            GScene scene = BesideTheMonster();
-            MonsterData monster = Monster101();
+            Monster101();
             int strike = m_Servers.Settings.MonsterInjure;
             m_Servers.Settings.MonsterInjure = (int)m_Servers.Settings.LifeV;
             RelifeLogic relife = Window<RelifeLogic>(E_UIWindows_Type.E_UIWindows_Relife);
@@ -164,11 +214,38 @@ namespace Game.Tests.Fight
                 m_Servers.Settings.MonsterInjure = strike;
             }
             Assert.True(RunUntil(() => relife.isOpen() && relife.isUILoadFinish));
+            return relife;
+        }
+
+        [Fact]
+        public void TheLeaderKilledByTheMonsterGetsTheReviveWindowAndRevivesAtTheStartWithFullLife()
+        {
+            GScene scene = BesideTheMonster();
+            RelifeLogic relife = KilledByTheMonster();
 
             Click(relife, "HuiChenFuhuo");
 
             Assert.True(RunUntil(() => Global.Data.roleData.NewLifeV == Global.Data.roleData.NewMaxLifeV));
             Assert.Equal(new Point(m_Servers.Settings.StartPosX, m_Servers.Settings.StartPosY), scene.Leader.Coordinate);
+            Assert.True(RunUntil(() => !relife.isOpen()));
+        }
+
+        [Fact]
+        public void TheLeaderKilledGetsTheReviveWindowCountingDownAndRevivesWhereItFellForItsDiamonds()
+        {
+            GScene scene = BesideTheMonster();
+            RelifeLogic relife = KilledByTheMonster();
+            Assert.True(RunUntil(() => relife.m_autoExit.text == (m_Servers.Settings.ReliveSeconds - 1).ToString()));
+            Point fell = scene.Leader.Coordinate;
+            long diamonds = Global.Data.roleData.UserMoney;
+
+            Click(relife, "YuanDiFuhuo");
+            Assert.True(RunUntil(() => MsgBoxUILogic.CurrentInstance != null && MsgBoxUILogic.CurrentInstance.isOpen() && MsgBoxUILogic.CurrentInstance.isUILoadFinish));
+            Click(MsgBoxUILogic.CurrentInstance, "BtnOk");
+
+            Assert.True(RunUntil(() => Global.Data.roleData.NewLifeV == Global.Data.roleData.NewMaxLifeV));
+            Assert.Equal(fell, scene.Leader.Coordinate);
+            Assert.True(RunUntil(() => Global.Data.roleData.UserMoney == diamonds - m_Servers.Settings.ReliveDiamonds));
             Assert.True(RunUntil(() => !relife.isOpen()));
         }
 

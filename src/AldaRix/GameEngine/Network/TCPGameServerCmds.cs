@@ -827,5 +827,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_EPIGRAPH_RECYCLE = 15062,
         // A change of the role's money (roleID:moneyType:value, the type by MoneyTypes), told after each.
         CMD_SPR_MONEYCHANGE = 31772,
+        // The leader's death, told to it: what its revive window shows (RelifeLogic.ShowRelife's fields in order).
+        CMD_SPR_RELIFEINFO = 31800,
     }
 }

@@ -321,13 +321,13 @@ namespace AldaRix.GameEngine.Scene
 					ItemInfoManager.Instance.AddItemInfo(goodsPack);
 				}
 				goodsPack.Start();
-				this.ShowPackUpHander();
 				// Packs on the JinBiFuBen and JingYanFuBen scene classes are still created but are
 				// not added to the pickable set.
 				if (Global.GetMapSceneUIClass(-1) != SceneUIClasses.JinBiFuBen && Global.GetMapSceneUIClass(-1) != SceneUIClasses.JingYanFuBen)
 				{
 					this.AddPickableGoodsPack(goodsPack);
 				}
+				this.ShowPackUpHander();
 			}
 			catch (Exception ex)
 			{
