@@ -200,7 +200,8 @@ public class ClickScript : MonoBehaviour
                 GameObject shownWidget = Shown(arg, line);
                 UILabel shown = shownWidget.GetComponentInChildren<UILabel>(true);
                 UISlider bar = shownWidget.GetComponent<UISlider>();
-                Console.WriteLine("[ClickScript] {0} shows \"{1}\"", arg, shown != null ? shown.text : bar != null ? bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : string.Empty);
+                UIToggle ticked = shownWidget.GetComponent<UIToggle>();
+                Console.WriteLine("[ClickScript] {0} shows \"{1}\"{2}", arg, shown != null ? shown.text : bar != null ? bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : string.Empty, ticked == null ? string.Empty : ticked.value ? ", on" : ", off");
                 return true;
             case "rows":
                 Transform list = Shown(arg, line).transform;
