@@ -63,8 +63,8 @@ public class GGoodTips : TMUIModulePanel
     /// use (the element guard box's wear of a guard or soul stone), sell and split, the pet bag for a pet, and put in while the bag serves the warehouse or a trade; take
     /// off for a worn piece; take back for the trade's own goods, the warehouse side and the furnace slots; put in
     /// for the furnace's list; buy in the market and the stores; put on sale from the stall's bag; select or
-    /// cancel for the soul weapon. A tip with no sender (the worn piece compared) has none, and the operations raised
-    /// to the sender need its handler.
+    /// cancel for the soul weapon; the star chart's marks, placed from its bag or taken off the chart. A tip with no
+    /// sender (the worn piece compared) has none, and the other operations raised to the sender need its handler.
     /// </summary>
     public static List<TipsOperationTypes> GetOperations(GoodsOwnerTypes goodsOwner, GoodsData data, bool selfBagOnly, IGoodTipSender icon, bool isEquip)
     {
@@ -85,6 +85,11 @@ public class GGoodTips : TMUIModulePanel
             {
                 ops.Add(goodsIcon != null && goodsIcon.SelectSprite != null && goodsIcon.SelectSprite.gameObject.activeSelf ? TipsOperationTypes.CheXiao : TipsOperationTypes.XuanZhong);
             }
+            return ops;
+        }
+        if (goodsOwner == GoodsOwnerTypes.XingHenRight || goodsOwner == GoodsOwnerTypes.XingHenLeft)
+        {
+            ops.Add(goodsOwner == GoodsOwnerTypes.XingHenRight ? TipsOperationTypes.Peidai : TipsOperationTypes.Xiexia);
             return ops;
         }
         if (icon.TipOperationHandler == null)
@@ -168,7 +173,8 @@ public class GGoodTips : TMUIModulePanel
 
     /// <summary>
     /// Raises the operation: to the sender's TipOperationHandler, or, for putting on sale (DPSelectedItemType.ID12,
-    /// the goods as Tag) and the soul weapon's select and cancel, to the part's own DPSelectedItem. A split takes
+    /// the goods as Tag) and the soul weapon's select and cancel, to the part's own DPSelectedItem; with no handler, a
+    /// star mark's wear or take-off as the star chart's moves (XingHenDataManager). A split takes
     /// half the stack, a store buy one, a market buy the listing at the tip's price (the icon's Tag its row).
     /// </summary>
     public static void RaiseOperation(System.Action<DPSelectedItemEventArgs> raisePart, IGoodTipSender icon, TipsOperationTypes op, GoodsData data, string priceInfo)
@@ -201,6 +207,14 @@ public class GGoodTips : TMUIModulePanel
         else if (icon != null && icon.TipOperationHandler != null)
         {
             icon.TipOperationHandler(icon, args);
+        }
+        else if (op == TipsOperationTypes.Peidai)
+        {
+            XingHenDataManager.RequestGalaxyStoneLoad(data.Id);
+        }
+        else if (op == TipsOperationTypes.Xiexia)
+        {
+            XingHenDataManager.RequestGalaxyStoneUnLoad(data.Id);
         }
     }
 

@@ -458,6 +458,10 @@ public partial class PlayZone
             {
                 return;
             }
+            if (MoveStarMark(moved))
+            {
+                return;
+            }
             System.Collections.Generic.List<Server.Data.GoodsData> from = GoodsManager.GetGoodsDataListByBagID(moved.m_src_type);
             Server.Data.GoodsData gd = null != from ? from.Find(x => x.Id == moved.m_goodsDbId) : null;
             CommonBackPackUILogic backpack = CommonBackPackUILogic.CommonBackInstance;
@@ -488,6 +492,40 @@ public partial class PlayZone
                 GoodsManager.AddSoulStoneByBagID(moved.m_dest_type, moved.m_goodsData);
             }
         });
+        // The prestige medal (ShieldData) as the server tells it: the role's, then the open prestige window shows it, on
+        // its data at once, after a raise once its stars have lit (OpenNextDunPai, whose timer redraws).
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SHIELD_DATA, delegate(MUSocketConnectEventArgs e)
+        {
+            ShengWangUILogic prestige = TakeShield(e);
+            if (null != prestige)
+            {
+                prestige.UpdateModel();
+                prestige.InitData();
+            }
+        });
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SHIELD_UP, delegate(MUSocketConnectEventArgs e)
+        {
+            ShengWangUILogic prestige = TakeShield(e);
+            if (null != prestige)
+            {
+                prestige.OpenNextDunPai(true);
+            }
+        });
         RegisterSocialEvents();
+    }
+
+    /// <summary>
+    /// The medal told becomes the role's; the prestige window when open.
+    /// </summary>
+    private static ShengWangUILogic TakeShield(MUSocketConnectEventArgs e)
+    {
+        ShieldData shield = DataHelperEx.BytesToObject<ShieldData>(e.bytesData, 0, e.bytesData.Length);
+        if (null == shield)
+        {
+            return null;
+        }
+        AldaRix.GameEngine.Logic.Global.Data.roleData.MyShieldData = shield;
+        ShengWangUILogic prestige = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_ShengWang) as ShengWangUILogic;
+        return null != prestige && prestige.isOpen() ? prestige : null;
     }
 }

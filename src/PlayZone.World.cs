@@ -19,6 +19,58 @@ public partial class PlayZone
     /// </summary>
     private const int StarMarksBag = 1005;
 
+    /// <summary>
+    /// The star chart, where the marks placed stand (XingHenDataManager.RequestGalaxyStoneLoad's destination).
+    /// </summary>
+    private const int StarChart = 1004;
+
+    /// <summary>
+    /// The star marks among the goods begin game gives go out of the bag into the marks' bag and the chart, by their site,
+    /// the lists the star chart reads (Global.Data.XingHenBagGoodsDataList, XingPanBagGoodsDataList).
+    /// </summary>
+    public static void TakeStarMarks(RoleData roleData)
+    {
+        List<GoodsData> goods = null != roleData.GoodsDataList ? roleData.GoodsDataList : new List<GoodsData>();
+        Global.Data.XingHenBagGoodsDataList = goods.FindAll(x => x.Site == StarMarksBag);
+        Global.Data.XingPanBagGoodsDataList = goods.FindAll(x => x.Site == StarChart);
+        goods.RemoveAll(x => x.Site == StarMarksBag || x.Site == StarChart);
+    }
+
+    /// <summary>
+    /// A star mark moved between its bag and the chart (MsgBagGoodsMoveRsp): the client's mark takes its place in the
+    /// other list, and the open star chart shows it placed or taken off. False for other stores' moves.
+    /// </summary>
+    private static bool MoveStarMark(MsgBagGoodsMoveRsp moved)
+    {
+        bool load = moved.m_dest_type == StarChart;
+        if (!load && moved.m_dest_type != StarMarksBag)
+        {
+            return false;
+        }
+        GoodsData gd = load ? XingHenDataManager.getXingHenBagGoodsDataById(moved.m_goodsDbId)
+            : XingHenDataManager.getXingPanBagGoodsDataById(moved.m_goodsDbId);
+        if (null == gd)
+        {
+            return true;
+        }
+        gd.Site = moved.m_goodsData.Site;
+        gd.BagIndex = moved.m_goodsData.BagIndex;
+        gd.Using = moved.m_goodsData.Using;
+        if (load)
+        {
+            XingHenDataManager.RemoveGoodsDataToXingHenBag(gd);
+            XingHenDataManager.AddGoodsDataToXingPanBag(gd);
+            MingXingShenGongUILogic.HandlerChuanDaiEvent(gd);
+        }
+        else
+        {
+            XingHenDataManager.RemoveGoodsDataToXingPanBag(gd);
+            XingHenDataManager.AddGoodsDataToXingHenBag(gd);
+            MingXingShenGongUILogic.HandlerXiaXieEvent(gd);
+        }
+        return true;
+    }
+
     private void ProcessWorldCommand(MUSocketConnectEventArgs e)
     {
         switch ((TCPGameServerCmds)e.CmdID)
@@ -822,7 +874,8 @@ public partial class PlayZone
 
     /// <summary>
     /// A change of the leader's money (roleID:moneyType:value, the type by MoneyTypes): the RoleData field the type names
-    /// takes the new value, and the windows showing money are refreshed, as the galaxy money's change does.
+    /// (the reputation's common value) takes the new value, and the windows showing money are refreshed, as the galaxy
+    /// money's change does.
     /// </summary>
     public static void RespondMoneyChange(MUSocketConnectEventArgs e)
     {
@@ -845,6 +898,9 @@ public partial class PlayZone
                 break;
             case MoneyTypes.BindYuanBao:
                 Global.Data.roleData.Gold = (int)value;
+                break;
+            case MoneyTypes.ShengWang:
+                Global.Data.roleData.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = (int)value;
                 break;
             default:
                 return;

@@ -1021,6 +1021,7 @@ public static readonly string TITLE_NORMAL_SPRITENAME = "ZhiYeZhuangShiKuang";  
 
                     KuaFuLoginManager.OnChangeServerComplete();
                     GameInstance.Game.CurrentSession.roleData = roleData;
+                    PlayZone.TakeStarMarks(roleData);
                     //请求对时
                     GameInstance.Game.TimeSynchronization();
                     GoodsManager.GetUsingGoodsDataList();

@@ -4,7 +4,10 @@
 // and gives as many marks, drawn among the rows, into the marks' bag (site 1005): each told as new goods
 // (CMD_SPR_ADD_GOODS), the call money left told (CMD_GALAXY_CALL_MONEY_CHANGE roleID:money:0), then
 // GalaxyStoneCallResultProto{errorCode 0, callType, the marks' ids}, or errorCode -3 (Lack_Res) with none. The marks'
-// bag and the chart (1004) are stores of CMD_SPR_BAG_MOVE_GOODS (ElementGuard.cs).
+// bag and the chart (1004) are stores of CMD_SPR_BAG_MOVE_GOODS (ElementGuard.cs): on the chart a mark stands at its
+// constellation's grid (CaoWei), open when Config/StarLightUp.xml lights that constellation at no star (the stand-in keeps
+// no stars lit), and free; back in the marks' bag at its first free grid. Begin game gives the marks among the goods at
+// their sites.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +29,22 @@ namespace ServerStandIn
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_GALAXY_STONE_CALL, Summon);
+        }
+
+        /// <summary>
+        /// The grid a star mark moves to in the store: the chart's grid of its constellation, when open; the marks' bag's
+        /// first free. -1 for none.
+        /// </summary>
+        public static int Grid(Store.Role role, Store.Goods mark, int store)
+        {
+            if (store == MarksBag)
+            {
+                return Enumerable.Range(0, int.MaxValue).First(i => !role.Goods.Any(g => g.Site == MarksBag && g.BagIndex == i));
+            }
+            XElement row = Growb.Rows("Config/XingHenJiChu.xml").FirstOrDefault(x => Growb.Int(x, "GoodsID") == mark.GoodsID);
+            int caoWei = row != null ? Growb.Int(row, "CaoWei") : 0;
+            bool lit = Growb.Rows("Config/StarLightUp.xml").Any(x => Growb.Int(x, "ID") == caoWei && Growb.Int(x, "NeedStar") == 0);
+            return caoWei > 0 && lit ? caoWei : -1;
         }
 
         private static void Summon(Connection connection, Request request)
@@ -53,7 +72,7 @@ namespace ServerStandIn
                 for (int i = 0; i < (call.type == 2 ? 10 : 1); i++)
                 {
                     XElement mark = marks[RandomNumberGenerator.GetInt32(marks.Count)];
-                    Store.Goods goods = new Store.Goods { Id = server.Store.NewGoodsID(), GoodsID = Growb.Int(mark, "GoodsID"), GCount = 1, Site = MarksBag, BagIndex = i };
+                    Store.Goods goods = new Store.Goods { Id = server.Store.NewGoodsID(), GoodsID = Growb.Int(mark, "GoodsID"), GCount = 1, Site = MarksBag, BagIndex = Grid(r, null, MarksBag) };
                     r.Goods.Add(goods);
                     given.Add(goods);
                     answer.dbids.Add(goods.Id);

@@ -2,8 +2,8 @@
 // (1008, a grid a guard slot) and each guard's soul stones (1009-1013); a slot is open when its Config/Common/
 // GuardOpen.xml row (SoulStoneOpen.xml for stones) asks nothing to open it and the role's level reaches its OpenLevel,
 // which begin game gives as each store's grids (BagGridDataList). A move (CMD_SPR_BAG_MOVE_GOODS MsgBagGoodsMoveReq)
-// takes goods the role holds in the source store to the grid asked of the destination (a free grid of the bag), the
-// grid being open and free; it answers MsgBagGoodsMoveRsp with the goods as they stand (m_errorCode 0), else
+// takes goods the role holds in the source store to the grid asked of the destination (a free grid of the bag; for the
+// star marks the grid Constellation.Grid gives), the grid being open and free; it answers MsgBagGoodsMoveRsp with the goods as they stand (m_errorCode 0), else
 // ElementSystemErrorCode's 11 (no such goods) or 1 (no such grid). A guard's level up
 // (CMD_ELEMENT_GUARD_STONE_LEVEL_UP MsgGuardStoneLevelUpReq) takes the GuardLevelUp.xml row of its quality and the
 // next level (the guard's own level, Forge_level, starts at 0): its goods from the bag and its gold from the role's
@@ -84,8 +84,9 @@ namespace ServerStandIn
                     answer.m_errorCode = NoSuchGoods;
                     return;
                 }
-                int index = move.m_dest_type == 0 ? Leader.FreeBagIndex(r) : move.m_dest_index;
-                bool open = move.m_dest_type == 0 || (move.m_dest_type >= Guards && move.m_dest_type <= LastStones && index < OpenGrids(r, move.m_dest_type));
+                bool marks = move.m_dest_type == Constellation.Chart || move.m_dest_type == Constellation.MarksBag;
+                int index = move.m_dest_type == 0 ? Leader.FreeBagIndex(r) : marks ? Constellation.Grid(r, goods, move.m_dest_type) : move.m_dest_index;
+                bool open = move.m_dest_type == 0 || marks || (move.m_dest_type >= Guards && move.m_dest_type <= LastStones && index < OpenGrids(r, move.m_dest_type));
                 if (index < 0 || !open || r.Goods.Any(g => g != goods && StoreOf(g) == move.m_dest_type && move.m_dest_type != 0 && g.BagIndex == index))
                 {
                     answer.m_errorCode = NoOpen;

@@ -8,8 +8,8 @@
 //   The god-head's step (1 to begin with), totals and unsaved rolls are told as the role enters the map
 //   (CMD_SHENGE_DATA: Data).
 // - Advancing (CMD_SHENGE_ADVANCE roleID) needs more points than the stage's DivinityLimit and a next step, and takes
-//   the stage's LingLi; each personality gains the points its ExtraProperty gives at the step left ("id,points,value"
-//   a step): 0:level, else 9 (GodError_Next) or 8 (GodError_LingLi).
+//   the stage's LingLi; each personality gains the points the stage's ShuXing gives it ("id,force,points;...", as the
+//   client adds them on the answer): 0:level, else 9 (GodError_Next) or 8 (GodError_LingLi).
 // - The awakening (CMD_SPR_GODHOODOPT type: 0 awaken, 1 level up, 2 break through) takes the row's gold and LingLi and
 //   the goods it names (GoodSId) from the bag: type:0:stage:level with the goods changes, else type:error:stage:level.
 //   Begin game gives the awakening (MyGHAData, once awakened) and the LingLi.
@@ -161,15 +161,14 @@ namespace ServerStandIn
                     return;
                 }
                 r.Growb.LingLi -= Growb.Int(stage, "LingLi");
-                foreach (XElement divinity in Growb.Rows("Divinity.xml"))
+                foreach (string item in Growb.Text(stage, "ShuXing").Split(';', StringSplitOptions.RemoveEmptyEntries))
                 {
-                    string[] grades = Growb.Text(divinity, "ExtraProperty").Split(';', StringSplitOptions.RemoveEmptyEntries);
-                    string[] grade = grades.Length > 0 ? grades[Math.Min(Level(r), grades.Length) - 1].Split(',') : new string[0];
-                    int added, total;
-                    if (grade.Length == 3 && int.TryParse(grade[1], out added))
+                    string[] parts = item.Split(',');
+                    int id, added, total;
+                    if (parts.Length >= 3 && int.TryParse(parts[0], out id) && int.TryParse(parts[2], out added))
                     {
-                        r.Growb.GodHeadProps.TryGetValue(Growb.Int(divinity, "ID"), out total);
-                        r.Growb.GodHeadProps[Growb.Int(divinity, "ID")] = total + added;
+                        r.Growb.GodHeadProps.TryGetValue(id, out total);
+                        r.Growb.GodHeadProps[id] = total + added;
                     }
                 }
                 r.Growb.GodHeadLevel = Level(r) + 1;

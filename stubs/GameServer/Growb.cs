@@ -88,6 +88,16 @@ namespace ServerStandIn
         /// </summary>
         public long FairyLingJing { get; set; }
 
+        /// <summary>
+        /// Prestige: the reputation held and the medal's level and star (DunPai.xml; level 0 before the first raise, read
+        /// as level 1).
+        /// </summary>
+        public int ShengWang { get; set; }
+
+        public int ShieldLevel { get; set; }
+
+        public int ShieldStar { get; set; }
+
         public sealed class SeedPet
         {
             public int GoodsID { get; set; }
@@ -106,6 +116,13 @@ namespace ServerStandIn
 
             public long FairyLingJing { get; set; }
 
+            public int ShengWang { get; set; }
+
+            /// <summary>
+            /// Star marks in the marks' bag, by their goods id.
+            /// </summary>
+            public List<int> Marks { get; set; } = new List<int>();
+
             /// <summary>
             /// Pets on battle, in their slots from the first (the one worn), at the level given.
             /// </summary>
@@ -123,6 +140,12 @@ namespace ServerStandIn
                 }
                 role.Growb.LingLi += LingLi;
                 role.Growb.GalaxyCallMoney += GalaxyCallMoney;
+                role.Growb.ShengWang += ShengWang;
+                foreach (int mark in Marks ?? new List<int>())
+                {
+                    int index = role.Goods.Count(g => g.Site == Constellation.MarksBag);
+                    role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = mark, GCount = 1, Site = Constellation.MarksBag, BagIndex = index });
+                }
             }
         }
 
@@ -156,13 +179,14 @@ namespace ServerStandIn
 
         /// <summary>
         /// What RoleData carries of the record as the game begins (over the values begin game gives first): the goods'
-        /// levels, the fashions worn, the holy shield, the artifact, the LingLi, the god-head's awakening, the call money and the pets' crystal.
+        /// levels, the fashions worn, the holy shield, the artifact, the LingLi, the god-head's awakening, the call money, the pets' crystal,
+        /// the prestige medal and the reputation; the star marks stay among the goods at their sites (the marks' bag, the chart).
         /// </summary>
         public static void Fill(Store store, Store.Role role, RoleData data)
         {
             store.Read(role, r =>
             {
-                data.GoodsDataList.RemoveAll(g => g.Site == Pets.BattleSite || (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones) || g.Site == Constellation.Chart || g.Site == Constellation.MarksBag);
+                data.GoodsDataList.RemoveAll(g => g.Site == Pets.BattleSite || (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones));
                 ElementGuard.FillGrids(r, data);
                 foreach (GoodsData goods in data.GoodsDataList)
                 {
@@ -182,6 +206,8 @@ namespace ServerStandIn
                 data.LingLi = r.Growb.LingLi;
                 data.GalaxyCallMoney = r.Growb.GalaxyCallMoney;
                 data.FairyLingJingMoney = r.Growb.FairyLingJing;
+                data.MyShieldData = Prestige.Medal(r);
+                data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = r.Growb.ShengWang;
                 data.MyGHAData = r.Growb.AwakenStage > 0 ? new GodHoodArousalData { Stage = r.Growb.AwakenStage, Level = r.Growb.AwakenLevel } : null;
                 return data;
             });

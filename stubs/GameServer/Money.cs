@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the change of a playing role's money told to its client (CMD_SPR_MONEYCHANGE,
-// roleID:moneyType:value with the type by MoneyTypes), for the four moneys RoleData carries: whatever area's command
-// changed them (a cost, a gain, a sale, a buy from another role), the value after the command is told.
+// roleID:moneyType:value with the type by MoneyTypes), for the four moneys RoleData carries and the reputation (its
+// common value ShengWang): whatever area's command changed them (a cost, a gain, a sale, a buy from another role), the
+// value after the command is told.
 using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
 
@@ -9,9 +10,9 @@ namespace ServerStandIn
     public static class Money
     {
         /// <summary>
-        /// The money types of MoneyTypes that RoleData carries: Money1, YinLiang, UserMoney, Gold.
+        /// The money types of MoneyTypes that RoleData carries: Money1, YinLiang, UserMoney, Gold; and ShengWang.
         /// </summary>
-        private static readonly int[] s_Types = { 1, 8, 40, 50 };
+        private static readonly int[] s_Types = { 1, 8, 40, 50, 113 };
 
         /// <summary>
         /// The money of each role a connection plays, by role id.
@@ -24,7 +25,7 @@ namespace ServerStandIn
                 Store.Role role = c.RoleID >= 0 ? server.Store.Find(c.RoleID) : null;
                 if (null != role)
                 {
-                    money[role.RoleID] = server.Store.Read(role, r => new long[] { r.Money1, r.YinLiang, r.UserMoney, r.Gold });
+                    money[role.RoleID] = server.Store.Read(role, r => new long[] { r.Money1, r.YinLiang, r.UserMoney, r.Gold, r.Growb.ShengWang });
                 }
             }
             return money;
