@@ -173,8 +173,8 @@ public class GGoodTips : TMUIModulePanel
 
     /// <summary>
     /// Raises the operation: to the sender's TipOperationHandler, or, for putting on sale (DPSelectedItemType.ID12,
-    /// the goods as Tag) and the soul weapon's select and cancel, to the part's own DPSelectedItem; with no handler, a
-    /// star mark's wear or take-off as the star chart's moves (XingHenDataManager). A split takes
+    /// the goods as Tag) and the soul weapon's select and cancel, to the part's own DPSelectedItem; a star mark's wear
+    /// or take-off as the star chart's moves (XingHenDataManager), whatever handler a pooled icon kept. A split takes
     /// half the stack, a store buy one, a market buy the listing at the tip's price (the icon's Tag its row).
     /// </summary>
     public static void RaiseOperation(System.Action<DPSelectedItemEventArgs> raisePart, IGoodTipSender icon, TipsOperationTypes op, GoodsData data, string priceInfo)
@@ -204,17 +204,20 @@ public class GGoodTips : TMUIModulePanel
         {
             raisePart(args);
         }
+        else if ((op == TipsOperationTypes.Peidai || op == TipsOperationTypes.Xiexia) && XingHenJiChuVO.GetXingHenJiChuVOById(data.GoodsID) != null)
+        {
+            if (op == TipsOperationTypes.Peidai)
+            {
+                XingHenDataManager.RequestGalaxyStoneLoad(data.Id);
+            }
+            else
+            {
+                XingHenDataManager.RequestGalaxyStoneUnLoad(data.Id);
+            }
+        }
         else if (icon != null && icon.TipOperationHandler != null)
         {
             icon.TipOperationHandler(icon, args);
-        }
-        else if (op == TipsOperationTypes.Peidai)
-        {
-            XingHenDataManager.RequestGalaxyStoneLoad(data.Id);
-        }
-        else if (op == TipsOperationTypes.Xiexia)
-        {
-            XingHenDataManager.RequestGalaxyStoneUnLoad(data.Id);
         }
     }
 
