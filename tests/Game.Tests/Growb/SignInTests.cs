@@ -6,8 +6,8 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
 using Server.Data;
-using ServerStandIn;
 using Xunit;
+using static Game.Tests.Growa.Growa;
 using static Game.Tests.Login.Touch;
 using static Game.Tests.Sessions.SessionTests;
 
@@ -23,14 +23,7 @@ namespace Game.Tests.Growb
         public SignInTests(InWorld world)
         {
             m_World = world;
-            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); m_World.Servers.Seed == null; dir = dir.Parent)
-            {
-                string path = Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growb.json");
-                if (File.Exists(path))
-                {
-                    m_World.Seed = Seed.Load(path);
-                }
-            }
+            Seed(world, "seed.growb.json");
         }
 
         private static T Open<T>(E_UIWindows_Type type) where T : SelroRel
@@ -51,7 +44,7 @@ namespace Game.Tests.Growb
         {
             m_World.EnterWorld();
             Open<TouXianUILogic>(E_UIWindows_Type.E_UIWindows_TouXian);
-            global::Game.Tests.Growa.Growa.Press("ZhuanZhiBtn");
+            Press("ZhuanZhiBtn");
             Assert.True(RunUntil(() => Global.Data.roleData.ZhuanZhiLv == 1));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_TouXian, false);
 
