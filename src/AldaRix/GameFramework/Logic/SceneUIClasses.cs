@@ -66,8 +66,8 @@ namespace AldaRix.GameFramework.Logic
         TeamAltar,
         TieXueLuJing,
         TongYong,
-        Town,
-        UNKNOWN,
+        // 1043 stays unused, so the numbers after it stay as they were.
+        UNKNOWN = TongYong + 2,
         WangZheXiaGu,
         WorldMap,
         XingYuanTa,
@@ -82,6 +82,11 @@ namespace AldaRix.GameFramework.Logic
         NULL = Normal,
         UIMap = Normal,
         TownArea = Normal,
+        /// <summary>
+        /// A town is a plain map: the world map leaves from the plain class or the guild's land, the flowers and the
+        /// duel are offered in a town or the guild's land.
+        /// </summary>
+        Town = Normal,
         Common = Normal,
     }
 }
