@@ -130,6 +130,11 @@ namespace ServerStandIn
             /// The marriage, flowers, guild and the guild's wars (Social.cs).
             /// </summary>
             public SocialRecord Social { get; set; } = new SocialRecord();
+
+            /// <summary>
+            /// The bounty tasks (BountyRecord.cs).
+            /// </summary>
+            public BountyRecord Bounty { get; set; } = new BountyRecord();
         }
 
         /// <summary>

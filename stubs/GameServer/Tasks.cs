@@ -6,8 +6,11 @@
 // the client downloads it). A task's progress: when the role's act meets a task's target (a kill of its monster, a
 // use of its goods), its value goes on to the target and the client is told roleID:dbID:taskID:val1:val2
 // (CMD_SPR_MODTASK); the values are kept for the next begin and the hand-in. Awards are the table's, which this
-// stand-in does not apply. The bounty window's tasks (CMD_XUANSHANG_INFO_REQUEST): the rows of the bounty table
-// (Config/XuanShangTask.Xml) within the role's level, none taken or done, all four takes left, no free refresh.
+// stand-in does not apply. The bounty tasks (the bounty table's rows, Config/XuanShangTask.Xml, within the role's
+// level), kept in the role's record (BountyRecord): the info (CMD_XUANSHANG_INFO_REQUEST: RewardTaskMainData), a take
+// (CMD_XUANSHANG_JIEQU_REQUEST: taskID), a refresh (CMD_XUANSHANG_REFRESH_REQUEST: the new deal), a helper's
+// invitation and its answer (CMD_XUANSHANG_INVITATION: buddyID:taskID:buddyName to the inviter), the award
+// (CMD_XUANSHANG_REWARD_REQUEST: RewardTaskMainData); a kill of a taken task's monster counts toward it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,8 +44,18 @@ namespace ServerStandIn
             public int Target;
         }
 
-        // The bounty tasks a role may take a day, as the bounty window counts them.
-        private const int BountyTakes = 4;
+        // The bounty tasks a role may take (the window's four: one comes back an interval after the first of those
+        // used), the tasks a deal holds, the free refreshes of a day, a paid refresh's cost in UserMoney (the window's
+        // five) and the bounty's class that kills monsters (SelfTarget "monsterID,count").
+        public const int BountyTakes = 4;
+        private const int BountyDeal = 2;
+        private const int BountyFreeRefreshes = 1;
+        private const int BountyRefreshCost = 5;
+        private const int BountyKill = 1;
+
+        // CMD_XUANSHANG_INVITATION's state: invite, accept, refuse.
+        private const int InviteAsk = 0;
+        private const int InviteAccept = 1;
 
         private static readonly Dictionary<int, TaskRow> s_Tasks = ReadTasks();
 
@@ -53,6 +66,10 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_ABANDONTASK, Abandon);
             table.Add(TCPGameServerCmds.CMD_SPR_DAILYTASK_UPDATE_STAR, RaiseStars);
             table.Add(TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, Bounties);
+            table.Add(TCPGameServerCmd.CMD_XUANSHANG_JIEQU_REQUEST, TakeBounty);
+            table.Add(TCPGameServerCmd.CMD_XUANSHANG_REFRESH_REQUEST, RefreshBounties);
+            table.Add(TCPGameServerCmd.CMD_XUANSHANG_INVITATION, InviteToBounty);
+            table.Add(TCPGameServerCmd.CMD_XUANSHANG_REWARD_REQUEST, BountyAward);
         }
 
         /// <summary>
@@ -82,8 +99,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID. Answers RewardTaskMainData: the bounty table's tasks the role's level allows, the role's own, none
-        /// taken or done.
+        /// roleID. Answers RewardTaskMainData: the role's bounty tasks (a first deal when it has none), its takes left and
+        /// free refreshes.
         /// </summary>
         private static void Bounties(Connection connection, Request request)
         {
@@ -92,24 +109,267 @@ namespace ServerStandIn
             {
                 return;
             }
-            RewardTaskMainData answer = new RewardTaskMainData { ReceiveCount = BountyTakes, RewardTaskDataList = new List<RewardTaskData>() };
-            XDocument table = ReadConfig("XuanShangTask.Xml");
-            foreach (XElement task in table != null ? table.Root.Elements("Task") : new XElement[0])
-            {
-                if (((int?)task.Attribute("MinLevel") ?? 0) <= role.Level)
-                {
-                    answer.RewardTaskDataList.Add(new RewardTaskData { TaskId = (int)task.Attribute("ID"), RoleId = role.RoleID });
-                }
-            }
+            RewardTaskMainData answer = null;
+            connection.Server.Store.Change(role, r => answer = MainData(r, Current(r, Now())));
             connection.SendProto(TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, answer);
         }
 
         /// <summary>
-        /// The connection's role killed a monster of that MonsterVO id: its tasks that target the monster go on.
+        /// taskID (of the connection's role). A task dealt to the role and not taken is taken, a take used: answers
+        /// taskID. None left, or no such task: not answered.
+        /// </summary>
+        private static void TakeBounty(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, connection.RoleID, request);
+            if (role == null)
+            {
+                return;
+            }
+            int taskID = request.IntField(0);
+            bool taken = false;
+            long now = Now();
+            connection.Server.Store.Change(role, r =>
+            {
+                BountyRecord bounty = Current(r, now);
+                BountyRecord.Bounty task = bounty.Tasks.FirstOrDefault(t => t.TaskId == taskID && !t.Taken);
+                if (task == null || bounty.Takes <= 0)
+                {
+                    return;
+                }
+                if (bounty.Takes == BountyTakes)
+                {
+                    bounty.TakeTime = now;
+                }
+                bounty.Takes--;
+                task.Taken = true;
+                task.AddTime = now;
+                taken = true;
+            });
+            if (!taken)
+            {
+                connection.Server.Log("{0} -> {1}: role {2} cannot take bounty {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, taskID);
+                return;
+            }
+            connection.Send(TCPGameServerCmd.CMD_XUANSHANG_JIEQU_REQUEST, taskID.ToString());
+        }
+
+        /// <summary>
+        /// roleID. A new deal in place of the role's tasks: free while the day's free refreshes last, else for
+        /// BountyRefreshCost UserMoney; answers the new tasks (List of RewardTaskData). Too little money: not answered.
+        /// </summary>
+        private static void RefreshBounties(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            List<RewardTaskData> answer = null;
+            connection.Server.Store.Change(role, r =>
+            {
+                BountyRecord bounty = Current(r, Now());
+                if (bounty.FreeUsed < BountyFreeRefreshes)
+                {
+                    bounty.FreeUsed++;
+                }
+                else if (r.UserMoney >= BountyRefreshCost)
+                {
+                    r.UserMoney -= BountyRefreshCost;
+                }
+                else
+                {
+                    return;
+                }
+                Deal(r);
+                answer = MainData(r, bounty).RewardTaskDataList;
+            });
+            if (answer == null)
+            {
+                connection.Server.Log("{0} -> {1}: role {2} has no free refresh left and too little money, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID);
+                return;
+            }
+            connection.SendProto(TCPGameServerCmd.CMD_XUANSHANG_REFRESH_REQUEST, answer);
+        }
+
+        /// <summary>
+        /// state:roleID:taskID. 0: the connection's role asks the role playing roleID to help with its taken task taskID
+        /// (kept; the client builds no invitation for the one asked). 1: the one asked accepts the invitation of roleID's
+        /// task: it helps, and roleID is told buddyID:taskID:buddyName. 2: it refuses: the invitation goes.
+        /// </summary>
+        private static void InviteToBounty(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, connection.RoleID, request);
+            if (role == null)
+            {
+                return;
+            }
+            int state = request.IntField(0);
+            int otherID = request.IntField(1);
+            int taskID = request.IntField(2);
+            Store.Role owner = state == InviteAsk ? role : connection.Server.Store.Find(otherID);
+            int invited = state == InviteAsk ? otherID : role.RoleID;
+            bool done = false;
+            if (owner != null && (state != InviteAsk || Leader.ConnectionOf(connection.Server, otherID) != null))
+            {
+                connection.Server.Store.Change(owner, r =>
+                {
+                    BountyRecord.Bounty task = r.Bounty.Tasks.FirstOrDefault(t => t.TaskId == taskID && t.Taken && t.BuddyId == 0);
+                    if (task == null || (state != InviteAsk && task.InvitedId != invited))
+                    {
+                        return;
+                    }
+                    task.InvitedId = state == InviteAsk ? invited : 0;
+                    if (state == InviteAccept)
+                    {
+                        task.BuddyId = role.RoleID;
+                        task.BuddyName = role.Name;
+                    }
+                    done = true;
+                });
+            }
+            if (!done)
+            {
+                connection.Server.Log("{0} -> {1}: no bounty {2} of role {3} to invite role {4} to, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), taskID, owner != null ? owner.RoleID : otherID, invited);
+                return;
+            }
+            Connection ownerConnection = state == InviteAccept ? Leader.ConnectionOf(connection.Server, owner.RoleID) : null;
+            if (ownerConnection != null)
+            {
+                ownerConnection.Send(TCPGameServerCmd.CMD_XUANSHANG_INVITATION, string.Join(":", role.RoleID, taskID, role.Name));
+            }
+        }
+
+        /// <summary>
+        /// roleID:taskID. The role's done task's award (the row's Taskaward) goes to its bag, the task claimed: answers
+        /// RewardTaskMainData. A task not done or claimed, or a bag too full: not answered.
+        /// </summary>
+        private static void BountyAward(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int taskID = request.IntField(1);
+            List<Seed.SeedGoods> award = ConfigRows.Goods(ConfigRows.Str(ConfigRows.Row("Config/XuanShangTask.Xml", "Task", taskID), "Taskaward"));
+            List<Store.Goods> added = null;
+            RewardTaskMainData answer = null;
+            connection.Server.Store.Change(role, r =>
+            {
+                BountyRecord.Bounty task = r.Bounty.Tasks.FirstOrDefault(t => t.TaskId == taskID && t.Done && !t.Claimed);
+                if (task == null || !Award.HasRoom(r, award.Count))
+                {
+                    return;
+                }
+                task.Claimed = true;
+                added = Award.Give(connection.Server.Store, r, award);
+                answer = MainData(r, Current(r, Now()));
+            });
+            if (answer == null)
+            {
+                connection.Server.Log("{0} -> {1}: role {2} has no award of bounty {3} to claim, or no room, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, taskID);
+                return;
+            }
+            Award.Send(connection, added);
+            connection.SendProto(TCPGameServerCmd.CMD_XUANSHANG_REWARD_REQUEST, answer);
+        }
+
+        /// <summary>
+        /// The time in ms since 1970, as the client's clock counts it.
+        /// </summary>
+        private static long Now()
+        {
+            return (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000;
+        }
+
+        /// <summary>
+        /// The role's bounty record brought to now, under the store's lock: a take back for each interval (the second
+        /// field of XuanShangTaskTime, hours) since the first of those used, the free refreshes anew on a new day, the
+        /// first deal.
+        /// </summary>
+        private static BountyRecord Current(Store.Role role, long now)
+        {
+            BountyRecord bounty = role.Bounty;
+            long interval = long.Parse(ConfigRows.SystemParam("XuanShangTaskTime").Split(',')[1]) * 3600 * 1000;
+            for (; bounty.Takes < BountyTakes && now >= bounty.TakeTime + interval; bounty.TakeTime += interval)
+            {
+                bounty.Takes++;
+            }
+            int today = (int)(now / (24 * 3600 * 1000));
+            if (bounty.FreeDay != today)
+            {
+                bounty.FreeDay = today;
+                bounty.FreeUsed = 0;
+            }
+            if (bounty.Tasks.Count == 0)
+            {
+                Deal(role);
+            }
+            return bounty;
+        }
+
+        /// <summary>
+        /// A new deal in place of the role's tasks, under the store's lock: the rows its level allows that follow the
+        /// last one dealt, round the table.
+        /// </summary>
+        private static void Deal(Store.Role role)
+        {
+            List<XElement> rows = ConfigRows.Rows("Config/XuanShangTask.Xml", "Task").Where(t => ConfigRows.Int(t, "MinLevel") <= role.Level).ToList();
+            List<BountyRecord.Bounty> tasks = role.Bounty.Tasks;
+            int last = tasks.Count > 0 ? rows.FindIndex(t => ConfigRows.Int(t, "ID") == tasks[tasks.Count - 1].TaskId) : -1;
+            tasks.Clear();
+            for (int i = 1; i <= Math.Min(BountyDeal, rows.Count); i++)
+            {
+                tasks.Add(new BountyRecord.Bounty { TaskId = ConfigRows.Int(rows[(last + i) % rows.Count], "ID") });
+            }
+        }
+
+        private static RewardTaskMainData MainData(Store.Role role, BountyRecord bounty)
+        {
+            return new RewardTaskMainData
+            {
+                FreeCount = BountyFreeRefreshes - bounty.FreeUsed,
+                LastRrefreshTime = bounty.Takes < BountyTakes ? bounty.TakeTime : 0,
+                ReceiveCount = bounty.Takes,
+                RewardTaskDataList = bounty.Tasks.Select(t => new RewardTaskData
+                {
+                    TaskId = t.TaskId,
+                    RoleId = role.RoleID,
+                    IsAccess = t.Taken ? 1 : 0,
+                    AddTime = t.AddTime,
+                    DoingTaskVal1 = t.Val1,
+                    TaskStatus = t.Done ? 1 : 0,
+                    OwenerGetReward = t.Claimed ? 1 : 0,
+                    BuddyId = t.BuddyId,
+                    BuddyName = t.BuddyName,
+                }).ToList(),
+            };
+        }
+
+        /// <summary>
+        /// The connection's role killed a monster of that MonsterVO id: its tasks and taken bounty tasks that target the monster go on.
         /// </summary>
         public static void MonsterKilled(Connection connection, int monsterID)
         {
             Advance(connection, TargetKillMonster, monsterID);
+            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            if (role == null)
+            {
+                return;
+            }
+            connection.Server.Store.Change(role, r =>
+            {
+                foreach (BountyRecord.Bounty task in r.Bounty.Tasks.Where(t => t.Taken && !t.Done))
+                {
+                    XElement row = ConfigRows.Row("Config/XuanShangTask.Xml", "Task", task.TaskId);
+                    string[] target = ConfigRows.Str(row, "SelfTarget").Split(',');
+                    if (ConfigRows.Int(row, "TaskClass") == BountyKill && target.Length == 2 && target[0] == monsterID.ToString())
+                    {
+                        task.Val1++;
+                        task.Done = task.Val1 >= int.Parse(target[1]);
+                    }
+                }
+            });
         }
 
         /// <summary>

@@ -14,13 +14,22 @@ namespace AldaRix.GameEngine
     public class XuanShangTaskUILogic : SelroRel
     {
         /// <summary>
-        /// 注册网络通信处理函数: the role's bounty tasks, the helpers to invite and the guild's members reach the
+        /// 注册网络通信处理函数: the role's bounty tasks (and again after an award), a take (the task's id), a refresh (the
+        /// new tasks), a helper come (buddyID:taskID:buddyName), the helpers to invite and the guild's members reach the
         /// window while it is open.
         /// </summary>
         protected override void RegisterSocketEvent()
         {
             base.RegisterSocketEvent();
             RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, e => InitData(DataHelperEx.BytesToObject<RewardTaskMainData>(e.bytesData, 0, e.bytesData.Length)));
+            RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_REWARD_REQUEST, e => InitData(DataHelperEx.BytesToObject<RewardTaskMainData>(e.bytesData, 0, e.bytesData.Length)));
+            RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_JIEQU_REQUEST, e =>
+            {
+                RefreshTaskJieQuState(Global.SafeConvertToInt32(e.fields[0]));
+                GetNewTaskItem(Global.SafeConvertToInt32(e.fields[0]));
+            });
+            RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_REFRESH_REQUEST, e => RefreshTaskBack(DataHelperEx.BytesToObject<List<RewardTaskData>>(e.bytesData, 0, e.bytesData.Length)));
+            RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_INVITATION, e => SetZhuZhanInfo(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), e.fields[2]));
             RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_YAOQINGLIST_REQUEST, e => ShowTuiJianList(DataHelperEx.BytesToObject<List<HuZhuPlayerInfo>>(e.bytesData, 0, e.bytesData.Length)));
             RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBHMEMBERDATALIST, e => ShowMengYouList(DataHelperEx.BytesToObject<List<BangHuiMemberData>>(e.bytesData, 0, e.bytesData.Length)));
         }
@@ -641,13 +650,14 @@ namespace AldaRix.GameEngine
                 };
                 UIEventListener.Get(m_XSTaskYaoQing.gameObject).onClick = YaoQingZhuZhan;
                 // The button reads "accept" only for a task that is neither accepted nor has a
-                // helper; otherwise it reads "go".
+                // helper; otherwise it reads "go". A pooled item's button may still be hidden from
+                // the task it showed before (a task to claim), so its label is found hidden too.
                 if (dataList[i].IsAccess != 1 && dataList[i].BuddyId == 0)
                 {
-                    m_ItemBtn.GetComponentInChildren<UILabel>().text = Localization.Get("STR_JIEQU6793");
+                    m_ItemBtn.GetComponentInChildren<UILabel>(true).text = Localization.Get("STR_JIEQU6793");
                 }else
                 {
-                    m_ItemBtn.GetComponentInChildren<UILabel>().text = Localization.Get("STR_TASK_MAINTASK_GOTASK");
+                    m_ItemBtn.GetComponentInChildren<UILabel>(true).text = Localization.Get("STR_TASK_MAINTASK_GOTASK");
                 }
                 if (xuanShangTaskVO != null)
                 {
