@@ -9,7 +9,8 @@
 // stand-in does not apply. The bounty tasks (the bounty table's rows, Config/XuanShangTask.Xml, within the role's
 // level), kept in the role's record (BountyRecord): the info (CMD_XUANSHANG_INFO_REQUEST: RewardTaskMainData), a take
 // (CMD_XUANSHANG_JIEQU_REQUEST: taskID), a refresh (CMD_XUANSHANG_REFRESH_REQUEST: the new deal), a helper's
-// invitation and its answer (CMD_XUANSHANG_INVITATION: buddyID:taskID:buddyName to the inviter), the award
+// invitation (the roles to ask, CMD_XUANSHANG_YAOQINGLIST_REQUEST: the roles playing) and its answer
+// (CMD_XUANSHANG_INVITATION: buddyID:taskID:buddyName to the inviter), the award
 // (CMD_XUANSHANG_REWARD_REQUEST: RewardTaskMainData); a kill of a taken task's monster counts toward it.
 using System;
 using System.Collections.Generic;
@@ -68,6 +69,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, Bounties);
             table.Add(TCPGameServerCmd.CMD_XUANSHANG_JIEQU_REQUEST, TakeBounty);
             table.Add(TCPGameServerCmd.CMD_XUANSHANG_REFRESH_REQUEST, RefreshBounties);
+            table.Add(TCPGameServerCmd.CMD_XUANSHANG_YAOQINGLIST_REQUEST, BountyHelpers);
             table.Add(TCPGameServerCmd.CMD_XUANSHANG_INVITATION, InviteToBounty);
             table.Add(TCPGameServerCmd.CMD_XUANSHANG_REWARD_REQUEST, BountyAward);
         }
@@ -189,6 +191,29 @@ namespace ServerStandIn
                 return;
             }
             connection.SendProto(TCPGameServerCmd.CMD_XUANSHANG_REFRESH_REQUEST, answer);
+        }
+
+        /// <summary>
+        /// No fields. Answers the roles the connection's role may ask to help (List of HuZhuPlayerInfo): the others
+        /// playing.
+        /// </summary>
+        private static void BountyHelpers(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, connection.RoleID, request);
+            if (role == null)
+            {
+                return;
+            }
+            List<HuZhuPlayerInfo> answer = new List<HuZhuPlayerInfo>();
+            foreach (Connection other in connection.Server.Connections.Where(c => c.RoleID >= 0 && c.RoleID != role.RoleID))
+            {
+                Store.Role helper = connection.Server.Store.Find(other.RoleID);
+                if (helper != null)
+                {
+                    answer.Add(new HuZhuPlayerInfo { Id = helper.RoleID, Level = helper.Level, Name = helper.Name, Occupation = helper.Occupation });
+                }
+            }
+            connection.SendProto(TCPGameServerCmd.CMD_XUANSHANG_YAOQINGLIST_REQUEST, answer);
         }
 
         /// <summary>

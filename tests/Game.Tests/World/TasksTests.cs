@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using AldaRix.Drawing;
@@ -167,6 +168,65 @@ namespace Game.Tests.World
             SelroRel taskWindow = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskUI);
             Assert.True(RunUntil(() => taskWindow.isOpen() && taskWindow.isUILoadFinish));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
+        }
+
+        // The task window's go button walks the leader to the target of the main task held, as the tracker's touch does:
+        // task 1's monster 101 at its spawn.
+        [Fact]
+        public void TheTaskWindowsGoButtonWalksToTheTargetOfTheMainTask()
+        {
+            GScene scene = m_Servers.EnterWorld();
+            HoldOnly(1);
+            Assert.True(scene.AutoFindRoad(1, new Point(1050, 2050)));
+            Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, true);
+            SelroRel taskWindow = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskUI);
+            Assert.True(RunUntil(() => taskWindow.isUILoadFinish));
+
+            NoExceptionLogged(() => Click(taskWindow, "GoTask"));
+
+            Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID) && Math.Abs(scene.Leader.Coordinate.Y - 4000) <= 150));
+            Assert.True(Math.Abs(scene.Leader.Coordinate.X - 3000) <= 150);
+        }
+
+        // The area map opens on map 20 (the duel's town) and map 10, whose rows give no award goods, a touch on its map
+        // walks the leader, and its world map carries the leader from the town to map 10 (a town is a plain map).
+        [Fact]
+        public void TheAreaMapOpensOnMaps20And10AndWalksTheLeaderAndItsWorldMapLeavesTheTown()
+        {
+            GScene scene = m_Servers.EnterWorld();
+            SelroRel loading = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_LoadingMapUI);
+            ServerStandIn.World.ChangeMap(Leader.ConnectionOf(m_Servers.Servers, Global.Data.RoleID), 20, 2450, 2450);
+            Assert.True(RunUntil(() => Global.Data.LastMapCode == 20 && Global.Data.PlayGame && !loading.isOpen()));
+            try
+            {
+                foreach (int map in new[] { 20, 10 })
+                {
+                    AreaNavigationUILogic area = Window<AreaNavigationUILogic>(E_UIWindows_Type.E_UIWindows_AreaNavigation);
+                    NoExceptionLogged(() =>
+                    {
+                        Click(GameUIFrameLogic.GetInstance().m_MainUILogic, "RightTopAnchor/Panel/BtnMap");
+                        Assert.True(RunUntil(() => area.isOpen() && area.isUILoadFinish));
+                    });
+                    Assert.Equal(map.ToString(), Widget(area, "regionname").GetComponent<UILabel>().text);
+                    Point before = scene.Leader.Coordinate;
+                    UICamera.lastTouchPosition = new Vector2(Screen.width * 0.6f, Screen.height * 0.5f);
+                    Click(area, "mapimage");
+                    Assert.True(RunUntil(() => scene.Leader.Coordinate != before && !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
+
+                    TMUITool.UI(E_UIWindows_Type.E_UIWindows_WorldNavigation, true);
+                    SelroRel worldMap = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_WorldNavigation);
+                    Assert.True(RunUntil(() => worldMap.isUILoadFinish));
+                    Click(worldMap, map == 20 ? "Yongzhedalu" : "Xianzonglin");
+                    Assert.True(RunUntil(() => Global.Data.LastMapCode == 30 - map && Global.Data.PlayGame && !loading.isOpen()));
+                }
+                Assert.Equal(20, m_Servers.Store.Find(Global.Data.RoleID).MapCode);
+            }
+            finally
+            {
+                ServerStandIn.World.ChangeMap(Leader.ConnectionOf(m_Servers.Servers, Global.Data.RoleID), 1, 3000, 3000);
+                Assert.True(RunUntil(() => Global.Data.LastMapCode == 1 && Global.Data.PlayGame && !loading.isOpen()));
+            }
         }
 
         [Fact]
