@@ -488,6 +488,13 @@ public partial class PlayZone
                 GoodsManager.AddSoulStoneByBagID(moved.m_dest_type, moved.m_goodsData);
             }
         });
+        // The abyss bounty: its list (as the role enters its map, after a refresh or an award) is the task manager's; a
+        // taken entry goes in place of the one offered, one given up is offered again.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GET_SYRW_LIST, e => TaskManager.SYSJTaskData = DataHelperEx.BytesToObject<Server.Data.KF_Info>(e.bytesData, 0, e.bytesData.Length));
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SHUAXINSYRW, e => TaskManager.SYSJTaskData = DataHelperEx.BytesToObject<Server.Data.KF_Info>(e.bytesData, 0, e.bytesData.Length));
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SHILINGJIANGLI, e => TaskManager.SYSJTaskData = DataHelperEx.BytesToObject<Server.Data.KF_Info>(e.bytesData, 0, e.bytesData.Length));
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JIESHOUSYRW, e => TaskManager.UpdateSYSJTaskDate(DataHelperEx.BytesToObject<Server.Data.KF_TaskData>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_FANSHENGWU, e => TaskManager.GiveUpTaskDate(AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[0])));
         RegisterSocialEvents();
     }
 }

@@ -815,8 +815,8 @@ public class TaskManager
     }
 
     /// <summary>
-    /// Replaces the bounty entry with the same DBID, or appends a new one. A replacement returns
-    /// early, so the panels are refreshed only when an entry is appended or when no list is held.
+    /// Replaces the bounty entry with the same DBID, or appends a new one; either way the panels
+    /// are refreshed.
     /// </summary>
     public static void UpdateSYSJTaskDate(KF_TaskData _taskData)
     {
@@ -829,10 +829,13 @@ public class TaskManager
                     if (SYSJTaskData.TaskDataList[i].DBID == _taskData.DBID)
                     {
                         SYSJTaskData.TaskDataList[i] = _taskData;
-                        return;
+                        break;
                     }
                 }
-                SYSJTaskData.TaskDataList.Add(_taskData);
+                if (!SYSJTaskData.TaskDataList.Contains(_taskData))
+                {
+                    SYSJTaskData.TaskDataList.Add(_taskData);
+                }
             }
             if (GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic != null && GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.isOpen())
                 GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.RefreshTasks();

@@ -15,7 +15,7 @@ public class TaskUILogic : SelroRel
 {
     /// <summary>
     /// 注册网络通信处理函数: the answers to raising a daily task's stars (ret:taskID:star) and finishing them
-    /// at once (ret) reach the window while it is open.
+    /// at once (ret) reach the window while it is open, and the abyss bounty's list, as it comes, its rows.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
@@ -23,6 +23,9 @@ public class TaskUILogic : SelroRel
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DAILYTASK_UPDATE_STAR, e => NotifyShuaXingResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DAILYTASK_ONCE_FINISH, e => NotifyYiJianWanChengResult(Global.SafeConvertToInt32(e.fields[0])));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MODTASK, e => ShowMainTask());
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_SYRW_LIST, e => ShowShenYuanShangJinTaskInfo());
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SHUAXINSYRW, e => ShowShenYuanShangJinTaskInfo());
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SHILINGJIANGLI, e => ShowShenYuanShangJinTaskInfo());
     }
 
     const string GoTask = "GoTask";

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: what their database keeps of a role's bounty tasks (a part of the role's record in
-// the store, Store.Role.Bounty, answered by Tasks.cs): the tasks dealt to it, the takes left and when the last take
-// was used, the free refreshes used on a day.
+// the store, Store.Role.Bounty, answered by Tasks.cs and AbyssBounty.cs): the tasks dealt to it, the takes left and
+// when the last take was used, the free refreshes used on a day; the abyss bounty's tasks and its counts of the day.
 using System.Collections.Generic;
 
 namespace ServerStandIn
@@ -47,5 +47,29 @@ namespace ServerStandIn
         public int FreeDay { get; set; }
 
         public int FreeUsed { get; set; }
+
+        /// <summary>
+        /// An abyss bounty task offered to the role (a Config/Tasks.xml row of the class ShenYuanShangJin): its DbID (the
+        /// role's task's once taken) and state (0 offered, 1 taken, 2 done).
+        /// </summary>
+        public sealed class Abyss
+        {
+            public int DbID { get; set; }
+
+            public int TaskID { get; set; }
+
+            public int State { get; set; }
+        }
+
+        public List<Abyss> AbyssTasks { get; set; } = new List<Abyss>();
+
+        /// <summary>
+        /// The day (days since 1970) of the abyss tasks finished and the abyss list's refreshes counted.
+        /// </summary>
+        public int AbyssDay { get; set; }
+
+        public int AbyssFinished { get; set; }
+
+        public int AbyssRefreshes { get; set; }
     }
 }

@@ -117,6 +117,11 @@ namespace ServerStandIn
         /// </summary>
         public CopyRecord.SeedPart Copies { get; set; }
 
+        /// <summary>
+        /// The abyss bounty's tasks the role is offered (AbyssBounty.cs).
+        /// </summary>
+        public int AbyssTasks { get; set; }
+
         public static Seed Load(string path)
         {
             JsonSerializerOptions options = new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -163,6 +168,10 @@ namespace ServerStandIn
                 {
                     role.Tasks.Add(new Store.Task { DbID = store.NewTaskDbID(), TaskID = task.TaskID, Val1 = task.Val1, Val2 = task.Val2, AddTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
                 }
+            }
+            if (AbyssTasks > 0)
+            {
+                AbyssBounty.Deal(store, role, AbyssTasks);
             }
             foreach (SeedFriend friend in Friends ?? new List<SeedFriend>())
             {

@@ -407,7 +407,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// Each task of the connection's role whose target is of that type and id, and not reached, goes on by one;
-        /// the client is told each task's new values.
+        /// the client is told each task's new values, and the abyss list again when an abyss task is done.
         /// </summary>
         private static void Advance(Connection connection, int targetType, int target)
         {
@@ -417,6 +417,7 @@ namespace ServerStandIn
                 return;
             }
             List<string> told = new List<string>();
+            bool abyssDone = false;
             connection.Server.Store.Change(role, r =>
             {
                 foreach (Store.Task task in r.Tasks)
@@ -426,12 +427,17 @@ namespace ServerStandIn
                     {
                         task.Val1++;
                         told.Add(string.Join(":", r.RoleID, task.DbID, task.TaskID, task.Val1, task.Val2));
+                        abyssDone |= task.Val1 >= TargetNeedNum && AbyssBounty.Reached(r, task.DbID);
                     }
                 }
             });
             foreach (string text in told)
             {
                 connection.Send(TCPGameServerCmds.CMD_SPR_MODTASK, text);
+            }
+            if (abyssDone)
+            {
+                AbyssBounty.SendList(connection, role);
             }
         }
 

@@ -122,7 +122,7 @@ namespace Game.Tests.World
             XuanShangTaskUILogic bounty = OpenBounty();
             Click(bounty, "XSTaskGrid/C|5001/XSItemBtn");
             Assert.True(RunUntil(() => Text(bounty, "XSChallengeNumLabel") == "3/4"));
-            int held = GoodsManager.GetGoodsDataByID(2001) != null ? GoodsManager.GetGoodsDataByID(2001).GCount : 0;
+            int held = GoodsManager.GetTotalGoodsCountByID(2001);
 
             Tasks.MonsterKilled(Leader.ConnectionOf(m_Servers.Servers, Global.Data.RoleID), 101);
             Answered(bounty);
@@ -132,9 +132,9 @@ namespace Game.Tests.World
             Click(bounty, "XSTaskGrid/C|5001/XSLingQuBtn");
 
             Assert.True(RunUntil(() => bounty.aTmUIPanel.transform.Find("XSTaskGrid/C|5001/XSOverSpr").gameObject.activeInHierarchy));
-            Assert.Equal(held + 1, GoodsManager.GetGoodsDataByID(2001).GCount);
+            Assert.Equal(held + 1, GoodsManager.GetTotalGoodsCountByID(2001));
             Assert.True(Role.Bounty.Tasks.Single(t => t.TaskId == 5001).Claimed);
-            Assert.Equal(1, Role.Goods.Where(g => g.GoodsID == 2001).Sum(g => g.GCount) - held);
+            Assert.Equal(held + 1, Role.Goods.Where(g => g.GoodsID == 2001).Sum(g => g.GCount));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
         }
 
@@ -163,6 +163,54 @@ namespace Game.Tests.World
                 Assert.Equal(0, Role.Bounty.Tasks.Single(t => t.TaskId == 5003).BuddyId);
                 TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
             }
+        }
+
+        // The task window's abyss tab (its list asked, as the server tells it when the role enters its map): a take makes
+        // the role do the task, which the tracker shows; giving it up drops it from the tracker and offers it again; taken
+        // again and its monster killed, its award gives goods 2001 and counts one of the day's finished.
+        [Fact]
+        public void TheAbyssTabsTakeAndGiveUpShowAndDropTheTaskInTheTrackerAndADoneTasksAwardIsClaimed()
+        {
+            m_Servers.EnterWorld();
+            m_Servers.Store.Change(Role, r =>
+            {
+                r.Bounty = new BountyRecord();
+                AbyssBounty.Deal(m_Servers.Store, r, 2);
+            });
+            string row = "SYSJCenter/" + Role.Bounty.AbyssTasks[0].DbID + "/";
+            GameInstance.Game.InitSYSJTaskLiat();
+            Assert.True(RunUntil(() => TaskManager.SYSJTaskData != null && TaskManager.SYSJTaskData.TaskDataList.Count == 2 && TaskManager.SYSJTaskData.TaskDataList[0].TaskID == 4));
+            UILabel tracker = Widget(GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic, "TaskTransform/TaskScrollView/TaskTable/E|ShenYuanShangJinTaskInfo").GetComponent<UILabel>();
+            string waiting = tracker.text;
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, true);
+            SelroRel taskWindow = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskUI);
+            Assert.True(RunUntil(() => taskWindow.isUILoadFinish));
+            Click(taskWindow, "shangJinTaskBtn");
+            Assert.Equal("0/3", Widget(taskWindow, "SYSJTaskJinDu").GetComponent<UILabel>().text);
+
+            Click(taskWindow, row + "GetTaskBtn");
+
+            Assert.True(RunUntil(() => TaskManager.GetTaskDataByID(4) != null && taskWindow.aTmUIPanel.transform.Find(row + "GiveUpBtn").gameObject.activeInHierarchy));
+            Assert.NotEqual(waiting, tracker.text);
+
+            Click(taskWindow, row + "GiveUpBtn");
+            Growa.Growa.Press("Msgbox/BtnOk");
+
+            Assert.True(RunUntil(() => TaskManager.GetTaskDataByID(4) == null && taskWindow.aTmUIPanel.transform.Find(row + "GetTaskBtn").gameObject.activeInHierarchy));
+            Assert.Equal(waiting, tracker.text);
+            Assert.DoesNotContain(Role.Tasks, t => t.TaskID == 4);
+
+            Click(taskWindow, row + "GetTaskBtn");
+            Assert.True(RunUntil(() => TaskManager.GetTaskDataByID(4) != null));
+            int held = GoodsManager.GetTotalGoodsCountByID(2001);
+            Tasks.MonsterKilled(Leader.ConnectionOf(m_Servers.Servers, Global.Data.RoleID), 101);
+            Assert.True(RunUntil(() => taskWindow.aTmUIPanel.transform.Find(row + "GetAwardBtn").gameObject.activeInHierarchy));
+            Click(taskWindow, row + "GetAwardBtn");
+
+            Assert.True(RunUntil(() => TaskManager.SYSJTaskData.FinishTimes == 1 && TaskManager.GetTaskDataByID(4) == null));
+            Assert.Equal("1/3", Widget(taskWindow, "SYSJTaskJinDu").GetComponent<UILabel>().text);
+            Assert.Equal(held + 1, GoodsManager.GetTotalGoodsCountByID(2001));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
         }
 
         // A take comes back each interval (XuanShangTaskTime's second field, 2 hours) after the first of those used, and
