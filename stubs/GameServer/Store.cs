@@ -135,6 +135,11 @@ namespace ServerStandIn
             /// The daily activity of the day (DailyActive.cs).
             /// </summary>
             public DailyActive.Record Daily { get; set; } = new DailyActive.Record();
+
+            /// <summary>
+            /// The bounty tasks (BountyRecord.cs).
+            /// </summary>
+            public BountyRecord Bounty { get; set; } = new BountyRecord();
         }
 
         /// <summary>
