@@ -14,6 +14,31 @@ public class ActivityTabData : IDisposable
     public static volatile DictionaryView<int, MActivityTabItem> m_ActivityTab = new DictionaryView<int, MActivityTabItem>();
     public static volatile Dictionary<int, MsgAchievementItem> xmlGiftData = new Dictionary<int, MsgAchievementItem>();
     /// <summary>
+    /// The server's activity tab list: the table anew, keyed by the tabs' ActID, and whether the role is a returning
+    /// one.
+    /// </summary>
+    public static void RespondActivityList(MsgMActivityListRsp rsp)
+    {
+        if (rsp == null)
+        {
+            return;
+        }
+        DictionaryView<int, MActivityTabItem> tabs = new DictionaryView<int, MActivityTabItem>();
+        if (rsp.m_list != null)
+        {
+            foreach (MActivityTabItem item in rsp.m_list)
+            {
+                if (item != null)
+                {
+                    tabs[item.ActID] = item;
+                }
+            }
+        }
+        m_ActivityTab = tabs;
+        Global.Data.isCallBackRole = rsp.m_isCallBackRole;
+    }
+
+    /// <summary>
     /// 根据ID获取节点下面的活动数据
     /// </summary>
     /// <param name="id"></param>

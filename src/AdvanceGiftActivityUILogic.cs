@@ -79,6 +79,16 @@ public class AdvanceGiftActivityUILogic : SelroRel
 
     #region public
 
+    /// <summary>
+    /// The activity's gifts, and again after a claim, reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => ReceiveData(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_AWARD, e => ReceiveData(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_AdvancedGiftActivity;

@@ -85,6 +85,26 @@ public class CallBackGuideUILogic : SelroRel {
     #endregion
 
     #region page function
+    /// <summary>
+    /// The guide's info (its tasks, login days and the role's state of each), a login day's award and a task's award
+    /// claimed reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RA_GET_ACTIIVITY_INFO, e =>
+        {
+            TaskUiInfo info = DataHelperEx.BytesToObject<TaskUiInfo>(e.bytesData, 0, e.bytesData.Length);
+            if (info != null)
+            {
+                CallBackGuideData.taskData = info;
+                RefreshUI(info);
+            }
+        });
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RA_TAKE_LOGIN_AWARD, e => RecLoginItem(DataHelperEx.BytesToObject<ResOne>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RA_TAKE_TASK_AWARD, e => RecTaskItem(DataHelperEx.BytesToObject<ResOne>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_CALLBACKGUIDE;

@@ -1,3 +1,4 @@
+using System.Linq;
 using Server.Data;
 using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
@@ -59,6 +60,21 @@ public class FuLiGiftChongZhiLogic : SelroRel
     public override E_UIWindow_Level UIWindowLevel()
     {
         return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
+    }
+
+    /// <summary>
+    /// The daily top-up gifts' state (activityType:flags) reaches the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, e =>
+        {
+            if (Global.SafeConvertToInt32(e.fields[0]) == 27)
+            {
+                ReSetUIByCommd(e.fields.Skip(1).ToArray(), true);
+            }
+        });
     }
 
     public override E_UIWindows_Type UIWinowsType()

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -160,6 +161,27 @@ public class FuLiGiftShouChongLogic : SelroRel
     {
         return E_UIWindow_Level.E_UIWindow_Level_NormalTop;
     }
+    /// <summary>
+    /// The first top-up's state (activityType 1:state) and the cumulative tiers' (38:flags:amount) reach the window
+    /// while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, e =>
+        {
+            int type = Global.SafeConvertToInt32(e.fields[0]);
+            if (type == 1)
+            {
+                ReSetFistUIByCommd(e.fields.Skip(1).ToArray());
+            }
+            else if (type == (int)PayActiveTypes.Type_38)
+            {
+                ReSetUIByCommd(e.fields.Skip(1).ToArray());
+            }
+        });
+    }
+
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindow_FuLiGiftShouChong;

@@ -74,6 +74,27 @@ public class FuLiGiftXiaoFeiLogic : SelroRel
         return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
     }
     /// <summary>
+    /// The week's spending (d1,...,d7,claimed) and the rebate's claim (result: 0 claimed) reach the page while it is
+    /// open; each takes down the waiting mark its request put up.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_CONSUME_FANLI, e =>
+        {
+            Super.HideNetWaiting();
+            RefreshData(e.fields[0]);
+        });
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_CONSUME_FANLI_AWARD, e =>
+        {
+            Super.HideNetWaiting();
+            if (Global.SafeConvertToInt32(e.fields[0]) == 0)
+            {
+                LingQuChengGong();
+            }
+        });
+    }
+    /// <summary>
     /// UI类型
     /// </summary>
     public override E_UIWindows_Type UIWinowsType()

@@ -110,6 +110,15 @@ public class FuLiPartCharmUILogic : SelroRel
     /// <summary>
     /// @UIWinowsType 窗口类型
     /// </summary>
+    /// <summary>
+    /// The activity's ranks reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => RefreshItem(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_FULIPARTCHARM;

@@ -2,10 +2,11 @@ using System.Collections.Generic;
 using AldaRix.Common;
 using AldaRix.UIEngine;
 using RalroTia;
+using Server.Data;
 
 /// <summary>
-/// The merged-server events: a tab for each event of the welfare tabs' merged-server group (FuLiTab), each tab
-/// opening its event's window beside it.
+/// The merged-server events: a tab for each event of the welfare tabs' merged-server group (FuLiTab), then the
+/// server's activity tabs of that group, each tab opening its event's window beside it.
 /// </summary>
 public class HeFuHuoDongMainUILogic : FuLiBaseLogic
 {
@@ -59,7 +60,12 @@ public class HeFuHuoDongMainUILogic : FuLiBaseLogic
     public override string GetUINameByIndex(int index)
     {
         FuLiTabVO tab = ConfigVO<FuLiTabVO>.Instance.GetData(index);
-        return tab != null ? tab.name.Replace("\\n", "\n") : string.Empty;
+        if (tab != null)
+        {
+            return tab.name.Replace("\\n", "\n");
+        }
+        MActivityTabItem activityTab = ActivityTabData.GetDataByID(index);
+        return activityTab != null ? activityTab.Name.Replace("\\n", "\n") : string.Empty;
     }
 
     public override FuLiTabVO.TYPE_FULITAB ActivityGroup()

@@ -35,6 +35,16 @@ public class HuiGuiZhuanShuActivityLeiJiLoginUILogic : SelroRel
 
     private MActivityTabItem curActivityTabVO;
 
+    /// <summary>
+    /// The activity's awards, and again after a claim, reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => UpdateUI(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length), true));
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ACTIVITY_AWARD, e => UpdateUI(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     public override AldaRix.UIEngine.E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_HuiGuiZhuanShuActivityLeiJiLogin;

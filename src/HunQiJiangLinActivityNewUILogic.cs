@@ -57,6 +57,16 @@ public class HunQiJiangLinActivityNewUILogic : SelroRel
     protected UnityEngine.GameObject m_itemGoodsIcon;
 
 
+    /// <summary>
+    /// The activity's data, and again after a tier's claim, reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => RefreshItem(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_AWARD, e => RefreshItem(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_HunQiJiangLinNewUI;

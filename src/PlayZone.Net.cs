@@ -402,6 +402,11 @@ public partial class PlayZone
         {
             GameStore.instance.AllShopInfo = DataHelperEx.BytesToObject<Server.Data.AllShopInfoData>(e.bytesData, 0, e.bytesData.Length);
         });
+        // The activity tab list (MsgMActivityListRsp), asked as the role enters its map: the activity tab table.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_LIST, delegate(MUSocketConnectEventArgs e)
+        {
+            ActivityTabData.RespondActivityList(DataHelperEx.BytesToObject<Server.Data.MsgMActivityListRsp>(e.bytesData, 0, e.bytesData.Length));
+        });
         // The holy shield raised (result:shieldID:exp:expAdded): the leader's shield, then the open window's refresh.
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_HOLYSHIELDUP, delegate(MUSocketConnectEventArgs e)
         {

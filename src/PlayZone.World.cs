@@ -243,6 +243,8 @@ public partial class PlayZone
         {
             case TCPGameServerCmds.CMD_SPR_NEWUSER:
                 gameScene.ServerPlayGame(Global.SafeConvertToInt32(e.fields[0]));
+                // The world starts: the role's activity tabs.
+                GameInstance.Game.CMD_SPR_ACTIVITY_GET_LIST();
                 break;
             case TCPGameServerCmds.CMD_SPR_OTHERROLE:
                 {

@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: what their database keeps of a role in the mall, VIP, welfare, operator events and
 // draws (a part of the role's record in the store, Store.Role.Events), and how the server gives goods and takes
 // money for them: goods to the bag's free grids, told with CMD_SPR_ADD_GOODS as Goods.cs does; money taken from the
-// role's by the currency ids the client names (MoneyTypes: 1 Money1, 8 YinLiang, 40 UserMoney, 50 Gold, 128 DigMoney).
+// role's by the currency ids the client names (MoneyTypes: 1 Money1, 8 YinLiang, 40 UserMoney, 50 Gold, 128 DigMoney), the
+// diamonds (UserMoney) kept as what the role spent that day.
 using System.Collections.Generic;
 using System.Linq;
 using AldaRix.GameEngine.Network;
@@ -54,6 +55,31 @@ namespace ServerStandIn
         /// The returning players' awards claimed, by "activityID:achievementID".
         /// </summary>
         public List<string> ActivityClaims { get; set; } = new List<string>();
+
+        /// <summary>
+        /// The diamonds (UserMoney) the role has spent, by day (yyyy-MM-dd), and whether the week's spending rebate is
+        /// claimed.
+        /// </summary>
+        public Dictionary<string, int> SpentByDay { get; set; } = new Dictionary<string, int>();
+
+        public bool RebateClaimed { get; set; }
+
+        public int SpentOn(System.DateTime day)
+        {
+            int spent;
+            SpentByDay.TryGetValue(day.ToString("yyyy-MM-dd"), out spent);
+            return spent;
+        }
+
+        /// <summary>
+        /// The day (yyyy-MM-dd) the role came back after a long time away, and the returning players' guide's login
+        /// days and tasks whose awards it has claimed.
+        /// </summary>
+        public string CallBackDate { get; set; }
+
+        public List<int> GuideLoginClaims { get; set; } = new List<int>();
+
+        public List<int> GuideTaskClaims { get; set; } = new List<int>();
 
         /// <summary>
         /// The dragon treasure's currency (RoleData.DigMoney, MoneyTypes 128).
@@ -120,6 +146,7 @@ namespace ServerStandIn
                     break;
                 case 40:
                     role.UserMoney -= (int)amount;
+                    role.Events.SpentByDay[System.DateTime.Now.ToString("yyyy-MM-dd")] = role.Events.SpentOn(System.DateTime.Now) + (int)amount;
                     break;
                 case 50:
                     role.Gold -= (int)amount;

@@ -11,12 +11,20 @@
 // state: 1 to claim, 2 claimed, 0 neither; CMD_SPR_MERGESERVER_INFOS), a claim gives the row's goods and answers
 // ResHFActivityAwardData with the row's id (CMD_SPR_MERGESERVER_AWARD; MergeActivityErrorCode: 16 done, 12 claimed
 // already, 13 not its VIP level, 3 no room in the bag, 5 no such row). The other merged-server events are not answered.
-// The operators' activities asked by id (the returning players' awards: MsgMActivityReq, 17225) are the stand-in's own
-// settings (events.json: the client holds no table of them): the info answers MsgMActivityRsp with the awards, each
-// with its goods for every occupation, and the role's value and state of each (0 not reached, 1 to claim, 2 claimed;
-// the value the role's VIP level for an award of Type 25, else the days it has begun the game on); a claim of a
-// reached award (MsgMActivityAwardReq, CMD_SPR_ACTIVITY_AWARD) gives its goods and answers the activity again. An
-// activity not kept is not answered.
+// The operators' activities are the stand-in's own settings (events.json: the client holds no table of them). Their
+// tab list (MsgMActivityListReq, CMD_SPR_ACTIVITY_GET_LIST) answers MsgMActivityListRsp: each activity's tab (the group
+// of the windows that list it, the window it opens, open from today for its days) and whether the role is a returning
+// one (back after the settings' AwayDays away, for the guide's days). An activity asked by id (MsgMActivityReq,
+// 17225) answers MsgMActivityRsp with its awards (each with its goods for every occupation), top-up rows, ranks (the
+// zone's roles by the activity's value, those above 0) and shown goods, the role's value (its login days, level,
+// today's diamonds spent, charm, or what it has charged: no payment is ever made, so none) and the state of each
+// award and row (0 not reached, 1 to claim, 2 claimed; an award of Type 25 counts the VIP level); a claim of a reached
+// one (MsgMActivityAwardReq, CMD_SPR_ACTIVITY_AWARD) gives its goods and answers the activity again. An activity not
+// kept is not answered. The server-open events' times (CMD_SPR_NEWZONE_TIME) are the week from the day this stand-in
+// started. The returning players' guide (bare 3333-3335): a returning role's info answers TaskUiInfo (the day of its
+// return, the login awards by day and those claimed, the tasks with the role's level as their progress: 2 reached, 1
+// claimed); a login day's award (from its day on) and a reached task's award are given once and answered ResOne with
+// the id; not answered otherwise.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,6 +75,11 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_MERGESERVER_AWARD, MergeClaim);
             table.Add(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, ActivityInfo);
             table.Add(TCPGameServerCmds.CMD_SPR_ACTIVITY_AWARD, ActivityClaim);
+            table.Add(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_LIST, ActivityList);
+            table.Add(TCPGameServerCmds.CMD_SPR_NEWZONE_TIME, NewZoneTime);
+            table.Add(TCPGameServerCmds.CMD_SPR_RA_GET_ACTIIVITY_INFO, GuideInfo);
+            table.Add(TCPGameServerCmds.CMD_SPR_RA_TAKE_LOGIN_AWARD, GuideLoginClaim);
+            table.Add(TCPGameServerCmds.CMD_SPR_RA_TAKE_TASK_AWARD, GuideTaskClaim);
         }
 
         /// <summary>
@@ -298,41 +311,169 @@ namespace ServerStandIn
         private const int AwardNotReached = 0;
         private const int AwardToClaim = 1;
         private const int AwardClaimed = 2;
+        private const int StageCharge = 23;
 
-        private static int AwardValue(Store.Role role, Mall.Achievement award)
+        /// <summary>
+        /// The day the server-open events began: the day this stand-in started.
+        /// </summary>
+        private static readonly DateTime s_OpenDay = DateTime.Now.Date;
+
+        /// <summary>
+        /// The server-open events whose times the server-open window reads (KaiFuHuoDongMainUI.CanShowBtn).
+        /// </summary>
+        private static readonly int[] s_NewZoneEvents = { 33, 36, 47 };
+
+        /// <summary>
+        /// The activity's tab: open from today for its days.
+        /// </summary>
+        private static MActivityTabItem TabOf(Mall.Activity a)
         {
-            return award.Type == VipAward ? Vip.Level(role.Events.VipExp) : role.LoginDays;
+            return new MActivityTabItem
+            {
+                ActID = a.Id, Group = a.Group, UIID = a.UIID, Index = a.Index, Type = a.Type, Name = a.Name, Param = a.Param,
+                StringParam = a.StringParam, Background = a.Background, Image = a.Image, Question = a.Question,
+                Exclamation = a.Exclamation, RedPoint = a.RedPoint, Switch = true, FromDate = DateTime.Now.Date,
+                ToDate = DateTime.Now.Date.AddDays(a.Days).AddSeconds(-1),
+            };
+        }
+
+        /// <summary>
+        /// Whether the role is a returning one: back from AwayDays or more away, its return no more than the guide's
+        /// days ago.
+        /// </summary>
+        public static bool IsCallBack(Store.Role role)
+        {
+            DateTime back;
+            return DateTime.TryParse(role.Events.CallBackDate, out back) && (DateTime.Now.Date - back.Date).TotalDays < Mall.Setup.CallBack.Days;
+        }
+
+        /// <summary>
+        /// MsgMActivityListReq. Answers the tabs of the activities kept, and whether the role is a returning one.
+        /// </summary>
+        private static void ActivityList(Connection connection, Request request)
+        {
+            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            if (role != null)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_LIST, new MsgMActivityListRsp
+                {
+                    m_list = Mall.Setup.Activities.Where(a => a.UIID > 0).Select(TabOf).ToList(),
+                    m_isCallBackRole = connection.Server.Store.Read(role, IsCallBack),
+                });
+            }
+        }
+
+        /// <summary>
+        /// roleID. Answers the server-open events' times: the week from the day the server opened.
+        /// </summary>
+        private static void NewZoneTime(Connection connection, Request request)
+        {
+            string from = s_OpenDay.ToString("yyyy-MM-dd HH:mm:ss");
+            string to = s_OpenDay.AddDays(7).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss");
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_NEWZONE_TIME, s_NewZoneEvents.ToDictionary(id => id, id => new NewZoneAwardTime
+            {
+                ActivityStartTime = from, ActivityEndTime = to, AwardStartTime = from, AwardEndTime = to,
+            }));
+        }
+
+        /// <summary>
+        /// The role's value the activity counts: its level, today's diamonds spent, its charm, what it has charged (no
+        /// payment is ever made: none) or the days it has begun the game on.
+        /// </summary>
+        private static int ValueOf(Store.Role role, Mall.Activity activity)
+        {
+            switch (activity.Value)
+            {
+                case "Level":
+                    return role.Level;
+                case "Spent":
+                    return role.Events.SpentOn(DateTime.Now);
+                case "Charm":
+                    return role.Social.Charm;
+                case "Charged":
+                    return 0;
+            }
+            return role.LoginDays;
+        }
+
+        private static int AwardValue(Store.Role role, Mall.Activity activity, Mall.Achievement award)
+        {
+            return award.Type == VipAward ? Vip.Level(role.Events.VipExp) : ValueOf(role, activity);
+        }
+
+        /// <summary>
+        /// 2 claimed, 1 the value reaches the target, else 0.
+        /// </summary>
+        private static int StateOf(Store.Role role, Mall.Activity activity, int id, int value, int target)
+        {
+            if (role.Events.ActivityClaims.Contains(activity.Id + ":" + id))
+            {
+                return AwardClaimed;
+            }
+            return value >= target ? AwardToClaim : AwardNotReached;
         }
 
         private static int AwardState(Store.Role role, Mall.Activity activity, Mall.Achievement award)
         {
-            if (role.Events.ActivityClaims.Contains(activity.Id + ":" + award.ID))
-            {
-                return AwardClaimed;
-            }
-            return AwardValue(role, award) >= award.Condition1 ? AwardToClaim : AwardNotReached;
+            return StateOf(role, activity, award.ID, AwardValue(role, activity, award), award.Condition1);
+        }
+
+        private static int RowState(Store.Role role, Mall.Activity activity, Mall.DailyCharge row)
+        {
+            return StateOf(role, activity, row.ID, ValueOf(role, activity), row.Type == StageCharge ? row.Condition1 : row.Condition2);
+        }
+
+        private static List<GoodsData> GoodsOf(List<Seed.SeedGoods> goods)
+        {
+            return goods.Select(g => new GoodsData { GoodsID = g.GoodsID, GCount = g.GCount, Binding = g.Binding, Props = string.Empty, Jewellist = string.Empty, Starttime = Leader.NoTime, Endtime = Leader.NoTime }).ToList();
         }
 
         /// <summary>
-        /// The activity's awards and the role's value and state of each.
+        /// The goods for each occupation.
         /// </summary>
-        private static MsgMActivityRsp ActivityOf(Store.Role role, Mall.Activity activity)
+        private static Dictionary<int, List<GoodsData>> ForEach(List<Seed.SeedGoods> goods)
+        {
+            Dictionary<int, List<GoodsData>> all = new Dictionary<int, List<GoodsData>>();
+            for (int occupation = (int)AldaRix.GameEngine.Logic.Occupation.Warrior; occupation < (int)AldaRix.GameEngine.Logic.Occupation.MaxOccupation; occupation++)
+            {
+                all[occupation] = GoodsOf(goods);
+            }
+            return all;
+        }
+
+        /// <summary>
+        /// The activity's awards, top-up rows, ranks (and the zone's roles ranked by its value, those above 0) and
+        /// shown goods, and the role's value and state of each award and row.
+        /// </summary>
+        private static MsgMActivityRsp ActivityOf(Store store, Store.Role role, Mall.Activity activity)
         {
             MsgMActivityRsp rsp = new MsgMActivityRsp
             {
-                m_activity = new MActivityData { m_Id = activity.Id, m_beginDate = DateTime.Now.Date, m_endDate = DateTime.Now.Date.AddDays(7) },
+                m_activity = new MActivityData { m_Id = activity.Id, m_beginDate = DateTime.Now.Date, m_endDate = DateTime.Now.Date.AddDays(activity.Days), m_rankList = new List<MActivityRankItem>() },
                 m_archiements = new Dictionary<int, MsgAchievementItem>(),
-                m_roleActivity = new MRoleActivity { m_achievements = new Dictionary<int, MActivityRoleAchievement>(), m_custom = string.Empty },
+                m_dailyCharges = new Dictionary<int, MsgDataDailyCharge>(),
+                m_awards = new Dictionary<int, MsgRankItem>(),
+                m_awardsGoods = activity.AwardsGoods.ToDictionary(g => int.Parse(g.Key), g => GoodsOf(g.Value)),
+                m_roleActivity = new MRoleActivity { m_achievements = new Dictionary<int, MActivityRoleAchievement>(), m_custom = string.Empty, m_value = ValueOf(role, activity) },
             };
             foreach (Mall.Achievement award in activity.Achievements)
             {
-                Dictionary<int, List<GoodsData>> goods = new Dictionary<int, List<GoodsData>>();
-                for (int occupation = (int)AldaRix.GameEngine.Logic.Occupation.Warrior; occupation < (int)AldaRix.GameEngine.Logic.Occupation.MaxOccupation; occupation++)
-                {
-                    goods[occupation] = award.Goods.Select(g => new GoodsData { GoodsID = g.GoodsID, GCount = g.GCount, Binding = g.Binding, Props = string.Empty, Jewellist = string.Empty, Starttime = Leader.NoTime, Endtime = Leader.NoTime }).ToList();
-                }
-                rsp.m_archiements[award.ID] = new MsgAchievementItem { ActID = activity.Id, ID = award.ID, Name = award.Name, Type = award.Type, Condition1 = award.Condition1, Description = string.Empty, Awards = goods };
-                rsp.m_roleActivity.m_achievements[award.ID] = new MActivityRoleAchievement { m_id = award.ID, m_value = AwardValue(role, award), m_awardState = AwardState(role, activity, award) };
+                rsp.m_archiements[award.ID] = new MsgAchievementItem { ActID = activity.Id, ID = award.ID, Name = award.Name, Type = award.Type, Condition1 = award.Condition1, Description = award.Description, Awards = ForEach(award.Goods) };
+                rsp.m_roleActivity.m_achievements[award.ID] = new MActivityRoleAchievement { m_id = award.ID, m_value = AwardValue(role, activity, award), m_awardState = AwardState(role, activity, award) };
+            }
+            foreach (Mall.DailyCharge row in activity.DailyCharges)
+            {
+                rsp.m_dailyCharges[row.ID] = new MsgDataDailyCharge { ActID = activity.Id, ID = row.ID, Type = row.Type, Name = row.Name, Description = row.Description, condition1 = row.Condition1, condition2 = row.Condition2, m_awards = ForEach(row.Goods) };
+                rsp.m_roleActivity.m_achievements[row.ID] = new MActivityRoleAchievement { m_id = row.ID, m_value = ValueOf(role, activity), m_awardState = RowState(role, activity, row) };
+            }
+            foreach (Mall.RankAward rank in activity.Ranks)
+            {
+                rsp.m_awards[rank.Rank] = new MsgRankItem { m_minValue = rank.MinValue, m_displayMinValue = 1, m_displayRankValue = 1, m_awards = GoodsOf(rank.Goods) };
+            }
+            if (activity.Ranks.Count > 0)
+            {
+                rsp.m_activity.m_rankList = store.RolesIn(role.ZoneID).Select(r => new MActivityRankItem { m_roleName = r.Name, m_roleValue = ValueOf(r, activity) })
+                    .Where(r => r.m_roleValue > 0).OrderByDescending(r => r.m_roleValue).Take(activity.Ranks.Count).ToList();
             }
             return rsp;
         }
@@ -350,12 +491,13 @@ namespace ServerStandIn
                 connection.Server.Log("{0} -> {1}: no such activity, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
                 return;
             }
-            connection.SendProto(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, connection.Server.Store.Read(role, r => ActivityOf(r, activity)));
+            Store store = connection.Server.Store;
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, store.Read(role, r => ActivityOf(store, r, activity)));
         }
 
         /// <summary>
-        /// MsgMActivityAwardReq. A reached award, once (and while the bag has room): its goods; answers the
-        /// activity.
+        /// MsgMActivityAwardReq. A reached award or top-up row, once (and while the bag has room): its goods; answers
+        /// the activity.
         /// </summary>
         private static void ActivityClaim(Connection connection, Request request)
         {
@@ -363,25 +505,138 @@ namespace ServerStandIn
             Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
             Mall.Activity activity = asked != null ? Mall.Setup.Activities.FirstOrDefault(a => a.Id == asked.m_Id) : null;
             Mall.Achievement award = activity != null ? activity.Achievements.FirstOrDefault(a => a.ID == asked.m_achiementId) : null;
-            if (role == null || award == null)
+            Mall.DailyCharge row = activity != null ? activity.DailyCharges.FirstOrDefault(a => a.ID == asked.m_achiementId) : null;
+            if (role == null || (award == null && row == null))
             {
                 connection.Server.Log("{0} -> {1}: no such award, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
                 return;
             }
+            List<Seed.SeedGoods> goods = award != null ? award.Goods : row.Goods;
             List<Store.Goods> added = new List<Store.Goods>();
             MsgMActivityRsp rsp = null;
             GameServers server = connection.Server;
             server.Store.Change(role, r =>
             {
-                if (AwardState(r, activity, award) == AwardToClaim && Award.HasRoom(r, award.Goods.Count))
+                int state = award != null ? AwardState(r, activity, award) : RowState(r, activity, row);
+                if (state == AwardToClaim && Award.HasRoom(r, goods.Count))
                 {
-                    added = Award.Give(server.Store, r, award.Goods);
-                    r.Events.ActivityClaims.Add(activity.Id + ":" + award.ID);
+                    added = Award.Give(server.Store, r, goods);
+                    r.Events.ActivityClaims.Add(activity.Id + ":" + asked.m_achiementId);
                 }
-                rsp = ActivityOf(r, activity);
+                rsp = ActivityOf(server.Store, r, activity);
             });
             Award.Send(connection, added);
             connection.SendProto(TCPGameServerCmds.CMD_SPR_ACTIVITY_AWARD, rsp);
+        }
+
+        private const int GuideTaskClaimed = 1;
+        private const int GuideTaskReached = 2;
+
+        /// <summary>
+        /// Goods as the client's goods texts: goodsID,count,binding with '|' between them.
+        /// </summary>
+        private static string GoodsText(IEnumerable<Seed.SeedGoods> goods)
+        {
+            return string.Join("|", goods.Select(g => g.GoodsID + "," + g.GCount + "," + g.Binding));
+        }
+
+        /// <summary>
+        /// The day of the returning role's guide: 1 on the day it came back.
+        /// </summary>
+        private static int GuideDay(Store.Role role)
+        {
+            return (int)(DateTime.Now.Date - DateTime.Parse(role.Events.CallBackDate).Date).TotalDays + 1;
+        }
+
+        /// <summary>
+        /// A guide task's state (TaskState): 1 claimed, 2 the role's level reaches its target, else 0.
+        /// </summary>
+        private static int GuideTaskState(Store.Role role, Mall.GuideTask task)
+        {
+            if (role.Events.GuideTaskClaims.Contains(task.ID))
+            {
+                return GuideTaskClaimed;
+            }
+            return role.Level >= task.Level ? GuideTaskReached : 0;
+        }
+
+        /// <summary>
+        /// roleID. A returning role's guide (TaskUiInfo): the day of its return, its login awards by day and those
+        /// claimed (bit d-1 for day d), its tasks with the role's level and their state. Not answered to another role.
+        /// </summary>
+        private static void GuideInfo(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            Mall.CallBackGuide guide = Mall.Setup.CallBack;
+            TaskUiInfo info = role == null ? null : connection.Server.Store.Read(role, r => !IsCallBack(r) ? null : new TaskUiInfo
+            {
+                TaskDay = GuideDay(r),
+                LoginTaskState = r.Events.GuideLoginClaims.Sum(d => 1 << (d - 1)),
+                dailyItems = guide.LoginAwards.ToDictionary(d => int.Parse(d.Key), d => GoodsText(new[] { d.Value })),
+                TaskConfig = guide.Tasks.ToDictionary(t => t.ID, t => new TaskItem { ConditionValue = t.Level, Description = t.Description, Goods = GoodsText(t.Goods), Link = t.Link }),
+                TaskValue = guide.Tasks.ToDictionary(t => t.ID, t => new TaskStateValue { state = GuideTaskState(r, t), value = r.Level }),
+            });
+            if (info == null)
+            {
+                connection.Server.Log("{0} -> {1}: not a returning role, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                return;
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_RA_GET_ACTIIVITY_INFO, info);
+        }
+
+        /// <summary>
+        /// Gives a returning role the goods when the claim may be made (and the bag has room) and answers ResOne with
+        /// the claimed id; else nothing is answered.
+        /// </summary>
+        private static void GuideClaim(Connection connection, Request request, Func<Store.Role, int, List<Seed.SeedGoods>> claimable, Action<Store.Role, int> claimed)
+        {
+            ReqOne asked = DataHelperEx.BytesToObject<ReqOne>(request.Bytes, 0, request.Bytes.Length);
+            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            List<Store.Goods> added = null;
+            GameServers server = connection.Server;
+            if (asked != null && role != null)
+            {
+                server.Store.Change(role, r =>
+                {
+                    List<Seed.SeedGoods> goods = IsCallBack(r) ? claimable(r, asked.ID) : null;
+                    if (goods != null && Award.HasRoom(r, goods.Count))
+                    {
+                        added = Award.Give(server.Store, r, goods);
+                        claimed(r, asked.ID);
+                    }
+                });
+            }
+            if (added == null)
+            {
+                server.Log("{0} -> {1}: nothing to claim, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                return;
+            }
+            Award.Send(connection, added);
+            connection.SendProto((TCPGameServerCmds)request.CmdId, new ResOne { ID = asked.ID });
+        }
+
+        /// <summary>
+        /// ReqOne (the day). A login day's award of the guide, on or after that day, once.
+        /// </summary>
+        private static void GuideLoginClaim(Connection connection, Request request)
+        {
+            GuideClaim(connection, request, (r, day) =>
+            {
+                Seed.SeedGoods goods;
+                return day <= GuideDay(r) && !r.Events.GuideLoginClaims.Contains(day) && Mall.Setup.CallBack.LoginAwards.TryGetValue(day.ToString(), out goods) ? new List<Seed.SeedGoods> { goods } : null;
+            }, (r, day) => r.Events.GuideLoginClaims.Add(day));
+        }
+
+        /// <summary>
+        /// ReqOne (the task). A guide task's award, once its target is reached, once.
+        /// </summary>
+        private static void GuideTaskClaim(Connection connection, Request request)
+        {
+            GuideClaim(connection, request, (r, id) =>
+            {
+                Mall.GuideTask task = Mall.Setup.CallBack.Tasks.FirstOrDefault(t => t.ID == id);
+                return task != null && GuideTaskState(r, task) == GuideTaskReached ? task.Goods : null;
+            }, (r, id) => r.Events.GuideTaskClaims.Add(id));
         }
     }
 }

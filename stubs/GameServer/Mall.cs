@@ -87,13 +87,15 @@ namespace ServerStandIn
 
         /// <summary>
         /// An award of an operator's activity (Events.cs): its condition (Type 25 a VIP level, any other the
-        /// days the role has begun the game on) and goods.
+        /// activity's value) and goods.
         /// </summary>
         public sealed class Achievement
         {
             public int ID { get; set; }
 
             public string Name { get; set; }
+
+            public string Description { get; set; } = string.Empty;
 
             public int Type { get; set; }
 
@@ -102,11 +104,112 @@ namespace ServerStandIn
             public List<Seed.SeedGoods> Goods { get; set; } = new List<Seed.SeedGoods>();
         }
 
+        /// <summary>
+        /// A daily top-up row (MsgDataDailyCharge): Type 22 a day's goal (Condition1 the day, Condition2 the amount),
+        /// 23 a stage (Condition1 the amount).
+        /// </summary>
+        public sealed class DailyCharge
+        {
+            public int ID { get; set; }
+
+            public int Type { get; set; }
+
+            public string Name { get; set; } = string.Empty;
+
+            public string Description { get; set; } = string.Empty;
+
+            public int Condition1 { get; set; }
+
+            public int Condition2 { get; set; }
+
+            public List<Seed.SeedGoods> Goods { get; set; } = new List<Seed.SeedGoods>();
+        }
+
+        /// <summary>
+        /// A rank's award (MsgRankItem): the least value the rank takes, and its goods.
+        /// </summary>
+        public sealed class RankAward
+        {
+            public int Rank { get; set; }
+
+            public long MinValue { get; set; }
+
+            public List<Seed.SeedGoods> Goods { get; set; } = new List<Seed.SeedGoods>();
+        }
+
+        /// <summary>
+        /// An operator's activity: its tab in the activity tab list (the group of the windows that list it, the window
+        /// it opens, its order and texts), open from yesterday for Days days; what the role's value counts (Value:
+        /// LoginDays, Level, Charged, Spent or Charm); its awards, top-up rows, ranks and the goods it shows by key.
+        /// </summary>
         public sealed class Activity
         {
             public int Id { get; set; }
 
+            public int Group { get; set; }
+
+            public int UIID { get; set; }
+
+            public int Index { get; set; }
+
+            public int Type { get; set; }
+
+            public string Name { get; set; } = string.Empty;
+
+            public string Param { get; set; } = string.Empty;
+
+            public string StringParam { get; set; } = string.Empty;
+
+            public string Background { get; set; } = string.Empty;
+
+            public string Image { get; set; } = string.Empty;
+
+            public string Question { get; set; } = string.Empty;
+
+            public string Exclamation { get; set; } = string.Empty;
+
+            public int RedPoint { get; set; }
+
+            public int Days { get; set; } = 7;
+
+            public string Value { get; set; } = "LoginDays";
+
             public List<Achievement> Achievements { get; set; } = new List<Achievement>();
+
+            public List<DailyCharge> DailyCharges { get; set; } = new List<DailyCharge>();
+
+            public List<RankAward> Ranks { get; set; } = new List<RankAward>();
+
+            public Dictionary<string, List<Seed.SeedGoods>> AwardsGoods { get; set; } = new Dictionary<string, List<Seed.SeedGoods>>();
+        }
+
+        /// <summary>
+        /// The returning players' guide: a role away for AwayDays days or more is a returning one for Days days from
+        /// its return; its login awards by the day of its return, and its tasks (each of the goods it gives, its target
+        /// of the role's level and the window its go button opens).
+        /// </summary>
+        public sealed class CallBackGuide
+        {
+            public int AwayDays { get; set; } = 7;
+
+            public int Days { get; set; } = 7;
+
+            public Dictionary<string, Seed.SeedGoods> LoginAwards { get; set; } = new Dictionary<string, Seed.SeedGoods>();
+
+            public List<GuideTask> Tasks { get; set; } = new List<GuideTask>();
+        }
+
+        public sealed class GuideTask
+        {
+            public int ID { get; set; }
+
+            public string Description { get; set; } = string.Empty;
+
+            public int Level { get; set; }
+
+            public int Link { get; set; }
+
+            public List<Seed.SeedGoods> Goods { get; set; } = new List<Seed.SeedGoods>();
         }
 
         public sealed class EventSettings
@@ -116,6 +219,8 @@ namespace ServerStandIn
             public List<GiftCode> GiftCodes { get; set; } = new List<GiftCode>();
 
             public List<Activity> Activities { get; set; } = new List<Activity>();
+
+            public CallBackGuide CallBack { get; set; } = new CallBackGuide();
 
             /// <summary>
             /// The gods' treasure: its pool (each prize's goods and how many a role may draw of it) and the

@@ -294,7 +294,7 @@ namespace ServerStandIn
             data.PosX = role.PosX;
             data.PosY = role.PosY;
             data.RoleDirection = role.Direction;
-            data.RegTime = role.RegTime;
+            data.RegTime = DateTimeOffset.FromUnixTimeSeconds(role.RegTime).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
             Leader.Fill(server.Store, role, data);
             Growth.Fill(server.Store, role, data);
             Social.Fill(server.Store, role, data);

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: what a run gives each role as it first enters the game, from the JSON file that
 // the command line names (--seed FILE; seed.example.json beside this file is one): a level, the bag's open grids,
-// the life it begins with, money (by RoleData's names), VIP experience, the draws' currency and keys, goods in the bag, the tasks it is doing, friends, and mails
+// the life it begins with, money (by RoleData's names), VIP experience, the draws' currency and keys, the days it had been away, goods in the bag, the tasks it is doing, friends, and mails
 // with their attachments. Goods and tasks are ids of the client's config tables; a friend is the role of that name
 // in the store, or a role of its own (a new role id) when no account made one. What the file leaves out the role
 // keeps.
@@ -93,6 +93,12 @@ namespace ServerStandIn
 
         public int GodTreasureKey { get; set; }
 
+        /// <summary>
+        /// The days the role had been away from the game: its last day in it that many days before today (a returning
+        /// role, Events.cs, once it begins the game again).
+        /// </summary>
+        public int AwayDays { get; set; }
+
         public List<SeedGoods> Goods { get; set; } = new List<SeedGoods>();
 
         public List<SeedTask> Tasks { get; set; } = new List<SeedTask>();
@@ -150,6 +156,10 @@ namespace ServerStandIn
             role.Events.VipExp += VipExp;
             role.Events.DigMoney += DigMoney;
             role.Events.GodTreasureKeys += GodTreasureKey;
+            if (AwayDays > 0)
+            {
+                role.LastLoginDate = DateTime.Now.AddDays(-AwayDays).ToString("yyyy-MM-dd");
+            }
             foreach (SeedGoods goods in Goods ?? new List<SeedGoods>())
             {
                 if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)

@@ -64,6 +64,10 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_GETEVERYDAYONLINEAWARDGIFT, OnlineClaim);
             table.Add(TCPGameServerCmds.CMD_SPR_QUERYUPLEVELGIFTINFO, LevelGiftInfo);
             table.Add(TCPGameServerCmds.CMD_SPR_GETUPLEVELGIFTAWARD, LevelGiftClaim);
+            table.Add(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, PayActiveInfo);
+            table.Add(TCPGameServerCmds.CMD_SPR_GETFIRSTCHARGEINFO, FirstChargeInfo);
+            table.Add(TCPGameServerCmds.CMD_SPR_QUERY_CONSUME_FANLI, RebateInfo);
+            table.Add(TCPGameServerCmds.CMD_SPR_GET_CONSUME_FANLI_AWARD, RebateClaim);
         }
 
         /// <summary>
@@ -121,6 +125,13 @@ namespace ServerStandIn
             {
                 if (r.LastLoginDate != today)
                 {
+                    DateTime last;
+                    if (DateTime.TryParse(r.LastLoginDate, out last) && (DateTime.Now.Date - last.Date).TotalDays >= Mall.Setup.CallBack.AwayDays)
+                    {
+                        r.Events.CallBackDate = today;
+                        r.Events.GuideLoginClaims.Clear();
+                        r.Events.GuideTaskClaims.Clear();
+                    }
                     r.LastLoginDate = today;
                     r.LoginDays++;
                     r.Events.OnlineSince = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -449,6 +460,131 @@ namespace ServerStandIn
             server.Log("gift code {0} of role {1}: {2}", code, roleID, result);
             Award.Send(connection, added);
             return result.ToString();
+        }
+
+        private const int DailyTopUp = 27;
+        private const int FirstTopUp = 1;
+        private const int CumulativeTopUp = 38;
+        private const int RebateDone = 0;
+        private const int RebateNotDue = -1;
+        private const int RebateClaimedAlready = -2;
+        private const int RebateDays = 7;
+
+        /// <summary>
+        /// What the role has charged: no payment is ever made.
+        /// </summary>
+        private static int Charged(Store.Role role)
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// The gifts of a top-up table's first list, in order.
+        /// </summary>
+        private static List<XElement> TopUpGifts(string file)
+        {
+            XElement list = ConfigRows.Rows(file, "GiftList").FirstOrDefault();
+            return list != null ? list.Elements("Gift").ToList() : new List<XElement>();
+        }
+
+        /// <summary>
+        /// roleID:activityType. The top-up gifts' state, 0 not reached (none is: nothing is charged), answered
+        /// activityType:...: 27 the day's gifts (DayChongZhi.xml) as a ',' list, 1 the first top-up's state, 38 the
+        /// cumulative tiers (LeiJiChongZhi.xml) as a ',' list and the amount charged. Another type is not answered.
+        /// </summary>
+        private static void PayActiveInfo(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            int type = request.IntField(1);
+            if (role == null)
+            {
+                return;
+            }
+            int charged = connection.Server.Store.Read(role, Charged);
+            Func<string, string> states = file => string.Join(",", TopUpGifts(file).Select(g => charged >= ConfigRows.Int(g, "MinYuanBao") ? 1 : 0));
+            switch (type)
+            {
+                case DailyTopUp:
+                    connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, type + ":" + states("Config/ChongZhiFuLi/DayChongZhi.xml"));
+                    break;
+                case FirstTopUp:
+                    connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, type + ":" + (charged > 0 ? 1 : 0));
+                    break;
+                case CumulativeTopUp:
+                    connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, string.Join(":", type, states("Config/FuLi/LeiJiChongZhi.xml"), charged));
+                    break;
+                default:
+                    connection.Server.Log("{0} -> {1}: activity type {2} not kept, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), type);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// roleID. Answers roleID:amounts, the amounts the role has charged (none).
+        /// </summary>
+        private static void FirstChargeInfo(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role != null)
+            {
+                connection.Send(TCPGameServerCmds.CMD_SPR_GETFIRSTCHARGEINFO, role.RoleID + ":");
+            }
+        }
+
+        /// <summary>
+        /// The diamonds the role spent on each day of its first week (day 1 the day it was made).
+        /// </summary>
+        private static List<int> WeekSpent(Store.Role role)
+        {
+            DateTime made = DateTimeOffset.FromUnixTimeSeconds(role.RegTime).LocalDateTime.Date;
+            return Enumerable.Range(0, RebateDays).Select(d => role.Events.SpentOn(made.AddDays(d))).ToList();
+        }
+
+        /// <summary>
+        /// roleID. Answers the first week's spending and whether its rebate is claimed: d1,...,d7,claimed.
+        /// </summary>
+        private static void RebateInfo(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role != null)
+            {
+                connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_CONSUME_FANLI, connection.Server.Store.Read(role, r => string.Join(",", WeekSpent(r)) + "," + (r.Events.RebateClaimed ? 1 : 0)));
+            }
+        }
+
+        /// <summary>
+        /// roleID. After the role's first week, the week's spending back as bound diamonds, each day's no more than its
+        /// cap (the MeiRiFanLi parameter: day,cap pairs), once: answers 0, -1 the week not over or nothing spent, -2
+        /// claimed already.
+        /// </summary>
+        private static void RebateClaim(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            List<int> caps = ConfigRows.SystemParam("MeiRiFanLi").Split('|').Select(p => p.Split(',')).Where(p => p.Length == 2).Select(p => int.Parse(p[1])).ToList();
+            int result = RebateDone;
+            connection.Server.Store.Change(role, r =>
+            {
+                List<int> spent = WeekSpent(r);
+                int back = spent.Select((d, i) => i < caps.Count ? Math.Min(d, caps[i]) : d).Sum();
+                if (r.Events.RebateClaimed)
+                {
+                    result = RebateClaimedAlready;
+                }
+                else if ((DateTime.Now.Date - DateTimeOffset.FromUnixTimeSeconds(r.RegTime).LocalDateTime.Date).TotalDays < RebateDays || back <= 0)
+                {
+                    result = RebateNotDue;
+                }
+                else
+                {
+                    r.Gold += back;
+                    r.Events.RebateClaimed = true;
+                }
+            });
+            connection.Send(TCPGameServerCmds.CMD_SPR_GET_CONSUME_FANLI_AWARD, result.ToString());
         }
     }
 }

@@ -25,6 +25,15 @@ namespace AldaRix.GameEngine
 		{
 		}
 		
+		/// <summary>
+		/// The server-open events' times reach the window while it is open: its tabs are built then.
+		/// </summary>
+		protected override void RegisterSocketEvent()
+		{
+			base.RegisterSocketEvent();
+			RegisterObserver((int)TCPGameServerCmds.CMD_SPR_NEWZONE_TIME, e => Finish(DataHelperEx.BytesToObject<Dictionary<int, NewZoneAwardTime>>(e.bytesData, 0, e.bytesData.Length)));
+		}
+
 		public override E_UIWindows_Type UIWinowsType()
 		{
 			return E_UIWindows_Type.E_UIWindow_KaiFuHuoDongMainUI;

@@ -3,8 +3,9 @@ namespace AldaRix.UIEngine
     /// <summary>
     /// Window numbers. Those below 1000 are the numbers the code keys windows by (TMUITool's title,
     /// tab, currency and switch tables, the welfare tab ids of FuLiTabVO, FuLiBaseLogic and
-    /// FuLiPartLogic, the red-dot tabs of PublicNewLeftUILogic, YSGuardUILogic's box); every other
-    /// window is numbered from 1000 in the order of this list.
+    /// FuLiPartLogic, the red-dot tabs of PublicNewLeftUILogic, YSGuardUILogic's box, the activity
+    /// tab UIIDs a window looks its tab up by and FuLiBaseLogic's call-back tabs, 793 and 794); every
+    /// other window is numbered from 1000 in the order of this list.
     /// </summary>
     public enum E_UIWindows_Type
     {
@@ -14,8 +15,8 @@ namespace AldaRix.UIEngine
         E_UIWindows_NULL = NONE,
         E_UIWindows_Unknown = NONE,
         E_UI_NONE = NONE,
-        E_FULI_CallBackGift = 1000,
-        E_FULI_CallBackShop = 1001,
+        E_FULI_CallBackGift = E_UIWindows_CALLBACKGUIDE,
+        E_FULI_CallBackShop = E_UIWindows_CALLBACKSHOP,
         E_UIWindow_ActivityHYSY = 1002,
         E_UIWindow_ActivityHYSYHelpUI = 1003,
         E_UIWindow_ActivityTeamAltar = 1004,
@@ -181,8 +182,8 @@ namespace AldaRix.UIEngine
         E_UIWindows_BossTexie = 1095,
         E_UIWindows_BossTip = 1096,
         E_UIWindows_BoxAwardUI = 1097,
-        E_UIWindows_CALLBACKGUIDE = 1098,
-        E_UIWindows_CALLBACKSHOP = 1099,
+        E_UIWindows_CALLBACKGUIDE = 794,
+        E_UIWindows_CALLBACKSHOP = 793,
         E_UIWindows_CangKu = 1100,
         E_UIWindows_Change_Occupation = 1101,
         E_UIWindows_ChangeNameUI = 1102,
@@ -199,8 +200,8 @@ namespace AldaRix.UIEngine
         E_UIWindows_CreateRoleUI = 1111,
         E_UIWindows_CultivateFlowers = 1112,
         E_UIWindows_CultivateFlowersTaskLogic = 1113,
-        E_UIWindows_DailyCharge = 1114,
-        E_UIWindows_DailyChargeRebate = 1115,
+        E_UIWindows_DailyCharge = 724,
+        E_UIWindows_DailyChargeRebate = 730,
         E_UIWindows_DailyTaskAlert = 1116,
         E_UIWindows_DailyTaskFinish = 1117,
         E_UIWindows_DaTianShi = 352,
@@ -313,8 +314,8 @@ namespace AldaRix.UIEngine
         E_UIWindows_HuiGuiZhuanShuActivityMain = 797,
         E_UIWindows_HuiGuiZhuanShuRecommonUI = 1183,
         E_UIWindows_HunJieUI = 718,
-        E_UIWindows_HunQiJiangLinNewUI = 1184,
-        E_UIWindows_HunQiJiangLinUI = 1185,
+        E_UIWindows_HunQiJiangLinNewUI = 826,
+        E_UIWindows_HunQiJiangLinUI = 801,
         E_UIWindows_HunQiSystem = 208,
         E_UIWindows_JinBiFuBen = 1186,
         E_UIWindows_JinBiTask = 1187,

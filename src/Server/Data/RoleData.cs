@@ -237,7 +237,7 @@ namespace Server.Data
         [ProtoMember(115)]
         public int PosY;
         [ProtoMember(116)]
-        public long RegTime;
+        public string RegTime;
         [ProtoMember(117)]
         public Dictionary<int, int> RoleCommonUseIntPamams = new Dictionary<int, int>();
         [ProtoMember(118)]

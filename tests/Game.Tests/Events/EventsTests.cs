@@ -19,7 +19,7 @@ namespace Game.Tests.Events
         public EventsTests(InWorld servers)
         {
             m_Servers = servers;
-            m_Servers.Seed = new Seed { Level = 10, UserMoney = 1000, Gold = 500, Money1 = 5000, YinLiang = 5000, VipExp = 60, DigMoney = 500, GodTreasureKey = 20 };
+            m_Servers.Seed = new Seed { Level = 10, UserMoney = 1000, Gold = 500, Money1 = 5000, YinLiang = 5000, VipExp = 60, DigMoney = 500, GodTreasureKey = 20, AwayDays = 30 };
             m_Servers.EnterWorld();
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
@@ -10,13 +9,14 @@ namespace Game.Tests.Events
 {
     public partial class EventsTests
     {
-        // The returning players' login awards, opened with their activity tab as the returning players' container
-        // passes it (no reply of the code fills the activity tab list): the activity's awards show with the role's
-        // state, and the award its login days reach is claimed into the bag and ticked.
+        // The returning players' login awards, opened with their activity tab of the server's list as the returning
+        // players' container passes it: the activity's awards show with the role's state, and the award its login
+        // days reach is claimed into the bag and ticked.
         [Fact]
         public void AReturningPlayersLoginAwardReachedIsClaimedIntoTheBag()
         {
-            MActivityTabItem tab = new MActivityTabItem { ActID = 1, Name = "1", Switch = true, FromDate = DateTime.Now.Date, ToDate = DateTime.Now.Date.AddDays(7), Background = string.Empty, Image = string.Empty };
+            MActivityTabItem tab = null;
+            Assert.True(RunUntil(() => (tab = ActivityTabData.GetDataByID(1)) != null));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_HuiGuiZhuanShuActivityLogin, true, false, true, true, tab);
             HuiGuiZhuanShuActivityLoginUILogic login = Window<HuiGuiZhuanShuActivityLoginUILogic>(E_UIWindows_Type.E_UIWindows_HuiGuiZhuanShuActivityLogin);
             TMButton claim = null;

@@ -16,7 +16,7 @@ namespace Game.Tests.Events
         public void TodaysSignInAndTheOnlineAndLevelGiftsBringTheirGoodsToTheBag()
         {
             FuLiPartLogic welfare = Open<FuLiPartLogic>(E_UIWindows_Type.E_UIWindow_FuLiLogic);
-            Assert.Equal(new[] { 271, 272, 273, 275 }, welfare.BtnType.ToArray());
+            Assert.Equal(new[] { 271, 272, 273, 275 }, welfare.BtnType.Take(4).ToArray());
             FuLiPartEveryDayLogic signIn = Window<FuLiPartEveryDayLogic>(E_UIWindows_Type.E_UIWindow_FuLiMeiRi);
             Assert.True(RunUntil(() => signIn.isOpen() && signIn.isUILoadFinish && Named(signIn, "BtnSign") != null));
             int held = Held(2001);

@@ -36,9 +36,8 @@ namespace Game.Tests.UI
             // The enchanting window: shows the equipment an opener would give it (EquipFuMoLogic.SetCurEquip), which
             // nothing calls.
             E_UIWindows_Type.E_UIWindows_FuMO,
-            // The daily charge and its rebate: show the server's activity tabs of the role (ActivityTabData.m_ActivityTab),
-            // which the client neither asks for (CMD_SPR_ACTIVITY_GET_LIST has no caller) nor takes from any answer.
-            E_UIWindows_Type.E_UIWindows_DailyCharge,
+            // The daily charge's rebate: shows its tab of the server's activity tab list (ActivityTabData.GetDataByUIID(730)),
+            // which the stand-in's settings do not list.
             E_UIWindows_Type.E_UIWindows_DailyChargeRebate,
             // The photo mode: named only by its closing (TakePhotoUILogic.ForceClose); its display drives the camera of
             // the map's scene (the "scene" object and its PlayerCamera), which comes with the map's engine scene.

@@ -827,5 +827,11 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_EPIGRAPH_RECYCLE = 15062,
         // A change of the role's money (roleID:moneyType:value, the type by MoneyTypes), told after each.
         CMD_SPR_MONEYCHANGE = 31772,
+        // The activity tab list (MsgMActivityListReq), and the returning players' guide: its info, a login day's award
+        // and a task's award claimed; sent as bare numbers.
+        CMD_SPR_ACTIVITY_GET_LIST = 17227,
+        CMD_SPR_RA_GET_ACTIIVITY_INFO = 3333,
+        CMD_SPR_RA_TAKE_LOGIN_AWARD = 3334,
+        CMD_SPR_RA_TAKE_TASK_AWARD = 3335,
     }
 }
