@@ -830,5 +830,11 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_MONEYCHANGE = 31772,
         // The leader's death, told to it: what its revive window shows (RelifeLogic.ShowRelife's fields in order).
         CMD_SPR_RELIFEINFO = 31800,
+        // The activity tab list (MsgMActivityListReq), and the returning players' guide: its info, a login day's award
+        // and a task's award claimed; sent as bare numbers.
+        CMD_SPR_ACTIVITY_GET_LIST = 17227,
+        CMD_SPR_RA_GET_ACTIIVITY_INFO = 3333,
+        CMD_SPR_RA_TAKE_LOGIN_AWARD = 3334,
+        CMD_SPR_RA_TAKE_TASK_AWARD = 3335,
     }
 }
