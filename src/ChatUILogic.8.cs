@@ -45,13 +45,19 @@ public partial class ChatUILogic
     }
 
     /// <summary>
-    /// A message came on this channel: the tab showing it (the comprehensive tab shows every channel) adds it at
-    /// once, or while the list is locked counts it and shows the new message tip.
+    /// A message came on this channel: the tab showing it (the comprehensive tab shows every channel, the private
+    /// tab the talk with its role) adds it at once, or while the list is locked counts it and shows the new message
+    /// tip.
     /// </summary>
     public void GetNewMsg(ENUM_ChatChannel chatChannel)
     {
         ENUM_ChatChannel tabChannel = GetChatChannelByChatTab(CurChatUITab);
-        if (!isOpen() || CurChatUITab == ENUM_ChatUI.Private || (chatChannel != tabChannel && CurChatUITab != ENUM_ChatUI.All))
+        if (!isOpen() || (chatChannel != tabChannel && CurChatUITab != ENUM_ChatUI.All))
+        {
+            return;
+        }
+        ChatMsg msg = ChatManager.GetInstance().GetNewMsg(tabChannel);
+        if (msg == null || (CurChatUITab == ENUM_ChatUI.Private && (msg.bIsSelf ? msg.ToRoleID : msg.ID) != ChatManager.GetInstance().CurPrivateChatRoleID))
         {
             return;
         }
@@ -62,11 +68,6 @@ public partial class ChatUILogic
             {
                 m_NewMessageTip.gameObject.SetActive(true);
             }
-            return;
-        }
-        ChatMsg msg = ChatManager.GetInstance().GetNewMsg(tabChannel);
-        if (msg == null)
-        {
             return;
         }
         AddNewMsg(msg, chatChannel);

@@ -790,8 +790,8 @@ public partial class PlayZone
 
     /// <summary>
     /// A chat line (fromRoleID:fromRoleName:status:toRoleName:chatIndex:textMsg:chatType:occupation:
-    /// roleSex:speakZoneID:listenZoneID) goes into its channel's list; the chat window and the main
-    /// screen show it.
+    /// roleSex:speakZoneID:listenZoneID) goes into its channel's list (the leader's own private line
+    /// into the talk with the role it names); the chat window and the main screen show it.
     /// </summary>
     private void ProcessChatMessage(string[] fields)
     {
@@ -800,6 +800,7 @@ public partial class PlayZone
         AldaRix.GameEngine.ChatMsg msg = new AldaRix.GameEngine.ChatMsg(fromRoleID, channel);
         msg.sSpeakerName = Text(fields, 1);
         msg.ToRoleName = Text(fields, 3);
+        msg.ToRoleID = AldaRix.GameEngine.ChatManager.GetInstance().GetPrivateRoleID(msg.ToRoleName);
         msg.Content = Text(fields, 5);
         msg.occupation = Int(fields, 7);
         msg.roleSex = Int(fields, 8);

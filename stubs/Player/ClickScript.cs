@@ -5,6 +5,8 @@
 //   wait N                  let N frames pass
 //   waitfor PATH [N]        wait (up to N frames, 900 by default) for the widget to be shown
 //   waitcmd NAME [N]        wait (up to N frames) until the game client has received the server command NAME
+//   waitcmds NAME K [N]     wait (up to N frames) until it has received NAME K times in all (one player waiting for
+//                           another's step that sends it a command it has had before)
 //   click PATH              press, release and click the widget
 //   type PATH TEXT          select the input, set its text (the rest of the line, maybe empty), deselect it
 //   submit PATH             submit the input, as the Enter key does
@@ -12,7 +14,8 @@
 //   open WINDOW             open the window (E_UIWindows_Type name) as the game's code does (TMUITool.UI), for a window
 //                           whose entry the game cannot reach here (the mail hint, the friends' platform tab)
 //   close WINDOW            close it so, for a full-screen window whose close is the shared top bar it does not get
-//   rows PATH               log the rows a list (a grid or table) shows: a row's goods (a goods icon's) and its labels' texts
+//   rows PATH               log the rows a list (a grid or table) shows: a row's goods (a goods icon's), its labels' texts
+//                           and its rich texts' html (a chat line's)
 //   account NAME            the account the user signs in with on the platform's own sign-in (MSDK's, outside the
 //                           game's windows), which the sign-in stand-in answers for
 //   talk ID                 a touch on the NPC of that id on the leader's map, as the scene takes one
@@ -49,7 +52,7 @@ public class ClickScript : MonoBehaviour
 {
     private const int DefaultTimeout = 900;
 
-    private static readonly HashSet<int> s_Received = new HashSet<int>();
+    private static readonly Dictionary<int, int> s_Received = new Dictionary<int, int>();
 
     private static readonly ExceptionCount s_Exceptions = new ExceptionCount(Console.Error);
 
@@ -78,7 +81,9 @@ public class ClickScript : MonoBehaviour
         {
             lock (s_Received)
             {
-                s_Received.Add(id);
+                int times;
+                s_Received.TryGetValue(id, out times);
+                s_Received[id] = times + 1;
             }
             Console.WriteLine("[Player] received {0} ({1} bytes)", CommandName(id), count);
             return game(client, id, data, count);
@@ -137,19 +142,22 @@ public class ClickScript : MonoBehaviour
                 Console.WriteLine("[ClickScript] {0}: none shown", arg);
                 return true;
             case "waitcmd":
+            case "waitcmds":
                 int id = CommandId(arg);
                 if (id < 0)
                 {
                     Fail(line, "no such command");
                 }
+                int wanted = command == "waitcmds" ? int.Parse(words[2]) : 1;
                 lock (s_Received)
                 {
-                    if (s_Received.Contains(id))
+                    int received;
+                    if (s_Received.TryGetValue(id, out received) && received >= wanted)
                     {
                         return true;
                     }
                 }
-                return TimedOut(line, words);
+                return TimedOut(line, words, command == "waitcmds" ? 3 : 2);
             case "click":
                 GameObject button = Shown(arg, line);
                 m_ExceptionsAtClick = s_Exceptions.Count;
@@ -382,8 +390,8 @@ public class ClickScript : MonoBehaviour
     }
 
     /// <summary>
-    /// What a shown row of a list shows: the goods of its goods icon, and the texts of its shown labels; empty for
-    /// a hidden or blank row.
+    /// What a shown row of a list shows: the goods of its goods icon, the texts of its shown labels and the html of
+    /// its rich texts; empty for a hidden or blank row.
     /// </summary>
     private static string Row(Transform row)
     {
@@ -402,6 +410,13 @@ public class ClickScript : MonoBehaviour
             if (!string.IsNullOrEmpty(label.text))
             {
                 texts.Add(label.text);
+            }
+        }
+        foreach (NGUIHTML html in row.GetComponentsInChildren<NGUIHTML>())
+        {
+            if (!string.IsNullOrEmpty(html.html))
+            {
+                texts.Add(html.html);
             }
         }
         return string.Join(" | ", texts);
