@@ -90,6 +90,23 @@ namespace Game.Tests.Social
         }
 
         [Fact]
+        public void APrivateLineSentShowsAtOnceInTheTalkWithItsRole()
+        {
+            using (OtherPlayer rival = Rival())
+            {
+                PlayZone.GetInstance().ShowPrivateChat(rival.Role.RoleID, "Rival", Global.Data.roleData.ZoneID);
+                ChatUILogic chat = Window<ChatUILogic>(E_UIWindows_Type.E_UIWindows_ChatUI);
+                Assert.True(RunUntil(() => chat.isOpen() && chat.isUILoadFinish));
+                Type(chat, "BottonUI/TextContainer/Input", "to Rival");
+                Click(chat, "BottonUI/TextContainer/Send_Button");
+
+                Assert.True(RunUntil(() => ChatManager.GetInstance().GetPrivateList(rival.Role.RoleID).Any(m => m.Content == "to Rival")));
+                Assert.True(RunUntil(() => Widget(chat, "Panel/TextList").GetComponentsInChildren<NGUIHTML>().Any(h => h.html.Contains("to Rival"))));
+                chat.Close();
+            }
+        }
+
+        [Fact]
         public void TheGuildsLeaderGivesAPostPutsAMemberOutAndLeavingLastEndsTheGuild()
         {
             InGuild();
