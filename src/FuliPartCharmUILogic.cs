@@ -108,9 +108,6 @@ public class FuLiPartCharmUILogic : SelroRel
     }
 
     /// <summary>
-    /// @UIWinowsType 窗口类型
-    /// </summary>
-    /// <summary>
     /// The activity's ranks reach the window while it is open.
     /// </summary>
     protected override void RegisterSocketEvent()
@@ -119,6 +116,9 @@ public class FuLiPartCharmUILogic : SelroRel
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => RefreshItem(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
     }
 
+    /// <summary>
+    /// @UIWinowsType 窗口类型
+    /// </summary>
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_FULIPARTCHARM;

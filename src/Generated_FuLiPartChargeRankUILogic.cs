@@ -178,9 +178,6 @@ public class FuLiPartChargeRankUILogic : SelroRel
 		ShowHideTool.SetObjActive(m_HelpPanel, false);
 	}
 	/// <summary>
-	/// UI类型
-	/// </summary>
-	/// <summary>
 	/// The activity's ranks reach the window while it is open.
 	/// </summary>
 	protected override void RegisterSocketEvent()
@@ -189,6 +186,9 @@ public class FuLiPartChargeRankUILogic : SelroRel
 		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => RefreshItem(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
 	}
 
+	/// <summary>
+	/// UI类型
+	/// </summary>
 	public override E_UIWindows_Type UIWinowsType()
 	{
 		return E_UIWindows_Type.E_UIWindows_FULIPARTCHARGERANK;

@@ -16,6 +16,10 @@
 // -3 no room in the bag). A gift code (the page validate.php that ActiveCodeURL names, JSON codeNo and roleId) gives
 // the role playing in the game the code's goods of the stand-in's settings (events.json: the client holds no table of
 // codes), answering 0, or 2 no room in the bag, -11 no such code, -14 used already by the role.
+// The gift tabs' top-up states (CMD_SPR_QUERY_PAYACTIVE_INFO) and the recharge window's charged amounts
+// (CMD_SPR_GETFIRSTCHARGEINFO) answer nothing charged: no payment is ever made. The first week's spending rebate
+// (CMD_SPR_QUERY_CONSUME_FANLI, its claim CMD_SPR_GET_CONSUME_FANLI_AWARD) counts the diamonds the role spent by day. A
+// role beginning the game after CallBack.AwayDays away is a returning one from that day (Events.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,6 +4,7 @@
 // UIInput). One command a line; '#' starts a comment:
 //   wait N                  let N frames pass
 //   waitfor PATH [N]        wait (up to N frames, 900 by default) for the widget to be shown
+//   gone PATH [N]           wait (up to N frames) until no widget at PATH is shown, and log it
 //   waitcmd NAME [N]        wait (up to N frames) until the game client has received the server command NAME
 //   click PATH              press, release and click the widget
 //   type PATH TEXT          select the input, set its text (the rest of the line, maybe empty), deselect it
@@ -553,4 +554,3 @@ public class ClickScript : MonoBehaviour
         }
     }
 }
-
