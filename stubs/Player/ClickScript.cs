@@ -4,6 +4,7 @@
 // UIInput). One command a line; '#' starts a comment:
 //   wait N                  let N frames pass
 //   waitfor PATH [N]        wait (up to N frames, 900 by default) for the widget to be shown
+//   gone PATH [N]           wait (up to N frames) until no widget at PATH is shown, and log it
 //   waitcmd NAME [N]        wait (up to N frames) until the game client has received the server command NAME
 //   waitcmds NAME K [N]     wait (up to N frames) until it has received NAME K times in all (one player waiting for
 //                           another's step that sends it a command it has had before)
@@ -568,4 +569,3 @@ public class ClickScript : MonoBehaviour
         }
     }
 }
-
