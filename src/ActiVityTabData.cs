@@ -19,19 +19,12 @@ public class ActivityTabData : IDisposable
     /// </summary>
     public static void RespondActivityList(MsgMActivityListRsp rsp)
     {
-        if (rsp == null)
-        {
-            return;
-        }
         DictionaryView<int, MActivityTabItem> tabs = new DictionaryView<int, MActivityTabItem>();
         if (rsp.m_list != null)
         {
             foreach (MActivityTabItem item in rsp.m_list)
             {
-                if (item != null)
-                {
-                    tabs[item.ActID] = item;
-                }
+                tabs[item.ActID] = item;
             }
         }
         m_ActivityTab = tabs;

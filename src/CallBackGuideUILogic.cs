@@ -95,11 +95,8 @@ public class CallBackGuideUILogic : SelroRel {
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RA_GET_ACTIIVITY_INFO, e =>
         {
             TaskUiInfo info = DataHelperEx.BytesToObject<TaskUiInfo>(e.bytesData, 0, e.bytesData.Length);
-            if (info != null)
-            {
-                CallBackGuideData.taskData = info;
-                RefreshUI(info);
-            }
+            CallBackGuideData.taskData = info;
+            RefreshUI(info);
         });
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RA_TAKE_LOGIN_AWARD, e => RecLoginItem(DataHelperEx.BytesToObject<ResOne>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RA_TAKE_TASK_AWARD, e => RecTaskItem(DataHelperEx.BytesToObject<ResOne>(e.bytesData, 0, e.bytesData.Length)));

@@ -503,7 +503,7 @@ public class ChongZhiUILogic : SelroRel
 		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETVIPLEVELAWARD, e => nVipAwardFlag = Global.SafeConvertToInt32(e.fields[3]));
 		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BUYVIPLEVELAWARD, e => HandleBought(Global.SafeConvertToInt32(e.fields[3])));
 		// roleID:amounts (the amounts the role has charged, ',' between them)
-		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETFIRSTCHARGEINFO, e => NotifyFirstChargeInfo(true, 0, e.fields.Length > 1 ? e.fields[1] : string.Empty));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETFIRSTCHARGEINFO, e => NotifyFirstChargeInfo(true, 0, e.fields[1]));
 	}
 
 	protected override void OnUILoadFinish(bool bSuccess)
