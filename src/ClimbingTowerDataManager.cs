@@ -388,6 +388,14 @@ public abstract class ClimbingTowerInfoBaseLogic:  AldaRix.UIEngine.SelroRel {
         return AldaRix.UIEngine.E_UIWindow_Level.E_UIWindow_Level_MainUIClose;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the copy's begin info (its start and end) reaches SceneBegin.
+    /// </summary>
+    protected override void RegisterSocketEvent() {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_FUBENBEGININFO, e => SceneBegin(AldaRix.GameEngine.Logic.Global.SafeConvertToInt64(e.fields[2]), AldaRix.GameEngine.Logic.Global.SafeConvertToInt64(e.fields[3])));
+    }
+
     public override void Open() {
         // Reopening first closes the open panel, which resets the countdown, the state and the
         // callback before a fresh load.

@@ -103,6 +103,18 @@ namespace AldaRix.GameEngine
         {
             return E_UIWindows_Type.E_UIWindows_QiYuFuBenTaskUI;
         }
+
+        /// <summary>
+        /// 注册网络通信处理函数: the copy's begin info reaches RefreshFuBenMapBeginInfo.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_FUBENBEGININFO, e => RefreshFuBenMapBeginInfo(AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[0]), AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[1]),
+                AldaRix.GameEngine.Logic.Global.SafeConvertToInt64(e.fields[2]), AldaRix.GameEngine.Logic.Global.SafeConvertToInt64(e.fields[3]), AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[4]),
+                AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[5]), AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[6]), AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[7])));
+        }
+
         public override AldaRix.UIEngine.E_UIWindow_Level UIWindowLevel()
         {
             return E_UIWindow_Level.E_UIWindow_Level_MainUIClose;

@@ -43,12 +43,12 @@ namespace Game.Tests.Copies
         }
 
         // How many goods of the id the leader's bag holds.
-        private static int Held(int goodsID)
+        internal static int Held(int goodsID)
         {
             return (Global.Data.roleData.GoodsDataList ?? new System.Collections.Generic.List<Server.Data.GoodsData>()).Where(g => g.GoodsID == goodsID).Sum(g => g.GCount);
         }
 
-        private static T Open<T>(E_UIWindows_Type type) where T : SelroRel
+        internal static T Open<T>(E_UIWindows_Type type) where T : SelroRel
         {
             TMUITool.UI(type, true);
             T window = Window<T>(type);
@@ -57,12 +57,12 @@ namespace Game.Tests.Copies
         }
 
         // The widget at the path (its last names enough) shown anywhere, as the click script finds it; null for none.
-        private static GameObject Shown(string path)
+        internal static GameObject Shown(string path)
         {
             return ClickScript.Find(path);
         }
 
-        private static void Press(string path)
+        internal static void Press(string path)
         {
             GameObject go = Shown(path);
             Assert.True(go != null, path + " shown");
@@ -72,7 +72,7 @@ namespace Game.Tests.Copies
             FrameLoop.RunFrame();
         }
 
-        private static string Text(string path)
+        internal static string Text(string path)
         {
             GameObject go = Shown(path);
             Assert.True(go != null, path + " shown");

@@ -16,7 +16,7 @@ namespace Game.Tests.Copies
     public partial class CopiesTests
     {
         // The leader stands on the map, loaded, with the server's answer to its entry.
-        private static bool OnMap(int mapCode)
+        internal static bool OnMap(int mapCode)
         {
             GScene scene = Global.Data.GameScene;
             LoadingMapUILogic loading = Window<LoadingMapUILogic>(E_UIWindows_Type.E_UIWindows_LoadingMapUI);
@@ -24,7 +24,7 @@ namespace Game.Tests.Copies
         }
 
         // The copy map's one monster (101, at 2400, 3000) killed with the skill bar, from beside it.
-        private static void KillTheCopysMonster()
+        internal static void KillTheCopysMonster()
         {
             GScene scene = Global.Data.GameScene;
             scene.AutoFindRoad(Global.Data.roleData.MapCode, new Point(2400, 2700));
