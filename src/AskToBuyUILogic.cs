@@ -19,11 +19,13 @@ using AldaRix.GameEngine.Logic;
 public class AskToBuyUILogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the answer to selling to an ask-to-buy reach the window while it is open.
+    /// 注册网络通信处理函数: the asks to buy listed and the answer to selling to one reach the window while it is
+    /// open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_REQUESTBUY_GOODLIST, e => InitAskItemList(DataHelperEx.BytesToObject<CMD_SPR_REQUESTBUY_GOODLIST_S2C>(e.bytesData, 0, e.bytesData.Length) ?? new CMD_SPR_REQUESTBUY_GOODLIST_S2C()));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD, e => ProccessSellCallBack());
     }
 

@@ -75,6 +75,25 @@ public class BaoZhuLotteryLogic : AldaRix.UIEngine.SelroRel {
 	public override E_UIWindows_Type UIWinowsType() {
 		return E_UIWindows_Type.E_UIWindows_BaoZhuLottery;
 	}
+
+	/// <summary>
+	/// 注册网络通信处理函数: the draws' settings (totalLotterySize, isActiveing), today's draws, a draw's result
+	/// (0: the prize to turn to) and its award reach the window.
+	/// </summary>
+	protected override void RegisterSocketEvent() {
+		base.RegisterSocketEvent();
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_FIRECRACKER_GET_CONFIG_INFOR, e => {
+			totalLotterySize = Global.SafeConvertToInt32(e.fields[0]);
+			isActiveing = Global.SafeConvertToInt32(e.fields[1]) > 0;
+		});
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_FIRECRACKER_GET_TODAY_LOTTERY_SIZE, e => SetDayLotterySize(Global.SafeConvertToInt32(e.fields[0])));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_FIRECRACKER_AWARD, e => {
+			if (Global.SafeConvertToInt32(e.fields[0]) == 0) {
+				setDestChouJiangId(Global.SafeConvertToInt32(e.fields[1]));
+			}
+		});
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_FIRECRACKER_GET_AWARD, e => showAwardGoodDialog(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+	}
 	
 	private ListView<DispatcherTimer> listRunDispatcherTimer;
 
@@ -84,6 +103,7 @@ public class BaoZhuLotteryLogic : AldaRix.UIEngine.SelroRel {
 			Close();
 		}
 		base.Open();
+		sendGetFirecrackerLotteryTotalSize();
 		LoadUIByPath(UIConst.UI_BaoZhuLottery_PATH); // 加载UI界面
 		OpenForm();
    }

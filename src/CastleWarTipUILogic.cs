@@ -46,6 +46,15 @@ protected ShowNetImage m_CastleWarTipIcon;
         return E_UIWindows_Type.E_UIWindow_CastleWarEatTipsUI;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the feast at its NPC (type:joinsLeft:msLeft) reaches ShowCastleEatTipsUI.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_CLICKYANHUINPC, e => ShowCastleEatTipsUI(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt64(e.fields[2])));
+    }
+
     public override E_UIWindow_Level UIWindowLevel()
     {
         return E_UIWindow_Level.E_UIWindow_Level_NormalTop;
@@ -127,10 +136,10 @@ protected ShowNetImage m_CastleWarTipIcon;
                     Point pos = ConfigMap.GetNPCPointByID(data[CurrType].MapCode, data[CurrType].NPCID);
 
                     Global.Data.TargetNpcID = data[CurrType].NPCID;
-                    // Only NPC 60900 is passed to AutoFindRoad with 30 added to its ID;
-                    // TargetNpcID keeps the unmodified ID.
+                    // The walk stops two cells from the host NPC (NPC 60900: 30 more), whose
+                    // dialogue TargetNpcID opens; the third argument is the grid offset.
                     int addNum = (data[CurrType].NPCID == 60900 ? 30 : 0);
-                    Global.Data.GameScene.AutoFindRoad(data[CurrType].MapCode, pos, data[CurrType].NPCID + addNum, ExtActionTypes.EXTACTION_NPCDLG);
+                    Global.Data.GameScene.AutoFindRoad(data[CurrType].MapCode, pos, 2 + addNum, ExtActionTypes.EXTACTION_NPCDLG);
                 }
             }
         }
@@ -149,7 +158,7 @@ protected ShowNetImage m_CastleWarTipIcon;
 
                     Global.Data.TargetNpcID = data[CurrType].NPCID;
                     int addNum = (data[CurrType].NPCID == 60900 ? 30 : 0);
-                    Global.Data.GameScene.AutoFindRoad(data[CurrType].MapCode, pos, data[CurrType].NPCID + addNum, ExtActionTypes.EXTACTION_NPCDLG);
+                    Global.Data.GameScene.AutoFindRoad(data[CurrType].MapCode, pos, 2 + addNum, ExtActionTypes.EXTACTION_NPCDLG);
                 }
             }
         }

@@ -137,6 +137,23 @@ public class FightTeamPKInfoLogic : SelroRel
         return E_UIWindows_Type.E_UIWindows_FightTeamPKInfoUI;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the battle's live fight info opens the live ranks window with it.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_KINGOFBATTLE_RealPKInfor, e =>
+        {
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_FightTeamRealPkInfoUI, true, false);
+            FightTeamRealPKInfoLogic realInfo = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FightTeamRealPkInfoUI) as FightTeamRealPKInfoLogic;
+            if (realInfo != null && realInfo.isOpen())
+            {
+                realInfo.SetData(DataHelperEx.BytesToObject<KingOfBattleRealPkInforData>(e.bytesData, 0, e.bytesData.Length));
+            }
+        });
+    }
+
     protected override void InitializeComponent(bool bSuccess)
     {
         base.InitializeComponent(bSuccess);

@@ -12,12 +12,13 @@ using GameEngine = AldaRix.GameEngine;
 public class MyAskToBuyUILogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the answers to adding and removing an ask-to-buy reach the window while it is
-    /// open.
+    /// 注册网络通信处理函数: the role's asks to buy and the answers to adding and removing one reach the window
+    /// while it is open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_REQUESTBUY_MYGOODLIST, e => InitAskGoodList(DataHelperEx.BytesToObject<List<RequestBuyGood>>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, e => AddAskGoodResponse(DataHelperEx.BytesToObject<RequestBuyGood>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_REQUESTBUY_REMOVE, e => RemoveAskGoodResponse(Convert.ToInt64(e.fields[0])));
     }

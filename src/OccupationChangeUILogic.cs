@@ -71,6 +71,21 @@ public class OccupationChangeUILogic : SelroRel
         return E_UIWindows_Type.E_UIWindows_Change_Occupation;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the class changed (result 0) reaches OccupationChangeSuccess.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_CHANGE_OCC, e =>
+        {
+            if (Global.SafeConvertToInt32(e.fields[0]) == 0)
+            {
+                OccupationChangeSuccess();
+            }
+        });
+    }
+
     public override E_UIWindow_Level UIWindowLevel()
     {
         return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;

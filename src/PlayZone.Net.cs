@@ -488,6 +488,11 @@ public partial class PlayZone
                 GoodsManager.AddSoulStoneByBagID(moved.m_dest_type, moved.m_goodsData);
             }
         });
+        // The role's asks to buy, which the chat's ask panel shows (ChatManager.requestGoodList).
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_REQUESTBUY_MYGOODLIST, delegate(MUSocketConnectEventArgs e)
+        {
+            ChatManager.GetInstance().requestGoodList = DataHelperEx.BytesToObject<System.Collections.Generic.List<Server.Data.RequestBuyGood>>(e.bytesData, 0, e.bytesData.Length);
+        });
         RegisterSocialEvents();
     }
 }

@@ -373,6 +373,8 @@ public partial class TMUITool
             new Dictionary<int,string>(){ 
                 {70,    Localization.Get("STR_GOUMAI7056")},            //购买
                 {71,    Localization.Get("STR_CHUSHOU7057")},           //出售
+                {72,    Localization.Get("STR_WODEQIUGOU")},
+                {74,    Localization.Get("STR_QIUGOU")},
                 {75,    Localization.Get("STR_SHOUYI7058")},            //收益
                 {401,   Localization.Get("STR_ZHANMENGPAIMAI7059")},    //战盟拍卖
             }

@@ -133,6 +133,22 @@ public class NewSecretStoreUILogic : SelroRel
         return E_UIWindows_Type.E_UIWindows_NewSecretStore;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the offer (its info, or its award's answer) is kept as newSecreStoreInfo and shown.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)GameEngine.Network.TCPGameServerCmds.CMD_SPR_NEW_SECRESTORE_INFO, e => OnSecreStoreInfo(e));
+        RegisterObserver((int)GameEngine.Network.TCPGameServerCmds.CMD_SPR_NEW_SECRESTORE_AWARD, e => OnSecreStoreInfo(e));
+    }
+
+    private void OnSecreStoreInfo(GameEngine.Network.MUSocketConnectEventArgs e)
+    {
+        GameEngine.Logic.Global.Data.newSecreStoreInfo = DataHelperEx.BytesToObject<SecreStoreInfo>(e.bytesData, 0, e.bytesData.Length);
+        InitController();
+    }
+
     public override void Open()
     {
         m_bIsFullScreenUI = false;

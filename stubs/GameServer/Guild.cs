@@ -89,7 +89,7 @@ namespace ServerStandIn
         /// <summary>
         /// The Monday (yyyy-MM-dd) of the week the guild battle's sign-up is for, and the seconds till its end.
         /// </summary>
-        private static string BattleWeek(out int secondsLeft)
+        public static string BattleWeek(out int secondsLeft)
         {
             DateTime now = DateTime.Now;
             DateTime monday = now.Date.AddDays(-(((int)now.DayOfWeek + 6) % 7));

@@ -65,6 +65,13 @@ namespace ServerStandIn
         public List<Guild> Guilds { get; set; } = new List<Guild>();
 
         public List<Sale> Sales { get; set; } = new List<Sale>();
+
+        /// <summary>
+        /// The asks to buy put up beside the sales (AskToBuy.cs), and the id the next takes.
+        /// </summary>
+        public List<Ask> Asks { get; set; } = new List<Ask>();
+
+        public int NextAskID { get; set; } = 1;
     }
 
     /// <summary>

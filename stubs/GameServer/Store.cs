@@ -135,6 +135,11 @@ namespace ServerStandIn
             /// The daily activity of the day (DailyActive.cs).
             /// </summary>
             public DailyActive.Record Daily { get; set; } = new DailyActive.Record();
+
+            /// <summary>
+            /// The class change, the firecracker draws and the stores' buys (AnswerRecord.cs).
+            /// </summary>
+            public AnswerRecord Answers { get; set; } = new AnswerRecord();
         }
 
         /// <summary>

@@ -140,6 +140,21 @@ namespace AldaRix.GameEngine
             return E_UIWindows_Type.E_UIWindows_KuaFuStore;
         }
 
+        /// <summary>
+        /// 注册网络通信处理函数: the store's offers, kept as GameStore's kuaFuStoreData, reach InitStorePanel; a buy's
+        /// offer with the counts bought reaches SetGoodsBuyNums.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_GETKUAFUSHOPITEMS, e =>
+            {
+                GameStore.instance.kuaFuStoreData = DataHelperEx.BytesToObject<RespondKFSecretStoreData>(e.bytesData, 0, e.bytesData.Length) ?? new RespondKFSecretStoreData();
+                InitStorePanel(GameStore.instance.kuaFuStoreData);
+            });
+            RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_BUYKUAFUSHOPITEM, e => SetGoodsBuyNums(DataHelperEx.BytesToObject<KFSecretStoreData>(e.bytesData, 0, e.bytesData.Length)));
+        }
+
         public override E_UIWindow_Level UIWindowLevel()
         {
             return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;

@@ -90,6 +90,26 @@ namespace AldaRix.GameEngine
             return E_UIWindows_Type.E_UIWindow_ZhiGouStore;
         }
 
+        /// <summary>
+        /// 注册网络通信处理函数: the direct-purchase offers reach InitStorePanel (none, InitStorePanelForNull).
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ZHIGOUHUODONGLIST, e =>
+            {
+                Server.Data.ZhiGouHuoDongList data = DataHelperEx.BytesToObject<Server.Data.ZhiGouHuoDongList>(e.bytesData, 0, e.bytesData.Length);
+                if (data == null)
+                {
+                    InitStorePanelForNull();
+                }
+                else
+                {
+                    InitStorePanel(data);
+                }
+            });
+        }
+
         public override E_UIWindow_Level UIWindowLevel()
         {
             return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;

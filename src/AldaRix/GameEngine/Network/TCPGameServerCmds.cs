@@ -828,5 +828,9 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_EPIGRAPH_RECYCLE = 15062,
         // A change of the role's money (roleID:moneyType:value, the type by MoneyTypes), told after each.
         CMD_SPR_MONEYCHANGE = 31772,
+        // The cross-server store's offers and a buy there, the castle feast's NPC clicked, sent as bare numbers.
+        CMD_SPR_GETKUAFUSHOPITEMS = 1965,
+        CMD_SPR_BUYKUAFUSHOPITEM = 1966,
+        CMD_SPR_CLICKYANHUINPC = 734,
     }
 }
