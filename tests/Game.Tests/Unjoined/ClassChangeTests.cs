@@ -3,6 +3,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
+using Game.Tests.Players;
 using Game.Tests.World;
 using ServerStandIn;
 using Xunit;
@@ -19,16 +20,28 @@ namespace Game.Tests.Unjoined
         public ClassChangeTests(InWorld world)
         {
             m_World = world;
-            world.Seed = new Seed { Level = 60, UserMoney = 10, Goods = { new Seed.SeedGoods { GoodsID = 3001, GCount = 2 } } };
+            world.Seed = new Seed { Level = 60, UserMoney = 10, Goods = { new Seed.SeedGoods { GoodsID = 6613, GCount = 1 } } };
             world.EnterWorld();
         }
 
-        // Occupation 1 chosen and confirmed in the class change window: the stand-in takes the stone's goods (3001 x2)
-        // and changes the class; the window tells it and the game goes back to the login. A second change is refused
-        // till ChangeOccupationLimitTime has passed.
+        // Occupation 1 chosen and confirmed in the class change window: the stand-in takes the stone (goods 6613)
+        // and changes the class; the window tells it and the game goes back to the login. Another role is refused its
+        // own class, a change within ChangeOccupationLimitTime of its last, and one it cannot pay for (no stone, and
+        // none of its 20 diamonds).
         [Fact]
         public void TheClassChangeWindowChangesTheRolesClass()
         {
+            using (OtherPlayer other = new OtherPlayer(m_World.Servers, "changer", "Changer", r => r.Seeded = true))
+            {
+                other.Send(TCPGameServerCmds.CMD_SPR_CHANGE_OCC, "0:1");
+                Assert.Equal("-1:0", other.NextText(TCPGameServerCmds.CMD_SPR_CHANGE_OCC));
+                other.Send(TCPGameServerCmds.CMD_SPR_CHANGE_OCC, "2:1");
+                Assert.Equal("-3:2", other.NextText(TCPGameServerCmds.CMD_SPR_CHANGE_OCC));
+                m_World.Store.Change(other.Role, r => r.Answers.ClassChangedAt = System.DateTime.Now.Ticks);
+                other.Send(TCPGameServerCmds.CMD_SPR_CHANGE_OCC, "2:1");
+                Assert.Equal("-2:2", other.NextText(TCPGameServerCmds.CMD_SPR_CHANGE_OCC));
+                Assert.Equal(0, other.Role.Occupation);
+            }
             Store.Role role = m_World.Store.Find(Global.Data.RoleID);
             Open<OccupationChangeUILogic>(E_UIWindows_Type.E_UIWindows_Change_Occupation);
             Press("Grid/1");
@@ -36,7 +49,7 @@ namespace Game.Tests.Unjoined
             Press("HelpPanel/BtnConfirm/BtnOccupactionChange");
             Assert.True(RunUntil(() => Shown("Msgbox/Context") != null && Text("Msgbox/Context") == "STR_GONGXINIZHIYEBIAN410"));
             Assert.Equal(1, role.Occupation);
-            Assert.DoesNotContain(role.Goods, g => g.GoodsID == 3001);
+            Assert.DoesNotContain(role.Goods, g => g.GoodsID == 6613);
             Assert.Equal(ServerStandIn.Fight.FirstSkills(1).First(), role.Skills.First().SkillID);
             Assert.True(role.Answers.ClassChangedAt > 0);
             Press("Msgbox/BtnOk");
