@@ -523,6 +523,11 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SHILINGJIANGLI, e => TaskManager.SYSJTaskData = DataHelperEx.BytesToObject<Server.Data.KF_Info>(e.bytesData, 0, e.bytesData.Length));
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JIESHOUSYRW, e => TaskManager.UpdateSYSJTaskDate(DataHelperEx.BytesToObject<Server.Data.KF_TaskData>(e.bytesData, 0, e.bytesData.Length)));
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_FANSHENGWU, e => TaskManager.GiveUpTaskDate(AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[0])));
+        // The role's asks to buy, which the chat's ask panel shows (ChatManager.requestGoodList).
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_REQUESTBUY_MYGOODLIST, delegate(MUSocketConnectEventArgs e)
+        {
+            ChatManager.GetInstance().requestGoodList = DataHelperEx.BytesToObject<System.Collections.Generic.List<Server.Data.RequestBuyGood>>(e.bytesData, 0, e.bytesData.Length);
+        });
         RegisterSocialEvents();
     }
 

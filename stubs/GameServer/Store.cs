@@ -140,6 +140,11 @@ namespace ServerStandIn
             /// The bounty tasks (BountyRecord.cs).
             /// </summary>
             public BountyRecord Bounty { get; set; } = new BountyRecord();
+
+            /// <summary>
+            /// The class change, the firecracker draws and the stores' buys (AnswerRecord.cs).
+            /// </summary>
+            public AnswerRecord Answers { get; set; } = new AnswerRecord();
         }
 
         /// <summary>

@@ -836,5 +836,9 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_RA_GET_ACTIIVITY_INFO = 3333,
         CMD_SPR_RA_TAKE_LOGIN_AWARD = 3334,
         CMD_SPR_RA_TAKE_TASK_AWARD = 3335,
+        // The cross-server store's offers and a buy there, the castle feast's NPC clicked, sent as bare numbers.
+        CMD_SPR_GETKUAFUSHOPITEMS = 1965,
+        CMD_SPR_BUYKUAFUSHOPITEM = 1966,
+        CMD_SPR_CLICKYANHUINPC = 734,
     }
 }
