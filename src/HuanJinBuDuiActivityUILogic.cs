@@ -16,6 +16,16 @@ using Server.Data;
 /// </summary>
 public class HuanJinBuDuiActivityUILogic : ActivityShowUIBaseLogic
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the cross-server world's conditions and the bosses alive reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_KUAFU_CONDITION, e => HandleMsg());
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_KFSMONSTER_ITEM, e => RefreshInfo(DataHelperEx.BytesToObject<KuaFuMonsterStateList>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     #region 组件
     protected const string n_TopSp = "TopSp";
     protected UISprite m_TopSp = null;

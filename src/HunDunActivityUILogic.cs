@@ -21,6 +21,16 @@ using AldaRix.UIEngine;
 /// </summary>
 public class HunDunActivityUILogic : ActivityShowUIBaseLogic
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the cross-server world's conditions and the bosses alive reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_KUAFU_CONDITION, e => HandleMsg());
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_KFSMONSTER_ITEM, e => HandleInfo(DataHelperEx.BytesToObject<KuaFuMonsterStateList>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     protected const string n_ActivityLeftTimeLb = "ActivityLeftTimeLb";
 
     private const string ModelObj = "ModelObj";

@@ -20,6 +20,15 @@ using AldaRix.GameFramework;
 /// </summary>
 public class KuaFuMainUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the cross-server world's conditions reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_KUAFU_CONDITION, e => HandleKuaFuCondition(DataHelperEx.BytesToObject<KuaFuCondition>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     #region  静态变量
 
     const string KuaFuZhanTipsBtnEnter = "KuaFuZhanTipsBtnEnter";
@@ -74,8 +83,8 @@ public class KuaFuMainUILogic : SelroRel
     #endregion
 
     /// <summary>
-    /// Static copy of the condition that IsKuaFuOver and IsKuaFuOpen read. Nothing in this class
-    /// assigns it; the instance field condition is set separately by HandleKuaFuCondition.
+    /// Static copy of the condition that IsKuaFuOver and IsKuaFuOpen read, set by the play zone as
+    /// each answer comes; the instance field condition is set separately by HandleKuaFuCondition.
     /// </summary>
     public static Server.Data.KuaFuCondition kuaFuCondition; 
 

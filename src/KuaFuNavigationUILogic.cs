@@ -12,6 +12,15 @@ using UnityEngine;
 /// </summary>
 public class KuaFuNavigationUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the cross-server world's conditions reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_KUAFU_CONDITION, e => HandleMsg());
+    }
+
     #region 声明控件名字
 
     private const string huanshuyuan        = "huanshuyuan";

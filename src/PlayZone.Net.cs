@@ -488,6 +488,11 @@ public partial class PlayZone
                 GoodsManager.AddSoulStoneByBagID(moved.m_dest_type, moved.m_goodsData);
             }
         });
+        // The cross-server world's conditions, kept for the checks that read them (KuaFuMainUILogic.IsKuaFuOpen).
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GET_KUAFU_CONDITION, delegate(MUSocketConnectEventArgs e)
+        {
+            KuaFuMainUILogic.kuaFuCondition = DataHelperEx.BytesToObject<Server.Data.KuaFuCondition>(e.bytesData, 0, e.bytesData.Length);
+        });
         RegisterSocialEvents();
     }
 }

@@ -191,6 +191,18 @@ namespace ServerStandIn
             return monsters;
         }
 
+        /// <summary>
+        /// The monsters of that id on the map where they stand, alive (1) or a body waiting to leave (0), for what other
+        /// areas tell of them.
+        /// </summary>
+        public List<KuaFuMonsterState> MonsterStates(int mapCode, int code)
+        {
+            lock (m_Lock)
+            {
+                return MonstersOf(mapCode).Where(m => m.Code == code).Select(m => new KuaFuMonsterState { MapCode = mapCode, MonsterID = code, MonsterState = m.Life > 0 ? 1 : 0, MonsterX = m.X, MonsterY = m.Y }).ToList();
+            }
+        }
+
         private Monster NewMonster(int code, int mapCode, int x, int y)
         {
             MonsterVO row;
