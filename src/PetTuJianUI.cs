@@ -13,6 +13,15 @@ using AldaRix.GameEngine.Network;
 
 public class PetTuJianUI : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the pets the role has had (their goods ids) reach the catalogue while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_FAIRY_GET_TUJIAN_PROP, e => HandlePetTujian(DataHelperEx.BytesToObject<List<int>>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     private const string PetShowGetItemTmp = "PetShowGetItemTmp";
 
     private const string PetShowNotGetItemTmp = "PetShowNotGetItemTmp";

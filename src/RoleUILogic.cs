@@ -23,6 +23,15 @@ public enum RefreshUIBecause
 
 public class RoleUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the answer to a reset of the attribute points reaches the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_CLEARPOINT, e => NotifyResult(Global.SafeConvertToInt32(e.fields[0])));
+    }
+
     #region Constanct
     private const string RightAnchor = "RightAnchor";
     private const string ShuXingBtn = "ShuXingBtn";

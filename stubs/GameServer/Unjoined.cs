@@ -1,0 +1,89 @@
+// Stand-in for the game's servers: answers to readers of the growth and role windows that had none: the pets'
+// catalogue (CMD_SPR_FAIRY_GET_TUJIAN_PROP roleID) answers the goods ids of the pets the role has (goods of category 9,
+// in the bag or on battle), a protobuf list of int; a reset of the attribute points (CMD_SPR_CLEARPOINT roleID) frees
+// the points put into the four attributes, for the system parameter XiDianCost of the role's diamonds (UserMoney) above
+// the level MianFeiXiDian, free up to it, and answers ret (0 done, the properties told again; -1 no point put; -2 too
+// few diamonds).
+using System.Collections.Generic;
+using System.Linq;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using Server.Data;
+
+namespace ServerStandIn
+{
+    public sealed class Unjoined : ICommandArea
+    {
+        private const int PetCategory = 9;
+
+        // The answer to a reset of the points: done, no point put, too few diamonds.
+        private const int PointsCleared = 0;
+        private const int NoPointPut = -1;
+        private const int TooFewDiamonds = -2;
+
+        public void Register(CommandTable table)
+        {
+            table.Add(TCPGameServerCmds.CMD_SPR_FAIRY_GET_TUJIAN_PROP, PetCatalogue);
+            table.Add(TCPGameServerCmds.CMD_SPR_CLEARPOINT, ClearPoints);
+        }
+
+        /// <summary>
+        /// roleID: the pets the role has, by goods id.
+        /// </summary>
+        private static void PetCatalogue(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            List<int> pets = connection.Server.Store.Read(role, r => r.Goods.Where(g => g.Site == Pets.BattleSite || IsPet(g.GoodsID)).Select(g => g.GoodsID).Distinct().ToList());
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_FAIRY_GET_TUJIAN_PROP, pets);
+        }
+
+        /// <summary>
+        /// roleID: the attribute points put back free.
+        /// </summary>
+        private static void ClearPoints(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int free;
+            int.TryParse(ConfigRows.SystemParam("MianFeiXiDian"), out free);
+            int cost;
+            int.TryParse(ConfigRows.SystemParam("XiDianCost"), out cost);
+            int ret = NoPointPut;
+            connection.Server.Store.Change(role, r =>
+            {
+                Growth g = r.Growth;
+                int fee = r.Level > free ? cost : 0;
+                if (g.Strength + g.Intelligence + g.Dexterity + g.Constitution <= 0)
+                {
+                    return;
+                }
+                if (r.UserMoney < fee)
+                {
+                    ret = TooFewDiamonds;
+                    return;
+                }
+                r.UserMoney -= fee;
+                g.Strength = g.Intelligence = g.Dexterity = g.Constitution = 0;
+                ret = PointsCleared;
+            });
+            connection.Send(TCPGameServerCmds.CMD_SPR_CLEARPOINT, ret.ToString());
+            if (ret == PointsCleared)
+            {
+                Properties.SendProperties(connection, role);
+            }
+        }
+
+        private static bool IsPet(int goodsID)
+        {
+            GoodVO row = Growb.GoodsRow(goodsID);
+            return row != null && row.Categoriy == PetCategory;
+        }
+    }
+}
