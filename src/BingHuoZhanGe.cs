@@ -14,6 +14,15 @@ using AldaRix.GameFramework.Logic;
 /// </summary>
 public class BingHuoZhanGe : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the battle's info (selfScore:entered:topName:topScore) reaches the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_QUEY_BATTLE_INFO, e => NotifyHuoDongData(e.fields[0], Global.SafeConvertToInt32(e.fields[1]), e.fields[2], e.fields[3]));
+    }
+
     const string n_Btn_Help = "Btn_Help";
     const string n_Btn_Submit = "Btn_Submit";
     const string n_Btn_CloseHelp = "Btn_CloseHelp";

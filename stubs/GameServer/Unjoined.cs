@@ -1,4 +1,6 @@
-// Stand-in for the game's servers: answers to readers of the growth and role windows that had none: the pets'
+// Stand-in for the game's servers: answers whose readers in the client had none. The camp battle's info
+// (CMD_QUEY_BATTLE_INFO roleID) answers selfScore:entered:topName:topScore, none kept (-1:0:-1:-1): the battle is not
+// run. The pets'
 // catalogue (CMD_SPR_FAIRY_GET_TUJIAN_PROP roleID) answers the goods ids of the pets the role has (goods of category 9,
 // in the bag or on battle), a protobuf list of int; a reset of the attribute points (CMD_SPR_CLEARPOINT roleID) frees
 // the points put into the four attributes, for the system parameter XiDianCost of the role's diamonds (UserMoney) above
@@ -25,6 +27,18 @@ namespace ServerStandIn
         {
             table.Add(TCPGameServerCmds.CMD_SPR_FAIRY_GET_TUJIAN_PROP, PetCatalogue);
             table.Add(TCPGameServerCmds.CMD_SPR_CLEARPOINT, ClearPoints);
+            table.Add(TCPGameServerCmds.CMD_QUEY_BATTLE_INFO, BattleInfo);
+        }
+
+        /// <summary>
+        /// roleID: no score is kept, no one has entered.
+        /// </summary>
+        private static void BattleInfo(Connection connection, Request request)
+        {
+            if (Leader.Of(connection, request) != null)
+            {
+                connection.Send(TCPGameServerCmds.CMD_QUEY_BATTLE_INFO, "-1:0:-1:-1");
+            }
         }
 
         /// <summary>
