@@ -13,6 +13,20 @@ using UnityEngine;
 /// </summary>
 public class MoNengYaoSaiLogic : ActivityShowUIBaseLogic
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the activity's time left and its boss's life (lastTime:curHp:totalHp) reach the window
+    /// while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmd.CMD_NVSHEN_TIME_REQUEST, e =>
+        {
+            HandleActivityLastTime(Global.SafeConvertToInt64(e.fields[0]));
+            HandleBossInfo(Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]));
+        });
+    }
+
     private const string Model3D = "Model3D";
     private GameObject m_Model3D;
 

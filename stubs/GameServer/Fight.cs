@@ -203,6 +203,18 @@ namespace ServerStandIn
             }
         }
 
+        /// <summary>
+        /// The life and its limit of the first monster of that id alive on the map; 0 and 0 when none lives.
+        /// </summary>
+        public int[] LifeOf(int mapCode, int code)
+        {
+            lock (m_Lock)
+            {
+                Monster monster = MonstersOf(mapCode).FirstOrDefault(m => m.Code == code && m.Life > 0);
+                return monster != null ? new[] { monster.Life, monster.MaxLife } : new[] { 0, 0 };
+            }
+        }
+
         private Monster NewMonster(int code, int mapCode, int x, int y)
         {
             MonsterVO row;

@@ -1,13 +1,17 @@
 // Stand-in for the game's servers: answers whose readers in the client had none. The camp battle's info
 // (CMD_QUEY_BATTLE_INFO roleID) answers selfScore:entered:topName:topScore, none kept (-1:0:-1:-1): the battle is not
-// run. The pets'
-// catalogue (CMD_SPR_FAIRY_GET_TUJIAN_PROP roleID) answers the goods ids of the pets the role has (goods of category 9,
-// in the bag or on battle), a protobuf list of int; a reset of the attribute points (CMD_SPR_CLEARPOINT roleID) frees
-// the points put into the four attributes, for the system parameter XiDianCost of the role's diamonds (UserMoney) above
-// the level MianFeiXiDian, free up to it, and answers ret (0 done, the properties told again; -1 no point put; -2 too
-// few diamonds).
+// run. The fortress of the mo neng (CMD_NVSHEN_TIME_REQUEST roleID, team 1005 of ActivityAll) answers
+// lastTime:curHp:totalHp: the milliseconds left of its row's time today (each OpenTime start and the row's ready,
+// battle and clear seconds), 0 outside it, and the life of its boss on its map as the fight has it (0:0 when none
+// lives). The pets' catalogue (CMD_SPR_FAIRY_GET_TUJIAN_PROP roleID) answers the goods ids of the pets the role has
+// (goods of category 9, in the bag or on battle), a protobuf list of int. A reset of the attribute points
+// (CMD_SPR_CLEARPOINT roleID) frees the points put into the four attributes, for the system parameter XiDianCost of
+// the role's diamonds (UserMoney) above the level MianFeiXiDian, free up to it, and answers ret (0 done, the properties
+// told again; -1 no point put; -2 too few diamonds).
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
@@ -28,6 +32,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_FAIRY_GET_TUJIAN_PROP, PetCatalogue);
             table.Add(TCPGameServerCmds.CMD_SPR_CLEARPOINT, ClearPoints);
             table.Add(TCPGameServerCmds.CMD_QUEY_BATTLE_INFO, BattleInfo);
+            table.Add(TCPGameServerCmd.CMD_NVSHEN_TIME_REQUEST, FortressTime);
         }
 
         /// <summary>
@@ -39,6 +44,31 @@ namespace ServerStandIn
             {
                 connection.Send(TCPGameServerCmds.CMD_QUEY_BATTLE_INFO, "-1:0:-1:-1");
             }
+        }
+
+        /// <summary>
+        /// roleID: the time left of the fortress's row and its boss's life.
+        /// </summary>
+        private static void FortressTime(Connection connection, Request request)
+        {
+            XElement row = ConfigRows.Rows("Config/ActivityAll.xml", "ActivityAll").FirstOrDefault(r => ConfigRows.Int(r, "ActivityTeam") == (int)ActivityTeamType.MoNengYaoSai);
+            if (Leader.Of(connection, request) == null || row == null)
+            {
+                return;
+            }
+            TimeSpan length = TimeSpan.FromSeconds(ConfigRows.Int(row, "ReadyTime") + ConfigRows.Int(row, "BattleTime") + ConfigRows.Int(row, "ClearTime"));
+            TimeSpan now = DateTime.Now.TimeOfDay;
+            long left = 0;
+            foreach (string start in ConfigRows.Str(row, "OpenTime").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                TimeSpan begin = TimeSpan.Parse(start);
+                if (now >= begin && now < begin + length)
+                {
+                    left = (long)(begin + length - now).TotalMilliseconds;
+                }
+            }
+            int[] life = connection.Server.Area<Fight>().LifeOf(ConfigRows.Int(row, "HuoDongMap"), ConfigRows.Int(row, "BossId"));
+            connection.Send(TCPGameServerCmd.CMD_NVSHEN_TIME_REQUEST, left + ":" + life[0] + ":" + life[1]);
         }
 
         /// <summary>
