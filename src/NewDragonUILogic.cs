@@ -17,11 +17,14 @@ using System;
 public class NewDragonUILogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the dig log and the answer to digging reach the window while it is open.
+    /// 注册网络通信处理函数: the dig log, the answer to digging and the double points' time reach the window while it
+    /// is open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
+        // startTick:endTick:type
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_JULONG_MULTIPLE_TIME, e => HandleTicks(Global.SafeConvertToInt64(e.fields[0]), Global.SafeConvertToInt64(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_DIG_GET_DIGLOGINFO, e => AddLog(DataHelperEx.BytesToObject<List<DigLog>>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_CTOS_TTOO_DIG, e => ProcessShiPinDigAward(DataHelperEx.BytesToObject<STTOO_DIG_RET>(e.bytesData, 0, e.bytesData.Length)));
         // isFirst:remainTime

@@ -8,7 +8,6 @@
 // place it, alive (1) or not as the fight has it.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Xml.Linq;
@@ -42,7 +41,7 @@ namespace ServerStandIn
             {
                 return;
             }
-            JsonElement setup = Setup();
+            JsonElement setup = Unjoined.EventsPart("KuaFu");
             string[] open = ConfigRows.SystemParam("KuaFuOpen").Split(',');
             int needed = open.Length == 2 ? int.Parse(open[1]) : int.MaxValue;
             int count = connection.Server.Store.RolesIn(role.ZoneID).Count;
@@ -74,14 +73,6 @@ namespace ServerStandIn
                 list.data.AddRange(connection.Server.Area<Fight>().MonsterStates(ConfigRows.Int(row, "HuoDongMap"), ConfigRows.Int(row, "BossId")));
             }
             connection.SendProto(TCPGameServerCmds.CMD_SPR_QUERY_KFSMONSTER_ITEM, list);
-        }
-
-        /// <summary>
-        /// The KuaFu part of events.json beside the program.
-        /// </summary>
-        private static JsonElement Setup()
-        {
-            return JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "events.json"))).RootElement.GetProperty("KuaFu");
         }
     }
 }

@@ -7,13 +7,18 @@
 // (goods of category 9, in the bag or on battle), a protobuf list of int. A reset of the attribute points
 // (CMD_SPR_CLEARPOINT roleID) frees the points put into the four attributes, for the system parameter XiDianCost of
 // the role's diamonds (UserMoney) above the level MianFeiXiDian, free up to it, and answers ret (0 done, the properties
-// told again; -1 no point put; -2 too few diamonds).
+// told again; -1 no point put; -2 too few diamonds). The dragon treasure's double points (CMD_SPR_JULONG_MULTIPLE_TIME
+// roleID:type) answer startTick:endTick:type, today's hours of events.json's DragonDouble part in milliseconds since
+// 1970 of the server's clock.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
+using AldaRix.GameEngine.Network.Tools;
 using Server.Data;
 
 namespace ServerStandIn
@@ -33,6 +38,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_CLEARPOINT, ClearPoints);
             table.Add(TCPGameServerCmds.CMD_QUEY_BATTLE_INFO, BattleInfo);
             table.Add(TCPGameServerCmd.CMD_NVSHEN_TIME_REQUEST, FortressTime);
+            table.Add(TCPGameServerCmds.CMD_SPR_JULONG_MULTIPLE_TIME, DoubleTime);
         }
 
         /// <summary>
@@ -69,6 +75,36 @@ namespace ServerStandIn
             }
             int[] life = connection.Server.Area<Fight>().LifeOf(ConfigRows.Int(row, "HuoDongMap"), ConfigRows.Int(row, "BossId"));
             connection.Send(TCPGameServerCmd.CMD_NVSHEN_TIME_REQUEST, left + ":" + life[0] + ":" + life[1]);
+        }
+
+        /// <summary>
+        /// roleID:type: today's double points time of the treasure's type.
+        /// </summary>
+        private static void DoubleTime(Connection connection, Request request)
+        {
+            if (Leader.Of(connection, request) == null)
+            {
+                return;
+            }
+            string[] hours = EventsPart("DragonDouble").GetProperty("Hours").GetString().Split('-');
+            connection.Send(TCPGameServerCmds.CMD_SPR_JULONG_MULTIPLE_TIME, string.Join(":", Stamp(hours[0]), Stamp(hours[1]), request.IntField(1)));
+        }
+
+        /// <summary>
+        /// The milliseconds since 1970 of the server's clock at that time of today (HH:mm, 24:00 the day's end).
+        /// </summary>
+        private static long Stamp(string time)
+        {
+            TimeSpan at = time == "24:00" ? TimeSpan.FromDays(1) : TimeSpan.Parse(time);
+            return (DateTime.Today.Add(at).Ticks - MyDateTime.Before1970Ticks) / 10000;
+        }
+
+        /// <summary>
+        /// A part of events.json beside the program.
+        /// </summary>
+        public static JsonElement EventsPart(string name)
+        {
+            return JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "events.json"))).RootElement.GetProperty(name);
         }
 
         /// <summary>
