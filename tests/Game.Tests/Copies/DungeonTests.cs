@@ -24,7 +24,7 @@ namespace Game.Tests.Copies
         }
 
         // The copy map's one monster (101, at 2400, 3000) killed with the skill bar, from beside it.
-        private static void KillTheCopysMonster()
+        internal static void KillTheCopysMonster()
         {
             GScene scene = Global.Data.GameScene;
             scene.AutoFindRoad(Global.Data.roleData.MapCode, new Point(2400, 2700));
