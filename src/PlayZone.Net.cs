@@ -528,6 +528,11 @@ public partial class PlayZone
         {
             ChatManager.GetInstance().requestGoodList = DataHelperEx.BytesToObject<System.Collections.Generic.List<Server.Data.RequestBuyGood>>(e.bytesData, 0, e.bytesData.Length);
         });
+        // The cross-server world's conditions, kept for the checks that read them (KuaFuMainUILogic.IsKuaFuOpen).
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GET_KUAFU_CONDITION, delegate(MUSocketConnectEventArgs e)
+        {
+            KuaFuMainUILogic.kuaFuCondition = DataHelperEx.BytesToObject<Server.Data.KuaFuCondition>(e.bytesData, 0, e.bytesData.Length);
+        });
         RegisterSocialEvents();
     }
 
