@@ -189,7 +189,8 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
 
     /// <summary>
     /// 注册网络通信处理函数: the tower's info (result:currentLayer:maxLayer:sweeps:sweepIndex:reboot:record) and a
-    /// sweep's answer (result:sweeps:firstCopy:lastCopy), whose floors' awards the sweep results window shows.
+    /// sweep's answer (result:sweeps:firstCopy:lastCopy), whose floors' awards the sweep results window shows; a
+    /// refused sweep's code shows its hint.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
@@ -201,8 +202,17 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
         });
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_PATA_SWEEP, e =>
         {
-            if (Global.SafeConvertToInt32(e.fields[0]) != 0)
+            // A refusal shows the window's own hint for its code (TowerErrorCodes): no floor passed, too little
+            // gold, no sweep left; the window has none for the others.
+            int result = Global.SafeConvertToInt32(e.fields[0]);
+            if (result != TowerErrorCodes.Success)
             {
+                string hint = result == TowerErrorCodes.NotPassFloor ? "STR_QINGTONGGUANQIANZHICENG5288" : result == TowerErrorCodes.GoldNotEnough ? "STR_JINBIBUZUSAODANG5281"
+                    : result == TowerErrorCodes.SweepTimes ? "STR_SAODANGCISHUBUZU5279" : null;
+                if (hint != null)
+                {
+                    Super.HintMainText(Localization.Get(hint), 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                }
                 return;
             }
             OnSaoDangOver();

@@ -8,6 +8,7 @@ using Mellalia.Xml;
 using AldaRix.Common;
 using AldaRix.Drawing;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 
@@ -76,6 +77,17 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
 
     public ActivityWorldBossUILogic()
     {
+    }
+
+    /// <summary>
+    /// 注册网络通信处理函数: the bosses' kills (by the boss) and their list (by the activity row: each boss's map
+    /// and state) reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYWORLDBOSSINFO, e => RefreshText(DataHelperEx.BytesToObject<Dictionary<int, WorldBossData>>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBOSSINFODICT, e => NotifyResult(DataHelperEx.BytesToObject<Dictionary<int, BossData>>(e.bytesData, 0, e.bytesData.Length), true));
     }
 
     public override E_UIWindows_Type UIWinowsType()

@@ -78,6 +78,17 @@ public class JingJiChangReportLogic : SelroRel {
 	#endregion
 
 	#region 重载函数
+	/// <summary>
+	/// 注册网络通信处理函数: the arena's detail (JingJiDetailData) and the role's reports
+	/// (List<JingJiChallengeInfoData>) that the window asks for as it opens reach it while it is open.
+	/// </summary>
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL, e => DisplayMyInfo(DataHelperEx.BytesToObject<JingJiDetailData>(e.bytesData, 0, e.bytesData.Length)));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_JINGJI_CHALLENGEINFO, e => DisplayMyReport(DataHelperEx.BytesToObject<List<JingJiChallengeInfoData>>(e.bytesData, 0, e.bytesData.Length)));
+	}
+
 	public override E_UIWindows_Type UIWinowsType ()    
 	{
 		return E_UIWindows_Type.E_UIWindow_JingJiChangReport;

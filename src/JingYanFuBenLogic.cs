@@ -21,6 +21,16 @@ public class JingYanFuBenLogic : ActivityShowUIBaseLogic
     {
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the copies' counts (the world keeps them in the role data) redraw the entries line
+    /// while the window is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_GETFUBENTIMES, e => UpdateFubenTabTimes());
+    }
+
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_JingYanFuBen;

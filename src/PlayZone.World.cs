@@ -110,6 +110,11 @@ public partial class PlayZone
                 }
                 return;
             case TCPGameServerCmds.CMD_SPR_TRANSPORT:
+                // The answer to a transport asked for (SpriteTaskTransport counts it, and the leader stays till it comes).
+                if (Global.Data.GameScene != null)
+                {
+                    Global.Data.GameScene.OnTransportRespond();
+                }
                 ChangeMap(DataHelperEx.BytesToObject<SCMapChange>(e.bytesData, 0, e.bytesData.Length));
                 return;
             case TCPGameServerCmds.CMD_SPR_ABANDONTASK:

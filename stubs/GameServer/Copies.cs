@@ -11,7 +11,12 @@
 // name -1 and time 0: the stand-in keeps no ranks; open 1 for a copy whose MinLevel the role has). The battle
 // activities' info, the devil square's (CMD_SPR_QUERYDAIMONSQUAREINFO roleID) and the blood castle's
 // (CMD_BLOODCASTLE_INFO roleID), answers selfScore:entered:topName:topScore, the entries today of the copy its
-// ActivityAll team enters (HuoDongMap) and -1 for the scores and name the stand-in keeps none of.
+// ActivityAll team enters (HuoDongMap) and -1 for the scores and name the stand-in keeps none of. A sweep
+// (CMD_SPR_SAODANGFUBEN roleID:mapCode:fuBenID:huiShou:times) of a copy the role has passed (its stars) counts as that
+// many entries and passes and gives the row's RewardGoods as each pass does; each sweep takes the sweep tickets of the
+// system parameter FubenSweppGoods ("goodsID,count") the bag holds and, for those it lacks, FubenSwepp's price each, from
+// Gold and then UserMoney. It answers roleID:result: 0 swept, -1 the copy not passed, -2 too few entries left today, -3
+// the tickets or their price not held, -5 no room in the bag; then the counts again (CMD_GETFUBENTIMES).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,11 +36,25 @@ namespace ServerStandIn
         /// </summary>
         private const int PassSeconds = 3;
 
+        /// <summary>
+        /// How long a passed floor with a floor after it (DownCopyID) keeps its role: past the 10 seconds the lost
+        /// tower's result window counts before it asks for the next floor or leaves.
+        /// </summary>
+        private const int FloorSeconds = 15;
+
+        /// <summary>
+        /// The NPC whose script 10 leaves the copy or activity map the role is in.
+        /// </summary>
+        private const int LeaveNpc = 1000000;
+
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_GETFUBENTIMES, Times);
             table.Add(TCPGameServerCmds.CMD_SPR_ENTERFUBEN, Enter);
             table.Add(TCPGameServerCmds.CMD_SPR_QUERYFUBENINFO, Info);
+            table.Add(TCPGameServerCmds.CMD_SPR_SAODANGFUBEN, Sweep);
+            table.Add(TCPGameServerCmds.CMD_SPR_RUNNPCSCRIPT, RunNpcScript);
+            table.Add(TCPGameServerCmds.CMD_SPR_LOST_TOWER_ENTER_NEXT_FLOOR, NextFloor);
             table.Add(TCPGameServerCmds.CMD_SPR_QUERYDAIMONSQUAREINFO, ActivityInfo(1000));
             table.Add(TCPGameServerCmds.CMD_BLOODCASTLE_INFO, ActivityInfo(1001));
         }
@@ -43,6 +62,15 @@ namespace ServerStandIn
         public static XElement Row(int fuBenID)
         {
             return ConfigRows.Row(Table, "Copy", fuBenID);
+        }
+
+        /// <summary>
+        /// The goods a pass of the copy gives: its row's RewardGoods, goods ids separated by '|', one each.
+        /// </summary>
+        public static List<Seed.SeedGoods> Awards(XElement row)
+        {
+            return ConfigRows.Str(row, "RewardGoods").Split('|', StringSplitOptions.RemoveEmptyEntries)
+                .Select(id => new Seed.SeedGoods { GoodsID = int.Parse(id), GCount = 1, Binding = 1 }).ToList();
         }
 
         public static int Today()
@@ -154,11 +182,18 @@ namespace ServerStandIn
         private static void Enter(Connection connection, Request request)
         {
             Store.Role role = Leader.Of(connection, request);
-            if (role == null)
+            if (role != null)
             {
-                return;
+                Enter(connection, role, request.IntField(1));
             }
-            int fuBenID = request.IntField(1);
+        }
+
+        /// <summary>
+        /// The role enters the copy: answered roleID:result; entered, the copy counts, the counts are told again and
+        /// the role goes to the copy's map.
+        /// </summary>
+        private static void Enter(Connection connection, Store.Role role, int fuBenID)
+        {
             XElement row = Row(fuBenID);
             int mapCode = ConfigRows.Int(row, "MapCode");
             int posX, posY;
@@ -183,14 +218,7 @@ namespace ServerStandIn
                 else
                 {
                     count.EnterNum++;
-                    if (r.Copies.InCopy == 0)
-                    {
-                        r.Copies.FromMap = r.MapCode;
-                        r.Copies.FromX = r.PosX;
-                        r.Copies.FromY = r.PosY;
-                    }
-                    r.Copies.InCopy = fuBenID;
-                    r.Copies.Kills = 0;
+                    Carry(r, fuBenID);
                     counts = DataOf(r);
                 }
             });
@@ -200,6 +228,121 @@ namespace ServerStandIn
                 connection.SendProto(TCPGameServerCmds.CMD_GETFUBENTIMES, counts);
                 MapSettings.Landing(mapCode, out posX, out posY);
                 World.ChangeMap(connection, mapCode, posX, posY);
+            }
+        }
+
+        /// <summary>
+        /// The role is in the copy (or activity map) now, under the store's lock: coming from outside one, where it
+        /// stands is kept to go back to.
+        /// </summary>
+        public static void Carry(Store.Role role, int inCopy)
+        {
+            if (role.Copies.InCopy == 0)
+            {
+                role.Copies.FromMap = role.MapCode;
+                role.Copies.FromX = role.PosX;
+                role.Copies.FromY = role.PosY;
+            }
+            role.Copies.InCopy = inCopy;
+            role.Copies.Kills = 0;
+        }
+
+        /// <summary>
+        /// roleID:npcID:scriptID. Script 10 of NPC 1000000 (a copy's or an activity's leave button) takes the role back
+        /// from the copy or activity map it is in; script 600 of a map (the altar's entry) takes the altar row's
+        /// NeedGoods of its UserMoney and carries it there. Others are not answered.
+        /// </summary>
+        private static void RunNpcScript(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int mapCode = request.IntField(1);
+            XElement altar = request.IntField(2) == 600 ? Bosses.Altar(mapCode) : null;
+            int posX = 0, posY = 0;
+            bool entered = false;
+            if (mapCode == LeaveNpc && request.IntField(2) == 10)
+            {
+                Leave(connection, role.Copies.InCopy);
+                return;
+            }
+            if (altar != null && MapSettings.Landing(mapCode, out posX, out posY))
+            {
+                connection.Server.Store.Change(role, r =>
+                {
+                    entered = Award.Take(r, 40, ConfigRows.Int(altar, "NeedGoods"));
+                    if (entered)
+                    {
+                        Carry(r, mapCode);
+                    }
+                });
+            }
+            if (!entered)
+            {
+                connection.Server.Log("{0} -> {1}: role {2} cannot run script {3} of {4}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, request.IntField(2), mapCode);
+                return;
+            }
+            World.ChangeMap(connection, mapCode, posX, posY);
+        }
+
+        private static void Sweep(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            XElement row = Row(request.IntField(2));
+            int times = Math.Max(1, request.IntField(4));
+            List<Seed.SeedGoods> goods = Enumerable.Range(0, times).SelectMany(i => Awards(row)).ToList();
+            KeyValuePair<int, int> ticket = Growth.Costs(ConfigRows.SystemParam("FubenSweppGoods")).FirstOrDefault();
+            int price = ConfigRows.SystemParam("FubenSwepp").Split(',').Select(p => int.TryParse(p, out int v) ? v : 0).First();
+            GameServers server = connection.Server;
+            int result = 0;
+            List<SCModGoods> used = null;
+            List<Store.Goods> added = new List<Store.Goods>();
+            List<FuBenData> counts = null;
+            server.Store.Change(role, r =>
+            {
+                CopyRecord.Count count = row != null ? CountOf(r, row) : null;
+                int tickets = Math.Min(Growth.Held(r, ticket.Key), times * ticket.Value);
+                int owed = (times * ticket.Value - tickets) * price;
+                if (count == null || count.StarCount <= 0)
+                {
+                    result = -1;
+                }
+                else if (ConfigRows.Int(row, "EnterNumber") > 0 && count.EnterNum + times > ConfigRows.Int(row, "EnterNumber"))
+                {
+                    result = -2;
+                }
+                else if (r.Gold + r.UserMoney < owed)
+                {
+                    result = -3;
+                }
+                else if (!Award.HasRoom(r, goods.Count))
+                {
+                    result = -5;
+                }
+                else
+                {
+                    used = Growth.Take(r, new[] { new KeyValuePair<int, int>(ticket.Key, tickets) });
+                    int fromGold = Math.Min(r.Gold, owed);
+                    Award.Take(r, 50, fromGold);
+                    Award.Take(r, 40, owed - fromGold);
+                    count.EnterNum += times;
+                    count.FinishNum += times;
+                    added = Award.Give(server.Store, r, goods);
+                    counts = DataOf(r);
+                }
+            });
+            Growth.Send(connection, used);
+            Award.Send(connection, added);
+            connection.Send(TCPGameServerCmds.CMD_SPR_SAODANGFUBEN, role.RoleID + ":" + result);
+            if (counts != null)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_GETFUBENTIMES, counts);
             }
         }
 
@@ -217,8 +360,7 @@ namespace ServerStandIn
                 return;
             }
             int monsters = MapSettings.Monsters(mapCode).Sum(s => s.Num);
-            List<Seed.SeedGoods> goods = ConfigRows.Str(row, "RewardGoods").Split('|', StringSplitOptions.RemoveEmptyEntries)
-                .Select(id => new Seed.SeedGoods { GoodsID = int.Parse(id), GCount = 1, Binding = 1 }).ToList();
+            List<Seed.SeedGoods> goods = Awards(row);
             GameServers server = connection.Server;
             bool passed = false;
             List<Store.Goods> added = new List<Store.Goods>();
@@ -237,19 +379,38 @@ namespace ServerStandIn
             {
                 return;
             }
-            server.Log("role {0} passed copy {1}", role.RoleID, role.Copies.InCopy);
+            int fuBenID = role.Copies.InCopy;
+            server.Log("role {0} passed copy {1}", role.RoleID, fuBenID);
             Award.Send(connection, added);
             connection.SendProto(TCPGameServerCmds.CMD_GETFUBENTIMES, counts);
-            Task.Delay(TimeSpan.FromSeconds(PassSeconds)).ContinueWith(t => Leave(connection));
+            Task.Delay(TimeSpan.FromSeconds(ConfigRows.Int(row, "DownCopyID") > 0 ? FloorSeconds : PassSeconds)).ContinueWith(t => Leave(connection, fuBenID));
         }
 
         /// <summary>
-        /// The role of the connection leaves the copy it is in for the map and place it came from.
+        /// roleID:fuBenID, from the lost tower's result window: the role, in a floor it has passed whose row names a
+        /// floor after it (DownCopyID), enters that floor as a copy; otherwise it is not answered.
         /// </summary>
-        public static void Leave(Connection connection)
+        private static void NextFloor(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            XElement row = role != null ? Row(role.Copies.InCopy) : null;
+            int next = ConfigRows.Int(row, "DownCopyID");
+            if (row == null || next <= 0 || role.Copies.Kills < MapSettings.Monsters(ConfigRows.Int(row, "MapCode")).Sum(s => s.Num))
+            {
+                connection.Server.Log("{0} -> {1}: no passed floor with a floor after it, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                return;
+            }
+            Enter(connection, role, next);
+        }
+
+        /// <summary>
+        /// The role of the connection leaves the copy (or activity map) it is in, when that is still the one given, for
+        /// the map and place it came from.
+        /// </summary>
+        public static void Leave(Connection connection, int inCopy)
         {
             Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
-            if (role == null || role.Copies.InCopy == 0)
+            if (role == null || inCopy == 0 || role.Copies.InCopy != inCopy)
             {
                 return;
             }

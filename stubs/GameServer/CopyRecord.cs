@@ -65,6 +65,33 @@ namespace ServerStandIn
         public int ArenaChallenges { get; set; }
 
         /// <summary>
+        /// A fight of the arena as the role keeps it (JingJiChallengeInfoData): its kind (a challenge won or lost, a
+        /// defence won or lost), the other's name, the role's rank before and after.
+        /// </summary>
+        public sealed class ArenaReport
+        {
+            public int Type { get; set; }
+
+            public string Name { get; set; }
+
+            public int OldRank { get; set; }
+
+            public int Rank { get; set; }
+        }
+
+        /// <summary>
+        /// The role's arena reports, the oldest first.
+        /// </summary>
+        public List<ArenaReport> ArenaReports { get; set; } = new List<ArenaReport>();
+
+        /// <summary>
+        /// The world bosses the role has killed on BossKillDay, by the boss (MonsterVO id).
+        /// </summary>
+        public int BossKillDay { get; set; }
+
+        public Dictionary<int, int> BossKills { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
         /// A role of the arena that no account plays (a seed file's rival).
         /// </summary>
         public sealed class Rival

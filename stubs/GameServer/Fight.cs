@@ -54,6 +54,7 @@ namespace ServerStandIn
             public int MaxLife;
             public int Life;
             public int MonsterType;
+            public string Killer = string.Empty;
         }
 
         private sealed class Pack
@@ -163,6 +164,29 @@ namespace ServerStandIn
                 skills.AddRange(byOccupation[occupation].Split(',').Select(int.Parse));
             }
             return skills;
+        }
+
+        /// <summary>
+        /// The shipped MonsterVO row of the code; null for none.
+        /// </summary>
+        public MonsterVO RowOf(int code)
+        {
+            MonsterVO row;
+            return m_MonsterRows.TryGetValue(code, out row) ? row : null;
+        }
+
+        /// <summary>
+        /// How many monsters of the code stand alive on the map, and the name of the role that killed one there last
+        /// (empty for none).
+        /// </summary>
+        public int Alive(int mapCode, int code, out string killer)
+        {
+            lock (m_Lock)
+            {
+                List<Monster> monsters = MonstersOf(mapCode).Where(m => m.Code == code).ToList();
+                killer = monsters.Select(m => m.Killer).LastOrDefault(k => k.Length > 0) ?? string.Empty;
+                return monsters.Count(m => m.Life > 0);
+            }
         }
 
         /// <summary>
@@ -402,8 +426,10 @@ namespace ServerStandIn
             long experience = 0;
             server.Store.Change(role, r => experience = r.Experience += gain);
             connection.Send(TCPGameServerCmds.CMD_SPR_EXPCHANGE, string.Join(":", role.RoleID, experience, role.Level, gain, 0, 0, 1));
+            monster.Killer = role.Name;
             Tasks.MonsterKilled(connection, monster.Code);
             Copies.MonsterKilled(connection, monster.MapCode);
+            Bosses.MonsterKilled(connection, monster.Code);
             Pack pack = null;
             if (server.Settings.DropGoodsID > 0)
             {

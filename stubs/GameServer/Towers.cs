@@ -81,8 +81,7 @@ namespace ServerStandIn
             server.Store.Change(role, r =>
             {
                 swept = floors.Where(id => Floor(id) <= r.Copies.WanMoFloor).ToList();
-                List<Seed.SeedGoods> goods = swept.SelectMany(id => ConfigRows.Str(Copies.Row(id), "RewardGoods").Split('|', StringSplitOptions.RemoveEmptyEntries))
-                    .Select(id => new Seed.SeedGoods { GoodsID = int.Parse(id), GCount = 1, Binding = 1 }).ToList();
+                List<Seed.SeedGoods> goods = swept.SelectMany(id => Copies.Awards(Copies.Row(id))).ToList();
                 sweeps = Sweeps(r);
                 if (swept.Count == 0)
                 {

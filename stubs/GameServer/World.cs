@@ -7,6 +7,7 @@
 // map (CMD_SPR_NEWUSER).
 // The map table's costs are not read: a change costs nothing.
 using System;
+using System.Linq;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -25,10 +26,21 @@ namespace ServerStandIn
 
         /// <summary>
         /// SCMapChange: the role stepped on the portal TeleportID of its map. The role goes where the map's settings
-        /// say the portal leads; a portal its map does not have is not answered.
+        /// say the portal leads; a portal its map does not have is not answered. Sent as text instead
+        /// (roleID:mapCode:x:y:useScroll, a go-button's transport to a point: SpriteTaskTransport), the role goes to
+        /// that point of a map that can be entered.
         /// </summary>
         private static void Transport(Connection connection, Request request)
         {
+            if (request.Bytes.All(b => b >= 0x20))
+            {
+                int landX, landY;
+                if (Leader.Of(connection, request) != null && MapSettings.Landing(request.IntField(1), out landX, out landY))
+                {
+                    ChangeMap(connection, request.IntField(1), request.IntField(2), request.IntField(3));
+                }
+                return;
+            }
             SCMapChange asked = DataHelperEx.BytesToObject<SCMapChange>(request.Bytes, 0, request.Bytes.Length);
             Store.Role role = asked != null ? Leader.Of(connection, asked.RoleID, request) : null;
             if (role == null)

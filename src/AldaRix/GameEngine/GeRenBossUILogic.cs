@@ -14,8 +14,8 @@ namespace AldaRix.GameEngine
     {
         /// <summary>
         /// 注册网络通信处理函数: the copies' counts (the world keeps them in the role data: the bosses' entries of
-        /// the day against SingleBossFreeNum), the answer to buying an entry and a copy's info (copyID:stars:...)
-        /// reach the window while it is open.
+        /// the day against SingleBossFreeNum), the answer to buying an entry, a copy's info (copyID:stars:...) and a
+        /// sweep's result (roleID:result) reach the window while it is open.
         /// </summary>
         protected override void RegisterSocketEvent()
         {
@@ -32,6 +32,7 @@ namespace AldaRix.GameEngine
             });
             RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ADDFUBENENTERNUM, e => BuyBack());
             RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYFUBENINFO, e => ShowBossCopyInfo(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SAODANGFUBEN, e => NotifySaoDangFuBenCmdResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
         }
 
         #region Public Method

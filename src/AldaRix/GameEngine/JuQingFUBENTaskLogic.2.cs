@@ -99,6 +99,15 @@ namespace AldaRix.GameEngine
 
         public List<JuQingFuBenItemUI> itemList = new List<JuQingFuBenItemUI>();
 
+        /// <summary>
+        /// 注册网络通信处理函数: a sweep's result (roleID:result) reaches the window while it is open.
+        /// </summary>
+        protected override void RegisterSocketEvent()
+        {
+            base.RegisterSocketEvent();
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SAODANGFUBEN, e => NotifySaoDangFuBenCmdResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+        }
+
         public override E_UIWindows_Type UIWinowsType()
         {
             return E_UIWindows_Type.E_UIWindows_JuQingFuBenLogic;

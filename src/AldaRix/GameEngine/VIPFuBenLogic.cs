@@ -17,13 +17,14 @@ namespace AldaRix.GameEngine
     public class VIPFuBenLogic : SelroRel
     {
         /// <summary>
-        /// 注册网络通信处理函数: an entry's result (roleID:result) and the dungeon's info
+        /// 注册网络通信处理函数: an entry's and a sweep's result (roleID:result) and the dungeon's info
         /// (copyID:seconds:entered:bestName:bestTime:finished:open) reach the window while it is open.
         /// </summary>
         protected override void RegisterSocketEvent()
         {
             base.RegisterSocketEvent();
             RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ENTERFUBEN, e => NotifyEnterCopyMapCmdResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
+            RegisterObserver((int)TCPGameServerCmds.CMD_SPR_SAODANGFUBEN, e => NotifySaoDangFuBenCmdResult(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
             RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYFUBENINFO, e => NotifyFuBenData(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), e.fields[3], Global.SafeConvertToInt32(e.fields[4]), Global.SafeConvertToInt32(e.fields[5]), Global.SafeConvertToInt32(e.fields[6]) == 1));
         }
 

@@ -72,6 +72,30 @@ namespace Game.Tests.Copies
             FrameLoop.RunFrame();
         }
 
+        // The text fields of the answer under the command to what send asks.
+        private static string[] AnswerTo(AldaRix.GameEngine.Network.TCPGameServerCmds cmd, Action send)
+        {
+            string[] answer = null;
+            AldaRix.GameEngine.Network.SocketConnectEventHandler take = (s, e) =>
+            {
+                if (e.CmdID == (int)cmd)
+                {
+                    answer = e.fields;
+                }
+            };
+            AldaRix.GameEngine.Network.GameInstance.Game.SocketCommand += take;
+            try
+            {
+                send();
+                Assert.True(RunUntil(() => answer != null));
+            }
+            finally
+            {
+                AldaRix.GameEngine.Network.GameInstance.Game.SocketCommand -= take;
+            }
+            return answer;
+        }
+
         private static string Text(string path)
         {
             GameObject go = Shown(path);

@@ -23,14 +23,14 @@ namespace Game.Tests.Copies
             return Global.Data.roleData.MapCode == mapCode && scene != null && scene.Leader != null && Global.Data.PlayGame && (loading == null || !loading.isOpen());
         }
 
-        // The copy map's one monster (101, at 2400, 3000) killed with the skill bar, from beside it.
-        private static void KillTheCopysMonster()
+        // The copy map's one monster (101, or the code given, at 2400, 3000) killed with the skill bar, from beside it.
+        private static void KillTheCopysMonster(int code = 101)
         {
             GScene scene = Global.Data.GameScene;
             scene.AutoFindRoad(Global.Data.roleData.MapCode, new Point(2400, 2700));
             Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
             MonsterData monster = null;
-            Assert.True(RunUntil(() => (monster = Global.Data.SystemMonsters.Values.FirstOrDefault(m => m.ExtensionID == 101 && m.LifeV > 0 && ObjectsManager.FindSprite(m.RoleID) != null)) != null));
+            Assert.True(RunUntil(() => (monster = Global.Data.SystemMonsters.Values.FirstOrDefault(m => m.ExtensionID == code && m.LifeV > 0 && ObjectsManager.FindSprite(m.RoleID) != null)) != null));
             MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
             Assert.True(RunUntil(() =>
             {

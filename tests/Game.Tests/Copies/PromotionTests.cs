@@ -7,11 +7,8 @@ namespace Game.Tests.Copies
 {
     public partial class CopiesTests
     {
-        // The promotion window, from the class change tab of the function grid's role window, lists the standards of
-        // the role's level; a go-button opens the window its row links to (this build's number of the strengthening
-        // window) and closes the promotion window, which that window's close (the top bar's) opens again.
-        [Fact]
-        public void APromotionGoButtonOpensItsWindowWhoseCloseComesBack()
+        // The promotion window, from the class change tab (the function grid's role window) and its promote button.
+        private static void OpenPromotion()
         {
             Press("BtnGongNeng");
             Assert.True(RunUntil(() => Shown("CenterBtn_JueSe") != null));
@@ -20,6 +17,15 @@ namespace Game.Tests.Copies
             Press("NormalState/E_UIWindows_TouXian");
             Assert.True(RunUntil(() => Shown("TiShengBtn") != null));
             Press("TiShengBtn");
+        }
+
+        // The promotion window, from the class change tab of the function grid's role window, lists the standards of
+        // the role's level; a go-button opens the window its row links to (this build's number of the strengthening
+        // window) and closes the promotion window, which that window's close (the top bar's) opens again.
+        [Fact]
+        public void APromotionGoButtonOpensItsWindowWhoseCloseComesBack()
+        {
+            OpenPromotion();
             PromoteUIlogic promote = Window<PromoteUIlogic>(E_UIWindows_Type.E_UIWindows_Promote);
             Assert.True(RunUntil(() => Shown("ItemTable/1/GoLabel") != null && Shown("ItemTable/2/GoLabel") != null));
 

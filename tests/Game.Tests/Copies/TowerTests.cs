@@ -81,5 +81,65 @@ namespace Game.Tests.Copies
             }
             Assert.Equal(money, Role.Money1);
         }
+
+        // The lost tower, from the activity hub's card: its first floor (copy 45801) entered as a copy; passed, the
+        // floor's result window (opened here as the floor's end would: the code names no notice for it) asks for the
+        // next floor, entered as copy 45802; passed, the last floor carries the role back.
+        [Fact]
+        public void TheLostTowersFirstFloorIsEnteredAndPassedAndTheNextFloorEntered()
+        {
+            m_World.Store.Change(Role, r => r.Copies.Counts.RemoveAll(c => c.TimesID == 45801 || c.TimesID == 45802));
+            GameInstance.Game.SpriteQueryFubenInfo();
+            Open<ActityBaseUILogic>(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic);
+            Assert.True(RunUntil(() => Shown("LeftTopGrid/ActivityTab60011/ItemCollider") != null));
+            Press("ActivityTab60011/ItemCollider");
+            ActivityLostTowerUILogic tower = Window<ActivityLostTowerUILogic>(E_UIWindows_Type.E_UIWindows_LostTower);
+            Assert.True(RunUntil(() => tower.isOpen() && tower.isUILoadFinish));
+            RunUntil(() => false, 1);
+
+            Press("SingleEnter");
+
+            Assert.True(RunUntil(() => OnMap(45801)));
+            KillTheCopysMonster();
+            Assert.True(RunUntil(() => Global.GetFuBenData(45801) != null && Global.GetFuBenData(45801).FinishNum == 1));
+            LostTowerResultUILogic result = Open<LostTowerResultUILogic>(E_UIWindows_Type.E_UIWindows_LostTowerJieSuan);
+            Press("CopyButton1");
+            Assert.True(RunUntil(() => OnMap(45802)));
+            Assert.Equal(45802, Role.Copies.InCopy);
+            KillTheCopysMonster();
+            Assert.True(RunUntil(() => OnMap(1), 30));
+            Assert.Equal(1, Global.GetFuBenData(45802).FinishNum);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic, false);
+        }
+
+        // A sweep the tower refuses shows the window's hint for its code: too little gold (-3), when the servers hold
+        // less than the window was last told.
+        [Fact]
+        public void ATowerSweepRefusedForItsGoldShowsTheHint()
+        {
+            m_World.Store.Change(Role, r =>
+            {
+                r.Copies.WanMoFloor = 1;
+                r.Copies.WanMoSweeps = 0;
+            });
+            Open<ActivityShiLuoZhiTaUILogic>(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa);
+            Assert.True(RunUntil(() => Shown("ActivityPanel/Grid/2|50001") != null));
+            long money = Role.Money1;
+            m_World.Store.Change(Role, r => r.Money1 = 5);
+            try
+            {
+                Press("ActivityPanel/BtnSaoDang");
+                Assert.True(RunUntil(() => Shown("Msgbox/BtnOk") != null));
+                Press("Msgbox/BtnOk");
+
+                Assert.True(RunUntil(() => new[] { "Lbl_Hint_1", "Lbl_Hint_2", "Lbl_Hint_3" }.Any(l => Shown(l) != null && Text(l) == "STR_JINBIBUZUSAODANG5281")));
+                Assert.Equal(0, Role.Copies.WanMoSweeps);
+            }
+            finally
+            {
+                m_World.Store.Change(Role, r => r.Money1 = money);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa, false);
+            }
+        }
     }
 }

@@ -35,9 +35,33 @@ namespace AldaRix.GameEngine.Logic
             return LoadXml(AssetBundleManager.CurrentMapLoader, xmlName);
         }
 
+        /// <summary>
+        /// The settings bundles of maps other than the current one, read as they are first asked for.
+        /// </summary>
+        private static readonly Dictionary<int, AssetBundle> s_MapSettings = new Dictionary<int, AssetBundle>();
+
+        /// <summary>
+        /// A settings file of the map of that code: the current map's from its loaded bundle, another map's from its
+        /// own bundle (MapSettings/<code>.unity3d under the web root), read once and kept.
+        /// </summary>
         public static XElement GetGameMapSettingsXml(int mapCode, string xmlName)
         {
-            return LoadXml(AssetBundleManager.CurrentMapSettingsLoader, xmlName);
+            if (mapCode <= 0 || Global.Data == null || Global.Data.roleData == null || mapCode == Global.Data.roleData.MapCode)
+            {
+                return LoadXml(AssetBundleManager.CurrentMapSettingsLoader, xmlName);
+            }
+            AssetBundle bundle;
+            if (!s_MapSettings.TryGetValue(mapCode, out bundle))
+            {
+                WWW www = new WWW(PathUtils.WebPath(string.Format("MapSettings/{0}.unity3d", mapCode)));
+                while (!www.isDone)
+                {
+                    System.Threading.Thread.Sleep(1);
+                }
+                bundle = www.assetBundle;
+                s_MapSettings[mapCode] = bundle;
+            }
+            return LoadXml(bundle, xmlName);
         }
 
         private static XElement LoadXml(AssetBundle bundle, string xmlName)

@@ -798,6 +798,7 @@ namespace AldaRix.GameEngine.Network
         CMD_ELEMENT_GUARD_GET_MAIN_SETTIME = 17307,
         CMD_SPR_GETOTHERATTRIB = 164,
         CMD_SPR_GOODSEXCHANGE = 171,
+        CMD_SPR_RUNNPCSCRIPT = 181,
         CMD_SPR_GETPAIHANG = 263,
         CMD_SPR_GETOTHERATTRIB2 = 276,
         // The trade's goods, money and locks of both sides, told to both as either changes them.
