@@ -72,11 +72,13 @@ public class OccupationChangeUILogic : SelroRel
     }
 
     /// <summary>
-    /// 注册网络通信处理函数: the class changed (result 0) reaches OccupationChangeSuccess.
+    /// 注册网络通信处理函数: the class changed (result 0) reaches OccupationChangeSuccess; the goods of the class
+    /// change's store asked as the window opens (1015) are its list, which the confirm checks and its bag shows.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BAG_GET_GOODS, e => Global.Data.occupationChangeBag = DataHelperEx.BytesToObject<System.Collections.Generic.List<Server.Data.GoodsData>>(e.bytesData, 0, e.bytesData.Length));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_CHANGE_OCC, e =>
         {
             if (Global.SafeConvertToInt32(e.fields[0]) == 0)

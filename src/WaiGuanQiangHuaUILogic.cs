@@ -11,12 +11,23 @@ using UnityEngine;
 public class WaiGuanQiangHuaUILogic : FashionBaseUILogic
 {
     /// <summary>
-    /// 注册网络通信处理函数: the answer to raising a look's stars reach the window while it is open.
+    /// 注册网络通信处理函数: the answers to raising a look's stars and its level reach the window while it is open. A
+    /// level-up answered names the goods raised one level, which the held goods take before the window redraws them.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
         RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SURFACE_STARUP, e => UpStarS2CRespond(DataHelperEx.BytesToObject<SurfaceStarUp>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SURFACE_LEVELUP, e =>
+        {
+            SurfaceLevelUp raised = DataHelperEx.BytesToObject<SurfaceLevelUp>(e.bytesData, 0, e.bytesData.Length);
+            GoodsData goods = GoodsManager.GetGoodsDataByDbID(raised.dbid);
+            if (null != goods)
+            {
+                goods.Forge_level++;
+            }
+            ReceiveLvUpData(raised);
+        });
     }
 
     const string n_ModalShow = "Role3DModal";

@@ -2,9 +2,14 @@
 // one on (CMD_SURFACE_LOAD roleID:dbID) wears the goods (Using 1), taking off the one worn in its category, and
 // answers roleID:dbID:category:show with the goods changes; taking it off (CMD_SURFACE_UNLOAD roleID:dbID) puts it
 // back in a free grid of the bag and answers roleID:dbID:category. Begin game gives the fashions worn as the role's
-// surface list (Growb.Fill).
+// surface list (Growb.Fill). A level-up (CMD_SURFACE_LEVELUP roleID:dbID) of a fashion the role holds, below the role's
+// level and WaiGuanGradeMaxLevel (400 when not given), takes Config/OutFitLevelCost.xml's row of the next level: its
+// CostJinBi of Money1 and its CostJingDuan of the surface money, which the stand-in keeps none of; the level is kept with
+// the goods (Growb's Forge_level, given at begin game) and the answer is SurfaceLevelUp (the goods' id). Refused, it is
+// not answered.
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
@@ -17,6 +22,7 @@ namespace ServerStandIn
         {
             table.Add(TCPGameServerCmds.CMD_SURFACE_LOAD, Load);
             table.Add(TCPGameServerCmds.CMD_SURFACE_UNLOAD, Unload);
+            table.Add(TCPGameServerCmds.CMD_SURFACE_LEVELUP, LevelUp);
         }
 
         /// <summary>
@@ -117,6 +123,40 @@ namespace ServerStandIn
             }
             connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
             connection.Send(TCPGameServerCmds.CMD_SURFACE_UNLOAD, string.Join(":", role.RoleID, id, category));
+        }
+
+        private static void LevelUp(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            long id;
+            long.TryParse(request.Field(1), out id);
+            int maxLevel;
+            int.TryParse(Growb.Param("WaiGuanGradeMaxLevel"), out maxLevel);
+            bool raised = false;
+            connection.Server.Store.Change(role, r =>
+            {
+                Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == id);
+                Growb.Levels levels = goods != null && Category(goods.GoodsID) >= 0 ? Growb.LevelsOf(r, id) : null;
+                XElement cost = levels != null ? ConfigRows.Row("Config/OutFitLevelCost.xml", "OutFitLevelCost", levels.Forge_level + 1, "Level") : null;
+                if (cost == null || levels.Forge_level >= r.Level || levels.Forge_level >= (maxLevel > 0 ? maxLevel : 400)
+                    || r.Money1 < ConfigRows.Int(cost, "CostJinBi") || ConfigRows.Int(cost, "CostJingDuan") > 0)
+                {
+                    return;
+                }
+                r.Money1 -= ConfigRows.Int(cost, "CostJinBi");
+                levels.Forge_level++;
+                raised = true;
+            });
+            if (!raised)
+            {
+                connection.Server.Log("{0} -> {1}: role {2} cannot raise fashion {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
+                return;
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SURFACE_LEVELUP, new SurfaceLevelUp { dbid = id });
         }
     }
 }

@@ -4,7 +4,8 @@
 // a change of its goods: CMD_SPR_GOODSCHANGE (SCModGoods: the goods' new site, use, count and grid; a count of 0
 // takes them out) for each goods changed, and CMD_SPR_ADD_GOODS (GoodsData) for goods that are new; the sort ends
 // with CMD_SPR_RESETBAG, the warehouse's (CMD_SPR_RESETPORTABLEBAG) with its own command. The goods of a site
-// (CMD_GETGOODSLISTBYSITE: the warehouse's) answer as a GoodsData list. Prices and effects are the goods' rows
+// (CMD_GETGOODSLISTBYSITE: the warehouse's; CMD_SPR_BAG_GET_GOODS MsgBagGoodsDataReq: its m_type, the class change's
+// 1015) answer as a GoodsData list. Prices and effects are the goods' rows
 // (GoodVO): a sale gives PriceOne of Money1 and PriceTwo of YinLiang a goods (MoneyTypes TongQian and YinLiang, as
 // GoodVOLogic.GetGoodsPriceByMoneyType reads them); a use spends the goods, does what the row's ExecMagic names
 // (ADD_LIFE(n): n life a goods, Fight.AddLife) and moves on the role's tasks that target them (Tasks.GoodsUsed).
@@ -35,6 +36,7 @@ namespace ServerStandIn
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_GETGOODSLISTBYSITE, ListBySite);
+            table.Add(TCPGameServerCmds.CMD_SPR_BAG_GET_GOODS, ListByStore);
             table.Add(TCPGameServerCmds.CMD_SPR_USEGOODS, Use);
             table.Add(TCPGameServerCmds.CMD_SPR_MODIFYGOODS, Modify);
             table.Add(TCPGameServerCmds.CMD_SPR_MOD_GOODS, Modify);
@@ -143,9 +145,26 @@ namespace ServerStandIn
             {
                 return;
             }
-            int site = request.IntField(1);
-            List<GoodsData> goods = connection.Server.Store.Read(role, r => r.Goods.Where(g => g.Site == site && g.Using == 0).OrderBy(g => g.BagIndex).Select(Leader.ToGoodsData).ToList());
-            connection.SendProto(TCPGameServerCmds.CMD_GETGOODSLISTBYSITE, goods);
+            connection.SendProto(TCPGameServerCmds.CMD_GETGOODSLISTBYSITE, AtSite(connection, role, request.IntField(1)));
+        }
+
+        /// <summary>
+        /// MsgBagGoodsDataReq: the goods of the store its m_type names (a site), as ListBySite gives them.
+        /// </summary>
+        private static void ListByStore(Connection connection, Request request)
+        {
+            MsgBagGoodsDataReq asked = DataHelperEx.BytesToObject<MsgBagGoodsDataReq>(request.Bytes, 0, request.Bytes.Length);
+            Store.Role role = asked != null ? Leader.Of(connection, connection.RoleID, request) : null;
+            if (role == null)
+            {
+                return;
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_BAG_GET_GOODS, AtSite(connection, role, asked.m_type));
+        }
+
+        private static List<GoodsData> AtSite(Connection connection, Store.Role role, int site)
+        {
+            return connection.Server.Store.Read(role, r => r.Goods.Where(g => g.Site == site && g.Using == 0).OrderBy(g => g.BagIndex).Select(Leader.ToGoodsData).ToList());
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: what a run gives each role as it first enters the game, from the JSON file that
 // the command line names (--seed FILE; seed.example.json beside this file is one): a level, the bag's open grids,
-// the life it begins with, money (by RoleData's names), VIP experience, the draws' currency and keys, the days it had been away, goods in the bag, the tasks it is doing, friends, and mails
+// the life it begins with, money (by RoleData's names), VIP experience, the draws' currency and keys, the days it had been away, goods in the bag (or in another store, its Site), the tasks it is doing, friends, and mails
 // with their attachments. Goods and tasks are ids of the client's config tables; a friend is the role of that name
 // in the store, or a role of its own (a new role id) when no account made one. What the file leaves out the role
 // keeps.
@@ -21,6 +21,11 @@ namespace ServerStandIn
             public int GCount { get; set; } = 1;
 
             public int Binding { get; set; }
+
+            /// <summary>
+            /// A store other than the bag (0) the goods lie in (the class change's 1015), in its next grid.
+            /// </summary>
+            public int Site { get; set; }
         }
 
         public sealed class SeedTask
@@ -136,8 +141,8 @@ namespace ServerStandIn
 
         /// <summary>
         /// Gives the role what the file names, under the store's lock (Store.Change): goods go to the bag's free
-        /// grids (those past its open grids are left out), tasks and mails are added, friends not yet on its list
-        /// are added.
+        /// grids (those past its open grids are left out) or to their store's next grid, tasks and mails are added,
+        /// friends not yet on its list are added.
         /// </summary>
         public void Give(Store store, Store.Role role)
         {
@@ -167,7 +172,11 @@ namespace ServerStandIn
             }
             foreach (SeedGoods goods in Goods ?? new List<SeedGoods>())
             {
-                if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)
+                if (goods.Site != Leader.BagSite)
+                {
+                    role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = goods.GoodsID, GCount = goods.GCount, Site = goods.Site, BagIndex = role.Goods.Count(g => g.Site == goods.Site), Binding = goods.Binding });
+                }
+                else if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)
                 {
                     break;
                 }

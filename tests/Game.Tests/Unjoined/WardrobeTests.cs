@@ -1,0 +1,100 @@
+using System.Linq;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.UIEngine;
+using Game.Tests.Players;
+using Game.Tests.World;
+using Server.Data;
+using ServerStandIn;
+using Xunit;
+using static Game.Tests.Copies.CopiesTests;
+using static Game.Tests.Login.Touch;
+
+namespace Game.Tests.Unjoined
+{
+    // The wardrobe's strengthening tab and the class change's store (issue 47), in the world (InWorld) of a role given
+    // what stubs/GameServer/seed.wardrobe.json gives wardrobe.script's role: fashion 20101, 300 Money1, goods 1001 and
+    // 3001 x2 in the class change's store (1015).
+    public class WardrobeTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_World;
+
+        public WardrobeTests(InWorld world)
+        {
+            m_World = world;
+            Growa.Growa.Seed(world, "seed.wardrobe.json");
+            GameUIFrameLogic.GetInstance().CloseAllUIInStack();
+            RunUntil(() => false, 1);
+        }
+
+        // The fashion worn, the strengthening tab's level: level 1 for 100 Money1 (OutFitLevelCost.xml), kept in the store.
+        [Fact]
+        public void TheStrengtheningTabRaisesTheWornFashionsLevelForItsCost()
+        {
+            GoodsData fashion = Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == 20101);
+            Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+            Press("BagGrid/Item/EquipBtn");
+            Assert.True(RunUntil(() => fashion.Using == 1));
+            Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
+            Press("Left/SecondPos/GoodsIcon");
+            Press("Tab3");
+            Assert.Equal("0STR_JI477", Text("SLv1"));
+            Assert.Equal("[ffffff]100[-]", Text("SCostValue"));
+
+            Press("BtnOk1");
+
+            Assert.True(RunUntil(() => Text("SLv1") == "1STR_JI477"));
+            Assert.Equal("[ffffff]200[-]", Text("SCostValue"));
+            Store.Role role = m_World.Store.Find(Global.Data.RoleID);
+            Assert.Equal(1, role.Growb.GoodsLevels[fashion.Id].Forge_level);
+            Assert.Equal(200, role.Money1);
+        }
+
+        // Another role's level-ups: none at its own level, none for too little Money1 (each refusal not answered: the
+        // store's goods asked after it come first), then one paid.
+        [Fact]
+        public void AFashionsLevelStaysBelowTheRolesAndIsNotRaisedUnpaid()
+        {
+            long id = m_World.Store.NewGoodsID();
+            using (OtherPlayer other = new OtherPlayer(m_World.Servers, "dresser", "Dresser", r =>
+            {
+                r.Seeded = true;
+                r.Level = 1;
+                r.Money1 = 250;
+                r.Goods.Add(new Store.Goods { Id = id, GoodsID = 20101, GCount = 1, BagIndex = 0 });
+            }))
+            {
+                string levelUp = other.Role.RoleID + ":" + id;
+                other.Send(TCPGameServerCmds.CMD_SURFACE_LEVELUP, levelUp);
+                Assert.Equal(id, other.NextProto<SurfaceLevelUp>(TCPGameServerCmds.CMD_SURFACE_LEVELUP).dbid);
+                foreach (System.Action<Store.Role> then in new System.Action<Store.Role>[] { r => r.Level = 12, r => r.Money1 = 200 })
+                {
+                    other.Send(TCPGameServerCmds.CMD_SURFACE_LEVELUP, levelUp);
+                    other.Send(TCPGameServerCmds.CMD_SPR_BAG_GET_GOODS, DataHelperEx.ObjectToBytes(new MsgBagGoodsDataReq { m_type = 1015 }));
+                    other.Next(TCPGameServerCmds.CMD_SPR_BAG_GET_GOODS);
+                    Assert.Equal(1, other.Role.Growb.GoodsLevels[id].Forge_level);
+                    Assert.Equal(150, other.Role.Money1);
+                    m_World.Store.Change(other.Role, then);
+                }
+                other.Send(TCPGameServerCmds.CMD_SURFACE_LEVELUP, levelUp);
+                Assert.Equal(id, other.NextProto<SurfaceLevelUp>(TCPGameServerCmds.CMD_SURFACE_LEVELUP).dbid);
+                Assert.Equal(2, other.Role.Growb.GoodsLevels[id].Forge_level);
+                Assert.Equal(0, other.Role.Money1);
+            }
+        }
+
+        // The class change window asks its store's goods as it opens: they hold the change back.
+        [Fact]
+        public void TheClassChangeWindowTakesItsStoresGoods()
+        {
+            Open<OccupationChangeUILogic>(E_UIWindows_Type.E_UIWindows_Change_Occupation);
+
+            Assert.True(RunUntil(() => Global.Data.occupationChangeBag != null && Global.Data.occupationChangeBag.Count == 2));
+            Assert.Equal(new[] { 1001, 3001 }, Global.Data.occupationChangeBag.Select(g => g.GoodsID));
+            Press("Grid/1");
+            Press("ButtonConfirm");
+            Assert.Equal("STR_BIANGENGZHIYEQIANQING239", GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1").text);
+        }
+    }
+}
