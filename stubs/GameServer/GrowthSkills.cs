@@ -25,7 +25,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The role's sets as it has changed them, over those begin game makes.
+        /// The role's sets as it has changed them, over those begin game makes, and the war souls each holds.
         /// </summary>
         public static void FillBars(Store store, Store.Role role, RoleData data)
         {
@@ -34,6 +34,11 @@ namespace ServerStandIn
                 foreach (KeyValuePair<int, int[]> bar in r.Growth.SkillBars)
                 {
                     data.ZhanHunSchemes[bar.Key] = new ZhanHunSchemeData { SchemeID = bar.Key, SkillIDs = (int[])bar.Value.Clone() };
+                }
+                // The war souls placed in each set, counted by element (ZhanHunType, 0 to 3): the store keeps none.
+                foreach (ZhanHunSchemeData set in data.ZhanHunSchemes.Values)
+                {
+                    set.PartialNums = new List<int>(new int[4]);
                 }
                 return data;
             });

@@ -135,6 +135,8 @@ namespace AldaRix.GameEngine
             Add(new MainUILogic(), Localization.Get("STR_ZHUJIEMIAN4924"));
             Add(new TaskUILogic(), Localization.Get("STR_TASKMINI_TASKLABEL"));
             Add(new SkillUILogic(), Localization.Get("STR_MainUI_Skill"));
+            Add(new EquipZhanHunUILogic(), Localization.Get("STR_MainUI_Skill"));
+            Add(new SkillTipsUILogic());
             Add(new GoodIconTip());
             Add(new ChiBangUILogic(), Localization.Get("STR_Wings"));
             Add(new ZhuLingUILogic(), Localization.Get("STR_Wings"));

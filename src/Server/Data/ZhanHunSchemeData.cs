@@ -8,7 +8,7 @@ namespace Server.Data
     public class ZhanHunSchemeData
     {
         [ProtoMember(1)]
-        public Dictionary<int, ZhanHunSchemeItem> Items;
+        public Dictionary<int, ZhanHunSchemeItem> Items = new Dictionary<int, ZhanHunSchemeItem>();
         [ProtoMember(2)]
         public List<int> PartialNums;
         [ProtoMember(3)]
