@@ -871,6 +871,7 @@ public class SystemSettingUILogic : SelroRel
             Global.Data.NewCangKuGoodsDataList = null;       //仓库存到仓库界面公用的数据
         }
         RoleUILogic.ClearData();
+        MarrySystemUIManager.ResetMarryData();
 
     }
 

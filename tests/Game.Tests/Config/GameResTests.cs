@@ -9,8 +9,9 @@ using Xunit;
 namespace Game.Tests.Config
 {
     // The config tables as the start loads them: the two GameRes bundles under the web root, the split index,
-    // then the tables through ConfigVO.
-    public class GameResTests
+    // then the tables through ConfigVO. Each test leaves the shipped bundles and the monsters' table as the start
+    // leaves them, for the classes after it.
+    public class GameResTests : IDisposable
     {
         private static string WebRoot()
         {
@@ -51,6 +52,14 @@ namespace Game.Tests.Config
         {
             XmlDataManager.SetVOBinSplitDataDirty();
             XmlDataManager.InitMultiSplitVO();
+        }
+
+        public void Dispose()
+        {
+            LoadShippedBundles();
+            ConfigMonsters.SetDataDirty();
+            FreshTable<MonsterVO>();
+            LoadSplitIndex();
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace Game.Tests.Copies
 {
     // The achievements, copies, towers, bosses, arenas, battle activities, the HUD's popups and guidance, used in the
     // world as a player uses them (InWorld), by a role given what stubs/GameServer/seed.copies.json gives (the run's
-    // seed file of copies.script) as it first begins the game.
+    // seed file of copies.script) as it first begins the game; each test starts with the leader's life full.
     public partial class CopiesTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_World;
@@ -35,6 +35,7 @@ namespace Game.Tests.Copies
                 }
             }
             world.EnterWorld();
+            world.FillLife();
         }
 
         private Store.Role Role

@@ -47,12 +47,13 @@ namespace Game.Tests.Fight
             return monster;
         }
 
-        // In the world beside monster 101's spawn (walked there from where the leader stands).
+        // In the world beside monster 101's spawn (walked there from where the leader stands), with full life.
         private GScene BesideTheMonster()
         {
             GScene scene = m_Servers.EnterWorld();
             scene.AutoFindRoad(1, new Point(3000, 3700));
             Assert.True(RunUntil(() => !StoryBoard.ContainStoryBoard(scene.Leader.RoleID)));
+            m_Servers.FillLife();
             return scene;
         }
 

@@ -44,6 +44,8 @@ namespace Game.Tests.Unjoined
             }
             Store.Role role = m_World.Store.Find(Global.Data.RoleID);
             Open<OccupationChangeUILogic>(E_UIWindows_Type.E_UIWindows_Change_Occupation);
+            // The window's store, empty for this role, has come (the list a role before left is not this one's).
+            Assert.True(RunUntil(() => Global.Data.occupationChangeBag != null && Global.Data.occupationChangeBag.Count == 0));
             Press("Grid/1");
             Press("ButtonConfirm");
             Press("HelpPanel/BtnConfirm/BtnOccupactionChange");

@@ -60,6 +60,16 @@ namespace Game.Tests.World
             File.Delete(m_StorePath);
         }
 
+        // The leader's life filled to the settings' LifeV, as a life drug fills it (the stand-in's Fight.AddLife), once the
+        // client shows it: a class whose tests fight one after another starts each fight from full life, not from what
+        // the fights before it left (a death there waits out the revive's countdown).
+        public void FillLife()
+        {
+            Store.Role role = Store.Find(Global.Data.RoleID);
+            m_Servers.Area<ServerStandIn.Fight>().AddLife(Leader.ConnectionOf(m_Servers, role.RoleID), role, Settings.LifeV);
+            Assert.True(RunUntil(() => Global.Data.roleData.NewLifeV == Settings.LifeV));
+        }
+
         // Back from the world to the login on a fresh connection, signed out of the platform as switching the account
         // does, and with no account known, as at the start.
         public static void BackToLogin()

@@ -33,9 +33,11 @@ namespace Game.Tests.World
             m_Servers.Servers.Seed = new Seed { CompletedMainTaskID = 1, Goods = new List<Seed.SeedGoods> { new Seed.SeedGoods { GoodsID = 2001, GCount = 5 } } };
         }
 
-        // The role holds that main task alone, taken from NPC 1, none of its target reached.
+        // The role holds that main task alone, taken from NPC 1, none of its target reached: the fight a tracker's touch
+        // of the kill task began on its own (a test before) is stopped first, lest its kill reach the task taken.
         private static TaskData HoldOnly(int taskID)
         {
+            Global.Data.GameScene.CancelAutoFight();
             foreach (TaskData held in (Global.Data.roleData.TaskDataList ?? new List<TaskData>()).ToArray())
             {
                 GameInstance.Game.SpriteAbandonTask(held.DbID, held.DoingTaskID);
