@@ -33,10 +33,12 @@ namespace Game.Tests.Unjoined
         public void TheStrengtheningTabRaisesTheWornFashionsLevelForItsCost()
         {
             GoodsData fashion = Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == 20101);
-            Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+            FashionClothUILogic cloth = Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+            Assert.True(RunUntil(() => cloth.aTmUIPanel.transform.Find("BagScrollView/BagGrid").GetComponentsInChildren<GoodsIcon>().Any(i => i.goodsData != null && i.goodsData.Id == fashion.Id)));
             Press("BagGrid/Item/EquipBtn");
             Assert.True(RunUntil(() => fashion.Using == 1));
             Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
+            Assert.True(RunUntil(() => Shown("Left/SecondPos/GoodsIcon") != null));
             Press("Left/SecondPos/GoodsIcon");
             Press("Tab3");
             Assert.Equal("0STR_JI477", Text("SLv1"));

@@ -141,7 +141,8 @@ namespace Game.Tests.World
             NewBackpackUILogic bag = OpenBag();
             Click(bag, "Btn_CangKu");
             CangKuUILogic warehouse = Window<CangKuUILogic>(E_UIWindows_Type.E_UIWindows_CangKu);
-            Assert.True(RunUntil(() => warehouse.isOpen() && warehouse.isUILoadFinish && Global.Data.PortableGoodsDataList != null));
+            // Open with its list come and its moving of goods on (a bag's touch then moves, not shows the tip).
+            Assert.True(RunUntil(() => warehouse.isOpen() && warehouse.isUILoadFinish && Global.Data.PortableGoodsDataList != null && !bag.isShowTips));
             foreach (int goodsID in new[] { 20301, 12001 })
             {
                 Touch(Icon(bag, "BagScrollView/BagTable", goodsID));
