@@ -61,7 +61,16 @@ public class HunQiJiangLinActivityUILogic : SelroRel
 	protected override void RegisterSocketEvent()
 	{
 		base.RegisterSocketEvent();
-		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => RefreshItem(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_INFO, e => RefreshOwnItem(DataHelperEx.BytesToObject<MsgMActivityRsp>(e.bytesData, 0, e.bytesData.Length)));
+	}
+
+	// Another activity's data (another window asked it) is not this window's.
+	private void RefreshOwnItem(MsgMActivityRsp mActivityData)
+	{
+		if (mActivityData != null && m_activityTabVO != null && mActivityData.m_activity != null && mActivityData.m_activity.m_Id == m_activityTabVO.ActID)
+		{
+			RefreshItem(mActivityData);
+		}
 	}
 
 	public override E_UIWindows_Type UIWinowsType()
