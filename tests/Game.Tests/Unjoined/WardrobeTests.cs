@@ -7,6 +7,7 @@ using Game.Tests.Players;
 using Game.Tests.World;
 using Server.Data;
 using ServerStandIn;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.Copies.CopiesTests;
 using static Game.Tests.Login.Touch;
@@ -28,26 +29,38 @@ namespace Game.Tests.Unjoined
             RunUntil(() => false, 1);
         }
 
+        private static void Touch(GameObject widget)
+        {
+            UICamera.Notify(widget, "OnPress", true);
+            UICamera.Notify(widget, "OnPress", false);
+            UICamera.Notify(widget, "OnClick", null);
+            FrameLoop.RunFrame();
+        }
+
         // The fashion worn, the strengthening tab's level: level 1 for 100 Money1 (OutFitLevelCost.xml), kept in the store.
         [Fact]
         public void TheStrengtheningTabRaisesTheWornFashionsLevelForItsCost()
         {
             GoodsData fashion = Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == 20101);
             FashionClothUILogic cloth = Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
-            Assert.True(RunUntil(() => cloth.aTmUIPanel.transform.Find("BagScrollView/BagGrid").GetComponentsInChildren<GoodsIcon>().Any(i => i.goodsData != null && i.goodsData.Id == fashion.Id)));
-            Press("BagGrid/Item/EquipBtn");
-            Assert.True(RunUntil(() => fashion.Using == 1));
-            Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
-            Assert.True(RunUntil(() => Shown("Left/SecondPos/GoodsIcon") != null));
-            Press("Left/SecondPos/GoodsIcon");
-            Press("Tab3");
-            Assert.Equal("0STR_JI477", Text("SLv1"));
-            Assert.Equal("[ffffff]100[-]", Text("SCostValue"));
+            GoodsIcon icon = null;
+            Assert.True(RunUntil(() => (icon = cloth.aTmUIPanel.transform.Find("BagScrollView/BagGrid").GetComponentsInChildren<GoodsIcon>().FirstOrDefault(i => i.goodsData != null && i.goodsData.Id == fashion.Id)) != null));
+            // The equip button of the fashion's own item (its icon stands in the item's IconPos), then the strengthening
+            // window's own widgets: the wardrobe's window stays open beneath with widgets of the same names.
+            Touch(icon.transform.parent.parent.Find("EquipBtn").gameObject);
+            Assert.True(RunUntil(() => Global.Data.roleData.GoodsDataList.Any(g => g.Id == fashion.Id && g.Using == 1)));
+            WaiGuanQiangHuaUILogic forge = Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
+            GoodsIcon worn = null;
+            Assert.True(RunUntil(() => (worn = forge.aTmUIPanel.transform.Find("Left/SecondPos").GetComponentInChildren<GoodsIcon>()) != null));
+            Touch(worn.gameObject);
+            Click(forge, "Content/Tab3");
+            Assert.Equal("0STR_JI477", Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text);
+            Assert.Equal("[ffffff]100[-]", Widget(forge, "Content/UpGrade/SCostValue").GetComponent<UILabel>().text);
 
-            Press("BtnOk1");
+            Click(forge, "Content/UpGrade/BtnOk1");
 
-            Assert.True(RunUntil(() => Text("SLv1") == "1STR_JI477"));
-            Assert.Equal("[ffffff]200[-]", Text("SCostValue"));
+            Assert.True(RunUntil(() => Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text == "1STR_JI477"));
+            Assert.Equal("[ffffff]200[-]", Widget(forge, "Content/UpGrade/SCostValue").GetComponent<UILabel>().text);
             Store.Role role = m_World.Store.Find(Global.Data.RoleID);
             Assert.Equal(1, role.Growb.GoodsLevels[fashion.Id].Forge_level);
             Assert.Equal(200, role.Money1);
