@@ -7,10 +7,10 @@ using Game.Tests.Players;
 using Game.Tests.World;
 using Server.Data;
 using ServerStandIn;
-using UnityEngine;
 using Xunit;
 using static Game.Tests.Copies.CopiesTests;
 using static Game.Tests.Login.Touch;
+using static Game.Tests.World.GoodsRowsTests;
 
 namespace Game.Tests.Unjoined
 {
@@ -29,14 +29,6 @@ namespace Game.Tests.Unjoined
             RunUntil(() => false, 1);
         }
 
-        private static void Touch(GameObject widget)
-        {
-            UICamera.Notify(widget, "OnPress", true);
-            UICamera.Notify(widget, "OnPress", false);
-            UICamera.Notify(widget, "OnClick", null);
-            FrameLoop.RunFrame();
-        }
-
         // The fashion worn, the strengthening tab's level: level 1 for 100 Money1 (OutFitLevelCost.xml), kept in the store.
         [Fact]
         public void TheStrengtheningTabRaisesTheWornFashionsLevelForItsCost()
@@ -47,12 +39,12 @@ namespace Game.Tests.Unjoined
             Assert.True(RunUntil(() => (icon = cloth.aTmUIPanel.transform.Find("BagScrollView/BagGrid").GetComponentsInChildren<GoodsIcon>().FirstOrDefault(i => i.goodsData != null && i.goodsData.Id == fashion.Id)) != null));
             // The equip button of the fashion's own item (its icon stands in the item's IconPos), then the strengthening
             // window's own widgets: the wardrobe's window stays open beneath with widgets of the same names.
-            Touch(icon.transform.parent.parent.Find("EquipBtn").gameObject);
+            Touch(icon.transform.parent.parent.Find("EquipBtn"));
             Assert.True(RunUntil(() => Global.Data.roleData.GoodsDataList.Any(g => g.Id == fashion.Id && g.Using == 1)));
             WaiGuanQiangHuaUILogic forge = Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
             GoodsIcon worn = null;
             Assert.True(RunUntil(() => (worn = forge.aTmUIPanel.transform.Find("Left/SecondPos").GetComponentInChildren<GoodsIcon>()) != null));
-            Touch(worn.gameObject);
+            Touch(worn);
             Click(forge, "Content/Tab3");
             Assert.Equal("0STR_JI477", Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text);
             Assert.Equal("[ffffff]100[-]", Widget(forge, "Content/UpGrade/SCostValue").GetComponent<UILabel>().text);

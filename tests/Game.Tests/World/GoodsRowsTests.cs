@@ -62,7 +62,7 @@ namespace Game.Tests.World
             return Global.Data.roleData.GoodsDataList.Where(g => g.GoodsID == goodsID && g.Site == 0 && g.Using == 0).Select(g => g.GCount).OrderBy(c => c).ToArray();
         }
 
-        private static void Touch(Component widget)
+        internal static void Touch(Component widget)
         {
             UICamera.Notify(widget.gameObject, "OnPress", true);
             UICamera.Notify(widget.gameObject, "OnPress", false);
