@@ -16,8 +16,8 @@
 // fuType 0, at the settings' start point, with full life (CMD_SPR_REALIVE and CMD_SPR_RELIFE); a life drug raises the
 // life (AddLife). Auto-fight's
 // search for monsters (request 269, SCFindMonster) is answered with the place of the nearest live monster of the
-// role's map within the grids asked. Life, monsters and goods on the ground are kept for the run; experience, goods
-// and places in the store.
+// role's map within the grids asked. Monsters and goods on the ground are kept for the run; life (0, a death, begins
+// the next game full, as a revive does), experience, goods and places in the store.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -335,6 +335,7 @@ namespace ServerStandIn
                 life = Math.Min(server.Settings.LifeV, LifeOf(server, role.RoleID) + add);
                 m_Life[role.RoleID] = life;
             }
+            server.Store.Change(role, r => r.LifeV = life);
             connection.Send(TCPGameServerCmds.CMD_SPR_UPDATE_ROLEDATA, string.Join(":", role.RoleID, server.Settings.LifeV, server.Settings.MagicV, life, server.Settings.MagicV));
         }
 
@@ -449,6 +450,7 @@ namespace ServerStandIn
                 Killed(connection, role, hit);
                 return;
             }
+            server.Store.Change(role, r => r.LifeV = roleLife);
             server.Log("{0}: monster {1} ({2}) strikes back at role {3} for {4}, {5} life left", connection.Remote, hit.Code, hit.RoleID, role.RoleID, strike, roleLife);
             SendToMap(server, role.MapCode, TCPGameServerCmds.CMD_SPR_INJURED, new SpriteInjuredData
             {

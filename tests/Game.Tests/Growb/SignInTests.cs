@@ -32,7 +32,7 @@ namespace Game.Tests.Growb
             return Opened<T>(type);
         }
 
-        private static void SignInAgain()
+        internal static void SignInAgain()
         {
             Click(OpenSettings(), "PnlGame/Profile/BtnJueSe");
             Click(Opened<SelectRoleUILogic>(E_UIWindows_Type.E_UIWindows_SelectRoleUI), "RightObj/EnterGame_Button");
