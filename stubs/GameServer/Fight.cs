@@ -9,7 +9,8 @@
 // it (Tasks.MonsterKilled) and drops goods (DropGoodsID, CMD_DB_GOODS_LIST) beside its body, which leaves after
 // CorpseSeconds (CMD_SPR_LEAVE); a new monster stands at its spawn after RespawnSeconds. Goods dropped for a role are
 // picked up when it asks for those round it (CMD_SPR_GETAROUNDDROPGOODS) or, while it fights on its own with pick-up
-// on (the flags of request 183), when it stops by them (CMD_CS_MOVE_END): the pack goes (CMD_SPR_DELGOODSPACK) and
+// on (the flags of request 183, or of the settings' save CMD_SPR_UPDATEGETTHINGFLAG), when it stops by those of the
+// kinds the flags name (CMD_CS_MOVE_END): the pack goes (CMD_SPR_DELGOODSPACK) and
 // the goods go into the bag, onto a stack of the same goods first (Leader.PutInBag). A role killed is told what its
 // revive window shows (CMD_SPR_RELIFEINFO: the countdown, the revives in place its VIP level gives free that it has
 // used, their cost); it revives (CMD_SPR_REALIVE, roleID:fuType) where it lies, for a free one or the diamonds, or, for
@@ -49,6 +50,17 @@ namespace ServerStandIn
         // The revive stones a revive in place takes instead of diamonds: the stand-in knows no stone goods, so a role
         // never holds them and the diamonds are taken.
         private const int ReliveStones = 1;
+
+        // The pick-up kinds of the goods' PickUpType and GoodsQuality, the flags' bits as GScene.AddPickableGoodsPack
+        // reads them.
+        private static readonly Dictionary<int, GetThingsIndexes> s_PickUpTypes = new Dictionary<int, GetThingsIndexes>
+        {
+            { 4, GetThingsIndexes.YaoPin }, { 5, GetThingsIndexes.CaiLiao }, { 6, GetThingsIndexes.QiTaDaoJu }, { 8, GetThingsIndexes.QiTaDaoJu },
+        };
+        private static readonly Dictionary<int, GetThingsIndexes> s_Qualities = new Dictionary<int, GetThingsIndexes>
+        {
+            { 0, GetThingsIndexes.Color_Bai }, { 1, GetThingsIndexes.Color_Cheng }, { 2, GetThingsIndexes.Color_Lan }, { 5, GetThingsIndexes.Color_Hong },
+        };
 
         private sealed class Monster
         {
@@ -97,6 +109,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_GETAROUNDDROPGOODS, PickUp);
             table.Add(TCPGameServerCmds.CMD_SPR_REALIVE, Realive);
             table.Add(TCPGameServerCmds.CMD_SPR_AUTOFIGHT, AutoFight);
+            table.Add(TCPGameServerCmds.CMD_SPR_UPDATEGETTHINGFLAG, PickUpKinds);
             table.Add(TCPGameServerCmds.CMD_SPR_FINDMONSTER, FindMonster);
         }
 
@@ -609,21 +622,33 @@ namespace ServerStandIn
             Store.Role role = Leader.Of(connection, request);
             if (role != null)
             {
-                PickUpAt(connection, role, role.PosX, role.PosY);
+                PickUpAt(connection, role, role.PosX, role.PosY, -1);
             }
         }
 
         /// <summary>
-        /// The role's packs within reach of the place go into its bag while it has room: the map is told each pack
-        /// gone (autoID:roleID), the role its new goods.
+        /// Whether the flags (GetThingsIndexes bits) take the goods: those of category 501 always, others when the
+        /// bits of their pick-up type and quality that name one are set.
         /// </summary>
-        private void PickUpAt(Connection connection, Store.Role role, int x, int y)
+        private static bool Picked(int flags, int goodsID)
+        {
+            GoodVO row = Growb.GoodsRow(goodsID);
+            GetThingsIndexes kind;
+            return row != null && (row.Categoriy == 501 || ((!s_PickUpTypes.TryGetValue(row.PickUpType, out kind) || (flags & (1 << (int)kind)) != 0)
+                && (!s_Qualities.TryGetValue(row.GoodsQuality, out kind) || (flags & (1 << (int)kind)) != 0)));
+        }
+
+        /// <summary>
+        /// The role's packs within reach of the place, of the kinds the flags take (-1, by hand: all), go into its bag
+        /// while it has room: the map is told each pack gone (autoID:roleID), the role its new goods.
+        /// </summary>
+        private void PickUpAt(Connection connection, Store.Role role, int x, int y, int flags)
         {
             GameServers server = connection.Server;
             List<Pack> packs;
             lock (m_Lock)
             {
-                packs = m_Packs.Values.Where(p => p.OwnerRoleID == role.RoleID && p.MapCode == role.MapCode && Distance(p.X, p.Y, x, y) <= PickReach).ToList();
+                packs = m_Packs.Values.Where(p => p.OwnerRoleID == role.RoleID && p.MapCode == role.MapCode && Distance(p.X, p.Y, x, y) <= PickReach && Picked(flags, p.GoodsID)).ToList();
             }
             foreach (Pack pack in packs)
             {
@@ -645,13 +670,13 @@ namespace ServerStandIn
 
         /// <summary>
         /// SCMoveEnd (after the world keeps the place): a role fighting on its own with pick-up on picks up the goods
-        /// it stops on.
+        /// of its flags' kinds it stops on.
         /// </summary>
         private void MoveEnd(Connection connection, Request request)
         {
             SCMoveEnd end = DataHelperEx.BytesToObject<SCMoveEnd>(request.Bytes, 0, request.Bytes.Length);
             Store.Role role = end != null && end.RoleID == connection.RoleID ? connection.Server.Store.Find(end.RoleID) : null;
-            int flags;
+            int flags = 0;
             bool pickUp;
             lock (m_Lock)
             {
@@ -659,7 +684,7 @@ namespace ServerStandIn
             }
             if (pickUp)
             {
-                PickUpAt(connection, role, end.ToMapX, end.ToMapY);
+                PickUpAt(connection, role, end.ToMapX, end.ToMapY, flags);
             }
         }
 
@@ -683,6 +708,22 @@ namespace ServerStandIn
                 else if (request.IntField(1) == AutoFightEnd)
                 {
                     m_AutoPick.Remove(role.RoleID);
+                }
+            }
+        }
+
+        /// <summary>
+        /// roleID:flags, the hang-up settings saved: a role fighting on its own picks up by the new flags (one not
+        /// fighting sends them as it starts); nothing answered.
+        /// </summary>
+        private void PickUpKinds(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            lock (m_Lock)
+            {
+                if (role != null && m_AutoPick.ContainsKey(role.RoleID))
+                {
+                    m_AutoPick[role.RoleID] = request.IntField(1);
                 }
             }
         }

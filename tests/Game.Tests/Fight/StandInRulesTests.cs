@@ -61,4 +61,50 @@ namespace Game.Tests.Fight
             }
         }
     }
+
+    // The servers' stand-in's rules of issue 52 for a second player on its own servers: auto-fight's pick-up kinds,
+    // the money told before the answer, the timed offers' start.
+    public class StandInRulesTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_World;
+
+        public StandInRulesTests(InWorld world)
+        {
+            m_World = world;
+        }
+
+        // Monster 101 killed (with a main skill, 50 a hit) drops goods 5001, white (GoodsQuality 0), which auto-fight's
+        // move beside it takes only once the flags name white goods: the settings' save changes the flags of the fight.
+        [Fact]
+        public void AutoFightPicksUpOnlyTheKindsItsFlagsNameAsTheSettingsSaveSetsThem()
+        {
+            using (OtherPlayer other = new OtherPlayer(m_World.Servers, "picker", "Picker", r => r.Skills.Add(new Store.Skill { SkillID = 101 })))
+            {
+                int id = other.Role.RoleID;
+                SpriteInjuredData hit;
+                do
+                {
+                    other.Send(TCPGameServerCmds.CMD_SPR_MAGIC_CODE, DataHelperEx.ObjectToBytes(new SpriteMagicCodeData { roleID = id, magicCode = 101, mapCode = other.Role.MapCode, targetPosX = 3000, targetPosY = 4000 }));
+                    while ((hit = other.NextProto<SpriteInjuredData>(TCPGameServerCmds.CMD_SPR_INJURED)).injuredRoleID == id)
+                    {
+                    }
+                }
+                while (hit.injuredRoleLife > 0);
+                NewGoodsPackData pack = other.NextProto<NewGoodsPackData>(TCPGameServerCmds.CMD_DB_GOODS_LIST);
+                byte[] moveEnd = DataHelperEx.ObjectToBytes(new SCMoveEnd { MapCode = other.Role.MapCode, RoleID = id, ToMapX = pack.toX, ToMapY = pack.toY });
+                int flags = 1 << (int)GetThingsIndexes.AutoPickUp;
+                other.Send(TCPGameServerCmds.CMD_SPR_AUTOFIGHT, string.Join(":", id, 1, flags));
+                other.Send(TCPGameServerCmds.CMD_CS_MOVE_END, moveEnd);
+                other.Send(TCPGameServerCmds.CMD_SPR_BAG_GET_GOODS, DataHelperEx.ObjectToBytes(new MsgBagGoodsDataReq { m_type = 1015 }));
+                other.Next(TCPGameServerCmds.CMD_SPR_BAG_GET_GOODS);
+                Assert.DoesNotContain(other.Role.Goods, g => g.GoodsID == pack.goodsID);
+
+                other.Send(TCPGameServerCmds.CMD_SPR_UPDATEGETTHINGFLAG, string.Join(":", id, flags | 1 << (int)GetThingsIndexes.Color_Bai));
+                other.Send(TCPGameServerCmds.CMD_CS_MOVE_END, moveEnd);
+
+                Assert.Equal(pack.autoID + ":" + id, other.NextText(TCPGameServerCmds.CMD_SPR_DELGOODSPACK));
+                Assert.Contains(other.Role.Goods, g => g.GoodsID == pack.goodsID);
+            }
+        }
+    }
 }
