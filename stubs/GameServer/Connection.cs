@@ -80,15 +80,28 @@ namespace ServerStandIn
 
         public void Send<TCmd>(TCmd cmd, string text) where TCmd : Enum
         {
+            TellMoney(Convert.ToInt32(cmd));
             Server.Log("{0} <- {1} {2}", Remote, CommandTable.NameOf(Convert.ToInt32(cmd)), text);
             Send(Convert.ToInt32(cmd), Encoding.UTF8.GetBytes(text));
         }
 
         public void SendProto<TCmd, T>(TCmd cmd, T data) where TCmd : Enum
         {
+            TellMoney(Convert.ToInt32(cmd));
             byte[] bytes = DataHelperEx.ObjectToBytes<T>(data);
             Server.Log("{0} <- {1} {2} ({3} bytes)", Remote, CommandTable.NameOf(Convert.ToInt32(cmd)), typeof(T).Name, bytes.Length);
             Send(Convert.ToInt32(cmd), bytes);
+        }
+
+        /// <summary>
+        /// The money a command has changed, told before any other answer of it.
+        /// </summary>
+        private void TellMoney(int cmdId)
+        {
+            if (cmdId != (int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_MONEYCHANGE)
+            {
+                Money.TellChanges(Server);
+            }
         }
 
         private void Send(int cmdId, byte[] body)

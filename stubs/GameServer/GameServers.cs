@@ -181,7 +181,7 @@ namespace ServerStandIn
                 while ((request = connection.Receive()) != null)
                 {
                     CommandHandler handler = m_Commands.Find(request.CmdId);
-                    Dictionary<int, long[]> money = Money.Of(this);
+                    Money.Watch(this);
                     if (handler == null)
                     {
                         Log("{0} -> {1} {2}: no handler, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), request.Describe());
@@ -195,7 +195,7 @@ namespace ServerStandIn
                     {
                         next(connection, request);
                     }
-                    Money.TellChanges(this, money);
+                    Money.TellChanges(this);
                 }
             }
             catch (Exception ex)

@@ -1,7 +1,9 @@
 // Stand-in for the game's servers: the change of a playing role's money told to its client (CMD_SPR_MONEYCHANGE,
 // roleID:moneyType:value with the type by MoneyTypes), for the four moneys RoleData carries and the reputation (its
 // common value ShengWang): whatever area's command changed them (a cost, a gain, a sale, a buy from another role), the
-// value after the command is told.
+// value is told before the command's next answer goes out (a window redrawn on the answer compares the money after the
+// change), and after the command.
+using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
 
@@ -13,6 +15,12 @@ namespace ServerStandIn
         /// The money types of MoneyTypes that RoleData carries: Money1, YinLiang, UserMoney, Gold; and ShengWang.
         /// </summary>
         private static readonly int[] s_Types = { 1, 8, 40, 50, 113 };
+
+        /// <summary>
+        /// The money last told, by role id, while this thread serves a command (Watch); null on other threads.
+        /// </summary>
+        [ThreadStatic]
+        private static Dictionary<int, long[]> s_Told;
 
         /// <summary>
         /// The money of each role a connection plays, by role id.
@@ -32,11 +40,26 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// Tells each playing role's client the money that differs from what it had before.
+        /// The money now, from which the command this thread begins to serve changes it.
         /// </summary>
-        public static void TellChanges(GameServers server, Dictionary<int, long[]> before)
+        public static void Watch(GameServers server)
         {
+            s_Told = Of(server);
+        }
+
+        /// <summary>
+        /// Tells each playing role's client the money that differs from what it had when last told, on a thread
+        /// serving a command.
+        /// </summary>
+        public static void TellChanges(GameServers server)
+        {
+            Dictionary<int, long[]> before = s_Told;
+            if (before == null)
+            {
+                return;
+            }
             Dictionary<int, long[]> now = Of(server);
+            s_Told = now;
             foreach (Connection c in server.Connections)
             {
                 long[] had;

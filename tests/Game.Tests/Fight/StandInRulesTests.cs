@@ -106,5 +106,23 @@ namespace Game.Tests.Fight
                 Assert.Contains(other.Role.Goods, g => g.GoodsID == pack.goodsID);
             }
         }
+
+        // A fashion's level-up (100 Money1, Config/OutFitLevelCost.xml): the money change comes before its answer.
+        [Fact]
+        public void TheMoneyAnAnswerCostIsToldBeforeTheAnswer()
+        {
+            long goods = m_World.Store.NewGoodsID();
+            using (OtherPlayer other = new OtherPlayer(m_World.Servers, "payer", "Payer", r =>
+            {
+                r.Money1 = 250;
+                r.Goods.Add(new Store.Goods { Id = goods, GoodsID = 20101, GCount = 1, BagIndex = 0 });
+            }))
+            {
+                other.Send(TCPGameServerCmds.CMD_SURFACE_LEVELUP, other.Role.RoleID + ":" + goods);
+
+                Assert.Equal(other.Role.RoleID + ":1:150", other.NextText(TCPGameServerCmds.CMD_SPR_MONEYCHANGE));
+                Assert.Equal(goods, other.NextProto<SurfaceLevelUp>(TCPGameServerCmds.CMD_SURFACE_LEVELUP).dbid);
+            }
+        }
     }
 }
