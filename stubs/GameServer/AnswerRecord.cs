@@ -129,8 +129,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// When the servers started, from which the timed offers and the feast run.
+        /// When the servers started (GameServers.Start), from which the timed offers and the feast run.
         /// </summary>
-        public static readonly DateTime Started = DateTime.Now;
+        public static DateTime Started;
     }
 }

@@ -85,6 +85,7 @@ namespace ServerStandIn
         public void Start(IPAddress address, int httpPort, int tcpPort)
         {
             Address = address;
+            AnswerSettings.Started = DateTime.Now;
             m_Running = true;
             m_Tcp = new TcpListener(address, tcpPort);
             m_Tcp.Start();

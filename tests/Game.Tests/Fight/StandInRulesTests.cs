@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Threading;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
@@ -122,6 +124,29 @@ namespace Game.Tests.Fight
 
                 Assert.Equal(other.Role.RoleID + ":1:150", other.NextText(TCPGameServerCmds.CMD_SPR_MONEYCHANGE));
                 Assert.Equal(goods, other.NextProto<SurfaceLevelUp>(TCPGameServerCmds.CMD_SURFACE_LEVELUP).dbid);
+            }
+        }
+
+        // The new secret store's time left (events.json's NewSecretStore, in minutes) runs from the servers' start, not
+        // from the first ask: asked, then servers started again a few seconds on, it is whole again.
+        [Fact]
+        public void TheTimedOffersRunFromTheServersStart()
+        {
+            int whole = AnswerSettings.Setup.NewSecretStore.Minutes * 60000;
+            using (OtherPlayer other = new OtherPlayer(m_World.Servers, "shopper", "Shopper"))
+            {
+                other.Send(TCPGameServerCmds.CMD_SPR_NEW_SECRESTORE_INFO, other.Role.RoleID.ToString());
+                Assert.True(other.NextProto<SecreStoreInfo>(TCPGameServerCmds.CMD_SPR_NEW_SECRESTORE_INFO).milTime <= whole);
+            }
+            Thread.Sleep(3000);
+            GameServers servers = m_World.Servers;
+            servers.Stop();
+            servers.Start(IPAddress.Loopback, servers.HttpPort, servers.TcpPort);
+
+            using (OtherPlayer other = new OtherPlayer(servers, "shopper", "Shopper"))
+            {
+                other.Send(TCPGameServerCmds.CMD_SPR_NEW_SECRESTORE_INFO, other.Role.RoleID.ToString());
+                Assert.InRange(other.NextProto<SecreStoreInfo>(TCPGameServerCmds.CMD_SPR_NEW_SECRESTORE_INFO).milTime, whole - 3000, whole);
             }
         }
     }
