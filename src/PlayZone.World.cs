@@ -639,6 +639,7 @@ public partial class PlayZone
         bool showBackpack = null != backpack && backpack.isOpen();
         bool wasInWarehouse = gd.Site == Global.PortableBagSite;
         bool wasUsing = gd.Using > 0;
+        bool recounted = wasInWarehouse && gd.GCount != gcount;
         if (gcount <= 0)
         {
             if (wasInWarehouse)
@@ -688,6 +689,11 @@ public partial class PlayZone
                 }
                 CangKuUILogic.AddGoods(gd);
             }
+            return;
+        }
+        if (recounted)
+        {
+            SetWarehouseGoods(warehouse);
             return;
         }
         if (wasUsing != (isUsing > 0) || modType == (int)ModGoodsTypes.EquipLoad || modType == (int)ModGoodsTypes.EquipUnload)

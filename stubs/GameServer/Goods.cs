@@ -197,8 +197,9 @@ namespace ServerStandIn
         /// roleID:modType:dbID:goodsID:using:site:count:bagIndex[:extra] (ModGoodsTypes). Dropping, destroying or
         /// selling to an NPC takes the goods; wearing, taking off and moving give them the use, site and count (no
         /// more than held) asked, and the grid asked, or the first free one of the bag or warehouse when other goods
-        /// take it. Answers CMD_SPR_GOODSCHANGE; goods the role does not hold, or a full bag or warehouse, are not
-        /// answered.
+        /// take it. Goods put into the warehouse join its stacks of the same goods first (Join): goods wholly joined
+        /// go; with no free grid the rest stays. Answers CMD_SPR_GOODSCHANGE for the goods, then for each stack raised;
+        /// goods the role does not hold, or a full bag or warehouse, are not answered.
         /// </summary>
         private static void Modify(Connection connection, Request request)
         {
@@ -210,7 +211,7 @@ namespace ServerStandIn
             int modType = request.IntField(1);
             long id;
             long.TryParse(request.Field(2), out id);
-            SCModGoods change = null;
+            List<SCModGoods> changes = new List<SCModGoods>();
             connection.Server.Store.Change(role, r =>
             {
                 Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == id);
@@ -225,29 +226,64 @@ namespace ServerStandIn
                         Pay(r, goods);
                     }
                     r.Goods.Remove(goods);
-                    change = Change(r.RoleID, modType, goods, 0);
+                    changes.Add(Change(r.RoleID, modType, goods, 0));
                     return;
                 }
                 int count = request.IntField(6);
                 int isUsing = request.IntField(4);
                 int site = request.IntField(5);
                 int grid = isUsing > 0 ? request.IntField(7) : FreeGrid(r, goods, site, request.IntField(7));
+                if (site == WarehouseSite && goods.Site != site && Join(r, goods, r.Goods.Where(g => g.Site == site && g.Using == 0), changes) == 0)
+                {
+                    r.Goods.Remove(goods);
+                    changes.Insert(0, Change(r.RoleID, modType, goods, 0));
+                    return;
+                }
                 if (grid < 0)
                 {
+                    if (changes.Count > 0)
+                    {
+                        changes.Insert(0, Change(r.RoleID, modType, goods, goods.GCount));
+                    }
                     return;
                 }
                 goods.Using = isUsing;
                 goods.Site = site;
                 goods.GCount = count > 0 ? Math.Min(count, goods.GCount) : goods.GCount;
                 goods.BagIndex = grid;
-                change = Change(r.RoleID, modType, goods, goods.GCount);
+                changes.Insert(0, Change(r.RoleID, modType, goods, goods.GCount));
             });
-            if (change == null)
+            if (changes.Count == 0)
             {
                 connection.Server.Log("{0} -> {1}: role {2} holds no goods {3}, or no grid is free there, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
                 return;
             }
-            connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
+            foreach (SCModGoods change in changes)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
+            }
+        }
+
+        /// <summary>
+        /// The goods raise the stacks given of the same goods and binding, up to the goods row's stack limit (GridNum),
+        /// as Leader.PutInBag does: a change for each stack raised; the goods' count left.
+        /// </summary>
+        private static int Join(Store.Role role, Store.Goods goods, IEnumerable<Store.Goods> stacks, List<SCModGoods> changes)
+        {
+            GoodVO row = Growb.GoodsRow(goods.GoodsID);
+            int limit = row != null ? Math.Max(1, row.GridNum) : 1;
+            foreach (Store.Goods stack in stacks.Where(g => g != goods && g.GoodsID == goods.GoodsID && g.Binding == goods.Binding && g.GCount < limit).OrderBy(g => g.BagIndex).ToList())
+            {
+                int added = Math.Min(goods.GCount, limit - stack.GCount);
+                stack.GCount += added;
+                goods.GCount -= added;
+                changes.Add(Change(role.RoleID, (int)ModGoodsTypes.ModValue, stack, stack.GCount));
+                if (goods.GCount == 0)
+                {
+                    break;
+                }
+            }
+            return goods.GCount;
         }
 
         /// <summary>
@@ -288,7 +324,8 @@ namespace ServerStandIn
 
         /// <summary>
         /// roleID. The goods in the bag (CMD_SPR_RESETBAG) or the warehouse (CMD_SPR_RESETPORTABLEBAG) take its grids
-        /// from the first, ordered by goods id (then as they were): CMD_SPR_GOODSCHANGE for each that moved, then the
+        /// from the first, ordered by goods id (then as they were), the warehouse's joining the stacks before them of
+        /// the same goods (Join; goods wholly joined go): CMD_SPR_GOODSCHANGE for each that changed, then the
         /// request's command (roleID), the sort's end.
         /// </summary>
         private static void Sort(Connection connection, Request request)
@@ -302,15 +339,22 @@ namespace ServerStandIn
             List<SCModGoods> changes = new List<SCModGoods>();
             connection.Server.Store.Change(role, r =>
             {
-                int index = 0;
+                List<Store.Goods> placed = new List<Store.Goods>();
                 foreach (Store.Goods goods in r.Goods.Where(g => g.Site == site && g.Using == 0).OrderBy(g => g.GoodsID).ThenBy(g => g.BagIndex).ToList())
                 {
-                    if (goods.BagIndex != index)
+                    int count = goods.GCount;
+                    if (site == WarehouseSite && Join(r, goods, placed, changes) == 0)
                     {
-                        goods.BagIndex = index;
+                        r.Goods.Remove(goods);
+                        changes.Add(Change(r.RoleID, (int)ModGoodsTypes.ModValue, goods, 0));
+                        continue;
+                    }
+                    if (goods.BagIndex != placed.Count || goods.GCount != count)
+                    {
+                        goods.BagIndex = placed.Count;
                         changes.Add(Change(r.RoleID, (int)ModGoodsTypes.ModValue, goods, goods.GCount));
                     }
-                    index++;
+                    placed.Add(goods);
                 }
             });
             foreach (SCModGoods change in changes)

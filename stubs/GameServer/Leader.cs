@@ -52,7 +52,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// What RoleData carries of the role's holdings as the game begins.
+        /// What RoleData carries of the role's holdings as the game begins (the warehouse's goods only as asked).
         /// </summary>
         public static void Fill(Store store, Store.Role role, RoleData data)
         {
@@ -67,7 +67,7 @@ namespace ServerStandIn
                 data.Experience = r.Experience;
                 data.VIPLevel = Vip.Level(r.Events.VipExp);
                 data.DigMoney = r.Events.DigMoney;
-                data.GoodsDataList = r.Goods.OrderBy(g => g.BagIndex).Select(ToGoodsData).ToList();
+                data.GoodsDataList = r.Goods.Where(g => g.Site != Goods.WarehouseSite).OrderBy(g => g.BagIndex).Select(ToGoodsData).ToList();
                 data.TaskDataList = r.Tasks.Select(ToTaskData).ToList();
                 return data;
             });
