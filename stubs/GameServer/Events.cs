@@ -13,8 +13,9 @@
 // already, 13 not its VIP level, 3 no room in the bag, 5 no such row). The other merged-server events are not answered.
 // The operators' activities are the stand-in's own settings (events.json: the client holds no table of them). Their
 // tab list (MsgMActivityListReq, CMD_SPR_ACTIVITY_GET_LIST) answers MsgMActivityListRsp: each activity's tab (the group
-// of the windows that list it, the window it opens, open from today for its days) and whether the role is a returning
-// one (back after the settings' AwayDays away, for the guide's days). An activity asked by id (MsgMActivityReq,
+// of the windows that list it, the window it opens, open from today for its days; the returning players' groups and
+// their welfare tabs to a returning role only) and whether the role is a returning one (back after the settings'
+// AwayDays away, for the guide's days). An activity asked by id (MsgMActivityReq,
 // 17225) answers MsgMActivityRsp with its awards (each with its goods for every occupation), top-up rows, ranks (the
 // zone's roles by the activity's value, those above 0) and shown goods, the role's value (its login days, level,
 // today's diamonds spent, charm, or what it has charged: no payment is ever made, so none) and the state of each
@@ -348,17 +349,30 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// MsgMActivityListReq. Answers the tabs of the activities kept, and whether the role is a returning one.
+        /// Whether the activity is a returning role's only: of the call-back or returning-exclusive events' groups
+        /// (FuLiTabVO.TYPE_FULITAB 8 and 9), or the welfare's tab that opens them (790, 797).
+        /// </summary>
+        private static bool ForReturning(Mall.Activity a)
+        {
+            return a.Group == (int)FuLiTabVO.TYPE_FULITAB.CALLBACK || a.Group == (int)FuLiTabVO.TYPE_FULITAB.HuiGuiZhuanShuActivity
+                || a.UIID == (int)AldaRix.UIEngine.E_UIWindows_Type.E_UIWindow_CallBackActivityMainUI
+                || a.UIID == (int)AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_HuiGuiZhuanShuActivityMain;
+        }
+
+        /// <summary>
+        /// MsgMActivityListReq. Answers the tabs of the activities kept (a returning role's only to a returning role),
+        /// and whether the role is a returning one.
         /// </summary>
         private static void ActivityList(Connection connection, Request request)
         {
             Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
             if (role != null)
             {
+                bool callBack = connection.Server.Store.Read(role, IsCallBack);
                 connection.SendProto(TCPGameServerCmds.CMD_SPR_ACTIVITY_GET_LIST, new MsgMActivityListRsp
                 {
-                    m_list = Mall.Setup.Activities.Where(a => a.UIID > 0).Select(TabOf).ToList(),
-                    m_isCallBackRole = connection.Server.Store.Read(role, IsCallBack),
+                    m_list = Mall.Setup.Activities.Where(a => a.UIID > 0 && (callBack || !ForReturning(a))).Select(TabOf).ToList(),
+                    m_isCallBackRole = callBack,
                 });
             }
         }
@@ -496,8 +510,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// MsgMActivityAwardReq. A reached award or top-up row, once (and while the bag has room): its goods; answers
-        /// the activity.
+        /// MsgMActivityAwardReq. A reached award or top-up row, once (and while the bag has room; a returning role's
+        /// activity, for a returning role): its goods; answers the activity.
         /// </summary>
         private static void ActivityClaim(Connection connection, Request request)
         {
@@ -518,7 +532,7 @@ namespace ServerStandIn
             server.Store.Change(role, r =>
             {
                 int state = award != null ? AwardState(r, activity, award) : RowState(r, activity, row);
-                if (state == AwardToClaim && Award.HasRoom(r, goods.Count))
+                if (state == AwardToClaim && (!ForReturning(activity) || IsCallBack(r)) && Award.HasRoom(r, goods.Count))
                 {
                     added = Award.Give(server.Store, r, goods);
                     r.Events.ActivityClaims.Add(activity.Id + ":" + asked.m_achiementId);
