@@ -2,10 +2,11 @@
 // An ask put up (CMD_SPR_REQUESTBUY_ADDGOOD: RequestBuyGood, its goods, count, price each and hours, one of the
 // QiuGou parameter's "hours|fee" options) takes the price of all it asks for and the option's fee in diamonds, up to
 // MyAskToBuyUILogic.MAX_ASK_GOODS asks a role, and answers the ask as RequestBuyGood (its id, the asker, its start in
-// seconds since 1970 and its time in seconds); refused (no such goods, option or price, too many asks, too few
-// diamonds), it is not answered. The role's asks (CMD_SPR_REQUESTBUY_MYGOODLIST) answer a RequestBuyGood list; the other
-// roles' (CMD_SPR_REQUESTBUY_GOODLIST) CMD_SPR_REQUESTBUY_GOODLIST_S2C, those of the goods ids or categories asked for
-// ('|' or ',' separated; -1 or none for any), ten from the start asked, with how many there are. An ask removed
+// seconds since 1970 and its time in seconds), then the role's asks as asked below; refused (no such goods, option or
+// price, too many asks, too few diamonds), it is not answered. The role's asks (CMD_SPR_REQUESTBUY_MYGOODLIST) answer a
+// RequestBuyGood list; the other roles' (CMD_SPR_REQUESTBUY_GOODLIST) CMD_SPR_REQUESTBUY_GOODLIST_S2C, those of the
+// goods ids or categories asked for ('|' or ',' separated; -1 or none for any), ten from the start asked, with how many
+// there are. An ask removed
 // (CMD_SPR_REQUESTBUY_REMOVE nDBID) gives back the price of what it still asks for and answers its id. Goods sold to an
 // ask (CMD_SPR_REQUESTBUY_SALEGOOD: nDBID, nCount) leave the seller's bag (unbound ones) for the asker's, the seller
 // gets their price less the JiaoYiShui parameter's rate (at least 1) in diamonds, the ask keeps the count bought and
@@ -125,16 +126,21 @@ namespace ServerStandIn
                 return;
             }
             connection.SendProto(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, ToData(ask));
+            Own(connection, role);
         }
 
         private static void Own(Connection connection, Request request)
         {
             CMD_SPR_REQUESTBUY_MYGOODLIST_C2S asked = DataHelperEx.BytesToObject<CMD_SPR_REQUESTBUY_MYGOODLIST_C2S>(request.Bytes, 0, request.Bytes.Length);
             Store.Role role = asked != null ? Leader.Of(connection, asked.nRoleID, request) : null;
-            if (role == null)
+            if (role != null)
             {
-                return;
+                Own(connection, role);
             }
+        }
+
+        private static void Own(Connection connection, Store.Role role)
+        {
             Store store = connection.Server.Store;
             List<RequestBuyGood> list = store.ChangeSocial(world =>
             {
