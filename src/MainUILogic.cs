@@ -529,6 +529,23 @@ public class MainUILogic : SelroRel
         }
     }
 
+    /// <summary>
+    /// An invitation's card (YaoQingLogic, a copy of the view's), named by its inviter as CloseYaoQingTip finds it.
+    /// </summary>
+    public void ShowYaoQingTip(YaoQingTipType type, int roleId, string roleName, int taskid)
+    {
+        GameObject template = FindChild("Items/" + n_YaoQingTip);
+        if (template == null)
+        {
+            return;
+        }
+        GameObject tip = NGUITools.AddChild(aTmUIPanel.gameObject, template);
+        tip.name = n_YaoQingTip + roleId;
+        YaoQingLogic card = tip.GetComponent<YaoQingLogic>();
+        card.Init(type, roleId, roleName, taskid, 0);
+        card.RefreshUI();
+    }
+
     public void UpdateMainMountState()
     {
         SetChildActive(n_MountRiding, Global.Data.roleData != null && Global.Data.roleData.mountsDataV2 != null && Global.Data.roleData.mountsDataV2.IsRiding);

@@ -523,6 +523,14 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SHILINGJIANGLI, e => TaskManager.SYSJTaskData = DataHelperEx.BytesToObject<Server.Data.KF_Info>(e.bytesData, 0, e.bytesData.Length));
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_JIESHOUSYRW, e => TaskManager.UpdateSYSJTaskDate(DataHelperEx.BytesToObject<Server.Data.KF_TaskData>(e.bytesData, 0, e.bytesData.Length)));
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_FANSHENGWU, e => TaskManager.GiveUpTaskDate(AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[0])));
+        // An invitation to help with another role's bounty (0:inviterID:taskID:inviterName): its card on the main screen.
+        RegisterSocketEvent((TCPGameServerCmds)TCPGameServerCmd.CMD_XUANSHANG_INVITATION, delegate(MUSocketConnectEventArgs e)
+        {
+            if (e.fields[0] == "0")
+            {
+                GameUIFrameLogic.GetInstance().m_MainUILogic.ShowYaoQingTip(YaoQingTipType.XuanShangTask, AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[1]), e.fields[3], AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[2]));
+            }
+        });
         // The role's asks to buy, which the chat's ask panel shows (ChatManager.requestGoodList).
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_REQUESTBUY_MYGOODLIST, delegate(MUSocketConnectEventArgs e)
         {

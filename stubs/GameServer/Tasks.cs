@@ -9,8 +9,8 @@
 // stand-in does not apply. The bounty tasks (the bounty table's rows, Config/XuanShangTask.Xml, within the role's
 // level), kept in the role's record (BountyRecord): the info (CMD_XUANSHANG_INFO_REQUEST: RewardTaskMainData), a take
 // (CMD_XUANSHANG_JIEQU_REQUEST: taskID), a refresh (CMD_XUANSHANG_REFRESH_REQUEST: the new deal), a helper's
-// invitation (the roles to ask, CMD_XUANSHANG_YAOQINGLIST_REQUEST: the roles playing) and its answer
-// (CMD_XUANSHANG_INVITATION: buddyID:taskID:buddyName to the inviter), the award
+// invitation (the roles to ask, CMD_XUANSHANG_YAOQINGLIST_REQUEST: the roles playing), sent on to the one asked and
+// its answer to the inviter (CMD_XUANSHANG_INVITATION: state:roleID:taskID:roleName), the award
 // (CMD_XUANSHANG_REWARD_REQUEST: RewardTaskMainData); a kill of a taken task's monster counts toward it.
 using System;
 using System.Collections.Generic;
@@ -218,8 +218,8 @@ namespace ServerStandIn
 
         /// <summary>
         /// state:roleID:taskID. 0: the connection's role asks the role playing roleID to help with its taken task taskID
-        /// (kept; the client builds no invitation for the one asked). 1: the one asked accepts the invitation of roleID's
-        /// task: it helps, and roleID is told buddyID:taskID:buddyName. 2: it refuses: the invitation goes.
+        /// (kept). 1: the one asked accepts the invitation of roleID's task: it helps. 2: it refuses: the invitation goes.
+        /// The other side (the one asked, the inviter) is told state:roleID:taskID:roleName, roleID the connection's.
         /// </summary>
         private static void InviteToBounty(Connection connection, Request request)
         {
@@ -257,10 +257,10 @@ namespace ServerStandIn
                 connection.Server.Log("{0} -> {1}: no bounty {2} of role {3} to invite role {4} to, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), taskID, owner != null ? owner.RoleID : otherID, invited);
                 return;
             }
-            Connection ownerConnection = state == InviteAccept ? Leader.ConnectionOf(connection.Server, owner.RoleID) : null;
-            if (ownerConnection != null)
+            Connection otherConnection = Leader.ConnectionOf(connection.Server, state == InviteAsk ? invited : owner.RoleID);
+            if (otherConnection != null)
             {
-                ownerConnection.Send(TCPGameServerCmd.CMD_XUANSHANG_INVITATION, string.Join(":", role.RoleID, taskID, role.Name));
+                otherConnection.Send(TCPGameServerCmd.CMD_XUANSHANG_INVITATION, string.Join(":", state, role.RoleID, taskID, role.Name));
             }
         }
 

@@ -15,8 +15,8 @@ namespace AldaRix.GameEngine
     {
         /// <summary>
         /// 注册网络通信处理函数: the role's bounty tasks (and again after an award), a take (the task's id), a refresh (the
-        /// new tasks), a helper come (buddyID:taskID:buddyName), the helpers to invite and the guild's members reach the
-        /// window while it is open.
+        /// new tasks), a helper come (1:buddyID:taskID:buddyName, an invitation accepted), the helpers to invite and the
+        /// guild's members reach the window while it is open.
         /// </summary>
         protected override void RegisterSocketEvent()
         {
@@ -29,7 +29,13 @@ namespace AldaRix.GameEngine
                 GetNewTaskItem(Global.SafeConvertToInt32(e.fields[0]));
             });
             RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_REFRESH_REQUEST, e => RefreshTaskBack(DataHelperEx.BytesToObject<List<RewardTaskData>>(e.bytesData, 0, e.bytesData.Length)));
-            RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_INVITATION, e => SetZhuZhanInfo(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), e.fields[2]));
+            RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_INVITATION, e =>
+            {
+                if (e.fields[0] == "1")
+                {
+                    SetZhuZhanInfo(Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), e.fields[3]);
+                }
+            });
             RegisterObserver((int)TCPGameServerCmd.CMD_XUANSHANG_YAOQINGLIST_REQUEST, e => ShowTuiJianList(DataHelperEx.BytesToObject<List<HuZhuPlayerInfo>>(e.bytesData, 0, e.bytesData.Length)));
             RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBHMEMBERDATALIST, e => ShowMengYouList(DataHelperEx.BytesToObject<List<BangHuiMemberData>>(e.bytesData, 0, e.bytesData.Length)));
         }

@@ -203,7 +203,7 @@ namespace AldaRix.GameEngine
                 }
                 if (curTipType == YaoQingTipType.XuanShangTask)
                 {
-                    GameInstance.Game.XuanShangTaskYaoQingXiangGuan(2, taskid, roleId);
+                    GameInstance.Game.XuanShangTaskYaoQingXiangGuan(1, taskid, roleId);
                 }
                 else if (curTipType == YaoQingTipType.TeamFubenEnter)
                 {
@@ -237,7 +237,7 @@ namespace AldaRix.GameEngine
             {
                 if (curTipType == YaoQingTipType.XuanShangTask)
                 {
-                    GameInstance.Game.XuanShangTaskYaoQingXiangGuan(1, taskid, this.roleId);
+                    GameInstance.Game.XuanShangTaskYaoQingXiangGuan(2, taskid, this.roleId);
                 }
                 else if (curTipType == YaoQingTipType.TeamFubenEnter)
                 {

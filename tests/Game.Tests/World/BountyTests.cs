@@ -165,6 +165,36 @@ namespace Game.Tests.World
             }
         }
 
+        // Another role's invitation to help with its bounty 5004 shows its card on the main screen: refused, the card
+        // goes and the inviter is told; invited again and accepted, the role helps and the inviter is told.
+        [Fact]
+        public void AnInvitationsCardRefusedGoesAndTellsTheInviterAndAcceptedMakesTheRoleTheHelper()
+        {
+            m_Servers.EnterWorld();
+            TCPGameServerCmds invitation = (TCPGameServerCmds)TCPGameServerCmd.CMD_XUANSHANG_INVITATION;
+            using (OtherPlayer inviter = new OtherPlayer(m_Servers.Servers, "inviter", "Inviter", r => r.Bounty = new BountyRecord { Tasks = { new BountyRecord.Bounty { TaskId = 5004, Taken = true } } }))
+            {
+                MainUILogic main = GameUIFrameLogic.GetInstance().m_MainUILogic;
+                string card = "YaoQingTip" + inviter.Role.RoleID;
+                inviter.Send(invitation, "0:" + Global.Data.RoleID + ":5004");
+                Assert.True(RunUntil(() => main.aTmUIPanel.transform.Find(card) != null));
+                Assert.Equal("Inviter", Widget(main, card + "/Titles/TitleCenter").GetComponent<UILabel>().text);
+
+                Click(main, card + "/DisAgreeBtn");
+
+                Assert.Equal("2:" + Global.Data.RoleID + ":5004:Walker", inviter.NextText(invitation));
+                Assert.True(RunUntil(() => main.aTmUIPanel.transform.Find(card) == null));
+                Assert.Equal(0, m_Servers.Store.Find(inviter.Role.RoleID).Bounty.Tasks[0].InvitedId);
+
+                inviter.Send(invitation, "0:" + Global.Data.RoleID + ":5004");
+                Assert.True(RunUntil(() => main.aTmUIPanel.transform.Find(card) != null));
+                Click(main, card + "/AgreeBtn");
+
+                Assert.Equal("1:" + Global.Data.RoleID + ":5004:Walker", inviter.NextText(invitation));
+                Assert.Equal(Global.Data.RoleID, m_Servers.Store.Find(inviter.Role.RoleID).Bounty.Tasks[0].BuddyId);
+            }
+        }
+
         // The task window's abyss tab (its list asked, as the server tells it when the role enters its map): a take makes
         // the role do the task, which the tracker shows; giving it up drops it from the tracker and offers it again; taken
         // again and its monster killed, its award gives goods 2001 and counts one of the day's finished.
