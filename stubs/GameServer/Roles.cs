@@ -239,6 +239,9 @@ namespace ServerStandIn
         private const int GuardStoreFirst = 1008;
         private const int GuardStoreLast = 1013;
 
+        // The players' camp (Config/CreditTypes.xml), the one the leader's sprite takes (LeaderSprite: Camp 1).
+        private const int PlayerCamp = 1;
+
         private static void BeginGame(Connection connection, Request request)
         {
             string[] roleField = request.Field(1).Split('|');
@@ -294,6 +297,7 @@ namespace ServerStandIn
             data.PosX = role.PosX;
             data.PosY = role.PosY;
             data.RoleDirection = role.Direction;
+            data.Camp = PlayerCamp;
             data.RegTime = DateTimeOffset.FromUnixTimeSeconds(role.RegTime).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
             Leader.Fill(server.Store, role, data);
             Growth.Fill(server.Store, role, data);

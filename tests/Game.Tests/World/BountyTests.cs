@@ -165,6 +165,31 @@ namespace Game.Tests.World
             }
         }
 
+        // With another role on the map (GameServer's roles of the players' camp, Config/CreditTypes.xml: friends in the
+        // peace mode), the go of a taken bounty fights the task's monster, not the role, and the kill finishes it.
+        [Fact]
+        public void TheGoOfABountyBesideAnotherRoleKillsTheTasksMonster()
+        {
+            using (OtherPlayer other = new OtherPlayer(m_Servers.Servers, "beside", "Beside"))
+            {
+                XuanShangTaskUILogic bounty = OpenBounty();
+                Assert.True(RunUntil(() => ObjectsManager.FindSprite(other.Role.RoleID) != null));
+                Click(bounty, "XSTaskGrid/C|5001/XSItemBtn");
+                Assert.True(RunUntil(() => Text(bounty, "XSChallengeNumLabel") == "3/4"));
+                m_Servers.FillLife();
+                try
+                {
+                    Click(bounty, "XSTaskGrid/C|5001/XSItemBtn");
+
+                    Assert.True(RunUntil(() => Role.Bounty.Tasks.Single(t => t.TaskId == 5001).Done, 60));
+                }
+                finally
+                {
+                    Global.Data.GameScene.CancelAutoFight();
+                }
+            }
+        }
+
         // Another role's invitation to help with its bounty 5004 shows its card on the main screen: refused, the card
         // goes and the inviter is told; invited again and accepted, the role helps and the inviter is told.
         [Fact]
