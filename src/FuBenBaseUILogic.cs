@@ -1317,6 +1317,7 @@ public class FuBenBaseUILogic : SelroRel
                     if (vo != null && vo.TimesID == fubenData.TimesID)
                     {
                         com.UpdateFubenInfo();
+                        Instance.RefreshFubenInfo();
                         break;
                     }
                 }

@@ -83,7 +83,7 @@ namespace Game.Tests.Copies
 
         // The story copy passed before and not entered today is swept from its page: the role holds no sweep ticket
         // (FubenSweppGoods, goods 45002), so the window asks to pay its price (FubenSwepp, 10 gold), and the sweep takes
-        // it, counts the entry and gives the pass's award (goods 2001).
+        // it, counts the entry and gives the pass's award (goods 2001); the open page shows the entry used.
         [Fact]
         public void TheStoryCopysSweepIsPaidForItsMissingTicketAndGivesTheAward()
         {
@@ -108,6 +108,7 @@ namespace Game.Tests.Copies
             Press("Msgbox/BtnOk");
 
             Assert.True(RunUntil(() => Held(2001) == drugs + 1 && Global.GetFuBenData(1).EnterNum == 1));
+            Assert.Equal("[f94f4f]1/1[-]", Text("joinValue"));
             Assert.Equal(gold - 10, Role.Gold);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_BaseFuBenUIlogic, false);
         }
