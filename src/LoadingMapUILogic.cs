@@ -126,6 +126,7 @@ public class LoadingMapUILogic : SelroRel
         {
             PlayZone.GetInstance().LoadGameMap();
             GameInstance.Game.StartPlayGame();
+            PlayZone.ShowMapPanel(true);
         }
         SetProgress(1f);
 

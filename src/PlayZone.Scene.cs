@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Server.Data;
 using AldaRix.UIEngine;
 using AldaRix.GameEngine;
@@ -5,6 +6,7 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Scene;
 using AldaRix.GameEngine.Data;
+using AldaRix.GameFramework.Logic;
 
 /// <summary>
 /// The world the play zone shows: the scene made once the first map has loaded, the map and the
@@ -12,6 +14,22 @@ using AldaRix.GameEngine.Data;
 /// </summary>
 public partial class PlayZone
 {
+    /// <summary>
+    /// The info panels of the map classes the copies reach, each with its way off the map (Btn_Leave): those
+    /// TaskBoxMiniUILogic's team tab hides and shows by the same classes, and the story and daily copies' trackers.
+    /// </summary>
+    private static readonly Dictionary<SceneUIClasses, E_UIWindows_Type> s_MapPanels = new Dictionary<SceneUIClasses, E_UIWindows_Type>
+    {
+        { SceneUIClasses.NormalCopy, E_UIWindows_Type.E_UIWindows_JuQingFuBenTaskLogic },
+        { SceneUIClasses.JingYanFuBen, E_UIWindows_Type.E_UIWindows_JingYanTask },
+        { SceneUIClasses.JinBiFuBen, E_UIWindows_Type.E_UIWindows_JinBiTask },
+        { SceneUIClasses.LostTower, E_UIWindows_Type.E_UIWindows_LostTowerInfo },
+        { SceneUIClasses.BossFamily, E_UIWindows_Type.E_UIWindows_BossJiTanInfo },
+        { SceneUIClasses.TeamAltar, E_UIWindows_Type.E_UIWindows_BossJiTanInfo },
+        { SceneUIClasses.Demon, E_UIWindows_Type.E_UIWindows_EMoGuangChangInfo },
+        { SceneUIClasses.BloodCastle, E_UIWindows_Type.E_UIWindows_YongZheTask },
+    };
+
     /// <summary>
     /// The game starts on the map the role data names: the scene is made, the map and the leader
     /// load, the main screen opens and the server is told the role has entered the map.
@@ -40,6 +58,7 @@ public partial class PlayZone
         // told of the role.
         InitPlayZone();
         GameInstance.Game.StartPlayGame();
+        ShowMapPanel(true);
     }
 
     /// <summary>
@@ -99,6 +118,29 @@ public partial class PlayZone
             frame.m_HintQueueUILogic.Close();
         }
         TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskBox, false);
+        ShowMapPanel(false);
+    }
+
+    /// <summary>
+    /// The info panel of the leader's map class opens as its map loads (onMap); another panel left open, of the map or
+    /// the world left, closes.
+    /// </summary>
+    public static void ShowMapPanel(bool onMap)
+    {
+        E_UIWindows_Type panel;
+        onMap = s_MapPanels.TryGetValue(Global.GetMapSceneUIClass(), out panel) && onMap;
+        foreach (E_UIWindows_Type open in s_MapPanels.Values)
+        {
+            SelroRel ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(open);
+            if (ui != null && ui.isOpen() && !(onMap && open == panel))
+            {
+                ui.Close();
+            }
+        }
+        if (onMap)
+        {
+            TMUITool.UI(panel, true);
+        }
     }
 
     /// <summary>

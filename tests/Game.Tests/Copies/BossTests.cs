@@ -65,8 +65,8 @@ namespace Game.Tests.Copies
         }
 
         // The boss altar (row 0, map 45900) shows the bosses standing on its map (879, two monsters 101) and its
-        // entry, confirmed at its price of 10 diamonds, takes them and carries the role to the altar's map; the
-        // leave (181, script 10 of NPC 1000000) takes it back.
+        // entry, confirmed at its price of 10 diamonds, takes them and carries the role to the altar's map, which
+        // loads with its info window; the window's leave, confirmed (181, script 10 of NPC 1000000), takes it back.
         [Fact]
         public void TheBossAltarCountsItsBossesAndIsEnteredForItsPrice()
         {
@@ -81,8 +81,13 @@ namespace Game.Tests.Copies
 
             Assert.True(RunUntil(() => OnMap(45900)));
             Assert.Equal(90, Role.UserMoney);
-            GameInstance.Game.SpriteRunNPCScript(1000000, 10);
+            BossJiTanInfoLogic info = Window<BossJiTanInfoLogic>(E_UIWindows_Type.E_UIWindows_BossJiTanInfo);
+            Assert.True(RunUntil(() => info.isOpen() && info.isUILoadFinish));
+            Press("Btn_Leave");
+            Assert.True(RunUntil(() => Shown("Msgbox/BtnOk") != null));
+            Press("Msgbox/BtnOk");
             Assert.True(RunUntil(() => OnMap(1)));
+            Assert.False(info.isOpen());
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_BossJiTan, false);
         }
     }

@@ -84,7 +84,8 @@ namespace Game.Tests.Copies
 
         // The lost tower, from the activity hub's card: its first floor (copy 45801) entered as a copy; passed, the
         // floor's result window (opened here as the floor's end would: the code names no notice for it) asks for the
-        // next floor, entered as copy 45802; passed, the last floor carries the role back.
+        // next floor, entered as copy 45802; passed, the last floor carries the role back. The tower's info window
+        // opens with its map and closes as the role leaves it.
         [Fact]
         public void TheLostTowersFirstFloorIsEnteredAndPassedAndTheNextFloorEntered()
         {
@@ -100,6 +101,8 @@ namespace Game.Tests.Copies
             Press("SingleEnter");
 
             Assert.True(RunUntil(() => OnMap(45801)));
+            LostTowerInfoUILogic info = Window<LostTowerInfoUILogic>(E_UIWindows_Type.E_UIWindows_LostTowerInfo);
+            Assert.True(RunUntil(() => info.isOpen()));
             KillTheCopysMonster();
             Assert.True(RunUntil(() => Global.GetFuBenData(45801) != null && Global.GetFuBenData(45801).FinishNum == 1));
             LostTowerResultUILogic result = Open<LostTowerResultUILogic>(E_UIWindows_Type.E_UIWindows_LostTowerJieSuan);
@@ -108,6 +111,7 @@ namespace Game.Tests.Copies
             Assert.Equal(45802, Role.Copies.InCopy);
             KillTheCopysMonster();
             Assert.True(RunUntil(() => OnMap(1), 30));
+            Assert.False(info.isOpen());
             Assert.Equal(1, Global.GetFuBenData(45802).FinishNum);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_BaseActivityUIlogic, false);
         }
