@@ -103,6 +103,7 @@ namespace Game.Tests.Copies
             Assert.True(RunUntil(() => OnMap(45801)));
             LostTowerInfoUILogic info = Window<LostTowerInfoUILogic>(E_UIWindows_Type.E_UIWindows_LostTowerInfo);
             Assert.True(RunUntil(() => info.isOpen()));
+            Assert.False(Global.isKuaFuMap());
             KillTheCopysMonster();
             Assert.True(RunUntil(() => Global.GetFuBenData(45801) != null && Global.GetFuBenData(45801).FinishNum == 1));
             LostTowerResultUILogic result = Open<LostTowerResultUILogic>(E_UIWindows_Type.E_UIWindows_LostTowerJieSuan);

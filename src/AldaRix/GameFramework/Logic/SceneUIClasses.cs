@@ -45,8 +45,9 @@ namespace AldaRix.GameFramework.Logic
         KFXuHuanFuBen,
         KaLiMaTemple,
         KuaFuJingJiChang,
-        KuaFuMap,
-        LostCity,
+        // The ten classes from KuaFuMap are the cross-server maps' (Global.isKuaFuMap): no other class is among them.
+        KuaFuMap = 1100,
+        LostCity = KuaFuJingJiChang + 2,
         LostCity1,
         LostCity2,
         LostCity3,
