@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
@@ -59,11 +58,9 @@ public partial class PlayZone
         }
         Super.GData.OtherRoleData = roleData;
         OtherRoleUILogic otherRole = Window(E_UIWindows_Type.E_UIWindows_OtherRole) as OtherRoleUILogic;
-        // Of the properties the window reads (Global.GetOtherRoleProp), the RoleData carries the life limit, which the
-        // window sets beside the leader's RoleData.NewMaxLifeV; keyed by ExtProp as the leader's EquipPropsData is.
-        Dictionary<int, double> props = new Dictionary<int, double>();
-        props[(int)ExtProp.MaxLifeV] = roleData.NewMaxLifeV;
-        otherRole.InitData(new EquipPropsData { CombatForce = roleData.CombatForce, DicProperty = props, DicElementFruitUseNum = new Dictionary<int, int>() });
+        // The properties the window reads (Global.GetOtherRoleProp): the role's, as the leader's own come
+        // (CMD_SPR_EQUIPPROPS).
+        otherRole.InitData(roleData.PropsData);
         TMUITool.UI(E_UIWindows_Type.E_UIWindows_OtherRole, true);
     }
 

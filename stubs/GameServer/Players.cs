@@ -178,8 +178,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID:otherRoleID[:serverID]. Answers the other role's RoleData as begin game gives it; RoleID -1 for a
-        /// role the zone does not have.
+        /// roleID:otherRoleID[:serverID]. Answers the other role's RoleData as begin game gives it, with its properties
+        /// as it is told them (PropsData); RoleID -1 for a role the zone does not have.
         /// </summary>
         private static void Look(Connection connection, Request request)
         {
@@ -190,6 +190,10 @@ namespace ServerStandIn
             }
             Store.Role other = connection.Server.Store.Find(request.IntField(1));
             RoleData data = other != null && other.ZoneID == role.ZoneID ? Roles.RoleDataOf(connection.Server, other) : new RoleData { RoleID = -1 };
+            if (data.RoleID > 0)
+            {
+                data.PropsData = Properties.Of(connection.Server, other);
+            }
             connection.SendProto(request.CmdId == (int)TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB ? TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB : TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB2, data);
         }
 

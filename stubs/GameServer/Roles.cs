@@ -304,6 +304,7 @@ namespace ServerStandIn
                 data.NewLifeV = Math.Min(role.LifeV, data.NewMaxLifeV);
             }
             data.MagicV = data.MaxMagicV = server.Settings.MagicV;
+            data.CombatForce = Properties.Of(server, role).CombatForce;
             data.RoleCommonUseIntPamams = new Dictionary<int, int>();
             // The gathering and bounty tasks' values (RoleCommonUseIntParamIndex), which the supply-gathering panel reads.
             foreach (int index in Enum.GetValues(typeof(RoleCommonUseIntParamIndex)))

@@ -352,6 +352,8 @@ namespace Server.Data
         public int SongLiID;
         [ProtoMember(173)]
         public int MeiLiValue;
+        [ProtoMember(174)]
+        public EquipPropsData PropsData;
         /// <summary>
         /// The level argument of Global.GetCurrentRoleProp: 1 the base attributes, 2 the combat properties.
         /// </summary>

@@ -135,9 +135,9 @@ namespace Game.Tests.Players
         }
 
         [Fact]
-        public void TheLookAtARoleOpensTheOtherRolesWindowWithItsNameAndLevel()
+        public void TheLookAtARoleOpensTheOtherRolesWindowWithItsNameLevelAndProperties()
         {
-            using (OtherPlayer rival = Rival())
+            using (OtherPlayer rival = Rival(r => r.Growth.Strength = 3))
             {
                 GameInstance.Game.SpriteGetOtherAttrib(rival.Role.RoleID, false);
 
@@ -145,9 +145,12 @@ namespace Game.Tests.Players
                 Assert.True(RunUntil(() => other.isOpen() && other.isUILoadFinish));
                 Assert.Equal("Rival", Super.GData.OtherRoleData.RoleName);
                 Assert.Equal(12, Super.GData.OtherRoleData.Level);
-                // The life limit its RoleData carries, among the properties the window shows.
+                // Its properties, as the look carries them: the points it put in, its life limit, its combat power.
+                Assert.Equal(3, Global.GetOtherRoleProp(1, 0));
                 Assert.Equal(m_World.Settings.LifeV, Global.GetOtherRoleProp(2, (int)ExtProp.MaxLifeV));
+                Assert.Equal((int)(m_World.Settings.LifeV / ConfigSomething.GetCombatForceInfo()[(int)ExtProp.MaxLifeV]), OtherRoleUILogic.equipPropsData.CombatForce);
                 other.Close();
+                m_World.Store.Change(rival.Role, r => r.Growth.Strength = 0);
             }
         }
 
