@@ -238,6 +238,12 @@ namespace ServerStandIn
                 case 3:
                     WingData wing = server.Store.Read(r, x => GrowthWings.ToWingData(x.Growth));
                     return wing.WingID > 0 ? new PaiHangItemData { Val1 = wing.WingID, Val2 = wing.ForgeLevel } : null;
+                case 4:
+                    int floor = server.Store.Read(r, x => x.Copies.WanMoFloor);
+                    return floor > 0 ? new PaiHangItemData { Val1 = floor } : null;
+                case 10:
+                    ShieldData medal = server.Store.Read(r, Prestige.Medal);
+                    return new PaiHangItemData { Val1 = medal.Level, Val2 = medal.Star, ShieldData = medal.Level + "|" + medal.Star };
             }
             return null;
         }
@@ -269,7 +275,7 @@ namespace ServerStandIn
                     item.Occupation = x.Role.Occupation;
                     item.ServerID = x.Role.ZoneID;
                     item.FactionName = string.Empty;
-                    item.ShieldData = string.Empty;
+                    item.ShieldData = item.ShieldData ?? string.Empty;
                     item.headIconURL = string.Empty;
                     item.openid = string.Empty;
                     return item;
