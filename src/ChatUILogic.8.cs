@@ -46,8 +46,8 @@ public partial class ChatUILogic
 
     /// <summary>
     /// A message came on this channel: the tab showing it (the comprehensive tab shows every channel, the private
-    /// tab the talk with its role) adds it at once, or while the list is locked counts it and shows the new message
-    /// tip.
+    /// tab the talk with its role) adds it at once, dropping the oldest past what the channel keeps, or while the list
+    /// is locked counts it and shows the new message tip.
     /// </summary>
     public void GetNewMsg(ENUM_ChatChannel chatChannel)
     {
@@ -71,6 +71,11 @@ public partial class ChatUILogic
             return;
         }
         AddNewMsg(msg, chatChannel);
+        // The tab shows no more than the channel keeps (ChatManager.MSGLIST_LENGTH): the oldest row goes.
+        while (m_TextList.transform.childCount > ChatManager.MSGLIST_LENGTH)
+        {
+            NGUITools.Destroy(m_TextList.transform.GetChild(0).gameObject);
+        }
         m_TextList.Reposition();
         StartRolling();
     }

@@ -479,18 +479,20 @@ public class MainUILogic : SelroRel
     }
 
     /// <summary>
-    /// Puts the channel's newest message, after the channel's name, on the main screen's chat line.
+    /// Puts the channel's newest message on the main screen's chat line, drawn as a chat box's line (ChatBoxTextItemEx:
+    /// the channel's mark and the speaker, then the line with its emoticons and goods links).
     /// </summary>
     public void ShowChatContent(int chatIndex)
     {
         ENUM_ChatChannel channel = (ENUM_ChatChannel)chatIndex;
-        UILabel text = GetLabel(n_ChatContent);
-        if (text == null || ChatManager.GetInstance().GetMsgCount(channel) <= 0)
+        GameObject line = FindChild(n_ChatContent);
+        if (line == null || ChatManager.GetInstance().GetMsgCount(channel) <= 0)
         {
             return;
         }
-        ChatMsg msg = ChatManager.GetInstance().GetNewMsg(channel);
-        text.text = ChatManager.GetInstance().GetNameStrByChatChannel(msg.eChatType) + msg.Content;
+        ChatBoxTextItemEx item = line.GetComponent<ChatBoxTextItemEx>();
+        item.chatMsg = ChatManager.GetInstance().GetNewMsg(channel);
+        item.DrawChat();
     }
 
     public void SetYuYinChatTiShi(int chatIndex)

@@ -11,7 +11,8 @@
 //   click PATH              press, release and click the widget
 //   type PATH TEXT          select the input, set its text (the rest of the line, maybe empty), deselect it
 //   submit PATH             submit the input, as the Enter key does
-//   show PATH               log the text the widget shows (its label; a bar without one, its value)
+//   show PATH               log the text the widget shows (its label; a rich text's html; a bar without one, its
+//                           value)
 //   open WINDOW             open the window (E_UIWindows_Type name) as the game's code does (TMUITool.UI), for a window
 //                           whose entry the game cannot reach here (the mail hint, the friends' platform tab)
 //   close WINDOW            close it so, for a full-screen window whose close is the shared top bar it does not get
@@ -209,8 +210,9 @@ public class ClickScript : MonoBehaviour
                 GameObject shownWidget = Shown(arg, line);
                 UILabel shown = shownWidget.GetComponentInChildren<UILabel>(true);
                 UISlider bar = shownWidget.GetComponent<UISlider>();
+                NGUIHTML rich = shownWidget.GetComponent<NGUIHTML>();
                 UIToggle ticked = shownWidget.GetComponent<UIToggle>();
-                Console.WriteLine("[ClickScript] {0} shows \"{1}\"{2}", arg, shown != null ? shown.text : bar != null ? bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : string.Empty, ticked == null ? string.Empty : ticked.value ? ", on" : ", off");
+                Console.WriteLine("[ClickScript] {0} shows \"{1}\"{2}", arg, shown != null ? shown.text : rich != null ? rich.html : bar != null ? bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : string.Empty, ticked == null ? string.Empty : ticked.value ? ", on" : ", off");
                 return true;
             case "rows":
                 Transform list = Shown(arg, line).transform;
