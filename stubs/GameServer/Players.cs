@@ -178,8 +178,8 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID:otherRoleID[:serverID]. Answers the other role's RoleData as begin game gives it; RoleID -1 for a
-        /// role the zone does not have.
+        /// roleID:otherRoleID[:serverID]. Answers the other role's RoleData as begin game gives it, with its properties
+        /// as it is told them (PropsData); RoleID -1 for a role the zone does not have.
         /// </summary>
         private static void Look(Connection connection, Request request)
         {
@@ -190,6 +190,10 @@ namespace ServerStandIn
             }
             Store.Role other = connection.Server.Store.Find(request.IntField(1));
             RoleData data = other != null && other.ZoneID == role.ZoneID ? Roles.RoleDataOf(connection.Server, other) : new RoleData { RoleID = -1 };
+            if (data.RoleID > 0)
+            {
+                data.PropsData = Properties.Of(connection.Server, other);
+            }
             connection.SendProto(request.CmdId == (int)TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB ? TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB : TCPGameServerCmds.CMD_SPR_GETOTHERATTRIB2, data);
         }
 
@@ -234,6 +238,12 @@ namespace ServerStandIn
                 case 3:
                     WingData wing = server.Store.Read(r, x => GrowthWings.ToWingData(x.Growth));
                     return wing.WingID > 0 ? new PaiHangItemData { Val1 = wing.WingID, Val2 = wing.ForgeLevel } : null;
+                case 4:
+                    int floor = server.Store.Read(r, x => x.Copies.WanMoFloor);
+                    return floor > 0 ? new PaiHangItemData { Val1 = floor } : null;
+                case 10:
+                    ShieldData medal = server.Store.Read(r, Prestige.Medal);
+                    return new PaiHangItemData { Val1 = medal.Level, Val2 = medal.Star, ShieldData = medal.Level + "|" + medal.Star };
             }
             return null;
         }
@@ -265,7 +275,7 @@ namespace ServerStandIn
                     item.Occupation = x.Role.Occupation;
                     item.ServerID = x.Role.ZoneID;
                     item.FactionName = string.Empty;
-                    item.ShieldData = string.Empty;
+                    item.ShieldData = item.ShieldData ?? string.Empty;
                     item.headIconURL = string.Empty;
                     item.openid = string.Empty;
                     return item;
