@@ -16,7 +16,7 @@ namespace Game.Tests.Sessions
     // Leaving the world and what a session of play does besides, with the role InWorld makes ("Walker"): the settings
     // window's buttons as the function grid opens it, the reconnection after the servers' stand-in stopped, the
     // recharge window, and the windows that logged exceptions.
-    public class SessionTests : IClassFixture<InWorld>
+    public partial class SessionTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_World;
 

@@ -59,13 +59,15 @@ namespace AldaRix.GameEngine.Logic
         }
 
         /// <summary>
-        /// The handler runs at once with the current state, then at every change.
+        /// The handler runs at once with the current state, then at every change; a null handler clears the type's
+        /// handlers, as the windows pass it as they close.
         /// </summary>
         public static void RegActivityTipItem(int type, ActivityTipEventHandler handler)
         {
             ActivityTipItem item = GetActivityTipItem(type);
             if (handler == null)
             {
+                item.Handler = null;
                 return;
             }
             item.Handler -= handler;
