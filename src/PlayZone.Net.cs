@@ -533,6 +533,10 @@ public partial class PlayZone
         {
             KuaFuMainUILogic.kuaFuCondition = DataHelperEx.BytesToObject<Server.Data.KuaFuCondition>(e.bytesData, 0, e.bytesData.Length);
         });
+        // The old secret store's offer (told as the role enters its map, asked and answered by the store): kept, the main
+        // screen's button shown while it is open, and the open store redrawn.
+        RegisterSocketEvent(TCPGameServerCmds.CMS_SPR_SECRESTORE_INFO, KeepSecretStore);
+        RegisterSocketEvent(TCPGameServerCmds.CMS_SPR_SECRESTORE_AWARD, KeepSecretStore);
         RegisterSocialEvents();
     }
 
@@ -549,5 +553,19 @@ public partial class PlayZone
         AldaRix.GameEngine.Logic.Global.Data.roleData.MyShieldData = shield;
         ShengWangUILogic prestige = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_ShengWang) as ShengWangUILogic;
         return null != prestige && prestige.isOpen() ? prestige : null;
+    }
+
+    private static void KeepSecretStore(MUSocketConnectEventArgs e)
+    {
+        AldaRix.GameEngine.Logic.Global.Data.secreStoreInfo = DataHelperEx.BytesToObject<Server.Data.SecreStoreInfo>(e.bytesData, 0, e.bytesData.Length);
+        if (null != GameUIFrameLogic.GetInstance().m_MainUILogic)
+        {
+            GameUIFrameLogic.GetInstance().m_MainUILogic.UpdateSecretStore();
+        }
+        SecretStoreUILogic store = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_SecretStore) as SecretStoreUILogic;
+        if (null != store && store.isOpen() && store.isUILoadFinish)
+        {
+            store.InitController();
+        }
     }
 }

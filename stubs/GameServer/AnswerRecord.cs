@@ -1,8 +1,8 @@
 // Stand-in for the game's servers: what their database keeps of a role for the answers issue 47 joined (a part of the
 // role's record in the store, Store.Role.Answers): its last class change, its firecracker draws of the day, what it
 // has bought in the direct-purchase and cross-server stores; and the stand-in's settings for those (their keys of
-// events.json beside the program: the direct-purchase offers, the cross-server store's shop, the new secret store's
-// offer, the castle feast).
+// events.json beside the program: the direct-purchase offers, the cross-server store's shop, the old and new secret
+// stores' offers, the castle feast).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -111,6 +111,8 @@ namespace ServerStandIn
         public int KuaFuServerLimit { get; set; }
 
         public SecretStoreOffer NewSecretStore { get; set; } = new SecretStoreOffer();
+
+        public SecretStoreOffer SecretStore { get; set; } = new SecretStoreOffer();
 
         public FeastSetting Feast { get; set; } = new FeastSetting();
 

@@ -13,6 +13,9 @@
 // (CMD_SPR_NEW_SECRESTORE_INFO roleID) answers SecreStoreInfo: its stage, goods, price and rebate, the milliseconds left
 // of its Minutes from the server's start, state 0 (to buy: a payment, which the pay stand-in never makes); its award
 // (CMD_SPR_NEW_SECRESTORE_AWARD roleID:stage) comes only once bought, so it is answered with the offer as it stands.
+// The old secret store (CMS_SPR_SECRESTORE_INFO roleID, and its award CMS_SPR_SECRESTORE_AWARD roleID:id) is answered
+// alike with its own offer (SecretStore, its stage a row of the client's Config/ChongZhiFuLi/ZhiGou.xml), which is also
+// told as the role enters its map (CMD_SPR_NEWUSER).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +34,9 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_BUYKUAFUSHOPITEM, KuaFuBuy);
             table.Add(TCPGameServerCmds.CMD_SPR_NEW_SECRESTORE_INFO, SecretStoreInfo);
             table.Add(TCPGameServerCmds.CMD_SPR_NEW_SECRESTORE_AWARD, SecretStoreInfo);
+            table.Add(TCPGameServerCmds.CMS_SPR_SECRESTORE_INFO, OldSecretStoreInfo);
+            table.Add(TCPGameServerCmds.CMS_SPR_SECRESTORE_AWARD, OldSecretStoreInfo);
+            table.After(TCPGameServerCmds.CMD_SPR_NEWUSER, OldSecretStoreInfo);
         }
 
         private static int SecondsLeft(int seconds)
@@ -177,14 +183,26 @@ namespace ServerStandIn
 
         private static void SecretStoreInfo(Connection connection, Request request)
         {
+            SendOffer(connection, request, AnswerSettings.Setup.NewSecretStore, (TCPGameServerCmds)request.CmdId);
+        }
+
+        /// <summary>
+        /// The old secret store's offer, told also as the role enters its map: the main screen's button opens the store.
+        /// </summary>
+        private static void OldSecretStoreInfo(Connection connection, Request request)
+        {
+            SendOffer(connection, request, AnswerSettings.Setup.SecretStore, request.CmdId == (int)TCPGameServerCmds.CMD_SPR_NEWUSER ? TCPGameServerCmds.CMS_SPR_SECRESTORE_INFO : (TCPGameServerCmds)request.CmdId);
+        }
+
+        private static void SendOffer(Connection connection, Request request, AnswerSettings.SecretStoreOffer offer, TCPGameServerCmds cmd)
+        {
             Store.Role role = Leader.Of(connection, request);
-            AnswerSettings.SecretStoreOffer offer = AnswerSettings.Setup.NewSecretStore;
             if (role == null || offer == null || offer.Stage <= 0)
             {
                 return;
             }
             long left = Math.Max(0, (long)(AnswerSettings.Started.AddMinutes(offer.Minutes) - DateTime.Now).TotalMilliseconds);
-            connection.SendProto((TCPGameServerCmds)request.CmdId, new SecreStoreInfo
+            connection.SendProto(cmd, new SecreStoreInfo
             {
                 currStage = offer.Stage,
                 isOpen = left > 0 ? 1 : 0,

@@ -118,14 +118,6 @@ namespace Game.Tests.UI
                     return null;
                 }
             },
-            // The secret store's offer (SecreStoreInfo, CMS_SPR_SECRESTORE_INFO) that the main screen's button opens it
-            // on, read from Global.Data.secreStoreInfo; no handler of the client fills that field yet, so it is set here.
-            { E_UIWindows_Type.E_UIWindows_SecretStore, undo =>
-                {
-                    Set(undo, () => Global.Data.secreStoreInfo, v => Global.Data.secreStoreInfo = v, new SecreStoreInfo { currStage = 1, isOpen = 1, goods = new List<DailyZhiGouGoodsInfo>() });
-                    return null;
-                }
-            },
             // A fight attribute of the god-head awakening (ShenGeJueXingTuPoSuccess: the RoleTipVO of the attribute's id,
             // ShenGeJueXing's FightShuXing 1).
             { E_UIWindows_Type.E_UIWindows_ShenGeJueXingSkillTipUI, undo => ConfigVO<RoleTipVO>.Instance.GetData(1) },
