@@ -1460,7 +1460,7 @@ namespace AldaRix.GameEngine
         }
 
         /// <summary>
-        /// The first child of the effect panel is the finished clone. It is hidden, and the refresh
+        /// The first child of the effect panel is the finished clone. It is hidden and destroyed, and the refresh
         /// effect plays on its source item in the grid.
         /// </summary>
         void XiaoGuoFinish()
@@ -1470,6 +1470,8 @@ namespace AldaRix.GameEngine
             {
                 str = m_XiaoGuoPanel.transform.GetChild(0).name;
                 m_XiaoGuoPanel.transform.GetChild(0).gameObject.SetActive(false);
+                // Gone as well, so a later take's clone is the first child when its tween ends.
+                GameObject.Destroy(m_XiaoGuoPanel.transform.GetChild(0).gameObject);
             }
             if(m_XSTaskGrid.transform.childCount > 0)
             {
