@@ -14,9 +14,10 @@ namespace Game.Tests.Unjoined
 {
     public partial class UnjoinedTests
     {
-        // Walker puts up an ask for goods 3001 x2 from the market's my-asks tab (72), paying 2 x 10 and the 12 hours'
-        // fee; Seller, another role, finds it in the asks (74) and sells both: the goods come to Walker's bag, Seller
-        // gets 20 less the tax, and the ask, filled, is gone from Walker's asks and the chat's ask panel.
+        // Walker puts up an ask for goods 3001 x2 from the market's my-asks tab (72) for 24 hours (the choice turns the
+        // 12 hours' off: one group in the view), paying 2 x 10 and the 24 hours' fee; Seller, another role, finds it in
+        // the asks (74) and sells both: the goods come to Walker's bag, Seller gets 20 less the tax, and the ask,
+        // filled, is gone from Walker's asks and the chat's ask panel.
         [Fact]
         public void AnAskToBuyPutUpByOneRoleIsFilledByAnother()
         {
@@ -32,14 +33,17 @@ namespace Game.Tests.Unjoined
             Assert.True(RunUntil(() => Shown("resultTable/0") != null));
             Press("resultTable/0");
             Press("AskGoods/AddGoodNum");
+            Press("AskGoods/time24Toggle");
+            Assert.False(Shown("AskGoods/time12Toggle").GetComponent<UIToggle>().value);
             Press("AskGoods/ConfirmAsk");
-            Assert.True(RunUntil(() => Text("askMum") == "1/5" && Global.Data.roleData.UserMoney == money - 21));
+            Assert.True(RunUntil(() => Text("askMum") == "1/5" && Global.Data.roleData.UserMoney == money - 22));
 
             using (OtherPlayer seller = new OtherPlayer(m_World.Servers, "seller", "Seller", r => Leader.AddToBag(m_World.Store, r, 3001, 2, 0)))
             {
                 seller.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_GOODLIST, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_GOODLIST_C2S { strGoodTypes = "110", strGoodsIDs = string.Empty }));
                 RequestBuyGood ask = seller.NextProto<CMD_SPR_REQUESTBUY_GOODLIST_S2C>(TCPGameServerCmds.CMD_SPR_REQUESTBUY_GOODLIST).goodsDataList.Single(a => a.strRoleName == "Walker");
                 Assert.Equal("Walker", ask.strRoleName);
+                Assert.Equal(24 * 3600, ask.nTime);
                 int sellerMoney = seller.Role.UserMoney;
                 seller.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_SALEGOOD_C2S { nDBID = ask.nDBID, nCount = 2 }));
                 Assert.Equal("0:" + ask.nDBID, seller.NextText(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD));

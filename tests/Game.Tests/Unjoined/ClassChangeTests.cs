@@ -24,10 +24,11 @@ namespace Game.Tests.Unjoined
             world.EnterWorld();
         }
 
-        // Occupation 1 chosen and confirmed in the class change window: the stand-in takes the stone (goods 6613)
-        // and changes the class; the window tells it and the game goes back to the login. Another role is refused its
-        // own class, a change within ChangeOccupationLimitTime of its last, and one it cannot pay for (no stone, and
-        // none of its 20 diamonds).
+        // Occupation 4 chosen with its right side (FaMoRight, which turns the left off: one group in the view) and
+        // confirmed in the class change window: the stand-in takes the stone (goods 6613), changes the class and keeps
+        // side 2 as its magic way (MjsOccupat 1); the window tells it and the game goes back to the login. Another role
+        // is refused its own class, a change within ChangeOccupationLimitTime of its last, and one it cannot pay for
+        // (no stone, and none of its 20 diamonds).
         [Fact]
         public void TheClassChangeWindowChangesTheRolesClass()
         {
@@ -46,13 +47,16 @@ namespace Game.Tests.Unjoined
             Open<OccupationChangeUILogic>(E_UIWindows_Type.E_UIWindows_Change_Occupation);
             // The window's store, empty for this role, has come (the list a role before left is not this one's).
             Assert.True(RunUntil(() => Global.Data.occupationChangeBag != null && Global.Data.occupationChangeBag.Count == 0));
-            Press("Grid/1");
+            Press("Grid/4");
+            Press("Grid/4/MoJianOptions/FaMoRight");
+            Assert.False(Shown("Grid/4/MoJianOptions/LiMoLeft").GetComponent<UIToggle>().value);
             Press("ButtonConfirm");
             Press("HelpPanel/BtnConfirm/BtnOccupactionChange");
             Assert.True(RunUntil(() => Shown("Msgbox/Context") != null && Text("Msgbox/Context") == "STR_GONGXINIZHIYEBIAN410"));
-            Assert.Equal(1, role.Occupation);
+            Assert.Equal(4, role.Occupation);
+            Assert.Equal(1, role.Answers.MjsOccupat);
             Assert.DoesNotContain(role.Goods, g => g.GoodsID == 6613);
-            Assert.Equal(ServerStandIn.Fight.FirstSkills(1).First(), role.Skills.First().SkillID);
+            Assert.Equal(ServerStandIn.Fight.FirstSkills(4).First(), role.Skills.First().SkillID);
             Assert.True(role.Answers.ClassChangedAt > 0);
             Press("Msgbox/BtnOk");
             LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
