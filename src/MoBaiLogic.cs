@@ -163,6 +163,24 @@ public abstract class MoBaiLogic : SelroRel
         GetComponent();
     }
 
+    /// <summary>
+    /// The worship's answers, read by the window's own methods: its info (845, AdmireInfo) by InitAllData, a worship's
+    /// result (846, result:today's count) by ShowErrMessage and SetMoBaiCiShu.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver(845, e => InitAllData(DataHelperEx.BytesToObject<AdmireInfo>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver(846, e =>
+        {
+            ShowErrMessage((AdmireErrorCode)Global.SafeConvertToInt32(e.fields[0]));
+            if (e.fields.Length > 1)
+            {
+                SetMoBaiCiShu(Global.SafeConvertToInt32(e.fields[1]));
+            }
+        });
+    }
+
     protected override void OnUILoadFinish(bool bSuccess)
     {
         switch (_currentUIWinowsType)

@@ -1,8 +1,8 @@
 // Stand-in for the game's servers: what their database keeps of a role for the answers issue 47 joined (a part of the
-// role's record in the store, Store.Role.Answers): its last class change, its firecracker draws of the day, what it
-// has bought in the direct-purchase and cross-server stores; and the stand-in's settings for those (their keys of
-// events.json beside the program: the direct-purchase offers, the cross-server store's shop, the old and new secret
-// stores' offers, the castle feast).
+// role's record in the store, Store.Role.Answers): its last class change, its firecracker draws of the day, what it has
+// bought in the direct-purchase and cross-server stores, its worships of the day; and the stand-in's settings for those
+// (their keys of events.json beside the program: the direct-purchase offers, the cross-server store's shop, the old and
+// new secret stores' offers, the castle feast, the worship).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +38,13 @@ namespace ServerStandIn
         public Dictionary<int, int> ZhiGouBuys { get; set; } = new Dictionary<int, int>();
 
         public Dictionary<int, int> KuaFuBuys { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
+        /// The worships of the day (WorshipDay, days since 2000).
+        /// </summary>
+        public int WorshipDay { get; set; }
+
+        public int Worships { get; set; }
     }
 
     /// <summary>
@@ -98,6 +105,27 @@ namespace ServerStandIn
             public int Minutes { get; set; }
         }
 
+        public sealed class WorshipAward
+        {
+            /// <summary>
+            /// AdmireMoneyType: 0 gold (Money1), 1 diamonds (UserMoney); the cost, the experience and gold it gives.
+            /// </summary>
+            public int MoneyType { get; set; }
+
+            public int Need { get; set; }
+
+            public int Exp { get; set; }
+
+            public int JinBi { get; set; }
+        }
+
+        public sealed class WorshipSetting
+        {
+            public int PerDay { get; set; }
+
+            public List<WorshipAward> Awards { get; set; } = new List<WorshipAward>();
+        }
+
         public List<ZhiGouOffer> ZhiGou { get; set; } = new List<ZhiGouOffer>();
 
         /// <summary>
@@ -115,6 +143,8 @@ namespace ServerStandIn
         public SecretStoreOffer SecretStore { get; set; } = new SecretStoreOffer();
 
         public FeastSetting Feast { get; set; } = new FeastSetting();
+
+        public WorshipSetting Worship { get; set; } = new WorshipSetting();
 
         private static AnswerSettings s_Setup;
 
