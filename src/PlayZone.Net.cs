@@ -387,7 +387,7 @@ public partial class PlayZone
 
         RegisterSocketEvent(TCPGameServerCmds.CMD_SURFACE_FULING, FashionFuLingManager.RespondFashionFuLing);
 
-        // The leader's worn looks (roleID:dbID:category[:show]), before the fashion windows redraw from them.
+        // The leader's worn looks (roleID:dbID:category[:show]), shown or hidden, before the fashion windows redraw from them.
         RegisterSocketEvent(TCPGameServerCmds.CMD_SURFACE_LOAD, delegate(MUSocketConnectEventArgs e)
         {
             Server.Data.GoodsData gd = GoodsManager.GetGoodsDataByDbID(Convert.ToInt64(e.fields[1]));
@@ -397,6 +397,10 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SURFACE_UNLOAD, delegate(MUSocketConnectEventArgs e)
         {
             AldaRix.GameEngine.Logic.Global.Data.RemoveSurfaceData(Convert.ToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]));
+        });
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SURFACE_SETTING, delegate(MUSocketConnectEventArgs e)
+        {
+            AldaRix.GameEngine.Logic.Global.Data.SetSurfaceDataState(Convert.ToInt32(e.fields[0]), Convert.ToInt64(e.fields[1]), Convert.ToInt32(e.fields[3]) == 1);
         });
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETALLSHOPINFO, delegate(MUSocketConnectEventArgs e)
         {

@@ -6,7 +6,8 @@
 // level and WaiGuanGradeMaxLevel (400 when not given), takes Config/OutFitLevelCost.xml's row of the next level: its
 // CostJinBi of Money1 and its CostJingDuan of the surface money, which the stand-in keeps none of; the level is kept with
 // the goods (Growb's Forge_level, given at begin game) and the answer is SurfaceLevelUp (the goods' id). Refused, it is
-// not answered.
+// not answered. Showing or hiding a worn one (CMD_SURFACE_SETTING roleID:dbID:show, the wardrobe's Hide tick) is kept
+// (Growb's HiddenSurfaces, the surface list's state at begin game) and answered roleID:dbID:category:show.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -23,6 +24,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SURFACE_LOAD, Load);
             table.Add(TCPGameServerCmds.CMD_SURFACE_UNLOAD, Unload);
             table.Add(TCPGameServerCmds.CMD_SURFACE_LEVELUP, LevelUp);
+            table.Add(TCPGameServerCmds.CMD_SURFACE_SETTING, Setting);
         }
 
         /// <summary>
@@ -123,6 +125,38 @@ namespace ServerStandIn
             }
             connection.SendProto(TCPGameServerCmds.CMD_SPR_GOODSCHANGE, change);
             connection.Send(TCPGameServerCmds.CMD_SURFACE_UNLOAD, string.Join(":", role.RoleID, id, category));
+        }
+
+        private static void Setting(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            long id;
+            long.TryParse(request.Field(1), out id);
+            bool show = request.Field(2) != "0";
+            int category = -1;
+            connection.Server.Store.Change(role, r =>
+            {
+                Store.Goods goods = r.Goods.FirstOrDefault(g => g.Id == id && g.Using > 0);
+                category = goods != null ? Category(goods.GoodsID) : -1;
+                if (category >= 0)
+                {
+                    r.Growb.HiddenSurfaces.Remove(id);
+                    if (!show)
+                    {
+                        r.Growb.HiddenSurfaces.Add(id);
+                    }
+                }
+            });
+            if (category < 0)
+            {
+                connection.Server.Log("{0} -> {1}: role {2} wears no fashion {3}, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), role.RoleID, id);
+                return;
+            }
+            connection.Send(TCPGameServerCmds.CMD_SURFACE_SETTING, string.Join(":", role.RoleID, id, category, show ? 1 : 0));
         }
 
         private static void LevelUp(Connection connection, Request request)
