@@ -13,6 +13,8 @@
 // - The awakening (CMD_SPR_GODHOODOPT type: 0 awaken, 1 level up, 2 break through) takes the row's gold and LingLi and
 //   the goods it names (GoodSId) from the bag: type:0:stage:level with the goods changes, else type:error:stage:level.
 //   Begin game gives the awakening (MyGHAData, once awakened) and the LingLi.
+// - The awakening window's tick to use LingLi (CMD_SPR_KEEPCOSTLLSETTING 1 or 0) is kept: status:1 (ErrorSucess); begin
+//   game gives it as the common value JueXingLingliOpen.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,6 +49,19 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SHENGE_REFINING_SAVE, Save);
             table.Add(TCPGameServerCmds.CMD_SHENGE_ADVANCE, Advance);
             table.Add(TCPGameServerCmds.CMD_SPR_GODHOODOPT, Awakening);
+            table.Add(TCPGameServerCmds.CMD_SPR_KEEPCOSTLLSETTING, KeepLingLi);
+        }
+
+        private static void KeepLingLi(Connection connection, Request request)
+        {
+            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            if (role == null)
+            {
+                return;
+            }
+            int status = request.IntField(0) > 0 ? 1 : 0;
+            connection.Server.Store.Change(role, r => r.Growb.KeepLingLi = status);
+            connection.Send(TCPGameServerCmds.CMD_SPR_KEEPCOSTLLSETTING, string.Join(":", status, AwakenDone));
         }
 
         /// <summary>

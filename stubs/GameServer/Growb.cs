@@ -74,6 +74,11 @@ namespace ServerStandIn
         public int AwakenLevel { get; set; }
 
         /// <summary>
+        /// The awakening's tick to use LingLi (1 on), the common value JueXingLingliOpen.
+        /// </summary>
+        public int KeepLingLi { get; set; }
+
+        /// <summary>
         /// The constellation's call money, which summons star marks.
         /// </summary>
         public int GalaxyCallMoney { get; set; }
@@ -208,6 +213,7 @@ namespace ServerStandIn
                 data.FairyLingJingMoney = r.Growb.FairyLingJing;
                 data.MyShieldData = Prestige.Medal(r);
                 data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = r.Growb.ShengWang;
+                data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.JueXingLingliOpen] = r.Growb.KeepLingLi;
                 data.MyGHAData = r.Growb.AwakenStage > 0 ? new GodHoodArousalData { Stage = r.Growb.AwakenStage, Level = r.Growb.AwakenLevel } : null;
                 return data;
             });
