@@ -55,6 +55,11 @@ namespace ServerStandIn
         public int ArtifactSteps { get; set; }
 
         /// <summary>
+        /// Whether the artifact is shown (DaTianShiWingState: 0 Hide, 1 Show), the common value DaTianShiIsShow.
+        /// </summary>
+        public int ArtifactShow { get; set; }
+
+        /// <summary>
         /// The god-head: its step, its main personality, the points of each personality saved and those rolled by the
         /// last refining, not yet saved; the LingLi its refining and awakening cost; the awakening's stage and level (0
         /// before it is awakened).
@@ -208,6 +213,7 @@ namespace ServerStandIn
                 data.HolyShieldExp = r.Growb.HolyShieldExp;
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiQiLevel] = r.Growb.ArtifactLevel;
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiUPNumber] = r.Growb.ArtifactSteps;
+                data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiIsShow] = r.Growb.ArtifactShow;
                 data.LingLi = r.Growb.LingLi;
                 data.GalaxyCallMoney = r.Growb.GalaxyCallMoney;
                 data.FairyLingJingMoney = r.Growb.FairyLingJing;

@@ -436,6 +436,19 @@ namespace AldaRix.GameEngine
                 mStars = m_StarsObj.GetComponent<TMUIStars>();
             }
 
+            if (m_isShowToggle != null)
+            {
+                // The tick shows isUseShenQi; a press shows or hides the weapon. Its start and its setting back run
+                // onChange with the value already isUseShenQi, which asks nothing; a refusal sets it back.
+                m_isShowToggle.value = isUseShenQi;
+                EventDelegate.Add(m_isShowToggle.onChange, () =>
+                {
+                    if (m_isShowToggle.value == isUseShenQi)
+                        return;
+                    SetDaTianShiWuQiIsShow(m_isShowToggle.value);
+                    m_isShowToggle.value = isUseShenQi;
+                });
+            }
             #region 升级按钮的调用
             if (m_UP_Button != null)
             {

@@ -95,6 +95,28 @@ namespace Game.Tests.Growb
         }
 
         [Fact]
+        public void TheArtifactsShowTickShowsTheStoredStateAndAPressTurnsItInTheStandInsStore()
+        {
+            m_Servers.EnterWorld();
+            Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
+            int stored = role.Growb.ArtifactShow;
+            int turned = stored == (int)DaTianShiWingState.Show ? (int)DaTianShiWingState.Hide : (int)DaTianShiWingState.Show;
+            ShenQiUILogic artifact = Open<ShenQiUILogic>(E_UIWindows_Type.E_UIWindows_ShenQiUI);
+            UIToggle tick = Widget(artifact, "isShowToggle").GetComponent<UIToggle>();
+            RunUntil(() => false, 1);
+            // The tick's starting value, set as the window opens, asks nothing.
+            Assert.Equal(stored == (int)DaTianShiWingState.Show, tick.value);
+            Assert.Equal(stored, role.Growb.ArtifactShow);
+
+            Click(artifact, "isShowToggle");
+
+            Assert.True(RunUntil(() => role.Growb.ArtifactShow == turned));
+            Assert.Equal(turned == (int)DaTianShiWingState.Show, tick.value);
+            Assert.Equal(turned, Global.Data.roleData.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiIsShow]);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenQiUI, false);
+        }
+
+        [Fact]
         public void RefiningTheGodHeadAddsSavedPointsWhichLetItAdvanceAndItsAwakeningTakesItsGoods()
         {
             m_Servers.EnterWorld();
