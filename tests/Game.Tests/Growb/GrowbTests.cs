@@ -63,6 +63,41 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_Cloth, false);
         }
 
+        // Issue 58: the worn fashion's Hide tick (on while shown) sends the other state at each press (CMD_SURFACE_SETTING
+        // roleID:dbID:show), which the stand-in keeps; the answer sets the leader's surface list, which the next press reads.
+        [Fact]
+        public void TheWornFashionsHideTickSendsTheOtherStateAtEachPressAndTheStandInKeepsIt()
+        {
+            m_Servers.EnterWorld();
+            GoodsData fashion = Held(20101);
+            FashionClothUILogic wardrobe = Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+            bool worn = fashion.Using > 0;
+            if (!worn)
+            {
+                Click(wardrobe, "BagScrollView/BagGrid/Item/EquipBtn");
+                Assert.True(RunUntil(() => Global.Data.GetSurfaceData(Global.Data.RoleID, fashion.Id) != null));
+            }
+            Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
+            System.Func<bool, bool> kept = shown => m_Servers.Store.Read(role, r => !r.Growb.HiddenSurfaces.Contains(fashion.Id)) == shown;
+            System.Func<bool, bool> shows = shown => Global.Data.GetSurfaceData(Global.Data.RoleID, fashion.Id).state == (shown ? 1 : 0)
+                && Widget(wardrobe, "Left/SecondPos/Hide").GetComponent<UIToggle>().value == shown;
+            Assert.True(kept(true) && shows(true));
+
+            Click(wardrobe, "Left/SecondPos/Hide");
+            Assert.True(RunUntil(() => kept(false)), "the first press hides it in the store");
+            Assert.True(RunUntil(() => shows(false)), "the answer sets the surface list and the tick: hidden");
+            Click(wardrobe, "Left/SecondPos/Hide");
+            Assert.True(RunUntil(() => kept(true)), "the second press sends the other state: shown");
+            Assert.True(RunUntil(() => shows(true)), "the answer sets the surface list and the tick: shown");
+            if (!worn)
+            {
+                // Taken off again, as found (the test above puts it on).
+                Click(wardrobe, "Left/SecondPos/TakeOff");
+                Assert.True(RunUntil(() => Global.Data.GetSurfaceData(Global.Data.RoleID, fashion.Id) == null));
+            }
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_Cloth, false);
+        }
+
         [Fact]
         public void RaisingTheHolyShieldPaysAStoneAndItsExpFillsTheNextStar()
         {

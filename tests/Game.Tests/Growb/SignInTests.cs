@@ -64,6 +64,29 @@ namespace Game.Tests.Growb
             Assert.DoesNotContain("Exception: ", log.ToString());
         }
 
+        // Issue 58: the awakening's tick to use LingLi, pressed and confirmed, is kept by the stand-in
+        // (CMD_SPR_KEEPCOSTLLSETTING) and given back at the next begin game as the common value JueXingLingliOpen.
+        [Fact]
+        public void TheAwakeningsLingLiTickIsKeptAndShowsAsLeftAfterASignIn()
+        {
+            m_World.EnterWorld();
+            Open<ShenGeJueXingUILogic>(E_UIWindows_Type.E_UIWindows_ShenGeJueXing);
+            bool was = Shown("isUseLingLiToggle").GetComponent<UIToggle>().value;
+            Press("isUseLingLiToggle");
+            Assert.True(ShownSoon("Msgbox/BtnOk"));
+            Press("Msgbox/BtnOk");
+            ServerStandIn.Store.Role role = m_World.Store.Find(Global.Data.RoleID);
+            Assert.True(RunUntil(() => m_World.Store.Read(role, r => r.Growb.KeepLingLi) == (was ? 0 : 1)));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, false);
+
+            SignInAgain();
+
+            Assert.Equal(was ? 0 : 1, Global.Data.roleData.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.JueXingLingliOpen]);
+            Open<ShenGeJueXingUILogic>(E_UIWindows_Type.E_UIWindows_ShenGeJueXing);
+            Assert.Equal(!was, Shown("isUseLingLiToggle").GetComponent<UIToggle>().value);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, false);
+        }
+
         [Fact]
         public void StarMarksSummonedAreInTheChartsBagAfterASignInAndOneIsPlacedInItsConstellationsPlace()
         {
