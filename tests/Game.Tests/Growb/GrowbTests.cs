@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
@@ -45,6 +46,74 @@ namespace Game.Tests.Growb
         private static GoodsData Held(int goodsID)
         {
             return Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == goodsID);
+        }
+
+        private static string Text(SelroRel window, string path)
+        {
+            return Widget(window, path).GetComponent<UILabel>().text;
+        }
+
+        // Issue 58: the star tab's refresh reads its row's StarCost (FairyStar.xml, 20011,5); empty, GetPetSuiPian threw
+        // FormatException each frame and the labels past it stayed unset.
+        [Fact]
+        public void ThePetsStarTabShowsThePiecesAndWhatTheNextStarGains()
+        {
+            m_Servers.EnterWorld();
+            Open<PetFightUILogic>(E_UIWindows_Type.E_UIWindows_JingLin_Main);
+            PetCommonUI common = Window<PetCommonUI>(E_UIWindows_Type.E_UIWindows_PetCommon);
+            Assert.True(RunUntil(() => common.isOpen() && common.isUILoadFinish && Global.Data.equipPet != null && Global.Data.equipPet.Count == 1));
+
+            Click(common, "ShengXingBtn");
+
+            Assert.True(RunUntil(() => Text(common, "ShengXingPanel/itemNum") == "0/0"));
+            Assert.Equal("STR_PET_GRADEUP_GAIN", Text(common, "ShengXingPanel/PropertyStaticSkill"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLin_Main, false);
+        }
+
+        // Issue 58: the recycle's quality ticks are kept by ConfirmBtnSet and read back by SettingBtn; its auto-select,
+        // finding nothing they let through, hints so and redraws the total (RefreshRecoverNum) from RecoverHunJin
+        // (SystemParams.xml, 10,20,50), which missing threw NullReferenceException before the effect was hidden.
+        [Fact]
+        public void ThePetRecyclesTicksAreKeptByConfirmAndItsAutoSelectHintsAndRedrawsTheTotal()
+        {
+            m_Servers.EnterWorld();
+            PetRecoverUI recycle = Open<PetRecoverUI>(E_UIWindows_Type.E_UIWindows_PetRecover);
+            System.Func<string, UIToggle> tick = name => Widget(recycle, name).GetComponent<UIToggle>();
+            Click(recycle, "SettingBtn");
+            foreach (string name in new[] { "toggleBlue", "toggleZi", "toggleCheng" })
+            {
+                if (tick(name).value != (name == "toggleZi"))
+                {
+                    Click(recycle, name);
+                }
+            }
+            Click(recycle, "ConfirmBtnSet");
+            Click(recycle, "AutoSelectBtn");
+
+            Assert.True(RunUntil(() => GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>().Any(l => l.text == "STR_WUFUHESHAIXUANTIAO428")));
+            Assert.False(recycle.aTmUIPanel.transform.Find("Effect1").gameObject.activeSelf, "the total redrawn: nothing queued, no soul-gold effect");
+            Click(recycle, "SettingBtn");
+            Click(recycle, "toggleCheng");
+            Click(recycle, "CloseBtn");
+            Click(recycle, "SettingBtn");
+            Assert.Equal(new[] { false, true, false }, new[] { tick("toggleBlue").value, tick("toggleZi").value, tick("toggleCheng").value });
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_PetRecover, false);
+        }
+
+        // Issue 58: a page toggle redraws the red points of all ten slots before it switches the page; Elements_6-10 had
+        // no RedPiont (HeartOfElements.view) and the press threw NullReferenceException, the page unswitched.
+        [Fact]
+        public void TheElementHeartsTogglesSwitchBetweenTheSummonAndTheInlayPage()
+        {
+            m_Servers.EnterWorld();
+            HeartOfElementsUILogic heart = Open<HeartOfElementsUILogic>(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI);
+            System.Func<string, bool> shown = page => heart.aTmUIPanel.transform.Find(page).gameObject.activeInHierarchy;
+
+            Click(heart, "ZhaoHuanBtn");
+            Assert.True(shown("ZhaoHuan") && !shown("XiangQian"));
+            Click(heart, "XiangQianBtn");
+            Assert.True(shown("XiangQian") && !shown("ZhaoHuan"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI, false);
         }
 
         [Fact]
