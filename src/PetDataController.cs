@@ -1209,8 +1209,8 @@ public class PetDataController {
 	}
 
 	/// <summary>
-	/// Only curNormalCount is filled, with the owned count of the first cost item of the next star
-	/// (or of the base star when the companion is not owned). The other two outputs are always 0.
+	/// curCout and curNormalCount are the owned count of the first cost item of the next star
+	/// (or of the base star when the companion is not owned); totalCout is the count that star asks.
 	/// </summary>
 	public static void GetPetSuiPian (int goodsId, out int curCout, out int curNormalCount, out int totalCout)
 	{
@@ -1247,8 +1247,8 @@ public class PetDataController {
 		int total = curPetSuipian;
 		
 		curNormalCount = curPetSuipian;
-		curCout = 0;
-		totalCout = 0;
+		curCout = total;
+		totalCout = needItemInfos != null && needItemInfos.Length > 1 ? int.Parse (needItemInfos [1]) : 0;
 		
 		
 	}

@@ -54,7 +54,8 @@ namespace Game.Tests.Growb
         }
 
         // Issue 58: the star tab's refresh reads its row's StarCost (FairyStar.xml, 20011,5); empty, GetPetSuiPian threw
-        // FormatException each frame and the labels past it stayed unset.
+        // FormatException each frame and the labels past it stayed unset. Issue 61: itemNum and its sliders are the
+        // pieces held over the count the row asks (GetPetSuiPian gave 0 and 0).
         [Fact]
         public void ThePetsStarTabShowsThePiecesAndWhatTheNextStarGains()
         {
@@ -65,7 +66,9 @@ namespace Game.Tests.Growb
 
             Click(common, "ShengXingBtn");
 
-            Assert.True(RunUntil(() => Text(common, "ShengXingPanel/itemNum") == "0/0"));
+            int held = Held(20011) != null ? Held(20011).GCount : 0;
+            Assert.True(RunUntil(() => Text(common, "ShengXingPanel/itemNum") == held + "/5"));
+            Assert.Equal(held / 5f, Widget(common, "ShengXingPanel/ItemSlider").GetComponent<UISlider>().value);
             Assert.Equal("STR_PET_GRADEUP_GAIN", Text(common, "ShengXingPanel/PropertyStaticSkill"));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLin_Main, false);
         }
