@@ -12,6 +12,14 @@ using Server.Data;
 
 public class DaTianShiLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the advance's answer (its result) reaches HandJinJie while the window is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MUEQUIPUPGRADE, e => HandJinJie(Global.SafeConvertToInt32(e.fields[0])));
+    }
     
 
     #region 静态变量

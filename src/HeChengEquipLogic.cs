@@ -17,6 +17,14 @@ using AldaRix.GameEngine.Network;
 /// </summary>
 public class HeChengEquipLogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the advance's answer (result:newDbId, 1 done) reaches HandJinJie while the window is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_EQUIP_ADVANCE, e => HandJinJie(Global.SafeConvertToInt32(e.fields[0]) == (int)PlayZone.EquipAdvanceResult.Success, Global.SafeConvertToInt64(e.fields[1])));
+    }
 
     private const string Btn_Clear_1 = "Btn_Clear_1";
     private const string Btn_Clear_2 = "Btn_Clear_2";
