@@ -42,7 +42,7 @@ namespace ServerStandIn
                 if (goods != null)
                 {
                     GoodsData data = Growb.ToGoodsData(role, goods);
-                    hole.ItemInfo = new SOrnamentSys_ItemInfo { nDBID = goods.Id, nGoodsID = goods.GoodsID, nBind = goods.Binding, nLevel = data.Forge_level, nGrade = data.AppendPropLev, strRandomAttInfo = string.Empty };
+                    hole.ItemInfo = new SOrnamentSys_ItemInfo { nDBID = goods.Id, nGoodsID = goods.GoodsID, nBind = goods.Binding, nLevel = data.Forge_level, nGrade = data.AppendPropLev, strRandomAttInfo = data.Jewellist };
                 }
                 holes.Add(hole);
             }

@@ -26,6 +26,12 @@ namespace ServerStandIn
             /// A store other than the bag (0) the goods lie in (the class change's 1015), in its next grid.
             /// </summary>
             public int Site { get; set; }
+
+            /// <summary>
+            /// Its GoodsData.Jewellist: an ornament's random attributes ("id,quality,value" of ShiPin/SuiJiShuXing.xml's
+            /// rows, '_' between them); none when left out.
+            /// </summary>
+            public string Jewellist { get; set; }
         }
 
         public sealed class SeedTask
@@ -176,9 +182,14 @@ namespace ServerStandIn
                 {
                     role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = goods.GoodsID, GCount = goods.GCount, Site = goods.Site, BagIndex = role.Goods.Count(g => g.Site == goods.Site), Binding = goods.Binding });
                 }
-                else if (Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding) == null)
+                else
                 {
-                    break;
+                    Store.Goods added = Leader.AddToBag(store, role, goods.GoodsID, goods.GCount, goods.Binding);
+                    if (added == null)
+                    {
+                        break;
+                    }
+                    added.Jewellist = goods.Jewellist;
                 }
             }
             foreach (SeedTask task in Tasks ?? new List<SeedTask>())
