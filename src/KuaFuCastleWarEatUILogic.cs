@@ -171,6 +171,15 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 	}
 
 	/// <summary>
+	/// The feast's info (type:diamonds:guildID:joinsLeft:canJoin) reaches ShowPanelInfoByServerData.
+	/// </summary>
+	protected override void RegisterSocketEvent()
+	{
+		base.RegisterSocketEvent();
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYYANHUIINFO, e => ShowPanelInfoByServerData(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]), Global.SafeConvertToInt32(e.fields[4])));
+	}
+
+	/// <summary>
 	/// The blurred background render texture is released before the base close. Clearing
 	/// mainTexture makes the next open request a fresh blur instead of reusing the released one.
 	/// </summary>

@@ -107,12 +107,20 @@ namespace ServerStandIn
             {
                 return;
             }
-            Store store = connection.Server.Store;
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL, Ranked(connection.Server.Store, role));
+        }
+
+        /// <summary>
+        /// The role's arena detail, the role ranked after the last first if it has no rank yet (the cross-server
+        /// arena's too, KuaFuPages.cs).
+        /// </summary>
+        public static JingJiDetailData Ranked(Store store, Store.Role role)
+        {
             if (role.Copies.ArenaRank == 0)
             {
                 store.Change(role, r => r.Copies.ArenaRank = NextRank(store, r.ZoneID));
             }
-            connection.SendProto(TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL, store.Read(role, r => DetailOf(store, r)));
+            return store.Read(role, r => DetailOf(store, r));
         }
 
         private static void Reports(Connection connection, Request request)

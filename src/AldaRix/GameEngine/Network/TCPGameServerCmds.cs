@@ -841,5 +841,7 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GETKUAFUSHOPITEMS = 1965,
         CMD_SPR_BUYKUAFUSHOPITEM = 1966,
         CMD_SPR_CLICKYANHUINPC = 734,
+        // The feast's info (the cross-server siege's feast window asks it), sent as a bare number.
+        CMD_SPR_QUERYYANHUIINFO = 731,
     }
 }
