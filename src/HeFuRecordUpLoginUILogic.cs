@@ -1,13 +1,10 @@
 using AldaRix.UIEngine;
-using Server.Data;
 
 /// <summary>
-/// The accumulated-login page of the server-merge event: shows the activity the server sends and the result of a claim.
+/// The accumulated logins' page of the server-merge event (HeFuRecordUpUILogic's list): asks its activity once its view is loaded.
 /// </summary>
-public class HeFuRecordUpLoginUILogic : SelroRel
+public class HeFuRecordUpLoginUILogic : HeFuRecordUpUILogic
 {
-    private ResHFActivityData m_ActivityData;
-
     public override E_UIWindows_Type UIWinowsType()
     {
         return E_UIWindows_Type.E_UIWindows_HeFuHuoDong_TotalLogin;
@@ -30,43 +27,14 @@ public class HeFuRecordUpLoginUILogic : SelroRel
         OpenForm();
     }
 
+    /// <summary>
+    /// The list is laid out once the activity's answer comes (RefreshActivityInfo), for the type set after the base's
+    /// first layout, which lays out nothing while no type is set.
+    /// </summary>
     protected override void OnUILoadFinish(bool bSuccess)
     {
-        if (!bSuccess)
-        {
-            Close();
-            return;
-        }
-        TMButton close = GetTMButton("BtnClose");
-        if (close != null)
-        {
-            close.MouseLeftButtonUp = s => Close();
-        }
-    }
-
-    public void RefreshActivityInfo(ResHFActivityData data)
-    {
-        m_ActivityData = data;
-        UILabel count = GetLabel("ActivityCount");
-        if (count != null && data != null && data.objArray != null)
-        {
-            count.text = data.objArray.Length.ToString();
-        }
-    }
-
-    /// <summary>
-    /// A claim that succeeded (resCode 1) shows the claimed value.
-    /// </summary>
-    public void RefreshAwardResult(ResHFActivityAwardData data)
-    {
-        if (data == null)
-        {
-            return;
-        }
-        UILabel result = GetLabel("AwardResult");
-        if (result != null)
-        {
-            result.text = data.resCode == 1 ? data.value.ToString() : string.Empty;
-        }
+        base.OnUILoadFinish(bSuccess);
+        HeFuRecordUpManager.Instance.OpenedActivityType = HeFuActivitiesType.ETotalLogin;
+        HeFuRecordUpManager.Instance.CMD_SPR_MERGESERVER_INFOS_UpMsg(HeFuHuoDongType.EMergeLoginActProp);
     }
 }

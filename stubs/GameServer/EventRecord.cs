@@ -52,6 +52,11 @@ namespace ServerStandIn
         public List<string> MergeLoginClaims { get; set; } = new List<string>();
 
         /// <summary>
+        /// The merged-server pages' awards claimed (MergePages.cs), by "type:row ID".
+        /// </summary>
+        public List<string> MergePageClaims { get; set; } = new List<string>();
+
+        /// <summary>
         /// The returning players' awards claimed, by "activityID:achievementID".
         /// </summary>
         public List<string> ActivityClaims { get; set; } = new List<string>();

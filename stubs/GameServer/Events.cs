@@ -65,7 +65,7 @@ namespace ServerStandIn
         /// <summary>
         /// The day the merged-server events began: the day this stand-in started.
         /// </summary>
-        private static readonly DateTime s_MergeDay = DateTime.Now.Date;
+        internal static readonly DateTime s_MergeDay = DateTime.Now.Date;
 
         public void Register(CommandTable table)
         {
@@ -249,7 +249,10 @@ namespace ServerStandIn
             Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
             if (asked == null || role == null || asked.type != MergeLoginType)
             {
-                connection.Server.Log("{0} -> {1}: not the login gift, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                if (asked == null || role == null || !MergePages.Info(connection, role, asked.type))
+                {
+                    connection.Server.Log("{0} -> {1}: not the login gift, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                }
                 return;
             }
             List<XElement> rows = ConfigRows.Rows(MergeLogins, "MergeLogin");
@@ -271,7 +274,10 @@ namespace ServerStandIn
             Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
             if (asked == null || role == null || asked.type != MergeLoginType)
             {
-                connection.Server.Log("{0} -> {1}: not the login gift, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                if (asked == null || role == null || !MergePages.Claim(connection, role, asked.type, asked.value))
+                {
+                    connection.Server.Log("{0} -> {1}: not the login gift, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+                }
                 return;
             }
             XElement row = ConfigRows.Row(MergeLogins, "MergeLogin", asked.value);
