@@ -101,6 +101,11 @@ namespace ServerStandIn
             public List<int> Titles { get; set; } = new List<int>();
 
             /// <summary>
+            /// Titles given for a time: the title's goods id and the days from the role's first entry it lasts.
+            /// </summary>
+            public Dictionary<int, int> TimedTitles { get; set; } = new Dictionary<int, int>();
+
+            /// <summary>
             /// The mount given: the row of Config/MountsLevelUp.xml it stands at; 0 for none.
             /// </summary>
             public int Mount { get; set; }
@@ -126,6 +131,10 @@ namespace ServerStandIn
                     {
                         growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title, GCount = 1, Site = TitleSite });
                     }
+                }
+                foreach (KeyValuePair<int, int> title in (TimedTitles ?? new Dictionary<int, int>()).Where(t => !growth.Titles.Any(held => held.GoodsID == t.Key)))
+                {
+                    growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title.Key, GCount = 1, Site = TitleSite, Endtime = DateTime.Now.AddDays(title.Value).ToString("yyyy-MM-dd HH:mm:ss") });
                 }
                 if (Wing > 0 && growth.WingID == 0)
                 {

@@ -84,7 +84,7 @@ namespace ServerStandIn
             data.BagIndex = goods.BagIndex;
             data.Binding = goods.Binding;
             data.Starttime = NoTime;
-            data.Endtime = NoTime;
+            data.Endtime = goods.Endtime ?? NoTime;
             data.Props = string.Empty;
             data.Jewellist = goods.Jewellist ?? string.Empty;
             data.Forge_level = goods.ForgeLevel;

@@ -187,6 +187,11 @@ namespace ServerStandIn
             public Dictionary<long, double> RefiningNoSave { get; set; } = new Dictionary<long, double>();
 
             public int EquipAwakeLevel { get; set; }
+
+            /// <summary>
+            /// A timed goods' end (GoodsData.Endtime, yyyy-MM-dd HH:mm:ss); none for goods with no time limit.
+            /// </summary>
+            public string Endtime { get; set; }
         }
 
         /// <summary>
