@@ -31,7 +31,7 @@ namespace Game.Tests.Events
         public void TheMergedServerLoginGiftIsClaimedOnceToday()
         {
             HeFuHuoDongMainUILogic merged = Open<HeFuHuoDongMainUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_Main);
-            Assert.Equal(new[] { (int)E_UIWindows_Type.E_UIWindows_HeFuHuoDong_DengLuLiBao, 1169, 1170, 1173, 13 }, merged.BtnType.ToArray());
+            Assert.Equal(new[] { (int)E_UIWindows_Type.E_UIWindows_HeFuHuoDong_DengLuLiBao, 1169, 1170, 1173, 1172, 1175, 1176, 1177, 13 }, merged.BtnType.ToArray());
             HeFuHuoDongDengLuLiBaoUILogic gift = Window<HeFuHuoDongDengLuLiBaoUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_DengLuLiBao);
             TMButton claim = null;
             Assert.True(RunUntil(() => gift.isOpen() && gift.isUILoadFinish && (claim = gift.aTmUIPanel.GetComponentsInChildren<TMButton>().FirstOrDefault(b => b.name == "GetRewardBtn" && b.isEnabled)) != null));
