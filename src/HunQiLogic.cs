@@ -16,13 +16,14 @@ using AldaRix.UIEngine;
 public class HunQiLogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the answer to raising the soul vessel (ret:suit:star:exp) reach the window while
-    /// it is open.
+    /// 注册网络通信处理函数: the answer to raising the soul vessel (ret:suit:star:exp) and to the opening ask
+    /// (suit:star:exp) reach the window while it is open.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_HUNQI_LVL_UP, e => HunQiUpCallBack(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_HUNQI_DATA, e => RefreshRoleHunQi(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
     }
 
     #region UI

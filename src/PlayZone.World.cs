@@ -111,6 +111,7 @@ public partial class PlayZone
                             Global.Data.roleData.GoodsDataList = new List<GoodsData>();
                         }
                         Global.Data.roleData.GoodsDataList.Add(gd);
+                        GoodsManager.AutoEat(gd);
                         if (null != CommonBackPackUILogic.CommonBackInstance && CommonBackPackUILogic.CommonBackInstance.isOpen())
                         {
                             CommonBackPackUILogic.CommonBackInstance.AddBackpackGoods(gd);

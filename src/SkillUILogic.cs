@@ -2926,6 +2926,14 @@ public class SkillUILogic : SelroRel
     {
         if (isSucceed)
         {
+            // Mended: the answer's progress was never kept in the skill's data, so the panel redrew the stage
+            // before the press; the progress is kept now, and a stage completed (0) raises WakeUpLev.
+            Server.Data.SkillData awoken = SkillManager.GetSkillDataByID(skillID);
+            if (awoken != null)
+            {
+                awoken.WakeUpLev += awakeExp == 0 ? 1 : 0;
+                awoken.WakeUpExp = awakeExp;
+            }
             if (awakeExp == 0)
             {
                 SetAwakeExp(100);

@@ -664,6 +664,7 @@ namespace ServerStandIn
                     m_Packs.Remove(pack.AutoID);
                 }
                 SendToMap(server, role.MapCode, TCPGameServerCmds.CMD_SPR_DELGOODSPACK, string.Join(":", pack.AutoID, role.RoleID));
+                goods.Picked = true;
                 goods.Tell(connection);
             }
         }

@@ -152,6 +152,11 @@ namespace ServerStandIn
             public readonly List<Store.Goods> Added = new List<Store.Goods>();
 
             /// <summary>
+            /// Goods picked up from the ground: the new goods are told so (GoodsData.nIsPick 1).
+            /// </summary>
+            public bool Picked;
+
+            /// <summary>
             /// Tells the client: CMD_SPR_GOODSCHANGE for each stack raised, CMD_SPR_ADD_GOODS for each goods new.
             /// </summary>
             public void Tell(Connection connection)
@@ -162,7 +167,9 @@ namespace ServerStandIn
                 }
                 foreach (Store.Goods goods in Added)
                 {
-                    connection.SendProto(AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ADD_GOODS, ToGoodsData(goods));
+                    GoodsData data = ToGoodsData(goods);
+                    data.nIsPick = Picked ? 1 : 0;
+                    connection.SendProto(AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_ADD_GOODS, data);
                 }
             }
         }

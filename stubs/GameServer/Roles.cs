@@ -359,6 +359,7 @@ namespace ServerStandIn
             Growb.Fill(server.Store, role, data);
             Copies.Fill(server.Store, role, data);
             ClassChange.Fill(server.Store, role, data);
+            VesselRecord.Fill(server.Store, role, data);
             return data;
         }
     }

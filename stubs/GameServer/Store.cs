@@ -145,6 +145,11 @@ namespace ServerStandIn
             /// The class change, the firecracker draws and the stores' buys (AnswerRecord.cs).
             /// </summary>
             public AnswerRecord Answers { get; set; } = new AnswerRecord();
+
+            /// <summary>
+            /// The soul vessel, the master talent and the skills' awakening (VesselRecord.cs).
+            /// </summary>
+            public VesselRecord Vessel { get; set; } = new VesselRecord();
         }
 
         /// <summary>
