@@ -14,6 +14,18 @@ using UnityEngine;
 /// </summary>
 public partial class HeartOfElementsUILogic : SelroRel
 {
+    /// <summary>
+    /// 注册网络通信处理函数: the slots' state (ten, open or locked), a slot opened (result:pos, 0 opened) and a summon's
+    /// hearts reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ELEMENT_HEART_QUERY_INFO, e => PanelState = DataHelperEx.BytesToObject<ElementHeartQueryInfoRes>(e.bytesData, 0, e.bytesData.Length));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ELEMENT_HEART_POS_OPEN, e => { if (Global.SafeConvertToInt32(e.fields[0]) == 0) HeartOfElementsDataManager.SetHartOfElementsGeZi(Global.SafeConvertToInt32(e.fields[1])); });
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_ELEMENT_HEART_REFINE, e => HeartOfElementsDataManager.SetHeartOfPetZhaoHuanNum(DataHelperEx.BytesToObject<ElementHeartRefine>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     protected TMButton m_ZhaoHuanOneBtn;               // 一次召唤
     protected const string n_ZhaoHuanOneBtn = "ZhaoHuanOneBtn";
 

@@ -115,6 +115,7 @@ public partial class PlayZone
                         {
                             CommonBackPackUILogic.CommonBackInstance.AddBackpackGoods(gd);
                         }
+                        PetDataController.AutoEquipPet(gd);
                     }
                 }
                 return;

@@ -99,6 +99,16 @@ namespace ServerStandIn
         public long FairyLingJing { get; set; }
 
         /// <summary>
+        /// The element heart (ElementHeart.cs): the powder its summons cost (ElementPowderMoney), the summons' stage
+        /// (RefineType.xml's ID, 0 before the first summon: stage 1) and the slots opened for their cost.
+        /// </summary>
+        public int ElementPowder { get; set; }
+
+        public int HeartStage { get; set; }
+
+        public List<int> HeartSlots { get; set; } = new List<int>();
+
+        /// <summary>
         /// Prestige: the reputation held and the medal's level and star (DunPai.xml; level 0 before the first raise, read
         /// as level 1).
         /// </summary>
@@ -126,6 +136,13 @@ namespace ServerStandIn
 
             public long FairyLingJing { get; set; }
 
+            public int ElementPowder { get; set; }
+
+            /// <summary>
+            /// Element hearts in the hearts' bag, by their goods id.
+            /// </summary>
+            public List<int> Hearts { get; set; } = new List<int>();
+
             public int ShengWang { get; set; }
 
             /// <summary>
@@ -141,6 +158,12 @@ namespace ServerStandIn
             public void Give(Store store, Store.Role role)
             {
                 role.Growb.FairyLingJing += FairyLingJing;
+                role.Growb.ElementPowder += ElementPowder;
+                foreach (int heart in Hearts ?? new List<int>())
+                {
+                    int index = role.Goods.Count(g => g.Site == ElementHeart.HeartsBag);
+                    role.Goods.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = heart, GCount = 1, Site = ElementHeart.HeartsBag, BagIndex = index });
+                }
                 foreach (SeedPet pet in Pets ?? new List<SeedPet>())
                 {
                     int slot = role.Goods.Count(g => g.Site == ServerStandIn.Pets.BattleSite);
@@ -217,6 +240,8 @@ namespace ServerStandIn
                 data.LingLi = r.Growb.LingLi;
                 data.GalaxyCallMoney = r.Growb.GalaxyCallMoney;
                 data.FairyLingJingMoney = r.Growb.FairyLingJing;
+                ElementHeart.Fill(r, data);
+                PetCodex.Fill(r, data);
                 data.MyShieldData = Prestige.Medal(r);
                 data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = r.Growb.ShengWang;
                 data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.JueXingLingliOpen] = r.Growb.KeepLingLi;

@@ -28,6 +28,7 @@
 //                           (PlayZone.LeftButtonClickOnSprite)
 //   pick PATH TEXT          click the shown widget at PATH that shows TEXT (its own or a child's label), of several rows
 //                           that share a name (a pop-up menu's items, a list's rows)
+//   pickin PATH TEXT        click the shown widget at LIST/ROW/.../WIDGET in the row that shows TEXT (a child's label)
 //   choose ID TYPE          the shown goods icon of that goods id given the choice TYPE its goods tip's buttons send
 //                           (the icon's DPSelectedItem: 5 the tip's put-in, 6 its take-back)
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
@@ -185,6 +186,32 @@ public class ClickScript : MonoBehaviour
                 UICamera.Notify(picked, "OnPress", true);
                 UICamera.Notify(picked, "OnPress", false);
                 UICamera.Notify(picked, "OnClick", null);
+                return true;
+            case "pickin":
+                // pickin LIST/ROW/.../WIDGET TEXT: the shown widget in the row (the list's child) that has a label of TEXT.
+                string rowText = line.Substring(line.IndexOf(arg, command.Length, StringComparison.Ordinal) + arg.Length).Trim();
+                string[] rowPath = arg.Split('/');
+                GameObject inRow = null;
+                foreach (Transform t in Resources.FindObjectsOfTypeAll<Transform>())
+                {
+                    Transform row = t;
+                    for (int up = 2; up < rowPath.Length && row != null; up++)
+                    {
+                        row = row.parent;
+                    }
+                    if (inRow == null && t.gameObject.activeInHierarchy && Matches(t, rowPath) && Array.Exists(row.GetComponentsInChildren<UILabel>(), l => l.text == rowText))
+                    {
+                        inRow = t.gameObject;
+                    }
+                }
+                if (inRow == null)
+                {
+                    Fail(line, "no such widget shown");
+                }
+                m_ExceptionsAtClick = s_Exceptions.Count;
+                UICamera.Notify(inRow, "OnPress", true);
+                UICamera.Notify(inRow, "OnPress", false);
+                UICamera.Notify(inRow, "OnClick", null);
                 return true;
             case "type":
                 GameObject field = Shown(arg, line);
