@@ -9,6 +9,8 @@ using Server.Data;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Copies.CopiesTests;
+using static Game.Tests.Growa.Growa;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growb
@@ -28,23 +30,7 @@ namespace Game.Tests.Growb
             {
                 dir = dir.Parent;
             }
-            m_Servers.Seed = Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.p64.json"));
-        }
-
-        private static T Open<T>(E_UIWindows_Type type) where T : SelroRel
-        {
-            TMUITool.UI(type, true);
-            T window = Window<T>(type);
-            Assert.True(RunUntil(() => window.isOpen() && window.isUILoadFinish));
-            return window;
-        }
-
-        private static void Press(GameObject go)
-        {
-            UICamera.Notify(go, "OnPress", true);
-            UICamera.Notify(go, "OnPress", false);
-            UICamera.Notify(go, "OnClick", null);
-            FrameLoop.RunFrame();
+            m_Servers.Seed = ServerStandIn.Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.p64.json"));
         }
 
         private static string Text(SelroRel window, string path)
@@ -68,6 +54,7 @@ namespace Game.Tests.Growb
             System.Func<int, PetShowItem> card = id => codex.aTmUIPanel.GetComponentsInChildren<PetShowItem>().FirstOrDefault(c => c.petInfo == id);
             Assert.True(RunUntil(() => card(50002) != null));
 
+            Assert.True(card(20001).heChengBtn.activeInHierarchy && card(50002).heChengBtn.activeInHierarchy);
             Press(card(20001).heChengBtn);
             Assert.True(RunUntil(() => Text(codex, "PetName") == "[88f2a6]20001[-]"));
             Widget(codex, "ShuXingBtn");
