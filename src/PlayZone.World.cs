@@ -116,6 +116,7 @@ public partial class PlayZone
                         {
                             CommonBackPackUILogic.CommonBackInstance.AddBackpackGoods(gd);
                         }
+                        PetDataController.AutoEquipPet(gd);
                     }
                 }
                 return;
