@@ -85,7 +85,7 @@ namespace Server.Data
         [ProtoMember(39)]
         public int ElementGuardSlotIndex;
         [ProtoMember(40)]
-        public List<GoodsData> ElementHeartList;
+        public List<GoodsData> ElementHeartList = new List<GoodsData>();
         [ProtoMember(41)]
         public int ElementPowderMoney;
         [ProtoMember(42)]
