@@ -560,6 +560,8 @@ public class FightTeamHouseEventLogic : SelroRel
         if (MyBangHuiDetailData != null)
         {
             MyBangHuiDetailData.ShareStatus = status;
+            // Mended: the switch's look and labels read NormalFenHong, which the answer left as it was.
+            MyBangHuiDetailData.NormalFenHong = status == (int)FenHong_Status.Normal;
 
             // Builds a local event row for the dividend switch, so the change appears in the feed
             // at once, stamped with the device's current time.

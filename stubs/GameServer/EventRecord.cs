@@ -64,6 +64,11 @@ namespace ServerStandIn
 
         public bool RebateClaimed { get; set; }
 
+        /// <summary>
+        /// The draws taken of each award-draw activity, by the activity's id (WelfarePresses.cs).
+        /// </summary>
+        public Dictionary<int, int> ActivityDraws { get; set; } = new Dictionary<int, int>();
+
         public int SpentOn(System.DateTime day)
         {
             int spent;

@@ -394,7 +394,7 @@ namespace ServerStandIn
         /// The role's value the activity counts: its level, today's diamonds spent, its charm, what it has charged (no
         /// payment is ever made: none) or the days it has begun the game on.
         /// </summary>
-        private static int ValueOf(Store.Role role, Mall.Activity activity)
+        internal static int ValueOf(Store.Role role, Mall.Activity activity)
         {
             switch (activity.Value)
             {
@@ -459,7 +459,7 @@ namespace ServerStandIn
         /// The activity's awards, top-up rows, ranks (and the zone's roles ranked by its value, those above 0) and
         /// shown goods, and the role's value and state of each award and row.
         /// </summary>
-        private static MsgMActivityRsp ActivityOf(Store store, Store.Role role, Mall.Activity activity)
+        internal static MsgMActivityRsp ActivityOf(Store store, Store.Role role, Mall.Activity activity)
         {
             MsgMActivityRsp rsp = new MsgMActivityRsp
             {
@@ -468,7 +468,7 @@ namespace ServerStandIn
                 m_dailyCharges = new Dictionary<int, MsgDataDailyCharge>(),
                 m_awards = new Dictionary<int, MsgRankItem>(),
                 m_awardsGoods = activity.AwardsGoods.ToDictionary(g => int.Parse(g.Key), g => GoodsOf(g.Value)),
-                m_roleActivity = new MRoleActivity { m_achievements = new Dictionary<int, MActivityRoleAchievement>(), m_custom = string.Empty, m_value = ValueOf(role, activity) },
+                m_roleActivity = new MRoleActivity { m_achievements = new Dictionary<int, MActivityRoleAchievement>(), m_custom = WelfarePresses.DrawsTaken(role, activity), m_value = ValueOf(role, activity) },
             };
             foreach (Mall.Achievement award in activity.Achievements)
             {

@@ -30,7 +30,7 @@ namespace ServerStandIn
         /// <summary>
         /// The goods' category when they are a fashion (OutFit.xml names them as its NeedGoods); -1 when not.
         /// </summary>
-        private static int Category(int goodsID)
+        internal static int Category(int goodsID)
         {
             GoodVO row = Growb.GoodsRow(goodsID);
             if (row == null || !Growb.Rows("OutFit.xml").Any(r => Growb.Int(r, "NeedGoods") == goodsID))

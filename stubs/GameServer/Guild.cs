@@ -94,7 +94,7 @@ namespace ServerStandIn
         /// <summary>
         /// The guild's fund of the day, counted anew each day.
         /// </summary>
-        private static int TodayMoney(Guild guild)
+        internal static int TodayMoney(Guild guild)
         {
             return guild.TodayDate == Social.Today() ? guild.TodayMoney : 0;
         }
@@ -295,26 +295,34 @@ namespace ServerStandIn
                     {
                         continue;
                     }
-                    data.BangHuiItemDataList.Add(new BangHuiItemData
-                    {
-                        BHID = guild.ID,
-                        BHName = guild.Name,
-                        Bulletin = guild.Bulletin,
-                        QiLevel = guild.Level,
-                        TotalNum = guild.Members.Count,
-                        BZRoleID = leader.RoleID,
-                        BZRoleName = leader.Name,
-                        BZLevel = leader.Level,
-                        BZOccupation = leader.Occupation,
-                        ZoneID = leader.ZoneID,
-                        ZoneSeqID = guild.ID,
-                        headIconURL = string.Empty,
-                        openid = string.Empty,
-                    });
+                    data.BangHuiItemDataList.Add(ItemOf(guild, leader));
                 }
                 return data;
             });
             connection.SendProto(TCPGameServerCmds.CMD_SPR_GETBANGHUILIST, data);
+        }
+
+        /// <summary>
+        /// A guild's row in the guild list, with its leader's.
+        /// </summary>
+        internal static BangHuiItemData ItemOf(Guild guild, Store.Role leader)
+        {
+            return new BangHuiItemData
+            {
+                BHID = guild.ID,
+                BHName = guild.Name,
+                Bulletin = guild.Bulletin,
+                QiLevel = guild.Level,
+                TotalNum = guild.Members.Count,
+                BZRoleID = leader.RoleID,
+                BZRoleName = leader.Name,
+                BZLevel = leader.Level,
+                BZOccupation = leader.Occupation,
+                ZoneID = leader.ZoneID,
+                ZoneSeqID = guild.ID,
+                headIconURL = string.Empty,
+                openid = string.Empty,
+            };
         }
 
         /// <summary>
@@ -404,6 +412,8 @@ namespace ServerStandIn
                     BZRoleID = leader.RoleID,
                     BZRoleName = leader.Name,
                     IsVerify = guild.IsVerify,
+                    ShareStatus = guild.ShareStatus,
+                    NormalFenHong = guild.ShareStatus == 0,
                     QiLevel = guild.Level,
                     TotalMoney = guild.Money,
                     TotalNum = guild.Members.Count,
@@ -500,7 +510,7 @@ namespace ServerStandIn
         /// The role's donation record: its guild's level, fund and fund of the day, and its own donations of the day
         /// by tier; null for a role in no guild.
         /// </summary>
-        private static BangHuiQueryJuanXianData Record(SocialWorld world, Store.Role role)
+        internal static BangHuiQueryJuanXianData Record(SocialWorld world, Store.Role role)
         {
             Guild guild = world.Guilds.FirstOrDefault(g => g.ID == role.Social.GuildID);
             if (guild == null)
@@ -511,13 +521,14 @@ namespace ServerStandIn
             {
                 role.Social.DonateDate = Social.Today();
                 role.Social.Donations.Clear();
+                role.Social.DonationAwards.Clear();
             }
             return new BangHuiQueryJuanXianData
             {
                 BangHuiLvl = guild.Level,
                 BangHuiTotalMoney = guild.Money,
                 BangHuiTodayTotalJuanXian = TodayMoney(guild),
-                GetJuanXianAwardList = new List<int>(),
+                GetJuanXianAwardList = new List<int>(role.Social.DonationAwards),
                 JuanXianDict = new Dictionary<int, int>(role.Social.Donations),
             };
         }

@@ -53,6 +53,11 @@ namespace ServerStandIn
         public Dictionary<int, int> Donations { get; set; } = new Dictionary<int, int>();
 
         /// <summary>
+        /// The day's chests (ZhanMengZiJin.xml's ids) the role has opened, counted with the donations (GuildPresses.cs).
+        /// </summary>
+        public List<int> DonationAwards { get; set; } = new List<int>();
+
+        /// <summary>
         /// Signed up for the league arena (matching).
         /// </summary>
         public bool ArenaMatching { get; set; }
@@ -107,6 +112,11 @@ namespace ServerStandIn
         public List<int> Members { get; set; } = new List<int>();
 
         public string BattleWeek { get; set; }
+
+        /// <summary>
+        /// The dividend switch (FenHong_Status: 0 paid, 1 paused), turned by its leader or vice leader.
+        /// </summary>
+        public int ShareStatus { get; set; }
     }
 
     /// <summary>

@@ -88,6 +88,11 @@ namespace ServerStandIn
             public int SignMask { get; set; }
 
             /// <summary>
+            /// The month's sign-in milestones claimed: bit i for MULoginNumGift.xml's i-th row (WelfarePresses.cs).
+            /// </summary>
+            public int SignAwardMask { get; set; }
+
+            /// <summary>
             /// The experience the role has gained.
             /// </summary>
             public long Experience { get; set; }

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the welfare panels, from the role's own record and the shipped rows of Config/FuLi.
 // Each day the role begins the game counts once (the server's date). The sign-in of the month is a day mask (bit d-1
-// for day d): the info answers roleID:day:mask:claimed (CMD_SPR_SIGN_INFO; no milestone gift is ever claimed here),
+// for day d): the info answers roleID:day:mask:claimed (CMD_SPR_SIGN_INFO; the milestones claimed, WelfarePresses.cs),
 // signing today and making up the first day missed this month answer result:roleID:mask (CMD_SPR_SIGN_UP,
 // CMD_SPR_SIGN_SUPPLEMENT: 0 done, 1 not today's date, 2 signed already, 6 no room in the bag, 9 no day to make up, 11
 // too few diamonds) and give the day's QianDaoGift goods (GoodsOne, GoodsTwo); a make-up costs the BuQian parameter
@@ -104,12 +104,13 @@ namespace ServerStandIn
         /// <summary>
         /// The role's sign-in mask of this month (a new month starts with none), under the store's lock.
         /// </summary>
-        private static int ThisMonth(Store.Role role, DateTime today)
+        internal static int ThisMonth(Store.Role role, DateTime today)
         {
             if (role.SignMonth != Month(today))
             {
                 role.SignMonth = Month(today);
                 role.SignMask = 0;
+                role.SignAwardMask = 0;
             }
             return role.SignMask;
         }
@@ -176,7 +177,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID. Answers roleID:day:mask:0.
+        /// roleID. Answers roleID:day:mask:claimed.
         /// </summary>
         private static void SignInfo(Connection connection, Request request)
         {
@@ -187,8 +188,13 @@ namespace ServerStandIn
             }
             DateTime today = DateTime.Now;
             int mask = 0;
-            connection.Server.Store.Change(role, r => mask = ThisMonth(r, today));
-            connection.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, string.Join(":", role.RoleID, today.Day, mask, 0));
+            int claimed = 0;
+            connection.Server.Store.Change(role, r =>
+            {
+                mask = ThisMonth(r, today);
+                claimed = r.SignAwardMask;
+            });
+            connection.Send(TCPGameServerCmds.CMD_SPR_SIGN_INFO, string.Join(":", role.RoleID, today.Day, mask, claimed));
         }
 
         /// <summary>
