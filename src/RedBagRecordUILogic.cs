@@ -9,6 +9,15 @@ using Server;
 
 public class RedBagRecordUILogic : SelroRel
 {
+    /// <summary>
+    /// The role's record of the channel (RedPacketMyRecordData) reaches the open history.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RED_PACKET_GET_MY_RECORD, e => RefreshUI(DataHelperEx.BytesToObject<RedPacketMyRecordData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     protected const string n_moneyType = "moneyType";
     protected const string n_line = "line";
     protected const string n_name = "name";

@@ -15,6 +15,30 @@ using AldaRix.UIEngine;
 /// </summary>
 public class RedBagSendUILogic : SelroRel
 {
+    /// <summary>
+    /// The send's answer (result: 0 sent, else a guild code, as FightTeamFamilyLogic.FaHongBaoResult reads it): sent,
+    /// the window closes and the open list asks its channel again.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RED_PACKET_SEND, e =>
+        {
+            int result = Global.SafeConvertToInt32(e.fields[0]);
+            if (result < 0)
+            {
+                PlayZone.ShowZhanMengResultHint(result);
+                return;
+            }
+            Close();
+            RedBagUILogic list = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_RedBagUI) as RedBagUILogic;
+            if (list != null && list.isOpen())
+            {
+                list.OnRefreshClick();
+            }
+        });
+    }
+
     protected const string n_BtnSendClose = "BtnSendClose";
     protected const string n_BtnSend = "BtnSend";
     protected const string n_AddDiamondBtn = "AddDiamondBtn";

@@ -9,6 +9,15 @@ using Server.Data;
 using UnityEngine;
 public class RedBagUILogic : SelroRel
 {
+    /// <summary>
+    /// The channel's red packets (QueryRedPacketList), asked as a tab opens and by the refresh, reach the open list.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_RED_PACKET_GET_LIST, e => RefreshList(DataHelperEx.BytesToObject<QueryRedPacketList>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
 	protected const string n_BtnLabel = "BtnLabel";
 
     protected const string n_BtnName = "BtnName";

@@ -82,6 +82,13 @@ namespace ServerStandIn
         public List<Ask> Asks { get; set; } = new List<Ask>();
 
         public int NextAskID { get; set; } = 1;
+
+        /// <summary>
+        /// The red packets sent (RedPackets.cs), and the id the next takes.
+        /// </summary>
+        public List<RedPacket> RedPackets { get; set; } = new List<RedPacket>();
+
+        public int NextRedPacketID { get; set; } = 1;
     }
 
     /// <summary>
