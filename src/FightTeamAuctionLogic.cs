@@ -12,6 +12,19 @@ using AldaRix.GameEngine.Network;
 
 public class FightTeamAuctionLogic : SelroRel
 {
+    /// <summary>
+    /// A page of the lots (QueryPaiMaiRsp) reaches the open window.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_PAIMAI_INFO, e =>
+        {
+            QueryPaiMaiRsp page = DataHelperEx.BytesToObject<QueryPaiMaiRsp>(e.bytesData, 0, e.bytesData.Length) ?? new QueryPaiMaiRsp();
+            setAllData(page.Items, page.FenHongMoney, page.Index, page.TotalPage);
+        });
+    }
+
     public static bool IS_ENABLE = true;
 
 	public override E_UIWindow_Level UIWindowLevel()

@@ -12,6 +12,16 @@ using UnityEngine;
 /// </summary>
 public class FightTeamAuctionRecodLogic : SelroRel 
 {
+    /// <summary>
+    /// The guild's auction record and the role's bids (lists of their rows) reach the open window.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_RECORD, e => setFightTeamAllData(DataHelperEx.BytesToObject<List<FightTeamAuctionRecordItemInforData>>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_MY_RECORD, e => setMyAllData(DataHelperEx.BytesToObject<List<MyAuctionRecordItemInforData>>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     #region UI 组建名
     /// <summary>预制item(拍卖记录)</summary>
 	private const string n_RecordItemPrefab = "RecordItem";

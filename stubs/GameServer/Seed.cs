@@ -119,6 +119,11 @@ namespace ServerStandIn
         public List<SeedMail> Mails { get; set; } = new List<SeedMail>();
 
         /// <summary>
+        /// The rows of ZhanMengAuction.xml a guild the role makes puts up for auction (GuildAuction.cs).
+        /// </summary>
+        public List<int> GuildAuction { get; set; } = new List<int>();
+
+        /// <summary>
         /// The role's record in the growth systems (Growth.cs).
         /// </summary>
         public Growth.SeedPart Growth { get; set; }

@@ -124,6 +124,11 @@ namespace ServerStandIn
         /// The dividend switch (FenHong_Status: 0 paid, 1 paused), turned by its leader or vice leader.
         /// </summary>
         public int ShareStatus { get; set; }
+
+        /// <summary>
+        /// The guild's items for auction (GuildAuction.cs).
+        /// </summary>
+        public List<AuctionLot> Auction { get; set; } = new List<AuctionLot>();
     }
 
     /// <summary>
