@@ -27,7 +27,8 @@ namespace Game.Tests.Social
             world.Seed = new Seed
             {
                 Level = 50, Money1 = 5000, YinLiang = 5000, Gold = 500, UserMoney = 1000,
-                Goods = { new Seed.SeedGoods { GoodsID = 3001, GCount = 5 }, new Seed.SeedGoods { GoodsID = 40001, GCount = 9 } },
+                Goods = { new Seed.SeedGoods { GoodsID = 3001, GCount = 5 }, new Seed.SeedGoods { GoodsID = 40001, GCount = 9 }, new Seed.SeedGoods { GoodsID = 20101 } },
+                GuildAuction = { 1 },
             };
             world.EnterWorld();
         }
