@@ -53,6 +53,11 @@ namespace ServerStandIn
         public Dictionary<int, int> Donations { get; set; } = new Dictionary<int, int>();
 
         /// <summary>
+        /// The day's chests (ZhanMengZiJin.xml's ids) the role has opened, counted with the donations (GuildPresses.cs).
+        /// </summary>
+        public List<int> DonationAwards { get; set; } = new List<int>();
+
+        /// <summary>
         /// Signed up for the league arena (matching).
         /// </summary>
         public bool ArenaMatching { get; set; }
@@ -77,6 +82,13 @@ namespace ServerStandIn
         public List<Ask> Asks { get; set; } = new List<Ask>();
 
         public int NextAskID { get; set; } = 1;
+
+        /// <summary>
+        /// The red packets sent (RedPackets.cs), and the id the next takes.
+        /// </summary>
+        public List<RedPacket> RedPackets { get; set; } = new List<RedPacket>();
+
+        public int NextRedPacketID { get; set; } = 1;
     }
 
     /// <summary>
@@ -107,6 +119,16 @@ namespace ServerStandIn
         public List<int> Members { get; set; } = new List<int>();
 
         public string BattleWeek { get; set; }
+
+        /// <summary>
+        /// The dividend switch (FenHong_Status: 0 paid, 1 paused), turned by its leader or vice leader.
+        /// </summary>
+        public int ShareStatus { get; set; }
+
+        /// <summary>
+        /// The guild's items for auction (GuildAuction.cs).
+        /// </summary>
+        public List<AuctionLot> Auction { get; set; } = new List<AuctionLot>();
     }
 
     /// <summary>
