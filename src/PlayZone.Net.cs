@@ -550,6 +550,7 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMS_SPR_SECRESTORE_INFO, KeepSecretStore);
         RegisterSocketEvent(TCPGameServerCmds.CMS_SPR_SECRESTORE_AWARD, KeepSecretStore);
         RegisterSocialEvents();
+        RegisterReaderEvents();
     }
 
     /// <summary>

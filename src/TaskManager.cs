@@ -940,6 +940,7 @@ public class TaskManager
                 {
                     return;
                 }
+                GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.InitXuanShangTask();
             }
         }
     }
@@ -961,6 +962,7 @@ public class TaskManager
             }
             if (GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic != null && GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.isOpen())
             {
+                GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.InitXuanShangTask();
             }
         }
     }
@@ -979,6 +981,7 @@ public class TaskManager
             }
             if (GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic != null && GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.isOpen())
             {
+                GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.InitXuanShangTask();
             }
         }
     }
@@ -999,6 +1002,7 @@ public class TaskManager
             }
             if (GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic != null && GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.isOpen())
             {
+                GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.InitXuanShangTask();
             }
         }
     }
@@ -1010,6 +1014,7 @@ public class TaskManager
             xuanShangTaskData.RewardTaskDataList.Add(data);
             if (GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic != null && GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.isOpen())
             {
+                GameUIFrameLogic.GetInstance().m_TaskBoxMiniUILogic.InitXuanShangTask();
             }
         }
     }

@@ -1,13 +1,14 @@
 // Stand-in for the game's servers: the element guard's stores and goods. The stores are the bag (0), the guards worn
 // (1008, a grid a guard slot) and each guard's soul stones (1009-1013); a slot is open when its Config/Common/
 // GuardOpen.xml row (SoulStoneOpen.xml for stones) asks nothing to open it and the role's level reaches its OpenLevel,
-// which begin game gives as each store's grids (BagGridDataList). A move (CMD_SPR_BAG_MOVE_GOODS MsgBagGoodsMoveReq)
+// or it was unlocked for its price (GridUnlock.cs), which begin game gives as each store's grids (BagGridDataList). A move (CMD_SPR_BAG_MOVE_GOODS MsgBagGoodsMoveReq)
 // takes goods the role holds in the source store to the grid asked of the destination (a free grid of the bag; for the
 // star marks the grid Constellation.Grid gives), the grid being open and free; it answers MsgBagGoodsMoveRsp with the goods as they stand (m_errorCode 0), else
 // ElementSystemErrorCode's 11 (no such goods) or 1 (no such grid). A guard's level up
 // (CMD_ELEMENT_GUARD_STONE_LEVEL_UP MsgGuardStoneLevelUpReq) takes the GuardLevelUp.xml row of its quality and the
 // next level (the guard's own level, Forge_level, starts at 0): its goods from the bag and its gold from the role's
 // money; MsgGuardStoneLevelUpRsp with the goods at that level, else 5 (no such row), 4 (goods short) or 6 (gold short).
+// A soul stone's (CMD_ELEMENT_SOUL_STONE_LEVEL_UP) alike, by Config/Common/SoulStoneLevelUp.xml's rows.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -34,6 +35,7 @@ namespace ServerStandIn
         {
             table.Add(TCPGameServerCmds.CMD_SPR_BAG_MOVE_GOODS, Move);
             table.Add(TCPGameServerCmds.CMD_ELEMENT_GUARD_STONE_LEVEL_UP, LevelUp);
+            table.Add(TCPGameServerCmds.CMD_ELEMENT_SOUL_STONE_LEVEL_UP, LevelUp);
         }
 
         /// <summary>
@@ -49,10 +51,21 @@ namespace ServerStandIn
         /// </summary>
         public static int OpenGrids(Store.Role role, int store)
         {
+            int unlocked;
+            role.Growb.UnlockedGrids.TryGetValue(store, out unlocked);
+            return Slots(store).Count(r => Growb.Text(r, "OpenExpend").Length == 0 && Growb.Int(r, "OpenLevel") <= role.Level) + unlocked;
+        }
+
+        /// <summary>
+        /// The slot rows of a guard store, in their order: GuardOpen.xml's for the guards, SoulStoneOpen.xml's of the
+        /// guard for its stones.
+        /// </summary>
+        public static List<XElement> Slots(int store)
+        {
             IEnumerable<XElement> slots = store == Guards
                 ? Growb.Rows("Config/Common/GuardOpen.xml")
-                : Growb.Rows("Config/Common/SoulStoneOpen.xml").Where(r => Growb.Int(r, "GuardSlotID") == store - FirstStones);
-            return slots.Count(r => Growb.Text(r, "OpenExpend").Length == 0 && Growb.Int(r, "OpenLevel") <= role.Level);
+                : Growb.Rows("Config/Common/SoulStoneOpen.xml").Where(r => Growb.Int(r, "GuardSlotID") == store - FirstStones).OrderBy(r => Growb.Int(r, "ID"));
+            return slots.ToList();
         }
 
         /// <summary>
@@ -102,8 +115,13 @@ namespace ServerStandIn
             connection.SendProto(TCPGameServerCmds.CMD_SPR_BAG_MOVE_GOODS, answer);
         }
 
+        /// <summary>
+        /// A guard's level up by GuardLevelUp.xml, a soul stone's (CMD_ELEMENT_SOUL_STONE_LEVEL_UP, MsgSoulStoneLevelUpReq
+        /// and MsgSoulStoneLevelUpRsp, the same fields as the guard's) by Config/Common/SoulStoneLevelUp.xml.
+        /// </summary>
         private static void LevelUp(Connection connection, Request request)
         {
+            bool stone = request.CmdId == (int)TCPGameServerCmds.CMD_ELEMENT_SOUL_STONE_LEVEL_UP;
             MsgGuardStoneLevelUpReq up = DataHelperEx.BytesToObject<MsgGuardStoneLevelUpReq>(request.Bytes, 0, request.Bytes.Length);
             Store.Role role = up != null && connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
             if (role == null)
@@ -122,7 +140,7 @@ namespace ServerStandIn
                     return;
                 }
                 Growb.Levels levels = Growb.LevelsOf(r, goods.Id);
-                XElement row = Growb.Rows("Config/Common/GuardLevelUp.xml").FirstOrDefault(x => Growb.Int(x, "Quality") == vo.GoodsQuality && Growb.Int(x, "Level") == levels.Forge_level + 1);
+                XElement row = Growb.Rows(stone ? "Config/Common/SoulStoneLevelUp.xml" : "Config/Common/GuardLevelUp.xml").FirstOrDefault(x => Growb.Int(x, "Quality") == vo.GoodsQuality && Growb.Int(x, "Level") == levels.Forge_level + 1);
                 answer.m_goodsData = Growb.ToGoodsData(r, goods);
                 if (row == null)
                 {
@@ -145,7 +163,7 @@ namespace ServerStandIn
                 answer.m_goodsData = Growb.ToGoodsData(r, goods);
             });
             Growth.Send(connection, changes);
-            connection.SendProto(TCPGameServerCmds.CMD_ELEMENT_GUARD_STONE_LEVEL_UP, answer);
+            connection.SendProto((TCPGameServerCmds)request.CmdId, answer);
         }
     }
 }

@@ -89,6 +89,14 @@ namespace ServerStandIn
         public int GalaxyCallMoney { get; set; }
 
         /// <summary>
+        /// The seconds played counted toward the bag's and the warehouse's next grids (RoleData.OpenGridTime), and the
+        /// grids unlocked of each element guard store (GridUnlock.cs).
+        /// </summary>
+        public long OpenGridTime { get; set; }
+
+        public Dictionary<int, int> UnlockedGrids { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
         /// The ornaments fitted, by their hole (ShiPinLanWei.xml's ID).
         /// </summary>
         public Dictionary<int, long> OrnamentHoles { get; set; } = new Dictionary<int, long>();
@@ -198,6 +206,7 @@ namespace ServerStandIn
             {
                 data.GoodsDataList.RemoveAll(g => g.Site == Pets.BattleSite || (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones));
                 ElementGuard.FillGrids(r, data);
+                GridUnlock.Begin(store, r, data);
                 foreach (GoodsData goods in data.GoodsDataList)
                 {
                     Store.Goods held = r.Goods.First(g => g.Id == goods.Id);

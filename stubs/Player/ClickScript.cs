@@ -27,7 +27,8 @@
 //                           map shows it (up to N frames), as the scene hands its touched sprite on
 //                           (PlayZone.LeftButtonClickOnSprite)
 //   pick PATH TEXT          click the shown widget at PATH that shows TEXT (its own or a child's label), of several rows
-//                           that share a name (a pop-up menu's items, a list's rows)
+//                           that share a name (a pop-up menu's items, a list's rows); TEXT ending in * matches the
+//                           texts that begin with the rest (a time that counts down)
 //   choose ID TYPE          the shown goods icon of that goods id given the choice TYPE its goods tip's buttons send
 //                           (the icon's DPSelectedItem: 5 the tip's put-in, 6 its take-back)
 //   walkto X Y [N]          a tap on the area map's ground at the map point (X, Y) in centimetres, as its
@@ -43,6 +44,7 @@
 //                           fails if the game logged an exception since the last click (the one that opened it)
 //   shell COMMAND           run the rest of the line with /bin/sh and wait until it ends (a run that stops and starts
 //                           the servers' stand-in while the player is in the world); fails unless it exits with 0
+//   buffers                 log the leader's buffs (roleData.BufferDataList: id, type, seconds), which no window lists
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -172,7 +174,7 @@ public class ClickScript : MonoBehaviour
                 GameObject picked = null;
                 foreach (Transform t in Resources.FindObjectsOfTypeAll<Transform>())
                 {
-                    if (picked == null && t.gameObject.activeInHierarchy && Matches(t, arg.Split('/')) && Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == text))
+                    if (picked == null && t.gameObject.activeInHierarchy && Matches(t, arg.Split('/')) && Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == text || (text.EndsWith("*") && l.text.StartsWith(text.TrimEnd('*')))))
                     {
                         picked = t.gameObject;
                     }
@@ -347,6 +349,12 @@ public class ClickScript : MonoBehaviour
                 if (shell.ExitCode != 0)
                 {
                     Fail(line, "exit code " + shell.ExitCode);
+                }
+                return true;
+            case "buffers":
+                foreach (Server.Data.BufferData buffer in AldaRix.GameEngine.Logic.Global.Data.roleData.BufferDataList ?? new List<Server.Data.BufferData>())
+                {
+                    Console.WriteLine("[ClickScript] buffer {0}, type {1}, {2} s", buffer.BufferID, buffer.BufferType, buffer.BufferSecs);
                 }
                 return true;
             case "quit":

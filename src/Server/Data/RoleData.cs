@@ -47,7 +47,7 @@ namespace Server.Data
         [ProtoMember(20)]
         public int BuffStatus;
         [ProtoMember(21)]
-        public List<BufferData> BufferDataList;
+        public List<BufferData> BufferDataList = new List<BufferData>();
         [ProtoMember(22)]
         public int CZTaskID;
         [ProtoMember(23)]

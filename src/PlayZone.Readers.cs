@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
+using AldaRix.UIEngine;
+using Server.Data;
+
+/// <summary>
+/// Replies whose readers the first commit has and nothing handed them to: the bag's and the warehouse's online time
+/// toward their next grid, a store's grids unlocked, the titles (their buff), the bounty's tasks (the task tracker's
+/// lines).
+/// </summary>
+public partial class PlayZone
+{
+    private static void RegisterReaderEvents()
+    {
+        // roleID:seconds online toward the bag's next grid: the unlock box opens with its time and cost.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_QUERYOPENGRIDTICK, delegate(MUSocketConnectEventArgs e)
+        {
+            Global.Data.OnLineTimeBagGrid = Global.SafeConvertToInt64(e.fields[1]);
+            if (null != CommonBackPackUILogic.CommonBackInstance && CommonBackPackUILogic.CommonBackInstance.isOpen())
+            {
+                CommonBackPackUILogic.CommonBackInstance.ShowExtWindow((int)(Global.Data.OnLineTimeBagGrid + Global.Data.roleData.OpenGridTime));
+            }
+        });
+        // The same for the warehouse's portable page.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_QUERYOPENPORTABLEGRIDTICK, delegate(MUSocketConnectEventArgs e)
+        {
+            Global.Data.OnLineTimePortableGrid = Global.SafeConvertToInt64(e.fields[1]);
+            if (null != BeiBaoLogic.Instance && BeiBaoLogic.Instance.isOpen())
+            {
+                BeiBaoLogic.Instance.ShowExtWindow((int)(Global.Data.OnLineTimePortableGrid + Global.Data.roleData.OpenPortableGridTime));
+            }
+        });
+        // A store's grids as they stand after an unlock (BagGridData): the role's record of them, and the element
+        // guard's window redraws its guards or the guard's stones.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BAG_GRID_UNLOCK, delegate(MUSocketConnectEventArgs e)
+        {
+            BagGridData grids = DataHelperEx.BytesToObject<BagGridData>(e.bytesData, 0, e.bytesData.Length);
+            BagGridData kept = null != grids ? Global.Data.roleData.GetCangKuByID(grids.m_type) : null;
+            if (null == kept)
+            {
+                return;
+            }
+            kept.m_size = grids.m_size;
+            kept.m_openTick = grids.m_openTick;
+            YSGuardUILogic guard = Window(E_UIWindows_Type.E_UIWindows_YSGUARD) as YSGuardUILogic;
+            if (null != guard && guard.isOpen())
+            {
+                if (grids.m_type == (int)BagTypes.Guard)
+                {
+                    guard.LockGuardGrid(grids.m_size);
+                }
+                else
+                {
+                    guard.LockStoneGrid(grids);
+                }
+            }
+        });
+        // The role's titles: each worn one (roleData.TitleID1, TitleID2: its Config/Fashion.xml row) gives the title's
+        // buff in the role's buff list.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GET_FASHION_SLIST, delegate(MUSocketConnectEventArgs e)
+        {
+            List<GoodsData> titles = DataHelperEx.BytesToObject<List<GoodsData>>(e.bytesData, 0, e.bytesData.Length);
+            foreach (ChengHaoVO vo in ConfigVO<ChengHaoVO>.Instance.GetData().Values)
+            {
+                GoodsData title = null != titles ? titles.Find(x => x.GoodsID == vo.title) : null;
+                if (null != title && ChengHaoDataManager._IsPeiDai(vo.ID))
+                {
+                    UIGlobal.AddFashionBuff(title);
+                }
+            }
+        });
+        // The bounty's tasks (the panel's info, the award's), a task taken, a new deal: the task manager's, whose
+        // changes redraw the tracker's bounty lines.
+        RegisterSocketEvent((TCPGameServerCmds)TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, e => TaskManager.XuanShangTaskData = DataHelperEx.BytesToObject<RewardTaskMainData>(e.bytesData, 0, e.bytesData.Length));
+        RegisterSocketEvent((TCPGameServerCmds)TCPGameServerCmd.CMD_XUANSHANG_REWARD_REQUEST, e => TaskManager.XuanShangTaskData = DataHelperEx.BytesToObject<RewardTaskMainData>(e.bytesData, 0, e.bytesData.Length));
+        RegisterSocketEvent((TCPGameServerCmds)TCPGameServerCmd.CMD_XUANSHANG_JIEQU_REQUEST, e => TaskManager.SetXuanShangTaskState(Global.SafeConvertToInt32(e.fields[0])));
+        RegisterSocketEvent((TCPGameServerCmds)TCPGameServerCmd.CMD_XUANSHANG_REFRESH_REQUEST, delegate(MUSocketConnectEventArgs e)
+        {
+            List<RewardTaskData> deal = DataHelperEx.BytesToObject<List<RewardTaskData>>(e.bytesData, 0, e.bytesData.Length);
+            if (null != deal && null != TaskManager.XuanShangTaskData && null != TaskManager.XuanShangTaskData.RewardTaskDataList)
+            {
+                TaskManager.XuanShangTaskData.RewardTaskDataList.Clear();
+                deal.ForEach(TaskManager.AddXuanShangTaskData);
+            }
+        });
+    }
+}
