@@ -123,6 +123,25 @@ public class FightTeamSkillDetailUILogic : SelroRel {
     }
 
     #region Override-重载
+    /// <summary>
+    /// 注册网络通信处理函数: a raise's answer (the skill's new level) is kept with the role's guild skills and
+    /// redraws the skill's row.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_UPGRADE_BANGHUI_SKILL, e =>
+        {
+            BangHuiSkillUpgradeRes res = DataHelperEx.BytesToObject<BangHuiSkillUpgradeRes>(e.bytesData, 0, e.bytesData.Length);
+            if (res != null && res.RetLev > 0)
+            {
+                Global.Data.roleData.LearnBangHuiSkill = Global.Data.roleData.LearnBangHuiSkill ?? new Dictionary<int, int>();
+                Global.Data.roleData.LearnBangHuiSkill[res.SkillID] = res.RetLev;
+                RefreshItem(res);
+            }
+        });
+    }
+
     public override AldaRix.UIEngine.E_UIWindow_Level UIWindowLevel()
     {
         return AldaRix.UIEngine.E_UIWindow_Level.E_UIWindow_Level_NormalTop;

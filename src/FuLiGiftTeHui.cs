@@ -122,6 +122,21 @@ public class FuLiGiftTeHuiLogic : SelroRel
         GameInstance.Game.QueryPayActiveInfo(Global.Data.roleData.RoleID, 18);
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the packs' states (18:states) reach the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, e =>
+        {
+            if (Global.SafeConvertToInt32(e.fields[0]) == 18)
+            {
+                InitChongzhiFanliData(e.fields.Skip(1).ToArray());
+            }
+        });
+    }
+
     public override void Open()//覆盖基类的方法
     {
         //先打开福利面板

@@ -90,6 +90,17 @@ public class FuLiPartTravelLogic : AldaRix.UIEngine.SelroRel
     }
 
     /// <summary>
+    /// 注册网络通信处理函数: the exchanges made (by ID) and an exchange's answer (ID:count) reach the window while it
+    /// is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_QJZL_QUERY, e => UpdateZhanLiGiftGainStates(DataHelperEx.BytesToObject<Dictionary<int, int>>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_QJZL_ITEM, e => UpdateZhanLiGiftGainState(AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[0]), AldaRix.GameEngine.Logic.Global.SafeConvertToInt32(e.fields[1])));
+    }
+
+    /// <summary>
     /// Opens this instance.
     /// </summary>
     public override void Open()

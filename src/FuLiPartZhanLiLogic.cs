@@ -42,6 +42,17 @@ public class FuLiPartZhanLiLogic : AldaRix.UIEngine.SelroRel
         return AldaRix.UIEngine.E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the gifts' states (by ID: 2 claimed, 1 reached) and a claim's answer (the gift's ID) reach
+    /// the window while it is open.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_COMBAT_GIFT, e => UpdateZhanLiGiftGainStates(DataHelperEx.BytesToObject<Dictionary<int, int>>(e.bytesData, 0, e.bytesData.Length) ?? new Dictionary<int, int>()));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_COMBAT_GIFT, e => UpdateZhanLiGiftGainState(Global.SafeConvertToInt32(e.fields[0])));
+    }
+
     public override void Open()
     {
         // This window only lives inside the FuLi parent. If the parent is not open, remember this

@@ -131,6 +131,17 @@ public class FuLiTotalLoginLogic : SelroRel
         return E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the login days, the chests claimed and the days left (roleID:days:claimed:daysLeft), as
+    /// the info and a claim's answer carry them.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYTOTALLOGININFO, e => RespondServerData(Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETTOTALLOGINAWARD, e => RespondServerData(Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3])));
+    }
+
 	/// <summary>
 	/// The panel only lives inside the welfare frame: if that frame is not open, it is opened with
 	/// this panel as the default tab instead, and this method returns without loading.

@@ -67,6 +67,17 @@ public class JingJiChangAwardLogic : SelroRel
         return AldaRix.UIEngine.E_UIWindow_Level.E_UIWindow_Level_NormalTop;
     }
 
+    /// <summary>
+    /// 注册网络通信处理函数: the arena's detail (the award rank, the last claim) reaches the window while it is open;
+    /// a claim's answer asks it again.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL, e => DisplayCDTime(DataHelperEx.BytesToObject<JingJiDetailData>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_JINGJI_RANKING_REWARD, e => SpriteJingJiDetailCmd(0));
+    }
+
     public override void Open()
     {
         m_bIsFullScreenUI = true;

@@ -91,6 +91,8 @@ namespace ServerStandIn
             {
                 state = 1,
                 ranking = rank,
+                AwardRank = rank,
+                lastRewardTime = role.Copies.ArenaAwardDay,
                 freeChallengeNum = FreeChallenges,
                 useFreeChallengeNum = Used(role),
                 yesterdayrank = -1,

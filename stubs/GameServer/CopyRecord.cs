@@ -60,6 +60,11 @@ namespace ServerStandIn
         /// </summary>
         public int ArenaRank { get; set; }
 
+        /// <summary>
+        /// The award day (ArenaAwards.ClaimDay) of the arena's last rank award claimed; 0 for none.
+        /// </summary>
+        public int ArenaAwardDay { get; set; }
+
         public int ArenaDay { get; set; }
 
         public int ArenaChallenges { get; set; }

@@ -97,6 +97,16 @@ namespace ServerStandIn
         public int GodTreasureProgress { get; set; }
 
         public Dictionary<string, int> GodTreasureDrawn { get; set; } = new Dictionary<string, int>();
+
+        /// <summary>
+        /// The welfare's tabs (WelfareTabs.cs): the nine-day chests claimed (bit n for NineDayAward n), the power gifts
+        /// claimed (ZhanLiGift IDs) and the travel exchanges made (by QiJiZhiLv ID).
+        /// </summary>
+        public int NineDayClaims { get; set; }
+
+        public List<int> PowerGifts { get; set; } = new List<int>();
+
+        public Dictionary<int, int> TravelExchanges { get; set; } = new Dictionary<int, int>();
     }
 
     public static class Award

@@ -302,6 +302,7 @@ namespace ServerStandIn
             Leader.Fill(server.Store, role, data);
             Growth.Fill(server.Store, role, data);
             Social.Fill(server.Store, role, data);
+            GuildSkills.Fill(server.Store, role, data);
             data.NewLifeV = data.NewMaxLifeV = server.Settings.LifeV;
             if (role.LifeV > 0)
             {

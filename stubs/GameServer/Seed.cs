@@ -129,6 +129,11 @@ namespace ServerStandIn
         public CopyRecord.SeedPart Copies { get; set; }
 
         /// <summary>
+        /// The role's guild and merit (GuildSkills.cs).
+        /// </summary>
+        public GuildSkills.SeedPart GuildSkills { get; set; }
+
+        /// <summary>
         /// The abyss bounty's tasks the role is offered (AbyssBounty.cs).
         /// </summary>
         public int AbyssTasks { get; set; }
@@ -243,6 +248,10 @@ namespace ServerStandIn
             if (Copies != null)
             {
                 Copies.Give(store, role);
+            }
+            if (GuildSkills != null)
+            {
+                GuildSkills.Give(store, role);
             }
             role.Seeded = true;
         }

@@ -48,6 +48,11 @@ namespace ServerStandIn
         /// </summary>
         public int BangGong { get; set; }
 
+        /// <summary>
+        /// The guild's skills the role has raised, by skill id: their levels (GuildSkills.cs).
+        /// </summary>
+        public Dictionary<int, int> GuildSkills { get; set; } = new Dictionary<int, int>();
+
         public string DonateDate { get; set; }
 
         public Dictionary<int, int> Donations { get; set; } = new Dictionary<int, int>();

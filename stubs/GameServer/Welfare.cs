@@ -4,7 +4,7 @@
 // signing today and making up the first day missed this month answer result:roleID:mask (CMD_SPR_SIGN_UP,
 // CMD_SPR_SIGN_SUPPLEMENT: 0 done, 1 not today's date, 2 signed already, 6 no room in the bag, 9 no day to make up, 11
 // too few diamonds) and give the day's QianDaoGift goods (GoodsOne, GoodsTwo); a make-up costs the BuQian parameter
-// in diamonds. The login days answer roleID:days:claimed (CMD_SPR_QUERYTOTALLOGININFO). The role's activity data
+// in diamonds. The login days answer roleID:days:claimed:daysLeft (CMD_SPR_QUERYTOTALLOGININFO, WelfareTabs.cs). The role's activity data
 // (CMD_SPR_GETHUODONGDATA: HuodongData, the online gifts claimed today and their goods; no sign-in milestone claimed)
 // is sent as the role enters the map and when asked.
 // The online gifts (OnLineGift.Xml, in ID order) count the role's time since its first begin game of the day: the
@@ -144,14 +144,14 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// roleID. Answers roleID:days:0.
+        /// roleID. Answers the nine-day login as WelfareTabs.NineDays gives it: roleID:days:claimed:daysLeft.
         /// </summary>
         private static void LoginDays(Connection connection, Request request)
         {
             Store.Role role = Leader.Of(connection, request);
             if (role != null)
             {
-                connection.Send(TCPGameServerCmds.CMD_SPR_QUERYTOTALLOGININFO, string.Join(":", role.RoleID, connection.Server.Store.Read(role, r => r.LoginDays), 0));
+                connection.Send(TCPGameServerCmds.CMD_SPR_QUERYTOTALLOGININFO, connection.Server.Store.Read(role, WelfareTabs.NineDays));
             }
         }
 
@@ -516,6 +516,9 @@ namespace ServerStandIn
                     break;
                 case CumulativeTopUp:
                     connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, string.Join(":", type, states("Config/FuLi/LeiJiChongZhi.xml"), charged));
+                    break;
+                case WelfareTabs.TeHuiPacks:
+                    connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, WelfareTabs.PackStates());
                     break;
                 default:
                     connection.Server.Log("{0} -> {1}: activity type {2} not kept, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), type);

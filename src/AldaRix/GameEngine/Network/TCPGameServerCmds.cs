@@ -841,5 +841,8 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GETKUAFUSHOPITEMS = 1965,
         CMD_SPR_BUYKUAFUSHOPITEM = 1966,
         CMD_SPR_CLICKYANHUINPC = 734,
+        // The travel exchange's bare numbers (TCPGame.SendRequestQJZLQuery, SendRequestQJZLItem).
+        CMD_SPR_QJZL_QUERY = 3004,
+        CMD_SPR_QJZL_ITEM = 3005,
     }
 }
