@@ -1,0 +1,209 @@
+using System.Collections.Concurrent;
+using System.Linq;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using Game.Tests.Copies;
+using Game.Tests.World;
+using ServerStandIn;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Growa.Growa;
+using static Game.Tests.Login.Touch;
+
+namespace Game.Tests.Events
+{
+    // Issue 68: the guild's skills, the team finder, the arena's awards, the merged-server boss and five welfare tabs,
+    // each page opened as its opener opens it and pressed, answered by the servers' stand-in (InWorld) for a role given
+    // what stubs/GameServer/seed.welfaretabs.json gives: level 10, the leader of a guild with 100 merit, goods 3001 x3.
+    public class WelfareTabsTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_Servers;
+
+        public WelfareTabsTests(InWorld servers)
+        {
+            m_Servers = servers;
+        }
+
+        private static int Rows(string list)
+        {
+            Transform rows = Shown(list).transform;
+            return Enumerable.Range(0, rows.childCount).Count(i => rows.GetChild(i).gameObject.activeSelf);
+        }
+
+        private static int Held(int goodsID)
+        {
+            return Global.Data.roleData.GoodsDataList.Where(g => g.GoodsID == goodsID && g.Site == 0).Sum(g => g.GCount);
+        }
+
+        private static bool Enabled(string button)
+        {
+            return ShownSoon(button) && Shown(button).GetComponent<TMButton>().isEnabled;
+        }
+
+        // The welfare's tab, opened as a jump opens it while the welfare is up, in place of its first tab (the sign-in).
+        private static T Tab<T>(E_UIWindows_Type type) where T : SelroRel
+        {
+            CopiesTests.Open<FuLiPartLogic>(E_UIWindows_Type.E_UIWindow_FuLiLogic);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiMeiRi, false);
+            return CopiesTests.Open<T>(type);
+        }
+
+        [Fact]
+        public void AGuildSkillRaisedShowsItsNextLevel()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CopiesTests.Open<FightTeamSkillDetailUILogic>(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI);
+            Assert.Equal("STR_JI1986 1", Text("SkillLevelLabel"));
+
+            Press("UP_Button");
+
+            Assert.True(RunUntil(() => Text("SkillLevelLabel") == "STR_JI1986 2" && ShownSoon("LevelAllLabel")));
+            Assert.Equal("20", Text("Level"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI, false);
+        }
+
+        [Fact]
+        public void TheTeamFinderListsItsTargetsAndATeamMadeForOneNamesIt()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CopiesTests.Open<TeamTargetListUILogic>(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
+            Assert.Equal(2, Rows("TargetTable"));
+
+            Press("BtnCreate");
+
+            TeamShowUILogic team = Window<TeamShowUILogic>(E_UIWindows_Type.E_UIWindows_TeamNewShow);
+            Assert.True(RunUntil(() => team.isOpen() && team.isUILoadFinish && Text("TargetValLb") == "1"));
+            TeamUIManager.RequestLeaveTeam();
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TeamNewShow, false);
+        }
+
+        [Fact]
+        public void TheArenaAwardsListTheTiersAndAClaimGivesTheRanksGoods()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CopiesTests.Open<JingJiChangAwardLogic>(E_UIWindows_Type.E_UIWindow_JingJiChangAward);
+            Assert.True(RunUntil(() => Text("MyRank") == "1"));
+            Assert.Equal(3, Rows("Grid_AwardList"));
+            int held = Held(2001);
+
+            Press("Btn_Submint");
+
+            Assert.True(RunUntil(() => Held(2001) == held + 5 && !Shown("Btn_Submint").GetComponent<TMButton>().isEnabled));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_JingJiChangAward, false);
+        }
+
+        [Fact]
+        public void TheMergedServerBossPageShowsItsTimeAndRules()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CopiesTests.Open<HeFuHuoDongMainUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_Main);
+            CopiesTests.Open<HeFuHuoDongBossUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_BossUI);
+
+            Assert.Equal(HeFuHuoDongDataManager.Instance.GetActivityStartAndEndTimeString(HeFuHuoDongType.HeFuHoushengunBoss), Text("activityTimeLabelValue"));
+            Assert.Equal("STR_HeFuHuoDong_BossZhanDesc", Text("guizeLabeValue"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_Main, false);
+        }
+
+        [Fact]
+        public void TheNineDayLoginsFirstChestIsClaimedIntoTheBag()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            Tab<FuLiTotalLoginLogic>(E_UIWindows_Type.E_UIWindow_FuLiQiRi);
+            Assert.True(RunUntil(() => Text("totalLoginDayLb") == "1" && ShownSoon("BtnGet")));
+            Assert.Equal("8", Text("lastDayLb"));
+            int held = Held(2001);
+
+            Press("BtnGet");
+
+            Assert.True(RunUntil(() => ShownSoon("DoneStateObj") && Held(2001) == held + 2));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiQiRi, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
+        }
+
+        [Fact]
+        public void APowerGiftReachedIsClaimedIntoTheBag()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            Tab<FuLiPartZhanLiLogic>(E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
+            Assert.True(RunUntil(() => Enabled("BtnGet")));
+            int held = Held(2001);
+
+            Press("BtnGet");
+
+            Assert.True(RunUntil(() => ShownSoon("yiwancheng") && Held(2001) == held + 2));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
+        }
+
+        [Fact]
+        public void TheTravelExchangeTakesItsCostAndGivesItsGoods()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            Tab<FuLiPartTravelLogic>(E_UIWindows_Type.E_UIWindow_FuLiTravel);
+            Assert.True(RunUntil(() => Enabled("BtnGet")));
+            int cost = Held(3001);
+            int held = Held(2001);
+
+            Press("BtnGet");
+
+            Assert.True(RunUntil(() => Held(3001) == cost - 1 && Held(2001) == held + 1 && Text("day").EndsWith(" 1/2")));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiTravel, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
+        }
+
+        [Fact]
+        public void TheSpecialPacksShowNoneBought()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            FuLiGiftTeHuiLogic packs = Tab<FuLiGiftTeHuiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui);
+
+            Assert.True(RunUntil(() => packs.FuLiGiftTeHuiItemDataList.Count == 2));
+            Assert.All(packs.FuLiGiftTeHuiItemDataList.Values, state => Assert.Equal(0, state));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
+        }
+
+        [Fact]
+        public void TheFundShowsNoneBought()
+        {
+            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            Tab<FuLiGiftTouZiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
+
+            Assert.True(RunUntil(() => Text("nobuy") == "STR_NINHUANWEIGOUMAITOU6017"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
+        }
+    }
+
+    // Issue 68, the harmless mistake: a guild skill's raise whose next level asks a role level above the role's (row
+    // 2001, RoleLv 10, for a role of level 5) shows its hint and sends nothing.
+    public class GuildSkillRoleLevelTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_Servers;
+
+        public GuildSkillRoleLevelTests(InWorld servers)
+        {
+            m_Servers = servers;
+            m_Servers.Seed = new Seed { Level = 5, GuildSkills = new GuildSkills.SeedPart { Guild = "Keepers", BangGong = 100 } };
+        }
+
+        [Fact]
+        public void ARaiseAboveTheRolesLevelHintsAndSendsNothing()
+        {
+            m_Servers.EnterWorld();
+            CopiesTests.Open<FightTeamSkillDetailUILogic>(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI);
+            ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
+            m_Servers.Servers.Output = lines.Enqueue;
+
+            Press("UP_Button");
+
+            Assert.True(RunUntil(() => GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>().Any(l => l.text.StartsWith("STR_SHENGXIAYIJIZHANMENG342"))));
+            RunUntil(() => false, 1);
+            m_Servers.Servers.Output = null;
+            Assert.DoesNotContain(lines, l => l.Contains("CMD_SPR_UPGRADE_BANGHUI_SKILL"));
+            Assert.Equal("STR_JI1986 1", Text("SkillLevelLabel"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI, false);
+        }
+    }
+}
