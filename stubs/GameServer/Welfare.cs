@@ -4,8 +4,8 @@
 // signing today and making up the first day missed this month answer result:roleID:mask (CMD_SPR_SIGN_UP,
 // CMD_SPR_SIGN_SUPPLEMENT: 0 done, 1 not today's date, 2 signed already, 6 no room in the bag, 9 no day to make up, 11
 // too few diamonds) and give the day's QianDaoGift goods (GoodsOne, GoodsTwo); a make-up costs the BuQian parameter
-// in diamonds. The login days answer roleID:days:claimed:daysLeft (CMD_SPR_QUERYTOTALLOGININFO, WelfareTabs.cs). The
-// role's activity data (CMD_SPR_GETHUODONGDATA: HuodongData, the online gifts claimed today and their goods; no sign-in milestone claimed)
+// in diamonds. The login days answer roleID:days:claimed:left (CMD_SPR_QUERYTOTALLOGININFO). The role's activity data
+// (CMD_SPR_GETHUODONGDATA: HuodongData, the online gifts claimed today and their goods; no sign-in milestone claimed)
 // is sent as the role enters the map and when asked.
 // The online gifts (OnLineGift.Xml, in ID order) count the role's time since its first begin game of the day: the
 // info answers roleID:claimed (CMD_SPR_UPDATEEVERYDAYONLINEAWARDGIFTINFO), a claim gives every gift whose Timemins

@@ -57,7 +57,7 @@ namespace Game.Tests.Events
         public void TheWelfareListsTheServersTabsAndTheDailyTopUpOpensUnreached()
         {
             FuLiPartLogic welfare = OpenWelfare();
-            Assert.Equal(new[] { 271, 272, 273, 275, 284, 1030, 1031, 1035, 3, 4, 5, 6, 7, 8, 9 }, welfare.BtnType.ToArray());
+            Assert.Equal(new[] { 271, 272, 273, 275, 284, 1030, 1031, 1035, 270, 274, 502, 288, 289, 3, 4, 5, 6, 7, 8, 9 }, welfare.BtnType.ToArray());
 
             DailyChargeUILogic daily = OpenTab<DailyChargeUILogic>(7, E_UIWindows_Type.E_UIWindows_DailyCharge);
 
