@@ -843,5 +843,8 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_CLICKYANHUINPC = 734,
         // The feast's info (the cross-server siege's feast window asks it), sent as a bare number.
         CMD_SPR_QUERYYANHUIINFO = 731,
+        // The travel exchange's bare numbers (TCPGame.SendRequestQJZLQuery, SendRequestQJZLItem).
+        CMD_SPR_QJZL_QUERY = 3004,
+        CMD_SPR_QJZL_ITEM = 3005,
     }
 }
