@@ -223,12 +223,13 @@ namespace Game.Tests.KuaFu
         }
 
         // The privilege mall is the welfare's tab of the server's activity 796, the number it looks its tab up by; with
-        // no privilege title among the client's titles it lists no goods; a buy (as the box's sends it) is refused for
-        // want of diamonds, then one within the role's is bought into the bag.
+        // no privilege title among the client's titles (none worn here; another class's worn title is cleared) it lists
+        // no goods; a buy (as the box's sends it) is refused for want of diamonds, then one within the role's is bought.
         [Fact]
         public void ThePrivilegeMallOpensAsItsTabAndABuyIsRefusedForMoneyThenBought()
         {
             Assert.True(RunUntil(() => ActivityTabData.GetDataByUIID(796) != null));
+            UIGlobal.ChengHaoData.Clear();
             FuLiPartLogic welfare = Opened<FuLiPartLogic>(E_UIWindows_Type.E_UIWindow_FuLiLogic, true);
             PrivilegeMallUILogic mall = Window<PrivilegeMallUILogic>(E_UIWindows_Type.E_UIWindows_PrivilegeMall);
             Assert.True(RunUntil(() =>
