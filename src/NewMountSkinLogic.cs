@@ -274,6 +274,19 @@ public class NewMountSkinLogic : SelroRel
     }
 
     /// <summary>
+    /// Joined (issue 71): a skin made active answers the mount, which becomes the role's before the list redraws.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2EXCHANGE, e =>
+        {
+            Global.Data.roleData.mountsDataV2 = DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length);
+            UseMounts();
+        });
+    }
+
+    /// <summary>
     /// 使用坐骑
     /// </summary>
     public void UseMounts()

@@ -24,6 +24,7 @@ public class NewMountUILogic : SelroRel
         base.RegisterSocketEvent();
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2LEVELUP, e => MountChanged(DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2RANKUP, e => MountChanged(DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length)));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2TAKE, e => MountChanged(DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length)));
     }
 
     /// <summary>

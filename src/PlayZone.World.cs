@@ -127,6 +127,15 @@ public partial class PlayZone
                     }
                 }
                 return;
+            case TCPGameServerCmds.CMD_CTOS_OrnamentSys_TakeOff:
+                {
+                    SOrnamentSys_TakeOff_Ret takeOff = DataHelperEx.BytesToObject<SOrnamentSys_TakeOff_Ret>(e.bytesData, 0, e.bytesData.Length);
+                    if (null != takeOff && takeOff.nErrCode == (int)ErrCode_OrnamentSys.ERR_OrnamentSys_SUCCESS && null != takeOff.listHoleInfo)
+                    {
+                        MoveOrnaments(takeOff.listHoleInfo);
+                    }
+                }
+                return;
             case TCPGameServerCmds.CMD_GETGOODSLISTBYSITE:
                 SetWarehouseGoods(DataHelperEx.BytesToObject<List<GoodsData>>(e.bytesData, 0, e.bytesData.Length));
                 return;

@@ -2255,6 +2255,9 @@ public class SkillUILogic : SelroRel
     /// </summary>
     public void ActiveSkillTalent(Server.Data.SkillData sd)
     {
+        // Mended (issue 71): the answer's child was kept nowhere, so the redraw below read the held main skill's old
+        // RelateSkillID; the held main skill takes it first.
+        SkillManager.GetSkillDataByID(sd.SkillID).RelateSkillID = sd.RelateSkillID;
         if (sd.RelateSkillID != 0)
         {
             AddChild(m_TiHuanAoYi_effect, mainSkillList[sd.SkillID]);

@@ -82,7 +82,7 @@ namespace ServerStandIn
         /// </summary>
         public static ShengeData Data(Store store, Store.Role role)
         {
-            return store.Read(role, r => new ShengeData { level = Level(r), mainID = r.Growb.GodHeadMain, totalProps = new Dictionary<int, int>(r.Growb.GodHeadProps), noSaveProps = new Dictionary<int, int>(r.Growb.GodHeadUnsaved) });
+            return store.Read(role, r => new ShengeData { level = Level(r), mainID = GodHeadMain.Main(r), totalProps = new Dictionary<int, int>(r.Growb.GodHeadProps), noSaveProps = new Dictionary<int, int>(r.Growb.GodHeadUnsaved) });
         }
 
         private static void Refine(Connection connection, Request request)
@@ -129,7 +129,7 @@ namespace ServerStandIn
                     }
                 }
                 r.Growb.GodHeadUnsaved = new Dictionary<int, int>(answer.props);
-                answer.mainID = r.Growb.GodHeadMain;
+                answer.mainID = GodHeadMain.Main(r);
             });
             connection.SendProto(TCPGameServerCmds.CMD_SHENGE_REFINING, answer);
         }
@@ -151,7 +151,7 @@ namespace ServerStandIn
                 }
                 r.Growb.GodHeadUnsaved.Clear();
             });
-            connection.Send(TCPGameServerCmds.CMD_SHENGE_REFINING_SAVE, Done + ":" + role.Growb.GodHeadMain);
+            connection.Send(TCPGameServerCmds.CMD_SHENGE_REFINING_SAVE, Done + ":" + connection.Server.Store.Read(role, GodHeadMain.Main));
         }
 
         private static void Advance(Connection connection, Request request)

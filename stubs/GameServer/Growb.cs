@@ -94,6 +94,20 @@ namespace ServerStandIn
         public Dictionary<int, long> OrnamentHoles { get; set; } = new Dictionary<int, long>();
 
         /// <summary>
+        /// The holes opened for their price (ShiPinLanWei.xml's ID) and the ornaments' powder (LingWenOfOrnament).
+        /// </summary>
+        public List<int> OrnamentUnlocked { get; set; } = new List<int>();
+
+        public long OrnamentPowder { get; set; }
+
+        /// <summary>
+        /// The element spirits' grades, by element (1 until raised); the star sand the star marks' decompose gives.
+        /// </summary>
+        public Dictionary<int, int> SpiritGrades { get; set; } = new Dictionary<int, int>();
+
+        public int GalaxyMoney { get; set; }
+
+        /// <summary>
         /// The pets' spirit crystal (FairyLingJingMoney), which their levels cost.
         /// </summary>
         public long FairyLingJing { get; set; }
@@ -216,6 +230,8 @@ namespace ServerStandIn
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiIsShow] = r.Growb.ArtifactShow;
                 data.LingLi = r.Growb.LingLi;
                 data.GalaxyCallMoney = r.Growb.GalaxyCallMoney;
+                data.GalaxyMoney = r.Growb.GalaxyMoney;
+                data.LingWenOfOrnament = r.Growb.OrnamentPowder;
                 data.FairyLingJingMoney = r.Growb.FairyLingJing;
                 data.MyShieldData = Prestige.Medal(r);
                 data.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = r.Growb.ShengWang;

@@ -72,6 +72,15 @@ namespace ServerStandIn
             public int FailedNum { get; set; }
 
             public int Level { get; set; }
+
+            /// <summary>
+            /// Whether the mount is in use, and the skins made active (DuiHuanMounts.xml's ID) with when.
+            /// </summary>
+            public bool IsUse { get; set; }
+
+            public List<int> SkinIDs { get; set; } = new List<int>();
+
+            public List<string> SkinGainTimes { get; set; } = new List<string>();
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace ServerStandIn
             return (a.Occupation <= 1 && b.Occupation <= 1) || ((a.Occupation == 2 || a.Occupation == 3) && (b.Occupation == 2 || b.Occupation == 3));
         }
 
-        private static MarriageData MarriageOf(Store.Role role)
+        internal static MarriageData MarriageOf(Store.Role role)
         {
             return new MarriageData
             {
@@ -88,6 +88,7 @@ namespace ServerStandIn
                 nRingID = role.Social.RingID,
                 nSpouseID = role.Social.SpouseID,
                 sMarriageTime = role.Social.MarriageTime ?? string.Empty,
+                HunYanStartDay = role.Social.HunYanStartDay,
             };
         }
 
@@ -204,6 +205,10 @@ namespace ServerStandIn
                 else if (target.Social.Proposals.Contains(role.RoleID))
                 {
                     result = ApplyCD;
+                }
+                else if (target.Social.AutoReject)
+                {
+                    result = MarriageAnswers.AutoReject;
                 }
                 else
                 {

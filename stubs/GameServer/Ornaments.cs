@@ -23,9 +23,9 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_CTOS_OrnamentSys_Inlay, Inlay);
         }
 
-        private static bool IsOpen(Store.Role role, XElement hole)
+        internal static bool IsOpen(Store.Role role, XElement hole)
         {
-            return Growb.Int(hole, "JinBinCost") == 0 && Growb.Int(hole, "OpenLv") <= role.Level;
+            return (Growb.Int(hole, "JinBinCost") == 0 || role.Growb.OrnamentUnlocked.Contains(Growb.Int(hole, "ID"))) && Growb.Int(hole, "OpenLv") <= role.Level;
         }
 
         /// <summary>

@@ -3,8 +3,7 @@
 // properties by ExtProp, here its life and magic limits as begin game gives them, the attribute points the role has
 // earned and put in, no fruits eaten, and its combat power, which begin game and the look at the role give too), its
 // god-head (CMD_SHENGE_DATA: ShengeData, the god-head the role has, GodHead.cs) and its element
-// spirits (CMD_ElEMENT_SPRITE_LIST: no list, the store keeping none, so the client takes each at its first grade, as
-// when the role asks for them).
+// spirits (CMD_ElEMENT_SPRITE_LIST: each at the grade the store keeps, ElementSpirits.cs).
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -37,7 +36,7 @@ namespace ServerStandIn
             {
                 SendProperties(connection, role);
                 connection.SendProto(TCPGameServerCmds.CMD_SHENGE_DATA, GodHead.Data(connection.Server.Store, role));
-                connection.SendProto(TCPGameServerCmds.CMD_ElEMENT_SPRITE_LIST, new ElementSpriteDataListProto());
+                connection.SendProto(TCPGameServerCmds.CMD_ElEMENT_SPRITE_LIST, ElementSpirits.List(connection.Server.Store, role));
             }
         }
 

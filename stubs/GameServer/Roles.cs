@@ -327,7 +327,7 @@ namespace ServerStandIn
             {
                 data.RoleCommonUseIntPamams[index] = 0;
             }
-            data.SkillDataList = server.Store.Read(role, r => r.Skills.Select(k => new SkillData { DbID = k.DbID, SkillID = k.SkillID, SkillLevel = k.SkillLevel }).ToList());
+            data.SkillDataList = server.Store.Read(role, r => r.Skills.Select(k => new SkillData { DbID = k.DbID, SkillID = k.SkillID, SkillLevel = k.SkillLevel, RelateSkillID = k.RelateSkillID }).ToList());
             // The first set's keys hold the skills learned but the normal attack (the bar's own first button).
             int normalAttack = Fight.FirstSkills(role.Occupation).FirstOrDefault();
             int[] firstKeys = data.SkillDataList.Select(k => k.SkillID).Where(id => id != normalAttack).Take(SkillBarGroups * SkillBarKeys).ToArray();

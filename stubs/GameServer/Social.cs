@@ -30,6 +30,17 @@ namespace ServerStandIn
         public List<int> Proposals { get; set; } = new List<int>();
 
         /// <summary>
+        /// Whether proposals to the role are refused at once (the marriage page's auto-refuse tick), the spouse whose
+        /// free divorce waits for this role's answer (0 for none) and the wedding booked (day * 10 + tier, the client's
+        /// HunYanStartDay; 0 for none).
+        /// </summary>
+        public bool AutoReject { get; set; }
+
+        public int DivorceAsker { get; set; }
+
+        public int HunYanStartDay { get; set; }
+
+        /// <summary>
         /// The charm flowers gave the role, and the intimacy with each role flowers went to or came from.
         /// </summary>
         public int Charm { get; set; }

@@ -217,6 +217,11 @@ namespace ServerStandIn
             public int SkillID { get; set; }
 
             public int SkillLevel { get; set; }
+
+            /// <summary>
+            /// The child skill put on this main skill (0 for none).
+            /// </summary>
+            public int RelateSkillID { get; set; }
         }
 
         /// <summary>
