@@ -13,8 +13,8 @@
 //   (CMD_SPR_MARRY_PARTY_CREATE tier) of Config/WeddingReception.xml's row, married, today between its
 //   RegistrationStartTime and RegistrationEndTime, no booking of the couple's today nor of the tier by another couple,
 //   for its CostNum of its CostType (MoneyTypes 1 Money1, 8 YinLiang, 40 UserMoney, 50 Gold); kept with both as the
-//   client's HunYanStartDay (day * 10 + tier, days from 2011-11-11), answered 1:roleID, and both told their marriage
-//   (CMD_SPR_MARRY_UPDATE); else 0 (outside the hours), 2 no such tier, 10 not married, 11 booked, 6/5/4 the money.
+//   client's HunYanStartDay (day * 10 + tier, days from 2011-11-11), both told their marriage (CMD_SPR_MARRY_UPDATE),
+//   then answered 1:roleID; else 0 (outside the hours), 2 no such tier, 10 not married, 11 booked, 6/5/4 the money.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -298,11 +298,11 @@ namespace ServerStandIn
                 role.Social.HunYanStartDay = spouse.Social.HunYanStartDay = today * 10 + tier;
                 return Success;
             });
-            connection.Send(TCPGameServerCmds.CMD_SPR_MARRY_PARTY_CREATE, result == Success ? string.Join(":", Success, role.RoleID) : string.Join(":", result, 0));
             if (result == Success)
             {
                 TellOwn(server, role, spouse);
             }
+            connection.Send(TCPGameServerCmds.CMD_SPR_MARRY_PARTY_CREATE, result == Success ? string.Join(":", Success, role.RoleID) : string.Join(":", result, 0));
         }
     }
 }
