@@ -102,6 +102,20 @@ namespace ServerStandIn
         public Dictionary<int, long> OrnamentHoles { get; set; } = new Dictionary<int, long>();
 
         /// <summary>
+        /// The holes opened for their price (ShiPinLanWei.xml's ID) and the ornaments' powder (LingWenOfOrnament).
+        /// </summary>
+        public List<int> OrnamentUnlocked { get; set; } = new List<int>();
+
+        public long OrnamentPowder { get; set; }
+
+        /// <summary>
+        /// The element spirits' grades, by element (1 until raised); the star sand the star marks' decompose gives.
+        /// </summary>
+        public Dictionary<int, int> SpiritGrades { get; set; } = new Dictionary<int, int>();
+
+        public int GalaxyMoney { get; set; }
+
+        /// <summary>
         /// The pets' spirit crystal (FairyLingJingMoney), which their levels cost.
         /// </summary>
         public long FairyLingJing { get; set; }
@@ -248,6 +262,8 @@ namespace ServerStandIn
                 data.RoleCommonUseIntPamams[(int)EFuncParams.DaTianShiIsShow] = r.Growb.ArtifactShow;
                 data.LingLi = r.Growb.LingLi;
                 data.GalaxyCallMoney = r.Growb.GalaxyCallMoney;
+                data.GalaxyMoney = r.Growb.GalaxyMoney;
+                data.LingWenOfOrnament = r.Growb.OrnamentPowder;
                 data.FairyLingJingMoney = r.Growb.FairyLingJing;
                 ElementHeart.Fill(r, data);
                 PetCodex.Fill(r, data);
