@@ -24,6 +24,12 @@ public class NewMountUILogic : SelroRel
         base.RegisterSocketEvent();
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2LEVELUP, e => MountChanged(DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length)));
         RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2RANKUP, e => MountChanged(DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length)));
+        // The level-up's answer (the mount) becomes the role's mount, which the level tab's RefreshUI shows.
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MOUNTSV2NEWLEVELUP, e =>
+        {
+            Global.Data.roleData.mountsDataV2 = DataHelperEx.BytesToObject<MountsDataV2>(e.bytesData, 0, e.bytesData.Length);
+            RefreshUI();
+        });
     }
 
     /// <summary>

@@ -72,6 +72,11 @@ namespace ServerStandIn
             public int FailedNum { get; set; }
 
             public int Level { get; set; }
+
+            /// <summary>
+            /// The exp gathered in the mount's level (Config/MountsLevel.xml's Exp fills it).
+            /// </summary>
+            public int LevelExp { get; set; }
         }
 
         /// <summary>
@@ -133,7 +138,7 @@ namespace ServerStandIn
                 }
                 if (Mount > 0 && growth.Mount == null)
                 {
-                    growth.Mount = new MountRecord { MountID = Mount };
+                    growth.Mount = new MountRecord { MountID = Mount, Level = 1 };
                 }
                 foreach (WornGoods goods in Wear ?? new List<WornGoods>())
                 {

@@ -29,7 +29,7 @@ namespace ServerStandIn
             {
                 return null;
             }
-            return new MountsDataV2 { DbID = 1, MountID = mount.MountID, StarExp = mount.StarExp, FailedNum = mount.FailedNum, Level = mount.Level, SkinIDs = new List<int>(), SkinGainTimes = new List<string>() };
+            return new MountsDataV2 { DbID = 1, MountID = mount.MountID, StarExp = mount.StarExp, FailedNum = mount.FailedNum, Level = mount.Level, LevelExp = mount.LevelExp, SkinIDs = new List<int>(), SkinGainTimes = new List<string>() };
         }
 
         private static XElement LevelRow(int id)
