@@ -77,6 +77,11 @@ namespace ServerStandIn
             /// The exp gathered in the mount's level (Config/MountsLevel.xml's Exp fills it).
             /// </summary>
             public int LevelExp { get; set; }
+
+            /// <summary>
+            /// The awakening's souls raised (MountAwakening.cs); a soul not here stands at its first row.
+            /// </summary>
+            public List<MountAwakening.Soul> Souls { get; set; } = new List<MountAwakening.Soul>();
         }
 
         /// <summary>

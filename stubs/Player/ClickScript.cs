@@ -506,7 +506,8 @@ public class ClickScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The shown widget whose names, up its parents, end with the path's names.
+    /// The shown widget whose names, up its parents, end with the path's names (a name that ends with spaces matched
+    /// without them: a path cannot hold them).
     /// </summary>
     public static GameObject Find(string path)
     {
@@ -525,7 +526,7 @@ public class ClickScript : MonoBehaviour
     {
         for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
         {
-            if (t == null || t.name.Replace("(Clone)", string.Empty) != names[i])
+            if (t == null || t.name.Replace("(Clone)", string.Empty).TrimEnd() != names[i])
             {
                 return false;
             }
