@@ -17,7 +17,17 @@ public class WaiGuanQiangHuaUILogic : FashionBaseUILogic
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
-        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SURFACE_STARUP, e => UpStarS2CRespond(DataHelperEx.BytesToObject<SurfaceStarUp>(e.bytesData, 0, e.bytesData.Length)));
+        // The star-up's answer names the goods raised one star (no command carries its new star): the held goods take it.
+        RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SURFACE_STARUP, e =>
+        {
+            SurfaceStarUp raised = DataHelperEx.BytesToObject<SurfaceStarUp>(e.bytesData, 0, e.bytesData.Length);
+            GoodsData goods = GoodsManager.GetGoodsDataByDbID(raised.dbid);
+            if (null != goods)
+            {
+                goods.Forge_Star++;
+            }
+            UpStarS2CRespond(raised);
+        });
         RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SURFACE_LEVELUP, e =>
         {
             SurfaceLevelUp raised = DataHelperEx.BytesToObject<SurfaceLevelUp>(e.bytesData, 0, e.bytesData.Length);

@@ -30,6 +30,11 @@ namespace ServerStandIn
             public int EquipAwakeLevel { get; set; }
 
             public int UnSealNum { get; set; }
+
+            /// <summary>
+            /// A fashion's stars (Forge_Star, OutFitStar.xml).
+            /// </summary>
+            public int Forge_Star { get; set; }
         }
 
         public Dictionary<long, Levels> GoodsLevels { get; set; } = new Dictionary<long, Levels>();
@@ -183,6 +188,7 @@ namespace ServerStandIn
                 data.AppendPropLev = levels.AppendPropLev;
                 data.EquipAwakeLevel = levels.EquipAwakeLevel;
                 data.UnSealNum = levels.UnSealNum;
+                data.Forge_Star = levels.Forge_Star;
             }
             return data;
         }
@@ -206,6 +212,7 @@ namespace ServerStandIn
                     goods.AppendPropLev = risen.AppendPropLev;
                     goods.EquipAwakeLevel = risen.EquipAwakeLevel;
                     goods.UnSealNum = risen.UnSealNum;
+                    goods.Forge_Star = risen.Forge_Star;
                 }
                 Ornaments.Fill(r, data);
                 data.surfaceList = Fashion.Worn(r);
