@@ -1,0 +1,157 @@
+using System.Linq;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.GameFramework.Logic;
+using AldaRix.UIEngine;
+using Game.Tests.World;
+using Server.Data;
+using ServerStandIn;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Login.Touch;
+
+namespace Game.Tests.Growc
+{
+    // Issue 67: the mount's level-up and awakening and the fashion's stars, each done as its window does it, answered by
+    // the servers' stand-in (InWorld) for a role given what stubs/GameServer/seed.growc.json gives.
+    public class GrowcTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_Servers;
+
+        public GrowcTests(InWorld servers)
+        {
+            m_Servers = servers;
+            m_Servers.Seed = GrowcSeed();
+        }
+
+        public static Seed GrowcSeed()
+        {
+            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
+            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growc.json")))
+            {
+                dir = dir.Parent;
+            }
+            return Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growc.json"));
+        }
+
+        public static T Open<T>(E_UIWindows_Type type) where T : SelroRel
+        {
+            TMUITool.UI(type, true);
+            T window = Window<T>(type);
+            Assert.True(RunUntil(() => window.isOpen() && window.isUILoadFinish));
+            return window;
+        }
+
+        /// <summary>
+        /// Fashion 53101 worn, put on from the wardrobe as a player does when it is not.
+        /// </summary>
+        public static GoodsData WearFashion()
+        {
+            GoodsData fashion = Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == 53101);
+            if (fashion.Using == 0)
+            {
+                FashionClothUILogic wardrobe = Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+                Click(wardrobe, "BagScrollView/BagGrid/Item/EquipBtn");
+                Assert.True(RunUntil(() => fashion.Using == 1));
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_Cloth, false);
+            }
+            return fashion;
+        }
+
+        public static void Touch(GameObject go)
+        {
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnPress", false);
+            UICamera.Notify(go, "OnClick", null);
+        }
+
+        // The level tab reads Config/MountsLevel.xml; an exp goods of MountsExpGoods (53001, 10 exp) pressed is sent
+        // (CMD_SPR_MOUNTSV2NEWLEVELUP) and its answer, the mount, shows its exp on the tab.
+        [Fact]
+        public void TheMountsExpGoodsFillsItsLevel()
+        {
+            m_Servers.EnterWorld();
+            NewMountUILogic mount = Open<NewMountUILogic>(E_UIWindows_Type.E_UIWindows_NewMountMain);
+            Click(mount, "TitleTab/LevelUpBtn");
+            int exp = Global.Data.roleData.mountsDataV2.LevelExp;
+            Assert.Equal(exp + "/20", Widget(mount, "PanelLevelUp/Progress/ProgressLabel").GetComponent<UILabel>().text);
+
+            Touch(Widget(mount, "PanelLevelUp/LevelUpItemGrid/53001"));
+
+            Assert.True(RunUntil(() => Global.Data.roleData.mountsDataV2.LevelExp == exp + 10));
+            Assert.True(RunUntil(() => Widget(mount, "PanelLevelUp/Progress/ProgressLabel").GetComponent<UILabel>().text == (exp + 10) + "/20"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewMountMain, false);
+        }
+
+        // The souls come at map entry (CMD_SOUL_BEAST_LIST); the one-click level-up fills soul 1's segment 0 with exp
+        // goods 53011 (ExpExchangeTable.xml), the breakthrough at the level's last segment raises it to level 2.
+        [Fact]
+        public void TheAwakeningsSoulLevelsAndBreaksThrough()
+        {
+            m_Servers.EnterWorld();
+            NewMountAwakenUILogic awaken = Open<NewMountAwakenUILogic>(E_UIWindows_Type.E_UIWindows_NewMountAwaken);
+            SoulBeastData soul = Global.Data.roleData.SoulData.First(s => s.soulId == 1);
+            Assert.Equal(new[] { 1, 0 }, new[] { soul.jieshu, soul.duanshu });
+
+            Click(awaken, "Right/PanelLevelUp/AutoLevelUp_Button");
+            Assert.True(RunUntil(() => soul.duanshu == 1));
+            Click(awaken, "Right/PanelLevelUp/LevelTuPo_Button ");
+
+            Assert.True(RunUntil(() => soul.jieshu == 2 && soul.duanshu == 0));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewMountAwaken, false);
+        }
+
+        // The star page reads Config/OutFitStar.xml; the star-up of the worn fashion 53101 is sent (CMD_SURFACE_STARUP)
+        // and its answer raises the goods' star, which the page shows with the next star's cost.
+        [Fact]
+        public void TheFashionsStarUpRaisesItsStar()
+        {
+            m_Servers.EnterWorld();
+            GoodsData fashion = WearFashion();
+            WaiGuanQiangHuaUILogic page = Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
+            Touch(Widget(page, "Left/SecondPos").GetComponentInChildren<GoodsIcon>().gameObject);
+            Click(page, "Content/Tab2");
+            int star = fashion.Forge_Star;
+
+            Click(page, "Content/UpStar/BtnOk");
+
+            Assert.True(RunUntil(() => fashion.Forge_Star == star + 1));
+            Assert.True(RunUntil(() => Widget(page, "Content/UpStar/SLabel").GetComponent<UILabel>().text == (star + 1) * 10 + "%"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua, false);
+        }
+    }
+
+    // A store of its own (its own fixture) for a role given too little gold (50 Money1) for the fashion's next star.
+    public class GrowcMistakeTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_Servers;
+
+        public GrowcMistakeTests(InWorld servers)
+        {
+            m_Servers = servers;
+            Seed seed = GrowcTests.GrowcSeed();
+            seed.Money1 = 50;
+            m_Servers.Seed = seed;
+        }
+
+        // The mistake the star-up checks for: the next star's MoneyCost (100) above the gold held opens the guide window
+        // and sends nothing (the star stays).
+        [Fact]
+        public void TheFashionsStarUpWithTooLittleGoldOpensTheGuideAndSendsNothing()
+        {
+            m_Servers.EnterWorld();
+            GoodsData fashion = GrowcTests.WearFashion();
+            WaiGuanQiangHuaUILogic page = GrowcTests.Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
+            GrowcTests.Touch(Widget(page, "Left/SecondPos").GetComponentInChildren<GoodsIcon>().gameObject);
+            Click(page, "Content/Tab2");
+            Assert.Equal("[f94f4f]100[-]", Widget(page, "Content/UpStar/TCostValue").GetComponent<UILabel>().text);
+
+            Click(page, "Content/UpStar/BtnOk");
+
+            Assert.True(RunUntil(() => GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_BaodianGuide).isOpen()));
+            Assert.False(RunUntil(() => fashion.Forge_Star != 0, 2));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_BaodianGuide, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua, false);
+        }
+    }
+}
