@@ -81,6 +81,16 @@ namespace ServerStandIn
             public List<int> SkinIDs { get; set; } = new List<int>();
 
             public List<string> SkinGainTimes { get; set; } = new List<string>();
+
+            /// <summary>
+            /// The exp gathered in the mount's level (Config/MountsLevel.xml's Exp fills it).
+            /// </summary>
+            public int LevelExp { get; set; }
+
+            /// <summary>
+            /// The awakening's souls raised (MountAwakening.cs); a soul not here stands at its first row.
+            /// </summary>
+            public List<MountAwakening.Soul> Souls { get; set; } = new List<MountAwakening.Soul>();
         }
 
         /// <summary>
@@ -151,7 +161,7 @@ namespace ServerStandIn
                 }
                 if (Mount > 0 && growth.Mount == null)
                 {
-                    growth.Mount = new MountRecord { MountID = Mount };
+                    growth.Mount = new MountRecord { MountID = Mount, Level = 1 };
                 }
                 foreach (WornGoods goods in Wear ?? new List<WornGoods>())
                 {
