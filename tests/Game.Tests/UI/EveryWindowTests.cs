@@ -126,6 +126,16 @@ namespace Game.Tests.UI
             { E_UIWindows_Type.E_UIWindow_CallBackNewPlayerUI, undo => Tab(E_UIWindows_Type.E_UIWindow_CallBackNewPlayerUI) },
             { E_UIWindows_Type.E_UIWindow_CallBackOldPlayerUI, undo => Tab(E_UIWindows_Type.E_UIWindow_CallBackOldPlayerUI) },
             { E_UIWindows_Type.E_UIWindows_MoJianShiGuiLai, undo => Tab(E_UIWindows_Type.E_UIWindows_MoJianShiGuiLai) },
+            // The wedding's booking, which opens from the marriage page once the role's marriage (MarriageData, single
+            // here; MarrySystemUIManager is internal) is loaded: its opening ask's answer reads it.
+            { E_UIWindows_Type.E_UIWindows_WeddingParty, undo =>
+                {
+                    Type marriage = typeof(SelroRel).Assembly.GetType("MarrySystemUIManager");
+                    marriage.GetMethod("CMD_SPR_MARRY_UPDATE").Invoke(null, new object[] { Answer(new MarriageData { byMarrytype = -1 }) });
+                    undo.Add(() => marriage.GetMethod("ResetMarryData").Invoke(null, null));
+                    return null;
+                }
+            },
         };
 
         // A window whose own Close throws (on what its failed opening left unset) is closed as the framework closes any
