@@ -89,6 +89,13 @@ namespace ServerStandIn
         public int KeepLingLi { get; set; }
 
         /// <summary>
+        /// The goods refined into LingLi on the day Refined names (yyyy-MM-dd), by goods id (GoodsSpirit.xml's Limit).
+        /// </summary>
+        public string RefinedDay { get; set; }
+
+        public Dictionary<int, int> Refined { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
         /// The constellation's call money, which summons star marks.
         /// </summary>
         public int GalaxyCallMoney { get; set; }
