@@ -1,0 +1,57 @@
+using System.Linq;
+using AldaRix.GameEngine;
+using AldaRix.GameEngine.Logic;
+using AldaRix.UIEngine;
+using Game.Tests.World;
+using ServerStandIn;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Login.Touch;
+
+namespace Game.Tests.Growc
+{
+    // Issue 67, items 4 to 6: the god-head's goods refine, done as its window does it, answered by the servers' stand-in
+    // (InWorld) for a role given what stubs/GameServer/seed.growd.json gives (goods 3001 x10; GoodsSpirit.xml: 5 LingLi
+    // each, 8 a day).
+    public class GrowcMoreTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_Servers;
+
+        public GrowcMoreTests(InWorld servers)
+        {
+            m_Servers = servers;
+            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
+            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growd.json")))
+            {
+                dir = dir.Parent;
+            }
+            m_Servers.Seed = Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growd.json"));
+        }
+
+        private static string Hint()
+        {
+            return GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1").text;
+        }
+
+        // The goods page lists goods 3001 from GoodsSpirit.xml; nothing ticked, the refine shows its hint and sends
+        // nothing; all ticked, CMD_SHENGE_EXTRACT_GOODS takes the day's 8 of the 10 held.
+        [Fact]
+        public void TheGoodsRefineTakesTheDaysLimitOfTheTickedGoods()
+        {
+            m_Servers.EnterWorld();
+            GodHeadLianLingUILogic page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
+            Assert.True(RunUntil(() => Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
+            int held = GoodsManager.GetTotalGoodsCountByID(3001);
+
+            Click(page, "XianJiButton");
+            Assert.True(RunUntil(() => Hint() == "STR_MEIYOUYAOXIANJIDE389"));
+            Assert.False(RunUntil(() => GoodsManager.GetTotalGoodsCountByID(3001) != held, 2));
+
+            Click(page, "AllSelectBtn");
+            Click(page, "XianJiButton");
+
+            Assert.True(RunUntil(() => GoodsManager.GetTotalGoodsCountByID(3001) == held - 8));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI, false);
+        }
+    }
+}
