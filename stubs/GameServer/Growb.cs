@@ -96,6 +96,13 @@ namespace ServerStandIn
         public Dictionary<int, int> Refined { get; set; } = new Dictionary<int, int>();
 
         /// <summary>
+        /// The star marks' fortune (StarYunShi.xml's ID, 0 before the first refresh) and its refreshes.
+        /// </summary>
+        public int YunShiID { get; set; }
+
+        public int YunShiRefreshes { get; set; }
+
+        /// <summary>
         /// The constellation's call money, which summons star marks.
         /// </summary>
         public int GalaxyCallMoney { get; set; }
