@@ -53,5 +53,24 @@ namespace Game.Tests.Growc
             Assert.True(RunUntil(() => GoodsManager.GetTotalGoodsCountByID(3001) == held - 8));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI, false);
         }
+
+        // The fortune's refresh (CMD_GALAXY_REFRESH_YUNSHI) is answered with a StarYunShi.xml row: the window names it
+        // and shows its raised element's icon, and the next refresh's price (StarYunShiCost.xml's row 1, 10 diamonds).
+        [Fact]
+        public void TheFortunesRefreshIsAnsweredWithANamedFortune()
+        {
+            m_Servers.EnterWorld();
+            XingHenYunShiUILogic page = GrowcTests.Open<XingHenYunShiUILogic>(E_UIWindows_Type.E_UIWindows_XingHenYunShi);
+            string name = Widget(page, "name").GetComponent<UILabel>().text;
+
+            Click(page, "BtnApply");
+
+            Assert.True(RunUntil(() => Widget(page, "name").GetComponent<UILabel>().text != name));
+            StarYunShiVO fortune = StarYunShiVO.GetYunShiVO(XingHenDataManager.YunShiProps().yunshiID);
+            Assert.Equal(fortune.Name, Widget(page, "name").GetComponent<UILabel>().text);
+            Assert.Equal(RoleTipVO.GetElementPropLargerIconName((ElementPorpType)fortune.AddYuanSu), Widget(page, "UpElement").GetComponent<UISprite>().spriteName);
+            Assert.Equal("10", Widget(page, "BtnApply/zuanshicount").GetComponent<UILabel>().text);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_XingHenYunShi, false);
+        }
     }
 }
