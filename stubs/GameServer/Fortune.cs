@@ -2,7 +2,8 @@
 // CMD_GALAXY_REFRESH_YUNSHI roleID draws another row of Config/StarYunShi.xml than the role's fortune; the first refresh
 // is free, a later one costs the diamonds (UserMoney) of Config/StarYunShiCost.xml's row of the refreshes made (past the
 // last row, the highest). Answered GalaxyRefreshYunShiResultProto{yunshiID, refreshTime: the refreshes made}; too few
-// diamonds, errorCode -3 (Galaxy_Error.Lack_Res). The fortune and its refreshes are kept in Growb.
+// diamonds, errorCode -3 (Galaxy_Error.Lack_Res). The fortune and its refreshes are kept in Growb and told as the role
+// enters the map (CMD_GALAXY_INIT_YUNSHI GalaxyYunShiInitProto), once it has one.
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
@@ -18,7 +19,18 @@ namespace ServerStandIn
 
         public void Register(CommandTable table)
         {
+            table.After(TCPGameServerCmds.CMD_SPR_NEWUSER, Tell);
             table.Add(TCPGameServerCmds.CMD_GALAXY_REFRESH_YUNSHI, Refresh);
+        }
+
+        private static void Tell(Connection connection, Request request)
+        {
+            Store.Role role = GrowthEquip.Playing(connection, request);
+            if (role == null || role.Growb.YunShiID <= 0)
+            {
+                return;
+            }
+            connection.SendProto(TCPGameServerCmds.CMD_GALAXY_INIT_YUNSHI, new GalaxyYunShiInitProto { yunshiID = role.Growb.YunShiID, refreshTime = role.Growb.YunShiRefreshes, extProps = new List<ExtPropData>(), yunShiProps = new List<ExtPropData>() });
         }
 
         private static void Refresh(Connection connection, Request request)
