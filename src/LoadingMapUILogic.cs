@@ -78,6 +78,41 @@ public class LoadingMapUILogic : SelroRel
     }
 
     /// <summary>
+    /// The portals of every map of Config/Settings.Xml, once: each map's teleports.xml, its Teleport entries read as
+    /// GScene.InitTeleports reads the current map's, into Global.Data.MapTeleportsDict, where the walk to another map
+    /// (Global.FindAutoRoadItems, FindAutoRoadToMapItems) finds its way.
+    /// </summary>
+    private static void LoadMapTeleports()
+    {
+        if (Global.Data.MapTeleportsDict.Count > 0)
+        {
+            return;
+        }
+        AldaRix.Common.DictionaryView<int, SettingMapVO>.Enumerator maps = ConfigVO<SettingMapVO>.Instance.GetData().GetEnumerator();
+        while (maps.MoveNext())
+        {
+            List<Mellalia.Xml.XElement> teleportList = XmlManager.GetXElementList(ConfigMap.GetGameMapSettingsXml(maps.Current.Key, "teleports.xml"), "Teleport");
+            if (teleportList == null)
+            {
+                continue;
+            }
+            MapTeleports mapTeleports = new MapTeleports { MapID = maps.Current.Key, TeleportsList = new List<TeleportItem>() };
+            for (int i = 0; i < teleportList.Count; i++)
+            {
+                Mellalia.Xml.XElement itemXml = teleportList[i];
+                mapTeleports.TeleportsList.Add(new TeleportItem
+                {
+                    TeleportKey = XmlManager.GetXElementAttributeInt(itemXml, "Key"),
+                    TeleportPos = new AldaRix.Drawing.Point(XmlManager.GetXElementAttributeInt(itemXml, "X"), XmlManager.GetXElementAttributeInt(itemXml, "Y")),
+                    ToMapID = XmlManager.GetXElementAttributeInt(itemXml, "To"),
+                    ToMapPos = new AldaRix.Drawing.Point(XmlManager.GetXElementAttributeInt(itemXml, "ToX"), XmlManager.GetXElementAttributeInt(itemXml, "ToY")),
+                });
+            }
+            Global.Data.MapTeleportsDict[maps.Current.Key] = mapTeleports;
+        }
+    }
+
+    /// <summary>
     /// The map work, a frame after the screen is up so it shows first.
     /// </summary>
     private IEnumerator LoadMap()
@@ -109,6 +144,7 @@ public class LoadingMapUILogic : SelroRel
         loaded[0] = null;
         yield return LoadBundle(string.Format("MapSettings/{0}.unity3d", MapCode), loaded);
         Global.CurrentMapSettingsLoader = loaded[0];
+        LoadMapTeleports();
         SetProgress(0.6f);
 
         // The scene is loaded by name only once its bundle is in memory.

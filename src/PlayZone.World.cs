@@ -305,6 +305,8 @@ public partial class PlayZone
         {
             case TCPGameServerCmds.CMD_SPR_NEWUSER:
                 gameScene.ServerPlayGame(Global.SafeConvertToInt32(e.fields[0]));
+                // On the map a portal led to, the walk across maps goes on (or ends at its target).
+                gameScene.CheckMoveComplete();
                 // The world starts: the role's activity tabs.
                 GameInstance.Game.CMD_SPR_ACTIVITY_GET_LIST();
                 break;
