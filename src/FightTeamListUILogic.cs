@@ -475,6 +475,12 @@ public class FightTeamListUILogic : SelroRel
     }
     #endregion
     #region 战盟列表对应逻辑处理
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GETBANGHUILIST, e => DisplayZhanMengList(DataHelperEx.BytesToObject<BangHuiListData>(e.bytesData, 0, e.bytesData.Length)));
+    }
+
     private void GetListData()
     {
         // Pages are zero-based and NumOfPage wide, so page 0 asks for rows 0 to 100 and page 2 for

@@ -7,7 +7,7 @@ using Server.Data;
 /// <summary>
 /// Replies whose readers the first commit has and nothing handed them to: the bag's and the warehouse's online time
 /// toward their next grid, a store's grids unlocked, the titles (their buff), the bounty's tasks (the task tracker's
-/// lines).
+/// lines), the guild's relations with other guilds.
 /// </summary>
 public partial class PlayZone
 {
@@ -84,5 +84,51 @@ public partial class PlayZone
                 deal.ForEach(TaskManager.AddXuanShangTaskData);
             }
         });
+        // A war declared, an alliance made or dissolved between the role's guild and another (BangHuiEnemyListData:
+        // the relation as the role's guild holds it): the role's guild relations, the house's feed, the open guild
+        // list's rows and the other guild's roles' marks.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BANGHUI_DECLARE_WAR, e => GuildRelations(e, true));
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BANGHUI_REQUST_LEAGUE, e => GuildRelations(e, true));
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BANGHUI_DISMISS_LEAGUE, e => GuildRelations(e, false));
+    }
+
+    private static void GuildRelations(MUSocketConnectEventArgs e, bool made)
+    {
+        BangHuiEnemyListData data = DataHelperEx.BytesToObject<BangHuiEnemyListData>(e.bytesData, 0, e.bytesData.Length);
+        if (null == data || null == data.listBangHuiEnemyData)
+        {
+            return;
+        }
+        if (made)
+        {
+            Global.Data.AddBangHuiEnemy(data);
+        }
+        else
+        {
+            Global.Data.RemoveBangHuiEnemy(data);
+        }
+        if (null != FightTeamHouseEventLogic.Instance && FightTeamHouseEventLogic.Instance.isOpen())
+        {
+            if (made)
+            {
+                FightTeamHouseEventLogic.Instance.AddBangHuiEnemyEvent(data);
+            }
+            else
+            {
+                data.listBangHuiEnemyData.ForEach(FightTeamHouseEventLogic.Instance.AddDismissLeagueData);
+            }
+        }
+        if (null != FightTeamListUILogic.Instance && FightTeamListUILogic.Instance.isOpen())
+        {
+            FightTeamListUILogic.Instance.OnChangeBangHuiEnemy(data);
+        }
+        foreach (RoleData other in Global.Data.OtherRoles.Values)
+        {
+            AldaRix.GameEngine.GameCore.OtherRoleSprite sprite = ObjectsManager.FindSprite(other.RoleID) as AldaRix.GameEngine.GameCore.OtherRoleSprite;
+            if (null != sprite && data.listBangHuiEnemyData.Exists(x => x.nEnemyBHID == other.Faction))
+            {
+                sprite.UpdateLifeBarStyle(true);
+            }
+        }
     }
 }

@@ -89,6 +89,11 @@ namespace ServerStandIn
         public List<RedPacket> RedPackets { get; set; } = new List<RedPacket>();
 
         public int NextRedPacketID { get; set; } = 1;
+
+        /// <summary>
+        /// The wars declared and the alliances made between two guilds (GuildRelations.cs).
+        /// </summary>
+        public List<GuildRelation> Relations { get; set; } = new List<GuildRelation>();
     }
 
     /// <summary>

@@ -13,11 +13,13 @@ namespace Server.Data
         DECLARE_WAR = 8,
         Declare = 9,
         FIND_ENEMY_GUILD = 10,
-        HiredKill = 11,
-        Hostile = 12,
+        // Mended (issue 70): the house's feed (Hostile, HiredKill, Normal), the enemy mark (Declare, JieDing) and the
+        // guild list (BHGX_JIEMENG, League) name one relation each with a number of its own; each is now the one sent.
+        HiredKill = JieDing,
+        Hostile = Declare,
         JieDing = 13,
-        League = 14,
-        Normal = 15,
+        League = BHGX_JIEMENG,
+        Normal = BHGX_JIEMENG,
         OTHER_ANSWER = 16,
         Unknown = 17,
     }
