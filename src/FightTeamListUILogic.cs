@@ -145,7 +145,9 @@ public class FightTeamListUILogic : SelroRel
         // The same level rule is applied to both sides. Either alliance below the opening level
         // blocks the pact.
         var level = ZhanMengJiBieVO.GetOpenLevel(10);
-        if (level > FightTeamManagerLogic.Instance.GetZhanMengLv())
+        // Mended (issue 70): the members' window (FightTeamManagerLogic.Instance) is closed while the house opens this
+        // list, so its level threw; the own guild's row of the list gives it.
+        if (level > (null != mMyBangHuiItemData ? mMyBangHuiItemData.QiLevel : 0))
         {
             Super.HintMainText(string.Format(Localization.Get("STR_ZHANMENGWEIDADAOJI13"),level),0,MainHintLogic.HintIconType.Goods);
             return;
@@ -195,7 +197,9 @@ public class FightTeamListUILogic : SelroRel
         }
 
         var level = ZhanMengJiBieVO.GetOpenLevel(9);
-        if (level > FightTeamManagerLogic.Instance.GetZhanMengLv())
+        // Mended (issue 70): the members' window (FightTeamManagerLogic.Instance) is closed while the house opens this
+        // list, so its level threw; the own guild's row of the list gives it.
+        if (level > (null != mMyBangHuiItemData ? mMyBangHuiItemData.QiLevel : 0))
         {
             Super.HintMainText(string.Format(Localization.Get("STR_ZHANMENGWEIDADAOJI274"),level), 0, MainHintLogic.HintIconType.Goods);
             return;
@@ -685,7 +689,8 @@ public class FightTeamListUILogic : SelroRel
             
             if (data.RelationShip == BangHuiRelationShip.BHGX_JIEMENG)
             {
-                if (FightTeamManagerLogic.Instance.IsBangZhu(Global.Data.roleData.RoleID))
+                // Mended (issue 70): the own guild's row tells its leader, as the members' window is closed here.
+                if (null != mMyBangHuiItemData && mMyBangHuiItemData.BZRoleID == Global.Data.roleData.RoleID)
                 {
                     this.m_CancelLeague.gameObject.SetActive(true);
                 }

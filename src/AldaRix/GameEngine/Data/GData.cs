@@ -1421,7 +1421,8 @@ namespace AldaRix.GameEngine.Data
                 }
             }
 
-            return BangHuiRelationShip.Unknown;
+            // Mended (issue 70): a guild with no relation is BHGX_NONE, as the guild list's alliance press asks.
+            return BangHuiRelationShip.BHGX_NONE;
         }
 
         public BangHuiEnemyData GetBangHuiEnemyData(int bhID, int zoneID)
