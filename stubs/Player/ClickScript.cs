@@ -45,6 +45,8 @@
 //                           fails if the game logged an exception since the last click (the one that opened it)
 //   shell COMMAND           run the rest of the line with /bin/sh and wait until it ends (a run that stops and starts
 //                           the servers' stand-in while the player is in the world); fails unless it exits with 0
+//   mark NAME               log the life bar's style (Enemy: the enemy guild's mark) of the role of that name that
+//                           another player plays on the leader's map
 //   buffers                 log the leader's buffs (roleData.BufferDataList: id, type, seconds), which no window lists
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
@@ -378,6 +380,17 @@ public class ClickScript : MonoBehaviour
                     Fail(line, "exit code " + shell.ExitCode);
                 }
                 return true;
+            case "mark":
+                foreach (Server.Data.RoleData other in AldaRix.GameEngine.Logic.Global.Data.OtherRoles.Values)
+                {
+                    AldaRix.GameEngine.GameCore.GSprite marked = AldaRix.GameEngine.Logic.ObjectsManager.FindSprite(other.RoleID);
+                    if (other.RoleName == arg && marked != null)
+                    {
+                        Console.WriteLine("[ClickScript] role {0}: life bar {1}", arg, marked.BloodColor);
+                        return true;
+                    }
+                }
+                return TimedOut(line, words);
             case "buffers":
                 foreach (Server.Data.BufferData buffer in AldaRix.GameEngine.Logic.Global.Data.roleData.BufferDataList ?? new List<Server.Data.BufferData>())
                 {

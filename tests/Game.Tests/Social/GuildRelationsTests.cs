@@ -16,24 +16,45 @@ namespace Game.Tests.Social
     public partial class SocialTests
     {
         // Walker leads its guild and Rival leads Rivals, no relation between them; the house's enemy button opens the
-        // guild list, which shows Rivals (the list's answer joined), and Rivals' row is picked.
+        // guild list, which shows Rivals (the list's answer joined), and Rivals' row is picked for the test. Rivals
+        // ends after it, as the other tests know Rival in no guild.
+        private void WithRivalsPicked(System.Action<OtherPlayer, FightTeamListUILogic> test)
+        {
+            using (OtherPlayer rival = Rival())
+            {
+                FightTeamListUILogic list = RivalsPicked(rival);
+                try
+                {
+                    test(rival, list);
+                }
+                finally
+                {
+                    list.Close();
+                    m_World.Store.ChangeSocial(world =>
+                    {
+                        world.Relations.Clear();
+                        world.Guilds.RemoveAll(g => g.ID == rival.Role.Social.GuildID);
+                        rival.Role.Social.GuildID = 0;
+                        rival.Role.Social.ZhiWu = 0;
+                        return world;
+                    });
+                    Global.Data.ClearBangHuiRelationData();
+                }
+            }
+        }
+
         private FightTeamListUILogic RivalsPicked(OtherPlayer rival)
         {
             InGuild();
             m_World.Store.ChangeSocial(world =>
             {
-                world.Relations.Clear();
-                if (rival.Role.Social.GuildID == 0)
-                {
-                    ServerStandIn.Guild made = new ServerStandIn.Guild { ID = world.NextGuildID++, Name = "Rivals", LeaderID = rival.Role.RoleID };
-                    made.Members.Add(rival.Role.RoleID);
-                    world.Guilds.Add(made);
-                    rival.Role.Social.GuildID = made.ID;
-                    rival.Role.Social.ZhiWu = 1;
-                }
-                return world;
+                ServerStandIn.Guild made = new ServerStandIn.Guild { ID = world.NextGuildID++, Name = "Rivals", LeaderID = rival.Role.RoleID };
+                made.Members.Add(rival.Role.RoleID);
+                world.Guilds.Add(made);
+                rival.Role.Social.GuildID = made.ID;
+                rival.Role.Social.ZhiWu = 1;
+                return made;
             });
-            Global.Data.ClearBangHuiRelationData();
             Global.Data.OtherRoles[rival.Role.RoleID].Faction = rival.Role.Social.GuildID;
             FightTeamHouseEventLogic house = Open<FightTeamHouseEventLogic>(E_UIWindows_Type.E_UIWindows_FightTeamHouse);
             Assert.True(RunUntil(() => Named(house, "EnemyDetailBtn") != null));
@@ -56,28 +77,23 @@ namespace Game.Tests.Social
         [Fact]
         public void TheGuildListShowsTheOtherGuildAndAWarDeclaredOnIt()
         {
-            using (OtherPlayer rival = Rival())
+            WithRivalsPicked((rival, list) =>
             {
-                FightTeamListUILogic list = RivalsPicked(rival);
-
                 Press(list, "StartWarBtn", "STR_SHIFOUDUIKAIQIXUAN278");
 
                 Assert.True(RunUntil(() => Global.Data.GetBangHuiRelationShip(rival.Role.Social.GuildID, rival.Role.ZoneID) == BangHuiRelationShip.Declare));
                 Assert.Equal(BloodColorStyle.Enemy, ObjectsManager.FindSprite(rival.Role.RoleID).BloodColor);
                 FightTeamHouseEventLogic house = Window<FightTeamHouseEventLogic>(E_UIWindows_Type.E_UIWindows_FightTeamHouse);
                 Assert.Contains(house.aTmUIPanel.GetComponentsInChildren<UILabel>(true), l => l.text.Contains("STR_WOFANGZHANMENGYIXIANG262"));
-                list.Close();
-            }
+            });
         }
 
         // An alliance asked with Rivals is made, the list's row offers its dissolving, which ends it (the feed's row).
         [Fact]
         public void AnAllianceAskedFromTheGuildListIsMadeAndDissolved()
         {
-            using (OtherPlayer rival = Rival())
+            WithRivalsPicked((rival, list) =>
             {
-                FightTeamListUILogic list = RivalsPicked(rival);
-
                 Press(list, "BeLeague", "STR_SHIFOUDUIFAQIJIE272");
                 Assert.True(RunUntil(() => Global.Data.GetBangHuiRelationShip(rival.Role.Social.GuildID, rival.Role.ZoneID) == BangHuiRelationShip.BHGX_JIEMENG));
                 Press(list, "CancelLeague", "STR_QUEDINGYAOYUJIECHU268");
@@ -86,8 +102,7 @@ namespace Game.Tests.Social
                 Assert.Empty(m_World.Store.ChangeSocial(world => world.Relations.ToList()));
                 FightTeamHouseEventLogic house = Window<FightTeamHouseEventLogic>(E_UIWindows_Type.E_UIWindows_FightTeamHouse);
                 Assert.Contains(house.aTmUIPanel.GetComponentsInChildren<UILabel>(true), l => l.text.Contains("STR_WOFANGZHANMENGYIYU265"));
-                list.Close();
-            }
+            });
         }
     }
 }
