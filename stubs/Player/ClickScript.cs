@@ -28,7 +28,8 @@
 //                           (PlayZone.LeftButtonClickOnSprite)
 //   pick PATH TEXT          click the shown widget at PATH that shows TEXT (its own or a child's label), of several rows
 //                           that share a name (a pop-up menu's items, a list's rows); TEXT ending in * matches the
-//                           texts that begin with the rest (a time that counts down)
+//                           texts that begin with the rest (a time that counts down); a name * in PATH is any name
+//                           (the rows of a list that names them by their places)
 //   pickin PATH TEXT        click the shown widget at LIST/ROW/.../WIDGET in the row that shows TEXT (a child's label)
 //   choose ID TYPE          the shown goods icon of that goods id given the choice TYPE its goods tip's buttons send
 //                           (the icon's DPSelectedItem: 5 the tip's put-in, 6 its take-back)
@@ -573,7 +574,7 @@ public class ClickScript : MonoBehaviour
     {
         for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
         {
-            if (t == null || t.name.Replace("(Clone)", string.Empty) != names[i])
+            if (t == null || (names[i] != "*" && t.name.Replace("(Clone)", string.Empty) != names[i]))
             {
                 return false;
             }
