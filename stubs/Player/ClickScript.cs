@@ -28,7 +28,8 @@
 //                           (PlayZone.LeftButtonClickOnSprite)
 //   pick PATH TEXT          click the shown widget at PATH that shows TEXT (its own or a child's label), of several rows
 //                           that share a name (a pop-up menu's items, a list's rows); TEXT ending in * matches the
-//                           texts that begin with the rest (a time that counts down)
+//                           texts that begin with the rest (a time that counts down); a name * in PATH is any name
+//                           (the rows of a list that names them by their places)
 //   pickin PATH TEXT        click the shown widget at LIST/ROW/.../WIDGET in the row that shows TEXT (a child's label)
 //   choose ID TYPE          the shown goods icon of that goods id given the choice TYPE its goods tip's buttons send
 //                           (the icon's DPSelectedItem: 5 the tip's put-in, 6 its take-back)
@@ -45,6 +46,8 @@
 //                           fails if the game logged an exception since the last click (the one that opened it)
 //   shell COMMAND           run the rest of the line with /bin/sh and wait until it ends (a run that stops and starts
 //                           the servers' stand-in while the player is in the world); fails unless it exits with 0
+//   mark NAME               log the life bar's style (Enemy: the enemy guild's mark) of the role of that name that
+//                           another player plays on the leader's map
 //   buffers                 log the leader's buffs (roleData.BufferDataList: id, type, seconds), which no window lists
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
@@ -378,6 +381,17 @@ public class ClickScript : MonoBehaviour
                     Fail(line, "exit code " + shell.ExitCode);
                 }
                 return true;
+            case "mark":
+                foreach (Server.Data.RoleData other in AldaRix.GameEngine.Logic.Global.Data.OtherRoles.Values)
+                {
+                    AldaRix.GameEngine.GameCore.GSprite marked = AldaRix.GameEngine.Logic.ObjectsManager.FindSprite(other.RoleID);
+                    if (other.RoleName == arg && marked != null)
+                    {
+                        Console.WriteLine("[ClickScript] role {0}: life bar {1}", arg, marked.BloodColor);
+                        return true;
+                    }
+                }
+                return TimedOut(line, words);
             case "buffers":
                 foreach (Server.Data.BufferData buffer in AldaRix.GameEngine.Logic.Global.Data.roleData.BufferDataList ?? new List<Server.Data.BufferData>())
                 {
@@ -561,7 +575,7 @@ public class ClickScript : MonoBehaviour
     {
         for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
         {
-            if (t == null || t.name.Replace("(Clone)", string.Empty).TrimEnd() != names[i])
+            if (t == null || (names[i] != "*" && t.name.Replace("(Clone)", string.Empty).TrimEnd() != names[i]))
             {
                 return false;
             }
