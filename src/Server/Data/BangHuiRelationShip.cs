@@ -14,13 +14,14 @@ namespace Server.Data
         Declare = 9,
         FIND_ENEMY_GUILD = 10,
         // Mended (issue 70): the house's feed (Hostile, HiredKill, Normal), the enemy mark (Declare, JieDing) and the
-        // guild list (BHGX_JIEMENG, League) name one relation each with a number of its own; each is now the one sent.
+        // guild list (BHGX_JIEMENG, League) name one relation each with a number of its own; each is now the one sent. No
+        // relation (GData's Unknown) is the list's BHGX_NONE.
         HiredKill = JieDing,
         Hostile = Declare,
         JieDing = 13,
         League = BHGX_JIEMENG,
         Normal = BHGX_JIEMENG,
         OTHER_ANSWER = 16,
-        Unknown = 17,
+        Unknown = BHGX_NONE,
     }
 }

@@ -1421,8 +1421,7 @@ namespace AldaRix.GameEngine.Data
                 }
             }
 
-            // Mended (issue 70): a guild with no relation is BHGX_NONE, as the guild list's alliance press asks.
-            return BangHuiRelationShip.BHGX_NONE;
+            return BangHuiRelationShip.Unknown;
         }
 
         public BangHuiEnemyData GetBangHuiEnemyData(int bhID, int zoneID)
