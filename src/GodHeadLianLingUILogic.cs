@@ -777,12 +777,6 @@ public class GodHeadLianLingUILogic : SelroRel
         // Shows the gained spirit as an award tip, using a dummy goods entry of the currency item
         // with its count set to the amount.
         Server.Data.GoodsData goodsData = GoodsManager.GetDummyGoodsData(UIHelper.GetGoodIDByCurrencyType(MoneyTypes.GodHeadLingLi));
-        // Mended: UIHelper.GetGoodIDByCurrencyType names no goods for the LingLi (0, no GoodVO), so the dummy is null
-        // and the line below threw; without it no award tip shows.
-        if (goodsData == null)
-        {
-            return;
-        }
         goodsData.GCount = lingLiValue;
 
         Server.Data.NotifyMsgWithGoodsData notifyMSG = new Server.Data.NotifyMsgWithGoodsData();

@@ -24,6 +24,7 @@ public static class UIConst
     public const string ElementPracticeUIPath = "MU2Prefabs/NewUI/ElementPracticeUI/ElementPracticeUI";
     public const string ExperienceRainPath = "MU2Prefabs/NewUI/ExperienceRain/ExperienceRain";
     public const string GameStore_PATH = "MU2Prefabs/NewUI/GameStore/GameStore";
+    public const int GODHEAD_LINGLI_GOOD_ID = 58001;
     public const int GOLD_GOOD_ID = 50200;
     public const string KUAFUSTORE_PATH = "MU2Prefabs/NewUI/Kuafustore/Kuafustore";
     public const string LANGUAGE_TXT_PATH = "Localization";
@@ -64,6 +65,7 @@ public static class UIConst
     public const uint NewUI_UInt_White = 0xFFFFFFU;
     public const string NewUI_VIP = "f1cc72";
     public const string NewUI_White = "ffffff";
+    public const int ORNAMENT_POWDER_GOOD_ID = 58002;
     public const string PATH_FULI = "NetImages/GameRes/MU2ImagesNew/fuli/{0}.png";
     public const char Probability_Dragon = '2';
     public const char Probability_ShiPin = '3';

@@ -364,6 +364,10 @@ public static class UIHelper
                 return (int)GoodIconType.ZhanGong;
             case MoneyTypes.BaraveMoney:
                 return (int)GoodIconType.YongZheBi;
+            case MoneyTypes.GodHeadLingLi:
+                return UIConst.GODHEAD_LINGLI_GOOD_ID;
+            case MoneyTypes.PowderOfOrnament:
+                return UIConst.ORNAMENT_POWDER_GOOD_ID;
             default:
                 return 0;
         }

@@ -34,7 +34,8 @@ namespace Game.Tests.Growc
         }
 
         // The goods page lists goods 3001 from GoodsSpirit.xml; nothing ticked, the refine shows its hint and sends
-        // nothing; all ticked, CMD_SHENGE_EXTRACT_GOODS takes the day's 8 of the 10 held.
+        // nothing; all ticked, CMD_SHENGE_EXTRACT_GOODS takes the day's 8 of the 10 held, and the award tip shows the 40
+        // LingLi gained as the goods standing for it.
         [Fact]
         public void TheGoodsRefineTakesTheDaysLimitOfTheTickedGoods()
         {
@@ -51,6 +52,9 @@ namespace Game.Tests.Growc
             Click(page, "XianJiButton");
 
             Assert.True(RunUntil(() => GoodsManager.GetTotalGoodsCountByID(3001) == held - 8));
+            SelroRel award = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic);
+            Assert.True(RunUntil(() => award.isOpen() && award.aTmUIPanel.GetComponentsInChildren<GoodsIcon>().Any(i => i.goodsData.GoodsID == UIConst.GODHEAD_LINGLI_GOOD_ID && i.goodsData.GCount == 40)));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI, false);
         }
 
