@@ -7,6 +7,7 @@ using AldaRix.GameEngine.AssetManagement;
 using AldaRix.GameFramework.Logic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Data;
+using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
 using UnityEngine;
@@ -290,6 +291,25 @@ public class HunJieYangChengUILogic : SelroRel
 
     private static bool IsShow = true;
     Modal3DShow m_model;
+
+    /// <summary>
+    /// The ring's record (myGrade:myHeart:otherGrade:otherHeart:exp) opens the page; a raise's answer
+    /// (result:grade:heart:exp:baoJi) redraws it, a result below 0 being refused.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_HUNJIE_INFO, e => OpenHunJie(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]), Global.SafeConvertToInt32(e.fields[4])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_HUNJIE_UPGRADE, e =>
+        {
+            if (Global.SafeConvertToInt32(e.fields[0]) < 0)
+            {
+                FrobidenUpLevel();
+                return;
+            }
+            Refresh(Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToFloat(e.fields[3]), Global.SafeConvertToInt32(e.fields[4]), true);
+        });
+    }
 
     public override void Open()
     {

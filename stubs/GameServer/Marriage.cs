@@ -63,7 +63,7 @@ namespace ServerStandIn
         /// <summary>
         /// The ring a proposal needs (JieHunCost goodsID,count).
         /// </summary>
-        private static KeyValuePair<int, int> Ring()
+        internal static KeyValuePair<int, int> Ring()
         {
             string[] cost = ConfigRows.SystemParam("JieHunCost").Split(',');
             int goodsID, count;
@@ -75,7 +75,7 @@ namespace ServerStandIn
         /// <summary>
         /// Occupations 0 and 1 are one sex, 2 and 3 the other (as the client's proposal check pairs them).
         /// </summary>
-        private static bool SameSex(Store.Role a, Store.Role b)
+        internal static bool SameSex(Store.Role a, Store.Role b)
         {
             return (a.Occupation <= 1 && b.Occupation <= 1) || ((a.Occupation == 2 || a.Occupation == 3) && (b.Occupation == 2 || b.Occupation == 3));
         }

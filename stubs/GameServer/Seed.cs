@@ -149,6 +149,12 @@ namespace ServerStandIn
         /// </summary>
         public int AbyssTasks { get; set; }
 
+        /// <summary>
+        /// Marries the role, as it is first given the seed, to the zone's single role of the other sex made last
+        /// (MarriageRing.cs).
+        /// </summary>
+        public bool Married { get; set; }
+
         public static Seed Load(string path)
         {
             JsonSerializerOptions options = new JsonSerializerOptions { ReadCommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
@@ -268,6 +274,10 @@ namespace ServerStandIn
             if (GuildSkills != null)
             {
                 GuildSkills.Give(store, role);
+            }
+            if (Married)
+            {
+                MarriageRing.Marry(store, role);
             }
             role.Seeded = true;
         }

@@ -41,6 +41,16 @@ namespace ServerStandIn
         public int HunYanStartDay { get; set; }
 
         /// <summary>
+        /// The marriage ring's grade (from 1), heart (0 to 10) and the exp gathered toward its next heart
+        /// (MarriageRing.cs).
+        /// </summary>
+        public int RingGrade { get; set; } = 1;
+
+        public int RingHeart { get; set; }
+
+        public int RingExp { get; set; }
+
+        /// <summary>
         /// The charm flowers gave the role, and the intimacy with each role flowers went to or came from.
         /// </summary>
         public int Charm { get; set; }
