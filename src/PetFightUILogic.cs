@@ -5,8 +5,9 @@ using Server.Data;
 using UnityEngine;
 
 /// <summary>
-/// The spirit (pet) main window: the pets on battle (asked for as it opens, Global.Data.equipPet), the shown one's model
-/// and combat power, and the common pet panel (PetCommonUI) of the shown pet beside them, opened when it is not open.
+/// The spirit (pet) main window: the pets on battle (asked for as it opens, Global.Data.equipPet, with the pets' bag,
+/// JingLingGoodsDataList), the shown one's model and combat power, and the common pet panel (PetCommonUI) of the shown
+/// pet beside them, opened when it is not open.
 /// </summary>
 public class PetFightUILogic : SelroRel
 {
@@ -37,6 +38,7 @@ public class PetFightUILogic : SelroRel
         LoadUIByPath(UIConst.UI_PETFIGHT_PATH);
         OpenForm();
         GameInstance.Game.GetBeiZhanPetList();
+        GameInstance.Game.SpriteGetJingLingGoodsDataList();
     }
 
     public override void Close()

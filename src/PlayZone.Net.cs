@@ -441,6 +441,16 @@ public partial class PlayZone
                 pets.RefreshUI(true);
             }
         });
+        // The pets' bag (the goods of site 4000, SpriteGetJingLingGoodsDataList, asked beside the pets on battle).
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETJINGLINGGOODSDATALIST, delegate(MUSocketConnectEventArgs e)
+        {
+            AldaRix.GameEngine.Logic.Global.Data.JingLingGoodsDataList = null;
+            foreach (Server.Data.GoodsData pet in DataHelperEx.BytesToObject<System.Collections.Generic.List<Server.Data.GoodsData>>(e.bytesData, 0, e.bytesData.Length)
+                ?? new System.Collections.Generic.List<Server.Data.GoodsData>())
+            {
+                AldaRix.GameEngine.Logic.Global.AddJingLingGoodsData(pet);
+            }
+        });
         // A pet levelled up (its GoodsData): the pet's record, then the common pet panel shows it (PetCommonUI).
         RegisterSocketEvent((TCPGameServerCmds)TCPGameServerCmd.CMD_SPR_STARUPG, delegate(MUSocketConnectEventArgs e)
         {

@@ -634,10 +634,14 @@ public partial class PlayZone
     /// use, count and grid; a count of zero takes them out. Goods moved into or out of the warehouse (Global's
     /// PortableBagSite) move between the two lists. The open bag, its worn slots and the warehouse show the change;
     /// a piece worn or taken off (modType EquipLoad or EquipUnload: the client marks its use as it asks) leaves the
-    /// bag's grid for its worn slot or comes back.
+    /// bag's grid for its worn slot or comes back. The pets' moves are MovePet's.
     /// </summary>
     private void ModGoodsData(long id, int isUsing, int site, int gcount, int bagIndex, int modType)
     {
+        if (MovePet(id, isUsing, site, gcount, bagIndex))
+        {
+            return;
+        }
         List<GoodsData> warehouse = Global.Data.PortableGoodsDataList;
         GoodsData gd = GoodsManager.GetGoodsDataByDbID(id);
         if (null == gd && null != warehouse)

@@ -261,7 +261,7 @@ namespace ServerStandIn
         {
             store.Read(role, r =>
             {
-                data.GoodsDataList.RemoveAll(g => g.Site == Pets.BattleSite || (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones));
+                data.GoodsDataList.RemoveAll(g => g.Site == Pets.BattleSite || g.Site == PetsBag.Site || (g.Site >= ElementGuard.Guards && g.Site <= ElementGuard.LastStones));
                 ElementGuard.FillGrids(r, data);
                 GridUnlock.Begin(store, r, data);
                 foreach (GoodsData goods in data.GoodsDataList)
