@@ -15,7 +15,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
@@ -68,31 +67,24 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// Pays an advance under the store's lock: its money (bound gold, Money1, or gold, YinLiang, by the cost type)
+        /// Pays an advance under the store's lock: its money (Award.Take's currency of the cost type)
         /// and its goods; false, taking nothing, with the outcome's result NeedMoney or NeedGoods when the role lacks them.
         /// </summary>
         private static bool Pay(Store.Role role, int moneyType, int cost, List<KeyValuePair<int, int>> needs, Outcome outcome)
         {
-            bool bound = (CostType)moneyType == CostType.BJinBi;
-            if ((bound ? role.Money1 : (CostType)moneyType == CostType.JinBi ? role.YinLiang : -1) < cost)
+            if (Award.Money(role, moneyType) < cost)
             {
                 outcome.Result = NeedMoney;
                 return false;
             }
-            if (needs.Any(n => Growth.Held(role, n.Key) < n.Value))
+            List<SCModGoods> taken = Growth.Take(role, needs);
+            if (taken == null)
             {
                 outcome.Result = NeedGoods;
                 return false;
             }
-            outcome.Changes.AddRange(Growth.Take(role, needs));
-            if (bound)
-            {
-                role.Money1 -= cost;
-            }
-            else
-            {
-                role.YinLiang -= cost;
-            }
+            outcome.Changes.AddRange(taken);
+            Award.Take(role, moneyType, cost);
             return true;
         }
 
