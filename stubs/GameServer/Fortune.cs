@@ -47,12 +47,11 @@ namespace ServerStandIn
                 XElement row = costs.FirstOrDefault(x => ConfigRows.Int(x, "ID") == r.Growb.YunShiRefreshes);
                 int cost = r.Growb.YunShiRefreshes <= 0 ? 0 : row != null ? ConfigRows.Int(row, "Cost") : costs.Select(x => ConfigRows.Int(x, "Cost")).DefaultIfEmpty(0).Max();
                 List<XElement> others = ConfigRows.Rows("Config/StarYunShi.xml", "StarYunShi").Where(x => ConfigRows.Int(x, "ID") != r.Growb.YunShiID).ToList();
-                if (r.UserMoney < cost || others.Count == 0)
+                if (others.Count == 0 || !Award.Take(r, 40, cost))
                 {
                     answer.errorCode = LackRes;
                     return;
                 }
-                r.UserMoney -= cost;
                 r.Growb.YunShiID = ConfigRows.Int(others[RandomNumberGenerator.GetInt32(others.Count)], "ID");
                 r.Growb.YunShiRefreshes++;
                 answer.yunshiID = r.Growb.YunShiID;
