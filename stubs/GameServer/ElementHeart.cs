@@ -31,7 +31,6 @@ namespace ServerStandIn
         private const int TenTimes = 10;
 
         // The summons' types and the answers' codes.
-        private const int Single = 0;
         private const int Ten = 1;
         private const int Direct = 2;
         private const int TooLittle = -1;
@@ -108,20 +107,10 @@ namespace ServerStandIn
                 {
                     return;
                 }
-                int amount = int.Parse(cost[1]);
-                bool diamonds = cost[0] == "2";
-                if ((diamonds ? r.UserMoney : r.Money1) < amount)
+                if (!Award.Take(r, cost[0] == "2" ? 40 : 1, int.Parse(cost[1])))
                 {
                     result = SlotTooLittle;
                     return;
-                }
-                if (diamonds)
-                {
-                    r.UserMoney -= amount;
-                }
-                else
-                {
-                    r.Money1 -= amount;
                 }
                 r.Growb.HeartSlots.Add(pos);
                 result = 0;
@@ -165,7 +154,7 @@ namespace ServerStandIn
                     }
                     if (type == Direct)
                     {
-                        r.UserMoney -= Growb.Int(row, "ZuanShiCost");
+                        Award.Take(r, 40, Growb.Int(row, "ZuanShiCost"));
                     }
                     else
                     {
