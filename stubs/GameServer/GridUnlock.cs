@@ -55,7 +55,7 @@ namespace ServerStandIn
         private static void Unlock(Connection connection, Request request)
         {
             MsgBagUnlockGridReq unlock = DataHelperEx.BytesToObject<MsgBagUnlockGridReq>(request.Bytes, 0, request.Bytes.Length);
-            Store.Role role = unlock != null && connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            Store.Role role = unlock != null ? GrowthEquip.Playing(connection, request) : null;
             if (role == null || unlock.m_type < ElementGuard.Guards || unlock.m_type > ElementGuard.LastStones)
             {
                 return;
