@@ -146,7 +146,7 @@ namespace ServerStandIn
                     }
                     bool lacking = type == Direct ? r.UserMoney < Growb.Int(row, "ZuanShiCost")
                         : r.Growb.ElementPowder < Growb.Int(row, "RefineCost") || r.Money1 < Growb.Int(row, "CostJinBi");
-                    int grid = FreeGrid(r, bagGrids);
+                    int grid = Leader.FreeGrid(r, HeartsBag, bagGrids);
                     if (lacking || grid < 0)
                     {
                         answer.ErrCode = answer.EhGoods.Count > 0 ? 0 : lacking ? TooLittle : BagFull;
@@ -171,22 +171,6 @@ namespace ServerStandIn
                 }
             });
             connection.SendProto(TCPGameServerCmds.CMD_SPR_ELEMENT_HEART_REFINE, answer);
-        }
-
-        /// <summary>
-        /// The first grid of the hearts' bag no heart takes; -1 when all are taken.
-        /// </summary>
-        private static int FreeGrid(Store.Role role, int grids)
-        {
-            HashSet<int> taken = new HashSet<int>(role.Goods.Where(g => g.Site == HeartsBag).Select(g => g.BagIndex));
-            for (int i = 0; i < grids; i++)
-            {
-                if (!taken.Contains(i))
-                {
-                    return i;
-                }
-            }
-            return -1;
         }
     }
 }

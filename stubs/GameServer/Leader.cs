@@ -116,8 +116,16 @@ namespace ServerStandIn
         /// </summary>
         public static int FreeBagIndex(Store.Role role)
         {
-            HashSet<int> taken = new HashSet<int>(role.Goods.Where(g => g.Site == BagSite && g.Using == 0).Select(g => g.BagIndex));
-            for (int i = 0; i < role.BagNum; i++)
+            return FreeGrid(role, BagSite, role.BagNum);
+        }
+
+        /// <summary>
+        /// The first of a site's grids that no goods not in use take, or -1 when all are taken.
+        /// </summary>
+        public static int FreeGrid(Store.Role role, int site, int grids)
+        {
+            HashSet<int> taken = new HashSet<int>(role.Goods.Where(g => g.Site == site && g.Using == 0).Select(g => g.BagIndex));
+            for (int i = 0; i < grids; i++)
             {
                 if (!taken.Contains(i))
                 {
