@@ -41,11 +41,6 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_MY_RECORD, NoRecord<MyAuctionRecordItemInforData>);
         }
 
-        private static long Now()
-        {
-            return (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000;
-        }
-
         /// <summary>
         /// Once a guild is made: the seed's rows put up for auction by the guild its maker alone is in.
         /// </summary>
@@ -63,7 +58,7 @@ namespace ServerStandIn
                 Guild guild = world.Guilds.FirstOrDefault(g => g.ID == role.Social.GuildID && g.LeaderID == role.RoleID && g.Members.Count == 1);
                 if (guild != null && guild.Auction.Count == 0)
                 {
-                    guild.Auction.AddRange(rows.Select((r, i) => new AuctionLot { ID = guild.ID * 1000L + i + 1, GoodsStr = ConfigRows.Str(r, "GoodsID"), CurPrice = ConfigRows.Int(r, "BidPrice"), EndTime = Now() + 24L * 3600 * 1000 }));
+                    guild.Auction.AddRange(rows.Select((r, i) => new AuctionLot { ID = guild.ID * 1000L + i + 1, GoodsStr = ConfigRows.Str(r, "GoodsID"), CurPrice = ConfigRows.Int(r, "BidPrice"), EndTime = CopyBegin.Now() + 24L * 3600 * 1000 }));
                 }
                 return guild;
             });
@@ -75,10 +70,9 @@ namespace ServerStandIn
         private static void Lots(Connection connection, Request request)
         {
             QueryPaiMaiReq asked = DataHelperEx.BytesToObject<QueryPaiMaiReq>(request.Bytes, 0, request.Bytes.Length) ?? new QueryPaiMaiReq();
-            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
+            Store.Role role = GrowthEquip.Playing(connection, request);
             if (role == null)
             {
-                connection.Server.Log("{0} -> {1}: no role plays on this connection, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
                 return;
             }
             List<AuctionLot> lots = connection.Server.Store.ChangeSocial(world => world.Guilds.Where(g => g.ID == role.Social.GuildID).SelectMany(g => g.Auction).ToList());
@@ -97,7 +91,7 @@ namespace ServerStandIn
         /// </summary>
         private static void NoRecord<T>(Connection connection, Request request)
         {
-            connection.SendProto(request.CmdId == (int)TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_RECORD ? TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_RECORD : TCPGameServerCmds.CMD_SPR_BANGHUI_PAIMAI_QUERY_MY_RECORD, new List<T>());
+            connection.SendProto((TCPGameServerCmds)request.CmdId, new List<T>());
         }
     }
 }
