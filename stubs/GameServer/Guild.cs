@@ -77,7 +77,7 @@ namespace ServerStandIn
             }
         }
 
-        private static int Param(string name)
+        internal static int Param(string name)
         {
             int value;
             return int.TryParse(ConfigRows.SystemParam(name), out value) ? value : 0;
@@ -94,7 +94,7 @@ namespace ServerStandIn
         /// <summary>
         /// The guild's fund of the day, counted anew each day.
         /// </summary>
-        internal static int TodayMoney(Guild guild)
+        private static int TodayMoney(Guild guild)
         {
             return guild.TodayDate == Social.Today() ? guild.TodayMoney : 0;
         }

@@ -44,18 +44,12 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_BANGHUI_DISMISS_LEAGUE, Dismiss);
         }
 
-        private static int Param(string name)
-        {
-            int value;
-            return int.TryParse(ConfigRows.SystemParam(name), out value) ? value : 0;
-        }
-
         /// <summary>
         /// The relations still lasting (the hours of their kind not passed).
         /// </summary>
         private static List<GuildRelation> Lasting(SocialWorld world)
         {
-            world.Relations.RemoveAll(x => DateTime.Parse(x.Time).AddHours(Param(x.League ? "ZMJMGuanXiTime" : "ZMXZGuanXiTime")) <= DateTime.Now);
+            world.Relations.RemoveAll(x => DateTime.Parse(x.Time).AddHours(GuildArea.Param(x.League ? "ZMJMGuanXiTime" : "ZMXZGuanXiTime")) <= DateTime.Now);
             return world.Relations;
         }
 
@@ -79,7 +73,7 @@ namespace ServerStandIn
             {
                 return;
             }
-            int cost = Param("ZMXZXiaoHao");
+            int cost = GuildArea.Param("ZMXZXiaoHao");
             GuildRelation made = null;
             Guild[] pair = null;
             connection.Server.Store.ChangeSocial(world =>
@@ -90,8 +84,8 @@ namespace ServerStandIn
                 {
                     return false;
                 }
-                if (league ? pair.Any(g => lasting.Count(x => x.League && (x.FromID == g.ID || x.ToID == g.ID)) >= Param("ZMJMMaxNum"))
-                    : lasting.Count(x => !x.League && x.FromID == pair[0].ID) >= Param("ZMXZZhuDongNum"))
+                if (league ? pair.Any(g => lasting.Count(x => x.League && (x.FromID == g.ID || x.ToID == g.ID)) >= GuildArea.Param("ZMJMMaxNum"))
+                    : lasting.Count(x => !x.League && x.FromID == pair[0].ID) >= GuildArea.Param("ZMXZZhuDongNum"))
                 {
                     return false;
                 }
