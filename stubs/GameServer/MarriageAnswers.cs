@@ -126,11 +126,10 @@ namespace ServerStandIn
                 switch (type)
                 {
                     case DivorceForce:
-                        if (role.UserMoney < Param("DivorceZuanShiCost"))
+                        if (!Award.Take(role, 40, Param("DivorceZuanShiCost")))
                         {
                             return DiamondNotEnough;
                         }
-                        role.UserMoney -= Param("DivorceZuanShiCost");
                         parted = true;
                         return Success;
                     case DivorceFree:
@@ -142,11 +141,10 @@ namespace ServerStandIn
                         {
                             return HaveRequestDivorce;
                         }
-                        if (role.Money1 < Param("DivorceJinBiCost"))
+                        if (!Award.Take(role, 1, Param("DivorceJinBiCost")))
                         {
                             return MoneyNotEnough;
                         }
-                        role.Money1 -= Param("DivorceJinBiCost");
                         spouse.Social.DivorceAsker = role.RoleID;
                         return Success;
                     case DivorceFreeAccept:
@@ -263,37 +261,10 @@ namespace ServerStandIn
                 {
                     return AlreadyRequest;
                 }
-                int cost = ConfigRows.Int(row, "CostNum");
-                switch (ConfigRows.Int(row, "CostType"))
+                int costType = ConfigRows.Int(row, "CostType");
+                if (!Award.Take(role, costType, ConfigRows.Int(row, "CostNum")))
                 {
-                    case 1:
-                        if (role.Money1 < cost)
-                        {
-                            return JinBiNotEnough;
-                        }
-                        role.Money1 -= cost;
-                        break;
-                    case 8:
-                        if (role.YinLiang < cost)
-                        {
-                            return JinBiNotEnough;
-                        }
-                        role.YinLiang -= cost;
-                        break;
-                    case 40:
-                        if (role.UserMoney < cost)
-                        {
-                            return DiamondNotEnoughParty;
-                        }
-                        role.UserMoney -= cost;
-                        break;
-                    case 50:
-                        if (role.Gold < cost)
-                        {
-                            return BindDiamondNotEnough;
-                        }
-                        role.Gold -= cost;
-                        break;
+                    return costType == 40 ? DiamondNotEnoughParty : costType == 50 ? BindDiamondNotEnough : JinBiNotEnough;
                 }
                 role.Social.HunYanStartDay = spouse.Social.HunYanStartDay = today * 10 + tier;
                 return Success;
