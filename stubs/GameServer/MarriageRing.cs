@@ -91,8 +91,8 @@ namespace ServerStandIn
                 }
                 else
                 {
-                    r.Money1 -= money;
-                    r.UserMoney -= diamonds ? zuanShi : 0;
+                    Award.Take(r, 1, money);
+                    Award.Take(r, 40, diamonds ? zuanShi : 0);
                     ring.RingExp += ConfigRows.Int(row, diamonds ? "ZuanShiToExp" : "GoodsToExp");
                     if (ring.RingExp >= ConfigRows.Int(row, "Exp"))
                     {
