@@ -168,9 +168,7 @@ namespace ServerStandIn
             {
                 return;
             }
-            JingJiDetailData detail = Arena.Ranked(connection.Server.Store, role);
-            detail.AwardRank = detail.ranking;
-            connection.SendProto(TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL_KF, detail);
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL_KF, Arena.Ranked(connection.Server.Store, role));
         }
 
         private static void FeastInfo(Connection connection, Request request)
