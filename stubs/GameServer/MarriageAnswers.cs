@@ -241,7 +241,7 @@ namespace ServerStandIn
             GameServers server = connection.Server;
             int tier = request.IntField(0);
             int today = Today();
-            XElement row = ConfigRows.Rows("Config/WeddingReception.xml", "WeddingReception").FirstOrDefault(x => ConfigRows.Int(x, "Type") == tier);
+            XElement row = ConfigRows.Row("Config/WeddingReception.xml", "WeddingReception", tier, "Type");
             Store.Role spouse = server.Store.Find(role.Social.SpouseID);
             int result = server.Store.ChangeSocial(world =>
             {

@@ -6,7 +6,6 @@
 // (logged).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Network;
 using Server.Data;
@@ -52,7 +51,7 @@ namespace ServerStandIn
                 return;
             }
             int skinID = request.IntField(0);
-            XElement row = ConfigRows.Rows("Config/DuiHuanMounts.xml", "DuiHuan").FirstOrDefault(x => ConfigRows.Int(x, "ID") == skinID);
+            XElement row = ConfigRows.Row("Config/DuiHuanMounts.xml", "DuiHuan", skinID);
             List<SCModGoods> changes = null;
             MountsDataV2 answer = null;
             connection.Server.Store.Change(role, r =>
