@@ -105,7 +105,7 @@ namespace ServerStandIn
                 }
                 int bound = (int)Math.Min(r.Gold, price);
                 r.Gold -= bound;
-                r.UserMoney -= (int)(price - bound);
+                Award.Take(r, 40, price - bound);
                 puts.Add(Leader.PutInBag(connection.Server.Store, r, goods1, goods1Count * count, 1));
                 if (goods2 > 0)
                 {
