@@ -77,6 +77,9 @@ namespace ServerStandIn
             }
         }
 
+        /// <summary>
+        /// A system parameter as a number (0 when not shipped); the marriage's and the guilds' answers read theirs so.
+        /// </summary>
         internal static int Param(string name)
         {
             int value;

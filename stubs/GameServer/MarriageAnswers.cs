@@ -71,12 +71,6 @@ namespace ServerStandIn
             connection.Send(TCPGameServerCmds.CMD_SPR_MARRY_AUTO_REJECT, string.Join(":", Success, on ? 1 : 0));
         }
 
-        private static int Param(string name)
-        {
-            int value;
-            return int.TryParse(ConfigRows.SystemParam(name), out value) ? value : 0;
-        }
-
         /// <summary>
         /// Both single again.
         /// </summary>
@@ -126,7 +120,7 @@ namespace ServerStandIn
                 switch (type)
                 {
                     case DivorceForce:
-                        if (!Award.Take(role, 40, Param("DivorceZuanShiCost")))
+                        if (!Award.Take(role, 40, GuildArea.Param("DivorceZuanShiCost")))
                         {
                             return DiamondNotEnough;
                         }
@@ -141,7 +135,7 @@ namespace ServerStandIn
                         {
                             return HaveRequestDivorce;
                         }
-                        if (!Award.Take(role, 1, Param("DivorceJinBiCost")))
+                        if (!Award.Take(role, 1, GuildArea.Param("DivorceJinBiCost")))
                         {
                             return MoneyNotEnough;
                         }
