@@ -387,6 +387,16 @@ namespace ServerStandIn
         /// </summary>
         private static void LevelGiftClaim(Connection connection, Request request)
         {
+            GiftClaim(connection, request, LevelGifts, (r, row) => r.Level >= ConfigRows.Int(row, "ToZhuanSheng") * 180 + ConfigRows.Int(row, "ToLevel"), r => r.Events.LevelGifts);
+        }
+
+        /// <summary>
+        /// roleID:giftID. The gift of that ID among the role's rows, reached and not claimed, once (the claimed list
+        /// keeps it): its GoodsIDs to the bag; answers the gift's ID, or -1 not reached or no such row, -2 claimed
+        /// already, -3 no room in the bag (the level gifts here, the power gifts of WelfareTabs.cs).
+        /// </summary>
+        internal static void GiftClaim(Connection connection, Request request, Func<Store.Role, List<XElement>> rows, Func<Store.Role, XElement, bool> reached, Func<Store.Role, List<int>> claimed)
+        {
             Store.Role role = Leader.Of(connection, request);
             if (role == null)
             {
@@ -398,13 +408,13 @@ namespace ServerStandIn
             GameServers server = connection.Server;
             server.Store.Change(role, r =>
             {
-                XElement row = LevelGifts(r).FirstOrDefault(g => ConfigRows.Int(g, "ID") == id);
+                XElement row = rows(r).FirstOrDefault(g => ConfigRows.Int(g, "ID") == id);
                 List<Seed.SeedGoods> goods = ConfigRows.Goods(ConfigRows.Str(row, "GoodsIDs"));
-                if (row == null || r.Level < ConfigRows.Int(row, "ToZhuanSheng") * 180 + ConfigRows.Int(row, "ToLevel"))
+                if (row == null || !reached(r, row))
                 {
                     result = GiftNotReached;
                 }
-                else if (r.Events.LevelGifts.Contains(id))
+                else if (claimed(r).Contains(id))
                 {
                     result = GiftClaimedAlready;
                 }
@@ -415,11 +425,11 @@ namespace ServerStandIn
                 else
                 {
                     added = Award.Give(server.Store, r, goods);
-                    r.Events.LevelGifts.Add(id);
+                    claimed(r).Add(id);
                 }
             });
             Award.Send(connection, added);
-            connection.Send(TCPGameServerCmds.CMD_SPR_GETUPLEVELGIFTAWARD, result.ToString());
+            connection.Send((TCPGameServerCmds)request.CmdId, result.ToString());
         }
 
         /// <summary>

@@ -32,10 +32,6 @@ namespace ServerStandIn
     {
         public const int TeHuiPacks = 18;
 
-        private const int GiftNotReached = -1;
-        private const int GiftClaimedAlready = -2;
-        private const int GiftBagFull = -3;
-
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_SPR_GETTOTALLOGINAWARD, NineDayClaim);
@@ -112,40 +108,7 @@ namespace ServerStandIn
 
         private static void PowerGiftClaim(Connection connection, Request request)
         {
-            Store.Role role = Leader.Of(connection, request);
-            if (role == null)
-            {
-                return;
-            }
-            int id = request.IntField(1);
-            long force = Properties.Of(connection.Server, role).CombatForce;
-            int result = id;
-            List<Store.Goods> added = new List<Store.Goods>();
-            GameServers server = connection.Server;
-            server.Store.Change(role, r =>
-            {
-                XElement row = PowerRows(r).FirstOrDefault(g => ConfigRows.Int(g, "ID") == id);
-                List<Seed.SeedGoods> goods = ConfigRows.Goods(ConfigRows.Str(row, "GoodsIDs"));
-                if (row == null || force < ConfigRows.Int(row, "NeedZhanLi"))
-                {
-                    result = GiftNotReached;
-                }
-                else if (r.Events.PowerGifts.Contains(id))
-                {
-                    result = GiftClaimedAlready;
-                }
-                else if (!Award.HasRoom(r, goods.Count))
-                {
-                    result = GiftBagFull;
-                }
-                else
-                {
-                    r.Events.PowerGifts.Add(id);
-                    added = Award.Give(server.Store, r, goods);
-                }
-            });
-            Award.Send(connection, added);
-            connection.Send(TCPGameServerCmds.CMD_SPR_GET_COMBAT_GIFT, result.ToString());
+            Welfare.GiftClaim(connection, request, PowerRows, (r, row) => Properties.Of(connection.Server, r).CombatForce >= ConfigRows.Int(row, "NeedZhanLi"), r => r.Events.PowerGifts);
         }
 
         /// <summary>
