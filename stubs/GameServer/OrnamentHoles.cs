@@ -61,13 +61,12 @@ namespace ServerStandIn
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_UnLockHole_RoleLevelNotEnough;
                 }
-                else if (r.Money1 < Growb.Int(hole, "JinBinCost"))
+                else if (!Award.Take(r, 1, Growb.Int(hole, "JinBinCost")))
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_UnLockHole_MoneyNotEnough;
                 }
                 else
                 {
-                    r.Money1 -= Growb.Int(hole, "JinBinCost");
                     r.Growb.OrnamentUnlocked.Add(ask.nHoleIndex);
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_SUCCESS;
                 }
@@ -158,7 +157,7 @@ namespace ServerStandIn
                 }
                 List<int> awards = RecycleGoods();
                 List<int> toBag = awards.Where(id => !rates.ContainsKey(id)).ToList();
-                if (toBag.Count > Math.Max(0, r.BagNum - r.Goods.Count(g => g.Site == Leader.BagSite && g.Using == 0)) + ornaments.Count)
+                if (!Award.HasRoom(r, toBag.Count - ornaments.Count))
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_Recycling_AwardBagIsFull;
                     return;
