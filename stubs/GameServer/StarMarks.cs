@@ -97,15 +97,14 @@ namespace ServerStandIn
                     answer.errorCode = LackRes;
                     return;
                 }
-                int free = r.BagNum - r.Goods.Count(g => g.Site == Leader.BagSite && g.Using == 0);
-                if (free < (goods2 > 0 ? 2 : 1))
+                if (!Award.HasRoom(r, goods2 > 0 ? 2 : 1))
                 {
                     answer.errorCode = BagNotEnough;
                     return;
                 }
-                int bound = (int)Math.Min(r.Gold, price);
-                r.Gold -= bound;
-                r.UserMoney -= (int)(price - bound);
+                long bound = Math.Min(r.Gold, price);
+                Award.Take(r, 50, bound);
+                Award.Take(r, 40, price - bound);
                 puts.Add(Leader.PutInBag(connection.Server.Store, r, goods1, goods1Count * count, 1));
                 if (goods2 > 0)
                 {
