@@ -174,11 +174,19 @@ public class ClickScript : MonoBehaviour
                 UICamera.Notify(button, "OnClick", null);
                 return true;
             case "pick":
+            case "pickin":
+                // pickin LIST/ROW/.../WIDGET TEXT: the label of TEXT is looked for in the row (the list's child), not the widget.
                 string text = line.Substring(line.IndexOf(arg, command.Length, StringComparison.Ordinal) + arg.Length).Trim();
+                string[] pickPath = arg.Split('/');
                 GameObject picked = null;
                 foreach (Transform t in Resources.FindObjectsOfTypeAll<Transform>())
                 {
-                    if (picked == null && t.gameObject.activeInHierarchy && Matches(t, arg.Split('/')) && Array.Exists(t.GetComponentsInChildren<UILabel>(), l => l.text == text || (text.EndsWith("*") && l.text.StartsWith(text.TrimEnd('*')))))
+                    Transform labelled = t;
+                    for (int up = 2; command == "pickin" && up < pickPath.Length && labelled != null; up++)
+                    {
+                        labelled = labelled.parent;
+                    }
+                    if (picked == null && t.gameObject.activeInHierarchy && Matches(t, pickPath) && Array.Exists(labelled.GetComponentsInChildren<UILabel>(), l => l.text == text || (text.EndsWith("*") && l.text.StartsWith(text.TrimEnd('*')))))
                     {
                         picked = t.gameObject;
                     }
@@ -191,32 +199,6 @@ public class ClickScript : MonoBehaviour
                 UICamera.Notify(picked, "OnPress", true);
                 UICamera.Notify(picked, "OnPress", false);
                 UICamera.Notify(picked, "OnClick", null);
-                return true;
-            case "pickin":
-                // pickin LIST/ROW/.../WIDGET TEXT: the shown widget in the row (the list's child) that has a label of TEXT.
-                string rowText = line.Substring(line.IndexOf(arg, command.Length, StringComparison.Ordinal) + arg.Length).Trim();
-                string[] rowPath = arg.Split('/');
-                GameObject inRow = null;
-                foreach (Transform t in Resources.FindObjectsOfTypeAll<Transform>())
-                {
-                    Transform row = t;
-                    for (int up = 2; up < rowPath.Length && row != null; up++)
-                    {
-                        row = row.parent;
-                    }
-                    if (inRow == null && t.gameObject.activeInHierarchy && Matches(t, rowPath) && Array.Exists(row.GetComponentsInChildren<UILabel>(), l => l.text == rowText))
-                    {
-                        inRow = t.gameObject;
-                    }
-                }
-                if (inRow == null)
-                {
-                    Fail(line, "no such widget shown");
-                }
-                m_ExceptionsAtClick = s_Exceptions.Count;
-                UICamera.Notify(inRow, "OnPress", true);
-                UICamera.Notify(inRow, "OnPress", false);
-                UICamera.Notify(inRow, "OnClick", null);
                 return true;
             case "type":
                 GameObject field = Shown(arg, line);
