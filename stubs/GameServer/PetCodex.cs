@@ -11,12 +11,11 @@ namespace ServerStandIn
 {
     public static class PetCodex
     {
-        private const int PetCategory = 9;
         private const int AnyQuality = -1;
 
         public static void Fill(Store.Role role, RoleData data)
         {
-            List<int> pets = role.Goods.Select(g => g.GoodsID).Distinct().Where(id => Growb.GoodsRow(id) != null && Growb.GoodsRow(id).Categoriy == PetCategory).ToList();
+            List<int> pets = role.Goods.Select(g => g.GoodsID).Distinct().Where(Unjoined.IsPet).ToList();
             List<int> awards = new List<int>();
             foreach (XElement row in Growb.Rows("Config/Fairy/FariyNumAward.xml"))
             {

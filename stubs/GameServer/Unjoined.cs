@@ -160,7 +160,7 @@ namespace ServerStandIn
             }
         }
 
-        private static bool IsPet(int goodsID)
+        internal static bool IsPet(int goodsID)
         {
             GoodVO row = Growb.GoodsRow(goodsID);
             return row != null && row.Categoriy == PetCategory;
