@@ -23,8 +23,6 @@ namespace ServerStandIn
 {
     public sealed class OrnamentHoles : ICommandArea
     {
-        private const int OrnamentCategory = 720;
-
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_CTOS_OrnamentSys_UnLockHole, UnLock);
@@ -150,7 +148,7 @@ namespace ServerStandIn
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_Recycling_GoodsIsUsed;
                     return;
                 }
-                if (ornaments.Any(g => Growb.GoodsRow(g.GoodsID) == null || Growb.GoodsRow(g.GoodsID).Categoriy != OrnamentCategory))
+                if (ornaments.Any(g => Growb.GoodsRow(g.GoodsID) == null || Growb.GoodsRow(g.GoodsID).Categoriy != Ornaments.OrnamentCategory))
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_Recycling_MustOrnamentGoods;
                     return;

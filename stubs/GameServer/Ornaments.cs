@@ -15,7 +15,7 @@ namespace ServerStandIn
 {
     public sealed class Ornaments : ICommandArea
     {
-        private const int OrnamentCategory = 720;
+        internal const int OrnamentCategory = 720;
 
         public void Register(CommandTable table)
         {
