@@ -76,10 +76,9 @@ namespace ServerStandIn
         private static void Send(Connection connection, Request request)
         {
             SendRedPacket asked = DataHelperEx.BytesToObject<SendRedPacket>(request.Bytes, 0, request.Bytes.Length);
-            Store.Role role = connection.RoleID >= 0 ? connection.Server.Store.Find(connection.RoleID) : null;
-            if (role == null || asked == null)
+            Store.Role role = asked != null ? GrowthEquip.Playing(connection, request) : null;
+            if (role == null)
             {
-                connection.Server.Log("{0} -> {1}: no role plays on this connection, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
                 return;
             }
             Store store = connection.Server.Store;
