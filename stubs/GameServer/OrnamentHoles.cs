@@ -23,8 +23,6 @@ namespace ServerStandIn
 {
     public sealed class OrnamentHoles : ICommandArea
     {
-        private const int OrnamentCategory = 720;
-
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_CTOS_OrnamentSys_UnLockHole, UnLock);
@@ -61,13 +59,12 @@ namespace ServerStandIn
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_UnLockHole_RoleLevelNotEnough;
                 }
-                else if (r.Money1 < Growb.Int(hole, "JinBinCost"))
+                else if (!Award.Take(r, 1, Growb.Int(hole, "JinBinCost")))
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_UnLockHole_MoneyNotEnough;
                 }
                 else
                 {
-                    r.Money1 -= Growb.Int(hole, "JinBinCost");
                     r.Growb.OrnamentUnlocked.Add(ask.nHoleIndex);
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_SUCCESS;
                 }
@@ -151,14 +148,14 @@ namespace ServerStandIn
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_Recycling_GoodsIsUsed;
                     return;
                 }
-                if (ornaments.Any(g => Growb.GoodsRow(g.GoodsID) == null || Growb.GoodsRow(g.GoodsID).Categoriy != OrnamentCategory))
+                if (ornaments.Any(g => Growb.GoodsRow(g.GoodsID) == null || Growb.GoodsRow(g.GoodsID).Categoriy != Ornaments.OrnamentCategory))
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_Recycling_MustOrnamentGoods;
                     return;
                 }
                 List<int> awards = RecycleGoods();
                 List<int> toBag = awards.Where(id => !rates.ContainsKey(id)).ToList();
-                if (toBag.Count > Math.Max(0, r.BagNum - r.Goods.Count(g => g.Site == Leader.BagSite && g.Using == 0)) + ornaments.Count)
+                if (!Award.HasRoom(r, toBag.Count - ornaments.Count))
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_Recycling_AwardBagIsFull;
                     return;
