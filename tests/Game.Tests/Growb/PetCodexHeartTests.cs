@@ -25,12 +25,6 @@ namespace Game.Tests.Growb
         public PetCodexHeartTests(InWorld servers)
         {
             m_Servers = servers;
-            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
-            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.p64.json")))
-            {
-                dir = dir.Parent;
-            }
-            m_Servers.Seed = ServerStandIn.Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.p64.json"));
         }
 
         private static string Text(SelroRel window, string path)
@@ -49,10 +43,12 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheCodexCardsButtonOpensTheOwnedAndTheUnownedDetail()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.p64.json");
             PetTuJianUI codex = Open<PetTuJianUI>(E_UIWindows_Type.E_UIWIndow_JingLin_TuJian);
             System.Func<int, PetShowItem> card = id => codex.aTmUIPanel.GetComponentsInChildren<PetShowItem>().FirstOrDefault(c => c.petInfo == id);
-            Assert.True(RunUntil(() => card(50002) != null));
+            // The catalogue is built twice as it opens (its coroutine, then the answer's staged build): the cards are
+            // read once both stand with their buttons.
+            Assert.True(RunUntil(() => card(50002) != null && card(20001) != null && card(20001).heChengBtn != null && card(50002).heChengBtn != null));
 
             Assert.True(card(20001).heChengBtn.activeInHierarchy && card(50002).heChengBtn.activeInHierarchy);
             Press(card(20001).heChengBtn);
@@ -71,7 +67,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheCodexListsTheCollectionAwardsAsTheirCountsReachThem()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.p64.json");
             PetTuJianUI codex = Open<PetTuJianUI>(E_UIWindows_Type.E_UIWIndow_JingLin_TuJian);
             Click(codex, "TuJianBtn");
 
@@ -86,7 +82,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheBondsListTheGroupsActiveWithAllTheirPetsOnBattle()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.p64.json");
             GameInstance.Game.GetBeiZhanPetList();
             PetZuHeUI bonds = Open<PetZuHeUI>(E_UIWindows_Type.E_UIWindow_JingLin_ZuHe);
             Assert.True(RunUntil(() => Widget(bonds, "Panel/Grid").transform.childCount == 2));
@@ -109,7 +105,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void APetGotIsMarkedNewAndPutOnBattleInAFreeSlot()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.p64.json");
             GameMailUILogic mail = Open<GameMailUILogic>(E_UIWindows_Type.E_UIWindows_MailUI);
             Assert.True(RunUntil(() => Widget(mail, "MailScrollPanel/MailGrid").transform.childCount > 0));
             Click(mail, "GetAllBtn");
@@ -131,7 +127,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheElementHeartsSlotsAreDrawnAndAPricedOneOpens()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.p64.json");
             HeartOfElementsUILogic heart = Open<HeartOfElementsUILogic>(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI);
             Assert.True(RunUntil(() => heart.PanelState != null));
             Widget(heart, "Elements_1/opened");
@@ -152,7 +148,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheElementHeartsSummonsTakeTheirCostAndGiveHearts()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.p64.json");
             Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
             System.Func<int> powder = () => m_Servers.Store.Read(role, r => r.Growb.ElementPowder);
             HeartOfElementsUILogic heart = Open<HeartOfElementsUILogic>(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI);

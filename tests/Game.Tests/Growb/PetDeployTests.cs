@@ -33,7 +33,7 @@ namespace Game.Tests.Growb
             Assert.Equal(50001, Global.Data.JingLingGoodsDataList.Single().GoodsID);
             PetTuJianUI codex = Open<PetTuJianUI>(E_UIWindows_Type.E_UIWIndow_JingLin_TuJian);
             System.Func<PetShowItem> card = () => codex.aTmUIPanel.GetComponentsInChildren<PetShowItem>().FirstOrDefault(c => c.petInfo == 50001);
-            Assert.True(RunUntil(() => card() != null));
+            Assert.True(RunUntil(() => card() != null && card().heChengBtn != null));
 
             Press(card().heChengBtn);
             Assert.True(RunUntil(() => Text("PetName") == "[88f2a6]50001[-]"));

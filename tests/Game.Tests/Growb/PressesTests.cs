@@ -10,6 +10,7 @@ using Server.Data;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Growa.Growa;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growb
@@ -23,13 +24,7 @@ namespace Game.Tests.Growb
         public PressesTests(InWorld world)
         {
             m_World = world;
-            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
-            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growpresses.json")))
-            {
-                dir = dir.Parent;
-            }
-            world.Seed = Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growpresses.json"));
-            world.EnterWorld();
+            Seed(world, "seed.growpresses.json");
         }
 
         private static T Open<T>(E_UIWindows_Type type) where T : SelroRel

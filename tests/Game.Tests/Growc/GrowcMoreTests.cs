@@ -6,6 +6,7 @@ using Game.Tests.World;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Growa.Growa;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growc
@@ -20,12 +21,6 @@ namespace Game.Tests.Growc
         public GrowcMoreTests(InWorld servers)
         {
             m_Servers = servers;
-            System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
-            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growd.json")))
-            {
-                dir = dir.Parent;
-            }
-            m_Servers.Seed = Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growd.json"));
         }
 
         private static string Hint()
@@ -39,7 +34,7 @@ namespace Game.Tests.Growc
         [Fact]
         public void TheGoodsRefineTakesTheDaysLimitOfTheTickedGoods()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.growd.json");
             GodHeadLianLingUILogic page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
             Assert.True(RunUntil(() => Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
             int held = GoodsManager.GetTotalGoodsCountByID(3001);
@@ -63,7 +58,7 @@ namespace Game.Tests.Growc
         [Fact]
         public void TheFortunesRefreshIsAnsweredWithANamedFortune()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.growd.json");
             XingHenYunShiUILogic page = GrowcTests.Open<XingHenYunShiUILogic>(E_UIWindows_Type.E_UIWindows_XingHenYunShi);
             string name = Widget(page, "name").GetComponent<UILabel>().text;
 

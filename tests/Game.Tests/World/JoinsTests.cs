@@ -8,6 +8,7 @@ using Server.Data;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Growa.Growa;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World
@@ -21,12 +22,6 @@ namespace Game.Tests.World
         public JoinsTests(InWorld servers)
         {
             m_Servers = servers;
-            string dir = System.AppContext.BaseDirectory;
-            while (!System.IO.File.Exists(System.IO.Path.Combine(dir, "stubs", "GameServer", "seed.joins.json")))
-            {
-                dir = System.IO.Path.GetDirectoryName(dir);
-            }
-            m_Servers.Seed = Seed.Load(System.IO.Path.Combine(dir, "stubs", "GameServer", "seed.joins.json"));
         }
 
         private static T Open<T>(E_UIWindows_Type type, object param = null) where T : SelroRel
@@ -54,7 +49,7 @@ namespace Game.Tests.World
         [Fact]
         public void ALockedBagGridsTouchOpensTheUnlockBoxWithItsTime()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.joins.json");
             SelroRel bag = Open<SelroRel>(E_UIWindows_Type.E_UIWindows_NewBackPack);
             BackGroundDate locked = null;
             Assert.True(RunUntil(() => (locked = bag.aTmUIPanel.GetComponentsInChildren<BackGroundDate>().FirstOrDefault(b => b.GetComponentInChildren<UILabel>() != null && b.GetComponentInChildren<UILabel>().name == "OpenGridTime")) != null));
@@ -74,7 +69,7 @@ namespace Game.Tests.World
         [Fact]
         public void ASoulStoneIsInlaidLevelledAndAStoneSlotUnlockedForDiamonds()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.joins.json");
             YSGuardUILogic guards = Open<YSGuardUILogic>(E_UIWindows_Type.E_UIWindows_YSGUARD);
             YSGuardBoxUILogic box = Window<YSGuardBoxUILogic>(E_UIWindows_Type.E_UIWindows_YSGUARDBOX);
             GoodsData stone = Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == 56001);
@@ -119,7 +114,7 @@ namespace Game.Tests.World
         [Fact]
         public void TheTitlesListGivesTheWornTitlesBuff()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.joins.json");
             Global.Data.roleData.TitleID1 = 10101;
             int lists = 0;
             System.Action<MUSocketConnectEventArgs> counted = e => lists++;
@@ -137,7 +132,7 @@ namespace Game.Tests.World
         [Fact]
         public void ABountyTakenShowsItsLineInTheTracker()
         {
-            m_Servers.EnterWorld();
+            Seed(m_Servers, "seed.joins.json");
             m_Servers.Store.Change(m_Servers.Store.Find(Global.Data.RoleID), r => r.Bounty = new BountyRecord());
             XuanShangTaskUILogic bounty = Open<XuanShangTaskUILogic>(E_UIWindows_Type.E_UIWindows_XuanShangTask);
             Assert.True(RunUntil(() => TaskManager.XuanShangTaskData != null && bounty.aTmUIPanel.transform.Find("XSTaskGrid") != null));
