@@ -46,8 +46,8 @@ namespace Game.Tests.Growb
             Seed(m_Servers, "seed.p64.json");
             PetTuJianUI codex = Open<PetTuJianUI>(E_UIWindows_Type.E_UIWIndow_JingLin_TuJian);
             System.Func<int, PetShowItem> card = id => codex.aTmUIPanel.GetComponentsInChildren<PetShowItem>().FirstOrDefault(c => c.petInfo == id);
-            // The catalogue is built twice as it opens (its coroutine, then the answer's staged build): the cards are
-            // read once both stand with their buttons.
+            // The catalogue is built twice as it opens (its coroutine, then the answer's staged build, the unowned cards
+            // two frames after the owned): each card is pressed once it stands.
             Assert.True(RunUntil(() => card(50002) != null && card(20001) != null && card(20001).heChengBtn != null && card(50002).heChengBtn != null));
 
             Assert.True(card(20001).heChengBtn.activeInHierarchy && card(50002).heChengBtn.activeInHierarchy);
@@ -56,6 +56,7 @@ namespace Game.Tests.Growb
             Widget(codex, "ShuXingBtn");
             Click(codex, "CloseBtn1");
 
+            Assert.True(RunUntil(() => card(50002) != null));
             Press(card(50002).heChengBtn);
             Assert.True(RunUntil(() => Text(codex, "PetName") == "[88f2a6]50002[-]"));
             Assert.Equal("3/5", Text(codex, "ShengXinValue"));
