@@ -227,7 +227,7 @@ namespace ServerStandIn
                     }
                     if (changes == null)
                     {
-                        r.UserMoney -= Param("RefreshResPrices", paid);
+                        ServerStandIn.Award.Take(r, 40, Param("RefreshResPrices", paid));
                     }
                 }
                 bounty.AbyssRefreshes++;

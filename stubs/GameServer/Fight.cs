@@ -829,7 +829,7 @@ namespace ServerStandIn
             {
                 if (r.UserMoney >= server.Settings.ReliveDiamonds)
                 {
-                    r.UserMoney -= server.Settings.ReliveDiamonds;
+                    Award.Take(r, 40, server.Settings.ReliveDiamonds);
                     paid = true;
                 }
             });

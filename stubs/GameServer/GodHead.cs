@@ -116,7 +116,7 @@ namespace ServerStandIn
                 }
                 else
                 {
-                    r.UserMoney -= price;
+                    Award.Take(r, 40, price);
                 }
                 foreach (string item in Growb.Text(step, gold ? "JinBiShuXing" : "ZuanShiShuXing").Split(';', StringSplitOptions.RemoveEmptyEntries))
                 {

@@ -88,7 +88,7 @@ namespace ServerStandIn
             if (changes != null)
             {
                 role.Money1 -= gold;
-                role.UserMoney -= byDiamonds ? diamonds : 0;
+                Award.Take(role, 40, byDiamonds ? diamonds : 0);
             }
             return changes;
         }

@@ -62,7 +62,7 @@ namespace ServerStandIn
                 }
                 else if (diamonds && r.UserMoney >= Growb.Int(row, "ZuanShiCost"))
                 {
-                    r.UserMoney -= Growb.Int(row, "ZuanShiCost");
+                    Award.Take(r, 40, Growb.Int(row, "ZuanShiCost"));
                     added = Growb.Int(row, "ZuanShiToExp");
                 }
                 else

@@ -176,7 +176,7 @@ namespace ServerStandIn
                 }
                 else if (r.UserMoney >= BountyRefreshCost)
                 {
-                    r.UserMoney -= BountyRefreshCost;
+                    Award.Take(r, 40, BountyRefreshCost);
                 }
                 else
                 {

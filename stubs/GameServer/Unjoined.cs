@@ -149,7 +149,7 @@ namespace ServerStandIn
                     ret = TooFewDiamonds;
                     return;
                 }
-                r.UserMoney -= fee;
+                Award.Take(r, 40, fee);
                 g.Strength = g.Intelligence = g.Dexterity = g.Constitution = 0;
                 ret = PointsCleared;
             });
