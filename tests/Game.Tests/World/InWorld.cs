@@ -124,7 +124,7 @@ namespace Game.Tests.World
             }
             Click(login, "LoginUI/PlatformUserLogin/Login_Button");
             // The server the list recommends, the one the stand-in runs.
-            Assert.True(RunUntil(() => Global.RootParams["uid"] == Store.UidOfKnown("walker") && login.CurServerInfo != null));
+            Assert.True(RunUntil(() => Global.RootParams["uid"] == Store.UidOfKnown("walker") && login.CurServerInfo != null && login.isUILoadFinish && login.aTmUIPanel != null));
             Click(login, "LoginUI/PlatformUserLogin/Login_Button");
 
             // The account has no role yet: the role made begins the game.
