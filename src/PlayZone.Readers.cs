@@ -7,7 +7,7 @@ using Server.Data;
 /// <summary>
 /// Replies whose readers the first commit has and nothing handed them to: the bag's and the warehouse's online time
 /// toward their next grid, a store's grids unlocked, the titles (their buff), the bounty's tasks (the task tracker's
-/// lines), the guild's relations with other guilds.
+/// lines), the guild's relations with other guilds, a red packet picked.
 /// </summary>
 public partial class PlayZone
 {
@@ -90,6 +90,16 @@ public partial class PlayZone
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BANGHUI_DECLARE_WAR, e => GuildRelations(e, true));
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BANGHUI_REQUST_LEAGUE, e => GuildRelations(e, true));
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_BANGHUI_DISMISS_LEAGUE, e => GuildRelations(e, false));
+        // A red packet picked (RedPacketPickData): the packet's window opens on it, with the role's share and its pickers.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_RED_PACKET_PICK, delegate(MUSocketConnectEventArgs e)
+        {
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_RedBagItemUI, true);
+            RedBagItemUILogic packet = Window(E_UIWindows_Type.E_UIWindows_RedBagItemUI) as RedBagItemUILogic;
+            if (null != packet && packet.isOpen())
+            {
+                packet.ShowOpenItem(DataHelperEx.BytesToObject<RedPacketPickData>(e.bytesData, 0, e.bytesData.Length));
+            }
+        });
     }
 
     private static void GuildRelations(MUSocketConnectEventArgs e, bool made)

@@ -5,9 +5,14 @@
 // guild, -1010 no such receiver, -1 a count or amount not above 0 or under the count, -10/-11/-12 the currency short.
 // A channel's list (CMD_SPR_RED_PACKET_GET_LIST roleID:channel) answers QueryRedPacketList: the packets of the
 // channel the role sees (the world's of its zone, its guild's, those sent to or by it) within a day of their
-// sending (the open time chosen here; no Config/RedBag.xml row is shipped), none picked: picking is not answered
-// here. The role's record of a channel (CMD_SPR_RED_PACKET_GET_MY_RECORD roleID:channel) answers
-// RedPacketMyRecordData: the packets it sent there, their count and amounts by currency, one record line each.
+// sending (the open time chosen here; no Config/RedBag.xml row is shipped), with their picks and those the role
+// picked. A pick (CMD_SPR_RED_PACKET_PICK roleID:packetID:action, from the list or the packet's own window) of a
+// packet the role sees gives it a share of what is left (what is left over the shares left, the last share all of
+// it) in the packet's currency, told as a money change; a personal packet is picked by its receiver only. A packet
+// picked by the role before, emptied or past its day gives nothing. Each pick is answered RedPacketPickData: the
+// packet, its pickers and their shares, the role's own share (none when it has none). The role's record of a
+// channel (CMD_SPR_RED_PACKET_GET_MY_RECORD roleID:channel) answers RedPacketMyRecordData: the packets it sent
+// there, their count and amounts by currency, one record line each.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,6 +46,11 @@ namespace ServerStandIn
         public string LuckyTxt { get; set; }
 
         public string SendTime { get; set; }
+
+        /// <summary>
+        /// The shares picked, by the picker's role id, in the order picked.
+        /// </summary>
+        public Dictionary<int, int> Picks { get; set; } = new Dictionary<int, int>();
     }
 
     public sealed class RedPackets : ICommandArea
@@ -60,6 +70,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_RED_PACKET_SEND, Send);
             table.Add(TCPGameServerCmds.CMD_SPR_RED_PACKET_GET_LIST, List);
             table.Add(TCPGameServerCmds.CMD_SPR_RED_PACKET_GET_MY_RECORD, Record);
+            table.Add(TCPGameServerCmds.CMD_SPR_RED_PACKET_PICK, Pick);
         }
 
         /// <summary>
@@ -146,6 +157,8 @@ namespace ServerStandIn
             return new RedPacketData
             {
                 PacketId = packet.ID,
+                HadPickedTimes = packet.Picks.Count,
+                HadPickedMoneyCount = packet.Picks.Values.Sum(),
                 PacketCount = packet.Count,
                 LuckyTxt = packet.LuckyTxt,
                 RedPacketType = packet.Type,
@@ -175,10 +188,62 @@ namespace ServerStandIn
             string since = DateTime.Now.AddDays(-1).ToString(TimeFormat);
             QueryRedPacketList data = store.ChangeSocial(world => new QueryRedPacketList
             {
-                HadPickedList = new List<long>(),
+                HadPickedList = world.RedPackets.Where(p => p.Picks.ContainsKey(role.RoleID)).Select(p => (long)p.ID).ToList(),
                 RedPackets = world.RedPackets.Where(p => p.Type == channel && string.CompareOrdinal(p.SendTime, since) >= 0 && Sees(store, role, p)).Select(p => ToData(store, p)).ToList(),
             });
             connection.SendProto(TCPGameServerCmds.CMD_SPR_RED_PACKET_GET_LIST, data);
+        }
+
+        /// <summary>
+        /// roleID:packetID:action. A share of the packet to the role, unless it picked it before, it is emptied, past
+        /// its day or a personal packet to another; answers the packet with its picks.
+        /// </summary>
+        private static void Pick(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int id = request.IntField(1);
+            Store store = connection.Server.Store;
+            string since = DateTime.Now.AddDays(-1).ToString(TimeFormat);
+            RedPacketPickData data = store.ChangeSocial(world =>
+            {
+                RedPacket packet = world.RedPackets.FirstOrDefault(p => p.ID == id && Sees(store, role, p));
+                if (packet == null)
+                {
+                    return null;
+                }
+                int left = packet.Total - packet.Picks.Values.Sum();
+                int shares = packet.Count - packet.Picks.Count;
+                if (shares > 0 && !packet.Picks.ContainsKey(role.RoleID) && string.CompareOrdinal(packet.SendTime, since) >= 0 && (packet.Type != Personal || packet.ReceiverID == role.RoleID))
+                {
+                    int share = shares == 1 ? left : left / shares;
+                    GrowthSynthesis.ChangeMoney(role, packet.MoneyType, share);
+                    packet.Picks[role.RoleID] = share;
+                }
+                List<RedPacketPickBaseData> picks = packet.Picks.Select(p => new RedPacketPickBaseData { PickMoneyCount = p.Value, RoleData = Picker(store, p.Key) }).ToList();
+                return new RedPacketPickData
+                {
+                    PacketData = ToData(store, packet),
+                    RoleDataList = picks,
+                    RoleMyData = picks.FirstOrDefault(p => p.RoleData.RoleID == role.RoleID),
+                };
+            });
+            if (data != null)
+            {
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_RED_PACKET_PICK, data);
+            }
+        }
+
+        /// <summary>
+        /// A picker as the packet's window lists it: its name and level.
+        /// </summary>
+        private static RoleData Picker(Store store, int roleID)
+        {
+            Store.Role picker = store.Find(roleID);
+            return new RoleData { RoleID = roleID, RoleId = roleID, RoleName = picker != null ? picker.Name : string.Empty, RoleLevel = picker != null ? picker.Level : 0 };
         }
 
         /// <summary>

@@ -194,6 +194,90 @@ namespace Game.Tests.Social
             house.Close();
         }
 
+        // Rival's red packet of 5 diamonds in 2, pressed in the world channel's list: a share of 2 to Walker, told as its
+        // diamonds, and the packet's window on it; pressed again it gives no second share and shows the same one.
+        [Fact]
+        public void ARedPacketPickedGivesAShareOnceAndShowsItsWindow()
+        {
+            int id = RivalsPacket(5, 2, false);
+            int diamonds = Global.Data.roleData.UserMoney;
+            RedBagUILogic list = WorldList(id);
+            RedBagItemUILogic packet = Rob(list, id);
+
+            Assert.True(RunUntil(() => packet.isOpen() && Text(packet, "OpenPanel/Total/TotalLabel") == "2" && Global.Data.roleData.UserMoney == diamonds + 2));
+            Assert.Equal("2/5", Text(packet, "OpenPanel/alreadyLabel"));
+            packet.Close();
+            packet = Rob(list, id);
+            Assert.True(RunUntil(() => packet.isOpen() && Text(packet, "OpenPanel/Total/TotalLabel") == "2"));
+            Assert.Equal(diamonds + 2, m_World.Store.Read(Walker, r => r.UserMoney));
+            Assert.Equal(1, m_World.Store.ChangeSocial(world => world.RedPackets.First(p => p.ID == id).Picks.Count));
+            packet.Close();
+            list.Close();
+            GameUIFrameLogic.GetInstance().CloseAllUIInStack();
+        }
+
+        // Rival's packet of one share, picked by Rival first: Walker's pick is refused, the window shows it finished.
+        [Fact]
+        public void AnEmptiedRedPacketGivesNoShare()
+        {
+            int id = RivalsPacket(3, 1, true);
+            int diamonds = Global.Data.roleData.UserMoney;
+            RedBagUILogic list = WorldList(id);
+            RedBagItemUILogic packet = Rob(list, id);
+
+            Assert.True(RunUntil(() => packet.isOpen() && Shown(packet, "OpenPanel/Finish")));
+            Assert.False(Shown(packet, "OpenPanel/Total"));
+            Assert.Equal(diamonds, m_World.Store.Read(Walker, r => r.UserMoney));
+            packet.Close();
+            list.Close();
+            GameUIFrameLogic.GetInstance().CloseAllUIInStack();
+        }
+
+        // A world red packet Rival sends (and picks, when asked): its id.
+        private int RivalsPacket(int amount, int count, bool picked)
+        {
+            InGuild();
+            using (Players.OtherPlayer rival = Rival())
+            {
+                rival.Send(TCPGameServerCmds.CMD_SPR_RED_PACKET_SEND, DataHelperEx.ObjectToBytes(new SendRedPacket { RedPacketType = 1, MoneyType = 40, TotalMoneyCount = amount, PacketCount = count, LuckyTxt = "luck" }));
+                Assert.Equal("0", rival.NextText(TCPGameServerCmds.CMD_SPR_RED_PACKET_SEND));
+                int id = m_World.Store.ChangeSocial(world => world.RedPackets.Last().ID);
+                if (picked)
+                {
+                    rival.Send(TCPGameServerCmds.CMD_SPR_RED_PACKET_PICK, rival.Role.RoleID + ":" + id + ":1");
+                    rival.Next(TCPGameServerCmds.CMD_SPR_RED_PACKET_PICK);
+                }
+                return id;
+            }
+        }
+
+        // The world channel's list from the guild house's red packet icon, refreshed (opened again in one game it asks
+        // its channel only then), once it shows the packet.
+        private static RedBagUILogic WorldList(int id)
+        {
+            GameUIFrameLogic.GetInstance().CloseAllUIInStack();
+            FightTeamHouseEventLogic house = Open<FightTeamHouseEventLogic>(E_UIWindows_Type.E_UIWindows_FightTeamHouse);
+            RedBagUILogic list = Window<RedBagUILogic>(E_UIWindows_Type.E_UIWindows_RedBagUI);
+            Assert.True(RunUntil(() => Text(house, "Center/name") == "Walkers"));
+            Touch(Named(house, "RedBagIconBtn"));
+            Assert.True(RunUntil(() => list.isOpen() && list.isUILoadFinish));
+            Click(list, "BtnRefresh");
+            Assert.True(RunUntil(() => Named(list, id.ToString()) != null));
+            return list;
+        }
+
+        // The packet's rob button, pressed until the packet's window opens (the list takes one press a 0.3 seconds).
+        private static RedBagItemUILogic Rob(RedBagUILogic list, int id)
+        {
+            RedBagItemUILogic packet = Window<RedBagItemUILogic>(E_UIWindows_Type.E_UIWindows_RedBagItemUI);
+            Assert.True(RunUntil(() =>
+            {
+                Touch(Named(list, id.ToString()).Find("BtnRob"));
+                return RunUntil(() => packet.isOpen(), 2);
+            }));
+            return packet;
+        }
+
         // The demon fortress's card in the activity hub: its Enter (script 500) carries the leader to the row's
         // HuoDongMap, 140; the world map takes it back.
         [Fact]
