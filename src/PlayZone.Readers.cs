@@ -1,13 +1,15 @@
 using System.Collections.Generic;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
+using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Server.Data;
 
 /// <summary>
 /// Replies whose readers the first commit has and nothing handed them to: the bag's and the warehouse's online time
 /// toward their next grid, a store's grids unlocked, the titles (their buff), the bounty's tasks (the task tracker's
-/// lines), the guild's relations with other guilds, a red packet picked.
+/// lines), the guild's relations with other guilds, a red packet picked, the bag's and the warehouse's grids opened for
+/// diamonds.
 /// </summary>
 public partial class PlayZone
 {
@@ -29,6 +31,36 @@ public partial class PlayZone
             if (null != BeiBaoLogic.Instance && BeiBaoLogic.Instance.isOpen())
             {
                 BeiBaoLogic.Instance.ShowExtWindow((int)(Global.Data.OnLineTimePortableGrid + Global.Data.roleData.OpenPortableGridTime));
+            }
+        });
+        // The bag's (the warehouse portable page's) grids opened for diamonds, result:roleID:grids:seconds (0 done, -2 too
+        // few diamonds): the grids and the time banked toward the next, the open window's new grids.
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_EXTBAGNUMBYYUANBAO, delegate(MUSocketConnectEventArgs e)
+        {
+            int opened = GridsOpened(e, Global.Data.roleData.BagNum);
+            if (opened > 0)
+            {
+                Global.Data.roleData.BagNum += opened;
+                Global.Data.roleData.OpenGridTime = Global.SafeConvertToInt64(e.fields[3]);
+                Global.Data.OnLineTimeBagGrid = 0;
+                if (null != CommonBackPackUILogic.CommonBackInstance && CommonBackPackUILogic.CommonBackInstance.isOpen())
+                {
+                    CommonBackPackUILogic.CommonBackInstance.ExpandGrid(opened);
+                }
+            }
+        });
+        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_EXTGRIDBYYUANBAO, delegate(MUSocketConnectEventArgs e)
+        {
+            int opened = GridsOpened(e, Global.Data.roleData.MyPortableBagData.ExtGridNum);
+            if (opened > 0)
+            {
+                Global.Data.roleData.MyPortableBagData.ExtGridNum += opened;
+                Global.Data.roleData.OpenPortableGridTime = Global.SafeConvertToInt64(e.fields[3]);
+                Global.Data.OnLineTimePortableGrid = 0;
+                if (null != BeiBaoLogic.Instance && BeiBaoLogic.Instance.isOpen())
+                {
+                    BeiBaoLogic.Instance.ExpandGrid(opened);
+                }
             }
         });
         // A store's grids as they stand after an unlock (BagGridData): the role's record of them, and the element
@@ -100,6 +132,20 @@ public partial class PlayZone
                 packet.ShowOpenItem(DataHelperEx.BytesToObject<RedPacketPickData>(e.bytesData, 0, e.bytesData.Length));
             }
         });
+    }
+
+    /// <summary>
+    /// The grids a diamond unlock's answer opened past those open; the waiting sign goes, and too few diamonds show the
+    /// guide to them.
+    /// </summary>
+    private static int GridsOpened(MUSocketConnectEventArgs e, int open)
+    {
+        Super.HideNetWaiting();
+        if (Global.SafeConvertToInt32(e.fields[0]) == -2)
+        {
+            Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao);
+        }
+        return Global.SafeConvertToInt32(e.fields[0]) == 0 ? Global.SafeConvertToInt32(e.fields[2]) - open : 0;
     }
 
     private static void GuildRelations(MUSocketConnectEventArgs e, bool made)

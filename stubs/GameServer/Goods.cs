@@ -173,7 +173,7 @@ namespace ServerStandIn
         /// </summary>
         private static int FreeGrid(Store.Role role, Store.Goods goods, int site, int asked)
         {
-            int grids = site == Leader.BagSite ? role.BagNum : site == WarehouseSite ? Global.DefaultPortableGridNum : -1;
+            int grids = site == Leader.BagSite ? role.BagNum : site == WarehouseSite ? GridUnlock.PortableGrids(role) : -1;
             if (grids < 0)
             {
                 return asked;

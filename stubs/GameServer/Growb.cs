@@ -108,10 +108,15 @@ namespace ServerStandIn
         public int GalaxyCallMoney { get; set; }
 
         /// <summary>
-        /// The seconds played counted toward the bag's and the warehouse's next grids (RoleData.OpenGridTime), and the
-        /// grids unlocked of each element guard store (GridUnlock.cs).
+        /// The seconds played counted toward the bag's and the warehouse's next grids (RoleData.OpenGridTime,
+        /// OpenPortableGridTime), the warehouse's grids opened for diamonds, and the grids unlocked of each element guard
+        /// store (GridUnlock.cs).
         /// </summary>
         public long OpenGridTime { get; set; }
+
+        public long OpenPortableGridTime { get; set; }
+
+        public int PortableGridsOpened { get; set; }
 
         public Dictionary<int, int> UnlockedGrids { get; set; } = new Dictionary<int, int>();
 

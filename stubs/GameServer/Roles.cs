@@ -344,8 +344,9 @@ namespace ServerStandIn
                 data.ZhanHunSchemes[scheme] = new ZhanHunSchemeData { SchemeID = scheme, SkillIDs = keys };
             }
             GrowthSkills.FillBars(server.Store, role, data);
-            // The warehouse (its goods at Goods.WarehouseSite, listed when asked) has the client's default grids open.
-            data.MyPortableBagData = new PortableBagData { ExtGridNum = Global.DefaultPortableGridNum };
+            // The warehouse (its goods at Goods.WarehouseSite, listed when asked) has the client's default grids open and
+            // those opened for diamonds.
+            data.MyPortableBagData = new PortableBagData { ExtGridNum = GridUnlock.PortableGrids(role) };
             // The worn slots' records (EquipGridIndex 0 to Max-1): no forging, no enchantment yet.
             data.RoleEquipPartDataDic = new Dictionary<int, RoleEquipData>();
             for (int slot = 0; slot < (int)EquipGridIndex.Max; slot++)

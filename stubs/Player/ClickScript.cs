@@ -49,6 +49,8 @@
 //   mark NAME               log the life bar's style (Enemy: the enemy guild's mark) of the role of that name that
 //                           another player plays on the leader's map
 //   buffers                 log the leader's buffs (roleData.BufferDataList: id, type, seconds), which no window lists
+//   bag                     log the open grids of the bag and the warehouse (roleData.BagNum, ExtGridNum), which no
+//                           label shows
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -379,6 +381,9 @@ public class ClickScript : MonoBehaviour
                 {
                     Console.WriteLine("[ClickScript] buffer {0}, type {1}, {2} s", buffer.BufferID, buffer.BufferType, buffer.BufferSecs);
                 }
+                return true;
+            case "bag":
+                Console.WriteLine("[ClickScript] the bag's open grids {0}, the warehouse's {1}", AldaRix.GameEngine.Logic.Global.Data.roleData.BagNum, AldaRix.GameEngine.Logic.Global.Data.roleData.MyPortableBagData.ExtGridNum);
                 return true;
             case "quit":
                 Application.Quit();

@@ -63,6 +63,52 @@ namespace Game.Tests.World
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, false);
         }
 
+        // The bag's locked grid touched and its box's OK: the grid opened for the box's price (10 less the time played),
+        // the bag drawing its next locked grid after it; with too few diamonds the grid is refused, the guide to diamonds
+        // opens and the bag keeps its grids.
+        [Fact]
+        public void TheBagsNextGridIsOpenedForDiamondsAndRefusedWithTooFew()
+        {
+            Seed(m_Servers, "seed.joins.json");
+            Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
+            int diamonds = m_Servers.Store.Read(role, r => r.UserMoney);
+            int grids = Global.Data.roleData.BagNum;
+            SelroRel bag = Open<SelroRel>(E_UIWindows_Type.E_UIWindows_NewBackPack);
+            OpenTheUnlockBox(bag);
+            int cost = int.Parse(Text(bag, "OpenGrid/LblOpeningGridsCost"));
+
+            Press(Widget(bag, "OpenGrid/OpenGrid_Btn_OK"));
+
+            Assert.True(RunUntil(() => Global.Data.roleData.BagNum == grids + 1 && !Super.IsNetWaiting));
+            Assert.Equal(diamonds - cost, m_Servers.Store.Read(role, r => r.UserMoney));
+            Assert.Equal(grids + 1, Countdown(bag).backIndex);
+            m_Servers.Store.Change(role, r => r.UserMoney = 0);
+            OpenTheUnlockBox(bag);
+            Press(Widget(bag, "OpenGrid/OpenGrid_Btn_OK"));
+            Assert.True(RunUntil(() => Window<SelroRel>(E_UIWindows_Type.E_UIWindows_BaodianGuide).isOpen()));
+            Assert.Equal(grids + 1, Global.Data.roleData.BagNum);
+            m_Servers.Store.Change(role, r => r.UserMoney = diamonds);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_BaodianGuide, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewBackPack, false);
+        }
+
+        // The bag's first locked grid (the one showing the countdown), once drawn.
+        private static BackGroundDate Countdown(SelroRel bag)
+        {
+            BackGroundDate locked = null;
+            Assert.True(RunUntil(() => (locked = bag.aTmUIPanel.GetComponentsInChildren<BackGroundDate>().FirstOrDefault(b => b.GetComponentInChildren<UILabel>() != null && b.GetComponentInChildren<UILabel>().name == "OpenGridTime")) != null));
+            return locked;
+        }
+
+        // The countdown grid touched: its time asked, the unlock box open.
+        private static void OpenTheUnlockBox(SelroRel bag)
+        {
+            BackGroundDate locked = Countdown(bag);
+            Global.Data.OnLineTimeBagGrid = -1;
+            Press(locked.gameObject);
+            Assert.True(RunUntil(() => Global.Data.OnLineTimeBagGrid >= 0 && bag.aTmUIPanel.transform.Find("OpenGrid").gameObject.activeInHierarchy));
+        }
+
         // The soul stone inlaid in the guard's first attack slot; the next stone slot unlocked for its 100 diamonds, and
         // the one after refused by the client for want of them (the guide to diamonds, nothing sent); the stone's level
         // window raises it; the combination tab lists SoulStoneGroupProperty.xml's combination.
