@@ -171,12 +171,14 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 	}
 
 	/// <summary>
-	/// The feast's info (type:diamonds:guildID:joinsLeft:canJoin) reaches ShowPanelInfoByServerData.
+	/// The feast's info (type:diamonds:guildID:joinsLeft:canJoin) reaches ShowPanelInfoByServerData, the hold's answer
+	/// (result:type:canJoin) JuBanSuccess.
 	/// </summary>
 	protected override void RegisterSocketEvent()
 	{
 		base.RegisterSocketEvent();
 		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERYYANHUIINFO, e => ShowPanelInfoByServerData(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2]), Global.SafeConvertToInt32(e.fields[3]), Global.SafeConvertToInt32(e.fields[4])));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_APPLYYANHUI, e => JuBanSuccess(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt32(e.fields[2])));
 	}
 
 	/// <summary>

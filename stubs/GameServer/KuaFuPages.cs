@@ -11,9 +11,14 @@
 // and its guild's rank (0 and 0: the stand-in runs no tower fight, Holdings.cs), so no award is due (state 0) and a claim
 // is refused, 2 (NotGetAward). The cross-server arena's challenges (CMD_SPR_JINGJI_TIMES_KF roleID) and detail
 // (CMD_SPR_JINGJI_DETAIL_KF roleID:rankType) answer the arena's (Arena.cs: the zone's roles ranked, its free challenges
-// of the day), the settled award rank being the role's rank now. The cross-server siege's feast info (bare 731, named
-// CMD_SPR_QUERYYANHUIINFO, roleID:activityType) answers `type:diamonds:guildID:joinsLeft:canJoin`, none held (0:0:0:0:0:
-// the stand-in holds no cross-server feast), so each tier may be held.
+// of the day), the settled award rank being the role's rank now. The cross-server siege's feast: its hold (bare 730,
+// named CMD_SPR_APPLYYANHUI, roleID:type:onlyCheck:activityType), by a guild's leader while none is held that day, takes
+// the tier's cost (Config/GleeFeastAward.xml's ConductBindJinBi of that ID, the bound gold the page shows, Money1) and
+// keeps the feast (SocialWorld.SiegeFeast); answered `result:type:canJoin`, 0, or -1 not a guild's leader, -2 held that
+// day, -3 no such tier (no row in it or KuaFuGleeFeastAward.xml), -4 too little bound gold. Its info (bare 731, named
+// CMD_SPR_QUERYYANHUIINFO, roleID:activityType) answers `type:diamonds:guildID:joinsLeft:canJoin`: the tier held that
+// day (0:0:0:0:0 for none, so each tier may be held), no diamonds earned (no join is answered here), the holder's
+// guild, the tier's SumNum joins and whether the role may join it (1, but 0 for its holder).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +29,20 @@ using Server.Data;
 
 namespace ServerStandIn
 {
+    /// <summary>
+    /// The cross-server siege's feast held: the day (yyyy-MM-dd), its tier, its holder and the holder's guild.
+    /// </summary>
+    public sealed class SiegeFeast
+    {
+        public string Day { get; set; }
+
+        public int Type { get; set; }
+
+        public int RoleID { get; set; }
+
+        public int GuildID { get; set; }
+    }
+
     public sealed class KuaFuPages : ICommandArea
     {
         private const int HegemonyTeam = 8400;
@@ -36,6 +55,11 @@ namespace ServerStandIn
         private const int BabelClaim = 1;
         private const int BabelNotDue = 2;
         private const int CastleFeast = 4;
+        private const int GuildLeader = 1;
+        private const int NotLeader = -1;
+        private const int FeastHeld = -2;
+        private const int NoTier = -3;
+        private const int TooLittleGold = -4;
 
         public void Register(CommandTable table)
         {
@@ -45,6 +69,7 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_GET_BABELTOWER_GET_AWARD, BabelAward);
             table.Add(TCPGameServerCmds.CMD_SPR_JINGJI_TIMES_KF, ArenaTimes);
             table.Add(TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL_KF, ArenaDetail);
+            table.Add(TCPGameServerCmds.CMD_SPR_APPLYYANHUI, HoldFeast);
             table.Add(TCPGameServerCmds.CMD_SPR_QUERYYANHUIINFO, FeastInfo);
         }
 
@@ -171,12 +196,57 @@ namespace ServerStandIn
             connection.SendProto(TCPGameServerCmds.CMD_SPR_JINGJI_DETAIL_KF, Arena.Ranked(connection.Server.Store, role));
         }
 
+        /// <summary>
+        /// The feast held today, or null.
+        /// </summary>
+        private static SiegeFeast Today(SocialWorld world)
+        {
+            return world.SiegeFeast != null && world.SiegeFeast.Day == DateTime.Now.ToString("yyyy-MM-dd") ? world.SiegeFeast : null;
+        }
+
+        private static void HoldFeast(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            int type = request.IntField(1);
+            if (role == null || request.IntField(3) != CastleFeast)
+            {
+                return;
+            }
+            XElement tier = ConfigRows.Row("Config/GleeFeastAward.xml", "YanHui", type);
+            int code = connection.Server.Store.ChangeSocial(world =>
+            {
+                if (role.Social.GuildID <= 0 || role.Social.ZhiWu != GuildLeader)
+                {
+                    return NotLeader;
+                }
+                if (Today(world) != null)
+                {
+                    return FeastHeld;
+                }
+                if (tier == null || ConfigRows.Row("KuaFuGleeFeastAward.xml", "YanHui", type) == null)
+                {
+                    return NoTier;
+                }
+                if (!Award.Take(role, 1, ConfigRows.Int(tier, "ConductBindJinBi")))
+                {
+                    return TooLittleGold;
+                }
+                world.SiegeFeast = new SiegeFeast { Day = DateTime.Now.ToString("yyyy-MM-dd"), Type = type, RoleID = role.RoleID, GuildID = role.Social.GuildID };
+                return 0;
+            });
+            connection.Send(TCPGameServerCmds.CMD_SPR_APPLYYANHUI, string.Join(":", code, type, 0));
+        }
+
         private static void FeastInfo(Connection connection, Request request)
         {
-            if (Leader.Of(connection, request) != null && request.IntField(1) == CastleFeast)
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null || request.IntField(1) != CastleFeast)
             {
-                connection.Send(TCPGameServerCmds.CMD_SPR_QUERYYANHUIINFO, "0:0:0:0:0");
+                return;
             }
+            SiegeFeast feast = connection.Server.Store.ChangeSocial(Today);
+            XElement tier = feast != null ? ConfigRows.Row("KuaFuGleeFeastAward.xml", "YanHui", feast.Type) : null;
+            connection.Send(TCPGameServerCmds.CMD_SPR_QUERYYANHUIINFO, feast == null ? "0:0:0:0:0" : string.Join(":", feast.Type, 0, feast.GuildID, ConfigRows.Int(tier, "SumNum"), feast.RoleID == role.RoleID ? 0 : 1));
         }
     }
 }

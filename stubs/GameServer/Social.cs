@@ -120,6 +120,11 @@ namespace ServerStandIn
         /// The wars declared and the alliances made between two guilds (GuildRelations.cs).
         /// </summary>
         public List<GuildRelation> Relations { get; set; } = new List<GuildRelation>();
+
+        /// <summary>
+        /// The cross-server siege's feast last held (KuaFuPages.cs).
+        /// </summary>
+        public SiegeFeast SiegeFeast { get; set; }
     }
 
     /// <summary>

@@ -172,6 +172,33 @@ namespace Game.Tests.KuaFu
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();
         }
 
+        // The siege's feast held by a guild's leader: with no tier chosen the page refuses the hold; tier 1 chosen, it is
+        // held for its 1000 bound gold (GleeFeastAward's ConductBindJinBi) and the page, opened again, shows it held.
+        [Fact]
+        public void TheSiegesFeastIsHeldByAGuildsLeaderForItsTiersCost()
+        {
+            InGuild();
+            m_World.Store.ChangeSocial(world => world.SiegeFeast = null);
+            m_World.Store.Change(m_World.Store.Find(Global.Data.RoleID), r => r.Money1 = 1500);
+            Card<KuaFuCastleWarUILogic>(130101, E_UIWindows_Type.E_UIWindow_RubiksCube_CastleWarUI);
+            Press("CastleWarUIEatSprite");
+            Opened<KuaFuCastleWarEatUILogic>(E_UIWindows_Type.E_UIWindow_RubiksCube_CastleWarEatUI);
+            Assert.True(RunUntil(() => Text("CastleWarEatBtnGet") == "STR_JUBAN194"));
+            Press("CastleWarEatBtnGet");
+            Assert.True(RunUntil(() => Hint() == "STR_QINGXIANXUANZHONGYIGE5015"));
+
+            Press("CastleWarTipItem1/tween");
+            Press("CastleWarEatBtnGet");
+
+            Assert.True(RunUntil(() => Text("CastleWarEatBtnGet") == "STR_YIJUBAN5017" && Global.Data.roleData.Money1 == 500));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_RubiksCube_CastleWarEatUI, false);
+            Press("CastleWarUIEatSprite");
+            Opened<KuaFuCastleWarEatUILogic>(E_UIWindows_Type.E_UIWindow_RubiksCube_CastleWarEatUI);
+            Assert.True(RunUntil(() => Text("CastleWarEatBtnGet") == "STR_YIJUBAN5017"));
+            m_World.Store.ChangeSocial(world => world.SiegeFeast = null);
+            GameUIFrameLogic.GetInstance().CloseAllUIInStack();
+        }
+
         // A merged-server page of the container, by its FuLiTab tab.
         private static T MergedPage<T>(int tab, E_UIWindows_Type type) where T : SelroRel
         {

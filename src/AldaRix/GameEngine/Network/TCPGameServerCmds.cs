@@ -842,7 +842,8 @@ namespace AldaRix.GameEngine.Network
         CMD_SPR_GETKUAFUSHOPITEMS = 1965,
         CMD_SPR_BUYKUAFUSHOPITEM = 1966,
         CMD_SPR_CLICKYANHUINPC = 734,
-        // The feast's info (the cross-server siege's feast window asks it), sent as a bare number.
+        // The feast's hold and info (the cross-server siege's feast window asks them), sent as bare numbers.
+        CMD_SPR_APPLYYANHUI = 730,
         CMD_SPR_QUERYYANHUIINFO = 731,
         // The travel exchange's bare numbers (TCPGame.SendRequestQJZLQuery, SendRequestQJZLItem).
         CMD_SPR_QJZL_QUERY = 3004,
