@@ -945,6 +945,9 @@ public partial class PlayZone
             case MoneyTypes.ShengWang:
                 Global.Data.roleData.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = (int)value;
                 break;
+            case MoneyTypes.ZhanGong:
+                Global.Data.roleData.BangGong = (int)value;
+                break;
             default:
                 return;
         }
