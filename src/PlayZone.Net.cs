@@ -340,8 +340,6 @@ public partial class PlayZone
 
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_MERGESERVER_INFOS, HeFuRecordUpManager.CMD_SPR_MERGESERVER_INFOS_DownMsg);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_MERGESERVER_AWARD, HeFuRecordUpManager.CMD_SPR_MERGESERVER_AWARD_DownMsg);
-        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SIR_GET_GOODS_INFO, PrivilegeMallManager.ReturnHeFuHuoDongStoreItemBuyInfo);
-        RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_SIR_BUY_GOODS, PrivilegeMallManager.ReturnHeFuHuoDongStoreBuyItem);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_CG_HEFUSTORE_BUY_GOODS, HeFuRecordUpManager.ReturnHeFuHuoDongStoreBuyItem);
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_CG_GET_HEFUSTORE_GOODS_INFO, HeFuRecordUpManager.ReturnHeFuHuoDongStoreItemBuyInfo);
 
