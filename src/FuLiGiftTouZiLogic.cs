@@ -10,13 +10,15 @@ using AldaRix.Common;
 
 public class FuLiGiftTouZiLogic : SelroRel {
 	/// <summary>
-	/// 注册网络通信处理函数: the investment info and the answer to buying one reach the window while it is open.
+	/// 注册网络通信处理函数: the investment info, the answer to buying one and a return's claim (touType:awardId) reach
+	/// the window while it is open.
 	/// </summary>
 	protected override void RegisterSocketEvent()
 	{
 		base.RegisterSocketEvent();
 		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_QUERY_INVEST_FANLI, e => OnQueryInfo(DataHelperEx.BytesToObject<InvestInfo>(e.bytesData, 0, e.bytesData.Length)));
 		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_BUY_INVEST_FANLI, e => OnBuyInfo(Global.SafeConvertToInt32(e.fields[0])));
+		RegisterObserver((int)TCPGameServerCmds.CMD_SPR_GET_INVEST_FANLI_AWARD, e => OnGetAwardInfo(Global.SafeConvertToInt32(e.fields[0]), Global.SafeConvertToInt32(e.fields[1])));
 	}
 
 

@@ -117,6 +117,14 @@ namespace ServerStandIn
         public List<int> PowerGifts { get; set; } = new List<int>();
 
         public Dictionary<int, int> TravelExchanges { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
+        /// The special packs bought (TeHuiGift IDs), and the funds bought (by FundSet's PageID) with their returns
+        /// claimed (bit n for Fund row n).
+        /// </summary>
+        public List<int> PacksBought { get; set; } = new List<int>();
+
+        public Dictionary<int, int> Funds { get; set; } = new Dictionary<int, int>();
     }
 
     public static class Award

@@ -534,7 +534,7 @@ namespace ServerStandIn
                     connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, string.Join(":", type, states("Config/FuLi/LeiJiChongZhi.xml"), charged));
                     break;
                 case WelfareTabs.TeHuiPacks:
-                    connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, WelfareTabs.PackStates());
+                    connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, connection.Server.Store.Read(role, WelfareTabs.PackStates));
                     break;
                 default:
                     connection.Server.Log("{0} -> {1}: activity type {2} not kept, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), type);

@@ -14,10 +14,16 @@
 // CMD_SPR_QJZL_ITEM roleID:ID) takes the row's ConsumeGoods from the bag and gives its Goods, up to Quantityl times,
 // and answers ID:count (the count unchanged when it is refused).
 // The special packs (Config/ChongZhiFuLi/TeHuiGift.xml, activity type 18) and the fund (FundSet.xml, Fund.xml) are
-// paid, and no payment is ever made here: the packs' states (CMD_SPR_QUERY_PAYACTIVE_INFO roleID:18, Welfare.cs)
-// answer 18:states, 0 (not bought) for each, and a pack's buy (CMD_SPR_GET_PAYACTIVE_AWARD roleID:18:id) answers them
-// again; the fund's info (CMD_SPR_QUERY_INVEST_FANLI) answers an InvestInfo with no fund bought, and its buy and award
-// (CMD_SPR_BUY_INVEST_FANLI, CMD_SPR_GET_INVEST_FANLI_AWARD) are not answered.
+// sold for the game's diamonds. The packs' states (CMD_SPR_QUERY_PAYACTIVE_INFO roleID:18, Welfare.cs) answer 18:states,
+// in the rows' order, 2 bought and 0 not; a pack's buy (CMD_SPR_GET_PAYACTIVE_AWARD roleID:18:id), once a role, takes
+// its CostYuanBao diamonds and gives its GoodsOne and GoodsTwo goods (refused, nothing taken, when bought already, the
+// diamonds short or the bag full), answering the states again. The fund's info (CMD_SPR_QUERY_INVEST_FANLI) answers an
+// InvestInfo of the funds bought (by FundSet's PageID: bit n of getRewardFlag for Fund row n claimed, rewardValue the
+// RewardCount claimed); a buy (CMD_SPR_BUY_INVEST_FANLI roleID:page), once, takes the FundSet row's Price in diamonds at
+// its MinVip and answers the page; a return (CMD_SPR_GET_INVEST_FANLI_AWARD roleID:page:id) of a fund bought, its Fund
+// row's GoalType the page and its GoalNum reached (1: "changeLife,level" by the role's level, 2: the days since the role
+// was made, the first day 1), gives its RewardCount (RewardType 1 bound diamonds, as the window shows it, another a
+// currency of that type) once and answers page:id. A refused buy or return is logged and not answered.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,6 +38,9 @@ namespace ServerStandIn
     {
         public const int TeHuiPacks = 18;
 
+        private const int Diamonds = 40;
+        private const int BoundDiamonds = 50;
+
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_SPR_GETTOTALLOGINAWARD, NineDayClaim);
@@ -41,8 +50,8 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_QJZL_ITEM, TravelExchange);
             table.Add(TCPGameServerCmds.CMD_SPR_GET_PAYACTIVE_AWARD, PackBuy);
             table.Add(TCPGameServerCmds.CMD_SPR_QUERY_INVEST_FANLI, FundInfo);
-            table.Add(TCPGameServerCmds.CMD_SPR_BUY_INVEST_FANLI, Unpaid);
-            table.Add(TCPGameServerCmds.CMD_SPR_GET_INVEST_FANLI_AWARD, Unpaid);
+            table.Add(TCPGameServerCmds.CMD_SPR_BUY_INVEST_FANLI, FundBuy);
+            table.Add(TCPGameServerCmds.CMD_SPR_GET_INVEST_FANLI_AWARD, FundClaim);
         }
 
         private static List<XElement> NineDayRows()
@@ -175,17 +184,23 @@ namespace ServerStandIn
             connection.Send(TCPGameServerCmds.CMD_SPR_QJZL_ITEM, id + ":" + count);
         }
 
-        /// <summary>
-        /// The special packs' states, a 0 (not bought) for each of TeHuiGift's packs.
-        /// </summary>
-        public static string PackStates()
+        private static List<XElement> Packs()
         {
-            return TeHuiPacks + ":" + string.Join(",", ConfigRows.Rows("Config/ChongZhiFuLi/TeHuiGift.xml", "Gift").Select(g => 0));
+            return ConfigRows.Rows("Config/ChongZhiFuLi/TeHuiGift.xml", "Gift");
+        }
+
+        /// <summary>
+        /// The special packs' states, in TeHuiGift's order: 2 bought, 0 not; under the store's lock.
+        /// </summary>
+        public static string PackStates(Store.Role role)
+        {
+            return TeHuiPacks + ":" + string.Join(",", Packs().Select(g => role.Events.PacksBought.Contains(ConfigRows.Int(g, "ID")) ? 2 : 0));
         }
 
         private static void PackBuy(Connection connection, Request request)
         {
-            if (Leader.Of(connection, request) == null)
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
             {
                 return;
             }
@@ -194,21 +209,110 @@ namespace ServerStandIn
                 connection.Server.Log("{0} -> {1}: activity type {2} not kept, not answered", connection.Remote, CommandTable.NameOf(request.CmdId), request.IntField(1));
                 return;
             }
-            connection.Server.Log("{0} -> {1}: a paid pack, not bought (no payment is made here)", connection.Remote, CommandTable.NameOf(request.CmdId));
-            connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, PackStates());
+            int id = request.IntField(2);
+            XElement row = Packs().FirstOrDefault(g => ConfigRows.Int(g, "ID") == id);
+            List<Seed.SeedGoods> goods = ConfigRows.Goods(ConfigRows.Str(row, "GoodsOne")).Concat(ConfigRows.Goods(ConfigRows.Str(row, "GoodsTwo"))).ToList();
+            List<Store.Goods> added = new List<Store.Goods>();
+            string states = null;
+            GameServers server = connection.Server;
+            server.Store.Change(role, r =>
+            {
+                if (row != null && !r.Events.PacksBought.Contains(id) && Award.HasRoom(r, goods.Count) && Award.Take(r, Diamonds, ConfigRows.Int(row, "CostYuanBao")))
+                {
+                    r.Events.PacksBought.Add(id);
+                    added = Award.Give(server.Store, r, goods);
+                }
+                states = PackStates(r);
+            });
+            Award.Send(connection, added);
+            connection.Send(TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, states);
         }
 
         private static void FundInfo(Connection connection, Request request)
         {
-            if (Leader.Of(connection, request) != null)
+            Store.Role role = Leader.Of(connection, request);
+            if (role != null)
             {
-                connection.SendProto(TCPGameServerCmds.CMD_SPR_QUERY_INVEST_FANLI, new InvestInfo { InvestDic = new Dictionary<int, investDate>() });
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_QUERY_INVEST_FANLI, connection.Server.Store.Read(role, r => new InvestInfo
+                {
+                    InvestDic = r.Events.Funds.ToDictionary(f => f.Key, f => new investDate
+                    {
+                        getRewardFlag = f.Value,
+                        rewardValue = ConfigRows.Rows("Config/ChongZhiFuLi/Fund.xml", "Fund").Where(g => ConfigRows.Int(g, "GoalType") == f.Key && (f.Value >> ConfigRows.Int(g, "ID") & 1) == 1).Sum(g => ConfigRows.Int(g, "RewardCount")),
+                    }),
+                }));
             }
         }
 
-        private static void Unpaid(Connection connection, Request request)
+        private static void FundBuy(Connection connection, Request request)
         {
-            connection.Server.Log("{0} -> {1}: the fund is paid and none is bought here, not answered", connection.Remote, CommandTable.NameOf(request.CmdId));
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int page = request.IntField(1);
+            XElement row = ConfigRows.Row("Config/ChongZhiFuLi/FundSet.xml", "FundSet", page, "PageID");
+            bool bought = false;
+            connection.Server.Store.Change(role, r =>
+            {
+                bought = row != null && !r.Events.Funds.ContainsKey(page) && Vip.Level(r.Events.VipExp) >= ConfigRows.Int(row, "MinVip") && Award.Take(r, Diamonds, ConfigRows.Int(row, "Price"));
+                if (bought)
+                {
+                    r.Events.Funds[page] = 0;
+                }
+            });
+            if (!bought)
+            {
+                connection.Server.Log("{0} -> {1}: fund {2} not bought (no row, bought already, the VIP level or the diamonds short), not answered", connection.Remote, CommandTable.NameOf(request.CmdId), page);
+                return;
+            }
+            connection.Send(TCPGameServerCmds.CMD_SPR_BUY_INVEST_FANLI, page.ToString());
+        }
+
+        /// <summary>
+        /// Whether the role reaches a Fund row's GoalNum, under the store's lock.
+        /// </summary>
+        private static bool FundReached(Store.Role role, XElement row)
+        {
+            string[] goal = ConfigRows.Str(row, "GoalNum").Split(',');
+            int a, b;
+            if (ConfigRows.Int(row, "GoalType") == 1 && goal.Length == 2 && int.TryParse(goal[0], out a) && int.TryParse(goal[1], out b))
+            {
+                return role.Level >= a * 10000 + b;
+            }
+            DateTime made = DateTimeOffset.FromUnixTimeSeconds(role.RegTime).LocalDateTime.Date;
+            return ConfigRows.Int(row, "GoalType") == 2 && int.TryParse(goal[0], out a) && (DateTime.Now.Date - made).TotalDays + 1 >= a;
+        }
+
+        private static void FundClaim(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            int page = request.IntField(1);
+            int id = request.IntField(2);
+            XElement row = ConfigRows.Row("Config/ChongZhiFuLi/Fund.xml", "Fund", id);
+            int rewardType = ConfigRows.Int(row, "RewardType");
+            bool claimed = false;
+            connection.Server.Store.Change(role, r =>
+            {
+                int flags;
+                if (row != null && ConfigRows.Int(row, "GoalType") == page && id >= 0 && id < 31 && r.Events.Funds.TryGetValue(page, out flags) && (flags >> id & 1) == 0
+                    && FundReached(r, row) && GrowthSynthesis.ChangeMoney(r, rewardType == 1 ? BoundDiamonds : rewardType, ConfigRows.Int(row, "RewardCount")))
+                {
+                    r.Events.Funds[page] = flags | 1 << id;
+                    claimed = true;
+                }
+            });
+            if (!claimed)
+            {
+                connection.Server.Log("{0} -> {1}: return {2} of fund {3} not claimed (not bought, not reached or claimed), not answered", connection.Remote, CommandTable.NameOf(request.CmdId), id, page);
+                return;
+            }
+            connection.Send(TCPGameServerCmds.CMD_SPR_GET_INVEST_FANLI_AWARD, page + ":" + id);
         }
     }
 }
