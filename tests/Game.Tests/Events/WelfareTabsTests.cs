@@ -152,27 +152,116 @@ namespace Game.Tests.Events
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
         }
 
+        // Issue 79: the special packs are sold for the game's diamonds: the first (100 diamonds, goods 2001 x5) confirmed,
+        // its diamonds taken, its goods given and it shows bought.
         [Fact]
-        public void TheSpecialPacksShowNoneBought()
+        public void ASpecialPackIsBoughtForItsDiamondsAndGivesItsGoods()
         {
             Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
             FuLiGiftTeHuiLogic packs = Tab<FuLiGiftTeHuiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui);
+            // The states come by the boxes' places (0 the first); before them the list holds the packs' IDs.
+            Assert.True(RunUntil(() => packs.FuLiGiftTeHuiItemDataList.ContainsKey(0) && ShownSoon("UpGrid/1/BtnZhiGou")));
+            int diamonds = Global.Data.roleData.UserMoney;
+            int held = Held(2001);
 
-            Assert.True(RunUntil(() => packs.FuLiGiftTeHuiItemDataList.Count == 2));
-            Assert.All(packs.FuLiGiftTeHuiItemDataList.Values, state => Assert.Equal(0, state));
+            Press("UpGrid/1/BtnZhiGou");
+            Assert.True(ShownSoon("Msgbox/BtnOk"));
+            Press("Msgbox/BtnOk");
+
+            Assert.True(RunUntil(() => packs.FuLiGiftTeHuiItemDataList[0] == 2 && ShownSoon("UpGrid/1/yiwancheng") && Held(2001) == held + 5));
+            Assert.Equal(diamonds - 100, Global.Data.roleData.UserMoney);
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
         }
 
+        // Issue 79: the level fund is sold for its 500 diamonds; its return, the role's level 10 reached, is then claimed
+        // (CMD_SPR_GET_INVEST_FANLI_AWARD, taken by OnGetAwardInfo): 100 bound diamonds, 20% of the price.
         [Fact]
-        public void TheFundShowsNoneBought()
+        public void TheFundIsBoughtForItsDiamondsAndAReturnClaimed()
         {
             Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiGiftTouZiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
-
             Assert.True(RunUntil(() => Text("nobuy") == "STR_NINHUANWEIGOUMAITOU6017"));
+            int diamonds = Global.Data.roleData.UserMoney;
+            int bound = Global.Data.roleData.Gold;
+
+            Press("FuLiPartTouZiPart/BtnGet");
+            Assert.True(RunUntil(() => Text("nobuy") == string.Empty && Enabled("TouZiBtnGet")));
+            Assert.Equal(diamonds - 500, Global.Data.roleData.UserMoney);
+            Press("TouZiBtnGet");
+
+            Assert.True(RunUntil(() => ShownSoon("yiwanchengLabel") && Global.Data.roleData.Gold == bound + 100 && Text("yilingqufanliNum") == "20%"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
+        }
+    }
+
+    // Issue 79: the fund pressed with too few diamonds (400 of its 500) is refused by the stand-in, which answers
+    // nothing: the diamonds stay and the fund, asked again, is still unbought.
+    public class FundTooFewDiamondsTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_Servers;
+
+        public FundTooFewDiamondsTests(InWorld servers)
+        {
+            m_Servers = servers;
+            m_Servers.Seed = new Seed { Level = 10, UserMoney = 400 };
+        }
+
+        [Fact]
+        public void TheFundIsLeftUnboughtWithTooFewDiamonds()
+        {
+            m_Servers.EnterWorld();
+            CopiesTests.Open<FuLiPartLogic>(E_UIWindows_Type.E_UIWindow_FuLiLogic);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiMeiRi, false);
+            CopiesTests.Open<FuLiGiftTouZiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
+            Assert.True(RunUntil(() => Text("nobuy") == "STR_NINHUANWEIGOUMAITOU6017"));
+            ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
+            m_Servers.Servers.Output = lines.Enqueue;
+
+            Press("FuLiPartTouZiPart/BtnGet");
+
+            Assert.True(RunUntil(() => lines.Any(l => l.Contains("CMD_SPR_BUY_INVEST_FANLI: fund 1 not bought"))));
+            m_Servers.Servers.Output = null;
+            Assert.Equal(400, Global.Data.roleData.UserMoney);
+            Assert.True(ShownSoon("FuLiPartTouZiPart/BtnGet"));
+            CopiesTests.Open<FuLiGiftTouZiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
+            Assert.True(RunUntil(() => Text("nobuy") == "STR_NINHUANWEIGOUMAITOU6017" && ShownSoon("FuLiPartTouZiPart/BtnGet")));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
+        }
+    }
+
+    // Issue 79, item 1: the merit a donation gives and a raise takes is told (CMD_SPR_MONEYCHANGE, MoneyTypes.ZhanGong)
+    // and taken into RoleData.BangGong: the top bar shows it after each donation, and the raise the seed's 35 merit
+    // lacked (50) is sent once two donations (10 each) have brought it to 55, without a new sign-in.
+    public class GuildMeritTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_Servers;
+
+        public GuildMeritTests(InWorld servers)
+        {
+            m_Servers = servers;
+            m_Servers.Seed = new Seed { Level = 10, Money1 = 5000, GuildSkills = new GuildSkills.SeedPart { Guild = "Keepers", BangGong = 35 } };
+        }
+
+        [Fact]
+        public void TheMeritOfTheDonationsIsShownAndLetsTheRaiseGo()
+        {
+            m_Servers.EnterWorld();
+            CopiesTests.Open<FightTeamDonateLogic>(E_UIWindows_Type.E_UIWindows_FightTeamDonate);
+
+            Press("Btn_JuanXian_1");
+            Assert.True(RunUntil(() => Text("XiaoHaoHuoBi_Label") == "45"));
+            Press("Btn_JuanXian_1");
+            Assert.True(RunUntil(() => Text("XiaoHaoHuoBi_Label") == "55"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_FightTeamDonate, false);
+            CopiesTests.Open<FightTeamSkillDetailUILogic>(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI);
+            Press("UP_Button");
+
+            Assert.True(RunUntil(() => Text("SkillLevelLabel") == "STR_JI1986 2" && Global.Data.roleData.BangGong == 5));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI, false);
         }
     }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using AldaRix.GameEngine.Network;
@@ -130,6 +131,37 @@ namespace Game.Tests.Network
                     window.Close();
                     AldaRix.GameEngine.GameUIFrameLogic.GetInstance().Add(signIn);
                 }
+            }
+        }
+
+        // Issue 79: the play zone's registrations, made as the world first starts (InitPlayZone), take each command
+        // once: the privilege mall's two answers were registered twice, and the second of each was refused and logged
+        // ("指令已有处理"). The registrations once a process are made anew here into a fresh handler table, then the
+        // game's table is put back.
+        [Fact]
+        public void ThePlayZoneRegistersEachCommandOnce()
+        {
+            using (World world = new World())
+            {
+                FieldInfo table = typeof(GameSocketCenterManager).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
+                FieldInfo registered = typeof(PlayZone).GetField("m_SocketEventsRegistered", BindingFlags.NonPublic | BindingFlags.Static);
+                object kept = table.GetValue(null);
+                TextWriter err = Console.Error;
+                StringWriter log = new StringWriter();
+                table.SetValue(null, null);
+                registered.SetValue(null, false);
+                Console.SetError(log);
+                try
+                {
+                    PlayZone.GetInstance().InitPlayZone();
+                }
+                finally
+                {
+                    Console.SetError(err);
+                    table.SetValue(null, kept);
+                    registered.SetValue(null, true);
+                }
+                Assert.DoesNotContain("指令已有处理", log.ToString());
             }
         }
 
