@@ -1022,6 +1022,8 @@ public static readonly string TITLE_NORMAL_SPRITENAME = "ZhiYeZhuangShiKuang";  
                     KuaFuLoginManager.OnChangeServerComplete();
                     GameInstance.Game.CurrentSession.roleData = roleData;
                     PlayZone.TakeStarMarks(roleData);
+                    PetDataController.SetTuJian();
+                    Global.ClearTuJian();
                     //请求对时
                     GameInstance.Game.TimeSynchronization();
                     GoodsManager.GetUsingGoodsDataList();
