@@ -945,6 +945,9 @@ public partial class PlayZone
             case MoneyTypes.ShengWang:
                 Global.Data.roleData.RoleCommonUseIntPamams[(int)RoleCommonUseIntParamsIndexs.ShengWang] = (int)value;
                 break;
+            case (MoneyTypes)AldaRix.GameEngine.CostType.PetFenMo:
+                Global.Data.roleData.ElementPowderMoney = (int)value;
+                break;
             default:
                 return;
         }

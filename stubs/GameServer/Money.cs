@@ -1,8 +1,9 @@
 // Stand-in for the game's servers: the change of a playing role's money told to its client (CMD_SPR_MONEYCHANGE,
-// roleID:moneyType:value with the type by MoneyTypes), for the four moneys RoleData carries and the reputation (its
-// common value ShengWang): whatever area's command changed them (a cost, a gain, a sale, a buy from another role), the
-// value is told before the command's next answer goes out (a window redrawn on the answer compares the money after the
-// change), and after the command.
+// roleID:moneyType:value with the type by MoneyTypes), for the four moneys RoleData carries, the reputation (its
+// common value ShengWang) and the element heart's powder (ElementPowderMoney; 127, the heart page's CostType.PetFenMo):
+// whatever area's command changed them (a cost, a gain, a sale, a buy from another role), the value is told before the
+// command's next answer goes out (a window redrawn on the answer compares the money after the change), and after the
+// command.
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
@@ -12,9 +13,9 @@ namespace ServerStandIn
     public static class Money
     {
         /// <summary>
-        /// The money types of MoneyTypes that RoleData carries: Money1, YinLiang, UserMoney, Gold; and ShengWang.
+        /// The money types of MoneyTypes that RoleData carries: Money1, YinLiang, UserMoney, Gold; ShengWang and the powder.
         /// </summary>
-        private static readonly int[] s_Types = { 1, 8, 40, 50, 113 };
+        private static readonly int[] s_Types = { 1, 8, 40, 50, 113, 127 };
 
         /// <summary>
         /// The money last told, by role id, while this thread serves a command (Watch); null on other threads.
@@ -33,7 +34,7 @@ namespace ServerStandIn
                 Store.Role role = c.RoleID >= 0 ? server.Store.Find(c.RoleID) : null;
                 if (null != role)
                 {
-                    money[role.RoleID] = server.Store.Read(role, r => new long[] { r.Money1, r.YinLiang, r.UserMoney, r.Gold, r.Growb.ShengWang });
+                    money[role.RoleID] = server.Store.Read(role, r => new long[] { r.Money1, r.YinLiang, r.UserMoney, r.Gold, r.Growb.ShengWang, r.Growb.ElementPowder });
                 }
             }
             return money;
