@@ -1,10 +1,12 @@
-// Stand-in for the game's servers: the element spirits' grades (issue 71). The list (CMD_ElEMENT_SPRITE_LIST, asked
-// and told as the role enters its map) gives each element of Config/YuanSuZhiLingWeiZhi.xml at the grade the store
-// keeps (1 until raised), at level 1. A grade up (CMD_ElEMENT_SPRITE_UPGRADE ElementSpriteUpgradeReqProto, type 2)
-// takes the next grade's row (Config/JiChuLingShengJie.xml, ShengLingShengJie.xml for element 6): the grade its
-// JieShuXianZhi names, the level its LevelXianZhi names (Config/JiChuLingLevelUp.xml's Level of level 1), its CaiLiaoCost
-// goods and its JinBiCost gold (Money1, as the window's check reads it); answered ElementSpriteUpgradeRepProto with the
-// grade and level, else ElementSprite_Error's codes. The level up (type 1) is not answered here: ES_Parameter_Error.
+// Stand-in for the game's servers: the element spirits' grades and levels (issue 71, issue 78). The list
+// (CMD_ElEMENT_SPRITE_LIST, asked and told as the role enters its map) gives each element of
+// Config/YuanSuZhiLingWeiZhi.xml at the grade and level the store keeps (1 and 1 until raised). An upgrade
+// (CMD_ElEMENT_SPRITE_UPGRADE ElementSpriteUpgradeReqProto) reads Config/JiChuLing*.xml, ShengLing*.xml for element 6:
+// a level up (type 1) takes the next level's row of LevelUp.xml (ID the level), which must stand in the spirit's grade
+// (JieShuXianZhi); a grade up (type 2) takes the next grade's row of ShengJie.xml: the grade its JieShuXianZhi names,
+// the level its LevelXianZhi names (the Level of the spirit's level row). Either takes the row's CaiLiaoCost goods and
+// its JinBiCost gold (Money1, as the window's check reads it) and answers ElementSpriteUpgradeRepProto with the grade
+// and level, else ElementSprite_Error's codes, nothing taken.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -19,11 +21,13 @@ namespace ServerStandIn
         private const int Succeed = 0;
         private const int GradeWrong = 2;
         private const int LevelWrong = 3;
+        private const int MaxLevel = 5;
         private const int MaxGrade = 6;
         private const int LackGoods = 11;
         private const int LackMoney = 12;
         private const int ParameterError = 14;
 
+        private const int LevelUp = 1;
         private const int GradeUp = 2;
         private const int Boss = 6;
 
@@ -41,14 +45,14 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// Each element at its grade, level 1.
+        /// Each element at its grade and level.
         /// </summary>
         public static ElementSpriteDataListProto List(Store store, Store.Role role)
         {
             return store.Read(role, r => new ElementSpriteDataListProto
             {
                 list = Growb.Rows("Config/YuanSuZhiLingWeiZhi.xml").Select(x => Growb.Int(x, "ID"))
-                    .Select(id => new ElementSpriteData { elementId = id, jieshu = Grade(r, id), totalLevel = 1 }).ToList(),
+                    .Select(id => new ElementSpriteData { elementId = id, jieshu = Grade(r, id), totalLevel = Level(r, id) }).ToList(),
             });
         }
 
@@ -56,6 +60,12 @@ namespace ServerStandIn
         {
             int grade;
             return role.Growb.SpiritGrades.TryGetValue(element, out grade) ? grade : 1;
+        }
+
+        private static int Level(Store.Role role, int element)
+        {
+            int level;
+            return role.Growb.SpiritLevels.TryGetValue(element, out level) ? level : 1;
         }
 
         private static void Upgrade(Connection connection, Request request)
@@ -66,44 +76,60 @@ namespace ServerStandIn
             {
                 return;
             }
-            ElementSpriteUpgradeRepProto answer = new ElementSpriteUpgradeRepProto { elementId = ask.ElementId, level = 1 };
+            ElementSpriteUpgradeRepProto answer = new ElementSpriteUpgradeRepProto { elementId = ask.ElementId };
             List<SCModGoods> changes = null;
             connection.Server.Store.Change(role, r =>
             {
                 int grade = Grade(r, ask.ElementId);
+                int have = Level(r, ask.ElementId);
                 answer.jieshu = grade;
+                answer.level = have;
                 string file = ask.ElementId == Boss ? "ShengLing" : "JiChuLing";
                 XElement next = Growb.Rows("Config/" + file + "ShengJie.xml").FirstOrDefault(x => Growb.Int(x, "ID") == grade + 1);
-                XElement level = Growb.Rows("Config/" + file + "LevelUp.xml").FirstOrDefault(x => Growb.Int(x, "ID") == 1);
-                if (ask.Type != GradeUp || !Growb.Rows("Config/YuanSuZhiLingWeiZhi.xml").Any(x => Growb.Int(x, "ID") == ask.ElementId))
+                XElement level = Growb.Rows("Config/" + file + "LevelUp.xml").FirstOrDefault(x => Growb.Int(x, "ID") == have);
+                XElement nextLevel = Growb.Rows("Config/" + file + "LevelUp.xml").FirstOrDefault(x => Growb.Int(x, "ID") == have + 1);
+                XElement cost = ask.Type == LevelUp ? nextLevel : next;
+                if ((ask.Type != GradeUp && ask.Type != LevelUp) || !Growb.Rows("Config/YuanSuZhiLingWeiZhi.xml").Any(x => Growb.Int(x, "ID") == ask.ElementId))
                 {
                     answer.errorCode = ParameterError;
                 }
-                else if (next == null)
+                else if (ask.Type == LevelUp && (nextLevel == null || Growb.Int(nextLevel, "JieShuXianZhi") != grade))
+                {
+                    answer.errorCode = MaxLevel;
+                }
+                else if (ask.Type == GradeUp && next == null)
                 {
                     answer.errorCode = MaxGrade;
                 }
-                else if (Growb.Int(next, "JieShuXianZhi") != grade)
+                else if (ask.Type == GradeUp && Growb.Int(next, "JieShuXianZhi") != grade)
                 {
                     answer.errorCode = GradeWrong;
                 }
-                else if ((level != null ? Growb.Int(level, "Level") : 0) != Growb.Int(next, "LevelXianZhi"))
+                else if (ask.Type == GradeUp && (level != null ? Growb.Int(level, "Level") : 0) != Growb.Int(next, "LevelXianZhi"))
                 {
                     answer.errorCode = LevelWrong;
                 }
-                else if (r.Money1 < Growb.Int(next, "JinBiCost"))
+                else if (r.Money1 < Growb.Int(cost, "JinBiCost"))
                 {
                     answer.errorCode = LackMoney;
                 }
-                else if ((changes = Growth.Take(r, Growth.Costs(Growb.Text(next, "CaiLiaoCost")))) == null)
+                else if ((changes = Growth.Take(r, Growth.Costs(Growb.Text(cost, "CaiLiaoCost")))) == null)
                 {
                     answer.errorCode = LackGoods;
                 }
                 else
                 {
-                    r.Money1 -= Growb.Int(next, "JinBiCost");
-                    r.Growb.SpiritGrades[ask.ElementId] = grade + 1;
-                    answer.jieshu = grade + 1;
+                    Award.Take(r, 1, Growb.Int(cost, "JinBiCost"));
+                    if (ask.Type == LevelUp)
+                    {
+                        r.Growb.SpiritLevels[ask.ElementId] = have + 1;
+                        answer.level = have + 1;
+                    }
+                    else
+                    {
+                        r.Growb.SpiritGrades[ask.ElementId] = grade + 1;
+                        answer.jieshu = grade + 1;
+                    }
                     answer.errorCode = Succeed;
                 }
             });

@@ -128,9 +128,12 @@ namespace ServerStandIn
         public long OrnamentPowder { get; set; }
 
         /// <summary>
-        /// The element spirits' grades, by element (1 until raised); the star sand the star marks' decompose gives.
+        /// The element spirits' grades and levels, by element (1 until raised); the star sand the star marks' decompose
+        /// gives.
         /// </summary>
         public Dictionary<int, int> SpiritGrades { get; set; } = new Dictionary<int, int>();
+
+        public Dictionary<int, int> SpiritLevels { get; set; } = new Dictionary<int, int>();
 
         public int GalaxyMoney { get; set; }
 

@@ -131,6 +131,12 @@ namespace Game.Tests.Growb
             Click(spirits, "ItemUIGroup/Item1/Role3DModal");
             YSSpiritUpGradeUILogic grade = Window<YSSpiritUpGradeUILogic>(E_UIWindows_Type.E_UIWindows_YSSpiritUpGrade);
             Assert.True(RunUntil(() => grade.isOpen() && grade.isUILoadFinish));
+            // Issue 78: the grade up waits for grade 1's last level (3).
+            for (int level = 2; level <= 3; level++)
+            {
+                Click(grade, "LevelUpObj/LevelUpBtn");
+                Assert.True(RunUntil(() => YSSpiritManager.GetElementData(1).totalLevel == level));
+            }
             Assert.Equal("1STR_JIE5086", Text(grade, "CurToNextObj/levelLeft"));
             Click(grade, "UpGradeObj/NotFullUpGradeObj/UpGradeBtn");
             Assert.True(RunUntil(() => Shown(grade, "UpGradeObj/FullUpGradeObj")));
