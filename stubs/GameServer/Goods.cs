@@ -8,7 +8,8 @@
 // 1015) answer as a GoodsData list. Prices and effects are the goods' rows
 // (GoodVO): a sale gives PriceOne of Money1 and PriceTwo of YinLiang a goods (MoneyTypes TongQian and YinLiang, as
 // GoodVOLogic.GetGoodsPriceByMoneyType reads them); a use spends the goods, does what the row's ExecMagic names
-// (ADD_LIFE(n): n life a goods, Fight.AddLife) and moves on the role's tasks that target them (Tasks.GoodsUsed).
+// (ADD_LIFE(n): n life a goods, Fight.AddLife), counts a fruit eaten (Fruits.cs: past its cap refused, -3; the
+// properties told again) and moves on the role's tasks that target them (Tasks.GoodsUsed).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +25,7 @@ namespace ServerStandIn
         private const int UseDone = 0;
         private const int UseNoGoods = -1;
         private const int UseTooFew = -2;
+        private const int UseOverCap = -3;
 
         // The row's ExecMagic of a life drug: ADD_LIFE(life a goods).
         private const string AddLife = "ADD_LIFE";
@@ -99,6 +101,16 @@ namespace ServerStandIn
                     answer.GCount = goods.GCount;
                     return;
                 }
+                if (Fruits.IsFruit(goods.GoodsID))
+                {
+                    if (!Fruits.Fits(r, goods.GoodsID, count))
+                    {
+                        answer.Result = UseOverCap;
+                        answer.GCount = goods.GCount;
+                        return;
+                    }
+                    Fruits.Eat(r, goods.GoodsID, count);
+                }
                 goods.GCount -= count;
                 if (goods.GCount <= 0)
                 {
@@ -117,6 +129,10 @@ namespace ServerStandIn
                     int life;
                     int.TryParse(magic.Substring(AddLife.Length + 1).TrimEnd(')'), out life);
                     connection.Server.Area<Fight>().AddLife(connection, role, (long)life * count);
+                }
+                if (Fruits.IsFruit(use.GoodsId))
+                {
+                    Properties.SendProperties(connection, role);
                 }
                 Tasks.GoodsUsed(connection, use.GoodsId);
             }

@@ -26,6 +26,11 @@ namespace ServerStandIn
         public int Constitution { get; set; }
 
         /// <summary>
+        /// The fruits eaten (Fruits.cs), by their goods id.
+        /// </summary>
+        public Dictionary<int, int> Fruits { get; set; } = new Dictionary<int, int>();
+
+        /// <summary>
         /// The titles the role holds (goods of the titles' table, out of the bag) and the two worn (ChengHaoVO ids:
         /// a permanent one and a limited one).
         /// </summary>

@@ -1,9 +1,9 @@
 // Stand-in for the game's servers: what the game server tells the client unasked of the leader as it enters its map
 // (CMD_SPR_NEWUSER): its properties (CMD_SPR_EQUIPPROPS: EquipPropsData, the base attributes and the combat
 // properties by ExtProp, here its life and magic limits as begin game gives them, the attribute points the role has
-// earned and put in, no fruits eaten, and its combat power, which begin game and the look at the role give too), its
-// god-head (CMD_SHENGE_DATA: ShengeData, the god-head the role has, GodHead.cs) and its element
-// spirits (CMD_ElEMENT_SPRITE_LIST: each at the grade the store keeps, ElementSpirits.cs).
+// earned and put in, the fruits eaten (Fruits.cs), and its combat power, which begin game and the look at the role give
+// too), its god-head (CMD_SHENGE_DATA: ShengeData, the god-head the role has, GodHead.cs) and its element spirits
+// (CMD_ElEMENT_SPRITE_LIST: each at the grade and level the store keeps, ElementSpirits.cs).
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -57,6 +57,7 @@ namespace ServerStandIn
             data.DicProperty[(int)ExtProp.MaxMagicV] = server.Settings.MagicV;
             data.DicElementFruitUseNum = new Dictionary<int, int>();
             Growth.FillPoints(server.Store, role, data);
+            Fruits.Fill(server.Store, role, data);
             XElement row = ConfigRows.Row("Config/Roles/CombatForceInfo.xml", "ZhanLi", role.Occupation, "Occupation");
             data.CombatForce = (int)data.DicProperty.Sum(p => p.Value / Weight(row, Weights[p.Key]));
             return data;
