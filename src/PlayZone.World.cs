@@ -948,6 +948,9 @@ public partial class PlayZone
             case MoneyTypes.ZhanGong:
                 Global.Data.roleData.BangGong = (int)value;
                 break;
+            case (MoneyTypes)AldaRix.GameEngine.CostType.PetFenMo:
+                Global.Data.roleData.ElementPowderMoney = (int)value;
+                break;
             default:
                 return;
         }
