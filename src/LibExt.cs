@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Common;
 using AldaRix.GameEngine.Logic;
-using AldaRix.GameEngine.Network.Tools;
 using UnityEngine;
 
 public static class LibExt
@@ -65,13 +64,13 @@ public static class LibExt
     }
 
     /// <summary>
-    /// A date text ("2016-05-01 10:00:00") in milliseconds since 1970 on the clock that
-    /// Global.GetCorrectLocalTime reads; 0 when it is no date.
+    /// A date text ("2016-05-01 10:00:00") in milliseconds on the clock that
+    /// Global.GetCorrectLocalTime reads (DateTime ticks / 10000); 0 when it is no date.
     /// </summary>
     public static long SafeConvertToTicks(this string str)
     {
         DateTime dt;
-        return DateTime.TryParse(str, out dt) ? (dt.Ticks - MyDateTime.Before1970Ticks) / 10000 : 0;
+        return DateTime.TryParse(str, out dt) ? dt.Ticks / 10000 : 0;
     }
 
     public static int[] String2IntArray(this string str, char separator)

@@ -463,9 +463,7 @@ public class WeddingPartyManager
         sb.Length = 0;
         // Ticks are 100 ns units, so dividing by 10,000,000 gives whole seconds since 0001-01-01.
         // One day is 864,000,000,000 ticks, or 86,400 s.
-        // Mended (issue 71): seconds since 1970 as the callers' GetCorrectLocalTime() / 1000 counts them (the ticks alone
-        // counted from year 1, so no booking time ever came).
-        long startTime = (st.Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000000L;
+        long startTime = st.Ticks / 10000000L;
         return startTime;
     }
 
@@ -481,9 +479,7 @@ public class WeddingPartyManager
         sb.Append(time);
         System.DateTime et = System.DateTime.Parse(sb.ToString());
         sb.Length = 0;
-        // Mended (issue 71): seconds since 1970 as the callers' GetCorrectLocalTime() / 1000 counts them (the ticks alone
-        // counted from year 1, so no booking time ever came).
-        long endTime = (et.Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000000L;
+        long endTime = et.Ticks / 10000000L;
         return endTime;
     }
 
@@ -498,9 +494,7 @@ public class WeddingPartyManager
         sb.Append(time);
         System.DateTime et = System.DateTime.Parse(sb.ToString());
         sb.Length = 0;
-        // Mended (issue 71): seconds since 1970 as the callers' GetCorrectLocalTime() / 1000 counts them (the ticks alone
-        // counted from year 1, so no booking time ever came).
-        long endTime = (et.Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000000L;
+        long endTime = et.Ticks / 10000000L;
         return endTime;
     }
 
@@ -516,9 +510,7 @@ public class WeddingPartyManager
         sb.Append(time);
         System.DateTime st = System.DateTime.Parse(sb.ToString());
         sb.Length = 0;
-        // Mended (issue 71): seconds since 1970 as the callers' GetCorrectLocalTime() / 1000 counts them (the ticks alone
-        // counted from year 1, so no booking time ever came).
-        long startTime = (st.Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000000L;
+        long startTime = st.Ticks / 10000000L;
         return startTime;
     }
 
@@ -534,9 +526,7 @@ public class WeddingPartyManager
         sb.Append(time);
         System.DateTime et = System.DateTime.Parse(sb.ToString());
         sb.Length = 0;
-        // Mended (issue 71): seconds since 1970 as the callers' GetCorrectLocalTime() / 1000 counts them (the ticks alone
-        // counted from year 1, so no booking time ever came).
-        long endTime = (et.Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000000L;
+        long endTime = et.Ticks / 10000000L;
         return endTime;
     }
 

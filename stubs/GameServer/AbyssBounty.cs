@@ -156,7 +156,7 @@ namespace ServerStandIn
                     return;
                 }
                 entry.State = Taken;
-                task = new Store.Task { DbID = entry.DbID, TaskID = entry.TaskID, AddTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+                task = new Store.Task { DbID = entry.DbID, TaskID = entry.TaskID, AddTime = CopyBegin.Now() };
                 r.Tasks.Add(task);
                 answer = Entry(entry);
             });

@@ -2,7 +2,7 @@
 // An ask put up (CMD_SPR_REQUESTBUY_ADDGOOD: RequestBuyGood, its goods, count, price each and hours, one of the
 // QiuGou parameter's "hours|fee" options) takes the price of all it asks for and the option's fee in diamonds, up to
 // MyAskToBuyUILogic.MAX_ASK_GOODS asks a role, and answers the ask as RequestBuyGood (its id, the asker, its start in
-// seconds since 1970 and its time in seconds), then the role's asks as asked below; refused (no such goods, option or
+// seconds (CopyBegin.Now) and its time in seconds), then the role's asks as asked below; refused (no such goods, option or
 // price, too many asks, too few diamonds), it is not answered. The role's asks (CMD_SPR_REQUESTBUY_MYGOODLIST) answer a
 // RequestBuyGood list; the other roles' (CMD_SPR_REQUESTBUY_GOODLIST) CMD_SPR_REQUESTBUY_GOODLIST_S2C, those of the
 // goods ids or categories asked for ('|' or ',' separated; -1 or none for any), ten from the start asked, with how many
@@ -60,7 +60,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// Seconds since 1970 as the client's clock counts them (CopyBegin.Now).
+        /// Seconds as the client's clock counts them (CopyBegin.Now).
         /// </summary>
         private static long Now()
         {

@@ -42,7 +42,7 @@ namespace ServerStandIn
         public long TakeTime { get; set; }
 
         /// <summary>
-        /// The day (days since 1970) of FreeUsed, the free refreshes used that day.
+        /// The day (CopyBegin.Now's days) of FreeUsed, the free refreshes used that day.
         /// </summary>
         public int FreeDay { get; set; }
 

@@ -1,8 +1,8 @@
 // Stand-in for the game's servers: a copy's begin info, what the copy and tower windows ask as they open in a copy
 // (CMD_SPR_FUBENBEGININFO roleID). The server keeps each copy it runs while a role is in it (for the run): the copy
 // (FuBen.Xml ID), when the role entered it and when its monsters were all killed. The answer is
-// roleID:fuBenID:startTicks:endTicks:killedNormal:totalNormal:killedBoss:totalBoss, the times in milliseconds since
-// 1970 (endTicks 0 while the fight goes on), the monsters those the copy's map places (Monsters.xml), the row's
+// roleID:fuBenID:startTicks:endTicks:killedNormal:totalNormal:killedBoss:totalBoss, the times on the client's clock
+// (Now; endTicks 0 while the fight goes on), the monsters those the copy's map places (Monsters.xml), the row's
 // BossID its boss; not answered for a role in no copy.
 using System;
 using System.Collections.Concurrent;
@@ -35,9 +35,14 @@ namespace ServerStandIn
             table.After(TCPGameServerCmds.CMD_SPR_MAGIC_CODE, Fought);
         }
 
-        public static long Now()
+        /// <summary>
+        /// A time (now, when none is given) as the client's clock counts it (TimeManager.GetCorrectLocalTime): DateTime
+        /// ticks / 10000, milliseconds from year 1. The times the stand-in sends to be compared with that clock come
+        /// from here.
+        /// </summary>
+        public static long Now(DateTime? at = null)
         {
-            return (MyDateTime.Now().Ticks - MyDateTime.Before1970Ticks) / 10000;
+            return (at ?? MyDateTime.Now()).Ticks / 10000;
         }
 
         private static CopyBegin Of(Connection connection)

@@ -493,7 +493,7 @@ namespace ServerStandIn
         /// <summary>
         /// The role is dead: its revive window's fields (type 0, a death; the countdown; the free revives in place
         /// used; the stones and the diamonds one takes; the guild's and the spouse's help used, none here; the time
-        /// of the death, ms since 1970).
+        /// of the death on the client's clock).
         /// </summary>
         private void Died(Connection connection, Store.Role role)
         {
@@ -503,8 +503,7 @@ namespace ServerStandIn
             {
                 m_VipRevives.TryGetValue(role.RoleID, out used);
             }
-            long now = (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000;
-            connection.Send(TCPGameServerCmds.CMD_SPR_RELIFEINFO, string.Join(":", 0, server.Settings.ReliveSeconds, used, ReliveStones, server.Settings.ReliveDiamonds, 0, now, 0));
+            connection.Send(TCPGameServerCmds.CMD_SPR_RELIFEINFO, string.Join(":", 0, server.Settings.ReliveSeconds, used, ReliveStones, server.Settings.ReliveDiamonds, 0, CopyBegin.Now(), 0));
         }
 
         private static double Distance(int x1, int y1, int x2, int y2)

@@ -73,7 +73,7 @@ namespace ServerStandIn
             Store.Role role = connection.Server.Store.Find(connection.RoleID);
             if (role != null)
             {
-                connection.Server.Store.Change(role, r => r.Social.LogOffTime = (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000);
+                connection.Server.Store.Change(role, r => r.Social.LogOffTime = CopyBegin.Now());
             }
         }
 
@@ -715,7 +715,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// isTeam (0 alone, 1 with its team), for the role playing on the connection. A role in a guild is matching
-        /// from now: answers 0:isTeam:startTime (unix milliseconds); -1021 for a role in no guild.
+        /// from now: answers 0:isTeam:startTime (the client's clock); -1021 for a role in no guild.
         /// </summary>
         private static void ArenaSignUp(Connection connection, Request request)
         {
@@ -726,7 +726,7 @@ namespace ServerStandIn
                 return;
             }
             bool team = request.IntField(0) == 1;
-            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            long now = CopyBegin.Now();
             int code = 0;
             connection.Server.Store.Change(role, r =>
             {

@@ -15,8 +15,8 @@ using Server.Data;
 namespace ServerStandIn
 {
     /// <summary>
-    /// A lot of a guild's auction: its id, goods (as the client's goods text), price now and end (the client's
-    /// milliseconds since 1970).
+    /// A lot of a guild's auction: its id, goods (as the client's goods text), price now and end (on the
+    /// client's clock, CopyBegin.Now).
     /// </summary>
     public sealed class AuctionLot
     {

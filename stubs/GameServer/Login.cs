@@ -87,7 +87,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// SCClientHeart, the heartbeat of the role playing on this connection. Answers roleID:serverTicks:allowTicks,
-        /// the server's time in milliseconds since 1970 and 0 (no clock check).
+        /// the server's time on the client's clock and 0 (no clock check).
         /// </summary>
         private static void Heart(Connection connection, Request request)
         {
@@ -96,8 +96,7 @@ namespace ServerStandIn
             {
                 return;
             }
-            long now = (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000;
-            connection.Send(TCPGameServerCmds.CMD_CLIENT_HEART, string.Join(":", connection.RoleID, now, 0));
+            connection.Send(TCPGameServerCmds.CMD_CLIENT_HEART, string.Join(":", connection.RoleID, CopyBegin.Now(), 0));
         }
     }
 }

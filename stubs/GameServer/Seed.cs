@@ -212,7 +212,7 @@ namespace ServerStandIn
             {
                 if (!role.Tasks.Any(t => t.TaskID == task.TaskID))
                 {
-                    role.Tasks.Add(new Store.Task { DbID = store.NewTaskDbID(), TaskID = task.TaskID, Val1 = task.Val1, Val2 = task.Val2, AddTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+                    role.Tasks.Add(new Store.Task { DbID = store.NewTaskDbID(), TaskID = task.TaskID, Val1 = task.Val1, Val2 = task.Val2, AddTime = CopyBegin.Now() });
                 }
             }
             if (AbyssTasks > 0)

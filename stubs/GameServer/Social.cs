@@ -89,7 +89,7 @@ namespace ServerStandIn
         public bool ArenaMatching { get; set; }
 
         /// <summary>
-        /// When the role last left the game, in the client's milliseconds since 1970 (its guild's members show it).
+        /// When the role last left the game, on the client's clock (its guild's members show it).
         /// </summary>
         public long LogOffTime { get; set; }
     }

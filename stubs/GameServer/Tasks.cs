@@ -112,7 +112,7 @@ namespace ServerStandIn
                 return;
             }
             RewardTaskMainData answer = null;
-            connection.Server.Store.Change(role, r => answer = MainData(r, Current(r, Now())));
+            connection.Server.Store.Change(role, r => answer = MainData(r, Current(r, CopyBegin.Now())));
             connection.SendProto(TCPGameServerCmd.CMD_XUANSHANG_INFO_REQUEST, answer);
         }
 
@@ -129,7 +129,7 @@ namespace ServerStandIn
             }
             int taskID = request.IntField(0);
             bool taken = false;
-            long now = Now();
+            long now = CopyBegin.Now();
             connection.Server.Store.Change(role, r =>
             {
                 BountyRecord bounty = Current(r, now);
@@ -169,7 +169,7 @@ namespace ServerStandIn
             List<RewardTaskData> answer = null;
             connection.Server.Store.Change(role, r =>
             {
-                BountyRecord bounty = Current(r, Now());
+                BountyRecord bounty = Current(r, CopyBegin.Now());
                 if (bounty.FreeUsed < BountyFreeRefreshes)
                 {
                     bounty.FreeUsed++;
@@ -288,7 +288,7 @@ namespace ServerStandIn
                 }
                 task.Claimed = true;
                 added = Award.Give(connection.Server.Store, r, award);
-                answer = MainData(r, Current(r, Now()));
+                answer = MainData(r, Current(r, CopyBegin.Now()));
             });
             if (answer == null)
             {
@@ -297,14 +297,6 @@ namespace ServerStandIn
             }
             Award.Send(connection, added);
             connection.SendProto(TCPGameServerCmd.CMD_XUANSHANG_REWARD_REQUEST, answer);
-        }
-
-        /// <summary>
-        /// The time in ms since 1970, as the client's clock counts it.
-        /// </summary>
-        private static long Now()
-        {
-            return (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000;
         }
 
         /// <summary>
@@ -460,7 +452,7 @@ namespace ServerStandIn
                 {
                     return;
                 }
-                task = new Store.Task { DbID = server.Store.NewTaskDbID(), TaskID = taskID, AddTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+                task = new Store.Task { DbID = server.Store.NewTaskDbID(), TaskID = taskID, AddTime = CopyBegin.Now() };
                 r.Tasks.Add(task);
             });
             if (task == null)

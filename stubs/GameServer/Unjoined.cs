@@ -8,8 +8,7 @@
 // (CMD_SPR_CLEARPOINT roleID) frees the points put into the four attributes, for the system parameter XiDianCost of
 // the role's diamonds (UserMoney) above the level MianFeiXiDian, free up to it, and answers ret (0 done, the properties
 // told again; -1 no point put; -2 too few diamonds). The dragon treasure's double points (CMD_SPR_JULONG_MULTIPLE_TIME
-// roleID:type) answer startTick:endTick:type, today's hours of events.json's DragonDouble part in milliseconds since
-// 1970 of the server's clock.
+// roleID:type) answer startTick:endTick:type, today's hours of events.json's DragonDouble part on the client's clock.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +17,6 @@ using System.Text.Json;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
-using AldaRix.GameEngine.Network.Tools;
 using Server.Data;
 
 namespace ServerStandIn
@@ -91,12 +89,12 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The milliseconds since 1970 of the server's clock at that time of today (HH:mm, 24:00 the day's end).
+        /// That time of today (HH:mm, 24:00 the day's end) on the client's clock.
         /// </summary>
         private static long Stamp(string time)
         {
             TimeSpan at = time == "24:00" ? TimeSpan.FromDays(1) : TimeSpan.Parse(time);
-            return (DateTime.Today.Add(at).Ticks - MyDateTime.Before1970Ticks) / 10000;
+            return CopyBegin.Now(DateTime.Today.Add(at));
         }
 
         /// <summary>

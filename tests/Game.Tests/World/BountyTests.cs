@@ -273,7 +273,7 @@ namespace Game.Tests.World
         [Fact]
         public void TakesComeBackEachIntervalFreeRefreshesEachDayAndNoTaskIsTakenWithNoTakeLeft()
         {
-            long now = (AldaRix.GameEngine.Network.Tools.MyDateTime.Now().Ticks - AldaRix.GameEngine.Network.Tools.MyDateTime.Before1970Ticks) / 10000;
+            long now = CopyBegin.Now();
             long hour = 3600 * 1000;
             XuanShangTaskUILogic bounty = OpenBounty(b =>
             {

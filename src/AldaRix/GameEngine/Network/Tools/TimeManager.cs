@@ -19,11 +19,12 @@ namespace AldaRix.GameEngine.Network.Tools
         }
 
         /// <summary>
-        /// Milliseconds since 1970 on the corrected clock, the unit the server stamps times in.
+        /// Milliseconds on the corrected clock, its DateTime ticks / 10000 (from year 1), as the game's readers and the
+        /// server's times take it.
         /// </summary>
         public static long GetCorrectLocalTime()
         {
-            return (GetCorrectDateTime().Ticks - MyDateTime.Before1970Ticks) / 10000;
+            return GetCorrectDateTime().Ticks / 10000;
         }
 
         /// <summary>
@@ -31,7 +32,7 @@ namespace AldaRix.GameEngine.Network.Tools
         /// </summary>
         public static long GetTimeStamp()
         {
-            return GetCorrectLocalTime() / 1000;
+            return (GetCorrectDateTime().Ticks - MyDateTime.Before1970Ticks) / 10000000;
         }
     }
 }
