@@ -153,7 +153,8 @@ namespace ServerStandIn
                 }
                 foreach (KeyValuePair<int, int> title in (TimedTitles ?? new Dictionary<int, int>()).Where(t => !growth.Titles.Any(held => held.GoodsID == t.Key)))
                 {
-                    growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title.Key, GCount = 1, Site = TitleSite, Endtime = DateTime.Now.AddDays(title.Value).ToString("yyyy-MM-dd HH:mm:ss") });
+                    DateTime got = DateTime.Now;
+                    growth.Titles.Add(new Store.Goods { Id = store.NewGoodsID(), GoodsID = title.Key, GCount = 1, Site = TitleSite, Starttime = got.ToString("yyyy-MM-dd HH:mm:ss"), Endtime = got.AddDays(title.Value).ToString("yyyy-MM-dd HH:mm:ss") });
                 }
                 if (Wing > 0 && growth.WingID == 0)
                 {

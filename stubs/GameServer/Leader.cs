@@ -83,7 +83,7 @@ namespace ServerStandIn
             data.Using = goods.Using;
             data.BagIndex = goods.BagIndex;
             data.Binding = goods.Binding;
-            data.Starttime = NoTime;
+            data.Starttime = goods.Starttime ?? NoTime;
             data.Endtime = goods.Endtime ?? NoTime;
             data.Props = string.Empty;
             data.Jewellist = goods.Jewellist ?? string.Empty;

@@ -43,7 +43,7 @@ namespace ServerStandIn
             data.Subject = mail.Subject;
             data.Content = mail.Content;
             data.SendTime = DateTimeOffset.FromUnixTimeSeconds(mail.SendTime).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss");
-            data.EndTime = string.Empty;
+            data.EndTime = mail.EndTime ?? string.Empty;
             data.Parameter = string.Empty;
             data.IsRead = mail.IsRead ? 1 : 0;
             data.Hasfetchattachment = mail.Fetched ? 1 : 0;

@@ -69,6 +69,11 @@ namespace ServerStandIn
 
             public int Gold { get; set; }
 
+            /// <summary>
+            /// The days from its sending to its end time (MailData.EndTime); 0 for none.
+            /// </summary>
+            public int Days { get; set; }
+
             public List<SeedGoods> Goods { get; set; } = new List<SeedGoods>();
         }
 
@@ -250,6 +255,7 @@ namespace ServerStandIn
                     Subject = mail.Subject ?? string.Empty,
                     Content = mail.Content ?? string.Empty,
                     SendTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                    EndTime = mail.Days > 0 ? DateTime.Now.AddDays(mail.Days).ToString("yyyy-MM-dd HH:mm:ss") : null,
                     Money1 = mail.Money1,
                     Gold = mail.Gold,
                 };

@@ -199,8 +199,11 @@ namespace ServerStandIn
             public int EquipAwakeLevel { get; set; }
 
             /// <summary>
-            /// A timed goods' end (GoodsData.Endtime, yyyy-MM-dd HH:mm:ss); none for goods with no time limit.
+            /// A timed goods' start, when it was got, and end (GoodsData.Starttime, Endtime, yyyy-MM-dd HH:mm:ss); none
+            /// for goods with no time limit.
             /// </summary>
+            public string Starttime { get; set; }
+
             public string Endtime { get; set; }
         }
 
@@ -271,6 +274,11 @@ namespace ServerStandIn
             public string Content { get; set; }
 
             public long SendTime { get; set; }
+
+            /// <summary>
+            /// When the mail ends (MailData.EndTime, yyyy-MM-dd HH:mm:ss); none for a mail kept for good.
+            /// </summary>
+            public string EndTime { get; set; }
 
             public bool IsRead { get; set; }
 
