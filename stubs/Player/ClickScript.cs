@@ -48,7 +48,8 @@
 //                           the servers' stand-in while the player is in the world); fails unless it exits with 0
 //   mark NAME               log the life bar's style (Enemy: the enemy guild's mark) of the role of that name that
 //                           another player plays on the leader's map
-//   buffers                 log the leader's buffs (roleData.BufferDataList: id, type, seconds), which no window lists
+//   buffers                 log the leader's buffs (roleData.BufferDataList: id, type, seconds; a timed one's seconds
+//                           left on the game's clock), which no window lists
 //   quit                    end the player
 // A step that cannot be done ends the player with exit code 1.
 using System;
@@ -377,7 +378,8 @@ public class ClickScript : MonoBehaviour
             case "buffers":
                 foreach (Server.Data.BufferData buffer in AldaRix.GameEngine.Logic.Global.Data.roleData.BufferDataList ?? new List<Server.Data.BufferData>())
                 {
-                    Console.WriteLine("[ClickScript] buffer {0}, type {1}, {2} s", buffer.BufferID, buffer.BufferType, buffer.BufferSecs);
+                    long left = (buffer.StartTime + buffer.BufferSecs * 1000L - AldaRix.GameEngine.Logic.Global.GetCorrectLocalTime()) / 1000;
+                    Console.WriteLine("[ClickScript] buffer {0}, type {1}, {2} s{3}", buffer.BufferID, buffer.BufferType, buffer.BufferSecs, buffer.BufferType == (int)E_BufferBuffType.E_BufferBuffType_TIMELIMIT ? ", " + left + " s left" : string.Empty);
                 }
                 return true;
             case "quit":
