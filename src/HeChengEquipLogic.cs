@@ -18,12 +18,21 @@ using AldaRix.GameEngine.Network;
 public class HeChengEquipLogic : SelroRel
 {
     /// <summary>
-    /// 注册网络通信处理函数: the advance's answer (result:newDbId, 1 done) reaches HandJinJie while the window is open.
+    /// 注册网络通信处理函数: the advance's answer (result:newDbId, 1 done) reaches HandJinJie while the window is open;
+    /// one done empties the slots and unlocks the press (Reset) for the next.
     /// </summary>
     protected override void RegisterSocketEvent()
     {
         base.RegisterSocketEvent();
-        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_EQUIP_ADVANCE, e => HandJinJie(Global.SafeConvertToInt32(e.fields[0]) == (int)PlayZone.EquipAdvanceResult.Success, Global.SafeConvertToInt64(e.fields[1])));
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_EQUIP_ADVANCE, e =>
+        {
+            bool done = Global.SafeConvertToInt32(e.fields[0]) == (int)PlayZone.EquipAdvanceResult.Success;
+            HandJinJie(done, Global.SafeConvertToInt64(e.fields[1]));
+            if (done)
+            {
+                Reset();
+            }
+        });
     }
 
     private const string Btn_Clear_1 = "Btn_Clear_1";

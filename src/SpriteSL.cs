@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A display container: the children are the child objects of its transform.
+/// A display container: the children are the child objects of its transform. Clear empties it at once (the children
+/// leave it and are destroyed at the frame's end), so Length() after it counts none.
 /// </summary>
 public class SpriteSL : MonoBehaviour
 {
@@ -47,7 +48,7 @@ public class SpriteSL : MonoBehaviour
     {
         for (int i = transform.childCount - 1; i >= 0; i--)
         {
-            Destroy(transform.GetChild(i).gameObject);
+            NGUITools.Destroy(transform.GetChild(i).gameObject);
         }
     }
 }
