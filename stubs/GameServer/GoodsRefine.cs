@@ -3,6 +3,7 @@
 // many as the row's Limit leaves for the day, and adds the row's Spirit a goods to the role's LingLi. Answered
 // ShengeGoodsExtractResultProto{AddLingLi, errorCode 0, goodsInfos: the day's count of each goods refined} after the
 // goods changes; nothing refinable (no such stack, no row, the day's limit reached), errorCode 14 (GodError_Num).
+// The record (CMD_SHENGE_EXTRACT_INFO roleID, asked as the page opens) is ShengeExtractInfo{goodsInfos: today's counts}.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +20,23 @@ namespace ServerStandIn
         public void Register(CommandTable table)
         {
             table.Add(TCPGameServerCmds.CMD_SHENGE_EXTRACT_GOODS, Refine);
+            table.Add(TCPGameServerCmds.CMD_SHENGE_EXTRACT_INFO, Record);
+        }
+
+        private static void Record(Connection connection, Request request)
+        {
+            Store.Role role = Leader.Of(connection, request);
+            if (role == null)
+            {
+                return;
+            }
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            ShengeExtractInfo answer = new ShengeExtractInfo
+            {
+                goodsInfos = connection.Server.Store.Read(role, r => r.Growb.Refined.Where(p => r.Growb.RefinedDay == today)
+                    .Select(p => new GoodsExtractData { Goods_Id = p.Key, Goods_Count = p.Value }).ToList()),
+            };
+            connection.SendProto(TCPGameServerCmds.CMD_SHENGE_EXTRACT_INFO, answer);
         }
 
         private static void Refine(Connection connection, Request request)

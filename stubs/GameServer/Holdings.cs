@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the role's records in systems the stand-in keeps nothing of, asked for with the
-// role id as their windows open, answered with the contract the handler reads holding none: the god-head extraction
-// record (ShengeExtractInfo, no error and nothing extracted) and the tower floors passed (MyBabelTowerData, none).
+// role id as their windows open, answered with the contract the handler reads holding none: the tower floors passed
+// (MyBabelTowerData, none).
 using System;
 using System.Collections.Generic;
 using AldaRix.GameEngine.Network;
@@ -13,7 +13,6 @@ namespace ServerStandIn
     {
         public void Register(CommandTable table)
         {
-            table.Add(TCPGameServerCmds.CMD_SHENGE_EXTRACT_INFO, None(TCPGameServerCmds.CMD_SHENGE_EXTRACT_INFO, () => new ShengeExtractInfo()));
             table.Add(TCPGameServerCmds.CMD_SPR_GET_BABELTOWER_DATA, None(TCPGameServerCmds.CMD_SPR_GET_BABELTOWER_DATA, () => new MyBabelTowerData()));
         }
 
