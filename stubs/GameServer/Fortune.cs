@@ -3,7 +3,9 @@
 // is free, a later one costs the diamonds (UserMoney) of Config/StarYunShiCost.xml's row of the refreshes made (past the
 // last row, the highest). Answered GalaxyRefreshYunShiResultProto{yunshiID, refreshTime: the refreshes made}; too few
 // diamonds, errorCode -3 (Galaxy_Error.Lack_Res). The fortune and its refreshes are kept in Growb and told as the role
-// enters the map (CMD_GALAXY_INIT_YUNSHI GalaxyYunShiInitProto), once it has one.
+// enters the map (CMD_GALAXY_INIT_YUNSHI GalaxyYunShiInitProto), once it has one. Both carry the fortune's two
+// properties (yunShiProps: its BuffYuanSu raised by a tenth, its DeBuffYuanSu lowered by a tenth, by their element's
+// Config/StarYunShiProperty.xml row; extProps: the role's own value of each, none held here).
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
@@ -16,6 +18,9 @@ namespace ServerStandIn
     public sealed class Fortune : ICommandArea
     {
         private const int LackRes = -3;
+
+        // What a fortune raises or lowers its elements' properties by (no client row names it).
+        private const double Change = 0.1;
 
         public void Register(CommandTable table)
         {
@@ -30,7 +35,21 @@ namespace ServerStandIn
             {
                 return;
             }
-            connection.SendProto(TCPGameServerCmds.CMD_GALAXY_INIT_YUNSHI, new GalaxyYunShiInitProto { yunshiID = role.Growb.YunShiID, refreshTime = role.Growb.YunShiRefreshes, extProps = new List<ExtPropData>(), yunShiProps = new List<ExtPropData>() });
+            connection.SendProto(TCPGameServerCmds.CMD_GALAXY_INIT_YUNSHI, new GalaxyYunShiInitProto { yunshiID = role.Growb.YunShiID, refreshTime = role.Growb.YunShiRefreshes, extProps = Props(role.Growb.YunShiID, 0), yunShiProps = Props(role.Growb.YunShiID, Change) });
+        }
+
+        /// <summary>
+        /// The fortune's raised and lowered properties (the StarYunShiProperty.xml rows of its elements), the raised one
+        /// by the value given, the lowered one by as much below.
+        /// </summary>
+        private static List<ExtPropData> Props(int yunShiID, double value)
+        {
+            XElement row = ConfigRows.Rows("Config/StarYunShi.xml", "StarYunShi").FirstOrDefault(x => ConfigRows.Int(x, "ID") == yunShiID);
+            return row == null ? new List<ExtPropData>() : new List<ExtPropData>
+            {
+                new ExtPropData { PropID = ConfigRows.Int(row, "BuffYuanSu"), PropValue = value },
+                new ExtPropData { PropID = ConfigRows.Int(row, "DeBuffYuanSu"), PropValue = -value },
+            };
         }
 
         private static void Refresh(Connection connection, Request request)
@@ -56,6 +75,8 @@ namespace ServerStandIn
                 r.Growb.YunShiRefreshes++;
                 answer.yunshiID = r.Growb.YunShiID;
                 answer.refreshTime = r.Growb.YunShiRefreshes;
+                answer.extProps = Props(r.Growb.YunShiID, 0);
+                answer.yunShiProps = Props(r.Growb.YunShiID, Change);
             });
             connection.SendProto(TCPGameServerCmds.CMD_GALAXY_REFRESH_YUNSHI, answer);
         }
