@@ -430,7 +430,8 @@ public partial class PlayZone
                 shield.RefreshUI(Convert.ToInt32(e.fields[3]), oldID);
             }
         });
-        // The pets on battle (the goods of site 5000, GetBeiZhanPetList), which the pets' main window shows.
+        // The pets on battle (the goods of site 5000, GetBeiZhanPetList; told as the leader enters its map too), which the
+        // pets' main window shows.
         RegisterSocketEvent(TCPGameServerCmds.CMD_SPR_GETBEIZHANPETLIST, delegate(MUSocketConnectEventArgs e)
         {
             AldaRix.GameEngine.Logic.Global.Data.equipPet = DataHelperEx.BytesToObject<System.Collections.Generic.List<Server.Data.GoodsData>>(e.bytesData, 0, e.bytesData.Length)

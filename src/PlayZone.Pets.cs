@@ -3,8 +3,9 @@ using AldaRix.GameEngine.Logic;
 using Server.Data;
 
 /// <summary>
-/// The leader's pets as the pets' windows read them: those on battle (site 5000, Global.Data.equipPet, as the pets'
-/// window asks them), those in the pets' bag (site 4000, Global.Data.JingLingGoodsDataList) and those in the bag.
+/// The leader's pets as the pets' windows read them: those on battle (site 5000, Global.Data.equipPet, told as the
+/// leader enters its map and as the pets' window asks them), those in the pets' bag (site 4000,
+/// Global.Data.JingLingGoodsDataList) and those in the bag.
 /// </summary>
 public partial class PlayZone
 {
@@ -16,7 +17,7 @@ public partial class PlayZone
     /// <summary>
     /// A pet moved (CMD_SPR_GOODSCHANGE) that stands in the pets' lists or comes into them takes the server's use, site,
     /// count and slot, and leaves its list for the list of its new site (the leader's bag, the open bag showing it);
-    /// the pets on battle take it only once asked (the pets' window's answer gives them all). A count of zero takes it
+    /// the pets on battle take it only once told (740's answer gives them all). A count of zero takes it
     /// out. False for other goods.
     /// </summary>
     private static bool MovePet(long id, int isUsing, int site, int gcount, int bagIndex)

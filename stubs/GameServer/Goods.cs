@@ -199,7 +199,8 @@ namespace ServerStandIn
         /// more than held) asked, and the grid asked, or the first free one of the bag or warehouse when other goods
         /// take it. Goods put into the warehouse join its stacks of the same goods first (Join): goods wholly joined
         /// go; with no free grid the rest stays. Answers CMD_SPR_GOODSCHANGE for the goods, then for each stack raised;
-        /// goods the role does not hold, or a full bag or warehouse, are not answered.
+        /// goods the role does not hold, a full bag or warehouse, or a battle slot (site 5000) another pet takes, are
+        /// not answered.
         /// </summary>
         private static void Modify(Connection connection, Request request)
         {
@@ -233,6 +234,10 @@ namespace ServerStandIn
                 int isUsing = request.IntField(4);
                 int site = request.IntField(5);
                 int grid = isUsing > 0 ? request.IntField(7) : FreeGrid(r, goods, site, request.IntField(7));
+                if (site == Pets.BattleSite && r.Goods.Any(g => g != goods && g.Site == site && g.BagIndex == grid))
+                {
+                    grid = -1;
+                }
                 if (site == WarehouseSite && goods.Site != site && Join(r, goods, r.Goods.Where(g => g.Site == site && g.Using == 0), changes) == 0)
                 {
                     r.Goods.Remove(goods);

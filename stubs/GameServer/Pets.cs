@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the pets (goods of category 9; those on battle stand at site 5000, a grid a slot,
 // the first worn), their levels (Forge_level) and the spirit crystal their levels cost (FairyLingJingMoney, given at
-// begin game). The pets on battle (740 roleID:site) answer the list of the role's goods at that site; a pet's level up
+// begin game). The pets on battle (740 roleID:site) answer the list of the role's goods at that site (told of site 5000
+// as the role enters its map, Properties.cs; a battle slot taken refuses another pet, Goods.cs); a pet's level up
 // (CMD_STARUPG roleID:dbID:0) takes Config/Fairy/FairyLevel.xml's row of the next level (its LevelLingJingCost of the
 // crystal, CostJinBi of the gold) and answers the pet's GoodsData at that level, or at its level when the role lacks
 // the cost or no row is past it. Its awakening (15200) and the seals undone after it (15201) are below.
@@ -129,9 +130,15 @@ namespace ServerStandIn
             {
                 return;
             }
-            int site = request.IntField(1);
-            List<GoodsData> pets = connection.Server.Store.Read(role, r => r.Goods.Where(g => g.Site == site && site != Leader.BagSite).OrderBy(g => g.BagIndex).Select(g => Growb.ToGoodsData(r, g)).ToList());
-            connection.SendProto(TCPGameServerCmds.CMD_SPR_GETBEIZHANPETLIST, pets);
+            connection.SendProto(TCPGameServerCmds.CMD_SPR_GETBEIZHANPETLIST, At(connection.Server.Store, role, request.IntField(1)));
+        }
+
+        /// <summary>
+        /// The role's goods at the site (none for the bag's), by their grid.
+        /// </summary>
+        public static List<GoodsData> At(Store store, Store.Role role, int site)
+        {
+            return store.Read(role, r => r.Goods.Where(g => g.Site == site && site != Leader.BagSite).OrderBy(g => g.BagIndex).Select(g => Growb.ToGoodsData(r, g)).ToList());
         }
 
         private static void LevelUp(Connection connection, Request request)

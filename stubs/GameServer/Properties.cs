@@ -2,8 +2,9 @@
 // (CMD_SPR_NEWUSER): its properties (CMD_SPR_EQUIPPROPS: EquipPropsData, the base attributes and the combat
 // properties by ExtProp, here its life and magic limits as begin game gives them, the attribute points the role has
 // earned and put in, no fruits eaten, and its combat power, which begin game and the look at the role give too), its
-// god-head (CMD_SHENGE_DATA: ShengeData, the god-head the role has, GodHead.cs) and its element
-// spirits (CMD_ElEMENT_SPRITE_LIST: each at the grade the store keeps, ElementSpirits.cs).
+// god-head (CMD_SHENGE_DATA: ShengeData, the god-head the role has, GodHead.cs), its element
+// spirits (CMD_ElEMENT_SPRITE_LIST: each at the grade the store keeps, ElementSpirits.cs) and its pets on battle
+// (CMD_SPR_GETBEIZHANPETLIST: the goods of site 5000, Pets.cs).
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -27,7 +28,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// Once the role has entered the map (roleID:ticks), its properties, god-head and element spirits.
+        /// Once the role has entered the map (roleID:ticks), its properties, god-head, element spirits and pets on battle.
         /// </summary>
         private static void Send(Connection connection, Request request)
         {
@@ -37,6 +38,7 @@ namespace ServerStandIn
                 SendProperties(connection, role);
                 connection.SendProto(TCPGameServerCmds.CMD_SHENGE_DATA, GodHead.Data(connection.Server.Store, role));
                 connection.SendProto(TCPGameServerCmds.CMD_ElEMENT_SPRITE_LIST, ElementSpirits.List(connection.Server.Store, role));
+                connection.SendProto(TCPGameServerCmds.CMD_SPR_GETBEIZHANPETLIST, Pets.At(connection.Server.Store, role, Pets.BattleSite));
             }
         }
 
