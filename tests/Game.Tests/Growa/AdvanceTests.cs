@@ -21,7 +21,7 @@ namespace Game.Tests.Growa
             Seed(world, "seed.advance.json");
         }
 
-        private static SelroRel Open(E_UIWindows_Type type)
+        internal static SelroRel Open(E_UIWindows_Type type)
         {
             TMUITool.UI(type, true);
             SelroRel window = GameUIFrameLogic.GetInstance().GetUIInstanceByType(type);
@@ -29,7 +29,7 @@ namespace Game.Tests.Growa
             return window;
         }
 
-        private static int Held(int goodsID)
+        internal static int Held(int goodsID)
         {
             return Global.Data.roleData.GoodsDataList.Where(g => g.GoodsID == goodsID).Sum(g => g.GCount);
         }
@@ -49,7 +49,7 @@ namespace Game.Tests.Growa
 
         // Places a piece of the list (its first row's button) twice, presses the advance (refused with its hint, nothing
         // sent), places the third and presses it again through the two confirmations.
-        private static void Advance(string row, string submit, string hint)
+        internal static void Advance(string row, string submit, string hint)
         {
             Press(row);
             Frames();
@@ -143,6 +143,46 @@ namespace Game.Tests.Growa
             Assert.StartsWith("[8dacc8][ffffff]20[-][-][f94f4f]STR_WEIJIHUO351[-]", Text("LblNextContent"));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_GemStoneEffectTipsUI, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_EquipBaoShi, false);
+        }
+    }
+
+    // Issue 78, item 1, on the role stubs/GameServer/seed.p78a.json gives (six weapons 52001, six armours 52011, goods
+    // 3001 x14): a second advance in the same opening of the window, as the slots of the first are emptied at once.
+    public class AdvanceAgainTests : IClassFixture<InWorld>
+    {
+        public AdvanceAgainTests(InWorld world)
+        {
+            Seed(world, "seed.p78a.json");
+        }
+
+        [Fact]
+        public void TheArchangelWeaponAdvancesTwiceInOneOpening()
+        {
+            AdvanceTests.Open(E_UIWindows_Type.E_UIWindows_DaTianShi);
+
+            AdvanceTests.Advance("ArchangelUIRightGrid/DaTianShiItem/m_fangruBtn", "ArchangelUICompositeBtn", "STR_JINJIESUOXUZHUANGBEI5675");
+            Assert.True(RunUntil(() => AdvanceTests.Held(52002) == 1));
+            Assert.True(ShownSoon("ArchangelUIRightGrid/DaTianShiItem/m_fangruBtn"));
+            AdvanceTests.Advance("ArchangelUIRightGrid/DaTianShiItem/m_fangruBtn", "ArchangelUICompositeBtn", "STR_JINJIESUOXUZHUANGBEI5675");
+
+            Assert.True(RunUntil(() => AdvanceTests.Held(52002) == 2));
+            Assert.Equal(0, AdvanceTests.Held(52001));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_DaTianShi, false);
+        }
+
+        [Fact]
+        public void TheEquipmentAdvancesTwiceInOneOpening()
+        {
+            AdvanceTests.Open(E_UIWindows_Type.E_UIWindows_HeCheng_Equip);
+
+            AdvanceTests.Advance("GridList/HeChengEquip0/HeChengEquipItem0", "Btn_Submit", "STR_CAOWEISHANGWEIZHUANGMAN6309");
+            Assert.True(RunUntil(() => AdvanceTests.Held(52012) == 1));
+            Assert.True(ShownSoon("GridList/HeChengEquip0/HeChengEquipItem0"));
+            AdvanceTests.Advance("GridList/HeChengEquip0/HeChengEquipItem0", "Btn_Submit", "STR_CAOWEISHANGWEIZHUANGMAN6309");
+
+            Assert.True(RunUntil(() => AdvanceTests.Held(52012) == 2));
+            Assert.Equal(0, AdvanceTests.Held(52011));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_HeCheng_Equip, false);
         }
     }
 }

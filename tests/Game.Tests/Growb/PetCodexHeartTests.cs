@@ -102,11 +102,13 @@ namespace Game.Tests.Growb
         }
 
         // A pet got (the mail's 50001, CMD_SPR_ADD_GOODS): marked new and put on battle in the first free slot, so the
-        // bond of 20001 and 50001 turns active.
+        // bond of 20001 and 50001 turns active. Taken after a new sign-in, before the pets' window asks the pets on
+        // battle: the client knows them from the map's entry (issue 78), so slot 0 (20001's) is not the one asked.
         [Fact]
         public void APetGotIsMarkedNewAndPutOnBattleInAFreeSlot()
         {
             Seed(m_Servers, "seed.p64.json");
+            SignInTests.SignInAgain();
             GameMailUILogic mail = Open<GameMailUILogic>(E_UIWindows_Type.E_UIWindows_MailUI);
             Assert.True(RunUntil(() => Widget(mail, "MailScrollPanel/MailGrid").transform.childCount > 0));
             Click(mail, "GetAllBtn");

@@ -30,7 +30,8 @@ namespace Game.Tests.Growc
 
         // The goods page lists goods 3001 from GoodsSpirit.xml; nothing ticked, the refine shows its hint and sends
         // nothing; all ticked, CMD_SHENGE_EXTRACT_GOODS takes the day's 8 of the 10 held, and the award tip shows the 40
-        // LingLi gained as the goods standing for it.
+        // LingLi gained as the goods standing for it. After a new sign-in the page reads the day's 8 from the record
+        // (CMD_SHENGE_EXTRACT_INFO, issue 78): none left to refine today, and the refine sends nothing.
         [Fact]
         public void TheGoodsRefineTakesTheDaysLimitOfTheTickedGoods()
         {
@@ -51,10 +52,20 @@ namespace Game.Tests.Growc
             Assert.True(RunUntil(() => award.isOpen() && award.aTmUIPanel.GetComponentsInChildren<GoodsIcon>().Any(i => i.goodsData.GoodsID == UIConst.GODHEAD_LINGLI_GOOD_ID && i.goodsData.GCount == 40)));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI, false);
+
+            Growb.SignInTests.SignInAgain();
+            page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
+            Assert.True(RunUntil(() => GodHeadLianLingManager.Instance.ExtractInfo != null && Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
+            Assert.Equal("0", Widget(page, "BagScrollView/BagTab").GetComponentsInChildren<UILabel>().First(l => l.name == "labelBuyNum").text);
+            Click(page, "AllSelectBtn");
+            Click(page, "XianJiButton");
+            Assert.False(RunUntil(() => GoodsManager.GetTotalGoodsCountByID(3001) != held - 8, 2));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI, false);
         }
 
         // The fortune's refresh (CMD_GALAXY_REFRESH_YUNSHI) is answered with a StarYunShi.xml row: the window names it
-        // and shows its raised element's icon, and the next refresh's price (StarYunShiCost.xml's row 1, 10 diamonds).
+        // and shows its raised element's icon, and the next refresh's price (StarYunShiCost.xml's row 1, 10 diamonds);
+        // its rows (issue 78) the raised and the lowered element's property (StarYunShiProperty.xml), by their share.
         [Fact]
         public void TheFortunesRefreshIsAnsweredWithANamedFortune()
         {
@@ -69,6 +80,11 @@ namespace Game.Tests.Growc
             Assert.Equal(fortune.Name, Widget(page, "name").GetComponent<UILabel>().text);
             Assert.Equal(RoleTipVO.GetElementPropLargerIconName((ElementPorpType)fortune.AddYuanSu), Widget(page, "UpElement").GetComponent<UISprite>().spriteName);
             Assert.Equal("10", Widget(page, "BtnApply/zuanshicount").GetComponent<UILabel>().text);
+            Transform[] rows = Widget(page, "ScrollView/Items").transform.Cast<Transform>().Where(r => r.gameObject.activeSelf).OrderByDescending(r => r.localPosition.y).ToArray();
+            Assert.Equal(RoleTipVO.GetElementPropIconName((ElementPorpType)fortune.AddYuanSu), rows[0].Find("icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("10%", rows[0].Find("AddValue").GetComponent<UILabel>().text);
+            Assert.Equal(RoleTipVO.GetElementPropIconName((ElementPorpType)fortune.RemoveYuanSu), rows[1].Find("icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal("-10%", rows[1].Find("AddValue").GetComponent<UILabel>().text);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_XingHenYunShi, false);
         }
     }
