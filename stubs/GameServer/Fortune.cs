@@ -44,7 +44,7 @@ namespace ServerStandIn
         /// </summary>
         private static List<ExtPropData> Props(int yunShiID, double value)
         {
-            XElement row = ConfigRows.Rows("Config/StarYunShi.xml", "StarYunShi").FirstOrDefault(x => ConfigRows.Int(x, "ID") == yunShiID);
+            XElement row = ConfigRows.Row("Config/StarYunShi.xml", "StarYunShi", yunShiID);
             return row == null ? new List<ExtPropData>() : new List<ExtPropData>
             {
                 new ExtPropData { PropID = ConfigRows.Int(row, "BuffYuanSu"), PropValue = value },
