@@ -184,17 +184,12 @@ namespace ServerStandIn
             connection.Send(TCPGameServerCmds.CMD_SPR_QJZL_ITEM, id + ":" + count);
         }
 
-        private static List<XElement> Packs()
-        {
-            return ConfigRows.Rows("Config/ChongZhiFuLi/TeHuiGift.xml", "Gift");
-        }
-
         /// <summary>
         /// The special packs' states, in TeHuiGift's order: 2 bought, 0 not; under the store's lock.
         /// </summary>
         public static string PackStates(Store.Role role)
         {
-            return TeHuiPacks + ":" + string.Join(",", Packs().Select(g => role.Events.PacksBought.Contains(ConfigRows.Int(g, "ID")) ? 2 : 0));
+            return TeHuiPacks + ":" + string.Join(",", ConfigRows.Rows("Config/ChongZhiFuLi/TeHuiGift.xml", "Gift").Select(g => role.Events.PacksBought.Contains(ConfigRows.Int(g, "ID")) ? 2 : 0));
         }
 
         private static void PackBuy(Connection connection, Request request)
@@ -210,7 +205,7 @@ namespace ServerStandIn
                 return;
             }
             int id = request.IntField(2);
-            XElement row = Packs().FirstOrDefault(g => ConfigRows.Int(g, "ID") == id);
+            XElement row = ConfigRows.Row("Config/ChongZhiFuLi/TeHuiGift.xml", "Gift", id);
             List<Seed.SeedGoods> goods = ConfigRows.Goods(ConfigRows.Str(row, "GoodsOne")).Concat(ConfigRows.Goods(ConfigRows.Str(row, "GoodsTwo"))).ToList();
             List<Store.Goods> added = new List<Store.Goods>();
             string states = null;
