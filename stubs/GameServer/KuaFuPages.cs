@@ -201,7 +201,7 @@ namespace ServerStandIn
         /// </summary>
         private static SiegeFeast Today(SocialWorld world)
         {
-            return world.SiegeFeast != null && world.SiegeFeast.Day == DateTime.Now.ToString("yyyy-MM-dd") ? world.SiegeFeast : null;
+            return world.SiegeFeast != null && world.SiegeFeast.Day == Social.Today() ? world.SiegeFeast : null;
         }
 
         private static void HoldFeast(Connection connection, Request request)
@@ -231,7 +231,7 @@ namespace ServerStandIn
                 {
                     return TooLittleGold;
                 }
-                world.SiegeFeast = new SiegeFeast { Day = DateTime.Now.ToString("yyyy-MM-dd"), Type = type, RoleID = role.RoleID, GuildID = role.Social.GuildID };
+                world.SiegeFeast = new SiegeFeast { Day = Social.Today(), Type = type, RoleID = role.RoleID, GuildID = role.Social.GuildID };
                 return 0;
             });
             connection.Send(TCPGameServerCmds.CMD_SPR_APPLYYANHUI, string.Join(":", code, type, 0));
