@@ -948,7 +948,7 @@ public partial class PlayZone
             case MoneyTypes.ZhanGong:
                 Global.Data.roleData.BangGong = (int)value;
                 break;
-            case (MoneyTypes)AldaRix.GameEngine.CostType.PetFenMo:
+            case MoneyTypes.SpriteMoney:
                 Global.Data.roleData.ElementPowderMoney = (int)value;
                 break;
             default:
