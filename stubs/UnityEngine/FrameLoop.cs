@@ -66,7 +66,9 @@ namespace UnityEngine
             {
                 if (d.Value <= Time.time)
                 {
-                    s_Destroys.Remove(d);
+                    // By reference: an object destroyed before its turn equals nothing, not even itself, so Remove
+                    // kept its entry, sought again through the whole list each frame after.
+                    s_Destroys.RemoveAll(e => ReferenceEquals(e.Key, d.Key) && e.Value == d.Value);
                     Object.DestroyImmediate(d.Key);
                 }
             }
