@@ -34,11 +34,6 @@ namespace Game.Tests.Growa
             return Global.Data.roleData.GoodsDataList.Where(g => g.GoodsID == goodsID).Sum(g => g.GCount);
         }
 
-        private static string Hint()
-        {
-            return GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1").text;
-        }
-
         private static void Frames()
         {
             for (int i = 0; i < 5; i++)
@@ -56,7 +51,7 @@ namespace Game.Tests.Growa
             Press(row);
             Frames();
             Press(submit);
-            Assert.Equal(hint, Hint());
+            Assert.True(RunUntil(() => Hinted(hint)));
             Assert.False(AldaRix.GameFramework.Logic.Super.IsNetWaiting);
             Press(row);
             Frames();

@@ -23,11 +23,6 @@ namespace Game.Tests.Growc
             m_Servers = servers;
         }
 
-        private static string Hint()
-        {
-            return GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1").text;
-        }
-
         // The goods page lists goods 3001 from GoodsSpirit.xml; nothing ticked, the refine shows its hint and sends
         // nothing; all ticked, CMD_SHENGE_EXTRACT_GOODS takes the day's 8 of the 10 held, and the award tip shows the 40
         // LingLi gained as the goods standing for it.
@@ -40,7 +35,7 @@ namespace Game.Tests.Growc
             int held = GoodsManager.GetTotalGoodsCountByID(3001);
 
             Click(page, "XianJiButton");
-            Assert.True(RunUntil(() => Hint() == "STR_MEIYOUYAOXIANJIDE389"));
+            Assert.True(RunUntil(() => Hinted("STR_MEIYOUYAOXIANJIDE389")));
             Assert.False(RunUntil(() => GoodsManager.GetTotalGoodsCountByID(3001) != held, 2));
 
             Click(page, "AllSelectBtn");

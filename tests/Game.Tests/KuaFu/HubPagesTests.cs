@@ -45,11 +45,6 @@ namespace Game.Tests.KuaFu
             return Shown(grid).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
         }
 
-        private static string Hint()
-        {
-            return GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1").text;
-        }
-
         private static int Held(int goodsID)
         {
             return (Global.Data.roleData.GoodsDataList ?? new List<Server.Data.GoodsData>()).Where(g => g.GoodsID == goodsID).Sum(g => g.GCount);
@@ -79,7 +74,7 @@ namespace Game.Tests.KuaFu
                 return;
             }
             PressCard(84001);
-            Assert.True(RunUntil(() => Hint() == "STR_NINMEIYOUZHANMENGWU319"));
+            Assert.True(RunUntil(() => Hinted("STR_NINMEIYOUZHANMENGWU319")));
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();
             FightTeamCreateLogic create = Opened<FightTeamCreateLogic>(E_UIWindows_Type.E_UIWindows_FightTeamCreate, true);
             Click(create, "Btn_OpenCreatePanel");
@@ -101,7 +96,7 @@ namespace Game.Tests.KuaFu
             Assert.Equal(2, Rows("CastleWarUILeft"));
 
             Press("CastleWarUILeft/2");
-            Assert.True(RunUntil(() => Hint() == "STR_GAILINGDIZHENGBAYI534"));
+            Assert.True(RunUntil(() => Hinted("STR_GAILINGDIZHENGBAYI534")));
             Press("CastleWarUILeft/1");
             Opened<ShenYuanZhengBaRequestFightUILogic>(E_UIWindows_Type.E_UIWindows_ShenYuanZhengBa_RequestFightUI);
             Assert.True(RunUntil(() => Text("currentPlaySizeValue") == "0/50"));
@@ -134,7 +129,7 @@ namespace Game.Tests.KuaFu
             Assert.True(RunUntil(() => Rows("ScrollView/Grid") == 2 && Text("Right/RankLb") == "STR_Common_None"));
 
             Press("Right/BtnGet");
-            Assert.True(RunUntil(() => Hint() == "STR_NINDANGQIANMEIYOULING343"));
+            Assert.True(RunUntil(() => Hinted("STR_NINDANGQIANMEIYOULING343")));
             Press("BtnGrid/BtnRank");
             Assert.True(RunUntil(() => Shown("ScrollView/Grid").GetComponentsInChildren<UILabel>().Any(l => l.text == "STR_DIMING340")));
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();
@@ -198,7 +193,7 @@ namespace Game.Tests.KuaFu
             Press("AwardItem_Grid/1/GetAward_Btn");
             Assert.True(RunUntil(() => Held(2001) == held + 1 && ShownSoon("AwardItem_Grid/1/HasGetAward_Spr")));
             HeFuRecordUpManager.Instance.CMD_SPR_MERGESERVER_AWARD_UpMsg(HeFuHuoDongType.EMergeLoginActProp, 2);
-            Assert.True(RunUntil(() => Hint() == "STR_LINGQUTIAOJIANWEIDA222"));
+            Assert.True(RunUntil(() => Hinted("STR_LINGQUTIAOJIANWEIDA222")));
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();
         }
 
@@ -242,7 +237,7 @@ namespace Game.Tests.KuaFu
             int diamonds = Global.Data.roleData.UserMoney;
             int held = Held(2001);
             GameInstance.Game.CMD_SPR_SIR_BUY_GOODS(2, 1);
-            Assert.True(RunUntil(() => Hint() == "STR_ZUANSHIBUZU2988"));
+            Assert.True(RunUntil(() => Hinted("STR_ZUANSHIBUZU2988")));
             GameInstance.Game.CMD_SPR_SIR_BUY_GOODS(1, 1);
             Assert.True(RunUntil(() => Held(2001) == held + 1 && Global.Data.roleData.UserMoney == diamonds - 10));
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
@@ -46,6 +47,13 @@ namespace Game.Tests.Login
             UICamera.Notify(go, "OnPress", false);
             UICamera.Notify(go, "OnClick", null);
             FrameLoop.RunFrame();
+        }
+
+        // Whether a hint of that text plays on the main hint panel: it plays each in the first of its three slots
+        // (Item_1..3) free once the others have risen, so one given while an earlier one still rises shows in another.
+        public static bool Hinted(string text)
+        {
+            return GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<TweenPosition>(true).Any(t => t.enabled && t.GetComponentInChildren<UILabel>(true).text == text);
         }
 
         public static void Type(SelroRel window, string path, string text)

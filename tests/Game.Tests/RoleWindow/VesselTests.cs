@@ -32,11 +32,6 @@ namespace Game.Tests.RoleWindow
             return m_World.Store.Find(Global.Data.RoleID);
         }
 
-        private static string Hint()
-        {
-            return GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1").text;
-        }
-
         private static T Open<T>(E_UIWindows_Type type) where T : SelroRel
         {
             TMUITool.UI(type, true);
@@ -86,7 +81,7 @@ namespace Game.Tests.RoleWindow
 
             Press("RongLianBtn");
 
-            Assert.True(RunUntil(() => Hint() == "STR_QINGXUANZEBEIRONGLIAN5411"));
+            Assert.True(RunUntil(() => Hinted("STR_QINGXUANZEBEIRONGLIAN5411")));
             Assert.Equal(exp, m_World.Store.Read(Role(), r => r.Vessel.HunQiExp));
             Assert.Equal(held, GoodsManager.GetTotalGoodsCountByID(51001));
             vessel.Close();
@@ -157,7 +152,7 @@ namespace Game.Tests.RoleWindow
             Press("AddPointBtn");
             Press("DuiHuanBtn");
 
-            Assert.True(RunUntil(() => Hint() == "STR_WUKEZHURUJINGYAN176"));
+            Assert.True(RunUntil(() => Hinted("STR_WUKEZHURUJINGYAN176")));
             Assert.Equal(put, m_World.Store.Read(Role(), r => r.Vessel.TalentExp));
             talent.Close();
         }

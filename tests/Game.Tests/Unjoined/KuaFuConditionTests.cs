@@ -61,7 +61,7 @@ namespace Game.Tests.Unjoined
                 HunDunActivityUILogic chaos = CrossServerWindow<HunDunActivityUILogic>(10111, E_UIWindows_Type.E_UIWindows_KunDunNinXi);
                 Assert.True(RunUntil(() => Alive(chaos) == 1));
                 Press("BtnEnter");
-                Assert.Equal("STR_YIJINGDAODADANGQIAN2253", Hint());
+                Assert.True(RunUntil(() => Hinted("STR_YIJINGDAODADANGQIAN2253")));
                 TMUITool.UI(E_UIWindows_Type.E_UIWindows_KunDunNinXi, false);
                 TMUITool.UI(E_UIWindows_Type.E_UIWindows_KuaFuActivity, false);
             }
@@ -95,7 +95,7 @@ namespace Game.Tests.Unjoined
             Assert.Equal(new[] { m_World.Settings.ServerId }, condition.OriginalServerID);
             RunUntil(() => false, 1);
             Press("hanbingpingyuan");
-            Assert.Equal("STR_WEIMIANRENWUWEIWAN2017", Hint());
+            Assert.True(RunUntil(() => Hinted("STR_WEIMIANRENWUWEIWAN2017")));
             Opened<KuaFuMainUILogic>(E_UIWindows_Type.E_UIWindows_KuaFuMain);
             Assert.True(RunUntil(() => Text("KuaFuZhanTipsContextLabel").Length > 0));
             Assert.NotEqual("STR_DANGQIANBUZAIKAIQI6282", Text("KuaFuZhanTipsContextLabel"));
@@ -118,7 +118,7 @@ namespace Game.Tests.Unjoined
                 Assert.True(RunUntil(() => KuaFuMainUILogic.kuaFuCondition != null));
                 RunUntil(() => false, 1);
                 Press("hanbingpingyuan");
-                Assert.Equal("STR_WEIMIANPENGZHUANGTIAOJIAN2015", Hint());
+                Assert.True(RunUntil(() => Hinted("STR_WEIMIANPENGZHUANGTIAOJIAN2015")));
                 Assert.False(Window<KuaFuMainUILogic>(E_UIWindows_Type.E_UIWindows_KuaFuMain).isOpen());
             }
             finally

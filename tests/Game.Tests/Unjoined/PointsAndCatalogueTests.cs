@@ -53,7 +53,7 @@ namespace Game.Tests.Unjoined
             Assert.Equal(diamonds - 20, Role.UserMoney);
 
             GameInstance.Game.SpriteClearPoint();
-            Assert.True(RunUntil(() => Hint() == "STR_JIADIAN_LESSPOINT"));
+            Assert.True(RunUntil(() => Hinted("STR_JIADIAN_LESSPOINT")));
             Assert.Equal(diamonds - 20, Role.UserMoney);
             role.Close();
         }

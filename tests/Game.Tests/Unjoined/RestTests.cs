@@ -36,11 +36,5 @@ namespace Game.Tests.Unjoined
             Assert.True(RunUntil(() => window.isOpen() && window.isUILoadFinish), type + " open");
             return window;
         }
-
-        // The main hint's line, where Super.HintMainText shows its text.
-        private static string Hint()
-        {
-            return GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1").text;
-        }
     }
 }

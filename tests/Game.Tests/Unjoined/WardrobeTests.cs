@@ -101,7 +101,7 @@ namespace Game.Tests.Unjoined
             Assert.Equal(new[] { 1001, 3001 }, Global.Data.occupationChangeBag.Select(g => g.GoodsID));
             Press("Grid/1");
             Press("ButtonConfirm");
-            Assert.Equal("STR_BIANGENGZHIYEQIANQING239", GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1").text);
+            Assert.True(RunUntil(() => Hinted("STR_BIANGENGZHIYEQIANQING239")));
         }
     }
 }

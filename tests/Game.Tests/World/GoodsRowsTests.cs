@@ -80,8 +80,7 @@ namespace Game.Tests.World
 
             TipButton(Icon(bag, "BagScrollView/BagTable", 2001), "Shiyong");
 
-            UILabel hint = GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>(true).First(l => l.name == "Lbl_Hint_1");
-            Assert.True(RunUntil(() => hint.text == "STR_NINDANGQIANDEZHUANGTAI2127"));
+            Assert.True(RunUntil(() => Hinted("STR_NINDANGQIANDEZHUANGTAI2127")));
             Assert.Equal(held, m_Servers.Store.Read(m_Servers.Store.Find(Global.Data.RoleID), r => r.Goods.Where(g => g.GoodsID == 2001).Sum(g => g.GCount)));
             bag.Close();
         }
