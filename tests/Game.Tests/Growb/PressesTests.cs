@@ -162,7 +162,10 @@ namespace Game.Tests.Growb
             Assert.True(RunUntil(() => gift.isOpen() && gift.isUILoadFinish));
             Press(Named(gift, "BuyBtn"));
             Ok();
-            Assert.True(RunUntil(() => Held(3001) == held + 1));
+            // The goods are told before the buy's answer, whose award tip closes the windows open: it is waited for
+            // here, not left to close the next test's window.
+            AwardGoodsTipsUILogic award = Window<AwardGoodsTipsUILogic>(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic);
+            Assert.True(RunUntil(() => Held(3001) == held + 1 && award.isOpen()));
             Assert.Equal(bound - 10, Global.Data.roleData.Gold);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             summon.Close();
