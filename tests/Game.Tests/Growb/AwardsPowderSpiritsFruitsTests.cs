@@ -37,11 +37,6 @@ namespace Game.Tests.Growb
             return window;
         }
 
-        private static bool Hinted(string key)
-        {
-            return RunUntil(() => GameUIFrameLogic.GetInstance().m_MainHintLogic.aTmUIPanel.GetComponentsInChildren<UILabel>().Any(l => l.text == key));
-        }
-
         private static string Bar(string item)
         {
             return Text(item + "/_ProgressBar/_BarJinDu");
@@ -84,7 +79,7 @@ namespace Game.Tests.Growb
             Assert.True(RunUntil(() => Global.Data.roleData.ElementHeartList.Count == hearts + 1 && Text("XiaoHaoHuoBi_Label") == "5"));
             Assert.True(RunUntil(() => heart.aTmUIPanel.transform.Find("ZhaoHuanOneBtn").GetComponent<TMButton>().isEnabled));
             Click(heart, "ZhaoHuanOneBtn");
-            Assert.True(Hinted("STR_LINGXINFENMOBUZU368"));
+            Assert.True(RunUntil(() => Hinted("STR_LINGXINFENMOBUZU368")));
             Assert.Equal(hearts + 1, Global.Data.roleData.ElementHeartList.Count);
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI, false);
         }
@@ -106,7 +101,7 @@ namespace Game.Tests.Growb
             Assert.Equal("10", Widget(spirits, "FightScoreLb").GetComponent<UILabel>().text);
 
             Click(grade, "LevelUpObj/LevelUpBtn");
-            Assert.True(Hinted("STR_WUPINBUZU3472"));
+            Assert.True(RunUntil(() => Hinted("STR_WUPINBUZU3472")));
             Assert.Equal(2, YSSpiritManager.GetElementData(1).totalLevel);
             Assert.Equal(2, m_World.Store.Read(Role(), r => r.Growb.SpiritLevels[1]));
             grade.Close();
@@ -131,7 +126,7 @@ namespace Game.Tests.Growb
             Assert.Equal(100, Global.Data.CurrentPropData.TEMPStrength);
 
             Press("GuoShiLiLiangItem/_UserBtn");
-            Assert.True(Hinted("STR_YIDADAOSHANGXIANQING6668"));
+            Assert.True(RunUntil(() => Hinted("STR_YIDADAOSHANGXIANQING6668")));
             Assert.Equal(1, GoodsManager.GetTotalGoodsCountByID(6401));
 
             Press("YSGuoShiBtn");

@@ -180,7 +180,7 @@ namespace Game.Tests.KuaFu
             Opened<KuaFuCastleWarEatUILogic>(E_UIWindows_Type.E_UIWindow_RubiksCube_CastleWarEatUI);
             Assert.True(RunUntil(() => Text("CastleWarEatBtnGet") == "STR_JUBAN194"));
             Press("CastleWarEatBtnGet");
-            Assert.True(RunUntil(() => Hint() == "STR_QINGXIANXUANZHONGYIGE5015"));
+            Assert.True(RunUntil(() => Hinted("STR_QINGXIANXUANZHONGYIGE5015")));
 
             Press("CastleWarTipItem1/tween");
             Press("CastleWarEatBtnGet");
