@@ -122,7 +122,8 @@ public partial class PlayZone
     }
 
     /// <summary>
-    /// The info panel of the leader's map class opens as its map loads (onMap); another panel left open, of the map or
+    /// The info panel of the leader's map class opens as its map loads (onMap), the story copy's tracker entering the
+    /// map's scene (InitPartData: it asks the copy's begin info and targets); another panel left open, of the map or
     /// the world left, closes.
     /// </summary>
     public static void ShowMapPanel(bool onMap)
@@ -140,6 +141,11 @@ public partial class PlayZone
         if (onMap)
         {
             TMUITool.UI(panel, true);
+            JuQingFuBenTaskLogic tracker = GameUIFrameLogic.GetInstance().GetUIInstanceByType(panel) as JuQingFuBenTaskLogic;
+            if (tracker != null)
+            {
+                tracker.InitPartData();
+            }
         }
     }
 
