@@ -109,6 +109,16 @@ public class RiChangJinBiTaskLogic : SelroRel
     }
 
     /// <summary>
+    /// The copy's begin info (the role's id first) reaches HandleSceneInfo.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_FUBENBEGININFO, e => HandleSceneInfo(Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt64(e.fields[2]), Global.SafeConvertToInt64(e.fields[3]),
+            Global.SafeConvertToInt32(e.fields[4]), Global.SafeConvertToInt32(e.fields[5]), Global.SafeConvertToInt32(e.fields[6]), Global.SafeConvertToInt32(e.fields[7]), Global.SafeConvertToInt32(e.fields[8])));
+    }
+
+    /// <summary>
     /// Reopening an open panel closes it first, so Reset runs and the stage handler is unsubscribed
     /// before it is added again.
     /// </summary>

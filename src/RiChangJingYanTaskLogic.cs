@@ -86,6 +86,16 @@ public class RiChangJingYanTaskLogic : SelroRel
         return E_UIWindow_Level.E_UIWindow_Level_MainUIClose;
     }
 
+    /// <summary>
+    /// The copy's begin info (the role's id first) reaches HandleSceneInfo.
+    /// </summary>
+    protected override void RegisterSocketEvent()
+    {
+        base.RegisterSocketEvent();
+        RegisterObserver((int)TCPGameServerCmds.CMD_SPR_FUBENBEGININFO, e => HandleSceneInfo(Global.SafeConvertToInt32(e.fields[1]), Global.SafeConvertToInt64(e.fields[2]), Global.SafeConvertToInt64(e.fields[3]),
+            Global.SafeConvertToInt32(e.fields[4]), Global.SafeConvertToInt32(e.fields[5]), Global.SafeConvertToInt32(e.fields[6]), Global.SafeConvertToInt32(e.fields[7]), Global.SafeConvertToInt32(e.fields[8])));
+    }
+
     public override void Open()
     {
         // Reopening an open panel closes it first, so Reset clears coroutines and experience
