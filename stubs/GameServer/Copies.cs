@@ -245,6 +245,7 @@ namespace ServerStandIn
             }
             role.Copies.InCopy = inCopy;
             role.Copies.Kills = 0;
+            role.Copies.Gained = 0;
         }
 
         /// <summary>
@@ -422,6 +423,7 @@ namespace ServerStandIn
                 posY = r.Copies.FromY;
                 r.Copies.InCopy = 0;
                 r.Copies.Kills = 0;
+                r.Copies.Gained = 0;
             });
             World.ChangeMap(connection, mapCode, posX, posY);
         }

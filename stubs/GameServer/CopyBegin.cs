@@ -1,15 +1,18 @@
 // Stand-in for the game's servers: a copy's begin info, what the copy and tower windows ask as they open in a copy
 // (CMD_SPR_FUBENBEGININFO roleID). The server keeps each copy it runs while a role is in it (for the run): the copy
 // (FuBen.Xml ID), when the role entered it and when its monsters were all killed. The answer is
-// roleID:fuBenID:startTicks:endTicks:killedNormal:totalNormal:killedBoss:totalBoss, the times on the client's clock
-// (Now; endTicks 0 while the fight goes on), the monsters those the copy's map places (Monsters.xml), the row's
-// BossID its boss; not answered for a role in no copy.
+// roleID:fuBenID:startTicks:endTicks:killedNormal:totalNormal:killedBoss:totalBoss:before, the times on the client's
+// clock (Now; endTicks 0 while the fight goes on), the monsters those the copy's map places (Monsters.xml), the row's
+// BossID its boss, before the score the role has got there so far: in an experience copy (its map's MapType in
+// Settings.Xml SceneUIClasses.JingYanFuBen) the experience its kills there have given (Copies.Gained), elsewhere 0
+// (the stand-in gives no gold, the gold copy's score); not answered for a role in no copy.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Network;
 using AldaRix.GameEngine.Network.Tools;
+using AldaRix.GameFramework.Logic;
 
 namespace ServerStandIn
 {
@@ -100,7 +103,9 @@ namespace ServerStandIn
             int[] total = Monsters(row);
             int kills = connection.Server.Store.Read(role, r => r.Copies.Kills);
             int normal = Math.Min(kills, total[0]);
-            connection.Send(TCPGameServerCmds.CMD_SPR_FUBENBEGININFO, string.Join(":", role.RoleID, running.FuBenID, running.Start, running.End, normal, total[0], Math.Min(kills - normal, total[1]), total[1]));
+            int mapType = ConfigRows.Int(ConfigRows.Row("Config/Settings.Xml", "Map", ConfigRows.Int(row, "MapCode")), "MapType");
+            long before = mapType == (int)SceneUIClasses.JingYanFuBen ? connection.Server.Store.Read(role, r => r.Copies.Gained) : 0;
+            connection.Send(TCPGameServerCmds.CMD_SPR_FUBENBEGININFO, string.Join(":", role.RoleID, running.FuBenID, running.Start, running.End, normal, total[0], Math.Min(kills - normal, total[1]), total[1], before));
         }
     }
 }

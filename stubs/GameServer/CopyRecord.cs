@@ -33,12 +33,14 @@ namespace ServerStandIn
         public List<Count> Counts { get; set; } = new List<Count>();
 
         /// <summary>
-        /// The copy the role is in (FuBen.Xml ID; 0 for none), the monsters it has killed there, and the map and place
-        /// it came from, where it goes back.
+        /// The copy the role is in (FuBen.Xml ID; 0 for none), the monsters it has killed there and the experience they
+        /// gave it, and the map and place it came from, where it goes back.
         /// </summary>
         public int InCopy { get; set; }
 
         public int Kills { get; set; }
+
+        public long Gained { get; set; }
 
         public int FromMap { get; set; }
 

@@ -519,7 +519,11 @@ namespace ServerStandIn
             GameServers server = connection.Server;
             long gain = (long)server.Settings.KillExperience * monster.Level;
             long experience = 0;
-            server.Store.Change(role, r => experience = r.Experience += gain);
+            server.Store.Change(role, r =>
+            {
+                experience = r.Experience += gain;
+                r.Copies.Gained += r.Copies.InCopy != 0 ? gain : 0;
+            });
             connection.Send(TCPGameServerCmds.CMD_SPR_EXPCHANGE, string.Join(":", role.RoleID, experience, role.Level, gain, 0, 0, 1));
             monster.Killer = role.Name;
             Tasks.MonsterKilled(connection, monster.Code);
