@@ -52,10 +52,31 @@ namespace Game.Tests.Copies
             Assert.True(RunUntil(() => gold.isOpen() && gold.isUILoadFinish));
             Press("BtnEnter");
             Assert.True(RunUntil(() => OnMap(45710)));
+            Assert.True(RunUntil(() => Text("LblTimeTic").Contains("09:5")));
             KillTheCopysMonster();
             Assert.True(RunUntil(() => OnMap(1), 30));
             Assert.Equal(1, Global.GetFuBenData(45710).FinishNum);
             Assert.Equal(materials + 1, Held(3001));
+        }
+
+        // The experience dungeon's tracker takes the copy's begin info: its time left, and the experience got there
+        // before (0 as it opens; asked again once the monster is killed, what the kill gave).
+        [Fact]
+        public void TheExperienceDungeonsTrackerTakesItsTimeAndTheExperienceGotBefore()
+        {
+            m_World.Store.Change(Role, r => r.Copies.Counts.RemoveAll(c => c.TimesID == 45700));
+            GameInstance.Game.SpriteEnterFuBen(45700, false);
+            Assert.True(RunUntil(() => OnMap(45700)));
+            Assert.True(RunUntil(() => Text("LblTimeTic").Contains("09:5")));
+            Assert.Equal(0, RiChangJingYanTaskLogic.GetLastJingYan());
+            KillTheCopysMonster();
+            long gained = 0;
+            Assert.True(RunUntil(() => (gained = Role.Copies.Gained) > 0));
+
+            GameInstance.Game.SpriteGetFuBenBeginInfo();
+
+            Assert.True(RunUntil(() => RiChangJingYanTaskLogic.GetLastJingYan() == gained));
+            Assert.True(RunUntil(() => OnMap(1), 30));
         }
     }
 }

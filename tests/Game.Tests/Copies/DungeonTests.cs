@@ -79,6 +79,24 @@ namespace Game.Tests.Copies
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_BaseFuBenUIlogic, false);
         }
 
+        // Copy 1's tracker, opened as its map 1001 loads, asks the copy's begin info (InitPartData) and counts the copy's
+        // ten minutes (FuBenMap.Xml) down.
+        [Fact]
+        public void TheStoryCopysTrackerCountsItsTimeDown()
+        {
+            SetEntered(0);
+            GameInstance.Game.SpriteEnterFuBen(1, false);
+            Assert.True(RunUntil(() => OnMap(1001)));
+            string first = null;
+            Assert.True(RunUntil(() => (first = Text("LblTimeTic")).Contains("09:5")));
+            Assert.True(RunUntil(() => string.CompareOrdinal(Text("LblTimeTic"), first) < 0));
+
+            Press("Btn_Leave");
+            Assert.True(RunUntil(() => Shown("Msgbox/BtnOk") != null));
+            Press("Msgbox/BtnOk");
+            Assert.True(RunUntil(() => OnMap(1)));
+        }
+
         // An entry past the copy's entries of the day, or below its level, is refused and leaves the role where it is.
         [Fact]
         public void ACopyWhoseEntriesAreUsedOrWhoseLevelIsNotReachedIsRefused()
