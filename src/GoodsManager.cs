@@ -496,7 +496,7 @@ public partial class GoodsManager {
     }
 
     /// <summary>
-    /// The bag stacks of this goods, by database ID, that together hold num of it.
+    /// One entry a piece for num pieces of this goods, each by the database ID of the bag stack it is taken from.
     /// </summary>
     public static List<ItemProto> GetItemProtoListByID(int goodsID, int num)
     {
@@ -504,8 +504,8 @@ public partial class GoodsManager {
         List<GoodsData> list = GetGoodsDataListByID(goodsID);
         for (int i = 0; i < list.Count && num > 0; i++)
         {
-            result.Add(new ItemProto() { DBID = (int)list[i].Id });
-            num -= list[i].GCount;
+            for (int j = 0; j < list[i].GCount && result.Count < num; j++)
+                result.Add(new ItemProto() { DBID = (int)list[i].Id });
         }
         return result;
     }

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the god-head's goods refine (GodHeadLianLing's goods page). CMD_SHENGE_EXTRACT_GOODS
-// ShengeGoodsExtractProto{items: the bag stacks by DBID} takes of each stack whose goods has a GoodsSpirit.xml row as
-// many as the row's Limit leaves for the day, and adds the row's Spirit a goods to the role's LingLi. Answered
+// ShengeGoodsExtractProto{items: one a piece, each by the DBID of its bag stack} takes a piece of the stack for each
+// entry whose goods has a GoodsSpirit.xml row, while the row's Limit leaves any for the day, and adds the row's Spirit a
+// goods to the role's LingLi. Answered
 // ShengeGoodsExtractResultProto{AddLingLi, errorCode 0, goodsInfos: the day's count of each goods refined} after the
 // goods changes; nothing refinable (no such stack, no row, the day's limit reached), errorCode 14 (GodError_Num).
 // The record (CMD_SHENGE_EXTRACT_INFO roleID, asked as the page opens) is ShengeExtractInfo{goodsInfos: today's counts}.
@@ -67,7 +68,7 @@ namespace ServerStandIn
                     }
                     int done;
                     r.Growb.Refined.TryGetValue(goods.GoodsID, out done);
-                    int taken = Math.Min(goods.GCount, ConfigRows.Int(row, "Limit") - done);
+                    int taken = Math.Min(1, ConfigRows.Int(row, "Limit") - done);
                     if (taken <= 0)
                     {
                         continue;
