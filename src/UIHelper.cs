@@ -277,9 +277,10 @@ public static class UIHelper
 
     /// <summary>
     /// "id,count,binding,...|..." to goods, each entry read by GoodsManager.Parse; startIndex and
-    /// maxCount pick the entries kept. isNeed reads the counts as needed against the bag.
+    /// maxCount pick the entries kept. GCount is the entry's count: the bool is not read, as its
+    /// callers pass true for costs (held compared with GCount) and awards alike.
     /// </summary>
-    public static List<GoodsData> ParseRewardGoodsListBeautifu(string goodsStr, bool isNeed, int startIndex = 0, int maxCount = int.MaxValue)
+    public static List<GoodsData> ParseRewardGoodsListBeautifu(string goodsStr, bool beautify, int startIndex = 0, int maxCount = int.MaxValue)
     {
         List<GoodsData> list = new List<GoodsData>();
         if (string.IsNullOrEmpty(goodsStr))
@@ -294,7 +295,7 @@ public static class UIHelper
             {
                 continue;
             }
-            GoodsData goodsData = GoodsManager.Parse(items[i], isNeed);
+            GoodsData goodsData = GoodsManager.Parse(items[i]);
             if (goodsData == null)
             {
                 continue;

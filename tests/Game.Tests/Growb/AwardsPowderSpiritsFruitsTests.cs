@@ -84,10 +84,11 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI, false);
         }
 
-        // Level 1 of grade 1 (its cap 3): a level up takes its row's goods 3001 x1 and 100 gold; the next, with no goods
-        // 3001 left, is refused by the stand-in (ES_Lack_Goods) and hinted, the level kept.
+        // Level 1 of grade 1 (its cap 3): a level up takes its row's goods 3001 x1 and 100 gold; the next row's cost
+        // shows the none held against the one needed (issue 82), and its press is refused on the page: nothing is sent,
+        // so the stand-in's refusal (ES_Lack_Goods, STR_WUPINBUZU3472) never comes, the level kept.
         [Fact]
-        public void ASpiritsLevelUpTakesItsRowsCostsAndIsRefusedForWantOfGoods()
+        public void ASpiritsLevelUpTakesItsRowsCostsAndOneShortOfGoodsIsRefusedOnThePage()
         {
             YSSpiritUILogic spirits = Open<YSSpiritUILogic>(E_UIWindows_Type.E_UIWindows_YSSpirit);
             Click(spirits, "ItemUIGroup/Item1/Role3DModal");
@@ -100,8 +101,10 @@ namespace Game.Tests.Growb
             Assert.True(RunUntil(() => Global.Data.roleData.Money1 == gold - 100));
             Assert.Equal("10", Widget(spirits, "FightScoreLb").GetComponent<UILabel>().text);
 
+            Assert.True(RunUntil(() => Widget(grade, "CostObj/CostGoodsGrid").GetComponentsInChildren<GoodsIcon>().Any(i => i.GoodsNum.text == "0/1")));
+
             Click(grade, "LevelUpObj/LevelUpBtn");
-            Assert.True(RunUntil(() => Hinted("STR_WUPINBUZU3472")));
+            Assert.False(RunUntil(() => Hinted("STR_WUPINBUZU3472"), 2));
             Assert.Equal(2, YSSpiritManager.GetElementData(1).totalLevel);
             Assert.Equal(2, m_World.Store.Read(Role(), r => r.Growb.SpiritLevels[1]));
             grade.Close();
