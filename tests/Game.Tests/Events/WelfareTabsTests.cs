@@ -175,7 +175,8 @@ namespace Game.Tests.Events
         }
 
         // Issue 79: the level fund is sold for its 500 diamonds; its return, the role's level 10 reached, is then claimed
-        // (CMD_SPR_GET_INVEST_FANLI_AWARD, taken by OnGetAwardInfo): 100 bound diamonds, 20% of the price.
+        // (CMD_SPR_GET_INVEST_FANLI_AWARD, taken by OnGetAwardInfo): 100 bound diamonds, 20% of the price, which the award
+        // tip shows as their goods (7005, issue 82).
         [Fact]
         public void TheFundIsBoughtForItsDiamondsAndAReturnClaimed()
         {
@@ -191,6 +192,8 @@ namespace Game.Tests.Events
             Press("TouZiBtnGet");
 
             Assert.True(RunUntil(() => ShownSoon("yiwanchengLabel") && Global.Data.roleData.Gold == bound + 100 && Text("yilingqufanliNum") == "20%"));
+            SelroRel award = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic);
+            Assert.True(RunUntil(() => award.isOpen() && award.aTmUIPanel.GetComponentsInChildren<GoodsIcon>().Any(i => i.goodsData.GoodsID == UIConst.BangDingZuanShi_GOOD_ID && i.goodsData.GCount == 100)));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
