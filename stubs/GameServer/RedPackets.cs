@@ -148,7 +148,7 @@ namespace ServerStandIn
         }
 
         /// <summary>
-        /// The packet as the list shows it: the packet itself (RedPacket) and its sender, times and picks.
+        /// The packet as the list shows it: the packet itself (RedPacket) and its sender's name and level, times, picks.
         /// </summary>
         private static RedPacketData ToData(Store store, RedPacket packet)
         {
@@ -169,7 +169,7 @@ namespace ServerStandIn
                 EndPacketTime = end,
                 EndRecordPacketTime = end,
                 RedPacket = new RedPacketData { PacketId = packet.ID, PacketCount = packet.Count, LuckyTxt = packet.LuckyTxt, RedPacketType = packet.Type, MoneyType = packet.MoneyType, TotalMoneyCount = packet.Total },
-                RoleData = new RoleData { RoleID = packet.SenderID, RoleId = packet.SenderID, RoleName = sender != null ? sender.Name : string.Empty },
+                RoleData = new RoleData { RoleID = packet.SenderID, RoleId = packet.SenderID, RoleName = sender != null ? sender.Name : string.Empty, RoleLevel = sender != null ? sender.Level : 0 },
             };
         }
 

@@ -195,7 +195,8 @@ namespace Game.Tests.Social
         }
 
         // Rival's red packet of 5 diamonds in 2, pressed in the world channel's list: a share of 2 to Walker, told as its
-        // diamonds, and the packet's window on it; pressed again it gives no second share and shows the same one.
+        // diamonds, and the packet's window on it with its sender's level (Rival's 50); pressed again it gives no second
+        // share and shows the same one.
         [Fact]
         public void ARedPacketPickedGivesAShareOnceAndShowsItsWindow()
         {
@@ -206,6 +207,7 @@ namespace Game.Tests.Social
 
             Assert.True(RunUntil(() => packet.isOpen() && Text(packet, "OpenPanel/Total/TotalLabel") == "2" && Global.Data.roleData.UserMoney == diamonds + 2));
             Assert.Equal("2/5", Text(packet, "OpenPanel/alreadyLabel"));
+            Assert.Equal("STR_JI1986 50", Text(packet, "OpenPanel/OpenRoleLevel"));
             packet.Close();
             packet = Rob(list, id);
             Assert.True(RunUntil(() => packet.isOpen() && Text(packet, "OpenPanel/Total/TotalLabel") == "2"));
