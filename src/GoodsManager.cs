@@ -502,7 +502,7 @@ public partial class GoodsManager {
     {
         List<ItemProto> result = new List<ItemProto>();
         List<GoodsData> list = GetGoodsDataListByID(goodsID);
-        for (int i = 0; i < list.Count && num > 0; i++)
+        for (int i = 0; i < list.Count && result.Count < num; i++)
         {
             for (int j = 0; j < list[i].GCount && result.Count < num; j++)
                 result.Add(new ItemProto() { DBID = (int)list[i].Id });

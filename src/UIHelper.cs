@@ -277,10 +277,10 @@ public static class UIHelper
 
     /// <summary>
     /// "id,count,binding,...|..." to goods, each entry read by GoodsManager.Parse; startIndex and
-    /// maxCount pick the entries kept. GCount is the entry's count: the bool is not read, as its
+    /// maxCount pick the entries kept. GCount is the entry's count: isNeed is not read, as its
     /// callers pass true for costs (held compared with GCount) and awards alike.
     /// </summary>
-    public static List<GoodsData> ParseRewardGoodsListBeautifu(string goodsStr, bool beautify, int startIndex = 0, int maxCount = int.MaxValue)
+    public static List<GoodsData> ParseRewardGoodsListBeautifu(string goodsStr, bool isNeed, int startIndex = 0, int maxCount = int.MaxValue)
     {
         List<GoodsData> list = new List<GoodsData>();
         if (string.IsNullOrEmpty(goodsStr))

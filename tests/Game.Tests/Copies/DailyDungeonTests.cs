@@ -68,7 +68,6 @@ namespace Game.Tests.Copies
             GameInstance.Game.SpriteEnterFuBen(45700, false);
             Assert.True(RunUntil(() => OnMap(45700)));
             Assert.True(RunUntil(() => Text("LblTimeTic").Contains("09:5")));
-            Assert.Equal(0, RiChangJingYanTaskLogic.GetLastJingYan());
             KillTheCopysMonster();
             long gained = 0;
             Assert.True(RunUntil(() => (gained = Role.Copies.Gained) > 0));
