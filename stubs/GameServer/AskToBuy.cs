@@ -1,17 +1,19 @@
-// Stand-in for the game's servers: asks to buy, kept in the store beside the market's sales (Social.cs: SocialWorld.Asks).
-// An ask put up (CMD_SPR_REQUESTBUY_ADDGOOD: RequestBuyGood, its goods, count, price each and hours, one of the
-// QiuGou parameter's "hours|fee" options) takes the price of all it asks for and the option's fee in diamonds, up to
-// MyAskToBuyUILogic.MAX_ASK_GOODS asks a role, and answers the ask as RequestBuyGood (its id, the asker, its start in
-// seconds (CopyBegin.Now) and its time in seconds), then the role's asks as asked below; refused (no such goods, option or
-// price, too many asks, too few diamonds), it is not answered. The role's asks (CMD_SPR_REQUESTBUY_MYGOODLIST) answer a
-// RequestBuyGood list; the other roles' (CMD_SPR_REQUESTBUY_GOODLIST) CMD_SPR_REQUESTBUY_GOODLIST_S2C, those of the
-// goods ids or categories asked for ('|' or ',' separated; -1 or none for any), ten from the start asked, with how many
-// there are. An ask removed
+// Stand-in for the game's servers: asks to buy, kept in the store beside the market's sales (Social.cs:
+// SocialWorld.Asks). An ask put up (CMD_SPR_REQUESTBUY_ADDGOOD: RequestBuyGood, its goods, count, price each and hours,
+// one of the QiuGou parameter's "hours|fee" options) takes the price of all it asks for and the option's fee in
+// diamonds, up to MyAskToBuyUILogic.MAX_ASK_GOODS asks a role, and answers the ask as RequestBuyGood (its id, the
+// asker, its start in seconds (CopyBegin.Now) and its time in seconds), then the role's asks as asked below; refused
+// (no such goods, option or price, too many asks, too few diamonds), it is not answered. An ask for gold (goods
+// UIConst.GOLD_GOOD_ID 50200, the role's YinLiang) carries its whole price in the price each, as the client's dialog
+// prices it, and is sold whole. The role's asks (CMD_SPR_REQUESTBUY_MYGOODLIST) answer a RequestBuyGood list; the other
+// roles' (CMD_SPR_REQUESTBUY_GOODLIST) CMD_SPR_REQUESTBUY_GOODLIST_S2C, those of the goods ids or categories asked for
+// ('|' or ',' separated; -1 or none for any), ten from the start asked, with how many there are. An ask removed
 // (CMD_SPR_REQUESTBUY_REMOVE nDBID) gives back the price of what it still asks for and answers its id. Goods sold to an
-// ask (CMD_SPR_REQUESTBUY_SALEGOOD: nDBID, nCount) leave the seller's bag (unbound ones) for the asker's, the seller
-// gets their price less the JiaoYiShui parameter's rate (at least 1) in diamonds, the ask keeps the count bought and
-// goes once all is bought; answered result:nDBID (0 sold, -1 no such ask or one's own, -2 too few goods or more than
-// asked, -3 the asker's bag full). An ask past its time goes, its price given back, as the asks are next read.
+// ask (CMD_SPR_REQUESTBUY_SALEGOOD: nDBID, nCount) leave the seller's bag (unbound ones; for gold its YinLiang, all the
+// ask's amount) for the asker's, the seller gets their price less the JiaoYiShui parameter's rate (at least 1) in
+// diamonds, the ask keeps the count bought and goes once all is bought; answered result:nDBID (0 sold, -1 no such ask
+// or one's own, -2 too few goods or more than asked, -3 the asker's bag full). An ask past its time goes, its price
+// given back, as the asks are next read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,8 +91,17 @@ namespace ServerStandIn
             Store.Role asker = store.Find(ask.RoleID);
             if (asker != null)
             {
-                asker.UserMoney += (ask.Count - ask.Bought) * ask.Price;
+                asker.UserMoney += PriceOf(ask, ask.Count - ask.Bought);
             }
+        }
+
+        /// <summary>
+        /// The price of a count of what the ask asks for: an ask for gold (goods UIConst.GOLD_GOOD_ID) is priced whole, as
+        /// the client's dialog prices it, other goods by the piece.
+        /// </summary>
+        private static int PriceOf(Ask ask, int count)
+        {
+            return ask.GoodsID == UIConst.GOLD_GOOD_ID ? ask.Price : ask.Price * count;
         }
 
         private static void Add(Connection connection, Request request)
@@ -112,7 +123,7 @@ namespace ServerStandIn
             Ask ask = store.ChangeSocial(world =>
             {
                 Expire(store, world);
-                if (world.Asks.Count(a => a.RoleID == role.RoleID) >= MyAskToBuyUILogic.MAX_ASK_GOODS || !Award.Take(role, 40, (long)good.nPricePerUnit * good.nNumBuy + fee))
+                if (world.Asks.Count(a => a.RoleID == role.RoleID) >= MyAskToBuyUILogic.MAX_ASK_GOODS || !Award.Take(role, 40, (good.nGoodID == UIConst.GOLD_GOOD_ID ? good.nPricePerUnit : (long)good.nPricePerUnit * good.nNumBuy) + fee))
                 {
                     return null;
                 }
@@ -228,17 +239,27 @@ namespace ServerStandIn
                     return -1;
                 }
                 int count = asked.nCount;
-                if (count <= 0 || count > ask.Count - ask.Bought || role.Goods.Where(g => g.GoodsID == ask.GoodsID && g.Site == Leader.BagSite && g.Using == 0 && g.Binding == 0).Sum(g => g.GCount) < count)
+                bool gold = ask.GoodsID == UIConst.GOLD_GOOD_ID;
+                long held = gold ? role.YinLiang : role.Goods.Where(g => g.GoodsID == ask.GoodsID && g.Site == Leader.BagSite && g.Using == 0 && g.Binding == 0).Sum(g => g.GCount);
+                if (count <= 0 || count > ask.Count - ask.Bought || (gold && count != ask.Count - ask.Bought) || held < count)
                 {
                     return -2;
                 }
-                if (!Award.HasRoom(asker, 1))
+                if (!gold && !Award.HasRoom(asker, 1))
                 {
                     return -3;
                 }
-                taken = TakeUnbound(role, ask.GoodsID, count);
-                given = Leader.AddToBag(store, asker, ask.GoodsID, count, 0);
-                int price = ask.Price * count;
+                if (gold)
+                {
+                    role.YinLiang -= count;
+                    asker.YinLiang += count;
+                }
+                else
+                {
+                    taken = TakeUnbound(role, ask.GoodsID, count);
+                    given = Leader.AddToBag(store, asker, ask.GoodsID, count, 0);
+                }
+                int price = PriceOf(ask, count);
                 role.UserMoney += price - Math.Max(1, (int)(price * rate));
                 ask.Bought += count;
                 if (ask.Bought >= ask.Count)
