@@ -564,8 +564,9 @@ public class AskToBuyUILogic : SelroRel
     private void ProcessTotalPrice()
     {
         // Both values are read back from label text, so the count and unit price labels must hold
-        // plain integers before this runs; OpenSellDlg fills them before calling it.
-        int num = int.Parse(m_GoodNum.text);
+        // plain integers before this runs; OpenSellDlg fills them before calling it. A gold ask's price is
+        // that of its whole amount, so its count is taken as 1.
+        int num = curBuyData.nGoodID == GOLD_TABLE_ID ? 1 : int.Parse(m_GoodNum.text);
         int single = int.Parse(m_singlePrice.text);
         int sum = single * num;
         // The tax is a fraction of the gross and is at least 1, so even a tiny sale loses one

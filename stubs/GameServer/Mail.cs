@@ -1,9 +1,9 @@
 // Stand-in for the game's servers: the leader's mails. The list answers the MailData list (CMD_SPR_GETUSERMAILLIST),
 // reading a mail its MailData (CMD_SPR_GETUSERMAILDATA, now read); claiming a mail's attachments puts its goods in
-// the bag's free grids (CMD_SPR_ADD_GOODS for each) and its money on the role, and answers result:roleID:mailID
-// (CMD_SPR_FETCHMAILGOODS, CMD_SPR_BATCHFETCHMAILGOODS for each mail); deleting answers result:roleID:mailIDs
-// (CMD_SPR_DELETEUSERMAIL). The codes are those the mail window shows: 1 done, -110 no such mail, -120 nothing
-// attached, -121 claimed already, -125 no room in the bag.
+// the bag's free grids (CMD_SPR_ADD_GOODS for each), its money and experience on the role (CMD_SPR_EXPCHANGE), and
+// answers result:roleID:mailID (CMD_SPR_FETCHMAILGOODS, CMD_SPR_BATCHFETCHMAILGOODS for each mail); deleting answers
+// result:roleID:mailIDs (CMD_SPR_DELETEUSERMAIL). The codes are those the mail window shows: 1 done, -110 no such
+// mail, -120 nothing attached, -121 claimed already, -125 no room in the bag.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +31,7 @@ namespace ServerStandIn
 
         private static bool HasAttachment(Store.Mail mail)
         {
-            return mail.Goods.Count > 0 || mail.Money1 > 0 || mail.Gold > 0;
+            return mail.Goods.Count > 0 || mail.Money1 > 0 || mail.Gold > 0 || mail.Exp > 0;
         }
 
         private static MailData ToMailData(Store.Role role, Store.Mail mail)
@@ -49,6 +49,7 @@ namespace ServerStandIn
             data.Hasfetchattachment = mail.Fetched ? 1 : 0;
             data.Tongqian = mail.Money1;
             data.BangDingZuanShi = mail.Gold;
+            data.Exp = mail.Exp;
             data.GoodsList = mail.Goods.Select(g => new MailGoodsData { GoodsID = g.GoodsID, GCount = g.GCount, Binding = g.Binding, Jewellist = string.Empty, ExcellenceDic = new Dictionary<long, double>() }).ToList();
             return data;
         }
@@ -143,6 +144,7 @@ namespace ServerStandIn
             }
             role.Money1 += mail.Money1;
             role.Gold += mail.Gold;
+            role.Experience += mail.Exp;
             mail.Fetched = true;
             mail.IsRead = true;
             added.AddRange(goods);
@@ -156,7 +158,13 @@ namespace ServerStandIn
             {
                 List<Store.Goods> added = new List<Store.Goods>();
                 int result = 0;
-                server.Store.Change(role, r => result = Fetch(server.Store, r, mailID, added));
+                long had = 0;
+                long has = 0;
+                server.Store.Change(role, r => { had = r.Experience; result = Fetch(server.Store, r, mailID, added); has = r.Experience; });
+                if (has != had)
+                {
+                    connection.Send(TCPGameServerCmds.CMD_SPR_EXPCHANGE, string.Join(":", role.RoleID, has, role.Level, has - had, 0, 0, 1));
+                }
                 foreach (Store.Goods goods in added)
                 {
                     connection.SendProto(TCPGameServerCmds.CMD_SPR_ADD_GOODS, Leader.ToGoodsData(goods));

@@ -69,6 +69,8 @@ namespace ServerStandIn
 
             public int Gold { get; set; }
 
+            public int Exp { get; set; }
+
             /// <summary>
             /// The days from its sending to its end time (MailData.EndTime); 0 for none.
             /// </summary>
@@ -258,6 +260,7 @@ namespace ServerStandIn
                     EndTime = mail.Days > 0 ? DateTime.Now.AddDays(mail.Days).ToString("yyyy-MM-dd HH:mm:ss") : null,
                     Money1 = mail.Money1,
                     Gold = mail.Gold,
+                    Exp = mail.Exp,
                 };
                 foreach (SeedGoods goods in mail.Goods ?? new List<SeedGoods>())
                 {

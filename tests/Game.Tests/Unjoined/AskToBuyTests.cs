@@ -57,6 +57,40 @@ namespace Game.Tests.Unjoined
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
         }
 
+        // Asks for gold (goods 50200) are priced and sold whole: Asker asks for more gold than Walker holds and for 4000 at
+        // 200; on the asks page (74) the first is refused (the hint, nothing sent), the second's sell dialog totals 200
+        // less the tax, and its sale moves 4000 YinLiang from Walker to Asker and pays Walker 190 diamonds.
+        [Fact]
+        public void AnAskForGoldIsSoldWholeForItsPriceAndRefusedOnThePageWhenShort()
+        {
+            long gold = Global.Data.roleData.YinLiang;
+            int money = Global.Data.roleData.UserMoney;
+            using (OtherPlayer asker = new OtherPlayer(m_World.Servers, "asker", "Asker"))
+            {
+                int askerMoney = asker.Role.UserMoney;
+                asker.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_ADDGOOD_C2S { requestBuyGood = new RequestBuyGood { nGoodID = 50200, nNumBuy = (int)gold + 1, nPricePerUnit = 100, nTime = 12 } }));
+                int tooMuch = asker.NextProto<RequestBuyGood>(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD).nDBID;
+                asker.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_ADDGOOD_C2S { requestBuyGood = new RequestBuyGood { nGoodID = 50200, nNumBuy = 4000, nPricePerUnit = 200, nTime = 12 } }));
+                int ask = asker.NextProto<RequestBuyGood>(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD).nDBID;
+                Assert.Equal(askerMoney - 101 - 201, asker.Role.UserMoney);
+                long askerGold = asker.Role.YinLiang;
+                AskToBuyUILogic page = Open<AskToBuyUILogic>(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy);
+                Assert.True(RunUntil(() => page.curAskGoodData != null && page.curAskGoodData.goodsDataList.Any(a => a.nDBID == ask)));
+                int row = page.curAskGoodData.goodsDataList.FindIndex(a => a.nDBID == tooMuch);
+                Press("BuyListTable/" + row + "/" + row);
+                Press("SellGood/GOSell");
+                Assert.True(RunUntil(() => Hinted("STR_JINBIBUZUWUFA6114")));
+                row = page.curAskGoodData.goodsDataList.FindIndex(a => a.nDBID == ask);
+                Press("BuyListTable/" + row + "/" + row);
+                Assert.Equal("190", Text("SellGood/totalPrice"));
+                Press("SellGood/GOSell");
+                Assert.True(RunUntil(() => Global.Data.roleData.YinLiang == gold - 4000 && Global.Data.roleData.UserMoney == money + 190));
+                Assert.Equal(askerGold + 4000, asker.Role.YinLiang);
+                Assert.Equal(1, m_World.Store.ChangeSocial(w => w.Asks.Count(a => a.RoleID == asker.Role.RoleID)));
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy, false);
+            }
+        }
+
         // An ask removed gives back what it still asks for; a sale to one's own ask, to none, or of more than asked is
         // refused and moves no goods.
         [Fact]
