@@ -49,6 +49,7 @@ namespace ServerStandIn
             data.Hasfetchattachment = mail.Fetched ? 1 : 0;
             data.Tongqian = mail.Money1;
             data.BangDingZuanShi = mail.Gold;
+            data.Exp = mail.Exp;
             data.GoodsList = mail.Goods.Select(g => new MailGoodsData { GoodsID = g.GoodsID, GCount = g.GCount, Binding = g.Binding, Jewellist = string.Empty, ExcellenceDic = new Dictionary<long, double>() }).ToList();
             return data;
         }

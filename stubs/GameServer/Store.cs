@@ -288,6 +288,8 @@ namespace ServerStandIn
 
             public int Gold { get; set; }
 
+            public int Exp { get; set; }
+
             public List<MailGoods> Goods { get; set; } = new List<MailGoods>();
         }
 

@@ -103,5 +103,23 @@ namespace Game.Tests.UI
             string[] subjects = rows().Select(r => r.GetComponentsInChildren<UILabel>(true).First(l => l.name == "SendNameLabelValue").text).ToArray();
             Assert.Equal(new[] { "Hello", "Supplies" }, subjects.OrderBy(s => s).ToArray());
         }
+
+        // A mail with 4321 gold and 500 experience, chosen in the list, shows them as goods with their counts: gold
+        // (50200) and the experience below 100000 (7060).
+        [Fact]
+        public void AMailsGoldAndExperienceShowAsGoodsWithTheirCounts()
+        {
+            Store store = m_Servers.Store;
+            long id = store.NewMailID();
+            store.Change(store.Find(GameInstance.Game.CurrentSession.RoleID), r => r.Mails.Add(new Store.Mail { MailID = id, Sender = "System", Subject = "Wages", Money1 = 4321, Exp = 500 }));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_MailUI, true);
+            SelroRel window = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MailUI);
+            Transform row = null;
+            Assert.True(RunUntil(() => (row = window.aTmUIPanel == null ? null : window.aTmUIPanel.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == id.ToString())) != null));
+            UICamera.Notify(row.gameObject, "OnClick", null);
+            Func<GoodsIcon[]> icons = () => window.aTmUIPanel.GetComponentsInChildren<UIGrid>().First(g => g.name == "FuJianGrid").GetComponentsInChildren<GoodsIcon>();
+            Assert.True(RunUntil(() => icons().Length == 2));
+            Assert.Equal(new[] { "50200 x4321", "7060 x500" }, icons().Select(i => i.goodsData.GoodsID + " x" + (i.GoodsNum.gameObject.activeInHierarchy ? i.GoodsNum.text : string.Empty)));
+        }
     }
 }

@@ -57,6 +57,63 @@ namespace Game.Tests.Unjoined
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
         }
 
+        // Walker asks 3000 gold (goods 50200) from the my-asks page's gold dialog, the amount and the price 200 typed on
+        // the number keyboard: the price is the whole ask's, so it costs 200 and the 12 hours' fee, and its row shows 200
+        // and 0/1. Poor, 1 gold short, is refused; Rich sells all 3000 to it for 200 less the tax.
+        [Fact]
+        public void AGoldAskIsPricedWholeAndSoldWholeByARoleWithTheGold()
+        {
+            int money = Global.Data.roleData.UserMoney;
+            long gold = Role.YinLiang;
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_Buy, true);
+            Assert.True(RunUntil(() => Shown("NormalState/E_UIWindows_Trade_MyAskToBuy") != null));
+            Press("NormalState/E_UIWindows_Trade_MyAskToBuy");
+            Assert.True(RunUntil(() => Shown("askMum") != null && Text("askMum") == "0/5"));
+            Press("AskGold");
+            Keys("AskGoods/GoodNumSprite", "3000");
+            Keys("AskGoods/AskSinglePrice", "200");
+            Assert.Equal("3000", Text("GoodNumSprite/GoodNum"));
+            Assert.Equal("201", Text("AskGoods/AskTotalPrice"));
+            Press("AskGoods/ConfirmAsk");
+            Assert.True(RunUntil(() => Text("askMum") == "1/5" && Global.Data.roleData.UserMoney == money - 201));
+            Assert.Equal("200", Text("askTable/0/leftNum"));
+            Assert.Equal("0/1", Text("askTable/0/askPtLabel"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
+
+            int id = m_World.Store.ChangeSocial(w => w.Asks.Single(a => a.RoleID == Role.RoleID).ID);
+            byte[] sale = DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_SALEGOOD_C2S { nDBID = id, nCount = 3000 });
+            using (OtherPlayer poor = new OtherPlayer(m_World.Servers, "poor", "Poor"))
+            {
+                m_World.Store.Change(poor.Role, r => r.YinLiang = 2999);
+                poor.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD, sale);
+                Assert.Equal("-2:" + id, poor.NextText(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD));
+                Assert.Equal(2999, poor.Role.YinLiang);
+            }
+            using (OtherPlayer rich = new OtherPlayer(m_World.Servers, "rich", "Rich"))
+            {
+                m_World.Store.Change(rich.Role, r => r.YinLiang = 5000);
+                int richMoney = rich.Role.UserMoney;
+                rich.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD, sale);
+                Assert.Equal("0:" + id, rich.NextText(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD));
+                Assert.Equal(2000, rich.Role.YinLiang);
+                Assert.Equal(richMoney + 190, rich.Role.UserMoney);
+            }
+            Assert.Equal(gold + 3000, Role.YinLiang);
+            Assert.Equal(0, m_World.Store.ChangeSocial(w => w.Asks.Count(a => a.RoleID == Role.RoleID)));
+        }
+
+        // The digits typed on the number keyboard the widget opens, then OK.
+        private static void Keys(string widget, string digits)
+        {
+            Press(widget);
+            Assert.True(RunUntil(() => Shown("Btn_OK") != null));
+            foreach (char digit in digits)
+            {
+                Press("Num_" + digit);
+            }
+            Press("Btn_OK");
+        }
+
         // An ask removed gives back what it still asks for; a sale to one's own ask, to none, or of more than asked is
         // refused and moves no goods.
         [Fact]
