@@ -91,6 +91,46 @@ namespace Game.Tests.Unjoined
             }
         }
 
+        // Walker asks 3000 gold (goods 50200) from the my-asks page's gold dialog, the amount and the price 200 typed on
+        // the number keyboard: the price is the whole ask's, so it costs 200 and the 12 hours' fee, and its row shows 200
+        // and 0/1; removed, it gives back its whole price.
+        [Fact]
+        public void AGoldAskIsPricedWholeAndRemovedForItsPrice()
+        {
+            int money = Global.Data.roleData.UserMoney;
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_Buy, true);
+            Assert.True(RunUntil(() => Shown("NormalState/E_UIWindows_Trade_MyAskToBuy") != null));
+            Press("NormalState/E_UIWindows_Trade_MyAskToBuy");
+            Assert.True(RunUntil(() => Shown("askMum") != null && Text("askMum") == "0/5"));
+            Press("AskGold");
+            Keys("AskGoods/GoodNumSprite", "3000");
+            Keys("AskGoods/AskSinglePrice", "200");
+            Assert.Equal("3000", Text("GoodNumSprite/GoodNum"));
+            Assert.Equal("201", Text("AskGoods/AskTotalPrice"));
+            Press("AskGoods/ConfirmAsk");
+            Assert.True(RunUntil(() => Text("askMum") == "1/5" && Global.Data.roleData.UserMoney == money - 201));
+            Assert.Equal("200", Text("askTable/0/leftNum"));
+            Assert.Equal("0/1", Text("askTable/0/askPtLabel"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
+
+            int id = m_World.Store.ChangeSocial(w => w.Asks.Single(a => a.RoleID == Role.RoleID).ID);
+            GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_REQUESTBUY_REMOVE, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_REMOVE_C2S { nDBID = id }));
+            Assert.True(RunUntil(() => m_World.Store.ChangeSocial(w => w.Asks.Count(a => a.RoleID == Role.RoleID)) == 0));
+            Assert.Equal(money - 1, Role.UserMoney);
+        }
+
+        // The digits typed on the number keyboard the widget opens, then OK.
+        private static void Keys(string widget, string digits)
+        {
+            Press(widget);
+            Assert.True(RunUntil(() => Shown("Btn_OK") != null));
+            foreach (char digit in digits)
+            {
+                Press("Num_" + digit);
+            }
+            Press("Btn_OK");
+        }
+
         // An ask removed gives back what it still asks for; a sale to one's own ask, to none, or of more than asked is
         // refused and moves no goods.
         [Fact]
