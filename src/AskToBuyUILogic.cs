@@ -563,7 +563,7 @@ public class AskToBuyUILogic : SelroRel
     /// </summary>
     private void ProcessTotalPrice()
     {
-        // Both values are read back from label text, so the count and unit price labels must hold
+        // The values are read back from label text, so the count and unit price labels must hold
         // plain integers before this runs; OpenSellDlg fills them before calling it. A gold ask's price is
         // that of its whole amount, so its count is taken as 1.
         int num = curBuyData.nGoodID == GOLD_TABLE_ID ? 1 : int.Parse(m_GoodNum.text);

@@ -1,19 +1,21 @@
-// Stand-in for the game's servers: asks to buy, kept in the store beside the market's sales (Social.cs:
-// SocialWorld.Asks). An ask put up (CMD_SPR_REQUESTBUY_ADDGOOD: RequestBuyGood, its goods, count, price each and hours,
-// one of the QiuGou parameter's "hours|fee" options) takes the price of all it asks for and the option's fee in
-// diamonds, up to MyAskToBuyUILogic.MAX_ASK_GOODS asks a role, and answers the ask as RequestBuyGood (its id, the
-// asker, its start in seconds (CopyBegin.Now) and its time in seconds), then the role's asks as asked below; refused
-// (no such goods, option or price, too many asks, too few diamonds), it is not answered. An ask for gold (goods
-// UIConst.GOLD_GOOD_ID 50200, the role's YinLiang) carries its whole price in the price each, as the client's dialog
-// prices it, and is sold whole. The role's asks (CMD_SPR_REQUESTBUY_MYGOODLIST) answer a RequestBuyGood list; the other
-// roles' (CMD_SPR_REQUESTBUY_GOODLIST) CMD_SPR_REQUESTBUY_GOODLIST_S2C, those of the goods ids or categories asked for
-// ('|' or ',' separated; -1 or none for any), ten from the start asked, with how many there are. An ask removed
+// Stand-in for the game's servers: asks to buy, kept in the store beside the market's sales (Social.cs: SocialWorld.Asks).
+// An ask put up (CMD_SPR_REQUESTBUY_ADDGOOD: RequestBuyGood, its goods, count, price each and hours, one of the
+// QiuGou parameter's "hours|fee" options) takes the price of all it asks for and the option's fee in diamonds, up to
+// MyAskToBuyUILogic.MAX_ASK_GOODS asks a role, and answers the ask as RequestBuyGood (its id, the asker, its start in
+// seconds (CopyBegin.Now) and its time in seconds), then the role's asks as asked below; refused (no such goods, option or
+// price, too many asks, too few diamonds), it is not answered. An ask for gold (goods UIConst.GOLD_GOOD_ID 50200, the
+// role's YinLiang) carries its whole price in the price each, as the client's dialog prices it, and is sold whole.
+// The role's asks (CMD_SPR_REQUESTBUY_MYGOODLIST) answer a
+// RequestBuyGood list; the other roles' (CMD_SPR_REQUESTBUY_GOODLIST) CMD_SPR_REQUESTBUY_GOODLIST_S2C, those of the
+// goods ids or categories asked for ('|' or ',' separated; -1 or none for any), ten from the start asked, with how many
+// there are. An ask removed
 // (CMD_SPR_REQUESTBUY_REMOVE nDBID) gives back the price of what it still asks for and answers its id. Goods sold to an
-// ask (CMD_SPR_REQUESTBUY_SALEGOOD: nDBID, nCount) leave the seller's bag (unbound ones; for gold its YinLiang, all the
-// ask's amount) for the asker's, the seller gets their price less the JiaoYiShui parameter's rate (at least 1) in
-// diamonds, the ask keeps the count bought and goes once all is bought; answered result:nDBID (0 sold, -1 no such ask
-// or one's own, -2 too few goods or more than asked, -3 the asker's bag full). An ask past its time goes, its price
-// given back, as the asks are next read.
+// ask (CMD_SPR_REQUESTBUY_SALEGOOD: nDBID, nCount) leave the seller's bag (unbound ones) for the asker's (gold: the
+// seller's YinLiang, the whole amount still asked, moves to the asker's), the seller
+// gets their price less the JiaoYiShui parameter's rate (at least 1) in diamonds, the ask keeps the count bought and
+// goes once all is bought; answered result:nDBID (0 sold, -1 no such ask or one's own, -2 too few goods or more than
+// asked or, for gold, less than the whole amount, -3 the asker's bag full). An ask past its time goes, its price given
+// back, as the asks are next read.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -114,7 +114,7 @@ namespace ServerStandIn
 
         /// <summary>
         /// The mail's attachments to the role, under the store's lock: its goods to the bag (all or none) and its
-        /// money; the result code, and the goods added.
+        /// money and experience; the result code, and the goods added.
         /// </summary>
         private static int Fetch(Store store, Store.Role role, long mailID, List<Store.Goods> added)
         {

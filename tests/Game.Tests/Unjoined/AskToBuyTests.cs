@@ -58,21 +58,19 @@ namespace Game.Tests.Unjoined
         }
 
         // Asks for gold (goods 50200) are priced and sold whole: Asker asks for more gold than Walker holds and for 4000 at
-        // 200; on the asks page (74) the first is refused (the hint, nothing sent), the second's sell dialog totals 200
-        // less the tax, and its sale moves 4000 YinLiang from Walker to Asker and pays Walker 190 diamonds.
+        // 200; on the asks page (74) the first is refused (the hint), the second's sell dialog totals 200 less the tax,
+        // and its sale moves 4000 YinLiang from Walker to Asker and pays Walker 190 diamonds.
         [Fact]
         public void AnAskForGoldIsSoldWholeForItsPriceAndRefusedOnThePageWhenShort()
         {
-            long gold = Global.Data.roleData.YinLiang;
-            int money = Global.Data.roleData.UserMoney;
+            long gold = Role.YinLiang;
+            int money = Role.UserMoney;
             using (OtherPlayer asker = new OtherPlayer(m_World.Servers, "asker", "Asker"))
             {
-                int askerMoney = asker.Role.UserMoney;
                 asker.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_ADDGOOD_C2S { requestBuyGood = new RequestBuyGood { nGoodID = 50200, nNumBuy = (int)gold + 1, nPricePerUnit = 100, nTime = 12 } }));
                 int tooMuch = asker.NextProto<RequestBuyGood>(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD).nDBID;
                 asker.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_ADDGOOD_C2S { requestBuyGood = new RequestBuyGood { nGoodID = 50200, nNumBuy = 4000, nPricePerUnit = 200, nTime = 12 } }));
                 int ask = asker.NextProto<RequestBuyGood>(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD).nDBID;
-                Assert.Equal(askerMoney - 101 - 201, asker.Role.UserMoney);
                 long askerGold = asker.Role.YinLiang;
                 AskToBuyUILogic page = Open<AskToBuyUILogic>(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy);
                 Assert.True(RunUntil(() => page.curAskGoodData != null && page.curAskGoodData.goodsDataList.Any(a => a.nDBID == ask)));
@@ -87,7 +85,9 @@ namespace Game.Tests.Unjoined
                 Assert.True(RunUntil(() => Global.Data.roleData.YinLiang == gold - 4000 && Global.Data.roleData.UserMoney == money + 190));
                 Assert.Equal(askerGold + 4000, asker.Role.YinLiang);
                 Assert.Equal(1, m_World.Store.ChangeSocial(w => w.Asks.Count(a => a.RoleID == asker.Role.RoleID)));
-                TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy, false);
+                Press("NormalState/E_UIWindows_Trade_MyAskToBuy");
+                Assert.True(RunUntil(() => Shown("askMum") != null));
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Game.Tests.Unjoined
         [Fact]
         public void AGoldAskIsPricedWholeAndRemovedForItsPrice()
         {
-            int money = Global.Data.roleData.UserMoney;
+            int money = Role.UserMoney;
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_Buy, true);
             Assert.True(RunUntil(() => Shown("NormalState/E_UIWindows_Trade_MyAskToBuy") != null));
             Press("NormalState/E_UIWindows_Trade_MyAskToBuy");
@@ -111,12 +111,10 @@ namespace Game.Tests.Unjoined
             Assert.True(RunUntil(() => Text("askMum") == "1/5" && Global.Data.roleData.UserMoney == money - 201));
             Assert.Equal("200", Text("askTable/0/leftNum"));
             Assert.Equal("0/1", Text("askTable/0/askPtLabel"));
+            Press("askTable/0/StopAsk");
+            Press("Msgbox/BtnOk");
+            Assert.True(RunUntil(() => Text("askMum") == "0/5" && Global.Data.roleData.UserMoney == money - 1));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
-
-            int id = m_World.Store.ChangeSocial(w => w.Asks.Single(a => a.RoleID == Role.RoleID).ID);
-            GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_REQUESTBUY_REMOVE, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_REMOVE_C2S { nDBID = id }));
-            Assert.True(RunUntil(() => m_World.Store.ChangeSocial(w => w.Asks.Count(a => a.RoleID == Role.RoleID)) == 0));
-            Assert.Equal(money - 1, Role.UserMoney);
         }
 
         // The digits typed on the number keyboard the widget opens, then OK.

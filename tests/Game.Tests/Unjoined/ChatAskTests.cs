@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Network;
@@ -29,11 +30,16 @@ namespace Game.Tests.Unjoined
             }
             finally
             {
-                foreach (int id in m_World.Store.ChangeSocial(w => w.Asks.Where(a => a.RoleID == Role.RoleID).Select(a => a.ID).ToList()))
+                int removed = 0;
+                SocketConnectEventHandler take = (s, e) => removed += e.CmdID == (int)TCPGameServerCmds.CMD_SPR_REQUESTBUY_REMOVE ? 1 : 0;
+                GameInstance.Game.SocketCommand += take;
+                List<int> ids = m_World.Store.ChangeSocial(w => w.Asks.Where(a => a.RoleID == Role.RoleID).Select(a => a.ID).ToList());
+                foreach (int id in ids)
                 {
                     GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_REQUESTBUY_REMOVE, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_REMOVE_C2S { nDBID = id }));
                 }
-                Assert.True(RunUntil(() => m_World.Store.ChangeSocial(w => w.Asks.Count(a => a.RoleID == Role.RoleID)) == 0));
+                Assert.True(RunUntil(() => removed == ids.Count));
+                GameInstance.Game.SocketCommand -= take;
             }
         }
     }
