@@ -79,10 +79,17 @@ namespace Game.Tests.World
                 PlayZone.GetInstance().ReturnLogin();
                 GameInstance.Game = new TCPGame();
             }
-            LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
-            Assert.True(RunUntil(() => login.isOpen() && login.isUILoadFinish));
+            Assert.True(RunUntil(() => Shown(out _)));
             PlatSDKMgr.ReLogin();
             Global.RootParams["uid"] = "-1";
+        }
+
+        // The login window open with its view, looked up again at each call: a window a class before closed (or the
+        // return to the login) can make it anew some frames later, and a full run found it gone between two presses.
+        private static bool Shown(out LoginLogic login)
+        {
+            login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
+            return login != null && login.isOpen() && login.isUILoadFinish && login.aTmUIPanel != null;
         }
 
         // The world open, or the role selection or creation a sign-in opened (leaving the world closes its main screen).
@@ -103,11 +110,8 @@ namespace Game.Tests.World
                 return entered;
             }
             GameStart.Start();
-            LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
-            Assert.True(RunUntil(() => login.isUILoadFinish));
+            Assert.True(RunUntil(() => Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI)?.isUILoadFinish == true));
             BackToLogin();
-            // The login window the return opened (a world left by a class before makes the windows anew).
-            login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
             Global.RootParams["login"] = "1";
             // A fresh connection, as the reconnect dialog makes one: what an earlier connection still has queued
             // for the main thread stays with it.
@@ -118,13 +122,17 @@ namespace Game.Tests.World
             Global.Data.CurrentPropData = null;
 
             Msdk.WGPlatformUnity.openId = "walker";
-            if (!Widget(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi").GetComponent<UIToggle>().value)
+            LoginLogic login = null;
+            Func<bool> shown = () => Shown(out login);
+            Assert.True(RunUntil(shown));
+            while (!Widget(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi").GetComponent<UIToggle>().value)
             {
                 Click(login, "LoginUI/FuWuTiaoKuanRuKou/TongYi");
+                Assert.True(RunUntil(shown));
             }
             Click(login, "LoginUI/PlatformUserLogin/Login_Button");
             // The server the list recommends, the one the stand-in runs.
-            Assert.True(RunUntil(() => Global.RootParams["uid"] == Store.UidOfKnown("walker") && login.CurServerInfo != null && login.isUILoadFinish && login.aTmUIPanel != null));
+            Assert.True(RunUntil(() => Global.RootParams["uid"] == Store.UidOfKnown("walker") && shown() && login.CurServerInfo != null));
             Click(login, "LoginUI/PlatformUserLogin/Login_Button");
 
             // The account has no role yet: the role made begins the game.
