@@ -872,6 +872,8 @@ public class SystemSettingUILogic : SelroRel
         }
         RoleUILogic.ClearData();
         MarrySystemUIManager.ResetMarryData();
+        // The rank lists kept are the left server's: the next rank window asks this one again.
+        System.Array.Clear(ITopListUI._lastRankDataTime, 0, ITopListUI._lastRankDataTime.Length);
 
     }
 
