@@ -28,7 +28,9 @@ namespace Game.Tests.Events
         public void ARoleThatNeverLeftIsListedAndGivenNoReturningActivity()
         {
             System.Collections.Generic.List<int> answered = new System.Collections.Generic.List<int>();
-            SocketConnectEventHandler take = (s, e) => answered.Add(e.CmdID);
+            // Told on the connection's thread: noted on the main thread after the game's own handling, which the play
+            // zone queued there first (the welfare window opened before it would list the tabs the answer replaces).
+            SocketConnectEventHandler take = (s, e) => MainGame.QueueOnMainThread(() => answered.Add(e.CmdID));
             GameInstance.Game.SocketCommand += take;
             try
             {

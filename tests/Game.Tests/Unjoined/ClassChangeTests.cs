@@ -59,8 +59,8 @@ namespace Game.Tests.Unjoined
             Assert.Equal(ServerStandIn.Fight.FirstSkills(4).First(), role.Skills.First().SkillID);
             Assert.True(role.Answers.ClassChangedAt > 0);
             Press("Msgbox/BtnOk");
-            LoginLogic login = Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI);
-            Assert.True(RunUntil(() => login.isOpen() && login.isUILoadFinish));
+            // Looked up at each frame: the return to the login can make the window anew.
+            Assert.True(RunUntil(() => Window<LoginLogic>(E_UIWindows_Type.E_UIWindows_LoginUI) is LoginLogic login && login.isOpen() && login.isUILoadFinish));
         }
     }
 }

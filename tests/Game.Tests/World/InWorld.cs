@@ -118,8 +118,9 @@ namespace Game.Tests.World
             GameInstance.Game.Disconnect();
             GameInstance.Game.Release();
             GameInstance.Game = new TCPGame();
-            // The leader's properties an earlier world told are not this one's.
+            // The leader's properties and the activity tabs an earlier world told are not this one's.
             Global.Data.CurrentPropData = null;
+            ActivityTabData.m_ActivityTab = new AldaRix.Common.DictionaryView<int, Server.Data.MActivityTabItem>();
 
             Msdk.WGPlatformUnity.openId = "walker";
             LoginLogic login = null;
