@@ -73,9 +73,9 @@ namespace Game.Tests.Network
             using (World world = new World())
             {
                 GameInstance.Game.CurrentSession.roleData = new RoleData { RoleID = 9, Level = 10, GoodsDataList = new List<GoodsData>() };
-                // The list as the server names its parts: friends as the add request names them, an enemy, a blocked role.
                 // The list an earlier world left is not this one's.
                 AldaRix.GameEngine.Logic.Global.Data.FriendDataList = null;
+                // The list as the server names its parts: friends as the add request names them, an enemy, a blocked role.
                 world.Send(TCPGameServerCmds.CMD_SPR_QUERYFRIENDS, new List<FriendData>
                 {
                     new FriendData { DbID = 1, OtherRoleID = 11, OtherRoleName = "Mira", FriendType = (int)FriendType.Friends },
