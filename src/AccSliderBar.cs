@@ -117,7 +117,7 @@ public class AccSliderBar : UISlider
         {
             // SetVal moves the slider, which raises onChange. OnValueChange then writes curVal
             // again from the clamped slider position.
-            curVal = value;
+            curVal = Mathf.Clamp(value, 0, total);
             SetVal(curVal);
         }
     }
@@ -238,7 +238,7 @@ public class AccSliderBar : UISlider
             timer.Interval = curInterval;
 
             CurrentVal += adder;
-            if (curVal >= endVal)
+            if (curVal >= total)
             {
                 timer.Stop();
             }
