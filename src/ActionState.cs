@@ -44,7 +44,7 @@ public class IdlekState : ActionBase
     /// <summary>
     /// 站立动作名称
     /// </summary>
-    private static string[][] StandClipNames = null;
+    private string[][] StandClipNames = null;
 	private GSprite CurrentSprite;
     private RoleActionCtl ActionCtl;
     private bool isOnHorse;
@@ -62,9 +62,8 @@ public class IdlekState : ActionBase
     {
         ActionCtl = Ctl;
         CurrentSprite = sp;
-        // The table is static and built once, from the first sprite's occupation. The flight row's
-        // special case for occupation 4 therefore applies to every sprite when the first one built
-        // was occupation 4.
+        // The table is built per state, from this sprite's occupation, so the flight row's
+        // special case for occupation 4 applies only to sprites of occupation 4.
         if (StandClipNames == null)
         {
             StandClipNames = new string[3][];
@@ -323,7 +322,7 @@ public class InjureState : ActionBase
 {
 	private GSprite CurrentSprite;
     private RoleActionCtl ActionCtl;
-    private string actionName;
+    private float hitEndTime;
 
     public InjureState(GSprite sp, RoleActionCtl Ctl)
     {
@@ -334,6 +333,8 @@ public class InjureState : ActionBase
     public void DoAction()
     {
         ActionCtl.tmAnim.PlayAnimation("Hit", string.Empty);
+        AnimationClip hitClip = ActionCtl.tmAnim.GetClip("Hit");
+        hitEndTime = Time.time + (hitClip != null ? hitClip.length : 0f);
         int num;
         num = UnityEngine.Random.Range(1, 4);
         string soundKey = string.Empty;
@@ -373,8 +374,8 @@ public class InjureState : ActionBase
 
     public ActionState StateEnd()
     {
-        // actionName is never assigned, so this checks the animation with a null name.
-        if (!CurrentSprite.Animation.IsPlaying(actionName))
+        // The hit clip plays on the animator (a role sprite has no Animation), so its length ends it.
+        if (Time.time >= hitEndTime)
         {
             return ActionState.Idle;
         }
@@ -597,8 +598,8 @@ public class JumpState : ActionBase
         if (null != Camera.main)
         {
             var cameraAnimation = Camera.main.GetComponent<JumpingCameraAnimation>();
-            // GetComponent may return null, and it is used here without a check.
-            if (cameraAnimation.enabled)
+            // GetComponent may return null.
+            if (cameraAnimation != null && cameraAnimation.enabled)
             {
                 cameraAnimation.enabled = false;
             }
@@ -677,6 +678,8 @@ public class JumpState : ActionBase
                     // running at the Jump2 scale.
                     ActionCtl.tmAnim.anim.speed = 1;
                     ActionCtl.tmAnim.PlayFullAnimation("Jump3");
+                    AnimationClip landClip = ActionCtl.tmAnim.GetClip("Jump3");
+                    mJumpActionEndTime = Mathf.Max(mJumpEndTime, Time.time + (landClip != null ? landClip.length : 0f));
                     mJumpPhase = 2;
                 }
             }
@@ -687,8 +690,9 @@ public class JumpState : ActionBase
             {
                 ActionCtl.tmAnim.anim.speed = 1;
                 ActionCtl.tmAnim.PlayFullAnimation("Jump3");
-                // GetClip is not null-checked here, unlike the other lookups.
-                mJumpActionEndTime = Time.time + ActionCtl.tmAnim.GetClip("Jump3").length;
+                // A missing Jump3 clip gives it no length.
+                AnimationClip jump3Clip = ActionCtl.tmAnim.GetClip("Jump3");
+                mJumpActionEndTime = Time.time + (jump3Clip != null ? jump3Clip.length : 0f);
                 mJumpPhase = 2;
             }
         }

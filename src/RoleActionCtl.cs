@@ -811,7 +811,7 @@ public class ShenGeJueXingActionState : ActionBase
             if (null != Camera.main)
             {
                 JumpingCameraAnimation jumpComp = Camera.main.GetComponent<JumpingCameraAnimation>();
-                if (jumpComp.enabled)
+                if (jumpComp != null && jumpComp.enabled)
                 {
                     jumpComp.enabled = false;
                 }
