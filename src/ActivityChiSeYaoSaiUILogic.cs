@@ -290,8 +290,8 @@ public class ActivityChiSeYaoSaiUILogic : ActivityShowUIBaseLogic
         }
         bool isinshadule = false;
         int i = 0;
-        // openDate must be non-null here; it is only set once InitData finds a matching level row.
-        for (; i < openDate.Length; i++)
+        // openDate is only set once InitData finds a matching level row; while null, no day is in schedule.
+        for (; openDate != null && i < openDate.Length; i++)
         {
             if (openDate[i] == week)
             {
