@@ -487,10 +487,18 @@ public class ActivityHYSYUILogic : ActivityBingHuoUILogic
                     }
                 }
             }
+            for (int i = 0; i < curShowCount; i++)
+            {
+                Transform shown = m_listBox.GetChild(i);
+                if (shown)
+                {
+                    shown.gameObject.SetActive(true);
+                }
+            }
             m_listBox.Reposition();
 
-            // Rows reused from an earlier, shorter list are never set active again here, so row
-            // visibility depends on the template and earlier lists.
+            // Rows reused from an earlier, shorter list are set active again above before the
+            // grid is laid out.
             for (int i = 0; i < rankData.RankItems.Count; i++)
             {
                 HuanYingSiYuanRankItem item = m_listBox.GetChild(i).GetComponent<HuanYingSiYuanRankItem>();
