@@ -119,7 +119,7 @@ public class ActivityItemRCRW : ActivityItemBase
                     Global.Data.GameScene.AutoFindRoad(n.MapCode, p1, 2 + offset, ExtActionTypes.EXTACTION_NPCDLG);
                 }
             }
-            else if (n != null)
+            else if ((n = ConfigVO<NPCInfoVO>.Instance.GetData(119)) != null)
             {
 
                 GameInstance.Game.SpriteClickOnNPC(n.MapCode, 2130706551, 119);
