@@ -332,6 +332,7 @@ public class ActivityLieMoHunterUILogic : ActivityShowUIBaseLogic
         // The first row is selected automatically. A null vo is skipped above, so this assumes at
         // least one row was built.
         OnBossItemClick(m_ItemUIs[0].gameObject);
+        RefreshRedPoint();
         m_Grid.Reposition();
         m_ScrollView.ResetPosition();
 
