@@ -156,7 +156,7 @@ public class ActivityModuleManager
             return;
 
         // Only overwrites existing types; an unknown type is ignored, not added.
-        if (!JieRiDuoBeiData.ShengYuNumDic.ContainsKey(type))
+        if (JieRiDuoBeiData.ShengYuNumDic == null || !JieRiDuoBeiData.ShengYuNumDic.ContainsKey(type))
             return;
 
         JieRiDuoBeiData.ShengYuNumDic[type] = num;
