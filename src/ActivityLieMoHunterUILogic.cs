@@ -450,6 +450,10 @@ public class ActivityLieMoHunterUILogic : ActivityShowUIBaseLogic
 
     private void GotoMap()
     {
+        if (m_CurVO == null)
+        {
+            return;
+        }
         int monsterID = m_CurVO.BossId;
         MonsterVO vo = ConfigVO<MonsterVO>.Instance.GetData(monsterID);
         // The travel target map comes from the monster's configured MapCode, resolved through

@@ -576,6 +576,10 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
 
     private void GotoMap()
     {
+        if (m_CurVO == null)
+        {
+            return;
+        }
         int bossId = m_CurVO.BossId;
         MonsterVO monsterVo = ConfigVO<MonsterVO>.Instance.GetData(bossId);
         int mapCode = Global.GetNPCOrMonsterMapCodeByID((int)monsterVo.MapCode);
@@ -668,7 +672,7 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
         {
             this.bossInfoDict = bossInfoDict;
 
-            for (int index = 0; index < this.m_VODatas.Count; index++)
+            for (int index = 0; this.m_VODatas != null && index < this.m_VODatas.Count; index++)
             {
                 var vo = m_VODatas[index];
                 int key = vo.ID;
