@@ -356,7 +356,11 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
             var gd = new GoodsData();
             gd.GoodsID = costGoodsList[0].GoodsID;
             gd.NeedCount = costGoodsList[0].GCount;
-            // A new cost icon is parented under m_CostGoods on every refresh.
+            // The last refresh's cost icon is removed before the new one is parented under m_CostGoods.
+            for (int c = m_CostGoods.transform.childCount - 1; c >= 0; c--)
+            {
+                UnityEngine.Object.Destroy(m_CostGoods.transform.GetChild(c).gameObject);
+            }
             var gi = GetGoodsIcon(gd);
             gi.OnMouseButtonUp = delegate (GameObject e) { TMTools.ShowTip(gi, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, gi.goodsData, true, null, true); };
             gi.SetPartent(m_CostGoods.transform);
@@ -456,8 +460,7 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
     private void RefreshBossUIItem()
     {
         // The three boss panels show the items at StepOffset, StepOffset+1 and StepOffset+2.
-        // UpdateBossUIItem reads vo fields directly, so a null configVO from a padding entry
-        // reaches code that does not check for null.
+        // UpdateBossUIItem hides the panel when a padding entry has a null configVO.
         ShengLianItemData data1 = _wrapComponent.GetDataByIdx(_wrapComponent.StepOffset) as ShengLianItemData;
         UpdateBossUIItem(m_BossUIItem1, data1.configVO, false);
         ShengLianItemData data2   = _wrapComponent.GetDataByIdx(_wrapComponent.StepOffset + 1) as ShengLianItemData;
@@ -782,6 +785,11 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
 
     private void UpdateBossUIItem(GameObject go, ActivityAllVO vo, bool showAward)
     {
+        go.SetActive(vo != null);
+        if (vo == null)
+        {
+            return;
+        }
         UILabel layerNumber = GetLabel(n_LevelNumberLb, go);
         UILabel shengeNumber = GetLabel(n_ShenGeLevelLb, go);
         UILabel bossName = GetLabel(n_BossNameLb, go);
