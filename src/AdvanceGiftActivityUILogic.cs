@@ -388,7 +388,8 @@ public class AdvanceGiftActivityUILogic : SelroRel
         }
         // Runs before the new list is built, so any stored list is redrawn first; the fresh list
         // replaces it just below.
-        InitStatic();
+        if (inited)
+            InitStatic();
         List<GiftInfo> list = LoadXmlData(mActivityData);
         if (list != null)
         {
@@ -879,7 +880,7 @@ public class AdvanceGiftActivityUILogic : SelroRel
                     && Global.Data.roleData != null
                     && giftVO.Awards.ContainsKey(Global.Data.roleData.Occupation))
                 {
-                    info.Award = giftVO.Awards[Global.Data.roleData.Occupation];
+                    info.Award = new List<GoodsData>(giftVO.Awards[Global.Data.roleData.Occupation]);
                 }
                 // Progress text is current value over target, e.g. value 3 and Condition1 10 give
                 // "3/10".
