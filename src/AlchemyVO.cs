@@ -141,8 +141,8 @@ public class AlchemyVO : TableVO
             {
                 roleLevel = Global.Data.roleData.Level;
             }
-            // A single band has no '|', so it returns 0 rather than being read.
-            if (GetCNum == null || !GetCNum.Contains("|"))
+            // A single band has no '|' and is read as the only band.
+            if (GetCNum == null)
             {
                 return 0;
             }
