@@ -1304,9 +1304,9 @@ namespace AldaRix.GameEngine
             ListView<AngelTempleAwardVO> datas = ConfigVO<AngelTempleAwardVO>.Instance.GetDataList();
 
             // Award rows are indexed by rank minus 1. Every rank from 11 onward shares row index
-            // 10. For example, rank 3 reads datas[2], and rank 25 reads datas[10]. This needs at
-            // least 11 configured rows and a rank of at least 1.
-            if (data.ActivityData.MyRankData.Rank >= 11)
+            // 10. For example, rank 3 reads datas[2], and rank 25 reads datas[10]. An unranked
+            // player (rank 0 or below) also reads datas[10]. This needs at least 11 configured rows.
+            if (data.ActivityData.MyRankData.Rank >= 11 || data.ActivityData.MyRankData.Rank <= 0)
             {
                 data.ShengWangRewardNum = datas[10].ShengWang;
                 data.JinBiRewardNum = datas[10].Gold;
