@@ -946,13 +946,16 @@ namespace AldaRix.GameEngine.Data
             long suupdgoods_dbid = sd.goods_dbid;
             long goods_dbid = dbID;
 
-            // Same item: the goods lookup result is used without a null check, so this assumes the
-            // item is already in the role's goods list.
+            // Same item: it is updated only when it is already in the role's goods list; otherwise
+            // null is returned.
             if (suupdgoods_dbid == goods_dbid)
             {
                 var gd = GoodsManager.GetGoodsDataByDbID(suupdgoods_dbid, role.GoodsDataList);
-                gd.BagIndex = bagIndex;
-                gd.Using =  (show ? 1 : 0);
+                if (null != gd)
+                {
+                    gd.BagIndex = bagIndex;
+                    gd.Using =  (show ? 1 : 0);
+                }
 
                 data = gd;
             }
