@@ -438,13 +438,16 @@ namespace AldaRix.GameEngine
             {
                 if (qiangType != QiangHuaType.CharacterEquip || GoodsManager.IsWearEquip(enumerator.Current.Value))
                 {
-                    // With isZhuiJia, each item adds two entries, AppendPropLev and then
-                    // Forge_level, and both are tested against the tier's level in isFitCondition.
+                    // With isZhuiJia, each item adds its AppendPropLev; otherwise it adds its
+                    // Forge_level. The entry is tested against the tier's level in isFitCondition.
                     if (isZhuiJia)
                     {
                         list.Add(enumerator.Current.Value.AppendPropLev);
                     }
-                    list.Add(enumerator.Current.Value.Forge_level);
+                    else
+                    {
+                        list.Add(enumerator.Current.Value.Forge_level);
+                    }
                 }
             }
             return list;
