@@ -103,12 +103,12 @@ namespace AldaRix.GameEngine.GameCore
         {
             get
             {
-                LogNotImplementedError();
+                MUDebug.LogError(GetType().Name + " not implemented SpriteType");
                 return GSpriteTypes.Leader;
             }
             set
             {
-                LogNotImplementedError();
+                MUDebug.LogError(GetType().Name + " not implemented SpriteType");
             }
         }
 
