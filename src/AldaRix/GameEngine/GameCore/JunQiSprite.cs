@@ -625,6 +625,7 @@ namespace AldaRix.GameEngine.GameCore
 
             // Stopping a pending load keeps its completion callback from assigning a model to a
             // sprite that is already gone.
+            _Destroyed = true;
             if (null != currentLoader)
             {
                 currentLoader.Stop();
@@ -694,6 +695,10 @@ namespace AldaRix.GameEngine.GameCore
             if (Action != GActions.Death)
             {
                 this.Action = GActions.Death;
+            }
+            if (!IsDeath)
+            {
+                deathDelay = Global.GetMyTimer();
             }
             IsDeath = true;
             ProcessDead();
@@ -1038,7 +1043,7 @@ namespace AldaRix.GameEngine.GameCore
                 // The corpse stays for IDeathInterval (3000 ms) after deathDelay. For example, if
                 // death was stamped at 10 000 ms, removal starts once the clock reads 13 000 ms or
                 // later.
-                long ticks = Global.GetCorrectLocalTime() - deathDelay;
+                int ticks = Global.GetMyTimer() - deathDelay;
                 if (ticks >= IDeathInterval)
                 {
                     SetLockedDeco(false);
@@ -1098,6 +1103,7 @@ namespace AldaRix.GameEngine.GameCore
         }
 
         private JunQiResLoader currentLoader = null;
+        private bool _Destroyed = false;
 
         private void Load3DRes()
         {
@@ -1156,6 +1162,12 @@ namespace AldaRix.GameEngine.GameCore
         {
             if (null == go)
             {
+                return;
+            }
+
+            if (_Destroyed)
+            {
+                GameObject.Destroy(go);
                 return;
             }
 
