@@ -581,9 +581,8 @@ namespace AldaRix.GameEngine.GameCore
 
         public override void ShowObject()
         {
-            // Returns when the object is missing or inactive, so this only acts on an object that
-            // is already active.
-            if (!_the3DGameObject || !_the3DGameObject.activeSelf)
+            // Returns when the object is missing; an inactive object is activated again below.
+            if (!_the3DGameObject)
             {
                 return;
             }
