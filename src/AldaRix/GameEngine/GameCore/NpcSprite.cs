@@ -1079,8 +1079,8 @@ namespace AldaRix.GameEngine.GameCore
             {
                 data.resName = NPCInfoVOLogic.GetNPC3DResNameByID(ExtensionID);
             }
-            // The root reference is cleared before loading, so OnNPCLoadCompleted reads
-            // _the3DGameObject.transform as null.
+            // The root reference is cleared before loading and restored from _Trans when the
+            // model arrives.
             _the3DGameObject = null;
             new MonsterNPCResLoader(data,
                 (loaderData, go) =>
@@ -1088,6 +1088,10 @@ namespace AldaRix.GameEngine.GameCore
                     // The flag is set inside the callback, so it only becomes true once the gather
                     // model has loaded.
                     IsGatherStateModel = true;
+                    if (null == _the3DGameObject && null != _Trans)
+                    {
+                        _the3DGameObject = _Trans.gameObject;
+                    }
                     OnNPCLoadCompleted(loaderData, go);
                     if (deco != null)
                     {
