@@ -264,7 +264,10 @@ namespace AldaRix.GameEngine.GameCore
                         //不在当前地图上则恢复位置
                         bool isInCurMap = Global.CurrentMapData.OnObstructionByGrid(new Point((int)mSprite.RootTrans.position.x, (int)mSprite.RootTrans.position.z));
                         if (isInCurMap)
+                        {
                             mSprite.ResetPosition();
+                            newPos = mSprite.RootTrans.position;
+                        }
                     }
                     
                 }
