@@ -306,7 +306,8 @@ namespace AldaRix.GameEngine.GameCore
 
             // On this map type, the pet is snapped to 4 planar units from the owner before
             // attacking, the same tether Walk applies.
-            if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.ZhanMengZhanChang)
+            if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.ZhanMengZhanChang
+                && null != MasterSprite && null != MasterSprite.The3DGameObject)
             {
                 UnityEngine.Vector3 masterPos = MasterSprite.The3DGameObject.transform.position;
                 float sqrDis = UnityEngine.Vector2.Distance(new UnityEngine.Vector2(masterPos.x, masterPos.z), new UnityEngine.Vector2(RootTrans.position.x, RootTrans.position.z));
