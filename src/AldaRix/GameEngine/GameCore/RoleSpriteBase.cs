@@ -1463,6 +1463,7 @@ namespace AldaRix.GameEngine.GameCore
             while (enumerator.MoveNext())
             {
                 QiangHuaFuJiaVO dat = enumerator.Current.Value;
+                suitID = -1;
 
                 int dataCount = 0;
                 for (int i = 0; i < allUsingEquipGoods.Count; i++)
@@ -2857,6 +2858,7 @@ namespace AldaRix.GameEngine.GameCore
                     string effectName = "passiveSkill" + strDecoIds[i];
                     if (mRootDecoLoaders.ContainsKey(effectName))
                     {
+                        mRootDecoLoaders[effectName].Stop();
                         mRootDecoLoaders.Remove(effectName);
                     }
                     ManagedObject handle = null;
@@ -2867,6 +2869,7 @@ namespace AldaRix.GameEngine.GameCore
                             handle.fxCtl.onEnd = null;
                         }
                         handle.ManualRelease();
+                        mDecoObjects.Remove(effectName);
                         handle = null;
                     }
                 }
