@@ -335,8 +335,8 @@ namespace AldaRix.GameEngine
             //需要比较表中的MailID.去除重复
             if (ItemsList != null)
             {
-                // Collects indices of later entries that repeat an earlier MailID. An index can be
-                // added more than once when a MailID occurs three or more times.
+                // Collects indices of later entries that repeat an earlier MailID. Each index is
+                // added once even when a MailID occurs three or more times.
                 List<int> RemoveList = new List<int>();
                 if (ItemsList.Count > 0)
                 {
@@ -348,7 +348,10 @@ namespace AldaRix.GameEngine
                             {
                                 if (ItemsList[i].MailID == ItemsList[j].MailID)
                                 {
-                                    RemoveList.Add(j);
+                                    if (!RemoveList.Contains(j))
+                                    {
+                                        RemoveList.Add(j);
+                                    }
                                 }
                             }
                         }
@@ -356,6 +359,7 @@ namespace AldaRix.GameEngine
                 }
                 // Indices are removed from the end backwards so earlier removals do not shift the
                 // positions still to be removed.
+                RemoveList.Sort();
                 for (int v = RemoveList.Count - 1; v >= 0; v--)
                 {
                     ItemsList.RemoveAt(RemoveList[v]);
@@ -946,6 +950,10 @@ namespace AldaRix.GameEngine
                     {
                         currDeleteMailID = long.Parse(CurrChooseMailObj.name);
                     }
+                    else
+                    {
+                        currDeleteMailID = 0;
+                    }
                     SpriteFetchMailGoods(Global.Data.RoleID, long.Parse(CurrChooseMailObj.name));
                 }
                 else
@@ -992,9 +1000,9 @@ namespace AldaRix.GameEngine
             ShowRetMsg(result);
             if (result > 0)
             {
-                // currDeleteMailID is cleared only on success. After a failed claim it stays set
-                // and is used by the next successful claim reply.
-                if (currDeleteMailID > 0)
+                // currDeleteMailID is reset by each single-claim request and is only acted on
+                // when this reply is for that mail.
+                if (currDeleteMailID > 0 && currDeleteMailID == mailID)
                 {
                     SpriteDeleteUserMail(Global.Data.RoleID, currDeleteMailID.ToString());
                     currDeleteMailID = 0;
@@ -1299,6 +1307,7 @@ namespace AldaRix.GameEngine
                     msgBoxUILogic.OnButtonClose();
                 }
 
+                m_strDeleteMaillID = ids;
                 msgBoxUILogic = TMUITool.MessageBoxStyle1("\n" + TMUITool.GetStringByLocalization("STR_Mail_HaveWeiTiQu"), DPSelectItemHandler, false);
                 return ids;
             }
@@ -1485,8 +1494,8 @@ namespace AldaRix.GameEngine
         }
 
         /// <summary>
-        /// Confirm handler for the "unclaimed attachments" box. It deletes the mail stored by the
-        /// last batch-claim reply, if any, then clears the stored ID so it is not sent twice.
+        /// Confirm handler for the "unclaimed attachments" box. It deletes the mails stored in
+        /// m_strDeleteMaillID, if any, then clears the stored IDs so they are not sent twice.
         /// </summary>
         public void DPSelectItemHandler(GameObject _obj)
         {
