@@ -302,6 +302,7 @@ namespace AldaRix.GameEngine
       {
           storeList[i].SetActive(false);
       }
+      ActivatyStoreList.Clear();
 
       List<ShopInfoData> listShopInfo = GameStore.instance.AllShopInfo.ShopInfoList;
 
@@ -1075,9 +1076,8 @@ namespace AldaRix.GameEngine
             if (m_CurShopInfo.OpenBeginTime > 0 || m_CurShopInfo.OpenEndTime > 0) //and 幸运商店
             {
               CanBuyNumValue.gameObject.SetActive(true);
-              // The stock count is indexed by i into the live store data, so mallList must line up
-              // with that list's order.
-              int canBuyNum = shopGoodsInfo.GouMaiNum - GameStore.instance.storeData.shopItemDatas[i].BuyTimes;
+              // The stock count is read from the row's own entry in mallList.
+              int canBuyNum = shopGoodsInfo.GouMaiNum - mallList[i].BuyTimes;
               CanBuyNumValue.text = canBuyNum.ToString();
               if (canBuyNum <= 0)
               {
