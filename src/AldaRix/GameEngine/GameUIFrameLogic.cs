@@ -1756,9 +1756,9 @@ namespace AldaRix.GameEngine
             for (int i = stacks.Length - 1; i >= 0; i--)
             {
                 SelroRel ui = null;
-                if (UIDic.ContainsKey(m_StackOpenedUI[i]))
+                if (UIDic.ContainsKey(stacks[i]))
                 {
-                    ui = UIDic[m_StackOpenedUI[i]];
+                    ui = UIDic[stacks[i]];
                     E_UIWindow_Level realLevel = ui.UIWindowLevel();
                     if ((int)realLevel < 3000)
                     {
