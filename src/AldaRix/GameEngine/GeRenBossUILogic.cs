@@ -282,7 +282,11 @@ namespace AldaRix.GameEngine
         }
         public void SaoDang()
         {
-             GameInstance.Game.SpriteSaoDangFuBen(curritem.data.mapCode, curritem.data.data.FuBenID, 0, 1);
+             FuBenVO chosenFuben = FuBenVO.GetFuBenVOById(CurrChooseCopyId);
+             if (chosenFuben != null)
+                 GameInstance.Game.SpriteSaoDangFuBen(chosenFuben.MapCode, CurrChooseCopyId, 0, 1);
+             else
+                 GameInstance.Game.SpriteSaoDangFuBen(curritem.data.mapCode, curritem.data.data.FuBenID, 0, 1);
         }
         /// <summary>
         /// Does nothing until a copy's info has arrived and set CurrChooseCopyId.
