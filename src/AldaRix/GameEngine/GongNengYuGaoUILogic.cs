@@ -92,7 +92,10 @@ namespace AldaRix.GameEngine
 			modalPath = string.Empty;
 			uiPic = string.Empty;
 			// Passing false keeps the main UI and task box hidden while this window closes.
-			onCloseClick(false);
+			if (m_Center != null && m_CenterRole3DModal != null)
+			{
+				onCloseClick(false);
+			}
 			MainUILogic tempLogic = GameUIFrameLogic.GetInstance().m_MainUILogic;
 			if (tempLogic != null && tempLogic.isOpen())
 			{
