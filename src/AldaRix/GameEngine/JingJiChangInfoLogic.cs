@@ -166,7 +166,7 @@ namespace AldaRix.GameEngine
                         SetEnemyInfo(enumerator.Current.Value);
                     }
                 }
-                else
+                else if (m_EnemyRoleData == null)
                 {
                     SetEnemyInfo(null);
                 }
