@@ -749,6 +749,7 @@ namespace AldaRix.GameEngine
                             {
                                 if (data.EnterNum >= nEnterNum)
                                 {
+                                    bret = true;
                                 }
                                 else
                                 {
