@@ -124,8 +124,8 @@ namespace AldaRix.GameEngine
                 {
                     // AwardState is keyed by the position in the server's Items list, and it is
                     // read here by the position in the config table. The two lists must be in the
-                    // same order and the same length, or this lookup throws.
-                    if (AwardState[i] == "IsGeted" && uiGrid2)
+                    // same order; a row with no entry is shown as not reached.
+                    if (AwardState.ContainsKey(i) && AwardState[i] == "IsGeted" && uiGrid2)
                     {
                         GameObject gou = null;
                         gou = NGUITools.AddChild(uiGrid2.gameObject, m_Gou);
@@ -142,7 +142,7 @@ namespace AldaRix.GameEngine
                         GoodsIcon_2.SetIconParent(uiGrid.transform);
                     }
                 }
-                stremp = AwardState[i];
+                stremp = AwardState.ContainsKey(i) ? AwardState[i] : "NoActive";
                 switch (stremp)
                 {
                     case "NoActive":
@@ -237,7 +237,7 @@ namespace AldaRix.GameEngine
         #region 更新UI数据
         /// <summary>
         /// The state codes are 0 = not reached, 1 = can claim and 2 = claimed. Any other code adds
-        /// no entry, so MainLogic would throw for that row.
+        /// no entry, so MainLogic shows that row as not reached.
         /// </summary>
         internal void SetUIByCommd(NewZoneUpLevelData upLevelData)
         {
