@@ -110,7 +110,9 @@ namespace AldaRix.GameEngine
                 TiShi_Lab = GetLabel("shengyu", tempd);
                 // LeftNum comes from the server row at the same position, so both keys need the
                 // server list and config list to line up.
-                Shengyu_Lab.text = ShengYuDic[i].ToString() + Localization.Get("STR_FEN6267"); //分
+                int leftNum;
+                ShengYuDic.TryGetValue(i, out leftNum);
+                Shengyu_Lab.text = leftNum.ToString() + Localization.Get("STR_FEN6267"); //分
                 BtnGet = GetTMButton("BtnGet", tempd);
                 BtnGet.name = allData[i].ID.ToString();
                 BtnGet.MouseLeftButtonUp = delegate(GameObject s)
@@ -133,7 +135,7 @@ namespace AldaRix.GameEngine
                 List<GoodsData> goods = UIHelper.ParseRewardGoodsList(str);
                 for (int j = 0; j < goods.Count; j++)
                 {
-                    if (AwardState[i] == "IsGeted" && uiGrid2)
+                    if (AwardState.ContainsKey(i) && AwardState[i] == "IsGeted" && uiGrid2)
                     {
                         GameObject gou = null;
                         gou = NGUITools.AddChild(uiGrid2.gameObject, m_Gou);
@@ -150,7 +152,7 @@ namespace AldaRix.GameEngine
                         TMTools.ShowTip(GoodsIcon_2, TipTypes.GoodsText, AldaRix.GameFramework.Logic.GoodsOwnerTypes.SysGifts, GoodsIcon_2.goodsData);
                     };
                 }
-                stremp = AwardState[i];
+                stremp = AwardState.ContainsKey(i) ? AwardState[i] : "NoActive";
                 switch (stremp)
                 {
                     // -1 means no quota left. The remaining-count labels turn red and the button
