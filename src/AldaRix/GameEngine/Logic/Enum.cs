@@ -530,7 +530,7 @@ namespace AldaRix.GameEngine.Logic
     public enum BaseColor : uint
     {
         None = 0xFFFFFFFF,
-        White = 0xFFFF00FF,
+        White = 0xFFFFFFFF,
         Green = 0xFF00FF00,
         Blue = 0xFF00CCFF,
         Purple = 0xFFCC00FF,
