@@ -276,12 +276,16 @@ namespace AldaRix.GameEngine.Logic
                 _CacheNextJingMaiLevelNeedZhenQi = (int)XmlManager.GetXElementAttributeInt(xe, "ZhenQi");
                 _CacheNextJingMaiLevelNeedTongQian = (int)XmlManager.GetXElementAttributeInt(xe, "BindMoney");
                 string wxsStr = XmlManager.GetXElementAttributeStr(xe, "NeedGoods");
-                // NeedGoods is "goodsID,count". In any other form, the previous goods cache values
-                // are kept.
+                // NeedGoods is "goodsID,count". In any other form, no goods are required.
                 if (wxsStr.Split(',').Length == 2)
                 {
                     _CacheNextJingMaiLevelNeedGoods = Global.SafeConvertToInt32(wxsStr.Split(',')[0]);
                     _CacheNextJingMaiLevelNeedGoodsNum = Global.SafeConvertToInt32(wxsStr.Split(',')[1]);
+                }
+                else
+                {
+                    _CacheNextJingMaiLevelNeedGoods = 0;
+                    _CacheNextJingMaiLevelNeedGoodsNum = 0;
                 }
             }
 
