@@ -134,12 +134,11 @@ namespace AldaRix.GameEngine.Logic
                     }
                     else
                     {
-                        // Clears the dictionary while the foreach is still running over it. The
-                        // break leaves the inner loop, but the outer foreach then moves on over a
-                        // modified collection.
+                        // Clears the dictionary while the foreach is still running over it, so
+                        // the method returns at once instead of moving on over the collection.
                         ConfigSomething.DictAcitvityMinLevle.Clear();
                         ConfigSomething.DictAcitvityMinLevle = null;
-                        break;
+                        return show_tip_count;
                     }
                     #endregion
                 }
@@ -153,20 +152,20 @@ namespace AldaRix.GameEngine.Logic
         public static bool CanShowIconByTime(int startDay, DateTime kaiFuDayTime, ActivityTipVO item)
         {
             // Shows the icon on days startDay up to startDay + ShowType - 1 counted from the
-            // opening day, or with no end when ShowType is 0 or less. The count uses DayOfYear, so
-            // a span that crosses a year boundary goes negative.
+            // opening day, or with no end when ShowType is 0 or less. The count uses calendar
+            // dates, so a span that crosses a year boundary stays correct.
             DateTime dateTime = GetCorrectDateTime();
             // A startDay of zero or below never shows the icon.
             if (startDay > 0)
             {
                 // Example: opened on day 100, startDay 3, ShowType 2. The icon shows on days 103
                 // and 104 and not on 102 or 105.
-                if (dateTime.DayOfYear - kaiFuDayTime.DayOfYear >= startDay)
+                if ((dateTime.Date - kaiFuDayTime.Date).Days >= startDay)
                 {
                     int showType = item.ShowType;
                     if (showType > 0)
                     {
-                        if (dateTime.DayOfYear - kaiFuDayTime.DayOfYear < (startDay + showType))
+                        if ((dateTime.Date - kaiFuDayTime.Date).Days < (startDay + showType))
                         {
                             return true;
                         }
