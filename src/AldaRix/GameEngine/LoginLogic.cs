@@ -1037,27 +1037,33 @@ namespace AldaRix.GameEngine
                 //弹出公告，先判断弹出条件
                 string path = PathUtils.WebPath("GongGaoControl.xml");
                 WWW www = new WWW(path);
-                do
+                if ((bool)MainGame._current)
                 {
-                } while (!www.isDone);
-                if (!string.IsNullOrEmpty(www.error))
-                {
-                    return;
-                }
-                Mellalia.Xml.XElement rootXE = Mellalia.Xml.XElement.Parse(www.bytes);
-                List<Mellalia.Xml.XElement> rootListE = rootXE.ElementsList("GongGao");
-                if (rootListE.Count > 0)
-                {
-                    // The notice pops up only when the first GongGao element has GongGaoPush = 1.
-                    // A missing attribute reads as -1.
-                    int value = rootListE[0].GetAttributeInt("GongGaoPush", -1);
-                    if (value == 1)
-                    {
-                        this.ShowGongGao();
-                    }
+                    MainGame._current.StartCoroutine(WaitGongGaoControl(www));
                 }
             }
             PlayerPrefs.SetInt("GongGaoIsFirst", 1);
+        }
+
+        private IEnumerator WaitGongGaoControl(WWW www)
+        {
+            yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                yield break;
+            }
+            Mellalia.Xml.XElement rootXE = Mellalia.Xml.XElement.Parse(www.bytes);
+            List<Mellalia.Xml.XElement> rootListE = rootXE.ElementsList("GongGao");
+            if (rootListE.Count > 0)
+            {
+                // The notice pops up only when the first GongGao element has GongGaoPush = 1.
+                // A missing attribute reads as -1.
+                int value = rootListE[0].GetAttributeInt("GongGaoPush", -1);
+                if (value == 1)
+                {
+                    this.ShowGongGao();
+                }
+            }
         }
 
         private void ShowGongGao()
@@ -1630,7 +1636,7 @@ namespace AldaRix.GameEngine
         {
             if (Global.BackUpServerListIP != null && Global.BackUpServerListIP.Count > 0)
             {
-                float curentTime = Time.time;
+                float curentTime = 0f;
                 string minTimeIP = string.Empty;
                 float minTime = float.MaxValue;
                 bool timeout = false;
@@ -1837,7 +1843,7 @@ namespace AldaRix.GameEngine
                 GSDKGame.GetServerListEvent(false,-1);
                 // On error, it retries once through the backup IP if one was picked, by switching
                 // the static state to ConnectWithIP. The state stays switched for later calls.
-                if (!string.IsNullOrEmpty(mGetServerListIP)) {
+                if (mGetServerListState == GetServerListState.Normal && !string.IsNullOrEmpty(mGetServerListIP)) {
                     mGetServerListState = GetServerListState.ConnectWithIP;
                     if ((bool)MainGame._current)
                     {
