@@ -406,8 +406,8 @@ namespace AldaRix.GameEngine
         }
 
         /// <summary>
-        /// Sends only checked mails that are uncollected and have a nonzero MailGoodsID. Mails
-        /// holding only currency or a goods list are not included by this filter.
+        /// Sends only checked mails that are uncollected and hold any attachment: item ID, goods
+        /// list, bound diamonds, YuanBao or Tongqian.
         /// </summary>
         public void GetAllMailGoods()
         {
@@ -451,7 +451,7 @@ namespace AldaRix.GameEngine
                             EmailListItem component2 = transform2.GetComponent<EmailListItem>();
                             // component2.mailData is not null-checked here, unlike in
                             // CheckDeleteAllMall.
-                            if ((null != component2) && ((component2.mailData.Hasfetchattachment == 0) && (component2.mailData.MailGoodsID != 0)))
+                            if ((null != component2) && ((component2.mailData.Hasfetchattachment == 0) && ((component2.mailData.MailGoodsID != 0) || (component2.mailData.GoodsList != null) || (component2.mailData.BangDingZuanShi != 0) || (component2.mailData.YuanBao != 0) || (component2.mailData.Tongqian != 0))))
                             {
                                 if (!component2.m_ChkSelectEmail.value)
                                 {
