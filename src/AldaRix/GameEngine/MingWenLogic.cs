@@ -2133,6 +2133,8 @@ namespace AldaRix.GameEngine
         {
             // Starts animating the real bar from 0 up to the first selected piece's progress.
             canRefreshSlider_1 = true;
+            nowQiangHuaItem = null;
+            nowAllExp = 0;
             this.SliderValue_1 = 0f;
             m_Slider.transform.FindChild("JinDuTiao_effect").gameObject.SetActive(false);
             m_JianTou1.SetActive(false);
@@ -2586,11 +2588,14 @@ namespace AldaRix.GameEngine
                                     return;
                                 }
 
-                                // The preview is computed before this icon's check mark is set.
-                                // Because GetAllSelectExp counts only checked icons, the newly
-                                // checked piece is left out of this preview.
+                                // The preview is computed after this icon's check mark is set,
+                                // because GetAllSelectExp counts only checked icons.
                                 if (nowQiangHuaItem != null)
                                 {
+                                    icon.SelectSprite.spriteName = "XuanZhongDuiGou";
+                                    icon.SelectSprite.gameObject.SetActive(true);
+                                    icon.SelectSprite.width = 82;
+                                    icon.SelectSprite.height = 82;
                                     SetVirualMingWenData();
                                 }
                                 else
@@ -2598,10 +2603,6 @@ namespace AldaRix.GameEngine
                                     AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_MEIYOUXUANZHONGRENHE297"), 0, MainHintLogic.HintIconType.Goods);
                                     return;
                                 }
-                                icon.SelectSprite.spriteName = "XuanZhongDuiGou";
-                                icon.SelectSprite.gameObject.SetActive(true);
-                                icon.SelectSprite.width = 82;
-                                icon.SelectSprite.height = 82;
                             }
                         }
                     }
@@ -2623,6 +2624,10 @@ namespace AldaRix.GameEngine
 
                                 if (nowQiangHuaItem != null)
                                 {
+                                    icon.SelectSprite.spriteName = "XuanZhongDuiGou";
+                                    icon.SelectSprite.gameObject.SetActive(false);
+                                    icon.SelectSprite.width = 82;
+                                    icon.SelectSprite.height = 82;
                                     SetVirualMingWenData();
                                 }
                                 else
@@ -2631,10 +2636,6 @@ namespace AldaRix.GameEngine
                                     return;
                                 }
 
-                                icon.SelectSprite.spriteName = "XuanZhongDuiGou";
-                                icon.SelectSprite.gameObject.SetActive(false);
-                                icon.SelectSprite.width = 82;
-                                icon.SelectSprite.height = 82;
                             }
                         }
                     }
@@ -2692,6 +2693,10 @@ namespace AldaRix.GameEngine
 
                                 if (nowQiangHuaItem != null)
                                 {
+                                    icon.SelectSprite.spriteName = "XuanZhongDuiGou";
+                                    icon.SelectSprite.gameObject.SetActive(true);
+                                    icon.SelectSprite.width = 82;
+                                    icon.SelectSprite.height = 82;
                                     this.SetVirualMingWenData();
                                 }
                                 else
@@ -2699,10 +2704,6 @@ namespace AldaRix.GameEngine
                                     AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_MEIYOUXUANZHONGRENHE297"), 0, MainHintLogic.HintIconType.Goods);
                                     return;
                                 }
-                                icon.SelectSprite.spriteName = "XuanZhongDuiGou";
-                                icon.SelectSprite.gameObject.SetActive(true);
-                                icon.SelectSprite.width = 82;
-                                icon.SelectSprite.height = 82;
                             }
                         }
                     }
@@ -2723,6 +2724,10 @@ namespace AldaRix.GameEngine
                             {
                                 if (nowQiangHuaItem != null)
                                 {
+                                    icon.SelectSprite.spriteName = "XuanZhongDuiGou";
+                                    icon.SelectSprite.gameObject.SetActive(false);
+                                    icon.SelectSprite.width = 82;
+                                    icon.SelectSprite.height = 82;
                                     this.SetVirualMingWenData();
                                 }
                                 else
@@ -2731,10 +2736,6 @@ namespace AldaRix.GameEngine
                                     return;
                                 }
 
-                                icon.SelectSprite.spriteName = "XuanZhongDuiGou";
-                                icon.SelectSprite.gameObject.SetActive(false);
-                                icon.SelectSprite.width = 82;
-                                icon.SelectSprite.height = 82;
                             }
                         }
                     }
