@@ -52,7 +52,8 @@ namespace AldaRix.GameEngine.Network
             };
             Action zhuiJiaChuanChengHandler = delegate ()
             {
-                if (inheritType == Inherit_Type.ZhuiJia || inheritType == Inherit_Type.Strenth_ZhuiJia)
+                if (inheritType == Inherit_Type.ZhuiJia || inheritType == Inherit_Type.Strenth_ZhuiJia || inheritType == Inherit_Type.Strength_ZhuiJia_Refining || inheritType == Inherit_Type.ZhuiJia_Refining
+                    || inheritType == Inherit_Type.ZhuiJia_Awake || inheritType == Inherit_Type.Strength_ZhuiJia_Awake || inheritType == Inherit_Type.ZhuiJia_Refining_Awake || inheritType == Inherit_Type.Strength_ZhuiJia_Refining_Awake)
                 {
                     string valueStr = ConfigSystemParam.GetSystemParamByName("ZhuiJiaQuality_LevelMax", true);
                     // ZhuiJiaQuality_LevelMax is a comma-separated list indexed by the right
