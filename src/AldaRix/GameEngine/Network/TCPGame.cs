@@ -105,7 +105,7 @@ namespace AldaRix.GameEngine.Network
         public bool IsActiveDisconnect()
         {
             if (null == tcpClient) return true;
-            return tcpClient.Connected;
+            return !tcpClient.Connected;
         }
 
         /// <summary>
