@@ -17,6 +17,7 @@ namespace AldaRix.GameEngine
         private GameObject m_ChengJiuTipItem;
         private const string Table = "Table";
         private UITable m_Table;
+        private int m_ShownCount;
 
         public override E_UIWindows_Type UIWinowsType()
         {
@@ -36,6 +37,7 @@ namespace AldaRix.GameEngine
                 base.Close();
             }
             base.Open();
+            m_ShownCount = 0;
             base.LoadUIByPath(UIConst.UI_NewChengJiuTip_Path);
             base.OpenForm();
         }
@@ -60,13 +62,13 @@ namespace AldaRix.GameEngine
 
         /// <summary>
         /// The new notice joins the queue tail, and the head is shown only while fewer than three
-        /// are queued, so at most two are shown straight away from here; anything further waits for
+        /// are showing or queued, so at most two are shown straight away from here; anything further waits for
         /// OnCallBack.
         /// </summary>
         public void SetData(ChengJiuTipData data)
         {
             newChengjiuData.Add(data);
-            if (newChengjiuData.Count < 3)
+            if (m_ShownCount + newChengjiuData.Count < 3)
             {
                 CreateChengJiuTipItem(newChengjiuData[0]);
                 newChengjiuData.Remove(newChengjiuData[0]);
@@ -77,18 +79,19 @@ namespace AldaRix.GameEngine
 
         /// <summary>
         /// Called by a notice once its fade ends; it destroys that notice, shows the next queued
-        /// one, or closes the window when the queue is empty.
+        /// one, or closes the window when the queue is empty and no notice is still showing.
         /// </summary>
         public void OnCallBack(GameObject obj)
         {
             Object.Destroy(obj);
+            m_ShownCount--;
             if (newChengjiuData.Count > 0)
             {
                 CreateChengJiuTipItem(newChengjiuData[0]);
                 newChengjiuData.Remove(newChengjiuData[0]);
                 m_Table.Reposition();
             }
-            else
+            else if (m_ShownCount <= 0)
             {
                 base.Close();
             }
@@ -99,6 +102,7 @@ namespace AldaRix.GameEngine
             // Clones the template item found at load, so InitializeComponent must have succeeded
             // before any notice is added.
             GameObject obj2 = NGUITools.AddChild(m_Table.gameObject, m_ChengJiuTipItem);
+            m_ShownCount++;
             NewChengJiuTipItemUI mui = obj2.GetComponent<NewChengJiuTipItemUI>();
             mui.gameObject.SetActive(true);
             // A negative yunshiID takes the achievement path; anything else takes the fortune
