@@ -349,9 +349,8 @@ public class ZhanYinItemUI : MonoBehaviour
         // achievement is its position within that type's list, not its ID.
         ListView<ChengJiuVO> chengJiuList = ChengJiuVO.GetChengJiuVOByChengJiuType(type);
 
-        // Indexing throws if the type is absent from the dictionary; only a present null entry
-        // reaches this branch.
-        if (AldaRix.GameEngine.Logic.Global.Data.ChengJiuData.AchievementDic[tempCJVO.ChengJiuType] == null)
+        // A type absent from the dictionary, or a null entry, counts as not activated.
+        if (!AldaRix.GameEngine.Logic.Global.Data.ChengJiuData.AchievementDic.ContainsKey(tempCJVO.ChengJiuType) || AldaRix.GameEngine.Logic.Global.Data.ChengJiuData.AchievementDic[tempCJVO.ChengJiuType] == null)
         {
             return 1;
         }

@@ -375,9 +375,8 @@ namespace AldaRix.GameEngine
             ChengJiuVO ChengJiuVO = ChengJiuVO.GetChengJiuVOByChengJiuID(chengJiuID);
             int ChengJiuType = ChengJiuVO.ChengJiuType;
             ListView<ChengJiuVO> view = ChengJiuVO.GetChengJiuVOByChengJiuType(ChengJiuType);
-            // The indexer throws when the type is missing from the dictionary, unlike the
-            // ContainsKey check in GetChengJinDuValue.
-            if (Global.Data.ChengJiuData.AchievementDic[ChengJiuType] == null)
+            // A type missing from the dictionary, or a null entry, counts as not finished.
+            if (!Global.Data.ChengJiuData.AchievementDic.ContainsKey(ChengJiuType) || Global.Data.ChengJiuData.AchievementDic[ChengJiuType] == null)
             {
                 return 1;
             }
