@@ -1008,8 +1008,12 @@ namespace AldaRix.GameEngine
                 for (int i = 0; i < goodsList.Count; i++)
                 {
                     GoodsData goodsData = goodsList[i];
+                    if (goodsData == null)
+                    {
+                        continue;
+                    }
                     GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID);
-                    if ((goodVO.Categoriy == 500) && (goodsData.Using == 1))
+                    if ((goodVO != null) && (goodVO.Categoriy == 500) && (goodsData.Using == 1))
                     {
                         total += goodsData.Forge_level;
                     }
