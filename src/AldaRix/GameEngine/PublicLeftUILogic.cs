@@ -46,7 +46,15 @@ namespace AldaRix.GameEngine
         {
             if (isOpen())
             {
+                TMUITool.E_System_Type keepSystemType = systemType;
+                E_UIWindows_Type keepWindowType = CurOpenWindowType;
+                bool keepUseTween = isUseTween;
+                var keepFrameRef = GameUIFrameLogic.GetInstance().m_iPublicLeftUILogic;
                 Close();
+                systemType = keepSystemType;
+                CurOpenWindowType = keepWindowType;
+                isUseTween = keepUseTween;
+                GameUIFrameLogic.GetInstance().m_iPublicLeftUILogic = keepFrameRef;
             }
             base.Open();
             LoadUIByPath(UIConst.UI_PUBLICLEFT_PATH);
@@ -84,6 +92,7 @@ namespace AldaRix.GameEngine
             // The team handler is a method rather than a lambda, so it is removed by reference
             // instead of being replaced with null.
             ActivityTipManager.UnRegActivityTipItem(3501,TeamActivityTipEventHandler,true);
+            ActivityTipManager.RegActivityTipItem(20032, null);
             ActivityTipManager.RegActivityTipItem(20033, null);
             ActivityTipManager.RegActivityTipItem(20034, null);
             ActivityTipManager.RegActivityTipItem(3006, null);
@@ -262,7 +271,7 @@ namespace AldaRix.GameEngine
                     break;
                 case TMUITool.E_System_Type.E_Friends_Syste:
                     {
-                        // 20032 is not cleared in ResetHongDian, unlike the other ids registered
+                        // 20032 is cleared in ResetHongDian, like the other ids registered
                         // here.
                         ActivityTipManager.RegActivityTipItem(20032, (s, e) =>
                         {
