@@ -175,6 +175,7 @@ namespace AldaRix.GameEngine
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.WingsSoulHongDian, null);
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.wingupgrade, null);
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.RoleWingHunyin, null);
+            ActivityTipManager.RegActivityTipItem(ActivityTipTypes.WingHunYinTip, null);
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.WingsKaiFuTip, null);
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.WingEquipLvlUpTip, null);
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.MysticShop_31, null);
@@ -192,6 +193,7 @@ namespace AldaRix.GameEngine
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.ConstellationGuard, null);
 
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.MarryTip, null);
+            ActivityTipManager.RegActivityTipItem(ActivityTipTypes.KillerFubenTip, null);
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.YSGuardEquip, null);
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.ElementSpriteHunyinEquip, null);
             ActivityTipManager.RegActivityTipItem(ActivityTipTypes.MountBaseAwakenTip, null);
