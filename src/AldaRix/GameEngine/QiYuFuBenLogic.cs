@@ -139,6 +139,10 @@ namespace AldaRix.GameEngine
                 // pressed.
                 CurrFuBenId = vo.ID;
                 FuBenVO fa = FuBenVO.GetFuBenVOById(vo.ID);
+                if (m_RewardGrid.transform.childCount > 0)
+                {
+                    NGUITools.DestroyGameObjectChild(m_RewardGrid.gameObject);
+                }
                 if (fa != null)
                 {
                     // RewardGoods is a '|'-separated list of item ids, e.g. "1001|1002" adds two
