@@ -586,7 +586,7 @@ namespace AldaRix.GameEngine
                 {
                     continue;
                 }
-                for (int j = 0; j < fuLst.Count; j++)
+                for (int j = 0; j < fuLst.Count && j < 1; j++)
                 {
                     UILabel JinRuCiShu = GetLabel("Label_JinRuCiShu", itemsList[i]);
                     if (JinRuCiShu != null)
