@@ -688,18 +688,20 @@ namespace AldaRix.GameEngine.Scene
 			int num5 = num;
 			if (Math.Abs(num) > Mathf.Abs(num2))
 			{
-				num4 = (double)num2 / (double)num5;
+				num3 = (double)num / (double)Math.Abs(num5);
+				num4 = (double)num2 / (double)Math.Abs(num5);
 			}
 			else
 			{
 				num5 = num2;
-				num3 = (double)num / (double)num5;
+				num3 = (double)num / (double)Math.Abs(num5);
+				num4 = (double)num2 / (double)Math.Abs(num5);
 			}
 			double num6 = (double)point.X;
 			double num7 = (double)point.Y;
-			// num5 keeps the sign of the delta. When the major delta is negative, the loop does
-			// not run and walkableGrid stays at the start, though true is returned.
-			for (int i = 0; i < num5; i++)
+			// num5 keeps the sign of the delta, so the step count is its absolute value and the
+			// per-step offsets carry the direction.
+			for (int i = 0; i < Math.Abs(num5); i++)
 			{
 				num6 += num3;
 				num7 += num4;
