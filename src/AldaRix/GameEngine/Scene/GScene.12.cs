@@ -156,10 +156,15 @@ namespace AldaRix.GameEngine.Scene
             GGoodsPack goodsPack = null;
             Point root = new Point(gridX, gridY);
             Point pos = new Point();
+            goodsPack = GetPickableGoodsPack(root);
+            if (goodsPack != null)
+            {
+                return goodsPack;
+            }
             // Walks square rings of growing size around the cell and returns the first hit. That
             // hit is the closest by ring, but within a ring the order is top row, right column,
             // bottom row, left column. The result is not always the closest by straight-line
-            // distance. With the default radius of 6, up to 168 cells are probed.
+            // distance. With the default radius of 6, up to 169 cells are probed, centre included.
             for (int dist = 1;  dist <= gridRadius; ++dist)
             {
                 // Each side takes 2*dist steps, and each step leaves pos on the next side's start

@@ -560,6 +560,7 @@ namespace AldaRix.GameEngine.Scene
                 StoryBoard.RemoveStoryBoard(this.Leader.RoleID);
             }
             ObjectsManager.Clear();
+            this.pickableGoodsPacks.Clear();
             // A failure while clearing storyboards is logged and teardown goes on, so the rest of
             // the state is still reset.
             try
