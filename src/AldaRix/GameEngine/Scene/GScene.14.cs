@@ -674,8 +674,9 @@ namespace AldaRix.GameEngine.Scene
 
 		public void ServerUpdateRoleMagicData(int roleID, int maxMagicV, int currentMagicV)
 		{
-            // This method has no EnableChangMap check and uses Leader without a null check.
-            if (roleID == Leader.RoleID)
+            // This method has no EnableChangMap check; the role is matched by its id, as there may
+            // be no Leader yet while a map loads.
+            if (roleID == Global.Data.RoleID)
             {
                 // The old value is read before it is overwritten so the change can be logged.
                 int beforeMagicV = Global.Data.roleData.MagicV;
