@@ -315,6 +315,10 @@ namespace AldaRix.GameEngine.Scene
                                 Global.LockedSpriteID = enemySprite.RoleID;
                                 SetLockDeco(enemySprite, true);
                             }
+                            else
+                            {
+                                enemySprite = null;
+                            }
                     }
 
                     //如果还是没有目标，那么检测是否存在锁定目标（该部分目标可能为上次攻击的目标）
