@@ -663,7 +663,7 @@ namespace AldaRix.GameEngine.Scene
                 }
                 else
                 {
-                    initCoordinate = newCoordinate;
+                    initCoordinate = new Point(newX, newY);
                     continue;
                 }
             }
