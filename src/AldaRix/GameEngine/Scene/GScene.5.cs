@@ -192,17 +192,17 @@ namespace AldaRix.GameEngine.Scene
                 }
                 if (goodsPack != null)
                 {
-                    // An unreachable pack, or a failed move to it, removes the pack at the
-                    // leader's position, so the same one is not chosen again and again.
+                    // An unreachable pack, or a failed move to it, removes the chosen pack at
+                    // its own position, so the same one is not chosen again and again.
                     if (!CanWalk(CurrentMapData.CentiMeter2Grid(goodsPack.Coordinate), Leader))
                     {
-                        RemoveGoodsPackAtPos(Leader.Coordinate);
+                        RemoveGoodsPackAtPos(goodsPack.Coordinate);
                         Global.Data.isPickingUp = false;
                         return false;
                     }
                     if (!Global.Data.GameScene.ClientMoveSprite(this.Leader, goodsPack.Coordinate, 1, 7))
                     {
-                        RemoveGoodsPackAtPos(Leader.Coordinate);
+                        RemoveGoodsPackAtPos(goodsPack.Coordinate);
                         Global.Data.isPickingUp = false;
                         return false;
                     }
