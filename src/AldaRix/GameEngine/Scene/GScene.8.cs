@@ -849,7 +849,7 @@ namespace AldaRix.GameEngine.Scene
             {
                 for (int j = 0; j < height; j++)
                 {
-                    byte b = data[i * width + j + 9];
+                    byte b = data[i * height + j + 9];
 
                     // 255 becomes 1 in the fixed obstruction grid but stays 255 in
                     // TerrainWithTeleports. Other bytes, including teleport codes, are copied into
