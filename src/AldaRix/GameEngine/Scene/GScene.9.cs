@@ -498,6 +498,10 @@ namespace AldaRix.GameEngine.Scene
             }
 
             GSprite enemySprite = ObjectsManager.FindSprite(enemy);
+            if (enemySprite == null)
+            {
+                return;
+            }
             RoleData enemyData = null;
             // A sprite that is not among the other roles is treated as the local player, so that
             // player's buff list is changed.
