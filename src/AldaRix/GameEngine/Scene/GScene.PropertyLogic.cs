@@ -516,8 +516,10 @@ namespace AldaRix.GameEngine.Scene
 				{
 					Vector3 eulerAngles = MainGame._current.MainCamera.transform.localRotation.eulerAngles;
 					float modifyDir = 0f;
-					// Unity reports eulerAngles in 0..360, so the negative branch is only reached
-					// for exactly 0; any yaw outside the listed bands maps to modifyDir 0.
+					// Unity reports eulerAngles in 0..360; yaw above 190 is shifted into the negative
+					// range; any yaw outside the listed bands maps to modifyDir 0.
+					if (eulerAngles.y > 190f)
+						eulerAngles.y -= 360f;
 					if (eulerAngles.y > 0)
 					{
 						if (eulerAngles.y <= 60f && eulerAngles.y >= 20)
