@@ -221,7 +221,7 @@ namespace AldaRix.GameEngine
 
             // Only the ChiSeYaoSai, JingJiChang, LuoLanMengZhu and LuoLanChengYuan cases pick a
             // background, a model holder and an effect; every other case leaves modal3D null, and
-            // the GetComponent call below then fails on it.
+            // no model or effect is then shown.
             switch (type)
             {
                 case ShareType.ShareType_BingHuoZhanGe:
@@ -291,6 +291,10 @@ namespace AldaRix.GameEngine
             // With no background chosen, bgName stays empty and the URL ends at the folder.
             m_BG.URL = "NetImages/GameRes/MU2Images/ShareUI/" + bgName;
             #region 3d
+            if (modal3D == null || renderObj == null)
+            {
+                return;
+            }
             Modal3DShow show3d = modal3D.GetComponent<Modal3DShow>();
             //克隆角色模型
             Vector3 headBornPos = Vector3.zero;
