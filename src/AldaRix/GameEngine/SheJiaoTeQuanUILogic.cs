@@ -164,8 +164,7 @@ namespace AldaRix.GameEngine
         /// </summary>
         public static void OpenSheJiaoTeQuanHandler(bool closeOtherUI = false)
         {
-            // The instance is looked up before TMUITool.UI opens the window; if there was none
-            // yet, Show is skipped.
+            // The instance is looked up again after TMUITool.UI opens the window.
             SheJiaoTeQuanUILogic uiLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(
                 E_UIWindows_Type.E_UIWindow_SheJiaoTeQuan) as SheJiaoTeQuanUILogic;
             // This default is replaced on every branch below.
@@ -199,8 +198,9 @@ namespace AldaRix.GameEngine
             if (hasShowUI)
             {
                 TMUITool.UI(E_UIWindows_Type.E_UIWindow_SheJiaoTeQuan, true, closeOtherUI);
-                // Show runs only on an instance that is already open; otherwise the panel opens
-                // without its platform content.
+                uiLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(
+                    E_UIWindows_Type.E_UIWindow_SheJiaoTeQuan) as SheJiaoTeQuanUILogic;
+                // Show runs on the instance once the window is open.
                 if (uiLogic != null && uiLogic.isOpen())
                 {
                     uiLogic.Show(uiType);
