@@ -122,6 +122,7 @@ namespace AldaRix.GameEngine
         //我的VIP副本界面
         public void InitPanel()
         {
+            vipItemList.Clear();
             DictionaryView<int, FuBenTabVO> tabVO = ConfigVO<FuBenTabVO>.Instance.GetData();
             // index is 1-based, in order of creation; SeleteFuBenItem maps indexes 1 to 3 to
             // scroll targets.
