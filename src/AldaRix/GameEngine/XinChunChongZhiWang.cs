@@ -344,7 +344,10 @@ namespace AldaRix.GameEngine
                 {
                     newYearChargeKingDic = m_data.CfgDic;
                 }
-                MainLogic();
+                if (newYearChargeKingDic != null)
+                {
+                    MainLogic();
+                }
             }
         }
 
