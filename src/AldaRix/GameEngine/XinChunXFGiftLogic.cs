@@ -544,10 +544,10 @@ public class XinFuKuangHuanItemData : IComparable
             {
                 return -1;
             }
-            return 0;
+            return this.itemId.CompareTo(data.itemId);
         }
-        // Items with equal itemId return 1 rather than 0.
-        return (this.itemId < data.itemId) ? -1 : 1;
+        // Items with equal itemId return 0.
+        return this.itemId.CompareTo(data.itemId);
     }
 
     /// <summary>
