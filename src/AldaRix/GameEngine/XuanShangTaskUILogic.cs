@@ -479,7 +479,7 @@ namespace AldaRix.GameEngine
             {
                 // When the countdown ends, one challenge slot is regained, up to 4. At 4 no new
                 // countdown starts; otherwise the full interval starts again from now.
-                if (taskData != null)
+                if (taskData != null && lastTime != 0)
                 {
                     if(taskData.ReceiveCount < 4)
                     {
@@ -507,6 +507,10 @@ namespace AldaRix.GameEngine
         {
             if (taskData != null && data != null)
             {
+                if (taskData.RewardTaskDataList == null)
+                {
+                    taskData.RewardTaskDataList = new List<RewardTaskData>();
+                }
                 // The player's own tasks are replaced by the refreshed set. Tasks where the player
                 // is only the helper stay. The loop runs backwards so removing an entry does not
                 // skip the next one.
@@ -734,10 +738,10 @@ namespace AldaRix.GameEngine
                             // Viewed as helper the roles swap. The player's line uses tarstr[0]
                             // with DoingTaskVal2, and the owner's line uses tarstr[1] with
                             // DoingTaskVal1.
-                            m_MyTarget.text = string.Format(tarstr[0], dataList[i].DoingTaskVal2 <= int.Parse(xuanShangTaskVO.SelfTarget.Split(',')[1]) ? dataList[i].DoingTaskVal2
-                            : int.Parse(xuanShangTaskVO.SelfTarget.Split(',')[1]));
-                            m_ZhuTarget.text = string.Format(tarstr[1], dataList[i].DoingTaskVal1 <= int.Parse(xuanShangTaskVO.HelpTarget.Split(',')[1]) ? dataList[i].DoingTaskVal1
+                            m_MyTarget.text = string.Format(tarstr[0], dataList[i].DoingTaskVal2 <= int.Parse(xuanShangTaskVO.HelpTarget.Split(',')[1]) ? dataList[i].DoingTaskVal2
                             : int.Parse(xuanShangTaskVO.HelpTarget.Split(',')[1]));
+                            m_ZhuTarget.text = string.Format(tarstr[1], dataList[i].DoingTaskVal1 <= int.Parse(xuanShangTaskVO.SelfTarget.Split(',')[1]) ? dataList[i].DoingTaskVal1
+                            : int.Parse(xuanShangTaskVO.SelfTarget.Split(',')[1]));
                             if (dataList[i].BuddyId == Global.Data.RoleID)
                             {
                                 m_TaskZZLabel.gameObject.SetActive(true);
@@ -844,7 +848,7 @@ namespace AldaRix.GameEngine
             for (int i = 0; i < taskObjList.Count; i++)
             {
                 GameObject obj = taskObjList[i];
-                if(int.Parse(obj.name.Split('|')[1])==int.Parse(miniTime[1].Split('|')[1]))
+                if(miniTime.Count > 1 && int.Parse(obj.name.Split('|')[1])==int.Parse(miniTime[1].Split('|')[1]))
                 {
                     TMButton m_ItemBtn = GetTMButton(XSItemBtn, obj);
                     // The button may already carry the guide name from an earlier pass, so both
