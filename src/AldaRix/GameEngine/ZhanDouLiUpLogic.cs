@@ -221,9 +221,10 @@ namespace AldaRix.GameEngine
             if (OldZhanLi != NewZhanLi)
             {
                 m_Panel.SetActive(true);
-                // OldZhanLi is not updated afterwards, so later calls without oldZhanLi measure
-                // from the same baseline.
+                // OldZhanLi then advances to the new value, so later calls without oldZhanLi
+                // measure from the latest power.
                 ChangeZhanLi = NewZhanLi - OldZhanLi;
+                OldZhanLi = NewZhanLi;
                 if (ChangeZhanLi >= 0)
                 {
                     RalroTia.RalroTiaManager.Instance.PlaySound("HUD_Game_Powerup", 1.0f, 0.0f, false);
