@@ -1494,7 +1494,7 @@ namespace AldaRix.UIEngine
 			}
 			if (SelroRel.onNewSatge != null)
 			{
-				SelroRel.onNewSatge(true);
+				SelroRel.onNewSatge(false);
 			}
 			UISceneManager.Instance.HidUISceneSimple();
 		}
