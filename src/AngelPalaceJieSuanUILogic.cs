@@ -124,6 +124,8 @@ public class AngelPalaceJieSuanUILogic : SelroRel
             Close();
         }
         base.Open();
+        lastTime = 10;
+        tmptime = 0;
         if (MsgBoxUILogic.Current != null)
         {
             MsgBoxUILogic.Current.Close();
@@ -219,8 +221,8 @@ public class AngelPalaceJieSuanUILogic : SelroRel
     private float tmptime = 0;
 
     /// <summary>
-    /// Seconds before the screen leaves by itself. It starts at 10, and the field is never reset on
-    /// reopen.
+    /// Seconds before the screen leaves by itself. It starts at 10 and is reset to 10 on each
+    /// open.
     /// </summary>
     private long lastTime = 10;
 
