@@ -1065,10 +1065,9 @@ public class AreaNavigationUILogic : SelroRel
     private void ShowMonsterList()
     {
         SceneUIClasses sceneUIClasses = Global.GetMapSceneUIClass(-1);
-        // Only the ZhanMengZhanChang scene class looks up the per-scene handler table. Every other
-        // scene, including the ones registered in RegisterScene, falls through to the normal
-        // monster list.
-        if (sceneUIClasses == SceneUIClasses.ZhanMengZhanChang)
+        // Scenes registered in RegisterScene use their handler from the per-scene table. Every
+        // other scene falls through to the normal monster list.
+        if (this.sceneAction != null)
         {
             if (this.sceneAction.ContainsKey((int)sceneUIClasses))
             {
