@@ -974,14 +974,17 @@ public class AskToBuyUILogic : SelroRel
     private void GetAskList(int curPage, string type = "-1")
     {
         // This overload keeps the filters of the previous query and only changes the start index
-        // and the type field.
+        // and, when a type is given, the type field.
         if (curQueryData == null)
         {
             curQueryData = new CMD_SPR_REQUESTBUY_GOODLIST_C2S();
         }
         // Pages are 1-based, so page 3 at 10 per page starts at index 20.
         curQueryData.nStartIndex = (curPage - 1) * PAGE_NUM_COUNT;
-        curQueryData.strGoodTypes = type;
+        if (type != "-1" || curQueryData.strGoodTypes == null)
+        {
+            curQueryData.strGoodTypes = type;
+        }
         
         GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_REQUESTBUY_GOODLIST, DataHelperEx.ObjectToBytes(curQueryData));
 
@@ -1000,7 +1003,7 @@ public class AskToBuyUILogic : SelroRel
     }
 
     /// <summary>
-    /// After a sale the list reloads at page 1, using the last query with its type reset to "-1".
+    /// After a sale the list reloads at page 1, using the last query and its filters.
     /// </summary>
     public void ProccessSellCallBack()
     {
