@@ -72,7 +72,7 @@ public class AutomaticResetTweenToBeginning : MonoBehaviour
 		{
 			for (int i = 0; i < CloseTween.Length; i++)
 			{
-				if (CloseTween[i] != null)
+				if (CloseTween[i] != null && CloseTween[i].enabled)
 				{
 					EventDelegate.Execute(CloseTween[i].onFinished);
 				}
@@ -82,7 +82,7 @@ public class AutomaticResetTweenToBeginning : MonoBehaviour
 		{
 			for (int i = 0; i < closeTweenAlpha.Length; i++)
 			{
-				if (closeTweenAlpha[i] != null && closeTweenAlpha[i].tween != null)
+				if (closeTweenAlpha[i] != null && closeTweenAlpha[i].tween != null && closeTweenAlpha[i].tween.enabled)
 				{
 					EventDelegate.Execute(closeTweenAlpha[i].tween.onFinished);
 				}
@@ -93,7 +93,7 @@ public class AutomaticResetTweenToBeginning : MonoBehaviour
 		{
 			for (int i = 0; i < closeTweenScale.Length; i++)
 			{
-				if (closeTweenScale[i] != null && closeTweenScale[i].tween != null)
+				if (closeTweenScale[i] != null && closeTweenScale[i].tween != null && closeTweenScale[i].tween.enabled)
 				{
 					EventDelegate.Execute(closeTweenScale[i].tween.onFinished);
 				}
@@ -103,12 +103,13 @@ public class AutomaticResetTweenToBeginning : MonoBehaviour
 		{
 			for (int i = 0; i < closeTweenPosition.Length; i++)
 			{
-				if (closeTweenPosition[i] != null && closeTweenPosition[i].tween != null)
+				if (closeTweenPosition[i] != null && closeTweenPosition[i].tween != null && closeTweenPosition[i].tween.enabled)
 				{
 					EventDelegate.Execute(closeTweenPosition[i].tween.onFinished);
 				}
 			}
 		}
+		isOpenTween = true;
 	}
 
 	public void SetAllTweenPlayForward()
