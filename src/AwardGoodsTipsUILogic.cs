@@ -151,6 +151,7 @@ public class AwardGoodsTipsUILogic : SelroRel
         {
             MUDebug.LogError("获取物品个数是" + data.goodsDataList.Count);
             var tweenScale = m_tweenScaleItem.GetComponent<TweenScale>();
+            mScaleList.Clear();
             for (int i = 0; i < PageCount; i++)
             {
                 if (m_IconContainer != null)
@@ -339,8 +340,10 @@ public class AwardGoodsTipsUILogic : SelroRel
         // afterward so this runs only once.
         if (startTime != 0 && Time.time - startTime > 5f)//剩余中最后一组物品超过五秒后NGUI会判定为鼠标移动
         {
-            mViewTA.ResetToEnd();
-            mViewTP.ResetToEnd();
+            if (mViewTA != null)
+                mViewTA.ResetToEnd();
+            if (mViewTP != null)
+                mViewTP.ResetToEnd();
             mContainerTA.ResetToEnd();
             startTime = 0;
         }
