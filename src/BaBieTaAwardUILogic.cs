@@ -410,9 +410,10 @@ public class BaBieTaAwardUILogic : SelroRel
             {
                 for (int i = 0; i < m_RewardListView.Count; i++)
                 {
-                    // The matching range is inclusive on both ends; a range with a negative param2
-                    // never matches here.
-                    if (layer >= m_RewardListView[i].param1 && layer <= m_RewardListView[i].param2)
+                    // The matching range is inclusive on both ends; a negative param2 marks the
+                    // single value param1.
+                    if ((layer >= m_RewardListView[i].param1 && layer <= m_RewardListView[i].param2)
+                        || (m_RewardListView[i].param2 < 0 && layer == m_RewardListView[i].param1))
                     {
                         myRewardVO = m_RewardListView[i];
                         break;
@@ -433,7 +434,8 @@ public class BaBieTaAwardUILogic : SelroRel
             {
                 for (int i = 0; i < m_RewardListView.Count; i++)
                 {
-                    if (rank >= m_RewardListView[i].param1 && rank <= m_RewardListView[i].param2)
+                    if ((rank >= m_RewardListView[i].param1 && rank <= m_RewardListView[i].param2)
+                        || (m_RewardListView[i].param2 < 0 && rank == m_RewardListView[i].param1))
                     {
                         myRewardVO = m_RewardListView[i];
                         break;
