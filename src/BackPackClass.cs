@@ -208,7 +208,7 @@ public class BackPackClass  {
     }
     /// <summary>
     /// Puts the goods into the first empty slot. When every slot is full, the goods are silently
-    /// dropped. This path does not store the icon on the ItemClass.
+    /// dropped. The icon is stored on the ItemClass.
     /// </summary>
     public void AddOneGoodsIn(GoodsData goodsData, GoodsOwnerTypes goodsOwnerTypes)
     {
@@ -225,6 +225,7 @@ public class BackPackClass  {
                 goodsIcon.SetIconParent(ListItemClass[i].backPackBG.transform);
                 GameObject.Destroy(ListItemClass[i].backPackBG.GetComponent<BoxCollider>());
                 ListItemClass[i].goodsData = goodsData;
+                ListItemClass[i].goodsIcon = goodsIcon;
                 SetIconClick(goodsOwnerTypes, goodsData, goodsIcon);
 
                 break;
