@@ -190,7 +190,7 @@ public class BaoZangJiFenLogic:SelroRel {
     #region other
     private void LoadStaticInfo()
     {
-        if (duiHuanDir == null)
+        if (duiHuanDir == null || duiHuanDir.Count > 0)
         {
             duiHuanDir = new DictionaryView<int, List<GoodsData>>();
         }
@@ -228,8 +228,7 @@ public class BaoZangJiFenLogic:SelroRel {
                 goodsStr = de.Current.Value.DuiHuanItem;
                 if (!string.IsNullOrEmpty(goodsStr))
                 {
-                    // Entries already present keep their first goods list, so a reopen does not
-                    // replace them with newer config.
+                    // Only the first goods list read for a key is kept.
                     if (!duiHuanDir.ContainsKey(key))
                     {
                         duiHuanDir.Add(key,GoodsManager.GetDummyGoodsDataList(goodsStr));
