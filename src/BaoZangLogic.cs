@@ -110,6 +110,11 @@ public class BaoZangLogic : BeiBaoLogic
         }
 
         AldaRix.GameEngine.Logic.Global.Data.JinDanGoodsDataList = tmpGoodsDataList;
+
+        if (isOpen())
+        {
+            RefreshStaticUI();
+        }
     }
     private int goodsDataList_Sort(GoodsData x, GoodsData y)
     {

@@ -77,6 +77,11 @@ public class ZhongShenCangKuLogic : BeiBaoLogic
             tmpGoodsDataList.Sort(new System.Comparison<Server.Data.GoodsData>(this.goodsDataList_Sort));
         }
         AldaRix.GameEngine.Logic.Global.Data.ZhongShenGoodsDataList = tmpGoodsDataList;
+
+        if (isOpen())
+        {
+            RefreshStaticUI();
+        }
     }
 
     private int goodsDataList_Sort(Server.Data.GoodsData x, Server.Data.GoodsData y)
