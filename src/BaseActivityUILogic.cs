@@ -577,8 +577,8 @@ public class ActivityItemBase
         }
 
         // Reached only for time-limited activities; others keep the button state set in SetData or
-        // SetLeftTimes.
-        JoinBtn.gameObject.SetActive(isTimeToBegin && isOpen);
+        // SetLeftTimes. An empty open-day list means every day.
+        JoinBtn.gameObject.SetActive(isTimeToBegin && (isToday || openDate.Length == 0) && isOpen);
     }
     #endregion
 
