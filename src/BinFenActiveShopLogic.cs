@@ -461,7 +461,7 @@ public class BinFenActiveShopLogic : SelroRel
     }
     public void RefreshMoney()
     {
-        for (int i = 0; i < m_AuctionGrid.transform.childCount; i++)
+        for (int i = 0; i < m_AuctionGrid.transform.childCount && i < this.shopData.AllDatasList.Count; i++)
         {
             GameObject child = m_AuctionGrid.transform.GetChild(i).gameObject;
             if (child == null)
@@ -469,8 +469,7 @@ public class BinFenActiveShopLogic : SelroRel
                 continue;
             }
             // Row i is read against AllDatasList[i], which relies on the grid children being in
-            // the same order as the list. Extra grid children left from an earlier, longer table
-            // would index past the list.
+            // the same order as the list. Extra grid children beyond the list length are skipped.
             ShopItemData data = this.shopData.AllDatasList[i];
             if (data == null)
             {
