@@ -263,9 +263,6 @@ public class BingHuoZhanGe : SelroRel
             PrepareTime += internalSecs;
 
         internalSecs = vos[0].PrepareSecs;
-        if (internalSecs > 1)
-            PrepareTime += internalSecs;
-        internalSecs = vos[0].PrepareSecs;
         if (internalSecs > 0)
             PrepareTime += internalSecs;
 
@@ -325,7 +322,7 @@ public class BingHuoZhanGe : SelroRel
                     beginTime = beginTimeList[0];
                     // With a single daily time, the next start is today's time if it has not
                     // passed, else the same time tomorrow. For example, 72000 becomes 158400.
-                    if (currentTime <= nextTime)
+                    if (currentTime <= beginTimeList[0])
                         nextTime = beginTimeList[0];
                     else
                         nextTime = beginTimeList[0] + 24 * 3600;

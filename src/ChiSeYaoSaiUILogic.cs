@@ -272,7 +272,7 @@ public class ChiSeYaoSaiUILogic : SelroRel
                     // With one start per day, beginTime stays on today's start, and the target
                     // rolls to tomorrow once the start has passed, e.g. start 72000 at 73000 gives
                     // nextTime 72000+86400 = 158400.
-                    if (currentTime <= nextTime)
+                    if (currentTime <= beginTimeList[0])
                     {
                         nextTime = beginTimeList[0];
                     }

@@ -56,7 +56,7 @@ public class HuoDongItem : MonoBehaviour
                     {
                         nextTime = this.beginTimeList[0];
                     }
-                    else if (currentTime <= nextTime)
+                    else if (currentTime <= this.beginTimeList[0])
                     {
                         nextTime = this.beginTimeList[0];
                     }

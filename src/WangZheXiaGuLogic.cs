@@ -359,10 +359,10 @@ public class WangZheXiaGuLogic : SelroRel
                 else if (beginTimeList.Count == 1)
                 {
                     // With a single time there is no end point. When the current time has passed
-                    // nextTime, the target moves on by one day.
+                    // today's time, the target moves on by one day.
                     beginTime = beginTimeList[0];
                     //始发点 > 结束点 说明跨凌晨
-                    if (currentTime <= nextTime)
+                    if (currentTime <= beginTimeList[0])
                     {
                         nextTime = beginTimeList[0];
                     }

@@ -297,7 +297,7 @@ public class YongZheZhiLuLogic : SelroRel
                 else if (yongZheData.beginTimeList.Count == 1)
                 {
                     beginTime = yongZheData.beginTimeList[0];
-                    if (currentTime <= nextTime)
+                    if (currentTime <= yongZheData.beginTimeList[0])
                     {
                         nextTime = yongZheData.beginTimeList[0];
                     }
