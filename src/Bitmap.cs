@@ -52,7 +52,7 @@ public class Bitmap :MonoBehaviour,IAsyncLoad
     { 
         get 
         {
-            if (uiTexture != null)
+            if (uiTexture != null && uiTexture.mainTexture != null)
             {
                 return new Vector2(uiTexture.mainTexture.width, uiTexture.mainTexture.height);
             }
