@@ -251,6 +251,6 @@ public class BlurOutlineManager : MonoBehaviour
     // Pass 3 reads both globals, so they must be set before the final blit.
     Shader.SetGlobalTexture("g_SolidSilhouette", mSillouetteRT);
     Shader.SetGlobalTexture("g_BlurSilhouette", mBlurTempRT1);
-    Graphics.Blit(src, null as RenderTexture, mOutlineMaterial, 3);
+    Graphics.Blit(src, dst, mOutlineMaterial, 3);
   }
 }
