@@ -1336,15 +1336,17 @@ public class BoxAwardUILogic : SelroRel
 
             // Grid children are reused across refreshes. Any beyond the new list length are hidden
             // rather than destroyed, so paging to a smaller box leaves no stale icons.
-            if (glist.Count < curNum)
+            int glistCount = glist != null ? glist.Count : 0;
+            if (glistCount < curNum)
             {
-                for (int i = glist.Count; i < curNum; i++)
+                for (int i = glistCount; i < curNum; i++)
                 {
                     m_AwardGrid.transform.GetChild(i).gameObject.SetActive(false);
                 }
             }
 
             int index = 0;
+            if (glist != null)
             foreach(GoodsData goodData in glist.Values)
             {
                 if (goodData == null)
