@@ -97,7 +97,7 @@ public class CGCameraMoveCtrl : CGCtrlItem
         if (enddsi.Length > 5) EndZ = Global.SafeConvertToFloat(enddsi[5]);
 
         // Duration is in milliseconds and is the divisor of every per-millisecond step below.
-        Duration = Global.SafeConvertToInt32(codes[5]);
+        Duration = Math.Max(Global.SafeConvertToInt32(codes[5]), 1);
 
         // Per-millisecond deltas, e.g. start X 0, end X 10, Duration 2000 gives AddX 0.005.
         AddRotation = (EndRotation - StartRotation) / Duration;

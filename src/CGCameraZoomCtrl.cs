@@ -106,10 +106,10 @@ public class CGCameraZoomCtrl : CGCtrlItem
         StartPos = CameraTrans.transform.position;
 
 
-        MoveDuration = Global.SafeConvertToInt32(codes[5]);
-        RotateDuration = Global.SafeConvertToInt32(codes[6]);
+        MoveDuration = Mathf.Max(Global.SafeConvertToInt32(codes[5]), 1);
+        RotateDuration = Mathf.Max(Global.SafeConvertToInt32(codes[6]), 1);
 
-        // Per-millisecond steps; a zero duration divides by zero.
+        // Per-millisecond steps; each duration is at least 1 ms, so the steps stay finite.
         AddRotation = (EndRotation - StartRotation) / RotateDuration;
         AddPos = (EndPos - StartPos) / MoveDuration;
 
