@@ -42,9 +42,8 @@ public class CGCameraZoomCtrl : CGCtrlItem
             string[] offtemp = codes[7].Split(',');
             TargetOffset = new Vector3(Global.SafeConvertToFloat(offtemp[0]), Global.SafeConvertToFloat(offtemp[1]), Global.SafeConvertToFloat(offtemp[2]));
         }
-        // A codes[7] that is not "0" is also taken as a fixed target point, so with codes[8] set
-        // the offset equals that point and is added to it.
-        if (codes.Length >= 8 && !string.IsNullOrEmpty(codes[7]) && codes[7] != "0")
+        // A codes[7] that is not "0" is taken as a fixed target point only when it is not an offset.
+        if (codes.Length >= 8 && !string.IsNullOrEmpty(codes[7]) && codes[7] != "0" && (codes.Length < 9 || string.IsNullOrEmpty(codes[8]) || codes[8] == "0"))
         {
             UseRolePos = false;
             string[] broadcastpos;
@@ -54,8 +53,7 @@ public class CGCameraZoomCtrl : CGCtrlItem
         }
         else
         {
-            // In follow mode an object that cannot be found leaves TragetTrans null, and the
-            // position reads below then throw.
+            // In follow mode an object that cannot be found leaves TragetTrans null.
             UseRolePos = true;
             if (codes[2] == "0")
             {
@@ -71,9 +69,12 @@ public class CGCameraZoomCtrl : CGCtrlItem
                 }
             }
             //相机指向对象
-            PreFllowX = TragetTrans.position.x;
-            PreFllowY = TragetTrans.position.y;
-            PreFllowZ = TragetTrans.position.z;
+            if (TragetTrans != null)
+            {
+                PreFllowX = TragetTrans.position.x;
+                PreFllowY = TragetTrans.position.y;
+                PreFllowZ = TragetTrans.position.z;
+            }
         }
 
 
@@ -90,7 +91,7 @@ public class CGCameraZoomCtrl : CGCtrlItem
         TargetTransObj = new GameObject("CgMoveTargetPos");
         TargetTransObj.transform.rotation = Quaternion.Euler(EndRotation);
         var targetpos = Vector3.zero;
-        if (UseRolePos)
+        if (UseRolePos && TragetTrans != null)
         {
             targetpos = TragetTrans.transform.position;
         }
