@@ -60,11 +60,18 @@ public class CYVATEC_SoftClip : MonoBehaviour {
             for (int i = 0; i < mats.Length; i++)
             {
                 // Materials that already carry a _Panel value are left as they are unless their
-                // shader is listed below.
+                // shader is listed below or is already a soft-clip variant.
                 Vector4 unityPanel = mats[i].GetVector("_Panel");
                 if (Vector4.zero == unityPanel)
                 {
                     mats[i].SetVector("_Panel", panelClip);
+                }
+
+                if (mats[i].shader.name.EndsWith(" (SoftClip)"))
+                {
+                    mats[i].SetVector("_Panel", panelClip);
+                    mats[i].SetFloat("_Softness", softness);
+                    continue;
                 }
 
                 if ("Artist/PlayerCharacter (UI)" != mats[i].shader.name &&
