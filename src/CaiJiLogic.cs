@@ -157,8 +157,8 @@ public class CaiJiLogic : AldaRix.UIEngine.SelroRel
 
             isCaiJiFinish = true;
 
-            // With a delay, only ByTime and Plant are finished. Other types get their Leader reset
-            // but no finish request.
+            // With a delay, every type is finished through a one-shot delayed call, and the Leader
+            // is reset at once.
             if (DelayTime > 0)
             {
                 if (CaijiType == CaijiTypes.ByTime)
@@ -180,6 +180,23 @@ public class CaiJiLogic : AldaRix.UIEngine.SelroRel
                        {
                            YuanFenSkillData.FinishPlantCmd(caiJiRoleId);
                        }
+
+                       Close();
+                   });
+                }
+                else
+                {
+                    UIHelper.DelayInvokeOnlyOnce(DelayTime, delegate(object s, System.EventArgs e)
+                   {
+                       if (CaijiType == CaijiTypes.XunBao)
+                       {
+                           GameInstance.Game.CMD_SPR_END_TREASUREMAP_Request(Global.Data.CangBaoTuDBID);
+                       }
+                       else
+                       {
+                           GameInstance.Game.SpriteFinishCaiji(caiJiRoleId);
+                       }
+                       RequestCaiJi(CaijiType);
 
                        Close();
                    });
