@@ -473,8 +473,12 @@ public class CallBackShopUILogic : SelroRel
                 continue;
             }
 
-            // Assumes grid child i matches list entry i; more children than entries would index
-            // past the list.
+            // Assumes grid child i matches list entry i; children past the end of the list are
+            // skipped.
+            if (i >= dataView.AllDatasList.Count)
+            {
+                break;
+            }
             ShopItemData itemData = dataView.AllDatasList[i];
             if (itemData == null)
             {
