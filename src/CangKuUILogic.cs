@@ -185,9 +185,9 @@ public class CangKuUILogic : SelroRel
             beiLogic.BaoMode = BaoGuoMode.CangKu;
 
             int index = BagSystemVO.GetIndexByID(rsp.m_type);
-            // An index of 0 is treated like "not found", so the cached list is left untouched for
+            // A negative index is treated like "not found", so the cached list is left untouched for
             // that type.
-            if (index > 0)
+            if (index >= 0)
             {
                 System.Collections.Generic.List<GoodsData> goods = Global.Data.NewCangKuGoodsDataList;
                 if (goods != null)
