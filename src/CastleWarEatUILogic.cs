@@ -99,8 +99,11 @@ public class CastleWarEatUILogic : SelroRel
     public override void Close()
     {
         //设置模糊背景
-        UIManage.GetInstance().ReleaseBlurSceneBackground(m_Background.mainTexture as RenderTexture, false);
-        m_Background.mainTexture = null;
+        if (m_Background != null)
+        {
+            UIManage.GetInstance().ReleaseBlurSceneBackground(m_Background.mainTexture as RenderTexture, false);
+            m_Background.mainTexture = null;
+        }
         base.Close();
     }
 
@@ -402,6 +405,8 @@ public class CastleWarEatUILogic : SelroRel
                 {
                     //圣导官
                     m_CastleWarEatGetTime.gameObject.SetActive(true);
+                    IsOpening = true;
+                    lastTime = timeleft2;
                 }
                 else
                 {

@@ -187,8 +187,11 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 	/// </summary>
 	public override void Close()
 	{
-		UIManage.GetInstance().ReleaseBlurSceneBackground(m_Background.mainTexture as RenderTexture, false);
-		m_Background.mainTexture = null;
+		if (m_Background != null)
+		{
+			UIManage.GetInstance().ReleaseBlurSceneBackground(m_Background.mainTexture as RenderTexture, false);
+			m_Background.mainTexture = null;
+		}
 		base.Close();
 	}
 
@@ -483,6 +486,8 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 				if (bHID == Global.Data.roleData.Faction && Global.Data.roleData.BHZhiWu == 1)
 				{
 					m_CastleWarEatGetTime.gameObject.SetActive(true);
+					IsOpening = true;
+					lastTime = num2;
 				}
 				else
 				{
