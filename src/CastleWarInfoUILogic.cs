@@ -650,9 +650,11 @@ public class CastleWarInfoUILogic : AldaRix.UIEngine.SelroRel
             else if (data.IsOccupyFlag == 1) {
                 // The hold timer starts from zero only on the change into state 1, and only for
                 // the player's own guild. Any other holder hides it.
-                if (currZhanLingState != 1 && data.OwnerBHid == Global.Data.roleData.Faction) {
-                    m_RankingBtn.SetActive(true);
-                    countDown = 0;
+                if (data.OwnerBHid == Global.Data.roleData.Faction) {
+                    if (currZhanLingState != 1) {
+                        m_RankingBtn.SetActive(true);
+                        countDown = 0;
+                    }
                 }
                 else {
                     m_RankingBtn.SetActive(false);
