@@ -481,7 +481,7 @@ public class CastleWarUILogic : SelroRel, ShareManager.IQQGroupPushable
             {
                 m_UseBtn.isEnabled = true;
 
-                if (Global.Data.roleData.mountsDataV2.UsingSkinID == MountID)
+                if (Global.Data.roleData.mountsDataV2 != null && Global.Data.roleData.mountsDataV2.UsingSkinID == MountID)
                 {
                     m_UseBtn.Label.text = Localization.Get("STR_Tips_XieXia");
                 }
