@@ -248,7 +248,7 @@ public class ChatBoxHTMLLink : MonoBehaviour
                             // elsewhere costs the activity's NeedGoods, paid through a confirm
                             // box. huodongData is non-null only if one of the two activities
                             // matched this map.
-                            if (isCanMoveMap)
+                            if (isCanMoveMap && huodongData != null)
                             {
                                 if (Global.Data.roleData.MapCode == mapCode)
                                 {
@@ -277,8 +277,8 @@ public class ChatBoxHTMLLink : MonoBehaviour
                                                             }
                                                         }, null, MsgBoxUILogic.MsgBoxBtnType.All, 40, cost);
                                 }
-                                // A BossFamily map never reaches the generic pathfinding below,
-                                // whether or not movement was allowed.
+                                // A BossFamily map matched by an activity never reaches the
+                                // generic pathfinding below, whether or not movement was allowed.
                                 return;
                             }
                         }
