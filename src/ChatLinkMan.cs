@@ -112,6 +112,7 @@ public class ChatLinkMan : UserControl
             if (!PlayerPrefs.HasKey(ListLinkMan[i].gameObject.name + DiffStr))
             {
                 PlayerPrefs.SetString(ListLinkMan[i].gameObject.name + DiffStr, name);
+                ListLinkMan[i].Name.text = name;
                 ListLinkMan[i].gameObject.SetActive(true);
                 return;
             }
@@ -125,6 +126,7 @@ public class ChatLinkMan : UserControl
              index = int.Parse(PlayerPrefs.GetString(ChatLinkManDel));
          }
         PlayerPrefs.SetString(ListLinkMan[index].gameObject.name + DiffStr, name);
+        ListLinkMan[index].Name.text = name;
         ListLinkMan[index].gameObject.SetActive(true);
         index++;
         if (index >=6)
