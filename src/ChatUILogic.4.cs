@@ -208,7 +208,7 @@ public partial class ChatUILogic : SelroRel
         {
             linkKey = TMTools.GetString(new object[] { first, '_', dbIdText, '_', third, '_', parts[3], '_', parts[4] });
         }
-        else if (parts.Length > 4)
+        else if (parts.Length > 6)
         {
             string part3 = parts[3];
             string part4 = parts[4];
