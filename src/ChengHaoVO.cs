@@ -229,13 +229,15 @@ public class ChengHaoVO : TableVO, IComparer<ChengHaoVO>
                         }
                         #endregion
 
-                        // A pair whose min is 0 is not entered here, so its max at i+1 is then
-                        // read as a standalone value on the next pass.
+                        // A pair whose min is 0 is entered at its max, so the pair start is
+                        // taken from the odd index.
+                        int pairStart = (i % 2 == 0) ? i - 1 : i;
+                        name = RoleTipVO.GetNameByID(pairStart, true);
                         if (Property.ContainsKey(name))
-                            Property[name] = activeProps[i] + "-" + activeProps[i + 1];
+                            Property[name] = activeProps[pairStart] + "-" + activeProps[pairStart + 1];
                         else
-                            Property.Add(name, activeProps[i] + "-" + activeProps[i + 1]);
-                        i++;
+                            Property.Add(name, activeProps[pairStart] + "-" + activeProps[pairStart + 1]);
+                        i = pairStart + 1;
                         continue;
                     }
 
@@ -280,15 +282,20 @@ public class ChengHaoVO : TableVO, IComparer<ChengHaoVO>
         int tabId = (int)tabEnum;
         if (tabEnum == ChengHaoUITab.HuoDong || tabEnum == ChengHaoUITab.PuTong)
         {
+            List<int> removeKeys = new List<int>();
             DictionaryView<int, ChengHaoVO>.Enumerator enumator = data.GetEnumerator();
             while (enumator.MoveNext())
             {
                 if (tabId != enumator.Current.Value.tab)
                 {
-                    // Removes entries while the same dictionary is being enumerated.
-                    data.Remove(enumator.Current.Key);
+                    // Collects keys to remove after the enumeration ends.
+                    removeKeys.Add(enumator.Current.Key);
 
                 }
+            }
+            for (int k = 0; k < removeKeys.Count; k++)
+            {
+                data.Remove(removeKeys[k]);
             }
         }
     }
