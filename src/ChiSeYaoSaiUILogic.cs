@@ -385,18 +385,20 @@ public class ChiSeYaoSaiUILogic : SelroRel
         }
 
         string LeftCount = string.Empty;
-        // "-1" or "0" for places taken shows every place as free.
-        if (LastPlayerNum == "-1" || LastPlayerNum == "0")
+        int leftNum = PlayerMaxNum;
+        // Empty, "-1" or "0" for places taken shows every place as free.
+        if (string.IsNullOrEmpty(LastPlayerNum) || LastPlayerNum == "-1" || LastPlayerNum == "0")
         {
             LeftCount = PlayerMaxNum.ToString() + "/" + PlayerMaxNum.ToString();
         }
         else
         {
-            LeftCount = (this.PlayerMaxNum - int.Parse(LastPlayerNum)).ToString() + "/" + PlayerMaxNum.ToString();
+            leftNum = this.PlayerMaxNum - int.Parse(LastPlayerNum);
+            LeftCount = leftNum.ToString() + "/" + PlayerMaxNum.ToString();
         }
-        // int.Parse throws on a non-numeric LastPlayerNum; zero or less disables the submit button
+        // Zero or fewer free places disables the submit button
         // and draws the count in red.
-        if (int.Parse(LastPlayerNum) <= 0)
+        if (leftNum <= 0)
         {
             this.m_Btn_Submit.isEnabled = false;
             LeftCount = "[9e2d1e]" + LeftCount + "[-]";
