@@ -1134,14 +1134,14 @@ public class ChongZhiUILogic : SelroRel
 				{
 					description = enumerator.Current.Value.Description;
 					// Blank descriptions and "-1" are skipped, but curIndex still advances. Child
-					// slots are therefore indexed by config position, while itemCount counts only
+					// slots are indexed by itemCount, which counts only
 					// the rows shown.
 					if(!string.IsNullOrEmpty(description) && !description.Equals("-1"))
 					{
-						if(chartCount <= curIndex)
+						if(chartCount <= itemCount)
 							tmpObj = NGUITools.AddChild(m_GridTeQuanTxt.gameObject, m_TeQuanTxtBg);
 						else
-							tmpObj = m_GridTeQuanTxt.transform.GetChild(curIndex).gameObject;
+							tmpObj = m_GridTeQuanTxt.transform.GetChild(itemCount).gameObject;
 
                         ++itemCount;
 						tmpObj.SetActive(true);
