@@ -141,6 +141,7 @@ public class ChuanSongMapLogic : SelroRel
             m_ChuanSongMap.SetActive(false);
         }
         mapBack = null;
+        curMapCode = -1;
     }
     /// <summary>
     /// Runs every frame. Death or joystick input cancels the transfer. When ChuanTime has elapsed,
