@@ -120,6 +120,8 @@ public class CircularDragView : MonoBehaviour
     /// <param name="delta"></param>
     void DragingPanel(CircularDragItem dragItem, Vector2 delta)
     {
+        if (!CanDrag)
+            return;
         currentDragItem = dragItem;
         panelState = PanelState.Draging;
         this.delta = delta;
@@ -303,7 +305,7 @@ public class CircularDragView : MonoBehaviour
         {
             for (int i = 0; i < goAllEquipCell.Count; i++)
             {
-                var _DragItem = goAllEquipCell[i].GetComponent<DragItem>();
+                var _DragItem = goAllEquipCell[i].GetComponent<CircularDragItem>();
                 if (_DragItem != null)
                 {
                     var _Box = _DragItem.GetComponent<BoxCollider>();
@@ -345,7 +347,8 @@ public class CircularDragView : MonoBehaviour
         circlRota.to = targetAngle;
         circlRota.duration = duration;
         circlRota.enabled = true;
-        EventDelegate.Add(circlRota.onFinished, callBack);
+        circlRota.onFinished.Clear();
+        EventDelegate.Add(circlRota.onFinished, callBack, true);
         circlRota.PlayForward();
     }
 
