@@ -469,7 +469,17 @@ public class BaBieTaUILogic : ClimbingTowerBaseLogic
         }
 
         // The fight floor is selected only after all rows are built, so that every row already has
-        // its click handler and name.
+        // its click handler and name. The previous choice is cleared first: its pooled row may now
+        // carry the new floor's name, and SetChooseItem would then skip the description and rewards.
+        if (null != this.chooseItemObj)
+        {
+            var lastChoose = this.GetSprite(ChooseState, this.chooseItemObj);
+            if (null != lastChoose)
+            {
+                lastChoose.gameObject.SetActive(false);
+            }
+            this.chooseItemObj = null;
+        }
         this.SetChooseItem(this._currentFightLayer);
         this.m_Grid.Reposition();
         #endregion

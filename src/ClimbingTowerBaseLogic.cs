@@ -398,8 +398,15 @@ public abstract class ClimbingTowerBaseLogic : SelroRel
       UIEventListener.Get(item).onClick = new UIEventListener.VoidDelegate(ClickItemObj);
       counter++;
     }
-    // SetChooseItem returns early when this floor is already the chosen one. In that case the
-    // description and rewards are not rebuilt.
+    // The previous choice is cleared first, so SetChooseItem always rebuilds the description and
+    // rewards here.
+    if (chooseItemObj != null)
+    {
+      var lastChoose = GetSprite(ChooseState, chooseItemObj);
+      if (lastChoose != null)
+        lastChoose.gameObject.SetActive(false);
+      chooseItemObj = null;
+    }
     SetChooseItem(_currentFightLayer);
     m_Grid.Reposition();
 
