@@ -38,8 +38,8 @@ public class CollectState : ActionBase
         isOnHorse = false;
         if (CurrentSprite.OnHorse)
         {
-            // The mount is restored on exit only if an NPC gather config was found.
-            isOnHorse = vNPC != null;
+            // The mount is restored on exit for every gather target.
+            isOnHorse = true;
             (this.CurrentSprite as RoleSpriteBase).UnLoadMount(false);
         }
 
