@@ -2018,6 +2018,7 @@ public class CommonBackPackUILogic : SelroRel
                 GoodIconManager.ReleaseGoodsIcon(icon);
             }
         }
+        showDict.Clear();
         CommonBackInstance = null;
         if (zhengLiCdCorture != null && MainGame._current != null)
         {
