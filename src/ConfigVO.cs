@@ -43,7 +43,7 @@ public class ConfigVO<T> where T : TableVO, new()
         get
         {
             List<XmlDataManager.VOBinKeyInfo> temp = XmlDataManager.BinKeyInfoAsset.GetVOBinKeyInfoList(typeof(T).ToString());
-            if (multiBinVOList != null && temp.Count == multiBinVOList.Count)
+            if (multiBinVOList != null && temp != null && temp.Count == multiBinVOList.Count)
             {
                 return true;
             }
