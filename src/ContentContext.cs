@@ -866,7 +866,7 @@ public class ContentContext : MonoBehaviour
         {
             return tempStateup;
         }
-        bool stateAdvance = outFitLevelCostVO.CostJinBi <= Global.Data.roleData.Money1 && outFitLevelCostVO.CostJingDuan <= Global.Data.roleData.SurfaceMoney && Global.Data.roleData.Level > GradeLv;
+        bool stateAdvance = outFitLevelCostVO != null && outFitLevelCostVO.CostJinBi <= Global.Data.roleData.Money1 && outFitLevelCostVO.CostJingDuan <= Global.Data.roleData.SurfaceMoney && Global.Data.roleData.Level > GradeLv;
         return tempStateup || stateAdvance;
     }
 
