@@ -433,8 +433,9 @@ public class DailyChargeUILogic : SelroRel
     /// </summary>
     private void ResponseActivityData_UpMsg()
     {
-        // This needs ActivityVo. Open calls it without checking for null, and so does the day
-        // rollover.
+        // This needs ActivityVo. When the activity table has no entry, no request is sent.
+        if (ActivityVo == null)
+            return;
         GameInstance.Game.CMD_SPR_ACTIVITY_GET_INFO(ActivityVo.ActID);
     }
 
