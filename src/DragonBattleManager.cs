@@ -77,9 +77,8 @@ public class DragonBattleManager
                 break;
             case BingHuo_Error.Error_SingUp_UnSingUpSucceed:                           //取消报名成功
                 DragonBattleManager.IsSignUp = false;
-                // This lookup casts the E_UIWindows_TieXueLuJing window to DragonBattleUILogic;
-                // when that window is another type the result is null and the button is not reset.
-                DragonBattleUILogic tmpLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_TieXueLuJing) as DragonBattleUILogic;
+                // The open battle window has its join button reset.
+                DragonBattleUILogic tmpLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_DragonBattle) as DragonBattleUILogic;
                 if (tmpLogic != null && tmpLogic.isOpen())
                 {
                     tmpLogic.SetUIJoinType(false);
