@@ -38,6 +38,7 @@ public class DuiHuanActivityVO : TableVO
 
     private static DateTime openServerTime;
     private static List<int> consumeGoodsList = null;
+    private static List<int> duiHuanGoodsList = null;
     /// <summary>
     /// -1 means not yet computed; any value other than 1 reads as closed.
     /// </summary>
@@ -112,8 +113,7 @@ public class DuiHuanActivityVO : TableVO
     }
 
     /// <summary>
-    /// Builds the cache once from every row's ConsumeGoods. The cache is shared with CanDuiHuan, so
-    /// whichever method runs first decides its contents.
+    /// Builds the cache once from every row's ConsumeGoods. CanDuiHuan keeps a separate cache.
     /// </summary>
     public static bool IsHappyDayItem(int goodsId)
     {
@@ -187,14 +187,14 @@ public class DuiHuanActivityVO : TableVO
         return list;
     }
     /// <summary>
-    /// Fills the shared cache from ServerData CostGoods if it is still empty. Whenever the activity
+    /// Fills its own cache from ServerData CostGoods if it is still empty. Whenever the activity
     /// is closed, the result is false regardless of the item.
     /// </summary>
     public static bool CanDuiHuan(int goodsId)
     {
-        if (consumeGoodsList == null)
+        if (duiHuanGoodsList == null)
         {
-            consumeGoodsList = new List<int>();
+            duiHuanGoodsList = new List<int>();
             if (ServerData != null && ServerData.Count > 0)
             {
                 var e = ServerData.GetEnumerator();
@@ -209,9 +209,9 @@ public class DuiHuanActivityVO : TableVO
                             var e2 = consumeDic.GetEnumerator();
                             while (e2.MoveNext())
                             {
-                                if (!consumeGoodsList.Contains(e2.Current.Key))
+                                if (!duiHuanGoodsList.Contains(e2.Current.Key))
                                 {
-                                    consumeGoodsList.Add(e2.Current.Key);
+                                    duiHuanGoodsList.Add(e2.Current.Key);
                                 }
                             }
                         }
@@ -223,14 +223,14 @@ public class DuiHuanActivityVO : TableVO
         {
             return false;
         }
-        if (consumeGoodsList.Contains(goodsId))
+        if (duiHuanGoodsList.Contains(goodsId))
         {
             return true;
         }
         return false;
     }
     /// <summary>
-    /// Replaced as a whole by AddData. The consume cache is not rebuilt when this is replaced.
+    /// Replaced as a whole by AddData. The exchange cache is rebuilt after this is replaced.
     /// </summary>
     public static Dictionary<int, ClientConfigExchangeItem> ServerData = new Dictionary<int, ClientConfigExchangeItem>();
     /// <summary>
@@ -242,6 +242,7 @@ public class DuiHuanActivityVO : TableVO
         if(dic != null)
         {
             ServerData = dic;
+            duiHuanGoodsList = null;
         }
     }
 }
