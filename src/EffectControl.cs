@@ -31,8 +31,7 @@ public class EffectControl
 
     /// <summary>
     /// effectStr is a '|' separated list of effect IDs; a non-numeric entry makes int.Parse throw.
-    /// Starting again under the same ActionName drops the old list from the map without stopping
-    /// its effects.
+    /// Starting again under the same ActionName removes the old list through RemoveEffect first.
     /// </summary>
     public void StartEffect(string ActionName, string effectStr, int skillID = -1, bool autoSetEmptyParent = false, OnLoadEffectCallBack loadFinishCallBack = null)
     {
@@ -50,7 +49,7 @@ public class EffectControl
         PlayTime = 0;
         List<EffectEvent> EffList = new List<EffectEvent>();
 
-        EffEventDir.Remove(ActionName);
+        RemoveEffect(ActionName);
         string[] effArr = effectStr.Split(new char[] { '|' });
         for (int i = 0; i < effArr.Length; i++)
         {
@@ -182,7 +181,7 @@ public class EffectControl
         PlayTime = 0;
         List<EffectEvent> EffList = new List<EffectEvent>();
 
-        EffEventDir.Remove(ActionName);
+        RemoveEffect(ActionName);
         DecorationVO eff = ConfigVO<DecorationVO>.Instance.GetData(effectID);
         if (eff != null)
         {
@@ -317,7 +316,7 @@ public class EffectControl
             {
                 go.transform.position = curSprite.FirePoint.position;
             }
-            else
+            else if (curSprite.The3DGameObject != null)
             {
                 go.transform.position = curSprite.The3DGameObject.transform.position;
             }
