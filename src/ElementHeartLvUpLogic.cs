@@ -690,8 +690,8 @@ public class ElementHeartLvUpLogic :SelroRel
             }
 
         }
-        // If exp covers every row, this returns the last row's ID, not its Level.
-        return lv1[lv1.Count - 1].ID;
+        // If exp covers every row, this returns the last row's Level.
+        return lv1[lv1.Count - 1].Level;
     }
 
     /// <summary>
@@ -796,7 +796,15 @@ public class ElementHeartLvUpLogic :SelroRel
                                         Global.Data.roleData.ElementHeartList.RemoveAt(m);
                                         iTemClass.goodsData = null;
                                         iTemClass.goodsIcon.SelectSprite.gameObject.SetActive(false);
-                                        UnityEngine.Object.DestroyImmediate(iTemClass.backPackBG.transform.GetChild(0).gameObject);
+                                        if (isUseCacheHandleBackPack)
+                                        {
+                                            GoodIconManager.ReleaseGoodsIcon(iTemClass.goodsIcon);
+                                        }
+                                        else
+                                        {
+                                            UnityEngine.Object.DestroyImmediate(iTemClass.backPackBG.transform.GetChild(0).gameObject);
+                                        }
+                                        iTemClass.goodsIcon = null;
                                         // An emptied slot gets its 78x78 collider back so it can
                                         // still be clicked.
                                         iTemClass.backPackBG.AddComponent<BoxCollider>();
