@@ -557,13 +557,13 @@ public class EquipAwakenData : System.IDisposable
             limits = limit.Split(',');
             if (limits != null)
             {
-                // The length checks here are one step stricter than in InitValue: a value with
-                // exactly two parts sets only the suit limit, and the forge limit stays 0.
-                if (limits.Length > 2)
+                // The length checks here match InitValue: index 0 is the suit limit and index 1
+                // is the forge limit.
+                if (limits.Length > 1)
                 {
                     int.TryParse(limits[1], out limitForce);
                 }
-                if (limits.Length > 1)
+                if (limits.Length > 0)
                 {
                     int.TryParse(limits[0], out limitSuit);
                 }
