@@ -144,7 +144,9 @@ public class EquipFuMoLogic : SelroRel
         // 如果打开就先关闭
         if (this.isOpen())
         {
+            GoodsData equip = curEquip;
             Close();
+            curEquip = equip;
         }
         
         base.Open();
