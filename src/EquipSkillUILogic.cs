@@ -195,13 +195,13 @@ public class EquipSkillUILogic : AldaRix.UIEngine.SelroRel
         // snap to a stale target.
         tween.from = m_SkilllConfigList.transform.localPosition;
         tween.to = m_SkilllConfigList.transform.localPosition;
-        InitMiddleInfo(AldaRix.GameEngine.Logic.Global.Data.roleData.ZhanHunSchemeID);
 
         // Instance is published only when the role has set data. If it has none, this screen stays
         // unreachable through Instance.
         if (AldaRix.GameEngine.Logic.Global.Data.roleData.ZhanHunSchemes == null)
             return;
 
+        InitMiddleInfo(AldaRix.GameEngine.Logic.Global.Data.roleData.ZhanHunSchemeID);
         Instance = this;
         ClickSkillTab(m_SkillUse.gameObject);
     }
@@ -552,7 +552,7 @@ public class EquipSkillUILogic : AldaRix.UIEngine.SelroRel
                 if (vo.Value.Partner[i] == zhanHunID)
                 {
                     //组合中拥有了就不显示了
-                    if (!curZhunSchemeData.Items.ContainsKey(it.Current.Value.Partner[i]))
+                    if (!AllPartnersInScheme(it.Current.Value))
                     {
                         zuhelist.Add(it.Current.Value);
                         break;
@@ -599,6 +599,16 @@ public class EquipSkillUILogic : AldaRix.UIEngine.SelroRel
         // Reposition runs only when rows were added.
         if (zuhelist.Count > 0)
             m_ActiveAttrTable.Reposition();
+    }
+
+    private bool AllPartnersInScheme(ZhanHunZeHeVO vo)
+    {
+        for (int j = 0; j < vo.Partner.Count; j++)
+        {
+            if (!curZhunSchemeData.Items.ContainsKey(vo.Partner[j]))
+                return false;
+        }
+        return true;
     }
 
     void ClickSkillListItem(GameObject go)
