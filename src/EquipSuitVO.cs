@@ -256,9 +256,9 @@ public class EquipSuitVO : TableVO
                 // pieces match.
                 if (suitList[suitList.Count - 1].Count == itr.Current.Value.Count)
                 {
-                    // Returns the Decorations of the lowest tier, not the top one. The first
+                    // Returns the Decorations of the completed top tier. The first
                     // completed group found wins.
-                    return suitList[0].Decorations;
+                    return suitList[suitList.Count - 1].Decorations;
                 }
             }
         }
