@@ -192,6 +192,7 @@ public class EquipZhanHunUILogic : SelroRel {
     /// 当前查看的方案
     /// </summary>
     public int curScheme = 1;
+    private float cellGridBaseX;
     /// <summary>
     /// 属性的类型Dictionary
     /// </summary>
@@ -287,6 +288,7 @@ public class EquipZhanHunUILogic : SelroRel {
         m_Scheme4 = GetToggle(Scheme4, m_Middle);
 
         m_CellGrid = GetGameObject(CellGrid, m_Middle);
+        cellGridBaseX = m_CellGrid.transform.localPosition.x;
         m_GridCover = GetSprite(GridCover, m_Middle);
         m_ZhanHunLevel = GetLabel(n_ZhanHunLevel, m_Middle);
 
@@ -389,10 +391,10 @@ public class EquipZhanHunUILogic : SelroRel {
         Super.ParseMainQuickKeys(Global.Data.roleData.MainQuickBarKeys, false);
         ProcessTab();
         //处理装备战魂界面
-        InitMiddleInfo(Global.Data.roleData.ZhanHunSchemeID);
         if (Global.Data.roleData.ZhanHunSchemes == null) {
             return;
         }
+        InitMiddleInfo(Global.Data.roleData.ZhanHunSchemeID);
         Instance = this;
         // The cover is hidden while editing; SaveConfig shows it again to lock the grid.
         m_GridCover.gameObject.SetActive(false);
@@ -851,7 +853,7 @@ public class EquipZhanHunUILogic : SelroRel {
         toggleList[schemeID - 1].value = true;
         ShowZhanHunShape();
         // Each scheme grid is 282 units wide. Scheme 3 shifts the strip left by 2 * 282 = 564.
-        m_CellGrid.transform.localPosition = new Vector3(m_CellGrid.transform.localPosition.x - (curScheme - 1) * 282, m_CellGrid.transform.localPosition.y, m_CellGrid.transform.localPosition.z);
+        m_CellGrid.transform.localPosition = new Vector3(cellGridBaseX - (curScheme - 1) * 282, m_CellGrid.transform.localPosition.y, m_CellGrid.transform.localPosition.z);
         TweenPosition tweenP = m_CellGrid.GetComponent<TweenPosition>();
         // From and to are both set to the current position so that a later tween finish leaves the
         // strip where it is.
@@ -876,8 +878,8 @@ public class EquipZhanHunUILogic : SelroRel {
         // Snap to the last tween target first, so a click during a slide does not start from a
         // mid-way point and drift off the 282 grid.
         tween.transform.localPosition = tween.to;
-        tween.from = m_CellGrid.transform.localPosition;
-        tween.to = new Vector3(m_CellGrid.transform.localPosition.x + 282, m_CellGrid.transform.localPosition.y, m_CellGrid.transform.localPosition.z);
+        tween.from = new Vector3(m_CellGrid.transform.localPosition.x - 282, m_CellGrid.transform.localPosition.y, m_CellGrid.transform.localPosition.z);
+        tween.to = m_CellGrid.transform.localPosition;
 
         tween.ResetToBeginning();
         tween.PlayForward();
@@ -895,8 +897,8 @@ public class EquipZhanHunUILogic : SelroRel {
         MoveZhanHunCell();
         TweenPosition tween = m_CellGrid.GetComponent<TweenPosition>();
         tween.transform.localPosition = tween.to;
-        tween.from = m_CellGrid.transform.localPosition;
-        tween.to = new Vector3(m_CellGrid.transform.localPosition.x - 282, m_CellGrid.transform.localPosition.y, m_CellGrid.transform.localPosition.z);
+        tween.from = new Vector3(m_CellGrid.transform.localPosition.x + 282, m_CellGrid.transform.localPosition.y, m_CellGrid.transform.localPosition.z);
+        tween.to = m_CellGrid.transform.localPosition;
 
         tween.ResetToBeginning();
         tween.PlayForward();
@@ -915,6 +917,7 @@ public class EquipZhanHunUILogic : SelroRel {
         CellContainer.Container = m_CellGrid.transform.GetChild(curScheme - 1).GetComponent<CellContainer>();
         toggleList[curScheme - 1].value = true;
         InitMiddleInfo(curScheme);
+        InitZhanHunList();
         UpdateEquipSkills();
     }
 
