@@ -207,11 +207,11 @@ public class FadeSilhouetteRenderer
                 mCameraTrans.rotation = Quaternion.LookRotation(mCameraTrans.position - UIManage.GetInstance().MainCamera.transform.position);
 
             // These are the half extents in camera space along two box diagonals. The larger
-            // component of each becomes the half width and half height.
+            // absolute component of each becomes the half width and half height.
             Vector3 right = mCameraTrans.InverseTransformDirection(bound.extents);
             Vector3 right2 = mCameraTrans.InverseTransformDirection(new Vector3(bound.extents.x, bound.extents.y, -bound.extents.z));
-            float sizeX = Mathf.Max(right.x, right2.x);
-            float sizeY = Mathf.Max(right.y, right2.y);
+            float sizeX = Mathf.Max(Mathf.Abs(right.x), Mathf.Abs(right2.x));
+            float sizeY = Mathf.Max(Mathf.Abs(right.y), Mathf.Abs(right2.y));
             mSilhouetteCamera.orthographicSize = sizeY;
             // orthographicSize is the half height, so the view spans 2*sizeX by 2*sizeY, matching
             // the quad scale below.
