@@ -134,9 +134,9 @@ public class FashionHunQiUILogic : FashionBaseUILogic
         }
         SetPosData(m_FirstPos, goodsData);
         UIToggle toggl = GetToggle(n_Hide, m_FirstPos);
-        // This runs on the toggle's previous value before it is reset below; on INIT the model is
+        // This uses the stored state; on INIT the model is
         // not rebuilt.
-        SetFashionVisible(toggl.value, runEvent != RunEvent.INIT);
+        SetFashionVisible(currentSurfaceData != null && currentSurfaceData.state > 0, runEvent != RunEvent.INIT);
         ShowFightNumUI();
 
         SetAttrText(goodsData);
