@@ -363,10 +363,11 @@ public class FightTeamArenaInfoLogic :SelroRel
         else if(State==ELeagueArenaBattleState.READY && isWaitShowTimeCG)
         {
             // Truncation to whole seconds means this branch matches on every frame during the
-            // fourth second. isWaitShowTimeCG is not cleared here.
+            // fourth second. isWaitShowTimeCG is cleared once the effect starts.
             int val = (int)time;
             if (val == 3)
             {
+                isWaitShowTimeCG = false;
                 SystemHelpPart.Countdown(val, (object s0, System.EventArgs e0) =>
                 {
                     colliderGo.SetActive(false);
