@@ -697,8 +697,8 @@ public class FightTeamArenaUILogic : AldaRix.UIEngine.SelroRel {
             return;
         }
 
-        // Rows are appended without clearing the grid first, so each call adds to rows already
-        // present; only an empty or null list clears it.
+        // The grid is cleared before rows are added, so each call shows only the current list.
+        m_LeftObjGrid.Clear();
         for (int i = 0; i < BangHuiInfoList.Count; i++)
         {
             LeagueArenaBangHuiInfo info = BangHuiInfoList[i];
@@ -756,6 +756,7 @@ public class FightTeamArenaUILogic : AldaRix.UIEngine.SelroRel {
             return;
         }
 
+        m_SingleObjGrid.Clear();
         for (int i = 0; i < PlayerScoreRankList.Count; i++)
         {
             LeagueArenaPlayerScoreItem info = PlayerScoreRankList[i];
