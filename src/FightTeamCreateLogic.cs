@@ -186,6 +186,11 @@ public class FightTeamCreateLogic : SelroRel
                 }
             }
             
+            if (null == itemData)
+            {
+                return;
+            }
+
             // The window is hidden before the private chat with the leader opens.
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_FightTeamCreate, false, false, true, true);
             PlayZone.GetInstance().ShowPrivateChat(itemData.BZRoleID, itemData.BZRoleName, itemData.ZoneID, itemData.BZLevel, (int)Global.CalcOriginalOccupationID(itemData.BZOccupation), 0, itemData.openid, itemData.headIconURL);
@@ -463,6 +468,7 @@ public class FightTeamCreateLogic : SelroRel
         m_Lbl_NeedJinBi.text = colorStr + Global.CreateBangHuiNeedTongQian + "";
         
         colorStr = UIConst.Color_Str_Normal;
+        LevelOk = true;
         // The rebirth count is compared first. Level matters only when the rebirth count equals
         // the required one, and a higher rebirth count passes at any level.
         if (Global.Data.roleData.ChangeLifeCount < Global.CreateBangHuiZhuansheng) 
