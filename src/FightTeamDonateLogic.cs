@@ -422,7 +422,7 @@ public class FightTeamDonateLogic : SelroRel
         m_AwardGrid.Reposition();
         // Opening a box that is reachable sends the claim request right away; only an unreached
         // box shows the reward preview with the claim button hidden.
-        var bCanGet = curJuanXianData.BangHuiTodayTotalJuanXian >= GiftZiJinXmlData[idx];
+        var bCanGet = curJuanXianData != null && curJuanXianData.BangHuiTodayTotalJuanXian >= GiftZiJinXmlData[idx];
         if (bCanGet)
         {
             RequestGetGiftCmd(idx);
