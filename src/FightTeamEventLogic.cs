@@ -460,9 +460,10 @@ public class FightTeamEventLogic : SelroRel
                         AldaRix.GameEngine.Logic.ActivityTipManager.SetActivityTipItemActive(15002, false);
                     }
                 }
-                // The row is destroyed but stays in ApplyItemList; a later submit reaches it
-                // again.
+                // The row is destroyed and dropped from ApplyItemList so a later submit skips it.
                 DestroyImmediate(ApplyItemList[i].gameObject);//销毁根节点
+                ApplyItemList.RemoveAt(i);
+                i--;
                 index++;
             }
         }
@@ -511,6 +512,8 @@ public class FightTeamEventLogic : SelroRel
                     }
                 }
                 DestroyImmediate(ApplyItemList[i].gameObject);//销毁根节点
+                ApplyItemList.RemoveAt(i);
+                i--;
             }
         }
         if (index > 0)
