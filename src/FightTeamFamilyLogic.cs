@@ -535,10 +535,11 @@ public class FightTeamFamilyLogic : SelroRel
 	{
 		TMTools.ClearAllChild(m_Gift_Grid.transform);
 		// The grid is cleared before the empty check, so an empty reply still wipes stale rows and
-		// opens the panel. HongBaoDetailData and HongBaoList keep their previous values in that
-		// case.
+		// opens the panel. HongBaoDetailData keeps its previous value in that case, and
+		// HongBaoList is dropped along with the rows.
 		if (data == null || data.RedPackets == null || data.RedPackets.Count == 0)
 		{
+			HongBaoList = null;
 			m_GiftPanel.SetActive(true);
 			return;
 		}
