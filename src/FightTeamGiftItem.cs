@@ -19,6 +19,7 @@ public class FightTeamGiftItem : MonoBehaviour
     public void SetHongBaoState(int state,long mTime)
     {
         HongbaoSate = state;
+        CancelInvoke("TickOut");
         Btn_Get.gameObject.SetActive(state == 0);
         Btn_Look.gameObject.SetActive(state != 0);
         Spr_Gift.gameObject.SetActive(state == 0);
