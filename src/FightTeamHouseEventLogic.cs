@@ -1959,6 +1959,7 @@ public class FightTeamHouseEventLogic : SelroRel
         }
 
         GameInstance.Game.SpriteQueryBangHuiDetail(Global.Data.roleData.Faction);
+        CurrentPage = 0;
         GameInstance.Game.SpriteGetZhanMengShiJianDetailCmd(CurrentPage);
         RefreshStaticUI();
 
@@ -2014,6 +2015,7 @@ public class FightTeamHouseEventLogic : SelroRel
         else
         {
             GameInstance.Game.SpriteQueryBangHuiDetail(Global.Data.roleData.Faction);
+            CurrentPage = 0;
             GameInstance.Game.SpriteGetZhanMengShiJianDetailCmd(CurrentPage);
         }
     }
@@ -2330,8 +2332,7 @@ public class FightTeamHouseEventLogic : SelroRel
         zhanMengEventList = queryList.ShiJianList;
         RefreshEventItem();
 
-        // The page sent with the next event request rises by one for each page received, and stops
-        // at 9.
+        // The page counter rises by one for each page received, and stops at 9.
         CurrentPage++;
         // The page number is kept from 0 to 9.
         if (CurrentPage >= 9)
@@ -2449,6 +2450,10 @@ public class FightTeamHouseEventLogic : SelroRel
                 break;
             case BangHuiShiJianType.ItemIntensify:
                 goodsVO = ConfigVO<GoodVO>.Instance.GetData((int)eventData.IntVal3);
+                if (goodsVO == null)
+                {
+                    break;
+                }
                 eventStr = string.Format(Localization.Get("STR_JIANGZHUANGBEIQIANGHUADAO5891"), string.Format("[url= {0}_{1}_{2}]{3}[-]", OpenURLOnClick.URL_TYPE[0], eventData.IntVal1, eventData.StrVal1, eventData.StrVal1), string.Format("[url= {0}_{1}_{2}][{3}]{4}[-][-]", OpenURLOnClick.URL_TYPE[1], eventData.IntVal2, eventData.IntVal1, GoodsManager.GetGoodsQualityColor(goodsVO.GoodsQuality), goodsVO.Title), eventData.IntVal4);
                 break;
             case BangHuiShiJianType.WingSuitChanged:
