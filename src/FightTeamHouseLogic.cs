@@ -213,8 +213,8 @@ using AldaRix.GameFramework.Logic;
 
                 // Cleared before adding so repeated refreshes do not stack duplicate submit
                 // handlers on the same input.
-                m_gonggao_Input.onChange.Clear();
-                m_gonggao_Input.onChange.Add(new EventDelegate(this.OnSubmitGongGaoInput));
+                m_gonggao_Input.onSubmit.Clear();
+                m_gonggao_Input.onSubmit.Add(new EventDelegate(this.OnSubmitGongGaoInput));
             }
             else
             {
@@ -300,7 +300,7 @@ using AldaRix.GameFramework.Logic;
         #region 处理gonggao_Input
 
         /// <summary>
-        /// Bound to the input's onChange, so it runs on every edit, not only on submit.
+        /// Bound to the input's onSubmit, so it runs when the text is submitted, not on every edit.
         /// </summary>
         void OnSubmitGongGaoInput()
         {
