@@ -374,8 +374,8 @@ public class FightTeamListUILogic : SelroRel
         {
             if (m_TeamListBlurTex)
             {
-                m_TeamListBlurTex.mainTexture = null;
                 UIManage.GetInstance().ReleaseBlurSceneBackground(m_TeamListBlurTex.mainTexture as RenderTexture);
+                m_TeamListBlurTex.mainTexture = null;
             }
             this.Close();
         };

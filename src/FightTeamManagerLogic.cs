@@ -746,6 +746,10 @@ public class FightTeamManagerLogic : SelroRel
     {
         // The toggle is on when IsVerify is 0, meaning automatic approval, so it sends 0 when on
         // and 1 when off. It needs ZhanMengDetailData to have arrived.
+        if (null == ZhanMengDetailData)
+        {
+            return;
+        }
         GameInstance.Game.SpriteUpdateBHVerify(ZhanMengDetailData.BHID, m_toggleAutoApply.value ? 0 : 1);
     }
 
@@ -1860,10 +1864,9 @@ public class FightTeamManagerLogic : SelroRel
     {
         if (m_ApplyListBlurTex)
         {
-            // The texture is set to null before the release call, so the release receives null,
-            // not the blur texture.
-            m_ApplyListBlurTex.mainTexture = null;
+            // The blur texture is released first, and the reference is cleared afterwards.
             UIManage.GetInstance().ReleaseBlurSceneBackground(m_ApplyListBlurTex.mainTexture as RenderTexture, false);
+            m_ApplyListBlurTex.mainTexture = null;
         }
 
         m_FightTeamApplyListUI.SetActive(false);
