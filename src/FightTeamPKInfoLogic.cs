@@ -301,10 +301,11 @@ public class FightTeamPKInfoLogic : SelroRel
         switch (currentSceneState)
         {
             case GameSceneStatuses.STATUS_PREPARE:
-                // This fires only on the one-second tick where the whole seconds left equal
-                // exactly 3.
-                if (isWaitShowTimeCG && deltaSecs == 3)
+                // This fires once, on the first one-second tick where the whole seconds left are
+                // 3 or fewer.
+                if (isWaitShowTimeCG && deltaSecs <= 3)
                 {
+                    isWaitShowTimeCG = false;
                     SystemHelpPart.Countdown((int)deltaSecs, delegate
                     {
                         m_Collider.SetActive(false);
