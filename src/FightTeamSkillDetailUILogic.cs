@@ -216,7 +216,7 @@ public class FightTeamSkillDetailUILogic : SelroRel {
     public override void Close()
     {
         // The model children are destroyed and the reference dropped. After this, InitStatic skips
-        // model loading and LoadComplete must not run.
+        // model loading and LoadComplete drops a model that arrives later.
         if (m_ModalPart != null)
         {
             NGUITools.DestroyGameObjectChild(m_ModalPart);
@@ -482,6 +482,11 @@ public class FightTeamSkillDetailUILogic : SelroRel {
     {
         if (go == null)
         {
+            return;
+        }
+        if (m_ModalPart == null)
+        {
+            GameObject.Destroy(go);
             return;
         }
         Modal3DShow modal3d = m_ModalPart.GetComponent<Modal3DShow>();
