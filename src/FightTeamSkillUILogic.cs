@@ -53,6 +53,10 @@ public class FightTeamSkillUILogic : SelroRel
     /// One-based slot index (1 to 4) on the current page, not a config id.
     /// </summary>
     private int selectIndex = 1;
+    /// <summary>
+    /// Bumped when Open replaces an open instance, so a close still waiting on its tween is dropped.
+    /// </summary>
+    private int closeVersion = 0;
 
     public override E_UIWindows_Type UIWinowsType()
     {
@@ -145,6 +149,8 @@ public class FightTeamSkillUILogic : SelroRel
         if (isOpen())
         {
             Close();
+            ++closeVersion;
+            base.Close();
         }
 
         m_bIsFullScreenUI = true;
@@ -169,9 +175,13 @@ public class FightTeamSkillUILogic : SelroRel
         {
             // base.Close runs only after the close tween has finished, so the panel is not torn
             // down mid-animation.
+            int version = closeVersion;
             DelayClose(aTmUIPanel.gameObject, delegate()
             {
-                base.Close();
+                if (version == closeVersion)
+                {
+                    base.Close();
+                }
             });
         }
     }
