@@ -344,5 +344,20 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLin_Main, false);
             Assert.False(common.isOpen());
         }
+
+        // The god-head awakening's action (the state PlayShenGeJueXingAction puts the leader in) ends and the leader
+        // stands again, with no jumping camera on the main camera.
+        [Fact]
+        public void TheAwakeningsActionEndsAndTheLeaderStandsAgain()
+        {
+            m_Servers.EnterWorld();
+            AldaRix.GameEngine.GameCore.LeaderSprite leader = Global.Data.GameScene.Leader;
+            Assert.True(RunUntil(() => leader.RoleAction != null && leader.RoleAction.GetCurrentState() == ActionState.Idle));
+
+            leader.RoleAction.SetSpriteState(ActionState.ShenGeJueXing);
+
+            Assert.Equal(ActionState.ShenGeJueXing, leader.RoleAction.GetCurrentState());
+            Assert.True(RunUntil(() => leader.RoleAction.GetCurrentState() == ActionState.Idle, 5));
+        }
     }
 }
