@@ -1,6 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
+using Server.Data;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.Login.Touch;
 
@@ -38,6 +42,34 @@ namespace Game.Tests.Copies
             KillTheCopysMonster();
             Assert.True(RunUntil(() => OnMap(1), 30));
             Assert.Equal(1, Global.GetFuBenData(10011).FinishNum);
+        }
+
+        // The illusion temple's ranking panel (its store button) draws each ranking the servers answer: after a
+        // shorter list, a longer one shows every one of its rows again.
+        [Fact]
+        public void TheIllusionTemplesRankingShowsEveryRowOfALongerListAfterAShorterOne()
+        {
+            Open<ActivityHYSYUILogic>(E_UIWindows_Type.E_UIWindow_ActivityHYSY);
+            Press("ActivityHuanyingsiyuan/BtnStore");
+            Assert.True(RunUntil(() => Shown("ActivityPanel/HuanYingSiYuanRankUI") != null));
+
+            foreach (int count in new[] { 3, 1, 3 })
+            {
+                List<HYSYRankItemData> rows = new List<HYSYRankItemData>();
+                for (int i = 1; i <= count; i++)
+                {
+                    rows.Add(new HYSYRankItemData { RoleID = 900000 + i, RoleName = "R" + i, MaxMultiKill = "10" });
+                }
+                byte[] bytes = DataHelperEx.ObjectToBytes(new HYSYRankData { RankItems = rows });
+                HuanYingSiYuanManager.RespondRankInfo(new AldaRix.GameEngine.Network.MUSocketConnectEventArgs { bytesData = bytes });
+                FrameLoop.RunFrame();
+            }
+
+            Transform list = Shown("HaveRank/ScrollView/listBox").transform;
+            string[] shown = Enumerable.Range(0, list.childCount).Select(i => list.GetChild(i)).Where(t => t.gameObject.activeSelf)
+                .Select(t => t.GetComponent<HuanYingSiYuanRankItem>().RoleNameLb.text).ToArray();
+            Assert.Equal(new[] { "R1", "R2", "R3" }, shown);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_ActivityHYSY, false);
         }
     }
 }
