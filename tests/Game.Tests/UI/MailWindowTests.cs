@@ -121,5 +121,28 @@ namespace Game.Tests.UI
             Assert.True(RunUntil(() => icons().Length == 2));
             Assert.Equal(new[] { "50200 x4321", "7060 x500" }, icons().Select(i => i.goodsData.GoodsID + " x" + (i.GoodsNum.gameObject.activeInHierarchy ? i.GoodsNum.text : string.Empty)));
         }
+
+        // Delete all, while a mail's goods are not claimed, asks first; confirmed, it deletes the mails that hold
+        // nothing unclaimed ("Hello") and keeps the one with its goods ("Supplies").
+        [Fact]
+        public void DeleteAllConfirmedDeletesTheMailsWithNothingUnclaimed()
+        {
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_MailUI, true);
+            SelroRel window = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_MailUI);
+            Func<int> rows = () =>
+            {
+                Transform grid = window.aTmUIPanel == null ? null : window.aTmUIPanel.transform.GetComponentsInChildren<UIGrid>(true).FirstOrDefault(g => g.name == "MailGrid")?.transform;
+                return grid == null ? 0 : Enumerable.Range(0, grid.childCount).Count(i => grid.GetChild(i).gameObject.activeSelf);
+            };
+            Assert.True(RunUntil(() => rows() == 2));
+
+            Login.Touch.Click(window, "DeleteAllBtn");
+            Assert.True(RunUntil(() => MsgBoxUILogic.CurrentInstance != null && MsgBoxUILogic.CurrentInstance.isOpen() && MsgBoxUILogic.CurrentInstance.isUILoadFinish));
+            Login.Touch.Click(MsgBoxUILogic.CurrentInstance, "BtnOk");
+
+            Store store = m_Servers.Store;
+            Store.Role role = store.Find(GameInstance.Game.CurrentSession.RoleID);
+            Assert.True(RunUntil(() => store.Read(role, r => string.Join(",", r.Mails.Select(m => m.Subject))) == "Supplies"));
+        }
     }
 }
