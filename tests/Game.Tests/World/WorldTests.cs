@@ -122,6 +122,44 @@ namespace Game.Tests.World
             Assert.False(stop.X >= 10 && stop.X <= 14 && stop.Y >= 34 && stop.Y <= 38);
         }
 
+        // A tap inside the walled yard from the right of it (toward smaller coordinates): no path reaches it, so the
+        // leader walks the straight line toward it up to the yard's wall.
+        [Fact]
+        public void ATapInsideTheWalledYardFromItsRightWalksTheLeaderUpToItsWall()
+        {
+            GScene scene = EnterWorld();
+            WalkTo(scene, new Point(3050, 3650));
+            Assert.Equal(new Point(30, 36), Cell(scene));
+
+            WalkTo(scene, new Point(1250, 3650));
+
+            Assert.Equal(new Point(15, 36), Cell(scene));
+        }
+
+        // The share panel as the team fight's result opens it (FightTeamPKResultLogic's share button): opened, then given
+        // its kind, the team fight, whose layout shows no role model.
+        [Fact]
+        public void TheSharePanelOpenedForATeamFightShowsItsKindWithoutAModel()
+        {
+            EnterWorld();
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_SharePanel, true, false);
+            try
+            {
+                SharePanelUILogic panel = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_SharePanel) as SharePanelUILogic;
+                Assert.True(panel != null && panel.isOpen());
+
+                panel.InitData(ShareType.ShareType_MengZhan, 1);
+                FrameLoop.RunFrame();
+
+                Assert.True(panel.isOpen());
+            }
+            finally
+            {
+                TMUITool.UI(E_UIWindows_Type.E_UIWindow_SharePanel, false);
+                FrameLoop.RunFrame();
+            }
+        }
+
         [Fact]
         public void HoldingTheStickRunsTheLeaderCellAfterCellUntilItIsLetGo()
         {
