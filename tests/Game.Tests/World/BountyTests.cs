@@ -268,6 +268,27 @@ namespace Game.Tests.World
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
         }
 
+        // A record of one task (one of the deal taken by another, say): its row shows, and the list is laid out to its
+        // end, the takes left shown after it.
+        [Fact]
+        public void ARecordOfOneTaskShowsItsRowAndTheTakesLeft()
+        {
+            m_Servers.EnterWorld();
+            m_Servers.Store.Change(Role, r =>
+            {
+                r.Bounty = new BountyRecord { Takes = 1, TakeTime = CopyBegin.Now() };
+                r.Bounty.Tasks.Add(new BountyRecord.Bounty { TaskId = 5001 });
+            });
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, true);
+            SelroRel taskWindow = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_TaskUI);
+            Assert.True(RunUntil(() => taskWindow.isUILoadFinish));
+            Click(taskWindow, "xuanShangTaskBtn");
+            XuanShangTaskUILogic bounty = Window<XuanShangTaskUILogic>(E_UIWindows_Type.E_UIWindows_XuanShangTask);
+            Assert.True(RunUntil(() => bounty.isOpen() && bounty.isUILoadFinish && Text(bounty, "XSChallengeNumLabel") == "1/4"));
+            Assert.Equal(new[] { "C|5001" }, Rows(bounty));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_TaskUI, false);
+        }
+
         // A take comes back each interval (XuanShangTaskTime's second field, 2 hours) after the first of those used, and
         // the free refreshes anew on a new day; with no take left the server takes no task.
         [Fact]
