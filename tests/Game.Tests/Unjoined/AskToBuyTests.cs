@@ -117,6 +117,54 @@ namespace Game.Tests.Unjoined
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
         }
 
+        // The asks page opens on its first kind (JiaoYiType 1, the materials: category 110), showing Kinds's ask for 3001
+        // and not the one for 2001 (category 112); a sale's answer (here a sale of more than asked, refused) reloads the
+        // page at its first page with that kind still chosen.
+        [Fact]
+        public void ASalesAnswerReloadsTheAsksOfTheKindChosen()
+        {
+            using (OtherPlayer kinds = new OtherPlayer(m_World.Servers, "kinds", "Kinds"))
+            {
+                kinds.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_ADDGOOD_C2S { requestBuyGood = new RequestBuyGood { nGoodID = 3001, nNumBuy = 1, nPricePerUnit = 5, nTime = 12 } }));
+                int stone = kinds.NextProto<RequestBuyGood>(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD).nDBID;
+                kinds.Send(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_ADDGOOD_C2S { requestBuyGood = new RequestBuyGood { nGoodID = 2001, nNumBuy = 1, nPricePerUnit = 5, nTime = 12 } }));
+                int drug = kinds.NextProto<RequestBuyGood>(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD).nDBID;
+                AskToBuyUILogic page = Open<AskToBuyUILogic>(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy);
+                Assert.True(RunUntil(() => page.curAskGoodData != null && page.curAskGoodData.goodsDataList.Any(a => a.nDBID == stone)));
+                Assert.DoesNotContain(page.curAskGoodData.goodsDataList, a => a.nDBID == drug);
+                RunUntil(() => false, 1);
+                CMD_SPR_REQUESTBUY_GOODLIST_S2C shown = page.curAskGoodData;
+
+                bool answered = false;
+                int lists = 0;
+                SocketConnectEventHandler count = (o, e) =>
+                {
+                    if (e.CmdID == (int)TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD)
+                    {
+                        answered = true;
+                    }
+                    else if (answered && e.CmdID == (int)TCPGameServerCmds.CMD_SPR_REQUESTBUY_GOODLIST)
+                    {
+                        lists++;
+                    }
+                };
+                GameInstance.Game.SocketCommand += count;
+                try
+                {
+                    GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_SALEGOOD_C2S { nDBID = stone, nCount = 2 }));
+                    Assert.True(RunUntil(() => lists > 0 && page.curAskGoodData != shown));
+                    Assert.Contains(page.curAskGoodData.goodsDataList, a => a.nDBID == stone);
+                }
+                finally
+                {
+                    GameInstance.Game.SocketCommand -= count;
+                }
+                Assert.DoesNotContain(page.curAskGoodData.goodsDataList, a => a.nDBID == drug);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_AskToBuy, false);
+                m_World.Store.ChangeSocial(w => w.Asks.RemoveAll(a => a.ID == stone || a.ID == drug));
+            }
+        }
+
         // The digits typed on the number keyboard the widget opens, then OK.
         private static void Keys(string widget, string digits)
         {
