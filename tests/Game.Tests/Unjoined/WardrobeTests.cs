@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
@@ -33,19 +35,7 @@ namespace Game.Tests.Unjoined
         [Fact]
         public void TheStrengtheningTabRaisesTheWornFashionsLevelForItsCost()
         {
-            GoodsData fashion = Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == 20101);
-            FashionClothUILogic cloth = Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
-            GoodsIcon icon = null;
-            Assert.True(RunUntil(() => (icon = cloth.aTmUIPanel.transform.Find("BagScrollView/BagGrid").GetComponentsInChildren<GoodsIcon>().FirstOrDefault(i => i.goodsData != null && i.goodsData.Id == fashion.Id)) != null));
-            // The equip button of the fashion's own item (its icon stands in the item's IconPos), then the strengthening
-            // window's own widgets: the wardrobe's window stays open beneath with widgets of the same names.
-            Touch(icon.transform.parent.parent.Find("EquipBtn"));
-            Assert.True(RunUntil(() => Global.Data.roleData.GoodsDataList.Any(g => g.Id == fashion.Id && g.Using == 1)));
-            WaiGuanQiangHuaUILogic forge = Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
-            GoodsIcon worn = null;
-            Assert.True(RunUntil(() => (worn = forge.aTmUIPanel.transform.Find("Left/SecondPos").GetComponentInChildren<GoodsIcon>()) != null));
-            Touch(worn);
-            Click(forge, "Content/Tab3");
+            WaiGuanQiangHuaUILogic forge = WornFashionsLevelTab(out GoodsData fashion);
             Assert.Equal("0STR_JI477", Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text);
             Assert.Equal("[ffffff]100[-]", Widget(forge, "Content/UpGrade/SCostValue").GetComponent<UILabel>().text);
 
@@ -91,6 +81,26 @@ namespace Game.Tests.Unjoined
             }
         }
 
+        // Fashion 20101 worn from the wardrobe, its strengthening window open on the level tab.
+        internal static WaiGuanQiangHuaUILogic WornFashionsLevelTab(out GoodsData fashion)
+        {
+            fashion = Global.Data.roleData.GoodsDataList.Find(g => g.GoodsID == 20101);
+            FashionClothUILogic cloth = Open<FashionClothUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_Cloth);
+            GoodsIcon icon = null;
+            long id = fashion.Id;
+            Assert.True(RunUntil(() => (icon = cloth.aTmUIPanel.transform.Find("BagScrollView/BagGrid").GetComponentsInChildren<GoodsIcon>().FirstOrDefault(i => i.goodsData != null && i.goodsData.Id == id)) != null));
+            // The equip button of the fashion's own item (its icon stands in the item's IconPos), then the strengthening
+            // window's own widgets: the wardrobe's window stays open beneath with widgets of the same names.
+            Touch(icon.transform.parent.parent.Find("EquipBtn"));
+            Assert.True(RunUntil(() => Global.Data.roleData.GoodsDataList.Any(g => g.Id == id && g.Using == 1)));
+            WaiGuanQiangHuaUILogic forge = Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
+            GoodsIcon worn = null;
+            Assert.True(RunUntil(() => (worn = forge.aTmUIPanel.transform.Find("Left/SecondPos").GetComponentInChildren<GoodsIcon>()) != null && worn.goodsData != null && worn.goodsData.Id == id));
+            Touch(worn);
+            Click(forge, "Content/Tab3");
+            return forge;
+        }
+
         // The class change window asks its store's goods as it opens: they hold the change back.
         [Fact]
         public void TheClassChangeWindowTakesItsStoresGoods()
@@ -102,6 +112,51 @@ namespace Game.Tests.Unjoined
             Press("Grid/1");
             Press("ButtonConfirm");
             Assert.True(RunUntil(() => Hinted("STR_BIANGENGZHIYEQIANQING239")));
+        }
+    }
+
+    // A store of its own (its own fixture): wardrobe.script's role given the Money1 of all three levels
+    // OutFitLevelCost.xml lists (100, 200 and 400).
+    public class WardrobeLastLevelTests : IClassFixture<InWorld>
+    {
+        private readonly InWorld m_World;
+
+        public WardrobeLastLevelTests(InWorld world)
+        {
+            m_World = world;
+            DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "stubs", "GameServer", "seed.wardrobe.json")))
+            {
+                dir = dir.Parent;
+            }
+            Seed seed = Seed.Load(Path.Combine(dir.FullName, "stubs", "GameServer", "seed.wardrobe.json"));
+            seed.Money1 = 700;
+            world.Seed = seed;
+            world.EnterWorld();
+            GameUIFrameLogic.GetInstance().CloseAllUIInStack();
+            RunUntil(() => false, 1);
+        }
+
+        // The worn fashion raised to the cost table's last level (3, below the grade cap): the strengthening window
+        // shows its icon with no red point, as no next level's cost is listed (ContentContext.JudgeRedPoint).
+        [Fact]
+        public void TheWornFashionAtTheCostTablesLastLevelShowsWithNoRedPoint()
+        {
+            WaiGuanQiangHuaUILogic forge = WardrobeTests.WornFashionsLevelTab(out GoodsData fashion);
+            GoodsIcon worn = null;
+            for (int level = 1; level <= 3; level++)
+            {
+                Click(forge, "Content/UpGrade/BtnOk1");
+                Assert.True(RunUntil(() => fashion.Forge_level == level && Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text == level + "STR_JI477"));
+            }
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua, false);
+
+            forge = Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
+
+            Assert.True(RunUntil(() => (worn = forge.aTmUIPanel.transform.Find("Left/SecondPos").GetComponentInChildren<GoodsIcon>()) != null && worn.goodsData != null && worn.goodsData.Id == fashion.Id));
+            Assert.False(worn.ShowRedPoint);
+            Assert.Equal(3, m_World.Store.Find(Global.Data.RoleID).Growb.GoodsLevels[fashion.Id].Forge_level);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua, false);
         }
     }
 }
