@@ -3,6 +3,7 @@ using System.IO;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.Growa.Growa;
 using static Game.Tests.Login.Touch;
@@ -56,6 +57,34 @@ namespace Game.Tests.Growb
             }
             Assert.DoesNotContain("没有添加到字典中", log.ToString());
             Assert.DoesNotContain("Exception: ", log.ToString());
+        }
+
+        // The right arrow slides the strip of the sets' grids by one grid (282) to the second set, and the left arrow
+        // back to the first.
+        [Fact]
+        public void TheWarSoulsArrowsSlideTheGridsByOneSet()
+        {
+            m_World.EnterWorld();
+            ClickOnGrid("Left/leftGrid/CenterBtn_JiNeng");
+            Opened<SkillUILogic>(E_UIWindows_Type.E_UIWindows_SkillUI);
+            Assert.True(ShownSoon("NormalState/E_UIWindows_EquipZhanHun"));
+            Press("NormalState/E_UIWindows_EquipZhanHun");
+            EquipZhanHunUILogic window = Opened<EquipZhanHunUILogic>(E_UIWindows_Type.E_UIWindows_EquipZhanHun);
+            Assert.Equal(1, window.curScheme);
+            Transform grid = Shown("Middle/CellGrid").transform;
+            float first = grid.localPosition.x;
+
+            Press("Middle/Right");
+            Assert.Equal(2, window.curScheme);
+            Assert.True(RunUntil(() => !grid.GetComponent<TweenPosition>().enabled, 5));
+            Assert.Equal(first - 282, grid.localPosition.x);
+
+            Press("Middle/Left");
+            Assert.Equal(1, window.curScheme);
+            Assert.True(RunUntil(() => !grid.GetComponent<TweenPosition>().enabled, 5));
+            Assert.Equal(first, grid.localPosition.x);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_SkillUI, false);
+            RunUntil(() => false, 1);
         }
     }
 }

@@ -62,6 +62,24 @@ namespace Game.Tests.Social
             donate.Close();
         }
 
+        // A chest pressed as the window opens, before the day's record has come, shows its goods and that it cannot be
+        // opened yet; the record then comes as ever.
+        [Fact]
+        public void ADonationChestPressedBeforeTheRecordComesShowsItCannotBeOpenedYet()
+        {
+            InGuild();
+            int done = m_World.Store.Read(Walker, r => r.Social.Donations.Values.Sum());
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_FightTeamDonate, true);
+            FightTeamDonateLogic donate = Window<FightTeamDonateLogic>(E_UIWindows_Type.E_UIWindows_FightTeamDonate);
+            Assert.True(donate.isOpen() && donate.isUILoadFinish);
+
+            Click(donate, "Gifts/Spr_Gift_1");
+
+            Assert.True(Shown(donate, "AwardPanel/CanNot"));
+            Assert.True(RunUntil(() => Text(donate, "Lbl_JuanXian_Count/Value") == done + "/10"));
+            donate.Close();
+        }
+
         // The leader's dividend switch pauses the dividend: the house shows it paused, and so do the guild's details
         // when the house opens again.
         [Fact]
