@@ -58,6 +58,15 @@ namespace Game.Tests.Growc
             return fashion;
         }
 
+        // The worn fashion's icon on the star page touched once it is given its goods as it loads: touched before, it
+        // chooses nothing.
+        public static void TouchWorn(WaiGuanQiangHuaUILogic page, GoodsData fashion)
+        {
+            GoodsIcon worn = null;
+            Assert.True(RunUntil(() => (worn = Widget(page, "Left/SecondPos").GetComponentInChildren<GoodsIcon>()) != null && worn.goodsData != null && worn.goodsData.Id == fashion.Id));
+            Touch(worn.gameObject);
+        }
+
         public static void Touch(GameObject go)
         {
             UICamera.Notify(go, "OnPress", true);
@@ -109,7 +118,7 @@ namespace Game.Tests.Growc
             m_Servers.EnterWorld();
             GoodsData fashion = WearFashion();
             WaiGuanQiangHuaUILogic page = Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
-            Touch(Widget(page, "Left/SecondPos").GetComponentInChildren<GoodsIcon>().gameObject);
+            TouchWorn(page, fashion);
             Click(page, "Content/Tab2");
             int star = fashion.Forge_Star;
 
@@ -142,7 +151,7 @@ namespace Game.Tests.Growc
             m_Servers.EnterWorld();
             GoodsData fashion = GrowcTests.WearFashion();
             WaiGuanQiangHuaUILogic page = GrowcTests.Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
-            GrowcTests.Touch(Widget(page, "Left/SecondPos").GetComponentInChildren<GoodsIcon>().gameObject);
+            GrowcTests.TouchWorn(page, fashion);
             Click(page, "Content/Tab2");
             Assert.Equal("[f94f4f]100[-]", Widget(page, "Content/UpStar/TCostValue").GetComponent<UILabel>().text);
 
