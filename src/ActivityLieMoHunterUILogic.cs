@@ -332,6 +332,7 @@ public class ActivityLieMoHunterUILogic : ActivityShowUIBaseLogic
         // The first row is selected automatically. A null vo is skipped above, so this assumes at
         // least one row was built.
         OnBossItemClick(m_ItemUIs[0].gameObject);
+        RefreshRedPoint();
         m_Grid.Reposition();
         m_ScrollView.ResetPosition();
 
@@ -449,6 +450,10 @@ public class ActivityLieMoHunterUILogic : ActivityShowUIBaseLogic
 
     private void GotoMap()
     {
+        if (m_CurVO == null)
+        {
+            return;
+        }
         int monsterID = m_CurVO.BossId;
         MonsterVO vo = ConfigVO<MonsterVO>.Instance.GetData(monsterID);
         // The travel target map comes from the monster's configured MapCode, resolved through
