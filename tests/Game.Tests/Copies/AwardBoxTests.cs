@@ -54,9 +54,7 @@ namespace Game.Tests.Copies
                 GoodsIcon offer = null;
                 Assert.True(RunUntil(() => GameStore.instance.storeData.nShopType == 3 && (offer = mall.aTmUIPanel.GetComponentsInChildren<GoodsIcon>().FirstOrDefault(i => i.gameObject.activeInHierarchy && i.goodsData != null && i.goodsData.GoodsID == 2001)) != null));
 
-                UICamera.Notify(offer.gameObject, "OnPress", true);
-                UICamera.Notify(offer.gameObject, "OnPress", false);
-                UICamera.Notify(offer.gameObject, "OnClick", null);
+                World.GoodsRowsTests.Touch(offer);
 
                 BoxAwardUILogic box = Window<BoxAwardUILogic>(E_UIWindows_Type.E_UIWindows_BoxAwardUI);
                 Assert.True(RunUntil(() => box.isOpen() && box.isUILoadFinish));
