@@ -431,7 +431,7 @@ public class FlowerUILogic : SelroRel {
         {
             // Every pooled quantity item is hidden and unselected before being reused for the new
             // flower.
-            ChooseItemObjList[i].GetComponentInChildren<GoodsIcon>().SelectSprite.gameObject.SetActive(false);
+            ChooseItemObjList[i].GetComponentInChildren<GoodsIcon>(true).SelectSprite.gameObject.SetActive(false);
             if (ChooseItemObjList[i].activeSelf)
                 ChooseItemObjList[i].SetActive(false);
         }
