@@ -99,9 +99,10 @@ public class FontCharacters
         string[] lines = new string[caches.Count];
         for (int i = 0; i < caches.Count; ++i)
         {
-            // Sorting puts equal characters side by side, so one pass removes repeats. From the
-            // second character on, line breaks are also dropped so each entry stays on one line.
+            // Sorting puts equal characters side by side, so one pass removes repeats. Line breaks
+            // are also dropped so each entry stays on one line.
             List<char> list = new List<char>(caches[i].sb.ToString().ToCharArray());
+            list.RemoveAll(x => x == '\r' || x == '\n');
             list.Sort();
             if (list.Count == 0)
             {
