@@ -83,8 +83,8 @@ public class FuBenShiLuoZhiTaUILogic : ActivityShiLuoZhiTaUILogic
 
         if (boss != null)
         {
-            // Needs nowNum of at least 1; with 0 this indexes -1.
-            ActivityAllVO vo = m_VoDatas[nowNum - 1];
+            // Floor 0 uses the first floor's data, matching the displayed floor 1.
+            ActivityAllVO vo = m_VoDatas[nowNum > 0 ? nowNum - 1 : 0];
             if (vo != null)
             {
                 boss.SetActive(vo.BossId != -1);
@@ -100,7 +100,7 @@ public class FuBenShiLuoZhiTaUILogic : ActivityShiLuoZhiTaUILogic
             m_Grid.transform.GetChild(i).gameObject.SetActive(false);
         }
 
-        int beginCeng = nowNum;
+        int beginCeng = Mathf.Max(nowNum, 1);
         int lastCeng = nowNum + _max;
         int chooseCeng = nowNum - 1;
         int isPlayAni = 5;
