@@ -481,7 +481,7 @@ public abstract class FuLiBaseLogic : SelroRel
         {
             return;
         }
-        isBtnUnLock = true;
+        isBtnUnLock = isUpdateShow;
 
         if (BtnDic.Count > index)
         {
