@@ -65,9 +65,10 @@ public class FuLiGiftChongZhiItemData : IComparable
         else
         {
 
-            // Never returns 0, even for equal MinYuanBao. This throws if either config entry is
-            // missing.
-            return fscvo1.MinYuanBao >= fscvo2.MinYuanBao ? 1 : -1;
+            // Returns 0 for equal MinYuanBao. Entries with a missing config entry sort first.
+            if (fscvo1 == null || fscvo2 == null)
+                return (fscvo1 == null ? 0 : 1) - (fscvo2 == null ? 0 : 1);
+            return fscvo1.MinYuanBao.CompareTo(fscvo2.MinYuanBao);
         }
     }
 
