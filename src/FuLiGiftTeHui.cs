@@ -469,9 +469,9 @@ public class FuLiGiftTeHuiLogic : SelroRel
                     this.InitBoxItem(box);
                 }
 
-                if (!this.FuLiGiftTeHuiItemDataList.ContainsKey(childVo.ID))
+                if (!this.FuLiGiftTeHuiItemDataList.ContainsKey(index))
                 {
-                    this.FuLiGiftTeHuiItemDataList.Add(childVo.ID, 0);
+                    this.FuLiGiftTeHuiItemDataList.Add(index, 0);
                 }
             }
             ++index;

@@ -159,7 +159,7 @@ namespace Game.Tests.Events
         {
             Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
             FuLiGiftTeHuiLogic packs = Tab<FuLiGiftTeHuiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui);
-            // The states come by the boxes' places (0 the first); before them the list holds the packs' IDs.
+            // The states come by the boxes' places (0 the first), the keys the list holds from the start.
             Assert.True(RunUntil(() => packs.FuLiGiftTeHuiItemDataList.ContainsKey(0) && ShownSoon("UpGrid/1/BtnZhiGou")));
             int diamonds = Global.Data.roleData.UserMoney;
             int held = Held(2001);
