@@ -47,16 +47,19 @@ public class FuLiGiftTouZiItemData : IComparable<FuLiGiftTouZiItemData>
 
     #region IComparable 接口实现
     /// <summary>
-    /// Returns 1 for the same instance and -1 otherwise, so it gives no stable ordering between
-    /// different items.
+    /// Returns 0 for the same instance; otherwise orders items by ID, with null sorting first.
     /// </summary>
     public int CompareTo(FuLiGiftTouZiItemData other)
     {
         if (this == other)
         {
+            return 0;
+        }
+        if (other == null)
+        {
             return 1;
         }
-        return -1;
+        return this.ID.CompareTo(other.ID);
     }
     #endregion
 
