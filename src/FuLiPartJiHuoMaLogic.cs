@@ -77,6 +77,10 @@ public class FuLiPartJiHuoMaLogic : SelroRel
         string h5_CDK_URL = H5_CDK_URL;
         if (!string.IsNullOrEmpty(h5_CDK_URL))
         {
+            if (!h5_CDK_URL.StartsWith("http://") && !h5_CDK_URL.StartsWith("https://"))
+            {
+                h5_CDK_URL = "http://" + h5_CDK_URL;
+            }
             if (PlatSDKMgr.MsdkPlatform == Msdk.ePlatform.ePlatform_QQ || PlatSDKMgr.MsdkPlatform == Msdk.ePlatform.ePlatform_Weixin)
             {
                 System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
