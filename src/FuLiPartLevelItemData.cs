@@ -153,9 +153,13 @@ public class FuLiPartLevelItemData : IComparable
         }
         FuLiLevelVO staticData = GetStaticData();
         FuLiLevelVO staticData2 = fuLiPartLevelItemData.GetStaticData();
-        if (staticData.level >= staticData2.level)
+        if (staticData.level > staticData2.level)
         {
             return 1;
+        }
+        if (staticData.level == staticData2.level)
+        {
+            return 0;
         }
         return -1;
     }
