@@ -475,7 +475,8 @@ public partial class ChatUILogic : SelroRel
                 icon.goodsData = temp[idx];
                 icon.SetPartent(table.transform);
                 // Lets drags on an icon scroll the pager instead of being swallowed by the icon.
-                icon.gameObject.AddComponent<UIDragScrollView>();
+                if (icon.gameObject.GetComponent<UIDragScrollView>() == null)
+                    icon.gameObject.AddComponent<UIDragScrollView>();
                 icon.OnMouseButtonUp = (GameObject obj) =>
                 {
                     GoodsIcon clickIcon = obj.GetComponent<GoodsIcon>();

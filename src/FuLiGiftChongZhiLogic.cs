@@ -430,7 +430,8 @@ public class FuLiGiftChongZhiLogic : SelroRel
                 goodsIcon.GoodsId = gd.GoodsID;
             }
             // Lets dragging on an icon scroll the list instead of being swallowed by the icon.
-            goodsIcon.gameObject.AddComponent<UIDragScrollView>();
+            if (goodsIcon.gameObject.GetComponent<UIDragScrollView>() == null)
+                goodsIcon.gameObject.AddComponent<UIDragScrollView>();
             goodsIcon.OnMouseButtonUp = s =>
             {
                 TMTools.ShowTip(goodsIcon, TipTypes.GoodsText,
@@ -513,7 +514,8 @@ public class FuLiGiftChongZhiLogic : SelroRel
             goodsIcon.SetPartent(m_award.transform);
             GoodVO good = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
 
-            goodsIcon.gameObject.AddComponent<UIDragScrollView>();
+            if (goodsIcon.gameObject.GetComponent<UIDragScrollView>() == null)
+                goodsIcon.gameObject.AddComponent<UIDragScrollView>();
             if (good != null)
             {
                 goodsIcon.goodsData = gd;

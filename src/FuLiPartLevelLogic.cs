@@ -381,7 +381,8 @@ public class FuLiPartLevelLogic : SelroRel
                     goodsIcon.CanNotUseSprite.gameObject.SetActive(false);
                     // The drag forwarder lets a drag that starts on an icon scroll the list
                     // instead of being swallowed by the icon.
-                    goodsIcon.gameObject.AddComponent<UIDragScrollView>();
+                    if (goodsIcon.gameObject.GetComponent<UIDragScrollView>() == null)
+                        goodsIcon.gameObject.AddComponent<UIDragScrollView>();
                     goodsIcon.OnMouseButtonUp = (GameObject s) =>
                     {
                         TMTools.ShowTip(goodsIcon.GetComponent<GoodsIcon>(), AldaRix.GameFramework.Logic.TipTypes.GoodsText, AldaRix.GameFramework.Logic.GoodsOwnerTypes.SysGifts, goodsIcon.goodsData);

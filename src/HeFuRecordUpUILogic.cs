@@ -752,7 +752,8 @@ public abstract class HeFuRecordUpUILogic : SelroRel
             {
                 vGoodIcon.goodsData = vGoodsData;
                 vGoodIcon.CanNotUseSprite.gameObject.SetActive(false);
-                vGoodIcon.gameObject.AddComponent<UIDragScrollView>();
+                if (vGoodIcon.gameObject.GetComponent<UIDragScrollView>() == null)
+                    vGoodIcon.gameObject.AddComponent<UIDragScrollView>();
                 vGoodIcon.OnMouseButtonUp = (GameObject ClickEvent) =>
                 {
                     TMTools.ShowTip(vGoodIcon, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, vGoodIcon.goodsData, true, null, true, true);

@@ -1849,9 +1849,9 @@ public class XinFuKuangHuanLogic : SelroRel
                 {
                     TMTools.ShowTip(goodIcon, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, goodIcon.goodsData, true);
                 };
-                // Lets dragging on an icon scroll the list. Reused icons get another component on
-                // each refresh.
-                goodIcon.gameObject.AddComponent<UIDragScrollView>();
+                // Lets dragging on an icon scroll the list; added once per icon.
+                if (goodIcon.gameObject.GetComponent<UIDragScrollView>() == null)
+                    goodIcon.gameObject.AddComponent<UIDragScrollView>();
 
             }
             icount++;
