@@ -210,7 +210,7 @@ public class FuLiPartOnlineLogic : SelroRel
         }
         int curOl = Global.Data.roleData.DayOnlineSecond;
 
-        m_nZaiXianShiChang = curOl;
+        m_nZaiXianShiChang = curOl + (int)((Mathf.CeilToInt(Time.time * 1000) - Global.g_nLoginTime2) / 1000) - 1;
         backtimeDic.Clear();
 
         DictionaryView<int, FuLiOnlineVO> cfg_data = ConfigVO<FuLiOnlineVO>.Instance.GetData();
@@ -310,6 +310,10 @@ public class FuLiPartOnlineLogic : SelroRel
         }
         else
         {
+            if (null != m_BtnGet)
+            {
+                m_BtnGet.isEnabled = true;
+            }
             m_HuoDongTipIcon.SetActive(true);
         }
 
@@ -475,10 +479,13 @@ public class FuLiPartOnlineLogic : SelroRel
                                  }
                              }
  
-                             // The countdown text reaching "00:01" is what flips an item to
+                             // The countdown reaching "00:01" or less is what flips an item to
                              // claimable here; items already ticked (duigou shown) are skipped so
                              // a claimed reward is not re-offered.
-                             if (time.text == "00:01" && !duigou.activeSelf)
+                             if ((time.text == "00:01" ||
+                                  (null != backtimeDic && backtimeDic.ContainsKey(i) &&
+                                   !backtimeDic[i].isKelingqu && backtimeDic[i].NeedTime - time2 <= 1))
+                                 && !duigou.activeSelf)
                              {
                                  if (null != backtimeDic && backtimeDic.ContainsKey(i))
                                  {
