@@ -289,12 +289,15 @@ public class FuLiPartZhiGouLogic : SelroRel
 
             // Builds the price hint as "a/b/c" plus the currency word, with a slash before every
             // price except the first.
-            if (!desString.ToString().Equals(string.Empty))
+            if (vo != null)
             {
-                desString.Append("/");
+                if (!desString.ToString().Equals(string.Empty))
+                {
+                    desString.Append("/");
+                }
+                desString.Append(vo.Value);
+                desString.Append(Localization.Get("STR_YUAN6055"));
             }
-            desString.Append(vo.Value);
-            desString.Append(Localization.Get("STR_YUAN6055"));
 
             zhiGouObj.Add(key, objItem);
 
