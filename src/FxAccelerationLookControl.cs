@@ -75,7 +75,7 @@ public class FxAccelerationLookControl : MonoBehaviour
 			return;
 		}
 		this.mTargetAcceleration = unityCoordLandscapeAcceleration;
-		this.mViewAnchor = this.mTransform.localRotation;
+		this.mViewAnchor = this.mTransform.localRotation * Quaternion.Inverse(this.mTotalRotation);
 		this.mInitRotation = this.mTotalRotation;
 		this.mInitAcceleration = this.mLastAcceleration;
 		// The target was just set equal to the last reading, so this 0.01 check always returns
