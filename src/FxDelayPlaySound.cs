@@ -14,6 +14,7 @@ public class FxDelayPlaySound : MonoBehaviour
     #endregion
 
     private float AudioVolume;
+    private bool audioVolumeCaptured;
 
     void OnEnable()
     {
@@ -23,8 +24,11 @@ public class FxDelayPlaySound : MonoBehaviour
         }
 
         // Captured before muting, so SetState(false) restores the authored volume.
-        if (SoundSource != null)
+        if (SoundSource != null && !audioVolumeCaptured)
+        {
             AudioVolume = SoundSource.volume;
+            audioVolumeCaptured = true;
+        }
 
         if(SoundSource != null && AldaRix.GameEngine.Logic.Global.Data!=null&&AldaRix.GameEngine.Logic.Global.Data.SysSetting!=null && AldaRix.GameEngine.Logic.Global.CloseGameAudio )
         {
