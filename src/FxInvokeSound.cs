@@ -18,6 +18,10 @@ public class FxInvokeSound : MonoBehaviour {
             if (c[i].name == "Stand")
             {
                 AnimationClip clip = c[i];
+                bool exists = false;
+                foreach (AnimationEvent e in clip.events)
+                    if (e.functionName == "PlaySound") exists = true;
+                if (exists) continue;
                 AnimationEvent _event = new AnimationEvent();
                 _event.functionName = "PlaySound";
                 // Time is in seconds into the clip; a time beyond the clip length would never
