@@ -36,6 +36,7 @@ public class GLLinePainter : MonoBehaviour
     private bool draw = false;
     private DrawMode _drawMode;
     static Material lineMaterial = null;
+    static Material fallbackMaterial = null;
 
     /// <summary>
     /// Keeps the caller's list by reference, so later changes to it show up on the next render. Any
@@ -47,7 +48,7 @@ public class GLLinePainter : MonoBehaviour
         _posList = posList;
         draw = true;
 
-        lineMaterial = material;
+        lineMaterial = material != null ? material : fallbackMaterial;
     }
 
     public void AddPoint(Vector3 vec)
@@ -75,6 +76,7 @@ public class GLLinePainter : MonoBehaviour
             Shader shader = Shader.Find("Hidden/Internal-Colored");
             lineMaterial = new Material(shader);
             lineMaterial.hideFlags = HideFlags.HideAndDontSave;
+            fallbackMaterial = lineMaterial;
             // Turn on alpha blending
             lineMaterial.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
             lineMaterial.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
