@@ -171,7 +171,7 @@ namespace GameServer.Logic
                         BangHuiRelationShip eRelation = AldaRix.GameEngine.Logic.Global.Data.GetBangHuiRelationShip(pOtherData.Faction, pOtherData.ZoneID);
                         if (eRelation == BangHuiRelationShip.FIND_ENEMY_GUILD)
                         {
-                            return CreditLevelID.Friend;
+                            return CreditLevelID.Hostile;
                         }
                     }
                 }
