@@ -129,7 +129,8 @@ public class GemStoneAttributeVO : TableVO
             GemStoneAttributeVO item = lv[i];
             if (point >= item.TotalPoint)
             {
-                // A reached row with a null propertyDir throws here.
+                // A reached row with a null propertyDir adds no properties.
+                if (item.propertyDir != null)
                 foreach (KeyValuePair<int, float> kv in item.propertyDir)
                 {
                     int propertyId = kv.Key;
