@@ -272,9 +272,9 @@ public class GodHeadManager : System.IDisposable
 
         if (e.fields.Length > 0)
         {
-            // Index 1 is read whenever the reply is not empty; a one-field reply will throw here.
+            // Index 1 is read only when present; a one-field reply keeps the current main attribute.
             // Field 0 is the result code and field 1 the main attribute ID.
-            int nNumber = Global.SafeConvertToInt32(e.fields[1]);
+            int nNumber = e.fields.Length > 1 ? Global.SafeConvertToInt32(e.fields[1]) : -1;
             int nRet = Global.SafeConvertToInt32(e.fields[0]);
             if (nRet == 0)
             {
