@@ -263,6 +263,7 @@ public class GoodIcon : MonoBehaviour, IGoodTipSender
         SellSelectSprite.gameObject.SetActive(false);
         TouBaoSprite.gameObject.SetActive(false);
         TeXiao.gameObject.SetActive(false);
+        StopAllCoroutines();
         IsNeedEnough = true;
         m_NeedGoodsCount = 0;
         ShowRedPoint = false;
@@ -842,6 +843,7 @@ public class GoodIcon : MonoBehaviour, IGoodTipSender
         if (type == 0)
         {
             NoUseSprite.spriteName = "iconState_nouse2";
+            NoUseSprite.gameObject.SetActive(true);
             NoUseSprite.width = 82;
             NoUseSprite.height = 82;
             NoUseSprite.transform.localPosition = new Vector3(0, 0, LocalPosition.z);
@@ -849,6 +851,7 @@ public class GoodIcon : MonoBehaviour, IGoodTipSender
         else if (type == 1)
         {
             NoUseSprite.spriteName = "iconState_nouse1";
+            NoUseSprite.gameObject.SetActive(true);
             NoUseSprite.width = 24;
             NoUseSprite.height = 24;
             NoUseSprite.transform.localPosition = new Vector3(LocalPosition.x, LocalPosition.y + activeIndex * 20, LocalPosition.z);
@@ -902,7 +905,7 @@ public class GoodIcon : MonoBehaviour, IGoodTipSender
                 break;
             }
         }
-        if (scrollView != null)
+        if (scrollView != null && gameObject.GetComponent<UIDragScrollView>() == null)
         {
             gameObject.AddComponent<UIDragScrollView>();
         }
