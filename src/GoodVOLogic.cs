@@ -450,7 +450,7 @@ public class GoodVOLogic
             return pdoubles.ToArray();
         int fstart = funcs.IndexOf('(');
         int fend = funcs.IndexOf(')');
-        if (fstart < 0 || fend <= 0 || fend - fstart < 1 || fstart + 1 >= funcs.Length)
+        if (fstart < 0 || fend <= 0 || fend - fstart < 2 || fstart + 1 >= funcs.Length)
             return pdoubles.ToArray();
         string numstr = funcs.Substring(fstart + 1, fend - fstart - 1);
         string[] noUsenumarray = numstr.Split(',');
