@@ -95,11 +95,11 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
     private GameObject GetPetGameObjectFromPool(Transform parent)
     {
         GameObject go = null;
-        if (cachePetGo.Count > 0)
+        while (!go && cachePetGo.Count > 0)
         {
             go = cachePetGo.Dequeue();
         }
-        else
+        if (!go)
         {
             go = (GameObject)GameObject.Instantiate(PetGameObject);
         }
@@ -249,6 +249,7 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
         listener.onPress = (GameObject obj, bool state) =>
         {
             isPress = state;
+            longClickDuration = _longClickDuration;
         };
 
         if (ZheZhao != null)
@@ -964,9 +965,8 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
             m_GoodsLifeTimeText.gameObject.SetActive(GoodsLifeTimeShow);
         }
 
-        // m_GoodsLifeTimeText is used here without a null check. With GoodsLifeTimeShow true on
-        // non-fashion goods and no label left from before, this throws.
-        if (GoodsLifeTimeShow)
+        // The lifetime text is written only when a label exists.
+        if (GoodsLifeTimeShow && m_GoodsLifeTimeText != null)
         {
             string str = SetGoodsShowTime(data);
             m_GoodsLifeTimeText.text = "[FFF17AFF]" + str + "[-]";
