@@ -404,6 +404,7 @@ public partial class GoodsManager
                 if (gdUnLoadList != null && gdUnLoadList.Count > 0)
                 {
                     Super.HintMainText(Localization.Get("STR_YAOCHUANDAIDEZHUANGBEI2154"));
+                    return false;
                 }
             }
             else
