@@ -386,6 +386,8 @@ public partial class GoodsManager
                             if (fumoArry[i] == 0 || i >= fumoPropIndexes.Length)
                                 continue;
                             int propIndex = fumoPropIndexes[i];
+                            if (propIndex != extPropIndex)
+                                continue;
                             // Enchant totals come from the role's equipped part at this item's
                             // slot, not from the item itself, so only the player's own gear
                             // (isMySelf) gets them.
