@@ -95,7 +95,8 @@ public partial class GoodsManager
                         if (null == goodsData || goodsData.Using == 1)
                         {
                             //在任何地方没有找到这个魂器
-                            fullStr[1] = fullStr[1].Replace(gemArr[i] + ",", string.Empty);
+                            string wrapped = ("," + fullStr[1] + ",").Replace("," + gemArr[i] + ",", ",");
+                            fullStr[1] = wrapped.Length < 2 ? string.Empty : wrapped.Substring(1, wrapped.Length - 2);
                         }
                     }
                 }
@@ -702,9 +703,8 @@ public partial class GoodsManager
                     IsFashion(gd))
                 {
                     OutFitVO outFitVO = OutFitVO.GetOutFitVOByGoodID(gd.GoodsID);
-                    // GetOutFitVOByGoodID is dereferenced without a null check, unlike the cloth
-                    // list.
-                    if (outFitVO.FashionID == fashionID)
+                    // A worn item with no outfit record does not match, as in the cloth list.
+                    if (null != outFitVO && outFitVO.FashionID == fashionID)
                     {
                         return true;
                     }
@@ -741,8 +741,8 @@ public partial class GoodsManager
                 if (clothType != FashionClothType.None)
                 {
                     OutFitVO outFitVO = OutFitVO.GetOutFitVOByGoodID(gd.GoodsID);
-                    // Here too the outfit record is used without a null check.
-                    if (outFitVO.Type != clothType)
+                    // Here too an item with no outfit record is kept even when a type filter is set.
+                    if (null != outFitVO && outFitVO.Type != clothType)
                     {
                         continue;
                     }
