@@ -589,9 +589,9 @@ public partial class GoodsManager {
             }
             result++;
             if (Global.Data.roleData.GoodsDataList[i].Id == dbID)
-                break;
+                return result;
         }
-        return result;
+        return -1;
     }
 
     /// <summary>
