@@ -2064,16 +2064,16 @@ public class GuruTalentUILogic : SelroRel
 
                     m_labelBuyNum.text = (num - 1).ToString();
 
-                    if (num - 1 >= propertyVo.LevelMax)
+                    if (point + num - 1 >= propertyVo.LevelMax)
                     {
-                        m_nextNum.text = string.Format("[7ae47a]({0}/{1})[-]", (num - 1), propertyVo.LevelMax);
+                        m_nextNum.text = string.Format("[7ae47a]({0}/{1})[-]", (point + num - 1), propertyVo.LevelMax);
                     }
                     else
                     {
-                        m_nextNum.text = string.Format("({0}/{1})", (num - 1), propertyVo.LevelMax);
+                        m_nextNum.text = string.Format("({0}/{1})", (point + num - 1), propertyVo.LevelMax);
                     }
 
-                    Dictionary<string, float> tmpPropertyDir1 = propertyVo.GetPropertyDirByLevel(num - 1);
+                    Dictionary<string, float> tmpPropertyDir1 = propertyVo.GetPropertyDirByLevel(point + num - 1);
                     m_LblNextContent.text = GetDesByDir(tmpPropertyDir1, propertyVo.Description);
                 };
 
@@ -2111,16 +2111,16 @@ public class GuruTalentUILogic : SelroRel
                         }
 
                         m_labelBuyNum.text = (num + 1).ToString();
-                        if (num - 1 >= propertyVo.LevelMax)
+                        if (point + num + 1 >= propertyVo.LevelMax)
                         {
-                            m_nextNum.text = string.Format("[7ae47a]({0}/{1})[-]", (num + 1), propertyVo.LevelMax);
+                            m_nextNum.text = string.Format("[7ae47a]({0}/{1})[-]", (point + num + 1), propertyVo.LevelMax);
                         }
                         else
                         {
-                            m_nextNum.text = string.Format("({0}/{1})", (num + 1), propertyVo.LevelMax);
+                            m_nextNum.text = string.Format("({0}/{1})", (point + num + 1), propertyVo.LevelMax);
                         }
 
-                        Dictionary<string, float> tmpPropertyDir1 = propertyVo.GetPropertyDirByLevel(num + 1);
+                        Dictionary<string, float> tmpPropertyDir1 = propertyVo.GetPropertyDirByLevel(point + num + 1);
                         m_LblNextContent.text = GetDesByDir(tmpPropertyDir1, propertyVo.Description);
                     }
                 };
