@@ -801,8 +801,9 @@ public class HeChengEpigraphLogic : AldaRix.UIEngine.SelroRel
             else
             { 
                 RefreshMoney();
+                SetMoney(fuData1);
                 //计算绑定货币
-                costBindMoney = chuanChengMoney+zhuijiaMoney+jingLianMoney;
+                costBindMoney += chuanChengMoney+zhuijiaMoney+jingLianMoney;
                 if (AldaRix.GameEngine.Logic.Global.Data !=null && AldaRix.GameEngine.Logic.Global.Data.roleData != null)
                 {
                     isOverBind = AldaRix.GameEngine.Logic.Global.Data.roleData.Gold >= costBindMoney ;
