@@ -1584,7 +1584,7 @@ public class HeChengLogic : SelroRel
 			}
 			// When every material is in stock, the capped batch is sent as is. When not, only a
 			// single diamond-paid craft is offered, after confirmation.
-			if (diamonCanHcNo > 0)
+			if (diamonCanHcNo > 0 && diamonNeedNo <= 0)
 			{
 				if (HeChengTotalCount > 0)
 					SpriteGoodsMergeMsg(MergeItemID, 0, -1L, -1L, m_SprCheckBoxSelect.enabled == true ? 1 : 0, HeChengTotalCount, GetGameObject("SprCheckBoxSelectDiamon").activeInHierarchy == true ? 1 : 0);
@@ -2283,7 +2283,7 @@ public class HeChengLogic : SelroRel
 						if (item != null && item.goodIcon.GoodsId == goodsId)
 						{
 							HeChengInit(CurrentIndex,
-								item.id >= 9 ? item.id : item.id + 1, vo.GemToGroove, false);
+								item.listIndex, vo.GemToGroove, false);
 						}
 					}
 				}
@@ -2315,9 +2315,9 @@ public class HeChengLogic : SelroRel
             {
                 foreach (var item in goodItemList)
                 {
-                    if (item != null && item.goodIcon.GoodsId == actGoodsId)
+                    if (item != null && item.id == actGoodsId)
                     {
-                        HeChengInit(HeChengType_Enum.DaoJu, item.id, -1, false);
+                        HeChengInit(HeChengType_Enum.DaoJu, item.listIndex, -1, false);
                     }
                 }
             }
