@@ -998,6 +998,13 @@ public class HolyShieldUILogic : AldaRix.UIEngine.SelroRel
         #region 模型
         if (data != null && holyData._Modal3DShow)
         {
+            foreach (GameObject oldModel in holyData._Modal3DShow.ChildGameObjectList)
+            {
+                if (oldModel && oldModel != go)
+                {
+                    NGUITools.Destroy(oldModel);
+                }
+            }
             holyData._Modal3DShow.ChildGameObjectList.Clear();
             holyData._Modal3DShow.ChildGameObjectList.Add(go);
             holyData._Modal3DShow._Target = go;
