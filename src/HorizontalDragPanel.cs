@@ -106,6 +106,7 @@ public class HorizontalDragPanel : MonoBehaviour {
                 circlePos.enabled = false;
                 //角度和交互位置的定律 rate转动速度，越小越快，
                 float deltaX = delta.x / rate;
+                delta = Vector2.zero;
                 // Each frame builds on the last clamped position, so motion accumulates from the
                 // deltas rather than jumping back to the drag start.
                 Vector3 nextAngel = lastAngel + new Vector3(deltaX, 0, 0);
