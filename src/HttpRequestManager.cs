@@ -47,7 +47,7 @@ public class HttpRequestManager : MonoBehaviour
         public float _timeOut = 10.0f;
     }
     /// <summary>
-    /// Keyed by URL, so only one pending request per URL is stored and polled.
+    /// Keyed by URL, with a numbered suffix when the same URL is already pending.
     /// </summary>
     private DictionaryView<string, HttpRequestInfo> DownloadList = new DictionaryView<string, HttpRequestInfo>();
     /// <summary>
@@ -84,10 +84,12 @@ public class HttpRequestManager : MonoBehaviour
         // Real time is used so the timeout still counts while Time.timeScale is 0.
         info._startTime = Time.realtimeSinceStartup;
         info._request = DoHttpGet(info);
-        if (!DownloadList.ContainsKey(info._url))
+        string key = info._url;
+        for (int n = 1; DownloadList.ContainsKey(key); n++)
         {
-            DownloadList.Add(info._url, info);
+            key = info._url + "#" + n;
         }
+        DownloadList.Add(key, info);
     }
     /// <summary>
     /// http post 请求
@@ -102,9 +104,14 @@ public class HttpRequestManager : MonoBehaviour
         info._startTime = Time.realtimeSinceStartup;
         info._timeOut = timeOut;
         info._request = DoHttpPost(info);
-        if (!DownloadList.ContainsKey(info._url))
+        if (info._request != null)
         {
-            DownloadList.Add(info._url, info);
+            string key = info._url;
+            for (int n = 1; DownloadList.ContainsKey(key); n++)
+            {
+                key = info._url + "#" + n;
+            }
+            DownloadList.Add(key, info);
         }
     }
 
@@ -303,11 +310,12 @@ public class HttpRequestManager : MonoBehaviour
         {
             HttpPostAnsiParam postParam = (HttpPostAnsiParam)asyncResult.AsyncState;
 
-            HttpWebResponse httpWebResponse = (HttpWebResponse)postParam._request.EndGetResponse(asyncResult);
-
-            StreamReader reader = new StreamReader(httpWebResponse.GetResponseStream());
-
-            string returnText = reader.ReadToEnd();
+            string returnText;
+            using (HttpWebResponse httpWebResponse = (HttpWebResponse)postParam._request.EndGetResponse(asyncResult))
+            using (StreamReader reader = new StreamReader(httpWebResponse.GetResponseStream()))
+            {
+                returnText = reader.ReadToEnd();
+            }
             postParam.callback(returnText);
         }
         catch (Exception e)
