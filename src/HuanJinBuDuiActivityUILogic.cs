@@ -348,7 +348,7 @@ public class HuanJinBuDuiActivityUILogic : ActivityShowUIBaseLogic
     private void GotoMap()
     {
         // Also makes GotoMap return with no hint while the condition request is pending.
-        if (isSend) return;
+        if (isSend || curActivityVo == null) return;
         // Read but never used in this method.
         int monsterTypeID = curActivityVo.BossId;
         int mapID = curActivityVo.HuoDongMap;
