@@ -283,8 +283,14 @@ public class HuanYingSiYuanInfoLogic : SelroRel
         CurrentTimes = 0;
         _currentState = BattleStates.NoBattle;
 
-        SetSelfData(HuanYingSiYuanManager.CacheSelfBattleInfo);
-        SetData(HuanYingSiYuanManager.CacheBattleInfo);
+        if (HuanYingSiYuanManager.CacheSelfBattleInfo != null)
+        {
+            SetSelfData(HuanYingSiYuanManager.CacheSelfBattleInfo);
+        }
+        if (HuanYingSiYuanManager.CacheBattleInfo != null)
+        {
+            SetData(HuanYingSiYuanManager.CacheBattleInfo);
+        }
     }
 
     protected override void OnUILoadFinish(bool bSuccess)
