@@ -959,11 +959,11 @@ public class HunJieYangChengUILogic : SelroRel
         {
             scrollTips.InitData(0,str, m_NewRoot);
         }
-        // The label rises and fades over 2.5 s, but DelayHide turns it off after 1 s. That frees
+        // The label rises and fades over 2.5 s, but DelayHide turns the tip off after 1 s. That frees
         // the pooled object for the next tip.
         TweenPosition tp = TweenPosition.Begin(scrollTips.tipsLabel.gameObject, 2.5f, new Vector3(-108,-123,0));
         TweenAlpha ta = TweenAlpha.Begin(scrollTips.tipsLabel.gameObject, 2.5f, 0);
-        aTmUIPanel.StartCoroutine(DelayHide(scrollTips.tipsLabel.gameObject));
+        aTmUIPanel.StartCoroutine(DelayHide(go));
     }
 
     IEnumerator DelayHide(GameObject obj)
@@ -1392,6 +1392,11 @@ public class HunJieYangChengUILogic : SelroRel
         m_MyGrade = grade;
         m_MyHeart = heart;
         SelectGrade = m_MyGrade;
+        WeddingRingCultureVO curRingVo = GetWedingRing(grade, heart);
+        if (curRingVo != null)
+        {
+            CurGradeNeedExp = curRingVo.Exp;
+        }
         RefreshCost(m_MyGrade,m_MyHeart);
         RefreshAttr(grade, heart,true);
         RefreshFightNum(grade,heart);
@@ -1985,8 +1990,8 @@ public class HunJieYangChengUILogic : SelroRel
     }
 
     /// <summary>
-    /// Grade 1, heart 0 attributes in the shared OriginalDic. Entries with fewer than three comma
-    /// parts are read as type 0 with value 0.
+    /// Grade 1, heart 0 attributes in the shared OriginalDic. A missing type or value part is read
+    /// as 0.
     /// </summary>
     public Dictionary<int, float> GetOriginalAttr()
     {
@@ -2006,8 +2011,8 @@ public class HunJieYangChengUILogic : SelroRel
             for (int m = 0; m < len; m++)
             {
                 string[] currentPro = curArr[m].Split(',');
-                int type = currentPro.Length <= 2 ? 0 : Global.SafeConvertToInt32(currentPro[0]);
-                int value = currentPro.Length <= 2 ? 0 : Global.SafeConvertToInt32(currentPro[1]);
+                int type = currentPro.Length <= 0 ? 0 : Global.SafeConvertToInt32(currentPro[0]);
+                int value = currentPro.Length <= 1 ? 0 : Global.SafeConvertToInt32(currentPro[1]);
                 if (!OriginalDic.ContainsKey(type))
                 {
                     OriginalDic.Add(type, value);
