@@ -335,16 +335,15 @@ public class HunQiJiangLinActivityNewUILogic : SelroRel
         // Shows only the progress within the current tier: the remainder of cumulative spending
         // divided by AwardNeedCount. For example, with a value of 2350 and an AwardNeedCount of
         // 1000, the label reads "350/1000". AwardNeedCount stays 0 unless Param had at least three
-        // fields, and then the modulo throws.
-        m_ChongZhiCount.text = string.Format(Localization.Get("STR_XIAOFEIZUANSHISHU290"), mActivityData.m_roleActivity.m_value % AwardNeedCount, AwardNeedCount);
+        // fields, and then the full value is shown.
+        m_ChongZhiCount.text = string.Format(Localization.Get("STR_XIAOFEIZUANSHISHU290"), AwardNeedCount > 0 ? mActivityData.m_roleActivity.m_value % AwardNeedCount : mActivityData.m_roleActivity.m_value, AwardNeedCount);
 
         int count = 0;
-        if (mActivityData.m_roleActivity.m_value > 0)
+        if (mActivityData.m_roleActivity.m_value > 0 && AwardNeedCount > 0)
         {
             // Whole tiers reached so far, minus the number already claimed, which m_custom holds
             // as a decimal integer. For example, with a value of 2350, an AwardNeedCount of 1000
-            // and m_custom "1", count is 1. This integer division also throws when AwardNeedCount
-            // is 0.
+            // and m_custom "1", count is 1. No draws are counted when AwardNeedCount is 0.
             count = (int)mActivityData.m_roleActivity.m_value / AwardNeedCount;
 
             if (!string.IsNullOrEmpty(mActivityData.m_roleActivity.m_custom))
