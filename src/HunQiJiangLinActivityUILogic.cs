@@ -278,9 +278,9 @@ public class HunQiJiangLinActivityUILogic : SelroRel
 		}
 		// Shows progress toward the next tier as the remainder. For example, a value of 2500 with
 		// a need of 1000 shows 500 of 1000.
-		m_ChongZhiCount.text = string.Format(Localization.Get("STR_CHONGZHIJINE293"),mActivityData.m_roleActivity.m_value%AwardNeedCount,AwardNeedCount);
+		m_ChongZhiCount.text = string.Format(Localization.Get("STR_CHONGZHIJINE293"),AwardNeedCount > 0 ? mActivityData.m_roleActivity.m_value%AwardNeedCount : mActivityData.m_roleActivity.m_value,AwardNeedCount);
 		int canGetCount = 0;
-		if (mActivityData.m_roleActivity.m_value > 0)
+		if (mActivityData.m_roleActivity.m_value > 0 && AwardNeedCount > 0)
 		{
 			// Claimable count is the number of full tiers minus the claims already recorded in
 			// m_custom. For example, 2500/1000 = 2, and with m_custom "1" the count is 1.
