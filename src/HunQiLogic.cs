@@ -623,6 +623,7 @@ public class HunQiLogic : SelroRel
                     mStoneStartIndex = 0;
                     mInitStoneEndIndex = mStar;
                     int[] nextSuitAndLever = GetNextSuitAndLevel(mSelectSuit, mStar);
+                    RefreshAttInf(mSuit, mStar);
                     updateRightPropValue();
                     freshButState(mSuit, curSuit, curStar);
                 }
@@ -670,6 +671,7 @@ public class HunQiLogic : SelroRel
                 if (mSelectSuit == mSuit)
                 {
                     int[] nextSuitAndLever = GetNextSuitAndLevel(mSelectSuit, mStar);
+                    RefreshAttInf(mSuit, mStar);
                     updateRightPropValue();
 
                     mStoneStartIndex = 0;

@@ -71,6 +71,24 @@ namespace Game.Tests.RoleWindow
             vessel.Close();
         }
 
+        // The arrows browse the vessel's suits (HunQi.xml: suit 1 gives 100 life a star from 100, suit 2 from 400); back
+        // on the role's own suit, its own attributes show again.
+        [Fact]
+        public void TheSoulVesselShowsItsOwnAttributesAgainAfterBrowsingTheNextSuit()
+        {
+            HunQiLogic vessel = Open<HunQiLogic>(E_UIWindows_Type.E_UIWindows_HunQiSystem);
+            int exp = m_World.Store.Read(Role(), r => r.Vessel.HunQiExp);
+            Assert.True(RunUntil(() => Text("JinDuLabel") == exp + "/100"));
+            string own = Text("AttLabel");
+
+            Press("RBtn");
+            Assert.Equal("[ffffff]400[-]" + System.Environment.NewLine, Text("AttLabel"));
+            Press("LBtn");
+
+            Assert.Equal(own, Text("AttLabel"));
+            vessel.Close();
+        }
+
         // The harmless mistake: a smelt with nothing chosen hints so and sends nothing.
         [Fact]
         public void ASmeltWithNothingChosenHintsAndSendsNothing()
