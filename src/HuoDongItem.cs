@@ -333,6 +333,7 @@ public class HuoDongItem : MonoBehaviour
         else if (ID == 103)
         {
             this.beginTimeList.Clear();
+            this.gongnengKaiQiID = GongNengIDs.XueSeChengBao;
             ListView<BloodCastleInfoVO> dataList = ConfigVO<BloodCastleInfoVO>.Instance.GetDataList();
             // Without config data, the method returns before the click handler, the hint dot and
             // the coroutine are set up.
@@ -392,8 +393,9 @@ public class HuoDongItem : MonoBehaviour
                 };
             }
             // Reached only when opened. beginTimeList stays empty and PrepareTime stays 0, so the
-            // tick loop writes LeftTime + TipsStr instead.
-            this.Info.text = Localization.Get("STR_BUXIANSHI7222");
+            // tick loop writes LeftTime + TipsStr, which holds the same text.
+            this.LeftTime = Localization.Get("STR_BUXIANSHI7222");
+            this.Info.text = this.LeftTime;
         }
         else if (ID == 200)
         {
@@ -524,10 +526,10 @@ public class HuoDongItem : MonoBehaviour
                 }
                 if (state == -2)
                 {
-                    // After today's run, the next war is the larger of the later and earlier days
-                    // found. A day at or before today wraps around the week: day 2 seen from day 5
-                    // is (2 - 5 + 7) * 86400 = 3 days ahead.
-                    int targetDay = Math.Max(prevDay, nextDay);
+                    // After today's run with no later war day this week, the next war is the
+                    // week's first war day. A day at or before today wraps around the week: day 2
+                    // seen from day 5 is (2 - 5 + 7) * 86400 = 3 days ahead.
+                    int targetDay = Global.SafeConvertToInt32(weekPoints[0]);
                     if (targetDay > today)
                     {
                         int offset = (targetDay - today) * 3600 * 24;
