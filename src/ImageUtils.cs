@@ -71,7 +71,7 @@ public class ImageUtils
         if (datas[0] != 0xFF ||
             datas[1] != 0xD8 ||
             datas[2] != 0xFF ||
-            datas[3] != 0xE0)
+            datas[3] < 0xC0)
         {
             return false;
         }
