@@ -76,13 +76,15 @@ public class InfoLabelListConrtoller : MonoBehaviour
         }
 
         // Tweens are added disabled and only run once RefreshListPos plays them.
-        TweenAlpha go_TweenAlpha = go.GetComponent<TweenAlpha>() ?? go.AddComponent<TweenAlpha>();
+        TweenAlpha go_TweenAlpha = go.GetComponent<TweenAlpha>();
+        if ( null == go_TweenAlpha ) go_TweenAlpha = go.AddComponent<TweenAlpha>();
         go_TweenAlpha.enabled = false;
         go_TweenAlpha.from = 0.0f;
         go_TweenAlpha.to = 1.0f;
         go_TweenAlpha.duration = this.FPlaySpeed;
 
-        TweenPosition go_TweenPosition = go.GetComponent<TweenPosition>() ?? go.AddComponent<TweenPosition>();
+        TweenPosition go_TweenPosition = go.GetComponent<TweenPosition>();
+        if ( null == go_TweenPosition ) go_TweenPosition = go.AddComponent<TweenPosition>();
         go_TweenPosition.enabled = false;
         if ( null != this.VOriginPos )
         {
