@@ -48,10 +48,13 @@ public class ItemInfoManager : MonoBehaviour
 
             // When the point is behind the camera and the label is valid, it is parked off-screen
             // at (2000, -2000) and flagged invalid.
-            if (Vector3.Dot(delta, AldaRix.GameEngine.Logic.Global.MainCamera.transform.forward) < 0 && label.isUpdateValid)
+            if (Vector3.Dot(delta, AldaRix.GameEngine.Logic.Global.MainCamera.transform.forward) < 0)
             {
-                label.isUpdateValid = false;
-                label.cachedTransform.localPosition = new Vector3(2000, -2000, 0);
+                if (label.isUpdateValid)
+                {
+                    label.isUpdateValid = false;
+                    label.cachedTransform.localPosition = new Vector3(2000, -2000, 0);
+                }
                 return;
             }
 
