@@ -447,7 +447,7 @@ public class JingJiChangAwardLogic : SelroRel
             }
             else
             {
-                time = (long)(today22_00.AddDays(1) - curTime).TotalSeconds;
+                time = isToday22_00 ? 0 : (long)(today22_00.AddDays(1) - curTime).TotalSeconds;
 
                 isToday22_00 = false;
             }
