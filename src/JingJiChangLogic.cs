@@ -266,12 +266,15 @@ public class JingJiChangLogic : SelroRel
         }
 
         base.Close();
-        // This assumes Items_Model3D was filled in InitializeComponent.
-        ClearModel3D(0);
-        ClearModel3D(1);
-        ClearModel3D(2);
-        ClearModel3D(3);
-        ClearModel3D(4);
+        // Items_Model3D is filled in InitializeComponent, so it is null when the UI failed to load.
+        if (Items_Model3D != null)
+        {
+            ClearModel3D(0);
+            ClearModel3D(1);
+            ClearModel3D(2);
+            ClearModel3D(3);
+            ClearModel3D(4);
+        }
     }
 
     /// <summary>
