@@ -81,13 +81,17 @@ public class JingLianShuXingVO : TableVO
 			{
 				JingLianShuXingVO vo = enumrator.Current.Value;
 				// Example: "1,0,0,0,0.5;2,0,0,0,1.2" gives {1: 0.5, 2: 1.2}. A group with fewer
-				// than five values makes sub[4] throw.
+				// than five values is skipped.
 				string[] arr = vo.JinBiShuXing.Split(';');
 				if (arr != null)
 				{
 					for (int i = 0; i < arr.Length; i++)
 					{
 						string[] sub = arr[i].Split(',');
+						if (sub.Length < 5)
+						{
+							continue;
+						}
 						long propID = 0L;
 						double ratevalue = 0;
 						long.TryParse(sub[0],out propID);
