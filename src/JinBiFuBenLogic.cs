@@ -111,9 +111,7 @@ public class JinBiFuBenLogic : ActivityShowUIBaseLogic
         }
 
         FuBenVO vo = FuBenVO.GetFuBenVOById(m_CurVO.HuoDongMap);
-        // vo is dereferenced here before the null test below, so that test does not guard this
-        // line.
-        int fubenTimes = vo.EnterNumber - GetEnterTime(vo.ID);
+        int fubenTimes = vo != null ? vo.EnterNumber - GetEnterTime(vo.ID) : 0;
         // The sweep count counts base entries only, not VIP extra entries: with EnterNumber 2 and
         // 1 used, one run is swept.
         if (Global.Data.roleData.RoleCommonUseIntPamams[28] > 0 && vo != null)

@@ -93,9 +93,13 @@ public class JingYanFuBenLogic : ActivityShowUIBaseLogic
             return;
         }
 
-        // Unlike the gold panel there is no null test on m_CurVO before this use.
+        // As on the gold panel, m_CurVO is tested for null before this use.
+        if (m_CurVO == null)
+        {
+            return;
+        }
         FuBenVO vo = FuBenVO.GetFuBenVOById(m_CurVO.HuoDongMap);
-        int fubenTimes = vo.EnterNumber - JingYanFuBenLogic.GetEnterTime(vo.ID);
+        int fubenTimes = vo != null ? vo.EnterNumber - JingYanFuBenLogic.GetEnterTime(vo.ID) : 0;
 
         // The sweep count counts base entries only: EnterNumber 3 with 1 used sweeps 2 runs.
         if (Global.Data.roleData.RoleCommonUseIntPamams[28] > 0 && vo != null)
