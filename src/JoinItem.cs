@@ -121,8 +121,8 @@ public class JoinItem : MonoBehaviour {
                         }
                         else
                         {
-                            contentLb1.text = string.Format(targetTexts[0], taskData.DoingTaskVal2 <= int.Parse(taskVO.SelfTarget.Split(',')[1]) ? taskData.DoingTaskVal2 : int.Parse(taskVO.SelfTarget.Split(',')[1]));
-                            contentLb2.text = string.Format(targetTexts[1], taskData.DoingTaskVal1 <= int.Parse(taskVO.HelpTarget.Split(',')[1]) ? taskData.DoingTaskVal1 : int.Parse(taskVO.HelpTarget.Split(',')[1]));
+                            contentLb1.text = string.Format(targetTexts[0], taskData.DoingTaskVal2 <= int.Parse(taskVO.HelpTarget.Split(',')[1]) ? taskData.DoingTaskVal2 : int.Parse(taskVO.HelpTarget.Split(',')[1]));
+                            contentLb2.text = string.Format(targetTexts[1], taskData.DoingTaskVal1 <= int.Parse(taskVO.SelfTarget.Split(',')[1]) ? taskData.DoingTaskVal1 : int.Parse(taskVO.SelfTarget.Split(',')[1]));
                         }
                     } 
                 }
