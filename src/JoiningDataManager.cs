@@ -363,8 +363,7 @@ public class JoiningDataManager
                 continue;
             }
             // Every name is parsed back into the enum, so each value is checked through
-            // IsFuBenJoining, including types that fall into its default branch and only log an
-            // error.
+            // IsFuBenJoining.
             curJoiningType = (JoinItemType)Enum.Parse(typeof(JoinItemType), names[i]);
             if (curJoiningType == JoinItemType.None)
             {
@@ -416,6 +415,11 @@ public class JoiningDataManager
                     return true;
                 }
                 return false;
+            case JoinItemType.FightTeamArena:
+            case JoinItemType.HuanYingSiYuan:
+                hint = Localization.Get(joinType == JoinItemType.FightTeamArena ? "STR_ZHANMENGJINGJICHANG342" : "STR_HUANYINGSIYUANHUODONG255");
+                ListView<JoinItemData> joinList;
+                return mDatas.TryGetValue((int)joinType, out joinList) && joinList != null && joinList.Count > 0;
             default:
                 Debug.LogError("未收录的活动类型：" + joinType);
                 return false;
