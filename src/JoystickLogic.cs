@@ -419,13 +419,13 @@ public class JoystickLogic : SelroRel
 
             double B = Math.Abs(angle);
 
-            // Each index covers 10°. For example, an angle of -25 gives B = 2, then 36-2 = 34,
-            // then 35 after the shift.
+            // Each index covers 10°. For example, an angle of -25 gives 2, then 35-2 = 33,
+            // then 34 after the shift.
             direction = (int)(B / 10);
 
-            // An angle of exactly 0 with a negative sign gives 36 here, which the modulo below
-            // turns into 1.
-            direction = angle > 0 ? direction : 36 - direction;
+            // Negative angles count down from 35, so the sectors on either side of 0 get
+            // different indices.
+            direction = angle >= 0 ? direction : 35 - direction;
 
             //换位
             if (direction >= 0)
