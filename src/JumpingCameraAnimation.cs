@@ -81,6 +81,7 @@ public class JumpingCameraAnimation : MonoBehaviour
 
     void OnDisable()
     {
+        if (!m_isStartAnimation) return;
         m_isStartAnimation = false;
         m_elapsed = 0f;
         SetCameraPositionByDistanceToTarget(m_originalDistanceToTarget, m_targetToCameraDirWhenStart);
