@@ -213,7 +213,7 @@ public class KuaFuActivityUILogic : SelroRel
             var vo = vos.Current.Value;
             E_UIWindows_Type winType = (E_UIWindows_Type)vo.MeiJu;
             // Teams with no case in CreateItem return null and get no row. The child GameObject
-            // they add to the grid stays there anyway.
+            // added for them is destroyed in CreateItem.
             ActivityItemBase item = CreateItem(m_RightGrid, vo);
             if (item != null)
             {
@@ -353,6 +353,7 @@ public class KuaFuActivityUILogic : SelroRel
             item.SetData(vo);
             return item;
         }
+        NGUITools.Destroy(go);
         return null;
     }
 
