@@ -437,7 +437,7 @@ public class KuaFuJingJiChangLogic : SelroRel
         //挑战者数量大于10时
         if (challengerCount > MAX_SHOW_PER_PAGE * 2)
         {
-            if (curPageType >= PageType.Right)
+            if (curPageType >= PageType.Right || (curPageType == PageType.Cur && myIdx < MAX_SHOW_PER_PAGE))
             {
                 return false;
             }
