@@ -146,13 +146,14 @@ public class KuaFuZhanReportLogic : SelroRel
         }
 
         index = 0;
-        // Reused children hidden by an earlier shorter list are not set active again here.
+        // Reused children hidden by an earlier shorter list are set active again here.
         for (; index < length; index++)
         {
             GameObject obj = null;
             if (index < num)//复用
             {
                 obj = m_ReportTopGrid.transform.GetChild(index).gameObject;
+                obj.SetActive(true);
             }
             else//新加
             {
@@ -171,8 +172,8 @@ public class KuaFuZhanReportLogic : SelroRel
                 UILabel m_ReportContentItemCut = GetLabel(n_ReportContentItemCut, obj);
                 UILabel m_ReportContentItemGet = GetLabel(n_ReportContentItemGet, obj);
                 UILabel m_ReportContentItemGetValue = GetLabel(n_ReportContentItemGetValue, obj);
-                // This label is looked up with the get-value name, not the item-name name.
-                UILabel m_ReportContentItemName = GetLabel(n_ReportContentItemGetValue, obj);
+                // This label is looked up with the item-name name.
+                UILabel m_ReportContentItemName = GetLabel(n_ReportContentItemName, obj);
                 UILabel m_ReportContentItemResult = GetLabel(n_ReportContentItemResult, obj);
                 UILabel m_ReportContentItemShow = GetLabel(n_ReportContentItemShow, obj);
                 m_ReportContentItemCutValue.text = pcData.scoreChange.ToString();
