@@ -59,7 +59,7 @@ public class LeaderDeco : MonoBehaviour
             }
             else
             {
-                gameObject.SetActive(false);
+                transform.localScale = Vector3.zero;
                 return;
             }
         }
