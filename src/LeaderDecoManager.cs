@@ -58,6 +58,7 @@ public class LeaderDecoManager
         }
         else
         {
+            LeaderDeco.LockedSpriteID = mLockedSpriteId;
             m_CurLockVo = FuBenScheduleVO.GetFuBenScheduleVOByFuBenID(Global.Data.roleData.MapCode, m_WaveNum);
             m_WaveNumMax = FuBenScheduleVO.GetMaxWaveNumByID(Global.Data.roleData.MapCode);
             if (m_CurLockVo != null)
