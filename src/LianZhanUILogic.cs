@@ -90,10 +90,10 @@ public class LianZhanUILogic : SelroRel
             }
             else
             {
-                IntervalSecond -= 1f * Time.deltaTime;
-                // The bar drops at 1/remaining-seconds per second, so it reaches empty at about
+                // The bar drops at value/remaining-seconds per second, so it reaches empty at about
                 // the same moment IntervalSecond reaches zero.
-                m_TimeBar.value = m_TimeBar.value - (1f / IntervalSecond) * Time.deltaTime;
+                m_TimeBar.value = m_TimeBar.value - (m_TimeBar.value / IntervalSecond) * Time.deltaTime;
+                IntervalSecond -= 1f * Time.deltaTime;
                 // When the countdown runs out, the panel closes itself.
                 if (IntervalSecond <= 0)
                 {
