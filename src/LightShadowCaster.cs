@@ -27,7 +27,12 @@ public class LightShadowCaster : MonoBehaviour
             return;
         }
         mMainCamTrans = mMainCam.transform;
-        mMainLightTrans = GameObject.FindGameObjectWithTag("MainLight").transform;
+        GameObject mainLight = GameObject.FindGameObjectWithTag("MainLight");
+        if (!mainLight)
+        {
+            return;
+        }
+        mMainLightTrans = mainLight.transform;
 
         GameObject go = new GameObject("Shadow Caster");
         mCasterTrans = go.transform;
@@ -58,6 +63,7 @@ public class LightShadowCaster : MonoBehaviour
         mLightCam = go.AddComponent<Camera>();
         // White clear means areas with no sprite rendered read as far depth, so they receive no
         // shadow.
+        mLightCam.clearFlags = CameraClearFlags.SolidColor;
         mLightCam.backgroundColor = Color.white;
         mLightCam.orthographic = true;
         mLightCam.targetTexture = mRenderTexture;
@@ -203,6 +209,10 @@ public class LightShadowCaster : MonoBehaviour
         if (mProjectorMaterial)
         {
             Destroy(mProjectorMaterial);
+        }
+        if (mCasterTrans)
+        {
+            Destroy(mCasterTrans.gameObject);
         }
     }
 }
