@@ -289,7 +289,11 @@ public class LingYuManager : IDisposable
         // with the upgrade without asking the server for the list again.
         if (LingyuServerData != null && w_Data.ErrorCode == 1)
         {
-            LingyuServerData.lingyus.Find(P => P.ID == w_Data.LingYuID).Level += 1;
+            var wServerItem = LingyuServerData.lingyus.Find(P => P.ID == w_Data.LingYuID);
+            if (wServerItem != null)
+            {
+                wServerItem.Level += 1;
+            }
         }
         var curPanel = GameUIFrameLogic.GetInstance().GetUIInstanceByType(UIEngine.E_UIWindows_Type.E_UIWindow_LingYu) as LingYuUILogic;
         if (curPanel != null && curPanel.isOpen())
