@@ -247,10 +247,9 @@ public class LostTowerResultUILogic : SelroRel
 			}
 		}
 		
-		// Leaving is offered when there is no next floor (DownCopyID below zero) or the floor was
-		// lost. A DownCopyID of exactly zero with a win still counts as going on, even though the
-		// result texture is hidden in that case. If mfubenVO is null, only a loss allows leaving.
-		mCanLeave = (mfubenVO!=null && mfubenVO.DownCopyID < 0) || !Victory;
+		// Leaving is offered when there is no next floor (DownCopyID zero or below) or the floor was
+		// lost. If mfubenVO is null, only a loss allows leaving.
+		mCanLeave = (mfubenVO!=null && mfubenVO.DownCopyID <= 0) || !Victory;
 
 		if(mCanLeave)
 		{
