@@ -78,8 +78,8 @@ public class LuckyWheel : IDrawReward
         int accDistance = Mathf.FloorToInt(initSpeed*accTime + acc*accTime*accTime/2f);
         int decDistance = Mathf.FloorToInt(mDec*decTime*decTime/2f);
         // Pads travel to at least one full lap plus the remainder to a lap boundary, then adds
-        // endIdx slots; e.g. 8 items (80), acc 75, dec 60, endIdx 5: 80+80-60+50 = 150.
-        int uniformDistance = totalWeight + totalWeight - ((accDistance + decDistance)%totalWeight) + endIdx*ITEM_WEIGHT;
+        // the slots from startIdx to endIdx; e.g. 8 items (80), acc 75, dec 60, startIdx 0, endIdx 5: 80+80-60+50 = 150.
+        int uniformDistance = totalWeight + totalWeight - ((accDistance + decDistance)%totalWeight) + (endIdx - startIdx)*ITEM_WEIGHT;
 
         //滚轮匀速运动时间
         uniformTime = (uniformDistance)/maxSpeed + accTime;
