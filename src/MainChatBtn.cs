@@ -36,12 +36,20 @@ public class MainChatBtn : MonoBehaviour {
             ChatVioceBtnLabel.text = Localization.Get("STR_SHI1487");
         }
         // Pressing only resets the hold timer; Update starts recording once the hold passes
-        // LongPressTime. Releasing goes straight to the channel checks with state false.
+        // LongPressTime. Releasing after a long press goes to the channel checks with state false;
+        // a quick release only closes the speaking indicator a drag may have opened.
         UIEventListener.Get(ChatBtn.gameObject).onPress = delegate(GameObject g,bool state) {
             isPress = state;
             if (!state)
             {
-                OnPressBtnChatBtn(g, state);
+                if (isLongPress)
+                {
+                    OnPressBtnChatBtn(g, state);
+                }
+                else
+                {
+                    SpeakeringObjUILogic.SetSpeakeringObjState(false);
+                }
             }
             else
             {
