@@ -128,6 +128,12 @@ public class MatchFightUILogic : SelroRel
     //在grid里添加玩家头像的方法（左右双方）
     private void AddPlayer(List<LeagueArenaMatchingRes> list, UIGrid grid)
     {
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            GameObject child = grid.transform.GetChild(i).gameObject;
+            if (child != m_Head)
+                NGUITools.Destroy(child);
+        }
         for (int i = 0; i < list.Count; i++)
         {
             GameObject go = NGUITools.AddChild(grid.gameObject, m_Head);
