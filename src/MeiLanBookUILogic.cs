@@ -330,6 +330,10 @@ public class MeiLanBookUILogic : SelroRel
           if (maxFuWenID % BASE_NUM % (EVERY_BOOK_FUWEN_NUM * EVERY_BOOK_FUWEN_NUM) == 0)//开启下一阶
           {
               int page = maxFuWenID / BASE_NUM;
+              if (page >= MAX_LEVEL)//已满级
+              {
+                  return maxFuWenID;
+              }
               return (page + 1) * BASE_NUM + 1;
           }
 
@@ -618,9 +622,9 @@ public class MeiLanBookUILogic : SelroRel
 
           if (IsInCurBook(bookID))//当前内
           {
-              // The left column shows the highest active rune. The gain is measured against the
+              // The left column shows this book's highest active rune. The gain is measured against the
               // rune that would be activated next.
-              displayID = Global.Data.roleData.MeiLanFuWenId; //已激活符文的最大id
+              displayID = curBookFuWenID; //当前书开放的符文id
               willActiveAttrDict = meiLanDict[willActiveBookFuWenID].ParseAttr("AddShuXing");//将要激活的符文信息
               isShowFuWenDiffInfo = true;
           }

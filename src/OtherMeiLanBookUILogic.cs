@@ -165,6 +165,10 @@ public class OtherMeiLanBookUILogic : MeiLanBookUILogic, OtherRoleBase
             if (fuWenID % 100 % 36 == 0)
             {
                 int bookID = fuWenID / 100;
+                if (bookID >= MAX_LEVEL)
+                {
+                    return fuWenID;
+                }
                 return (bookID + 1) * 100 + 1;
             }
 
@@ -207,9 +211,7 @@ public class OtherMeiLanBookUILogic : MeiLanBookUILogic, OtherRoleBase
             // Other books show their stored values with no add indicators.
             if (IsInCurBook(bookID))
             {
-                checkFuwenID = Super.GData.OtherRoleData.MeiLanFuWenId;
-                // This indexer throws if the next id is missing from MeiLan.xml, for example after
-                // the last rune.
+                // This indexer throws if the next id is missing from MeiLan.xml.
                 willActiveShuXing = meiLanDict[willActiveFuWenID].ParseAttr("AddShuXing");
                 isCurBook = true;
             }

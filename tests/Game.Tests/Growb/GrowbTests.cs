@@ -186,6 +186,28 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_HolyShield, false);
         }
 
+        // The rune book opens on the book that owns the next rune: with book 101's six runes active (MeiLanFuWenId 106),
+        // book 102, none of whose runes is active, shows no attack and the gain of its rune 107 (Attack 1,
+        // Config/XingZuo/MeiLan.xml), not book 101's last rune.
+        [Fact]
+        public void TheRuneBookShowsTheAttributesOfTheBookOwningTheNextRune()
+        {
+            m_Servers.EnterWorld();
+            int active = Global.Data.roleData.MeiLanFuWenId;
+            Global.Data.roleData.MeiLanFuWenId = 106;
+            try
+            {
+                SelroRel book = Open<SelroRel>(E_UIWindows_Type.E_UIWindows_MeiLanZhiShu);
+                Assert.Equal("0", Text(book, "info2/Grid/Attack/value"));
+                Assert.Equal("1", Text(book, "info2/Grid/Attack/add/value"));
+            }
+            finally
+            {
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_MeiLanZhiShu, false);
+                Global.Data.roleData.MeiLanFuWenId = active;
+            }
+        }
+
         [Fact]
         public void TheArtifactOpensFromItsJumpAndAStepCountsTowardsItsLevel()
         {
