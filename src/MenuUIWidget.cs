@@ -50,8 +50,8 @@ public class MenuUIWidget : MonoBehaviour
             handler.Invoke(item.key);
         }
 
-        // Close also invokes the handler with -1, so after a pick the handler gets the item key
-        // first and then -1.
+        // The handler is cleared first so that Close does not also report -1 after a pick.
+        handler = null;
         Close();
     }
 
