@@ -703,6 +703,10 @@ public abstract class MoBaiLogic : SelroRel
         Server.Data.AdmireMoneyType admireMoneyType = this._currentSelectMoneyType;
 
         AdmireAdwardInfo selectAdmireInfo = this.GetAdmireAdwardInfo((int)admireMoneyType);
+        if (selectAdmireInfo == null)
+        {
+            return;
+        }
 
         if (admireMoneyType == Server.Data.AdmireMoneyType.BindMoney)
         {
@@ -710,8 +714,8 @@ public abstract class MoBaiLogic : SelroRel
             if (Global.Data != null && Global.Data.roleData != null)
                 totalMoney = Global.Data.roleData.Money1;
 
-            // selectAdmireInfo is dereferenced without a null check. This relies on the server
-            // sending an award entry for the selected currency.
+            // selectAdmireInfo is non-null here, because a missing award entry for the selected
+            // currency returns above.
             if (totalMoney < selectAdmireInfo.NeedMoneyNum)
             {
                 Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi);
