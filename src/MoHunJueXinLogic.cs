@@ -796,9 +796,9 @@ public class MoHunJueXinLogic : SelroRel
             data = new MoHunData();
         }
 
-        // The full rebuild runs only when the level changes. A same-level update only replaces
-        // fireData and reaches RefreshDynamicUI, so the progress bar and lit markers are left as
-        // they are.
+        // The power and role property update runs only when the level changes. A same-level
+        // update replaces fireData and refreshes the static UI, so the progress bar follows the
+        // latest points spent.
         if (logicData.MoHunLevel != data.CurLevel)
         {
             Global.Data.roleData.MoHunFireProperty = new MohunProperty()
@@ -815,6 +815,11 @@ public class MoHunJueXinLogic : SelroRel
                 PlayZone.GetInstance().scene.ServerChangeCode(null);
                 isFirst = false;
             }
+            // Before the window's UI has loaded there are no labels to refresh.
+            if (!isUILoadFinish)
+            {
+                return;
+            }
             // CurLevel must be set before setZhanDouLi and RefreshStaticUI, because both read
             // data.CurLevel. fireData must also be set first, since RefreshStaticUI reads
             // TotalQiFuCost from it.
@@ -828,6 +833,11 @@ public class MoHunJueXinLogic : SelroRel
         else
         {
             data.fireData = logicData;
+            if (!isUILoadFinish)
+            {
+                return;
+            }
+            RefreshStaticUI();
         }
 
         // This runs on every update, so the cost and VIP text reflect the latest VipSaleFireCount
