@@ -538,7 +538,8 @@ public class MoJianShiGuiLai : SelroRel
 			if (idList.Contains(idx))
 			{
 				GoodsIcon gi = enumerator.Current.Value;
-				MActivityRoleAchievement data = MoJianShiActivityData[enumerator.Current.Key];
+				MActivityRoleAchievement data = null;
+				MoJianShiActivityData.TryGetValue(enumerator.Current.Key, out data);
 
 				if(data != null)
 				RefreshGoodsIconState(gi, data);
