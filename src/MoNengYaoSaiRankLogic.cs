@@ -116,6 +116,10 @@ public class MoNengYaoSaiRankLogic : SelroRel {
         {
             data = new MoNengRankData();
         }
+        if (data.rankItemList == null)
+        {
+            data.rankItemList = new List<AngelTempleRankMini>();
+        }
         rankItemList = new List<MoNengRankItem>();
         curId = 0;
     }
