@@ -50,9 +50,12 @@ public class ModelFadeInCtrl : MonoBehaviour
         // Restores any materials left mid-fade before the old instances are destroyed, so nothing
         // stays half transparent.
         OnFadingCoroutineStopped();
-        for (int i = 0; i < allMaterialInstances.Count; i++)
+        if (obj != _Target)
         {
-            NGUITools.Destroy(allMaterialInstances[i]);
+            for (int i = 0; i < allMaterialInstances.Count; i++)
+            {
+                NGUITools.Destroy(allMaterialInstances[i]);
+            }
         }
         allMaterialInstances.Clear();
         _Target = obj;
@@ -130,9 +133,21 @@ public class ModelFadeInCtrl : MonoBehaviour
             for (int i = 0; i < fadingMaterials.Count; i++)
             {
                 FadingMaterial fm = fadingMaterials[i];
-                // Only the "_Alpha" property is driven per frame; the colour alpha set in
-                // InitFadingMaterials is put back only when the fade stops.
+                // The "_Alpha" property and the colour alpha set in InitFadingMaterials are both
+                // driven per frame.
                 fm.mat.SetFloat("_Alpha", fadingAlpha);
+                if (fm.matType == 0)
+                {
+                    Color col = fm.mat.GetColor("_TintColor");
+                    col.a = fm.targetAlpha * fadingAlpha;
+                    fm.mat.SetColor("_TintColor", col);
+                }
+                else
+                {
+                    Color col = fm.mat.color;
+                    col.a = fm.targetAlpha * fadingAlpha;
+                    fm.mat.color = col;
+                }
             }
             yield return new WaitForEndOfFrame();
         }
