@@ -26,8 +26,8 @@ public class MonsterActionCtl
         CurrentSprite = sp;
         effCtl = new EffectControl(sp);
         tmAnimator = new TMAnimatorCtrl( sp.animator );
-        // Only these six states have handlers; entering Cast or any other unset slot makes a null
-        // call.
+        // Only these six states have handlers; a change to Cast or any other unset slot is
+        // ignored.
         actionArr = new ActionBase[13];
         actionArr[(int)ActionState.Idle] = new MonsterIdle(sp, this);
         actionArr[(int)ActionState.Move] = new MonsterMove(sp, this);
@@ -73,6 +73,11 @@ public class MonsterActionCtl
         // After Death has been left once, no further change happens, so the monster stays in the
         // state it went to from Death.
         if (PreviousState == ActionState.Death)
+        {
+            return;
+        }
+
+        if (state != ActionState.None && actionArr[(int)state] == null)
         {
             return;
         }
