@@ -388,7 +388,7 @@ public class MonsterInfoManager : MonoBehaviour
     public void ShowJunQiInfo(JunQiSprite sprite)
     {
         // Battle-flag entries are keyed by mData.JunQiID in mActiveHeadInfos and never expire by
-        // time. The head info and the name label come from the pet pools.
+        // time. The head info and the name label come from the monster pools.
         if (null == sprite.The3DGameObject)
         {
             return;
@@ -405,7 +405,7 @@ public class MonsterInfoManager : MonoBehaviour
 
             if (null == info.nameLabel)
             {
-                info.nameLabel = GetPetAvaliableLabel();
+                info.nameLabel = GetAvaliableNameLabel(info.monsterID);
                 if (info.nameLabel)
                 {
                     info.nameLabel.text = info.PetName;
@@ -418,8 +418,9 @@ public class MonsterInfoManager : MonoBehaviour
             return;
         }
 
-        info = this.GetPetHeadInfo();
-        info.nameLabel = GetPetAvaliableLabel();
+        info = this.GetMonsterHeadInfo();
+        info.monsterID = sprite.mData.JunQiID;
+        info.nameLabel = GetAvaliableNameLabel(info.monsterID);
         if (info.nameLabel != null)
         {
             info.nameLabel.transform.name = "JunQiName" + sprite.mData.JunQiLevel;
@@ -552,8 +553,8 @@ public class MonsterInfoManager : MonoBehaviour
         if (Global.Data.RoleID == sprite.MasterSprite.RoleID)
         {
             LeaderPet.PetName = sprite.Name;
-            // The label is enabled here even when EnableLeaderPetHUD is off. LateUpdate still
-            // positions LeaderPet every frame regardless of that flag.
+            // The label is enabled here even when EnableLeaderPetHUD is off. LateUpdate parks
+            // LeaderPet every frame while that flag is off.
             LeaderPet.nameLabel.text = sprite.Name;
             LeaderPet.anchor = sprite.RootObject.transform;
             LeaderPet.nameLabel.enabled = true;
@@ -1382,13 +1383,13 @@ public class MonsterInfoManager : MonoBehaviour
         #region 队长头顶宠物名字
         if (null != LeaderPet)
         {
-            if (null != LeaderPet.anchor)
+            if (null != LeaderPet.anchor && mEnableLeaderPetHUD)
             {
                 LeaderPet.UpdatePosition();
             }
             else
             {
-                // Kept parked every frame while no pet is attached.
+                // Kept parked every frame while no pet is attached or the HUD is switched off.
                 LeaderPet.nameLabel.enabled = false;
                 LeaderPet.nameLabel.gameObject.transform.localPosition = MonsterHeadInfo.InitPosVector3;
             }
