@@ -114,7 +114,7 @@ public class MonsterCGConfig
                             mAnimation[startAnim].speed = birthSpeed;
                             // Cross-fading 0.2 s before the birth clip ends avoids a pause; with
                             // no birth animation the end time stays 0 and state 1 passes at once.
-                            mStartAnimEndTime = Time.time + mAnimation[startAnim].length - 0.2f;
+                            mStartAnimEndTime = Time.time + mAnimation[startAnim].length / birthSpeed - 0.2f;
                         }
                         state = 1;
                     }
