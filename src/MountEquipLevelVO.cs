@@ -150,7 +150,8 @@ public class MountEquipLevelVO : TableVO
                                 {
                                     // Next and gain are only filled when both halves grow; if
                                     // either stays the same, both stay null.
-                                    if (nextMap != null && nextMap[id] > map[id] && nextMap[id + 1] > map[id + 1])
+                                    if (nextMap != null && nextMap.ContainsKey(id) && nextMap.ContainsKey(id + 1) && map.ContainsKey(id + 1)
+                                        && nextMap[id] > map[id] && nextMap[id + 1] > map[id + 1])
                                     {
                                         mountData.newAttr = TMTools.GetString(nextMap[id], "-", nextMap[id + 1]);
                                         // Gain per half, e.g. 120-180 moving to 150-210 gives
