@@ -216,10 +216,10 @@ public class MountExtraPropertyVO : TableVO
                                     continue;
                                 }
                             }
-                            // The dictionary is checked for id+1 before that id has been added, so
-                            // this normally finds nothing and the pair's second half is still
-                            // shown as its own row.
-                            if (dic.ContainsKey(id + 1))
+                            // Checks whether the next entry in the string is id+1, so the pair's
+                            // second half is skipped instead of shown as its own row.
+                            int nextId = 0;
+                            if (i + 1 < strArr.Length && strArr[i + 1] != null && int.TryParse(strArr[i + 1].Split(',')[0], out nextId) && nextId == id + 1)
                             {
                                 // The raw text is used instead of the parsed number, so the value
                                 // appears exactly as written in the table.
