@@ -808,9 +808,9 @@ public class MsgBoxUILogic : SelroRel
 
     private void RefreshShenGeJueXingCDDiaplay()
     {
-        // param is cast to bool, so for this style it must hold a bool. MaiWangJoin reuses param
-        // as text in OnUILoadFinish.
-        bool aIsShow = Style != null && Style.param != null && (bool)(Style.param);
+        // The CD part shows only when param holds true. MaiWangJoin uses param as text in
+        // OnUILoadFinish.
+        bool aIsShow = Style != null && Style.param is bool && (bool)(Style.param);
         NGUITools.SetActive(m_shenGeJueXingCDObj, aIsShow);
         if(aIsShow)
         {
