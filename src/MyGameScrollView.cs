@@ -277,8 +277,8 @@ public class MyGameScrollView : MonoBehaviour {
                     tabTransform[i].position = new Vector3(end.x, tabTransform[i].position.y, tabTransform[i].position.z);
                 }
             }
-            // Assumes m_TMScrolWiew is set; Update only calls this after checking it for null.
-            m_TMScrolWiew.panel.Refresh();
+            // InitShow can call this without a scroll view assigned, so it is checked here.
+            if (m_TMScrolWiew != null) { m_TMScrolWiew.panel.Refresh(); }
         }
     }
     /// <summary>
