@@ -178,7 +178,7 @@ public class NHUDBloodBar : ManualUpdateBehaviour
         mMeshRenderer = gameObject.SafeGetComponent<MeshRenderer>();
         mMeshFilter = gameObject.SafeGetComponent<MeshFilter>();
         
-        // Stays hidden until a panel, atlas and foreground sprite are all resolved in
+        // Stays hidden until a panel, atlas and both sprites are all resolved in
         // ManualUpdate.
         mMeshRenderer.enabled = false;
         
@@ -249,13 +249,14 @@ public class NHUDBloodBar : ManualUpdateBehaviour
             if(mUpdateSprite)
             {
                 mForegroundSpriteData = mAtlas.GetSprite(mForegroundSprite);
-                // The background sprite is not null-checked and is read below, so the background
-                // name must resolve whenever the foreground does.
+                // The background sprite is checked with the foreground below; the bar stays hidden
+                // unless both names resolve.
                 mBackgroundSpriteData = mAtlas.GetSprite(mBackgroundSprite);
                 mUpdateSprite = false;
             }
 
             if(mForegroundSpriteData==null ||
+               mBackgroundSpriteData==null ||
                !mAtlas.texture)
             {
                 mMeshRenderer.enabled = false;
