@@ -75,8 +75,8 @@ public class NHUDPanel : ManualUpdateBehaviour
         // If no UIPanel has a depth at or below this one, the queue stays at 3000.
         int queue = 3000;
         UIPanel uiPanel;
-        // Walks from the end of UIPanel.list, and each match overwrites queue, so the result comes
-        // from the lowest index that matches. Below the last panel the queue is its starting queue
+        // Walks from the end of UIPanel.list and stops at the first match, so the result comes
+        // from the highest index that matches. Below the last panel the queue is its starting queue
         // plus its draw calls plus 3. Otherwise it is the next panel's starting queue minus 2. For
         // example, a next panel starting at 3010 gives sprites 3008 and text 3009.
         for (int i = UIPanel.list.Count - 1; i >= 0; i--)
@@ -92,6 +92,7 @@ public class NHUDPanel : ManualUpdateBehaviour
                 {
                     queue = UIPanel.list[i + 1].startingRenderQueue - 2;
                 }
+                break;
             }
         }
 
