@@ -483,6 +483,7 @@ public class NPCInfoManager : ManualUpdateBehaviour
             PreloadSceneNPCInfo(npcId);
             if (mCachedNPCInfos.TryGetValue(npcId, out npcInfo))
             {
+                npcInfo.npcID = npcId;
                 SetNPCStateSprite(npcInfo, taskState, refresh);
             
             }
