@@ -120,7 +120,7 @@ public class NewBuffManager
                 BuffInfoVO buffInfoVO = BuffInfoVO.GetBuffInfoVO(buffData);
                 // A BuffIcon of -1 means no icon, so the icon box and the DeBuff window are
                 // skipped.
-                if (-1 != buffInfoVO.BuffIcon)
+                if (null != buffInfoVO && -1 != buffInfoVO.BuffIcon)
                 {
                     if (null != DBBufferBox._Instance)
                         DBBufferBox._Instance.RefreshData(buffData);
@@ -202,6 +202,11 @@ public class NewBuffManager
         }
 
         BuffInfoVO buffInfoVO = BuffInfoVO.GetBuffInfoVO(buffData);
+        if (null == buffInfoVO)
+        {
+            MUDebug.LogError("Table No Find :" + buffData.BuffID + ":" + buffData.BuffLevel);
+            return;
+        }
         
         if (buffInfoVO.flags.Contains("3"))
         {
@@ -872,7 +877,8 @@ public class NewBuffManager
         }
         else if (decroationVO.HangPos == 1)
         {
-            data.parent = sprite.The3DGameObject.transform;
+            if (sprite.The3DGameObject != null)
+                data.parent = sprite.The3DGameObject.transform;
         }
         else if (decroationVO.HangPos == 2)
         {
