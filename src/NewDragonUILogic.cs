@@ -805,19 +805,19 @@ public class NewDragonUILogic : SelroRel
             int costIndex = 0;
             if (curIndex == 1 && baoType == 0)
             {
-                costIndex = costMoney[0];
+                costIndex = GetCurCostMoney()[0];
             }
             else if (curIndex == 2 && baoType == 0)
             {
-                costIndex = costMoney[1];
+                costIndex = GetCurCostMoney()[1];
             }
             else if (curIndex == 1 && baoType == 1)
             {
-                costIndex = costMoney[2];
+                costIndex = GetCurCostMoney()[2];
             }
             else if (curIndex == 2 && baoType == 1)
             {
-                costIndex = costMoney[3];
+                costIndex = GetCurCostMoney()[3];
             }
 
             PlayAwardAnim();
@@ -857,7 +857,7 @@ public class NewDragonUILogic : SelroRel
                         StartCoroutine(DelayPlayAnim(), "NewDragonUILogic.DelayPlayAnim", false);
                         StartCoroutine(DelayResetAnim(), "NewDragonUILogic.DelayResetAnim", false);
                     }
-                }, null, MsgBoxUILogic.MsgBoxBtnType.IsTen, 122, (curIndex != 2) ? costMoney[2] : costMoney[3]);
+                }, null, MsgBoxUILogic.MsgBoxBtnType.IsTen, 122, (curIndex != 2) ? GetCurCostMoney()[2] : GetCurCostMoney()[3]);
             }
 
         };
@@ -1626,6 +1626,19 @@ public class NewDragonUILogic : SelroRel
         RefreshAwards(costShiPinMoney, shiPinZheKou, shiPinAwardGoodsIds);
     }
 
+    private int[] GetCurCostMoney()
+    {
+        if (baoZangType == BaoType.EquipItem)
+        {
+            return costDragonMoney;
+        }
+        if (baoZangType == BaoType.ShiPin)
+        {
+            return costShiPinMoney;
+        }
+        return costMoney;
+    }
+
     /// <summary>
     /// costMone uses the four-slot layout: [0] bound single, [1] bound ten, [2] premium single, [3]
     /// premium ten. zheKou[0] goes on the bound ten-draw button and zheKou[1] on the premium one.
@@ -2309,7 +2322,7 @@ public class NewDragonUILogic : SelroRel
         }
         else if (baoZangType == BaoType.ShiPin)
         {
-            if (Global.Data.roleData.Gold < costMoney[0] && OneTimeType != QiFuOneTimeType.Free && OneTimeType != QiFuOneTimeType.None
+            if (Global.Data.roleData.Gold < costShiPinMoney[0] && OneTimeType != QiFuOneTimeType.Free && OneTimeType != QiFuOneTimeType.None
                 && ShiPinFreeRemainTime > 0)
             {
                 Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedBindZuanShi);
@@ -2372,7 +2385,7 @@ public class NewDragonUILogic : SelroRel
         }
         else if (baoZangType == BaoType.ShiPin)
         {
-            if (Global.Data.roleData.Gold < costMoney[1])
+            if (Global.Data.roleData.Gold < costShiPinMoney[1])
             {
                 Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedBindZuanShi);
                 return;
@@ -2422,7 +2435,7 @@ public class NewDragonUILogic : SelroRel
             return;
         }
         #region GameEngine
-        if (Global.Data.roleData.DigMoney < costMoney[2])
+        if (Global.Data.roleData.DigMoney < GetCurCostMoney()[2])
         {
             string content = Localization.Get("STR_NINDANGQIANJULONGBI5691");
 
@@ -2472,7 +2485,7 @@ public class NewDragonUILogic : SelroRel
             curIndex = 1;
 
             PlayAnim();
-        }, null, MsgBoxUILogic.MsgBoxBtnType.IsTen, 122, costMoney[2]);
+        }, null, MsgBoxUILogic.MsgBoxBtnType.IsTen, 122, GetCurCostMoney()[2]);
         #endregion
     }
 
@@ -2489,7 +2502,7 @@ public class NewDragonUILogic : SelroRel
         }
 
         #region GameEngine
-        if (Global.Data.roleData.DigMoney < costMoney[3])
+        if (Global.Data.roleData.DigMoney < GetCurCostMoney()[3])
         {
             string content = Localization.Get("STR_NINDANGQIANJULONGBI5691");
             TMUITool.MessageBox(content, delegate (GameObject s1)
@@ -2536,7 +2549,7 @@ public class NewDragonUILogic : SelroRel
             //10连抽
             curIndex = 2;
             PlayAnim();
-        }, null, MsgBoxUILogic.MsgBoxBtnType.IsTen, 122, costMoney[3]);
+        }, null, MsgBoxUILogic.MsgBoxBtnType.IsTen, 122, GetCurCostMoney()[3]);
         #endregion
     }
 
