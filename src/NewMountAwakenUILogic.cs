@@ -915,7 +915,15 @@ public class NewMountAwakenUILogic : SelroRel
             // request, which makes holding an icon consume items one reply at a time.
             if (isPress && currPreIcon != null)
             {
-                currPreIcon.OnLongPress(null);
+                if (currPreIcon.OnLongPress != null)
+                {
+                    currPreIcon.OnLongPress(null);
+                }
+                else
+                {
+                    isPress = false;
+                    currPreIcon = null;
+                }
             }
         }
     }
