@@ -404,7 +404,7 @@ public sealed class NewMountManager : IDisposable
                        if (goodVO != null && qualityMultiple != null && goodVO.GoodsQuality < qualityMultiple.Length)
                            qualityScale = qualityMultiple[goodVO.GoodsQuality];
                        double setScale = 1;//套装系数
-                       if (goodVO != null && setMultiple != null && goodVO.SuitID > 0 && goodVO.SuitID < setMultiple.Length)
+                       if (goodVO != null && setMultiple != null && goodVO.SuitID > 0 && goodVO.SuitID <= setMultiple.Length)
                            setScale = setMultiple[goodVO.SuitID-1];
                        int ZhuiJia = (int)(qualification * qualityScale * setScale);
                        itemZhanLi += ZhuiJia;
