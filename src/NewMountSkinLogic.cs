@@ -631,11 +631,13 @@ public class NewMountSkinLogic : SelroRel
                                 moveSpeP = (int)(fMoveSpeP * 100);
                             }
                             // When the skin adds nothing beyond the base speed, the row is
-                            // skipped. timeObj is cleared so that the time row falls back to the
-                            // child named "time".
+                            // hidden and skipped.
                             if (val == moveSpeP)
                             {
-                                timeObj = null;
+                                if (dicIndex < itemCont)
+                                {
+                                    this.m_AttributeGrid.transform.GetChild(dicIndex).gameObject.SetActive(false);
+                                }
 								dicIndex++;
 								continue;
                             }
