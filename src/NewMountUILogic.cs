@@ -1710,6 +1710,14 @@ public class NewMountUILogic : SelroRel
 					}
 				}
 			}
+			if (state == TYPE_MOUNT_STATE.NOW_UPGRADE)
+			{
+				isEnoughUpGrade = true;
+			}
+			else
+			{
+				isEnoughUp = true;
+			}
 			int j = 0;
 			foreach (KeyValuePair<int, GoodsData> pair in needGoods)
 			{
@@ -1733,14 +1741,12 @@ public class NewMountUILogic : SelroRel
                     goodsIcon.NeedGoodsCount = gd.NeedCount;
 					if (state == TYPE_MOUNT_STATE.NOW_UPGRADE)
 					{
-						// Only the last goods entry decides whether there is enough, since each
-						// loop pass overwrites the flag. With more than one required item, an
-						// earlier shortage is hidden.
-						isEnoughUpGrade = gd.GCount >= gd.NeedCount;
+						// Every goods entry must be sufficient; any shortage clears the flag.
+						isEnoughUpGrade = isEnoughUpGrade && gd.GCount >= gd.NeedCount;
 					}
 					else
 					{
-						isEnoughUp = gd.GCount >= gd.NeedCount;
+						isEnoughUp = isEnoughUp && gd.GCount >= gd.NeedCount;
 					}
 					// The closure captures gd for this pass, so each icon opens the guide for its
 					// own item.
@@ -2801,12 +2807,12 @@ public class NewMountUILogic : SelroRel
         int levelOffset = (int)Global.Data.roleData.mountsDataV2.Level - (int)endLevel;
         if (levelOffset > 0)
         {
-            // Level-ups that arrive while a loop is still playing add to the pending loops. If
-            // fewer are pending than the offset says, circle is clamped down so the animation does
-            // not run past the real level.
+            // Level-ups that arrive while a loop is still playing raise the pending loops to the
+            // offset. If more are pending than the offset says, circle is clamped down so the
+            // animation does not run past the real level.
             if (circle < levelOffset)
             {
-                circle += levelOffset;
+                circle = levelOffset;
             }
             else if (circle == levelOffset)
             {
