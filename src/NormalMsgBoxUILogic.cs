@@ -161,6 +161,13 @@ public class NormalMsgBoxUILogic : SelroRel
         m_Cost = GetTable(n_Cost);
         m_BtnGrid = GetGrid(n_BtnGrid);
 
+        if (m_Context != null && !string.IsNullOrEmpty(message))
+            m_Context.text = message;
+        if (m_LabelOk != null && !string.IsNullOrEmpty(OKName))
+            m_LabelOk.text = OKName;
+        if (m_LabelCancel != null && !string.IsNullOrEmpty(CancelName))
+            m_LabelCancel.text = CancelName;
+
         m_CloseBtn.MouseLeftButtonUp = OnCloseBtnClick;
         m_BtnCancel.MouseLeftButtonUp = OnBtnCancelClick;
         m_BtnOk.MouseLeftButtonUp = OnBtnOkClick;
@@ -174,8 +181,8 @@ public class NormalMsgBoxUILogic : SelroRel
     }
 
     /// <summary>
-    /// Existing icons in the container are reused by position. A new icon is created only when the
-    /// container has no children at all.
+    /// Existing icons in the container are reused by position. A new icon is created when the
+    /// container has no child at that position.
     /// </summary>
     public void SetGoodsData(AldaRix.Common.ListView<GoodsData> listData)
     {
@@ -185,9 +192,9 @@ public class NormalMsgBoxUILogic : SelroRel
         {
             for (int i = 0; i < listData.Count; i++)
             {
-                if (m_GoodsContainer.transform.childCount > 0)
+                if (i < m_GoodsContainer.transform.childCount)
                 {
-                    // GetChild throws if the list has more items than the container has children.
+                    // Reuse the child at this position.
                     Transform trans = m_GoodsContainer.transform.GetChild(i);
                     if (trans != null)
                     {
