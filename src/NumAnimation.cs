@@ -80,6 +80,7 @@ public class NumAnimation : MonoBehaviour {
             tweenPosition.to = target;
             tweenPosition.duration = duration * (targetNum - curNum);
             tweenPosition.PlayForward();
+            return;
         }
         isAnim = false;
     }
@@ -87,11 +88,9 @@ public class NumAnimation : MonoBehaviour {
     {
         if (isAnim)
         {
-            // Values already queued are skipped, so repeated equal updates play once.
-            if (!nums.Contains(num))
-            {
-                nums.Add(num);
-            }
+            // Values already queued move to the end, so repeated equal updates play once.
+            nums.Remove(num);
+            nums.Add(num);
             return;
         }
         if (curNum == num && !forceUpdate)
