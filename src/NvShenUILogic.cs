@@ -208,7 +208,8 @@ public class NvShenUILogic : SelroRel
     private void OnLoadCompleted(object sender, DPSelectedItemEventArgs args)
     {
         RoleModal.Show = true;
-        StartCoroutine(DelayShowEnd(), "NvShenUILogic.DelayShowEnd", false);
+        if (nvShenType != 0)
+            StartCoroutine(DelayShowEnd(), "NvShenUILogic.DelayShowEnd", false);
     }
 
     private void Reset()
