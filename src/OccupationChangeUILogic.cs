@@ -507,6 +507,7 @@ public class OccupationChangeUILogic : SelroRel
 
     public void AddBak()
     {
+        CloseBak();
         m_BackTexture.mainTexture = UIManage.GetInstance().GetBlurUIBackground();
     }
 
