@@ -124,10 +124,10 @@ public  class OtherShenQiUILogic : ShenQiUILogic, OtherRoleBase
         {
             p_ProgressBarNum_Label.text = (value * 100) + "%";
         }
-        // Only the viewed role's occupation is checked for 0 to 3, while the occupation-4 branch
-        // reads the viewer's own role data. When no branch matches, neither attack row is shown or
+        // Only the viewed role's data is checked, including MjsOccupat for the occupation-4
+        // branch. When no branch matches, neither attack row is shown or
         // hidden here and keeps its previous state.
-        if (Super.GData.OtherRoleData.Occupation == 0 || Super.GData.OtherRoleData.Occupation == 2 || Global.Data.roleData.Occupation == 4 && Global.Data.roleData.MjsOccupat == 0)
+        if (Super.GData.OtherRoleData.Occupation == 0 || Super.GData.OtherRoleData.Occupation == 2 || Super.GData.OtherRoleData.Occupation == 4 && Super.GData.OtherRoleData.MjsOccupat == 0)
         {
             if (p_PhysxAttacK_Label != null)
             {
@@ -139,7 +139,7 @@ public  class OtherShenQiUILogic : ShenQiUILogic, OtherRoleBase
                 p_MagicAttacK_Label.transform.parent.gameObject.SetActive(false);
             }
         }
-        else if (Super.GData.OtherRoleData.Occupation == 1 || Super.GData.OtherRoleData.Occupation == 3 || Global.Data.roleData.Occupation == 4 && Global.Data.roleData.MjsOccupat == 1)
+        else if (Super.GData.OtherRoleData.Occupation == 1 || Super.GData.OtherRoleData.Occupation == 3 || Super.GData.OtherRoleData.Occupation == 4 && Super.GData.OtherRoleData.MjsOccupat == 1)
         {
             if (p_MagicAttacK_Label != null)
             {
@@ -185,14 +185,14 @@ public  class OtherShenQiUILogic : ShenQiUILogic, OtherRoleBase
         double shanghai03 = 0;
         double shanghai04 = 0;
         int key;
-        if (Super.GData.OtherRoleData.Occupation == 0 || Super.GData.OtherRoleData.Occupation == 2 || Global.Data.roleData.Occupation == 4 && Global.Data.roleData.MjsOccupat == 0)
+        if (Super.GData.OtherRoleData.Occupation == 0 || Super.GData.OtherRoleData.Occupation == 2 || Super.GData.OtherRoleData.Occupation == 4 && Super.GData.OtherRoleData.MjsOccupat == 0)
         {
             // A physical role counts a quarter of MaxAttack twice, half of it in total; the magic
             // branch does the same with MaxMAttack. The other attack type adds nothing.
             shanghai01 = CurShenQiData.Value.MaxAttack * 0.25f;
             shanghai03 = CurShenQiData.Value.MaxAttack * 0.25f;
         }
-        else if (Super.GData.OtherRoleData.Occupation == 1 || Super.GData.OtherRoleData.Occupation == 3 || Global.Data.roleData.Occupation == 4 && Global.Data.roleData.MjsOccupat == 1)
+        else if (Super.GData.OtherRoleData.Occupation == 1 || Super.GData.OtherRoleData.Occupation == 3 || Super.GData.OtherRoleData.Occupation == 4 && Super.GData.OtherRoleData.MjsOccupat == 1)
         {
             shanghai02 = CurShenQiData.Value.MaxMAttack * 0.25f;
             shanghai04 = CurShenQiData.Value.MaxMAttack * 0.25f;
