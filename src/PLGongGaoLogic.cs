@@ -218,10 +218,11 @@ public class PLGongGaoLogic : AldaRix.UIEngine.SelroRel
             MUDebug.Log("the item is " + noticeInfo.ToString());
             long startTime = 0L;
             long endTime = 0L;
-            // long.Parse throws on an empty or non-numeric time, which ends the loop and drops the
-            // remaining notices of this scene.
-            startTime = long.Parse(noticeInfo.start_time);
-            endTime = long.Parse(noticeInfo.end_time);
+            // A notice with an empty or non-numeric time is skipped.
+            if (!long.TryParse(noticeInfo.start_time, out startTime) || !long.TryParse(noticeInfo.end_time, out endTime))
+            {
+                continue;
+            }
 
             long ticks = GongGaoLogic.GetTimeStamp();
 
@@ -296,8 +297,9 @@ public class PLGongGaoLogic : AldaRix.UIEngine.SelroRel
         else if (mCurNotice.content_type == 0)
         {
             m_NetImage.gameObject.SetActive(false);
-            // The text rows are added under m_ContentList and are never removed here, so each text
-            // notice is added below the rows of the one before.
+            // The text rows of the previous notice are removed from m_ContentList before the new
+            // rows are added.
+            NGUITools.DestroyGameObjectChild(m_ContentList);
             List<GongGaoContentData> gongGaoTextList = GongGaoTabItem.ProcessXmlInfo(mCurNotice.msg_content);
             ShowTextContent(gongGaoTextList);
             // The UITable has to be repositioned after the rows are added, or new rows overlap at

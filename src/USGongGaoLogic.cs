@@ -289,10 +289,10 @@ public class GongGaoLogic : SelroRel
 
             long start = 0;
             long end = 0;
-            // start_time and end_time are Unix seconds compared against GetTimeStamp. long.Parse
-            // throws on an empty or non-numeric value, and that aborts the whole load.
-            start = long.Parse(item.start_time);
-            end = long.Parse(item.end_time);
+            // start_time and end_time are Unix seconds compared against GetTimeStamp. A notice
+            // with an empty or non-numeric time is skipped.
+            if (!long.TryParse(item.start_time, out start) || !long.TryParse(item.end_time, out end))
+                continue;
             long current = GetTimeStamp();
             // Keeps only notices whose window contains now. Both bounds are inclusive, so start ==
             // now and end == now are shown.
