@@ -468,6 +468,18 @@ public class PetBuZhenUI : SelroRel
                                 RalroTia.RalroTiaManager.Instance.PlaySound("HUD_Skill_Chuan", 1f);
                                 int bagIndex = this.curSelectData.BagIndex;
                                 AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(this.curSelectData.BagIndex != 0 ? 3 : 2, this.curSelectData.Id, this.curSelectData.GoodsID, 0, 4000, this.curSelectData.GCount, this.curSelectData.BagIndex);
+                                if (Global.Data.equipPet != null)
+                                {
+                                    List<GoodsData> list = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == s.petData.GoodsID && e1.Id != this.curSelectData.Id);
+                                    if (list != null && list.Count > 0)
+                                    {
+                                        for (int j = 0; j < list.Count; j++)
+                                        {
+                                            GoodsData goodsData2 = list[j];
+                                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(goodsData2.BagIndex != 0 ? 3 : 2, goodsData2.Id, goodsData2.GoodsID, 0, 4000, goodsData2.GCount, goodsData2.BagIndex);
+                                        }
+                                    }
+                                }
                                 AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(bagIndex != 0 ? 3 : 1, s.petData.Id, s.petData.GoodsID, (bagIndex != 0) ? 0 : 1, 5000, s.petData.GCount, bagIndex);
                                 this.ResetData();
                                 this.ClearAllSelectKuang(false);
