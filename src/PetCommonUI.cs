@@ -2978,8 +2978,8 @@ public class PetCommonUI : SelroRel
                     //伤害
                     curVarMax = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 10, 96, false);
                     nextVarMax = PetDataController.CalcuateNextPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 10, 96, false, true);
-                    curVarMin = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 9, 95, true);
-                    nextVarMin = PetDataController.CalcuateNextPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 9, 95, true, true);
+                    curVarMin = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 9, 96, true);
+                    nextVarMin = PetDataController.CalcuateNextPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 9, 96, true, true);
                     if (petVO.AttackType == 2 || petVO.AttackType == -1)
                     {
                         if (nextVarMax > 0)
@@ -3073,8 +3073,8 @@ public class PetCommonUI : SelroRel
 
                 if (petVO.AttackType == 2 || petVO.AttackType == -1)
                 {
-                    float curMinVar = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 10, 95, false);
-                    float curMaxVar = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 9, 95, true);
+                    float curMinVar = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 10, 96, false);
+                    float curMaxVar = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 9, 96, true);
 
                     petLevelDir.Add(Localization.Get("STR_MOFAGONGJI6216"), "[ffffff]" + (int)curMaxVar + "-" + (int)curMinVar + @"[-]");
                 }
@@ -3090,7 +3090,8 @@ public class PetCommonUI : SelroRel
                 }
                 if (petVO.DefenseType == 2 || petVO.DefenseType == -1)
                 {
-                    mcurPhDef = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 5, 98, true);
+                    mcurPhDef = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 5, 99, true);
+                    pcurPhDef = PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, 6, 99, false);
                     petLevelDir.Add(Localization.Get("STR_MOFAFANGYU6218"), "[ffffff]" + (int)mcurPhDef + "-" + (int)pcurPhDef + "[-]");
                 }
                 if (nowshowArr != null && nowshowArr.Count > 0)
@@ -3281,14 +3282,14 @@ public class PetCommonUI : SelroRel
                         {
                             proDir.Add(count++,
                                       new GradeUpData(2,
-                                          PetDataController.CalcuatePrePropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, itera.Current.Key) + "",
+                                          PetDataController.CalcuatePrePropertyNew(petData, oldVo, petVO, petTuPoVO, skillAddproperty, itera.Current.Key) + "",
                                           "[7AE47AFF]" + PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, itera.Current.Key) + "[-]", String.Format("[adbac8]{0}：[-]", vo.Name)));
                         }
                         else
                         {
                             proDir.Add(count++,
                                       new GradeUpData(2,
-                                          Global.CalcuateFloat(PetDataController.CalcuatePrePropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, itera.Current.Key) * 100) + "%",
+                                          Global.CalcuateFloat(PetDataController.CalcuatePrePropertyNew(petData, oldVo, petVO, petTuPoVO, skillAddproperty, itera.Current.Key) * 100) + "%",
                                           "[7AE47AFF]" + Global.CalcuateFloat(PetDataController.CalcuateCurrentPropertyNew(petData, petStarVO, petVO, petTuPoVO, skillAddproperty, itera.Current.Key) * 100) + "%[-]", String.Format("[adbac8]{0}：[-]", vo.Name)));
                         }
                     }
