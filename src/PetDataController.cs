@@ -532,6 +532,7 @@ public class PetDataController {
 			if (vo != null) {
 				int needJinbi = vo.CostJinBi;
 				int lingjing = vo.LevelLingJingCost;
+				bool enough = true;
 				if (!string.IsNullOrEmpty (vo.LevelUpCost)) {
 					Dictionary<int,int> dict = UIHelper.GetSplitDic (vo.LevelUpCost);
 					if (dict != null && dict.Count > 0) {
@@ -540,14 +541,14 @@ public class PetDataController {
 							int needCnt = goodsId.Value;
 							int totalCnt = GoodsManager.GetTotalGoodsCountByID (id);
 							if (totalCnt < needCnt) {
-								return false;
+								enough = false;
 							}
 						}
 					}
 				}
 				// The level may not exceed the role level, and there must be enough gold (Money1)
 				// and LingJing.
-				if (Global.Data.roleData != null && Global.Data.roleData.Money1 >= needJinbi && item.Forge_level <= PetLevelUpVO.GetMaxLevel (item.GoodsID) && item.Forge_level < Global.Data.roleData.Level && Global.Data.roleData.FairyLingJingMoney >= lingjing) {
+				if (enough && Global.Data.roleData != null && Global.Data.roleData.Money1 >= needJinbi && item.Forge_level <= PetLevelUpVO.GetMaxLevel (item.GoodsID) && item.Forge_level < Global.Data.roleData.Level && Global.Data.roleData.FairyLingJingMoney >= lingjing) {
 					return true;
 				}
 			}
@@ -699,7 +700,7 @@ public class PetDataController {
 		
 		
 		double percentAdd = 0;
-		if (IsZhuZhanPet (data.GoodsID)) {
+		if (IsZhuZhanPet (data.Id)) {
 			//精灵组合成
 			ListView<PetGroupPropertyVO> jibanLst = PetGroupPropertyVO.GetJiHuo ();
 			if (jibanLst.Count > 0) {
@@ -724,7 +725,7 @@ public class PetDataController {
 							}
 						}
 						else {
-							stf = RoleTipVO.GetZiDuanById (parentType);
+							stf = RoleTipVO.GetZiDuanById (type);
 							if (!string.IsNullOrEmpty (stf)) {
 								if (stf.Equals (cur[0])) {
 									percentAdd += double.Parse (cur[1].ToString ().Split ('-')[0]);
@@ -834,7 +835,7 @@ public class PetDataController {
 		
 		
 		double percentAdd = 0;
-		if (IsZhuZhanPet (data.GoodsID)) {
+		if (IsZhuZhanPet (data.Id)) {
 			//精灵组合成
 			ListView<PetGroupPropertyVO> jibanLst = PetGroupPropertyVO.GetJiHuo ();
 			if (jibanLst.Count > 0) {
@@ -856,7 +857,7 @@ public class PetDataController {
 							}
 						}
 						else {
-							string stf = RoleTipVO.GetZiDuanById (parentType);
+							string stf = RoleTipVO.GetZiDuanById (type);
 							if (!string.IsNullOrEmpty (stf)) {
 								if (stf.Equals (cur[0])) {
 									percentAdd += double.Parse (cur[1].ToString ().Split ('-')[0]);
@@ -968,7 +969,7 @@ public class PetDataController {
 		
 		
 		double percentAdd = 0;
-		if (IsZhuZhanPet (data.GoodsID)) {
+		if (IsZhuZhanPet (data.Id)) {
 			//精灵组合成
 			ListView<PetGroupPropertyVO> jibanLst = PetGroupPropertyVO.GetJiHuo ();
 			if (jibanLst.Count > 0) {
@@ -990,7 +991,7 @@ public class PetDataController {
 							}
 						}
 						else {
-							string stf = RoleTipVO.GetZiDuanById (parentType);
+							string stf = RoleTipVO.GetZiDuanById (type);
 							if (!string.IsNullOrEmpty (stf)) {
 								if (stf.Equals (cur[0])) {
 									percentAdd += double.Parse (cur[1].ToString ().Split ('-')[0]);
@@ -1047,7 +1048,7 @@ public class PetDataController {
 				level++;
 			}
 
-			return (int)(basicPrd + petVo.BasicAptitude * (petStar == null? 0: petStar.AptitudeUp) * level  + percentAdd);
+			return (int)(basicPrd + petVo.BasicAptitude * (tempVo == null? 0: tempVo.AptitudeUp) * level  + percentAdd);
 		} 
 	}
 	//计算精灵天赋加成
@@ -1872,7 +1873,7 @@ public class PetDataController {
 		
 		//组合成加成
 		double percentAdd = 0;
-		if (IsZhuZhanPet (data.GoodsID)) {
+		if (IsZhuZhanPet (data.Id)) {
 			//精灵组合成
 			ListView<PetGroupPropertyVO> jibanLst = PetGroupPropertyVO.GetJiHuo ();
 			if (jibanLst.Count > 0) {
@@ -1892,7 +1893,7 @@ public class PetDataController {
 								}
 							}
 						} else {
-							string stf = RoleTipVO.GetZiDuanById (parentType);
+							string stf = RoleTipVO.GetZiDuanById (type);
 							if (!string.IsNullOrEmpty (stf)) {
 								if (stf.Equals (cur[0])) {
 									percentAdd += double.Parse (cur[1].ToString ().Split ('-')[0]);
@@ -2114,7 +2115,7 @@ public class PetDataController {
 		
 		
 		double percentAdd = 0;
-		if (IsZhuZhanPet (data.GoodsID)) {
+		if (IsZhuZhanPet (data.Id)) {
 			//精灵组合成
 			ListView<PetGroupPropertyVO> jibanLst = PetGroupPropertyVO.GetJiHuo ();
 			if (jibanLst.Count > 0) {
@@ -2134,7 +2135,7 @@ public class PetDataController {
 								}
 							}
 						} else {
-							string stf = RoleTipVO.GetZiDuanById (parentType);
+							string stf = RoleTipVO.GetZiDuanById (type);
 							if (!string.IsNullOrEmpty (stf)) {
 								if (stf.Equals (cur[0])) {
 									percentAdd += double.Parse (cur[1].ToString ().Split ('-')[0]);
@@ -2389,7 +2390,7 @@ public class PetDataController {
 		
 		//组合成加成
 		double percentAdd = 0;
-		if (IsZhuZhanPet (data.GoodsID)) {
+		if (IsZhuZhanPet (data.Id)) {
 			//精灵组合成
 			ListView<PetGroupPropertyVO> jibanLst = PetGroupPropertyVO.GetJiHuo ();
 			if (jibanLst.Count > 0) {
@@ -2409,7 +2410,7 @@ public class PetDataController {
 								}
 							}
 						} else {
-							string stf = RoleTipVO.GetZiDuanById (parentType);
+							string stf = RoleTipVO.GetZiDuanById (type);
 							if (!string.IsNullOrEmpty (stf)) {
 								if (stf.Equals (cur[0])) {
 									percentAdd += double.Parse (cur[1].ToString ().Split ('-')[0]);
