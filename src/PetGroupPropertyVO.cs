@@ -128,7 +128,11 @@ public class PetGroupPropertyVO : TableVO
         {
             var kv = enumCrystalData.Current;
             // This re-splits the raw string rather than using NeedPetIdList, so an empty NeedPetID
-            // makes int.Parse throw here.
+            // is skipped before parsing.
+            if (string.IsNullOrEmpty(kv.Value.NeedPetID))
+            {
+                continue;
+            }
             string[] idArrys = kv.Value.NeedPetID.Split(",".ToCharArray());
             foreach(string idStr in idArrys)
             {
@@ -163,6 +167,10 @@ public class PetGroupPropertyVO : TableVO
         while (enumCrystalData.MoveNext())
         {
             var kv = enumCrystalData.Current;
+            if (string.IsNullOrEmpty(kv.Value.NeedPetID))
+            {
+                continue;
+            }
             string[] needIdArrys = kv.Value.NeedPetID.Split(",".ToCharArray());
             List<int> joinIds = new List<int>();
             for (int i = 0; i < needIdArrys.Length; i++)
