@@ -53,8 +53,7 @@ public class PetLevelUpVO : TableVO
 
                     while (enums.MoveNext())
                     {
-                        // CopyFrom never reads LevelUpCost, so unless it is set elsewhere this
-                        // branch adds nothing and the list stays empty.
+                        // Rows without a LevelUpCost add nothing to the list.
                         if (!string.IsNullOrEmpty(enums.Current.LevelUpCost))
                         {
                             //@道具id,@道具数量|@道具id,@道具数量|@道具id,@道具数量
@@ -105,6 +104,7 @@ public class PetLevelUpVO : TableVO
     {
         // base.CopyFrom is not called. ID comes from "Level", so each row's key is its level.
         xml.ParseInt("Level", ref ID);
+        xml.ParseStr("LevelUpCost", ref LevelUpCost);
         xml.ParseStr("CostJinBi", ref LevelMoneyCost);
         xml.ParseInt("LevelLingJingCost", ref LevelLingJingCost);
         // This throws when CostJinBi is missing or non-numeric, because int.Parse gets null or bad
