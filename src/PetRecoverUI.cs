@@ -104,8 +104,8 @@ public class PetRecoverUI : AldaRix.UIEngine.SelroRel
     //检测回收魂金
     private int[] blueNum = null;
     /// <summary>
-    /// Set when the recycle effect starts and cleared nowhere in this file. While it is set, the
-    /// recycle button does nothing more.
+    /// Set when the recycle effect starts and cleared when RecoverySuccess receives the reply.
+    /// While it is set, the recycle button does nothing more.
     /// </summary>
     public bool isRecoving = false;//回收中
 
@@ -956,6 +956,7 @@ public class PetRecoverUI : AldaRix.UIEngine.SelroRel
     {
         // Slot effects are hidden whether or not the server reports success. On failure the queue
         // and slots stay as they were.
+        isRecoving = false;
         for (int i = 0; i < 5; i++)
         {
             GuardEffectList[i].gameObject.SetActive(false);
