@@ -198,8 +198,8 @@ public class PetSealVO : TableVO
 
     /// <summary>
     /// The multi-entry form ("a,1|b,2") keeps floats and multiplies non-integer attributes by 100,
-    /// so 0.05 becomes 5. The single-entry form parses an int and truncates the result with no
-    /// ×100. A fractional single value therefore parses to 0.
+    /// so 0.05 becomes 5. The single-entry form does the same and then truncates the result to
+    /// an int.
     /// </summary>
     private void ParseAttribute(string attrValue, Dictionary<int, float> attr, int num, bool isInit = false, float rate = 1.0f)
     {
@@ -249,8 +249,12 @@ public class PetSealVO : TableVO
                 if (vo != null)
                 {
                     int attrKey = vo.ID;
-                    int attrValue2 = 0;
-                    int.TryParse(atti[1], out attrValue2);
+                    float attrValue2 = 0;
+                    float.TryParse(atti[1], out attrValue2);
+                    if (!RoleTipVO.IsInt(attrKey))
+                    {
+                        attrValue2 *= 100;
+                    }
                     float value = 0;
                     if (!isInit)
                     {
