@@ -72,8 +72,7 @@ public class PetShowItem : MonoBehaviour
     }
     /// <summary>
     /// Skill slot tags (1 to 4) that the star config does not fill. LoadStaticInfo removes each tag
-    /// it gets from ActivateMagics and does not put it back, so the list only ever shrinks over
-    /// this card's lifetime.
+    /// it gets from ActivateMagics, after first refilling the list with all four tags on each call.
     /// </summary>
     public List<int> needAddTag = new List<int> { 1, 2, 3, 4 };
     public DictionaryView<int, MagicInfoVO> petSkillDir = new DictionaryView<int, MagicInfoVO>();
@@ -82,9 +81,10 @@ public class PetShowItem : MonoBehaviour
     public PetGroupPropertyVO groupProperty
     {
         get { return _groupProperty; }
-        // Each assignment appends the IDs parsed from NeedPetID to goodidList without clearing it.
+        // Each assignment replaces goodidList with the IDs parsed from NeedPetID.
         // Every entry must parse as an int or int.Parse throws.
         set { _groupProperty = value;
+        goodidList.Clear();
         string id = _groupProperty.NeedPetID;
         string[] goodsId = id.Split(new char[] { ',' });
        for (int i = 0; i < goodsId.Length; i++)
@@ -195,6 +195,8 @@ public class PetShowItem : MonoBehaviour
             // Dictionary.Add throws on a repeated key, so clear first. The same tag must also not
             // appear twice in ActivateMagics.
             petSkillDir.Clear();
+            needAddTag.Clear();
+            needAddTag.AddRange(new int[] { 1, 2, 3, 4 });
             string ActivateSkill = "";
             ActivateSkill = curStar.ActivateMagics;
             // "-1" is treated like an empty entry, meaning no skills come from the star config.
@@ -805,8 +807,8 @@ public class PetShowItem : MonoBehaviour
 
     /// <summary>
     /// Main-view variant. It writes the last matching player stat into PlayerObj's two child labels
-    /// and the last matching pet stat into PetObj's, and hides each object once a stat value is 0
-    /// or less.
+    /// and the last matching pet stat into PetObj's. It hides each object when a stat value is 0
+    /// or less and shows it again when a later stat value is positive.
     /// </summary>
     public void RefreshMainZhuZhanEffect()
     {
@@ -878,6 +880,7 @@ public class PetShowItem : MonoBehaviour
                 // An unrecognised field leaves value at 0, and that hides the whole PlayerObj.
                 if (value > 0)
                 {
+                    PlayerObj.SetActive(true);
                     PlayerObj.transform.GetChild(0).GetComponent<UILabel>().text = name;
                     if (isInt)
                     {
@@ -953,6 +956,7 @@ public class PetShowItem : MonoBehaviour
                     bool isInt = RoleTipVO.IsInt(zzvalues[0]);
                     if (value > 0)
                     {
+                        PetObj.SetActive(true);
                         PetObj.transform.GetChild(0).GetComponent<UILabel>().text = name;
                         if (isInt)
                         {
