@@ -124,9 +124,9 @@ public class PetSkillEffectTipsLogic : SelroRel
                 }
 
                 int nextStarLevel = curPetStarVo.StarLevel + 1;
-                // The outer check uses < while the loop runs to <= MaxStarLevel, so a pet one star
-                // below the maximum finds no next skill.
-                if (nextStarLevel < PetStarVO.MaxStarLevel)
+                // The outer check and the loop both run to <= MaxStarLevel, so a pet one star
+                // below the maximum can still find a next skill.
+                if (nextStarLevel <= PetStarVO.MaxStarLevel)
                 {
                     for (int i = nextStarLevel; i <= PetStarVO.MaxStarLevel; i++)
                     {
