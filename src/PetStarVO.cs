@@ -219,10 +219,10 @@ public class PetStarVO : TableVO
         {
             while (enumerator.MoveNext())
             {
-                // The rows are not filtered by pet. The first row in table order above starLevel
-                // that has the tag with a skill id other than id is returned, whichever pet it
-                // belongs to.
-                if (enumerator.Current.Value.StarLevel > starLevel)
+                PetVO petVO = ConfigVO<PetVO>.Instance.GetData(petId);
+                // The rows are limited to the StarID of petId. The first row in table order above
+                // starLevel that has the tag with a skill id other than id is returned.
+                if (petVO != null && enumerator.Current.Value.StarID == petVO.StarID && enumerator.Current.Value.StarLevel > starLevel)
                 {
                     string StarSkill = enumerator.Current.Value.StarSkill;
                     if (string.IsNullOrEmpty(StarSkill))
