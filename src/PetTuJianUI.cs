@@ -714,6 +714,7 @@ public class PetTuJianUI : SelroRel
                 else
                 {
                     gameObject = (UnityEngine.Object.Instantiate(this.m_AwakenSkillGrid.transform.GetChild(0).gameObject, Vector3.zero, Quaternion.identity) as GameObject);
+                    this.m_AwakenSkillGrid.AddChild(gameObject.transform);
                 }
                 if (gameObject != null)
                 {
