@@ -47,9 +47,9 @@ public class PetVO : TableVO
     public float[] UiPos;
     public int NormalStar = 2;                                              //普通伙伴默认星级
     public int BasicLevel = 1;                                              //普通伙伴默认等级
-    public int AttackType;                                                  //物理==1 
+    public int AttackType = -1;                                             //物理==1 
 
-    public int DefenseType;                                                 //物理==1
+    public int DefenseType = -1;                                            //物理==1
     public int PingTai;                                                     //平台
 
     public int BasicStar;                                                      //基础伙伴资质
