@@ -78,8 +78,8 @@ public class PetZuHeUI : SelroRel
         base.Close();
     }
     /// <summary>
-    /// Marks every pooled row free by clearing the tags, so SpawnPetShowItem appends new rows even
-    /// though old ones still sit in the grid.
+    /// Empties the tags and the rows with them, as DelayShowZuHeList clears the grid's rows, so
+    /// SpawnPetShowItem makes the list anew.
     /// </summary>
     private void RefreshZuHe()
     {
@@ -91,6 +91,7 @@ public class PetZuHeUI : SelroRel
         {
             zuHeTags = new List<int>();
         }
+        zuhes.Clear();
 
 
         if (aTmUIPanel != null)

@@ -101,6 +101,24 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_JingLin_ZuHe, false);
         }
 
+        // Issue 90: a tab switched there and back rebuilds the bonds' two rows, the list too short to drag; the rows the
+        // rebuild clears are not counted again.
+        [Fact]
+        public void TheBondsTabsSwitchedBackShowTheirRowsUndraggable()
+        {
+            Seed(m_Servers, "seed.p64.json");
+            GameInstance.Game.GetBeiZhanPetList();
+            PetZuHeUI bonds = Open<PetZuHeUI>(E_UIWindows_Type.E_UIWindow_JingLin_ZuHe);
+            Transform grid = Widget(bonds, "Panel/Grid").transform;
+            Assert.True(RunUntil(() => grid.childCount == 2));
+            Click(bonds, "Tabs/JueXingTab");
+            Assert.True(RunUntil(() => grid.childCount == 1 && grid.GetComponentInChildren<PetShowItem>().groupProperty.ID == 2));
+            Click(bonds, "Tabs/NormalTab");
+            Assert.True(RunUntil(() => grid.childCount == 2 && grid.GetComponentsInChildren<PetShowItem>().Any(g => g.groupProperty.ID == 1)));
+            Assert.False(Widget(bonds, "Panel").GetComponent<UIScrollView>().enabled);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_JingLin_ZuHe, false);
+        }
+
         // A pet got (the mail's 50001, CMD_SPR_ADD_GOODS): marked new and put on battle in the first free slot, so the
         // bond of 20001 and 50001 turns active. Taken after a new sign-in, before the pets' window asks the pets on
         // battle: the client knows them from the map's entry (issue 78), so slot 0 (20001's) is not the one asked.
