@@ -274,7 +274,7 @@ public class PlayerCamera : ManualUpdateBehaviour
 					if (b == false && MainGame._current.HasUITouch == false)
 					{
 			            Vector2 p1 = Input.GetTouch(0).deltaPosition;
-			            LerpRotationY = LastRotationY + mouseDeltaPos.x/changeCameraVal/5;
+			            LerpRotationY = LastRotationY + p1.x/changeCameraVal/5;
 
 			            LerpRotationX = mZoomRotation.eulerAngles.x - p1.y/changeCameraVal;
 			            // Pitch target is clamped to [minRotationX, maxRotationX], which Start
