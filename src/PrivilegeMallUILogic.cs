@@ -218,9 +218,9 @@ public class PrivilegeMallUILogic : SelroRel
         if (floatDazheNum <= 10)
         {
             // "#0.0" always yields exactly one fractional digit, so val[1] exists; a trailing zero
-            // such as "7.0" is trimmed to "7", while 7.5 stays "7.5". A culture whose decimal
-            // separator is not '.' would leave Split with a single part.
-            string str = floatDazheNum.ToString("#0.0");
+            // such as "7.0" is trimmed to "7", while 7.5 stays "7.5". The invariant culture keeps
+            // '.' as the decimal separator whatever the device culture.
+            string str = floatDazheNum.ToString("#0.0", System.Globalization.CultureInfo.InvariantCulture);
             string[] val = str.Split('.');
             int num = int.Parse(val[1]);
             if (num == 0)

@@ -269,5 +269,35 @@ namespace Game.Tests.KuaFu
             Assert.True(RunUntil(() => Held(2001) == held + 1 && Global.Data.roleData.UserMoney == diamonds - 10));
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();
         }
+
+        // Issue 90: on a device whose culture writes a decimal comma, the mall still lists its two goods for a worn
+        // privilege title, the first at half price ("5"); the discount's text was split on '.' and threw at the first.
+        [Fact]
+        public void ThePrivilegeMallListsItsDiscountedGoodsInADecimalCommaCulture()
+        {
+            Assert.True(RunUntil(() => ActivityTabData.GetDataByUIID(796) != null));
+            UIGlobal.ChengHaoData.Clear();
+            UIGlobal.ChengHaoData.Add(new Server.Data.GoodsData { GoodsID = 10101, Starttime = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"), Endtime = DateTime.Now.AddDays(30).ToString("yyyy-MM-dd HH:mm:ss") });
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                FuLiPartLogic welfare = Opened<FuLiPartLogic>(E_UIWindows_Type.E_UIWindow_FuLiLogic, true);
+                PrivilegeMallUILogic mall = Window<PrivilegeMallUILogic>(E_UIWindows_Type.E_UIWindows_PrivilegeMall);
+                Assert.True(RunUntil(() =>
+                {
+                    Press(welfare.CacheBtnDic[ActivityTabData.GetDataByUIID(796).ActID].transform.Find("FuLiTypeButton").gameObject);
+                    return mall.isOpen() && mall.isUILoadFinish;
+                }));
+                Assert.True(RunUntil(() => Rows("ScrollView/GridItem") == 2));
+                Assert.Contains(Shown("ScrollView/GridItem/1").GetComponentsInChildren<UILabel>(), l => l.text == "5STR_HeFuHuoDong_ShangDian_Zhe");
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+                UIGlobal.ChengHaoData.Clear();
+                GameUIFrameLogic.GetInstance().CloseAllUIInStack();
+            }
+        }
     }
 }
