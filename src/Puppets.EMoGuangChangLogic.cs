@@ -302,7 +302,7 @@ public class EMoGuangChangLogic : SelroRel
 					if(beginTimeList.Count == 1)
 					{
 						beginTrigTime = beginTimeList[0];
-						if(currTimeTmp <= nextTrigTime)
+						if(currTimeTmp <= beginTimeList[0])
 						{
 							nextTrigTime = beginTimeList[0];
 						}
