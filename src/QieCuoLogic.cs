@@ -258,7 +258,7 @@ public class QieCuoLogic : SelroRel
 								{
 									otherRoleId = info.challengeInviteData.roleId;
 									isKF = info.challengeInviteData.isKF;
-									qieCuoDelayTime = info.qieCuoDelayTime;
+									qieCuoDelayTime = Math.Floor(info.qieCuoDelayTime - killTime);
 
 									QieCuoVO vo = QieCuoVO.GetVOByLevel(Global.Data.roleData.Level);
 									// The initial label uses the level-based InviteCD when a table
