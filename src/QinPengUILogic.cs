@@ -406,7 +406,7 @@ public class QinPengUILogic : SelroRel
 		{
 			try{
 				DateTime sendDate = new DateTime(sendTime * TimeSpan.TicksPerMillisecond);
-				bool sameDay = Global.GetCorrectDateTime().Day == sendDate.Day;
+				bool sameDay = Global.GetCorrectDateTime().Date == sendDate.Date;
 				button.Label.text = sameDay ? Localization.Get("STR_YIZENGSONG6607") : Localization.Get("STR_ZENGSONG874");
 				button.isEnabled = !sameDay;
 			}catch(Exception e){
