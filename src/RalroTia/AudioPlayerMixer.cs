@@ -385,14 +385,15 @@ namespace RalroTia
             if(!ChangeMute)
             {
                 MuteGame_CGVolume = Game_CGVolume;
-                MuteGame_VOXVolume = Game_VOXVolume;
-                MuteGame_MAPVolume = Game_MAPVolume;
-                MuteGame_UIVolume  = Game_UIVolume;
-                MuteGame_PlayVolume = Game_PlayVolume;
-                MuteGame_AMBVolume = Game_AMBVolume;
+                MuteGame_VOXVolume = ChangeVolume ? CopyGame_VOXVolume : Game_VOXVolume;
+                MuteGame_MAPVolume = ChangeVolume ? CopyGame_MAPVolume : Game_MAPVolume;
+                MuteGame_UIVolume  = ChangeVolume ? CopyGame_UIVolume : Game_UIVolume;
+                MuteGame_PlayVolume = ChangeVolume ? CopyGame_PlayVolume : Game_PlayVolume;
+                MuteGame_AMBVolume = ChangeVolume ? CopyGame_AMBVolume : Game_AMBVolume;
             }
             
             ChangeMute = true;
+            ChangeVolume = false;
             Game_CGVolume = 0;
             Game_VOXVolume = 0;
             Game_MAPVolume = 0;
@@ -450,9 +451,9 @@ namespace RalroTia
             while (e.MoveNext())
             {
                 var player = e.Current.Value;
-                // Writes the current non-UI factor onto every multi player each frame. This
-                // overrides the "UI" special case in UpdateNoneUISoundVolume.
-                player.Volume = mOtherSoundVolume;
+                // Writes the current non-UI factor onto every multi player each frame; the player
+                // named "UI" keeps its case from UpdateNoneUISoundVolume, muted but never dimmed.
+                player.Volume = player.Name != "UI" ? mOtherSoundVolume : (mBattleSoundMute || mIsVoiceTalking) ? 0 : 1;
 
                 if (player.PlayerType == AudioPlayerType.Game_CG)
                 {
@@ -477,7 +478,11 @@ namespace RalroTia
                 mFootStepPlayer.Update();
 
 
-            if (mIsPlayingGameCGSound)
+            if (ChangeMute)
+            {
+                // Ducking is suspended while everything is muted.
+            }
+            else if (mIsPlayingGameCGSound)
             {
                 // The pre-duck levels are taken only on the first ducked frame. Later ducked
                 // frames already see the ducked values and must not overwrite the saved copy.
@@ -507,6 +512,7 @@ namespace RalroTia
                     CopyGame_AMBVolume = Game_AMBVolume;
                 }
                 ChangeVolume = true;
+                Game_VOXVolume = CopyGame_VOXVolume;
                 Game_MAPVolume = 0.6f;
                 Game_UIVolume = 0.6f;
                 Game_PlayVolume = 0.6f;
@@ -566,6 +572,7 @@ namespace RalroTia
                 return;
 
             mCurrentSoundVolume = volume;
+            mOtherSoundVolume = volume;
 
             var e = mMultiPlayers.GetEnumerator();
             while (e.MoveNext())
