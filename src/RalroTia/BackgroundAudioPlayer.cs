@@ -74,9 +74,8 @@ namespace RalroTia
             }
 
             mPlayStateList[0].originVolume = 1f;
-            // Start volume uses mVolume and ConfigVolume without ParentVolume. The channel factor
-            // only applies on the next ParentVolume change.
-            mPlayStateList[0].source.volume = mVolume * ConfigVolume;
+            // Start volume uses mVolume, ConfigVolume and ParentVolume.
+            mPlayStateList[0].source.volume = mVolume * ConfigVolume * mParentVolume;
             mPlayStateList[0].source.clip = clip;
             mPlayStateList[0].source.Play();
         }
