@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 using Mellalia.Xml;
@@ -30,9 +31,9 @@ namespace RalroTia
             {
                 MUDebug.LogError("AMBSound.xml position 配置错误");
             }
-            position.x = (float)Convert.ToDouble(values[0]);
-            position.y = (float)Convert.ToDouble(values[1]);
-            position.z = (float)Convert.ToDouble(values[2]);
+            position.x = (float)Convert.ToDouble(values[0], CultureInfo.InvariantCulture);
+            position.y = (float)Convert.ToDouble(values[1], CultureInfo.InvariantCulture);
+            position.z = (float)Convert.ToDouble(values[2], CultureInfo.InvariantCulture);
 
             minRange = xml.GetAttributeFloat("MinRange", -1);
             maxRange = xml.GetAttributeFloat("MaxRange", -1);
