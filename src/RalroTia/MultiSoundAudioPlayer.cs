@@ -195,20 +195,22 @@ namespace RalroTia
             for (int i = 0; i < mPlayStateList.Count; i++)
             {
                 AudioPlayState ps = mPlayStateList[i];
+                if (!ps.source)
+                    continue;
                 if (ps.source.isPlaying)
                 {
                     if (ps.fadeIn && ps.delay > 0)
                     {
                         // The fade fraction is elapsed time over delay, clamped to 1, e.g. 0.5 s
                         // into a 2 s delay gives a volume factor of 0.25. Setting delay to 0 ends
-                        // the fade. This ramp uses originVolume without mVolume.
+                        // the fade. This ramp uses originVolume times mVolume.
                         float f = (Time.time - ps.startTime) / ps.delay;
                         if (f >= 1)
                         {
                             f = 1f;
                             ps.delay = 0;
                         }
-                        ps.source.volume = ps.originVolume * f;
+                        ps.source.volume = ps.originVolume * mVolume * f;
                     }
                     _IsPlaying = true;
                     continue;
@@ -248,6 +250,8 @@ namespace RalroTia
 
                 ps.source.Stop();
                 ps.source.clip = null;
+                ps.startTime = 0;
+                ps.delay = 0;
             }
         }
 
