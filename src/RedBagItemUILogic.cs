@@ -359,7 +359,7 @@ public class RedBagItemUILogic : SelroRel
             // A packet counts as within time when the corrected current time falls in
             // [SendPacketTime, EndPacketTime], with both ends included.
             bool isWithinTime = false;
-            bool isPickedOver = (d.HadPickedTimes >= d.RedPacket.PacketCount);
+            bool isPickedOver = (d.RedPacket != null && d.HadPickedTimes >= d.RedPacket.PacketCount);
             isPrivate = ((d != null && d.RedPacket != null && d.RedPacket.RedPacketType == 3 && d.RoleData.RoleId > 0 && Global.Data != null && Global.Data.roleData != null && d.RoleData.RoleId == Global.Data.roleData.RoleID) ? 0 : 1);
             DateTime sendTime = DateTime.Parse(d.SendPacketTime);
             DateTime endTime = DateTime.Parse(d.EndPacketTime);
