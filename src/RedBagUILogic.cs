@@ -397,6 +397,10 @@ public class RedBagUILogic : SelroRel
         }
         if (data == null || data.RedPackets == null || data.RedPackets.Count <= 0)
         {
+            if (showRedBagIEnumerator != null && MainGame._current != null)
+            {
+                MainGame._current.StopCoroutine(showRedBagIEnumerator);
+            }
             m_NoneLabel.gameObject.SetActive(true);
             return;
         }
