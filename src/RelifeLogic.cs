@@ -334,6 +334,7 @@ public class RelifeLogic : SelroRel
 		RelifeLogic relifeLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_Relife) as RelifeLogic;
 		if (relifeLogic != null && relifeLogic.isOpen())
 		{
+			relifeLogic.isAllowClose = true;
 			relifeLogic.Close();
 		}
 	}

@@ -250,6 +250,32 @@ namespace Game.Tests.Fight
             Assert.True(RunUntil(() => !relife.isOpen()));
         }
 
+        // The countdown running out while the strengthening window opened from the revive window is up: the revive at
+        // town closes the revive window then, not after the strengthening window closes.
+        [Fact]
+        public void TheLeaderRevivedWhileAnUpgradeWindowFromTheReviveWindowIsOpenHasTheReviveWindowClosed()
+        {
+            BesideTheMonster();
+            int seconds = m_Servers.Settings.ReliveSeconds;
+            m_Servers.Settings.ReliveSeconds = 2;
+            try
+            {
+                RelifeLogic relife = KilledByTheMonster();
+                SelroRel upgrade = Window<SelroRel>(E_UIWindows_Type.E_UIWindows_LianLuQiangHua);
+                Click(relife, "QiangHuaBtn");
+                Assert.True(RunUntil(() => upgrade.isOpen()));
+
+                Assert.True(RunUntil(() => Global.Data.roleData.NewLifeV == Global.Data.roleData.NewMaxLifeV));
+                Assert.True(RunUntil(() => !relife.isOpen()));
+                Assert.True(upgrade.isOpen());
+                upgrade.Close();
+            }
+            finally
+            {
+                m_Servers.Settings.ReliveSeconds = seconds;
+            }
+        }
+
         [Fact]
         public void ALoadWhoseCallbackThrowsLosesNoOtherLoadDueTheSameFrame()
         {
