@@ -283,9 +283,8 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
 
         //大车轮的初始化
         RotateList rl = m_RotateList.GetComponent<RotateList>();
-        // The centre index comes from the whole filtered list, not only the Level1 items placed on
-        // the wheel, so the two can differ when other difficulties are present.
-        rl.SetItemPosition(itemList, tmpList.Count / 2);
+        // The centre index is the position of the last placed item with saved run data.
+        rl.SetItemPosition(itemList, tmpID);
     }
     /// <summary>
     /// 跳转到某个类型

@@ -199,9 +199,8 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 
         RotateList component = this.m_RotateList.GetComponent<RotateList>();
 
-        // The centre is computed from the full list count, including dungeons skipped by the
-        // difficulty filter. Example: 5 dungeons give 2 even if fewer slots were built.
-        component.SetItemPosition(this.itemList, fuBenData.Count / 2);
+        // The centre index is the slot of the last listed dungeon that has FuBenData.
+        component.SetItemPosition(this.itemList, enterIndex);
     }
 	
 	public override void ProcessClickItem(FuBenItem go)
