@@ -253,9 +253,8 @@ public class RiChangJinBiTaskLogic : SelroRel
         }
         else
         {
-            // This guard keeps a zeroed or unset window from firing the timeout; a stale
-            // clear-state window fires again on every frame.
-            if (data.EndTicks > data.StartTicks)
+            // This guard keeps a zeroed, unset or already handled window from firing the timeout.
+            if (data.TimerEnabled && data.EndTicks > data.StartTicks)
             {
                 // The clear-state text is used raw here, while the countdown branch passes it
                 // through Global.GetLang.
