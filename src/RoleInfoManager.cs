@@ -1104,7 +1104,7 @@ public class RoleInfoManager : MonoBehaviour
                 roleInfo.ysGuardID = role.ElementGuard;
             }
             GuardAndSoulStoneVO vo = ConfigVO<GuardAndSoulStoneVO>.Instance.GetData(role.ElementGuard);
-            if (vo != null)
+            if (vo != null && roleInfo.ysGuardIcon != null)
             {
                 roleInfo.ysGuardIcon.spriteName = RoleTipVO.GetElementPropLargerIconName((ElementPorpType)vo.ElementType);
                 roleInfo.ysGuardID = role.ElementGuard;
@@ -1149,8 +1149,11 @@ public class RoleInfoManager : MonoBehaviour
             else
             {
                 roleInfo.zhanmengIcon = GetAvaliableZhanMengIcon(sprite.LuoLanCampFlag);
-                roleInfo.zhanmengIcon.spriteName = sprite.LuoLanCampFlag.ToString();
-                roleInfo.zhanmengIcon.MakePixelPerfect();
+                if (roleInfo.zhanmengIcon)
+                {
+                    roleInfo.zhanmengIcon.spriteName = sprite.LuoLanCampFlag.ToString();
+                    roleInfo.zhanmengIcon.MakePixelPerfect();
+                }
             }
         }
         else
@@ -1396,7 +1399,8 @@ public class RoleInfoManager : MonoBehaviour
             {
                 NHUDSprite icon = GetAvaliableZhanMengEnemyIcon();
                 roleInfo.zhanmengEnemyIcon = icon;
-                roleInfo.zhanmengEnemyIcon.MakePixelPerfect();
+                if (roleInfo.zhanmengEnemyIcon)
+                    roleInfo.zhanmengEnemyIcon.MakePixelPerfect();
             }
         }
 
@@ -1414,7 +1418,8 @@ public class RoleInfoManager : MonoBehaviour
             {
                 NHUDSprite icon = GetAvaliableZhanMengLeagueIcon();
                 roleInfo.zhanmengLeagueIcon = icon;
-                roleInfo.zhanmengLeagueIcon.MakePixelPerfect();
+                if (roleInfo.zhanmengLeagueIcon)
+                    roleInfo.zhanmengLeagueIcon.MakePixelPerfect();
             }
         }
 
@@ -1455,8 +1460,11 @@ public class RoleInfoManager : MonoBehaviour
                 if (!roleInfo.GodHeadIcon)
                 {
                     roleInfo.GodHeadIcon = GetGodHeadIcon();
-                    roleInfo.GodHeadIcon.name = "GodHead_Spr";
-                    roleInfo.GodHeadIcon.MakePixelPerfect();
+                    if (roleInfo.GodHeadIcon)
+                    {
+                        roleInfo.GodHeadIcon.name = "GodHead_Spr";
+                        roleInfo.GodHeadIcon.MakePixelPerfect();
+                    }
                 }
             }
         }
