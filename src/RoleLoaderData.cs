@@ -70,14 +70,18 @@ public class RoleLoaderData
     }
 
     /// <summary>
-    /// This array persists across reads of PartDataArray. Every read re-runs the fill below on the
-    /// same array and count, so the getter changes state.
+    /// This array persists across reads of PartDataArray. Every read clears the array, count and
+    /// cloth category, then re-runs the fill below, so the getter changes state.
     /// </summary>
     private GoodsLoadData[] mPartDataArray = new GoodsLoadData[(int)EquipType.EquipType_MaxDefine];
     public GoodsLoadData[] PartDataArray
     {
         get
         {
+            System.Array.Clear(mPartDataArray, 0, mPartDataArray.Length);
+            mPartCount = 0;
+            mClothCategory = ItemCategories.KaiJia;
+
             // Fashion and equipped gear are read only when goodsDataList has entries. The
             // starter-gear fallback below runs either way.
             if (null != goodsDataList && goodsDataList.Count > 0)
