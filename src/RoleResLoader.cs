@@ -158,11 +158,11 @@ public class RoleResLoader : BaseResLoader
         // Example: occupation 2, sex 1 gives row 5.
         string[] nodes = NakePartNames[mData.occupation * 2 + mData.roleSex];
 
-        // Mesh key: occupation is shifted to bit 57, sex to bit 59 (9+50), and the low-res flag
+        // Mesh key: occupation is shifted to bit 57, sex to bit 60 (10+50), and the low-res flag
         // sets bit 62. Each part's PartIndex fills 10 bits at i*10, so slot 2 with PartIndex 7
         // adds 7<<20.
         long modelidcode = (long)mData.occupation << 57;
-        modelidcode += (long)mData.roleSex << (9 + 50);
+        modelidcode += (long)mData.roleSex << (10 + 50);
         if (LGQualityManager.LowMem || mData.forceUseLowRes)
         {
             modelidcode += (1L << 62);
