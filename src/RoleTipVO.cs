@@ -114,7 +114,7 @@ public class RoleTipVO : TableVO
             while (enumerator0.MoveNext())
             {
                 if (enumerator0.Current.Value != null
-                    && enumerator0.Current.Value.ZiDuan != string.Empty
+                    && !string.IsNullOrEmpty(enumerator0.Current.Value.ZiDuan)
                     && enumerator0.Current.Value.ZiDuan.Equals(ziduan))
                 {
                     return enumerator0.Current.Key;
