@@ -392,12 +392,12 @@ public class RubiksCubeManager : IDisposable
                 string nowDate = now.ToShortDateString();
                 DateTime startDate = Convert.ToDateTime(Convert.ToDateTime(nowDate + " " + configData[1].TimePoints));
                 DateTime endDate = Convert.ToDateTime(Convert.ToDateTime(nowDate + " " + configData[1].TimeEnd));
-                // && binds tighter than ||, so this reads: (begin hour and minute at or past
-                // begin) or (hour after begin up to end hour and minute at or before end minute).
-                // Example with begin 20:00 and end 21:30: 20:45 passes through the first branch,
-                // 21:10 passes through the second, and 21:45 fails.
-                if (now.Hour == nBeginHour && now.Minute >= nBeginMinute ||  
-                    (now.Hour > nBeginHour && now.Hour <= nEndHour) && now.Minute <= nEndMinute)
+                // Battle runs from the begin time through the end time, compared as minutes of
+                // the day.
+                // Example with begin 20:00 and end 21:30: 20:45 and 21:10 pass, and 21:45 fails.
+                int nNowMinutes = now.Hour * 60 + now.Minute;
+                if (nNowMinutes >= nBeginHour * 60 + nBeginMinute &&
+                    nNowMinutes <= nEndHour * 60 + nEndMinute)
                 {
                     nType = RubiksCubeState.EnterBattle;
                 }
