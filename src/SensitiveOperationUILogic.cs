@@ -272,9 +272,9 @@ public class SensitiveOperationUILogic : SelroRel
 
             //手机验证
             case TssSdkSecurityResultType.SDK_NEED_SKIP_SAFE_MODE_WITH_SMS:
-                // The flag is true when the server reports the unbound-phone state. That value is
+                // The flag is true unless the server reports the unbound-phone state. That value is
                 // passed on as isBindPhone.
-                SensitiveOperation(rsta.bind_phone_num_flag_ == TssSdkSensitiveBindPhoneType.SENSITIVE_UNBIND_PHONE);
+                SensitiveOperation(rsta.bind_phone_num_flag_ != TssSdkSensitiveBindPhoneType.SENSITIVE_UNBIND_PHONE);
                 return;
 
             case TssSdkSecurityResultType.SDK_INVALID_CUR_SECURITY_MODE_STATE:
