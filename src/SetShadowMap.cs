@@ -169,7 +169,7 @@ public class SetShadowMap : MonoBehaviour
 		}
 		// Temporary textures can lose their contents, for example across a pause, and are released
 		// before a new one is taken.
-		if (mShadowMap != null && !mShadowMap.IsCreated())
+		if (mShadowMap != null)
 		{
 			RenderTexture.ReleaseTemporary(mShadowMap);
 			mShadowMap = null;
