@@ -471,7 +471,7 @@ public class ShareBoxUILogic : SelroRel
     private void RefreshSharePYQBtn()
     {
         // Without a mail id the button keeps its current enabled state.
-        if (m_MailID <= 0)
+        if (m_MailID <= 0 || m_BtnShareWXPYQ == null)
         {
             return;
         }
