@@ -898,9 +898,17 @@ public class ShareManager
 			}
 			
 			string content = Global.GetUTF8StringFromBytes(www.bytes);
-			// A file that is empty or holds broken XML makes Parse throw, and the coroutine stops
-			// before InitLocalFriendData runs.
-			var xml = XElement.Parse(content);
+			// A file that is empty or holds broken XML makes Parse throw; it is then rebuilt
+			// below before InitLocalFriendData runs.
+			XElement xml = null;
+			try
+			{
+				xml = XElement.Parse(content);
+			}
+			catch (Exception ex)
+			{
+				MUDebug.LogError(PlatFriend + " " + ex.Message);
+			}
 			if (xml != null)
 			{
 				LocalFriendXml = xml;
