@@ -594,16 +594,16 @@ public class ShenGeJueXingManager
 
                 // level1 is the cap of the stage before, and level2 is this stage's cap minus it.
                 // Example: caps 10 and 25 give level1 = 10 and level2 = 15 for stage 2. At level
-                // 18, 18 > 15 gives 3 levels; at level 30, 30 >= 25 gives 25.
+                // 18, 18 > 10 gives 8 levels; at level 30, 30 >= 25 gives 25.
                 int level1 = jueXingLevelVO.JieShu != DefaultJieShu ? GetCurJieShuMaxLevel(jueXingLevelVO.JieShu - 1) : 0;
                 int level2 = maxJueXingLevel - level1;
                 if (level >= maxJueXingLevel)
                 {
                     getLevel = maxJueXingLevel;
                 }
-                else if (level > level2)
+                else if (level > level1)
                 {
-                    getLevel = (level - level2);
+                    getLevel = (level - level1);
                 }
                 else
                 {
@@ -922,9 +922,9 @@ public class ShenGeJueXingManager
                     {
                         getLevel = maxJueXingLevel;
                     }
-                    else if (level > level2)
+                    else if (level > level1)
                     {
-                        getLevel = (level - level2);
+                        getLevel = (level - level1);
                     }
                     else
                     {
