@@ -233,6 +233,7 @@ public class ShenGeJueXingTuPoPart
 		{
 			NGUITools.SetActive(m_tuPoAll, false);
 			NGUITools.SetActive(m_tuPoXiaoHaoObj, true);
+			NGUITools.SetActive(m_tuPoXiaoHaoBottomObj, true);
 		}
 	}
 }
