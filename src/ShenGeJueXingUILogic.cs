@@ -1041,8 +1041,11 @@ public class ShenGeJueXingUILogic : SelroRel
             //突破界面
             case ShenGeClientToServerType.ShengJie:
                 // A successful tier-up advances the preview by one tier, the same as pressing the
-                // right arrow, whatever tier was being previewed before.
-                OnrightBtnClick(null);
+                // right arrow, unless the top tier is already being previewed.
+                if (m_modelIndex < ShenGeJueXingManager.GetMaxJieShu())
+                {
+                    OnrightBtnClick(null);
+                }
                 SetTuPoPart_JiChuAttributeData();
                 SetTuPoPart_FightAttributeData();
                 SetTuPoPart_TuPoXiaoHao();
