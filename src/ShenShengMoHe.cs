@@ -536,8 +536,11 @@ public class ShenShengMoHe : AldaRix.UIEngine.SelroRel
 
                                 if (goods != null && (int)goods.ToOccupation == Global.Data.roleData.Occupation)
                                 {
-                                    // Needs Goods1 to have produced a dictionary before occupation
-                                    // goods are added.
+                                    // Starts an empty dictionary when Goods1 produced none.
+                                    if (dictGift == null)
+                                    {
+                                        dictGift = new DictionaryView<int, GoodsData>();
+                                    }
                                     dictGift.Add(enumerator.Current.Key, enumerator.Current.Value);
                                 }
                             }
