@@ -331,8 +331,6 @@ public class FightTeamPKResultLogic : SelroRel
         if (m_Background != null
             && m_Background.mainTexture != null
             && roleCopyScript != SceneUIClasses.JingJiChang
-            && roleCopyScript != SceneUIClasses.Challenge
-            && roleCopyScript != SceneUIClasses.Challenge_KF
             && roleCopyScript != SceneUIClasses.NormalCopy
             && roleCopyScript != SceneUIClasses.PKKing
             && roleCopyScript != SceneUIClasses.JinBiFuBen

@@ -383,9 +383,9 @@ public class ShenYuanZhengBaResultLogic : SelroRel
     public override void Close()
     {
         SceneUIClasses curSceneClass = Global.GetMapSceneUIClass();
-        // The blur is only released in scenes not excluded here; this exclusion list also names
-        // the Challenge scenes, which the one in InitializeComponent does not.
-        if (m_Background && m_Background.mainTexture && curSceneClass != SceneUIClasses.JingJiChang && curSceneClass != SceneUIClasses.Challenge && curSceneClass != SceneUIClasses.Challenge_KF
+        // The blur is only released in scenes not excluded here; this exclusion list matches
+        // the one in InitializeComponent.
+        if (m_Background && m_Background.mainTexture && curSceneClass != SceneUIClasses.JingJiChang
             && curSceneClass != SceneUIClasses.NormalCopy && curSceneClass != SceneUIClasses.PKKing && curSceneClass != SceneUIClasses.JinBiFuBen && curSceneClass != SceneUIClasses.JingYanFuBen)
         {
             UIManage.GetInstance().ReleaseBlurSceneBackground(m_Background.mainTexture as RenderTexture);
