@@ -401,25 +401,25 @@ public class ShengWangUILogic : SelroRel
         {
             for (int i = 0; i < ItemName.Count; i++)
             {
-                // Stats that are empty or "0" get no row. Because skipped stats add no row, row i
-                // in the second loop lines up with stat i only when no earlier stat was skipped.
-                if (Strlist == null || Strlist.Count <= i || Strlist[i] == string.Empty || Strlist[i] == "0")
-                {
-                    continue;
-                }
+                // Stats that are empty or "0" get a hidden row, so row i in the second loop lines
+                // up with stat i.
+                bool noStat = Strlist == null || Strlist.Count <= i || Strlist[i] == string.Empty || Strlist[i] == "0";
                 UISprite jiantou = GetSprite(n_jiantou, m_Attribute);
                 GameObject go = NGUITools.AddChild(m_nPropertys, m_Attribute);
                 UILabel AttributeName = GetLabel(n_AttributeName, go);
                 UILabel AttributeLabel = GetLabel(n_AttributeLabel, go);
                 UILabel AttributeAddLabel = GetLabel(n_AttributeAddLabel, go);
                 AttributeName.text = ItemName[i];
+                go.SetActive(!noStat);
                 List_Attribute.Add(go);
             }
         }
 
         for (int i = 0; i < List_Attribute.Count; i++)
         {
-            if (Strlist == null || Strlist.Count <= i || Strlist[i] == string.Empty || Strlist[i] == "0")
+            bool noStat = Strlist == null || Strlist.Count <= i || Strlist[i] == string.Empty || Strlist[i] == "0";
+            List_Attribute[i].SetActive(!noStat);
+            if (noStat)
             {
                 continue;
             }
@@ -507,6 +507,13 @@ public class ShengWangUILogic : SelroRel
         // late-loaded model is destroyed instead of shown.
         if (data != null && _Modal3DShow)
         {
+            for (int i = 0; i < _Modal3DShow.ChildGameObjectList.Count; i++)
+            {
+                if (_Modal3DShow.ChildGameObjectList[i])
+                {
+                    NGUITools.Destroy(_Modal3DShow.ChildGameObjectList[i]);
+                }
+            }
             _Modal3DShow.ChildGameObjectList.Clear();
             // The model is attached under the UI scene root rather than the holder, and the holder
             // only keeps it in its child list for ClearAllChildren on close.
