@@ -623,10 +623,9 @@ public class ShiLuoZhiTaInfoLogic : SelroRel
 			m_NextTarget.SetActive(true);
 			m_Lbl_InfoNext.text = string.Format(Localization.Get("STR_TONGGUANCENGKEHUODE5508"), nextBossLayerIndex);
 
-			// Same boss-floor step computed on the raw map code, minus one because map codes count
-			// from zero while floor numbers count from one, e.g. map code 6 (floor 7) looks up map
-			// code 9, which is floor 10.
-			FubenMapVO nextFubenItem = ConfigVO<FubenMapVO>.Instance.GetData(mapCode - (mapCode % BOSS_LEVEL_STEP) + BOSS_LEVEL_STEP-1);//转换为下标，故此需要减一
+			// Map code of the next boss floor, offset from the current map code by the floor
+			// difference, e.g. map code 6 (floor 7) looks up map code 9, which is floor 10.
+			FubenMapVO nextFubenItem = ConfigVO<FubenMapVO>.Instance.GetData(mapCode + (nextBossLayerIndex - curLayerIndex));//转换为下标
 			List<GoodsData> goodsList = UIHelper.ParseRewardGoodsList(nextFubenItem.FirstGoodsID);
 			if (goodsList != null)
 			{
