@@ -88,9 +88,6 @@ public class ShouHuChongLoader : TTMonoBehaviour
             yield break;
         }
         string resName = GoodVOLogic.GetGoods3DResNameByID(ShouHuChongGoodsData.GoodsID);
-        // This overrides the looked-up name, so the empty-name check below never triggers and
-        // every pet loads the same bundle.
-        resName = "Pet_CY.unity3d";
         if (string.IsNullOrEmpty(resName))
         {
             if (Complete != null)
@@ -99,18 +96,20 @@ public class ShouHuChongLoader : TTMonoBehaviour
         }
 
         string assetID = MuAssetManager.GetBundleID("Equip", resName);
-        // BeginInstantiate hands the loaded object to Complete by itself. go stays null, so the
-        // layer change below never runs, and Complete is called again with null.
-        MuAssetManager.Instance.BeginInstantiate(assetID, Complete,
-            CacheType.NotCache, CacheType.CacheAutoRelease, CacheType.NotCache);
-
-        if (go != null)
+        // BeginInstantiate hands the loaded object to the callback, which applies the layer and
+        // then passes it to Complete.
+        MuAssetManager.Instance.BeginInstantiate(assetID, (obj) =>
         {
-            if (ReplaceChildLayer) U3DUtils.ReplaceLayerInChildren(go, ToLayer);
-        }
+            go = obj;
+            if (go != null)
+            {
+                if (ReplaceChildLayer) U3DUtils.ReplaceLayerInChildren(go, ToLayer);
+            }
 
-        if (Complete != null)
-            Complete(go);
-        Destroy(this);
+            if (Complete != null)
+                Complete(go);
+            Destroy(this);
+        },
+            CacheType.NotCache, CacheType.CacheAutoRelease, CacheType.NotCache);
     }
 }
