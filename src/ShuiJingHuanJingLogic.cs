@@ -74,8 +74,7 @@ public class ShuiJingHuanJingLogic : ActivityShowUIBaseLogic {
             GameInstance.Game.SpriteQueryCaijiLastNum(0);
         }
 
-        // LoadStaticInfo dereferences curActivityVo without a check, so Open throws if no activity
-        // entry is configured.
+        // LoadStaticInfo leaves curActivityVo unset if no activity entry is configured.
         LoadStaticInfo();
         base.Open();
     }
@@ -174,8 +173,10 @@ public class ShuiJingHuanJingLogic : ActivityShowUIBaseLogic {
                 curActivityVo = tempVo[0];
             }
         }
-        enterMapCode = curActivityVo.HuoDongMap;
-        beginTimeList = UIHelper.ParserTimeListString(curActivityVo.OpenTime);
+        if (curActivityVo != null) {
+            enterMapCode = curActivityVo.HuoDongMap;
+            beginTimeList = UIHelper.ParserTimeListString(curActivityVo.OpenTime);
+        }
     }
 
     protected override void ShowBlur() {
