@@ -1753,7 +1753,7 @@ public class SkillUILogic : SelroRel
             // rather than the raw table CDTime.
             if (desVO.Desc1 == Localization.Get("STR_LENGQUESHIJIAN6719"))
             {
-                cdTime += (skillData.SkillLevel - 1) * cdTime;
+                cdTime = p1_0;
             }
         }
         else
