@@ -56,9 +56,9 @@ public sealed class SoulManager : IDisposable
     {
         get
         {
-            // This only reloads when the value is negative. After maxSegment has run, a stored
+            // This loads when maxSegment has not been loaded yet. After maxSegment has run, a stored
             // value of zero is returned as it is.
-            if (_toplvMaxSgm < 0)
+            if (_maxSgm <= 0)
             {
                 _maxSgm = SoulBeastVO.GetMaxSegment(1, out _toplvMaxSgm);
             }
