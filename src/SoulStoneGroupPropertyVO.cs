@@ -120,6 +120,10 @@ public class SoulStoneGroupPropertyVO : TableVO
         var en = ConfigVO<SoulStoneGroupPropertyVO>.Instance.GetData().GetEnumerator();
         while (en.MoveNext())
         {
+            if (string.IsNullOrEmpty(en.Current.Value.SoulStoneGroup))
+            {
+                continue;
+            }
             var allIdStr = en.Current.Value.SoulStoneGroup.Split(',');
             foreach (var idStr in allIdStr)
             {
