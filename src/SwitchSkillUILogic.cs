@@ -156,15 +156,18 @@ public class SwitchSkillUILogic : SelroRel
 
         InitSkillList();
         int index = 0;
-        // If selectSkillID is not a class skill, index ends at skillIDList.Count and is still used
-        // on skillList, which picks an extra child or throws.
+        // If selectSkillID is not a class skill, index ends at skillIDList.Count and no entry is
+        // selected.
         for (; index < skillIDList.Count; index++)
         {
             if (skillIDList[index] == selectSkillID) break;
         }
-        ClickSkill(skillList[index]);
+        if (index < skillIDList.Count)
+        {
+            ClickSkill(skillList[index]);
 
-        skillList[index].GetComponent<UIToggle>().value = true;
+            skillList[index].GetComponent<UIToggle>().value = true;
+        }
     }
 
     private void InitSkillList()
