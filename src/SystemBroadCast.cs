@@ -45,6 +45,7 @@ public class SystemBroadCast : UserControl
         tweenPos.from = new Vector3(200, 0, 0);
         tweenPos.to = new Vector3(_toX, 0, 0);
         tweenPos.duration = 9f + tipsContent.width / 100;
+        tweenPos.ResetToBeginning();
         tweenPos.PlayForward();
     }
 
