@@ -543,7 +543,7 @@ public class SystemGuaJiUILogic : SelroRel
         if (Global.Data.AutoFightData.FightRadius > CopyAutoFightData.FightRadius &&
             Global.IsAutoFighting())
         {
-            Global.Data.AutoFightData.FightPoint = new Point(Global.Data.GameScene.Leader.Coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y);
+            CopyAutoFightData.FightPoint = new Point(Global.Data.GameScene.Leader.Coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y);
         }
 
         // The copy object itself becomes the global settings, and no new copy is made. Later edits

@@ -1867,7 +1867,7 @@ public class SystemSettingUILogic : SelroRel
         {
             if (Global.IsAutoFighting())
             {
-                AldaRix.GameEngine.Logic.Global.Data.AutoFightData.FightPoint = new Point(Global.Data.GameScene.Leader.Coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y);
+                CopyAutoFightData.FightPoint = new Point(Global.Data.GameScene.Leader.Coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y);
             }
         }
         // The edited copy replaces the global auto-fight data. This must come after the radius
