@@ -127,6 +127,21 @@ public class TMItemUIBase : MonoBehaviour
             imgCmp.URL = ZhuanZhiDataManager.GetOccupationHeadIcon(occupation);
         } 
 
+        // Entries left for this widget by an earlier player or url are dropped, so their loads no longer reach it.
+        DictionaryView<string, ListView<HeadIconTexture>>.Enumerator staleIter = m_HeadIconTexDic.GetEnumerator();
+        while (staleIter.MoveNext())
+        {
+            ListView<HeadIconTexture> staleList = staleIter.Current.Value;
+            if (staleList == null)
+                continue;
+            for (int i = staleList.Count - 1; i >= 0; i--)
+            {
+                if (staleList[i] != null && staleList[i].texture == newTex)
+                    staleList.RemoveAt(i);
+            }
+        }
+        staleIter.Dispose();
+
         if (!ShareManager.ShareOpen)
         {
             return;
@@ -177,7 +192,7 @@ public class TMItemUIBase : MonoBehaviour
     {
         // Unity's overloaded bool is false once this object is destroyed, so a late callback does
         // nothing.
-        if (!gameObject)
+        if (!this)
         {
             return;
         }
