@@ -259,9 +259,12 @@ public class TakePhotoUILogic : SelroRel
         m_NpcSelect.value = true;
 
         ShowAvatar();
-        // playerCamera is only set when a "scene" object with a PlayerCamera exists; this line
-        // assumes it was found.
-        m_cameraCamSlider.value = (1.0f - playerCamera.mZoomLerp);
+        // playerCamera is only set when a "scene" object with a PlayerCamera exists; the slider
+        // is synced only when it was found.
+        if (playerCamera != null)
+        {
+            m_cameraCamSlider.value = (1.0f - playerCamera.mZoomLerp);
+        }
         var joystickLogic = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().m_JoystickLogic;
         if (joystickLogic != null && joystickLogic.isOpen())
         {
