@@ -17,6 +17,7 @@ public class TaoZhuangPropsVO:TableVO
     {
         ID = xml.GetAttributeInt("ID", -1);
         Name = xml.GetAttributeStr("Name");
+        GoodsID = xml.GetAttributeStr("GoodsID");
         Multi = xml.GetAttributeInt("Multi", -1);
         TaoZhuangProps = xml.GetAttributeStr("TaoZhuangProps");
     }
