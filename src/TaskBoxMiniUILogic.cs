@@ -163,6 +163,11 @@ public class TaskBoxMiniUILogic : SelroRel
     /// not on every refresh.
     /// </summary>
     private int breforeMainTaskId;
+    /// <summary>
+    /// True while BodyClick refreshes the task list, so that refresh does not start the guide click
+    /// again.
+    /// </summary>
+    private bool m_bodyClickRefreshing = false;
 
     /// <summary>
     /// Start and end of the guild daily double-reward window. OnUILoadFinish reads them once from
@@ -2628,6 +2633,7 @@ public class TaskBoxMiniUILogic : SelroRel
                             && taskdata.DoingTaskID <= 105
                             && !PlayZone.GetInstance().gameGuideLogic.bSetVisible
                             && TaskManager.CurrDoTask == TaskClasses.Main
+                            && !m_bodyClickRefreshing
                         )
                     {
                         BodyClick();
@@ -3560,7 +3566,15 @@ public class TaskBoxMiniUILogic : SelroRel
         SystemHelpMgr.Reset();
 
         //任务框刷新任务刷新
-        RefreshTasks();
+        m_bodyClickRefreshing = true;
+        try
+        {
+            RefreshTasks();
+        }
+        finally
+        {
+            m_bodyClickRefreshing = false;
+        }
 
         if (TaskID < 0)
         {
