@@ -481,10 +481,9 @@ public class TaskManager
         maxNum -= haveDone;
         if (maxNum > 0)
         {
-            // Each later class assigns rather than appends, so only the last class with rounds
-            // left appears in the result, except that the boss text stays in front when no later
-            // class has any left.
-            result = StringUtil.substitute(Localization.Get("STR_WUXUERICHANGSHENGYU249"), maxNum);
+            // Each later class appends, so every class with rounds left appears in the result in
+            // order.
+            result += StringUtil.substitute(Localization.Get("STR_WUXUERICHANGSHENGYU249"), maxNum);
         }
 
         data = FindDailyTaskDataByTaskClass((int)TaskClasses.TASK_CLASS_EXPLOIT);
@@ -494,7 +493,7 @@ public class TaskManager
         maxNum -= haveDone;
         if (maxNum > 0)
         {
-            result = StringUtil.substitute(Localization.Get("STR_JUNGONGRICHANGSHENGYU250"), maxNum);
+            result += StringUtil.substitute(Localization.Get("STR_JUNGONGRICHANGSHENGYU250"), maxNum);
         }
 
         data = FindDailyTaskDataByTaskClass((int)TaskClasses.TASK_CLASS_ZHANMENG);
@@ -504,7 +503,7 @@ public class TaskManager
         maxNum -= haveDone;
         if (maxNum > 0)
         {
-            result = StringUtil.substitute(Localization.Get("STR_ZHANMENGRICHANGSHENGYU251"), maxNum);
+            result += StringUtil.substitute(Localization.Get("STR_ZHANMENGRICHANGSHENGYU251"), maxNum);
         }
 
         return result;
