@@ -1275,8 +1275,12 @@ public class TaskUILogic : SelroRel
             return;
         }
 
-        // No null check here: the share button is disabled whenever there is no guild daily task.
+        // The share button can be enabled with no guild daily task held, once the day's rounds are done.
         var data = TaskManager.GetTaskDataByTaskType((int)TaskClasses.ZhanMengDaily);
+        if (data == null)
+        {
+            return;
+        }
 
         GameInstance.Game.FenXiangZhanMengTask(data.DbID);
     }
@@ -1407,8 +1411,12 @@ public class TaskUILogic : SelroRel
     {
         var taskData = TaskManager.GetTaskDataByTaskType((int)TaskClasses.ZhanMengDaily);
 
-        // No null check: the abandon button is only enabled when a task is held or the day's
-        // rounds are done.
+        // The abandon button is enabled when a task is held or the day's rounds are done, and in
+        // the second case no task may be held.
+        if (taskData == null)
+        {
+            return;
+        }
         GameInstance.Game.SpriteAbandonTask(taskData.DbID, taskData.DoingTaskID);
     }
 
@@ -1684,15 +1692,15 @@ public class TaskUILogic : SelroRel
             int SSDoubleCloseMinute = int.Parse(ConfigSystemParam.GetSystemParamByName("ZMRWDoubleTimes").Split(',')[1].Split(':')[1]);
 
             DateTime nowM = Global.GetCorrectDateTime();
+            int nowMinutes = nowM.TimeOfDay.Hours * 60 + nowM.TimeOfDay.Minutes;
 
             if (Experienceaward != 0)
             {
                 m_ExpAwardSprite.SetActive(true);
 
-                // The window test uses hours and minutes separately. With 12:00-14:30, a time like
-                // 13:45 fails the close-minute check even though it lies inside the window.
-                if ((nowM.TimeOfDay.Hours == SSDoubleOpenHour && nowM.TimeOfDay.Minutes >= SSDoubleOpenMinute)
-                   || (nowM.TimeOfDay.Hours > SSDoubleOpenHour && nowM.TimeOfDay.Hours <= SSDoubleCloseHour && nowM.TimeOfDay.Minutes <= SSDoubleCloseMinute))
+                // The window test compares minutes of the day. With 12:00-14:30, a time like
+                // 13:45 lies inside the window.
+                if (nowMinutes >= SSDoubleOpenHour * 60 + SSDoubleOpenMinute && nowMinutes <= SSDoubleCloseHour * 60 + SSDoubleCloseMinute)
                 {
                     m_ExpAwardSprite.transform.FindChild("ZMExpSuangBeiSprite").gameObject.SetActive(true);
                     m_ExpAwardSprite.transform.FindChild("ZMExpaward").GetComponent<UILabel>().text = (Experienceaward * 2).ToString();
@@ -1708,8 +1716,7 @@ public class TaskUILogic : SelroRel
             {
                 m_moneyAwardSprite.SetActive(true);
 
-                if ((nowM.TimeOfDay.Hours == SSDoubleOpenHour && nowM.TimeOfDay.Minutes >= SSDoubleOpenMinute)
-                    || (nowM.TimeOfDay.Hours > SSDoubleOpenHour && nowM.TimeOfDay.Hours <= SSDoubleCloseHour && nowM.TimeOfDay.Minutes <= SSDoubleCloseMinute))
+                if (nowMinutes >= SSDoubleOpenHour * 60 + SSDoubleOpenMinute && nowMinutes <= SSDoubleCloseHour * 60 + SSDoubleCloseMinute)
                 {
                     m_moneyAwardSprite.transform.FindChild("ZMMoneySuangBeiSprite").gameObject.SetActive(true);
                     m_moneyAwardSprite.transform.FindChild("ZMMoneyaward").GetComponent<UILabel>().text = (MoneyAward * 2).ToString();
@@ -3060,7 +3067,7 @@ public class TaskUILogic : SelroRel
             else
             {
                 targetDesc = Super.GetTaskTargetDesc(dailyTask, 2, false);
-                targetDesc += Super.GetTaskTargetNum(dailyTask, dailyTaskData.DoingTaskVal1, 2);
+                targetDesc += Super.GetTaskTargetNum(dailyTask, dailyTaskData.DoingTaskVal2, 2);
             }
             m_dailyTaskDesc.text = targetDesc;
             Server.Data.DailyTaskData pdata = TaskManager.FindDailyTaskDataByTaskClass(dailyTask.TaskClass);
@@ -3436,8 +3443,9 @@ public class TaskUILogic : SelroRel
             GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox, string.Format(TMUITool.GetStringByLocalization("STR_TASK_DAILY_FINISH_INFO"), dTaskData.RecNum, maxCount));
         }
 
-        // This throws if the exp label holds the "+delta" form, and the result is not used.
-        var expaward = int.Parse(m_dailyexpaward.text);
+        // The result is not used.
+        int expaward;
+        int.TryParse(m_dailyexpaward.text, out expaward);
         Super.HintMainText(string.Format(TMUITool.GetStringByLocalization("STR_TASK_ADD_EXP"), CommitDailyTaskType ? Experienceaward * 2 : Experienceaward));
         IsCompleted = false;
         ShowDailyTaskDesc();
