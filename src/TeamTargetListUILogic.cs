@@ -328,6 +328,7 @@ public class TeamTargetListUILogic : AldaRix.UIEngine.SelroRel
                 if (m_FubenItemList[i].GetData().type == type)
                 {
                     isExsitType = true;
+                    this.curSelectID = -1;
                     SetSelectFubenItem(m_FubenItemList[i], !isAuto || !m_FubenItemList[i].IsOpen);
                     break;
                 }
