@@ -288,7 +288,7 @@ public class TianFuPropertyVO : TableVO
                 {
                     var tianFuGroup = enumerator.Current.Value;
                     int point = CalcuatPoint(tianFuGroup.TianFuType, key);
-                    dir.Add(tianFuGroup.TianFuType, point);
+                    dir[tianFuGroup.TianFuType] = point;
                     if (tianFuGroup.TianFuType == treeType)
                     {
                         return point;
