@@ -76,12 +76,15 @@ public class TipsUI : MonoBehaviour {
 		if (txt.EndsWith("1")) {
 			// Started by name so it can be stopped by name; repeated calls each run their own
 			// two-second hide.
+			xingyun1.gameObject.SetActive(true);
 			StartCoroutine ("showXingYun");
 		}else if (txt.EndsWith("2")) {
+			xingyun2.gameObject.SetActive(true);
 			StartCoroutine ("showXingYun");
 			heartless.transform.Find ("BaoJiEffect").gameObject.SetActive (true);
 			heartless.transform.Find ("BaoJiEffectdDa").gameObject.SetActive (false);
 		} else if (txt.EndsWith("3")) {
+			xingyun3.gameObject.SetActive(true);
 			StartCoroutine ("showXingYun");
 			heartless.transform.Find ("BaoJiEffect").gameObject.SetActive (false);
 			heartless.transform.Find ("BaoJiEffectdDa").gameObject.SetActive (true);
@@ -105,7 +108,7 @@ public class TipsUI : MonoBehaviour {
 
 
 	/// <summary>
-	/// Hides all three sprites together, whichever one was shown; nothing here turns them back on.
+	/// Hides all three sprites together, whichever one was shown; ShowXingYunSprite turns them back on.
 	/// </summary>
 	IEnumerator showXingYun () {
 		yield return new WaitForSeconds(2);
