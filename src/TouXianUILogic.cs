@@ -229,13 +229,14 @@ public class TouXianUILogic : SelroRel
             Super.HintMainText(Localization.Get("STR_DENGJIBUZUZHUANZHI6946"), 0, MainHintLogic.HintIconType.Goods);
             return;
         }
-        // m_GoodIcon is set only after SetRewardGoods has run. If it is still null, the item check
+        // The item check reads the next rank's own requirement. When it needs no item, the check
         // is skipped and only gold gates the request.
-        if (m_GoodIcon != null && GoodsManager.GetTotalGoodsCountByID(m_GoodIcon.GoodData.GoodsID) < m_GoodIcon.GoodData.GCount)
+        List<GoodsData> needGoods = UIHelper.ParseRewardGoodsList(m_NextVo.NeedGoods);
+        if (needGoods != null && needGoods.Count > 0 && GoodsManager.GetTotalGoodsCountByID(needGoods[0].GoodsID) < needGoods[0].GCount)
         {
             // The goods id is cast straight to a guide type, so every required item id has to
             // exist as a GuideType value.
-            Super.ShowGuideWindow((BaodianUILogic.GuideType)m_GoodIcon.GoodData.GoodsID);
+            Super.ShowGuideWindow((BaodianUILogic.GuideType)needGoods[0].GoodsID);
             return;
         }
         if (Global.Data.roleData.Money1 < m_NextVo.NeedMoney)
@@ -483,6 +484,7 @@ public class TouXianUILogic : SelroRel
             m_CountLb.text = needColor + backpackGoodsCount + "/" + goodsAward[0].GCount + "[-]";
             return hasEnought;
         }
+        m_NeedGoodObj.SetActive(false);
         return false;
     }
 
