@@ -100,14 +100,14 @@ public class TujianXmlData
         for (int i = 0; i < pros.Length; i++)
         {
             string[] arr = pros[i].Split(',');
-            if (arr == null || arr.Length <= 0)
+            if (arr == null || arr.Length < 2)
             {
                 continue;
             }
 
-            // The lowered key is compared with "Mattack" and "Attack", which contain capitals, so
-            // these branches never match and every entry goes to the else branch.
-            if (string.Equals(arr[0].ToLower(), "Mattack"))
+            // Magic and physical attack entries are kept only for the matching class;
+            // every other entry goes to the else branch.
+            if (string.Equals(arr[0].ToLower(), "mattack"))
             {
                 if (occupation == Occupation.Magician || occupation == Occupation.Wizzard
                     || (occupation == Occupation.SpellSword && Global.Data.roleData.MjsOccupat == 1))
@@ -115,7 +115,7 @@ public class TujianXmlData
                     ret.Add(arr[1]);
                 }
             }
-            else if (string.Equals(arr[0].ToLower(), "Attack"))
+            else if (string.Equals(arr[0].ToLower(), "attack"))
             {
                 if (occupation == Occupation.Warrior || occupation == Occupation.Archer
                     || (occupation == Occupation.SpellSword && Global.Data.roleData.MjsOccupat == 0))
