@@ -77,6 +77,7 @@ public class TweenAlphaController : MonoBehaviour
     {
         isStart = true;
         playStyle = PlayStyle.Once;
+        isReverse = false;
         isOnceComplete = false;
     }
 
@@ -85,6 +86,7 @@ public class TweenAlphaController : MonoBehaviour
         isStart = true;
         playStyle = PlayStyle.Once;
         isOnceComplete = false;
+        isReverse = false;
         isStart = true;
         delayTimer = 0;
         durationTimer = 0;
@@ -125,7 +127,7 @@ public class TweenAlphaController : MonoBehaviour
 
         if (isStart)
         {
-            if (playStyle == PlayStyle.Once && !isOnceComplete)
+            if (playStyle == PlayStyle.Once && !isOnceComplete && !isReverse)
             {
                 delayTimer += UnityEngine.Time.deltaTime;
                 if (delayTimer >= StartDelay)
