@@ -83,9 +83,8 @@ public class UIAnimController : ManualUpdateBehaviour
 
     public override void ManualUpdate()
     {
-        // Nothing runs, and readyAnim is not drained, while updateAnim is empty, so StartAnim only
-        // takes effect once something is already in updateAnim.
-        if (updateAnim != null && updateAnim.Count > 0)
+        // readyAnim is drained into updateAnim each frame, then every running group is played.
+        if (updateAnim != null)
         {
             if (readyAnim != null && readyAnim.Count > 0)
             {
