@@ -23,10 +23,11 @@ public class UIAnimData
     public Action onFinishBack;
 
     /// <summary>
-    /// curStartTime is never assigned here, so it stays 0. Timed callbacks therefore fire on
-    /// absolute Time.time, and StopAnim unregisters time 0.
+    /// curStartTime is never assigned here, so it stays 0, and StopAnim unregisters time 0.
     /// </summary>
     private float curStartTime;
+
+    private float playStartTime;
 
     private float fromFloat;
 
@@ -122,6 +123,7 @@ public class UIAnimData
                     break;
             }
 
+            playStartTime = Time.time;
             isStart = true;
         }
 
@@ -132,9 +134,9 @@ public class UIAnimData
             // the dictionary while enumerating it would throw.
             foreach (var pair in handleBack)
             {
-                // With curStartTime 0, a key of 1.5 fires on the first frame where Time.time ≥
-                // 1.5.
-                if (Time.time >= pair.Key + curStartTime)
+                // A key of 1.5 fires on the first frame at least 1.5 seconds after the tween
+                // started.
+                if (Time.time >= pair.Key + playStartTime)
                 {
                     if (pair.Value != null)
                     {
