@@ -50,6 +50,10 @@ public class UIRenderQueue : MonoBehaviour
         {
             return;
         }
+        if (null == renderers || renderers.Length == 0)
+        {
+            renderers = GetComponentsInChildren<Renderer>();
+        }
         int len = renderers.Length;
         // The queue is one above the widget's draw call to draw in front of it, or one below to
         // draw behind it.
