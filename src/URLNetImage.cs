@@ -22,6 +22,7 @@ public class URLNetImage : ImageAS3
     public bool isAutoSaveFile;//是否自动保存文件
     Texture2D textureAsset = null;
     IEnumerator downloadCoroutine;
+    List<string> listSelfDownloading = new List<string>();
 
     static Dictionary<string, Texture2D> dictNetCacheTexture;
     static List<string> listDownloading;
@@ -43,6 +44,12 @@ public class URLNetImage : ImageAS3
         NetImageURL = null;
 
         textureAsset = null;
+        if (listDownloading != null)
+        {
+            foreach (string url in listSelfDownloading)
+                listDownloading.Remove(url);
+        }
+        listSelfDownloading.Clear();
         if (downloadCoroutine != null)
         {
             StopCoroutine(downloadCoroutine);
@@ -109,6 +116,7 @@ public class URLNetImage : ImageAS3
                 // The URL is marked in flight before the local read, so a second ShowImage for it
                 // does not start a web download.
                 listDownloading.Add(NetImageURL);
+                listSelfDownloading.Add(NetImageURL);
                 // The URL is copied because NetImageURL may change before the callback runs.
                 string _netImageUrl = NetImageURL;
                 loadLocalH5Image(NetImageURL, delegate (string imageUrl, Texture2D texture)
@@ -131,6 +139,7 @@ public class URLNetImage : ImageAS3
         {
             if (MUDebug.IsOpenDebug)
                 MUDebug.LogError("正在下载中，就不下载了 uriImage:" + uriImage);
+            StartCoroutine(WaitForDownload(uriImage));
         }
     }
 
@@ -142,6 +151,7 @@ public class URLNetImage : ImageAS3
         }
         // Removed again on error below, or in SetTexture on success.
         listDownloading.Add(NetImageURL);
+        listSelfDownloading.Add(NetImageURL);
         string endImageUrl = NetImageURL;
         WWW www = new WWW(endImageUrl);
         yield return www;
@@ -149,6 +159,7 @@ public class URLNetImage : ImageAS3
         if (!string.IsNullOrEmpty(www.error))
         {
             listDownloading.Remove(endImageUrl);
+            listSelfDownloading.Remove(endImageUrl);
             if (ImageDownloadedErr != null)
             {
                 ImageDownloadedErr(this);
@@ -183,10 +194,20 @@ public class URLNetImage : ImageAS3
 
     }
 
+    private IEnumerator WaitForDownload(string url)
+    {
+        while (listDownloading != null && listDownloading.Contains(url))
+            yield return null;
+        Texture2D cached;
+        if (url == NetImageURL && dictNetCacheTexture != null && dictNetCacheTexture.TryGetValue(url, out cached))
+            SetTexture(cached, url, true);
+    }
+
     /// <summary>
     /// Whether or not the URL is still current, this caches the texture, clears the in-flight mark
     /// and raises ImageDownloaded. It draws only for the current URL. Nothing is cached once
-    /// DestroyAllNetCacheTexture has run and no ShowImage has run since.
+    /// DestroyAllNetCacheTexture has run and no ShowImage has run since. A null texture (a failed
+    /// load) only clears the in-flight mark.
     /// </summary>
     public void SetTexture(Texture2D texture, string netImageUrl, bool isFromCache = false)
     {
@@ -196,7 +217,7 @@ public class URLNetImage : ImageAS3
             return;
         if (null == Texture)
             return;
-        if (netImageUrl == NetImageURL)
+        if (netImageUrl == NetImageURL && texture != null)
         {
             this.Texture.mainTexture = texture;
             this.Texture.mainTexture.filterMode = this.filter;
@@ -230,7 +251,7 @@ public class URLNetImage : ImageAS3
                 }
             }
         }
-        if (dictNetCacheTexture != null)
+        if (dictNetCacheTexture != null && texture != null)
         {
             dictNetCacheTexture[netImageUrl] = texture;
         }
@@ -239,7 +260,8 @@ public class URLNetImage : ImageAS3
         {
             listDownloading.Remove(netImageUrl);
         }
-        if (ImageDownloaded != null)
+        listSelfDownloading.Remove(netImageUrl);
+        if (ImageDownloaded != null && texture != null)
         {
             ImageDownloaded(this);
         }
