@@ -19,7 +19,7 @@ public class VerticleDragPanel : MonoBehaviour
     public Transform centerTrans;
     /// <summary>
     /// Clamp range for the wheel's z angle during a drag, in degrees; the range goes past 360, so
-    /// it is compared against raw euler values.
+    /// euler values are wrapped into it before the compare.
     /// </summary>
     public int MinAngle = 280;
     public int MaxAngle = 430;
@@ -175,6 +175,12 @@ public class VerticleDragPanel : MonoBehaviour
         circle.localEulerAngles = targetAngle;
     }
 
+    private float WrapAngle(float z)
+    {
+        float cut = (MinAngle + MaxAngle - 360) / 2f;
+        return cut + Mathf.Repeat(z - cut, 360);
+    }
+
     void Update()
     {
         // While dragging is off, any pending state is kept and handled once dragging is turned
@@ -193,6 +199,7 @@ public class VerticleDragPanel : MonoBehaviour
                     // Stops a running snap tween so it does not fight the drag.
                     circlRota.enabled = false;
                     lastAngel = circle.localRotation.eulerAngles;
+                    lastAngel.z = WrapAngle(lastAngel.z);
                 }
                 break;
 
@@ -202,13 +209,17 @@ public class VerticleDragPanel : MonoBehaviour
                     // The target is measured from the last frame's angle, and the spring then
                     // eases toward it.
                     float deltaAngel = delta.y / rate;
+                    delta = Vector2.zero;
+                    lastAngel.z = WrapAngle(lastAngel.z);
 
                     Vector3 angel = lastAngel - new Vector3(0, 0, deltaAngel);
 
-                    Vector3 dest = NGUIMath.SpringLerp(circle.localEulerAngles, angel, 10, Time.deltaTime);
+                    Vector3 current = circle.localEulerAngles;
+                    current.z = WrapAngle(current.z);
+                    Vector3 dest = NGUIMath.SpringLerp(current, angel, 10, Time.deltaTime);
 
                     // The clamp compares against euler angles, which Unity returns in the range 0
-                    // to 360, so MaxAngle 430 can never be reached through a drag.
+                    // to 360, so both angles are wrapped into the range's turn before the lerp.
                     dest.z = (dest.z < MinAngle) ? MinAngle : dest.z;
                     dest.z = (dest.z > MaxAngle) ? MaxAngle : dest.z;
 
