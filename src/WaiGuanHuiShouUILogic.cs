@@ -266,12 +266,12 @@ public class WaiGuanHuiShouUILogic : FashionBaseUILogic
                         // This check and the cleanup below read slot i, while the icon is placed
                         // in slot flagg. The check compares a slot's Id with data.GoodsID, and a
                         // match returns from the whole method, so no later items get placed.
-                        if (ListItemClass[i].goodsData != null && ListItemClass[i].goodsData.Id == data.GoodsID)
+                        if (i < ListItemClass.Count && ListItemClass[i].goodsData != null && ListItemClass[i].goodsData.Id == data.GoodsID)
                         {
                             return;
                         }
 
-                        if (ListItemClass[i].goodsData != null)
+                        if (i < ListItemClass.Count && ListItemClass[i].goodsData != null)
                         {
                             ListItemClass[i].goodsData = null;
                             GameObject.Destroy(ListItemClass[i].backPackBG.transform.GetChild(0).gameObject);
@@ -1210,6 +1210,18 @@ public class WaiGuanHuiShouUILogic : FashionBaseUILogic
         return LeftBackPack;
     }
 
+    private static void RemoveFromCaches(long id)
+    {
+        foreach (ItemType t in Enum.GetValues(typeof(ItemType)))
+        {
+            List<GoodsData> list = null;
+            if (goodsData.TryGetValue(t, out list) && list != null)
+            {
+                list.RemoveAll(g => g != null && g.Id == id);
+            }
+        }
+    }
+
     public ItemType GetType()
     {
         return _curSelectType;
@@ -1271,6 +1283,7 @@ public class WaiGuanHuiShouUILogic : FashionBaseUILogic
                 }
             }
         }
+        RemoveFromCaches(dbID);
         RightBackPack.SetGridGoods(GoodsOwnerTypes.WaiGuanHuiShouRight, _curSelectType);
     }
 
