@@ -764,9 +764,10 @@ public class WaitingQueueUILogic : SelroRel
         {
             MUDebug.Log("RecommondServerListURL wwwerror=" + www.error);
             Super.HideNetWaiting();
-            // On error, if an IP fallback exists, the state switches to ConnectWithIP and the
-            // request is retried against that address. Otherwise a disconnect message is shown.
-            if (!string.IsNullOrEmpty(LoginLogic.mGetServerListIP))
+            // On error, if an IP fallback exists and is not in use yet, the state switches to
+            // ConnectWithIP and the request is retried once against that address. Otherwise a
+            // disconnect message is shown.
+            if (!string.IsNullOrEmpty(LoginLogic.mGetServerListIP) && LoginLogic.mGetServerListState != LoginLogic.GetServerListState.ConnectWithIP)
             {
                 LoginLogic.mGetServerListState = LoginLogic.GetServerListState.ConnectWithIP;
                 if (MainGame._current != null)
@@ -800,7 +801,7 @@ public class WaitingQueueUILogic : SelroRel
                 status.Add("serverid", Global.Data.GameServerID + string.Empty);
                 status.Add("openid", Msdk.WGPlatformUnity.openId);
                 Msdk.WGPlatform.Instance.WGReportEvent("selectserver", status, true);
-                if (currentServerInfos != null)
+                if (currentServerInfos != null && ListObj != null)
                 {
                     // Every pooled item is hidden first. GetObj then reactivates as many as the
                     // new list needs, so stale entries stay hidden.
