@@ -241,13 +241,9 @@ public class WangZheXiaGuInfo : SelroRel
             GetLabel("TittleLabel").text = Localization.Get("STR_ZHENGZHANLONGBAO5129"); 
         }
         Mellalia.Xml.XElement _mapXml = ConfigMap.GetGameMapSettingsXml(Global.Data.roleData.MapCode, StringUtil.substitute("Monsters.xml"));
-        if (_mapXml == null)
-        {
-            return;
-        }
         DictionaryView<int, List<Mellalia.Xml.XElement>> DynamicRefreshPoints = new DictionaryView<int, List<Mellalia.Xml.XElement>>();
 
-        List<Mellalia.Xml.XElement> monsterXml = XmlManager.GetXElementList(XmlManager.GetXElement(_mapXml, "Monsters"), "*");
+        List<Mellalia.Xml.XElement> monsterXml = _mapXml != null ? XmlManager.GetXElementList(XmlManager.GetXElement(_mapXml, "Monsters"), "*") : null;
         int monsterId = -1;
         int targetX=0;
         int targetY=0;
