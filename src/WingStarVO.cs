@@ -781,9 +781,7 @@ public class XingHenQHLevelUpVO : TableVO
 
             XingHenQHLevelUpVO vo1 = GetXingHenJiChuVOById(kkk);
 
-            // The null check is on the starting row's Exp, not vo1's. A next-level row with a null
-            // or shorter Exp array reaches the index below unchecked.
-            if (null == vo1 || vo.Exp == null)
+            if (null == vo1)
             {
                 return newLevel;
             }
@@ -804,6 +802,12 @@ public class XingHenQHLevelUpVO : TableVO
                 break;
             }
 
+            // Below the cap the next threshold is read from the new level's row, which must carry
+            // an Exp entry for this quality; the cap row itself may have none.
+            if (vo1.Exp == null || GoodsQuality >= vo1.Exp.Length)
+            {
+                return newLevel;
+            }
 
             currentNewMaxExp = vo1.Exp[GoodsQuality];
 
