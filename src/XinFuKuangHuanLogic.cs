@@ -470,7 +470,7 @@ public class XinFuKuangHuanLogic : SelroRel
                 temp.SetActive(true);
             }
             XinFuKuangHuanShopItemData itemData = new XinFuKuangHuanShopItemData();
-            itemData.tabId = day;
+            itemData.tabId = key;
             itemData.itemId = int.Parse(ids[i]);
             itemData.curDay = day;
             #region  从服务器端设置数据
@@ -545,14 +545,14 @@ public class XinFuKuangHuanLogic : SelroRel
                 temp = NGUITools.AddChild(listbox_Hor.gameObject, Item_Hor);//添加本来可显示的个数
                 normalItem.Add(temp);
             }
-            itemData.tabId = day;
+            itemData.tabId = key;
             itemData.tId = key;
             itemData.itemId = int.Parse(ids[i]);
             itemData.curDay = day;
             InitNormalData(temp, itemData);
             #region  从服务器端设置数据
-            // Server state is looked up under the day number as the tab key. When missing, a tab
-            // is built from config so the row still shows state 0.
+            // Server state is looked up under the day, then the activity id as the tab key. When
+            // missing, a tab is built from config so the row still shows state 0.
             if (ServerDataDic != null && ServerDataDic.ContainsKey(day))
             {
                 Dictionary<int, SevenDaysActivityData2Client> tabData = ServerDataDic[day];
@@ -944,6 +944,10 @@ public class XinFuKuangHuanLogic : SelroRel
 
         }
 
+        if (limitNumber.Count > 0 && taskNumber > limitNumber[limitNumber.Count - 1])
+        {
+            value = 1;
+        }
         // Keeps the slider inside NGUI's 0 to 1 range.
         if (value > 1)
         {
@@ -1056,7 +1060,7 @@ public class XinFuKuangHuanLogic : SelroRel
         ReleaseGoodIcons();
         for (int i = 0; i < data.ActivityGoalList.Count; i++)
         {
-            if (SevenDayGoalDic.ContainsKey(data.ActivityGoalList[i].ItemId) && normalItem.Count > i)
+            if (SevenDayGoalDic.ContainsKey(data.ActivityGoalList[i].ItemId) && normalItem.Count > i && normalData.Count > i)
             {
                 normalData[i].curDay = CurrentDay;
                 normalData[i].tabId = CurrentTab;
@@ -1205,7 +1209,7 @@ public class XinFuKuangHuanLogic : SelroRel
         listbox_Ver.gameObject.SetActive(true);
         for (int i = 0; i < data.ActivityGoalList.Count; i++)
         {
-            if (SevenDayGoalDic.ContainsKey(data.ActivityGoalList[i].ItemId) && shopItem.Count > i)
+            if (SevenDayGoalDic.ContainsKey(data.ActivityGoalList[i].ItemId) && shopItem.Count > i && shopData.Count > i)
             {
                 shopData[i].curDay = CurrentDay;
                 shopData[i].tabId = CurrentTab;
@@ -2172,22 +2176,24 @@ public class XinFuKuangHuanLogic : SelroRel
             {
                 DictionaryView<int, Server.Data.GoodsData>.Enumerator em = AwardData.GetEnumerator();
                 GoodVO GoodData = null;
+                GoodVO shownData = null;
                 while (em.MoveNext())
                 {
                     Server.Data.GoodsData goodsData = em.Current.Value;
                     GoodData = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID);
-                    // For goods tied to another occupation, the method returns here, so the title,
-                    // icon and glow are left as the pooled object had them.
+                    // Goods tied to another occupation are skipped; the player's own goods set the
+                    // title, icon and glow.
                     if (GoodData == null || (GoodData.ToOccupation >= (byte)0 && Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation) != GoodData.ToOccupation))//如果职业不符
                     {
-                        return;
+                        continue;
                     }
                     label_Title.text = GoodData.Title + "x" + goodsData.NeedCount;
+                    shownData = GoodData;
                     if (icon_Image != null)
                     {
                         icon_Image.URL = string.Format("NetImages/GameRes/MU2Images/Goods/{0}.png", GoodData.IconCode);//加载网络图片
                     }
-                    // Tapping the item opens a tooltip for the last goods in GoodsOne.
+                    // Tapping the item opens a tooltip for the last matching goods in GoodsOne.
                     UIEventListener.Get(obj).onClick = e =>
                     {
                         TMTools.ShowTip(null, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, goodsData, true);
@@ -2198,9 +2204,9 @@ public class XinFuKuangHuanLogic : SelroRel
                 {
                     UnityEngine.Object.Destroy(sp_Bg.transform.GetChild(i).gameObject); //删除所有子节点
                 }
-                if (GoodData != null)
+                if (shownData != null)
                 {
-                    AddShopEffect(sp_Bg.gameObject, GoodData.GoodsQuality);
+                    AddShopEffect(sp_Bg.gameObject, shownData.GoodsQuality);
                 }
             }
         }
