@@ -744,7 +744,7 @@ public class XingHenDataManager
         // Slot ids start at 1 and index the comma-separated unlock-level array from 0. A slot past
         // the array end shows no dialog.
         int arrIndex = xingZuoId - 1;
-        if (arrIndex < param.Length)
+        if (arrIndex >= 0 && arrIndex < param.Length)
         {
             //弹窗提示 前往星座开启等级解锁
             TMUITool.MessageBox(
