@@ -321,6 +321,7 @@ public class XingHenUpLevelUILogic : AldaRix.UIEngine.SelroRel
             //释放被使用的GoodsIcon
             if (goodsIcon != null)
             {
+                listSelectGoodsIcon.Remove(goodsIcon);
                 goodsIcon.goodsData = null;
                 this.ReleaseGoodIcons(goodsIcon);
             }
@@ -346,7 +347,16 @@ public class XingHenUpLevelUILogic : AldaRix.UIEngine.SelroRel
 
             // The tick is restored from listSelectGoodsData, so a selection survives a rebuild or
             // tidy as long as the same GoodsData instance is returned.
-            __selectBagCellUI(go, listSelectGoodsData.Contains(goodsData));
+            var isSelected = listSelectGoodsData.Contains(goodsData);
+            if (!isSelected)
+            {
+                listSelectGoodsIcon.Remove(goodsIcon);
+            }
+            else if (!listSelectGoodsIcon.Contains(goodsIcon))
+            {
+                listSelectGoodsIcon.Add(goodsIcon);
+            }
+            __selectBagCellUI(go, isSelected);
         }
     }
 
