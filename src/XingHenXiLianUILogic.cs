@@ -616,7 +616,7 @@ public class XingHenXiLianUILogic:SelroRel
     private void OnBtnXiLianClick(GameObject go) {
         // The currency with cost type 137 is checked before gold. A shortfall there shows a hint,
         // while a gold shortfall opens the gold guide window instead.
-        if (jichuVo.XingChenShaCost > Global.GetRoleOwnNumByCostType(137))
+        if (jichuVo != null && jichuVo.XingChenShaCost > Global.GetRoleOwnNumByCostType(137))
         {
             Super.HintMainText(Localization.Get("STR_XINGCHENSHABUZUQING482"));
             return;
@@ -627,7 +627,7 @@ public class XingHenXiLianUILogic:SelroRel
         {
             role_money = Global.Data.roleData.Money1;
         }
-        if (jichuVo.MoneyCost > role_money)
+        if (jichuVo != null && jichuVo.MoneyCost > role_money)
         {
             Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedJinbi);
             return;
