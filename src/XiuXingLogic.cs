@@ -140,6 +140,7 @@ public class XiuXingLogic : SelroRel
 
     protected override void OnUILoadFinish(bool bSuccess)
     {
+        LoadStaticInfo();
         RefreshStaticInfo();
         RefreshMingXiangInfo();
         RefreshAwardState();
