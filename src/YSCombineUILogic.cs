@@ -403,10 +403,10 @@ public class YSCombineUILogic : SelroRel
             }
         }
         var guardID = guardData;
-        if (null != guardID)
+        if (null != guardID && !usingDic.ContainsKey(guardID.GoodsID))
         {
-            // Here, unlike RefreshDataList, the guard is added without a duplicate check. Add
-            // throws if the guard's id is already among the soul stones.
+            // As in RefreshDataList, the guard is added only if its id is not already among the
+            // soul stones.
             usingDic.Add(guardID.GoodsID, 1);
         }
 
