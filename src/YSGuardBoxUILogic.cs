@@ -506,6 +506,16 @@ public class YSGuardBoxUILogic : SelroRel
 
         // The enumerator advances only while i is below the list count, so cells past the end get
         // null goods and are shown as empty slots.
+        for (int i = maxCount; i < childCount; i++)
+        {
+            var extraChild = m_ItemPrefabGrid.transform.GetChild(i);
+            if (extraChild != null)
+            {
+                InitBagItem(extraChild.gameObject, null);
+                ShowHideTool.SetObjActive(extraChild.gameObject, false);
+            }
+        }
+
         var gEnumerator = currentGdList.GetEnumerator();
         for (int i = 0; i < maxCount; i++)
         {
@@ -518,8 +528,8 @@ public class YSGuardBoxUILogic : SelroRel
 
             GameObject item = null;
             // Existing child cells are reused by index and new ones are cloned from m_BagItem only
-            // when the grid has fewer children than needed; extra old children are left as they
-            // are.
+            // when the grid has fewer children than needed; extra old children are emptied and
+            // hidden above.
             if (i < childCount)
             {
                 var transformChild = m_ItemPrefabGrid.transform.GetChild(i);
@@ -537,6 +547,7 @@ public class YSGuardBoxUILogic : SelroRel
 
 			if (item != null)
             {
+                ShowHideTool.SetObjActive(item, true);
                 InitBagItem(item, _goodsData);
                 // Position is set by hand from the cell size: with 5 per line, index 7 lands at
                 // column 2, row 1, that is (2 * cellWidth, -cellHeight).
