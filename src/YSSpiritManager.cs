@@ -317,6 +317,10 @@ public class YSSpiritManager
                     }
                 }
             }
+            else
+            {
+                return GradeUpCondition.GradeLimit;
+            }
 
             //消耗金币是否足够
             long ownMoney = AldaRix.GameEngine.Logic.Global.GetRoleOwnNumByCostType((int)AldaRix.GameEngine.CostType.JinBi);
@@ -366,6 +370,10 @@ public class YSSpiritManager
                         }
                     }
                 }
+            }
+            else
+            {
+                return GradeUpCondition.GradeLimit;
             }
 
             //消耗金币是否足够
