@@ -398,6 +398,8 @@ public class YSSpiritUILogic : AldaRix.UIEngine.SelroRel
 
             int score = 0;
             Mellalia.Contract.Data.ElementSpriteData data = YSSpiritManager.GetElementData(elementID);
+            if (data == null)
+                continue;
             if (spiritType == YSSpiritManager.YSSpiritType.Boss)
             {
                 // Boss scores come from the ShengLing tables and the other spirits use the
@@ -461,11 +463,12 @@ public class YSSpiritUILogic : AldaRix.UIEngine.SelroRel
                     PlayUpGradeEffect();
 
                     ElementSpriteData data = YSSpiritManager.GetElementData(YSSpiritManager.SpiritTypeToElementID(YSSpiritManager.YSSpiritType.Boss));
-                    ShengLingShengJieVO jieJiDataByID = ShengLingShengJieVO.GetDataByID(data.jieshu);
+                    int bossGrade = data == null ? 1 : data.jieshu;
+                    ShengLingShengJieVO jieJiDataByID = ShengLingShengJieVO.GetDataByID(bossGrade);
                     string modelID1 = jieJiDataByID.ModelID;
                     // The model is reloaded with isForce true so it is rebuilt without the grey
                     // materials it got while locked.
-                    bossItemUI.LoadModal(modelID1, new OnLoadUIModelComplete(OnModelLoadCompleted), true, 100f, data.jieshu);
+                    bossItemUI.LoadModal(modelID1, new OnLoadUIModelComplete(OnModelLoadCompleted), true, 100f, bossGrade);
                 }
             }
         }
