@@ -129,7 +129,10 @@ public class YongZheShiLianUILogic : SelroRel
     public override void Close()
     {
         // Icons are cleared before the base close, while the grid reference is still set.
-        m_GoodsList.ClearListBox();
+        if (m_GoodsList != null)
+        {
+            m_GoodsList.ClearListBox();
+        }
         base.Close();
     }
 
