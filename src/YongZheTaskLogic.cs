@@ -264,8 +264,10 @@ public class YongZheTaskLogic : SelroRel
         if (yongZheTaskData == null) { yongZheTaskData = new YongZheTaskData(); }
         //此处，由于等级超过配表中最高的血色副本，所以现在取最后一个血色副本数据
         int tmp = ConfigVO<BloodCastleInfoVO>.Instance.GetDataList()[0].MinLevel;
+        BloodCastleInfoVO last = null;
         foreach (var info in ConfigVO<BloodCastleInfoVO>.Instance.GetDataList())
         {
+            last = info;
             //如果配置数据 minLevel + minChange 位于当前等级和转生中, 应用此配置数据
             int minLevel = info.MinLevel;
             int maxLevel = info.MaxLevel;
@@ -278,14 +280,19 @@ public class YongZheTaskLogic : SelroRel
             int curLevel = Global.Data.roleData.Level + Global.Data.roleData.ChangeLifeCount * 100;
             int minL = minLevel + minChange * 100;
             int maxL = maxLevel + maxChange * 100;
-            // If no row matches, curInfo stays null and totalBoCi keeps its previous value. Wave
-            // navigation and boss lookups then do nothing or fail.
+            // If no row matches, the last row of the config is used.
             if ((curLevel >= minL && curLevel <= maxL) || curLevel < tmp)
             {
                 yongZheTaskData.totalBoCi = info.Waves;
                 curInfo = info;
+                last = null;
                 break;
             }
+        }
+        if (last != null)
+        {
+            yongZheTaskData.totalBoCi = last.Waves;
+            curInfo = last;
         }
     }
     private void RequesYongZheTaskInfo()
