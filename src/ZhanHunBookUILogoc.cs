@@ -467,6 +467,7 @@ public class ZhanHunBookUILogoc : SelroRel
     {
         if (mActiveStatePopupList != null)
         {
+            ProcessStateFilter();
             m_ZhanHunTable.Reposition();
             m_ZhanHunScrollView.ResetPosition();
         }
