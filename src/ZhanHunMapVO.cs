@@ -29,8 +29,8 @@ public class ZhanHunMapVO : TableVO
         // The row key is the monster ID, not an ID attribute.
         this.ID = xml.GetAttributeInt("MonsterID", -1);
         this.MapID = xml.GetAttributeInt("MapID", -1);
-        // Scale is read as an integer, so a fractional value in the XML is not kept as a fraction.
-        this.Scale = xml.GetAttributeInt("Scale", -1);
+        // Scale is read as a float, so a fractional value in the XML is kept as a fraction.
+        this.Scale = xml.GetAttributeFloat("Scale", -1);
         this.Partial = (ZhanHunType)xml.GetAttributeInt("Partial", -1);
         this.ZhanHunPic = xml.GetAttributeStr("ZhanHunPic");
         this.ZhanHunText = xml.GetAttributeStr("ZhanHunText");
