@@ -256,8 +256,6 @@ public class ZhanHunSkillUILogic : SelroRel
 
     protected override void OnUILoadFinish(bool bSuccess)
     {
-        InitZhanHunTab();
-
         // The tab setup below must come before SwicthZhanHunTab, which ends by selecting the skill
         // tab through TabArr.
         AldaRix.GameFramework.Logic.Super.ParseMainQuickKeys(Global.Data.roleData.MainQuickBarKeys, false);
@@ -268,6 +266,8 @@ public class ZhanHunSkillUILogic : SelroRel
         {
             return;
         }
+
+        InitZhanHunTab();
 
         Instance = this;
         SwicthZhanHunTab(Global.Data.roleData.ZhanHunSchemeID);
