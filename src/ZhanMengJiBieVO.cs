@@ -134,11 +134,26 @@ public class ZhanMengJiBieVO : TableVO
             return false;
 
         }
-        // Uses a plain substring test on the text. For example, code 1 also matches a list
-        // containing "10" or "11".
-        if (vo.GongNengKaiFang.Contains(quanXian.ToString()))
+        // Matches the code only as a whole number within the text, so code 1 does not match "10" or "11".
+        if (ContainsCode(vo.GongNengKaiFang, quanXian))
         {
             return true;
+        }
+        return false;
+    }
+
+    private static bool ContainsCode(string list, int code)
+    {
+        string s = code.ToString();
+        int i = list.IndexOf(s, StringComparison.Ordinal);
+        while (i >= 0)
+        {
+            int end = i + s.Length;
+            if ((i == 0 || !char.IsDigit(list[i - 1])) && (end == list.Length || !char.IsDigit(list[end])))
+            {
+                return true;
+            }
+            i = list.IndexOf(s, i + 1, StringComparison.Ordinal);
         }
         return false;
     }
@@ -153,7 +168,7 @@ public class ZhanMengJiBieVO : TableVO
         for (openLevel = 1; openLevel <= dic.Count; openLevel++)
         {
             var vo = ConfigVO<ZhanMengJiBieVO>.Instance.GetData(openLevel);
-            if (vo.GongNengKaiFang.Contains(quanXian.ToString()))
+            if (ContainsCode(vo.GongNengKaiFang, quanXian))
             {
                 break;
             }
