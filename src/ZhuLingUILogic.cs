@@ -171,10 +171,12 @@ public class ZhuLingUILogic : SelroRel
         // Auto mode is stopped before the data is released so Update and SendZhuLingMsg have
         // nothing left to run against.
         SetIsAuto(false);
-        StringClear();
+        if (stringBuilder != null)
+            StringClear();
         this.stringBuilder = null;
         this.progressBar = null;
-        zhuLingData.Dispose();
+        if (zhuLingData != null)
+            zhuLingData.Dispose();
         zhuLingData = null;
 
         base.Close();
@@ -898,9 +900,17 @@ public class ZhuLingUILogic : SelroRel
                         }
                         else
                         {
+                            // Auto steps pause while the confirm box is open and resume if the player agrees.
+                            bool wasAuto = isAutoZhuLing;
+                            SetIsAuto(false);
                             TMUITool.MessageBoxCanSelect(
                                    TMUITool.GetStringByLocalization("STR_ZHULING_BUYGOOD"),
-                                   OnClickOK,
+                                   (GameObject e) =>
+                                   {
+                                       if (wasAuto)
+                                           SetIsAuto(true);
+                                       OnClickOK(e);
+                                   },
                                    (GameObject e) =>
                                    {
                                        SetIsAuto(false);
