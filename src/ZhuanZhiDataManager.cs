@@ -237,15 +237,15 @@ public class ZhuanZhiDataManager
     //返回专职数据
     public static void RecieveCurZhuanZhiData(MUSocketConnectEventArgs e)
     {
-        // Field 1 is needed here; fields 2 and 3 are read only when an advancement exists and are
-        // not length-checked.
+        // Field 1 is needed here; fields 2 and 3 are read when an advancement exists or when they
+        // are present.
         if (e.fields == null || e.fields.Length < 2)
             return;
         //第二个参数为当前职业
         Inst._zhuanZhiId = Convert.ToInt32(e.fields[1]);
-        // With no advancement there is no task, so the task id is -1 and the state None, matching
-        // the property comments.
-        if (Inst.ZhuanZhiID <= 0)
+        // With no advancement and no task fields there is no task, so the task id is -1 and the
+        // state None, matching the property comments.
+        if (Inst.ZhuanZhiID <= 0 && e.fields.Length < 4)
         {
             Inst._zhuanZhiTaskID = -1;
             Inst._zhuanZhiTaskState = EMTransferCareerSchedule.None;
