@@ -92,6 +92,7 @@ public class ZhuanZhiItem : MonoBehaviour {
         // Advancement ids are compared by order, so reaching a higher id unlocks every lower one.
         if( Global.Data.roleData.ZhuanZhiID >= mData.ID)
         {
+            IsLocked = false;
             normalNetImg.ToGrayBitmap = false;
             selectedNetImg.ToGrayBitmap = false;
             for (int i = 0; i < skillNetImgs.Length; i++)
@@ -137,8 +138,8 @@ public class ZhuanZhiItem : MonoBehaviour {
                 skillNetImgs[i].ToGrayBitmap = true;
             }
 
-            // IsLocked is only updated in this branch, so an item unlocked by advancement keeps
-            // its last lock state.
+            // In this branch IsLocked reflects the level and prerequisite advancement
+            // requirements.
             IsLocked = Global.Data.roleData.Level < mData.NeedLevel || Global.Data.roleData.ZhuanZhiID < mData.NeedAdvanceID;
             skillNameObj.SetActive(true);
             // Requirement text is checked in priority order: level, then no prerequisite, then
