@@ -66,7 +66,7 @@ public class ZhuanZhi_FuWenUILogic : SelroRel
 	public override void Close()
 	{
 		this.mGroupItems.Clear();
-		this.mGroupItems = null;
+		this.mGroupItems = new List<ZhuanZhi_FuWenGroup>();
 		base.Close();
 	}
 
