@@ -47,9 +47,13 @@ public class ZuHePetItem : MonoBehaviour
 
         petSlider.gameObject.SetActive(false);
         // When petIcon is null, a new icon is fetched from GoodIconManager on every call, and the
-        // earlier m_godIcon reference is overwritten.
+        // icon of the previous call is given back to it first.
         if (petIcon == null)
         {
+            if (m_godIcon != null)
+            {
+                GoodIconManager.ReleaseGoodsIcon(m_godIcon);
+            }
             m_godIcon = GoodIconManager.GetGoodsIcon();
             var data = PetDataController.GetPetDataByListAndID(Global.Data.allPet, goodsId);
             m_godIcon.BackgroundSprite.gameObject.SetActive(false);
