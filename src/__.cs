@@ -710,16 +710,17 @@ public class MoFangJingJiVO : TableVO
     public static string GetMinAttarById(int id)
     {
         string minAttar = string.Empty;
+        int minLevel = int.MaxValue;
         foreach (var item in ConfigVO<MoHunVO>.Instance.GetData())
         {
-            // The indexer throws KeyNotFoundException if any record lacks this attribute id, so
-            // every level must define it.
-            if (item.Value.shuXingDir[id] > 0)
+            // Records that lack this attribute id are skipped.
+            Single value;
+            if (item.Value.shuXingDir.TryGetValue(id, out value) && value > 0 && item.Value.ID < minLevel)
             {
-                // Later matches overwrite earlier ones. The result is the last record met during
-                // enumeration whose value is above zero, e.g. "3:12.5", and it stays empty when no
-                // record is positive.
-                minAttar = item.Value.ID + ":" + item.Value.shuXingDir[id];
+                // The result is the lowest level whose value is above zero, e.g. "3:12.5", and it
+                // stays empty when no record is positive.
+                minLevel = item.Value.ID;
+                minAttar = item.Value.ID + ":" + value;
             }
         }
        
