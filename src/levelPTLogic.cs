@@ -300,7 +300,7 @@ public class LevelPTLogic : SelroRel
                     if (val >= monsterList[j][key])
                     {
                         dict[key] = val - monsterList[j][key];
-                        monsterList[j][key] = 0;
+                        monsterList[j].Remove(key);
                     }
                     else
                     {
