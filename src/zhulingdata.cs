@@ -257,7 +257,7 @@ public class ZhuLingData : IDisposable
 
         // When the total equals the cached full amount, this reads the last stage by the key
         // Count. That only works if stage IDs run from 1 to Count.
-        if (allExp == this.zhulingMax)
+        if (allExp == this.ZhulingMax)
         {
             //10阶满级
             lv = this.zhulingDic.Count;
