@@ -388,13 +388,12 @@ public class MyAskToBuyUILogic : SelroRel
 
     private void ProcessRemoveAskToBuy(GameObject go)
     {
+        // The button's parent is the row, and the row's name holds its index in requestGoodList;
+        // it is read at the press, as the rows may be built anew while the box is up.
+        int index = int.Parse(go.transform.parent.name);
+        RequestBuyGood buyData = this.requestGoodList[index];
         TMUITool.MessageBox(Localization.Get("STR_NINSHIFOUQUEDINGTING6130"), new UIEventListener.VoidDelegate(delegate(GameObject obj)
         {
-            // The button's parent is the row, and the row's name holds its index in
-            // requestGoodList.
-            int index = int.Parse(go.transform.parent.name);
-            RequestBuyGood buyData = this.requestGoodList[index];
-
             RemoveAskToBuyData(buyData);
         }), null, string.Empty, string.Empty, true, -1, null, null, true);
     }

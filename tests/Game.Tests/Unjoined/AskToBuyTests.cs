@@ -117,6 +117,25 @@ namespace Game.Tests.Unjoined
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
         }
 
+        // An ask stopped while the asks list comes again (the rows built anew under the confirm box) is still removed.
+        [Fact]
+        public void AnAskStoppedWhileItsListComesAgainIsRemoved()
+        {
+            GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_REQUESTBUY_ADDGOOD, DataHelperEx.ObjectToBytes(new CMD_SPR_REQUESTBUY_ADDGOOD_C2S { requestBuyGood = new RequestBuyGood { nGoodID = 3001, nNumBuy = 1, nPricePerUnit = 5, nTime = 24 } }));
+            Assert.True(RunUntil(() => m_World.Store.ChangeSocial(w => w.Asks.Count(a => a.RoleID == Role.RoleID)) == 1));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_Buy, true);
+            Assert.True(RunUntil(() => Shown("NormalState/E_UIWindows_Trade_MyAskToBuy") != null));
+            Press("NormalState/E_UIWindows_Trade_MyAskToBuy");
+            Assert.True(RunUntil(() => Shown("askTable/0/StopAsk") != null && Text("askMum") == "1/5"));
+            UnityEngine.GameObject stop = Shown("askTable/0/StopAsk");
+            Press("askTable/0/StopAsk");
+            MyAskToBuyUILogic.GetMyAskToBuyData();
+            Assert.True(RunUntil(() => stop.transform.parent == null));
+            Press("Msgbox/BtnOk");
+            Assert.True(RunUntil(() => Text("askMum") == "0/5" && m_World.Store.ChangeSocial(w => w.Asks.Count(a => a.RoleID == Role.RoleID)) == 0));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_MyAskToBuy, false);
+        }
+
         // The asks page opens on its first kind (JiaoYiType 1, the materials: category 110), showing Kinds's ask for 3001
         // and not the one for 2001 (category 112); a sale's answer (here a sale of more than asked, refused) reloads the
         // page at its first page with that kind still chosen.
