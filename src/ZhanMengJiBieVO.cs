@@ -144,18 +144,8 @@ public class ZhanMengJiBieVO : TableVO
 
     private static bool ContainsCode(string list, int code)
     {
-        string s = code.ToString();
-        int i = list.IndexOf(s, StringComparison.Ordinal);
-        while (i >= 0)
-        {
-            int end = i + s.Length;
-            if ((i == 0 || !char.IsDigit(list[i - 1])) && (end == list.Length || !char.IsDigit(list[end])))
-            {
-                return true;
-            }
-            i = list.IndexOf(s, i + 1, StringComparison.Ordinal);
-        }
-        return false;
+        int[] codes = ConvertExt.String2IntArray(list);
+        return codes != null && Array.IndexOf(codes, code) >= 0;
     }
 
     /// <summary>
