@@ -141,13 +141,13 @@ namespace Game.Tests.Growa
         }
     }
 
-    // Issue 78, item 1, on the role stubs/GameServer/seed.p78a.json gives (six weapons 52001, six armours 52011, goods
+    // Issue 78, item 1, on the role stubs/GameServer/seed.secondadvance.json gives (six weapons 52001, six armours 52011, goods
     // 3001 x14): a second advance in the same opening of the window, as the slots of the first are emptied at once.
     public class AdvanceAgainTests : IClassFixture<InWorld>
     {
         public AdvanceAgainTests(InWorld world)
         {
-            Seed(world, "seed.p78a.json");
+            Seed(world, "seed.secondadvance.json");
         }
 
         [Fact]

@@ -8,12 +8,12 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growa
 {
-    // What the growth systems' tests share: the role of InWorld given what stubs/GameServer/seed.growa.json gives (the
-    // run's seed file of growa.script), or another seed file, as it first begins the game, and touches on the widgets
+    // What the growth systems' tests share: the role of InWorld given what stubs/GameServer/seed.growth.json gives (the
+    // run's seed file of growth.script), or another seed file, as it first begins the game, and touches on the widgets
     // shown, found by name as the click script finds them (a path, its last names enough).
     public static class Growa
     {
-        public static void Seed(InWorld world, string file = "seed.growa.json")
+        public static void Seed(InWorld world, string file = "seed.growth.json")
         {
             if (world.Servers.Seed == null)
             {

@@ -12,7 +12,7 @@ using static Game.Tests.Login.Touch;
 namespace Game.Tests.Growb
 {
     // Issue 78, items 5 to 8: the codex's collection awards after a pet got, the element heart's powder told, an element
-    // spirit's level up and the role window's fruits eaten, for a role given what stubs/GameServer/seed.p78b.json gives
+    // spirit's level up and the role window's fruits eaten, for a role given what stubs/GameServer/seed.awardsfruits.json gives
     // (pet 20001 on battle, a mail holding pet 50001, 15 powder, goods 3001 x1, fruits 6401 x101 and 6408 x2).
     public class AwardsPowderSpiritsFruitsTests : IClassFixture<InWorld>
     {
@@ -21,7 +21,7 @@ namespace Game.Tests.Growb
         public AwardsPowderSpiritsFruitsTests(InWorld world)
         {
             m_World = world;
-            Seed(world, "seed.p78b.json");
+            Seed(world, "seed.awardsfruits.json");
         }
 
         private Store.Role Role()

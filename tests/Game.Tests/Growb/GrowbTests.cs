@@ -14,7 +14,7 @@ namespace Game.Tests.Growb
 {
     // The growth systems of pets, fashion, accessories, the holy shield, the god-head, the constellation and the element
     // guard, each action done as its window does it, answered by the servers' stand-in (InWorld) for a role given what
-    // stubs/GameServer/seed.growb.json gives: the goods of src/GameRes these systems act on.
+    // stubs/GameServer/seed.growth-more.json gives: the goods of src/GameRes these systems act on.
     public class GrowbTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_Servers;
@@ -22,13 +22,13 @@ namespace Game.Tests.Growb
         public GrowbTests(InWorld servers)
         {
             m_Servers = servers;
-            m_Servers.Seed = Seed.Load(System.IO.Path.Combine(Root(), "stubs", "GameServer", "seed.growb.json"));
+            m_Servers.Seed = Seed.Load(System.IO.Path.Combine(Root(), "stubs", "GameServer", "seed.growth-more.json"));
         }
 
         private static string Root()
         {
             System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
-            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growb.json")))
+            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growth-more.json")))
             {
                 dir = dir.Parent;
             }

@@ -16,7 +16,7 @@ using static Game.Tests.Login.Touch;
 namespace Game.Tests.Growb
 {
     // Issue 64 (the pets' codex detail, bonds, collection awards, a pet got, the element heart's summons) and issue 71's
-    // item 5 (the element heart's slots), for a role given what stubs/GameServer/seed.p64.json gives: pet 20001 on
+    // item 5 (the element heart's slots), for a role given what stubs/GameServer/seed.petcodex.json gives: pet 20001 on
     // battle, 3 pieces of pet 50002, a mail holding pet 50001, heart 50101, 400 powder, 100 diamonds.
     public class PetCodexHeartTests : IClassFixture<InWorld>
     {
@@ -43,7 +43,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheCodexCardsButtonOpensTheOwnedAndTheUnownedDetail()
         {
-            Seed(m_Servers, "seed.p64.json");
+            Seed(m_Servers, "seed.petcodex.json");
             PetTuJianUI codex = Open<PetTuJianUI>(E_UIWindows_Type.E_UIWIndow_JingLin_TuJian);
             System.Func<int, PetShowItem> card = id => codex.aTmUIPanel.GetComponentsInChildren<PetShowItem>().FirstOrDefault(c => c.petInfo == id);
             // The catalogue is built twice as it opens (its coroutine, then the answer's staged build, the unowned cards
@@ -68,7 +68,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheCodexListsTheCollectionAwardsAsTheirCountsReachThem()
         {
-            Seed(m_Servers, "seed.p64.json");
+            Seed(m_Servers, "seed.petcodex.json");
             PetTuJianUI codex = Open<PetTuJianUI>(E_UIWindows_Type.E_UIWIndow_JingLin_TuJian);
             Click(codex, "TuJianBtn");
 
@@ -83,7 +83,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheBondsListTheGroupsActiveWithAllTheirPetsOnBattle()
         {
-            Seed(m_Servers, "seed.p64.json");
+            Seed(m_Servers, "seed.petcodex.json");
             GameInstance.Game.GetBeiZhanPetList();
             PetZuHeUI bonds = Open<PetZuHeUI>(E_UIWindows_Type.E_UIWindow_JingLin_ZuHe);
             Assert.True(RunUntil(() => Widget(bonds, "Panel/Grid").transform.childCount == 2));
@@ -106,7 +106,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheBondsTabsSwitchedBackShowTheirRowsUndraggable()
         {
-            Seed(m_Servers, "seed.p64.json");
+            Seed(m_Servers, "seed.petcodex.json");
             GameInstance.Game.GetBeiZhanPetList();
             PetZuHeUI bonds = Open<PetZuHeUI>(E_UIWindows_Type.E_UIWindow_JingLin_ZuHe);
             Transform grid = Widget(bonds, "Panel/Grid").transform;
@@ -125,7 +125,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void APetGotIsMarkedNewAndPutOnBattleInAFreeSlot()
         {
-            Seed(m_Servers, "seed.p64.json");
+            Seed(m_Servers, "seed.petcodex.json");
             SignInTests.SignInAgain();
             GameMailUILogic mail = Open<GameMailUILogic>(E_UIWindows_Type.E_UIWindows_MailUI);
             Assert.True(RunUntil(() => Widget(mail, "MailScrollPanel/MailGrid").transform.childCount > 0));
@@ -148,7 +148,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheElementHeartsSlotsAreDrawnAndAPricedOneOpens()
         {
-            Seed(m_Servers, "seed.p64.json");
+            Seed(m_Servers, "seed.petcodex.json");
             HeartOfElementsUILogic heart = Open<HeartOfElementsUILogic>(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI);
             Assert.True(RunUntil(() => heart.PanelState != null));
             Widget(heart, "Elements_1/opened");
@@ -169,7 +169,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheElementHeartsSummonsTakeTheirCostAndGiveHearts()
         {
-            Seed(m_Servers, "seed.p64.json");
+            Seed(m_Servers, "seed.petcodex.json");
             Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
             System.Func<int> powder = () => m_Servers.Store.Read(role, r => r.Growb.ElementPowder);
             HeartOfElementsUILogic heart = Open<HeartOfElementsUILogic>(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI);

@@ -10,7 +10,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growb
 {
-    // Issue 64, item 1's deploy, for a role given what stubs/GameServer/seed.p64deploy.json gives: pet 20001 on battle,
+    // Issue 64, item 1's deploy, for a role given what stubs/GameServer/seed.petdeploy.json gives: pet 20001 on battle,
     // pet 50001 in the pets' bag (site 4000).
     public class PetDeployTests : IClassFixture<InWorld>
     {
@@ -27,7 +27,7 @@ namespace Game.Tests.Growb
         [Fact]
         public void TheCodexsDeployPutsThePetsBagsPetOnBattleAndTheOneThereBack()
         {
-            Seed(m_Servers, "seed.p64deploy.json");
+            Seed(m_Servers, "seed.petdeploy.json");
             Open<PetFightUILogic>(E_UIWindows_Type.E_UIWindows_JingLin_Main);
             Assert.True(RunUntil(() => Global.Data.JingLingGoodsDataList != null && Global.Data.equipPet != null));
             Assert.Equal(50001, Global.Data.JingLingGoodsDataList.Single().GoodsID);

@@ -15,7 +15,7 @@ namespace Game.Tests.Growb
 {
     // What the growth systems give at a new sign-in (the settings' switch of the role, then the game begun again): the
     // class's rank over the leader's head, the star marks in the star chart's bag; for a role given what
-    // stubs/GameServer/seed.growb.json gives (goods 3001, a star mark 20401 in the marks' bag, call money).
+    // stubs/GameServer/seed.growth-more.json gives (goods 3001, a star mark 20401 in the marks' bag, call money).
     public class SignInTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_World;
@@ -23,7 +23,7 @@ namespace Game.Tests.Growb
         public SignInTests(InWorld world)
         {
             m_World = world;
-            Seed(world, "seed.growb.json");
+            Seed(world, "seed.growth-more.json");
         }
 
         private static T Open<T>(E_UIWindows_Type type) where T : SelroRel

@@ -12,7 +12,7 @@ using static Game.Tests.Login.Touch;
 namespace Game.Tests.Growc
 {
     // Issue 67, items 4 to 6: the god-head's goods refine, done as its window does it, answered by the servers' stand-in
-    // (InWorld) for a role given what stubs/GameServer/seed.growd.json gives (goods 3001 x10; GoodsSpirit.xml: 5 LingLi
+    // (InWorld) for a role given what stubs/GameServer/seed.refinefortune.json gives (goods 3001 x10; GoodsSpirit.xml: 5 LingLi
     // each, 8 a day).
     public class GrowcMoreTests : IClassFixture<InWorld>
     {
@@ -30,7 +30,7 @@ namespace Game.Tests.Growc
         [Fact]
         public void TheGoodsRefineTakesTheDaysLimitOfTheTickedGoods()
         {
-            Seed(m_Servers, "seed.growd.json");
+            Seed(m_Servers, "seed.refinefortune.json");
             GodHeadLianLingUILogic page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
             Assert.True(RunUntil(() => Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
             int held = GoodsManager.GetTotalGoodsCountByID(3001);
@@ -64,7 +64,7 @@ namespace Game.Tests.Growc
         [Fact]
         public void TheFortunesRefreshIsAnsweredWithANamedFortune()
         {
-            Seed(m_Servers, "seed.growd.json");
+            Seed(m_Servers, "seed.refinefortune.json");
             XingHenYunShiUILogic page = GrowcTests.Open<XingHenYunShiUILogic>(E_UIWindows_Type.E_UIWindows_XingHenYunShi);
             string name = Widget(page, "name").GetComponent<UILabel>().text;
 

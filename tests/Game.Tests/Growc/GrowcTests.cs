@@ -13,7 +13,7 @@ using static Game.Tests.Login.Touch;
 namespace Game.Tests.Growc
 {
     // Issue 67: the mount's level-up and awakening and the fashion's stars, each done as its window does it, answered by
-    // the servers' stand-in (InWorld) for a role given what stubs/GameServer/seed.growc.json gives.
+    // the servers' stand-in (InWorld) for a role given what stubs/GameServer/seed.mountfashion.json gives.
     public class GrowcTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_Servers;
@@ -27,11 +27,11 @@ namespace Game.Tests.Growc
         public static Seed GrowcSeed()
         {
             System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
-            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growc.json")))
+            while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.mountfashion.json")))
             {
                 dir = dir.Parent;
             }
-            return Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growc.json"));
+            return Seed.Load(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.mountfashion.json"));
         }
 
         public static T Open<T>(E_UIWindows_Type type) where T : SelroRel
