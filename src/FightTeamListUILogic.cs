@@ -145,7 +145,7 @@ public class FightTeamListUILogic : SelroRel
         // The same level rule is applied to both sides. Either alliance below the opening level
         // blocks the pact.
         var level = ZhanMengJiBieVO.GetOpenLevel(10);
-        // Mended (issue 70): the members' window (FightTeamManagerLogic.Instance) is closed while the house opens this
+        // The members' window (FightTeamManagerLogic.Instance) is closed while the house opens this
         // list, so its level threw; the own guild's row of the list gives it.
         if (level > (null != mMyBangHuiItemData ? mMyBangHuiItemData.QiLevel : 0))
         {
@@ -197,7 +197,7 @@ public class FightTeamListUILogic : SelroRel
         }
 
         var level = ZhanMengJiBieVO.GetOpenLevel(9);
-        // Mended (issue 70): the members' window (FightTeamManagerLogic.Instance) is closed while the house opens this
+        // The members' window (FightTeamManagerLogic.Instance) is closed while the house opens this
         // list, so its level threw; the own guild's row of the list gives it.
         if (level > (null != mMyBangHuiItemData ? mMyBangHuiItemData.QiLevel : 0))
         {
@@ -689,7 +689,7 @@ public class FightTeamListUILogic : SelroRel
             
             if (data.RelationShip == BangHuiRelationShip.BHGX_JIEMENG)
             {
-                // Mended (issue 70): the own guild's row tells its leader, as the members' window is closed here.
+                // The own guild's row tells its leader, as the members' window is closed here.
                 if (null != mMyBangHuiItemData && mMyBangHuiItemData.BZRoleID == Global.Data.roleData.RoleID)
                 {
                     this.m_CancelLeague.gameObject.SetActive(true);

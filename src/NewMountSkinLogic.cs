@@ -274,7 +274,7 @@ public class NewMountSkinLogic : SelroRel
     }
 
     /// <summary>
-    /// Joined (issue 71): a skin made active answers the mount, which becomes the role's before the list redraws.
+    /// A skin made active answers the mount, which becomes the role's before the list redraws.
     /// </summary>
     protected override void RegisterSocketEvent()
     {

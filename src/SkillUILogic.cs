@@ -2255,7 +2255,7 @@ public class SkillUILogic : SelroRel
     /// </summary>
     public void ActiveSkillTalent(Server.Data.SkillData sd)
     {
-        // Mended (issue 71): the answer's child was kept nowhere, so the redraw below read the held main skill's old
+        // The answer's child was kept nowhere, so the redraw below read the held main skill's old
         // RelateSkillID; the held main skill takes it first.
         SkillManager.GetSkillDataByID(sd.SkillID).RelateSkillID = sd.RelateSkillID;
         if (sd.RelateSkillID != 0)

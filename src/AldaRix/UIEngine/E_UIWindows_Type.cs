@@ -397,7 +397,7 @@ namespace AldaRix.UIEngine
         E_UIWindows_PetSkillEffect = 1238,
         E_UIWindows_PlayGameGuideUI = 1239,
         E_UIWindows_PLGongGao = 1240,
-        E_UIWindows_PrivilegeMall = 796, // the number its items and buy look its activity tab up by (issue 69)
+        E_UIWindows_PrivilegeMall = 796, // the number its items and buy look its activity tab up by
         E_UIWindows_PROBABILITY = 1242,
         E_UIWindows_Promote = 1243,
         E_UIWindows_PublicLeftUI = 1244,

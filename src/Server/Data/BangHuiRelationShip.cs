@@ -13,7 +13,7 @@ namespace Server.Data
         DECLARE_WAR = 8,
         Declare = 9,
         FIND_ENEMY_GUILD = 10,
-        // Mended (issue 70): the house's feed (Hostile, HiredKill, Normal), the enemy mark (Declare, JieDing) and the
+        // The house's feed (Hostile, HiredKill, Normal), the enemy mark (Declare, JieDing) and the
         // guild list (BHGX_JIEMENG, League) name one relation each with a number of its own; each is now the one sent. No
         // relation (GData's Unknown) is the list's BHGX_NONE.
         HiredKill = JieDing,
