@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: what their database keeps of a role for the answers issue 47 joined (a part of the
+// Stand-in for the game's servers: what their database keeps of a role for the once-unjoined answers (a part of the
 // role's record in the store, Store.Role.Answers): its last class change, its firecracker draws of the day, what it has
 // bought in the direct-purchase and cross-server stores, its worships of the day; and the stand-in's settings for those
 // (their keys of events.json beside the program: the direct-purchase offers, the cross-server store's shop, the old and

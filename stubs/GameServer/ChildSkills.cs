@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: a child skill put on its main skill, or taken off (issue 71). CMD_SPR_ACTIVE_TALENT
+// Stand-in for the game's servers: a child skill put on its main skill, or taken off. CMD_SPR_ACTIVE_TALENT
 // roleID:childID:off: a skill of Config/SkillAct.xml with a main skill (MainSkillID), both learned by the role; with
 // off 0 the child becomes the main skill's RelateSkillID (the one it held before replaced), with off 1 the main skill
 // holds none again. Answered with the main skill (SkillData with its RelateSkillID), which begin game gives too; a

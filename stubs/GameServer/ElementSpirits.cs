@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the element spirits' grades and levels (issue 71, issue 78). The list
+// Stand-in for the game's servers: the element spirits' grades and levels. The list
 // (CMD_ElEMENT_SPRITE_LIST, asked and told as the role enters its map) gives each element of
 // Config/YuanSuZhiLingWeiZhi.xml at the grade and level the store keeps (1 and 1 until raised). An upgrade
 // (CMD_ElEMENT_SPRITE_UPGRADE ElementSpriteUpgradeReqProto) reads Config/JiChuLing*.xml, ShengLing*.xml for element 6:

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the fruits of the role window's fruit tabs (issue 78). A fruit is goods the role
+// Stand-in for the game's servers: the fruits of the role window's fruit tabs. A fruit is goods the role
 // window names (GoodsSpecalCate 6401-6404, the four attributes' fruits; 6408-6418, the elements'); a use of it
 // (CMD_SPR_USEGOODS, Goods.cs) counts the goods used as eaten, one or several, up to the fruit's cap: the column
 // GoodsManager.CanShowRedPoint reads for it in Config/Roles/ZhuanShengAddPoint.xml's row of the role's level. A use past

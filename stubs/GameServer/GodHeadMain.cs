@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the god-head's main personality (issue 71). The main is the one the role set, or
+// Stand-in for the game's servers: the god-head's main personality. The main is the one the role set, or
 // else the first personality refined and saved (0 before any), as the god-head's data, a refining and a save tell it.
 // The set-main (CMD_SHENGE_SET_MAIN roleID:personalityID) takes a personality with saved points no fewer than the
 // main's, as the window offers it: answered 0:personalityID, else 12 (GodError_NoKey):personalityID.

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: marriage's auto-refuse, the divorce and the wedding's booking (issue 71), from the
+// Stand-in for the game's servers: marriage's auto-refuse, the divorce and the wedding's booking, from the
 // roles' records (Social.cs). The result codes are the client's (MarrySystemUIManager.MarryResult, WeddingPartyErrorCode).
 // - The auto-refuse (CMD_SPR_MARRY_AUTO_REJECT roleID:0|1) is kept with the role, answered result:isAuto; a proposal to
 //   a role that keeps it is refused (Marriage.cs: -17).

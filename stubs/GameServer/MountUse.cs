@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the mount used and rested, a skin made active (issue 71). The use
+// Stand-in for the game's servers: the mount used and rested, a skin made active. The use
 // (CMD_SPR_MOUNTSV2TAKE, no fields) turns the role's mount between in use and rested; a skin
 // (CMD_SPR_MOUNTSV2EXCHANGE id: a row of Config/DuiHuanMounts.xml the mount has not) takes the row's NeedGoods
 // ("goodsID,count") from the bag and joins the mount's skins with the time it was made active. Both answer the mount

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the accessories' priced holes, an ornament taken off and the recycle (issue 71).
+// Stand-in for the game's servers: the accessories' priced holes, an ornament taken off and the recycle.
 // - A hole opened for its price (CMD_CTOS_OrnamentSys_UnLockHole SOrnamentSys_UnLockHole): ShiPin/ShiPinLanWei.xml's
 //   row, the role at its OpenLv, its JinBinCost taken from the bound gold (Money1, as the window's check reads it);
 //   answered SOrnamentSys_UnLockHole_Ret with the holes, else ErrCode_OrnamentSys's UnLockHole codes.

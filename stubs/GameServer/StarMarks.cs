@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the star marks' decompose and the gift of call money's window (issue 71).
+// Stand-in for the game's servers: the star marks' decompose and the gift of call money's window.
 // - The decompose (CMD_GALAXY_STONE_RECYCLE GalaxyStoneRecycleProto): the marks of the marks' bag asked leave it and
 //   give the role star sand (GalaxyMoney) by their Config/XingHenJiChu.xml row's QualityRecovery (the level part,
 //   XingHenQHLevelUp.xml's, ships no rows: the marks here stay at level 0); the sand told as CMD_GALAXY_MONEY_CHANGE
