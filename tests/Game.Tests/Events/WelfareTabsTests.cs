@@ -13,7 +13,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Events
 {
-    // Issue 68: the guild's skills, the team finder, the arena's awards, the merged-server boss and five welfare tabs,
+    // The guild's skills, the team finder, the arena's awards, the merged-server boss and five welfare tabs,
     // each page opened as its opener opens it and pressed, answered by the servers' stand-in (InWorld) for a role given
     // what stubs/GameServer/seed.welfaretabs.json gives: level 10, the leader of a guild with 100 merit, goods 3001 x3.
     public class WelfareTabsTests : IClassFixture<InWorld>
@@ -152,7 +152,7 @@ namespace Game.Tests.Events
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
         }
 
-        // Issue 79: the special packs are sold for the game's diamonds: the first (100 diamonds, goods 2001 x5) confirmed,
+        // The special packs are sold for the game's diamonds: the first (100 diamonds, goods 2001 x5) confirmed,
         // its diamonds taken, its goods given and it shows bought.
         [Fact]
         public void ASpecialPackIsBoughtForItsDiamondsAndGivesItsGoods()
@@ -174,9 +174,9 @@ namespace Game.Tests.Events
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
         }
 
-        // Issue 79: the level fund is sold for its 500 diamonds; its return, the role's level 10 reached, is then claimed
+        // The level fund is sold for its 500 diamonds; its return, the role's level 10 reached, is then claimed
         // (CMD_SPR_GET_INVEST_FANLI_AWARD, taken by OnGetAwardInfo): 100 bound diamonds, 20% of the price, which the award
-        // tip shows as their goods (7005, issue 82).
+        // tip shows as their goods (7005).
         [Fact]
         public void TheFundIsBoughtForItsDiamondsAndAReturnClaimed()
         {
@@ -200,7 +200,7 @@ namespace Game.Tests.Events
         }
     }
 
-    // Issue 79: the fund pressed with too few diamonds (400 of its 500) is refused by the stand-in, which answers
+    // The fund pressed with too few diamonds (400 of its 500) is refused by the stand-in, which answers
     // nothing: the diamonds stay and the fund, asked again, is still unbought.
     public class FundTooFewDiamondsTests : IClassFixture<InWorld>
     {
@@ -236,7 +236,7 @@ namespace Game.Tests.Events
         }
     }
 
-    // Issue 79, item 1: the merit a donation gives and a raise takes is told (CMD_SPR_MONEYCHANGE, MoneyTypes.ZhanGong)
+    // The merit a donation gives and a raise takes is told (CMD_SPR_MONEYCHANGE, MoneyTypes.ZhanGong)
     // and taken into RoleData.BangGong: the top bar shows it after each donation, and the raise the seed's 35 merit
     // lacked (50) is sent once two donations (10 each) have brought it to 55, without a new sign-in.
     public class GuildMeritTests : IClassFixture<InWorld>
@@ -268,7 +268,7 @@ namespace Game.Tests.Events
         }
     }
 
-    // Issue 68, the harmless mistake: a guild skill's raise whose next level asks a role level above the role's (row
+    // The harmless mistake: a guild skill's raise whose next level asks a role level above the role's (row
     // 2001, RoleLv 10, for a role of level 5) shows its hint and sends nothing.
     public class GuildSkillRoleLevelTests : IClassFixture<InWorld>
     {

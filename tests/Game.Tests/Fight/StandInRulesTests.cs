@@ -16,7 +16,7 @@ using static Game.Tests.World.BagTests;
 
 namespace Game.Tests.Fight
 {
-    // The life a role has, kept where begin game reads it (issue 52): a drug's, for the role InWorld makes, given a life
+    // The life a role has, kept where begin game reads it: a drug's, for the role InWorld makes, given a life
     // of 50 and life drugs 2001 (10 each); a monster's strike back's, for a second player.
     public class LifeKeptTests : IClassFixture<InWorld>
     {
@@ -64,7 +64,7 @@ namespace Game.Tests.Fight
         }
     }
 
-    // The servers' stand-in's rules of issue 52 for a second player on its own servers: auto-fight's pick-up kinds,
+    // The servers' stand-in's rules for a second player on its own servers: auto-fight's pick-up kinds,
     // the money told before the answer, the timed offers' start.
     public class StandInRulesTests : IClassFixture<InWorld>
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests.Growa
 {
-    // Issue 66, on the role stubs/GameServer/seed.advance.json gives (350 bound gold): the synthesis window's archangel
+    // On the role stubs/GameServer/seed.advance.json gives (350 bound gold): the synthesis window's archangel
     // weapon and equipment advances (three weapons 52001 into 52002, Config/AnglesWeapon.xml; three armours 52011 into
     // 52012 with two goods 3001, Config/EquipAdvance.xml; 100 bound gold each), the accessories' collection and sets
     // (ShiPin/ShiPinTuJian.xml, ShiPinZuHe.xml) and the gems' bonus (GemStonePoint.xml, GemStoneAttribute.xml).
@@ -141,7 +141,7 @@ namespace Game.Tests.Growa
         }
     }
 
-    // Issue 78, item 1, on the role stubs/GameServer/seed.p78a.json gives (six weapons 52001, six armours 52011, goods
+    // On the role stubs/GameServer/seed.p78a.json gives (six weapons 52001, six armours 52011, goods
     // 3001 x14): a second advance in the same opening of the window, as the slots of the first are emptied at once.
     public class AdvanceAgainTests : IClassFixture<InWorld>
     {

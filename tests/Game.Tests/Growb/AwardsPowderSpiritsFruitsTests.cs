@@ -11,7 +11,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growb
 {
-    // Issue 78, items 5 to 8: the codex's collection awards after a pet got, the element heart's powder told, an element
+    // The codex's collection awards after a pet got, the element heart's powder told, an element
     // spirit's level up and the role window's fruits eaten, for a role given what stubs/GameServer/seed.p78b.json gives
     // (pet 20001 on battle, a mail holding pet 50001, 15 powder, goods 3001 x1, fruits 6401 x101 and 6408 x2).
     public class AwardsPowderSpiritsFruitsTests : IClassFixture<InWorld>
@@ -85,7 +85,7 @@ namespace Game.Tests.Growb
         }
 
         // Level 1 of grade 1 (its cap 3): a level up takes its row's goods 3001 x1 and 100 gold; the next row's cost
-        // shows the none held against the one needed (issue 82), and its press is refused on the page: nothing is sent,
+        // shows the none held against the one needed, and its press is refused on the page: nothing is sent,
         // so the stand-in's refusal (ES_Lack_Goods, STR_WUPINBUZU3472) never comes, the level kept.
         [Fact]
         public void ASpiritsLevelUpTakesItsRowsCostsAndOneShortOfGoodsIsRefusedOnThePage()

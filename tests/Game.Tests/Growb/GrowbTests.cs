@@ -53,8 +53,8 @@ namespace Game.Tests.Growb
             return Widget(window, path).GetComponent<UILabel>().text;
         }
 
-        // Issue 58: the star tab's refresh reads its row's StarCost (FairyStar.xml, 20011,5); empty, GetPetSuiPian threw
-        // FormatException each frame and the labels past it stayed unset. Issue 61: itemNum and its sliders are the
+        // The star tab's refresh reads its row's StarCost (FairyStar.xml, 20011,5); empty, GetPetSuiPian threw
+        // FormatException each frame and the labels past it stayed unset. The itemNum and its sliders are the
         // pieces held over the count the row asks (GetPetSuiPian gave 0 and 0).
         [Fact]
         public void ThePetsStarTabShowsThePiecesAndWhatTheNextStarGains()
@@ -73,7 +73,7 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_JingLin_Main, false);
         }
 
-        // Issue 58: the recycle's quality ticks are kept by ConfirmBtnSet and read back by SettingBtn; its auto-select,
+        // The recycle's quality ticks are kept by ConfirmBtnSet and read back by SettingBtn; its auto-select,
         // finding nothing they let through, hints so and redraws the total (RefreshRecoverNum) from RecoverHunJin
         // (SystemParams.xml, 10,20,50), which missing threw NullReferenceException before the effect was hidden.
         [Fact]
@@ -103,7 +103,7 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_PetRecover, false);
         }
 
-        // Issue 58: a page toggle redraws the red points of all ten slots before it switches the page; Elements_6-10 had
+        // A page toggle redraws the red points of all ten slots before it switches the page; Elements_6-10 had
         // no RedPiont (HeartOfElements.view) and the press threw NullReferenceException, the page unswitched.
         [Fact]
         public void TheElementHeartsTogglesSwitchBetweenTheSummonAndTheInlayPage()
@@ -135,7 +135,7 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Fashion_Cloth, false);
         }
 
-        // Issue 58: the worn fashion's Hide tick (on while shown) sends the other state at each press (CMD_SURFACE_SETTING
+        // The worn fashion's Hide tick (on while shown) sends the other state at each press (CMD_SURFACE_SETTING
         // roleID:dbID:show), which the stand-in keeps; the answer sets the leader's surface list, which the next press reads.
         [Fact]
         public void TheWornFashionsHideTickSendsTheOtherStateAtEachPressAndTheStandInKeepsIt()

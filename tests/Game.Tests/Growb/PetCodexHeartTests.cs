@@ -15,8 +15,8 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growb
 {
-    // Issue 64 (the pets' codex detail, bonds, collection awards, a pet got, the element heart's summons) and issue 71's
-    // item 5 (the element heart's slots), for a role given what stubs/GameServer/seed.p64.json gives: pet 20001 on
+    // The pets' codex detail, bonds, collection awards, a pet got, the element heart's summons and
+    // the element heart's slots, for a role given what stubs/GameServer/seed.p64.json gives: pet 20001 on
     // battle, 3 pieces of pet 50002, a mail holding pet 50001, heart 50101, 400 powder, 100 diamonds.
     public class PetCodexHeartTests : IClassFixture<InWorld>
     {
@@ -101,7 +101,7 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_JingLin_ZuHe, false);
         }
 
-        // Issue 90: a tab switched there and back rebuilds the bonds' two rows, the list too short to drag; the rows the
+        // A tab switched there and back rebuilds the bonds' two rows, the list too short to drag; the rows the
         // rebuild clears are not counted again.
         [Fact]
         public void TheBondsTabsSwitchedBackShowTheirRowsUndraggable()
@@ -121,7 +121,7 @@ namespace Game.Tests.Growb
 
         // A pet got (the mail's 50001, CMD_SPR_ADD_GOODS): marked new and put on battle in the first free slot, so the
         // bond of 20001 and 50001 turns active. Taken after a new sign-in, before the pets' window asks the pets on
-        // battle: the client knows them from the map's entry (issue 78), so slot 0 (20001's) is not the one asked.
+        // battle: the client knows them from the map's entry, so slot 0 (20001's) is not the one asked.
         [Fact]
         public void APetGotIsMarkedNewAndPutOnBattleInAFreeSlot()
         {
@@ -143,7 +143,7 @@ namespace Game.Tests.Growb
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_JingLin_ZuHe, false);
         }
 
-        // Issue 71, item 5: the slots drawn from the answer to the page's query (1 and 2 free, 3 priced, 4 on at level
+        // The slots drawn from the answer to the page's query (1 and 2 free, 3 priced, 4 on at level
         // 100); slot 3 pressed and confirmed is opened for its 1000 gold.
         [Fact]
         public void TheElementHeartsSlotsAreDrawnAndAPricedOneOpens()

@@ -10,7 +10,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growb
 {
-    // Issue 64, item 1's deploy, for a role given what stubs/GameServer/seed.p64deploy.json gives: pet 20001 on battle,
+    // The codex's deploy, for a role given what stubs/GameServer/seed.p64deploy.json gives: pet 20001 on battle,
     // pet 50001 in the pets' bag (site 4000).
     public class PetDeployTests : IClassFixture<InWorld>
     {

@@ -15,7 +15,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growb
 {
-    // Issue 71: the growth and marriage presses the stand-in now answers, each pressed in its window as a player does,
+    // The growth and marriage presses the stand-in answers, each pressed in its window as a player does,
     // for a role given what stubs/GameServer/seed.growpresses.json gives.
     public class PressesTests : IClassFixture<InWorld>
     {
@@ -131,7 +131,7 @@ namespace Game.Tests.Growb
             Click(spirits, "ItemUIGroup/Item1/Role3DModal");
             YSSpiritUpGradeUILogic grade = Window<YSSpiritUpGradeUILogic>(E_UIWindows_Type.E_UIWindows_YSSpiritUpGrade);
             Assert.True(RunUntil(() => grade.isOpen() && grade.isUILoadFinish));
-            // Issue 78: the grade up waits for grade 1's last level (3).
+            // The grade up waits for grade 1's last level (3).
             for (int level = 2; level <= 3; level++)
             {
                 Click(grade, "LevelUpObj/LevelUpBtn");

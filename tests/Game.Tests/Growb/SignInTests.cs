@@ -64,7 +64,7 @@ namespace Game.Tests.Growb
             Assert.DoesNotContain("Exception: ", log.ToString());
         }
 
-        // Issue 58: the awakening's tick to use LingLi, pressed and confirmed, is kept by the stand-in
+        // The awakening's tick to use LingLi, pressed and confirmed, is kept by the stand-in
         // (CMD_SPR_KEEPCOSTLLSETTING) and given back at the next begin game as the common value JueXingLingliOpen.
         [Fact]
         public void TheAwakeningsLingLiTickIsKeptAndShowsAsLeftAfterASignIn()

@@ -11,7 +11,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growc
 {
-    // Issue 67, items 4 to 6: the god-head's goods refine, done as its window does it, answered by the servers' stand-in
+    // The god-head's goods refine, done as its window does it, answered by the servers' stand-in
     // (InWorld) for a role given what stubs/GameServer/seed.growd.json gives (goods 3001 x10; GoodsSpirit.xml: 5 LingLi
     // each, 8 a day).
     public class GrowcMoreTests : IClassFixture<InWorld>
@@ -26,7 +26,7 @@ namespace Game.Tests.Growc
         // The goods page lists goods 3001 from GoodsSpirit.xml; nothing ticked, the refine shows its hint and sends
         // nothing; all ticked, CMD_SHENGE_EXTRACT_GOODS takes the day's 8 of the 10 held, and the award tip shows the 40
         // LingLi gained as the goods standing for it. After a new sign-in the page reads the day's 8 from the record
-        // (CMD_SHENGE_EXTRACT_INFO, issue 78): none left to refine today, and the refine sends nothing.
+        // (CMD_SHENGE_EXTRACT_INFO): none left to refine today, and the refine sends nothing.
         [Fact]
         public void TheGoodsRefineTakesTheDaysLimitOfTheTickedGoods()
         {
@@ -60,7 +60,7 @@ namespace Game.Tests.Growc
 
         // The fortune's refresh (CMD_GALAXY_REFRESH_YUNSHI) is answered with a StarYunShi.xml row: the window names it
         // and shows its raised element's icon, and the next refresh's price (StarYunShiCost.xml's row 1, 10 diamonds);
-        // its rows (issue 78) the raised and the lowered element's property (StarYunShiProperty.xml), by their share.
+        // its rows the raised and the lowered element's property (StarYunShiProperty.xml), by their share.
         [Fact]
         public void TheFortunesRefreshIsAnsweredWithANamedFortune()
         {

@@ -12,7 +12,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growc
 {
-    // Issue 67: the mount's level-up and awakening and the fashion's stars, each done as its window does it, answered by
+    // The mount's level-up and awakening and the fashion's stars, each done as its window does it, answered by
     // the servers' stand-in (InWorld) for a role given what stubs/GameServer/seed.growc.json gives.
     public class GrowcTests : IClassFixture<InWorld>
     {

@@ -10,7 +10,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growc
 {
-    // Issue 82, item 2: the god-head's goods refine of fewer pieces than the stack holds, answered by the servers'
+    // The god-head's goods refine of fewer pieces than the stack holds, answered by the servers'
     // stand-in (InWorld) for a role given what stubs/GameServer/seed.refine.json gives (goods 3001 x10 in one stack;
     // GoodsSpirit.xml: 5 LingLi each, 8 a day).
     public class RefineCountTests : IClassFixture<InWorld>

@@ -14,7 +14,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.KuaFu
 {
-    // The cross-server hub's pages, the merged-server pages and the privilege mall (issue 69), used in the world as a
+    // The cross-server hub's pages, the merged-server pages and the privilege mall, used in the world as a
     // player uses them (InWorld), by a role given what stubs/GameServer/seed.kuafu.json gives (kuafu.script's seed).
     public class HubPagesTests : IClassFixture<InWorld>
     {
@@ -270,7 +270,7 @@ namespace Game.Tests.KuaFu
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();
         }
 
-        // Issue 90: on a device whose culture writes a decimal comma, the mall still lists its two goods for a worn
+        // On a device whose culture writes a decimal comma, the mall still lists its two goods for a worn
         // privilege title, the first at half price ("5"); the discount's text was split on '.' and threw at the first.
         [Fact]
         public void ThePrivilegeMallListsItsDiscountedGoodsInADecimalCommaCulture()

@@ -136,7 +136,7 @@ namespace Game.Tests.Network
             }
         }
 
-        // Issue 79: the play zone's registrations, made as the world first starts (InitPlayZone), take each command
+        // The play zone's registrations, made as the world first starts (InitPlayZone), take each command
         // once: the privilege mall's two answers were registered twice, and the second of each was refused and logged
         // ("指令已有处理"). The registrations once a process are made anew here into a fresh handler table, then the
         // game's table is put back.

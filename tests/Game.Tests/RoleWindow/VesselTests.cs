@@ -13,7 +13,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.RoleWindow
 {
-    // Issue 65: the role window's fruit tabs, the soul vessel (its opening answer, a smelt, the goods picked up that
+    // The role window's fruit tabs, the soul vessel (its opening answer, a smelt, the goods picked up that
     // GoodsManager.AutoEat feeds it), the master talent (the exchange of experience for a point, a point put) and the
     // skills' awakening, each pressed as its window does it and answered by the servers' stand-in, for a role given
     // what stubs/GameServer/seed.vessel.json gives (level 20, two of equipment 51001, ten of 3001, 5000 money).

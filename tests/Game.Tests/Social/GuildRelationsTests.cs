@@ -12,7 +12,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Social
 {
-    // The guild house's guild list, a war declared and an alliance asked and dissolved from it (issue 70).
+    // The guild house's guild list, a war declared and an alliance asked and dissolved from it.
     public partial class SocialTests
     {
         // Walker leads its guild and Rival leads Rivals, no relation between them; the house's enemy button opens the

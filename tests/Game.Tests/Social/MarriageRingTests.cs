@@ -10,7 +10,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Social
 {
-    // Issue 67, item 6: the marriage ring's tab (HunJieYangChengUILogic), its record and a raise answered by the servers'
+    // The marriage ring's tab (HunJieYangChengUILogic), its record and a raise answered by the servers'
     // stand-in (InWorld) for a role given what stubs/GameServer/seed.ring.json gives: married by the seed to Wren, made
     // before it (goods 3001 x22; Config/WeddingRingCulture.xml: 100 gold and one goods 3001 a raise, 10 exp of 20).
     public class MarriageRingTests : IClassFixture<InWorld>

@@ -14,7 +14,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Social
 {
-    // The presses of issue 72 (the guild's, welfare's and chat's), each through its window as the game joins it.
+    // The guild's, welfare's and chat's presses, each through its window as the game joins it.
     public partial class SocialTests
     {
         // The shown widget of that name anywhere under the window, or null.

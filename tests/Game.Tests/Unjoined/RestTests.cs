@@ -9,7 +9,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Unjoined
 {
-    // The rest of the first commit's readers no answer reached (issue 47, ../shared/UNJOINED.md), used in the world as a
+    // The rest of the first commit's readers no answer reached, used in the world as a
     // player uses them (InWorld), by a role given what stubs/GameServer/seed.unjoined-rest.json gives (the seed of
     // unjoined-rest.script) as it first begins the game; touches through the growth tests' helpers (Growa).
     public partial class RestTests : IClassFixture<InWorld>

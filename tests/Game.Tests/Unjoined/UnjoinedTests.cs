@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Unjoined
 {
-    // The answers no handler took (issue 47), used in the world as a player uses them (InWorld), by a role of level 60
+    // The answers no handler took, used in the world as a player uses them (InWorld), by a role of level 60
     // with money of each kind, goods 3001 x10, 2001 x5 and three firecrackers (6612), as
     // stubs/GameServer/seed.unjoined.json gives unjoined.script's role; the copies' test helpers do the touches.
     public partial class UnjoinedTests : IClassFixture<InWorld>

@@ -16,7 +16,7 @@ using static Game.Tests.World.GoodsRowsTests;
 
 namespace Game.Tests.Unjoined
 {
-    // The wardrobe's strengthening tab and the class change's store (issue 47), in the world (InWorld) of a role given
+    // The wardrobe's strengthening tab and the class change's store, in the world (InWorld) of a role given
     // what stubs/GameServer/seed.wardrobe.json gives wardrobe.script's role: fashion 20101, 300 Money1, goods 1001 and
     // 3001 x2 in the class change's store (1015).
     public class WardrobeTests : IClassFixture<InWorld>

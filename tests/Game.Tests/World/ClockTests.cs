@@ -6,7 +6,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World
 {
-    // The client's clock (issue 77), on a role given what stubs/GameServer/seed.clock.json gives: title 10101 for three
+    // The client's clock, on a role given what stubs/GameServer/seed.clock.json gives: title 10101 for three
     // days from its first entry.
     public class ClockTests : IClassFixture<InWorld>
     {

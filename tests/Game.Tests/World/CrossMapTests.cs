@@ -8,7 +8,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World
 {
-    // The walk to another map (issue 70): the portals of every map's teleports.xml in Global.Data.MapTeleportsDict, on
+    // The walk to another map: the portals of every map's teleports.xml in Global.Data.MapTeleportsDict, on
     // a role holding task 6 done (stubs/GameServer/seed.crossmap.json), handed in to NPC 56500 on map 200.
     public class CrossMapTests : IClassFixture<InWorld>
     {

@@ -13,7 +13,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World
 {
-    // Issue 70's answers joined (src/PlayZone.Readers.cs) and issue 67's soul stones, on a role given what
+    // The answers joined (src/PlayZone.Readers.cs) and the soul stones, on a role given what
     // stubs/GameServer/seed.joins.json gives: 150 diamonds, the guard 20501, the soul stone 56001, title 10101.
     public class JoinsTests : IClassFixture<InWorld>
     {
