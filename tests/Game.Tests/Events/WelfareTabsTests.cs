@@ -8,7 +8,7 @@ using Game.Tests.World;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Events
@@ -52,7 +52,7 @@ namespace Game.Tests.Events
         [Fact]
         public void AGuildSkillRaisedShowsItsNextLevel()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             CopiesTests.Open<FightTeamSkillDetailUILogic>(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI);
             Assert.Equal("STR_JI1986 1", Text("SkillLevelLabel"));
 
@@ -66,7 +66,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheTeamFinderListsItsTargetsAndATeamMadeForOneNamesIt()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             CopiesTests.Open<TeamTargetListUILogic>(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
             Assert.Equal(2, Rows("TargetTable"));
 
@@ -81,7 +81,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheArenaAwardsListTheTiersAndAClaimGivesTheRanksGoods()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             CopiesTests.Open<JingJiChangAwardLogic>(E_UIWindows_Type.E_UIWindow_JingJiChangAward);
             Assert.True(RunUntil(() => Text("MyRank") == "1"));
             Assert.Equal(3, Rows("Grid_AwardList"));
@@ -96,7 +96,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheMergedServerBossPageShowsItsTimeAndRules()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             CopiesTests.Open<HeFuHuoDongMainUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_Main);
             CopiesTests.Open<HeFuHuoDongBossUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_BossUI);
 
@@ -108,7 +108,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheNineDayLoginsFirstChestIsClaimedIntoTheBag()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiTotalLoginLogic>(E_UIWindows_Type.E_UIWindow_FuLiQiRi);
             Assert.True(RunUntil(() => Text("totalLoginDayLb") == "1" && ShownSoon("BtnGet")));
             Assert.Equal("8", Text("lastDayLb"));
@@ -124,7 +124,7 @@ namespace Game.Tests.Events
         [Fact]
         public void APowerGiftReachedIsClaimedIntoTheBag()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiPartZhanLiLogic>(E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
             Assert.True(RunUntil(() => Enabled("BtnGet")));
             int held = Held(2001);
@@ -139,7 +139,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheTravelExchangeTakesItsCostAndGivesItsGoods()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiPartTravelLogic>(E_UIWindows_Type.E_UIWindow_FuLiTravel);
             Assert.True(RunUntil(() => Enabled("BtnGet")));
             int cost = Held(3001);
@@ -157,7 +157,7 @@ namespace Game.Tests.Events
         [Fact]
         public void ASpecialPackIsBoughtForItsDiamondsAndGivesItsGoods()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             FuLiGiftTeHuiLogic packs = Tab<FuLiGiftTeHuiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui);
             // The states come by the boxes' places (0 the first), the keys the list holds from the start.
             Assert.True(RunUntil(() => packs.FuLiGiftTeHuiItemDataList.ContainsKey(0) && ShownSoon("UpGrid/1/BtnZhiGou")));
@@ -180,7 +180,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheFundIsBoughtForItsDiamondsAndAReturnClaimed()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiGiftTouZiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
             Assert.True(RunUntil(() => Text("nobuy") == "STR_NINHUANWEIGOUMAITOU6017"));
             int diamonds = Global.Data.roleData.UserMoney;

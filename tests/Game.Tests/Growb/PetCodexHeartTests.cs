@@ -10,7 +10,7 @@ using ServerStandIn;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Copies.CopiesTests;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Growb

@@ -4,7 +4,7 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using ServerStandIn;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Growc.GrowcTests;
 using static Game.Tests.Login.Touch;
 

@@ -7,7 +7,7 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using Server.Data;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 using static Game.Tests.Sessions.SessionTests;
 

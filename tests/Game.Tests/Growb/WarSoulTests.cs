@@ -5,7 +5,7 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using UnityEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 using static Game.Tests.Sessions.SessionTests;
 

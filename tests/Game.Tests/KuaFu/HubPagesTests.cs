@@ -9,7 +9,7 @@ using Game.Tests.World;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.KuaFu

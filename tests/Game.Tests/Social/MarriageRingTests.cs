@@ -28,7 +28,7 @@ namespace Game.Tests.Social
         public static HunJieYangChengUILogic OpenRing(InWorld servers)
         {
             new OtherPlayer(servers.Servers, "wren", "Wren", r => r.Occupation = 2).Dispose();
-            Growa.Growa.Seed(servers, "seed.ring.json");
+            CharacterGrowth.GrowthTouch.Seed(servers, "seed.ring.json");
             HunJieYangChengUILogic ring = GrowcTests.Open<HunJieYangChengUILogic>(E_UIWindows_Type.E_UIWindows_HunJieUI);
             Assert.True(RunUntil(() => Text(ring, "jieshuLb") != string.Empty));
             return ring;

@@ -8,7 +8,7 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Server.Data;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Unjoined

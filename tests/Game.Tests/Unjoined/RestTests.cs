@@ -11,7 +11,7 @@ namespace Game.Tests.Unjoined
 {
     // The rest of the first commit's readers no answer reached, used in the world as a
     // player uses them (InWorld), by a role given what stubs/GameServer/seed.unjoined-rest.json gives (the seed of
-    // unjoined-rest.script) as it first begins the game; touches through the growth tests' helpers (Growa).
+    // unjoined-rest.script) as it first begins the game; touches through the growth tests' helpers (GrowthTouch).
     public partial class RestTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_World;
@@ -19,7 +19,7 @@ namespace Game.Tests.Unjoined
         public RestTests(InWorld world)
         {
             m_World = world;
-            Growa.Growa.Seed(world, "seed.unjoined-rest.json");
+            CharacterGrowth.GrowthTouch.Seed(world, "seed.unjoined-rest.json");
             // Each test from the main screen: the windows an earlier one left open closed.
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();
             RunUntil(() => false, 1);

@@ -26,7 +26,7 @@ namespace Game.Tests.Unjoined
         public WardrobeTests(InWorld world)
         {
             m_World = world;
-            Growa.Growa.Seed(world, "seed.wardrobe.json");
+            CharacterGrowth.GrowthTouch.Seed(world, "seed.wardrobe.json");
             GameUIFrameLogic.GetInstance().CloseAllUIInStack();
             RunUntil(() => false, 1);
         }

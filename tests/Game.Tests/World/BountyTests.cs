@@ -249,7 +249,7 @@ namespace Game.Tests.World
             Assert.NotEqual(waiting, tracker.text);
 
             Click(taskWindow, row + "GiveUpBtn");
-            Growa.Growa.Press("Msgbox/BtnOk");
+            CharacterGrowth.GrowthTouch.Press("Msgbox/BtnOk");
 
             Assert.True(RunUntil(() => TaskManager.GetTaskDataByID(4) == null && taskWindow.aTmUIPanel.transform.Find(row + "GetTaskBtn").gameObject.activeInHierarchy));
             Assert.Equal(waiting, tracker.text);

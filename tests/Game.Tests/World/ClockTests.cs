@@ -1,7 +1,7 @@
 using AldaRix.GameEngine;
 using AldaRix.UIEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World

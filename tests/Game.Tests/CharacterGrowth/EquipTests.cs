@@ -6,10 +6,10 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using Server.Data;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // Equipment enhancement on the armour the seeded role wears (goods 1001, two red grooves): strengthening
     // (Config/QiangHua.xml, one goods 3001 a level) and gems (Config/BaoShi.xml: gem 10201, red).

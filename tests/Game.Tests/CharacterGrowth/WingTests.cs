@@ -4,10 +4,10 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using UnityEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // The seeded role's wing (row 1 of Config/Wing/Wing_<occupation>.xml): its infusion (Config/ZhuLing.xml, a stage of 3
     // for one goods 3001 each) and its feather 1 (Config/Lingyulevel.xml: level 2 for goods 3001 and 10301), reached

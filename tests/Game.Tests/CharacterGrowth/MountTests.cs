@@ -3,10 +3,10 @@ using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // The seeded role's mount, at rank 1 star 9 (Config/MountsLevelUp.xml row 10009: 5 exp a training of the star's 10,
     // one goods 3001 each; rank 2 for one goods 3001, Config/MountsRankUp.xml).

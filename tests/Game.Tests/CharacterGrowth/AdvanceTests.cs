@@ -1,4 +1,4 @@
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 using System.Linq;
 using Game.Tests.World;
@@ -8,7 +8,7 @@ using AldaRix.UIEngine;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // On the role stubs/GameServer/seed.advance.json gives (350 bound gold): the synthesis window's archangel
     // weapon and equipment advances (three weapons 52001 into 52002, Config/AnglesWeapon.xml; three armours 52011 into

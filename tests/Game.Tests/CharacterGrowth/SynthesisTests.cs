@@ -4,10 +4,10 @@ using AldaRix.UIEngine;
 using UnityEngine;
 using Game.Tests.World;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // Synthesis (Config/GoodsMergeItems.xml: goods 10301 of two goods 3001) and alchemy (Config/ZhiHuan.xml: exchange 1,
     // one free use a day, then one more for diamonds, giving goods 10301), on the seeded role.

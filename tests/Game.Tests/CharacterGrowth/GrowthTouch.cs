@@ -6,12 +6,12 @@ using UnityEngine;
 using Xunit;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // What the growth systems' tests share: the role of InWorld given what stubs/GameServer/seed.growa.json gives (the
     // run's seed file of growa.script), or another seed file, as it first begins the game, and touches on the widgets
     // shown, found by name as the click script finds them (a path, its last names enough).
-    public static class Growa
+    public static class GrowthTouch
     {
         public static void Seed(InWorld world, string file = "seed.growa.json")
         {

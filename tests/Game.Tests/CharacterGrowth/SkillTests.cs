@@ -4,10 +4,10 @@ using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // The skill window of the seeded role, which begins with its occupation's normal attack and main skills learnt (the
     // fight's first skills) and its bar's first set holding the main skills.

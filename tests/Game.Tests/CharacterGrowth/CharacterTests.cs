@@ -4,10 +4,10 @@ using AldaRix.GameEngine.Network;
 using AldaRix.UIEngine;
 using Game.Tests.World;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // The character's growth in the role window and its tabs, the role seeded with 10 attribute points, title 10101,
     // goods 3001 and rank 0 (Config/NewZhuanZhi.xml ranks it to 1 for one goods 3001).

@@ -8,10 +8,10 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using Server.Data;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growa
+namespace Game.Tests.CharacterGrowth
 {
     // The enhancement windows' other actions on the armour the role of stubs/GameServer/seed.equip.json wears (goods
     // 1001) and a second one in its bag: the append (Config/EquipZhuiJia.xml, one goods 3001 a level) and the refining
