@@ -10,7 +10,7 @@ using Game.Tests.World;
 using Server.Data;
 using ServerStandIn;
 using Xunit;
-using static Game.Tests.Growb.SignInTests;
+using static Game.Tests.GrowthSystems.SignInTests;
 using static Game.Tests.Login.Touch;
 using static Game.Tests.World.BagTests;
 

@@ -48,7 +48,7 @@ namespace Game.Tests.Growc
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI, false);
 
-            Growb.SignInTests.SignInAgain();
+            GrowthSystems.SignInTests.SignInAgain();
             page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
             Assert.True(RunUntil(() => GodHeadLianLingManager.Instance.ExtractInfo != null && Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
             Assert.Equal("0", Widget(page, "BagScrollView/BagTab").GetComponentsInChildren<UILabel>().First(l => l.name == "labelBuyNum").text);

@@ -10,16 +10,16 @@ using ServerStandIn;
 using Xunit;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // The growth systems of pets, fashion, accessories, the holy shield, the god-head, the constellation and the element
     // guard, each action done as its window does it, answered by the servers' stand-in (InWorld) for a role given what
     // stubs/GameServer/seed.growb.json gives: the goods of src/GameRes these systems act on.
-    public class GrowbTests : IClassFixture<InWorld>
+    public class GrowthSystemsTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_Servers;
 
-        public GrowbTests(InWorld servers)
+        public GrowthSystemsTests(InWorld servers)
         {
             m_Servers = servers;
             m_Servers.Seed = Seed.Load(System.IO.Path.Combine(Root(), "stubs", "GameServer", "seed.growb.json"));

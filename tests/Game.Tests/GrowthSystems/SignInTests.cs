@@ -11,7 +11,7 @@ using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 using static Game.Tests.Sessions.SessionTests;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // What the growth systems give at a new sign-in (the settings' switch of the role, then the game begun again): the
     // class's rank over the leader's head, the star marks in the star chart's bag; for a role given what

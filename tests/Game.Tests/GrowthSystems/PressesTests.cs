@@ -13,7 +13,7 @@ using Xunit;
 using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // The growth and marriage presses the stand-in answers, each pressed in its window as a player does,
     // for a role given what stubs/GameServer/seed.growpresses.json gives.

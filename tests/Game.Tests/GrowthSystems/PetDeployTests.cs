@@ -8,7 +8,7 @@ using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Growc.GrowcTests;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // The codex's deploy, for a role given what stubs/GameServer/seed.p64deploy.json gives: pet 20001 on battle,
     // pet 50001 in the pets' bag (site 4000).

@@ -9,7 +9,7 @@ using Xunit;
 using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // The codex's collection awards after a pet got, the element heart's powder told, an element
     // spirit's level up and the role window's fruits eaten, for a role given what stubs/GameServer/seed.p78b.json gives

@@ -9,7 +9,7 @@ using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 using static Game.Tests.Sessions.SessionTests;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // The war souls' equipping (EquipZhanHunUILogic), the skills' system's second tab, opened from the skill window's tab
     // bar as a player does, the skill window from the function grid, for the role's sets as begin game gives them.

@@ -13,7 +13,7 @@ using static Game.Tests.Copies.CopiesTests;
 using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // The pets' codex detail, bonds, collection awards, a pet got, the element heart's summons and
     // the element heart's slots, for a role given what stubs/GameServer/seed.p64.json gives: pet 20001 on
