@@ -5,7 +5,7 @@ using Game.Tests.World;
 using ServerStandIn;
 using Xunit;
 using static Game.Tests.CharacterGrowth.GrowthTouch;
-using static Game.Tests.Growc.GrowcTests;
+using static Game.Tests.LevelsAndRefines.MountLevelsAndFashionStarsTests;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.GrowthSystems

@@ -1,7 +1,7 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using Game.Tests.Growc;
+using Game.Tests.LevelsAndRefines;
 using Game.Tests.Players;
 using Game.Tests.World;
 using ServerStandIn;
@@ -29,7 +29,7 @@ namespace Game.Tests.Social
         {
             new OtherPlayer(servers.Servers, "wren", "Wren", r => r.Occupation = 2).Dispose();
             CharacterGrowth.GrowthTouch.Seed(servers, "seed.ring.json");
-            HunJieYangChengUILogic ring = GrowcTests.Open<HunJieYangChengUILogic>(E_UIWindows_Type.E_UIWindows_HunJieUI);
+            HunJieYangChengUILogic ring = MountLevelsAndFashionStarsTests.Open<HunJieYangChengUILogic>(E_UIWindows_Type.E_UIWindows_HunJieUI);
             Assert.True(RunUntil(() => Text(ring, "jieshuLb") != string.Empty));
             return ring;
         }

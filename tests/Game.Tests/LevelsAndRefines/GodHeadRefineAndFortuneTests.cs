@@ -9,16 +9,16 @@ using Xunit;
 using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growc
+namespace Game.Tests.LevelsAndRefines
 {
     // The god-head's goods refine, done as its window does it, answered by the servers' stand-in
     // (InWorld) for a role given what stubs/GameServer/seed.growd.json gives (goods 3001 x10; GoodsSpirit.xml: 5 LingLi
     // each, 8 a day).
-    public class GrowcMoreTests : IClassFixture<InWorld>
+    public class GodHeadRefineAndFortuneTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_Servers;
 
-        public GrowcMoreTests(InWorld servers)
+        public GodHeadRefineAndFortuneTests(InWorld servers)
         {
             m_Servers = servers;
         }
@@ -31,7 +31,7 @@ namespace Game.Tests.Growc
         public void TheGoodsRefineTakesTheDaysLimitOfTheTickedGoods()
         {
             Seed(m_Servers, "seed.growd.json");
-            GodHeadLianLingUILogic page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
+            GodHeadLianLingUILogic page = MountLevelsAndFashionStarsTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
             Assert.True(RunUntil(() => Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
             int held = GoodsManager.GetTotalGoodsCountByID(3001);
 
@@ -49,7 +49,7 @@ namespace Game.Tests.Growc
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI, false);
 
             GrowthSystems.SignInTests.SignInAgain();
-            page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
+            page = MountLevelsAndFashionStarsTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
             Assert.True(RunUntil(() => GodHeadLianLingManager.Instance.ExtractInfo != null && Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
             Assert.Equal("0", Widget(page, "BagScrollView/BagTab").GetComponentsInChildren<UILabel>().First(l => l.name == "labelBuyNum").text);
             Click(page, "AllSelectBtn");
@@ -65,7 +65,7 @@ namespace Game.Tests.Growc
         public void TheFortunesRefreshIsAnsweredWithANamedFortune()
         {
             Seed(m_Servers, "seed.growd.json");
-            XingHenYunShiUILogic page = GrowcTests.Open<XingHenYunShiUILogic>(E_UIWindows_Type.E_UIWindows_XingHenYunShi);
+            XingHenYunShiUILogic page = MountLevelsAndFashionStarsTests.Open<XingHenYunShiUILogic>(E_UIWindows_Type.E_UIWindows_XingHenYunShi);
             string name = Widget(page, "name").GetComponent<UILabel>().text;
 
             Click(page, "BtnApply");

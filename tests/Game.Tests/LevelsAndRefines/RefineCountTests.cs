@@ -8,7 +8,7 @@ using Xunit;
 using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growc
+namespace Game.Tests.LevelsAndRefines
 {
     // The god-head's goods refine of fewer pieces than the stack holds, answered by the servers'
     // stand-in (InWorld) for a role given what stubs/GameServer/seed.refine.json gives (goods 3001 x10 in one stack;
@@ -28,7 +28,7 @@ namespace Game.Tests.Growc
         public void TheGoodsRefineTakesThePiecesPicked()
         {
             Seed(m_Servers, "seed.refine.json");
-            GodHeadLianLingUILogic page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
+            GodHeadLianLingUILogic page = MountLevelsAndFashionStarsTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
             Assert.True(RunUntil(() => GodHeadLianLingManager.Instance.ExtractInfo != null && Widget(page, "BagScrollView/BagTab").GetComponentsInChildren<UILabel>().Any(l => l.name == "labelBuyNum" && l.text == "8")));
             int held = GoodsManager.GetTotalGoodsCountByID(3001);
             Click(page, "AllSelectBtn");

@@ -10,21 +10,21 @@ using UnityEngine;
 using Xunit;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growc
+namespace Game.Tests.LevelsAndRefines
 {
     // The mount's level-up and awakening and the fashion's stars, each done as its window does it, answered by
     // the servers' stand-in (InWorld) for a role given what stubs/GameServer/seed.growc.json gives.
-    public class GrowcTests : IClassFixture<InWorld>
+    public class MountLevelsAndFashionStarsTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_Servers;
 
-        public GrowcTests(InWorld servers)
+        public MountLevelsAndFashionStarsTests(InWorld servers)
         {
             m_Servers = servers;
-            m_Servers.Seed = GrowcSeed();
+            m_Servers.Seed = LoadSeed();
         }
 
-        public static Seed GrowcSeed()
+        public static Seed LoadSeed()
         {
             System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(System.AppContext.BaseDirectory);
             while (!System.IO.File.Exists(System.IO.Path.Combine(dir.FullName, "stubs", "GameServer", "seed.growc.json")))
@@ -131,14 +131,14 @@ namespace Game.Tests.Growc
     }
 
     // A store of its own (its own fixture) for a role given too little gold (50 Money1) for the fashion's next star.
-    public class GrowcMistakeTests : IClassFixture<InWorld>
+    public class FashionStarShortOfGoldTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_Servers;
 
-        public GrowcMistakeTests(InWorld servers)
+        public FashionStarShortOfGoldTests(InWorld servers)
         {
             m_Servers = servers;
-            Seed seed = GrowcTests.GrowcSeed();
+            Seed seed = MountLevelsAndFashionStarsTests.LoadSeed();
             seed.Money1 = 50;
             m_Servers.Seed = seed;
         }
@@ -149,9 +149,9 @@ namespace Game.Tests.Growc
         public void TheFashionsStarUpWithTooLittleGoldOpensTheGuideAndSendsNothing()
         {
             m_Servers.EnterWorld();
-            GoodsData fashion = GrowcTests.WearFashion();
-            WaiGuanQiangHuaUILogic page = GrowcTests.Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
-            GrowcTests.TouchWorn(page, fashion);
+            GoodsData fashion = MountLevelsAndFashionStarsTests.WearFashion();
+            WaiGuanQiangHuaUILogic page = MountLevelsAndFashionStarsTests.Open<WaiGuanQiangHuaUILogic>(E_UIWindows_Type.E_UIWindows_Fashion_QiangHua);
+            MountLevelsAndFashionStarsTests.TouchWorn(page, fashion);
             Click(page, "Content/Tab2");
             Assert.Equal("[f94f4f]100[-]", Widget(page, "Content/UpStar/TCostValue").GetComponent<UILabel>().text);
 
