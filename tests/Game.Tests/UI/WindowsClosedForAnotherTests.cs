@@ -4,14 +4,14 @@ using Game.Tests.World;
 using Xunit;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Integ
+namespace Game.Tests.UI
 {
     // Windows the game closes for another, in the world (InWorld).
-    public class IntegTests : IClassFixture<InWorld>
+    public class WindowsClosedForAnotherTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_World;
 
-        public IntegTests(InWorld world)
+        public WindowsClosedForAnotherTests(InWorld world)
         {
             m_World = world;
         }
