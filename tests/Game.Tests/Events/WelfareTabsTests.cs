@@ -8,12 +8,12 @@ using Game.Tests.World;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Events
 {
-    // Issue 68: the guild's skills, the team finder, the arena's awards, the merged-server boss and five welfare tabs,
+    // The guild's skills, the team finder, the arena's awards, the merged-server boss and five welfare tabs,
     // each page opened as its opener opens it and pressed, answered by the servers' stand-in (InWorld) for a role given
     // what stubs/GameServer/seed.welfaretabs.json gives: level 10, the leader of a guild with 100 merit, goods 3001 x3.
     public class WelfareTabsTests : IClassFixture<InWorld>
@@ -52,7 +52,7 @@ namespace Game.Tests.Events
         [Fact]
         public void AGuildSkillRaisedShowsItsNextLevel()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             CopiesTests.Open<FightTeamSkillDetailUILogic>(E_UIWindows_Type.E_UIWindows_FightTeamSkillDetailUI);
             Assert.Equal("STR_JI1986 1", Text("SkillLevelLabel"));
 
@@ -66,7 +66,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheTeamFinderListsItsTargetsAndATeamMadeForOneNamesIt()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             CopiesTests.Open<TeamTargetListUILogic>(E_UIWindows_Type.E_UIWindows_TeamNewTargetList);
             Assert.Equal(2, Rows("TargetTable"));
 
@@ -81,7 +81,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheArenaAwardsListTheTiersAndAClaimGivesTheRanksGoods()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             CopiesTests.Open<JingJiChangAwardLogic>(E_UIWindows_Type.E_UIWindow_JingJiChangAward);
             Assert.True(RunUntil(() => Text("MyRank") == "1"));
             Assert.Equal(3, Rows("Grid_AwardList"));
@@ -96,7 +96,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheMergedServerBossPageShowsItsTimeAndRules()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             CopiesTests.Open<HeFuHuoDongMainUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_Main);
             CopiesTests.Open<HeFuHuoDongBossUILogic>(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_BossUI);
 
@@ -108,7 +108,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheNineDayLoginsFirstChestIsClaimedIntoTheBag()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiTotalLoginLogic>(E_UIWindows_Type.E_UIWindow_FuLiQiRi);
             Assert.True(RunUntil(() => Text("totalLoginDayLb") == "1" && ShownSoon("BtnGet")));
             Assert.Equal("8", Text("lastDayLb"));
@@ -124,7 +124,7 @@ namespace Game.Tests.Events
         [Fact]
         public void APowerGiftReachedIsClaimedIntoTheBag()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiPartZhanLiLogic>(E_UIWindows_Type.E_UIWindow_FuLiItemZhanLi);
             Assert.True(RunUntil(() => Enabled("BtnGet")));
             int held = Held(2001);
@@ -139,7 +139,7 @@ namespace Game.Tests.Events
         [Fact]
         public void TheTravelExchangeTakesItsCostAndGivesItsGoods()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiPartTravelLogic>(E_UIWindows_Type.E_UIWindow_FuLiTravel);
             Assert.True(RunUntil(() => Enabled("BtnGet")));
             int cost = Held(3001);
@@ -152,12 +152,12 @@ namespace Game.Tests.Events
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
         }
 
-        // Issue 79: the special packs are sold for the game's diamonds: the first (100 diamonds, goods 2001 x5) confirmed,
+        // The special packs are sold for the game's diamonds: the first (100 diamonds, goods 2001 x5) confirmed,
         // its diamonds taken, its goods given and it shows bought.
         [Fact]
         public void ASpecialPackIsBoughtForItsDiamondsAndGivesItsGoods()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             FuLiGiftTeHuiLogic packs = Tab<FuLiGiftTeHuiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTeHui);
             // The states come by the boxes' places (0 the first), the keys the list holds from the start.
             Assert.True(RunUntil(() => packs.FuLiGiftTeHuiItemDataList.ContainsKey(0) && ShownSoon("UpGrid/1/BtnZhiGou")));
@@ -174,13 +174,13 @@ namespace Game.Tests.Events
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
         }
 
-        // Issue 79: the level fund is sold for its 500 diamonds; its return, the role's level 10 reached, is then claimed
+        // The level fund is sold for its 500 diamonds; its return, the role's level 10 reached, is then claimed
         // (CMD_SPR_GET_INVEST_FANLI_AWARD, taken by OnGetAwardInfo): 100 bound diamonds, 20% of the price, which the award
-        // tip shows as their goods (7005, issue 82).
+        // tip shows as their goods (7005).
         [Fact]
         public void TheFundIsBoughtForItsDiamondsAndAReturnClaimed()
         {
-            Growa.Growa.Seed(m_Servers, "seed.welfaretabs.json");
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
             Tab<FuLiGiftTouZiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi);
             Assert.True(RunUntil(() => Text("nobuy") == "STR_NINHUANWEIGOUMAITOU6017"));
             int diamonds = Global.Data.roleData.UserMoney;
@@ -200,7 +200,7 @@ namespace Game.Tests.Events
         }
     }
 
-    // Issue 79: the fund pressed with too few diamonds (400 of its 500) is refused by the stand-in, which answers
+    // The fund pressed with too few diamonds (400 of its 500) is refused by the stand-in, which answers
     // nothing: the diamonds stay and the fund, asked again, is still unbought.
     public class FundTooFewDiamondsTests : IClassFixture<InWorld>
     {
@@ -236,7 +236,7 @@ namespace Game.Tests.Events
         }
     }
 
-    // Issue 79, item 1: the merit a donation gives and a raise takes is told (CMD_SPR_MONEYCHANGE, MoneyTypes.ZhanGong)
+    // The merit a donation gives and a raise takes is told (CMD_SPR_MONEYCHANGE, MoneyTypes.ZhanGong)
     // and taken into RoleData.BangGong: the top bar shows it after each donation, and the raise the seed's 35 merit
     // lacked (50) is sent once two donations (10 each) have brought it to 55, without a new sign-in.
     public class GuildMeritTests : IClassFixture<InWorld>
@@ -268,7 +268,7 @@ namespace Game.Tests.Events
         }
     }
 
-    // Issue 68, the harmless mistake: a guild skill's raise whose next level asks a role level above the role's (row
+    // The harmless mistake: a guild skill's raise whose next level asks a role level above the role's (row
     // 2001, RoleLv 10, for a role of level 5) shows its hint and sends nothing.
     public class GuildSkillRoleLevelTests : IClassFixture<InWorld>
     {

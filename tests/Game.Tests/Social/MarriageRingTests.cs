@@ -1,7 +1,7 @@
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
-using Game.Tests.Growc;
+using Game.Tests.LevelsAndRefines;
 using Game.Tests.Players;
 using Game.Tests.World;
 using ServerStandIn;
@@ -10,7 +10,7 @@ using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Social
 {
-    // Issue 67, item 6: the marriage ring's tab (HunJieYangChengUILogic), its record and a raise answered by the servers'
+    // The marriage ring's tab (HunJieYangChengUILogic), its record and a raise answered by the servers'
     // stand-in (InWorld) for a role given what stubs/GameServer/seed.ring.json gives: married by the seed to Wren, made
     // before it (goods 3001 x22; Config/WeddingRingCulture.xml: 100 gold and one goods 3001 a raise, 10 exp of 20).
     public class MarriageRingTests : IClassFixture<InWorld>
@@ -28,8 +28,8 @@ namespace Game.Tests.Social
         public static HunJieYangChengUILogic OpenRing(InWorld servers)
         {
             new OtherPlayer(servers.Servers, "wren", "Wren", r => r.Occupation = 2).Dispose();
-            Growa.Growa.Seed(servers, "seed.ring.json");
-            HunJieYangChengUILogic ring = GrowcTests.Open<HunJieYangChengUILogic>(E_UIWindows_Type.E_UIWindows_HunJieUI);
+            CharacterGrowth.GrowthTouch.Seed(servers, "seed.ring.json");
+            HunJieYangChengUILogic ring = MountLevelsAndFashionStarsTests.Open<HunJieYangChengUILogic>(E_UIWindows_Type.E_UIWindows_HunJieUI);
             Assert.True(RunUntil(() => Text(ring, "jieshuLb") != string.Empty));
             return ring;
         }

@@ -8,12 +8,12 @@ using Server.Data;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.World
 {
-    // Issue 70's answers joined (src/PlayZone.Readers.cs) and issue 67's soul stones, on a role given what
+    // The answers joined (src/PlayZone.Readers.cs) and the soul stones, on a role given what
     // stubs/GameServer/seed.joins.json gives: 150 diamonds, the guard 20501, the soul stone 56001, title 10101.
     public class JoinsTests : IClassFixture<InWorld>
     {

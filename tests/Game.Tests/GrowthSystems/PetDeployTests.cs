@@ -4,13 +4,13 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using ServerStandIn;
 using Xunit;
-using static Game.Tests.Growa.Growa;
-using static Game.Tests.Growc.GrowcTests;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
+using static Game.Tests.LevelsAndRefines.MountLevelsAndFashionStarsTests;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
-    // Issue 64, item 1's deploy, for a role given what stubs/GameServer/seed.petdeploy.json gives: pet 20001 on battle,
+    // The codex's deploy, for a role given what stubs/GameServer/seed.petdeploy.json gives: pet 20001 on battle,
     // pet 50001 in the pets' bag (site 4000).
     public class PetDeployTests : IClassFixture<InWorld>
     {

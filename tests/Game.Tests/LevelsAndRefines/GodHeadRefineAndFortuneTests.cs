@@ -6,19 +6,19 @@ using Game.Tests.World;
 using ServerStandIn;
 using UnityEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 
-namespace Game.Tests.Growc
+namespace Game.Tests.LevelsAndRefines
 {
-    // Issue 67, items 4 to 6: the god-head's goods refine, done as its window does it, answered by the servers' stand-in
+    // The god-head's goods refine, done as its window does it, answered by the servers' stand-in
     // (InWorld) for a role given what stubs/GameServer/seed.refinefortune.json gives (goods 3001 x10; GoodsSpirit.xml: 5 LingLi
     // each, 8 a day).
-    public class GrowcMoreTests : IClassFixture<InWorld>
+    public class GodHeadRefineAndFortuneTests : IClassFixture<InWorld>
     {
         private readonly InWorld m_Servers;
 
-        public GrowcMoreTests(InWorld servers)
+        public GodHeadRefineAndFortuneTests(InWorld servers)
         {
             m_Servers = servers;
         }
@@ -26,12 +26,12 @@ namespace Game.Tests.Growc
         // The goods page lists goods 3001 from GoodsSpirit.xml; nothing ticked, the refine shows its hint and sends
         // nothing; all ticked, CMD_SHENGE_EXTRACT_GOODS takes the day's 8 of the 10 held, and the award tip shows the 40
         // LingLi gained as the goods standing for it. After a new sign-in the page reads the day's 8 from the record
-        // (CMD_SHENGE_EXTRACT_INFO, issue 78): none left to refine today, and the refine sends nothing.
+        // (CMD_SHENGE_EXTRACT_INFO): none left to refine today, and the refine sends nothing.
         [Fact]
         public void TheGoodsRefineTakesTheDaysLimitOfTheTickedGoods()
         {
             Seed(m_Servers, "seed.refinefortune.json");
-            GodHeadLianLingUILogic page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
+            GodHeadLianLingUILogic page = MountLevelsAndFashionStarsTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
             Assert.True(RunUntil(() => Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
             int held = GoodsManager.GetTotalGoodsCountByID(3001);
 
@@ -48,8 +48,8 @@ namespace Game.Tests.Growc
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_AwardGoodsTipsUILogic, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI, false);
 
-            Growb.SignInTests.SignInAgain();
-            page = GrowcTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
+            GrowthSystems.SignInTests.SignInAgain();
+            page = MountLevelsAndFashionStarsTests.Open<GodHeadLianLingUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadLianLingUI);
             Assert.True(RunUntil(() => GodHeadLianLingManager.Instance.ExtractInfo != null && Widget(page, "BagScrollView/BagTab").transform.childCount > 0));
             Assert.Equal("0", Widget(page, "BagScrollView/BagTab").GetComponentsInChildren<UILabel>().First(l => l.name == "labelBuyNum").text);
             Click(page, "AllSelectBtn");
@@ -60,12 +60,12 @@ namespace Game.Tests.Growc
 
         // The fortune's refresh (CMD_GALAXY_REFRESH_YUNSHI) is answered with a StarYunShi.xml row: the window names it
         // and shows its raised element's icon, and the next refresh's price (StarYunShiCost.xml's row 1, 10 diamonds);
-        // its rows (issue 78) the raised and the lowered element's property (StarYunShiProperty.xml), by their share.
+        // its rows the raised and the lowered element's property (StarYunShiProperty.xml), by their share.
         [Fact]
         public void TheFortunesRefreshIsAnsweredWithANamedFortune()
         {
             Seed(m_Servers, "seed.refinefortune.json");
-            XingHenYunShiUILogic page = GrowcTests.Open<XingHenYunShiUILogic>(E_UIWindows_Type.E_UIWindows_XingHenYunShi);
+            XingHenYunShiUILogic page = MountLevelsAndFashionStarsTests.Open<XingHenYunShiUILogic>(E_UIWindows_Type.E_UIWindows_XingHenYunShi);
             string name = Widget(page, "name").GetComponent<UILabel>().text;
 
             Click(page, "BtnApply");

@@ -5,11 +5,11 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using UnityEngine;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 using static Game.Tests.Sessions.SessionTests;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // The war souls' equipping (EquipZhanHunUILogic), the skills' system's second tab, opened from the skill window's tab
     // bar as a player does, the skill window from the function grid, for the role's sets as begin game gives them.

@@ -7,11 +7,11 @@ using AldaRix.UIEngine;
 using Game.Tests.World;
 using Server.Data;
 using Xunit;
-using static Game.Tests.Growa.Growa;
+using static Game.Tests.CharacterGrowth.GrowthTouch;
 using static Game.Tests.Login.Touch;
 using static Game.Tests.Sessions.SessionTests;
 
-namespace Game.Tests.Growb
+namespace Game.Tests.GrowthSystems
 {
     // What the growth systems give at a new sign-in (the settings' switch of the role, then the game begun again): the
     // class's rank over the leader's head, the star marks in the star chart's bag; for a role given what
@@ -64,7 +64,7 @@ namespace Game.Tests.Growb
             Assert.DoesNotContain("Exception: ", log.ToString());
         }
 
-        // Issue 58: the awakening's tick to use LingLi, pressed and confirmed, is kept by the stand-in
+        // The awakening's tick to use LingLi, pressed and confirmed, is kept by the stand-in
         // (CMD_SPR_KEEPCOSTLLSETTING) and given back at the next begin game as the common value JueXingLingliOpen.
         [Fact]
         public void TheAwakeningsLingLiTickIsKeptAndShowsAsLeftAfterASignIn()
