@@ -36,7 +36,7 @@ using ProtoBuf;
 		/// </summary>
 		public static int GetBossMapUnionLevel(int bossID, int type = 0)
 		{
-			int num = 0;
+			int mapUnionLevel = 0;
 			if (ConfigSomething.MonsterMapUnionLevel == null)
 			{
 				ConfigSomething.MonsterMapUnionLevel = new Dictionary<int, int>();
@@ -47,27 +47,27 @@ using ProtoBuf;
 					BossInfoVO value = current.Value;
 					if (value != null)
 					{
-						int num2 = 0;
+						int enterLevel = 0;
 						// Convert.ToInt32 throws on a non-numeric part, which aborts the first
 						// build and leaves the map partly filled but non-null.
-						string[] array = value.MapEnterLevel.Split(new char[]{','});
-						if (array.Length == 2)
+						string[] levelParts = value.MapEnterLevel.Split(new char[]{','});
+						if (levelParts.Length == 2)
 						{
-							num2 = Global.GetUnionLevel(Convert.ToInt32(array[0]), Convert.ToInt32(array[1]));
+							enterLevel = Global.GetUnionLevel(Convert.ToInt32(levelParts[0]), Convert.ToInt32(levelParts[1]));
 						}
-						else if (array.Length == 1)
+						else if (levelParts.Length == 1)
 						{
-							num2 = Convert.ToInt32(array[0]);
+							enterLevel = Convert.ToInt32(levelParts[0]);
 						}
-						ConfigSomething.MonsterMapUnionLevel[value.ID] = num2;
+						ConfigSomething.MonsterMapUnionLevel[value.ID] = enterLevel;
 					}
 				}
 			}
-			if (!ConfigSomething.MonsterMapUnionLevel.TryGetValue(bossID, out num))
+			if (!ConfigSomething.MonsterMapUnionLevel.TryGetValue(bossID, out mapUnionLevel))
 			{
-				num = 2147483647;
+				mapUnionLevel = 2147483647;
 			}
-			return num;
+			return mapUnionLevel;
 		}
 		/// <summary>
 		/// Same as GetBossMapUnionLevel, but reads the Level field. An unknown boss also returns
@@ -75,7 +75,7 @@ using ProtoBuf;
 		/// </summary>
 		public static int GetBossUnionLevel(int bossID, int type = 0)
 		{
-			int num = 0;
+			int unionLevel = 0;
 			if (ConfigSomething.MonsterUnionLevel == null)
 			{
 				ConfigSomething.MonsterUnionLevel = new Dictionary<int, int>();
@@ -86,25 +86,25 @@ using ProtoBuf;
 					BossInfoVO value = current.Value;
 					if (value != null)
 					{
-						int num2 = 0;
-						string[] array = value.Level.Split(new char[]{','});
-						if (array.Length == 2)
+						int bossLevel = 0;
+						string[] levelParts = value.Level.Split(new char[]{','});
+						if (levelParts.Length == 2)
 						{
-							num2 = Global.GetUnionLevel(Convert.ToInt32(array[0]), Convert.ToInt32(array[1]));
+							bossLevel = Global.GetUnionLevel(Convert.ToInt32(levelParts[0]), Convert.ToInt32(levelParts[1]));
 						}
-						else if (array.Length == 1)
+						else if (levelParts.Length == 1)
 						{
-							num2 = Convert.ToInt32(array[0]);
+							bossLevel = Convert.ToInt32(levelParts[0]);
 						}
-						ConfigSomething.MonsterUnionLevel[value.ID] = num2;
+						ConfigSomething.MonsterUnionLevel[value.ID] = bossLevel;
 					}
 				}
 			}
-			if (!ConfigSomething.MonsterUnionLevel.TryGetValue(bossID, out num))
+			if (!ConfigSomething.MonsterUnionLevel.TryGetValue(bossID, out unionLevel))
 			{
-				num = 2147483647;
+				unionLevel = 2147483647;
 			}
-			return num;
+			return unionLevel;
 		}
 		public static string GetModelResNameByID(int modelID)
 		{
@@ -381,13 +381,13 @@ using ProtoBuf;
 			}
 			// x - y is safe as a comparer only while the IDs are far from int overflow.
 			list.Sort((int x, int y) => x - y);
-			int num = list.IndexOf(awardNo);
-			long num2 = 1L;
-			if (num > 0)
+			int awardRank = list.IndexOf(awardNo);
+			long mask = 1L;
+			if (awardRank > 0)
 			{
-				num2 <<= num;
+				mask <<= awardRank;
 			}
-			return num2;
+			return mask;
 		}
 		/// <summary>
 		/// Valid only for daily data from the current local day of year. An unknown awardNo keeps
@@ -463,13 +463,13 @@ using ProtoBuf;
 				list.Add(@int);
 			}
 			list.Sort((int x, int y) => x - y);
-			int num = list.IndexOf(awardNo);
-			long num2 = 1L;
-			if (num > 0)
+			int awardRank = list.IndexOf(awardNo);
+			long mask = 1L;
+			if (awardRank > 0)
 			{
-				num2 <<= num;
+				mask <<= awardRank;
 			}
-			return num2;
+			return mask;
 		}
 		/// <summary>
 		/// An unknown awardNo leaves the 99999999 threshold in place, so the result is false.
@@ -502,8 +502,8 @@ using ProtoBuf;
 		public static bool CanHintZhuanSheng(bool checkFee = true)
 		{
 			bool result = true;
-			int num = 0;
-			int num2 = 0;
+			int changeLifeCount = 0;
+			int nextChangeLifeCount = 0;
 			if (Global.Data == null || Global.Data.roleData == null)
 			{
 				return false;
@@ -512,10 +512,10 @@ using ProtoBuf;
 			{
 				return false;
 			}
-			num = (int)Global.Data.roleData.ChangeLifeCount;
-			num2 = num + 1;
+			changeLifeCount = (int)Global.Data.roleData.ChangeLifeCount;
+			nextChangeLifeCount = changeLifeCount + 1;
 			int systemParamIntByName = (int)ConfigSystemParam.GetSystemParamIntByName("ChangeLifeMaxValue");
-			if (systemParamIntByName < num2)
+			if (systemParamIntByName < nextChangeLifeCount)
 			{
 				return false;
 			}
@@ -524,7 +524,7 @@ using ProtoBuf;
 			{
 				return false;
 			}
-			XmlNodeData childNode = xmlData.GetChildNode("ChangeLifeID", num2.ToString());
+			XmlNodeData childNode = xmlData.GetChildNode("ChangeLifeID", nextChangeLifeCount.ToString());
 			if (childNode == null)
 			{
 				return false;
@@ -532,7 +532,7 @@ using ProtoBuf;
 			int @int = childNode.GetInt("Level");
 			long int2 = (long)childNode.GetInt("NeedJinBi");
 			int int3 = childNode.GetInt("NeedMoJing");
-			string[] array = childNode.GetStr("NeedGoods").Split(new char[]{'|'});
+			string[] needGoods = childNode.GetStr("NeedGoods").Split(new char[]{'|'});
 			// A level that is too low does not return early. With checkFee false the method still
 			// returns true, so only the node's existence is checked in that case.
 			if (Global.Data.roleData.Level < @int)
@@ -554,17 +554,17 @@ using ProtoBuf;
 			}
 			// The goods list is checked only when its first entry is longer than 10 characters.
 			// Shorter values are treated as "no goods needed".
-			if (array.Length > 0 && array[0].Length > 10)
+			if (needGoods.Length > 0 && needGoods[0].Length > 10)
 			{
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < needGoods.Length; i++)
 				{
-					string[] array2 = array[i].Split(new char[]{','});
-					if (array2.Length >= 2)
+					string[] goodsFields = needGoods[i].Split(new char[]{','});
+					if (goodsFields.Length >= 2)
 					{
-						int goodsID = Global.SafeConvertToInt32(array2[0]);
-						int num3 = Global.SafeConvertToInt32(array2[1]);
+						int goodsID = Global.SafeConvertToInt32(goodsFields[0]);
+						int needCount = Global.SafeConvertToInt32(goodsFields[1]);
 						int totalGoodsCountByID = GoodsManager.GetTotalGoodsCountByID(goodsID);
-						if (totalGoodsCountByID < num3)
+						if (totalGoodsCountByID < needCount)
 						{
 							result = false;
 							break;
@@ -685,45 +685,45 @@ using ProtoBuf;
 			{
 				return null;
 			}
-			string[] array = str.Split(new char[]{'|'});
-			if (array == null || array.Length <= 0)
+			string[] packEntries = str.Split(new char[]{'|'});
+			if (packEntries == null || packEntries.Length <= 0)
 			{
 				return null;
 			}
 			List<GoodsData> list = new List<GoodsData>();
-			long num = 0L;
-			while (num < (long)array.Length)
+			long entryIndex = 0L;
+			while (entryIndex < (long)packEntries.Length)
 			{
-				string[] array2 = array[(int)num].Trim().Split(new char[]{','});
-				if (array2 != null)
+				string[] goodsFields = packEntries[(int)entryIndex].Trim().Split(new char[]{','});
+				if (goodsFields != null)
 				{
-					if (array2.Length == 7)
+					if (goodsFields.Length == 7)
 					{
 						GoodsData goodsData = new GoodsData();
-						goodsData.Id = num;
-						goodsData.GoodsID = Global.SafeConvertToInt32(array2[0]);
+						goodsData.Id = entryIndex;
+						goodsData.GoodsID = Global.SafeConvertToInt32(goodsFields[0]);
 						goodsData.Using = 0;
-						goodsData.Forge_level = Global.SafeConvertToInt32(array2[3]);
-						goodsData.AppendPropLev = Global.SafeConvertToInt32(array2[4]);
+						goodsData.Forge_level = Global.SafeConvertToInt32(goodsFields[3]);
+						goodsData.AppendPropLev = Global.SafeConvertToInt32(goodsFields[4]);
 						goodsData.Starttime = "1900-01-01 12:00:00";
 						goodsData.Endtime = "1900-01-01 12:00:00";
 						goodsData.Site = 0;
 						goodsData.Quality = 0;
 						goodsData.Props = string.Empty;
-						goodsData.GCount = Global.SafeConvertToInt32(array2[1]);
-						goodsData.Binding = Global.SafeConvertToInt32(array2[2]);
+						goodsData.GCount = Global.SafeConvertToInt32(goodsFields[1]);
+						goodsData.Binding = Global.SafeConvertToInt32(goodsFields[2]);
 						goodsData.Jewellist = string.Empty;
 						goodsData.BagIndex = 0;
 						goodsData.AddPropIndex = 0;
 						goodsData.BornIndex = 0;
-						goodsData.Lucky = Global.SafeConvertToInt32(array2[5]);
-						goodsData.ExcellenceInfo = Global.SafeConvertToInt32(array2[6]);
+						goodsData.Lucky = Global.SafeConvertToInt32(goodsFields[5]);
+						goodsData.ExcellenceInfo = Global.SafeConvertToInt32(goodsFields[6]);
 						goodsData.Strong = 0;
 						goodsData.ExcellenceDic = new Dictionary<long, double>();
 						list.Add(goodsData);
 					}
 				}
-				num += 1L;
+				entryIndex += 1L;
 			}
 			return list;
 		}
@@ -744,10 +744,10 @@ using ProtoBuf;
 				return;
 			}
 			DateTime dateTime = default(DateTime);
-			string[] array = Global.Data.roleData.KaiFuStartDay.Split(new char[]{' '});
+			string[] kaiFuDayParts = Global.Data.roleData.KaiFuStartDay.Split(new char[]{' '});
 			// Only the date part of the open day is kept, with a fixed time of 01:01:01. If
 			// parsing fails, default(DateTime) is used as the base.
-			DateTime.TryParse(array[0] + " 01:01:01", out dateTime);
+			DateTime.TryParse(kaiFuDayParts[0] + " 01:01:01", out dateTime);
 			DateTime serverMergeTime = Global.GetServerMergeTime();
 			DateTime jieriTime = Global.GetJieriTime();
 			ConfigSomething.DictAcitvityMinLevle = new DictionaryView<int, ActivityTipConfigItem>();
@@ -763,9 +763,9 @@ using ProtoBuf;
 					activityTipConfigItem.ID = value.ID;
 					activityTipConfigItem.Name = value.Name;
 					activityTipConfigItem.MinUnionLevel = (int)UIHelper.GetUnionZhuanShengLevel(value.MinLevel, value.MinZhuanSheng);
-					string[] array2 = value.WeekDays.Split(new char[]{','});
-					int num = (int)correctDateTime.DayOfWeek;
-					if (StringUtil.trim(value.WeekDays).Length == 0 || AS3Ext.IndexOf<string>(array2, num.ToString()) >= 0)
+					string[] weekDays = value.WeekDays.Split(new char[]{','});
+					int dayOfWeek = (int)correctDateTime.DayOfWeek;
+					if (StringUtil.trim(value.WeekDays).Length == 0 || AS3Ext.IndexOf<string>(weekDays, dayOfWeek.ToString()) >= 0)
 					{
 						int timeType = value.TimeType;
 						// The base date is the open day by default, the merge time when TimeType
@@ -783,43 +783,43 @@ using ProtoBuf;
 						if (!string.IsNullOrEmpty(startDay))
 						{
 
-							bool flag = true;
-							string[] array3 = startDay.Split(new char[]{','});
-							for (int i = 0; i < array3.Length; i++)
+							bool hiddenByStartDay = true;
+							string[] startDays = startDay.Split(new char[]{','});
+							for (int i = 0; i < startDays.Length; i++)
 							{
-								string text = array3[i];
-								int num2 = Global.SafeConvertToInt32(text);
-								if (Global.CanShowIconByTime(num2, dateTime2, value))
+								string startDayText = startDays[i];
+								int startDayNumber = Global.SafeConvertToInt32(startDayText);
+								if (Global.CanShowIconByTime(startDayNumber, dateTime2, value))
 								{
-									flag = false;
+									hiddenByStartDay = false;
 									break;
 								}
 							}
-							if (flag)
+							if (hiddenByStartDay)
 							{
 								continue;
 							}
 						}
 						ListView<ActivityTime> listView = new ListView<ActivityTime>();
-						string[] array4 = value.ShowTimes.Split(new char[]{'|'});
-						for (int j = 0; j < array4.Length; j++)
+						string[] showTimes = value.ShowTimes.Split(new char[]{'|'});
+						for (int j = 0; j < showTimes.Length; j++)
 						{
-							string[] array5 = array4[j].Split(new char[]{'-'});
-							if (array5.Length == 2)
+							string[] timeRange = showTimes[j].Split(new char[]{'-'});
+							if (timeRange.Length == 2)
 							{
 								// "24:00" cannot be parsed, so it is mapped to 23:59, which makes
 								// the window end one minute early.
-								if (StringUtil.trim(array5[1]) == "24:00")
+								if (StringUtil.trim(timeRange[1]) == "24:00")
 								{
-									array5[1] = "23:59";
+									timeRange[1] = "23:59";
 								}
-								string text2 = correctDateTime.ToString("yyyy-MM-dd ") + StringUtil.trim(array5[0]);
-								string text3 = correctDateTime.ToString("yyyy-MM-dd ") + StringUtil.trim(array5[1]);
+								string startTimeText = correctDateTime.ToString("yyyy-MM-dd ") + StringUtil.trim(timeRange[0]);
+								string endTimeText = correctDateTime.ToString("yyyy-MM-dd ") + StringUtil.trim(timeRange[1]);
 								DateTime dateTime3 = default(DateTime);
-								if (DateTime.TryParse(text2, out dateTime3))
+								if (DateTime.TryParse(startTimeText, out dateTime3))
 								{
 									DateTime dateTime4 = default(DateTime);
-									if (DateTime.TryParse(text3, out dateTime4))
+									if (DateTime.TryParse(endTimeText, out dateTime4))
 									{
 										ListView<ActivityTime> listView2 = listView;
 										ActivityTime activityTime = new ActivityTime();
