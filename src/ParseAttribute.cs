@@ -291,63 +291,63 @@ public class ParseAttribute
 		// Entries are separated by '|', and a key is split from its value by ','. A later entry
 		// for the same key overwrites an earlier one. Fields not named in the string keep their
 		// current values, so calling this on an existing instance merges into it.
-		string[] array = attrString.Split('|');
-		string[] array2 = null;
-		for (int i = 0; i < array.Length; i++)
+		string[] attrEntries = attrString.Split('|');
+		string[] entryParts = null;
+		for (int i = 0; i < attrEntries.Length; i++)
 		{
-			array2 = array[i].Split(',');
+			entryParts = attrEntries[i].Split(',');
 			// Range keys use the form "Key,min-max" and fill the separate Min and Max fields. For
 			// example, "Attack,10-20|Lucky,5" sets MinAttack 10, MaxAttack 20 and Lucky 5.
 			// "PhDefense" and "MaDefense" fill MinDefense/MaxDefense and MinMDefense/MaxMDefense,
 			// not the same-named single fields. A range entry without a '-' has no second part, so
 			// indexing it throws.
-			if (array2[0] == "ElementAttack")
+			if (entryParts[0] == "ElementAttack")
 			{
-				array2 = array2[1].Split('-');
-				ElementMinAttack = int.Parse(array2[0]);
-				ElementMaxAttack = int.Parse(array2[1]);
+				entryParts = entryParts[1].Split('-');
+				ElementMinAttack = int.Parse(entryParts[0]);
+				ElementMaxAttack = int.Parse(entryParts[1]);
 			}
-			else if (array2[0] == "EarthDefense")
+			else if (entryParts[0] == "EarthDefense")
 			{
-				array2 = array2[1].Split('-');
-				EarthMinDefense = int.Parse(array2[0]);
-				EarthMaxDefense = int.Parse(array2[1]);
+				entryParts = entryParts[1].Split('-');
+				EarthMinDefense = int.Parse(entryParts[0]);
+				EarthMaxDefense = int.Parse(entryParts[1]);
 			}
-			else if (array2[0] == "IceDefense")
+			else if (entryParts[0] == "IceDefense")
 			{
-				array2 = array2[1].Split('-');
-				IceMinDefense = int.Parse(array2[0]);
-				IceMaxDefense = int.Parse(array2[1]);
+				entryParts = entryParts[1].Split('-');
+				IceMinDefense = int.Parse(entryParts[0]);
+				IceMaxDefense = int.Parse(entryParts[1]);
 			}
-			else if (array2[0] == "FireDefense")
+			else if (entryParts[0] == "FireDefense")
 			{
-				array2 = array2[1].Split('-');
-				FireMinDefense = int.Parse(array2[0]);
-				FireMaxDefense = int.Parse(array2[1]);
+				entryParts = entryParts[1].Split('-');
+				FireMinDefense = int.Parse(entryParts[0]);
+				FireMaxDefense = int.Parse(entryParts[1]);
 			}
-			else if (array2[0] == "Attack")
+			else if (entryParts[0] == "Attack")
 			{
-				array2 = array2[1].Split('-');
-				MinAttack = int.Parse(array2[0]);
-				MaxAttack = int.Parse(array2[1]);
+				entryParts = entryParts[1].Split('-');
+				MinAttack = int.Parse(entryParts[0]);
+				MaxAttack = int.Parse(entryParts[1]);
 			}
-			else if (array2[0] == "MAttack")
+			else if (entryParts[0] == "MAttack")
 			{
-				array2 = array2[1].Split('-');
-				MinMAttack = int.Parse(array2[0]);
-				MaxMAttack = int.Parse(array2[1]);
+				entryParts = entryParts[1].Split('-');
+				MinMAttack = int.Parse(entryParts[0]);
+				MaxMAttack = int.Parse(entryParts[1]);
 			}
-			else if (array2[0] == "PhDefense")
+			else if (entryParts[0] == "PhDefense")
 			{
-				array2 = array2[1].Split('-');
-				MinDefense = int.Parse(array2[0]);
-				MaxDefense = int.Parse(array2[1]);
+				entryParts = entryParts[1].Split('-');
+				MinDefense = int.Parse(entryParts[0]);
+				MaxDefense = int.Parse(entryParts[1]);
 			}
-			else if (array2[0] == "MaDefense")
+			else if (entryParts[0] == "MaDefense")
 			{
-				array2 = array2[1].Split('-');
-				MinMDefense = int.Parse(array2[0]);
-				MaxMDefense = int.Parse(array2[1]);
+				entryParts = entryParts[1].Split('-');
+				MinMDefense = int.Parse(entryParts[0]);
+				MaxMDefense = int.Parse(entryParts[1]);
 			}
 			else
 			{
@@ -359,16 +359,16 @@ public class ParseAttribute
 				{
 					// float.Parse uses the current culture, so the decimal separator in the data
 					// has to match the locale the game runs under.
-					single = float.Parse(array2[1]);
+					single = float.Parse(entryParts[1]);
 				}
 				catch (Exception)
 				{
-					Debug.LogError(array2[0]);
+					Debug.LogError(entryParts[0]);
 				}
 				// Single-value keys must match field names exactly, including case. "Attack",
 				// "PhDefense" and "MaDefense" are caught by the range branches above before they
 				// reach this switch.
-				switch (array2[0])
+				switch (entryParts[0])
 				{
 				case "MinDefense":
 					MinDefense = (int)single;
@@ -553,7 +553,7 @@ public class ParseAttribute
 				default:
 					// Unknown keys are logged and skipped, so one bad key does not stop the rest
 					// of the string from being read.
-					Debug.LogError("找不到字段 " + array2[0]);
+					Debug.LogError("找不到字段 " + entryParts[0]);
 					break;
 				}
 			}
