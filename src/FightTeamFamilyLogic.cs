@@ -380,13 +380,13 @@ public class FightTeamFamilyLogic : SelroRel
 			if (HongBaoGetJiLuList != null)
 			{
 				m_Gift_Event_ScrollView.ResetPosition();
-				for (int num2 = 0; num2 < HongBaoGetJiLuList.Count; num2++)
+				for (int getRowIndex = 0; getRowIndex < HongBaoGetJiLuList.Count; getRowIndex++)
 				{
-					HongBaoGetJiLuList[num2].gameObject.SetActive(false);
+					HongBaoGetJiLuList[getRowIndex].gameObject.SetActive(false);
 				}
-				for (int num3 = 0; num3 < HongBaoGiveJiLuList.Count; num3++)
+				for (int giveRowIndex = 0; giveRowIndex < HongBaoGiveJiLuList.Count; giveRowIndex++)
 				{
-					HongBaoGiveJiLuList[num3].gameObject.SetActive(true);
+					HongBaoGiveJiLuList[giveRowIndex].gameObject.SetActive(true);
 				}
 				m_Gift_Event_Grid.Reposition();
 			}
@@ -398,9 +398,9 @@ public class FightTeamFamilyLogic : SelroRel
 			if (HongBaoList != null)
 			{
 				m_Gift_ScrollView.ResetPosition();
-				for (int num4 = 0; num4 < HongBaoList.Count; num4++)
+				for (int itemIndex = 0; itemIndex < HongBaoList.Count; itemIndex++)
 				{
-					HongBaoList[num4].gameObject.SetActive(true);
+					HongBaoList[itemIndex].gameObject.SetActive(true);
 				}
 				m_Gift_Grid.Reposition();
 			}
@@ -412,11 +412,11 @@ public class FightTeamFamilyLogic : SelroRel
 			if (HongBaoList != null)
 			{
 				m_Gift_ScrollView.ResetPosition();
-				for (int num5 = 0; num5 < HongBaoList.Count; num5++)
+				for (int itemIndex = 0; itemIndex < HongBaoList.Count; itemIndex++)
 				{
 					// Hidden items remain in HongBaoList, so switching back to "all" can
 					// reactivate them without a refresh.
-					HongBaoList[num5].gameObject.SetActive(HongBaoList[num5].HongbaoSate == 0);
+					HongBaoList[itemIndex].gameObject.SetActive(HongBaoList[itemIndex].HongbaoSate == 0);
 				}
 				m_Gift_Grid.Reposition();
 			}
@@ -441,32 +441,32 @@ public class FightTeamFamilyLogic : SelroRel
 		};
 		m_Gift_Btn_AddCount.MouseLeftButtonUp = delegate
 		{
-			int num = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftCount.Label.text);
+			int giftCount = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftCount.Label.text);
 			// The pre-increment happens before the comparison, and the result is capped at 50, the
 			// same limit the number keyboard uses.
-			num = ((++num <= 50) ? num : 50);
-			m_Gift_Btn_SetGiftCount.Label.text = num + string.Empty;
+			giftCount = ((++giftCount <= 50) ? giftCount : 50);
+			m_Gift_Btn_SetGiftCount.Label.text = giftCount + string.Empty;
 		};
 		m_Gift_Btn_RedCount.MouseLeftButtonUp = delegate
 		{
-			int num = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftCount.Label.text);
+			int giftCount = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftCount.Label.text);
 			// The count is floored at 0, so pressing minus at 0 leaves it at 0.
-			num = ((--num >= 0) ? num : 0);
-			m_Gift_Btn_SetGiftCount.Label.text = num + string.Empty;
+			giftCount = ((--giftCount >= 0) ? giftCount : 0);
+			m_Gift_Btn_SetGiftCount.Label.text = giftCount + string.Empty;
 		};
 		m_Gift_Btn_AddMoney.MouseLeftButtonUp = delegate
 		{
 			// The money has no upper cap here. The 500 limit and the balance check are enforced
 			// only on submit.
-			int num = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftMoney.Label.text);
-			num++;
-			m_Gift_Btn_SetGiftMoney.Label.text = num + string.Empty;
+			int giftMoney = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftMoney.Label.text);
+			giftMoney++;
+			m_Gift_Btn_SetGiftMoney.Label.text = giftMoney + string.Empty;
 		};
 		m_Gift_Btn_RedMoney.MouseLeftButtonUp = delegate
 		{
-			int num = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftMoney.Label.text);
-			num = ((--num >= 0) ? num : 0);
-			m_Gift_Btn_SetGiftMoney.Label.text = num + string.Empty;
+			int giftMoney = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftMoney.Label.text);
+			giftMoney = ((--giftMoney >= 0) ? giftMoney : 0);
+			m_Gift_Btn_SetGiftMoney.Label.text = giftMoney + string.Empty;
 		};
 		m_Gift_Btn_GiveGift.MouseLeftButtonUp = delegate
 		{
@@ -558,24 +558,24 @@ public class FightTeamFamilyLogic : SelroRel
 			// A packet counts as used up once its pick count reaches the packet count. Together
 			// with the expiry flag this is state 2; state 1 (already picked by this player) takes
 			// precedence over it.
-			bool flag = data.RedPackets[k].HadPickedTimes >= data.RedPackets[k].RedPacket.PacketCount;
+			bool usedUp = data.RedPackets[k].HadPickedTimes >= data.RedPackets[k].RedPacket.PacketCount;
 			bool picked = data.HadPickedDict != null && data.HadPickedDict.ContainsKey(data.RedPackets[k].PacketId);
-			int num2 = 0;
+			int hongBaoState = 0;
 			// State 0 means still open. The "only open" filter shows exactly these items, by
 			// checking HongbaoSate == 0.
-			if (!flag && !item.isGuoQi && !picked)
+			if (!usedUp && !item.isGuoQi && !picked)
 			{
-				num2 = 0;
+				hongBaoState = 0;
 			}
 			else if (picked)
 			{
-				num2 = 1;
+				hongBaoState = 1;
 			}
 			else
 			{
-				num2 = 2;
+				hongBaoState = 2;
 			}
-			item.SetHongBaoState(num2, data.RedPackets[k].SendPacketTime);
+			item.SetHongBaoState(hongBaoState, data.RedPackets[k].SendPacketTime);
 			// The handler captures this iteration's item, so each button opens its own packet even
 			// though the loop variable moves on.
 			item.Btn_Get.MouseLeftButtonUp = delegate
@@ -607,19 +607,19 @@ public class FightTeamFamilyLogic : SelroRel
 
 	private void OnSubmitFaHongBao()
 	{
-		int num = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftCount.Label.text);
-		int num2 = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftMoney.Label.text);
+		int giftCount = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftCount.Label.text);
+		int giftMoney = Global.SafeConvertToInt32(m_Gift_Btn_SetGiftMoney.Label.text);
 		// The count can't exceed the diamonds, so each packet gets at least one. For example, 10
 		// packets need at least 10 diamonds.
-		if (num > num2)
+		if (giftCount > giftMoney)
 		{
 			Super.HintMainText(Localization.Get("STR_MEIGEHONGBAOPINGJUN5799"), 0, MainHintLogic.HintIconType.Goods);
 		}
-		else if (num2 > 500)
+		else if (giftMoney > 500)
 		{
 			Super.HintMainText(Localization.Get("STR_ZUIDUOZHINENGFAZUAN5800"), 0, MainHintLogic.HintIconType.Goods);
 		}
-		else if (num2 > Global.Data.roleData.UserMoney)
+		else if (giftMoney > Global.Data.roleData.UserMoney)
 		{
 			Super.ShowGuideWindow(BaodianUILogic.GuideType.NeedYuanBao, null);
 		}
@@ -754,16 +754,16 @@ public class FightTeamFamilyLogic : SelroRel
 		{
 			return;
 		}
-		int num = 0;
-		int num2 = 0;
+		int maxRowIndex = 0;
+		int maxZuanShi = 0;
 		// This finds the biggest grab. With ties, the first row keeps the flag because the
 		// comparison is strict. If every amount is zero or less, row 0 is flagged.
 		for (int i = 0; i < Data.Count; i++)
 		{
-			if (Data[i].ZuanShi > num2)
+			if (Data[i].ZuanShi > maxZuanShi)
 			{
-				num2 = Data[i].ZuanShi;
-				num = i;
+				maxZuanShi = Data[i].ZuanShi;
+				maxRowIndex = i;
 			}
 		}
 		for (int j = 0; j < Data.Count; j++)
@@ -772,7 +772,7 @@ public class FightTeamFamilyLogic : SelroRel
 			gameObject.SetActive(true);
 			GetLabel("HongBao_Item_Lbl_PlayerName", gameObject).text = Data[j].Role.RoleName;
 			GetLabel("HongBao_Item_Lbl_Money", gameObject).text = Data[j].ZuanShi + string.Empty;
-			if (j == num)
+			if (j == maxRowIndex)
 			{
 				GetSprite("HongBao_Item_Spr_Flag", gameObject).gameObject.SetActive(true);
 			}
