@@ -115,10 +115,10 @@ namespace AldaRix.GameEngine.Utilities
 			}
 			if (angle > 0.0 && angle < 90.0)
 			{
-				double num = angle * 3.1415926535897931 / 180.0;
-				double num2 = Math.Sin(num) * length;
-				double num3 = Math.Cos(num) * length;
-				return new Point(op.X + (int)num2, op.Y + (int)num3);
+				double radians = angle * 3.1415926535897931 / 180.0;
+				double offsetX = Math.Sin(radians) * length;
+				double offsetY = Math.Cos(radians) * length;
+				return new Point(op.X + (int)offsetX, op.Y + (int)offsetY);
 			}
 			if (angle == 90.0)
 			{
@@ -126,10 +126,10 @@ namespace AldaRix.GameEngine.Utilities
 			}
 			if (angle > 90.0 && angle < 180.0)
 			{
-				double num4 = (180.0 - angle) * 3.1415926535897931 / 180.0;
-				double num5 = Math.Sin(num4) * length;
-				double num6 = Math.Cos(num4) * length;
-				return new Point(op.X + (int)num5, op.Y - (int)num6);
+				double radians = (180.0 - angle) * 3.1415926535897931 / 180.0;
+				double offsetX = Math.Sin(radians) * length;
+				double offsetY = Math.Cos(radians) * length;
+				return new Point(op.X + (int)offsetX, op.Y - (int)offsetY);
 			}
 			if (angle == 180.0)
 			{
@@ -137,10 +137,10 @@ namespace AldaRix.GameEngine.Utilities
 			}
 			if (angle > 180.0 && angle < 270.0)
 			{
-				double num7 = (angle - 180.0) * 3.1415926535897931 / 180.0;
-				double num8 = Math.Sin(num7) * length;
-				double num9 = Math.Cos(num7) * length;
-				return new Point(op.X - (int)num8, op.Y - (int)num9);
+				double radians = (angle - 180.0) * 3.1415926535897931 / 180.0;
+				double offsetX = Math.Sin(radians) * length;
+				double offsetY = Math.Cos(radians) * length;
+				return new Point(op.X - (int)offsetX, op.Y - (int)offsetY);
 			}
 			if (angle == 270.0)
 			{
@@ -148,10 +148,10 @@ namespace AldaRix.GameEngine.Utilities
 			}
 			if (angle > 270.0 && angle < 360.0)
 			{
-				double num10 = (360.0 - angle) * 3.1415926535897931 / 180.0;
-				double num11 = Math.Sin(num10) * length;
-				double num12 = Math.Cos(num10) * length;
-				return new Point(op.X - (int)num11, op.Y + (int)num12);
+				double radians = (360.0 - angle) * 3.1415926535897931 / 180.0;
+				double offsetX = Math.Sin(radians) * length;
+				double offsetY = Math.Cos(radians) * length;
+				return new Point(op.X - (int)offsetX, op.Y + (int)offsetY);
 			}
 			return op;
 		}
@@ -167,11 +167,11 @@ namespace AldaRix.GameEngine.Utilities
 		/// </summary>
 		public static double GetTwoPointGridDistance(Point start, Point end)
 		{
-			int num = end.X / 100 - start.X / 100;
-			num *= 100;
-			int num2 = end.Y / 100 - start.Y / 100;
-			num2 *= 100;
-			return Math.Sqrt(Math.Pow((double)num, 2.0) + Math.Pow((double)num2, 2.0));
+			int gridDeltaX = end.X / 100 - start.X / 100;
+			gridDeltaX *= 100;
+			int gridDeltaY = end.Y / 100 - start.Y / 100;
+			gridDeltaY *= 100;
+			return Math.Sqrt(Math.Pow((double)gridDeltaX, 2.0) + Math.Pow((double)gridDeltaY, 2.0));
 		}
 
 		/// <summary>
