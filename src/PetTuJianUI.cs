@@ -437,21 +437,21 @@ public class PetTuJianUI : SelroRel
     {
         GoodVO data = ConfigVO<GoodVO>.Instance.GetData(goodsId1);
         GoodVO data2 = ConfigVO<GoodVO>.Instance.GetData(goodsId2);
-        int num = 0;
-        int num2 = 0;
+        int quality1 = 0;
+        int quality2 = 0;
         if (data != null)
         {
-            num = data.GoodsQuality;
+            quality1 = data.GoodsQuality;
         }
         if (data2 != null)
         {
-            num2 = data2.GoodsQuality;
+            quality2 = data2.GoodsQuality;
         }
-        if (num == num2)
+        if (quality1 == quality2)
         {
             return goodsId1.CompareTo(goodsId2);
         }
-        return num2.CompareTo(num);
+        return quality2.CompareTo(quality1);
     }
 
     /// <summary>
@@ -590,8 +590,8 @@ public class PetTuJianUI : SelroRel
                 // always deploys the goodID shown last.
                 UIEventListener.Get(this.m_ChuZhanBtn.gameObject).onClick = delegate(GameObject s)
                 {
-                    bool flag = PetDataController.IsZhuZhanPet(goodID);
-                    if (flag)
+                    bool isZhuZhan = PetDataController.IsZhuZhanPet(goodID);
+                    if (isZhuZhan)
                     {
                         Super.HintMainText(Localization.Get("STR_GAIJINGLINGYICHUZHAN6228"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
                         return;
@@ -626,15 +626,15 @@ public class PetTuJianUI : SelroRel
             this.LoadPetModal(goodID);
             if (data2 != null)
             {
-                string text = "[" + GoodsManager.GetGoodsQualityColor(data2.GoodsQuality) + "]";
-                this.m_PetName.text = text + data2.Title + "[-]";
+                string qualityColor = "[" + GoodsManager.GetGoodsQualityColor(data2.GoodsQuality) + "]";
+                this.m_PetName.text = qualityColor + data2.Title + "[-]";
             }
             GoodsData petDataByListAndID2 = PetDataController.GetPetDataByListAndID(Global.Data.allPet, goodID);
             // Aptitude starts at 0 when the pet has no PetVO, and the label then shows 0.
-            float num = 0f;
+            float ziZhi = 0f;
             if (data != null)
             {
-                num += (float)data.BasicAptitude;
+                ziZhi += (float)data.BasicAptitude;
             }
             // Builds a goods record from config base star and level to feed the shared panel. It
             // is not the player's own goods data.
@@ -646,20 +646,20 @@ public class PetTuJianUI : SelroRel
                 goodsData.Forge_level = data.BasicLevel;
             }
             PetCommonUI.OpenCommonUI(true, this.UIWinowsType(), goodsData, this.m_CommonParent.transform, 7020, 0, false, false, true, Vector3.zero, Vector2.zero);
-            this.m_ZiZhiLabel.text = Localization.Get("STR_ZIZHI384") + num.ToString();
-            int num2 = 0;
-            int num3 = 0;
-            int num4 = 0;
-            // Outputs are assigned in the order num2, num4, num3. The label shows num2/num3 while
-            // the bar uses num4/num3.
-            PetDataController.GetPetSuiPian(goodID, out num2, out num4, out num3);
-            this.m_ShengXinValue.text = num2 + "/" + num3;
+            this.m_ZiZhiLabel.text = Localization.Get("STR_ZIZHI384") + ziZhi.ToString();
+            int suiPianCount = 0;
+            int needSuiPianCount = 0;
+            int normalSuiPianCount = 0;
+            // Outputs are assigned in the order suiPianCount, normalSuiPianCount, needSuiPianCount. The label shows suiPianCount/needSuiPianCount while
+            // the bar uses normalSuiPianCount/needSuiPianCount.
+            PetDataController.GetPetSuiPian(goodID, out suiPianCount, out normalSuiPianCount, out needSuiPianCount);
+            this.m_ShengXinValue.text = suiPianCount + "/" + needSuiPianCount;
             this.m_BottomPetBarCommon.value = 0f;
             // A zero total leaves the bar empty and avoids a division by zero. Example: 3 of 10
             // gives 0.3.
-            if (num3 > 0)
+            if (needSuiPianCount > 0)
             {
-                this.m_BottomPetBar.value = 1f * num4 / (float)num3;
+                this.m_BottomPetBar.value = 1f * normalSuiPianCount / (float)needSuiPianCount;
             }
             else
             {
