@@ -580,17 +580,17 @@ public class FuLiPartYueKaLogic : SelroRel
 
 	private void SetInfo ()
 	{
-		int num = Global.Data.roleData.RoleCommonUseIntPamams.ContainsKey (28) && Global.Data.roleData.RoleCommonUseIntPamams [28] > 0 ? Global.Data.roleData.RoleCommonUseIntPamams [28] : 0;
-		int num2 = num % 10;
-		int num3 = num / 10;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
+		int yueKaParam = Global.Data.roleData.RoleCommonUseIntPamams.ContainsKey (28) && Global.Data.roleData.RoleCommonUseIntPamams [28] > 0 ? Global.Data.roleData.RoleCommonUseIntPamams [28] : 0;
+		int claimedDigit = yueKaParam % 10;
+		int remainingDays = yueKaParam / 10;
+		int yueKaPrice = 0;
+		int bindZuanShiAward = 0;
+		int jinZuanAward = 0;
 		// Config is looked up by remaining days, with 1 used when there are none.
-		MonthCardVO data = ConfigVO<MonthCardVO>.Instance.GetData ((num3 > 0) ? num3 : 1);
+		MonthCardVO data = ConfigVO<MonthCardVO>.Instance.GetData ((remainingDays > 0) ? remainingDays : 1);
 		if (data != null)
 		{
-			num5 = data.BandZuanShiAward;
+			bindZuanShiAward = data.BandZuanShiAward;
 		}
 		DictionaryView<int, ZhiGouItemVO> zhiGouVOByType = ZhiGouVO.GetZhiGouVOByType (2);
 		// Price and bonus are filled only when exactly one type-2 product exists. With zero or
@@ -605,26 +605,26 @@ public class FuLiPartYueKaLogic : SelroRel
 					this.zhiGouItemVO = current.Value;
 					if (this.zhiGouItemVO != null)
 					{
-						num4 = this.zhiGouItemVO.Value;
+						yueKaPrice = this.zhiGouItemVO.Value;
 						// Goods is comma-separated. The bonus amount is read from the second
 						// field, and a parse failure leaves it at 0.
 						if (this.zhiGouItemVO.Goods != null && this.zhiGouItemVO.Goods.Contains (","))
 						{
-							string[] array = this.zhiGouItemVO.Goods.Split (new char[]
+							string[] goodsFields = this.zhiGouItemVO.Goods.Split (new char[]
 							{
 								','
 							});
-							int.TryParse (array [1], out num6);
+							int.TryParse (goodsFields [1], out jinZuanAward);
 						}
 					}
 				}
 			}
 		}
-		this.getzuanshi_yueka.text = num5.ToString ();
-		this.getjinzuan_yueka.text = num6.ToString ();
-		this.m_btnYueKaLab.text = string.Format (Global.GetLang (Context.IsTaiWan ? "NT$ {0}" : "￥ {0}"), num4);
+		this.getzuanshi_yueka.text = bindZuanShiAward.ToString ();
+		this.getjinzuan_yueka.text = jinZuanAward.ToString ();
+		this.m_btnYueKaLab.text = string.Format (Global.GetLang (Context.IsTaiWan ? "NT$ {0}" : "￥ {0}"), yueKaPrice);
 		// With no card active the label shows 30 days.
-		this.times_yueka.text = string.Format (Localization.Get ("STR_TIANYOUXIAO6054"), (num3 > 0) ? num3 : 30);
+		this.times_yueka.text = string.Format (Localization.Get ("STR_TIANYOUXIAO6054"), (remainingDays > 0) ? remainingDays : 30);
 	}
 
 	public void Requst ()
