@@ -116,8 +116,8 @@ namespace AldaRix.GameEngine
                 nowClickLingQu.SetActive(false);
             }
 
-            int num = 0;
-            int num2 = 0;
+            int rowCount = 0;
+            int lastChengJiuType = 0;
             GameObject go = null;
             TMButton button = null;
             ShowNetImage netImage = null;
@@ -155,7 +155,7 @@ namespace AldaRix.GameEngine
                         }
                         button = base.GetTMButton("BtnGet", go);
                         button.gameObject.SetActive(false);
-                        num++;
+                        rowCount++;
                     }
                     else
                     {
@@ -164,9 +164,9 @@ namespace AldaRix.GameEngine
                 }
                 else if (chengJiuState == 2)
                 {
-                    // num2 keeps only the first item of each ChengJiuType in a run, which assumes
+                    // lastChengJiuType keeps only the first item of each ChengJiuType in a run, which assumes
                     // the list groups types together.
-                    if (num2 != view[i].ChengJiuType)
+                    if (lastChengJiuType != view[i].ChengJiuType)
                     {
                         go = setChengjiuValue(view[i]);
                         go.name = "00_" + view[i].ID.ToString();
@@ -180,8 +180,8 @@ namespace AldaRix.GameEngine
                         {
                             this.BtnGet_Click(s);
                         };
-                        num2 = view[i].ChengJiuType;
-                        num++;
+                        lastChengJiuType = view[i].ChengJiuType;
+                        rowCount++;
                     }
                     else
                     {
@@ -190,7 +190,7 @@ namespace AldaRix.GameEngine
                 }
                 else if (chengJiuState == 1)
                 {
-                    if (num2 != view[i].ChengJiuType)
+                    if (lastChengJiuType != view[i].ChengJiuType)
                     {
                         go = setChengjiuValue(view[i]);
                         go.name = view[i].ID.ToString();
@@ -198,8 +198,8 @@ namespace AldaRix.GameEngine
                         button.gameObject.SetActive(true);
                         button.isEnabled = false;
                         button.transform.FindChild("HongDian").gameObject.SetActive(false);
-                        num2 = view[i].ChengJiuType;
-                        num++;
+                        lastChengJiuType = view[i].ChengJiuType;
+                        rowCount++;
                     }
                     else
                     {
@@ -285,28 +285,28 @@ namespace AldaRix.GameEngine
 
         private GameObject setChengjiuValue(ChengJiuVO ChengJiuVO)
         {
-            GameObject obj2 = NGUITools.AddChild(m_RightGrid, m_RigthObj);
-            UILabel label = base.GetLabel("TitleTxt", obj2);
+            GameObject rowObj = NGUITools.AddChild(m_RightGrid, m_RigthObj);
+            UILabel label = base.GetLabel("TitleTxt", rowObj);
             label.text = ChengJiuVO.name;
-            UILabel label2 = base.GetLabel("ConditionTxt", obj2);
+            UILabel label2 = base.GetLabel("ConditionTxt", rowObj);
             label2.text = ChengJiuVO.description;
-            UILabel label3 = base.GetLabel("StepValue", obj2);
+            UILabel label3 = base.GetLabel("StepValue", rowObj);
             if (ChengJiuVO.ChengJiuType == 130)
             {
                 Debug.Log(string.Empty);
             }
             // Progress is shown cut to an int over the target, for example 37/100.
             label3.text = ((int)this.GetChengJinDuValue(ChengJiuVO.ChengJiuType)) + "/" + ChengJiuVO.Condition.ToString();
-            GameObject obj3 = base.GetGameObject("JinDuTiao", obj2);
-            ((UIProgressBar)obj3.GetComponent<UISlider>()).value = ((float)this.GetChengJinDuValue(ChengJiuVO.ChengJiuType)) / ((float)ChengJiuVO.Condition);
-            GameObject obj4 = base.GetGameObject("GoodsGrid", obj2);
+            GameObject jinDuTiaoObj = base.GetGameObject("JinDuTiao", rowObj);
+            ((UIProgressBar)jinDuTiaoObj.GetComponent<UISlider>()).value = ((float)this.GetChengJinDuValue(ChengJiuVO.ChengJiuType)) / ((float)ChengJiuVO.Condition);
+            GameObject goodsGridObj = base.GetGameObject("GoodsGrid", rowObj);
             if (ChengJiuVO.bindZuanShi > 0)
             {
-                this.AddAwardGoods(obj4.GetComponent<UIGrid>(), null, 7005, ChengJiuVO.bindZuanShi);
+                this.AddAwardGoods(goodsGridObj.GetComponent<UIGrid>(), null, 7005, ChengJiuVO.bindZuanShi);
             }
             if (ChengJiuVO.bindMoney > 0)
             {
-               this.AddAwardGoods(obj4.GetComponent<UIGrid>(), null, 7007, ChengJiuVO.bindMoney);
+               this.AddAwardGoods(goodsGridObj.GetComponent<UIGrid>(), null, 7007, ChengJiuVO.bindMoney);
             }
             // BindGoods is read as "goodsID,count"; fewer than two parts adds no item, and
             // non-numeric parts make int.Parse throw.
@@ -317,11 +317,11 @@ namespace AldaRix.GameEngine
                 {
                     GoodsData gd = new GoodsData();
                     gd.Binding = 1;
-                    this.AddAwardGoods(obj4.GetComponent<UIGrid>(), gd, int.Parse(strArray[0]), int.Parse(strArray[1]));
+                    this.AddAwardGoods(goodsGridObj.GetComponent<UIGrid>(), gd, int.Parse(strArray[0]), int.Parse(strArray[1]));
                 }
             }
 
-            return obj2;
+            return rowObj;
         }
 
         private void BtnGet_Click(GameObject s)
