@@ -528,11 +528,11 @@ public class SkillBuffLog
                 {
                     // Elapsed time is in milliseconds. For example, a start at 10.0 s and an end
                     // at 12.5 s gives 2500.
-                    float num = Time.time - SkillBuffLog.xuanYunStartTime[spriteID];
-                    int num2 = (int)(num * 1000f);
-                    SafeTool.AddEvent(3, "int|Skill11TimeTotal", num2);
-                    SafeTool.SetMinVal(3, "int|Skill11TimeMin", num2);
-                    SafeTool.SetMaxVal(3, "int|Skill11TimeMax", num2);
+                    float elapsedSeconds = Time.time - SkillBuffLog.xuanYunStartTime[spriteID];
+                    int elapsedMilliseconds = (int)(elapsedSeconds * 1000f);
+                    SafeTool.AddEvent(3, "int|Skill11TimeTotal", elapsedMilliseconds);
+                    SafeTool.SetMinVal(3, "int|Skill11TimeMin", elapsedMilliseconds);
+                    SafeTool.SetMaxVal(3, "int|Skill11TimeMax", elapsedMilliseconds);
                 }
                 else
                 {
@@ -548,11 +548,11 @@ public class SkillBuffLog
             {
                 if (SkillBuffLog.dingshenStartTime.ContainsKey(spriteID))
                 {
-                    float num3 = Time.time - SkillBuffLog.dingshenStartTime[spriteID];
-                    int num4 = (int)(num3 * 1000f);
-                    SafeTool.AddEvent(3, "int|Skill9TimeTotal", num4);
-                    SafeTool.SetMinVal(3, "int|Skill9TimeMin", num4);
-                    SafeTool.SetMaxVal(3, "int|Skill9TimeMax", num4);
+                    float elapsedSeconds = Time.time - SkillBuffLog.dingshenStartTime[spriteID];
+                    int elapsedMilliseconds = (int)(elapsedSeconds * 1000f);
+                    SafeTool.AddEvent(3, "int|Skill9TimeTotal", elapsedMilliseconds);
+                    SafeTool.SetMinVal(3, "int|Skill9TimeMin", elapsedMilliseconds);
+                    SafeTool.SetMaxVal(3, "int|Skill9TimeMax", elapsedMilliseconds);
                 }
                 else
                 {
@@ -566,11 +566,11 @@ public class SkillBuffLog
             {
                 if (SkillBuffLog.jianSuStartTime.ContainsKey(spriteID))
                 {
-                    float num5 = Time.time - SkillBuffLog.jianSuStartTime[spriteID];
-                    int num6 = (int)(num5 * 1000f);
-                    SafeTool.AddEvent(3, "int|Skill10TimeTotal", num6);
-                    SafeTool.SetMinVal(3, "int|Skill10TimeMin", num6);
-                    SafeTool.SetMaxVal(3, "int|Skill10TimeMax", num6);
+                    float elapsedSeconds = Time.time - SkillBuffLog.jianSuStartTime[spriteID];
+                    int elapsedMilliseconds = (int)(elapsedSeconds * 1000f);
+                    SafeTool.AddEvent(3, "int|Skill10TimeTotal", elapsedMilliseconds);
+                    SafeTool.SetMinVal(3, "int|Skill10TimeMin", elapsedMilliseconds);
+                    SafeTool.SetMaxVal(3, "int|Skill10TimeMax", elapsedMilliseconds);
                 }
                 else
                 {
