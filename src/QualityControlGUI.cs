@@ -660,38 +660,38 @@ public class QualityControlGUI : UserControl
 				List<float> list = this.mFPSRecords[i];
 				streamWriter.Write("Scene " + i);
 				streamWriter.Write("\r\n");
-				float num = 0f;
-				float num2 = 0f;
-				int num3 = 0;
-				int num4 = 0;
+				float totalSeconds = 0f;
+				float maxFrameTime = 0f;
+				int under33msCount = 0;
+				int from33To50msCount = 0;
 				for (int j = 0; j < list.Count; j++)
 				{
-					float num5 = list[j];
-					num += num5;
+					float frameTime = list[j];
+					totalSeconds += frameTime;
 					// Frames under 33ms and under 50ms are counted in separate buckets; the
 					// "<50ms" line adds the two together.
-					if (num5 < 0.033f)
+					if (frameTime < 0.033f)
 					{
-						num3++;
+						under33msCount++;
 					}
-					else if (num5 < 0.05)
+					else if (frameTime < 0.05)
 					{
-						num4++;
+						from33To50msCount++;
 					}
-					if (num5 > num2)
+					if (frameTime > maxFrameTime)
 					{
-						num2 = num5;
+						maxFrameTime = frameTime;
 					}
 				}
 				// Frames divided by total seconds; for example 60 frames over 2s gives 30. An
 				// empty list divides zero by zero here.
-				streamWriter.Write("Avg FPS," + (float)list.Count / num);
+				streamWriter.Write("Avg FPS," + (float)list.Count / totalSeconds);
 				streamWriter.Write("\r\n");
-				streamWriter.Write(string.Format("<30ms,{0:0.0%}", (float)num3 / (float)list.Count));
+				streamWriter.Write(string.Format("<30ms,{0:0.0%}", (float)under33msCount / (float)list.Count));
 				streamWriter.Write("\r\n");
-				streamWriter.Write(string.Format("<50ms,{0:0.0%}", (float)(num3 + num4) / (float)list.Count));
+				streamWriter.Write(string.Format("<50ms,{0:0.0%}", (float)(under33msCount + from33To50msCount) / (float)list.Count));
 				streamWriter.Write("\r\n");
-				streamWriter.Write(string.Format("Max Frame Time, {0:N1}ms", num2 * 1000f));
+				streamWriter.Write(string.Format("Max Frame Time, {0:N1}ms", maxFrameTime * 1000f));
 				streamWriter.Write("\r\n");
 				for (int k = 0; k < list.Count; k++)
 				{
