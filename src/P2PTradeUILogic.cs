@@ -327,11 +327,11 @@ public class P2PTradeUILogic : SelroRel
 				}
 			}
 			// The other party is whichever of the request and agree roles is not the local player.
-			int num = (Global.Data.ExchangeDataItem.RequestRoleID != Global.Data.roleData.RoleID) ? Global.Data.ExchangeDataItem.RequestRoleID : Global.Data.ExchangeDataItem.AgreeRoleID;
+			int theirRoleID = (Global.Data.ExchangeDataItem.RequestRoleID != Global.Data.roleData.RoleID) ? Global.Data.ExchangeDataItem.RequestRoleID : Global.Data.ExchangeDataItem.AgreeRoleID;
 			value = null;
-			if (Global.Data.ExchangeDataItem.GoodsDict != null && Global.Data.ExchangeDataItem.GoodsDict.ContainsKey(num))
+			if (Global.Data.ExchangeDataItem.GoodsDict != null && Global.Data.ExchangeDataItem.GoodsDict.ContainsKey(theirRoleID))
 			{
-				value = Global.Data.ExchangeDataItem.GoodsDict.GetValue(num);
+				value = Global.Data.ExchangeDataItem.GoodsDict.GetValue(theirRoleID);
 				if (value != null)
 				{
 					for (int j = 0; j < value.Count; j++)
@@ -340,26 +340,26 @@ public class P2PTradeUILogic : SelroRel
 					}
 				}
 			}
-			int num2 = 0;
-			if (Global.Data.ExchangeDataItem.MoneyDict != null && Global.Data.ExchangeDataItem.MoneyDict.ContainsKey(num))
+			int tradeValue = 0;
+			if (Global.Data.ExchangeDataItem.MoneyDict != null && Global.Data.ExchangeDataItem.MoneyDict.ContainsKey(theirRoleID))
 			{
-				num2 = Global.Data.ExchangeDataItem.MoneyDict.GetValue(num);
+				tradeValue = Global.Data.ExchangeDataItem.MoneyDict.GetValue(theirRoleID);
 			}
-			if (Global.Data.ExchangeDataItem.YuanBaoDict != null && Global.Data.ExchangeDataItem.YuanBaoDict.ContainsKey(num))
+			if (Global.Data.ExchangeDataItem.YuanBaoDict != null && Global.Data.ExchangeDataItem.YuanBaoDict.ContainsKey(theirRoleID))
 			{
-				num2 = 0;
-				num2 = Global.Data.ExchangeDataItem.YuanBaoDict.GetValue(num);
-				m_TheirTradeValue.text = StringUtil.substitute("{0}", num2);
+				tradeValue = 0;
+				tradeValue = Global.Data.ExchangeDataItem.YuanBaoDict.GetValue(theirRoleID);
+				m_TheirTradeValue.text = StringUtil.substitute("{0}", tradeValue);
 			}
 			if (Global.Data.ExchangeDataItem.MoneyDict != null && Global.Data.ExchangeDataItem.MoneyDict.ContainsKey(Global.Data.RoleID))
 			{
-				num2 = Global.Data.ExchangeDataItem.MoneyDict.GetValue(Global.Data.RoleID);
+				tradeValue = Global.Data.ExchangeDataItem.MoneyDict.GetValue(Global.Data.RoleID);
 			}
 			if (Global.Data.ExchangeDataItem.YuanBaoDict != null && Global.Data.ExchangeDataItem.YuanBaoDict.ContainsKey(Global.Data.RoleID))
 			{
-				num2 = 0;
-				num2 = Global.Data.ExchangeDataItem.YuanBaoDict.GetValue(Global.Data.RoleID);
-				m_MyTradeDiamondValue.text = StringUtil.substitute("{0}", num2);
+				tradeValue = 0;
+				tradeValue = Global.Data.ExchangeDataItem.YuanBaoDict.GetValue(Global.Data.RoleID);
+				m_MyTradeDiamondValue.text = StringUtil.substitute("{0}", tradeValue);
 			}
 			if (IsAllLocked())
 			{
@@ -445,11 +445,11 @@ public class P2PTradeUILogic : SelroRel
 				LockExchange = false;
 				return false;
 			}
-			int num = 0;
-			if (Global.Data.ExchangeDataItem.LockDict.ContainsKey(Global.Data.roleData.RoleID) || num > 0)
+			int lockValue = 0;
+			if (Global.Data.ExchangeDataItem.LockDict.ContainsKey(Global.Data.roleData.RoleID) || lockValue > 0)
 			{
-				num = Global.Data.ExchangeDataItem.LockDict.GetValue(Global.Data.roleData.RoleID);
-				if (num > 0)
+				lockValue = Global.Data.ExchangeDataItem.LockDict.GetValue(Global.Data.roleData.RoleID);
+				if (lockValue > 0)
 				{
 					m_MySuoDingKuang.gameObject.SetActive(value: true);
 					m_Lock.isEnabled = false;
@@ -462,14 +462,14 @@ public class P2PTradeUILogic : SelroRel
 					LockExchange = false;
 				}
 			}
-			bool flag2 = num > 0;
+			bool isMyLocked = lockValue > 0;
 			// The other party is whichever of RequestRoleID and AgreeRoleID is not the local role.
-			int num2 = (Global.Data.roleData.RoleID != Global.Data.ExchangeDataItem.RequestRoleID) ? Global.Data.ExchangeDataItem.RequestRoleID : Global.Data.ExchangeDataItem.AgreeRoleID;
-			num = 0;
-			if (Global.Data.ExchangeDataItem.LockDict.ContainsKey(num2) || num > 0)
+			int theirRoleID = (Global.Data.roleData.RoleID != Global.Data.ExchangeDataItem.RequestRoleID) ? Global.Data.ExchangeDataItem.RequestRoleID : Global.Data.ExchangeDataItem.AgreeRoleID;
+			lockValue = 0;
+			if (Global.Data.ExchangeDataItem.LockDict.ContainsKey(theirRoleID) || lockValue > 0)
 			{
-				num = Global.Data.ExchangeDataItem.LockDict.GetValue(num2);
-				if (num > 0)
+				lockValue = Global.Data.ExchangeDataItem.LockDict.GetValue(theirRoleID);
+				if (lockValue > 0)
 				{
 					m_TheirSuoDingKuang.gameObject.SetActive(value: true);
 				}
@@ -478,7 +478,7 @@ public class P2PTradeUILogic : SelroRel
 					m_TheirSuoDingKuang.gameObject.SetActive(value: false);
 				}
 			}
-			return flag2 && num > 0;
+			return isMyLocked && lockValue > 0;
 		}
 
 		private void InitItemArr(Transform trans, Transform[] itemArrs)
