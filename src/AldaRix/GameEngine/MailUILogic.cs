@@ -94,7 +94,7 @@ namespace AldaRix.GameEngine
         /// </summary>
         public string CheckDeleteAllMall()
         {
-            bool flag = false;
+            bool hasUncollectedAttachment = false;
             string strIDs = string.Empty;
             if (this.IMailItems != null)
             {
@@ -117,7 +117,7 @@ namespace AldaRix.GameEngine
                             {
                                 if (component.m_ChkSelectEmail.value)
                                 {
-                                    flag = true;
+                                    hasUncollectedAttachment = true;
                                     if (string.Empty == strIDs)
                                     {
                                         strIDs = Convert.ToString(component.mailData.MailID);
@@ -130,7 +130,7 @@ namespace AldaRix.GameEngine
                             }
                             else
                             {
-                                flag = flag || false;
+                                hasUncollectedAttachment = hasUncollectedAttachment || false;
                                 if (component.m_ChkSelectEmail.value)
                                 {
                                     if (string.Empty == strIDs)
@@ -146,7 +146,7 @@ namespace AldaRix.GameEngine
                         }
                         else
                         {
-                            flag = flag || false;
+                            hasUncollectedAttachment = hasUncollectedAttachment || false;
                             if (component.m_ChkSelectEmail.value)
                             {
                                 if (string.Empty == strIDs)
@@ -162,7 +162,7 @@ namespace AldaRix.GameEngine
                     }
                 }
             }
-            if (flag)
+            if (hasUncollectedAttachment)
             {
                 // The returned IDs are stored in m_strDeleteMaillID by the delete-all button.
                 // DPSelectItemHandler later reads that field, once the dialog calls it with a null
@@ -172,7 +172,7 @@ namespace AldaRix.GameEngine
             }
             // This second pass only checks whether anything is selected at all. The selection
             // comes from the mail's checkbox, whatever its attachments.
-            bool flag2 = false;
+            bool anySelected = false;
             if (this.IMailItems != null)
             {
                 for (int j = 0; j < this.IMailItems.Count; j++)
@@ -181,12 +181,12 @@ namespace AldaRix.GameEngine
                     EmailListItem component2 = transform2.GetComponent<EmailListItem>();
                     if ((null != component2) && component2.m_ChkSelectEmail.value)
                     {
-                        flag2 = true;
+                        anySelected = true;
                         break;
                     }
                 }
             }
-            if (!flag2)
+            if (!anySelected)
             {
                 MsgBoxUILogic.MsgBoxStyle style = new MsgBoxUILogic.MsgBoxStyle
                 {
@@ -194,11 +194,11 @@ namespace AldaRix.GameEngine
                 };
                 TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Mail_AnyItem"), null, null, style, string.Empty, string.Empty, true, -1, null, null, true);
             }
-            // At this point flag is always false, because the true case returned above. The
+            // At this point hasUncollectedAttachment is always false, because the true case returned above. The
             // request is sent only when something is both checked and collected in strIDs.
-            if (!flag)
+            if (!hasUncollectedAttachment)
             {
-                if (flag2 && (string.Empty != strIDs))
+                if (anySelected && (string.Empty != strIDs))
                 {
                     SpriteDeleteUserMail(Global.Data.RoleID, strIDs);
                 }
@@ -245,7 +245,7 @@ namespace AldaRix.GameEngine
 
         private int DateCompare(MailData obj1, MailData obj2)
         {
-            int num;
+            int partIndex;
             if (obj1.IsRead == obj2.IsRead)
             {
                 string[] strArray = obj1.SendTime.Split(new char[] { ' ' })[0].Split(new char[] { '-' });
@@ -254,32 +254,32 @@ namespace AldaRix.GameEngine
                 string[] strArray4 = obj2.SendTime.Split(new char[] { ' ' })[1].Split(new char[] { ':' });
                 string str = string.Empty;
                 string str2 = string.Empty;
-                for (num = 0; num < strArray.Length; num++)
+                for (partIndex = 0; partIndex < strArray.Length; partIndex++)
                 {
                     // Both SendTime values are rebuilt as digit strings by stripping the
                     // separators, e.g. "2023-05-01 08:30:15" gives 20230501083015, so they compare
                     // as numbers. This only orders correctly when every field is zero-padded to
                     // the same width.
-                    str = str + strArray[num];
+                    str = str + strArray[partIndex];
                 }
-                for (num = 0; num < strArray2.Length; num++)
+                for (partIndex = 0; partIndex < strArray2.Length; partIndex++)
                 {
-                    str = str + strArray2[num];
+                    str = str + strArray2[partIndex];
                 }
-                for (num = 0; num < strArray3.Length; num++)
+                for (partIndex = 0; partIndex < strArray3.Length; partIndex++)
                 {
-                    str2 = str2 + strArray3[num];
+                    str2 = str2 + strArray3[partIndex];
                 }
-                for (num = 0; num < strArray4.Length; num++)
+                for (partIndex = 0; partIndex < strArray4.Length; partIndex++)
                 {
-                    str2 = str2 + strArray4[num];
+                    str2 = str2 + strArray4[partIndex];
                 }
                 // A SendTime without a space, or with non-digit characters, throws here, and Sort
                 // passes that exception on to the caller.
-                long num2 = long.Parse(str);
+                long firstSendTime = long.Parse(str);
                 // The arguments are compared in reverse order (obj2 against obj1), so within the
                 // same read state the newer mail sorts first.
-                return long.Parse(str2).CompareTo(num2);
+                return long.Parse(str2).CompareTo(firstSendTime);
             }
             // When read states differ, the item with the larger IsRead sorts later, so unread mail
             // (IsRead 0) comes before read mail (1). Equal timestamps fall through to CompareTo
