@@ -472,35 +472,35 @@ public class OtherRoleUILogic : SelroRel
         this.m_ZhuanZhiTable.repositionNow = true;
             this.m_combatvalue.text = equipPropsData.CombatForce.ToString();
             this.m_PeiOuValue.text = (!string.IsNullOrEmpty(Super.GData.OtherRoleData.BHName)) ? Super.GData.OtherRoleData.BHName : Localization.Get("STR_Common_None");
-            double num = 0.0;
-            float num2 = 0f;
+            double needExperience = 0.0;
+            float levelProgress = 0f;
             // Levels past the end of the experience table show a full bar. Otherwise the bar shows
             // experience / (table value × multiplier). Example: 500 exp against a requirement of
             // 2000 × 1.5 gives 0.1667.
             if (Super.GData.OtherRoleData.Level <= Global.Data.LevelUpExperienceList.Length - 1)
             {
-                num = Global.Data.LevelUpExperienceList[Math.Min(Super.GData.OtherRoleData.Level, Global.Data.LevelUpExperienceList.Length - 1)];
-                double num3 = 0.0;
+                needExperience = Global.Data.LevelUpExperienceList[Math.Min(Super.GData.OtherRoleData.Level, Global.Data.LevelUpExperienceList.Length - 1)];
+                double expMultiplier = 0.0;
                 // The multiplier is picked by the viewer's own ChangeLifeCount, not the other
                 // role's.
-                if (Global.Data.LevelUpExpProportionList.TryGetValue(Global.Data.roleData.ChangeLifeCount, out num3))
+                if (Global.Data.LevelUpExpProportionList.TryGetValue(Global.Data.roleData.ChangeLifeCount, out expMultiplier))
                 {
-                    num *= num3;
+                    needExperience *= expMultiplier;
                 }
-                if (num > 0.0)
+                if (needExperience > 0.0)
                 {
-                    // Guarded by num > 0, so a zero requirement shows an empty bar instead of
+                    // Guarded by needExperience > 0, so a zero requirement shows an empty bar instead of
                     // dividing by zero.
-                    num2 = (float)(Super.GData.OtherRoleData.Experience / num);
+                    levelProgress = (float)(Super.GData.OtherRoleData.Experience / needExperience);
                 }
                 else
                 {
-                    num2 = 0f;
+                    levelProgress = 0f;
                 }
             }
             else
             {
-                num2 = 1f;
+                levelProgress = 1f;
             }
             this.m_LevelValue.text = Global.SetLevel(Super.GData.OtherRoleData.Level, true, true);
             // NGUI colour markup: a PK value of 0 or less shows white, and a positive value shows
@@ -513,7 +513,7 @@ public class OtherRoleUILogic : SelroRel
             {
                 this.m_PKValue.text = "[FF0000]" + Super.GData.OtherRoleData.PKPoint + "[-]";
             }
-            this.m_LevelBar.value = num2;
+            this.m_LevelBar.value = levelProgress;
             this.m_UID.text = string.Format("UID {0}", Super.GData.OtherRoleData.RoleID);
             this.RefreshRoleNameLabel(Super.GData.OtherRoleData.RoleID);
             // This must run before the row loop below; LoadRoleProperty fills basicProsDir with
@@ -530,7 +530,7 @@ public class OtherRoleUILogic : SelroRel
             if (this.basicProsDir != null && this.basicProsDir.Count > 0)
             {
                 Dictionary<int, List<string>>.Enumerator enumerator = this.basicProsDir.GetEnumerator();
-                int num4 = 0;
+                int rowIndex = 0;
                 while (enumerator.MoveNext())
                 {
                     ExtProp extProp = (ExtProp)enumerator.Current.Key;
@@ -557,12 +557,12 @@ public class OtherRoleUILogic : SelroRel
                             RoleTipVO voByZiDuan = RoleTipVO.GetVoByZiDuan(extProp.ToString());
                             if (voByZiDuan != null)
                             {
-                                this.ShowBasicPropertyItem((int)extProp, voByZiDuan.Name, value, num4 % 2 == 0, false, enumerator.Current.Value[1]);
+                                this.ShowBasicPropertyItem((int)extProp, voByZiDuan.Name, value, rowIndex % 2 == 0, false, enumerator.Current.Value[1]);
                             }
                             break;
                         }
                     }
-                    num4++;
+                    rowIndex++;
                 }
             }
             // Slots 0 to 9 are filled from GetGoodsDataFormRoleData; an existing icon is reused,
