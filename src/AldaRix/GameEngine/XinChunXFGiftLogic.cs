@@ -167,7 +167,7 @@ namespace AldaRix.GameEngine
             this.m_Award.ClearListBox();
             GameObject go = null;
             TMButton element = null;
-            GameObject obj3 = null;
+            GameObject claimedMark = null;
             UIGrid grid = null;
             UILabel label = null;
             UILabel label2 = null;
@@ -176,7 +176,7 @@ namespace AldaRix.GameEngine
             this.m_chongZhiNum.text = this.chongZhiNum.ToString();
             // Becomes true when any tier is claimable. It drives the badge count at the end: 1 if
             // something can be claimed, otherwise 0.
-            bool flag = false;
+            bool anyClaimable = false;
             foreach (KeyValuePair<int, NewYearTotalConsumeActivityConfigItem> pair in this.AwardDict)
             {
                 go = NGUITools.AddChild(this.m_Award.gameObject, this.m_KaiFuPartBossKeXingItem);
@@ -193,7 +193,7 @@ namespace AldaRix.GameEngine
                 element.MouseLeftButtonUp = delegate (GameObject s) {
                     this.GetAward_Click(s);
                 };
-                obj3 = base.GetGameObject("yiwancheng", go);
+                claimedMark = base.GetGameObject("yiwancheng", go);
                 label = base.GetLabel("ChongZhiNumLable", go);
                 // Shows progress as spent/threshold, for example "350/500".
                 label.text = this.chongZhiNum + "/" + pair.Value.MinZuanShi;
@@ -238,19 +238,19 @@ namespace AldaRix.GameEngine
                         element.gameObject.SetActive(true);
                         this.M_HongDian.SetActive(false);
                         element.isEnabled = false;
-                        obj3.SetActive(false);
+                        claimedMark.SetActive(false);
                         label.gameObject.SetActive(true);
                         break;
 
                     case "IsActive":
                         element.gameObject.SetActive(true);
                         this.M_HongDian.SetActive(true);
-                        if (!flag)
+                        if (!anyClaimable)
                         {
-                            flag = true;
+                            anyClaimable = true;
                         }
                         element.isEnabled = true;
-                        obj3.SetActive(false);
+                        claimedMark.SetActive(false);
                         label.gameObject.SetActive(false);
                         break;
 
@@ -258,7 +258,7 @@ namespace AldaRix.GameEngine
                         element.gameObject.SetActive(false);
                         this.M_HongDian.SetActive(false);
                         element.isEnabled = false;
-                        obj3.SetActive(true);
+                        claimedMark.SetActive(true);
                         label.gameObject.SetActive(false);
                         break;
                 }
@@ -270,7 +270,7 @@ namespace AldaRix.GameEngine
             base.StartCoroutine(this.ShoeItemTweenAnim(false), "XinChunXFGiftLogic.ShoeItemTweenAnim", false);
             // 0x5625 is the badge counter this event reports to ActivityTipManager. SetUIByCommd
             // and RefreshSelectItem both update it.
-            ActivityTipManager.OnChangeItemCountValue(0x5625, !flag ? 0 : 1);
+            ActivityTipManager.OnChangeItemCountValue(0x5625, !anyClaimable ? 0 : 1);
         }
 
         protected override void OnUILoadFinish(bool bSuccess)
@@ -294,7 +294,7 @@ namespace AldaRix.GameEngine
                     {
                         GameObject go = gameObject;
                         TMButton button = null;
-                        GameObject obj3 = null;
+                        GameObject claimedMark = null;
                         UILabel label = null;
                         UIGrid grid = null;
                         UILabel label2 = null;
@@ -309,7 +309,7 @@ namespace AldaRix.GameEngine
                                 button = base.GetTMButton(id.ToString(), go);
                                 this.M_HongDian = base.GetGameObject("HongDian", go);
                                 label2 = base.GetLabel("MinZuanShi", go);
-                                obj3 = base.GetGameObject("yiwancheng", go);
+                                claimedMark = base.GetGameObject("yiwancheng", go);
                                 label = base.GetLabel("ChongZhiNumLable", go);
                                 grid = base.GetGrid("goodsGou", go);
                                 go.SetActive(true);
@@ -339,7 +339,7 @@ namespace AldaRix.GameEngine
                                         button.gameObject.SetActive(true);
                                         this.M_HongDian.SetActive(false);
                                         button.isEnabled = false;
-                                        obj3.SetActive(false);
+                                        claimedMark.SetActive(false);
                                         label.gameObject.SetActive(true);
                                         break;
 
@@ -347,7 +347,7 @@ namespace AldaRix.GameEngine
                                         button.gameObject.SetActive(true);
                                         this.M_HongDian.SetActive(true);
                                         button.isEnabled = true;
-                                        obj3.SetActive(false);
+                                        claimedMark.SetActive(false);
                                         label.gameObject.SetActive(false);
                                         if (!active)
                                         {
@@ -359,7 +359,7 @@ namespace AldaRix.GameEngine
                                         button.gameObject.SetActive(false);
                                         this.M_HongDian.SetActive(false);
                                         button.isEnabled = false;
-                                        obj3.SetActive(true);
+                                        claimedMark.SetActive(true);
                                         label.gameObject.SetActive(false);
                                         break;
                                 }
