@@ -177,21 +177,21 @@ public class ZhanHunMapUILogic : SelroRel
 				{
 					// Scales a landscape image so its width is 100 and height keeps the aspect
 					// ratio: a 400x200 texture gets factor 0.25, giving 100x50.
-					float num = (m_ZhanHunBg.mainTexture.width > 0) ? (100f / (float)m_ZhanHunBg.mainTexture.width) : 100f;
-					float num2 = (float)m_ZhanHunBg.mainTexture.height * num;
-					float num3 = 100f;
-					m_ZhanHunBg.width = Mathf.RoundToInt(num3);
-					m_ZhanHunBg.height = Mathf.RoundToInt(num2);
+					float widthScale = (m_ZhanHunBg.mainTexture.width > 0) ? (100f / (float)m_ZhanHunBg.mainTexture.width) : 100f;
+					float scaledHeight = (float)m_ZhanHunBg.mainTexture.height * widthScale;
+					float targetWidth = 100f;
+					m_ZhanHunBg.width = Mathf.RoundToInt(targetWidth);
+					m_ZhanHunBg.height = Mathf.RoundToInt(scaledHeight);
 				}
 				else
 				{
 					// Portrait or square images get height 100 instead: a 200x400 texture becomes
 					// 50x100.
-					float num4 = (m_ZhanHunBg.mainTexture.height > 0) ? (100f / (float)m_ZhanHunBg.mainTexture.height) : 100f;
-					float num5 = 100f;
-					float num6 = (float)m_ZhanHunBg.mainTexture.width * num4;
-					m_ZhanHunBg.width = Mathf.RoundToInt(num6);
-					m_ZhanHunBg.height = Mathf.RoundToInt(num5);
+					float heightScale = (m_ZhanHunBg.mainTexture.height > 0) ? (100f / (float)m_ZhanHunBg.mainTexture.height) : 100f;
+					float targetHeight = 100f;
+					float scaledWidth = (float)m_ZhanHunBg.mainTexture.width * heightScale;
+					m_ZhanHunBg.width = Mathf.RoundToInt(scaledWidth);
+					m_ZhanHunBg.height = Mathf.RoundToInt(targetHeight);
 				}
 			};
 		}
