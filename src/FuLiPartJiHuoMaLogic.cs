@@ -224,18 +224,18 @@ public class FuLiPartJiHuoMaLogic : SelroRel
         int platId = PlatId;
         string channelId = ChannelId;
         int appId = AppId;
-        string text = m_Input.value.Trim();
+        string giftCode = m_Input.value.Trim();
         long correctLocalTime = Global.GetCorrectLocalTime();
         string md5Key = Md5Key;
         System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
         stringBuilder.Append(platId);
         stringBuilder.Append(correctLocalTime);
-        stringBuilder.Append(text);
+        stringBuilder.Append(giftCode);
         stringBuilder.Append(md5Key);
-        string text2 = stringBuilder.ToString();
-        string signValue = Server.Tools.MD5Helper.get_md5_string(text2);
+        string signSource = stringBuilder.ToString();
+        string signValue = Server.Tools.MD5Helper.get_md5_string(signSource);
         System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
-        hashtable["codeNo"] = text;
+        hashtable["codeNo"] = giftCode;
         hashtable["zoneId"] = Global.Data.roleData.ZoneID;
         hashtable["roleId"] = Global.Data.roleData.RoleID;
         hashtable["userId"] = Global.Data.UserID;
@@ -244,18 +244,18 @@ public class FuLiPartJiHuoMaLogic : SelroRel
         hashtable["appId"] = appId;
         hashtable["ptId"] = platId;
         hashtable["sign"] = signValue;
-        string text3 = MUJson.jsonEncode(hashtable);
+        string requestJson = MUJson.jsonEncode(hashtable);
         if (MUDebug.IsOpenDebug)
         {
-            MUDebug.LogError("sendJsonStr:" + text3);
+            MUDebug.LogError("sendJsonStr:" + requestJson);
         }
-        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(text3);
-        string text4 = ConfigSystemParam.GetSystemParamByName("ActiveCodeURL", true);
-        if (string.IsNullOrEmpty(text4))
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestJson);
+        string activeCodeUrl = ConfigSystemParam.GetSystemParamByName("ActiveCodeURL", true);
+        if (string.IsNullOrEmpty(activeCodeUrl))
         {
-            text4 = "http://203.0.113.60:10098/validate.php";
+            activeCodeUrl = "http://203.0.113.60:10098/validate.php";
         }
-        HttpRequestManager.Instance.HttpPost(text4, null, bytes, ActiveCodeCallBack, 10f);
+        HttpRequestManager.Instance.HttpPost(activeCodeUrl, null, bytes, ActiveCodeCallBack, 10f);
     }
 
     private int PlatId => ConfigSystemParam.GetSystemParamIntNumByName("PlatId");
