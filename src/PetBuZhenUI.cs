@@ -226,11 +226,11 @@ public class PetBuZhenUI : SelroRel
     private void RefreshStaticUI()
     {
         this.m_PingBi.SetActive(false);
-        float num = ConfigSystemParam.PetProtertyRate(0);
-        float num2 = ConfigSystemParam.PetProtertyRate(1);
+        float firstRate = ConfigSystemParam.PetProtertyRate(0);
+        float secondRate = ConfigSystemParam.PetProtertyRate(1);
         // The localized format string takes rate 1 first and then rate 0. Each is turned into a
         // percentage, so 0.05 is shown as 5.
-        this.m_buzhenTip.text = string.Format(Localization.Get("STR_CHUZHANJINGLINGJIACHENG6262"), num2 * 100f, num * 100f);
+        this.m_buzhenTip.text = string.Format(Localization.Get("STR_CHUZHANJINGLINGJIACHENG6262"), secondRate * 100f, firstRate * 100f);
         this.LoadLeftItems();
         this.LoadRightItems();
         this.ShowUnLoadBtns();
@@ -660,11 +660,11 @@ public class PetBuZhenUI : SelroRel
     /// </summary>
     private int PetSort(GoodsData data1, GoodsData data2)
     {
-        int num = PetDataController.CalcuatePetZhanLi(data1);
-        int num2 = PetDataController.CalcuatePetZhanLi(data2);
-        if (num != num2)
+        int firstZhanLi = PetDataController.CalcuatePetZhanLi(data1);
+        int secondZhanLi = PetDataController.CalcuatePetZhanLi(data2);
+        if (firstZhanLi != secondZhanLi)
         {
-            return num2.CompareTo(num);
+            return secondZhanLi.CompareTo(firstZhanLi);
         }
         GoodVO data3 = ConfigVO<GoodVO>.Instance.GetData(data1.GoodsID);
         GoodVO data4 = ConfigVO<GoodVO>.Instance.GetData(data2.GoodsID);
@@ -678,9 +678,9 @@ public class PetBuZhenUI : SelroRel
         {
             return data2.GoodsID.CompareTo(data1.GoodsID);
         }
-        int num3 = (data1.ExcellenceDic == null || data1.ExcellenceDic.Count <= 0) ? 0 : data1.ExcellenceDic.Count;
-        int num4 = (data2.ExcellenceDic == null || data2.ExcellenceDic.Count <= 0) ? 0 : data2.ExcellenceDic.Count;
-        return num4.CompareTo(num3);
+        int firstExcellenceCount = (data1.ExcellenceDic == null || data1.ExcellenceDic.Count <= 0) ? 0 : data1.ExcellenceDic.Count;
+        int secondExcellenceCount = (data2.ExcellenceDic == null || data2.ExcellenceDic.Count <= 0) ? 0 : data2.ExcellenceDic.Count;
+        return secondExcellenceCount.CompareTo(firstExcellenceCount);
     }
 
     private void ShowSelectKuang()
