@@ -521,8 +521,8 @@ public class NewMountUILogic : SelroRel
                     GoodsData needGoods1 = pair.Value;
                     if (needGoods1 != null)
                     {
-                        int num1 = GoodsManager.GetTotalGoodsCountByID(needGoods1.GoodsID);
-                        if (num1 < needGoods1.NeedCount)
+                        int ownedCount = GoodsManager.GetTotalGoodsCountByID(needGoods1.GoodsID);
+                        if (ownedCount < needGoods1.NeedCount)
                         {
                             Super.ShowGuideWindow(needGoods1.GoodsID);
                             break;
@@ -599,8 +599,8 @@ public class NewMountUILogic : SelroRel
                     GoodsData needGoods1 = pair.Value;
                     if (needGoods1 != null)
                     {
-                        int num1 = GoodsManager.GetTotalGoodsCountByID(needGoods1.GoodsID);
-                        if (num1 < needGoods1.GCount)
+                        int ownedCount = GoodsManager.GetTotalGoodsCountByID(needGoods1.GoodsID);
+                        if (ownedCount < needGoods1.GCount)
                         {
                             Super.ShowGuideWindow(needGoods1.GoodsID);
                             break;
@@ -2074,8 +2074,8 @@ public class NewMountUILogic : SelroRel
                 foreach (KeyValuePair<int, GoodsData> pair in needGoods)
                 {
                     GoodsData needGoods1 = pair.Value;
-                    int num1 = needGoods1.GCount;
-                    if (needGoods1.NeedCount > num1)
+                    int goodsCount = needGoods1.GCount;
+                    if (needGoods1.NeedCount > goodsCount)
                     {
                         enought = false;
 						break;
@@ -2096,8 +2096,8 @@ public class NewMountUILogic : SelroRel
                 foreach (KeyValuePair<int, GoodsData> pair in needGoods)
                 {
                     GoodsData needGoods1 = pair.Value;
-                    int num1 = needGoods1.GCount;
-                    if (needGoods1.NeedCount > num1)
+                    int goodsCount = needGoods1.GCount;
+                    if (needGoods1.NeedCount > goodsCount)
                     {
                         enought = false;
                         break;
