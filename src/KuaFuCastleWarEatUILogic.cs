@@ -440,26 +440,26 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 			m_Value_Label.text = "0";
 		}
 		// The schedule always comes from row 1 and is pinned to today's date. For example, if it
-		// is 19:50 now and BeginTime is 20:00, num is 600 (the start is still ahead). If OverTime
-		// is 20:30, num2 is 2400.
+		// is 19:50 now and BeginTime is 20:00, secondsToBegin is 600 (the start is still ahead). If OverTime
+		// is 20:30, secondsToOver is 2400.
 		DictionaryView<int, KuaFuGleeFeastAwardVO> data = ConfigVO<KuaFuGleeFeastAwardVO>.Instance.GetData();
 		DateTime correctDateTime = Global.GetCorrectDateTime();
-		string text = correctDateTime.ToShortDateString();
-		// If the config is missing, both times stay at DateTime's default, so num and num2 come
+		string todayDate = correctDateTime.ToShortDateString();
+		// If the config is missing, both times stay at DateTime's default, so secondsToBegin and secondsToOver come
 		// out hugely negative and the "after the feast" branch is used.
 		DateTime dateTime = default(DateTime);
 		if (data != null)
 		{
-			dateTime = Convert.ToDateTime(text + " " + data[1].BeginTime);
+			dateTime = Convert.ToDateTime(todayDate + " " + data[1].BeginTime);
 		}
-		int num = (int)(dateTime - correctDateTime).TotalSeconds;
+		int secondsToBegin = (int)(dateTime - correctDateTime).TotalSeconds;
 		DateTime dateTime2 = default(DateTime);
 		if (data != null)
 		{
-			dateTime2 = Convert.ToDateTime(text + " " + data[1].OverTime);
+			dateTime2 = Convert.ToDateTime(todayDate + " " + data[1].OverTime);
 		}
-		int num2 = (int)(dateTime2 - correctDateTime).TotalSeconds;
-		if (num > 0)
+		int secondsToOver = (int)(dateTime2 - correctDateTime).TotalSeconds;
+		if (secondsToBegin > 0)
 		{
 			m_CastleWarEatBtnGet.gameObject.SetActive(true);
 			if (type <= 0)
@@ -475,7 +475,7 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 			m_CastleWarEatBtnGet.transform.Find("CastleWarEatIcon").gameObject.SetActive(false);
 			m_CastleWarEatBtnGet.Label.transform.localPosition = new Vector3(0f, 0f, 0f);
 		}
-		else if (num <= 0 && num2 > 0)
+		else if (secondsToBegin <= 0 && secondsToOver > 0)
 		{
 			m_CastleWarEatBtnGet.gameObject.SetActive(true);
 			// This is during the feast, with a tier held and canCanYu nonzero. The guild that held
@@ -487,7 +487,7 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 				{
 					m_CastleWarEatGetTime.gameObject.SetActive(true);
 					IsOpening = true;
-					lastTime = num2;
+					lastTime = secondsToOver;
 				}
 				else
 				{
@@ -513,7 +513,7 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 				m_CastleWarEatBtnGet.Label.transform.localPosition = new Vector3(0f, 0f, 0f);
 			}
 		}
-		else if (num < 0 && num2 < 0)
+		else if (secondsToBegin < 0 && secondsToOver < 0)
 		{
 			m_CastleWarEatBtnGet.gameObject.SetActive(true);
 			if (type > 0)
@@ -538,10 +538,10 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 			tMButton3.GetComponent<BoxCollider>().enabled = false;
 			if (data != null && data.Count > 0)
 			{
-				if (num <= 0 && num2 > 0)
+				if (secondsToBegin <= 0 && secondsToOver > 0)
 				{
 					IsOpening = true;
-					lastTime = num2;
+					lastTime = secondsToOver;
 				}
 				else
 				{
