@@ -2447,24 +2447,24 @@ namespace AldaRix.UIEngine
 			UISprite component3 = go.GetComponent<UISprite>();
 			// The sprite's depth and size are read before it is destroyed. A value of -1 means
 			// there was no sprite, and the texture then keeps its own size.
-			int num = -1;
-			int num2 = -1;
-			int num3 = -1;
+			int spriteDepth = -1;
+			int spriteHeight = -1;
+			int spriteWidth = -1;
 			if (component3)
 			{
-				num = component3.depth;
-				num2 = component3.height;
-				num3 = component3.width;
+				spriteDepth = component3.depth;
+				spriteHeight = component3.height;
+				spriteWidth = component3.width;
 			}
 			// The UISprite is replaced by a UITexture on the same object, so the picture can be
 			// drawn from a downloaded texture.
 			UnityEngine.Object.Destroy(component3);
 			UITexture uITexture = NGUITools.AddMissingComponent<UITexture>(go);
-			if (num > -1)
+			if (spriteDepth > -1)
 			{
-				uITexture.depth = num;
-				uITexture.height = num2;
-				uITexture.width = num3;
+				uITexture.depth = spriteDepth;
+				uITexture.height = spriteHeight;
+				uITexture.width = spriteWidth;
 			}
 			ShowNetImage showNetImage = NGUITools.AddMissingComponent<ShowNetImage>(uITexture.gameObject);
 			if (showNetImage)
