@@ -242,29 +242,29 @@ public class ZhuanZhiUILogic : SelroRel
 	{
 		Occupation arg = (Occupation)Global.Data.roleData.Occupation;
 		DictionaryView<int, AdvanceVO> advanceVoListByOccupation = AdvanceVO.GetAdvanceVoListByOccupation(arg);
-		int num = 0;
+		int itemIndex = 0;
 		DictionaryView<int, AdvanceVO>.Enumerator enumerator = advanceVoListByOccupation.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			KeyValuePair<int, AdvanceVO> current = enumerator.Current;
-			this.items[num].Init(current.Value);
-			num++;
+			this.items[itemIndex].Init(current.Value);
+			itemIndex++;
 		}
 		// A role with an advancement selects the stage whose key matches ZhuanZhiID. If no key
 		// matches, nothing is selected. With none, it selects the first stage.
 		if (Global.Data.roleData.ZhuanZhiID > 0)
 		{
-			int num2 = 0;
+			int stageIndex = 0;
 			DictionaryView<int, AdvanceVO>.Enumerator enumerator2 = advanceVoListByOccupation.GetEnumerator();
 			while (enumerator2.MoveNext())
 			{
 				KeyValuePair<int, AdvanceVO> current2 = enumerator2.Current;
 				if (current2.Key == Global.Data.roleData.ZhuanZhiID)
 				{
-					this.SetBottomInfo(this.items[num2]);
+					this.SetBottomInfo(this.items[stageIndex]);
 					break;
 				}
-				num2++;
+				stageIndex++;
 			}
 		}
 		else
@@ -428,18 +428,18 @@ public class ZhuanZhiUILogic : SelroRel
 	private Dictionary<string, string> GetPropertyPair(ListView<AdvanceVO.ZhuanZhiPropertyData> cur, ListView<AdvanceVO.ZhuanZhiPropertyData> prev)
 	{
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		bool flag = prev != null;
+		bool hasPrev = prev != null;
 		for (int i = 0; i < cur.Count; i++)
 		{
 			AdvanceVO.ZhuanZhiPropertyData zhuanZhiPropertyData = cur[i];
 			string empty = string.Empty;
 			if (zhuanZhiPropertyData.data.isPercent)
 			{
-				double num = Convert.ToDouble(zhuanZhiPropertyData.propertyVal);
-				if (flag)
+				double curValue = Convert.ToDouble(zhuanZhiPropertyData.propertyVal);
+				if (hasPrev)
 				{
-					double num2 = Convert.ToDouble(prev[i].propertyVal);
-					empty = ((num - num2) * 100.0).ToString("f2") + "%";
+					double prevValue = Convert.ToDouble(prev[i].propertyVal);
+					empty = ((curValue - prevValue) * 100.0).ToString("f2") + "%";
 				}
 			}
 			// Add throws if two properties share a name.
