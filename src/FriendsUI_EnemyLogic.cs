@@ -79,36 +79,36 @@ public class FriendsUI_EnemyLogic : SelroRel
 			this.RoleName = e.Title;
 			// Convert.ToInt32 throws if e.Data is not numeric.
 			int roleId = Convert.ToInt32(e.Data);
-			string text = string.Empty;
+			string promptText = string.Empty;
 			// Flag 0 removes the entry and Flag 1 adds one; any other flag shows an empty prompt
 			// whose OK does nothing.
 			if (e.Flag == 0)
 			{
-				text = Localization.Get("STR_QUEDINGYAOJIANGGAIYONG352");
+				promptText = Localization.Get("STR_QUEDINGYAOJIANGGAIYONG352");
 			}
 			else if (e.Flag == 1)
 			{
-				string text2 = string.Empty;
+				string listName = string.Empty;
 				// SubOperType 0, 1 and 2 name the friend, blocked and enemy lists; other values
 				// leave that part of the prompt empty.
 				switch (this.SubOperType)
 				{
 				case 0:
-					text2 = Localization.Get("STR_HAOYOU978");
+					listName = Localization.Get("STR_HAOYOU978");
 					break;
 				case 1:
-					text2 = Localization.Get("STR_PINGBI1712");
+					listName = Localization.Get("STR_PINGBI1712");
 					break;
 				case 2:
-					text2 = Localization.Get("STR_SUDI51");
+					listName = Localization.Get("STR_SUDI51");
 					break;
 				}
-				text = Localization.Get("STR_DUIFANGYIZAININDE353") + text2 + Localization.Get("STR_LIEBIAO5988");
+				promptText = Localization.Get("STR_DUIFANGYIZAININDE353") + listName + Localization.Get("STR_LIEBIAO5988");
 			}
 			// The OK callback reads DbID, OperType and SubOperType from fields at click time, so
 			// opening a second confirmation first makes it act on the newer request; only roleId
 			// is captured per prompt.
-			TMUITool.MessageBox(text, delegate(GameObject o)
+			TMUITool.MessageBox(promptText, delegate(GameObject o)
 			{
 				if (this.OperType == 0)
 				{
