@@ -1927,27 +1927,27 @@ public class NewMountAwakenUILogic : SelroRel
         }
         if (!string.IsNullOrEmpty(levelItemString))
         {
-            string[] array = levelItemString.Split('|');
-            if (array != null)
+            string[] itemEntries = levelItemString.Split('|');
+            if (itemEntries != null)
             {
                 // Icons are reused by position, and surplus ones are hidden rather than destroyed.
-                if (this.m_LevelUpItemGrid.transform.childCount > array.Length)
+                if (this.m_LevelUpItemGrid.transform.childCount > itemEntries.Length)
                 {
-                    for (int i = array.Length; i < this.m_LevelUpItemGrid.transform.childCount; i++)
+                    for (int i = itemEntries.Length; i < this.m_LevelUpItemGrid.transform.childCount; i++)
                     {
                         this.m_LevelUpItemGrid.transform.GetChild(i).gameObject.SetActive(false);
                     }
                 }
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < itemEntries.Length; i++)
                 {
-                    string entry = array[i];
-                    string[] array2 = entry.Split(',');
-                    int num = 0;
+                    string entry = itemEntries[i];
+                    string[] entryFields = entry.Split(',');
+                    int goodsId = 0;
                     int count = 0;
                     int addValue = 0;
-                    int.TryParse(array2[0], out num);
-                    int.TryParse(array2[1], out count);
-                    if (num > 0)
+                    int.TryParse(entryFields[0], out goodsId);
+                    int.TryParse(entryFields[1], out count);
+                    if (goodsId > 0)
                     {
                         GoodsIcon goodsIcon = null;
                         if (i < this.m_LevelUpItemGrid.transform.childCount)
@@ -1972,8 +1972,8 @@ public class NewMountAwakenUILogic : SelroRel
                         }
                         if (goodsIcon != null)
                         {
-                            goodsIcon.name = num.ToString();
-                            goodsIcon.GoodsId = num;
+                            goodsIcon.name = goodsId.ToString();
+                            goodsIcon.GoodsId = goodsId;
                             goodsIcon.NeedGoodsCount = count;
                             // Breakthrough goods cannot be consumed from here. A tap opens the
                             // guide window, and press handling is removed.
@@ -1991,7 +1991,7 @@ public class NewMountAwakenUILogic : SelroRel
                             {
                                 // Experience items have a third field, the experience each item
                                 // grants, shown as "+N".
-                                int.TryParse(array2[2], out addValue);
+                                int.TryParse(entryFields[2], out addValue);
                                 InitItemName(goodsIcon, addValue, true);
                                 // Sends one single upgrade with the first stack of this item. If
                                 // the player holds too few, the guide window opens instead.
