@@ -341,31 +341,31 @@ public class FuLiPartTravelLogic : AldaRix.UIEngine.SelroRel
         m_Award.repositionNow = true;
 
         string key = "STR_QJZL_TIP";
-        string text = AldaRix.GameEngine.Logic.Global.GetLang(Localization.Get(key));
+        string tipText = AldaRix.GameEngine.Logic.Global.GetLang(Localization.Get(key));
         // Localization returns the key itself when no entry exists, so that case is treated as
         // having no text.
-        text = text.Equals(key) ? string.Empty : text;
+        tipText = tipText.Equals(key) ? string.Empty : tipText;
         // Despite its name, hasText is true when the text is empty, so the label is hidden in that
         // case.
-        bool hasText = text.Equals(string.Empty);
+        bool hasText = tipText.Equals(string.Empty);
         if (m_Tip != null)
         {
             m_Tip.gameObject.SetActive(!hasText);
             if (!hasText)
             {
-                m_Tip.text = text;
+                m_Tip.text = tipText;
             }
         }
         string key2 = "STR_QJZL_HINT";
-        string text2 = AldaRix.GameEngine.Logic.Global.GetLang(Localization.Get(key2));
-        text2 = text2.Equals(key2) ? string.Empty : text2;
-        bool hasText2 = text2.Equals(string.Empty);
+        string hintText = AldaRix.GameEngine.Logic.Global.GetLang(Localization.Get(key2));
+        hintText = hintText.Equals(key2) ? string.Empty : hintText;
+        bool hasText2 = hintText.Equals(string.Empty);
         if (m_HelpLb != null)
         {
             m_HelpLb.gameObject.SetActive(!hasText2);
             if (!hasText2)
             {
-                m_HelpLb.text = text2;
+                m_HelpLb.text = hintText;
             }
         }
     }
