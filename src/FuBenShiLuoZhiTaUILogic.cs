@@ -131,12 +131,12 @@ public class FuBenShiLuoZhiTaUILogic : ActivityShiLuoZhiTaUILogic
             // The item name carries the floor number and its map, split by a bar.
             item.name = i + "|" + m_VoDatas[i - 1].HuoDongMap;
             item.SetActive(true);
-            UILabel num0 = GetLabel(Num0, item);
-            UILabel num1 = GetLabel(Num1, item);
+            UILabel num0Label = GetLabel(Num0, item);
+            UILabel floorLabel = GetLabel(Num1, item);
             UISprite bgSprite = GetSprite(bg, item);
             UISprite bosssprite = GetSprite("Boss", item);
-            num1.text = i + "";
-            num0.text = string.Empty;
+            floorLabel.text = i + "";
+            num0Label.text = string.Empty;
             if (m_VoDatas[i - 1].BossId != -1)
             {
 
