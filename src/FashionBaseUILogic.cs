@@ -1788,7 +1788,7 @@ public abstract class FashionBaseUILogic : SelroRel
             KeyValuePair<int, float> item = enumerator.Current;
             float d = 0;
             int key = item.Key;
-            float num4 = 0;
+            float baseValue = 0;
             // With a star row present, forge level 0 is treated as level 1, so a starred item
             // always gets at least one step of growth. Without a star row, level 0 makes every
             // growth-only key 0, and those keys are then dropped by the d > 0 test.
@@ -1796,15 +1796,15 @@ public abstract class FashionBaseUILogic : SelroRel
             {
                 lv = 1;
             }
-            if (current.TryGetValue(key, out num4))
+            if (current.TryGetValue(key, out baseValue))
             {
                 if (null != SVO)
                 {
-                    d = (num4 + (lv * item.Value * Param));
+                    d = (baseValue + (lv * item.Value * Param));
                 }
                 else
                 {
-                    d = (num4 + (lv * item.Value * 1));
+                    d = (baseValue + (lv * item.Value * 1));
                 }
                 // Non-positive results are never added. A key whose combined value is 0 or less
                 // therefore vanishes from the result instead of showing +0.
