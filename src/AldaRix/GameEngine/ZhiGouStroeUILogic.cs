@@ -221,11 +221,11 @@ namespace AldaRix.GameEngine
             m_ObjNoItems.SetActive(false);
             if (Logic.Context.IsTaiWan)
             {
-                var obj1 = m_NPCEffect.transform.parent.FindChild("Label");
-                if (obj1 != null)
+                var labelTransform = m_NPCEffect.transform.parent.FindChild("Label");
+                if (labelTransform != null)
                 {
-                    obj1.localPosition = new Vector3(-539, -239, 0);
-                    UILabel lb = obj1.gameObject.GetComponent<UILabel>();
+                    labelTransform.localPosition = new Vector3(-539, -239, 0);
+                    UILabel lb = labelTransform.gameObject.GetComponent<UILabel>();
                     if (lb != null)
                     {
                         if (lb.GetComponent<UILocalize>())
