@@ -203,13 +203,13 @@ public class TeamShowMemberItem : TMItemUIBase
     {
         // Stays true unless the same member is being redrawn with an unchanged head icon, so a
         // refresh does not re-request the same texture.
-        bool flag = true;
+        bool reloadHeadIcon = true;
         // Skip reloading the portrait only when the old and new member share a non-empty openid
         // and the same non-empty head icon URL. Any null side, empty value or mismatch forces a
         // reload.
         if (this.data != null && memberData != null && !string.IsNullOrEmpty(this.data.openid) && string.Equals(this.data.openid, memberData.openid) && !string.IsNullOrEmpty(this.data.headIconURL) && string.Equals(this.data.headIconURL, memberData.headIconURL))
         {
-            flag = false;
+            reloadHeadIcon = false;
         }
         // The previous data must be read before this assignment, since the reload check compares
         // old against new.
@@ -224,7 +224,7 @@ public class TeamShowMemberItem : TMItemUIBase
         {
             this.headObj.SetActive(true);
             this.NullObj.SetActive(false);
-            if (flag)
+            if (reloadHeadIcon)
             {
                 base.SetHeadIconTex(this.iconImg.gameObject, Global.CalcOriginalOccupationID(this.data.Occupation), this.data.openid, this.data.headIconURL, 80, 80, 5, false);
             }
@@ -243,30 +243,30 @@ public class TeamShowMemberItem : TMItemUIBase
             this.disLb.text = TeamUIManager.GetDisStr(teamPlayerDistance);
             if (this.ysIcon != null)
             {
-                bool flag2 = false;
+                bool hasElementBadge = false;
                 string empty = string.Empty;
-                int num;
+                int guardGoodsId;
                 // For the local player the element badge uses the live role data rather than the
                 // team snapshot, so it follows changes made since the snapshot was sent.
                 if (Global.Data.roleData != null && this.data.RoleID == Global.Data.roleData.RoleID)
                 {
-                    num = Global.Data.roleData.ElementGuardGoodsId;
+                    guardGoodsId = Global.Data.roleData.ElementGuardGoodsId;
                 }
                 else
                 {
-                    num = this.data.ElementGuardGoodsId;
+                    guardGoodsId = this.data.ElementGuardGoodsId;
                 }
-                GuardAndSoulStoneVO data = ConfigVO<GuardAndSoulStoneVO>.Instance.GetData(num);
+                GuardAndSoulStoneVO data = ConfigVO<GuardAndSoulStoneVO>.Instance.GetData(guardGoodsId);
                 // A goods id with no config entry, including zero or unset, hides the badge
                 // instead of showing a stale sprite.
                 if (data != null)
                 {
-                    flag2 = true;
+                    hasElementBadge = true;
                     empty = RoleTipVO.GetElementPropIconName((ElementPorpType)data.ElementType);
                 }
                 if (this.ysIcon != null)
                 {
-                    if (!flag2)
+                    if (!hasElementBadge)
                     {
                         ShowHideTool.SetObjEnable(this.ysIcon.gameObject, false, true);
                     }
