@@ -82,7 +82,7 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 			return;
 		}
 		
-		string text = string.Empty;
+		string closedReason = string.Empty;
 		
 		DictionaryView<int, int>.Enumerator enumerator2 = FUBEN_DATA_DIC.GetEnumerator();
 		ActivityTeamType type = ActivityTeamType.None;
@@ -104,9 +104,9 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 		{
 			// An activity that is not open stops entry and shows the reason text. With no activity
 			// data, entry stops without any hint.
-			if (ActivityModuleManager.IsActivityOpen(voDatas[0], out text) == false)
+			if (ActivityModuleManager.IsActivityOpen(voDatas[0], out closedReason) == false)
 			{
-				AldaRix.GameFramework.Logic.Super.HintMainText(text);
+				AldaRix.GameFramework.Logic.Super.HintMainText(closedReason);
 				return;
 			}
 		}
@@ -133,10 +133,10 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
         if (null != data2)
 			fubenValue = data2.EnterNum;
 		
-		int num2 = 0;
-		num2 += fubenVO.EnterNumber;
+		int enterLimit = 0;
+		enterLimit += fubenVO.EnterNumber;
 			
-	    if (fubenValue >= num2)
+	    if (fubenValue >= enterLimit)
 	    {
 	        AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_JINRIJINRUFUBEN5458"));
 	        return;
