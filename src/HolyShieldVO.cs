@@ -69,15 +69,15 @@ using Mellalia.Xml;
             if (strArray != null)
             {
                 int result = 0;
-                float num2 = 0f;
+                float attrValue = 0f;
                 for (int i = 0; i < strArray.Length; i++)
                 {
                     if (!string.IsNullOrEmpty(strArray[i]))
                     {
                         string[] strArray2 = strArray[i].Split(new char[] { ',' });
-                        if (((strArray2 != null) && (strArray2.Length >= 2)) && (int.TryParse(strArray2[0], out result) && float.TryParse(strArray2[1], out num2)))
+                        if (((strArray2 != null) && (strArray2.Length >= 2)) && (int.TryParse(strArray2[0], out result) && float.TryParse(strArray2[1], out attrValue)))
                         {
-                            dictionary.Add(result, num2);
+                            dictionary.Add(result, attrValue);
                         }
                     }
                 }
