@@ -140,9 +140,9 @@ public class FxAccelerationLookControl : MonoBehaviour
 	/// </summary>
 	private float StripFloat(float a)
 	{
-		float num = a * 100f;
-		int num2 = (int)num;
-		float num3 = num - (float)num2;
-		return (float)((num3 <= 0.5f) ? num2 : (num2 + 1)) * 0.01f;
+		float scaled = a * 100f;
+		int truncated = (int)scaled;
+		float fraction = scaled - (float)truncated;
+		return (float)((fraction <= 0.5f) ? truncated : (truncated + 1)) * 0.01f;
 	}
 }
