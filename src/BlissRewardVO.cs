@@ -26,15 +26,15 @@ public class BlissRewardVO : TableVO
     /// </summary>
     public static BlissRewardVO GetRewardVoByLevel(int level)
     {
-        int num = 0;
-        int num2 = 0;
+        int minLevel = 0;
+        int maxLevel = 0;
         using (DictionaryView<int, BlissRewardVO>.Enumerator enumerator = ConfigVO<BlissRewardVO>.Instance.GetData().GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                num = int.Parse(enumerator.Current.Value.Level.Split(new char[] { ',' })[0]);
-                num2 = int.Parse(enumerator.Current.Value.Level.Split(new char[] { ',' })[1]);
-                if ((level >= num) && (level <= num2))
+                minLevel = int.Parse(enumerator.Current.Value.Level.Split(new char[] { ',' })[0]);
+                maxLevel = int.Parse(enumerator.Current.Value.Level.Split(new char[] { ',' })[1]);
+                if ((level >= minLevel) && (level <= maxLevel))
                 {
                     return enumerator.Current.Value;
                 }
