@@ -209,16 +209,16 @@ namespace AldaRix.GameEngine.Logic
 		public string GetTextBuyKillNum(int num)
 		{
 			string result = string.Empty;
-			int num2 = 0;
+			int streakTier = 0;
 			for (int i = this._lianShaKillNum.Length - 1; i >= 0; i--)
 			{
 				if (num >= this._lianShaKillNum[i])
 				{
-					num2 = i + 1;
+					streakTier = i + 1;
 					break;
 				}
 			}
-			switch (num2)
+			switch (streakTier)
 			{
 			case 1:
 				result = Localization.Get("STR_ZHANLUTOUJIAO6082");
