@@ -238,15 +238,15 @@ namespace AldaRix.GameEngine
             {
                 if (data != null)
                 {
-                    // Show_Value must contain an 'X', or array[1] throws. Value_1 is inserted
+                    // Show_Value must contain an 'X', or currentPieces[1] throws. Value_1 is inserted
                     // after the first piece and Value_2 is appended after the second. For example,
                     // "aXb" with Value_1 4 and Value_2 10 gives "a4b10". Any pieces after a second
                     // 'X' are dropped.
-                    string[] array = data.Show_Value.Split(new char[]
+                    string[] currentPieces = data.Show_Value.Split(new char[]
                     {
                         'X'
                     });
-                    currentText = array[0] + data.Value_1 + array[1] + data.Value_2;
+                    currentText = currentPieces[0] + data.Value_1 + currentPieces[1] + data.Value_2;
                     currentText = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "8dacc8",
@@ -309,38 +309,38 @@ namespace AldaRix.GameEngine
                     });
                 }
             }
-            string text = string.Empty;
+            string nextText = string.Empty;
             // The next tier is the following ID. It is shown only if it exists and lies within
             // this type's range, so the last tier shows "None".
             level++;
             data = ConfigVO<CQQiangHuaBuffVO>.Instance.GetData(level);
             if (data != null && level <= this.MaxXmlBuffCount)
             {
-                string[] array2 = data.Show_Value.Split(new char[]
+                string[] nextPieces = data.Show_Value.Split(new char[]
                 {
                     'X'
                 });
                 string str = string.Empty;
                 // The '+' is removed from the template's second piece so that Value_2 can be drawn
                 // in white with its own '+'.
-                str = array2[1].Replace("+", string.Empty) + AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                str = nextPieces[1].Replace("+", string.Empty) + AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "ffffff",
                     "+" + data.Value_2
                 });
-                text = array2[0] + data.Value_1 + str;
-                text = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                nextText = nextPieces[0] + data.Value_1 + str;
+                nextText = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "8dacc8",
-                    text
+                    nextText
                 });
                 // The red "(count/required)" suffix compares count2 with the next tier's Value_1.
-                text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                nextText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "f94f4f",
                     " （" + count2.ToString() + "/" + data.Value_1.ToString() + "）" + Localization.Get("STR_WEIJIHUO319")
                 });
-                text += "\n";
+                nextText += "\n";
                 if (data.propertyDir != null && data.propertyDir.Count > 0)
                 {
                     System.Collections.Generic.Dictionary<string, float>.Enumerator enumerator2 = data.propertyDir.GetEnumerator();
@@ -350,14 +350,14 @@ namespace AldaRix.GameEngine
                         RoleTipVO voByZiDuan2 = RoleTipVO.GetVoByZiDuan(current2.Key);
                         if (voByZiDuan2 != null)
                         {
-                            text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                            nextText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                             {
                                 "8e8e8f",
                                 voByZiDuan2.Name
                             });
                             if (voByZiDuan2.Type == 0)
                             {
-                                text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                                nextText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                                 {
                                     "8e8e8f",
                                     "+" + (enumerator2.Current.Value * 100f).ToString() + "%"
@@ -365,17 +365,17 @@ namespace AldaRix.GameEngine
                             }
                             else if (voByZiDuan2.Type == 1)
                             {
-                                text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                                nextText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                                 {
                                     "8e8e8f",
                                     "+" + ((int)enumerator2.Current.Value).ToString()
                                 });
                             }
-                            text += "\n";
+                            nextText += "\n";
                         }
                     }
                 }
-                this.NextEffectContent = text;
+                this.NextEffectContent = nextText;
             }
             else
             {
