@@ -141,8 +141,8 @@ public class ZhuanZhi_FuWenGroup : MonoBehaviour
 						component.selectedSp.SetActive(true);
 						// A previously equipped rune becomes the default choice. If none is found,
 						// the first item is the default.
-						bool flag = ZhuanZhiDataManager.Inst.IsLastPutOn(runeVo.ID);
-						if (flag)
+						bool wasLastPutOn = ZhuanZhiDataManager.Inst.IsLastPutOn(runeVo.ID);
+						if (wasLastPutOn)
 						{
 							component.toggle.value = true;
 							this.defaultSelectIdx = count;
@@ -165,8 +165,8 @@ public class ZhuanZhi_FuWenGroup : MonoBehaviour
 					component.fuWenImg.ToGrayBitmap = false;
 					// After learning, the equipped rune gets the done mark and the others stay
 					// selectable-looking, but clicks are ignored.
-					bool flag2 = ZhuanZhiDataManager.Inst.IsPutOn(runeVo.ID);
-					if (flag2)
+					bool isPutOn = ZhuanZhiDataManager.Inst.IsPutOn(runeVo.ID);
+					if (isPutOn)
 					{
 						component.doneSp.SetActive(true);
 						component.selectedSp.SetActive(false);
