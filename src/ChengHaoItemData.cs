@@ -61,10 +61,10 @@ public class ChengHaoItemData : IComparable
         }
         ChengHaoVO staticData = this.GetStaticData(-1);
         ChengHaoVO vvo2 = data.GetStaticData(-1);
-        int num = this.SortVal(staticData);
-        int num2 = this.SortVal(vvo2);
+        int thisSortValue = this.SortVal(staticData);
+        int otherSortValue = this.SortVal(vvo2);
         // Plain subtraction is used, so it relies on the sort values staying far enough apart not
         // to overflow int.
-        return (num - num2);
+        return (thisSortValue - otherSortValue);
     }
 }
