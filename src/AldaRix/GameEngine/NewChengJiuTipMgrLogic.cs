@@ -101,9 +101,9 @@ namespace AldaRix.GameEngine
         {
             // Clones the template item found at load, so InitializeComponent must have succeeded
             // before any notice is added.
-            GameObject obj2 = NGUITools.AddChild(m_Table.gameObject, m_ChengJiuTipItem);
+            GameObject tipItemObj = NGUITools.AddChild(m_Table.gameObject, m_ChengJiuTipItem);
             m_ShownCount++;
-            NewChengJiuTipItemUI mui = obj2.GetComponent<NewChengJiuTipItemUI>();
+            NewChengJiuTipItemUI mui = tipItemObj.GetComponent<NewChengJiuTipItemUI>();
             mui.gameObject.SetActive(true);
             // A negative yunshiID takes the achievement path; anything else takes the fortune
             // path.
