@@ -681,8 +681,8 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
                 // The shortfall is paid at SweepCostFenZuan per missing item. For example, needing
                 // 3, holding 1 and a price of 20 costs 40.
                 int cost = (costGoodsList[0].GCount - hasNum) * currentClimbingTowerVO.SweepCostFenZuan;
-                var text = Global.GetLang(string.Format(Localization.Get("STR_NINDANGQIANBUZUSHI5445"), goodsInfo.Title, UIHelper.getBindYuanBaoName()));
-                TMUITool.MessageBoxCanSelect(text,
+                var shortGoodsPrompt = Global.GetLang(string.Format(Localization.Get("STR_NINDANGQIANBUZUSHI5445"), goodsInfo.Title, UIHelper.getBindYuanBaoName()));
+                TMUITool.MessageBoxCanSelect(shortGoodsPrompt,
                                     delegate(GameObject btn)
                                     {
                                         // Gold is read again when the player confirms, so a
@@ -692,8 +692,8 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
                                         int needMoney = cost - Global.Data.roleData.Gold;
                                         if (needMoney > 0)
                                         {
-                                            var text1 = Global.GetLang(string.Format(Localization.Get("STR_NINDANGQIANBUZUSHI5446"), UIHelper.getBindYuanBaoName()));
-                                            TMUITool.MessageBoxCanSelect(text1,
+                                            var shortGoldPrompt = Global.GetLang(string.Format(Localization.Get("STR_NINDANGQIANBUZUSHI5446"), UIHelper.getBindYuanBaoName()));
+                                            TMUITool.MessageBoxCanSelect(shortGoldPrompt,
                                                 delegate(GameObject sk)
                                                 {
                                                     // If UserMoney cannot cover the remaining amount,
