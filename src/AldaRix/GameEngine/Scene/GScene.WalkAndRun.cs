@@ -106,7 +106,7 @@ namespace AldaRix.GameEngine.Scene
 			GoodVO goodVO = null;
 			GGoodsPack minPack = null;
 			float min = 0f;
-			int num = 0;
+			int countedPackCount = 0;
 
 			if (gGoodsPack != null)
 			{
@@ -120,34 +120,34 @@ namespace AldaRix.GameEngine.Scene
 					// counted.
 					if (goodVO != null && (goodVO.SaleConfirm == 1 || zhuoyueAttributeCount > 2))
 					{
-						float num3 = Mathf.Sqrt(Mathf.Pow((float)(Leader.Coordinate.X - gGoodsPack.Coordinate.X), 2f) + Mathf.Pow((float)(Leader.Coordinate.Y - gGoodsPack.Coordinate.Y), 2f));
+						float packDistance = Mathf.Sqrt(Mathf.Pow((float)(Leader.Coordinate.X - gGoodsPack.Coordinate.X), 2f) + Mathf.Pow((float)(Leader.Coordinate.Y - gGoodsPack.Coordinate.Y), 2f));
 						if (minPack == null)
 						{
 							minPack = gGoodsPack;
-							min = num3;
+							min = packDistance;
 						}
-						else if (num3 < min)
+						else if (packDistance < min)
 						{
 							minPack = gGoodsPack;
-							min = num3;
+							min = packDistance;
 						}
-						num++;
+						countedPackCount++;
 					}
 				}
 				else
 				{
-					float num4 = Mathf.Sqrt(Mathf.Pow((float)(Leader.Coordinate.X - gGoodsPack.Coordinate.X), 2f) + Mathf.Pow((float)(Leader.Coordinate.Y - gGoodsPack.Coordinate.Y), 2f));
+					float packDistance = Mathf.Sqrt(Mathf.Pow((float)(Leader.Coordinate.X - gGoodsPack.Coordinate.X), 2f) + Mathf.Pow((float)(Leader.Coordinate.Y - gGoodsPack.Coordinate.Y), 2f));
 					if (minPack == null)
 					{
 						minPack = gGoodsPack;
-						min = num4;
+						min = packDistance;
 					}
-					else if (num4 < min)
+					else if (packDistance < min)
 					{
 						minPack = gGoodsPack;
-						min = num4;
+						min = packDistance;
 					}
-					num++;
+					countedPackCount++;
 				}
 			}
 			if (minPack != null)
@@ -155,10 +155,10 @@ namespace AldaRix.GameEngine.Scene
 				if (minPack.OwnerRoleID == Global.Data.roleData.RoleID
 					|| minPack.OwnerRoleID == -1)
 				{
-					// num, which is at most 1, is lowered again for a pack that is the player's or
+					// countedPackCount, which is at most 1, is lowered again for a pack that is the player's or
 					// unowned, so then the method returns false even though pickup or walking has
 					// begun.
-					num--;
+					countedPackCount--;
 					// Within one grid cell on both axes the goods are picked up at once; otherwise
 					// the leader walks to the pack.
 					if (Math.Abs(Leader.Coordinate.X - minPack.Coordinate.X) <= CurrentMapData._MapGrid.MapGridWidth && Math.Abs(Leader.Coordinate.Y - minPack.Coordinate.Y) <= CurrentMapData._MapGrid.MapGridHeight)
@@ -182,7 +182,7 @@ namespace AldaRix.GameEngine.Scene
 					}
 				}
 			}
-			if (num > 0)
+			if (countedPackCount > 0)
 			{
 				return true;
 			}
@@ -254,16 +254,16 @@ namespace AldaRix.GameEngine.Scene
 			{
 				return;
 			}
-			int num = p.X / CurrentMapData.GridSizeX;
-			int num2 = p.Y / CurrentMapData.GridSizeY;
+			int newGridX = p.X / CurrentMapData.GridSizeX;
+			int newGridY = p.Y / CurrentMapData.GridSizeY;
 
 			// The map grid is only updated when the grid cell changes, and OldGridX/OldGridY must
 			// follow so the next MoveObjectEx removes the sprite from the right cell.
-			if (num != sprite.OldGridX || num2 != sprite.OldGridY)
+			if (newGridX != sprite.OldGridX || newGridY != sprite.OldGridY)
 			{
-				CurrentMapData._MapGrid.MoveObjectEx(sprite.OldGridX, sprite.OldGridY, num, num2, sprite);
-				sprite.OldGridX = num;
-				sprite.OldGridY = num2;
+				CurrentMapData._MapGrid.MoveObjectEx(sprite.OldGridX, sprite.OldGridY, newGridX, newGridY, sprite);
+				sprite.OldGridX = newGridX;
+				sprite.OldGridY = newGridY;
 			}
 			sprite.Coordinate = p;
 
@@ -271,10 +271,10 @@ namespace AldaRix.GameEngine.Scene
 			{
 				// Coordinate was set to p above, so the direction is taken from p to the leader's
 				// now equal position.
-				int num2_2 = MovingUtils.GetDirectionByAspect(p.X, p.Y, Leader.Coordinate.X, Leader.Coordinate.Y);
-				int num3 = 0;
-				int num4 = 0;
-				WalkNextPos(Leader, num2_2, out num3, out num4);
+				int leaderDirection = MovingUtils.GetDirectionByAspect(p.X, p.Y, Leader.Coordinate.X, Leader.Coordinate.Y);
+				int nextGridX = 0;
+				int nextGridY = 0;
+				WalkNextPos(Leader, leaderDirection, out nextGridX, out nextGridY);
 
 				Point point = Global.CurrentMapData.CentiMeter2Grid(Leader.Coordinate);
 				int x = point.X;
@@ -282,14 +282,14 @@ namespace AldaRix.GameEngine.Scene
 
 				List<ANode> results = new List<ANode>();
 				results.Add(new ANode(x, y));
-				results.Add(new ANode(num3, num4));
+				results.Add(new ANode(nextGridX, nextGridY));
 
 				StoryBoard.RemoveStoryBoard(sprite.RoleID);
 				StoryBoard instance = StoryBoard.GetInstance(sprite.RoleID);
 				instance.Completed = new Action<StoryBoard>(Move_Completed);
 
 				sprite.ExtAction = Global.Data.AutoRoadExtActionType;
-				sprite.Direction = num2_2;
+				sprite.Direction = leaderDirection;
 				sprite.Action = GActions.Walk;
 				results.RemoveAt(0);
 				//总时间ticks传0
@@ -304,13 +304,13 @@ namespace AldaRix.GameEngine.Scene
 			{
 				return;
 			}
-			int num = p.X / CurrentMapData.GridSizeX;
-			int num2 = p.Y / CurrentMapData.GridSizeY;
-			if (num != sprite.OldGridX || num2 != sprite.OldGridY)
+			int newGridX = p.X / CurrentMapData.GridSizeX;
+			int newGridY = p.Y / CurrentMapData.GridSizeY;
+			if (newGridX != sprite.OldGridX || newGridY != sprite.OldGridY)
 			{
-				CurrentMapData._MapGrid.MoveObjectEx(sprite.OldGridX, sprite.OldGridY, num, num2, sprite);
-				sprite.OldGridX = num;
-				sprite.OldGridY = num2;
+				CurrentMapData._MapGrid.MoveObjectEx(sprite.OldGridX, sprite.OldGridY, newGridX, newGridY, sprite);
+				sprite.OldGridX = newGridX;
+				sprite.OldGridY = newGridY;
 			}
 			int direction = sprite.Direction;
 			// The decoration id is 240 plus the sprite's current direction, so each of the 8
@@ -326,31 +326,31 @@ namespace AldaRix.GameEngine.Scene
 
 		private void TryToRun(int direction = -1, bool directTry7Dir = false, bool ignoreObs = false)
 		{
-			int num = (direction >= 0) ? direction : Leader.Direction;
+			int tryDirection = (direction >= 0) ? direction : Leader.Direction;
 			if (!directTry7Dir)
 			{
-				// Tries the directions next to num, alternating sides: num+1, num-1, num+2, num-2,
-				// num+3, num-3, wrapping within 0 to 7. E.g. num 0 tries 1, 7, 2, 6, 3, 5.
+				// Tries the directions next to tryDirection, alternating sides: tryDirection+1, tryDirection-1, tryDirection+2, tryDirection-2,
+				// tryDirection+3, tryDirection-3, wrapping within 0 to 7. E.g. tryDirection 0 tries 1, 7, 2, 6, 3, 5.
 				for (int i = 1; i <= 3; i++)
 				{
-					int num2 = (num + i) % 8;
-					if (RunTo(Leader, num2, 0, false, true))
+					int clockwiseDirection = (tryDirection + i) % 8;
+					if (RunTo(Leader, clockwiseDirection, 0, false, true))
 					{
 						return;
 					}
-					int num3 = num - i;
-					if (num3 < 0)
+					int counterClockwiseDirection = tryDirection - i;
+					if (counterClockwiseDirection < 0)
 					{
-						num3 = 8 + num3;
+						counterClockwiseDirection = 8 + counterClockwiseDirection;
 					}
-					if (RunTo(Leader, num3, 0, false, true))
+					if (RunTo(Leader, counterClockwiseDirection, 0, false, true))
 					{
 						return;
 					}
 				}
 			}
-			num = Leader.Direction;
-			bool flag = false;
+			tryDirection = Leader.Direction;
+			bool moved = false;
 			// Random fallback from the leader's current direction: in two of three cases it turns
 			// clockwise, otherwise counter-clockwise, wrapping 7 to 0 and 0 to 7, for up to 8
 			// tries.
@@ -358,35 +358,35 @@ namespace AldaRix.GameEngine.Scene
 			{
 				if (UnityEngine.Random.Range(0, 3) > 0)
 				{
-					num++;
+					tryDirection++;
 				}
-				else if (num > 0)
+				else if (tryDirection > 0)
 				{
-					num--;
+					tryDirection--;
 				}
 				else
 				{
-					num = 7;
+					tryDirection = 7;
 				}
-				if (num > 7)
+				if (tryDirection > 7)
 				{
-					num = 0;
+					tryDirection = 0;
 				}
 				// Run is only tried when MoveMode is not 0; a plain walk is always tried as the
 				// fallback.
-				if (Global.Data.MoveMode != 0 && RunTo(Leader, num, 0, ignoreObs, true))
+				if (Global.Data.MoveMode != 0 && RunTo(Leader, tryDirection, 0, ignoreObs, true))
 				{
-					flag = true;
+					moved = true;
 					break;
 				}
-				if (WalkTo(Leader, num, 0, true))
+				if (WalkTo(Leader, tryDirection, 0, true))
 				{
-					flag = true;
+					moved = true;
 					break;
 				}
 			}
 			// If no direction worked, a moving leader is set to Stand and the server is told.
-			if (!flag && Leader.Action != 0)
+			if (!moved && Leader.Action != 0)
 			{
 				Leader.Action = GActions.Stand;
 				GameInstance.Game.SpriteAction(Leader.Direction, 0, Leader.Coordinate, Leader.EnemyTarget, Leader.YAngle);
@@ -395,54 +395,54 @@ namespace AldaRix.GameEngine.Scene
 
 		private void TryToWalk(int direction = -1, bool directTry7Dir = false, bool ignoreObs = false)
 		{
-			int num = (direction >= 0) ? direction : Leader.Direction;
+			int tryDirection = (direction >= 0) ? direction : Leader.Direction;
 			if (!directTry7Dir)
 			{
 				for (int i = 1; i <= 3; i++)
 				{
-					int num2 = (num + i) % 8;
-					if (WalkTo(Leader, num2, 0, true))
+					int clockwiseDirection = (tryDirection + i) % 8;
+					if (WalkTo(Leader, clockwiseDirection, 0, true))
 					{
 						return;
 					}
-					int num3 = num - i;
-					if (num3 < 0)
+					int counterClockwiseDirection = tryDirection - i;
+					if (counterClockwiseDirection < 0)
 					{
-						num3 = 8 + num3;
+						counterClockwiseDirection = 8 + counterClockwiseDirection;
 					}
-					if (WalkTo(Leader, num3, 0, true))
+					if (WalkTo(Leader, counterClockwiseDirection, 0, true))
 					{
 						return;
 					}
 				}
 			}
-			num = Leader.Direction;
-			bool flag = false;
+			tryDirection = Leader.Direction;
+			bool moved = false;
 			for (int i = 0; i < 8; i++)
 			{
 				if (UnityEngine.Random.Range(0, 3) > 0)
 				{
-					num++;
+					tryDirection++;
 				}
-				else if (num > 0)
+				else if (tryDirection > 0)
 				{
-					num--;
+					tryDirection--;
 				}
 				else
 				{
-					num = 7;
+					tryDirection = 7;
 				}
-				if (num > 7)
+				if (tryDirection > 7)
 				{
-					num = 0;
+					tryDirection = 0;
 				}
-				if (WalkTo(Leader, num, 0, true))
+				if (WalkTo(Leader, tryDirection, 0, true))
 				{
-					flag = true;
+					moved = true;
 					break;
 				}
 			}
-			if (!flag && Leader.Action != 0)
+			if (!moved && Leader.Action != 0)
 			{
 				Leader.Action = GActions.Stand;
 				GameInstance.Game.SpriteAction(Leader.Direction, 0, Leader.Coordinate, Leader.EnemyTarget, Leader.YAngle);
@@ -683,21 +683,21 @@ namespace AldaRix.GameEngine.Scene
 			{
 				return false;
 			}
-			int num = 0;
-			int num2 = 0;
-			WalkNextPos(obj, nDir, out num, out num2);
-			Point point5 = new Point(num, num2);
+			int nextGridX = 0;
+			int nextGridY = 0;
+			WalkNextPos(obj, nDir, out nextGridX, out nextGridY);
+			Point point5 = new Point(nextGridX, nextGridY);
 			Point point6 = Global.CurrentMapData.CentiMeter2Grid(obj.Coordinate);
 			int x4 = point6.X;
 			int y4 = point6.Y;
-			bool flag = WalkXY(obj, num, num2, nDir);
-			if (flag)
+			bool moved = WalkXY(obj, nextGridX, nextGridY, nDir);
+			if (moved)
 			{
 				// path is a shared field reused by each WalkTo and RunTo call, holding the start
 				// cell then the target cell.
 				path.Clear();
 				path.Add(new ANode(x4, y4));
-				path.Add(new ANode(num, num2));
+				path.Add(new ANode(nextGridX, nextGridY));
 
 				StartStoryboard(obj, path, x4, y4, nDir, 1, extAction, point5);
 				// Move messages are throttled to one per 0.1 s; a step inside that window is
@@ -717,7 +717,7 @@ namespace AldaRix.GameEngine.Scene
 					mIntendMovePos = point5;
 				}
 			}
-			return flag;
+			return moved;
 		}
 
 		private bool RunTo(GSprite obj, int nDir, int extAction, bool ignoreObs = false, bool sendMsg = true)
@@ -728,55 +728,55 @@ namespace AldaRix.GameEngine.Scene
 			}
 			Point point = Global.CurrentMapData.CentiMeter2Grid(obj.Coordinate);
 			Point point2 = point;
-			int num = point.X;
-			int num2 = point.Y;
-			int num3 = 1;
+			int targetGridX = point.X;
+			int targetGridY = point.Y;
+			int stepCount = 1;
 			path.Clear();
 			path.Add(new ANode(point.X, point.Y));
-			for (int i = 0; i < num3; i++)
+			for (int i = 0; i < stepCount; i++)
 			{
 				switch ((Dircetions)nDir)
 				{
 					case Dircetions.DR_UP:
-						num2++;
+						targetGridY++;
 						break;
 					case Dircetions.DR_UPRIGHT:
-						num++;
-						num2++;
+						targetGridX++;
+						targetGridY++;
 						break;
 					case Dircetions.DR_RIGHT:
-						num++;
+						targetGridX++;
 						break;
 					case Dircetions.DR_DOWNRIGHT:
-						num++;
-						num2--;
+						targetGridX++;
+						targetGridY--;
 						break;
 					case Dircetions.DR_DOWN:
-						num2--;
+						targetGridY--;
 						break;
 					case Dircetions.DR_DOWNLEFT:
-						num--;
-						num2--;
+						targetGridX--;
+						targetGridY--;
 						break;
 					case Dircetions.DR_LEFT:
-						num--;
+						targetGridX--;
 						break;
 					case Dircetions.DR_UPLEFT:
-						num--;
-						num2++;
+						targetGridX--;
+						targetGridY++;
 						break;
 				}
 				// Unless ignoreObs is set, a blocked cell ends the run before the grid is touched.
-				// num3 is 1, so a run moves one cell like a walk but with action 2.
-				if (!ignoreObs && !CanMove(num, num2, obj))
+				// stepCount is 1, so a run moves one cell like a walk but with action 2.
+				if (!ignoreObs && !CanMove(targetGridX, targetGridY, obj))
 				{
 					return false;
 				}
-				path.Add(new ANode(num, num2));
+				path.Add(new ANode(targetGridX, targetGridY));
 			}
-			Point point5 = new Point(num, num2);
-			bool flag = RunXY(obj, num, num2, nDir);
-			if (flag)
+			Point point5 = new Point(targetGridX, targetGridY);
+			bool moved = RunXY(obj, targetGridX, targetGridY, nDir);
+			if (moved)
 			{
 				StartStoryboard(obj, path, point2.X, point2.Y, nDir, 2, extAction, point5);
 				if (Time.unscaledTime - mLastSendedMoveTime > 0.1f)
@@ -793,7 +793,7 @@ namespace AldaRix.GameEngine.Scene
 					mIntendMovePos = point5;
 				}
 			}
-			return flag;
+			return moved;
 		}
 
 		private bool CanMove(int nX, int nY, GSprite sprite = null)
