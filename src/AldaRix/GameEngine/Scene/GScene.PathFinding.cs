@@ -44,13 +44,13 @@ namespace AldaRix.GameEngine.Scene
 			// The offset from center is rotated by YAngle degrees. The point is then inside if its
 			// rotated y lies in (0, height) and its |x| is under half the width, all in world
 			// units with /100.
-			float num = (float)Math.Sin((double)YAngle * 3.1415926535897931 / 180.0);
-			float num2 = (float)Math.Cos((double)YAngle * 3.1415926535897931 / 180.0);
+			float sinYAngle = (float)Math.Sin((double)YAngle * 3.1415926535897931 / 180.0);
+			float cosYAngle = (float)Math.Cos((double)YAngle * 3.1415926535897931 / 180.0);
 			Point coordinate = point.Coordinate;
 			Vector2 vector = new Vector2((float)coordinate.X * 0.01f, (float)point.Coordinate.Y * 0.01f);
 			Vector2 vector2 = new Vector2(center.x * 0.01f, center.y * 0.01f);
 			vector -= vector2;
-			Vector2 vector3 = new Vector2(vector.x * num2 + vector.y * -num, vector.x * num + vector.y * num2);
+			Vector2 vector3 = new Vector2(vector.x * cosYAngle + vector.y * -sinYAngle, vector.x * sinYAngle + vector.y * cosYAngle);
 			// 0.005 is half of 0.01, giving the half-width. A width of 200 cm allows |x| < 1.
 			if (vector3.y < (float)height * 0.01f && vector3.y > 0f && Math.Abs(vector3.x) < (float)width * 0.005f)
 			{
@@ -188,11 +188,11 @@ namespace AldaRix.GameEngine.Scene
 			GTeleport gTeleport = ObjectsManager.FindObject("Teleport" + teleportCode) as GTeleport;
 			if (gTeleport != null)
 			{
-				int num = gTeleport.To;
+				int targetMapCode = gTeleport.To;
 				int mapX = gTeleport.ToX;
 				int mapY = gTeleport.ToY;
-				double num2 = (double)gTeleport.ToDirection;
-				GameInstance.Game.SpriteMapConversion(teleportCode, num, mapX, mapY, (int)num2);
+				double targetDirection = (double)gTeleport.ToDirection;
+				GameInstance.Game.SpriteMapConversion(teleportCode, targetMapCode, mapX, mapY, (int)targetDirection);
 			}
 		}
 		public void ToMapConversionByMapCode(int mapCode, int mapX, int mapY, int direction, int relife)
@@ -239,19 +239,19 @@ namespace AldaRix.GameEngine.Scene
 			GTeleport gTeleport = ObjectsManager.FindObject("Teleport" + teleportCode) as GTeleport;
 			if (this.MapConversion != null && gTeleport != null)
 			{
-				int num;
-				int num2;
-				ConfigMap.GetMapMinLevelAndZhuanSheng(gTeleport.To, out num, out num2);
-				if (Global.Data.roleData.Level < num)
+				int minLevel;
+				int minZhuanSheng;
+				ConfigMap.GetMapMinLevelAndZhuanSheng(gTeleport.To, out minLevel, out minZhuanSheng);
+				if (Global.Data.roleData.Level < minLevel)
 				{
-					Super.HintMainText(Global.GetLang(string.Format(Localization.Get("STR_DENGJIWEIDADAOJI2263"), Global.SetLevel(num, false, false))));
+					Super.HintMainText(Global.GetLang(string.Format(Localization.Get("STR_DENGJIWEIDADAOJI2263"), Global.SetLevel(minLevel, false, false))));
 					return false;
 				}
-				int num3;
-				SettingMapVO.GetMapMinVIPLevel(gTeleport.To, out num3);
-				if (Global.Data.roleData.VIPLevel < num3)
+				int minVipLevel;
+				SettingMapVO.GetMapMinVIPLevel(gTeleport.To, out minVipLevel);
+				if (Global.Data.roleData.VIPLevel < minVipLevel)
 				{
-					Super.HintMainText(Global.GetLang(string.Format(Localization.Get("STR_GUIZUDENGJIWEIDA2267"), num3)));
+					Super.HintMainText(Global.GetLang(string.Format(Localization.Get("STR_GUIZUDENGJIWEIDA2267"), minVipLevel)));
 					return false;
 				}
 			}
@@ -446,17 +446,17 @@ namespace AldaRix.GameEngine.Scene
 				{
 					if (monsterSprite.MonsterType == MonsterTypes.Noraml)
 					{
-						int num = monsterSprite.Coordinate.X - this.Leader.Coordinate.X;
-						if (num < 0)
+						int distanceX = monsterSprite.Coordinate.X - this.Leader.Coordinate.X;
+						if (distanceX < 0)
 						{
-							num = -num;
+							distanceX = -distanceX;
 						}
-						int num2 = monsterSprite.Coordinate.Y - this.Leader.Coordinate.Y;
-						if (num2 < 0)
+						int distanceY = monsterSprite.Coordinate.Y - this.Leader.Coordinate.Y;
+						if (distanceY < 0)
 						{
-							num2 = -num2;
+							distanceY = -distanceY;
 						}
-						if (num + num2 <= 400 && !monsterSprite.Visible)
+						if (distanceX + distanceY <= 400 && !monsterSprite.Visible)
 						{
 							monsterSprite.ShowObject();
 						}
@@ -475,17 +475,17 @@ namespace AldaRix.GameEngine.Scene
 				{
 					if (monsterSprite2.MonsterType == MonsterTypes.Noraml)
 					{
-						int num3 = monsterSprite2.Coordinate.X - this.Leader.Coordinate.X;
-						if (num3 < 0)
+						int distanceX = monsterSprite2.Coordinate.X - this.Leader.Coordinate.X;
+						if (distanceX < 0)
 						{
-							num3 = -num3;
+							distanceX = -distanceX;
 						}
-						int num4 = monsterSprite2.Coordinate.Y - this.Leader.Coordinate.Y;
-						if (num4 < 0)
+						int distanceY = monsterSprite2.Coordinate.Y - this.Leader.Coordinate.Y;
+						if (distanceY < 0)
 						{
-							num4 = -num4;
+							distanceY = -distanceY;
 						}
-						if (num3 + num4 > 400)
+						if (distanceX + distanceY > 400)
 						{
 							if (monsterSprite2.Visible && GScene.VisibleMonsterCount > LGQualityManager.MaxVisibleMonster)
 							{
@@ -681,31 +681,31 @@ namespace AldaRix.GameEngine.Scene
 			{
 				return false;
 			}
-			int num = targetGrid.X - point.X;
-			int num2 = targetGrid.Y - point.Y;
-			double num3 = 1.0;
-			double num4 = 1.0;
-			int num5 = num;
-			if (Math.Abs(num) > Mathf.Abs(num2))
+			int deltaX = targetGrid.X - point.X;
+			int deltaY = targetGrid.Y - point.Y;
+			double stepX = 1.0;
+			double stepY = 1.0;
+			int majorAxisDelta = deltaX;
+			if (Math.Abs(deltaX) > Mathf.Abs(deltaY))
 			{
-				num3 = (double)num / (double)Math.Abs(num5);
-				num4 = (double)num2 / (double)Math.Abs(num5);
+				stepX = (double)deltaX / (double)Math.Abs(majorAxisDelta);
+				stepY = (double)deltaY / (double)Math.Abs(majorAxisDelta);
 			}
 			else
 			{
-				num5 = num2;
-				num3 = (double)num / (double)Math.Abs(num5);
-				num4 = (double)num2 / (double)Math.Abs(num5);
+				majorAxisDelta = deltaY;
+				stepX = (double)deltaX / (double)Math.Abs(majorAxisDelta);
+				stepY = (double)deltaY / (double)Math.Abs(majorAxisDelta);
 			}
-			double num6 = (double)point.X;
-			double num7 = (double)point.Y;
-			// num5 keeps the sign of the delta, so the step count is its absolute value and the
+			double currentX = (double)point.X;
+			double currentY = (double)point.Y;
+			// majorAxisDelta keeps the sign of the delta, so the step count is its absolute value and the
 			// per-step offsets carry the direction.
-			for (int i = 0; i < Math.Abs(num5); i++)
+			for (int i = 0; i < Math.Abs(majorAxisDelta); i++)
 			{
-				num6 += num3;
-				num7 += num4;
-				Point point2 = new Point((int)num6, (int)num7);
+				currentX += stepX;
+				currentY += stepY;
+				Point point2 = new Point((int)currentX, (int)currentY);
 				if (this.CurrentMapData.OnObstructionByGrid(point2))
 				{
 					break;
