@@ -112,10 +112,10 @@ namespace AldaRix.GameEngine.Scene
             // on the first call. A missing, zero or negative value falls back to 10.
             if (this.MAX_PROCESS_ACTION_COUNT == 0)
             {
-                int num = Global.SafeConvertToInt32(ConfigSystemParam.GetSystemParamByName("limitautofindnum", true));
-                if (num > 0)
+                int actionCountLimit = Global.SafeConvertToInt32(ConfigSystemParam.GetSystemParamByName("limitautofindnum", true));
+                if (actionCountLimit > 0)
                 {
-                    this.MAX_PROCESS_ACTION_COUNT = num;
+                    this.MAX_PROCESS_ACTION_COUNT = actionCountLimit;
                 }
                 else
                 {
@@ -129,8 +129,8 @@ namespace AldaRix.GameEngine.Scene
                 // NPC sprites are looked up by this fixed offset plus the NPC ID. The RoleID sent
                 // in the click event below uses the same sum, so the two expressions must stay
                 // identical.
-                int num2 = 2130706432 + Global.Data.TargetNpcID;
-                GSprite gsprite = ObjectsManager.FindSprite(num2);
+                int npcRoleID = 2130706432 + Global.Data.TargetNpcID;
+                GSprite gsprite = ObjectsManager.FindSprite(npcRoleID);
                 Point point = new Point(0, 0);
                 if (gsprite != null)
                 {
@@ -240,7 +240,7 @@ namespace AldaRix.GameEngine.Scene
                     MonsterData monsterData = null;
                     // Running minimum of distance. Only living sprites within 200 of the leader
                     // compete. With candidates at 150 and 90, the one at 90 is kept.
-                    int num3 = 999999;
+                    int nearestDistance = 999999;
                     // A direct key match is used as is, without the 200 range or death checks. The
                     // ExtensionID scan happens only when the target ID is not a key in
                     // SystemMonsters.
@@ -267,11 +267,11 @@ namespace AldaRix.GameEngine.Scene
                                         }
                                         else
                                         {
-                                            int num4 = (int)MovingUtils.GetTwoPointDistance(Global.Data.GameScene.Leader.Coordinate, gsprite3.Coordinate);
-                                            if (num4 < num3)
+                                            int monsterDistance = (int)MovingUtils.GetTwoPointDistance(Global.Data.GameScene.Leader.Coordinate, gsprite3.Coordinate);
+                                            if (monsterDistance < nearestDistance)
                                             {
                                                 monsterData = pair.Value;
-                                                num3 = num4;
+                                                nearestDistance = monsterDistance;
                                             }
                                         }
                                     }
@@ -322,18 +322,18 @@ namespace AldaRix.GameEngine.Scene
             {
                 TaskVO taskVO = GameFramework.Logic.Super.FindNextTask(TaskClasses.Main);
                 // The required item ID is read from the next main task's PropsName1.
-                int num5 = int.Parse(taskVO.PropsName1);
-                GoodsData goodsDataByID = GoodsManager.GetGoodsDataByID(num5);
+                int goodsID = int.Parse(taskVO.PropsName1);
+                GoodsData goodsDataByID = GoodsManager.GetGoodsDataByID(goodsID);
                 if (goodsDataByID == null)
                 {
                     // When the item is not in the bag, a hint naming the missing item is shown
                     // instead of using it.
-                    GameFramework.Logic.Super.HintMainText(string.Format(Localization.Get("STR_BUZUWUFAWANCHENG2239"), ConfigVO<GoodVO>.Instance.GetData(num5).Title), num5, MainHintLogic.HintIconType.Goods, -1, -1);
+                    GameFramework.Logic.Super.HintMainText(string.Format(Localization.Get("STR_BUZUWUFAWANCHENG2239"), ConfigVO<GoodVO>.Instance.GetData(goodsID).Title), goodsID, MainHintLogic.HintIconType.Goods, -1, -1);
                 }
                 else
                 {
                     // Uses one of the item, identified by its bag entry ID and item ID.
-                    Game.SpriteUseGoods(goodsDataByID.Id, num5, 1);
+                    Game.SpriteUseGoods(goodsDataByID.Id, goodsID, 1);
                 }
                 return;
             }
@@ -457,15 +457,15 @@ namespace AldaRix.GameEngine.Scene
             // code through the waiting skill ID.
             sprite.IsMagicMove = true;
             Point point = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
-            int num = sprite.Coordinate.X - targetPos.X;
-            int num2 = sprite.Coordinate.Y - targetPos.Y;
-            float num3 = Mathf.Sqrt((float)(num * num + num2 * num2));
+            int offsetX = sprite.Coordinate.X - targetPos.X;
+            int offsetY = sprite.Coordinate.Y - targetPos.Y;
+            float targetDistance = Mathf.Sqrt((float)(offsetX * offsetX + offsetY * offsetY));
             // The stop point lies inside the range by a random margin of 51 to 100, since the
             // integer Range excludes its upper bound. Example: sprite at (1000,0), target at
-            // (0,0), range 500, margin 80. Then num4 is 420 and the destination becomes (420,0).
-            int num4 = magicRange - UnityEngine.Random.Range(51, 101);
-            targetPos.X += (int)(num / num3 * (float)num4);
-            targetPos.Y += (int)(num2 / num3 * (float)num4);
+            // (0,0), range 500, margin 80. Then stopDistance is 420 and the destination becomes (420,0).
+            int stopDistance = magicRange - UnityEngine.Random.Range(51, 101);
+            targetPos.X += (int)(offsetX / targetDistance * (float)stopDistance);
+            targetPos.Y += (int)(offsetY / targetDistance * (float)stopDistance);
             Point point2 = this.CurrentMapData.CentiMeter2Grid(targetPos);
             // An obstructed destination grid is replaced by a walkable grid nearby.
             if (this.CurrentMapData.OnObstructionByGrid(point2))
