@@ -3838,20 +3838,20 @@ public class PetCommonUI : SelroRel
             DictionaryView<int, BaseAttributeData>.Enumerator dicItr = dic.GetEnumerator();
             while (dicItr.MoveNext())
             {
-                GameObject obj = null;
+                GameObject attributeItem = null;
                 if (index < count)
                 {
-                    obj = m_AwakenAttributeGrid.transform.GetChild(index).gameObject;
+                    attributeItem = m_AwakenAttributeGrid.transform.GetChild(index).gameObject;
                 }
                 else
                 {
-                    obj = NGUITools.AddChild(m_AwakenAttributeGrid.gameObject, m_Attribute);
+                    attributeItem = NGUITools.AddChild(m_AwakenAttributeGrid.gameObject, m_Attribute);
                 }
-                obj.SetActive(true);
+                attributeItem.SetActive(true);
                 BaseAttributeData baseTemp = dicItr.Current.Value;
                 if (baseTemp != null)
                 {
-                    RefreshAttribute(obj, baseTemp, index % 2 == 0);
+                    RefreshAttribute(attributeItem, baseTemp, index % 2 == 0);
                 }
                 index++;
             }
@@ -3867,21 +3867,21 @@ public class PetCommonUI : SelroRel
             {
                 int tag = iter.Current.Key;
                 PetMagicComplex complex = iter.Current.Value;
-                GameObject obj = null;
+                GameObject skillItem = null;
                 if (count > index)
                 {
-                    obj = m_AwakenSkillGrid.transform.GetChild(index).gameObject;
+                    skillItem = m_AwakenSkillGrid.transform.GetChild(index).gameObject;
                 }
                 else
                 {
-                    obj = UnityEngine.Object.Instantiate(m_PetSkillItem, Vector3.zero, Quaternion.identity) as GameObject;
+                    skillItem = UnityEngine.Object.Instantiate(m_PetSkillItem, Vector3.zero, Quaternion.identity) as GameObject;
                 }
-                if (obj != null)
+                if (skillItem != null)
                 {
-                    PetSkillItem item = obj.GetComponent<PetSkillItem>();
+                    PetSkillItem item = skillItem.GetComponent<PetSkillItem>();
                     if (item != null)
                     {
-                        obj.SetActive(true);
+                        skillItem.SetActive(true);
                         item.magicData = complex;
                         item.tag = 7;
                         item.isAwaken = true;
@@ -3905,7 +3905,7 @@ public class PetCommonUI : SelroRel
                     }
                     else
                     {
-                        obj.SetActive(false);
+                        skillItem.SetActive(false);
                     }
                 }
                 index++;
@@ -3947,22 +3947,22 @@ public class PetCommonUI : SelroRel
                 {
                     string key = iter.Current.Key;
                     int value = iter.Current.Value;
-                    GameObject obj = null;
+                    GameObject attributeItem = null;
                     if (childCount > index)
                     {
                         Transform tran = m_AwakenNowGrid.transform.GetChild(index);
                         if (tran != null)
                         {
-                            obj = tran.gameObject;
+                            attributeItem = tran.gameObject;
                         }
                     }
                     else {
-                        obj = NGUITools.AddChild(m_AwakenNowGrid.gameObject, m_AwakenNowAttribute);
+                        attributeItem = NGUITools.AddChild(m_AwakenNowGrid.gameObject, m_AwakenNowAttribute);
                     }
-                    if (obj != null)
+                    if (attributeItem != null)
                     {
-                        obj.SetActive(true);
-                        UILabel lable = obj.GetComponent<UILabel>();
+                        attributeItem.SetActive(true);
+                        UILabel lable = attributeItem.GetComponent<UILabel>();
                         if (lable != null)
                         {
                             lable.text = key;
@@ -3973,7 +3973,7 @@ public class PetCommonUI : SelroRel
                         {
                             isShowIcon = RoleTipVO.IsShowElementIcon(value, out icon);
                         }
-                        Transform tranIcon = obj.transform.GetChild(0);
+                        Transform tranIcon = attributeItem.transform.GetChild(0);
                         if (tranIcon != null)
                         {
                             ShowHideTool.SetObjEnable(tranIcon.gameObject, isShowIcon);
