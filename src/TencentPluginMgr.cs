@@ -211,11 +211,11 @@ public class TencentPluginMgr
 			Dictionary<string, bool> dictvip = new Dictionary<string, bool>();
 			for (int i = 0; i < vips.Count; i++)
 			{
-				object obj = vips[i];
-				Hashtable vip = obj as Hashtable;
-				string flag = vip["flag"].ToString();
+				object vipEntry = vips[i];
+				Hashtable vip = vipEntry as Hashtable;
+				string tierCode = vip["flag"].ToString();
 				string isvip = vip["isvip"].ToString();
-				_QQvip.ParseVip(flag, isvip);
+				_QQvip.ParseVip(tierCode, isvip);
 			}
 		}
 		else
@@ -373,8 +373,8 @@ public class TencentPluginMgr
 		MUDebug.Log("LoginEvent---" + ret.ToString());
 
 		Dictionary<string, string> loginMsgParam = null;
-		int flag = ret.flag;
-		switch (flag)
+		int loginResult = ret.flag;
+		switch (loginResult)
 		{
 			case 0:
 				if (_refreshToken)
@@ -601,8 +601,8 @@ public class TencentPluginMgr
 			{
 				MUDebug.Log("wakeup ex=" + e.ToString());
 			}
-			int flag = ret.flag;
-			switch (flag)
+			int wakeupResult = ret.flag;
+			switch (wakeupResult)
 			{
 				case 3003:
 					MUDebug.Log("异帐号");
@@ -1117,10 +1117,10 @@ public class TencentPluginMgr
 	{
 		try
 		{
-			AndroidJavaObject obj = PlatSDKMgr.UnityPlayerActivity.Call<AndroidJavaObject>("getIntent");
-			if (obj != null)
+			AndroidJavaObject launchIntent = PlatSDKMgr.UnityPlayerActivity.Call<AndroidJavaObject>("getIntent");
+			if (launchIntent != null)
 			{
-				string scheme = obj.Call<string>("getScheme");
+				string scheme = launchIntent.Call<string>("getScheme");
 				if (string.IsNullOrEmpty(scheme))
 				{
 					MUDebug.Log("IsLaunchfromTencentVedio=false");
@@ -1163,8 +1163,8 @@ public class TencentPluginMgr
 		getData.Add("appid", appid);
 		getData.Add("access_type", Msdk.WGPlatformUnity.GetChannel());
 		System.Random rd = new System.Random((int)timestamp);
-		int num = rd.Next(0, 999999);
-		string num_format = num.ToString("000000");
+		int traceNumber = rd.Next(0, 999999);
+		string num_format = traceNumber.ToString("000000");
 		sb.Remove(0, sb.Length);
 		sb.Append("qijx-");
 		sb.Append(traceId_format);
@@ -1192,9 +1192,9 @@ public class TencentPluginMgr
 		
 		if (www!=null)
 		{
-			string text = www.text;
-			MUDebug.Log("TencentSuperRCallBack jsonstr="+text);
-			Hashtable jsobj = MUJson.jsonDecode(text) as Hashtable;
+			string jsonText = www.text;
+			MUDebug.Log("TencentSuperRCallBack jsonstr="+jsonText);
+			Hashtable jsobj = MUJson.jsonDecode(jsonText) as Hashtable;
 			
 			if (jsobj == null)
 			{
