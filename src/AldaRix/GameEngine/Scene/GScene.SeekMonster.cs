@@ -144,12 +144,12 @@ namespace AldaRix.GameEngine.Scene
             }
             // Shared minimum distance for all groups; it is never reset between groups, so a later
             // group only wins with a target closer than the best distance found so far.
-            int num = 2147483647;
+            int minDistance = 2147483647;
             DictionaryView<int, GSprite>.Enumerator spriteEnumerator = ObjectsManager.GetSpriteEnumerator();
-            ListView<GSprite> listView = new ListView<GSprite>();
-            ListView<GSprite> listView2 = new ListView<GSprite>();
-            ListView<GSprite> listView3 = new ListView<GSprite>();
-            ListView<GSprite> listView4 = new ListView<GSprite>();
+            ListView<GSprite> bossTargets = new ListView<GSprite>();
+            ListView<GSprite> otherTargets = new ListView<GSprite>();
+            ListView<GSprite> freeMonsterTargets = new ListView<GSprite>();
+            ListView<GSprite> requestedTargets = new ListView<GSprite>();
             while (spriteEnumerator.MoveNext())
             {
                 GSprite current = spriteEnumerator.Current.Value;
@@ -166,7 +166,7 @@ namespace AldaRix.GameEngine.Scene
                                 {
                                     if (monsterData.MonsterType != 1601)
                                     {
-                                        bool flag = false;
+                                        bool isBeingBorn = false;
                                         // Monsters still in the Birth action state are skipped; a
                                         // sprite without a MonsterAction is treated as not being
                                         // born.
@@ -175,35 +175,35 @@ namespace AldaRix.GameEngine.Scene
                                             MonsterActionCtl monsterAction = ((MonsterSprite)current).MonsterAction;
                                             if (monsterAction != null)
                                             {
-                                                flag = (monsterAction.GetCurrentState() == ActionState.Birth);
+                                                isBeingBorn = (monsterAction.GetCurrentState() == ActionState.Birth);
                                             }
                                         }
-                                        if (!flag)
+                                        if (!isBeingBorn)
                                         {
                                             if (this.CanAttackTargetByOption(isAutoFighting, current, monsterData))
                                             {
                                                 // A positive targetMonsterID routes every match into
-                                                // listView4 and keeps all other monsters out of the
+                                                // requestedTargets and keeps all other monsters out of the
                                                 // other groups; players and bosses are still grouped
                                                 // as usual.
                                                 if (0 < targetMonsterID)
                                                 {
                                                     if (targetMonsterID == current.ExtensionID)
                                                     {
-                                                        listView4.Add(current);
+                                                        requestedTargets.Add(current);
                                                     }
                                                 }
                                                 else if (monsterData.MonsterType == 311 || monsterData.MonsterType == 401)
                                                 {
-                                                    listView.Add(current);
+                                                    bossTargets.Add(current);
                                                 }
                                                 else if ((monsterData.MonsterType != 1001 && monsterData.MasterRoleID <= 0) || monsterData.MasterRoleID == Global.Data.roleData.RoleID)
                                                 {
-                                                    listView3.Add(current);
+                                                    freeMonsterTargets.Add(current);
                                                 }
                                                 else
                                                 {
-                                                    listView2.Add(current);
+                                                    otherTargets.Add(current);
                                                 }
                                             }
                                         }
@@ -212,33 +212,33 @@ namespace AldaRix.GameEngine.Scene
                             }
                             else if (current.SpriteType == GSpriteTypes.Other)
                             {
-                                listView2.Add(current);
+                                otherTargets.Add(current);
                             }
                             else if (current.SpriteType == GSpriteTypes.BOSS)
                             {
-                                listView.Add(current);
+                                bossTargets.Add(current);
                             }
                         }
                     }
                 }
             }
-            // Group order here: listView (types 311/401 and BOSS sprites), then listView4
-            // (requested monster), then listView2 (other players and owned or 1001 monsters), then
-            // listView3 (ordinary free or own monsters).
-            if (listView.Count > 0)
+            // Group order here: bossTargets (types 311/401 and BOSS sprites), then requestedTargets
+            // (requested monster), then otherTargets (other players and owned or 1001 monsters), then
+            // freeMonsterTargets (ordinary free or own monsters).
+            if (bossTargets.Count > 0)
             {
                 GSprite gsprite = null;
-                for (int i = 0; i < listView.Count; i++)
+                for (int i = 0; i < bossTargets.Count; i++)
                 {
-                    gsprite = listView[i];
+                    gsprite = bossTargets[i];
                     if (this.IsInAutoFightArea(gsprite))
                     {
                         // Distance is measured from the fight start point, not from the leader, so
                         // the search stays anchored to where auto-fight began.
                         int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(Global.Data.AutoFightData.FightPoint, gsprite.Coordinate);
-                        if (twoPointDistance < num)
+                        if (twoPointDistance < minDistance)
                         {
-                            num = twoPointDistance;
+                            minDistance = twoPointDistance;
                             result = gsprite;
                         }
                     }
@@ -248,18 +248,18 @@ namespace AldaRix.GameEngine.Scene
                     return result;
                 }
             }
-            if (listView4.Count > 0)
+            if (requestedTargets.Count > 0)
             {
                 GSprite gsprite = null;
-                for (int i = 0; i < listView4.Count; i++)
+                for (int i = 0; i < requestedTargets.Count; i++)
                 {
-                    gsprite = listView4[i];
+                    gsprite = requestedTargets[i];
                     // Requested-monster targets are measured from the leader and skip the
                     // auto-fight area check, unlike the other groups.
                     int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, gsprite.Coordinate);
-                    if (twoPointDistance < num)
+                    if (twoPointDistance < minDistance)
                     {
-                        num = twoPointDistance;
+                        minDistance = twoPointDistance;
                         result = gsprite;
                     }
                 }
@@ -268,18 +268,18 @@ namespace AldaRix.GameEngine.Scene
                     return result;
                 }
             }
-            if (listView2.Count > 0)
+            if (otherTargets.Count > 0)
             {
                 GSprite gsprite = null;
-                for (int i = 0; i < listView2.Count; i++)
+                for (int i = 0; i < otherTargets.Count; i++)
                 {
-                    gsprite = listView2[i];
+                    gsprite = otherTargets[i];
                     if (this.IsInAutoFightArea(gsprite))
                     {
                         int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(Global.Data.AutoFightData.FightPoint, gsprite.Coordinate);
-                        if (twoPointDistance < num)
+                        if (twoPointDistance < minDistance)
                         {
-                            num = twoPointDistance;
+                            minDistance = twoPointDistance;
                             result = gsprite;
                         }
                     }
@@ -289,18 +289,18 @@ namespace AldaRix.GameEngine.Scene
                     return result;
                 }
             }
-            if (listView3.Count > 0)
+            if (freeMonsterTargets.Count > 0)
             {
                 GSprite gsprite = null;
-                for (int i = 0; i < listView3.Count; i++)
+                for (int i = 0; i < freeMonsterTargets.Count; i++)
                 {
-                    gsprite = listView3[i];
+                    gsprite = freeMonsterTargets[i];
                     if (this.IsInAutoFightArea(gsprite))
                     {
                         int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(Global.Data.AutoFightData.FightPoint, gsprite.Coordinate);
-                        if (twoPointDistance < num)
+                        if (twoPointDistance < minDistance)
                         {
-                            num = twoPointDistance;
+                            minDistance = twoPointDistance;
                             result = gsprite;
                         }
                     }
@@ -324,7 +324,7 @@ namespace AldaRix.GameEngine.Scene
             {
                 return result;
             }
-            int num = 2147483647;
+            int minDistance = 2147483647;
             Dictionary<string, IObject>.Enumerator enumerator = ObjectsManager.GetEnumerator();
             while (enumerator.MoveNext())
             {
@@ -379,9 +379,9 @@ namespace AldaRix.GameEngine.Scene
                                 }
                             }
                             int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, gsprite.Coordinate);
-                            if (twoPointDistance < num)
+                            if (twoPointDistance < minDistance)
                             {
-                                num = twoPointDistance;
+                                minDistance = twoPointDistance;
                                 result = gsprite;
                             }
                         }
@@ -402,12 +402,12 @@ namespace AldaRix.GameEngine.Scene
             {
                 return result;
             }
-            int num = 2147483647;
+            int minDistance = 2147483647;
             Dictionary<string, IObject>.Enumerator enumerator = ObjectsManager.GetEnumerator();
-            List<GSprite> list = new List<GSprite>();
-            List<GSprite> list2 = new List<GSprite>();
-            List<GSprite> list3 = new List<GSprite>();
-            List<GSprite> list4 = new List<GSprite>();
+            List<GSprite> otherTargets = new List<GSprite>();
+            List<GSprite> bossTargets = new List<GSprite>();
+            List<GSprite> freeMonsterTargets = new List<GSprite>();
+            List<GSprite> requestedTargets = new List<GSprite>();
             while (enumerator.MoveNext())
             {
                 KeyValuePair<string, IObject> current = enumerator.Current;
@@ -427,16 +427,16 @@ namespace AldaRix.GameEngine.Scene
                                     {
                                         if (monsterData.MonsterType != 1601)
                                         {
-                                            bool flag = false;
+                                            bool isBeingBorn = false;
                                             if (gsprite is MonsterSprite)
                                             {
                                                 MonsterActionCtl monsterAction = ((MonsterSprite)gsprite).MonsterAction;
                                                 if (monsterAction != null)
                                                 {
-                                                    flag = (monsterAction.GetCurrentState() == ActionState.Birth);
+                                                    isBeingBorn = (monsterAction.GetCurrentState() == ActionState.Birth);
                                                 }
                                             }
-                                            if (!flag)
+                                            if (!isBeingBorn)
                                             {
                                                 if (this.CanAttackTargetByOption(isAutoFighting, gsprite, monsterData))
                                                 {
@@ -447,20 +447,20 @@ namespace AldaRix.GameEngine.Scene
                                                     {
                                                         if (targetMonsterID == gsprite.ExtensionID)
                                                         {
-                                                            list4.Add(gsprite);
+                                                            requestedTargets.Add(gsprite);
                                                         }
                                                     }
                                                     else if (monsterData.MonsterType == 311 || monsterData.MonsterType == 401)
                                                     {
-                                                        list2.Add(gsprite);
+                                                        bossTargets.Add(gsprite);
                                                     }
                                                     else if ((monsterData.MonsterType != 1001 && monsterData.MasterRoleID <= 0) || monsterData.MasterRoleID == Global.Data.roleData.RoleID)
                                                     {
-                                                        list3.Add(gsprite);
+                                                        freeMonsterTargets.Add(gsprite);
                                                     }
                                                     else
                                                     {
-                                                        list.Add(gsprite);
+                                                        otherTargets.Add(gsprite);
                                                     }
                                                 }
                                             }
@@ -469,29 +469,29 @@ namespace AldaRix.GameEngine.Scene
                                 }
                                 else if (gsprite.SpriteType == GSpriteTypes.Other)
                                 {
-                                    list.Add(gsprite);
+                                    otherTargets.Add(gsprite);
                                 }
                                 else if (gsprite.SpriteType == GSpriteTypes.BOSS)
                                 {
-                                    list2.Add(gsprite);
+                                    bossTargets.Add(gsprite);
                                 }
                             }
                         }
                     }
                 }
             }
-            // Group order here: list4 (requested), then list (players and owned monsters), then
-            // list2 (types 311/401 and BOSS), then list3.
-            if (list4.Count > 0)
+            // Group order here: requestedTargets (requested), then otherTargets (players and owned monsters), then
+            // bossTargets (types 311/401 and BOSS), then freeMonsterTargets.
+            if (requestedTargets.Count > 0)
             {
                 GSprite gsprite = null;
-                for (int i = 0; i < list4.Count; i++)
+                for (int i = 0; i < requestedTargets.Count; i++)
                 {
-                    gsprite = list4[i];
+                    gsprite = requestedTargets[i];
                     int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, gsprite.Coordinate);
-                    if (twoPointDistance < num)
+                    if (twoPointDistance < minDistance)
                     {
-                        num = twoPointDistance;
+                        minDistance = twoPointDistance;
                         result = gsprite;
                     }
                 }
@@ -500,16 +500,16 @@ namespace AldaRix.GameEngine.Scene
                     return result;
                 }
             }
-            if (list.Count > 0)
+            if (otherTargets.Count > 0)
             {
                 GSprite gsprite = null;
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < otherTargets.Count; i++)
                 {
-                    gsprite = list[i];
+                    gsprite = otherTargets[i];
                     int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, gsprite.Coordinate);
-                    if (twoPointDistance < num)
+                    if (twoPointDistance < minDistance)
                     {
-                        num = twoPointDistance;
+                        minDistance = twoPointDistance;
                         result = gsprite;
                     }
                 }
@@ -518,16 +518,16 @@ namespace AldaRix.GameEngine.Scene
                     return result;
                 }
             }
-            if (list2.Count > 0)
+            if (bossTargets.Count > 0)
             {
                 GSprite gsprite = null;
-                for (int i = 0; i < list2.Count; i++)
+                for (int i = 0; i < bossTargets.Count; i++)
                 {
-                    gsprite = list2[i];
+                    gsprite = bossTargets[i];
                     int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, gsprite.Coordinate);
-                    if (twoPointDistance < num)
+                    if (twoPointDistance < minDistance)
                     {
-                        num = twoPointDistance;
+                        minDistance = twoPointDistance;
                         result = gsprite;
                     }
                 }
@@ -536,16 +536,16 @@ namespace AldaRix.GameEngine.Scene
                     return result;
                 }
             }
-            if (list3.Count > 0)
+            if (freeMonsterTargets.Count > 0)
             {
                 GSprite gsprite = null;
-                for (int i = 0; i < list3.Count; i++)
+                for (int i = 0; i < freeMonsterTargets.Count; i++)
                 {
-                    gsprite = list3[i];
+                    gsprite = freeMonsterTargets[i];
                     int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, gsprite.Coordinate);
-                    if (twoPointDistance < num)
+                    if (twoPointDistance < minDistance)
                     {
-                        num = twoPointDistance;
+                        minDistance = twoPointDistance;
                         result = gsprite;
                     }
                 }
@@ -561,16 +561,16 @@ namespace AldaRix.GameEngine.Scene
                         {
                             // Reset so the boss-only search is not limited by the tower's
                             // distance.
-                            num = 2147483647;
-                            for (int j = 0; j < list3.Count; j++)
+                            minDistance = 2147483647;
+                            for (int j = 0; j < freeMonsterTargets.Count; j++)
                             {
-                                gsprite = list3[j];
+                                gsprite = freeMonsterTargets[j];
                                 if (gsprite.MonsterType == MonsterTypes.BingBoss || gsprite.MonsterType == MonsterTypes.HuoBoss)
                                 {
                                     int twoPointDistance = (int)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, gsprite.Coordinate);
-                                    if (twoPointDistance < num)
+                                    if (twoPointDistance < minDistance)
                                     {
-                                        num = twoPointDistance;
+                                        minDistance = twoPointDistance;
                                         result = gsprite;
                                     }
                                 }
@@ -737,10 +737,10 @@ namespace AldaRix.GameEngine.Scene
             // it is not negative.
             if (StoryBoard.ContainStoryBoard(this.Leader.RoleID))
             {
-                int num = StoryBoard.StopStoryBoard(this.Leader.RoleID, 0);
-                if (num >= 0)
+                int stopPosition = StoryBoard.StopStoryBoard(this.Leader.RoleID, 0);
+                if (stopPosition >= 0)
                 {
-                    GameInstance.Game.SpriteStopMove(num);
+                    GameInstance.Game.SpriteStopMove(stopPosition);
                 }
                 StoryBoard.RemoveStoryBoard(this.Leader.RoleID);
             }
