@@ -412,14 +412,14 @@ public class EquipAwakenData : System.IDisposable
                     double value = EquipManager.GetEquipForgeAddBaseValue(gd, max, true, gd.Forge_level);
                     // The forge bonus is value times the base plus 3 per forge level, for example
                     // d 50, value 0.1 and forge 4 gives 5 + 12 = 17.
-                    double double1 = d * value + 3 * gd.Forge_level;
-                    double double2 = d1 * value + 3 * gd.Forge_level;
+                    double minForgeBonus = d * value + 3 * gd.Forge_level;
+                    double maxForgeBonus = d1 * value + 3 * gd.Forge_level;
                     string strBase1 = string.Empty;
                     string strBase2 = string.Empty;
                     if (isAdd && value > 0)
                     {
-                        strBase1 = ((int)(double1)).ToString();
-                        strBase2 = ((int)(double2)).ToString();
+                        strBase1 = ((int)(minForgeBonus)).ToString();
+                        strBase2 = ((int)(maxForgeBonus)).ToString();
                         strDic.Add(str, string.Format("{0}-{1}" + "[7AE47A]" + "(+{2}-{3})" + "[-]", (int)(d), (int)(d1), strBase1, strBase2));
 
                     }
@@ -454,14 +454,14 @@ public class EquipAwakenData : System.IDisposable
                 d += uintEquipAddAttackRates * d;
                 d1 += uintEquipAddAttackRates * d1;
                 double value = EquipManager.GetEquipForgeAddBaseValue(gd, max, true, gd.Forge_level);
-                double double1 = d * value + 3 * gd.Forge_level;
-                double double2 = d1 * value + 3 * gd.Forge_level;
+                double minForgeBonus = d * value + 3 * gd.Forge_level;
+                double maxForgeBonus = d1 * value + 3 * gd.Forge_level;
                 string strBase1 = string.Empty;
                 string strBase2 = string.Empty;
                 if (isAdd && value > 0)
                 {
-                    strBase1 = ((int)(double1)).ToString();
-                    strBase2 = ((int)(double2)).ToString();
+                    strBase1 = ((int)(minForgeBonus)).ToString();
+                    strBase2 = ((int)(maxForgeBonus)).ToString();
                     strDic.Add(str, string.Format("{0}-{1}" + "[7AE47A]" + "(+{2}-{3})" + "[-]", (int)(d), (int)(d1), strBase1, strBase2));
 
                 }
@@ -491,9 +491,9 @@ public class EquipAwakenData : System.IDisposable
                     str = RoleTipVO.GetNameByID(index, false);
                 }
 
-                double double1 = (equipFields_1[index]) * rate;
+                double propValue = (equipFields_1[index]) * rate;
                 if (index == 13)
-                    double1 *= (1 + uintEquipAddAttackRates);
+                    propValue *= (1 + uintEquipAddAttackRates);
                 double value = EquipManager.GetEquipForgeAddBaseValue(gd, index, true, gd.Forge_level);
                 bool isPercent = false;
                 // Names and percent flags come from the fixed tables when the index falls inside
@@ -512,11 +512,11 @@ public class EquipAwakenData : System.IDisposable
                     if (isAdd && value > 0)
                     {
                         strBase = ((int)(value * 100)).ToString() + "%";
-                        strDic.Add(str, string.Format("{0} " + "[7AE47A]" + "(+{1})" + "[-]", (int)(double1 * 100), (strBase)));
+                        strDic.Add(str, string.Format("{0} " + "[7AE47A]" + "(+{1})" + "[-]", (int)(propValue * 100), (strBase)));
                     }
                     else
                     {
-                        strDic.Add(str, string.Format("{0} " + "[7AE47A]" + "(+{1})" + "[-]", (int)(double1 * 100), 0));
+                        strDic.Add(str, string.Format("{0} " + "[7AE47A]" + "(+{1})" + "[-]", (int)(propValue * 100), 0));
                     }
                 }
                 else
@@ -525,17 +525,17 @@ public class EquipAwakenData : System.IDisposable
                     {
                         if (index == 13)
                         {
-                            strBase = ((int)(double1 * value + 3 * gd.Forge_level)).ToString() + string.Empty;
+                            strBase = ((int)(propValue * value + 3 * gd.Forge_level)).ToString() + string.Empty;
                         }
                         else
                         {
-                            strBase = ((int)(double1 * value)).ToString() + string.Empty;
+                            strBase = ((int)(propValue * value)).ToString() + string.Empty;
                         }
-                        strDic.Add(str, string.Format("{0} " + "[7AE47A]" + "(+{1})" + "[-]", (int)(double1), (strBase)));
+                        strDic.Add(str, string.Format("{0} " + "[7AE47A]" + "(+{1})" + "[-]", (int)(propValue), (strBase)));
                     }
                     else
                     {
-                        strDic.Add(str, string.Format("{0} " + "[7AE47A]" + "(+{1})" + "[-]", (int)(double1), 0));
+                        strDic.Add(str, string.Format("{0} " + "[7AE47A]" + "(+{1})" + "[-]", (int)(propValue), 0));
                     }
                 }
             }
