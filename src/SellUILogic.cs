@@ -378,14 +378,14 @@ public override E_UIWindows_Type UIWinowsType()
             if (CheckCanAddGoods())
             {
                 int price = CheckNum(m_PriceNum.text);
-                int num = CheckNum(m_GoodNum.text);
+                int sellCount = CheckNum(m_GoodNum.text);
                 if (isSellGold)
                 {
-                    GameInstance.Game.SpriteMarketSaleMoneyCmd2(num, price);
+                    GameInstance.Game.SpriteMarketSaleMoneyCmd2(sellCount, price);
                 }
                 else
                 {
-                    GameInstance.Game.SpriteSaleGoods(curGoodData.Id, -1, 0, price, 0, num);
+                    GameInstance.Game.SpriteSaleGoods(curGoodData.Id, -1, 0, price, 0, sellCount);
                 }
             }
             // The dialog closes whether or not the checks passed; failures only show a hint.
@@ -462,22 +462,22 @@ public override E_UIWindows_Type UIWinowsType()
     {
         // int.Parse throws if the label holds anything but an integer; the label is only written
         // by this class with integer text.
-        int num = int.Parse(label.text);
-        num += factor;
+        int itemCount = int.Parse(label.text);
+        itemCount += factor;
         if (max > 0)
         {
             // A positive max caps the count; the default -1 means no cap, which the minus button
             // relies on.
-            num = (num <= max)? num : max;
+            itemCount = (itemCount <= max)? itemCount : max;
         }
         // The count is floored at 1 after capping, so a max of 0 still yields 1.
-        num = (num >= 1) ? num : 1;
-        label.text = num.ToString();
+        itemCount = (itemCount >= 1) ? itemCount : 1;
+        label.text = itemCount.ToString();
     }
 
     void ProccessPrice(UILabel label, int factor)
     {
-        int num = int.Parse(label.text);
+        int priceValue = int.Parse(label.text);
         int n = int.Parse(m_GoodNum.text);
 
         // The price step is 5% of quantity times referenceNum, truncated, with a floor of 1.
@@ -488,10 +488,10 @@ public override E_UIWindows_Type UIWinowsType()
         y = (y < 1f) ? 1f : y;
         factor = (int)y * factor;
 
-        num += factor;
+        priceValue += factor;
         // The result never drops below MIN_PRICE, so repeated minus presses settle at 2.
-        num = (num >= MIN_PRICE) ? num : MIN_PRICE;
-        label.text = num.ToString();
+        priceValue = (priceValue >= MIN_PRICE) ? priceValue : MIN_PRICE;
+        label.text = priceValue.ToString();
     }
 
     public void ShowSellDlg(GoodsData goodData)
@@ -547,9 +547,9 @@ public override E_UIWindows_Type UIWinowsType()
         m_PriceNum.text = MIN_PRICE.ToString();
         // The default coin quantity is 10% of YinLiang, truncated, but at least 1. Example: 57
         // coins give 5.
-        int num = (int)(Global.Data.roleData.YinLiang * 0.1);
-        num = (num >= 1) ? num : 1;
-        m_GoodNum.text = num.ToString();
+        int coinQuantity = (int)(Global.Data.roleData.YinLiang * 0.1);
+        coinQuantity = (coinQuantity >= 1) ? coinQuantity : 1;
+        m_GoodNum.text = coinQuantity.ToString();
 
     }
 
@@ -648,7 +648,7 @@ public override E_UIWindows_Type UIWinowsType()
     bool CheckCanAddGoods()
     {
         int price = CheckNum(m_PriceNum.text);
-        int num = CheckNum(m_GoodNum.text);
+        int sellCount = CheckNum(m_GoodNum.text);
         // The 16-listing limit here is fixed and does not use shangJiaNumber, which sizes the slot
         // grid.
         if (Global.Data.SaleGoodsDataList != null && Global.Data.SaleGoodsDataList.Count >= 16)
@@ -656,7 +656,7 @@ public override E_UIWindows_Type UIWinowsType()
             ShowMsg(Localization.Get("STR_SHANGJIAWEIZHIYIMAN6134"));
             return false;
         }
-        if (0 >= num)
+        if (0 >= sellCount)
         {
             ShowMsg(Localization.Get("STR_QINGSHURUZHENGQUEDE2696"));
             return false;
@@ -665,7 +665,7 @@ public override E_UIWindows_Type UIWinowsType()
         // YinLiang instead.
         if (isSellGold == false)
         {
-            if (num > curGoodData.GCount)
+            if (sellCount > curGoodData.GCount)
             {
                 ShowMsg(Localization.Get("STR_SHURUHUOWUSHULIANG2695"));
                 return false;
@@ -681,7 +681,7 @@ public override E_UIWindows_Type UIWinowsType()
             ShowMsg(Localization.Get("STR_QINGSHURUZHENGQUEDE6136"));
             return false;
         }
-        if (isSellGold == true && num > Global.Data.roleData.YinLiang)
+        if (isSellGold == true && sellCount > Global.Data.roleData.YinLiang)
         {
             ShowMsg(Localization.Get("STR_SHANGJIAJINBISHULIANG6137"));
             return false;
