@@ -553,22 +553,22 @@ public class MyAskToBuyUILogic : SelroRel
 
         this.m_MinusGoodNum.MouseLeftButtonUp = delegate(GameObject obj)
         {
-            int num = int.Parse(this.m_GoodNum.text);
-            num--;
-            num = num >= 1 ? num : 1;
-            this.m_GoodNum.text = num.ToString();
+            int goodCount = int.Parse(this.m_GoodNum.text);
+            goodCount--;
+            goodCount = goodCount >= 1 ? goodCount : 1;
+            this.m_GoodNum.text = goodCount.ToString();
             processTotalPrcie();
         };
 
 
         this.m_AddGoodNum.MouseLeftButtonUp = delegate(GameObject obj)
         {
-            int num = int.Parse(this.m_GoodNum.text);
-            num++;
+            int goodCount = int.Parse(this.m_GoodNum.text);
+            goodCount++;
             // The count can never go above the item's stack size, and the minus button keeps it at
             // 1 or more.
-            num = num <= this.curGoodVO.GridNum ? num : this.curGoodVO.GridNum;
-            this.m_GoodNum.text = num.ToString();
+            goodCount = goodCount <= this.curGoodVO.GridNum ? goodCount : this.curGoodVO.GridNum;
+            this.m_GoodNum.text = goodCount.ToString();
             processTotalPrcie();
         };
 
@@ -630,24 +630,24 @@ public class MyAskToBuyUILogic : SelroRel
         // The keyboard returns a long so that coin amounts can exceed the int range. The value is
         // clamped to at least 1, and to at most MAX_ASK_GOLD_NUM for coins or the stack size for
         // items.
-        long num = args.MyID; //--int类型传过来的ID不够用了 args.MyID
-        num = num >= 1 ? num : 1;
+        long goodCount = args.MyID; //--int类型传过来的ID不够用了 args.MyID
+        goodCount = goodCount >= 1 ? goodCount : 1;
         if (curGoodVO.ID == GOLD_TABLE_ID)
         {
-            num = num <= MAX_ASK_GOLD_NUM ? num : MAX_ASK_GOLD_NUM;
+            goodCount = goodCount <= MAX_ASK_GOLD_NUM ? goodCount : MAX_ASK_GOLD_NUM;
         }
         else
-            num = num <= this.curGoodVO.GridNum ? num : this.curGoodVO.GridNum;
-        this.m_GoodNum.text = num.ToString();
+            goodCount = goodCount <= this.curGoodVO.GridNum ? goodCount : this.curGoodVO.GridNum;
+        this.m_GoodNum.text = goodCount.ToString();
         processTotalPrcie();
     }
 
     private void singlePriceCallBack(object sender, DPSelectedItemEventArgs args)
     {
-        int num = (int)args.MyID;
+        int unitPrice = (int)args.MyID;
         // A unit price below the configured MinCost is raised up to MinCost.
-        num = num >= this.MinCost ? num : this.MinCost;
-        this.m_AskSinglePrice.text = num.ToString();
+        unitPrice = unitPrice >= this.MinCost ? unitPrice : this.MinCost;
+        this.m_AskSinglePrice.text = unitPrice.ToString();
         processTotalPrcie();
     }
 
@@ -656,13 +656,13 @@ public class MyAskToBuyUILogic : SelroRel
         // The total is price times quantity plus the selected duration's fee. For coins the
         // quantity is taken as 1. Example: 10 each, 3 items, fee 5 gives 35.
         long price = long.Parse(this.m_AskSinglePrice.text);
-        long num = 1;
+        long askCount = 1;
         if (curGoodVO.ID != GOLD_TABLE_ID)
         {
-            num = long.Parse(this.m_GoodNum.text);
+            askCount = long.Parse(this.m_GoodNum.text);
         }
         // All three labels must hold plain integers, because long.Parse throws on any other text.
-        this.m_AskTotalPrice.text = (price * num + long.Parse(this.m_fee.text)).ToString();
+        this.m_AskTotalPrice.text = (price * askCount + long.Parse(this.m_fee.text)).ToString();
     }
 
     private void OpenAskGoodDlg(GoodVO goodVO)
