@@ -246,7 +246,7 @@ public class CallBackShopUILogic : SelroRel
 
     private void RefreshItem(int id, int index, ShopItem table)
     {
-        GameObject obj = null;
+        GameObject shopCell = null;
         int childCount = m_AuctionGrid.transform.childCount;
 
         ShopItemData itemData = null;
@@ -296,16 +296,16 @@ public class CallBackShopUILogic : SelroRel
         // past the end.
         if (childCount > index)
         {
-            obj = m_AuctionGrid.transform.GetChild(index).gameObject;
+            shopCell = m_AuctionGrid.transform.GetChild(index).gameObject;
         }
         else
         {
-            obj = NGUITools.AddChild(m_AuctionGrid.gameObject, m_StoreItem);
+            shopCell = NGUITools.AddChild(m_AuctionGrid.gameObject, m_StoreItem);
         }
 
-        if (obj != null)
+        if (shopCell != null)
         {
-            InitItem(obj, itemData, table);
+            InitItem(shopCell, itemData, table);
         }
     }
     #endregion
@@ -467,8 +467,8 @@ public class CallBackShopUILogic : SelroRel
     {
         for (int i = 0; i < m_AuctionGrid.transform.childCount; i++)
         {
-            GameObject obj = m_AuctionGrid.transform.GetChild(i).gameObject;
-            if (obj == null)
+            GameObject shopCell = m_AuctionGrid.transform.GetChild(i).gameObject;
+            if (shopCell == null)
             {
                 continue;
             }
@@ -490,7 +490,7 @@ public class CallBackShopUILogic : SelroRel
                 continue;
             }
 
-            RefreshMoney(obj, table.PriceType, table.Price);
+            RefreshMoney(shopCell, table.PriceType, table.Price);
         }
     }
     #endregion
@@ -522,9 +522,9 @@ public class CallBackShopUILogic : SelroRel
 
                     int remainNum = itemData.BuyTimes <= table.Limit ? (table.Limit - itemData.BuyTimes) : 0;
 
-                    GameObject obj = m_AuctionGrid.transform.GetChild(index).gameObject;
-                    RefreshGoods(obj, table, itemData.BuyTimes, remainNum);
-                    RefreshMoney(obj, table.PriceType, table.Price);
+                    GameObject shopCell = m_AuctionGrid.transform.GetChild(index).gameObject;
+                    RefreshGoods(shopCell, table, itemData.BuyTimes, remainNum);
+                    RefreshMoney(shopCell, table.PriceType, table.Price);
                 }
             }
         }
@@ -550,8 +550,8 @@ public class CallBackShopUILogic : SelroRel
                 }
 
                 int remainNum = itemData.BuyTimes <= table.Limit ? (table.Limit - itemData.BuyTimes) : 0;
-                GameObject obj = m_AuctionGrid.transform.GetChild(index).gameObject;
-                RefreshGoods(obj, table, itemData.BuyTimes, remainNum);
+                GameObject shopCell = m_AuctionGrid.transform.GetChild(index).gameObject;
+                RefreshGoods(shopCell, table, itemData.BuyTimes, remainNum);
             }
 
             // Runs even when the id is unknown, so all prices are still refreshed.
