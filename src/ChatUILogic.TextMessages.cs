@@ -303,7 +303,7 @@ public partial class ChatUILogic : SelroRel
     void AddSpeechInfos(ENUM_ChatChannel eChannelType, bool bIsSelf, string name, string text, int nId, int roleSex, int occupation, int speakIdentity, UIEventListener.VoidDelegate onUrlClick, byte[] bytes, 
         string locationName = "", AldaRix.GameEngine.ChatMsg chatMsg = null)
     {
-        GameObject obj = null;
+        GameObject itemTemplate = null;
 
         if (null != chatMsg && ChatMsgState.EnvelopeResult == chatMsg.msgState)
         {
@@ -323,26 +323,26 @@ public partial class ChatUILogic : SelroRel
         }
         else if (bIsSelf)
         {
-            obj = m_MineChatItem;
+            itemTemplate = m_MineChatItem;
         }
         else if (eChannelType == ENUM_ChatChannel.System
             || (ENUM_ChatChannel.Faction == eChannelType && nId <= 0 && null != chatMsg && ChatMsgState.EnvelopeRequest != chatMsg.msgState)
             || (ENUM_ChatChannel.Team == eChannelType && nId <= 0))
         {
             //phase2新增：自己建的队伍频道发言包含玩家ID，此处修改
-            obj = m_SystemChatItem;
+            itemTemplate = m_SystemChatItem;
         }
         else
         {
-            obj = m_OtherChatItem;
+            itemTemplate = m_OtherChatItem;
         }
-        if (obj == null)
+        if (itemTemplate == null)
         {
             return;
         }
         if (m_TextList != null)
         {
-            GameObject chatItem = NGUITools.AddChild(m_TextList.gameObject, obj as GameObject);
+            GameObject chatItem = NGUITools.AddChild(m_TextList.gameObject, itemTemplate as GameObject);
             if (chatItem == null)
             {
                 return;
