@@ -83,18 +83,18 @@ public class MountExtraPropertyVO : TableVO
     /// </summary>
     public string GetCondtionText()
     {
-        string text = string.Empty;
+        string conditionText = string.Empty;
         switch (Type)
         {
             case MountsExtraType.Quality:
-                text = string.Format(Localization.Get("STR_PEIDAIJIANSEZUOQI2367"), Num, GetQuality(Conditon));
+                conditionText = string.Format(Localization.Get("STR_PEIDAIJIANSEZUOQI2367"), Num, GetQuality(Conditon));
                 break;
             case MountsExtraType.ClassLv:
-                text = string.Format(Localization.Get("STR_PEIDAIJIANJIEZUOQI2368"), Num, Conditon);
+                conditionText = string.Format(Localization.Get("STR_PEIDAIJIANJIEZUOQI2368"), Num, Conditon);
                 break;
         }
 
-        return text;
+        return conditionText;
     }
 
     /// <summary>
@@ -102,29 +102,29 @@ public class MountExtraPropertyVO : TableVO
     /// </summary>
     private string GetQuality(int quality)
     {
-        string text = string.Empty;
+        string qualityName = string.Empty;
         switch (quality)
         {
             case 0:
-                text = Localization.Get("STR_BAI958");
+                qualityName = Localization.Get("STR_BAI958");
                 break;
             case 1:
-                text = Localization.Get("STR_LV959");
+                qualityName = Localization.Get("STR_LV959");
                 break;
             case 2:
-                text = Localization.Get("STR_LAN960");
+                qualityName = Localization.Get("STR_LAN960");
                 break;
             case 3:
-                text = Localization.Get("STR_ZI961");
+                qualityName = Localization.Get("STR_ZI961");
                 break;
             case 4:
-                text = Localization.Get("STR_CHENG962");
+                qualityName = Localization.Get("STR_CHENG962");
                 break;
             case 5:
-                text = Localization.Get("STR_HONG2369");
+                qualityName = Localization.Get("STR_HONG2369");
                 break;
         }
-        return text;
+        return qualityName;
     }
 
     /// <summary>
@@ -174,7 +174,7 @@ public class MountExtraPropertyVO : TableVO
         {
             ocp = Global.Data.roleData.Occupation;
         }
-        string text = string.Empty;
+        string statText = string.Empty;
         if (!string.IsNullOrEmpty(Property))
         {
             string[] strArr = Property.Split('|');
@@ -223,50 +223,50 @@ public class MountExtraPropertyVO : TableVO
                             {
                                 // The raw text is used instead of the parsed number, so the value
                                 // appears exactly as written in the table.
-                                text = TMTools.GetString(atrName, "+", str[1]);
+                                statText = TMTools.GetString(atrName, "+", str[1]);
                                 hasAdd = true;
                             }
                             else
                             {
-                                text = TMTools.GetString(atrName, "+", str[1]);
+                                statText = TMTools.GetString(atrName, "+", str[1]);
                             }
 
                             if (dic.ContainsKey(id))
                             {
-                                dic[id] = text;
+                                dic[id] = statText;
                             }
                             else
                             {
-                                dic.Add(id, text);
+                                dic.Add(id, statText);
                             }
                             continue;
                         }
                         if (roleTip.Type == 0)
                         {
                             // Fraction shown as percent, e.g. 0.03 gives "name+3%".
-                            text = TMTools.GetString(atrName, "+", _value * 100, "%");
+                            statText = TMTools.GetString(atrName, "+", _value * 100, "%");
 
                             if (dic.ContainsKey(id))
                             {
-                                dic[id] = text;
+                                dic[id] = statText;
                             }
                             else
                             {
-                                dic.Add(id, text);
+                                dic.Add(id, statText);
                             }
                         }
                         else
                         {
                             // Flat stats are cut to whole numbers, e.g. 12.7 shows 12.
-                            text = TMTools.GetString(atrName, "+", (int)_value);
+                            statText = TMTools.GetString(atrName, "+", (int)_value);
 
                             if (dic.ContainsKey(id))
                             {
-                                dic[id] = text;
+                                dic[id] = statText;
                             }
                             else
                             {
-                                dic.Add(id, text);
+                                dic.Add(id, statText);
                             }
                         }
                     }
@@ -287,17 +287,17 @@ public class MountExtraPropertyVO : TableVO
         for (int i = 0; i < list.Count; i++)
         {
             MountExtraPropertyVO _vo = list[i];
-            int num = 0;
+            int mountCount = 0;
             // Quality rows count mounts at the given quality; every other type counts by tier.
             if (_vo.Type == MountsExtraType.Quality)
             {
-                num = EquipManager.GetMountQualityNum(_vo.Conditon);
+                mountCount = EquipManager.GetMountQualityNum(_vo.Conditon);
             }
             else
             {
-                num = EquipManager.GetMountQualityClassLv(_vo.Conditon);
+                mountCount = EquipManager.GetMountQualityClassLv(_vo.Conditon);
             }
-            if (num >= _vo.Num)
+            if (mountCount >= _vo.Num)
             {
                 index = i;
             }
