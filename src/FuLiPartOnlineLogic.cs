@@ -151,21 +151,21 @@ public class FuLiPartOnlineLogic : SelroRel
         m_BtnGet.MouseLeftButtonUp = delegate(GameObject e)
         {
             //判断背包空间是否充足
-            int num = 0;
+            int claimableCount = 0;
             string[] id_arr = Global.Data.MyHuoDongData.EveryDayOnLineAwardGoodsID.Split(',');
             foreach (KeyValuePair<int,OnlineState> kv in backtimeDic) {
                 if (kv.Value.isKelingqu) {
-                    ++num;
+                    ++claimableCount;
                 }
             }
 
-            if (num <= 0)
+            if (claimableCount <= 0)
             {
-                num = 1;
+                claimableCount = 1;
             }
 
             int nCanUse = GoodsManager.GetBaoGuoSpaceCount();
-            if (nCanUse < num)
+            if (nCanUse < claimableCount)
             {
                 Super.HintMainText(Localization.Get("STR_LINGQUSHIBAIBEIBAO5994"), 0, MainHintLogic.HintIconType.Goods);
                 return;
@@ -226,29 +226,29 @@ public class FuLiPartOnlineLogic : SelroRel
             GoodsData goodsData = GoodsManager.Parse(_data.goods, false);
 
             OnlineState state = new OnlineState();
-            GameObject obj = null;
+            GameObject rewardItem = null;
 
             // Item objects are reused by index and only created when the row is shorter than the
             // config, so reopening does not duplicate children.
             if (listItem.Count <= index)
             {
-                obj = NGUITools.AddChild(m_grid.gameObject, m_item1);
-                listItem.Add(obj);
+                rewardItem = NGUITools.AddChild(m_grid.gameObject, m_item1);
+                listItem.Add(rewardItem);
             }
             else
             {
-                obj = listItem[index];
+                rewardItem = listItem[index];
             }
-            obj.SetActive(true);
+            rewardItem.SetActive(true);
 
             GoodsData gData = goodsData;
-            GoodsIcon correctIcon = GetGoodsItemIcon(obj, gData);
+            GoodsIcon correctIcon = GetGoodsItemIcon(rewardItem, gData);
 
-            UILabel time = GetLabel(n_time, obj);
-            GameObject grid = GetGameObject(n_GoodsIcon, obj);
-            GameObject zhezhao = GetGameObject(n_zhezhao, obj);
-            GameObject duigou = GetGameObject(n_duigou, obj);
-            GameObject shalou = GetGameObject(n_shalou, obj);
+            UILabel time = GetLabel(n_time, rewardItem);
+            GameObject grid = GetGameObject(n_GoodsIcon, rewardItem);
+            GameObject zhezhao = GetGameObject(n_zhezhao, rewardItem);
+            GameObject duigou = GetGameObject(n_duigou, rewardItem);
+            GameObject shalou = GetGameObject(n_shalou, rewardItem);
 
             // Thresholds are configured in minutes and compared against online seconds.
             state.NeedTime =  _data.timemins*60;
@@ -419,15 +419,15 @@ public class FuLiPartOnlineLogic : SelroRel
          {
              for (int i = 0; i < listItem.Count;i++ )
              {
-                 GameObject obj = listItem[i];
-                 if (null != obj)
+                 GameObject rewardItem = listItem[i];
+                 if (null != rewardItem)
                  {
                      int time2 = (int)result;
-                     UILabel time = GetLabel(n_time,obj.gameObject);
-                     GameObject shalou = GetGameObject(n_shalou, obj.gameObject);
-                     GameObject zhezhao = GetGameObject(n_zhezhao, obj.gameObject);
-                     GameObject duigou = GetGameObject(n_duigou, obj.gameObject);
-                     GameObject itemIcon = GetGameObject(n_GoodsIcon, obj.gameObject);
+                     UILabel time = GetLabel(n_time,rewardItem.gameObject);
+                     GameObject shalou = GetGameObject(n_shalou, rewardItem.gameObject);
+                     GameObject zhezhao = GetGameObject(n_zhezhao, rewardItem.gameObject);
+                     GameObject duigou = GetGameObject(n_duigou, rewardItem.gameObject);
+                     GameObject itemIcon = GetGameObject(n_GoodsIcon, rewardItem.gameObject);
                      if (null != time && null != duigou && null != shalou)
                      {
                          if (time2 <= 0)
@@ -563,20 +563,20 @@ public class FuLiPartOnlineLogic : SelroRel
         {
             for (int i = 0; i < listItem.Count; i++)
             {
-                GameObject obj = listItem[i];
-                if (null != obj)
+                GameObject rewardItem = listItem[i];
+                if (null != rewardItem)
                 {
-                    UILabel wLab = GetLabel(n_time, obj);
+                    UILabel wLab = GetLabel(n_time, rewardItem);
 
                     // A hidden time label is the signal that an item's wait is over, whether from
                     // building the row or from the countdown.
                     if (!wLab.gameObject.activeSelf)
                     {
 
-                        GameObject itemIcon = GetGameObject(n_GoodsIcon, obj);
-                        GameObject zhezhao = GetGameObject(n_zhezhao, obj);
-                        GameObject duigou = GetGameObject(n_duigou, obj);
-                        GameObject shalou = GetGameObject(n_shalou, obj);
+                        GameObject itemIcon = GetGameObject(n_GoodsIcon, rewardItem);
+                        GameObject zhezhao = GetGameObject(n_zhezhao, rewardItem);
+                        GameObject duigou = GetGameObject(n_duigou, rewardItem);
+                        GameObject shalou = GetGameObject(n_shalou, rewardItem);
 
                         shalou.gameObject.SetActive(false);
                         zhezhao.gameObject.SetActive(true);
