@@ -68,13 +68,13 @@ using ProtoBuf;
 		}
 		public int ReadInt()
 		{
-			int num = 0;
-			num |= (int)this.mBytes[this.mPos] << 24;
-			num |= (int)this.mBytes[this.mPos + 1] << 16;
-			num |= (int)this.mBytes[this.mPos + 2] << 8;
-			num |= (int)this.mBytes[this.mPos + 3];
+			int value = 0;
+			value |= (int)this.mBytes[this.mPos] << 24;
+			value |= (int)this.mBytes[this.mPos + 1] << 16;
+			value |= (int)this.mBytes[this.mPos + 2] << 8;
+			value |= (int)this.mBytes[this.mPos + 3];
 			this.mPos += 4;
-			return num;
+			return value;
 		}
 		public float ReadFloat()
 		{
@@ -88,27 +88,27 @@ using ProtoBuf;
 		/// </summary>
 		public string ReadString(bool interned = true)
 		{
-			int num = 0;
-			num |= (int)this.mBytes[this.mPos] << 8;
-			num |= (int)this.mBytes[this.mPos + 1];
+			int byteCount = 0;
+			byteCount |= (int)this.mBytes[this.mPos] << 8;
+			byteCount |= (int)this.mBytes[this.mPos + 1];
 			this.mPos += 2;
-			if (num == 0)
+			if (byteCount == 0)
 			{
 				return string.Empty;
 			}
-			if (this.mPos + num > this.mBytes.Length)
+			if (this.mPos + byteCount > this.mBytes.Length)
 			{
-				UnityEngine.Debug.LogError(new System.Text.StringBuilder("Read String length out of range ! ").Append(this.mBytes.Length).Append(" | ").Append(this.mPos).Append(" | ").Append(num).ToString());
-				num = this.mBytes.Length - this.mPos;
-				if (num <= 0)
+				UnityEngine.Debug.LogError(new System.Text.StringBuilder("Read String length out of range ! ").Append(this.mBytes.Length).Append(" | ").Append(this.mPos).Append(" | ").Append(byteCount).ToString());
+				byteCount = this.mBytes.Length - this.mPos;
+				if (byteCount <= 0)
 				{
 					return string.Empty;
 				}
 			}
 			// Strings shorter than 50 bytes go through VOBinOperator.GetString when interned is
 			// true.
-			string result = (num < 50 && interned) ? VOBinOperator.GetString(this.mBytes, this.mPos, num) : ConfigStreamReader.UTF8NoBOM.GetString(this.mBytes, this.mPos, num);
-			this.mPos += num;
+			string result = (byteCount < 50 && interned) ? VOBinOperator.GetString(this.mBytes, this.mPos, byteCount) : ConfigStreamReader.UTF8NoBOM.GetString(this.mBytes, this.mPos, byteCount);
+			this.mPos += byteCount;
 			return result;
 		}
 		/// <summary>
@@ -117,48 +117,48 @@ using ProtoBuf;
 		/// </summary>
 		public int[] ReadIntArray()
 		{
-			int num = (int)this.mBytes[this.mPos];
+			int elementCount = (int)this.mBytes[this.mPos];
 			this.mPos++;
-			if (num == 0)
+			if (elementCount == 0)
 			{
 				return null;
 			}
-			int[] array = new int[num];
-			for (int i = 0; i < array.Length; i++)
+			int[] values = new int[elementCount];
+			for (int i = 0; i < values.Length; i++)
 			{
-				array[i] = this.ReadInt();
+				values[i] = this.ReadInt();
 			}
-			return array;
+			return values;
 		}
 		public float[] ReadFloatArray()
 		{
-			int num = (int)this.mBytes[this.mPos];
+			int elementCount = (int)this.mBytes[this.mPos];
 			this.mPos++;
-			if (num == 0)
+			if (elementCount == 0)
 			{
 				return null;
 			}
-			float[] array = new float[num];
-			for (int i = 0; i < array.Length; i++)
+			float[] values = new float[elementCount];
+			for (int i = 0; i < values.Length; i++)
 			{
-				array[i] = this.ReadFloat();
+				values[i] = this.ReadFloat();
 			}
-			return array;
+			return values;
 		}
 		public string[] ReadStringArray()
 		{
-			int num = (int)this.mBytes[this.mPos];
+			int elementCount = (int)this.mBytes[this.mPos];
 			this.mPos++;
-			if (num == 0)
+			if (elementCount == 0)
 			{
 				return null;
 			}
-			string[] array = new string[num];
-			for (int i = 0; i < array.Length; i++)
+			string[] values = new string[elementCount];
+			for (int i = 0; i < values.Length; i++)
 			{
-				array[i] = this.ReadString(true);
+				values[i] = this.ReadString(true);
 			}
-			return array;
+			return values;
 		}
 		/// <summary>
 		/// This also resets the shared encoding, which every reader will lazily recreate.
