@@ -665,17 +665,17 @@ public class EMoFightingInfoLogic : SelroRel
 			if (this.startJieSuanTime > 0)
 				return;
 
-			long num = this.CurrentTimes - Global.GetCorrectLocalTime() / 1000;
-			if (num > 0)
+			long secondsLeft = this.CurrentTimes - Global.GetCorrectLocalTime() / 1000;
+			if (secondsLeft > 0)
 			{
-				this.m_LblTimeTic.text = UIHelper.FormatSecs1(num, ":");
+				this.m_LblTimeTic.text = UIHelper.FormatSecs1(secondsLeft, ":");
 				// The start countdown fires once per open, only in state 2, when 3 s or less
 				// remain; showStartCount is not reset in Close, so a later open in the same
 				// instance does not show it again.
-				if (num <= 3 && CurrentState == 2 && !showStartCount)
+				if (secondsLeft <= 3 && CurrentState == 2 && !showStartCount)
 				{
 					showStartCount = true;
-					SystemHelpPart.Countdown((int)num, delegate (object s, EventArgs e)
+					SystemHelpPart.Countdown((int)secondsLeft, delegate (object s, EventArgs e)
 					{
 						SystemHelpPart.ShowHintTextNoTarget(true, GetDataString() == null ? string.Empty : GetDataString().StartText, 3);
 						Global.Data.GameScene.StartAutoFight(-1);
@@ -687,7 +687,7 @@ public class EMoFightingInfoLogic : SelroRel
 		
             // In state 3 of the Demon scene, with at most 1 s left and no reward screen open, the
             // "time is up" hint is shown once; isShowLeavel is cleared only in Close.
-            if (num <= 1 && SceneCode == SceneUIClasses.Demon && (!isShowLeavel && !isShowPickPanel && CurrentState == 3))
+            if (secondsLeft <= 1 && SceneCode == SceneUIClasses.Demon && (!isShowLeavel && !isShowPickPanel && CurrentState == 3))
 			{
 				CopyJieSuanUILogic curJieSuanPanel = GameUIFrameLogic.GetInstance().
 							GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_CopyJieSuanLogic) as CopyJieSuanUILogic;
