@@ -361,8 +361,8 @@ namespace AldaRix.GameEngine
         /// </summary>
         public static bool isReal(ulong state, int index)
         {
-            ulong num = 1;
-            return ((state & (num << index)) != 0L);
+            ulong lowestBit = 1;
+            return ((state & (lowestBit << index)) != 0L);
         }
 
         /// <summary>
@@ -428,8 +428,8 @@ namespace AldaRix.GameEngine
 
         private string[] GetStringSplit(char s, string myStr)
         {
-            string[] array = myStr.Split(s);
-            return array;
+            string[] pieces = myStr.Split(s);
+            return pieces;
         }
 
 
