@@ -433,10 +433,10 @@ public class ZhuLingUILogic : SelroRel
                 int pointCount = t.childCount;
                 for (int i = 0; i < pointCount; i++)
                 {
-                    GameObject obj = t.GetChild(i).gameObject;
+                    GameObject pointNode = t.GetChild(i).gameObject;
 
                     int key = 0;
-                    if (obj != null && int.TryParse(obj.name, out key))
+                    if (pointNode != null && int.TryParse(pointNode.name, out key))
                     {
                         // A node is reachable only when the wing ID is at least the node key;
                         // nodes above it show grey and locked.
@@ -447,7 +447,7 @@ public class ZhuLingUILogic : SelroRel
                         bool isFull = ((zhuLingData.zhuLingLevel > key) || (item != null && zhuLingData.zhuLingExp >= item.MaxValue && zhuLingData.zhuLingLevel == key));
                         bool isOpen = item != null && isLock ? isFull : false;
 
-                        RefreshItem(obj, key, isLock, isOpen);
+                        RefreshItem(pointNode, key, isLock, isOpen);
 
                         if (!isLock)
                             continue;
@@ -461,7 +461,7 @@ public class ZhuLingUILogic : SelroRel
                             if (isFull && key >= zhuLingData.zhuLingOpenLevel)
                             {
                                 zhuLingData.zhuLingOpenLevel = key;
-                                SetPointTx(obj, ZHULING_EFFECT_DIANLIANG, true);
+                                SetPointTx(pointNode, ZHULING_EFFECT_DIANLIANG, true);
                                 Dictionary<int, bool> tipsDic = null;
                                 ActivityTabData.GetListTips(ref tipsDic, (int)E_ActivityType.ChiBangZhuLing, true);
                                 ActivityTabData.RefreshTips(tipsDic);
@@ -469,18 +469,18 @@ public class ZhuLingUILogic : SelroRel
                             }
                             else
                             {
-                                SetPointTx(obj, ZHULING_EFFECT_DIANLIANG, false);
+                                SetPointTx(pointNode, ZHULING_EFFECT_DIANLIANG, false);
                             }
                         }
 
                         if (key > GetLockNum())
                         {
                             SetLockNum(key);
-                            SetPointTx(obj, ZHULING_EFFECT_LOCK, true);
+                            SetPointTx(pointNode, ZHULING_EFFECT_LOCK, true);
                         }
                         else
                         {
-                            SetPointTx(obj, ZHULING_EFFECT_LOCK, false);
+                            SetPointTx(pointNode, ZHULING_EFFECT_LOCK, false);
                         }
 
 
@@ -571,19 +571,19 @@ public class ZhuLingUILogic : SelroRel
                     int key = attrEnum.Current.Key;
                     float value = attrEnum.Current.Value;
 
-                    GameObject obj = null;
+                    GameObject attributeItem = null;
                     if (curNums > index)
                     {
-                        obj = this.m_AttributeGrid.transform.GetChild(index).gameObject;
+                        attributeItem = this.m_AttributeGrid.transform.GetChild(index).gameObject;
                     }
                     else
                     {
-                        obj = NGUITools.AddChild(this.m_AttributeGrid.gameObject, m_Attribute);
+                        attributeItem = NGUITools.AddChild(this.m_AttributeGrid.gameObject, m_Attribute);
                     }
-                    if (obj != null)
+                    if (attributeItem != null)
                     {
                         // Every other row gets a background strip, chosen by index parity.
-                        RefreshAttribute(obj, key, value, zhuLingData.zhuLingLevel, zhuLingData.zhuLingExp, isNextOpen, isMaxLevel, (index % 2 == 0));
+                        RefreshAttribute(attributeItem, key, value, zhuLingData.zhuLingLevel, zhuLingData.zhuLingExp, isNextOpen, isMaxLevel, (index % 2 == 0));
                     }
 
                     index++;
@@ -975,14 +975,14 @@ public class ZhuLingUILogic : SelroRel
     /// </summary>
     public static void SetAvtivityTips()
     {
-        bool flag = GetAvtivityTipState();
+        bool showRedPoint = GetAvtivityTipState();
         ZhuLingUILogic win = GameUIFrameLogic.GetInstance().GetUIInstanceByType(AldaRix.UIEngine.E_UIWindows_Type.E_UIWindow_ZhuLing) as ZhuLingUILogic;
         if (win != null)
         {
             if (win.isOpen() && win.m_RedPoint != null)
-                win.m_RedPoint.SetActive(flag);
+                win.m_RedPoint.SetActive(showRedPoint);
         }
-        ActivityTipManager.SetActivityTipItemActive(ActivityTipTypes.ZhuLing, flag);
+        ActivityTipManager.SetActivityTipItemActive(ActivityTipTypes.ZhuLing, showRedPoint);
     }
 
     /// <summary>
