@@ -223,13 +223,13 @@ public class ParseAttribute
 			object value = proArr[i].GetValue(this);
 			// Convert.ToSingle accepts both the int and the float fields, so one zero test covers
 			// every field type.
-			float num = Convert.ToSingle(value);
+			float numericValue = Convert.ToSingle(value);
 			// The ContainsKey test matters because the range keys "Attack", "ElementAttack",
 			// "EarthDefense", "IceDefense" and "FireDefense" are also field names. When a range is
 			// present, the same-named field is not listed.
-			if (num != 0f && !dictionary.ContainsKey(proArr[i].Name) && !specialFields.Contains(proArr[i].Name))
+			if (numericValue != 0f && !dictionary.ContainsKey(proArr[i].Name) && !specialFields.Contains(proArr[i].Name))
 			{
-				dictionary.Add(proArr[i].Name, num.ToString());
+				dictionary.Add(proArr[i].Name, numericValue.ToString());
 			}
 		}
 		return dictionary;
@@ -277,10 +277,10 @@ public class ParseAttribute
 		for (int i = 0; i < proArr.Length; i++)
 		{
 			object value = proArr[i].GetValue(this);
-			float num = Convert.ToSingle(value);
-			if (num != 0f && !dictionary.ContainsKey(proArr[i].Name) && !specialFields.Contains(proArr[i].Name))
+			float numericValue = Convert.ToSingle(value);
+			if (numericValue != 0f && !dictionary.ContainsKey(proArr[i].Name) && !specialFields.Contains(proArr[i].Name))
 			{
-				dictionary.Add(proArr[i].Name, num.ToString());
+				dictionary.Add(proArr[i].Name, numericValue.ToString());
 			}
 		}
 		return dictionary;
@@ -568,10 +568,10 @@ public class ParseAttribute
 		// MaxAttack 50 with weight 2 adds 25. Every key read here must exist in the returned
 		// dictionary, or indexing throws KeyNotFoundException. Stats not listed here, such as
 		// Lucky or the percentage bonuses, never affect the rating.
-		double num = (double)MaxLifeV / combatForceInfo[13] + (double)MaxDefense / combatForceInfo[4] + (double)MinDefense / combatForceInfo[3] + (double)MaxMDefense / combatForceInfo[6] + (double)MinMDefense / combatForceInfo[5] + (double)MaxAttack / combatForceInfo[8] + (double)MinAttack / combatForceInfo[7] + (double)MaxMAttack / combatForceInfo[10] + (double)MinMAttack / combatForceInfo[9] + (double)HitV / combatForceInfo[18] + (double)Dodge / combatForceInfo[19] + (double)AddAttackInjure / combatForceInfo[27] + (double)DecreaseInjureValue / combatForceInfo[38] + (double)LifeSteal / combatForceInfo[44] + (double)AddAttack / combatForceInfo[45] + (double)ElementMinAttack / combatForceInfo[66] + (double)ElementMaxAttack / combatForceInfo[67] + (double)EarthMinDefense / combatForceInfo[68] + (double)EarthMaxDefense / combatForceInfo[69] + (double)IceMinDefense / combatForceInfo[71] + (double)IceMaxDefense / combatForceInfo[72] + (double)FireMinDefense / combatForceInfo[74] + (double)FireMaxDefense / combatForceInfo[75];
+		double combatRating = (double)MaxLifeV / combatForceInfo[13] + (double)MaxDefense / combatForceInfo[4] + (double)MinDefense / combatForceInfo[3] + (double)MaxMDefense / combatForceInfo[6] + (double)MinMDefense / combatForceInfo[5] + (double)MaxAttack / combatForceInfo[8] + (double)MinAttack / combatForceInfo[7] + (double)MaxMAttack / combatForceInfo[10] + (double)MinMAttack / combatForceInfo[9] + (double)HitV / combatForceInfo[18] + (double)Dodge / combatForceInfo[19] + (double)AddAttackInjure / combatForceInfo[27] + (double)DecreaseInjureValue / combatForceInfo[38] + (double)LifeSteal / combatForceInfo[44] + (double)AddAttack / combatForceInfo[45] + (double)ElementMinAttack / combatForceInfo[66] + (double)ElementMaxAttack / combatForceInfo[67] + (double)EarthMinDefense / combatForceInfo[68] + (double)EarthMaxDefense / combatForceInfo[69] + (double)IceMinDefense / combatForceInfo[71] + (double)IceMaxDefense / combatForceInfo[72] + (double)FireMinDefense / combatForceInfo[74] + (double)FireMaxDefense / combatForceInfo[75];
 		// The cast truncates toward zero, so 125.9 becomes 125 and a negative total of -0.7
 		// becomes 0.
-		return (int)num;
+		return (int)combatRating;
 	}
 
 	/// <summary>
