@@ -158,12 +158,12 @@ public class EffectFlyManager : MonoBehaviour
     {
         if (isBoss)
         {
-            int num = effectPoolJingYanBoss.IndexOf(obj);
-            if (num >= 0)
+            int poolIndex = effectPoolJingYanBoss.IndexOf(obj);
+            if (poolIndex >= 0)
             {
                 obj.SetActive(false);
                 // Pushing an object twice only marks it free again.
-                poolTagJingYanBoss[num] = 0;
+                poolTagJingYanBoss[poolIndex] = 0;
             }
             else
             {
@@ -174,11 +174,11 @@ public class EffectFlyManager : MonoBehaviour
         }
         if (isJinbi)
         {
-            int num = effectPoolJinBi.IndexOf(obj);
-            if (num >= 0)
+            int poolIndex = effectPoolJinBi.IndexOf(obj);
+            if (poolIndex >= 0)
             {
                 obj.SetActive(false);
-                poolTagJinBi[num] = 0;
+                poolTagJinBi[poolIndex] = 0;
             }
             else
             {
@@ -187,11 +187,11 @@ public class EffectFlyManager : MonoBehaviour
         }
         else
         {
-            int num = effectPoolJingYan.IndexOf(obj);
-            if (num >= 0)
+            int poolIndex = effectPoolJingYan.IndexOf(obj);
+            if (poolIndex >= 0)
             {
                 obj.SetActive(false);
-                poolTagJingYan[num] = 0;
+                poolTagJingYan[poolIndex] = 0;
             }
             else
             {
