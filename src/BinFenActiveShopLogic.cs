@@ -251,7 +251,7 @@ public class BinFenActiveShopLogic : SelroRel
     }
     private void RefreshItem(int id, int index, ColorfulShopTable table)
     {
-        GameObject obj = null;
+        GameObject shopCell = null;
         int childCount = m_AuctionGrid.transform.childCount;
         ShopItemData data = null;
 
@@ -296,15 +296,15 @@ public class BinFenActiveShopLogic : SelroRel
         // template only when the grid runs short.
         if (childCount > index)
         {
-            obj = m_AuctionGrid.transform.GetChild(index).gameObject;
+            shopCell = m_AuctionGrid.transform.GetChild(index).gameObject;
         }
         else
         {
-            obj = NGUITools.AddChild(m_AuctionGrid.gameObject, m_StoreItem);
+            shopCell = NGUITools.AddChild(m_AuctionGrid.gameObject, m_StoreItem);
         }
-        if (obj != null)
+        if (shopCell != null)
         {
-            InitItem(obj, data, table);
+            InitItem(shopCell, data, table);
         }
     }
     public void InitItem(GameObject obj, ShopItemData itemData, ColorfulShopTable table)
@@ -508,9 +508,9 @@ public class BinFenActiveShopLogic : SelroRel
                         return;
                     }
                     int canBuyTimes = data.BuyTimes <= table.goumaicishu ? table.goumaicishu - data.BuyTimes : 0;
-                    GameObject obj = m_AuctionGrid.transform.GetChild(index).gameObject;
-                    RefreshGoods(obj, table, data.BuyTimes, canBuyTimes);
-                    RefreshMoney(obj, table.useMoneyType, table.useMoneyNum);
+                    GameObject shopCell = m_AuctionGrid.transform.GetChild(index).gameObject;
+                    RefreshGoods(shopCell, table, data.BuyTimes, canBuyTimes);
+                    RefreshMoney(shopCell, table.useMoneyType, table.useMoneyNum);
                 }
             }
         }
@@ -533,8 +533,8 @@ public class BinFenActiveShopLogic : SelroRel
                     return;
                 }
                 int canBuyTimes = data.BuyTimes <= table.goumaicishu ? table.goumaicishu - data.BuyTimes : 0;
-                GameObject obj = m_AuctionGrid.transform.GetChild(index).gameObject;
-                RefreshGoods(obj, table, data.BuyTimes, canBuyTimes);
+                GameObject shopCell = m_AuctionGrid.transform.GetChild(index).gameObject;
+                RefreshGoods(shopCell, table, data.BuyTimes, canBuyTimes);
             }
             // Every row's price colour is refreshed after a purchase, because spending changes
             // what the player can afford for all items.
