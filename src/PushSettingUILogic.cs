@@ -295,10 +295,10 @@ public class PushSettingUILogic : SelroRel
                 return itemList[i];
             }
         }
-        GameObject obj = NGUITools.AddChild(m_Grid.gameObject, m_PushItem).gameObject;
-        obj.SetActive(true);
-        itemList.Add(obj);
-        return obj;
+        GameObject pushItem = NGUITools.AddChild(m_Grid.gameObject, m_PushItem).gameObject;
+        pushItem.SetActive(true);
+        itemList.Add(pushItem);
+        return pushItem;
     }
 
 }
