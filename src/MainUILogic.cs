@@ -515,10 +515,10 @@ public class MainUILogic : SelroRel
         MainLaBaControl.msg = msg;
         MainLaBaControl.startTime = Time.time;
         MainLaBaControl.gameObject.SetActive(true);
-        UILabel text = GetLabel(n_LaBaText, MainLaBaControl.gameObject);
-        if (text != null)
+        UILabel laBaLabel = GetLabel(n_LaBaText, MainLaBaControl.gameObject);
+        if (laBaLabel != null)
         {
-            text.text = msg.sSpeakerName + ": " + msg.Content;
+            laBaLabel.text = msg.sSpeakerName + ": " + msg.Content;
         }
     }
 
@@ -582,10 +582,10 @@ public class MainUILogic : SelroRel
     public void SetContinueKillCount(int count)
     {
         SetChildActive(n_ContinueKill, count > 0);
-        UILabel num = GetLabel(n_ContinueKillNum);
-        if (num != null)
+        UILabel killCountLabel = GetLabel(n_ContinueKillNum);
+        if (killCountLabel != null)
         {
-            num.text = count.ToString();
+            killCountLabel.text = count.ToString();
         }
     }
 
