@@ -122,11 +122,11 @@ public class FuLiPartZhiGouLogic : SelroRel
 
         if (Context.IsTaiWan)
         {
-            GameObject obj = NGUITools.AddChild(m_Des.gameObject, m_Des.gameObject);
-            if (obj != null)
+            GameObject legalNote = NGUITools.AddChild(m_Des.gameObject, m_Des.gameObject);
+            if (legalNote != null)
             {
-                obj.transform.localPosition = new Vector3(-647, -83, 0);
-                UILabel objdes = obj.gameObject.GetComponent<UILabel>();
+                legalNote.transform.localPosition = new Vector3(-647, -83, 0);
+                UILabel objdes = legalNote.gameObject.GetComponent<UILabel>();
                 if (objdes != null && objdes != null)
                 {
                     if ( objdes.GetComponent<UILocalize>())
