@@ -1083,10 +1083,10 @@ public class FightTeamHouseEventLogic : SelroRel
         // Callers that create, join, query or unbind the group must all use this same key, or they
         // will refer to different groups.
         string key = string.Format("9{0}{1}", SeverID, MyBangHuiDetailData.BHID);
-        long num = -1;
+        long parsedKey = -1;
         // If the joined digits do not fit in a long, the key falls back to guild id * 100 + server
         // id. Example: guild 4567 on server 13 gives 456713.
-        if (!long.TryParse(key, out num))
+        if (!long.TryParse(key, out parsedKey))
         {
             key = ((long)(MyBangHuiDetailData.BHID * 100 + SeverID)).ToString();
         }
