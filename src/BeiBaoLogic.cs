@@ -1187,8 +1187,8 @@ public class BeiBaoLogic : SelroRel
         GameObject temp = null;
         // Existing tab objects are reused by position; new ones are only added past the current
         // child count.
-        int num = m_capGrid.transform.childCount;
-        if (num > 0)
+        int tabCount = m_capGrid.transform.childCount;
+        if (tabCount > 0)
         {
             temp = m_capGrid.transform.GetChild(0).gameObject;
         }
@@ -1228,7 +1228,7 @@ public class BeiBaoLogic : SelroRel
                 {
                     continue;
                 }
-                if (num > startIndex)
+                if (tabCount > startIndex)
                 {
                     temp = m_capGrid.transform.GetChild(startIndex).gameObject;
                 }
@@ -1825,7 +1825,7 @@ public class BeiBaoLogic : SelroRel
         int tempIndex = date.backIndex;
         if (tempIndex < 0)
             return;
-        int num = 0;
+        int gridsToOpen = 0;
         long onlineExtTime = 0;
         if (BeiBaoLogic.CurIndex == 0)
         {
@@ -1833,7 +1833,7 @@ public class BeiBaoLogic : SelroRel
             {
                 // The count covers every slot from the first locked one up to the clicked one. For
                 // example, clicking slot 42 with 40 open asks for 3.
-                num = (tempIndex - Global.Data.roleData.MyPortableBagData.ExtGridNum) + 1;
+                gridsToOpen = (tempIndex - Global.Data.roleData.MyPortableBagData.ExtGridNum) + 1;
             }
         }
         else
@@ -1843,12 +1843,12 @@ public class BeiBaoLogic : SelroRel
                 BagGridData bg = Global.Data.roleData.GetCangKuByID(CurIndex);
                 if (bg != null)
                 {
-                    num = (tempIndex - bg.m_size) + 1;
+                    gridsToOpen = (tempIndex - bg.m_size) + 1;
                     onlineExtTime = bg.m_openTick;
                 }
             }
         }
-        this.wantToAddGridsNum = num;
+        this.wantToAddGridsNum = gridsToOpen;
         // The portable bag first asks the server for its banked online time; warehouses use the
         // tick already stored in their grid data.
         if (BeiBaoLogic.CurIndex == 0)
