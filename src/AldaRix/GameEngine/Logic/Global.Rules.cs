@@ -418,7 +418,7 @@ namespace AldaRix.GameEngine.Logic
         /// </summary>
         public static int GetAutoGetThingsFlag(LocalAutoFightData autoFightData)
         {
-            int flag = 0;
+            int pickBits = 0;
             foreach (GetThingsIndexes index in Enum.GetValues(typeof(GetThingsIndexes)))
             {
                 if (index == GetThingsIndexes.Max)
@@ -428,11 +428,11 @@ namespace AldaRix.GameEngine.Logic
                 object value = typeof(LocalAutoFightData).GetField(index.ToString()).GetValue(autoFightData);
                 if (value is bool ? (bool)value : Convert.ToInt64(value) != 0)
                 {
-                    flag |= 1 << (int)index;
+                    pickBits |= 1 << (int)index;
                 }
             }
-            autoFightData.AutoPickThingFlags = flag.ToString();
-            return flag;
+            autoFightData.AutoPickThingFlags = pickBits.ToString();
+            return pickBits;
         }
 
         /// <summary>
@@ -440,8 +440,8 @@ namespace AldaRix.GameEngine.Logic
         /// </summary>
         public static void SetAutoGetThingsValus(LocalAutoFightData autoFightData, string flags)
         {
-            int flag;
-            if (!int.TryParse(flags, out flag))
+            int pickBits;
+            if (!int.TryParse(flags, out pickBits))
             {
                 return;
             }
@@ -451,7 +451,7 @@ namespace AldaRix.GameEngine.Logic
                 {
                     continue;
                 }
-                bool isSet = (flag & (1 << (int)index)) != 0;
+                bool isSet = (pickBits & (1 << (int)index)) != 0;
                 FieldInfo field = typeof(LocalAutoFightData).GetField(index.ToString());
                 field.SetValue(autoFightData, field.FieldType == typeof(bool) ? (object)isSet : Convert.ChangeType(isSet ? 1 : 0, field.FieldType));
             }
