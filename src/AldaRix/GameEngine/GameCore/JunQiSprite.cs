@@ -862,15 +862,15 @@ namespace AldaRix.GameEngine.GameCore
             while (iter.MoveNext())
             {
                 string strName = iter.Current.Key;
-                GameObject obj = mChildGameObjects[strName];
-                if(null != obj)
+                GameObject childObject = mChildGameObjects[strName];
+                if(null != childObject)
                 {
                     // Shadow and effect children are detached and hidden so they are not destroyed
                     // together with the model in Destroy.
-                    if (obj.name.Contains("yingzi") || obj.name.Contains("JDGQ") || obj.name.Contains("SDMB_effect"))
+                    if (childObject.name.Contains("yingzi") || childObject.name.Contains("JDGQ") || childObject.name.Contains("SDMB_effect"))
                     {
-                        obj.transform.parent = null;
-                        obj.SetActive(false);
+                        childObject.transform.parent = null;
+                        childObject.SetActive(false);
                     }
                 }
             }
@@ -958,10 +958,10 @@ namespace AldaRix.GameEngine.GameCore
             var enumerator = ChildrenObjectsDict.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                GDecoration obj = enumerator.Current.Value;
-                if (obj != null)
+                GDecoration childDecoration = enumerator.Current.Value;
+                if (childDecoration != null)
                 {
-                    obj.Destroy();
+                    childDecoration.Destroy();
                 }
             }
             // Each decoration is destroyed before the map is cleared, so no entry is left pointing
