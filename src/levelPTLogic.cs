@@ -157,16 +157,16 @@ public class LevelPTLogic : SelroRel
                     spriteName = "xuetiao_boss";
                 }
                 else spriteName = "xuetiao_xiaoguai";
-                GameObject obj = NGUITools.AddChild(m_levelPt, m_Monster);
-                obj.SetActive(true);
+                GameObject waveMarker = NGUITools.AddChild(m_levelPt, m_Monster);
+                waveMarker.SetActive(true);
 
-                UISprite sprite = obj.GetComponent<UISprite>();
+                UISprite sprite = waveMarker.GetComponent<UISprite>();
                 sprite.spriteName = spriteName;
                 sprite.MakePixelPerfect();
 
-                obj.transform.localPosition = new Vector3(dis + i * per, 0);
+                waveMarker.transform.localPosition = new Vector3(dis + i * per, 0);
 
-                stageList.Add(obj.transform);
+                stageList.Add(waveMarker.transform);
             }
         }
         curStep = 0;
