@@ -254,17 +254,17 @@ public class XingYuanTaUILogic : ClimbingTowerBaseLogic
         for (int n = curFight + 1; n <= endVal; n++)
         {
             // Pool slot index runs 3,2,1,0 as floors go upward.
-            GameObject obj = ItemObjPool(numType);
-            obj.GetComponent<BoxCollider>().enabled = true;
+            GameObject floorItem = ItemObjPool(numType);
+            floorItem.GetComponent<BoxCollider>().enabled = true;
             // The item name encodes "layer|map" for the click handler.
-            obj.name = n.ToString() + "|" + m_ActivityAllVo[n - 1].HuoDongMap.ToString();
-            obj.SetActive(true);
+            floorItem.name = n.ToString() + "|" + m_ActivityAllVo[n - 1].HuoDongMap.ToString();
+            floorItem.SetActive(true);
 
-            UILabel numLabel = GetLabel(Num1, obj);
+            UILabel numLabel = GetLabel(Num1, floorItem);
 
-            UISprite boss = GetSprite("Boss", obj);
+            UISprite boss = GetSprite("Boss", floorItem);
 
-            GameObject di = GetGameObject("di", obj);
+            GameObject di = GetGameObject("di", floorItem);
 
             numLabel.text = n.ToString();
 
@@ -303,7 +303,7 @@ public class XingYuanTaUILogic : ClimbingTowerBaseLogic
                 boss.gameObject.SetActive(false);
             }
 
-            UIEventListener.Get(obj).onClick = ClickItemObj;
+            UIEventListener.Get(floorItem).onClick = ClickItemObj;
 
             numType -= 1;
         }
