@@ -30,8 +30,8 @@ public class NumAnimation : MonoBehaviour {
     {
         if (!isAnim && nums != null && nums.Count > 0)
         {
-            long num = nums[0];
-            SetTarget(num);
+            long nextTarget = nums[0];
+            SetTarget(nextTarget);
             nums.RemoveAt(0);
         }
     }
