@@ -1224,7 +1224,7 @@ public partial class GoodsManager
         {
             return null;
         }
-        DictionaryView<int, Server.Data.GoodsData> array = new DictionaryView<int, Server.Data.GoodsData>();
+        DictionaryView<int, Server.Data.GoodsData> goodsById = new DictionaryView<int, Server.Data.GoodsData>();
         string[] goodsArray = GoodsListString.Split(StringUtils.strSplitFlag); //物品合起来是用|对物品进行的分割
 
         // Every segment, including an empty one from a trailing separator, produces an entry; an
@@ -1314,11 +1314,11 @@ public partial class GoodsManager
 
             // Unlike ParseArray, Add is called without a ContainsKey check, so a list naming the
             // same GoodsID twice reaches Add with a key already present.
-            array.Add(data.GoodsID, data);
+            goodsById.Add(data.GoodsID, data);
 
 
         }
-        return array;
+        return goodsById;
     }
 
 
