@@ -550,8 +550,8 @@ public class U3dCallAndroidTools
     public static void InitUnity()
     {
         AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject obj = ajc.GetStatic<AndroidJavaObject>("currentActivity");
-        obj.SetStatic<bool>("m_enterUnity", true);
+        AndroidJavaObject unityActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity");
+        unityActivity.SetStatic<bool>("m_enterUnity", true);
     }
 #else
     public static string MyApkMd5()
