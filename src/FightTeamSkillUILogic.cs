@@ -490,33 +490,33 @@ public class FightTeamSkillUILogic : SelroRel
     {
         selectIndex = pos;
 
-        GameObject obj = null;
+        GameObject selectedItem = null;
         ZMGuardVO vo;
         switch (pos)
         {
             case 1:
-                obj = m_LeftItemObj;
+                selectedItem = m_LeftItemObj;
 
                 break;
             case 2:
-                obj = m_MiddleLeftItemObj;
+                selectedItem = m_MiddleLeftItemObj;
 
                 break;
             case 3:
-                obj = m_MiddleRightItemObj;
+                selectedItem = m_MiddleRightItemObj;
 
                 break;
             case 4:
-                obj = m_RightItemObj;
+                selectedItem = m_RightItemObj;
 
                 break;
         }
 
         vo = ConfigVO<ZMGuardVO>.Instance.GetData(pos + currentTab * 4);
 
-        if (vo != null && obj != null)
+        if (vo != null && selectedItem != null)
         {
-            SelectItem(obj, vo);
+            SelectItem(selectedItem, vo);
         }
     }
 
