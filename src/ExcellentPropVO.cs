@@ -105,7 +105,7 @@ public class ExcellentPropVO : TableVO
         }
         if (vo.OnePropertyChanceDir != null && vo.OnePropertyChanceDir.Count > 0)
         {
-            int num = 0;
+            int keyIndex = 0;
             var itr = vo.OnePropertyChanceDir.GetEnumerator();
             // Converts via the string form so the double matches float keys as written. This
             // relies on the current culture's number format.
@@ -116,19 +116,19 @@ public class ExcellentPropVO : TableVO
                 {
                     break;
                 }
-                // If the value is not a key, num ends equal to the key count, and the colour
+                // If the value is not a key, keyIndex ends equal to the key count, and the colour
                 // lookup uses the entry after the last one.
-                num++;
+                keyIndex++;
             }
 
             string tempStr = vo.QualityColor;
             if (!string.IsNullOrEmpty(tempStr))
             {
                 string[] arrList = tempStr.Split('|');
-                if (arrList != null && arrList.Length > num && !string.IsNullOrEmpty(arrList[num]))
+                if (arrList != null && arrList.Length > keyIndex && !string.IsNullOrEmpty(arrList[keyIndex]))
                 {
                     // int.Parse throws on a non-numeric entry.
-                    int tempColor = int.Parse(arrList[num]);
+                    int tempColor = int.Parse(arrList[keyIndex]);
 
                     switch (tempColor)
                     {
