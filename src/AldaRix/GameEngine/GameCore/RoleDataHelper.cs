@@ -444,7 +444,7 @@ namespace AldaRix.GameEngine.GameCore
             {
                 for (int i = 0; i < fashionList.Count; i++)
                 {
-                    bool flag = Super.CanCoexist(actionType, handType, fashionList[i], occupation);
+                    bool canCoexist = Super.CanCoexist(actionType, handType, fashionList[i], occupation);
                     //双手武器特殊处理
                     if (bagIndex == 1 && fashionList[i].BagIndex == 1)
                     {
@@ -456,7 +456,7 @@ namespace AldaRix.GameEngine.GameCore
                         return false;
                     }
 
-                    if (!flag)
+                    if (!canCoexist)
                     {
                         return false;
                     }
