@@ -167,8 +167,8 @@ public class ActivityVipUILogic : SelroRel
         m_ScrollGrid.repositionNow = true;
         for (int i = 0; i < m_ScrollGrid.transform.childCount; ++i)
         {
-            GameObject obj = m_ScrollGrid.transform.GetChild(i).gameObject;
-            TweenAlpha alpha = obj.GetComponent<TweenAlpha>();
+            GameObject activityItem = m_ScrollGrid.transform.GetChild(i).gameObject;
+            TweenAlpha alpha = activityItem.GetComponent<TweenAlpha>();
             if (alpha != null)
             {
                 // Staggered delays make rows fade and slide in from 300 units to the right one
@@ -176,10 +176,10 @@ public class ActivityVipUILogic : SelroRel
                 alpha.delay = 0.1f * i;
                 alpha.PlayForward();
             }
-            TweenPosition position = obj.GetComponent<TweenPosition>();
+            TweenPosition position = activityItem.GetComponent<TweenPosition>();
             if (position != null)
             {
-                Vector3 v3 = obj.transform.localPosition;
+                Vector3 v3 = activityItem.transform.localPosition;
                 position.from = new Vector3(v3.x + 300f, v3.y, v3.z);
                 position.to = v3;
                 position.delay = 0.05f * i + 0.05f;
