@@ -1298,8 +1298,8 @@ public class RoleUILogic : SelroRel
     /// </summary>
     private void OnCheckChanged()
     {
-        bool flag = Global.Data.roleData.AutoAssignPropertyPoint == 0 ? false : true;
-        if (flag != m_AutoAddPoint.value)
+        bool serverAutoAssign = Global.Data.roleData.AutoAssignPropertyPoint == 0 ? false : true;
+        if (serverAutoAssign != m_AutoAddPoint.value)
         {
             // Records that the player has set this option, using a role-scoped key.
             PlayerPrefs.SetInt(Global.Data.roleData.RoleID + "autoaddpoint", 1);
@@ -1600,18 +1600,18 @@ public class RoleUILogic : SelroRel
 
     private List<int> EveryPosForgeLv(bool isZhuiJia = false)
     {
-        List<int> num = new List<int>();
+        List<int> forgeLevels = new List<int>();
         for (int i = (int)ZhuangBeiBuWeiType.Weapon; i < (int)ZhuangBeiBuWeiType.None; i++)
         {
             if (Global.Data.roleData.RoleEquipPartDataDic.ContainsKey(i))
             {
                 if (!isZhuiJia)
-                    num.Add(Global.Data.roleData.RoleEquipPartDataDic[i].byForge_lv);
+                    forgeLevels.Add(Global.Data.roleData.RoleEquipPartDataDic[i].byForge_lv);
                 else
-                    num.Add(Global.Data.roleData.RoleEquipPartDataDic[i].byZhuling_lv);
+                    forgeLevels.Add(Global.Data.roleData.RoleEquipPartDataDic[i].byZhuling_lv);
             }
         }
-        return num;
+        return forgeLevels;
     }
 
     private bool isFitCondition(List<int> ForgeLv, int count, int level)
@@ -1762,13 +1762,13 @@ public class RoleUILogic : SelroRel
                 RoleTipVO vo = RoleTipVO.GetVoByZiDuan(((ExtProp)iter.Current.Key).ToString());
                 if (vo != null)
                 {
-                    GameObject obj = null;
-                    if (addPointObjDir.TryGetValue(iter.Current.Key, out obj))
+                    GameObject rowObj = null;
+                    if (addPointObjDir.TryGetValue(iter.Current.Key, out rowObj))
                     {
                         // Rows are reused by property id. Backgrounds alternate by index, starting
                         // shaded.
-                        if (obj != null)
-                            RefreshAddPointPropertyItem(obj, vo.Name, iter.Current.Value, i % 2 != 0 ? false : true);
+                        if (rowObj != null)
+                            RefreshAddPointPropertyItem(rowObj, vo.Name, iter.Current.Value, i % 2 != 0 ? false : true);
                     }
                     else
                         SetAddPointPropertyItem(iter.Current.Key, vo.Name, iter.Current.Value, i % 2 != 0 ? false : true);
@@ -2050,10 +2050,10 @@ public class RoleUILogic : SelroRel
                     {
                         // Fractions are scaled to percent and rounded to one decimal place. A
                         // value that rounds to 0 is not shown.
-                        double num = Global.CalcuateDouble(pV * 100, 1, false);
-                        if (num > 0)
+                        double percentValue = Global.CalcuateDouble(pV * 100, 1, false);
+                        if (percentValue > 0)
                         {
-                            SetDetailedPropertyItem(id, name, num + "%", i);
+                            SetDetailedPropertyItem(id, name, percentValue + "%", i);
                         }
                     }
                     else
@@ -2428,7 +2428,7 @@ public class RoleUILogic : SelroRel
         }
         // The panel switches to confirm/cancel mode as soon as any stat row shows a pending
         // preview, and switches back when none do.
-        bool flag = false;
+        bool anyPreviewShown = false;
 
         addItem.ShowPro(true, readyJiadianArr[type]);
 
@@ -2436,9 +2436,9 @@ public class RoleUILogic : SelroRel
         while (iter.MoveNext())
         {
             AddPointItem item = iter.Current.Value;
-            flag = flag || item.isShowProView;
+            anyPreviewShown = anyPreviewShown || item.isShowProView;
         }
-        SetAddPointNormal(flag);
+        SetAddPointNormal(anyPreviewShown);
 
         ShowTryAddAttri();
     }
