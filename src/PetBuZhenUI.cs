@@ -111,10 +111,10 @@ public class PetBuZhenUI : SelroRel
                 // The button's slot number is read from the last character of its name,
                 // "UnLoadBtn0" to "UnLoadBtn3", so this handler only works for single-digit slot
                 // numbers.
-                int num = int.Parse(s.name.Substring(s.name.Length - 1, 1));
-                if (this.fairIconDir.ContainsKey(num))
+                int slotIndex = int.Parse(s.name.Substring(s.name.Length - 1, 1));
+                if (this.fairIconDir.ContainsKey(slotIndex))
                 {
-                    FairyIconBg fairyIconBg = this.fairIconDir[num];
+                    FairyIconBg fairyIconBg = this.fairIconDir[slotIndex];
                     if (fairyIconBg != null)
                     {
                         if (fairyIconBg.petData != null)
@@ -242,12 +242,12 @@ public class PetBuZhenUI : SelroRel
         // skipped, but the unload buttons are still updated.
         if (this.fairIconDir != null && this.fairIconDir.Count == 4)
         {
-            int[] array = new int[this.fairIconDir.Count];
-            this.fairIconDir.Keys.CopyTo(array, 0);
+            int[] slotKeys = new int[this.fairIconDir.Count];
+            this.fairIconDir.Keys.CopyTo(slotKeys, 0);
             FairyIconBg fairyIconBg = null;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < slotKeys.Length; i++)
             {
-                fairyIconBg = this.fairIconDir[array[i]];
+                fairyIconBg = this.fairIconDir[slotKeys[i]];
                 if (!(fairyIconBg == null))
                 {
                     GoodsData dataTmp = null;
@@ -308,47 +308,47 @@ public class PetBuZhenUI : SelroRel
                         UIHelper.DelayInvoke(0.7f, delegate(object s1, EventArgs e)
                         {
                             RalroTia.RalroTiaManager.Instance.PlaySound("HUD_Skill_Chuan", 1f);
-                            GoodsData goodsData = PetDataController.IsEquipPet(this.curSelectData.Id);
-                            if (goodsData != null)
+                            GoodsData selectedEquipped = PetDataController.IsEquipPet(this.curSelectData.Id);
+                            if (selectedEquipped != null)
                             {
-                                int bagIndex = s.bagIndex;
-                                int bagIndex2 = this.curSelectData.BagIndex;
+                                int clickedSlot = s.bagIndex;
+                                int selectedSlot = this.curSelectData.BagIndex;
                                 // Both pets are removed before either is re-equipped. The order of
                                 // these four sends is what makes the swap work, so it should not
                                 // be reordered.
-                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(goodsData.BagIndex != 0 ? 3 : 2, goodsData.Id, goodsData.GoodsID, 0, 4000, goodsData.GCount, goodsData.BagIndex);
+                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(selectedEquipped.BagIndex != 0 ? 3 : 2, selectedEquipped.Id, selectedEquipped.GoodsID, 0, 4000, selectedEquipped.GCount, selectedEquipped.BagIndex);
                                 AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(s.petData.BagIndex != 0 ? 3 : 2, s.petData.Id, s.petData.GoodsID, 0, 4000, s.petData.GCount, s.petData.BagIndex);
                                 // The selected pet moves into the clicked slot s. Slot 0 uses the
                                 // codes 1 and 1, and other slots use 3 and 0, together with code
                                 // 5000 for equipping.
-                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(bagIndex != 0 ? 3 : 1, this.curSelectData.Id, this.curSelectData.GoodsID, (bagIndex != 0) ? 0 : 1, 5000, this.curSelectData.GCount, bagIndex);
+                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(clickedSlot != 0 ? 3 : 1, this.curSelectData.Id, this.curSelectData.GoodsID, (clickedSlot != 0) ? 0 : 1, 5000, this.curSelectData.GCount, clickedSlot);
                                 // The clicked slot's pet then takes the selected pet's old slot,
-                                // bagIndex2, and the two pets swap places. bagIndex and bagIndex2
+                                // selectedSlot, and the two pets swap places. clickedSlot and selectedSlot
                                 // are copied before the sends so that later changes to the data
                                 // cannot shift the target slots.
-                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(bagIndex2 != 0 ? 3 : 1, s.petData.Id, s.petData.GoodsID, (bagIndex2 != 0) ? 0 : 1, 5000, s.petData.GCount, bagIndex2);
+                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(selectedSlot != 0 ? 3 : 1, s.petData.Id, s.petData.GoodsID, (selectedSlot != 0) ? 0 : 1, 5000, s.petData.GCount, selectedSlot);
                             }
                             else
                             {
-                                int bagIndex3 = s.bagIndex;
+                                int clickedSlot = s.bagIndex;
                                 if (Global.Data.equipPet != null)
                                 {
                                     // The selected pet is not equipped yet. Every equipped pet
                                     // with the same GoodsID is removed first, except the one being
                                     // replaced, which is removed just below. This stops two pets
                                     // of the same kind from being equipped at once.
-                                    List<GoodsData> list = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == this.curSelectData.GoodsID && e1.Id != s.petData.Id);
-                                    if (list != null && list.Count > 0)
+                                    List<GoodsData> sameKindPets = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == this.curSelectData.GoodsID && e1.Id != s.petData.Id);
+                                    if (sameKindPets != null && sameKindPets.Count > 0)
                                     {
-                                        for (int i = 0; i < list.Count; i++)
+                                        for (int i = 0; i < sameKindPets.Count; i++)
                                         {
-                                            GoodsData goodsData2 = list[i];
-                                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(goodsData2.BagIndex != 0 ? 3 : 2, goodsData2.Id, goodsData2.GoodsID, 0, 4000, goodsData2.GCount, goodsData2.BagIndex);
+                                            GoodsData sameKindPet = sameKindPets[i];
+                                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(sameKindPet.BagIndex != 0 ? 3 : 2, sameKindPet.Id, sameKindPet.GoodsID, 0, 4000, sameKindPet.GCount, sameKindPet.BagIndex);
                                         }
                                     }
                                 }
                                 AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(s.petData.BagIndex != 0 ? 3 : 2, s.petData.Id, s.petData.GoodsID, 0, 4000, s.petData.GCount, s.petData.BagIndex);
-                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(bagIndex3 != 0 ? 3 : 1, this.curSelectData.Id, this.curSelectData.GoodsID, (bagIndex3 != 0) ? 0 : 1, 5000, this.curSelectData.GCount, bagIndex3);
+                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(clickedSlot != 0 ? 3 : 1, this.curSelectData.Id, this.curSelectData.GoodsID, (clickedSlot != 0) ? 0 : 1, 5000, this.curSelectData.GCount, clickedSlot);
                             }
                             this.ResetData();
                         });
@@ -363,12 +363,12 @@ public class PetBuZhenUI : SelroRel
                     UIHelper.DelayInvoke(0.7f, delegate(object s2, EventArgs e)
                     {
                         RalroTia.RalroTiaManager.Instance.PlaySound("HUD_Skill_Chuan", 1f);
-                        GoodsData goodsData = PetDataController.IsEquipPet(this.curSelectData.Id);
-                        if (goodsData != null)
+                        GoodsData selectedEquipped = PetDataController.IsEquipPet(this.curSelectData.Id);
+                        if (selectedEquipped != null)
                         {
-                            int bagIndex = s.bagIndex;
-                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(goodsData.BagIndex != 0 ? 3 : 2, goodsData.Id, goodsData.GoodsID, 0, 4000, goodsData.GCount, goodsData.BagIndex);
-                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(bagIndex != 0 ? 3 : 1, this.curSelectData.Id, this.curSelectData.GoodsID, (bagIndex != 0) ? 0 : 1, 5000, this.curSelectData.GCount, bagIndex);
+                            int clickedSlot = s.bagIndex;
+                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(selectedEquipped.BagIndex != 0 ? 3 : 2, selectedEquipped.Id, selectedEquipped.GoodsID, 0, 4000, selectedEquipped.GCount, selectedEquipped.BagIndex);
+                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(clickedSlot != 0 ? 3 : 1, this.curSelectData.Id, this.curSelectData.GoodsID, (clickedSlot != 0) ? 0 : 1, 5000, this.curSelectData.GCount, clickedSlot);
                         }
                         else if (s.bagIndex >= 0)
                         {
@@ -377,13 +377,13 @@ public class PetBuZhenUI : SelroRel
                                 // The slot is empty and the selected pet is not equipped. Equipped
                                 // pets with the same GoodsID are removed before the new one is
                                 // equipped, so each kind appears only once.
-                                List<GoodsData> list2 = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == this.curSelectData.GoodsID);
-                                if (list2 != null && list2.Count > 0)
+                                List<GoodsData> sameKindPets = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == this.curSelectData.GoodsID);
+                                if (sameKindPets != null && sameKindPets.Count > 0)
                                 {
-                                    for (int j = 0; j < list2.Count; j++)
+                                    for (int j = 0; j < sameKindPets.Count; j++)
                                     {
-                                        GoodsData goodsData3 = list2[j];
-                                        AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(goodsData3.BagIndex != 0 ? 3 : 2, goodsData3.Id, goodsData3.GoodsID, 0, 4000, goodsData3.GCount, goodsData3.BagIndex);
+                                        GoodsData sameKindPet = sameKindPets[j];
+                                        AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(sameKindPet.BagIndex != 0 ? 3 : 2, sameKindPet.Id, sameKindPet.GoodsID, 0, 4000, sameKindPet.GCount, sameKindPet.BagIndex);
                                     }
                                 }
                             }
@@ -460,8 +460,8 @@ public class PetBuZhenUI : SelroRel
                             // The selection is an equipped pet, so clicking an owned pet replaces
                             // it in the same slot. The equipped pet is removed first and the
                             // clicked pet is then equipped at that BagIndex.
-                            GoodsData goodsData = PetDataController.IsEquipPet(this.curSelectData.Id);
-                            if (goodsData != null)
+                            GoodsData selectedEquipped = PetDataController.IsEquipPet(this.curSelectData.Id);
+                            if (selectedEquipped != null)
                             {
                                 this.ShowChangeEffect(s);
                                 this.m_PingBi.SetActive(true);
@@ -470,13 +470,13 @@ public class PetBuZhenUI : SelroRel
                                 AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(this.curSelectData.BagIndex != 0 ? 3 : 2, this.curSelectData.Id, this.curSelectData.GoodsID, 0, 4000, this.curSelectData.GCount, this.curSelectData.BagIndex);
                                 if (Global.Data.equipPet != null)
                                 {
-                                    List<GoodsData> list = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == s.petData.GoodsID && e1.Id != this.curSelectData.Id);
-                                    if (list != null && list.Count > 0)
+                                    List<GoodsData> sameKindPets = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == s.petData.GoodsID && e1.Id != this.curSelectData.Id);
+                                    if (sameKindPets != null && sameKindPets.Count > 0)
                                     {
-                                        for (int j = 0; j < list.Count; j++)
+                                        for (int j = 0; j < sameKindPets.Count; j++)
                                         {
-                                            GoodsData goodsData2 = list[j];
-                                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(goodsData2.BagIndex != 0 ? 3 : 2, goodsData2.Id, goodsData2.GoodsID, 0, 4000, goodsData2.GCount, goodsData2.BagIndex);
+                                            GoodsData sameKindPet = sameKindPets[j];
+                                            AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(sameKindPet.BagIndex != 0 ? 3 : 2, sameKindPet.Id, sameKindPet.GoodsID, 0, 4000, sameKindPet.GCount, sameKindPet.BagIndex);
                                         }
                                     }
                                 }
@@ -519,8 +519,8 @@ public class PetBuZhenUI : SelroRel
                 {
                     return;
                 }
-                GoodsData goodsData = PetDataController.IsEquipPet(this.curSelectData.Id);
-                if (goodsData != null)
+                GoodsData selectedEquipped = PetDataController.IsEquipPet(this.curSelectData.Id);
+                if (selectedEquipped != null)
                 {
                     RalroTia.RalroTiaManager.Instance.PlaySound("HUD_Skill_Chuan", 1f);
                     this.ShowChangeEffect(s);
@@ -532,13 +532,13 @@ public class PetBuZhenUI : SelroRel
                         // Any other equipped pet of the clicked pet's kind is removed too, so the
                         // new pet is not equipped twice. The selected pet is left out here because
                         // it was already removed above.
-                        List<GoodsData> list = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == s.petData.GoodsID && e1.Id != this.curSelectData.Id);
-                        if (list != null && list.Count > 0)
+                        List<GoodsData> sameKindPets = Global.Data.equipPet.FindAll((GoodsData e1) => e1.GoodsID == s.petData.GoodsID && e1.Id != this.curSelectData.Id);
+                        if (sameKindPets != null && sameKindPets.Count > 0)
                         {
-                            for (int i = 0; i < list.Count; i++)
+                            for (int i = 0; i < sameKindPets.Count; i++)
                             {
-                                GoodsData goodsData2 = list[i];
-                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(goodsData2.BagIndex != 0 ? 3 : 2, goodsData2.Id, goodsData2.GoodsID, 0, 4000, goodsData2.GCount, goodsData2.BagIndex);
+                                GoodsData sameKindPet = sameKindPets[i];
+                                AldaRix.GameEngine.Network.GameInstance.Game.SpriteModGoods(sameKindPet.BagIndex != 0 ? 3 : 2, sameKindPet.Id, sameKindPet.GoodsID, 0, 4000, sameKindPet.GCount, sameKindPet.BagIndex);
                             }
                         }
                     }
@@ -586,19 +586,19 @@ public class PetBuZhenUI : SelroRel
         {
             Global.Data.JingLingGoodsDataList.Sort(new Comparison<GoodsData>(this.PetSort));
             List<GoodsData> jingLingGoodsDataList = Global.Data.JingLingGoodsDataList;
-            List<GoodsData> list = new List<GoodsData>();
-            List<FairyIconBg> list2 = new List<FairyIconBg>();
+            List<GoodsData> newPets = new List<GoodsData>();
+            List<FairyIconBg> staleIcons = new List<FairyIconBg>();
             GoodsData tmpData = null;
-            FairyIconBg fairyIconBg = null;
+            FairyIconBg existingIcon = null;
             for (int i = 0; i < jingLingGoodsDataList.Count; i++)
             {
                 tmpData = jingLingGoodsDataList[i];
-                // Icons are matched to data by pet id. The lists list and list2 then hold the new
+                // Icons are matched to data by pet id. The lists newPets and staleIcons then hold the new
                 // pets that have no icon and the icons whose pet has gone.
-                fairyIconBg = this.rightDir.Find((FairyIconBg x) => x.petData.Id == tmpData.Id);
-                if (fairyIconBg == null)
+                existingIcon = this.rightDir.Find((FairyIconBg x) => x.petData.Id == tmpData.Id);
+                if (existingIcon == null)
                 {
-                    list.Add(tmpData);
+                    newPets.Add(tmpData);
                 }
             }
             for (int j = 0; j < this.rightDir.Count; j++)
@@ -607,45 +607,45 @@ public class PetBuZhenUI : SelroRel
                 GoodsData goodsData = jingLingGoodsDataList.Find((GoodsData x) => x.Id == tmpData.Id);
                 if (goodsData == null)
                 {
-                    list2.Add(this.rightDir[j]);
+                    staleIcons.Add(this.rightDir[j]);
                 }
             }
             // Icons for pets that have gone are reused for new pets. For example, 3 stale icons
             // and 1 new pet gives 1 reused icon and 2 icons cleared and removed. 1 stale icon and
             // 3 new pets gives 1 reused icon and 2 new ones created.
-            if (list2.Count >= list.Count)
+            if (staleIcons.Count >= newPets.Count)
             {
-                for (int k = 0; k < list2.Count; k++)
+                for (int k = 0; k < staleIcons.Count; k++)
                 {
-                    if (k >= list.Count)
+                    if (k >= newPets.Count)
                     {
-                        list2[k].Clear();
-                        this.rightDir.Remove(list2[k]);
+                        staleIcons[k].Clear();
+                        this.rightDir.Remove(staleIcons[k]);
                     }
                     else
                     {
-                        this.InitRightIconBg(list2[k], list[k]);
+                        this.InitRightIconBg(staleIcons[k], newPets[k]);
                     }
                 }
             }
             else
             {
-                for (int l = 0; l < list.Count; l++)
+                for (int l = 0; l < newPets.Count; l++)
                 {
-                    if (l >= list2.Count)
+                    if (l >= staleIcons.Count)
                     {
-                        FairyIconBg fairyIconBg2 = U3DUtils.NEW<FairyIconBg>("FairyUI/PetIconBg", true);
-                        if (!(fairyIconBg2 == null))
+                        FairyIconBg newIcon = U3DUtils.NEW<FairyIconBg>("FairyUI/PetIconBg", true);
+                        if (!(newIcon == null))
                         {
-                            GoodsData dataTmp = list[l];
-                            this.InitRightIconBg(fairyIconBg2, dataTmp);
-                            this.m_PetGrid.AddChild(fairyIconBg2.transform, true);
-                            this.rightDir.Add(fairyIconBg2);
+                            GoodsData dataTmp = newPets[l];
+                            this.InitRightIconBg(newIcon, dataTmp);
+                            this.m_PetGrid.AddChild(newIcon.transform, true);
+                            this.rightDir.Add(newIcon);
                         }
                     }
                     else
                     {
-                        this.InitRightIconBg(list2[l], list[l]);
+                        this.InitRightIconBg(staleIcons[l], newPets[l]);
                     }
                 }
             }
@@ -666,13 +666,13 @@ public class PetBuZhenUI : SelroRel
         {
             return secondZhanLi.CompareTo(firstZhanLi);
         }
-        GoodVO data3 = ConfigVO<GoodVO>.Instance.GetData(data1.GoodsID);
-        GoodVO data4 = ConfigVO<GoodVO>.Instance.GetData(data2.GoodsID);
-        int goodsQuality = data3.GoodsQuality;
-        int goodsQuality2 = data4.GoodsQuality;
-        if (goodsQuality != goodsQuality2)
+        GoodVO firstGoodVO = ConfigVO<GoodVO>.Instance.GetData(data1.GoodsID);
+        GoodVO secondGoodVO = ConfigVO<GoodVO>.Instance.GetData(data2.GoodsID);
+        int firstQuality = firstGoodVO.GoodsQuality;
+        int secondQuality = secondGoodVO.GoodsQuality;
+        if (firstQuality != secondQuality)
         {
-            return goodsQuality2.CompareTo(goodsQuality);
+            return secondQuality.CompareTo(firstQuality);
         }
         if (data1.GoodsID != data2.GoodsID)
         {
@@ -689,13 +689,13 @@ public class PetBuZhenUI : SelroRel
         {
             return;
         }
-        int num = -1;
+        int equippedSlot = -1;
         if (Global.Data.equipPet != null)
         {
             GoodsData goodsData = Global.Data.equipPet.Find((GoodsData x) => x.Id == this.curSelectData.Id);
             if (goodsData != null)
             {
-                num = goodsData.BagIndex;
+                equippedSlot = goodsData.BagIndex;
             }
         }
         for (int i = 0; i < this.petIconArray.Length; i++)
@@ -704,9 +704,9 @@ public class PetBuZhenUI : SelroRel
             if (transform != null)
             {
                 // A highlight frame marks every unlocked slot that the selected pet could move to.
-                // The slot the pet already sits in is left out, and num stays -1 when the pet is
+                // The slot the pet already sits in is left out, and equippedSlot stays -1 when the pet is
                 // not equipped.
-                transform.gameObject.SetActive(i != num && this.isUnLock(i));
+                transform.gameObject.SetActive(i != equippedSlot && this.isUnLock(i));
             }
         }
         if (this.curSelectIcon != null)
@@ -730,8 +730,8 @@ public class PetBuZhenUI : SelroRel
     {
         if (this.openLvArray != null && this.openLvArray.Length > bagIndex)
         {
-            int num = this.openLvArray[bagIndex];
-            return Global.Data.roleData.Level >= num;
+            int openLevel = this.openLvArray[bagIndex];
+            return Global.Data.roleData.Level >= openLevel;
         }
         return false;
     }
