@@ -922,12 +922,12 @@ public class AreaNavigationUILogic : SelroRel
         preMapPoint.transform.parent = m_linePoint.transform.parent;
         for (int i = 0; i < MaxCachePonitNum; i++)
         {
-            GameObject obj = UnityEngine.Object.Instantiate(m_linePoint) as GameObject;
-            MapPoint point = obj.GetComponent<MapPoint>();
-            obj.SetActive(false);
+            GameObject clonedPoint = UnityEngine.Object.Instantiate(m_linePoint) as GameObject;
+            MapPoint point = clonedPoint.GetComponent<MapPoint>();
+            clonedPoint.SetActive(false);
             point.name = "line_Point";
             point.sprite.MakePixelPerfect();
-            obj.transform.parent = preMapPoint.transform;
+            clonedPoint.transform.parent = preMapPoint.transform;
             cacheLinePointList.Enqueue(point);
         }
     }
@@ -941,8 +941,8 @@ public class AreaNavigationUILogic : SelroRel
         }
         else
         {
-            GameObject obj = UnityEngine.Object.Instantiate(m_linePoint) as GameObject;
-            mapPoint = obj.GetComponent<MapPoint>();
+            GameObject clonedPoint = UnityEngine.Object.Instantiate(m_linePoint) as GameObject;
+            mapPoint = clonedPoint.GetComponent<MapPoint>();
             mapPoint.name = "line_Point";
             mapPoint.sprite.MakePixelPerfect();
         }
@@ -974,9 +974,9 @@ public class AreaNavigationUILogic : SelroRel
         // With a null point a new one is cloned. A passed-in point is reparented and reused.
         if (null == point)
         {
-            GameObject obj = UnityEngine.Object.Instantiate(m_linePoint) as GameObject;
-            point = obj.GetComponent<MapPoint>();
-            obj.SetActive(true);
+            GameObject clonedPoint = UnityEngine.Object.Instantiate(m_linePoint) as GameObject;
+            point = clonedPoint.GetComponent<MapPoint>();
+            clonedPoint.SetActive(true);
             point.name = "line_Point";
             point.sprite.MakePixelPerfect();
         }
@@ -1366,9 +1366,9 @@ public class AreaNavigationUILogic : SelroRel
             {
                 XElement teleportsNode = teleportsNodes[i];
 
-                GameObject obj = UnityEngine.Object.Instantiate(m_MapPoint) as GameObject;
-                obj.SetActive(true);
-                MapPoint point = obj.GetComponent<MapPoint>();
+                GameObject clonedPoint = UnityEngine.Object.Instantiate(m_MapPoint) as GameObject;
+                clonedPoint.SetActive(true);
+                MapPoint point = clonedPoint.GetComponent<MapPoint>();
                 point.Name = StringUtil.substitute("teleport{0}", XmlManager.GetXElementAttributeInt(teleportsNode, "Key"));
                 point.Img = "xiaobiao_chuansongmen";
                 point.Title = XmlManager.GetXElementAttributeStr(teleportsNode, "Tip");
@@ -1382,7 +1382,7 @@ public class AreaNavigationUILogic : SelroRel
                 float x1 = (float)(XmlManager.GetXElementAttributeInt(teleportsNode, "X") * ScalingX) / 100;
                 float y1 = (float)(XmlManager.GetXElementAttributeInt(teleportsNode, "Y") * ScalingY) / 100;
 
-                AddPoint(obj);
+                AddPoint(clonedPoint);
 
                 // Points are children of m_mapimage, whose pivot is its centre, so half the image
                 // size is subtracted. For example, x1=300 on a 500-px image gives a local x of 50.
@@ -1846,10 +1846,10 @@ public class AreaNavigationUILogic : SelroRel
 
         // Team marker objects are only ever added, never destroyed. Extra ones are hidden by kfs
         // below, so the pool grows to the largest team seen while the window is open.
-        int num = showTeamMemberData.Count - teamMemberMapPoint.Count;
-        if (num > 0)
+        int missingMarkerCount = showTeamMemberData.Count - teamMemberMapPoint.Count;
+        if (missingMarkerCount > 0)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < missingMarkerCount; i++)
             {
                 var point = UnityEngine.Object.Instantiate<GameObject>(this.m_MapPoint).GetComponent<MapPoint>();
                 Transform pointTran = point.transform;
@@ -2198,7 +2198,7 @@ public class AreaNavigationUILogic : SelroRel
         // example, rebirth 2 at level 35 gives 235. The first config row sets the floor, so a
         // player below it gets the first row.
         int minLimit = configs[0].MinChangeLife * 100 + configs[0].MinLevel;
-        int num = Global.Data.roleData.Level + Global.Data.roleData.ChangeLifeCount * 100;
+        int combinedLevel = Global.Data.roleData.Level + Global.Data.roleData.ChangeLifeCount * 100;
         ListView<DemonVO>.Enumerator itr = configs.GetEnumerator();
         DemonVO config = null;
         while (itr.MoveNext())
@@ -2216,7 +2216,7 @@ public class AreaNavigationUILogic : SelroRel
 
             // The first row whose range holds the player is used. A player below the floor matches
             // the very first row checked.
-            if ((num >= minNum && num <= maxNum) || num < minLimit)
+            if ((combinedLevel >= minNum && combinedLevel <= maxNum) || combinedLevel < minLimit)
             {
                 config = data;
                 break;
