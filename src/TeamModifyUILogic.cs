@@ -265,13 +265,13 @@ public class TeamModifyUILogic : SelroRel
 			{
 				continue;
 			}
-			bool flag = false;
+			bool foundInChildren = false;
 			for (int j = 0; j < m_FubenItemList[i].Childs.Count; j++)
 			{
 				TeamTargetListVO vo = m_FubenItemList[i].Childs[j].GetData();
 				if (vo != null && vo.type == type)
 				{
-					flag = true;
+					foundInChildren = true;
 					// With isAuto a parent already open is toggled closed; a manual pick always
 					// opens it.
 					SetSelectFubenItem(m_FubenItemList[i], !isAuto || !m_FubenItemList[i].IsOpen);
@@ -281,7 +281,7 @@ public class TeamModifyUILogic : SelroRel
 			}
 			// Stops at the first group holding the type as a child, so a later parent with the
 			// same type is not also selected.
-			if (flag)
+			if (foundInChildren)
 			{
 				break;
 			}
