@@ -213,13 +213,13 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 		uInfo.userId = WGPlatformUnity.openId;
 		CheckUpdateState = UpdateState.CheckAppUpdate;
 		// worldId stays "0" when the login window or its selected server is absent.
-		int num = 0;
+		int serverId = 0;
 		LoginLogic loginLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
 		if (loginLogic != null && loginLogic.CurServerInfo != null)
 		{
-			num = loginLogic.CurServerInfo.nServerID;
+			serverId = loginLogic.CurServerInfo.nServerID;
 		}
-		uInfo.worldId = num.ToString();
+		uInfo.worldId = serverId.ToString();
 		uInfo.grayUpdate = true;
 		if (mgr != null)
 		{
@@ -280,13 +280,13 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 		uInfo.gameUpdateUrl = downLoadURL;
 		uInfo.updateChannelId = chancelID;
 		uInfo.userId = WGPlatformUnity.openId;
-		int num = 0;
+		int serverId = 0;
 		LoginLogic loginLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_LoginUI) as LoginLogic;
 		if (loginLogic != null && loginLogic.CurServerInfo != null)
 		{
-			num = loginLogic.CurServerInfo.nServerID;
+			serverId = loginLogic.CurServerInfo.nServerID;
 		}
-		uInfo.worldId = num.ToString();
+		uInfo.worldId = serverId.ToString();
 		uInfo.grayUpdate = true;
 		CheckUpdateState = UpdateState.CheckResourceUpdate;
 		if (mgr != null)
@@ -338,19 +338,19 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 		{
 			Super.HideNetWaiting();
 		}
-		string empty = string.Empty;
-		empty = ((!info.isForce) ? Localization.Get("STR_KEXUANGENGXIN1731") : Localization.Get("STR_QIANGZHIGENGXIN1732"));
+		string updateKindText = string.Empty;
+		updateKindText = ((!info.isForce) ? Localization.Get("STR_KEXUANGENGXIN1731") : Localization.Get("STR_QIANGZHIGENGXIN1732"));
 		if (info.updateType != UpdateType.UpdateType_Program)
 		{
 			GSDKGame.CheckUpdateEvent(true, 1);
 		}
-		string empty2 = string.Empty;
+		string downloadSizeText = string.Empty;
 		// Example sizes: 512 bytes gives "0.5KB", 1 byte rounds to 0 and is clamped to "0.001KB",
 		// 300000 gives "293KB", and 5000000 gives "5M".
-		empty2 = ((info.needDownloadSize < 1024) ? (Mathf.Max(0.001f, (float)Math.Round((float)info.needDownloadSize / 1024f, 2)) + "KB") : ((info.needDownloadSize >= 1048576) ? (Mathf.Max(1, Mathf.RoundToInt((float)info.needDownloadSize / 1024f / 1024f)) + "M") : (Mathf.Max(1, Mathf.RoundToInt((float)info.needDownloadSize / 1024f)) + "KB")));
+		downloadSizeText = ((info.needDownloadSize < 1024) ? (Mathf.Max(0.001f, (float)Math.Round((float)info.needDownloadSize / 1024f, 2)) + "KB") : ((info.needDownloadSize >= 1048576) ? (Mathf.Max(1, Mathf.RoundToInt((float)info.needDownloadSize / 1024f / 1024f)) + "M") : (Mathf.Max(1, Mathf.RoundToInt((float)info.needDownloadSize / 1024f)) + "KB")));
 		MsgBoxUILogic.MsgBoxStyle mboxStyle = default(MsgBoxUILogic.MsgBoxStyle);
 		mboxStyle.BtnType = MsgBoxUILogic.MsgBoxBtnType.CheckUpdate;
-		string value = string.Format(Localization.Get("STR_HUOQUDAOXINBANBEN1735"), info.versionStr, empty2, empty);
+		string value = string.Format(Localization.Get("STR_HUOQUDAOXINBANBEN1735"), info.versionStr, downloadSizeText, updateKindText);
 		// Accepting moves the pass into a download state so Progressbar stops blending values,
 		// then resumes the service. Declining stops it. A forced update then shows login-update
 		// screen 3 or quits, and an optional one finishes normally.
@@ -414,8 +414,8 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 		// A zero totalSize skips the bar to avoid dividing by zero. Example: 250 of 1000 gives 25.
 		if (totalSize > 0)
 		{
-			float num = (float)nowSize * 100f / (float)totalSize;
-			Progressbar(num, 100f);
+			float progressPercent = (float)nowSize * 100f / (float)totalSize;
+			Progressbar(progressPercent, 100f);
 		}
 		if (isDownloading)
 		{
@@ -444,14 +444,14 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 				}
 				else
 				{
-					float num = lastAppCheckVal + current;
-					if (num / max >= 0.7f)
+					float stackedValue = lastAppCheckVal + current;
+					if (stackedValue / max >= 0.7f)
 					{
 						current = lastAppCheckVal + (max - lastAppCheckVal) * (current / max);
 					}
 					else
 					{
-						current = num;
+						current = stackedValue;
 					}
 				}
 				OnProgressChange(current, max);
@@ -471,8 +471,8 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 		{
 			Super.HideNetWaiting();
 			string value = string.Format(Localization.Get("STR_GENGXINCUOWUSHIFOU1737"), msg, errorCode);
-			MsgBoxUILogic.MsgBoxStyle mboxStyle = default(MsgBoxUILogic.MsgBoxStyle);
-			mboxStyle.BtnType = MsgBoxUILogic.MsgBoxBtnType.CheckUpdate;
+			MsgBoxUILogic.MsgBoxStyle errorBoxStyle = default(MsgBoxUILogic.MsgBoxStyle);
+			errorBoxStyle.BtnType = MsgBoxUILogic.MsgBoxBtnType.CheckUpdate;
 			TMUITool.MessageBox(value, delegate
 			{
 				if (Super.GetUpdateGameInstance != null && Super.GetUpdateGameInstance.IsLoginUpdate)
@@ -498,13 +498,13 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 						Application.Quit();
 					}
 				}
-			}, mboxStyle).SetParam(-1, 0);
+			}, errorBoxStyle).SetParam(-1, 0);
 			GSDKGame.UpdateEvent(false, 1, (int)errorCode);
 		}
 		else
 		{
-			MsgBoxUILogic.MsgBoxStyle mboxStyle2 = default(MsgBoxUILogic.MsgBoxStyle);
-			mboxStyle2.BtnType = MsgBoxUILogic.MsgBoxBtnType.CheckUpdate;
+			MsgBoxUILogic.MsgBoxStyle noticeBoxStyle = default(MsgBoxUILogic.MsgBoxStyle);
+			noticeBoxStyle.BtnType = MsgBoxUILogic.MsgBoxBtnType.CheckUpdate;
 			TMUITool.MessageBox(msg, delegate
 			{
 				if (Super.GetUpdateGameInstance != null && Super.GetUpdateGameInstance.IsLoginUpdate)
@@ -532,7 +532,7 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 						Application.Quit();
 					}
 				}
-			}, mboxStyle2).SetParam(-1, 0);
+			}, noticeBoxStyle).SetParam(-1, 0);
 		}
 	}
 
@@ -597,29 +597,29 @@ internal class GCloundCtrl : MonoBehaviour, DolphinCallBackInterface
 		{
 			return;
 		}
-		DirectoryInfo[] array = dirs.GetDirectories();
-		int num;
-		if (array != null)
+		DirectoryInfo[] subDirs = dirs.GetDirectories();
+		int entryIndex;
+		if (subDirs != null)
 		{
-			for (num = 0; num < array.Length; num++)
+			for (entryIndex = 0; entryIndex < subDirs.Length; entryIndex++)
 			{
-				if (array[num] != null)
+				if (subDirs[entryIndex] != null)
 				{
-					deleteFilesInDir(array[num]);
+					deleteFilesInDir(subDirs[entryIndex]);
 				}
 			}
-			array = null;
+			subDirs = null;
 		}
 		FileInfo[] files = dirs.GetFiles();
 		if (files != null)
 		{
-			for (num = 0; num < files.Length; num++)
+			for (entryIndex = 0; entryIndex < files.Length; entryIndex++)
 			{
-				if (files[num] != null)
+				if (files[entryIndex] != null)
 				{
-					Debug.Log("删除文件:" + files[num].FullName + "__over");
-					files[num].Delete();
-					files[num] = null;
+					Debug.Log("删除文件:" + files[entryIndex].FullName + "__over");
+					files[entryIndex].Delete();
+					files[entryIndex] = null;
 				}
 			}
 			files = null;
