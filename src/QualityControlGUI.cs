@@ -379,10 +379,10 @@ public class QualityControlGUI : UserControl
 		{
 			// Finds every PlantManager on each toggle, and affects only the first MeshRenderer
 			// found under each one.
-			PlantManager[] array = UnityEngine.Object.FindObjectsOfType<PlantManager>();
-			for (int i = 0; i < array.Length; i++)
+			PlantManager[] plantManagers = UnityEngine.Object.FindObjectsOfType<PlantManager>();
+			for (int i = 0; i < plantManagers.Length; i++)
 			{
-				PlantManager plantManager = array[i];
+				PlantManager plantManager = plantManagers[i];
 				MeshRenderer meshRenderer = plantManager.GetComponentInChildren<MeshRenderer>();
 				if (meshRenderer)
 				{
@@ -406,12 +406,12 @@ public class QualityControlGUI : UserControl
 		this.buttonAddCharacter.onClick += delegate(GameObject go)
 		{
 			// Non-numeric input spawns nothing; zero or negative counts skip the loop.
-			int num = 0;
-			if (!int.TryParse(this.characterCount.value, out num))
+			int spawnCount = 0;
+			if (!int.TryParse(this.characterCount.value, out spawnCount))
 			{
 				return;
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < spawnCount; i++)
 			{
 				RoleData roleData = (RoleData)Global.Data.roleData.Clone();
 				// IDs are the timer plus the loop index, so characters spawned in one click have
@@ -481,8 +481,8 @@ public class QualityControlGUI : UserControl
 		};
 		this.buttonAddEffect.onClick += delegate(GameObject go)
 		{
-			int num = 0;
-			if (!int.TryParse(this.effectCount.value, out num))
+			int effectSpawnCount = 0;
+			if (!int.TryParse(this.effectCount.value, out effectSpawnCount))
 			{
 				return;
 			}
@@ -495,7 +495,7 @@ public class QualityControlGUI : UserControl
 				gameObject.AddComponent<testEffect>();
 			}
 			testEffect component = gameObject.GetComponent<testEffect>();
-			component.maxCount = num;
+			component.maxCount = effectSpawnCount;
 		};
 		this.btnHUD.onClick += delegate(GameObject g)
 		{
@@ -552,14 +552,14 @@ public class QualityControlGUI : UserControl
 	/// </summary>
 	private void OnVisiblePlayerSliderChanged()
 	{
-		int num = (int)(40f * this.visiblePlayerSlider.value);
-		if (num != this.mVisiblePlayerCount)
+		int visibleCount = (int)(40f * this.visiblePlayerSlider.value);
+		if (visibleCount != this.mVisiblePlayerCount)
 		{
-			this.mVisiblePlayerCount = num;
-			LGQualityManager.MaxVisiblePlayer = num;
+			this.mVisiblePlayerCount = visibleCount;
+			LGQualityManager.MaxVisiblePlayer = visibleCount;
 			// Writing the input field here does not submit it, so the input handler does not run
 			// again.
-			this.visiblePlayerInput.value = ((num != 40) ? num.ToString() : "All");
+			this.visiblePlayerInput.value = ((visibleCount != 40) ? visibleCount.ToString() : "All");
 		}
 	}
 
@@ -569,59 +569,59 @@ public class QualityControlGUI : UserControl
 	/// </summary>
 	private void OnVisiblePlayerInputChanged()
 	{
-		int num = 0;
-		if (!int.TryParse(this.visiblePlayerInput.value, out num))
+		int visibleCount = 0;
+		if (!int.TryParse(this.visiblePlayerInput.value, out visibleCount))
 		{
 			if (this.visiblePlayerInput.value == "All")
 			{
-				num = 40;
+				visibleCount = 40;
 			}
 			else
 			{
 				return;
 			}
 		}
-		if (num != this.mVisiblePlayerCount)
+		if (visibleCount != this.mVisiblePlayerCount)
 		{
-			this.mVisiblePlayerCount = num;
-			LGQualityManager.MaxVisiblePlayer = num;
+			this.mVisiblePlayerCount = visibleCount;
+			LGQualityManager.MaxVisiblePlayer = visibleCount;
 			// 0.025 is 1/40, the inverse of the slider mapping; for example 20 gives 0.5.
-			this.visiblePlayerSlider.value = (float)num * 0.025f;
+			this.visiblePlayerSlider.value = (float)visibleCount * 0.025f;
 		}
 	}
 
 	private void OnVisibleSkillSliderChanged()
 	{
 		// 0..1 maps to 0..20 skill effects; for example 0.5 gives 10.
-		int num = (int)(20f * this.visibleSkillSlider.value);
-		if (num != this.mVisibleSkillCount)
+		int visibleCount = (int)(20f * this.visibleSkillSlider.value);
+		if (visibleCount != this.mVisibleSkillCount)
 		{
-			this.mVisibleSkillCount = num;
-			LGQualityManager.MaxSkillEffectCount = num;
-			this.visibleSkillInput.value = ((num != 20) ? num.ToString() : "All");
+			this.mVisibleSkillCount = visibleCount;
+			LGQualityManager.MaxSkillEffectCount = visibleCount;
+			this.visibleSkillInput.value = ((visibleCount != 20) ? visibleCount.ToString() : "All");
 		}
 	}
 
 	private void OnVisibleSkillInputChanged()
 	{
-		int num = 0;
-		if (!int.TryParse(this.visibleSkillInput.value, out num))
+		int visibleCount = 0;
+		if (!int.TryParse(this.visibleSkillInput.value, out visibleCount))
 		{
 			if (this.visibleSkillInput.value == "All")
 			{
-				num = 20;
+				visibleCount = 20;
 			}
 			else
 			{
 				return;
 			}
 		}
-		if (num != this.mVisibleSkillCount)
+		if (visibleCount != this.mVisibleSkillCount)
 		{
-			this.mVisibleSkillCount = num;
-			LGQualityManager.MaxSkillEffectCount = num;
+			this.mVisibleSkillCount = visibleCount;
+			LGQualityManager.MaxSkillEffectCount = visibleCount;
 			// 0.05 is 1/20, the inverse of the slider mapping.
-			this.visibleSkillSlider.value = (float)num * 0.05f;
+			this.visibleSkillSlider.value = (float)visibleCount * 0.05f;
 		}
 	}
 
