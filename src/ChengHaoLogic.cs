@@ -336,34 +336,34 @@ public class ChengHaoLogic : SelroRel
                 }
                 foreverData.Add(itemdata);
 
-                GameObject obj = null;
+                GameObject itemObj = null;
                 // Item objects are pooled in itemList. A slot is reused if it exists and cloned
                 // from the template only when the pool is too short, so reopening does not pile up
                 // duplicates.
                 if (tempIndex >= itemList.Count)
                 {
-                    obj = NGUITools.AddChild(m_ChengHaoGrid.gameObject, m_ChengHaoItem);
-                    itemList.Add(obj);
+                    itemObj = NGUITools.AddChild(m_ChengHaoGrid.gameObject, m_ChengHaoItem);
+                    itemList.Add(itemObj);
                 }
                 else
                 {
-                    obj = itemList[tempIndex];
+                    itemObj = itemList[tempIndex];
                 }
 
-                if (obj != null)
+                if (itemObj != null)
                 {
-                    obj.name = tempIndex.ToString();
-                    obj.SetActive(true);
-                    InitRoleDressData(obj, pair.Value);
+                    itemObj.name = tempIndex.ToString();
+                    itemObj.SetActive(true);
+                    InitRoleDressData(itemObj, pair.Value);
 
-                    GameObject panel = GetGameObject(n_item, obj);
+                    GameObject panel = GetGameObject(n_item, itemObj);
 
                     if (itemdata != null && (bool)panel.GetComponent<TweenScale>())
                     {
                         TweenScale panelTweenScale = panel.GetComponent<TweenScale>();
                         // The entry animation is skipped when the object's scale already equals
                         // the tween's end value.
-                        if (panelTweenScale != null && panelTweenScale.to != obj.transform.localScale)
+                        if (panelTweenScale != null && panelTweenScale.to != itemObj.transform.localScale)
                         {
                             // The first seven slots (0–6) animate in one after another, 0.1 s
                             // apart; slot 3, for example, starts after 0.3 s. Later slots jump
@@ -376,7 +376,7 @@ public class ChengHaoLogic : SelroRel
                             }
                             else
                             {
-                                obj.transform.localScale = panelTweenScale.to;
+                                itemObj.transform.localScale = panelTweenScale.to;
                             }
                         }
                     }
@@ -901,10 +901,10 @@ public class ChengHaoLogic : SelroRel
                 }
                 else
                 {
-                    GameObject obj = NGUITools.AddChild(m_ChengHaoGrid.gameObject, m_ChengHaoItem);
-                    itemList.Add(obj);
-                    obj.name = i.ToString();
-                    panel = GetGameObject(n_item, obj);
+                    GameObject itemObj = NGUITools.AddChild(m_ChengHaoGrid.gameObject, m_ChengHaoItem);
+                    itemList.Add(itemObj);
+                    itemObj.name = i.ToString();
+                    panel = GetGameObject(n_item, itemObj);
                 }
                 if (panel == null) continue;
                 if (panel.transform.parent != null)
@@ -1324,14 +1324,14 @@ public class ChengHaoLogic : SelroRel
                     int currActiveId = titleID1;
                     if (currActiveId > 0)
                     {
-                        GoodsData data2 = GetGoodsDataByVoId(currActiveId);
-                        if (data2 != null)
+                        GoodsData previousTitleGoods = GetGoodsDataByVoId(currActiveId);
+                        if (previousTitleGoods != null)
                         {
                             ChengHaoItemData item = GetItemData(currActiveId);
                             if (item != null)
                             {
-                                data2.Using = 0;
-                                item.data = data2;
+                                previousTitleGoods.Using = 0;
+                                item.data = previousTitleGoods;
                                 int index = GetItemDataIndex(currActiveId);
                                 UpdateItemData(itemList[index], item);
                             }
@@ -1344,14 +1344,14 @@ public class ChengHaoLogic : SelroRel
                     int currActiveId = titleID2;
                     if (currActiveId > 0)
                     {
-                        GoodsData data2 = GetGoodsDataByVoId(currActiveId);
-                        if (data2 != null)
+                        GoodsData previousTitleGoods = GetGoodsDataByVoId(currActiveId);
+                        if (previousTitleGoods != null)
                         {
                             ChengHaoItemData item = GetItemData(currActiveId);
                             if (item != null)
                             {
-                                data2.Using = 0;
-                                item.data = data2;
+                                previousTitleGoods.Using = 0;
+                                item.data = previousTitleGoods;
                                 int index = GetItemDataIndex(currActiveId);
                                 UpdateItemData(itemList[index], item);
                             }
