@@ -445,17 +445,17 @@ public class YSGuardLvUpUILogic : AldaRix.UIEngine.SelroRel
         
             int id = GoodsManager.GetIDByStoreKey(storeKey);
             int key = GoodsManager.GetExcellentPropKey(storeKey);
-            int flag = -1;
-            // Without a matching entry in Jewellist the flag stays -1, which gives no colour tag,
+            int glowMark = -1;
+            // Without a matching entry in Jewellist the glowMark stays -1, which gives no colour tag,
             // so the default label colour is used.
             if (flagDic != null && flagDic.Count > 0 && flagDic.ContainsKey(key))
             {
-                flag = flagDic[key];
+                glowMark = flagDic[key];
             }
 
             string color = string.Empty;
             string valueStr = string.Empty;
-            switch (flag)
+            switch (glowMark)
             {
                 case 0:
                     color = "[ffffff]";
