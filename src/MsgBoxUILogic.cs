@@ -431,14 +431,14 @@ public class MsgBoxUILogic : SelroRel
         if (gd == null)
             return;
 
-        int num = 0;
+        int selectedCost = 0;
         if (RadioIndex == 0)
         {
-            num = Global.GetChuanchengMoney(gd.Forge_level, 0);
+            selectedCost = Global.GetChuanchengMoney(gd.Forge_level, 0);
         }
         else if (RadioIndex == 1)
         {
-            num = Global.GetChuanchengMoney(gd.Forge_level, 1);
+            selectedCost = Global.GetChuanchengMoney(gd.Forge_level, 1);
         }
 
         int m = Global.GetChuanchengMoney(gd.Forge_level, 0);
@@ -472,7 +472,7 @@ public class MsgBoxUILogic : SelroRel
         m_HuoBiNum.text = mp + "";
         m_HuoBiIcon.spriteName = "Bangzuan";
 
-        NeedMoney = num;
+        NeedMoney = selectedCost;
     }
 
 
