@@ -366,10 +366,10 @@ public class GodHeadLianLingUILogic : SelroRel
         pinZhiToggle = new UIToggle[listPinzhi.Length];
         for (int i = 0; i < pinZhiToggle.Length; i++)
         {
-            GameObject obj = NGUITools.AddChild(m_PinZhiGrid.gameObject, m_selectItemPrefab);
-            UILabel label = obj.GetComponent<UILabel>();
+            GameObject toggleObj = NGUITools.AddChild(m_PinZhiGrid.gameObject, m_selectItemPrefab);
+            UILabel label = toggleObj.GetComponent<UILabel>();
             label.text = listPinzhi[i];
-            pinZhiToggle[i] = obj.GetComponent<UIToggle>();
+            pinZhiToggle[i] = toggleObj.GetComponent<UIToggle>();
             UIEventListener.Get(pinZhiToggle[i].gameObject).onClick = OnTogglePinZhiChange;
 
             PinZhiUIData data = new PinZhiUIData { quality = (int)listPinzhiValue[i], Name = listPinzhi[i] };
@@ -390,10 +390,10 @@ public class GodHeadLianLingUILogic : SelroRel
         typeToggle = new UIToggle[listAllTypeVO.Count];
         for (int i = 0; i < typeToggle.Length; i++)
         {
-            GameObject obj = NGUITools.AddChild(m_TypeGrid.gameObject, m_selectItemPrefab);
-            UILabel label = obj.GetComponent<UILabel>();
+            GameObject toggleObj = NGUITools.AddChild(m_TypeGrid.gameObject, m_selectItemPrefab);
+            UILabel label = toggleObj.GetComponent<UILabel>();
             label.text = listAllTypeVO[i].Name;
-            typeToggle[i] = obj.GetComponent<UIToggle>();
+            typeToggle[i] = toggleObj.GetComponent<UIToggle>();
             UIEventListener.Get(typeToggle[i].gameObject).onClick = OnToggleTypeChange;
 
             Global.SetParamOb(typeToggle[i].gameObject, listAllTypeVO[i]);
@@ -568,10 +568,10 @@ public class GodHeadLianLingUILogic : SelroRel
                 }
             }
         }
-        GameObject obj = NGUITools.AddChild(m_BagTab.gameObject, m_showItemPrefab);
-        obj.SetActive(true);
-        listShowAllItemGo.Add(obj);
-        return obj;
+        GameObject showItemObj = NGUITools.AddChild(m_BagTab.gameObject, m_showItemPrefab);
+        showItemObj.SetActive(true);
+        listShowAllItemGo.Add(showItemObj);
+        return showItemObj;
     }
 
     /// <summary>
