@@ -404,10 +404,10 @@ namespace AldaRix.GameEngine
             // lit again by ShowChooseCopyInfo or OnFinishShow.
             for (int i = 0; i < ChooseItemList.Count; i++)
             {
-                var obj = ChooseItemList[i];
-                if (obj != null && obj.activeSelf && obj.GetComponentInChildren<UILabel>() != null)
+                var difficultyItem = ChooseItemList[i];
+                if (difficultyItem != null && difficultyItem.activeSelf && difficultyItem.GetComponentInChildren<UILabel>() != null)
                 {
-                    obj.GetComponentInChildren<UILabel>().color = TMUITool.HexToColorEx(0x677880);
+                    difficultyItem.GetComponentInChildren<UILabel>().color = TMUITool.HexToColorEx(0x677880);
                 }
             }
             // indexClick counts row selections. The first selection (value 1) waits for centering
@@ -441,12 +441,12 @@ namespace AldaRix.GameEngine
             {
                 foreach (var item in copys)
                 {
-                    GameObject obj = ChoosePool();
+                    GameObject difficultyItem = ChoosePool();
                     // The item name stores DifficultyType minus one. OnFinishShow parses it back
                     // and adds one, so these two steps must stay in step. For example, difficulty
                     // 3 is named "2".
-                    obj.name = (item.Value.DifficultyType - 1).ToString();
-                    obj.GetComponentInChildren<UILabel>().text = item.Value.DifficultyTypeText;
+                    difficultyItem.name = (item.Value.DifficultyType - 1).ToString();
+                    difficultyItem.GetComponentInChildren<UILabel>().text = item.Value.DifficultyTypeText;
                     // A difficulty counts as unlocked if it has no previous copy, or if the
                     // previous copy was cleared with at least one star. tmpObj and curBoss end on
                     // the last unlocked difficulty in the loop's order.
@@ -456,12 +456,12 @@ namespace AldaRix.GameEngine
                         FuBenData data = Global.GetFuBenData(preData.FuBenID);
                         if (data != null && data.StarCount > 0)
                         {
-                            tmpObj = obj;
+                            tmpObj = difficultyItem;
                             curBoss = item.Value;
                         }
                     }else
                     {
-                        tmpObj = obj;
+                        tmpObj = difficultyItem;
                         curBoss = item.Value;
                     }
                 }
@@ -504,24 +504,24 @@ namespace AldaRix.GameEngine
                 m_ChooseGrid.GetComponent<UICenterOnChild>().CenterOn(tmpObj.transform);
                 tmpObj = null;
             }
-            GameObject obj = null;
+            GameObject centeredItem = null;
             UICenterOnChild uICenterOnChild = m_ChooseGrid.GetComponent<UICenterOnChild>();
             if (uICenterOnChild != null)
             {
-                obj = uICenterOnChild.centeredObject;
+                centeredItem = uICenterOnChild.centeredObject;
             }
-            if (obj != null && obj.GetComponentInChildren<UILabel>() != null)
+            if (centeredItem != null && centeredItem.GetComponentInChildren<UILabel>() != null)
             {
-                obj.GetComponentInChildren<UILabel>().color = TMUITool.HexToColorEx(0xFFF1D4);
+                centeredItem.GetComponentInChildren<UILabel>().color = TMUITool.HexToColorEx(0xFFF1D4);
             }
-            if (curritem != null && obj != null)
+            if (curritem != null && centeredItem != null)
             {
                 DictionaryView<int, GeRenBossVO> copys = GeRenBossVO.GetBossDifficultyCopy(curritem.data.data.FuBenID);
                 foreach (var item in copys)
                 {
                     // Matches the centered item by its name plus one against DifficultyType (see
                     // ShowCopyDifficultyInfo).
-                    if (int.Parse(obj.name) + 1 == item.Value.DifficultyType)
+                    if (int.Parse(centeredItem.name) + 1 == item.Value.DifficultyType)
                     {
                         FuBenVO fuben = FuBenVO.GetFuBenVOById(item.Value.FuBenID);
                         if (fuben != null)
@@ -565,11 +565,11 @@ namespace AldaRix.GameEngine
             GameObject value = null;
             for (int i = 0; i < ChooseItemList.Count; i++)
             {
-                var obj = ChooseItemList[i];
-                if (!obj.activeSelf)
+                var pooledItem = ChooseItemList[i];
+                if (!pooledItem.activeSelf)
                 {
-                    obj.SetActive(true);
-                    return obj;
+                    pooledItem.SetActive(true);
+                    return pooledItem;
                 }
             }
             value = NGUITools.AddChild(m_ChooseGrid.gameObject, m_ChooseItem);
@@ -886,11 +886,11 @@ namespace AldaRix.GameEngine
             GoodIcon value = null;
             for (int i = 0; i < goodsIconList.Count; i++)
             {
-                var obj = goodsIconList[i];
-                if (!obj.gameObject.activeSelf)
+                var pooledIcon = goodsIconList[i];
+                if (!pooledIcon.gameObject.activeSelf)
                 {
-                    obj.gameObject.SetActive(true);
-                    return obj;
+                    pooledIcon.gameObject.SetActive(true);
+                    return pooledIcon;
                 }
             }
             value = U3DUtils.NEW<GoodIcon>(GoodIcon.Path);
