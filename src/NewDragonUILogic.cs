@@ -2986,16 +2986,16 @@ public class NewDragonUILogic : SelroRel
         {
             return;
         }
-        string text = string.Empty;
+        string logText = string.Empty;
         for (int i = 0; i < logList.Count; i++)
         {
-            text += GetStrByDigLog(logList[i]);
+            logText += GetStrByDigLog(logList[i]);
             if (i != 1)
             {
-                text += "\n";
+                logText += "\n";
             }
         }
-        m_newTip.text = text;
+        m_newTip.text = logText;
     }
 
     private string GetStrByDigLog(DigLog log)
