@@ -707,13 +707,13 @@ public class FightTeamArenaUILogic : AldaRix.UIEngine.SelroRel {
                 continue;
             }
             //创建对象到指定容器中
-            GameObject obj = NGUITools.AddChild(m_LeftObjGrid.gameObject, m_LeftObjItem);
-            obj.SetActive(true);
+            GameObject rowObj = NGUITools.AddChild(m_LeftObjGrid.gameObject, m_LeftObjItem);
+            rowObj.SetActive(true);
             //各元素引用获取
-            UISprite mIcon = GetSprite(n_LeftObjItemIcon, obj);
-            UILabel mRank = GetLabel(n_LeftObjItemRank, obj);
-            UILabel mName = GetLabel(n_LeftObjItemName, obj);
-            UILabel mScore = GetLabel(n_LeftObjItemScore, obj);
+            UISprite mIcon = GetSprite(n_LeftObjItemIcon, rowObj);
+            UILabel mRank = GetLabel(n_LeftObjItemRank, rowObj);
+            UILabel mName = GetLabel(n_LeftObjItemName, rowObj);
+            UILabel mScore = GetLabel(n_LeftObjItemScore, rowObj);
 
             // Ranks 1 to 3 show a medal sprite named PaiMing_01..03 instead of the number; ranks
             // of 0 or below would also take this branch.
@@ -765,13 +765,13 @@ public class FightTeamArenaUILogic : AldaRix.UIEngine.SelroRel {
                 continue;
             }
             //创建对象到指定容器中
-            GameObject obj = NGUITools.AddChild(m_SingleObjGrid.gameObject, m_LeftObjItem);
-            obj.SetActive(true);
+            GameObject rowObj = NGUITools.AddChild(m_SingleObjGrid.gameObject, m_LeftObjItem);
+            rowObj.SetActive(true);
             //各元素引用获取
-            UISprite mIcon = GetSprite(n_LeftObjItemIcon, obj);
-            UILabel mRank = GetLabel(n_LeftObjItemRank, obj);
-            UILabel mName = GetLabel(n_LeftObjItemName, obj);
-            UILabel mScore = GetLabel(n_LeftObjItemScore, obj);
+            UISprite mIcon = GetSprite(n_LeftObjItemIcon, rowObj);
+            UILabel mRank = GetLabel(n_LeftObjItemRank, rowObj);
+            UILabel mName = GetLabel(n_LeftObjItemName, rowObj);
+            UILabel mScore = GetLabel(n_LeftObjItemScore, rowObj);
 
             if (info.Rank <= 3)
             {
@@ -931,10 +931,10 @@ public class FightTeamArenaUILogic : AldaRix.UIEngine.SelroRel {
         for (int i = 0; i < logList.Count; i++ )
         {
             LeagueArenaBHLogData log = logList[i];
-            GameObject obj = NGUITools.AddChild(m_InfoObjGrid.gameObject, m_InfoObjItem);
-            obj.SetActive(true);
+            GameObject logRowObj = NGUITools.AddChild(m_InfoObjGrid.gameObject, m_InfoObjItem);
+            logRowObj.SetActive(true);
 
-            UILabel mName = GetLabel("InfoObjItemName", obj);
+            UILabel mName = GetLabel("InfoObjItemName", logRowObj);
             mName.text = log.GetLogStr(Data.roleData.RoleName);
         }
 
