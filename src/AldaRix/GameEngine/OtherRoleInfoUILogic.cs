@@ -890,30 +890,30 @@ namespace AldaRix.GameEngine
 
             int type = 0;
             int id = -1;
-            GameObject obj = BuffPool(index);
-            if (obj == null)
+            GameObject buffIcon = BuffPool(index);
+            if (buffIcon == null)
             {
                 return false;
             }
             // The object name holds the buff ID it last showed. When the ID matches, only the icon
             // URL is set again. Otherwise the name is updated first so the next comparison works.
-            if (int.Parse(obj.name) == bufferData.BuffID)
+            if (int.Parse(buffIcon.name) == bufferData.BuffID)
             {
                 //只做头像显示但不显示层级
-                obj.GetComponent<ShowNetImage>().URL = GetBufferIconString(bufferData, ref type, ref id);
+                buffIcon.GetComponent<ShowNetImage>().URL = GetBufferIconString(bufferData, ref type, ref id);
             }
             else
             {
-                obj.name = bufferData.BuffID.ToString();
+                buffIcon.name = bufferData.BuffID.ToString();
                 //只做头像显示但不显示层级
-                obj.GetComponent<ShowNetImage>().URL = GetBufferIconString(bufferData, ref type, ref id);
+                buffIcon.GetComponent<ShowNetImage>().URL = GetBufferIconString(bufferData, ref type, ref id);
             }
             return false;
         }
 
         GameObject BuffPool(int index)
         {
-            GameObject obj = null;
+            GameObject buffIcon = null;
             if (buffList.Count > index && buffList[index] != null)
             {
                 buffList[index].SetActive(true);
@@ -923,16 +923,16 @@ namespace AldaRix.GameEngine
             // is added and returned, and RefreshBuffList gives up on that buff.
             if (buffList.Count <= 6)
             {
-                obj = NGUITools.AddChild(m_BuffGrid.gameObject, m_BuffItem.gameObject);
-                obj.SetActive(true);
+                buffIcon = NGUITools.AddChild(m_BuffGrid.gameObject, m_BuffItem.gameObject);
+                buffIcon.SetActive(true);
                 // The placeholder name must parse as an int, because RefreshBuffList calls
                 // int.Parse on the object name to compare it with the buff ID.
-                obj.name = "00000";
+                buffIcon.name = "00000";
             }
             // The entry is appended even when it is null, so the pool keeps one slot per requested
             // index. RefreshBuff removes such null slots on its next pass.
-            buffList.Add(obj);
-            return obj;
+            buffList.Add(buffIcon);
+            return buffIcon;
         }
 
         // 刷新BUFF
