@@ -188,10 +188,10 @@ public class ZhuLingData : IDisposable
             // are expected in ascending ID order. For example, with stage caps of 100 each, allExp
             // 150 and wingRank 2: stage 1 is full and leaves 50, stage 2 gets 50 and the loop
             // stops.
-            bool flag = allExp >= exp;//true:满经验 false:不满经验
+            bool stageFull = allExp >= exp;//true:满经验 false:不满经验
             if (wingRank >= vo.ID)
             {
-                if (flag)
+                if (stageFull)
                 {
                     //满经验
                     //add value
@@ -276,8 +276,8 @@ public class ZhuLingData : IDisposable
             {
                 // A stage counts as finished only when the leftover experience reaches its
                 // MaxValue.
-                bool flag = exp >= maxExp;                
-                if (flag)
+                bool stageFull = exp >= maxExp;                
+                if (stageFull)
                 {
                     //满经验
                     if (wingRank >= vo.ID + 1)
@@ -466,7 +466,7 @@ public class ZhuLingData : IDisposable
 
             // A stage passes its leftover experience to the next only when the wing rank is above
             // the stage ID.
-            bool flag = wingRank >= vo.ID + 1;//true:突破 false:不突破
+            bool rankAboveStage = wingRank >= vo.ID + 1;//true:突破 false:不突破
 
             if (lastExp >= vo.MaxValue)
             {
@@ -480,7 +480,7 @@ public class ZhuLingData : IDisposable
                 break;
             }
 
-            if (flag)
+            if (rankAboveStage)
             {
                 lastExp -= vo.MaxValue;
             }
