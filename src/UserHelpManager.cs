@@ -1417,10 +1417,10 @@ using RalroTia;
                 {
                     for (int i = 0; i < btnList.Length; i++)
                     {
-                        GameObject obj = uiBase.GetGameObjectFromAllPanel(btnList[i]);
-                        if (obj != null)
+                        GameObject foundObj = uiBase.GetGameObjectFromAllPanel(btnList[i]);
+                        if (foundObj != null)
                         {
-                            return obj;
+                            return foundObj;
                         }
                     }
                 }
@@ -1443,10 +1443,10 @@ using RalroTia;
                 {
                     for (int i = 0; i < btnList.Length; i++)
                     {
-                        UIButton obj = uiBase.GetButtonFromAllPanel(btnList[i]);
-                        if (obj != null)
+                        UIButton foundButton = uiBase.GetButtonFromAllPanel(btnList[i]);
+                        if (foundButton != null)
                         {
-                            return obj;
+                            return foundButton;
                         }
                     }
                 }
@@ -1469,10 +1469,10 @@ using RalroTia;
                 {
                     for (int i = 0; i < btnList.Length; i++)
                     {
-                        TMButton obj = uiBase.GetTMButtonFromAllPanel(btnList[i]);
-                        if (obj != null)
+                        TMButton foundButton = uiBase.GetTMButtonFromAllPanel(btnList[i]);
+                        if (foundButton != null)
                         {
-                            return obj;
+                            return foundButton;
                         }
                     }
                 }
