@@ -360,8 +360,8 @@ public class PetSealVO : TableVO
                     // The base is added once. Levels already passed count the full SumSealNum,
                     // while the current level, and higher ones when awakenId is 0, count
                     // sealNumber.
-                    int num = cfg.AwarkLevel >= awakenId ? sealNumber : awarColfig.SumSealNum;
-                    cfg.AddAttribute(attr, num, isInit, rate);
+                    int sealCount = cfg.AwarkLevel >= awakenId ? sealNumber : awarColfig.SumSealNum;
+                    cfg.AddAttribute(attr, sealCount, isInit, rate);
                 }
             }
         }
