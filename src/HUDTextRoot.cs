@@ -64,8 +64,8 @@ public class HUDTextRoot : MonoBehaviour
             return re;
         }
 
-        GameObject obj= NGUITools.AddChild(root.gameObject, labelPrefab);     
-        return obj.GetComponent<UILabel>();
+        GameObject labelObj= NGUITools.AddChild(root.gameObject, labelPrefab);     
+        return labelObj.GetComponent<UILabel>();
     }
     public UILifeBar GetHP(Transform root)
     {
@@ -80,8 +80,8 @@ public class HUDTextRoot : MonoBehaviour
             re.cachedTransform.localPosition = Vector3.zero;
             return re;
         }
-        GameObject obj = NGUITools.AddChild(root.gameObject, HPPrefab);
-        return obj.GetComponent<UILifeBar>();
+        GameObject hpBarObj = NGUITools.AddChild(root.gameObject, HPPrefab);
+        return hpBarObj.GetComponent<UILifeBar>();
     }
    /// <summary>
    /// 请求图片纹理，请求成功之后会在回调函数中传后来的纹理
@@ -149,10 +149,10 @@ public class HUDTextRoot : MonoBehaviour
             return re;
         }
 
-        GameObject obj=NGUITools.AddChild(root.gameObject, imgPrefab);
+        GameObject imageObj=NGUITools.AddChild(root.gameObject, imgPrefab);
         // Image widgets created here are kept across scene loads.
-        MonoBehaviour.DontDestroyOnLoad(obj);
-        return obj.GetComponent<UITexture>();
+        MonoBehaviour.DontDestroyOnLoad(imageObj);
+        return imageObj.GetComponent<UITexture>();
     }
 
     public void ReleaseLabel(UILabel label)
