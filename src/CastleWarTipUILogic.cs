@@ -201,19 +201,19 @@ protected ShowNetImage m_CastleWarTipIcon;
         
         if (ActivityType == LuoLanActivityTypes.SN)
         {
-            DictionaryView<int, GleeFeastAwardVO> data = ConfigVO<GleeFeastAwardVO>.Instance.GetData();
-            if (data != null && data.Count > 0)
+            DictionaryView<int, GleeFeastAwardVO> feastAwards = ConfigVO<GleeFeastAwardVO>.Instance.GetData();
+            if (feastAwards != null && feastAwards.Count > 0)
             {
                 // The same type value selects the award row below, so the title tier and the row
                 // key must agree.
-                m_CastleWarTipLevel.text = data[type].SumNum.ToString() + Localization.Get("STR_RENCI5018");
-                m_RightHuoBi_Label.text = data[type].ZhanGongAward.ToString();
-                m_HuoBi_Label.text = data[type].BindJinBi.ToString();
-                m_CastleWarTipIcon.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/"+ data[type].Picture;
+                m_CastleWarTipLevel.text = feastAwards[type].SumNum.ToString() + Localization.Get("STR_RENCI5018");
+                m_RightHuoBi_Label.text = feastAwards[type].ZhanGongAward.ToString();
+                m_HuoBi_Label.text = feastAwards[type].BindJinBi.ToString();
+                m_CastleWarTipIcon.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/"+ feastAwards[type].Picture;
 
                 // Same distance test as the button handler, so the label matches what a click will
                 // do: the join text with the remaining count, or the go-there text.
-                if (Global.Data.roleData.MapCode == data[CurrType].MapCode && MovingUtils.InCircle(new Point(Global.Data.GameScene.Leader.Coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y), new Point(data[CurrType].X, data[CurrType].Y), 400))
+                if (Global.Data.roleData.MapCode == feastAwards[CurrType].MapCode && MovingUtils.InCircle(new Point(Global.Data.GameScene.Leader.Coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y), new Point(feastAwards[CurrType].X, feastAwards[CurrType].Y), 400))
                 {
                     m_CastleWarTipBtn.Text = Localization.Get("STR_CANJIA5022") + lastNum + ")";
                 }
@@ -223,10 +223,10 @@ protected ShowNetImage m_CastleWarTipIcon;
                 }
             }
 
-            DictionaryView<int, GleeFeastExpAwardVO> data1 = ConfigVO<GleeFeastExpAwardVO>.Instance.GetData();
+            DictionaryView<int, GleeFeastExpAwardVO> expAwards = ConfigVO<GleeFeastExpAwardVO>.Instance.GetData();
             // The first row whose type matches and whose level range contains the role's level
             // wins. If none matches, the experience label keeps its previous text.
-            foreach (var item in data1)
+            foreach (var item in expAwards)
             {
                 if (type == item.Value.type)
                 {
@@ -243,15 +243,15 @@ protected ShowNetImage m_CastleWarTipIcon;
         }
         else
         {
-            DictionaryView<int, KuaFuGleeFeastAwardVO> data = ConfigVO<KuaFuGleeFeastAwardVO>.Instance.GetData();
-            if (data != null && data.Count > 0)
+            DictionaryView<int, KuaFuGleeFeastAwardVO> feastAwards = ConfigVO<KuaFuGleeFeastAwardVO>.Instance.GetData();
+            if (feastAwards != null && feastAwards.Count > 0)
             {
-                m_CastleWarTipLevel.text = data[type].SumNum.ToString() + Localization.Get("STR_RENCI5018");
-                m_RightHuoBi_Label.text = data[type].ZhanGongAward.ToString();
-                m_HuoBi_Label.text = data[type].BindJinBi.ToString();
-                m_CastleWarTipIcon.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + data[type].Picture;
+                m_CastleWarTipLevel.text = feastAwards[type].SumNum.ToString() + Localization.Get("STR_RENCI5018");
+                m_RightHuoBi_Label.text = feastAwards[type].ZhanGongAward.ToString();
+                m_HuoBi_Label.text = feastAwards[type].BindJinBi.ToString();
+                m_CastleWarTipIcon.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + feastAwards[type].Picture;
 
-                if (Global.Data.roleData.MapCode == data[CurrType].MapCode && MovingUtils.InCircle(new Point(Global.Data.GameScene.Leader.Coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y), new Point(data[CurrType].X, data[CurrType].Y), 400))
+                if (Global.Data.roleData.MapCode == feastAwards[CurrType].MapCode && MovingUtils.InCircle(new Point(Global.Data.GameScene.Leader.Coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y), new Point(feastAwards[CurrType].X, feastAwards[CurrType].Y), 400))
                 {
                     m_CastleWarTipBtn.Text = Localization.Get("STR_CANJIA5022") + lastNum + ")";
                 }
@@ -261,8 +261,8 @@ protected ShowNetImage m_CastleWarTipIcon;
                 }
             }
 
-            DictionaryView<int, KuaFuGleeFeastExpAwardVO> data1 = ConfigVO<KuaFuGleeFeastExpAwardVO>.Instance.GetData();
-            foreach (var item in data1)
+            DictionaryView<int, KuaFuGleeFeastExpAwardVO> expAwards = ConfigVO<KuaFuGleeFeastExpAwardVO>.Instance.GetData();
+            foreach (var item in expAwards)
             {
                 if (type == item.Value.type)
                 {
