@@ -42,10 +42,10 @@ public class testEffect : MonoBehaviour
 
 	private void Update()
 	{
-		int num = UnityEngine.Random.Range(0, this.magicCodes.Length);
+		int codeIndex = UnityEngine.Random.Range(0, this.magicCodes.Length);
 		// Codes with no config entry or an empty resource name skip this frame without spawning
 		// anything.
-		DecorationVO data = ConfigVO<DecorationVO>.Instance.GetData(this.magicCodes[num]);
+		DecorationVO data = ConfigVO<DecorationVO>.Instance.GetData(this.magicCodes[codeIndex]);
 		if (data == null || string.IsNullOrEmpty(data.ResName))
 		{
 			return;
@@ -62,10 +62,10 @@ public class testEffect : MonoBehaviour
 	private void OnLoadFxResComplete(FxResLoaderData data, GameObject obj)
 	{
 		Renderer[] componentsInChildren = obj.GetComponentsInChildren<Renderer>();
-		Renderer[] array = componentsInChildren;
-		for (int i = 0; i < array.Length; i++)
+		Renderer[] renderers = componentsInChildren;
+		for (int i = 0; i < renderers.Length; i++)
 		{
-			Renderer renderer = array[i];
+			Renderer renderer = renderers[i];
 			int j = 0;
 			int materialCount = renderer.sharedMaterials.Length;
 			while (j < materialCount)
