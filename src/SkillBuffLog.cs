@@ -314,14 +314,14 @@ public class SkillBuffLog
     }
     public static void RecordMaxLifeInfo(BuffInfoVO infoVO, int duration)
     {
-        float num;
+        float maxLifePercent;
         // Key 6 is MaxLifePercent. Without it nothing is recorded, so min, max and total stay in
         // step with each other.
-        if (!infoVO.ExtProPertyDict.TryGetValue(6, out num))
+        if (!infoVO.ExtProPertyDict.TryGetValue(6, out maxLifePercent))
         {
             return;
         }
-        int val = (int)(num * 10000f);
+        int val = (int)(maxLifePercent * 10000f);
         SafeTool.SetMinVal(3, "int|Skill4EffectMin", val);
         SafeTool.SetMaxVal(3, "int|Skill4EffectMax", val);
         SafeTool.SetMinVal(3, "int|Skill4TimeMin", duration);
@@ -381,14 +381,14 @@ public class SkillBuffLog
     }
     public static void RecordDecreaseInjurePercentInfo(BuffInfoVO infoVO, int duration)
     {
-        float num;
+        float decreaseInjurePercent;
         // Key 10 is DecreaseInjurePercent. The effect min and max are overwritten with the latest
         // value instead of going through SetMinVal and SetMaxVal.
-        if (!infoVO.ExtProPertyDict.TryGetValue(10, out num))
+        if (!infoVO.ExtProPertyDict.TryGetValue(10, out decreaseInjurePercent))
         {
             return;
         }
-        int val = (int)(num * 10000f);
+        int val = (int)(decreaseInjurePercent * 10000f);
         SafeTool.SetEvent(3, "int|Skill6EffectMin", val);
         SafeTool.SetEvent(3, "int|Skill6EffectMax", val);
         SafeTool.SetEvent(3, "int|Skill6EffectTotal", 0);
