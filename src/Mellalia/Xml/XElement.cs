@@ -198,14 +198,14 @@ namespace Mellalia.Xml
             XAttribute attr = FindAttribute(name);
             if (attr != null)
             {
-                bool flag;
+                bool parsedBool;
                 int number;
-                string text = attr.value.Trim();
-                if (bool.TryParse(text, out flag))
+                string trimmedValue = attr.value.Trim();
+                if (bool.TryParse(trimmedValue, out parsedBool))
                 {
-                    value = flag;
+                    value = parsedBool;
                 }
-                else if (int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+                else if (int.TryParse(trimmedValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
                 {
                     value = number != 0;
                 }
