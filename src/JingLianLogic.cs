@@ -1022,7 +1022,7 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
         // on ','.
         if (nowJingLianGoods.Refining_Props.Count > 0)
         {
-            Dictionary<long, double>.Enumerator enumerator = nowJingLianGoods.Refining_Props.GetEnumerator();
+            Dictionary<long, double>.Enumerator refinedPropsEnumerator = nowJingLianGoods.Refining_Props.GetEnumerator();
             Dictionary<long, double> PropTypeList = new Dictionary<long, double>();
             GameObject AttributeItem = null;
             GoodVO thisGood = ConfigVO<GoodVO>.Instance.GetData(nowJingLianGoods.GoodsID);
@@ -1042,20 +1042,20 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
             }
             
             //右侧详细
-            Dictionary<long, double>.Enumerator enumerator2 = PropTypeList.GetEnumerator();
-            while (enumerator2.MoveNext())
+            Dictionary<long, double>.Enumerator propTypeEnumerator = PropTypeList.GetEnumerator();
+            while (propTypeEnumerator.MoveNext())
             {
                 AttributeItem = NGUITools.AddChild(this.m_PropGrid.gameObject, m_PropItem);
                 AttributeItem.SetActive(true);
-                AttributeItem.name = enumerator2.Current.Key.ToString();
-                roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator2.Current.Key));
+                AttributeItem.name = propTypeEnumerator.Current.Key.ToString();
+                roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(propTypeEnumerator.Current.Key));
                 AttributeItem.transform.Find("PropName").GetComponent<UILabel>().text = roleTipVO.Name + ":";
                 {
-                    var current = enumerator2.Current;
+                    var current = propTypeEnumerator.Current;
                     // The value is cut to a whole number before it is compared with the cap, so
                     // 99.7 against a cap of 100 still shows as below the cap.
                     float propVlue = Convert.ToInt32(current.Value);
-                    float propUpperLimit = GetPropUpperLimit(nowJingLianGoods, enumerator2.Current.Key);
+                    float propUpperLimit = GetPropUpperLimit(nowJingLianGoods, propTypeEnumerator.Current.Key);
                     AttributeItem.transform.Find("PropValue").GetComponent<UILabel>().text = propVlue.ToString();
                     UILabel propCutLabel = AttributeItem.transform.Find("PropUpperLimit").GetComponent<UILabel>();
                     if (propVlue >= propUpperLimit)
@@ -1077,19 +1077,19 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
                         // other results show the item's unsaved deltas.
                         if (ServerData.refiningType != (int)JingLianCostType.TenDiamond)
                         {
-                            if (nowJingLianGoods.Refining_NoSave_Props.ContainsKey(enumerator2.Current.Key))
+                            if (nowJingLianGoods.Refining_NoSave_Props.ContainsKey(propTypeEnumerator.Current.Key))
                             {
                                 // A positive delta is green with a "+" and an up arrow. A negative
                                 // delta is red with no sign added, because the number keeps its
                                 // own minus. Zero shows plain green.
-                                if (nowJingLianGoods.Refining_NoSave_Props[enumerator2.Current.Key] > 0)//增加
+                                if (nowJingLianGoods.Refining_NoSave_Props[propTypeEnumerator.Current.Key] > 0)//增加
                                 {
                                     jiajian_color = zengjia;
                                     jiajian_str = "+";
                                     AttributeItem.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
                                     AttributeItem.transform.Find("SpriteJianTou").gameObject.SetActive(true);
                                 }
-                                else if (nowJingLianGoods.Refining_NoSave_Props[enumerator2.Current.Key] < 0)//减少
+                                else if (nowJingLianGoods.Refining_NoSave_Props[propTypeEnumerator.Current.Key] < 0)//减少
                                 {
                                     jiajian_color = jianshao;
                                     jiajian_str = string.Empty;
@@ -1103,22 +1103,22 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
                                 }
                                 // The delta is rounded to 0 decimals by CalcuateDouble and then
                                 // turned into an int for the label.
-                                AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.SafeConvertToInt32(Global.CalcuateDouble(nowJingLianGoods.Refining_NoSave_Props[enumerator2.Current.Key], 0, true).ToString());
+                                AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.SafeConvertToInt32(Global.CalcuateDouble(nowJingLianGoods.Refining_NoSave_Props[propTypeEnumerator.Current.Key], 0, true).ToString());
                                 AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().color = jiajian_color;
                             }
                         }
                         else
                         {
-                            if (ServerData.props.ContainsKey(enumerator2.Current.Key))
+                            if (ServerData.props.ContainsKey(propTypeEnumerator.Current.Key))
                             {
-                                if (ServerData.props[enumerator2.Current.Key] > 0)//增加
+                                if (ServerData.props[propTypeEnumerator.Current.Key] > 0)//增加
                                 {
                                     jiajian_color = zengjia;
                                     jiajian_str = "+";
                                     AttributeItem.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
                                     AttributeItem.transform.Find("SpriteJianTou").gameObject.SetActive(true);
                                 }
-                                else if (ServerData.props[enumerator2.Current.Key] < 0)//减少
+                                else if (ServerData.props[propTypeEnumerator.Current.Key] < 0)//减少
                                 {
                                     jiajian_color = jianshao;
                                     jiajian_str = string.Empty;
@@ -1130,23 +1130,23 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
                                     jiajian_color = zengjia;
                                     jiajian_str = string.Empty;
                                 }
-                                AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.SafeConvertToInt32(Global.CalcuateDouble(ServerData.props[enumerator2.Current.Key], 0, true).ToString());
+                                AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.SafeConvertToInt32(Global.CalcuateDouble(ServerData.props[propTypeEnumerator.Current.Key], 0, true).ToString());
                                 AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().color = jiajian_color;
                             }
                         }
                     }
                     else
                     {
-                        if (nowJingLianGoods.Refining_NoSave_Props.ContainsKey(enumerator2.Current.Key))
+                        if (nowJingLianGoods.Refining_NoSave_Props.ContainsKey(propTypeEnumerator.Current.Key))
                         {
-                            if (nowJingLianGoods.Refining_NoSave_Props[enumerator2.Current.Key] > 0)//增加
+                            if (nowJingLianGoods.Refining_NoSave_Props[propTypeEnumerator.Current.Key] > 0)//增加
                             {
                                 jiajian_color = zengjia;
                                 jiajian_str = "+";
                                 AttributeItem.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
                                 AttributeItem.transform.Find("SpriteJianTou").gameObject.SetActive(true);
                             }
-                            else if (nowJingLianGoods.Refining_NoSave_Props[enumerator2.Current.Key] < 0)//减少
+                            else if (nowJingLianGoods.Refining_NoSave_Props[propTypeEnumerator.Current.Key] < 0)//减少
                             {
                                 jiajian_color = jianshao;
                                 jiajian_str = string.Empty;
@@ -1158,7 +1158,7 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
                                 jiajian_color = zengjia;
                                 jiajian_str = string.Empty;
                             }
-                            AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.SafeConvertToInt32(Global.CalcuateDouble(nowJingLianGoods.Refining_NoSave_Props[enumerator2.Current.Key], 0, true).ToString());
+                            AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.SafeConvertToInt32(Global.CalcuateDouble(nowJingLianGoods.Refining_NoSave_Props[propTypeEnumerator.Current.Key], 0, true).ToString());
                             AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().color = jiajian_color;
                         }
                     }                     
@@ -1171,28 +1171,28 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
             {
                 if (nowJingLianGoods.Refining_NoSave_Props.Count > 0)
                 {
-                    Dictionary<long, double>.Enumerator enumerator = nowJingLianGoods.Refining_NoSave_Props.GetEnumerator();
+                    Dictionary<long, double>.Enumerator noSavePropsEnumerator = nowJingLianGoods.Refining_NoSave_Props.GetEnumerator();
                     GameObject AttributeItem = null;
-                    while (enumerator.MoveNext())
+                    while (noSavePropsEnumerator.MoveNext())
                     {
                         AttributeItem = NGUITools.AddChild(this.m_PropGrid.gameObject, m_PropItem);
                         AttributeItem.SetActive(true);
-                        roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator.Current.Key));
+                        roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(noSavePropsEnumerator.Current.Key));
                         AttributeItem.transform.Find("PropName").GetComponent<UILabel>().text = roleTipVO.Name + ":";
                         AttributeItem.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
-                        AttributeItem.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(Localization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator.Current.Key));
+                        AttributeItem.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(Localization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, noSavePropsEnumerator.Current.Key));
                       
                         string jiajian_str = string.Empty;
                         Color jiajian_color = new Color();
 
-                        if (nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key] > 0)//增加
+                        if (nowJingLianGoods.Refining_NoSave_Props[noSavePropsEnumerator.Current.Key] > 0)//增加
                         {
                             jiajian_color = zengjia;
                             jiajian_str = "+";
                             AttributeItem.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
                             AttributeItem.transform.Find("SpriteJianTou").gameObject.SetActive(true);
                         }
-                        else if (nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key] < 0)//减少
+                        else if (nowJingLianGoods.Refining_NoSave_Props[noSavePropsEnumerator.Current.Key] < 0)//减少
                         {
                             jiajian_color = jianshao;
                             jiajian_str = string.Empty;
@@ -1204,7 +1204,7 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
                             jiajian_color = zengjia;
                             jiajian_str = string.Empty;
                         }
-                        AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.CalcuateDouble(enumerator.Current.Value, 0, true).ToString();
+                        AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.CalcuateDouble(noSavePropsEnumerator.Current.Value, 0, true).ToString();
                         AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().color = jiajian_color;
                     }
                 }
@@ -1234,28 +1234,28 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
                 //10连
                 if (ServerData.props.Count > 0)
                 {
-                    Dictionary<long, double>.Enumerator enumerator = ServerData.props.GetEnumerator();
+                    Dictionary<long, double>.Enumerator serverPropsEnumerator = ServerData.props.GetEnumerator();
                     GameObject AttributeItem = null;
                     string jiajian_str = string.Empty;
                     Color jiajian_color = new Color();
-                    while (enumerator.MoveNext())
+                    while (serverPropsEnumerator.MoveNext())
                     {
                         AttributeItem = NGUITools.AddChild(this.m_PropGrid.gameObject, m_PropItem);
                         AttributeItem.SetActive(true);
-                        roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator.Current.Key));
+                        roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(serverPropsEnumerator.Current.Key));
                         AttributeItem.transform.Find("PropName").GetComponent<UILabel>().text = roleTipVO.Name + ":";
                         AttributeItem.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
-                        AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = Global.CalcuateDouble(enumerator.Current.Value, 0, true).ToString();
-                        AttributeItem.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(Localization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator.Current.Key));
+                        AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = Global.CalcuateDouble(serverPropsEnumerator.Current.Value, 0, true).ToString();
+                        AttributeItem.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(Localization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, serverPropsEnumerator.Current.Key));
 
-                        if (ServerData.props[enumerator.Current.Key] > 0)//增加
+                        if (ServerData.props[serverPropsEnumerator.Current.Key] > 0)//增加
                         {
                             jiajian_color = zengjia;
                             jiajian_str = "+";
                             AttributeItem.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
                             AttributeItem.transform.Find("SpriteJianTou").gameObject.SetActive(true);
                         }
-                        else if (ServerData.props[enumerator.Current.Key] < 0)//减少
+                        else if (ServerData.props[serverPropsEnumerator.Current.Key] < 0)//减少
                         {
                             jiajian_color = jianshao;
                             jiajian_str = string.Empty;
@@ -1267,7 +1267,7 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
                             jiajian_color = zengjia;
                             jiajian_str = string.Empty;
                         }
-                        AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.CalcuateDouble(ServerData.props[enumerator.Current.Key], 0, true).ToString();
+                        AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.CalcuateDouble(ServerData.props[serverPropsEnumerator.Current.Key], 0, true).ToString();
                         AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().color = jiajian_color;
                     }
                 }
@@ -1313,27 +1313,27 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
             }
             else
             {
-                Dictionary<long, double>.Enumerator enumerator = nowJingLianGoods.Refining_NoSave_Props.GetEnumerator();
+                Dictionary<long, double>.Enumerator noSavePropsEnumerator = nowJingLianGoods.Refining_NoSave_Props.GetEnumerator();
                 GameObject AttributeItem = null;               
-                while (enumerator.MoveNext())
+                while (noSavePropsEnumerator.MoveNext())
                 {
                     AttributeItem = NGUITools.AddChild(this.m_PropGrid.gameObject, m_PropItem);
                     AttributeItem.SetActive(true);
-                    roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(enumerator.Current.Key));
+                    roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(Convert.ToInt32(noSavePropsEnumerator.Current.Key));
                     AttributeItem.transform.Find("PropName").GetComponent<UILabel>().text = roleTipVO.Name + ":";
                     AttributeItem.transform.Find("PropValue").GetComponent<UILabel>().text = "0";
-                    AttributeItem.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(Localization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, enumerator.Current.Key));
+                    AttributeItem.transform.Find("PropUpperLimit").GetComponent<UILabel>().text = string.Format(Localization.Get("STR_SHANGXIAN149"), GetPropUpperLimit(nowJingLianGoods, noSavePropsEnumerator.Current.Key));
                     string jiajian_str = string.Empty;
                     Color jiajian_color = new Color();
 
-                    if (nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key] > 0)//增加
+                    if (nowJingLianGoods.Refining_NoSave_Props[noSavePropsEnumerator.Current.Key] > 0)//增加
                     {
                         jiajian_color = zengjia;
                         jiajian_str = "+";
                         AttributeItem.transform.Find("SpriteJianTou").GetComponent<UISprite>().spriteName = "up";
                         AttributeItem.transform.Find("SpriteJianTou").gameObject.SetActive(true);
                     }
-                    else if (nowJingLianGoods.Refining_NoSave_Props[enumerator.Current.Key] < 0)//减少
+                    else if (nowJingLianGoods.Refining_NoSave_Props[noSavePropsEnumerator.Current.Key] < 0)//减少
                     {
                         jiajian_color = jianshao;
                         jiajian_str = string.Empty;
@@ -1345,7 +1345,7 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
                         jiajian_color = zengjia;
                         jiajian_str = string.Empty;
                     }
-                    AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.CalcuateDouble(enumerator.Current.Value, 0, true).ToString();
+                    AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().text = jiajian_str + Global.CalcuateDouble(noSavePropsEnumerator.Current.Value, 0, true).ToString();
                     AttributeItem.transform.Find("PropAddValue").GetComponent<UILabel>().color = jiajian_color;
                 }
             }
@@ -2113,12 +2113,12 @@ public class JingLianLogic : AldaRix.UIEngine.SelroRel
             {
                 if (ServerData.props != null)
                 {
-                    Dictionary<long, double>.Enumerator enumerator2 = ServerData.props.GetEnumerator();
-                    while (enumerator2.MoveNext())
+                    Dictionary<long, double>.Enumerator serverPropsEnumerator = ServerData.props.GetEnumerator();
+                    while (serverPropsEnumerator.MoveNext())
                     {
-                        if (goodsData.Refining_Props.ContainsKey(enumerator2.Current.Key))
+                        if (goodsData.Refining_Props.ContainsKey(serverPropsEnumerator.Current.Key))
                         {
-                            goodsData.Refining_Props[enumerator2.Current.Key] = goodsData.Refining_Props[enumerator2.Current.Key] + enumerator2.Current.Value;
+                            goodsData.Refining_Props[serverPropsEnumerator.Current.Key] = goodsData.Refining_Props[serverPropsEnumerator.Current.Key] + serverPropsEnumerator.Current.Value;
                         }
                     }
                 }
