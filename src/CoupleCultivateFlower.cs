@@ -246,8 +246,8 @@ public class CoupleCultivateFlower : ActivityShowUIBaseLogic
         if (TeamUIManager.HasTeam == false)
         {
             int teamTarget = 70;
-            int num = 0;
-            TeamUIManager.RequestCreateTeam(-1, -1, teamTarget, num);
+            int fubenId = 0;
+            TeamUIManager.RequestCreateTeam(-1, -1, teamTarget, fubenId);
         }
         else
         {
