@@ -28,19 +28,19 @@ using Mellalia.Xml;
             xml.ParseStr("jiage", ref s);
             // Needs at least two parts; otherwise the money fields stay 0. Example: "1,300" sets
             // type 1 and amount 300. A bad number leaves 0 through TryParse.
-            string[] strArray = s.Split(new char[] { ',' });
-            if ((strArray != null) && (strArray.Length > 1))
+            string[] priceParts = s.Split(new char[] { ',' });
+            if ((priceParts != null) && (priceParts.Length > 1))
             {
-                int.TryParse(strArray[0], out this.useMoneyType);
-                int.TryParse(strArray[1], out this.useMoneyNum);
+                int.TryParse(priceParts[0], out this.useMoneyType);
+                int.TryParse(priceParts[1], out this.useMoneyNum);
             }
-            string str2 = string.Empty;
-            xml.ParseStr("yuanjia", ref str2);
-            string[] strArray2 = str2.Split(new char[] { ',' });
-            if ((strArray2 != null) && (strArray2.Length > 1))
+            string originalPriceText = string.Empty;
+            xml.ParseStr("yuanjia", ref originalPriceText);
+            string[] originalPriceParts = originalPriceText.Split(new char[] { ',' });
+            if ((originalPriceParts != null) && (originalPriceParts.Length > 1))
             {
-                int.TryParse(strArray2[0], out this.oldMoneyType);
-                int.TryParse(strArray2[1], out this.oldMoneyNum);
+                int.TryParse(originalPriceParts[0], out this.oldMoneyType);
+                int.TryParse(originalPriceParts[1], out this.oldMoneyNum);
             }
         }
 
