@@ -649,9 +649,9 @@ namespace AldaRix.GameEngine.Scene
         bool CanAttack(GSprite sp, HitDate date)
         {
             // The basic damage rule is checked before any skill-specific rule.
-            bool flag = Global.Data.GameScene.Leader.TargetCharacter.TargetCanBeDamage(sp.TargetCharacter);
+            bool targetCanBeDamaged = Global.Data.GameScene.Leader.TargetCharacter.TargetCanBeDamage(sp.TargetCharacter);
 
-            if (!flag)
+            if (!targetCanBeDamaged)
                 return false;
             bool helpSkill = date.SkillVO.IsHelpSkill();
             // Help skills reach only non-monster sprites in the player's copy team.
