@@ -112,24 +112,24 @@ namespace AldaRix.GameEngine.Logic
 			this.m_ZhanChangGuangBo_purple_effect = base.GetGameObject("ZhanChangGuangBo_purple_effect");
 			this.m_ZhanChangGuangBo_gold_effect = base.GetGameObject("ZhanChangGuangBo_gold_effect");
 			this.m_ZhanChangGuangBo_blue_effect = base.GetGameObject("ZhanChangGuangBo_blue_effect");
-			string text = string.Empty;
+			string killThresholdsText = string.Empty;
 			SceneUIClasses mapSceneUIClass = AldaRix.GameEngine.Logic.Global.GetMapSceneUIClass(-1);
 			if (mapSceneUIClass == SceneUIClasses.HuanYingSiYuan)
 			{
-				text = ConfigSystemParam.GetSystemParamByName("HYSYLianShaGuangBo", true);
+				killThresholdsText = ConfigSystemParam.GetSystemParamByName("HYSYLianShaGuangBo", true);
 			}
 			else
 			{
-				text = ConfigSystemParam.GetSystemParamByName("LianShaGuangBo", true);
+				killThresholdsText = ConfigSystemParam.GetSystemParamByName("LianShaGuangBo", true);
 			}
-			string[] array = text.Split(new char[]
+			string[] killThresholdParts = killThresholdsText.Split(new char[]
 			{
 				','
 			});
-			this._lianShaKillNum = new int[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			this._lianShaKillNum = new int[killThresholdParts.Length];
+			for (int i = 0; i < killThresholdParts.Length; i++)
 			{
-				this._lianShaKillNum[i] = int.Parse(array[i]);
+				this._lianShaKillNum[i] = int.Parse(killThresholdParts[i]);
 			}
 		}
 		/// <summary>
@@ -177,8 +177,8 @@ namespace AldaRix.GameEngine.Logic
 				{
 					if (!this.m_IsStartTiming)
 					{
-						GodLikeData data = this.dataQueue.Dequeue();
-						this.Show(data);
+						GodLikeData nextData = this.dataQueue.Dequeue();
+						this.Show(nextData);
 						// After a fade ShowUI is left transparent, so alpha must be restored
 						// before the next item is visible.
 						this.m_ShowUI.GetComponent<UIWidget>().alpha = 1f;
@@ -189,8 +189,8 @@ namespace AldaRix.GameEngine.Logic
 				else
 				{
 					// First-item path: nothing has faded yet, so alpha is left as it is.
-					GodLikeData data2 = this.dataQueue.Dequeue();
-					this.Show(data2);
+					GodLikeData nextData = this.dataQueue.Dequeue();
+					this.Show(nextData);
 					this.m_IsStartTiming = true;
 					this.m_TimeDetla = 0f;
 				}
