@@ -203,7 +203,7 @@ public class UIPanelContain : MonoBehaviour
             containPanel[count].depth = panelDepth + count + 1;
         }
         //将当前新的Depth给子级继续刷新
-        int count2 = panelDepth + count;
+        int nextDepth = panelDepth + count;
         for (int i = 0; i < ChildPanelContainList.Count; ++i)
         {
             if (null == ChildPanelContainList[i])
@@ -214,10 +214,10 @@ public class UIPanelContain : MonoBehaviour
                 continue;
             }
 
-            count2 = ChildPanelContainList[i].RefreshAll(count2);
+            nextDepth = ChildPanelContainList[i].RefreshAll(nextDepth);
         }
 
-        return count2;
+        return nextDepth;
     }
 
 
