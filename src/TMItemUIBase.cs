@@ -97,12 +97,12 @@ public class TMItemUIBase : MonoBehaviour
         //需要depth
         int depth = -1;
         int height = -1;
-        int width2 = -1;
+        int sourceWidth = -1;
         if (temp != null)
         {
             depth = temp.depth;
             height = temp.height;
-            width2 = temp.width;
+            sourceWidth = temp.width;
         }
         // The sprite is replaced by a UITexture on the same object; its depth and size were copied
         // first so the picture keeps the sprite's place in the draw order.
@@ -115,7 +115,7 @@ public class TMItemUIBase : MonoBehaviour
         {
             newTex.depth = depth;
             newTex.height = height;
-            newTex.width = width2;
+            newTex.width = sourceWidth;
         }
         ShowNetImage imgCmp = NGUITools.AddMissingComponent<ShowNetImage>(newTex.gameObject) as ShowNetImage;
         if (imgCmp)
