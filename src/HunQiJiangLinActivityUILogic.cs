@@ -120,11 +120,11 @@ public class HunQiJiangLinActivityUILogic : SelroRel
 		// arrives. It reads modalX/modalY/modalS when it runs, not when it is created.
 		m_Role3DModal.LoadCompleteCallBack = delegate(System.Object e, DPSelectedItemEventArgs s)
 		{
-			GameObject obj = e as GameObject;
-			if (null != obj)
+			GameObject modelObj = e as GameObject;
+			if (null != modelObj)
 			{
-				obj.transform.localPosition = new Vector3(modalX, modalY, 0f);
-				obj.transform.localRotation = Quaternion.Euler(0f,-180f,0f);
+				modelObj.transform.localPosition = new Vector3(modalX, modalY, 0f);
+				modelObj.transform.localRotation = Quaternion.Euler(0f,-180f,0f);
 
 				Vector3 center = m_Role3DModal.GetComponent<BoxCollider>().center;
 
