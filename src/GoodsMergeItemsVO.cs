@@ -54,22 +54,22 @@ using Mellalia.Xml;
             // "101,2|205,1" gives {101:2, 205:1}.
             if (!string.IsNullOrEmpty(this.OrigGoodsIDs))
             {
-                string[] strArray = this.OrigGoodsIDs.Split(new char[] { '|' });
-                if ((strArray != null) && (strArray.Length > 0))
+                string[] goodsEntries = this.OrigGoodsIDs.Split(new char[] { '|' });
+                if ((goodsEntries != null) && (goodsEntries.Length > 0))
                 {
-                    for (int i = 0; i < strArray.Length; i++)
+                    for (int i = 0; i < goodsEntries.Length; i++)
                     {
-                        string str = strArray[i];
+                        string str = goodsEntries[i];
                         // Empty pieces, as from a trailing '|', are skipped.
                         if (!string.IsNullOrEmpty(str))
                         {
-                            string[] strArray2 = str.Split(new char[] { ',' });
+                            string[] idCountParts = str.Split(new char[] { ',' });
                             // Only exact "id,count" pairs are taken; for a repeated id the first
                             // count wins. A non-numeric part makes int.Parse throw and aborts
                             // loading the row.
-                            if (((strArray2 != null) && (strArray2.Length > 0)) && ((strArray2.Length == 2) && !this.origGoodsIdDir.ContainsKey(int.Parse(strArray2[0]))))
+                            if (((idCountParts != null) && (idCountParts.Length > 0)) && ((idCountParts.Length == 2) && !this.origGoodsIdDir.ContainsKey(int.Parse(idCountParts[0]))))
                             {
-                                this.origGoodsIdDir.Add(int.Parse(strArray2[0]), int.Parse(strArray2[1]));
+                                this.origGoodsIdDir.Add(int.Parse(idCountParts[0]), int.Parse(idCountParts[1]));
                             }
                         }
                     }
