@@ -107,15 +107,15 @@ public class GTxtFrindMenuPart : MonoBehaviour
         // throws; extra pooled items are left as they are.
         for (int i = 0; i < ItemIDList.Count; i++)
         {
-            GTxtMenuItem obj = ListItem[i];
-            obj.gameObject.SetActive(true);
+            GTxtMenuItem menuItem = ListItem[i];
+            menuItem.gameObject.SetActive(true);
 
-            obj.MenuItemID = ItemIDList[i];
-            obj.MenuItemText = ItemTextList[i];
-            obj.MenuItemClick = MyMenuItemClick;
+            menuItem.MenuItemID = ItemIDList[i];
+            menuItem.MenuItemText = ItemTextList[i];
+            menuItem.MenuItemClick = MyMenuItemClick;
 
             // Every item starts without highlight after a render.
-            obj.BakVisible = false;
+            menuItem.BakVisible = false;
         }        
     }
 
