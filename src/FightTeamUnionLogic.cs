@@ -264,11 +264,11 @@ public class FightTeamUnionLogic : SelroRel
         GameObject ZMItemItem = null;
         for (int i = 0; i < ZMItemList.Count; i++)
         {
-            var obj = ZMItemList[i];
-            if (!obj.activeSelf)
+            var pooledItem = ZMItemList[i];
+            if (!pooledItem.activeSelf)
             {
-                obj.SetActive(true);
-                return obj;
+                pooledItem.SetActive(true);
+                return pooledItem;
             }
         }
         // The pool only grows. Its size is the most rows ever shown at once.
