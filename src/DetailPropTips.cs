@@ -37,8 +37,8 @@ public class DetailPropTips : MonoBehaviour
             int needCount = mDatas.Count - mProperItems.Count;
             for (int i = 0; i < needCount; i++)
             {
-                var obj = NGUITools.AddChild(propGrid.gameObject, propItem);
-                mProperItems.Add(obj);
+                var propRow = NGUITools.AddChild(propGrid.gameObject, propItem);
+                mProperItems.Add(propRow);
             }
             int indx = 0;
             foreach (var mPro in mDatas)
