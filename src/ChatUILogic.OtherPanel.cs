@@ -526,14 +526,14 @@ public partial class ChatUILogic : SelroRel
         if (m_TextInPut.gameObject.activeInHierarchy)
             input = m_TextInPut;
 
-        string text = string.Format(GoodsTemplate, goodVO.Title);
-        text = input.value + text;
+        string newInputValue = string.Format(GoodsTemplate, goodVO.Title);
+        newInputValue = input.value + newInputValue;
         // If the link would push the message past MaxMessageNum, the input is left unchanged and
         // nothing is inserted.
-        if (text.Length > MaxMessageNum)
+        if (newInputValue.Length > MaxMessageNum)
             return;
 
-        input.value = text;
+        input.value = newInputValue;
     }
 
     /// <summary>
