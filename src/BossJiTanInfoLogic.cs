@@ -294,8 +294,8 @@ public class BossJiTanInfoLogic : SelroRel
                 int needCount = LBRBossList.Count - m_BossItemInfo.Count;
                 for (int i = 0; i < needCount; i++)
                 {
-                    GameObject obj = NGUITools.AddChild(m_Grid.gameObject, m_MonsterInfoItem);
-                    BossJiTanInfoMonsterItem itemInfo = obj.GetComponent<BossJiTanInfoMonsterItem>();
+                    GameObject itemObj = NGUITools.AddChild(m_Grid.gameObject, m_MonsterInfoItem);
+                    BossJiTanInfoMonsterItem itemInfo = itemObj.GetComponent<BossJiTanInfoMonsterItem>();
                     m_BossItemInfo.Add(itemInfo);
                 }
                 m_Grid.Reposition();
