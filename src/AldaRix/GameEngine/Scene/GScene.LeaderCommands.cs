@@ -104,7 +104,7 @@ namespace AldaRix.GameEngine.Scene
                             }
                             else
                             {
-                                int num = 300;
+                                int talkRadius = 300;
                                 // Extensions 291 and 292 use the MoBaiR talk radius, falling back
                                 // to 317 when that parameter is not positive; all other NPCs use
                                 // 300.
@@ -113,14 +113,14 @@ namespace AldaRix.GameEngine.Scene
                                     int r = ConfigSystemParam.GetSystemParamIntNumByName("MoBaiR");
                                     if(r > 0)
                                     {
-                                        num = r;
+                                        talkRadius = r;
                                     }
                                     else
                                     {
-                                        num = 317;
+                                        talkRadius = 317;
                                     }
                                 }
-                                if (MovingUtils.InCircle(Leader.Coordinate, sprite.Coordinate, num))
+                                if (MovingUtils.InCircle(Leader.Coordinate, sprite.Coordinate, talkRadius))
                                 {
                                     if (LeftButtonClickOnSprite != null)
                                         LeftButtonClickOnSprite(this, new SpriteNotifyEventArgs { RoleID = sprite.RoleID, SpriteType = GSpriteTypes.NPC, ShowDlg = true, ExtensionID = sprite.ExtensionID });
