@@ -323,18 +323,18 @@ public class OtherRoleUILogic : SelroRel
         // Charm is shown only once the Flower feature is open; otherwise the label is blanked.
         if (GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.Flower, false, false))
         {
-            int num = 0;
+            int charmValue = 0;
             if (Super.GData != null && Super.GData.OtherRoleData != null)
             {
                 // Common int param 56 takes priority; a missing key or 0 falls back to MeiLiValue,
                 // so a real value of 0 in param 56 cannot be shown as such.
-                Super.GData.OtherRoleData.RoleCommonUseIntPamams.TryGetValue(56, out num);
-                if (num == 0)
+                Super.GData.OtherRoleData.RoleCommonUseIntPamams.TryGetValue(56, out charmValue);
+                if (charmValue == 0)
                 {
-                    num = Super.GData.OtherRoleData.MeiLiValue;
+                    charmValue = Super.GData.OtherRoleData.MeiLiValue;
                 }
             }
-            this.m_MeiLiZhi.text = Localization.Get("STR_MEILIZHI460") + num;
+            this.m_MeiLiZhi.text = Localization.Get("STR_MEILIZHI460") + charmValue;
         }
         else
         {
@@ -355,11 +355,11 @@ public class OtherRoleUILogic : SelroRel
         }
         if (roleData != null)
         {
-            bool flag = roleData.ElementGuardGoodsId > 0;
+            bool hasElementGuard = roleData.ElementGuardGoodsId > 0;
             // Hidden first when there is no guard; if the config row is missing, the icon stays
             // enabled by this call but keeps its previous sprite.
-            ShowHideTool.SetObjEnable(this.m_YSGuard_Icon.gameObject, flag, true);
-            if (flag)
+            ShowHideTool.SetObjEnable(this.m_YSGuard_Icon.gameObject, hasElementGuard, true);
+            if (hasElementGuard)
             {
                 GuardAndSoulStoneVO data = ConfigVO<GuardAndSoulStoneVO>.Instance.GetData(roleData.ElementGuardGoodsId);
                 if (data != null)
@@ -390,12 +390,12 @@ public class OtherRoleUILogic : SelroRel
         }
         this.m_Item1.GetComponent<UISprite>().GrayScale = !GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.Qianghua, false, true);
         this.m_Item2.GetComponent<UISprite>().GrayScale = (Global.IsForbidFun(359, false) || !GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.BaoShiEquip, false, true));
-        int num = 0;
+        int vipLevel = 0;
         if (Global.Data.roleData != null)
         {
-            num = Global.Data.roleData.VIPLevel;
+            vipLevel = Global.Data.roleData.VIPLevel;
         }
-        Color clr2 = (num <= 0) ? new Color(0f, 0f, 0f, 1f) : new Color(1f, 1f, 1f, 1f);
+        Color clr2 = (vipLevel <= 0) ? new Color(0f, 0f, 0f, 1f) : new Color(1f, 1f, 1f, 1f);
         this.m_Item3.GetComponent<UISprite>().GrayScale = true;
     }
 
@@ -405,15 +405,15 @@ public class OtherRoleUILogic : SelroRel
     /// </summary>
     private bool isFitCondition(List<int> ForgeLv, int count, int level)
     {
-        int num = 0;
+        int matchCount = 0;
         for (int i = 0; i < ForgeLv.Count; i++)
         {
             if (ForgeLv[i] >= level)
             {
-                num++;
+                matchCount++;
             }
         }
-        return num >= count;
+        return matchCount >= count;
     }
 
     /// <summary>
@@ -454,15 +454,15 @@ public class OtherRoleUILogic : SelroRel
         // Clears the previous model before loading the new one so reopening does not leave two
         // models on screen.
         this.RoleModal.ClearAllChildren();
-        Vector3 vector = default(Vector3);
-        Vector3 vector2 = default(Vector3);
-        if (vector == default(Vector3))
+        Vector3 modelPosition = default(Vector3);
+        Vector3 modelRotation = default(Vector3);
+        if (modelPosition == default(Vector3))
         {
-            vector = new Vector3(-2f, 5.1f, -17.6f);
+            modelPosition = new Vector3(-2f, 5.1f, -17.6f);
         }
-        if (vector2 == default(Vector3))
+        if (modelRotation == default(Vector3))
         {
-            vector2 = new Vector3(0f, 180f, 0f);
+            modelRotation = new Vector3(0f, 180f, 0f);
         }
         int wingID = (!Super.GData.OtherRoleData.RoleCommonUseIntPamams.ContainsKey(26)) ? 0 : Super.GData.OtherRoleData.RoleCommonUseIntPamams[26];
         UIHelper.ProcessLoadOtherUIRoleModel(this.RoleModal, default(Vector3), default(Vector3));
@@ -618,27 +618,27 @@ public class OtherRoleUILogic : SelroRel
         gameObject.name = id.ToString();
         // Children are looked up by name inside the clone, so the template must contain
         // ShuXingStatic, ShuXingValue, ShuxingIcon, bg and change.
-        UILabel label = this.GetLabel("ShuXingStatic", gameObject);
-        UILabel label2 = this.GetLabel("ShuXingValue", gameObject);
-        UISprite sprite = this.GetSprite("ShuxingIcon", gameObject);
-        UISprite sprite2 = this.GetSprite("bg", gameObject);
-        UISprite sprite3 = this.GetSprite("change", gameObject);
-        if (sprite3 != null)
+        UILabel nameLabel = this.GetLabel("ShuXingStatic", gameObject);
+        UILabel valueLabel = this.GetLabel("ShuXingValue", gameObject);
+        UISprite iconSprite = this.GetSprite("ShuxingIcon", gameObject);
+        UISprite bgSprite = this.GetSprite("bg", gameObject);
+        UISprite changeSprite = this.GetSprite("change", gameObject);
+        if (changeSprite != null)
         {
-            sprite3.gameObject.SetActive(!(index == "0"));
-            sprite3.spriteName = ((!(index == "-1")) ? "Up_01" : "Down_01");
+            changeSprite.gameObject.SetActive(!(index == "0"));
+            changeSprite.spriteName = ((!(index == "-1")) ? "Up_01" : "Down_01");
         }
-        if (label2 != null && label != null && sprite2 != null)
+        if (valueLabel != null && nameLabel != null && bgSprite != null)
         {
-            label.text = name;
-            label2.text = value;
-            sprite.spriteName = this.GetSpriteName(id) + string.Empty;
-            sprite.MakePixelPerfect();
-            sprite.gameObject.SetActive(isUp);
-            sprite2.gameObject.SetActive(showBg);
+            nameLabel.text = name;
+            valueLabel.text = value;
+            iconSprite.spriteName = this.GetSpriteName(id) + string.Empty;
+            iconSprite.MakePixelPerfect();
+            iconSprite.gameObject.SetActive(isUp);
+            bgSprite.gameObject.SetActive(showBg);
             if (!isUp)
             {
-                label.transform.localPosition = new Vector3(-201f, -4f, 0f);
+                nameLabel.transform.localPosition = new Vector3(-201f, -4f, 0f);
             }
         }
         // Add throws if the id is already present, so basicDir must be cleared before rows are
@@ -778,159 +778,159 @@ public class OtherRoleUILogic : SelroRel
         {
             this.basicProsDir = new Dictionary<int, List<string>>();
         }
-        List<string> list = new List<string>();
-        list.Add((int)Global.GetOtherRoleProp(1, 0) + string.Empty);
+        List<string> strengthRow = new List<string>();
+        strengthRow.Add((int)Global.GetOtherRoleProp(1, 0) + string.Empty);
         if ((int)Global.GetOtherRoleProp(1, 0) == (int)Global.GetCurrentRoleProp(1, 0))
         {
-            list.Add("0");
+            strengthRow.Add("0");
         }
         else if ((int)Global.GetOtherRoleProp(1, 0) > (int)Global.GetCurrentRoleProp(1, 0))
         {
-            list.Add("-1");
+            strengthRow.Add("-1");
         }
         else if ((int)Global.GetOtherRoleProp(1, 0) < (int)Global.GetCurrentRoleProp(1, 0))
         {
-            list.Add("1");
+            strengthRow.Add("1");
         }
-        this.basicProsDir.Add(238, list);
-        List<string> list2 = new List<string>();
-        list2.Add((int)Global.GetOtherRoleProp(1, 1) + string.Empty);
+        this.basicProsDir.Add(238, strengthRow);
+        List<string> intelligenceRow = new List<string>();
+        intelligenceRow.Add((int)Global.GetOtherRoleProp(1, 1) + string.Empty);
         if ((int)Global.GetOtherRoleProp(1, 1) == (int)Global.GetCurrentRoleProp(1, 1))
         {
-            list2.Add("0");
+            intelligenceRow.Add("0");
         }
         else if ((int)Global.GetOtherRoleProp(1, 1) > (int)Global.GetCurrentRoleProp(1, 1))
         {
-            list2.Add("-1");
+            intelligenceRow.Add("-1");
         }
         else if ((int)Global.GetOtherRoleProp(1, 1) < (int)Global.GetCurrentRoleProp(1, 1))
         {
-            list2.Add("1");
+            intelligenceRow.Add("1");
         }
-        this.basicProsDir.Add(239, list2);
-        List<string> list3 = new List<string>();
-        list3.Add((int)Global.GetOtherRoleProp(1, 2) + string.Empty);
+        this.basicProsDir.Add(239, intelligenceRow);
+        List<string> dexterityRow = new List<string>();
+        dexterityRow.Add((int)Global.GetOtherRoleProp(1, 2) + string.Empty);
         if ((int)Global.GetOtherRoleProp(1, 2) == (int)Global.GetCurrentRoleProp(1, 2))
         {
-            list3.Add("0");
+            dexterityRow.Add("0");
         }
         else if ((int)Global.GetOtherRoleProp(1, 2) > (int)Global.GetCurrentRoleProp(1, 2))
         {
-            list3.Add("-1");
+            dexterityRow.Add("-1");
         }
         else if ((int)Global.GetOtherRoleProp(1, 2) < (int)Global.GetCurrentRoleProp(1, 2))
         {
-            list3.Add("1");
+            dexterityRow.Add("1");
         }
-        this.basicProsDir.Add(240, list3);
-        List<string> list4 = new List<string>();
-        list4.Add((int)Global.GetOtherRoleProp(1, 3) + string.Empty);
+        this.basicProsDir.Add(240, dexterityRow);
+        List<string> constitutionRow = new List<string>();
+        constitutionRow.Add((int)Global.GetOtherRoleProp(1, 3) + string.Empty);
         if ((int)Global.GetOtherRoleProp(1, 3) == (int)Global.GetCurrentRoleProp(1, 3))
         {
-            list4.Add("0");
+            constitutionRow.Add("0");
         }
         else if ((int)Global.GetOtherRoleProp(1, 3) > (int)Global.GetCurrentRoleProp(1, 3))
         {
-            list4.Add("-1");
+            constitutionRow.Add("-1");
         }
         else if ((int)Global.GetOtherRoleProp(1, 3) < (int)Global.GetCurrentRoleProp(1, 3))
         {
-            list4.Add("1");
+            constitutionRow.Add("1");
         }
-        this.basicProsDir.Add(241, list4);
-        List<string> list5 = new List<string>();
+        this.basicProsDir.Add(241, constitutionRow);
+        List<string> maxLifeRow = new List<string>();
         // Max life is shown as the same value twice, as "max/max", and compared with the viewer's
         // NewMaxLifeV instead of GetCurrentRoleProp.
-        list5.Add((long)Global.GetOtherRoleProp(2, 13) + "/" + (long)Global.GetOtherRoleProp(2, 13) + string.Empty);
+        maxLifeRow.Add((long)Global.GetOtherRoleProp(2, 13) + "/" + (long)Global.GetOtherRoleProp(2, 13) + string.Empty);
         if ((int)Global.GetOtherRoleProp(2, 13) == Global.Data.roleData.NewMaxLifeV)
         {
-            list5.Add("0");
+            maxLifeRow.Add("0");
         }
         else if ((int)Global.GetOtherRoleProp(2, 13) > Global.Data.roleData.NewMaxLifeV)
         {
-            list5.Add("-1");
+            maxLifeRow.Add("-1");
         }
         else if ((int)Global.GetOtherRoleProp(2, 13) < Global.Data.roleData.NewMaxLifeV)
         {
-            list5.Add("1");
+            maxLifeRow.Add("1");
         }
-        this.basicProsDir.Add(13, list5);
-        // num is computed but not used afterwards in this method.
-        int num = 0;
+        this.basicProsDir.Add(13, maxLifeRow);
+        // magicValue is computed but not used afterwards in this method.
+        int magicValue = 0;
         if (Super.GData.OtherRoleData.MagicV > 0)
         {
-            num = Super.GData.OtherRoleData.MagicV;
+            magicValue = Super.GData.OtherRoleData.MagicV;
         }
         // Only one attack row is added: occupations 0 and 2, or 4 with MjsOccupat 0, get id 95;
         // occupations 1 and 3, or 4 with MjsOccupat 1, get id 96. Any other combination gets
         // neither.
         if (Super.GData.OtherRoleData.Occupation == 0 || Super.GData.OtherRoleData.Occupation == 2 || (Super.GData.OtherRoleData.Occupation == 4 && Super.GData.OtherRoleData.MjsOccupat == 0))
         {
-            List<string> list6 = new List<string>();
-            list6.Add((int)Global.GetOtherRoleProp(2, 7) + "-" + (int)Global.GetOtherRoleProp(2, 8));
+            List<string> attackRow = new List<string>();
+            attackRow.Add((int)Global.GetOtherRoleProp(2, 7) + "-" + (int)Global.GetOtherRoleProp(2, 8));
             if ((int)Global.GetOtherRoleProp(2, 7) == (int)Global.GetCurrentRoleProp(2, 7))
             {
-                list6.Add("0");
+                attackRow.Add("0");
             }
             else if ((int)Global.GetOtherRoleProp(2, 7) > (int)Global.GetCurrentRoleProp(2, 7))
             {
-                list6.Add("-1");
+                attackRow.Add("-1");
             }
             else if ((int)Global.GetOtherRoleProp(2, 7) < (int)Global.GetCurrentRoleProp(2, 7))
             {
-                list6.Add("1");
+                attackRow.Add("1");
             }
-            this.basicProsDir.Add(95, list6);
+            this.basicProsDir.Add(95, attackRow);
         }
         else if (Super.GData.OtherRoleData.Occupation == 1 || Super.GData.OtherRoleData.Occupation == 3 || (Super.GData.OtherRoleData.Occupation == 4 && Super.GData.OtherRoleData.MjsOccupat == 1))
         {
-            List<string> list7 = new List<string>();
-            list7.Add((int)Global.GetOtherRoleProp(2, 9) + "-" + (int)Global.GetOtherRoleProp(2, 10));
+            List<string> magicAttackRow = new List<string>();
+            magicAttackRow.Add((int)Global.GetOtherRoleProp(2, 9) + "-" + (int)Global.GetOtherRoleProp(2, 10));
             if ((int)Global.GetOtherRoleProp(2, 9) == (int)Global.GetCurrentRoleProp(2, 9))
             {
-                list7.Add("0");
+                magicAttackRow.Add("0");
             }
             else if ((int)Global.GetOtherRoleProp(2, 9) > (int)Global.GetCurrentRoleProp(2, 9))
             {
-                list7.Add("-1");
+                magicAttackRow.Add("-1");
             }
             else if ((int)Global.GetOtherRoleProp(2, 9) < (int)Global.GetCurrentRoleProp(2, 9))
             {
-                list7.Add("1");
+                magicAttackRow.Add("1");
             }
-            this.basicProsDir.Add(96, list7);
+            this.basicProsDir.Add(96, magicAttackRow);
         }
-        List<string> list8 = new List<string>();
+        List<string> defenseRow = new List<string>();
         // Range rows show "min-max" but compare only the minimum.
-        list8.Add((int)Global.GetOtherRoleProp(2, 3) + "-" + (int)Global.GetOtherRoleProp(2, 4));
+        defenseRow.Add((int)Global.GetOtherRoleProp(2, 3) + "-" + (int)Global.GetOtherRoleProp(2, 4));
         if ((int)Global.GetOtherRoleProp(2, 3) == (int)Global.GetCurrentRoleProp(2, 3))
         {
-            list8.Add("0");
+            defenseRow.Add("0");
         }
         else if ((int)Global.GetOtherRoleProp(2, 3) > (int)Global.GetCurrentRoleProp(2, 3))
         {
-            list8.Add("-1");
+            defenseRow.Add("-1");
         }
         else if ((int)Global.GetOtherRoleProp(2, 3) < (int)Global.GetCurrentRoleProp(2, 3))
         {
-            list8.Add("1");
+            defenseRow.Add("1");
         }
-        this.basicProsDir.Add(98, list8);
-        List<string> list9 = new List<string>();
-        list9.Add((int)Global.GetOtherRoleProp(2, 5) + "-" + (int)Global.GetOtherRoleProp(2, 6));
+        this.basicProsDir.Add(98, defenseRow);
+        List<string> magicDefenseRow = new List<string>();
+        magicDefenseRow.Add((int)Global.GetOtherRoleProp(2, 5) + "-" + (int)Global.GetOtherRoleProp(2, 6));
         if ((int)Global.GetOtherRoleProp(2, 5) == (int)Global.GetCurrentRoleProp(2, 5))
         {
-            list9.Add("0");
+            magicDefenseRow.Add("0");
         }
         else if ((int)Global.GetOtherRoleProp(2, 5) > (int)Global.GetCurrentRoleProp(2, 5))
         {
-            list9.Add("-1");
+            magicDefenseRow.Add("-1");
         }
         else if ((int)Global.GetOtherRoleProp(2, 5) < (int)Global.GetCurrentRoleProp(2, 5))
         {
-            list9.Add("1");
+            magicDefenseRow.Add("1");
         }
-        this.basicProsDir.Add(99, list9);
+        this.basicProsDir.Add(99, magicDefenseRow);
     }
 
     /// <summary>
