@@ -457,23 +457,23 @@ public class YSGuardUILogic : SelroRel
         {
             return;
         }
-        GameObject obj = null;
+        GameObject stoneItem = null;
         if (trans.childCount > 0)
         {
             Transform child = trans.GetChild(0);
             if (child != null)
             {
-                obj = child.gameObject;
+                stoneItem = child.gameObject;
             }
         }
         else
         {
             // The stone item is created once under each slot and then reused by later refreshes.
-            obj = NGUITools.AddChild(trans.gameObject, m_YSStoneItem);
+            stoneItem = NGUITools.AddChild(trans.gameObject, m_YSStoneItem);
         }
-        if (obj != null)
+        if (stoneItem != null)
         {
-            InitStoneRefresh(obj, gd, index, pos, isOpen, isNext);
+            InitStoneRefresh(stoneItem, gd, index, pos, isOpen, isNext);
         }
     }
 
@@ -497,8 +497,8 @@ public class YSGuardUILogic : SelroRel
         {
             m_YSStoneLock.spriteName = "Suo";
             m_YSStoneBg.spriteName = "Fang";
-            int num = GoodsManager.GetListNumberByCategoriy((int)BagTypes.Null, (int)GoodsCategoriy.Attack);
-            canLevelUp = num > 0;
+            int stoneCount = GoodsManager.GetListNumberByCategoriy((int)BagTypes.Null, (int)GoodsCategoriy.Attack);
+            canLevelUp = stoneCount > 0;
             if (m_YSStoneIcon != null)
             {
                 m_YSStoneIcon.transform.localPosition = new Vector3(1f, 0f, 0f);
@@ -508,8 +508,8 @@ public class YSGuardUILogic : SelroRel
         {
             m_YSStoneLock.spriteName = "Suo_Lan";
             m_YSStoneBg.spriteName = "Yuan";
-            int num = GoodsManager.GetListNumberByCategoriy((int)BagTypes.Null, (int)GoodsCategoriy.Defend);
-            canLevelUp = num > 0;
+            int stoneCount = GoodsManager.GetListNumberByCategoriy((int)BagTypes.Null, (int)GoodsCategoriy.Defend);
+            canLevelUp = stoneCount > 0;
             if (m_YSStoneIcon != null)
             {
                 m_YSStoneIcon.transform.localPosition = new Vector3(2f, 0f, 0f);
@@ -1000,12 +1000,12 @@ public class YSGuardUILogic : SelroRel
 
     private void SpawnPropertyItem(string name, string value, UIGrid tmp, string ysName = "")
     {
-        GameObject obj = NGUITools.AddChild(tmp.gameObject, m_PropertyItem);
+        GameObject propertyRow = NGUITools.AddChild(tmp.gameObject, m_PropertyItem);
         // The property prefab is expected to have children in this order: name label, value label,
         // then an optional sprite.
-        obj.transform.GetChild(0).GetComponent<UILabel>().text = name;
-        obj.transform.GetChild(1).GetComponent<UILabel>().text = value;
-        Transform trans = obj.transform.GetChild(2);
+        propertyRow.transform.GetChild(0).GetComponent<UILabel>().text = name;
+        propertyRow.transform.GetChild(1).GetComponent<UILabel>().text = value;
+        Transform trans = propertyRow.transform.GetChild(2);
         if (trans != null)
         {
             bool level = !string.IsNullOrEmpty(ysName);
@@ -1020,7 +1020,7 @@ public class YSGuardUILogic : SelroRel
                 }
             }
         }
-        obj.SetActive(true);
+        propertyRow.SetActive(true);
     }
 
     public void LockGuardGrid(int max)
@@ -1618,7 +1618,7 @@ public class YSGuardUILogic : SelroRel
         int serverMoney = Global.SafeConvertToInt32(e.fields[1]);
         int oldValue = Global.Data.roleData.ElementGuardMoney;
         Global.Data.roleData.ElementGuardMoney = serverMoney;
-        int num = serverMoney - oldValue;
+        int moneyGained = serverMoney - oldValue;
         int type = Global.SafeConvertToInt32(e.fields[2]);
         // Fields are role id, new total and a type flag. A hint appears only when the flag is
         // positive and the amount rose. Going from 100 to 150 shows 50.
@@ -1626,7 +1626,7 @@ public class YSGuardUILogic : SelroRel
         {
             StringBuilderTool sb = StringBuilderTool.Instance;
             sb.Clear();
-            sb.AppendFormat(TMUITool.GetStringByLocalization("STR_CURRENCY_GUARDMNEY"), num.ToString());
+            sb.AppendFormat(TMUITool.GetStringByLocalization("STR_CURRENCY_GUARDMNEY"), moneyGained.ToString());
             Super.HintMainText(sb.ParseString(), 0, MainHintLogic.HintIconType.Goods);
             sb.Clear();
         }
