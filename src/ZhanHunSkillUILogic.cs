@@ -597,12 +597,12 @@ public class ZhanHunSkillUILogic : SelroRel
             Dictionary<string, string>.Enumerator itr = dict.GetEnumerator();
 
             GameObject go;
-            string text;
+            string attrName;
             while (itr.MoveNext())
             {
                 go = NGUITools.AddChild(m_BaseAttrTable.gameObject, m_BaseAttrLabel);
                 go.SetActive(true);
-                if (UIConst.ATTRDICT.TryGetValue(itr.Current.Key, out text))
+                if (UIConst.ATTRDICT.TryGetValue(itr.Current.Key, out attrName))
                 {
                     // Attribute keys missing from ATTRDICT are only logged, and the row keeps its
                     // template text.
