@@ -435,17 +435,17 @@ public class PetTuJianUI : SelroRel
     /// </summary>
     private int SortPet(int goodsId1, int goodsId2)
     {
-        GoodVO data = ConfigVO<GoodVO>.Instance.GetData(goodsId1);
-        GoodVO data2 = ConfigVO<GoodVO>.Instance.GetData(goodsId2);
+        GoodVO firstGoodVO = ConfigVO<GoodVO>.Instance.GetData(goodsId1);
+        GoodVO secondGoodVO = ConfigVO<GoodVO>.Instance.GetData(goodsId2);
         int quality1 = 0;
         int quality2 = 0;
-        if (data != null)
+        if (firstGoodVO != null)
         {
-            quality1 = data.GoodsQuality;
+            quality1 = firstGoodVO.GoodsQuality;
         }
-        if (data2 != null)
+        if (secondGoodVO != null)
         {
-            quality2 = data2.GoodsQuality;
+            quality2 = secondGoodVO.GoodsQuality;
         }
         if (quality1 == quality2)
         {
@@ -498,8 +498,8 @@ public class PetTuJianUI : SelroRel
             return;
         }
         U3DUtils.ReplaceLayerInChildren(go, go.layer, null);
-        PetVO data2 = ConfigVO<PetVO>.Instance.GetData(data.data.GoodsID);
-        float[] uiPos = data2.UiPos;
+        PetVO loadedPetVO = ConfigVO<PetVO>.Instance.GetData(data.data.GoodsID);
+        float[] uiPos = loadedPetVO.UiPos;
         // UiPos must have exactly two entries (x, y). Otherwise the default offset of -98 on y is
         // used.
         if (uiPos == null || uiPos.Length != 2)
@@ -577,8 +577,8 @@ public class PetTuJianUI : SelroRel
         {
             this.curGoodsId = goodID;
             this.m_PetXiangQingObj.SetActive(true);
-            PetVO data = ConfigVO<PetVO>.Instance.GetData(goodID);
-            GoodVO data2 = ConfigVO<GoodVO>.Instance.GetData(goodID);
+            PetVO shownPetVO = ConfigVO<PetVO>.Instance.GetData(goodID);
+            GoodVO shownGoodVO = ConfigVO<GoodVO>.Instance.GetData(goodID);
             if (b)
             {
                 this.m_ShuXingBtn.gameObject.SetActive(true);
@@ -603,10 +603,10 @@ public class PetTuJianUI : SelroRel
                     {
                         GameInstance.Game.SpriteModGoods((equipZhanPet.BagIndex != 0) ? 3 : 2, equipZhanPet.Id, equipZhanPet.GoodsID, 0, 0, equipZhanPet.GCount, equipZhanPet.BagIndex, string.Empty);
                     }
-                    GoodsData petDataByListAndID = PetDataController.GetPetDataByListAndID(Global.Data.allPet, goodID);
-                    if (petDataByListAndID != null)
+                    GoodsData petToDeploy = PetDataController.GetPetDataByListAndID(Global.Data.allPet, goodID);
+                    if (petToDeploy != null)
                     {
-                        GameInstance.Game.SpriteModGoods(1, petDataByListAndID.Id, petDataByListAndID.GoodsID, 1, 5000, petDataByListAndID.GCount, 0, string.Empty);
+                        GameInstance.Game.SpriteModGoods(1, petToDeploy.Id, petToDeploy.GoodsID, 1, 5000, petToDeploy.GCount, 0, string.Empty);
                     }
                 };
             }
@@ -615,7 +615,7 @@ public class PetTuJianUI : SelroRel
                 this.m_BottomPetProgress.SetActive(true);
                 this.m_BottomPetBar.value = 0f;
                 this.m_BottomPetIcom.gameObject.SetActive(false);
-                if (data != null)
+                if (shownPetVO != null)
                 {
                     this.m_ShuXingBtn.gameObject.SetActive(false);
                     this.m_ShengJiBtn.gameObject.SetActive(false);
@@ -624,26 +624,26 @@ public class PetTuJianUI : SelroRel
                 }
             }
             this.LoadPetModal(goodID);
-            if (data2 != null)
+            if (shownGoodVO != null)
             {
-                string qualityColor = "[" + GoodsManager.GetGoodsQualityColor(data2.GoodsQuality) + "]";
-                this.m_PetName.text = qualityColor + data2.Title + "[-]";
+                string qualityColor = "[" + GoodsManager.GetGoodsQualityColor(shownGoodVO.GoodsQuality) + "]";
+                this.m_PetName.text = qualityColor + shownGoodVO.Title + "[-]";
             }
-            GoodsData petDataByListAndID2 = PetDataController.GetPetDataByListAndID(Global.Data.allPet, goodID);
+            GoodsData ownedPetData = PetDataController.GetPetDataByListAndID(Global.Data.allPet, goodID);
             // Aptitude starts at 0 when the pet has no PetVO, and the label then shows 0.
             float ziZhi = 0f;
-            if (data != null)
+            if (shownPetVO != null)
             {
-                ziZhi += (float)data.BasicAptitude;
+                ziZhi += (float)shownPetVO.BasicAptitude;
             }
             // Builds a goods record from config base star and level to feed the shared panel. It
             // is not the player's own goods data.
             GoodsData goodsData = new GoodsData();
             goodsData.GoodsID = goodID;
-            if (data != null)
+            if (shownPetVO != null)
             {
-                goodsData.AppendPropLev = data.BasicStar;
-                goodsData.Forge_level = data.BasicLevel;
+                goodsData.AppendPropLev = shownPetVO.BasicStar;
+                goodsData.Forge_level = shownPetVO.BasicLevel;
             }
             PetCommonUI.OpenCommonUI(true, this.UIWinowsType(), goodsData, this.m_CommonParent.transform, 7020, 0, false, false, true, Vector3.zero, Vector2.zero);
             this.m_ZiZhiLabel.text = Localization.Get("STR_ZIZHI384") + ziZhi.ToString();
@@ -667,13 +667,13 @@ public class PetTuJianUI : SelroRel
             }
             if (this.m_AwakenNowIcon != null)
             {
-                PetVO data3 = ConfigVO<PetVO>.Instance.GetData(goodID);
+                PetVO awakenPetVO = ConfigVO<PetVO>.Instance.GetData(goodID);
                 // The awaken icon is shown only when AwarkType is positive. It is never hidden
                 // here.
-                if (data3 != null && data3.AwarkType > 0)
+                if (awakenPetVO != null && awakenPetVO.AwarkType > 0)
                 {
                     ShowHideTool.SetObjEnable(this.m_AwakenNowIcon.gameObject, true, true);
-                    this.m_AwakenNowIcon.spriteName = RoleTipVO.GetElementPropLargerIconName((ElementPorpType)data3.AwarkType);
+                    this.m_AwakenNowIcon.spriteName = RoleTipVO.GetElementPropLargerIconName((ElementPorpType)awakenPetVO.AwarkType);
                 }
             }
             this.SetJueXingSkill(goodID);
@@ -692,14 +692,14 @@ public class PetTuJianUI : SelroRel
             goodsData = new GoodsData();
             goodsData.GoodsID = goodID;
         }
-        int num = 0;
+        int childIndex = 0;
         DictionaryView<int, BaseAttributeData> awakenExtKeysDict = new DictionaryView<int, BaseAttributeData>();
         DictionaryView<int, PetMagicComplex> awakenSkillDict = new DictionaryView<int, PetMagicComplex>();
         PetDataController.GetPetAwakenBaseAttribute(goodsData, ref awakenExtKeysDict, ref awakenSkillDict);
         if (awakenSkillDict != null)
         {
             int childCount = this.m_AwakenSkillGrid.transform.childCount;
-            num = 0;
+            childIndex = 0;
             DictionaryView<int, PetMagicComplex>.Enumerator enumerator = awakenSkillDict.GetEnumerator();
             while (enumerator.MoveNext())
             {
@@ -707,9 +707,9 @@ public class PetTuJianUI : SelroRel
                 int key = current.Key;
                 PetMagicComplex value = enumerator.Current.Value;
                 GameObject gameObject = null;
-                if (childCount > num)
+                if (childCount > childIndex)
                 {
-                    gameObject = this.m_AwakenSkillGrid.transform.GetChild(num).gameObject;
+                    gameObject = this.m_AwakenSkillGrid.transform.GetChild(childIndex).gameObject;
                 }
                 else
                 {
@@ -750,7 +750,7 @@ public class PetTuJianUI : SelroRel
                         gameObject.SetActive(false);
                     }
                 }
-                num++;
+                childIndex++;
             }
         }
     }
@@ -874,7 +874,7 @@ public class PetTuJianUI : SelroRel
         {
             return;
         }
-        int num = this.hasGetList.Count % 2;
+        int countParity = this.hasGetList.Count % 2;
         for (int i = 0; i < this.hasGetList.Count; i++)
         {
             PetShowItem petShowItem = U3DUtils.NEW<PetShowItem>("PetUI/PetShowItem", true);
@@ -990,11 +990,11 @@ public class PetTuJianUI : SelroRel
     /// </summary>
     private int SortPetCompare(int obj1, int obj2)
     {
-        GoodVO data = ConfigVO<GoodVO>.Instance.GetData(obj1);
-        GoodVO data2 = ConfigVO<GoodVO>.Instance.GetData(obj2);
-        if (data.GoodsQuality != data2.GoodsQuality)
+        GoodVO leftGoodVO = ConfigVO<GoodVO>.Instance.GetData(obj1);
+        GoodVO rightGoodVO = ConfigVO<GoodVO>.Instance.GetData(obj2);
+        if (leftGoodVO.GoodsQuality != rightGoodVO.GoodsQuality)
         {
-            return data2.GoodsQuality.CompareTo(data.GoodsQuality);
+            return rightGoodVO.GoodsQuality.CompareTo(leftGoodVO.GoodsQuality);
         }
         return obj1.CompareTo(obj2);
     }
@@ -1143,26 +1143,26 @@ public class PetTuJianUI : SelroRel
         /// </summary>
         private void Refresh()
         {
-            int num = PetDataController.GetCurGetPetTuJian(this.id, PetDataController.GetPetTuJianIDs());
+            int gotCount = PetDataController.GetCurGetPetTuJian(this.id, PetDataController.GetPetTuJianIDs());
             string tuJianStrById = this.GetTuJianStrById();
             int totalPetTuJian = PetDataController.GetTotalPetTuJian(this.id);
             List<int> petTuJianJiaCheng = Global.GetPetTuJianJiaCheng();
             if (petTuJianJiaCheng != null && petTuJianJiaCheng.Contains(this.id))
             {
-                num = totalPetTuJian;
+                gotCount = totalPetTuJian;
                 this.isActive = true;
             }
             else
             {
                 this.isActive = false;
             }
-            if (num < totalPetTuJian)
+            if (gotCount < totalPetTuJian)
             {
                 this.tipStr = string.Format(Localization.Get("STR_HUODEGE6247"), new object[]
                 {
                     totalPetTuJian,
                     tuJianStrById,
-                    num,
+                    gotCount,
                     totalPetTuJian
                 });
             }
@@ -1172,7 +1172,7 @@ public class PetTuJianUI : SelroRel
                 {
                     totalPetTuJian,
                     tuJianStrById,
-                    num,
+                    gotCount,
                     totalPetTuJian
                 });
             }
@@ -1183,7 +1183,7 @@ public class PetTuJianUI : SelroRel
                 // Example: 0.05 shows +5%.
                 if (voByZiDuan.Type == 1)
                 {
-                    if (num >= totalPetTuJian)
+                    if (gotCount >= totalPetTuJian)
                     {
                         this.addPropertyStr = string.Format("{0}+{1}", voByZiDuan.Name, this.extValue);
                     }
@@ -1192,7 +1192,7 @@ public class PetTuJianUI : SelroRel
                         this.addPropertyStr = string.Format("[8e8e8f]{0}+{1}[-]", voByZiDuan.Name, this.extValue);
                     }
                 }
-                else if (num >= totalPetTuJian)
+                else if (gotCount >= totalPetTuJian)
                 {
                     this.addPropertyStr = string.Format("{0}+{1}%", voByZiDuan.Name, Global.CalcuateFloat(this.extValue * 100f, 2, false));
                 }
@@ -1211,12 +1211,12 @@ public class PetTuJianUI : SelroRel
         {
             string result = string.Empty;
             FairyNumAwardVO data = ConfigVO<FairyNumAwardVO>.Instance.GetData(this.id);
-            int num = -1;
+            int tuJianQuality = -1;
             if (data != null)
             {
-                num = data.Quality;
+                tuJianQuality = data.Quality;
             }
-            switch (num)
+            switch (tuJianQuality)
             {
             case 0:
                 result = Localization.Get("STR_BAISEJINGLINGTUJIAN6249");
