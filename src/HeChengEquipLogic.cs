@@ -1103,7 +1103,7 @@ public class HeChengEquipLogic : SelroRel
         {
             return;
         }
-        int num = 0;
+        int awakenCost = 0;
         string strAwakenCost = EquipAwakenData.GetChuanChengCost(mainData);
         if (strAwakenCost != null)
         {
@@ -1112,15 +1112,15 @@ public class HeChengEquipLogic : SelroRel
                 string[] s = strAwakenCost.Split(',');
                 if (s != null && s.Length > 1)
                 {
-                    int.TryParse(s[1], out num);
+                    int.TryParse(s[1], out awakenCost);
                 }
             }
             else
             {
-                int.TryParse(strAwakenCost, out num);
+                int.TryParse(strAwakenCost, out awakenCost);
             }
         }
-        awakenMoney = num;
+        awakenMoney = awakenCost;
 
     }
     private void SetZhuiJia()
