@@ -1190,8 +1190,8 @@ public class SystemSettingUILogic : SelroRel
                     // This maps the slider back to a player count, truncating toward zero. For
                     // example, with min 5 and max 25 (range 20), a value of 0.5 gives 10 + 5 = 15,
                     // and a value of 0.49 gives (int)9.8 + 5 = 14.
-                    int num = (int)(m_WanJiaSlider.value * maxNum) + mMinVisiblePlayerSetting;
-                    if (num >= mMinVisiblePlayerSetting)
+                    int visiblePlayerCount = (int)(m_WanJiaSlider.value * maxNum) + mMinVisiblePlayerSetting;
+                    if (visiblePlayerCount >= mMinVisiblePlayerSetting)
                     {
                         if (AldaRix.GameEngine.Logic.Global.Data.SysSetting.PlayerNum <= 0)
                         {
@@ -1200,7 +1200,7 @@ public class SystemSettingUILogic : SelroRel
                         }
                         else
                         {
-                            AldaRix.GameEngine.Logic.Global.Data.SysSetting.PlayerNum = num;
+                            AldaRix.GameEngine.Logic.Global.Data.SysSetting.PlayerNum = visiblePlayerCount;
                             m_PlayerCount.text = AldaRix.GameEngine.Logic.Global.Data.SysSetting.PlayerNum + Localization.Get("STR_REN6746");
                             // MaxVisiblePlayer holds the count minus one, so a displayed count of
                             // 15 is stored as 14. Everywhere this count is shown, the code adds 1
@@ -1921,8 +1921,8 @@ public class SystemSettingUILogic : SelroRel
 
             // The pickup flag is calculated only after all the loot fields above are set. Moving
             // this call up would send a stale flag.
-            int flag = Global.GetAutoGetThingsFlag(CopyAutoFightData);
-            AldaRix.GameEngine.Network.GameInstance.Game.SpriteUpdateGetThingFlagCmd(flag);
+            int getThingFlags = Global.GetAutoGetThingsFlag(CopyAutoFightData);
+            AldaRix.GameEngine.Network.GameInstance.Game.SpriteUpdateGetThingFlagCmd(getThingFlags);
             Global.GameDebugError("为了解决JIRA 特加日志跟踪  http://issues.example:8080/browse/MUII-3137  Ui数据给内存数据赋值   CopyAutoFightData.Color_Lan：{0}", CopyAutoFightData.Color_Lan);
         }
         else
