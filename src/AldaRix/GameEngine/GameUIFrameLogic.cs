@@ -900,19 +900,19 @@ namespace AldaRix.GameEngine
         {
             base.Release();
             //close all ui.
-            SelroRel[] array = new SelroRel[UIDic.Count];
-            UIDic.Values.CopyTo(array, 0);
-            for (int i = 0; i < array.Length; i++)
+            SelroRel[] registeredWindows = new SelroRel[UIDic.Count];
+            UIDic.Values.CopyTo(registeredWindows, 0);
+            for (int i = 0; i < registeredWindows.Length; i++)
             {
-                if (array[i] == null)
+                if (registeredWindows[i] == null)
                 {
                     continue;
                 }
-                if (array[i].isOpen() == true)
+                if (registeredWindows[i].isOpen() == true)
                 {
-                    array[i].Close();
+                    registeredWindows[i].Close();
                 }
-                array[i] = null;
+                registeredWindows[i] = null;
             }
             // The stack, the per-level depths and the resident list are cleared as well. A later
             // Init then starts with no record of windows from the previous session.
@@ -1159,20 +1159,20 @@ namespace AldaRix.GameEngine
         public void CloseNormalFullScreenUI()
         {
             //close all ui.
-            SelroRel[] array = new SelroRel[UIDic.Count];
-            UIDic.Values.CopyTo(array, 0);
+            SelroRel[] registeredWindows = new SelroRel[UIDic.Count];
+            UIDic.Values.CopyTo(registeredWindows, 0);
             // Goes through every registered window, not just the open stack.
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < registeredWindows.Length; i++)
             {
-                if (array[i] == null)
+                if (registeredWindows[i] == null)
                 {
                     continue;
                 }
-                if (array[i].UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen)
+                if (registeredWindows[i].UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen)
                 {
-                    if (array[i].isOpen() == true)
+                    if (registeredWindows[i].isOpen() == true)
                     {
-                        array[i].Close();
+                        registeredWindows[i].Close();
                     }
 
                     // This frame cleanup runs for every registered full-screen window the loop
@@ -1207,21 +1207,21 @@ namespace AldaRix.GameEngine
         public void CloseNormalTop()
         {
             //close all ui.
-            SelroRel[] array = new SelroRel[UIDic.Count];
-            UIDic.Values.CopyTo(array, 0);
-            for (int i = 0; i < array.Length; i++)
+            SelroRel[] registeredWindows = new SelroRel[UIDic.Count];
+            UIDic.Values.CopyTo(registeredWindows, 0);
+            for (int i = 0; i < registeredWindows.Length; i++)
             {
-                if (array[i] == null)
+                if (registeredWindows[i] == null)
                 {
                     continue;
                 }
                 // Closes open NormalTop windows among all registered ones, including windows that
                 // are not on the stack.
-                if (array[i].UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_NormalTop)
+                if (registeredWindows[i].UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_NormalTop)
                 {
-                    if (array[i].isOpen() == true)
+                    if (registeredWindows[i].isOpen() == true)
                     {
-                        array[i].Close();
+                        registeredWindows[i].Close();
                     }
                 }
             }
@@ -1233,26 +1233,26 @@ namespace AldaRix.GameEngine
         public void CloseMainUILevel()
         {
             //close all ui.
-            SelroRel[] array = new SelroRel[UIDic.Count];
-            UIDic.Values.CopyTo(array, 0);
-            for (int i = 0; i < array.Length; i++)
+            SelroRel[] registeredWindows = new SelroRel[UIDic.Count];
+            UIDic.Values.CopyTo(registeredWindows, 0);
+            for (int i = 0; i < registeredWindows.Length; i++)
             {
-                if (array[i] == null)
+                if (registeredWindows[i] == null)
                 {
                     continue;
                 }
                 // Because && binds tighter than ||, the four red-bag windows are closed whatever
                 // their level. Of the MainUIClose windows, all but the task box are closed.
-                if (array[i].UIWinowsType() == E_UIWindows_Type.E_UIWindows_RedBagUI
-                    || array[i].UIWinowsType() == E_UIWindows_Type.E_UIWindows_RedBagSendUI 
-                    || array[i].UIWinowsType() == E_UIWindows_Type.E_UIWindows_RedBagRecordUI 
-                    || array[i].UIWinowsType() == E_UIWindows_Type.E_UIWindows_RedBagItemUI 
-                    || array[i].UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_MainUIClose
-                    && array[i].UIWinowsType() != E_UIWindows_Type.E_UIWindows_TaskBox)
+                if (registeredWindows[i].UIWinowsType() == E_UIWindows_Type.E_UIWindows_RedBagUI
+                    || registeredWindows[i].UIWinowsType() == E_UIWindows_Type.E_UIWindows_RedBagSendUI 
+                    || registeredWindows[i].UIWinowsType() == E_UIWindows_Type.E_UIWindows_RedBagRecordUI 
+                    || registeredWindows[i].UIWinowsType() == E_UIWindows_Type.E_UIWindows_RedBagItemUI 
+                    || registeredWindows[i].UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_MainUIClose
+                    && registeredWindows[i].UIWinowsType() != E_UIWindows_Type.E_UIWindows_TaskBox)
                 {
-                    if (array[i].isOpen() == true)
+                    if (registeredWindows[i].isOpen() == true)
                     {
-                        array[i].Close();
+                        registeredWindows[i].Close();
                     }
                 }
             }
@@ -1264,20 +1264,20 @@ namespace AldaRix.GameEngine
         /// <param name="E_UIWindows"></param>
         public void HideOtherParentUI(E_UIWindows_Type E_UIWindows)
         {
-            SelroRel[] array = new SelroRel[UIDic.Count];
-            UIDic.Values.CopyTo(array, 0);
-            for (int i = 0; i < array.Length; i++)
+            SelroRel[] registeredWindows = new SelroRel[UIDic.Count];
+            UIDic.Values.CopyTo(registeredWindows, 0);
+            for (int i = 0; i < registeredWindows.Length; i++)
             {
-                if (array[i] == null)
+                if (registeredWindows[i] == null)
                 {
                     continue;
                 }
                 // The named type is never closed by this call, even when it is a Parent window.
-                if (array[i].UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_Parent && array[i].UIWinowsType() != E_UIWindows)
+                if (registeredWindows[i].UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_Parent && registeredWindows[i].UIWinowsType() != E_UIWindows)
                 {
-                    if (array[i].isOpen() == true)
+                    if (registeredWindows[i].isOpen() == true)
                     {
-                        array[i].Close();
+                        registeredWindows[i].Close();
                     }
                 }
             }
