@@ -168,10 +168,10 @@ namespace AldaRix.GameEngine
             GameObject go = null;
             TMButton element = null;
             GameObject claimedMark = null;
-            UIGrid grid = null;
-            UILabel label = null;
-            UILabel label2 = null;
-            UIGrid grid2 = null;
+            UIGrid goodsGrid = null;
+            UILabel progressLabel = null;
+            UILabel thresholdLabel = null;
+            UIGrid claimedGrid = null;
             string consumITEM = null;
             this.m_chongZhiNum.text = this.chongZhiNum.ToString();
             // Becomes true when any tier is claimable. It drives the badge count at the end: 1 if
@@ -187,19 +187,19 @@ namespace AldaRix.GameEngine
                 // M_HongDian is reassigned for each row, so after the loop it points at the last
                 // row's badge dot.
                 this.M_HongDian = base.GetGameObject("HongDian", go);
-                label2 = base.GetLabel("MinZuanShi", go);
+                thresholdLabel = base.GetLabel("MinZuanShi", go);
                 element.name = pair.Value.ID.ToString();
-                label2.text = pair.Value.MinZuanShi.ToString();
+                thresholdLabel.text = pair.Value.MinZuanShi.ToString();
                 element.MouseLeftButtonUp = delegate (GameObject s) {
                     this.GetAward_Click(s);
                 };
                 claimedMark = base.GetGameObject("yiwancheng", go);
-                label = base.GetLabel("ChongZhiNumLable", go);
+                progressLabel = base.GetLabel("ChongZhiNumLable", go);
                 // Shows progress as spent/threshold, for example "350/500".
-                label.text = this.chongZhiNum + "/" + pair.Value.MinZuanShi;
+                progressLabel.text = this.chongZhiNum + "/" + pair.Value.MinZuanShi;
                 consumITEM = pair.Value.Goods;
-                grid = base.GetGrid("goods", go);
-                grid2 = base.GetGrid("goodsGou", go);
+                goodsGrid = base.GetGrid("goods", go);
+                claimedGrid = base.GetGrid("goodsGou", go);
                 List<GoodsData> list = UIHelper.ParseRewardGoodsList(consumITEM, 0, 0x7fffffff);
                 // A tier the server did not report is drawn as not yet reached.
                 string key = "NoActive";
@@ -211,10 +211,10 @@ namespace AldaRix.GameEngine
                 {
                     // A claimed tier gets one check mark per reward good, so three goods give
                     // three marks.
-                    if ((key == "IsGeted") && grid2)
+                    if ((key == "IsGeted") && claimedGrid)
                     {
                         GameObject child = null;
-                        child = NGUITools.AddChild(grid2.gameObject, this.m_Gou);
+                        child = NGUITools.AddChild(claimedGrid.gameObject, this.m_Gou);
                         child.SetActive(true);
                     }
                     GoodsIcon item = base.GetGoodsIcon(list[i]);
@@ -223,14 +223,14 @@ namespace AldaRix.GameEngine
                     item.OnMouseButtonUp = delegate (GameObject s) {
                         TMTools.ShowTip(item, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, item.goodsData, true, null, false, true);
                     };
-                    if (grid)
+                    if (goodsGrid)
                     {
-                        item.SetIconParent(grid.transform);
+                        item.SetIconParent(goodsGrid.transform);
                     }
                 }
-                if (grid)
+                if (goodsGrid)
                 {
-                    grid.repositionNow = true;
+                    goodsGrid.repositionNow = true;
                 }
                 switch (key)
                 {
@@ -239,7 +239,7 @@ namespace AldaRix.GameEngine
                         this.M_HongDian.SetActive(false);
                         element.isEnabled = false;
                         claimedMark.SetActive(false);
-                        label.gameObject.SetActive(true);
+                        progressLabel.gameObject.SetActive(true);
                         break;
 
                     case "IsActive":
@@ -251,7 +251,7 @@ namespace AldaRix.GameEngine
                         }
                         element.isEnabled = true;
                         claimedMark.SetActive(false);
-                        label.gameObject.SetActive(false);
+                        progressLabel.gameObject.SetActive(false);
                         break;
 
                     case "IsGeted":
@@ -259,7 +259,7 @@ namespace AldaRix.GameEngine
                         this.M_HongDian.SetActive(false);
                         element.isEnabled = false;
                         claimedMark.SetActive(true);
-                        label.gameObject.SetActive(false);
+                        progressLabel.gameObject.SetActive(false);
                         break;
                 }
                 go.SetActive(true);
@@ -295,9 +295,9 @@ namespace AldaRix.GameEngine
                         GameObject go = gameObject;
                         TMButton button = null;
                         GameObject claimedMark = null;
-                        UILabel label = null;
+                        UILabel progressLabel = null;
                         UIGrid grid = null;
-                        UILabel label2 = null;
+                        UILabel thresholdLabel = null;
                         string str = null;
                         this.m_chongZhiNum.text = this.chongZhiNum.ToString();
                         foreach (KeyValuePair<int, NewYearTotalConsumeActivityConfigItem> pair in this.AwardDict)
@@ -308,9 +308,9 @@ namespace AldaRix.GameEngine
                                 // looked up by id here rather than by "BtnGet".
                                 button = base.GetTMButton(id.ToString(), go);
                                 this.M_HongDian = base.GetGameObject("HongDian", go);
-                                label2 = base.GetLabel("MinZuanShi", go);
+                                thresholdLabel = base.GetLabel("MinZuanShi", go);
                                 claimedMark = base.GetGameObject("yiwancheng", go);
-                                label = base.GetLabel("ChongZhiNumLable", go);
+                                progressLabel = base.GetLabel("ChongZhiNumLable", go);
                                 grid = base.GetGrid("goodsGou", go);
                                 go.SetActive(true);
                                 string key = "NoActive";
@@ -340,7 +340,7 @@ namespace AldaRix.GameEngine
                                         this.M_HongDian.SetActive(false);
                                         button.isEnabled = false;
                                         claimedMark.SetActive(false);
-                                        label.gameObject.SetActive(true);
+                                        progressLabel.gameObject.SetActive(true);
                                         break;
 
                                     case "IsActive":
@@ -348,7 +348,7 @@ namespace AldaRix.GameEngine
                                         this.M_HongDian.SetActive(true);
                                         button.isEnabled = true;
                                         claimedMark.SetActive(false);
-                                        label.gameObject.SetActive(false);
+                                        progressLabel.gameObject.SetActive(false);
                                         if (!active)
                                         {
                                             active = true;
@@ -360,7 +360,7 @@ namespace AldaRix.GameEngine
                                         this.M_HongDian.SetActive(false);
                                         button.isEnabled = false;
                                         claimedMark.SetActive(true);
-                                        label.gameObject.SetActive(false);
+                                        progressLabel.gameObject.SetActive(false);
                                         break;
                                 }
                                 break;
@@ -429,11 +429,11 @@ namespace AldaRix.GameEngine
                     // string it cannot read.
                     if (!string.IsNullOrEmpty(time.fromDate) && !string.IsNullOrEmpty(time.toDate))
                     {
-                        DateTime time2 = DateTime.Parse(time.fromDate);
-                        DateTime time3 = DateTime.Parse(time.toDate);
+                        DateTime startTime = DateTime.Parse(time.fromDate);
+                        DateTime endTime = DateTime.Parse(time.toDate);
                         // The localized string is used as the DateTime format for both ends of the
                         // range.
-                        this.m_time.text = time2.ToString(Localization.Get("STR_NIANYUERISHI385")) + "-" + time3.ToString(Localization.Get("STR_NIANYUERISHI385"));
+                        this.m_time.text = startTime.ToString(Localization.Get("STR_NIANYUERISHI385")) + "-" + endTime.ToString(Localization.Get("STR_NIANYUERISHI385"));
                     }
                 }
                 else
