@@ -157,7 +157,7 @@ public class WaiGuanHuiShouUILogic : FashionBaseUILogic
             {
                 type[index] = -1;
             }
-            int flag = 0;
+            int categoryCount = 0;
             // Category 273 is always skipped. The Weapon range also skips 272 and 274, because
             // those values are the Wings and HorCrux categories, which lie inside the Weapon
             // range.
@@ -175,8 +175,8 @@ public class WaiGuanHuiShouUILogic : FashionBaseUILogic
                     continue;
                 }
 
-                type[flag] = i;
-                flag++;
+                type[categoryCount] = i;
+                categoryCount++;
             }
 
             List<GoodsData> goodsData_list;
