@@ -211,16 +211,16 @@ public partial class MainHintLogic : SelroRel
         // With limitCount > 0, a text is refused once it is already queued that many times.
         if (limitCount > 0)
         {
-            int num = 0;
+            int queuedCount = 0;
             for (int i = 0; i < WaitingQueueList.Count; ++i)
             {
                 if (text == WaitingQueueList[i].text)
                 {
-                    num++;
+                    queuedCount++;
                 }
             }
 
-            if (num >= limitCount)
+            if (queuedCount >= limitCount)
             {
                 return;
             }
