@@ -467,17 +467,17 @@ public class FuLiGiftTouZiLogic : SelroRel {
 
 			foreach (KeyValuePair<int, FuLiGiftTouZiData> item in voDir) {
 				if(childDir != null){
-					GameObject obj = null;
+					GameObject fundHeader = null;
 					if(childDir.ContainsKey(item.Key)){
-						obj = childDir[item.Key];
+						fundHeader = childDir[item.Key];
 					}else {
 						// One header per fund, reused through childDir when InitPart runs again.
-						obj = NGUITools.AddChild(aTmUIPanel.gameObject,m_FuLiPartTouZiPart);
-						childDir.Add(item.Key, obj);
+						fundHeader = NGUITools.AddChild(aTmUIPanel.gameObject,m_FuLiPartTouZiPart);
+						childDir.Add(item.Key, fundHeader);
 					}
 
 					//等级账户显示为默认状态
-					InitItem(obj, item.Key, item.Value.price, item.Value.tip);
+					InitItem(fundHeader, item.Key, item.Value.price, item.Value.tip);
 
 				}
 				//保证首次进入时默认展示0，根据流程是1，也即第一次进入为0 ，同时其下的当前返利的资讯也展示出来
@@ -495,17 +495,17 @@ public class FuLiGiftTouZiLogic : SelroRel {
 	/// 打开页签时执行
 	/// </summary>
 	public void UpdateStaticInfo(){
-		GameObject obj = null;
+		GameObject fundHeader = null;
 		if (curFuLiTouZiType == 1) {//等级账户
-			obj = childDir [1];
-			m_nobuy = GetLabel (n_nobuy, obj);
-			m_dengjiNum = GetLabel (n_dengjiNum, obj);
+			fundHeader = childDir [1];
+			m_nobuy = GetLabel (n_nobuy, fundHeader);
+			m_dengjiNum = GetLabel (n_dengjiNum, fundHeader);
 			// The change-life prefix is added only when the count is above zero.
 			m_dengjiNum.text = ((Global.Data.roleData.ChangeLifeCount == 0) ? string.Empty : string.Format (Global.GetLang ("神[{0}]"), Global.Data.roleData.ChangeLifeCount)) + string.Format (Global.GetLang ("{0}"), Global.Data.roleData.UiLevel);
 		} else if (curFuLiTouZiType == 2) {//开服账户
-			obj = childDir [2];
-			m_nobuy = GetLabel (n_nobuy, obj);
-			m_dengjiNum = GetLabel (n_dengjiNum, obj);
+			fundHeader = childDir [2];
+			m_nobuy = GetLabel (n_nobuy, fundHeader);
+			m_dengjiNum = GetLabel (n_dengjiNum, fundHeader);
 			m_dengjiNum.text = UIConst.Color_Str_EquipBlue + string.Format (Localization.Get("STR_YIKAIFUTIAN6018"), GetServerDay ());
 		}
 	}
