@@ -453,30 +453,30 @@ public class SystemGuaJiUILogic : SelroRel
             max_value = 500;
         }
 
-        int num = 0;
+        int enteredValue = 0;
         try
         {
             // Input is clamped to the range 1..max_value, where max_value is 1000, or 500 for the
             // "korea" country parameter. Text that cannot be parsed, or that overflows int,
             // becomes 1.
-            num = Convert.ToInt32(textbox.Text);
-            if (num >= max_value)
+            enteredValue = Convert.ToInt32(textbox.Text);
+            if (enteredValue >= max_value)
             {
-                num = max_value;
+                enteredValue = max_value;
             }
 
-            if (num <= 1)
+            if (enteredValue <= 1)
             {
-                num = 1;
+                enteredValue = 1;
             }
 
         }
         catch (Exception ex)
         {
             MUDebug.LogException(ex);
-            num = 1;
+            enteredValue = 1;
         }
-        textbox.Text = num.ToString();
+        textbox.Text = enteredValue.ToString();
     }
 
 
@@ -498,27 +498,27 @@ public class SystemGuaJiUILogic : SelroRel
             max_value = 500;
         }
 
-        int num = 0;
+        int enteredValue = 0;
         try
         {
-            num = Convert.ToInt32(textbox.Text);
-            if (num >= max_value)
+            enteredValue = Convert.ToInt32(textbox.Text);
+            if (enteredValue >= max_value)
             {
-                num = max_value;
+                enteredValue = max_value;
             }
 
-            if (num <= 1)
+            if (enteredValue <= 1)
             {
-                num = 1;
+                enteredValue = 1;
             }
 
         }
         catch (Exception ex)
         {
             MUDebug.LogException(ex);
-            num = 1;
+            enteredValue = 1;
         }
-        textbox.Text = num.ToString();
+        textbox.Text = enteredValue.ToString();
     }
 
 
