@@ -1112,10 +1112,10 @@ public class NewMountAwakenUILogic : SelroRel
                 selectZuoQiBgEfc = null;
             }
         }
-        UnityEngine.Object obj = Resources.Load("UITeXiao/Prefabs_new/ZuoQiJueXing/" + effectName);
-        if (obj != null)
+        UnityEngine.Object effectPrefab = Resources.Load("UITeXiao/Prefabs_new/ZuoQiJueXing/" + effectName);
+        if (effectPrefab != null)
         {
-            GameObject tmp = UnityEngine.Object.Instantiate(obj) as GameObject;
+            GameObject tmp = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
             if (tmp != null)
             {
                 // The name is set to effectName so the reuse check above can match it.
@@ -1573,20 +1573,20 @@ public class NewMountAwakenUILogic : SelroRel
 
     private void ShowSliderText(int value, SoulBeastVO vo)
     {
-        bool flag = false;
+        bool isExpFull = false;
         if (vo != null && this.m_ProgressLabel != null)
         {
             // When exp equals the row's Exp, the bar is shown empty with no text.
-            flag = (value == vo.Exp);
-            if (flag)
+            isExpFull = (value == vo.Exp);
+            if (isExpFull)
             {
                 this.m_Progress.GetComponent<TMSlider>().value = 0;
                 this.m_ProgressLabel.text = string.Empty;
             }
             else
             {
-                string text = string.Format("{0}/{1}", value, vo.Exp);
-                this.m_ProgressLabel.text = TMTools.GetString(text);
+                string progressText = string.Format("{0}/{1}", value, vo.Exp);
+                this.m_ProgressLabel.text = TMTools.GetString(progressText);
                 SetProgress(value, vo.Exp, true);
             }
         }
