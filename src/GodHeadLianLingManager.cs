@@ -93,12 +93,12 @@ public class GodHeadLianLingManager
 			return;
 		}
 		// Sent as plain text "RoleID:lingLiValue", not as a proto.
-		string text = TMTools.GetStringWithSplitStr(":", new object[]
+		string cmdData = TMTools.GetStringWithSplitStr(":", new object[]
 		{
 			Global.Data.roleData.RoleID,
 			lingLiValue
 		});
-		GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SHENGE_EXTRACT_EXP, text);
+		GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SHENGE_EXTRACT_EXP, cmdData);
 	}
 
 	public static void RespondExpLianLing(MUSocketConnectEventArgs e)
@@ -142,11 +142,11 @@ public class GodHeadLianLingManager
 			return;
 		}
 		GodHeadLianLingManager.isRequestRedPoint = _isRequestRedPoint;
-		string text = TMTools.GetStringWithSplitStr(":", new object[]
+		string cmdData = TMTools.GetStringWithSplitStr(":", new object[]
 		{
 			Global.Data.roleData.RoleID
 		});
-		GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SHENGE_EXTRACT_INFO, text);
+		GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SHENGE_EXTRACT_INFO, cmdData);
 	}
 
 	public static void RespondLianLingRecord(MUSocketConnectEventArgs e)
@@ -157,8 +157,8 @@ public class GodHeadLianLingManager
 			// In badge mode, a reply that cannot be parsed is judged as if the exp value were 0.
 			if (GodHeadLianLingManager.isRequestRedPoint)
 			{
-				bool activityTipItemActive = GodHeadLianLingUILogic.GetExpLianLingIsShowRedPoint(0);
-				ActivityTipManager.SetActivityTipItemActive(17112, activityTipItemActive);
+				bool showRedPoint = GodHeadLianLingUILogic.GetExpLianLingIsShowRedPoint(0);
+				ActivityTipManager.SetActivityTipItemActive(17112, showRedPoint);
 			}
 			return;
 		}
@@ -167,8 +167,8 @@ public class GodHeadLianLingManager
 		{
 			if (shengeExtractInfo.errorCode == 0)
 			{
-				bool activityTipItemActive2 = GodHeadLianLingUILogic.GetExpLianLingIsShowRedPoint(shengeExtractInfo.expLingLi);
-				ActivityTipManager.SetActivityTipItemActive(17112, activityTipItemActive2);
+				bool showExpRedPoint = GodHeadLianLingUILogic.GetExpLianLingIsShowRedPoint(shengeExtractInfo.expLingLi);
+				ActivityTipManager.SetActivityTipItemActive(17112, showExpRedPoint);
 			}
 			return;
 		}
@@ -207,8 +207,8 @@ public class GodHeadLianLingManager
 			correctDateTime.Day
 		});
 		// Only a stored 1 skips the request. A missing key or any other value asks the server.
-		bool flag = PlayerPrefs.GetInt(key, 0) == 1;
-		if (!flag)
+		bool requestedToday = PlayerPrefs.GetInt(key, 0) == 1;
+		if (!requestedToday)
 		{
 			GodHeadLianLingManager.RequestLianLingRecord(true);
 		}
