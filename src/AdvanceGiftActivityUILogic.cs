@@ -653,8 +653,8 @@ public class AdvanceGiftActivityUILogic : SelroRel
         {
             for (int i = list.Count; i < gridCount; i++)
             {
-                GameObject obj = m_Award.transform.GetChild(i).gameObject;
-                obj.gameObject.SetActive(false);
+                GameObject surplusChild = m_Award.transform.GetChild(i).gameObject;
+                surplusChild.gameObject.SetActive(false);
             }
         }
         for (int i = 0; i < list.Count; i++)
@@ -670,10 +670,10 @@ public class AdvanceGiftActivityUILogic : SelroRel
             }
             if (item != null)
             {
-                GameObject item2 = GetGameObject("item", item);
+                GameObject itemBody = GetGameObject("item", item);
                 UILabel name = GetLabel("Name", item);
                 UILabel content = GetLabel("Content", item);
-                UILabel num = GetLabel("Num", item);
+                UILabel progressLabel = GetLabel("Num", item);
                 UIGrid giftGrid = GetGrid("award", item);
                 item.SetActive(true);
                 // Rows are placed by hand at cellHeight steps, e.g. row 2 at y = -2 * cellHeight,
@@ -719,8 +719,8 @@ public class AdvanceGiftActivityUILogic : SelroRel
                         // the end of the grid.
                         for (int j = currGoodIconCnt - 1; j >= list[i].Award.Count; j--)
                         {
-                            GameObject obj = giftGrid.transform.GetChild(j).gameObject;
-                            GoodsIcon goodsIcon = obj.GetComponent<GoodsIcon>();
+                            GameObject surplusChild = giftGrid.transform.GetChild(j).gameObject;
+                            GoodsIcon goodsIcon = surplusChild.GetComponent<GoodsIcon>();
                             if (goodsIcon != null)
                             {
                                 ReleaseGoodIcons(goodsIcon);
@@ -792,17 +792,17 @@ public class AdvanceGiftActivityUILogic : SelroRel
                     }
 
                     // 累计数
-                    if (num != null)
+                    if (progressLabel != null)
                     {
-                        num.text = "[7ae47a]" + list[i].progress + "[-]";
+                        progressLabel.text = "[7ae47a]" + list[i].progress + "[-]";
                     }
                 }
                 else if (list[i].state == MActivityAwardState.Gained)
                 {
                     NGUITools.SetActive(object_HuoDongTipIcon_New, false);
 
-                    if (num != null)
-                        num.text = string.Empty;
+                    if (progressLabel != null)
+                        progressLabel.text = string.Empty;
                     if (buttom != null)
                     {
                         buttom.isEnabled = false;
@@ -819,16 +819,16 @@ public class AdvanceGiftActivityUILogic : SelroRel
                         buttom.Text = TMUITool.GetStringByLocalization("STR_TASK_DAILYTASK_GETAWARD");
                         buttom.isEnabled = false;
                     }
-                    if (num != null)
+                    if (progressLabel != null)
                     {
-                        num.text = "[f94f4f]" + list[i].progress + "[-]";
+                        progressLabel.text = "[f94f4f]" + list[i].progress + "[-]";
                     }
                 }
 
                 // 动画效果
-                if (item2.transform.localScale.y < 1)
+                if (itemBody.transform.localScale.y < 1)
                 {
-                    TweenScale ts = item2.GetComponent<TweenScale>();
+                    TweenScale ts = itemBody.GetComponent<TweenScale>();
                     ts.delay = 0.1f + i * 0.1f;
                     ts.PlayForward();
                 }
