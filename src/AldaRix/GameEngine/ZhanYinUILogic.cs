@@ -126,7 +126,7 @@ namespace AldaRix.GameEngine
                 }
 
                 int i = 0;
-                ZhanYinItemUI obj = null;
+                ZhanYinItemUI lastItem = null;
                 // Tracks the last item created; its achievement panel depth is used to layer the
                 // detail popup above all lists.
                 for (int key = 0; key < list.Count; ++key)
@@ -141,19 +141,19 @@ namespace AldaRix.GameEngine
 
                     if(i == list.Count)
                     {
-                        obj = itemui;
+                        lastItem = itemui;
                     }
                 }
-                if (obj != null)
+                if (lastItem != null)
                 {
-                    m_ZhanYinXiangXi.GetComponent<UIPanel>().depth = obj.ZhanYinChengJiuItemSC.GetComponent<UIPanel>().depth + 10;
+                    m_ZhanYinXiangXi.GetComponent<UIPanel>().depth = lastItem.ZhanYinChengJiuItemSC.GetComponent<UIPanel>().depth + 10;
                 }
             }
         }
 
         ZhanYinItemUI ZhanYinItemPool()
         {
-            ZhanYinItemUI obj = null;
+            ZhanYinItemUI newItem = null;
             for (int i = 0; i < ZhanyinList.Count; ++i)
             {
                 ZhanYinItemUI temp = ZhanyinList[i];
@@ -164,11 +164,11 @@ namespace AldaRix.GameEngine
                 }
             }
          
-            obj = NGUITools.AddChild(m_Grid.gameObject, m_ZhanYinItem).GetComponent<ZhanYinItemUI>();
-            obj.gameObject.SetActive(true);
-            ZhanyinList.Add(obj);
+            newItem = NGUITools.AddChild(m_Grid.gameObject, m_ZhanYinItem).GetComponent<ZhanYinItemUI>();
+            newItem.gameObject.SetActive(true);
+            ZhanyinList.Add(newItem);
 
-            return obj;
+            return newItem;
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace AldaRix.GameEngine
                 CurrZhanYinItem.ShowInfoMsg(!CurrZhanYinItem.currState);
             }
 
-            int num = CurrZhanYinItem.index;
+            int itemIndex = CurrZhanYinItem.index;
 
             //播放position动画
             if (m_ScrollView.GetComponent<SpringPanel>() != null)
@@ -216,62 +216,62 @@ namespace AldaRix.GameEngine
 
             // Hand-tuned grid offsets per seal ID, spaced about 190 units apart; IDs outside 1 to
             // 12 leave the grid where it was.
-            if (num == 1)
+            if (itemIndex == 1)
             {
                 Vector3 tempone = new Vector3(-302, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
 
             }
-            else if (num == 2)
+            else if (itemIndex == 2)
             {
                 Vector3 tempone = new Vector3(-492, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 3)
+            else if (itemIndex == 3)
             {
                 Vector3 tempone = new Vector3(-680, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 4)
+            else if (itemIndex == 4)
             {
                 Vector3 tempone = new Vector3(-873, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 5)
+            else if (itemIndex == 5)
             {
                 Vector3 tempone = new Vector3(-1070, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 6)
+            else if (itemIndex == 6)
             {
                 Vector3 tempone = new Vector3(-1270, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 7)
+            else if (itemIndex == 7)
             {
                 Vector3 tempone = new Vector3(-1470, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 8)
+            else if (itemIndex == 8)
             {
                 Vector3 tempone = new Vector3(-1650, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 9)
+            else if (itemIndex == 9)
             {
                 Vector3 tempone = new Vector3(-1850, -9, 0);
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 10)
+            else if (itemIndex == 10)
             {
                 // For the last seals, a collapsed item uses one shared offset so the list does not
                 // scroll past its end; the expanded panel needs extra room.
@@ -288,7 +288,7 @@ namespace AldaRix.GameEngine
                 sp.enabled = true;
 
             }
-            else if (num == 11)
+            else if (itemIndex == 11)
             {
                 Vector3 tempone = new Vector3();
                 if (CurrZhanYinItem.currState == false)
@@ -302,7 +302,7 @@ namespace AldaRix.GameEngine
                 sp.target = tempone;
                 sp.enabled = true;
             }
-            else if (num == 12)
+            else if (itemIndex == 12)
             {
 
                 Vector3 tempone = new Vector3();
