@@ -197,11 +197,11 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
             {
                 // Bag space is checked for 1 slot after a single draw and for 10 after anything
                 // else, matching the size of the draw being repeated.
-                var num = awardDatas.Count == 1 ? 1 : 10;
+                var neededSlots = awardDatas.Count == 1 ? 1 : 10;
 
-                if(!GoodsManager.IsJingLingCangKuAvailable(num))
+                if(!GoodsManager.IsJingLingCangKuAvailable(neededSlots))
                 {
-                    AldaRix.GameFramework.Logic.Super.HintMainText(StringUtil.substitute(Localization.Get("STR_BAOCANGCANGKUYIMAN4246"), num), 0, MainHintLogic.HintIconType.Goods, -1, -1);
+                    AldaRix.GameFramework.Logic.Super.HintMainText(StringUtil.substitute(Localization.Get("STR_BAOCANGCANGKUYIMAN4246"), neededSlots), 0, MainHintLogic.HintIconType.Goods, -1, -1);
                     return;
                 }
             } 
