@@ -84,14 +84,14 @@ public class JiaoYiTypeVO : TableVO
 				}
 			}
 			else if (temp.Categoriy != null && temp.Categoriy.Contains("|"))			{
-				string[] array = temp.Categoriy.Split(new char[]
+				string[] categoryParts = temp.Categoriy.Split(new char[]
 				{
 					'|'
 				});
-				if (array != null && array.Length > 0)				{
-					for (int i = 0; i < array.Length; i++)					{
+				if (categoryParts != null && categoryParts.Length > 0)				{
+					for (int i = 0; i < categoryParts.Length; i++)					{
 						int number;
-						int.TryParse(array[i], out number);
+						int.TryParse(categoryParts[i], out number);
 						if (number == category)						{
 							vo = temp;
 							break;
@@ -135,32 +135,32 @@ public class JiaoYiTypeVO : TableVO
 	/// </summary>
 	public static AldaRix.Common.DictionaryView<int, AldaRix.Common.DictionaryView<int, JiaoYiTypeVO>> GetTypeDic()
 	{
-		AldaRix.Common.DictionaryView<int, AldaRix.Common.DictionaryView<int, JiaoYiTypeVO>> view = new AldaRix.Common.DictionaryView<int, AldaRix.Common.DictionaryView<int, JiaoYiTypeVO>>();
+		AldaRix.Common.DictionaryView<int, AldaRix.Common.DictionaryView<int, JiaoYiTypeVO>> typesByType = new AldaRix.Common.DictionaryView<int, AldaRix.Common.DictionaryView<int, JiaoYiTypeVO>>();
 		AldaRix.Common.DictionaryView<int, JiaoYiTypeVO>.Enumerator enumrator = GetEnumrator();
 		while (enumrator.MoveNext())
 		{
 			JiaoYiTypeVO typeVo = enumrator.Current.Value;
-			int num = typeVo.Type;
-			AldaRix.Common.DictionaryView<int, JiaoYiTypeVO> view2 = null;
-			if (view.ContainsKey(num))
+			int tradeType = typeVo.Type;
+			AldaRix.Common.DictionaryView<int, JiaoYiTypeVO> typesOfType = null;
+			if (typesByType.ContainsKey(tradeType))
 			{
-				view2 = view[num];
+				typesOfType = typesByType[tradeType];
 			}
 			else
 			{
-				view2 = new AldaRix.Common.DictionaryView<int, JiaoYiTypeVO>();
-				view.Add(num, view2);
+				typesOfType = new AldaRix.Common.DictionaryView<int, JiaoYiTypeVO>();
+				typesByType.Add(tradeType, typesOfType);
 			}
-			if (view2.ContainsKey(typeVo.ID))
+			if (typesOfType.ContainsKey(typeVo.ID))
 			{
-				view2[typeVo.ID] = typeVo;
+				typesOfType[typeVo.ID] = typeVo;
 			}
 			else
 			{
-				view2.Add(typeVo.ID, typeVo);
+				typesOfType.Add(typeVo.ID, typeVo);
 			}
 		}
 		enumrator.Dispose();
-		return view;
+		return typesByType;
 	}
 }
