@@ -39,11 +39,11 @@ using Mellalia.Xml;
             GuardLevelUpVO current = null;
             while (enumerator.MoveNext())
             {
-                KeyValuePair<int, GuardLevelUpVO> pair = enumerator.Current;
-                if (pair.Value.Quality == quality)
+                KeyValuePair<int, GuardLevelUpVO> qualityEntry = enumerator.Current;
+                if (qualityEntry.Value.Quality == quality)
                 {
-                    KeyValuePair<int, GuardLevelUpVO> pair2 = enumerator.Current;
-                    if (pair2.Value.Level == level)
+                    KeyValuePair<int, GuardLevelUpVO> levelEntry = enumerator.Current;
+                    if (levelEntry.Value.Level == level)
                     {
                         current = enumerator.Current.Value;
                         break;
@@ -65,17 +65,17 @@ using Mellalia.Xml;
         /// </summary>
         public static int GetMaxLvByQuality(int quality)
         {
-            int num = 0;
+            int rowCount = 0;
             DictionaryView<int, GuardLevelUpVO>.Enumerator enumerator = ConfigVO<GuardLevelUpVO>.Instance.GetData().GetEnumerator();
             while (enumerator.MoveNext())
             {
                 if (enumerator.Current.Value.Quality == quality)
                 {
-                    num++;
+                    rowCount++;
                 }
             }
             enumerator.Dispose();
-            return num;
+            return rowCount;
         }
 
         public static int TotalCount
