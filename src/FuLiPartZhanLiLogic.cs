@@ -229,13 +229,13 @@ public class FuLiPartZhanLiLogic : AldaRix.UIEngine.SelroRel
     private void UpdateItemState(int i, FuLiPartZhanLiItemData item)
     {
         //根据index，找到相应的物体，查看状态并刷新。
-        GameObject obj = mZhanLiItems[i];
+        GameObject itemRow = mZhanLiItems[i];
         // The row may now hold a different gift after sorting, so its label, icons and click
         // handler are rebuilt before the state is applied.
-        InitView(obj, item,i);
-        TMButton m_BtnGet = GetTMButton(n_BtnGet, obj);
-        GameObject tipObj = GetGameObject(n_HuoDongTipIcon, obj);
-        GameObject yiwanchengObj = GetGameObject(n_yiwancheng, obj);
+        InitView(itemRow, item,i);
+        TMButton m_BtnGet = GetTMButton(n_BtnGet, itemRow);
+        GameObject tipObj = GetGameObject(n_HuoDongTipIcon, itemRow);
+        GameObject yiwanchengObj = GetGameObject(n_yiwancheng, itemRow);
 
         switch (item.mZhanLiItemGainStates)
         {
@@ -364,19 +364,19 @@ public class FuLiPartZhanLiLogic : AldaRix.UIEngine.SelroRel
         if (award != null)
         {
             preNum = award.transform.childCount;
-            DictionaryView<int, GoodsData> goods2 = upZhanLiGifts.GetGiftGoodDataArray();
+            DictionaryView<int, GoodsData> giftGoods = upZhanLiGifts.GetGiftGoodDataArray();
             // Icons already under the grid are reused by position. Any beyond the new goods count
             // are hidden, so 5 old icons with 3 goods leave children 3 and 4 inactive.
-            if (preNum > goods2.Count)
+            if (preNum > giftGoods.Count)
             {
-                for (int i = goods2.Count; i < award.transform.childCount; ++i)
+                for (int i = giftGoods.Count; i < award.transform.childCount; ++i)
                 {
                     award.transform.GetChild(i).gameObject.SetActive(false);
                 }
             }
 
             int j = 0;
-            DictionaryView<int, GoodsData>.Enumerator it = goods2.GetEnumerator();
+            DictionaryView<int, GoodsData>.Enumerator it = giftGoods.GetEnumerator();
             while (it.MoveNext())
             {
                 GoodsIcon goodsIcon = null;
