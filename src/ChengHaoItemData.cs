@@ -33,16 +33,16 @@ public class ChengHaoItemData : IComparable
     /// </summary>
     private int SortVal(ChengHaoVO vo)
     {
-        int num = vo.ID;
+        int sortValue = vo.ID;
         if (ChengHaoDataManager._IsPeiDai(vo.ID))
         {
-            num -= 0x3b9aca00;
+            sortValue -= 0x3b9aca00;
         }
         if (ChengHaoDataManager.IsAttributeActive(vo.ID))
         {
-            num -= 0xf4240;
+            sortValue -= 0xf4240;
         }
-        return num;
+        return sortValue;
     }
 
     /// <summary>
@@ -60,9 +60,9 @@ public class ChengHaoItemData : IComparable
             return 1;
         }
         ChengHaoVO staticData = this.GetStaticData(-1);
-        ChengHaoVO vvo2 = data.GetStaticData(-1);
+        ChengHaoVO otherStaticData = data.GetStaticData(-1);
         int thisSortValue = this.SortVal(staticData);
-        int otherSortValue = this.SortVal(vvo2);
+        int otherSortValue = this.SortVal(otherStaticData);
         // Plain subtraction is used, so it relies on the sort values staying far enough apart not
         // to overflow int.
         return (thisSortValue - otherSortValue);
