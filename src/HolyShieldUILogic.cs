@@ -682,21 +682,21 @@ public class HolyShieldUILogic : AldaRix.UIEngine.SelroRel
         int index = 0;
         foreach (BaseAttributeData data in list)
         {
-            GameObject obj = null;
+            GameObject attributeRow = null;
             if (index < count)
             {
-                obj = grid.transform.GetChild(index).gameObject;
+                attributeRow = grid.transform.GetChild(index).gameObject;
             }
             else
             {
-                obj = NGUITools.AddChild(grid.gameObject, m_Attribute);
+                attributeRow = NGUITools.AddChild(grid.gameObject, m_Attribute);
             }
-            ShowHideTool.SetObjEnable(obj, true, true);
+            ShowHideTool.SetObjEnable(attributeRow, true, true);
             if (data != null)
             {
                 // Every second row, starting at the first, shows the background sprite for
                 // striping.
-                RefreshAttribute(obj, data, index % 2 == 0);
+                RefreshAttribute(attributeRow, data, index % 2 == 0);
             }
             index++;
         }
