@@ -13,11 +13,11 @@ public class CGModelShowCtrl : CGCtrlItem
     public override void Start()
     {
         base.Start();
-        GameObject obj = FindObjectInScene(CgCodes[1]);
-        if (obj != null)
+        GameObject cgObject = FindObjectInScene(CgCodes[1]);
+        if (cgObject != null)
         {
             // CgCodes[1] picks the object; CgCodes[2] equal to 1 shows it, anything else hides it.
-            obj.SetActive(CgCodes[2].SafeConvertToInt32() == 1);
+            cgObject.SetActive(CgCodes[2].SafeConvertToInt32() == 1);
         }
     }
     public override void OnUpdate()
