@@ -182,9 +182,9 @@ namespace AldaRix.GameEngine.GameCore
                 // Calling GetAttackNum(3) advances AttackNum as a side effect. The old value is
                 // saved and restored so this getter can peek at the next step without consuming
                 // it. LastAttackTicks is still overwritten by the call, however.
-                int num = AttackNum;
+                int savedAttackNum = AttackNum;
                 int ret = GetAttackNum(3);
-                AttackNum = num;
+                AttackNum = savedAttackNum;
                 return ret;
             }
         }
