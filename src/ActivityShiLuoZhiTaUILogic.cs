@@ -539,7 +539,7 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
         int diff = (int.Parse(diffVO[0])) - 1;
         // Entries are walked backwards and numbered from 5 down, so the list shows the highest
         // floor of the group first, e.g. group 2 gives 10, 9, 8, 7, 6.
-        int num = 5; // 5个一组，倒序显示
+        int floorInGroup = 5; // 5个一组，倒序显示
         int index = 0;
 
         for (int i = m_VoDatas.Count - 1; i >= 0; i--)
@@ -551,14 +551,14 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
                 GameObject itemObj = ItemObjPool(index);
                 index++;
                 //显示在界面的顺序是倒序的
-                (itemObj).name = (diff * _max + num).ToString() + "|" + m_VoDatas[i].HuoDongMap;
+                (itemObj).name = (diff * _max + floorInGroup).ToString() + "|" + m_VoDatas[i].HuoDongMap;
                 UILabel lbUped = GetLabel(Num0, itemObj);
                 UILabel lbUnped = GetLabel(Num1, itemObj);
                 UISprite spriteBg = GetSprite(bg, itemObj);
                 // Floors up to and including the current one use the reached style.
-                if (currCeng >= diff * _max + num)
+                if (currCeng >= diff * _max + floorInGroup)
                 {
-                    lbUped.text = (diff * _max + num).ToString();
+                    lbUped.text = (diff * _max + floorInGroup).ToString();
                     lbUnped.text = string.Empty;
                     if (m_VoDatas[i].BossId != -1)
                     {
@@ -575,7 +575,7 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
                 {
                     //该层未通过
                     itemObj.GetComponent<BoxCollider>().enabled = true;
-                    lbUnped.text = (diff * _max + num).ToString();
+                    lbUnped.text = (diff * _max + floorInGroup).ToString();
                     lbUped.text = string.Empty;
                     UISprite bossSprite = GetSprite("Boss", itemObj);
                     if (m_VoDatas[i].BossId != -1)
@@ -602,7 +602,7 @@ public class ActivityShiLuoZhiTaUILogic : ActivityShowUIBaseLogic
                     spriteTemp.MakePixelPerfect();
                 }
                 UIEventListener.Get(itemObj).onClick = ClickItemObj;
-                num--;
+                floorInGroup--;
             }
 
         }
