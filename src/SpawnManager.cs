@@ -9,7 +9,7 @@ public class SpawnManager
     /// </summary>
     public static Object Instantiate(Object original)
     {
-        Object obj = GameObject.Instantiate(original);
-        return obj;
+        Object copy = GameObject.Instantiate(original);
+        return copy;
     }
 }
