@@ -185,9 +185,9 @@ public class BingHuoZhanGe : SelroRel
     void InitCtrl()
     {
         // Clicking the background closes the whole window.
-        GameObject obj = aTmUIPanel.transform.FindChild("Bg").gameObject;
-        if (obj != null)
-            UIEventListener.Get(obj).onClick = (GameObject a) => { Close(); };
+        GameObject bgObject = aTmUIPanel.transform.FindChild("Bg").gameObject;
+        if (bgObject != null)
+            UIEventListener.Get(bgObject).onClick = (GameObject a) => { Close(); };
 
         m_Btn_Help.MouseLeftButtonUp = (GameObject s) =>
         {
