@@ -156,14 +156,14 @@ public partial class GoodsManager
             return null;
         }
         Dictionary<int, int> dic = new Dictionary<int, int>();
-        double[] array;
+        double[] equipProps;
         GoodVO dataG = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
 
         if (dataG == null)
         {
             return dic;
         }
-        array = dataG.EquipProps;
+        equipProps = dataG.EquipProps;
 
         if (bny == null) {
 	        bny = delegate(Double d)
@@ -171,7 +171,7 @@ public partial class GoodsManager
 		        return (int)d;
 	        };
         }
-        int[] allpros = Array.ConvertAll(array, bny);
+        int[] allpros = Array.ConvertAll(equipProps, bny);
         // Only a 237-entry prop table is unpacked; any other length returns an empty dictionary,
         // so callers see no attributes rather than an exception.
         if (allpros.Length == 237)	// 目前设计有255-18=237个属性
