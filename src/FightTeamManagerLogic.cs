@@ -524,15 +524,15 @@ public class FightTeamManagerLogic : SelroRel
 
             if (null != ZhanMengDetailData)
             {
-                var text = TMTools.GetString("<font color=#52c5e1>【", ZhanMengDetailData.BHName, "】</font>",
+                var recruitMessage = TMTools.GetString("<font color=#52c5e1>【", ZhanMengDetailData.BHName, "】</font>",
                     Localization.Get("STR_ZHANMENGZHAOSHOUCHENGYUAN5926"), "｛", "CallFightTeam_", ZhanMengDetailData.BHID,
                     "_", ZhanMengDetailData.BHName, "_End","｝", Localization.Get("STR_LIJISHENQING5927"), "｛-｝");
 
-                text = Global.ReplaceFilterFileds(text);
-                text = Global.StringReplaceAll(text, "【", "『");
-                text = Global.StringReplaceAll(text, "】", "』");
+                recruitMessage = Global.ReplaceFilterFileds(recruitMessage);
+                recruitMessage = Global.StringReplaceAll(recruitMessage, "【", "『");
+                recruitMessage = Global.StringReplaceAll(recruitMessage, "】", "』");
 
-                GameInstance.Game.SpriteSendChat((int)ENUM_ChatChannel.World, Global.FormatRoleName(Global.Data.roleData), string.Empty, text, ChatType.TextOrSymbol, (ChatMsgState)2);
+                GameInstance.Game.SpriteSendChat((int)ENUM_ChatChannel.World, Global.FormatRoleName(Global.Data.roleData), string.Empty, recruitMessage, ChatType.TextOrSymbol, (ChatMsgState)2);
                 Super.HintMainText(Localization.Get("STR_FABUZHAOMUCHENGGONG5928"));
                 LastRecuritTime = curTime;
             }
