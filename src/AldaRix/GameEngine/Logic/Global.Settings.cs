@@ -325,12 +325,12 @@ namespace AldaRix.GameEngine.Logic
                 {
                     HashSet<string> filterFields = new HashSet<string>();
                     FilterFieldsDict = new DictionaryView<string, List<string>>();
-                    string text = TextManager.GetGameResTxt(string.Format("filterwords", "filterwords"));
-                    if (text != null)
+                    string filterWordsText = TextManager.GetGameResTxt(string.Format("filterwords", "filterwords"));
+                    if (filterWordsText != null)
                     {
                         // Each line is "index\tword\t…". Only lines that split into exactly three
                         // tab fields count, and the word is the middle field.
-                        string[] filArray = text.Split('\n');
+                        string[] filArray = filterWordsText.Split('\n');
                         for (int n = 0; n < filArray.Length; n++)
                         {
                             string[] filword = filArray[n].Split('\t');
