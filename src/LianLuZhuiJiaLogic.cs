@@ -462,10 +462,10 @@ public class LianLuZhuiJiaLogic : SelroRel
                     UIEventListener.Get(itemPrefab).onClick = ItemPrefabClick;
                     GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(sortObjList[j].ItemGoodsData.GoodsID);
                     // The system parameter is a comma list of level caps indexed by goods quality.
-                    string[] str2 = ConfigSystemParam.GetSystemParamByName("ZhuiJiaQuality_LevelMax").Split(',');
+                    string[] levelCaps = ConfigSystemParam.GetSystemParamByName("ZhuiJiaQuality_LevelMax").Split(',');
                     // The ready marker is set only for items below their cap; items at the cap
                     // keep the marker state of the prefab.
-                    if (sortObjList[j].ItemGoodsData.AppendPropLev < Global.SafeConvertToInt32(str2[goodVO.GoodsQuality]))
+                    if (sortObjList[j].ItemGoodsData.AppendPropLev < Global.SafeConvertToInt32(levelCaps[goodVO.GoodsQuality]))
                     {
                         // Ready means enough Money1 for the next level's currency cost and enough
                         // of the next level's material in the bag.
@@ -496,28 +496,28 @@ public class LianLuZhuiJiaLogic : SelroRel
             return 0;
         }
 
-        string[] arr1 = str1.Split('|');
-        string[] arr2 = str2.Split('|');
-        if (null != arr1 && arr1.Length >= 3 && null != arr2 && arr2.Length >= 3)
+        string[] leftFields = str1.Split('|');
+        string[] rightFields = str2.Split('|');
+        if (null != leftFields && leftFields.Length >= 3 && null != rightFields && rightFields.Length >= 3)
         {
-            int s1 = int.Parse(arr1[0]);
-            int s2 = int.Parse(arr1[1]);
-            int s3 = int.Parse(arr1[2]);
-            int s4 = int.Parse(arr2[0]);
-            int s5 = int.Parse(arr2[1]);
-            int s6 = int.Parse(arr2[2]);
-            if (s1 != s4)
+            int leftLevel = int.Parse(leftFields[0]);
+            int leftSuit = int.Parse(leftFields[1]);
+            int leftQuality = int.Parse(leftFields[2]);
+            int rightLevel = int.Parse(rightFields[0]);
+            int rightSuit = int.Parse(rightFields[1]);
+            int rightQuality = int.Parse(rightFields[2]);
+            if (leftLevel != rightLevel)
             {
                 // Arguments are reversed so the higher value sorts first.
-                return s4.CompareTo(s1);
+                return rightLevel.CompareTo(leftLevel);
             }
-            if (s2 != s5)
+            if (leftSuit != rightSuit)
             {
-                return s5.CompareTo(s2);
+                return rightSuit.CompareTo(leftSuit);
             }
-            if (s3 != s6)
+            if (leftQuality != rightQuality)
             {
-                return s6.CompareTo(s3);
+                return rightQuality.CompareTo(leftQuality);
             }
             return 0;
         }
