@@ -235,16 +235,16 @@ namespace AldaRix.GameEngine
                 case FuBenPart_Enum.RCFB:
                     // Locked features return before CurOpen changes, so the open child stays
                     // visible.
-                    bool bo1 = GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.RiChangFuBen, true);
-                    if (bo1 == false)
+                    bool riChangOpened = GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.RiChangFuBen, true);
+                    if (riChangOpened == false)
                     {
                         return false;
                     }
                     CurOpen = E_UIWindows_Type.E_UIWindows_RiChangFuBenUIlogic;
                     break;
                 case FuBenPart_Enum.KLMFB:
-                    bool bo2 = GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.DuoRenFuBen, true);
-                    if (bo2 == false)
+                    bool duoRenOpened = GongnengYugaoMgr.IsGongNengOpened(GongNengIDs.DuoRenFuBen, true);
+                    if (duoRenOpened == false)
                     {
                         return false;
                     }
