@@ -450,9 +450,9 @@ public class NvShenUILogic : SelroRel
     {
         if (msgInfo != null)
         {
-            string[] info1 = msgInfo[0].Split(',');
-            string[] info2 = msgInfo[1].Split(',');
-            string[] info3 = msgInfo[2].Split(',');
+            string[] zhiHuiFields = msgInfo[0].Split(',');
+            string[] caiFuFields = msgInfo[1].Split(',');
+            string[] moFaFields = msgInfo[2].Split(',');
 
             if (flushData == null)
             {
@@ -461,23 +461,23 @@ public class NvShenUILogic : SelroRel
             NvShenUILogic.BlessFlushData one = new NvShenUILogic.BlessFlushData
             {
                 blissType = NvShenUILogic.BlissType.ZhiHui,
-                timeCount = long.Parse(info1[0]),
-                freeCount = int.Parse(info1[1]),
-                zuanShiCount = int.Parse(info1[2])
+                timeCount = long.Parse(zhiHuiFields[0]),
+                freeCount = int.Parse(zhiHuiFields[1]),
+                zuanShiCount = int.Parse(zhiHuiFields[2])
             };
             NvShenUILogic.BlessFlushData two = new NvShenUILogic.BlessFlushData
             {
                 blissType = NvShenUILogic.BlissType.CaiFu,
-                timeCount = long.Parse(info2[0]),
-                freeCount = int.Parse(info2[1]),
-                zuanShiCount = int.Parse(info2[2])
+                timeCount = long.Parse(caiFuFields[0]),
+                freeCount = int.Parse(caiFuFields[1]),
+                zuanShiCount = int.Parse(caiFuFields[2])
             };
             NvShenUILogic.BlessFlushData third = new NvShenUILogic.BlessFlushData
             {
                 blissType = NvShenUILogic.BlissType.MoFa,
-                timeCount = long.Parse(info3[0]),
-                freeCount = int.Parse(info3[1]),
-                zuanShiCount = int.Parse(info3[2])
+                timeCount = long.Parse(moFaFields[0]),
+                freeCount = int.Parse(moFaFields[1]),
+                zuanShiCount = int.Parse(moFaFields[2])
             };
             flushData.Add((int)one.blissType, one);
             flushData.Add((int)two.blissType, two);
