@@ -262,34 +262,34 @@ public class ProbabilityData : IDisposable
                                             // Each pack row uses the entry's GoodsID string rather
                                             // than the pack item being iterated, so every row in a
                                             // pack is built from the same goods.
-                                            Server.Data.GoodsData p2 = GoodsManager.GetDummyGoodsData(newDigItemVO.GoodsID);
-                                            if (p2!=null)
+                                            Server.Data.GoodsData packGoods = GoodsManager.GetDummyGoodsData(newDigItemVO.GoodsID);
+                                            if (packGoods!=null)
                                             {
-                                                if (dicGoods != null && dicGoods.TryGetValue(p2.GoodsID, out temp.pGoodsData))
+                                                if (dicGoods != null && dicGoods.TryGetValue(packGoods.GoodsID, out temp.pGoodsData))
                                                 {
                                                     //从表里面获取，为了获取强化等级
                                                 }
                                                 else
                                                 {
-                                                    temp.pGoodsData = p2;
+                                                    temp.pGoodsData = packGoods;
                                                 }
                                                 sbr.Clear();
                                                 sbr.AppendFormat(TMUITool.GetStringByLocalization("STR_PROBABILITY_ITEM"), rate.ToString("F3"));
                                                 temp.pRate=sbr.ParseString();//概率
                                                 sbr.Clear();
-                                                GoodVO p4 = ConfigVO<GoodVO>.Instance.GetData(p2.GoodsID);
-                                                if (p4!=null)
+                                                GoodVO packGoodVO = ConfigVO<GoodVO>.Instance.GetData(packGoods.GoodsID);
+                                                if (packGoodVO!=null)
                                                 {
                                                     string goodName = string.Empty;
                                                     if (temp.pGoodsData.ExcellenceDic != null && temp.pGoodsData.ExcellenceDic.Count > 0)
                                                     {
-                                                        goodName = string.Format(Localization.Get("STR_ZHUOYUEDE458"), p4.Title);
+                                                        goodName = string.Format(Localization.Get("STR_ZHUOYUEDE458"), packGoodVO.Title);
                                                     }
                                                     else
                                                     {
-                                                        goodName = p4.Title;
+                                                        goodName = packGoodVO.Title;
                                                     }
-                                                    string qualityText = GoodsManager.GetGoodsQualityColor(p4.GoodsQuality);
+                                                    string qualityText = GoodsManager.GetGoodsQualityColor(packGoodVO.GoodsQuality);
                                                     temp.pName = Global.GetColorStringForNGUIText(qualityText, goodName);//名称
                                                 }
                                             }
