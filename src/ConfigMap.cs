@@ -254,24 +254,24 @@ public class ConfigMap
             return Localization.Get("STR_PUTONG2361");
         }
         int result = XmlManager.GetXElementAttributeInt(settingsEl, "PKMode");
-        int ret3 = XmlManager.GetXElementAttributeInt(settingsEl, "NotLostEquip");
+        int notLostEquip = XmlManager.GetXElementAttributeInt(settingsEl, "NotLostEquip");
         settingsEl = null;
         monstersXml = null;
 
         // Only these PKMode and NotLostEquip pairs get a special label: 1/0 and 3/0 give the PK
         // label, 1/1 gives STR_JINGJI2362, and 2/1 gives STR_ANQUAN2363. Every other pair,
         // including 0/0, falls through to STR_PUTONG2361.
-        if (result == 0 && ret3 == 0)
+        if (result == 0 && notLostEquip == 0)
             return Localization.Get("STR_PUTONG2361");
 
-        if (result == 1 && ret3 == 0)
+        if (result == 1 && notLostEquip == 0)
             return Global.GetLang("[d02929]P K[-]");
-        if (result == 1 && ret3 == 1)
+        if (result == 1 && notLostEquip == 1)
             return Localization.Get("STR_JINGJI2362");
-        if (result == 2 && ret3 == 1)
+        if (result == 2 && notLostEquip == 1)
             return Localization.Get("STR_ANQUAN2363");
 
-        if (result == 3 && ret3 == 0)
+        if (result == 3 && notLostEquip == 0)
         {
             return Global.GetLang("[d02929]P K[-]");
         }
