@@ -40,16 +40,16 @@ public class FxDepthOfField : MonoBehaviour
         {
             // Works at one third resolution: pass 0 writes focus, pass 2 blurs, and pass 3
             // composites at full size. Both temporaries are returned each frame.
-            RenderTexture temp = RenderTexture.GetTemporary(src.width / 3, src.height / 3, 0, RenderTextureFormat.ARGB32);
+            RenderTexture focusTexture = RenderTexture.GetTemporary(src.width / 3, src.height / 3, 0, RenderTextureFormat.ARGB32);
             Shader.SetGlobalVector("_FocusParams", new Vector4(focusDistance, aperture));
-            Graphics.Blit(src, temp, mMaterial, 0);
-            mMaterial.SetTexture("_FocusTexture", temp);
-            RenderTexture temp2 = RenderTexture.GetTemporary(temp.width, temp.height, 0, RenderTextureFormat.ARGB32);
-            Graphics.Blit(temp, temp2, mMaterial, 2);
-            mMaterial.SetTexture("_BlurTexture", temp2);
+            Graphics.Blit(src, focusTexture, mMaterial, 0);
+            mMaterial.SetTexture("_FocusTexture", focusTexture);
+            RenderTexture blurTexture = RenderTexture.GetTemporary(focusTexture.width, focusTexture.height, 0, RenderTextureFormat.ARGB32);
+            Graphics.Blit(focusTexture, blurTexture, mMaterial, 2);
+            mMaterial.SetTexture("_BlurTexture", blurTexture);
             Graphics.Blit(src, dst, mMaterial, 3);
-            RenderTexture.ReleaseTemporary(temp);
-            RenderTexture.ReleaseTemporary(temp2);
+            RenderTexture.ReleaseTemporary(focusTexture);
+            RenderTexture.ReleaseTemporary(blurTexture);
         }
     }
 
