@@ -227,11 +227,11 @@ public class EquipSuitVO : TableVO
         // Groups the worn items by suit group, skipping unknown goods and items whose SuitGroup is
         // -1.
         DictionaryView<int, List<GoodVO>> temp = new DictionaryView<int, List<GoodVO>>();
-        Dictionary<long, GoodsData>.Enumerator itr1 = goodsList.GetEnumerator();
-        while (itr1.MoveNext())
+        Dictionary<long, GoodsData>.Enumerator wornItr = goodsList.GetEnumerator();
+        while (wornItr.MoveNext())
         {
 
-            GoodVO value = ConfigVO<GoodVO>.Instance.GetData(itr1.Current.Value.GoodsID);
+            GoodVO value = ConfigVO<GoodVO>.Instance.GetData(wornItr.Current.Value.GoodsID);
             if (value == null || value.SuitGroup == -1)
             {
                 continue;
