@@ -71,8 +71,8 @@ public class MoHunItem : MonoBehaviour
 
 					if(isInt)
 					{
-						int number1 = (int)(nextMoHun.shuXingDir[id]-tmpShuXing);
-						m_shuXingAddValue.text = "[3EB431]"+number1+"[-]";
+						int addValue = (int)(nextMoHun.shuXingDir[id]-tmpShuXing);
+						m_shuXingAddValue.text = "[3EB431]"+addValue+"[-]";
 					}else 
 					{
 						// "f0" rounds the percent gain, while the current value above is
