@@ -241,12 +241,12 @@ public class FuLiGiftTeHuiLogic : SelroRel
         };
         #endregion
 
-        int chongzhiId2 = 1;
-        int.TryParse(box.name, out chongzhiId2);
+        int boxChongzhiId = 1;
+        int.TryParse(box.name, out boxChongzhiId);
         FuLiTeHuiLiBaoVO temp = ConfigVO<FuLiTeHuiLiBaoVO>.Instance.GetData(0);
         if (temp != null)
         {
-            FuLiTeHuiLiBaoAwardVO childVo = temp.GetChongZhiVOByID(chongzhiId2);
+            FuLiTeHuiLiBaoAwardVO childVo = temp.GetChongZhiVOByID(boxChongzhiId);
             // Existing reward icons under the award grid are reused first. New ones are created
             // only past this count.
             int maxCount = m_Award == null ? 0 : m_Award.transform.childCount;
