@@ -244,8 +244,8 @@ public sealed class NewMountManager : IDisposable
        {
            duiHuanID = data.duiHuanMountID;
 
-           DuiHuanMountsVO duiHuanV0 = ConfigVO<DuiHuanMountsVO>.Instance.GetData(duiHuanID);
-           if(duiHuanV0 == null)
+           DuiHuanMountsVO duiHuanMountVO = ConfigVO<DuiHuanMountsVO>.Instance.GetData(duiHuanID);
+           if(duiHuanMountVO == null)
                return;
            
 
@@ -259,9 +259,9 @@ public sealed class NewMountManager : IDisposable
 
            U3DUtils.AddChild(UISceneManager.Instance.SceneRoot, go, false, false);
            go.layer = UISceneManager.Instance.SceneRoot.layer;
-           go.transform.localPosition = duiHuanV0.ModelPos;
-           go.transform.localScale = new Vector3(duiHuanV0.ModelScale, duiHuanV0.ModelScale, duiHuanV0.ModelScale);
-           go.transform.localEulerAngles = duiHuanV0.ModelRotate;
+           go.transform.localPosition = duiHuanMountVO.ModelPos;
+           go.transform.localScale = new Vector3(duiHuanMountVO.ModelScale, duiHuanMountVO.ModelScale, duiHuanMountVO.ModelScale);
+           go.transform.localEulerAngles = duiHuanMountVO.ModelRotate;
            
            // The layer is set twice. The root first takes the SceneRoot layer, then every child is
            // moved to "UIRole" so the UI model camera renders it.
