@@ -136,13 +136,13 @@ public class TujianXmlData
         }
 
         // For a range "min-max" the upper bound is returned; for example, "10-20" gives "20".
-        var arr1 = ret[idx].Split('-');
-        if (arr1.Length == 2)
+        var rangeParts = ret[idx].Split('-');
+        if (rangeParts.Length == 2)
         {
-            return arr1[1];
+            return rangeParts[1];
         }
 
-        return arr1[0];
+        return rangeParts[0];
     }
 
     public bool isAttriPercent(int idx)
@@ -165,9 +165,9 @@ public class TujianXmlData
             return false;
         }
 
-        int idx1 = ExtPropIndexes.ExtPropIndexNames.IndexOf(pro[0].ToLower());
-        // An unknown name gives idx1 -1 and throws.
-        if (ExtPropIndexes.ExtPropIndexPercents[idx1] == 1)
+        int propIndex = ExtPropIndexes.ExtPropIndexNames.IndexOf(pro[0].ToLower());
+        // An unknown name gives propIndex -1 and throws.
+        if (ExtPropIndexes.ExtPropIndexPercents[propIndex] == 1)
         {
             return true;
         }
