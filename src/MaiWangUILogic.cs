@@ -417,8 +417,8 @@ public class MaiWangUILogic : SelroRel
         {
             m_SeasonLb1.text = string.Format(Localization.Get("STR_DIJI6529"), data.SeasonNum);
 
-            WrapWidgetWidthWithLable apn1 = m_SeasonLb1.GetComponentInParent<WrapWidgetWidthWithLable>();
-            if (apn1) apn1.UpdateWidth();
+            WrapWidgetWidthWithLable rankingSeasonWrap = m_SeasonLb1.GetComponentInParent<WrapWidgetWidthWithLable>();
+            if (rankingSeasonWrap) rankingSeasonWrap.UpdateWidth();
 
             // Paging is reset to page 1 on every refresh. The page count comes from JoinNum
             // grouped by COUNT_PERPAGE, for example 9 entrants at 4 per page gives 3 pages,
@@ -448,8 +448,8 @@ public class MaiWangUILogic : SelroRel
         {
             m_SeasonLb2.text = string.Format(Localization.Get("STR_DIJIMAIWANGGONGBU6530"), data.SeasonNum);
 
-            WrapWidgetWidthWithLable apn2 = m_SeasonLb2.GetComponentInParent<WrapWidgetWidthWithLable>();
-            if (apn2) apn2.UpdateWidth();
+            WrapWidgetWidthWithLable resultSeasonWrap = m_SeasonLb2.GetComponentInParent<WrapWidgetWidthWithLable>();
+            if (resultSeasonWrap) resultSeasonWrap.UpdateWidth();
 
             if (data.KingData == null)
             {
