@@ -393,13 +393,13 @@ public class FightTeamAuctionRecodLogic : SelroRel
             goRed.SetActive(!isShowBlue);
 
             int goodsId = itemGoodsData.GoodsID;
-            GoodVO goodv0 = ConfigVO<GoodVO>.Instance.GetData(goodsId);
+            GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsId);
             string itemName = string.Empty;
             int quality = 0;
-            if (goodv0 != null)
+            if (goodVO != null)
             {
-                itemName = goodv0.Title;
-                quality = goodv0.GoodsQuality;
+                itemName = goodVO.Title;
+                quality = goodVO.GoodsQuality;
             }
             UILabel labelNameOfItem = GetLabel("IconName", goItem);
             // The quality colour tag opens the text and "[-]" closes it in NGUI markup; a missing
@@ -542,13 +542,13 @@ public class FightTeamAuctionRecodLogic : SelroRel
             goRed.SetActive(!isShowBlue);
 
             int goodsId = itemGoodsData.GoodsID;
-            GoodVO goodv0 = ConfigVO<GoodVO>.Instance.GetData(goodsId);
+            GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(goodsId);
             string itemName = string.Empty;
             int quality = 0;
-            if (goodv0 != null)
+            if (goodVO != null)
             {
-                itemName = goodv0.Title;
-                quality = goodv0.GoodsQuality;
+                itemName = goodVO.Title;
+                quality = goodVO.GoodsQuality;
             }
             UILabel labelNameOfItem = GetLabel("IconName", goItem);
             labelNameOfItem.text = GoodsManager.GetColorByQuality(quality) + itemName + "[-]";
