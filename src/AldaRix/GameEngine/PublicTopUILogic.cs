@@ -758,12 +758,12 @@ namespace AldaRix.GameEngine
             if (Global.Data == null || Global.Data.roleData == null)
                 return;
             long fmoney1 = Global.Data.roleData.Money1;
-            long fmoney2 = Global.Data.roleData.YinLiang;
+            long fYinLiang = Global.Data.roleData.YinLiang;
             int fGold = Global.Data.roleData.Gold;
             int fUserMoney = Global.Data.roleData.UserMoney;
             YuanBaoLabel = "" + fUserMoney;
             BangDingYuanBaoLabel = "" + fGold;
-            JinBiLabel = "" + fmoney2;
+            JinBiLabel = "" + fYinLiang;
             BangDingJinBiLabel = "" + fmoney1;
             m_XiaoHaoHuoBi.SetActive(false);
             if (m_BtnXiaoHaoJiaHao != null)
