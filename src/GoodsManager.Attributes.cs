@@ -433,10 +433,10 @@ public partial class GoodsManager
                     if (tempNode != null && tempNode.Length == 2)
                     {
                         int tempQuality = int.Parse(tempNode[0]);
-                        int value2 = int.Parse(tempNode[1]);
+                        int maxLevel = int.Parse(tempNode[1]);
                         if ((int)tempQuality == quality)
                         {
-                            return (int)value2;
+                            return (int)maxLevel;
                         }
                     }
                 }
@@ -609,12 +609,12 @@ public partial class GoodsManager
             return true;
         }
 
-        var enum1 = nowData.DicElementFruitUseNum.GetEnumerator();
-        while (enum1.MoveNext())
+        var fruitUseItr = nowData.DicElementFruitUseNum.GetEnumerator();
+        while (fruitUseItr.MoveNext())
         {
-            if(oldData.DicElementFruitUseNum.ContainsKey(enum1.Current.Key))
+            if(oldData.DicElementFruitUseNum.ContainsKey(fruitUseItr.Current.Key))
             {
-                if (oldData.DicElementFruitUseNum[enum1.Current.Key] != enum1.Current.Value)
+                if (oldData.DicElementFruitUseNum[fruitUseItr.Current.Key] != fruitUseItr.Current.Value)
                     return true;
             }
             else
