@@ -1672,8 +1672,8 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
         {
             if (EquipManager.IsMountEquip(data))
             {
-                double cur = GoodsManager.GetEquipZhanLi(data, true);
-                double cur2 = 0.0;
+                double newPower = GoodsManager.GetEquipZhanLi(data, true);
+                double usingPower = 0.0;
                 var it = Super.GData.MountUsingGoodsDataList.GetEnumerator();
                 while (it.MoveNext())
                 {
@@ -1682,16 +1682,16 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
                     // none, the baseline is 0, so any positive power shows up.
                     if (gd.Categoriy == gVO.Categoriy)
                     {
-                        cur2 = GoodsManager.GetEquipZhanLi(it.Current.Value, true);
+                        usingPower = GoodsManager.GetEquipZhanLi(it.Current.Value, true);
                         break;
                     }
                 }
-                if (cur > cur2)
+                if (newPower > usingPower)
                 {
                     ZhanLiSprite.spriteName = "up";
                     ZhanLiSprite.gameObject.SetActive(true);
                 }
-                else if (cur < cur2)
+                else if (newPower < usingPower)
                 {
                     ZhanLiSprite.spriteName = "down";
                     ZhanLiSprite.gameObject.SetActive(true);
@@ -1861,11 +1861,11 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
 
         // Any child that matched no pooled name is destroyed. Destroy is deferred to the end of
         // the frame, so those children are still counted during this frame.
-        int childCount2 = effectRoot.childCount;
-        for (int j = childCount2 - 1; j >= 0; --j)
+        int leftoverCount = effectRoot.childCount;
+        for (int j = leftoverCount - 1; j >= 0; --j)
         {
-            GameObject effect2 = effectRoot.GetChild(j).gameObject;
-            GameObject.Destroy(effect2);
+            GameObject leftover = effectRoot.GetChild(j).gameObject;
+            GameObject.Destroy(leftover);
         }
     }
 
