@@ -523,12 +523,12 @@ public class ShenShengMoHe : AldaRix.UIEngine.SelroRel
                 //职业物品
                 if (!string.IsNullOrEmpty(vo.Goods2))
                 {
-                    DictionaryView<int, GoodsData> dictGift2 = GoodsManager.ParseArray(vo.Goods2);
+                    DictionaryView<int, GoodsData> occupationGifts = GoodsManager.ParseArray(vo.Goods2);
 
-                    if (dictGift2 != null)
+                    if (occupationGifts != null)
                     {
 
-                        using (DictionaryView<int, GoodsData>.Enumerator enumerator = dictGift2.GetEnumerator())
+                        using (DictionaryView<int, GoodsData>.Enumerator enumerator = occupationGifts.GetEnumerator())
                         {
                             while (enumerator.MoveNext())
                             {
@@ -617,13 +617,13 @@ public class ShenShengMoHe : AldaRix.UIEngine.SelroRel
     /// </summary>
     public int LoadPackMoHeNum()
     {
-        List<Server.Data.GoodsData> list1 = GoodsManager.GetGoodsDataListByID(goodId);
+        List<Server.Data.GoodsData> bagStacks = GoodsManager.GetGoodsDataListByID(goodId);
         int countnum = 0;
-        if (list1 != null)
+        if (bagStacks != null)
         {
-            for (int i = 0; i < list1.Count; i++)
+            for (int i = 0; i < bagStacks.Count; i++)
             {
-                countnum = countnum + list1[i].GCount;
+                countnum = countnum + bagStacks[i].GCount;
             }
 
             return countnum;
