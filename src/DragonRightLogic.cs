@@ -634,8 +634,8 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
         this.mBaoZangType = (NewDragonUILogic.BaoType)spanType;
         this.m_GetJiFen.SetActive( baoType != 0 );
         
-        UILabel tmpBtn1 = m_RetryBtn.transform.GetChild(0).GetComponent<UILabel>();
-        UILabel tmpBtn2 = m_RetryBtn.transform.GetChild(2).GetComponent<UILabel>();
+        UILabel retryTextLabel = m_RetryBtn.transform.GetChild(0).GetComponent<UILabel>();
+        UILabel retryCostLabel = m_RetryBtn.transform.GetChild(2).GetComponent<UILabel>();
 
         int[] data = null;
         // In the IsTaiWan case prices come from the caller, since LoadStaticInfo skipped them;
@@ -653,12 +653,12 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
 
         if (curIndex == 1)
         {
-            tmpBtn1.text = Localization.Get("STR_XUNBAOYICI5696");
+            retryTextLabel.text = Localization.Get("STR_XUNBAOYICI5696");
             switch (baoType)
             {
                 case 0://钻石 or 金币
                     m_RetryBtn.transform.GetChild(1).GetComponent<UISprite>().spriteName = BANGZUAN;
-                    tmpBtn2.text = data[0].ToString();
+                    retryCostLabel.text = data[0].ToString();
                     m_MoneySprite.spriteName = "Gold";
                     m_TipLeft.text = Localization.Get("STR_BENCIHUODEJINBI5697");
                     if(qiFuDuiHuanMoney != null && qiFuDuiHuanMoney.Length > 2)
@@ -671,7 +671,7 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
                 case 2://经灵币
                     m_Tips.SetActive(true);
                     m_RetryBtn.transform.GetChild(1).GetComponent<UISprite>().spriteName = JULONGB;
-                    tmpBtn2.text = data[2].ToString();
+                    retryCostLabel.text = data[2].ToString();
 
                     if(mBaoZangType == NewDragonUILogic.BaoType.EquipItem)
                         m_MoneySprite.spriteName = "JuLongJF";
@@ -710,12 +710,12 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
         else if (curIndex == 2)
         {
             m_Tips.SetActive(true);
-            tmpBtn1.text = Localization.Get("STR_XUNBAOSHICI5699");
+            retryTextLabel.text = Localization.Get("STR_XUNBAOSHICI5699");
             switch (baoType)
             {
                 case 0://钻石 or 金币
                     m_RetryBtn.transform.GetChild(1).GetComponent<UISprite>().spriteName = BANGZUAN;
-                    tmpBtn2.text = data[1].ToString();
+                    retryCostLabel.text = data[1].ToString();
                     m_MoneySprite.spriteName = "Gold";
                     m_TipLeft.text = Localization.Get("STR_BENCIHUODEJINBI5697");
                     m_TipRight.text = qiFuDuiHuanMoney[3].ToString();
@@ -724,7 +724,7 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
                 case 1://聚龙印
                 case 2://经灵币
                     m_RetryBtn.transform.GetChild(1).GetComponent<UISprite>().spriteName = JULONGB;
-                    tmpBtn2.text = data[3].ToString();
+                    retryCostLabel.text = data[3].ToString();
                     if(mBaoZangType == NewDragonUILogic.BaoType.EquipItem)
                         m_MoneySprite.spriteName = "JuLongJF";
                     else if(mBaoZangType == NewDragonUILogic.BaoType.Pet)
@@ -759,10 +759,10 @@ public class DragonRightLogic : AldaRix.UIEngine.SelroRel
             }
         }
 
-        var temp = tmpBtn1.transform.localPosition;
+        var temp = retryTextLabel.transform.localPosition;
         // Places the count label right after the price label, so their text does not overlap
         // whatever the price's width.
-        tmpBtn1.transform.localPosition = new Vector3(tmpBtn2.transform.localPosition.x + tmpBtn2.width, temp.y, temp.z); ;
+        retryTextLabel.transform.localPosition = new Vector3(retryCostLabel.transform.localPosition.x + retryCostLabel.width, temp.y, temp.z); ;
 
         // With no awards, the labels are updated but the icons from the previous draw are left in
         // place.
