@@ -663,16 +663,16 @@ public class YSSpiritUpGradeUILogic : SelroRel
                 // comes from grade jieshu+1, and the stats compare grade jieshu against jieshu+1
                 // at the same level.
                 isMaxLevel = elementSpriteData.totalLevel == maxLv;
-                string strNxtPropStr = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu,
+                string currentPropStr = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu,
                     elementSpriteData.totalLevel);
                 if (isMaxLevel)
                 {
-                    string strNxtPropStr2 = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu+1,
+                    string nextPropsStr = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu+1,
                         elementSpriteData.totalLevel);
                     ShengLingShengJieVO shengJieData = ShengLingShengJieVO.GetDataByID(elementSpriteData.jieshu+1);
                     costList = UIHelper.ParseRewardGoodsListBeautifu(shengJieData.CaiLiaoCost, true);
                     goldCost = shengJieData.JinBiCost;
-                    ShowAllPropItems(strNxtPropStr, strNxtPropStr2);
+                    ShowAllPropItems(currentPropStr, nextPropsStr);
                 }
                 else
                 {
@@ -680,34 +680,34 @@ public class YSSpiritUpGradeUILogic : SelroRel
                     ShengLingLevelUpVO curLevelData = ShengLingLevelUpVO.GetDataByID(elementSpriteData.totalLevel + 1);
                     costList = UIHelper.ParseRewardGoodsListBeautifu(curLevelData.CaiLiaoCost, true);
                     goldCost = curLevelData.JinBiCost;
-                    string strNxtPropStr2 = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu,
+                    string nextPropsStr = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu,
                         elementSpriteData.totalLevel + 1);
-                    ShowAllPropItems(strNxtPropStr, strNxtPropStr2);
+                    ShowAllPropItems(currentPropStr, nextPropsStr);
                 }
             }
             else
             {
                 int maxLv = JiChuLingLevelUpVO.GetMaxLvByGrade(elementSpriteData.jieshu);
                 isMaxLevel = elementSpriteData.totalLevel == maxLv;
-                string strNxtPropStr = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu,
+                string currentPropStr = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu,
                     elementSpriteData.totalLevel);
                 if (isMaxLevel)
                 {
                     JiChuLingShengJieVO shengJieData = JiChuLingShengJieVO.GetDataByID(elementSpriteData.jieshu + 1);
                     costList = UIHelper.ParseRewardGoodsListBeautifu(shengJieData.CaiLiaoCost, true);
                     goldCost = shengJieData.JinBiCost;
-                    string strNxtPropStr2 = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu + 1,
+                    string nextPropsStr = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu + 1,
                         elementSpriteData.totalLevel);
-                    ShowAllPropItems(strNxtPropStr, strNxtPropStr2);
+                    ShowAllPropItems(currentPropStr, nextPropsStr);
                 }
                 else
                 {
                     JiChuLingLevelUpVO curLevelData = JiChuLingLevelUpVO.GetDataByID(elementSpriteData.totalLevel + 1);
                     costList = UIHelper.ParseRewardGoodsListBeautifu(curLevelData.CaiLiaoCost, true);
                     goldCost = curLevelData.JinBiCost;
-                    string strNxtPropStr2 = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu,
+                    string nextPropsStr = YSSpiritManager.GetPropStr(spiritType, elementSpriteData.jieshu,
                         elementSpriteData.totalLevel + 1);
-                    ShowAllPropItems(strNxtPropStr, strNxtPropStr2);
+                    ShowAllPropItems(currentPropStr, nextPropsStr);
                 }
             }
             //Bool值表示是否升阶，true是升阶，false是升级
