@@ -706,8 +706,8 @@ public class FuLiGiftTouZiLogic : SelroRel {
         else if(touType == 2)//开服账户
         {
 
-            int goalNum2 = int.Parse(goalNum);
-            state = GetServerDay() < goalNum2 ? 2 : 1;
+            int goalDay = int.Parse(goalNum);
+            state = GetServerDay() < goalDay ? 2 : 1;
         }
         else
         {
