@@ -82,12 +82,12 @@ public class TieXueLuJingManager
             case BingHuo_Error.Error_SingUp_UnSingUpSucceed:
                 IsSignUp = false;
 
-                TieXueLuJingUILogic xBingHuo1 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(
+                TieXueLuJingUILogic unsignedWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(
                     AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_TieXueLuJing) as TieXueLuJingUILogic;
                 // 更新UI状态
-                if (null != xBingHuo1 && xBingHuo1.isOpen())
+                if (null != unsignedWindow && unsignedWindow.isOpen())
                 {
-                    xBingHuo1.SetUIJoinType(false);
+                    unsignedWindow.SetUIJoinType(false);
                 }
                 break;
 
@@ -109,11 +109,11 @@ public class TieXueLuJingManager
                 // 弹出您已经报名提示
                 Super.HintMainText(Localization.Get("STR_YIJINGBAOMINGQINGNAI5046"), 0, MainHintLogic.HintIconType.Goods);
                 
-                TieXueLuJingUILogic xBingHuo5 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(
+                TieXueLuJingUILogic signedWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(
                     AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_TieXueLuJing) as TieXueLuJingUILogic;
-                if (null != xBingHuo5 && xBingHuo5.isOpen())
+                if (null != signedWindow && signedWindow.isOpen())
                 {
-                    xBingHuo5.SetUIJoinType(true);
+                    signedWindow.SetUIJoinType(true);
                 }
                 break;
 
@@ -198,11 +198,11 @@ public class TieXueLuJingManager
 
             case BingHuo_Error.Error_SingUp_NoReachTime:
                 // 活动还未开放
-                TieXueLuJingUILogic xBingHuo9 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(
+                TieXueLuJingUILogic notOpenWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(
                     AldaRix.UIEngine.E_UIWindows_Type.E_UIWindows_TieXueLuJing) as TieXueLuJingUILogic;
-                if (null != xBingHuo9 && xBingHuo9.isOpen())
+                if (null != notOpenWindow && notOpenWindow.isOpen())
                 {
-                    xBingHuo9.SetUIJoinType(false);
+                    notOpenWindow.SetUIJoinType(false);
                 }
                 Super.HintMainText(Localization.Get("STR_HUODONGSHANGWEIKAIQI5052"), 0, MainHintLogic.HintIconType.Goods);
                 break;
