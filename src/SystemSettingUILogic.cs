@@ -2253,13 +2253,13 @@ public class SystemSettingUILogic : SelroRel
         get
         {
 
-            bool state1 = AldaRix.GameEngine.Logic.Global.Data.SysSetting.CloseGameMusic;
+            bool closedByPlayer = AldaRix.GameEngine.Logic.Global.Data.SysSetting.CloseGameMusic;
 
-            bool state2 = GFMPlugin.Instance.InRoom;
+            bool inVoiceRoom = GFMPlugin.Instance.InRoom;
 
             // Music counts as off when the player turned it off or while a GFMPlugin room is
             // joined. The room state alone does not change the saved setting.
-            return state1 || state2;
+            return closedByPlayer || inVoiceRoom;
         }
     }
 
