@@ -375,12 +375,12 @@ namespace AldaRix.GameEngine
                         {
                             if (pair.Value.ID == Global.SafeConvertToInt32(gameObject.name))
                             {
-                                string str5 = "NoActive";
+                                string tierState = "NoActive";
                                 if (this.AwardState.ContainsKey(pair.Value.ID))
                                 {
-                                    str5 = this.AwardState[pair.Value.ID];
+                                    tierState = this.AwardState[pair.Value.ID];
                                 }
-                                if ((str5 == "IsActive") && !active)
+                                if ((tierState == "IsActive") && !active)
                                 {
                                     active = true;
                                 }
