@@ -498,8 +498,8 @@ public class SystemSettingUILogic : SelroRel
                     } 
                 }
 
-                UIEventListener listenerHelp2 = UIEventListener.Get(Obj);
-                listenerHelp2.onClick = delegate(GameObject s)
+                UIEventListener customerServiceListener = UIEventListener.Get(Obj);
+                customerServiceListener.onClick = delegate(GameObject s)
                 {
                     PlatSDKMgr.ShowCustomerService();
                 };
