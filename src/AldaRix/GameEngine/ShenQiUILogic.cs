@@ -1157,19 +1157,19 @@ namespace AldaRix.GameEngine
             // only one model hangs under RoleModal.
             RoleModal.ClearAllChildren();
             RoleModal.LoadCompleteCallBack = LoadOK;
-            GoodVO good01 = ConfigVO<GoodVO>.Instance.GetData(CurShenQiData.Value.GoodsOne);
-            if (good01 == null)
+            GoodVO goodsOneVO = ConfigVO<GoodVO>.Instance.GetData(CurShenQiData.Value.GoodsOne);
+            if (goodsOneVO == null)
             {
                 return;
             }
-            GoodVO good02 = ConfigVO<GoodVO>.Instance.GetData(CurShenQiData.Value.GoodsTwo);
-            string bundlePath = MuAssetManager.GetBundleID("UIModel", good01.ResName);
-            UIHelper.LoadModelResource(RoleModal, bundlePath, 1.0f, good01.ResName);
+            GoodVO goodsTwoVO = ConfigVO<GoodVO>.Instance.GetData(CurShenQiData.Value.GoodsTwo);
+            string bundlePath = MuAssetManager.GetBundleID("UIModel", goodsOneVO.ResName);
+            UIHelper.LoadModelResource(RoleModal, bundlePath, 1.0f, goodsOneVO.ResName);
             // goodSn01 is only cached when GoodsTwo also resolves to a config entry. Without it,
             // the next call does not skip the reload.
             goodSn02 = CurShenQiData.Value.GoodsTwo;
 
-            if (good02 != null)
+            if (goodsTwoVO != null)
             {
                 goodSn01 = CurShenQiData.Value.GoodsOne;
             }
