@@ -245,43 +245,43 @@ public partial class MainHintLogic : SelroRel
     {
         for (int i = 0; i < 3; ++i)
         {
-            // temp1 and temp2 are the other two slot indices, wrapped within 0–2. For example, i =
+            // nextSlot and slotAfterNext are the other two slot indices, wrapped within 0–2. For example, i =
             // 2 gives 0 and 1.
-            int temp1 = i + 1;
-            int temp2 = i + 2;
+            int nextSlot = i + 1;
+            int slotAfterNext = i + 2;
 
             //只有当上面有一个提示信息在播放(不管是当前播放的前面这3格中的哪一个)
             //那么这一次就可以显示在这个格子
-            if (temp1 > 2)
+            if (nextSlot > 2)
             {
-                temp1 = i - 2;
+                nextSlot = i - 2;
             }
 
-            if (temp2 > 2)
+            if (slotAfterNext > 2)
             {
-                temp2 = i - 1;
+                slotAfterNext = i - 1;
             }
 
             if (tweenPos[i].enabled == true)
             {
                 continue;
             }
-            if (tweenPos[temp1].enabled == true)
+            if (tweenPos[nextSlot].enabled == true)
             {
-                if (tweenPos[temp1].enabled == true)
+                if (tweenPos[nextSlot].enabled == true)
                 {
-                    if (!(tweenPos[temp1].transform.localPosition.y > 175))
+                    if (!(tweenPos[nextSlot].transform.localPosition.y > 175))
                     {
                         continue;
                     }
                 }
             }
 
-            if (tweenPos[temp2].enabled == true)
+            if (tweenPos[slotAfterNext].enabled == true)
             {
-                if (tweenPos[temp2].enabled == true)
+                if (tweenPos[slotAfterNext].enabled == true)
                 {
-                    if (!(tweenPos[temp2].transform.localPosition.y > 175))
+                    if (!(tweenPos[slotAfterNext].transform.localPosition.y > 175))
                     {
                         continue;
                     }
