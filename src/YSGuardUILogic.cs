@@ -1307,10 +1307,10 @@ public class YSGuardUILogic : SelroRel
                     }
                 }
                 dataView.CurGuardIndex = index;
-                Transform trans2 = m_GuardGrid.transform.GetChild(dataView.CurGuardIndex);
-                if (trans2 != null)
+                Transform selectedSlot = m_GuardGrid.transform.GetChild(dataView.CurGuardIndex);
+                if (selectedSlot != null)
                 {
-                    UISprite m_YSGuardSelect = GetSprite("YSGuardSelect", trans2.gameObject);
+                    UISprite m_YSGuardSelect = GetSprite("YSGuardSelect", selectedSlot.gameObject);
                     if (m_YSGuardSelect != null)
                     {
                         ShowHideTool.SetObjEnable(m_YSGuardSelect.gameObject, true);
@@ -1344,15 +1344,15 @@ public class YSGuardUILogic : SelroRel
             {
                 m_Title.transform.parent.gameObject.SetActive(true);
                 ShowHideTool.SetObjEnable(m_BtnUpRed.gameObject, GoodsManager.CanYSGuardAndSoulStoneLevelUp(dataView.selectData));
-                GoodVO vo2 = ConfigVO<GoodVO>.Instance.GetData(dataView.selectData.GoodsID);
-                if (vo2 != null)
+                GoodVO selectedGoodVO = ConfigVO<GoodVO>.Instance.GetData(dataView.selectData.GoodsID);
+                if (selectedGoodVO != null)
                 {
-                    m_MiddleGuardIcon.ShowImage(string.Format("NetImages/GameRes/MU2Images/Goods/{0}.png", vo2.IconCode.ToString()));
+                    m_MiddleGuardIcon.ShowImage(string.Format("NetImages/GameRes/MU2Images/Goods/{0}.png", selectedGoodVO.IconCode.ToString()));
                     Global.SetParamOb(m_MiddleGuardIcon.gameObject, dataView.selectData);
                     ShowHideTool.SetObjEnable(m_MiddleGuardQuality.gameObject, true);
-                    m_MiddleGuardQuality.spriteName = GameStoreBaseUILogic.GetPingZhiKuangObjName(vo2.GoodsQuality);
+                    m_MiddleGuardQuality.spriteName = GameStoreBaseUILogic.GetPingZhiKuangObjName(selectedGoodVO.GoodsQuality);
                     RefreshGuardLevel(dataView.selectData.Id, dataView.selectData.Forge_level);
-                    m_Title.text = vo2.Title;
+                    m_Title.text = selectedGoodVO.Title;
                     UIEventListener.Get(m_MiddleGuardIcon.gameObject).onClick = ShowTips;
                 }
                 else
@@ -1415,7 +1415,7 @@ public class YSGuardUILogic : SelroRel
             // Stone slots are interleaved. Even bag indices sit under m_StoneAttack and odd ones
             // under m_StoneDefence, so i / 2 picks the child within that column. For example, i =
             // 5 is the third defence child (index 2).
-            int index2 = i / 2;
+            int columnIndex = i / 2;
             if (i % 2 == 0)
             {
                 target = m_StoneAttack;
@@ -1440,7 +1440,7 @@ public class YSGuardUILogic : SelroRel
             }
             if (target != null)
             {
-                Transform trans = target.transform.GetChild(index2);
+                Transform trans = target.transform.GetChild(columnIndex);
                 if (trans != null)
                 {
                     trans.name = i.ToString();
@@ -1475,35 +1475,35 @@ public class YSGuardUILogic : SelroRel
             {
                 Super.HintMainText(TMUITool.GetStringByLocalization("STR_GUARD_UPSUCCESS"), 0, MainHintLogic.HintIconType.Goods);
                 GoodsManager.UpdateSoulStoneLevel(msgGuardStoneLevelUpRsp.m_bagType, msgGuardStoneLevelUpRsp.m_goodsData);
-                YSGuardLvUpUILogic logic1 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP) as YSGuardLvUpUILogic;
-                if (logic1 != null && logic1.isOpen())
+                YSGuardLvUpUILogic lvUpWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP) as YSGuardLvUpUILogic;
+                if (lvUpWindow != null && lvUpWindow.isOpen())
                 {
-                    logic1.RefresData(msgGuardStoneLevelUpRsp.m_goodsData);
+                    lvUpWindow.RefresData(msgGuardStoneLevelUpRsp.m_goodsData);
                 }
                 // A bag type of Null means the upgraded item lies in the common bag, so the box
                 // window is refreshed instead of this screen.
                 if (msgGuardStoneLevelUpRsp.m_bagType != (int)BagTypes.Null)
                 {
                     SetGuardLevelTips();
-                    YSGuardUILogic logic2 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARD) as YSGuardUILogic;
-                    if (logic2 != null && logic2.isOpen())
+                    YSGuardUILogic guardWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARD) as YSGuardUILogic;
+                    if (guardWindow != null && guardWindow.isOpen())
                     {
-                        logic2.RefreshGuardGrid();
+                        guardWindow.RefreshGuardGrid();
                         // The level label and combat power follow the equipped item only.
                         // Upgrading an unequipped one refreshes just the grid.
                         if (msgGuardStoneLevelUpRsp.m_goodsData.Using == (int)UsingTypes.Using)
                         {
-                            logic2.RefreshGuardLevel(msgGuardStoneLevelUpRsp.m_goodsData.Id, msgGuardStoneLevelUpRsp.m_goodsData.Forge_level);
-                            logic2.RefreshZhanLi();
+                            guardWindow.RefreshGuardLevel(msgGuardStoneLevelUpRsp.m_goodsData.Id, msgGuardStoneLevelUpRsp.m_goodsData.Forge_level);
+                            guardWindow.RefreshZhanLi();
                         }
                     }
                 }
                 else
                 {
-                    YSGuardBoxUILogic logic3 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARDBOX) as YSGuardBoxUILogic;
-                    if (logic3 != null && logic3.isOpen())
+                    YSGuardBoxUILogic boxWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARDBOX) as YSGuardBoxUILogic;
+                    if (boxWindow != null && boxWindow.isOpen())
                     {
-                        logic3.UpdataGoodsDataShow(msgGuardStoneLevelUpRsp.m_goodsData);
+                        boxWindow.UpdataGoodsDataShow(msgGuardStoneLevelUpRsp.m_goodsData);
                     }
                 }
             }
@@ -1531,30 +1531,30 @@ public class YSGuardUILogic : SelroRel
             {
                 Super.HintMainText(TMUITool.GetStringByLocalization("STR_GUARD_UPSUCCESS"), 0, MainHintLogic.HintIconType.Goods);
                 GoodsManager.UpdateSoulStoneLevel(msgSoulStoneLevelUpRsp.m_bagType, msgSoulStoneLevelUpRsp.m_goodsData);
-                YSGuardLvUpUILogic logic1 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP) as YSGuardLvUpUILogic;
-                if (logic1 != null && logic1.isOpen())
+                YSGuardLvUpUILogic lvUpWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP) as YSGuardLvUpUILogic;
+                if (lvUpWindow != null && lvUpWindow.isOpen())
                 {
-                    logic1.RefresData(msgSoulStoneLevelUpRsp.m_goodsData);
+                    lvUpWindow.RefresData(msgSoulStoneLevelUpRsp.m_goodsData);
                 }
                 if (msgSoulStoneLevelUpRsp.m_bagType != (int)BagTypes.Null)
                 {
                     SetStoneLevelTips();
-                    YSGuardUILogic logic2 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARD) as YSGuardUILogic;
-                    if (logic2 != null && logic2.isOpen())
+                    YSGuardUILogic guardWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARD) as YSGuardUILogic;
+                    if (guardWindow != null && guardWindow.isOpen())
                     {
-                        logic2.RefrshStone();
+                        guardWindow.RefrshStone();
                         if (msgSoulStoneLevelUpRsp.m_goodsData.Using == (int)UsingTypes.Using)
                         {
-                            logic2.RefreshZhanLi();
+                            guardWindow.RefreshZhanLi();
                         }
                     }
                 }
                 else
                 {
-                    YSGuardBoxUILogic logic3 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARDBOX) as YSGuardBoxUILogic;
-                    if (logic3 != null && logic3.isOpen())
+                    YSGuardBoxUILogic boxWindow = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_YSGUARDBOX) as YSGuardBoxUILogic;
+                    if (boxWindow != null && boxWindow.isOpen())
                     {
-                        logic3.UpdataGoodsDataShow(msgSoulStoneLevelUpRsp.m_goodsData);
+                        boxWindow.UpdataGoodsDataShow(msgSoulStoneLevelUpRsp.m_goodsData);
                     }
                 }
             }
