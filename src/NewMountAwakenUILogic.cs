@@ -2011,8 +2011,8 @@ public class NewMountAwakenUILogic : SelroRel
                                                 {
                                                     return;
                                                 }
-                                                SoulBeastVO vo2 = SoulBeastVO.GetSoulBeastVO(SoulManager.CurSoulID, SoulManager.CurSoulData.jieshu, SoulManager.CurSoulData.duanshu);
-                                                if (!IsEnoughLevelLimt(vo2, true))
+                                                SoulBeastVO curSoulVO = SoulBeastVO.GetSoulBeastVO(SoulManager.CurSoulID, SoulManager.CurSoulData.jieshu, SoulManager.CurSoulData.duanshu);
+                                                if (!IsEnoughLevelLimt(curSoulVO, true))
                                                 {
                                                     return;
                                                 }
