@@ -767,33 +767,33 @@ public class ZhanHunSkillUILogic : SelroRel
     private void ShowZhanHunSchemeInfo()
     {
         //方案等级+1方案VO
-        ZhanHunSchemeVO vo = ConfigVO<ZhanHunSchemeVO>.Instance.GetData(Global.Data.roleData.ZhanHunSchemeLvl + 1);
-        if (vo == null)
+        ZhanHunSchemeVO nextSchemeVO = ConfigVO<ZhanHunSchemeVO>.Instance.GetData(Global.Data.roleData.ZhanHunSchemeLvl + 1);
+        if (nextSchemeVO == null)
         {
             AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_YIDADAOZUIDADENG2496"));
             m_UpgradeDlg.gameObject.SetActive(false);
             return;
         }
         //方案等级方案VO
-        ZhanHunSchemeVO vo2 = ConfigVO<ZhanHunSchemeVO>.Instance.GetData(Global.Data.roleData.ZhanHunSchemeLvl);
+        ZhanHunSchemeVO curSchemeVO = ConfigVO<ZhanHunSchemeVO>.Instance.GetData(Global.Data.roleData.ZhanHunSchemeLvl);
 
         m_UpgradeDlg.gameObject.SetActive(true);
         m_Now.spriteName = string.Format("DengJiKuang{0}", Global.Data.roleData.ZhanHunSchemeLvl);
         m_Future.spriteName = string.Format("DengJiKuang{0}", Global.Data.roleData.ZhanHunSchemeLvl + 1);
         // PropertyUp is a fraction, e.g. 0.05 shows "5%". With 0.08 at the next level, the added
         // value shows "3%".
-        m_NowValue.text = (vo2.PropertyUp * 100f).ToString() + "%";
-        m_AddValue.text = ((vo.PropertyUp - vo2.PropertyUp) * 100f).ToString() + "%";
+        m_NowValue.text = (curSchemeVO.PropertyUp * 100f).ToString() + "%";
+        m_AddValue.text = ((nextSchemeVO.PropertyUp - curSchemeVO.PropertyUp) * 100f).ToString() + "%";
         NGUITools.DestroyGameObjectChild(m_IconTrans);
 
-        GoodsData data2 = new GoodsData();
+        GoodsData costGoods = new GoodsData();
         // Cost items and gold come from the current level's row, not the next one.
-        data2.GCount = vo2.GoodsNum;
-        data2.GoodsID = vo2.GoodsID;
+        costGoods.GCount = curSchemeVO.GoodsNum;
+        costGoods.GoodsID = curSchemeVO.GoodsID;
         GoodIcon icon = TMUITool.NEW<GoodIcon>(string.Empty);
-        icon.goodsData = data2;
+        icon.goodsData = costGoods;
         icon.SetIconParent(m_IconTrans.transform);
-        m_CostJinBi.text = vo2.CostGold.ToString();
+        m_CostJinBi.text = curSchemeVO.CostGold.ToString();
     }
 
 
