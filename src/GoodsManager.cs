@@ -84,12 +84,12 @@ public partial class GoodsManager {
             {
                 if (goods_icon != null)
                 {
-                    GoodVO goodsVO1 = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID);
-                    if (goodsVO1 != null)
+                    GoodVO iconGoodsVO = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID);
+                    if (iconGoodsVO != null)
                     {
-                        int category1 = goodsVO1.Categoriy;
+                        int iconCategory = iconGoodsVO.Categoriy;
 
-                        if (goodsVO1 != null && !IsCurrentOccupationEquipXXXXX(goodsVO1) && category1 >= (int)GoodsCategory.ZhuangBei_Head && category1 < 33 && category1 != (int)GoodsCategory.ShouHuChongWu && category1 != (int)GoodsCategory.GenSuiChongWu_BK && category1 != (int)GoodsCategory.ZuoQi_Zhuangbei && category1 != (int)GoodsCategory.GenSuiChongWu)
+                        if (iconGoodsVO != null && !IsCurrentOccupationEquipXXXXX(iconGoodsVO) && iconCategory >= (int)GoodsCategory.ZhuangBei_Head && iconCategory < 33 && iconCategory != (int)GoodsCategory.ShouHuChongWu && iconCategory != (int)GoodsCategory.GenSuiChongWu_BK && iconCategory != (int)GoodsCategory.ZuoQi_Zhuangbei && iconCategory != (int)GoodsCategory.GenSuiChongWu)
                         {
                             goods_icon.ZhanLiSprite.gameObject.SetActive(true);
                             goods_icon.ZhanLiSprite.spriteName = "GuiShu";
@@ -194,9 +194,9 @@ public partial class GoodsManager {
             // rating of 1 or more shows "up".
             if (category == (int)GoodsCategory.ZhuangBei_Jiezhi)
             {
-                GoodsData goodsHand1 = Super.FindUsingEuip(category, 0);
-                GoodsData goodsHand2 = Super.FindUsingEuip(category, 1);
-                if (goodsHand1 == null || goodsHand2 == null)
+                GoodsData firstRing = Super.FindUsingEuip(category, 0);
+                GoodsData secondRing = Super.FindUsingEuip(category, 1);
+                if (firstRing == null || secondRing == null)
                 {
                     zhanLi_Equip = 0;
                 }
@@ -204,29 +204,29 @@ public partial class GoodsManager {
             // 武器双手武器特殊判断
             else if (category >= (int)GoodsCategory.Item1__Begin && category <= (int)GoodsCategory.Item15__End)
             {
-                GoodsData goodsWaistband = Super.FindUsingEuip(category);     // 右侧手装备
-                GoodsData goodsWaistband1 = Super.FindUsingEuip(category, 1); // 左侧手装备
+                GoodsData rightWeapon = Super.FindUsingEuip(category);     // 右侧手装备
+                GoodsData leftWeapon = Super.FindUsingEuip(category, 1); // 左侧手装备
 
                 // A two-handed weapon is compared against the weaker of the two equipped hands. If
                 // either hand is empty, it is compared against 0.
                 if (data != null && data.HandType == 2)
                 {
                     // 当前武器是双手武器. 
-                    if (goodsWaistband != null)
+                    if (rightWeapon != null)
                     {
-                        zhanLi_Equip = GetEquipZhanLi(goodsWaistband);
+                        zhanLi_Equip = GetEquipZhanLi(rightWeapon);
                     }
                     else
                     {
                         zhanLi_Equip = 0;
                     }
 
-                    if (goodsWaistband1 != null)
+                    if (leftWeapon != null)
                     {
-                        double zhanliWaistBand1 = GetEquipZhanLi(goodsWaistband1);
-                        if (zhanliWaistBand1 < zhanLi_Equip)
+                        double leftWeaponZhanLi = GetEquipZhanLi(leftWeapon);
+                        if (leftWeaponZhanLi < zhanLi_Equip)
                         {
-                            zhanLi_Equip = zhanliWaistBand1;
+                            zhanLi_Equip = leftWeaponZhanLi;
                         }
                     }
                     else
@@ -242,9 +242,9 @@ public partial class GoodsManager {
                         if (data.HandType == 0)
                         {
                             // 当前武器是右侧手
-                            if (goodsWaistband != null)
+                            if (rightWeapon != null)
                             {
-                                zhanLi_Equip = GetEquipZhanLi(goodsWaistband);
+                                zhanLi_Equip = GetEquipZhanLi(rightWeapon);
                             }
                             else
                             {
@@ -254,9 +254,9 @@ public partial class GoodsManager {
                         else if (data.HandType == 1)
                         {
                             // 当前武器是左侧手
-                            if (goodsWaistband1 != null)
+                            if (leftWeapon != null)
                             {
-                                zhanLi_Equip = GetEquipZhanLi(goodsWaistband1);
+                                zhanLi_Equip = GetEquipZhanLi(leftWeapon);
                             }
                             else
                             {
@@ -269,30 +269,30 @@ public partial class GoodsManager {
                 else if (actionType == 2 || IsShuanShou(category, actionType))
                 {
                     zhanLi_Equip = 0;
-                    if (goodsWaistband != null)
+                    if (rightWeapon != null)
                     {
-                        zhanLi_Equip = GetEquipZhanLi(goodsWaistband);
+                        zhanLi_Equip = GetEquipZhanLi(rightWeapon);
                     }
-                    if (goodsWaistband1 != null)
+                    if (leftWeapon != null)
                     {
-                        zhanLi_Equip += GetEquipZhanLi(goodsWaistband1);
+                        zhanLi_Equip += GetEquipZhanLi(leftWeapon);
                     }
                 }
                 // 武器空手判断处理
-                if (goodsWaistband1 != null)
+                if (leftWeapon != null)
                 {
-                    GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goodsWaistband1.GoodsID);
+                    GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(leftWeapon.GoodsID);
                     if (vo != null && vo.ActionType == 2)
                     {
-                        zhanLi_Equip = GetEquipZhanLi(goodsWaistband1);
+                        zhanLi_Equip = GetEquipZhanLi(leftWeapon);
                     }
                 }
-                else if (goodsWaistband != null)
+                else if (rightWeapon != null)
                 {
-                    GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(goodsWaistband.GoodsID);
+                    GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(rightWeapon.GoodsID);
                     if (vo != null && vo.ActionType == 2)
                     {
-                        zhanLi_Equip = GetEquipZhanLi(goodsWaistband);
+                        zhanLi_Equip = GetEquipZhanLi(rightWeapon);
                     }
                 }
             }
@@ -328,11 +328,11 @@ public partial class GoodsManager {
                     GoodVO goodsVO = ConfigVO<GoodVO>.Instance.GetData(goodsData.GoodsID);
                     if (goodsVO != null)
                     {
-                        int category1 = goodsVO.Categoriy;
+                        int iconCategory = goodsVO.Categoriy;
 
                         // This exclusion list is shorter than the one above: guardian pets and the
                         // _BK follow pet can still get the GuiShu badge here.
-                        if (goodsVO != null && !IsCurrentOccupationEquipXXXXX(goodsVO) && category1 >= (int)GoodsCategory.ZhuangBei_Head && category1 < 33 && category1 != (int)GoodsCategory.ZuoQi_Zhuangbei && category1 != (int)GoodsCategory.GenSuiChongWu)
+                        if (goodsVO != null && !IsCurrentOccupationEquipXXXXX(goodsVO) && iconCategory >= (int)GoodsCategory.ZhuangBei_Head && iconCategory < 33 && iconCategory != (int)GoodsCategory.ZuoQi_Zhuangbei && iconCategory != (int)GoodsCategory.GenSuiChongWu)
                         {
                             goods_icon.ZhanLiSprite.gameObject.SetActive(true);
                             goods_icon.ZhanLiSprite.spriteName = "GuiShu";
@@ -604,10 +604,10 @@ public partial class GoodsManager {
         if (Global.Data.roleData.GoodsDataList == null)
             return null;
 
-        GoodVO goodsVO1 = ConfigVO<GoodVO>.Instance.GetData(goodsID);
-        if (goodsVO1 == null)
+        GoodVO targetVO = ConfigVO<GoodVO>.Instance.GetData(goodsID);
+        if (targetVO == null)
             return null;
-        int category1 = goodsVO1.Categoriy;
+        int targetCategory = targetVO.Categoriy;
         for (int i = 0; i < Global.Data.roleData.GoodsDataList.Count; i++)
         {
             if (Global.Data.roleData.GoodsDataList[i].Id == dbID)
@@ -620,11 +620,11 @@ public partial class GoodsManager {
                 continue;
             }
 
-            goodsVO1 = ConfigVO<GoodVO>.Instance.GetData(Global.Data.roleData.GoodsDataList[i].GoodsID);
-            if (goodsVO1 == null)
+            targetVO = ConfigVO<GoodVO>.Instance.GetData(Global.Data.roleData.GoodsDataList[i].GoodsID);
+            if (targetVO == null)
                 continue;
-            int category = goodsVO1.Categoriy;
-            if (category1 != category)
+            int category = targetVO.Categoriy;
+            if (targetCategory != category)
                 continue;
 
             return Global.Data.roleData.GoodsDataList[i];
@@ -891,10 +891,10 @@ public partial class GoodsManager {
                 continue;
             }
 
-            GoodVO goodsVO1 = ConfigVO<GoodVO>.Instance.GetData(goodsDataList[i].GoodsID);
-            if (goodsVO1 == null)
+            GoodVO itemVO = ConfigVO<GoodVO>.Instance.GetData(goodsDataList[i].GoodsID);
+            if (itemVO == null)
                 continue;
-            int category = goodsVO1.Categoriy;
+            int category = itemVO.Categoriy;
             if (category != categoriy)
                 continue;
 
@@ -919,10 +919,10 @@ public partial class GoodsManager {
                 continue;
             }
 
-            GoodVO goodsVO1 = ConfigVO<GoodVO>.Instance.GetData(goodsDataList[i].GoodsID);
-            if (goodsVO1 == null)
+            GoodVO itemVO = ConfigVO<GoodVO>.Instance.GetData(goodsDataList[i].GoodsID);
+            if (itemVO == null)
                 continue;
-            int category = goodsVO1.Categoriy;
+            int category = itemVO.Categoriy;
             bool isin = false;
             for (int j = 0; j < categoriy.Length; j++)
             {
