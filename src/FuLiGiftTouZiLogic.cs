@@ -800,11 +800,11 @@ public class FuLiGiftTouZiLogic : SelroRel {
 	    if (roundDay) {
 		    // Rounding both dates down to midnight counts calendar-day boundaries, so 23:59 to
 		    // 00:01 the next day is one day, not zero.
-		    DateTime dt1 = new DateTime (left.Year, left.Month, left.Day);
-		    DateTime dt2 = new DateTime (right.Year, right.Month, right.Day);
+		    DateTime leftDay = new DateTime (left.Year, left.Month, left.Day);
+		    DateTime rightDay = new DateTime (right.Year, right.Month, right.Day);
 		    // Ticks are 100 ns, so dividing by 10,000,000 gives seconds and by 86400 gives whole
 		    // days; the result is negative if left is earlier than right.
-		    return (int)((dt1.Ticks / 10000000 - dt2.Ticks / 10000000) / 86400);
+		    return (int)((leftDay.Ticks / 10000000 - rightDay.Ticks / 10000000) / 86400);
 	    } else {
 		    return (int)((left.Ticks / 10000000 - right.Ticks / 10000000) / 86400);
 	    }
