@@ -156,14 +156,14 @@ public partial class GoodsManager
             return null;
         }
         Dictionary<int, int> dic = new Dictionary<int, int>();
-        double[] array;
+        double[] equipProps;
         GoodVO dataG = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
 
         if (dataG == null)
         {
             return dic;
         }
-        array = dataG.EquipProps;
+        equipProps = dataG.EquipProps;
 
         if (bny == null) {
 	        bny = delegate(Double d)
@@ -171,7 +171,7 @@ public partial class GoodsManager
 		        return (int)d;
 	        };
         }
-        int[] allpros = Array.ConvertAll(array, bny);
+        int[] allpros = Array.ConvertAll(equipProps, bny);
         // Only a 237-entry prop table is unpacked; any other length returns an empty dictionary,
         // so callers see no attributes rather than an exception.
         if (allpros.Length == 237)	// 目前设计有255-18=237个属性
@@ -433,10 +433,10 @@ public partial class GoodsManager
                     if (tempNode != null && tempNode.Length == 2)
                     {
                         int tempQuality = int.Parse(tempNode[0]);
-                        int value2 = int.Parse(tempNode[1]);
+                        int maxLevel = int.Parse(tempNode[1]);
                         if ((int)tempQuality == quality)
                         {
-                            return (int)value2;
+                            return (int)maxLevel;
                         }
                     }
                 }
@@ -609,12 +609,12 @@ public partial class GoodsManager
             return true;
         }
 
-        var enum1 = nowData.DicElementFruitUseNum.GetEnumerator();
-        while (enum1.MoveNext())
+        var fruitUseItr = nowData.DicElementFruitUseNum.GetEnumerator();
+        while (fruitUseItr.MoveNext())
         {
-            if(oldData.DicElementFruitUseNum.ContainsKey(enum1.Current.Key))
+            if(oldData.DicElementFruitUseNum.ContainsKey(fruitUseItr.Current.Key))
             {
-                if (oldData.DicElementFruitUseNum[enum1.Current.Key] != enum1.Current.Value)
+                if (oldData.DicElementFruitUseNum[fruitUseItr.Current.Key] != fruitUseItr.Current.Value)
                     return true;
             }
             else
