@@ -303,8 +303,8 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 					Global.Data.TargetNpcID = data[currChooseType].NPCID;
 					// The value passed to AutoFindRoad depends only on whether the feast NPC is
 					// 60900.
-					int num = ((data[currChooseType].NPCID != 60900) ? 2 : 32);
-					Global.Data.GameScene.AutoFindRoad(data[currChooseType].MapCode, target, num, ExtActionTypes.EXTACTION_NPCDLG, -1, needChangeMap: true);
+					int gridOffset = ((data[currChooseType].NPCID != 60900) ? 2 : 32);
+					Global.Data.GameScene.AutoFindRoad(data[currChooseType].MapCode, target, gridOffset, ExtActionTypes.EXTACTION_NPCDLG, -1, needChangeMap: true);
 					// The window closes before the top panel is dismissed, so the walk is not
 					// hidden behind this full-screen UI.
 					Close();
@@ -344,26 +344,26 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 
 	public void SetChooseState(int state)
 	{
-		UISprite sprite = GetSprite("CastleWarTipSelect", m_CastleWarTipItem1);
-		UISprite sprite2 = GetSprite("CastleWarTipSelect", m_CastleWarTipItem2);
-		UISprite sprite3 = GetSprite("CastleWarTipSelect", m_CastleWarTipItem3);
+		UISprite item1SelectSprite = GetSprite("CastleWarTipSelect", m_CastleWarTipItem1);
+		UISprite item2SelectSprite = GetSprite("CastleWarTipSelect", m_CastleWarTipItem2);
+		UISprite item3SelectSprite = GetSprite("CastleWarTipSelect", m_CastleWarTipItem3);
 		if (state == 1)
 		{
-			sprite.gameObject.SetActive(true);
-			sprite2.gameObject.SetActive(false);
-			sprite3.gameObject.SetActive(false);
+			item1SelectSprite.gameObject.SetActive(true);
+			item2SelectSprite.gameObject.SetActive(false);
+			item3SelectSprite.gameObject.SetActive(false);
 		}
 		else if (state == 2)
 		{
-			sprite.gameObject.SetActive(false);
-			sprite2.gameObject.SetActive(true);
-			sprite3.gameObject.SetActive(false);
+			item1SelectSprite.gameObject.SetActive(false);
+			item2SelectSprite.gameObject.SetActive(true);
+			item3SelectSprite.gameObject.SetActive(false);
 		}
 		else if (state == 3)
 		{
-			sprite.gameObject.SetActive(false);
-			sprite2.gameObject.SetActive(false);
-			sprite3.gameObject.SetActive(true);
+			item1SelectSprite.gameObject.SetActive(false);
+			item2SelectSprite.gameObject.SetActive(false);
+			item3SelectSprite.gameObject.SetActive(true);
 		}
 		// The cost shown on the button comes from GleeFeastAwardVO, while the rewards and schedule
 		// come from KuaFuGleeFeastAwardVO. Both are indexed by the same tier number.
@@ -382,61 +382,61 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 	{
 		currChooseType = type;
 		CurrBHID = bHID;
-		TMButton tMButton = GetTMButton("tween", m_CastleWarTipItem1);
-		TMButton tMButton2 = GetTMButton("tween", m_CastleWarTipItem2);
-		TMButton tMButton3 = GetTMButton("tween", m_CastleWarTipItem3);
-		UISprite sprite = GetSprite("CastleWarTipSelect", m_CastleWarTipItem1);
-		UISprite sprite2 = GetSprite("CastleWarTipSelect", m_CastleWarTipItem2);
-		UISprite sprite3 = GetSprite("CastleWarTipSelect", m_CastleWarTipItem3);
-		GameObject gameObject = GetGameObject("CastleWarTipBlackLeft", m_CastleWarTipItem1);
-		GameObject gameObject2 = GetGameObject("CastleWarTipBlackLeft", m_CastleWarTipItem2);
-		GameObject gameObject3 = GetGameObject("CastleWarTipBlackLeft", m_CastleWarTipItem3);
+		TMButton item1Button = GetTMButton("tween", m_CastleWarTipItem1);
+		TMButton item2Button = GetTMButton("tween", m_CastleWarTipItem2);
+		TMButton item3Button = GetTMButton("tween", m_CastleWarTipItem3);
+		UISprite item1SelectSprite = GetSprite("CastleWarTipSelect", m_CastleWarTipItem1);
+		UISprite item2SelectSprite = GetSprite("CastleWarTipSelect", m_CastleWarTipItem2);
+		UISprite item3SelectSprite = GetSprite("CastleWarTipSelect", m_CastleWarTipItem3);
+		GameObject item1BlackMask = GetGameObject("CastleWarTipBlackLeft", m_CastleWarTipItem1);
+		GameObject item2BlackMask = GetGameObject("CastleWarTipBlackLeft", m_CastleWarTipItem2);
+		GameObject item3BlackMask = GetGameObject("CastleWarTipBlackLeft", m_CastleWarTipItem3);
 		// Tier choice is locked whenever the server reports a held tier. Only the unheld branch
 		// below re-enables the colliders.
-		tMButton.GetComponent<BoxCollider>().enabled = false;
-		tMButton2.GetComponent<BoxCollider>().enabled = false;
-		tMButton3.GetComponent<BoxCollider>().enabled = false;
+		item1Button.GetComponent<BoxCollider>().enabled = false;
+		item2Button.GetComponent<BoxCollider>().enabled = false;
+		item3Button.GetComponent<BoxCollider>().enabled = false;
 		if (type == 1)
 		{
-			sprite.gameObject.SetActive(true);
-			sprite2.gameObject.SetActive(false);
-			sprite3.gameObject.SetActive(false);
-			gameObject.SetActive(false);
-			gameObject2.SetActive(true);
-			gameObject3.SetActive(true);
+			item1SelectSprite.gameObject.SetActive(true);
+			item2SelectSprite.gameObject.SetActive(false);
+			item3SelectSprite.gameObject.SetActive(false);
+			item1BlackMask.SetActive(false);
+			item2BlackMask.SetActive(true);
+			item3BlackMask.SetActive(true);
 			m_Value_Label.text = getzuanshi.ToString();
 		}
 		else if (type == 2)
 		{
-			sprite.gameObject.SetActive(false);
-			sprite2.gameObject.SetActive(true);
-			sprite3.gameObject.SetActive(false);
-			gameObject.SetActive(true);
-			gameObject2.SetActive(false);
-			gameObject3.SetActive(true);
+			item1SelectSprite.gameObject.SetActive(false);
+			item2SelectSprite.gameObject.SetActive(true);
+			item3SelectSprite.gameObject.SetActive(false);
+			item1BlackMask.SetActive(true);
+			item2BlackMask.SetActive(false);
+			item3BlackMask.SetActive(true);
 			m_Value_Label.text = getzuanshi.ToString();
 		}
 		else if (type == 3)
 		{
-			sprite.gameObject.SetActive(false);
-			sprite2.gameObject.SetActive(false);
-			sprite3.gameObject.SetActive(true);
-			gameObject.SetActive(true);
-			gameObject2.SetActive(true);
-			gameObject3.SetActive(false);
+			item1SelectSprite.gameObject.SetActive(false);
+			item2SelectSprite.gameObject.SetActive(false);
+			item3SelectSprite.gameObject.SetActive(true);
+			item1BlackMask.SetActive(true);
+			item2BlackMask.SetActive(true);
+			item3BlackMask.SetActive(false);
 			m_Value_Label.text = getzuanshi.ToString();
 		}
 		else
 		{
-			tMButton.GetComponent<BoxCollider>().enabled = true;
-			tMButton2.GetComponent<BoxCollider>().enabled = true;
-			tMButton3.GetComponent<BoxCollider>().enabled = true;
-			sprite.gameObject.SetActive(false);
-			sprite2.gameObject.SetActive(false);
-			sprite3.gameObject.SetActive(false);
-			gameObject.SetActive(false);
-			gameObject2.SetActive(false);
-			gameObject3.SetActive(false);
+			item1Button.GetComponent<BoxCollider>().enabled = true;
+			item2Button.GetComponent<BoxCollider>().enabled = true;
+			item3Button.GetComponent<BoxCollider>().enabled = true;
+			item1SelectSprite.gameObject.SetActive(false);
+			item2SelectSprite.gameObject.SetActive(false);
+			item3SelectSprite.gameObject.SetActive(false);
+			item1BlackMask.SetActive(false);
+			item2BlackMask.SetActive(false);
+			item3BlackMask.SetActive(false);
 			m_Value_Label.text = "0";
 		}
 		// The schedule always comes from row 1 and is pinned to today's date. For example, if it
@@ -447,18 +447,18 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 		string todayDate = correctDateTime.ToShortDateString();
 		// If the config is missing, both times stay at DateTime's default, so secondsToBegin and secondsToOver come
 		// out hugely negative and the "after the feast" branch is used.
-		DateTime dateTime = default(DateTime);
+		DateTime beginTime = default(DateTime);
 		if (data != null)
 		{
-			dateTime = Convert.ToDateTime(todayDate + " " + data[1].BeginTime);
+			beginTime = Convert.ToDateTime(todayDate + " " + data[1].BeginTime);
 		}
-		int secondsToBegin = (int)(dateTime - correctDateTime).TotalSeconds;
-		DateTime dateTime2 = default(DateTime);
+		int secondsToBegin = (int)(beginTime - correctDateTime).TotalSeconds;
+		DateTime overTime = default(DateTime);
 		if (data != null)
 		{
-			dateTime2 = Convert.ToDateTime(todayDate + " " + data[1].OverTime);
+			overTime = Convert.ToDateTime(todayDate + " " + data[1].OverTime);
 		}
-		int secondsToOver = (int)(dateTime2 - correctDateTime).TotalSeconds;
+		int secondsToOver = (int)(overTime - correctDateTime).TotalSeconds;
 		if (secondsToBegin > 0)
 		{
 			m_CastleWarEatBtnGet.gameObject.SetActive(true);
@@ -533,9 +533,9 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 		// starts at the seconds left until OverTime.
 		if (currChooseType > 0 && canCanYu == 0)
 		{
-			tMButton.GetComponent<BoxCollider>().enabled = false;
-			tMButton2.GetComponent<BoxCollider>().enabled = false;
-			tMButton3.GetComponent<BoxCollider>().enabled = false;
+			item1Button.GetComponent<BoxCollider>().enabled = false;
+			item2Button.GetComponent<BoxCollider>().enabled = false;
+			item3Button.GetComponent<BoxCollider>().enabled = false;
 			if (data != null && data.Count > 0)
 			{
 				if (secondsToBegin <= 0 && secondsToOver > 0)
@@ -565,18 +565,18 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 
 	public void ShowClientDataInfo()
 	{
-		UILabel label = GetLabel("CastleWarTipLevel", m_CastleWarTipItem1);
-		UILabel label2 = GetLabel("CastleWarTipLevel", m_CastleWarTipItem2);
-		UILabel label3 = GetLabel("CastleWarTipLevel", m_CastleWarTipItem3);
-		UILabel label4 = GetLabel("LeftHuoBi_Label", m_CastleWarTipItem1);
-		UILabel label5 = GetLabel("LeftHuoBi_Label", m_CastleWarTipItem2);
-		UILabel label6 = GetLabel("LeftHuoBi_Label", m_CastleWarTipItem3);
-		UILabel label7 = GetLabel("RightHuoBi_Label", m_CastleWarTipItem1);
-		UILabel label8 = GetLabel("RightHuoBi_Label", m_CastleWarTipItem2);
-		UILabel label9 = GetLabel("RightHuoBi_Label", m_CastleWarTipItem3);
-		ShowNetImage netImage = GetNetImage("CastleWarTipIcon", m_CastleWarTipItem1);
-		ShowNetImage netImage2 = GetNetImage("CastleWarTipIcon", m_CastleWarTipItem2);
-		ShowNetImage netImage3 = GetNetImage("CastleWarTipIcon", m_CastleWarTipItem3);
+		UILabel item1CountLabel = GetLabel("CastleWarTipLevel", m_CastleWarTipItem1);
+		UILabel item2CountLabel = GetLabel("CastleWarTipLevel", m_CastleWarTipItem2);
+		UILabel item3CountLabel = GetLabel("CastleWarTipLevel", m_CastleWarTipItem3);
+		UILabel item1ExpLabel = GetLabel("LeftHuoBi_Label", m_CastleWarTipItem1);
+		UILabel item2ExpLabel = GetLabel("LeftHuoBi_Label", m_CastleWarTipItem2);
+		UILabel item3ExpLabel = GetLabel("LeftHuoBi_Label", m_CastleWarTipItem3);
+		UILabel item1ZhanGongLabel = GetLabel("RightHuoBi_Label", m_CastleWarTipItem1);
+		UILabel item2ZhanGongLabel = GetLabel("RightHuoBi_Label", m_CastleWarTipItem2);
+		UILabel item3ZhanGongLabel = GetLabel("RightHuoBi_Label", m_CastleWarTipItem3);
+		ShowNetImage item1Icon = GetNetImage("CastleWarTipIcon", m_CastleWarTipItem1);
+		ShowNetImage item2Icon = GetNetImage("CastleWarTipIcon", m_CastleWarTipItem2);
+		ShowNetImage item3Icon = GetNetImage("CastleWarTipIcon", m_CastleWarTipItem3);
 		m_TipName.text = TMUITool.GetStringByLocalization("STR_KUAFULUOLANSHENGYAN_SHUOMING");
 		DictionaryView<int, KuaFuGleeFeastAwardVO> data = ConfigVO<KuaFuGleeFeastAwardVO>.Instance.GetData();
 		if (data == null || data.Count <= 0)
@@ -598,15 +598,15 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 				{
 					if (enumerator.Current.Value.type == 1 && Global.Data.roleData.Level >= enumerator.Current.Value.minlvl && Global.Data.roleData.Level <= enumerator.Current.Value.maxlvl)
 					{
-						label4.text = enumerator.Current.Value.exp.ToString();
+						item1ExpLabel.text = enumerator.Current.Value.exp.ToString();
 						break;
 					}
 				}
-				label7.text = data[i].ZhanGongAward.ToString();
-				label.text = data[i].SumNum + Localization.Get("STR_RENCI5018");
-				if (netImage != null)
+				item1ZhanGongLabel.text = data[i].ZhanGongAward.ToString();
+				item1CountLabel.text = data[i].SumNum + Localization.Get("STR_RENCI5018");
+				if (item1Icon != null)
 				{
-					netImage.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + data[i].Picture;
+					item1Icon.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + data[i].Picture;
 				}
 			}
 			else if (i == 2)
@@ -616,15 +616,15 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 				{
 					if (enumerator.Current.Value.type == 2 && Global.Data.roleData.Level >= enumerator.Current.Value.minlvl && Global.Data.roleData.Level <= enumerator.Current.Value.maxlvl)
 					{
-						label5.text = enumerator.Current.Value.exp.ToString();
+						item2ExpLabel.text = enumerator.Current.Value.exp.ToString();
 						break;
 					}
 				}
-				label8.text = data[i].ZhanGongAward.ToString();
-				label2.text = data[i].SumNum + Localization.Get("STR_RENCI5018");
-				if (netImage2 != null)
+				item2ZhanGongLabel.text = data[i].ZhanGongAward.ToString();
+				item2CountLabel.text = data[i].SumNum + Localization.Get("STR_RENCI5018");
+				if (item2Icon != null)
 				{
-					netImage2.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + data[i].Picture;
+					item2Icon.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + data[i].Picture;
 				}
 			}
 			else
@@ -638,15 +638,15 @@ public class KuaFuCastleWarEatUILogic : SelroRel
 				{
 					if (enumerator.Current.Value.type == 3 && Global.Data.roleData.Level >= enumerator.Current.Value.minlvl && Global.Data.roleData.Level <= enumerator.Current.Value.maxlvl)
 					{
-						label6.text = enumerator.Current.Value.exp.ToString();
+						item3ExpLabel.text = enumerator.Current.Value.exp.ToString();
 						break;
 					}
 				}
-				label9.text = data[i].ZhanGongAward.ToString();
-				label3.text = data[i].SumNum + Localization.Get("STR_RENCI5018");
-				if (netImage3 != null)
+				item3ZhanGongLabel.text = data[i].ZhanGongAward.ToString();
+				item3CountLabel.text = data[i].SumNum + Localization.Get("STR_RENCI5018");
+				if (item3Icon != null)
 				{
-					netImage3.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + data[i].Picture;
+					item3Icon.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + data[i].Picture;
 				}
 			}
 		}
