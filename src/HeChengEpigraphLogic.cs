@@ -665,15 +665,15 @@ public class HeChengEpigraphLogic : AldaRix.UIEngine.SelroRel
         nowType ++;
         nowType = nowType % 2;
         ShowNetImage icon = m_QieHuan.transform.FindChild("QieHuanBg").GetComponent<ShowNetImage>() as ShowNetImage;
-        UILabel text = m_QieHuan.transform.FindChild("QieHuanLabel").GetComponent<UILabel>() as UILabel;
+        UILabel qieHuanLabel = m_QieHuan.transform.FindChild("QieHuanLabel").GetComponent<UILabel>() as UILabel;
         if(nowType == 0)
         {
             icon.URL = "NetImages/GameRes/MU2ImagesNew/NewMount/ZuoQiBeiBao.png";
-            text.text = Localization.Get("STR_RENWUZHUANGBEI166");
+            qieHuanLabel.text = Localization.Get("STR_RENWUZHUANGBEI166");
         }else
         {
             icon.URL = "NetImages/GameRes/MU2ImagesNew/NewMount/RenWuZhuangBei.png";
-            text.text = Localization.Get("STR_ZUOQIZHUANGBEI5430");
+            qieHuanLabel.text = Localization.Get("STR_ZUOQIZHUANGBEI5430");
         }
         Reset();
     }
@@ -1171,23 +1171,23 @@ public class HeChengEpigraphLogic : AldaRix.UIEngine.SelroRel
     {
         if (fuData1 != null && fuData2 != null && fuData3 != null)
         {
-            foreach (var num in fuData1.Refining_Props)
+            foreach (var refiningProp in fuData1.Refining_Props)
             {
-                if (num.Value > 0)
+                if (refiningProp.Value > 0)
                 {
                     return true;
                 }
             }
-            foreach (var num in fuData2.Refining_Props)
+            foreach (var refiningProp in fuData2.Refining_Props)
             {
-                if (num.Value > 0)
+                if (refiningProp.Value > 0)
                 {
                     return true;
                 }
             }
-            foreach (var num in fuData3.Refining_Props)
+            foreach (var refiningProp in fuData3.Refining_Props)
             {
-                if (num.Value > 0)
+                if (refiningProp.Value > 0)
                 {
                     return true;
                 }
