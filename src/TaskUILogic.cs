@@ -2826,10 +2826,10 @@ public class TaskUILogic : SelroRel
             else
             {
                 string taskDesc = Super.GetTaskTargetDesc(mainTask, 1, true);
-                string num = Super.GetTaskTargetNum(mainTask, taskData.DoingTaskVal1, 1);
-                if (!string.IsNullOrEmpty(num) && (mainTask.TargetType1 != 0 && mainTask.TargetType1 != 20))
+                string targetProgress = Super.GetTaskTargetNum(mainTask, taskData.DoingTaskVal1, 1);
+                if (!string.IsNullOrEmpty(targetProgress) && (mainTask.TargetType1 != 0 && mainTask.TargetType1 != 20))
                 {
-                    taskDesc = StringUtil.substitute("{0}{1}", taskDesc, Global.GetColorStringForNGUIText("96a0ac", num));
+                    taskDesc = StringUtil.substitute("{0}{1}", taskDesc, Global.GetColorStringForNGUIText("96a0ac", targetProgress));
                 }
                 m_taskDesc.text = ColorCode.EncodingText(taskDesc, "9f9a99");
             }
