@@ -167,8 +167,8 @@ using ProtoBuf;
 					BossInfoVO value = current.Value;
 					if (value != null)
 					{
-						bool flag = AldaRix.GameEngine.Logic.ActivityTipManager.IsActive((AldaRix.GameFramework.Logic.ActivityTipTypes)value.HongDian);
-						if (flag)
+						bool isActive = AldaRix.GameEngine.Logic.ActivityTipManager.IsActive((AldaRix.GameFramework.Logic.ActivityTipTypes)value.HongDian);
+						if (isActive)
 						{
 							if (ConfigSomething.BossInfoSelected != null && ConfigSomething.BossInfoSelected.Count > 0 && ConfigSomething.BossInfoSelected.Contains(value.HongDian))
 							{
@@ -248,12 +248,12 @@ using ProtoBuf;
 			{
 				return null;
 			}
-			int num = data.SuitID;
-			if (num < 1 || num > maxSuiItID)
+			int suitId = data.SuitID;
+			if (suitId < 1 || suitId > maxSuiItID)
 			{
-				num = 1;
+				suitId = 1;
 			}
-			return ConfigSomething.GetNextEquipXML(num, categoriy);
+			return ConfigSomething.GetNextEquipXML(suitId, categoriy);
 		}
 		/// <summary>
 		/// The file path depends on type and occupation. Categories outside 0..32 return null, and
@@ -405,18 +405,18 @@ using ProtoBuf;
 				return false;
 			}
 			List<XmlNodeData> nodeList = xmlData.NodeList;
-			int num = 99999999;
+			int minLucky = 99999999;
 			for (int i = 0; i < nodeList.Count; i++)
 			{
 				XmlNodeData xmlNodeData = nodeList[i];
 				int @int = xmlNodeData.GetInt("ID");
 				if (@int == awardNo)
 				{
-					num = xmlNodeData.GetInt("MinLucky");
+					minLucky = xmlNodeData.GetInt("MinLucky");
 					break;
 				}
 			}
-			return dailyData.JiFen >= num;
+			return dailyData.JiFen >= minLucky;
 		}
 		/// <summary>
 		/// Returns the largest MinLucky among all awards, or 0 when the file is missing or empty.
@@ -429,16 +429,16 @@ using ProtoBuf;
 				return 0.0;
 			}
 			List<XmlNodeData> nodeList = xmlData.NodeList;
-			double num = 0.0;
+			double maxLucky = 0.0;
 			for (int i = 0; i < nodeList.Count; i++)
 			{
 				double @int = (double)nodeList[i].GetInt("MinLucky");
-				if (num < @int)
+				if (maxLucky < @int)
 				{
-					num = @int;
+					maxLucky = @int;
 				}
 			}
-			return num;
+			return maxLucky;
 		}
 		public static string GetVipPriorityString(int vipType)
 		{
@@ -482,18 +482,18 @@ using ProtoBuf;
 				return false;
 			}
 			List<XmlNodeData> nodeList = xmlData.NodeList;
-			int num = 99999999;
+			int minLucky = 99999999;
 			for (int i = 0; i < nodeList.Count; i++)
 			{
 				XmlNodeData xmlNodeData = nodeList[i];
 				int @int = xmlNodeData.GetInt("ID");
 				if (@int == awardNo)
 				{
-					num = xmlNodeData.GetInt("MinLucky");
+					minLucky = xmlNodeData.GetInt("MinLucky");
 					break;
 				}
 			}
-			return jiFen >= num;
+			return jiFen >= minLucky;
 		}
 		/// <summary>
 		/// Checks whether the next rebirth can be suggested. It requires role level 100 or more, a
@@ -529,13 +529,13 @@ using ProtoBuf;
 			{
 				return false;
 			}
-			int @int = childNode.GetInt("Level");
-			long int2 = (long)childNode.GetInt("NeedJinBi");
-			int int3 = childNode.GetInt("NeedMoJing");
+			int needLevel = childNode.GetInt("Level");
+			long needJinBi = (long)childNode.GetInt("NeedJinBi");
+			int needMoJing = childNode.GetInt("NeedMoJing");
 			string[] needGoods = childNode.GetStr("NeedGoods").Split(new char[]{'|'});
 			// A level that is too low does not return early. With checkFee false the method still
 			// returns true, so only the node's existence is checked in that case.
-			if (Global.Data.roleData.Level < @int)
+			if (Global.Data.roleData.Level < needLevel)
 			{
 				result = false;
 			}
@@ -544,11 +544,11 @@ using ProtoBuf;
 				return true;
 			}
 			// The required gold can be paid from YinLiang and Money1 together.
-			if (int2 > 0L && Global.Data.roleData.YinLiang + Global.Data.roleData.Money1 < int2)
+			if (needJinBi > 0L && Global.Data.roleData.YinLiang + Global.Data.roleData.Money1 < needJinBi)
 			{
 				result = false;
 			}
-			if (int3 > 0 && Global.GetRoleOwnNumByMoneyType(13) < int3)
+			if (needMoJing > 0 && Global.GetRoleOwnNumByMoneyType(13) < needMoJing)
 			{
 				result = false;
 			}
@@ -645,17 +645,17 @@ using ProtoBuf;
 		/// </summary>
 		public static string GetRandomCreatorRoleName(int sex)
 		{
-			string text = string.Empty;
+			string roleName = string.Empty;
 			for (int i = 0; i < 10; i++)
 			{
-				text = PlayerNameVO.GetRandomName(sex);
-				if (!Global.IncludeReplaceFilterFileds(text))
+				roleName = PlayerNameVO.GetRandomName(sex);
+				if (!Global.IncludeReplaceFilterFileds(roleName))
 				{
 					break;
 				}
-				text = string.Empty;
+				roleName = string.Empty;
 			}
-			return text;
+			return roleName;
 		}
 		public static List<XElement> GetJingGao()
 		{
@@ -743,11 +743,11 @@ using ProtoBuf;
 			{
 				return;
 			}
-			DateTime dateTime = default(DateTime);
+			DateTime kaiFuDate = default(DateTime);
 			string[] kaiFuDayParts = Global.Data.roleData.KaiFuStartDay.Split(new char[]{' '});
 			// Only the date part of the open day is kept, with a fixed time of 01:01:01. If
 			// parsing fails, default(DateTime) is used as the base.
-			DateTime.TryParse(kaiFuDayParts[0] + " 01:01:01", out dateTime);
+			DateTime.TryParse(kaiFuDayParts[0] + " 01:01:01", out kaiFuDate);
 			DateTime serverMergeTime = Global.GetServerMergeTime();
 			DateTime jieriTime = Global.GetJieriTime();
 			ConfigSomething.DictAcitvityMinLevle = new DictionaryView<int, ActivityTipConfigItem>();
@@ -770,14 +770,14 @@ using ProtoBuf;
 						int timeType = value.TimeType;
 						// The base date is the open day by default, the merge time when TimeType
 						// is 2, and the festival time when TimeType is 3.
-						DateTime dateTime2 = dateTime;
+						DateTime baseDate = kaiFuDate;
 						if (timeType == 2)
 						{
-							dateTime2 = serverMergeTime;
+							baseDate = serverMergeTime;
 						}
 						else if (timeType == 3)
 						{
-							dateTime2 = jieriTime;
+							baseDate = jieriTime;
 						}
 						string startDay = value.StartDay;
 						if (!string.IsNullOrEmpty(startDay))
@@ -789,7 +789,7 @@ using ProtoBuf;
 							{
 								string startDayText = startDays[i];
 								int startDayNumber = Global.SafeConvertToInt32(startDayText);
-								if (Global.CanShowIconByTime(startDayNumber, dateTime2, value))
+								if (Global.CanShowIconByTime(startDayNumber, baseDate, value))
 								{
 									hiddenByStartDay = false;
 									break;
@@ -800,7 +800,7 @@ using ProtoBuf;
 								continue;
 							}
 						}
-						ListView<ActivityTime> listView = new ListView<ActivityTime>();
+						ListView<ActivityTime> timeList = new ListView<ActivityTime>();
 						string[] showTimes = value.ShowTimes.Split(new char[]{'|'});
 						for (int j = 0; j < showTimes.Length; j++)
 						{
@@ -815,22 +815,22 @@ using ProtoBuf;
 								}
 								string startTimeText = correctDateTime.ToString("yyyy-MM-dd ") + StringUtil.trim(timeRange[0]);
 								string endTimeText = correctDateTime.ToString("yyyy-MM-dd ") + StringUtil.trim(timeRange[1]);
-								DateTime dateTime3 = default(DateTime);
-								if (DateTime.TryParse(startTimeText, out dateTime3))
+								DateTime startTime = default(DateTime);
+								if (DateTime.TryParse(startTimeText, out startTime))
 								{
-									DateTime dateTime4 = default(DateTime);
-									if (DateTime.TryParse(endTimeText, out dateTime4))
+									DateTime endTime = default(DateTime);
+									if (DateTime.TryParse(endTimeText, out endTime))
 									{
-										ListView<ActivityTime> listView2 = listView;
+										ListView<ActivityTime> timeListAlias = timeList;
 										ActivityTime activityTime = new ActivityTime();
-										activityTime.DateTimeLeft = dateTime3;
-										activityTime.DateTimeRight = dateTime4;
-										listView2.Add(activityTime);
+										activityTime.DateTimeLeft = startTime;
+										activityTime.DateTimeRight = endTime;
+										timeListAlias.Add(activityTime);
 									}
 								}
 							}
 						}
-						activityTipConfigItem.TimeList = listView;
+						activityTipConfigItem.TimeList = timeList;
 						// Add throws if two ActivityTipVO entries share an ID.
 						ConfigSomething.DictAcitvityMinLevle.Add(activityTipConfigItem.ID, activityTipConfigItem);
 					}
