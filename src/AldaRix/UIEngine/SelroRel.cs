@@ -591,23 +591,23 @@ namespace AldaRix.UIEngine
 			{
 				this.aTmUIPanel.SetTabDelegate(null);
 			}
-			// num is the close tween length in seconds. Only windows that allow delayed close (not
+			// closeTweenSeconds is the close tween length in seconds. Only windows that allow delayed close (not
 			// full screen and not the two public bars) play it while their panel is active.
 			// Otherwise, or when the length is zero, CloseOver runs at once.
-			float num = 0f;
+			float closeTweenSeconds = 0f;
 			if (this.aTmUIPanel != null && this.aTmUIPanel.isActiveAndEnabled && this.IsDelayClose())
 			{
 				AutomaticResetTweenToBeginning component = this.aTmUIPanel.GetComponent<AutomaticResetTweenToBeginning>();
 				if (null != component && component.IsOpenTween && component.IsPlayTween)
 				{
-					num = component.PlayCloseTween();
+					closeTweenSeconds = component.PlayCloseTween();
 				}
 			}
 			// If a delayed close is already pending, a second Close call runs CloseOver right away
 			// instead of starting another timer.
-			if (num > 0f && this.delayClose == null)
+			if (closeTweenSeconds > 0f && this.delayClose == null)
 			{
-				this.delayClose = UIHelper.DelayInvoke(num, delegate(object s, EventArgs e)
+				this.delayClose = UIHelper.DelayInvoke(closeTweenSeconds, delegate(object s, EventArgs e)
 				{
 					this.CloseOver();
 				});
@@ -686,8 +686,8 @@ namespace AldaRix.UIEngine
 				{
 					if (PlayZone.GetInstance().NpcDialogPart == null || !PlayZone.GetInstance().NpcDialogPart.bSetVisible)
 					{
-						int count = GameUIFrameLogic.GetInstance().GetOpenUIByWindowLevel(E_UIWindow_Level.E_UIWindow_Level_Parent, this.UIWinowsType()).Count;
-						if (count <= 0)
+						int openParentCount = GameUIFrameLogic.GetInstance().GetOpenUIByWindowLevel(E_UIWindow_Level.E_UIWindow_Level_Parent, this.UIWinowsType()).Count;
+						if (openParentCount <= 0)
 						{
 							SelroRel.SetNewStageShow();
 						}
@@ -699,8 +699,8 @@ namespace AldaRix.UIEngine
 			// triggers this.
 			if (GameUIFrameLogic.GetInstance().UINameDic.ContainsKey((int)this.UIWinowsType()) && this.UIWindowLevel() == E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen && this.UIWinowsType() != E_UIWindows_Type.E_UIWindows_ZhiXianTaskUI)
 			{
-				int count2 = GameUIFrameLogic.GetInstance().GetOpenUIByWindowLevel(E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen, this.UIWinowsType()).Count;
-				if (count2 <= 0)
+				int openFullScreenCount = GameUIFrameLogic.GetInstance().GetOpenUIByWindowLevel(E_UIWindow_Level.E_UIWindow_Level_NormalFullScreen, this.UIWinowsType()).Count;
+				if (openFullScreenCount <= 0)
 				{
 					UISceneManager.Instance.HideUIScene();
 					if (GameUIFrameLogic.GetInstance().m_MainUILogic != null)
@@ -1254,19 +1254,19 @@ namespace AldaRix.UIEngine
 			}
 			// The flag stays true only if no entry is still waiting. With an empty resource list,
 			// needResourceInfo stays null and nothing is built.
-			bool flag = true;
+			bool allLoaded = true;
 			NeedResourceInfo needResourceInfo = null;
 			for (int i = 0; i < this.m_ltNeedResource.Count; i++)
 			{
 				if (this.m_ltNeedResource[i].m_resObj == null && this.m_ltNeedResource[i].isNeedToLoad && null == UIManage.GetInstance().GetFormToList(this.m_ltNeedResource[i].strPath))
 				{
-					flag = false;
+					allLoaded = false;
 				}
 				// Only the last entry in the list decides which object becomes the panel; the
 				// earlier entries are just waited on.
 				needResourceInfo = this.m_ltNeedResource[i];
 			}
-			if (flag && needResourceInfo != null)
+			if (allLoaded && needResourceInfo != null)
 			{
 				// Entries whose load returned null were queued in m_ltTempNeedDelete by
 				// HandleUIResourceOK. They are dropped here, after the wait check, so a failed
@@ -2192,8 +2192,8 @@ namespace AldaRix.UIEngine
 			float time = Time.time;
 			if (SelroRel.btnDic.ContainsKey(key))
 			{
-				float num = SelroRel.btnDic[key];
-				if (time - num >= timeStamp)
+				float lastClickTime = SelroRel.btnDic[key];
+				if (time - lastClickTime >= timeStamp)
 				{
 					result = true;
 					SelroRel.btnDic.Remove(key);
@@ -2383,13 +2383,13 @@ namespace AldaRix.UIEngine
 			{
 				return false;
 			}
-			UITexture component = go.GetComponent<UITexture>();
-			if (!component)
+			UITexture headTexture = go.GetComponent<UITexture>();
+			if (!headTexture)
 			{
 				return false;
 			}
-			ShowNetImage component2 = go.GetComponent<ShowNetImage>();
-            if (component2 && component2.enabled == false)
+			ShowNetImage netImage = go.GetComponent<ShowNetImage>();
+            if (netImage && netImage.enabled == false)
             {
                 return true;
             }
@@ -2433,32 +2433,32 @@ namespace AldaRix.UIEngine
 			// If this texture is already listed for the same openid and URL, nothing is reloaded.
 			if (checkInList)
 			{
-				UITexture component = go.GetComponent<UITexture>();
-				if (component && this.isInHeadIconTexList(component, openid, headUrl))
+				UITexture listedTexture = go.GetComponent<UITexture>();
+				if (listedTexture && this.isInHeadIconTexList(listedTexture, openid, headUrl))
 				{
 					return;
 				}
 			}
-			UniGifTexture component2 = go.GetComponent<UniGifTexture>();
-			if (component2)
+			UniGifTexture gifTexture = go.GetComponent<UniGifTexture>();
+			if (gifTexture)
 			{
-				component2.Stop();
+				gifTexture.Stop();
 			}
-			UISprite component3 = go.GetComponent<UISprite>();
+			UISprite oldSprite = go.GetComponent<UISprite>();
 			// The sprite's depth and size are read before it is destroyed. A value of -1 means
 			// there was no sprite, and the texture then keeps its own size.
 			int spriteDepth = -1;
 			int spriteHeight = -1;
 			int spriteWidth = -1;
-			if (component3)
+			if (oldSprite)
 			{
-				spriteDepth = component3.depth;
-				spriteHeight = component3.height;
-				spriteWidth = component3.width;
+				spriteDepth = oldSprite.depth;
+				spriteHeight = oldSprite.height;
+				spriteWidth = oldSprite.width;
 			}
 			// The UISprite is replaced by a UITexture on the same object, so the picture can be
 			// drawn from a downloaded texture.
-			UnityEngine.Object.Destroy(component3);
+			UnityEngine.Object.Destroy(oldSprite);
 			UITexture uITexture = NGUITools.AddMissingComponent<UITexture>(go);
 			if (spriteDepth > -1)
 			{
@@ -2584,27 +2584,27 @@ namespace AldaRix.UIEngine
 						case CacheImgManager.CacheImgItem.ImgType.JPG:
 						case CacheImgManager.CacheImgItem.ImgType.PNG:
 						{
-							ShowNetImage component = headIconTexture.texture.gameObject.GetComponent<ShowNetImage>();
-							if (component)
+							ShowNetImage netImage = headIconTexture.texture.gameObject.GetComponent<ShowNetImage>();
+							if (netImage)
 							{
-								component.OverrideTexture = false;
-								component.enabled = false;
+								netImage.OverrideTexture = false;
+								netImage.enabled = false;
 							}
-							UniGifTexture component2 = headIconTexture.texture.gameObject.GetComponent<UniGifTexture>();
-							if (component2)
+							UniGifTexture gifTexture = headIconTexture.texture.gameObject.GetComponent<UniGifTexture>();
+							if (gifTexture)
 							{
-								component2.Stop();
+								gifTexture.Stop();
 							}
 							this.SetTexture(headIconTexture, imgItem.texture, true);
 							break;
 						}
 						case CacheImgManager.CacheImgItem.ImgType.GIF:
 						{
-							ShowNetImage component3 = headIconTexture.texture.gameObject.GetComponent<ShowNetImage>();
-							if (component3)
+							ShowNetImage netImage = headIconTexture.texture.gameObject.GetComponent<ShowNetImage>();
+							if (netImage)
 							{
-								component3.OverrideTexture = false;
-								component3.enabled = false;
+								netImage.OverrideTexture = false;
+								netImage.enabled = false;
 							}
 							UniGifTexture uniGifTexture = NGUITools.AddMissingComponent<UniGifTexture>(headIconTexture.texture.gameObject);
 							headIconTexture.texture.height = headIconTexture.textureHeight;
@@ -2660,27 +2660,27 @@ namespace AldaRix.UIEngine
 				case CacheImgManager.CacheImgItem.ImgType.JPG:
 				case CacheImgManager.CacheImgItem.ImgType.PNG:
 				{
-					ShowNetImage component = iconTexture.texture.gameObject.GetComponent<ShowNetImage>();
-					if (component)
+					ShowNetImage netImage = iconTexture.texture.gameObject.GetComponent<ShowNetImage>();
+					if (netImage)
 					{
-						component.OverrideTexture = false;
-						component.enabled = false;
+						netImage.OverrideTexture = false;
+						netImage.enabled = false;
 					}
-					UniGifTexture component2 = iconTexture.texture.gameObject.GetComponent<UniGifTexture>();
-					if (component2)
+					UniGifTexture gifTexture = iconTexture.texture.gameObject.GetComponent<UniGifTexture>();
+					if (gifTexture)
 					{
-						component2.Stop();
+						gifTexture.Stop();
 					}
 					this.SetTexture(iconTexture, imgItem.texture, true);
 					break;
 				}
 				case CacheImgManager.CacheImgItem.ImgType.GIF:
 				{
-					ShowNetImage component3 = iconTexture.texture.gameObject.GetComponent<ShowNetImage>();
-					if (component3)
+					ShowNetImage netImage = iconTexture.texture.gameObject.GetComponent<ShowNetImage>();
+					if (netImage)
 					{
-						component3.OverrideTexture = false;
-						component3.enabled = false;
+						netImage.OverrideTexture = false;
+						netImage.enabled = false;
 					}
 					UniGifTexture uniGifTexture = NGUITools.AddMissingComponent<UniGifTexture>(iconTexture.texture.gameObject);
 					iconTexture.texture.height = iconTexture.textureHeight;
