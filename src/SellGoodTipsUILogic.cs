@@ -121,13 +121,13 @@ public class SellGoodTipsUILogic : SelroRel
     {
         m_MinusGoodNum.MouseLeftButtonUp = delegate(GameObject obj)
         {
-            int num = int.Parse(m_GoodNum.text);
+            int sellCount = int.Parse(m_GoodNum.text);
 
-            num--;
+            sellCount--;
             // The quantity never drops below 1.
-            num = num >= 1 ? num : 1;
+            sellCount = sellCount >= 1 ? sellCount : 1;
 
-            m_GoodNum.text = num.ToString();
+            m_GoodNum.text = sellCount.ToString();
 
             ProcessTotalPrice();
         };
@@ -137,14 +137,14 @@ public class SellGoodTipsUILogic : SelroRel
             // The most that can be sold is the amount still wanted: the requested total minus what
             // has already been bought. Example: a request for 20 with 8 bought allows at most 12.
             int MaxGoodNum = curBuyData.nNumBuy - curBuyData.nCurNumBuy;
-            int num = int.Parse(m_GoodNum.text);
+            int sellCount = int.Parse(m_GoodNum.text);
 
-            num++;
+            sellCount++;
             // This clamps only from above. If nothing is still wanted the cap is 0 or less, so one
             // press can push the count below 1.
-            num = num <= MaxGoodNum ? num : MaxGoodNum;
+            sellCount = sellCount <= MaxGoodNum ? sellCount : MaxGoodNum;
 
-            m_GoodNum.text = num.ToString();
+            m_GoodNum.text = sellCount.ToString();
 
             ProcessTotalPrice();
         };
@@ -200,23 +200,23 @@ public class SellGoodTipsUILogic : SelroRel
         }
 
         int MaxGoodNum = curBuyData.nNumBuy - curBuyData.nCurNumBuy;
-        int num = (int)args.MyID;
+        int sellCount = (int)args.MyID;
 
         // Keyboard input is clamped to 1 first and then to the remaining amount. When the
         // remaining amount is below 1, the upper clamp wins.
-        num = num >= 1 ? num : 1;
-        num = num <= MaxGoodNum ? num : MaxGoodNum;
+        sellCount = sellCount >= 1 ? sellCount : 1;
+        sellCount = sellCount <= MaxGoodNum ? sellCount : MaxGoodNum;
 
-        m_GoodNum.text = num.ToString();
+        m_GoodNum.text = sellCount.ToString();
 
         ProcessTotalPrice();
     }
 
     void ProcessTotalPrice()
     {
-        int num = int.Parse(m_GoodNum.text);
+        int sellCount = int.Parse(m_GoodNum.text);
         int singlePrice = int.Parse(m_singlePrice.text);
-        int original_totalprice = singlePrice * num;
+        int original_totalprice = singlePrice * sellCount;
         // The fraction is truncated toward zero, then raised to at least 1, so every sale pays a
         // minimum tax of 1. Example: price 30, quantity 2, tex 0.05 gives 60 * 0.05 = 3, so the
         // total shows 57; at price 10, quantity 1, 0.5 truncates to 0, the floor makes it 1, and
@@ -289,7 +289,7 @@ public class SellGoodTipsUILogic : SelroRel
 
     void SendSellReq()
     {
-        int num = int.Parse(m_GoodNum.text);
+        int sellCount = int.Parse(m_GoodNum.text);
         int GoodNum;
 
         if (curBuyData.nGoodID == GOLD_TABLE_ID)
@@ -306,7 +306,7 @@ public class SellGoodTipsUILogic : SelroRel
         {
             // Only unbound copies count as stock that can be sold.
             GoodNum = GoodsManager.GetTotalUnBindingGoodsCountByID(curBuyData.nGoodID);
-            if (GoodNum < num)
+            if (GoodNum < sellCount)
             {
                 Super.HintMainText(ConfigVO<GoodVO>.Instance.GetData(curBuyData.nGoodID).Title
                     + Localization.Get("STR_GESHUBUZUWUFA6115"), 0, MainHintLogic.HintIconType.Goods);
@@ -317,7 +317,7 @@ public class SellGoodTipsUILogic : SelroRel
         // The message carries only the quantity and the request's DBID, so price and tax are not
         // sent from here.
         CMD_SPR_REQUESTBUY_SALEGOOD_C2S msg = new CMD_SPR_REQUESTBUY_SALEGOOD_C2S();
-        msg.nCount = num;
+        msg.nCount = sellCount;
         msg.nDBID = curBuyData.nDBID;
 
         GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD, DataHelperEx.ObjectToBytes(msg));
