@@ -272,7 +272,7 @@ public class FuLiPartYueKaLogic : SelroRel
 		{
 			this.mCurTransform = this.itemList [i].transform;
 			UnityEngine.Vector3 vector = this.GetPointPosition (this.centerTrans.position) - this.GetPointPosition (this.mCurTransform.position);
-			float num = 0f;
+			float offsetX = 0f;
 			// With centerOffX at 180, an item 90 adjusted pixels from center gives a curve input
 			// of 0.5, which yields 0.3, so the item shifts 54 units left. Items at the center or
 			// 180 away shift by 0.
@@ -280,9 +280,9 @@ public class FuLiPartYueKaLogic : SelroRel
 			{
 				// Needs root and mCa, which are only set in OnEnterUI. It must not run before that
 				// call.
-				num = this.offSetXAnimationCurve.Evaluate (Mathf.Abs (vector.y * this.root.pixelSizeAdjustment / (float)this.centerOffX)) * (float)this.centerOffX;
+				offsetX = this.offSetXAnimationCurve.Evaluate (Mathf.Abs (vector.y * this.root.pixelSizeAdjustment / (float)this.centerOffX)) * (float)this.centerOffX;
 			}
-			this.mCurTransform.localPosition = new UnityEngine.Vector3 (-num, this.mCurTransform.localPosition.y);
+			this.mCurTransform.localPosition = new UnityEngine.Vector3 (-offsetX, this.mCurTransform.localPosition.y);
 		}
 	}
 
@@ -320,12 +320,12 @@ public class FuLiPartYueKaLogic : SelroRel
 			{
 				// The drag end angle is rounded and matched exactly against posAngel values.
 				// Angles that match no value keep the previous slot.
-				int num = Mathf.RoundToInt (s.z);
+				int endAngle = Mathf.RoundToInt (s.z);
 				Dictionary<int, int>.Enumerator enumerator = this.posAngel.GetEnumerator ();
 				while (enumerator.MoveNext ())
 				{
 					KeyValuePair<int, int> exists = enumerator.Current;
-					if (exists.Value == num)
+					if (exists.Value == endAngle)
 					{
 						pos = enumerator.Current.Key;
 					}
@@ -368,12 +368,12 @@ public class FuLiPartYueKaLogic : SelroRel
 			// angle as target. MoveToTarget on click uses the positive angle.
 			this.dragPanel.dragEndBack = delegate (UnityEngine.Vector3 s)
 			{
-				int num = Mathf.RoundToInt (s.z);
+				int endAngle = Mathf.RoundToInt (s.z);
 				Dictionary<int, int>.Enumerator enumerator = this.posAngel.GetEnumerator ();
 				while (enumerator.MoveNext ())
 				{
 					KeyValuePair<int, int> exists = enumerator.Current;
-					if (exists.Value == num)
+					if (exists.Value == endAngle)
 					{
 						pos = enumerator.Current.Key;
 					}
