@@ -186,12 +186,12 @@ public class FightTeamSkillDetailUILogic : SelroRel {
         InitStatic();
 
         m_HelpLb.text = Global.GetLang(Localization.Get("STR_FIGHTTEAMSKILL_HINT"));
-        string text = Global.GetLang(Localization.Get("STR_FIGHTTEAMSKILL_TIPS"));
+        string tipsText = Global.GetLang(Localization.Get("STR_FIGHTTEAMSKILL_TIPS"));
         // The right-side tips label is shown only when the localized text is non-empty.
-        if (text != null && !string.IsNullOrEmpty(text))
+        if (tipsText != null && !string.IsNullOrEmpty(tipsText))
         {
             m_RightTipsLabel.gameObject.SetActive(true);
-            m_RightTipsLabel.text = text;
+            m_RightTipsLabel.text = tipsText;
         }
         else 
         {
@@ -325,25 +325,25 @@ public class FightTeamSkillDetailUILogic : SelroRel {
                     for (i = 0; i < skillList.Length; i++)
                     {
                         int key = Global.SafeConvertToInt32(skillList[i]);
-                        GameObject obj = null;
+                        GameObject skillRow = null;
                         if (i < count)
                         {
-                            obj = m_RightSkillGrid.transform.GetChild(i).gameObject;
+                            skillRow = m_RightSkillGrid.transform.GetChild(i).gameObject;
                         }
                         else
                         {
-                            obj = NGUITools.AddChild(m_RightSkillGrid.gameObject, m_RightSkillItem);
+                            skillRow = NGUITools.AddChild(m_RightSkillGrid.gameObject, m_RightSkillItem);
                         }
-                        if (obj != null)
+                        if (skillRow != null)
                         {
-                            obj.SetActive(true);
+                            skillRow.SetActive(true);
                             // Each row is named by its skill id so that RefreshItem can find it
                             // with FindChild after an upgrade reply.
-                            obj.name = key.ToString();
+                            skillRow.name = key.ToString();
 
                             if (Global.Data != null && Global.Data.roleData != null)
                             {
-                                InitSkillItem(obj, key, false, isLevelLock);
+                                InitSkillItem(skillRow, key, false, isLevelLock);
                             }
                         }
                         // Skill combat power is added only when the guild level has unlocked this
@@ -429,19 +429,19 @@ public class FightTeamSkillDetailUILogic : SelroRel {
         {
             int key = p.Key;
             float value = p.Value;
-            GameObject obj = null;
+            GameObject attrItem = null;
             if (i < count)
             {
-                obj = m_AttributeGrid.transform.GetChild(i).gameObject;
+                attrItem = m_AttributeGrid.transform.GetChild(i).gameObject;
             }
             else
             {
-                obj = NGUITools.AddChild(m_AttributeGrid.gameObject, m_SkillAttr);
+                attrItem = NGUITools.AddChild(m_AttributeGrid.gameObject, m_SkillAttr);
             }
-            if (obj != null)
+            if (attrItem != null)
             {
-                obj.SetActive(true);
-                InitAttributeItem(obj, key, value, isLock);
+                attrItem.SetActive(true);
+                InitAttributeItem(attrItem, key, value, isLock);
             }
             i++;
         }
@@ -730,8 +730,8 @@ public class FightTeamSkillDetailUILogic : SelroRel {
                 count = skillGrid.transform.childCount;
                 for (i = 0; i < count; i++)
                 {
-                    GameObject obj = skillGrid.transform.GetChild(i).gameObject;
-                    obj.SetActive(false);
+                    GameObject attrItem = skillGrid.transform.GetChild(i).gameObject;
+                    attrItem.SetActive(false);
                 }
                 i = 0;
                 System.Collections.Generic.Dictionary<int, float> property = vo.GetProperty();
@@ -740,23 +740,23 @@ public class FightTeamSkillDetailUILogic : SelroRel {
                 {
                     int key = ie.Current.Key;
                     float value = ie.Current.Value;
-                    GameObject obj = null;
+                    GameObject attrItem = null;
                     if (i < count)
                     {
-                        obj = skillGrid.transform.GetChild(i).gameObject;
+                        attrItem = skillGrid.transform.GetChild(i).gameObject;
                     }
                     else
                     {
-                        obj = NGUITools.AddChild(skillGrid.gameObject, m_SkillAttr);
+                        attrItem = NGUITools.AddChild(skillGrid.gameObject, m_SkillAttr);
                     }
-                    if (obj != null)
+                    if (attrItem != null)
                     {
-                        obj.SetActive(true);
-                        obj.name = key.ToString();
+                        attrItem.SetActive(true);
+                        attrItem.name = key.ToString();
                         // 0 tells InitSkillAttributeItem to show no next-level gain. Locked
                         // guardians therefore show no preview.
                         int nextLevel = isLevelLock ? 0 : nextId;
-                        InitSkillAttributeItem(obj, key, value, nextLevel, isLock);
+                        InitSkillAttributeItem(attrItem, key, value, nextLevel, isLock);
                     }
                     i++;
                 }
