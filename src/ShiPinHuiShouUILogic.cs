@@ -553,18 +553,18 @@ public class ShiPinHuiShouUILogic : SelroRel
 
     int GetContainerGoodsNum()
     {
-        int num = 0;
+        int equippedCount = 0;
         for (int i = 0; i < m_ShiPinIconList.Count; i++)
         {
             if (m_ShiPinIconList[i] != null)
             {
                 if (m_ShiPinIconList[i].shiPinIconData.state == ShiPinIconItem.ShiPinIconState.EQUIPED)
                 {
-                    num++;
+                    equippedCount++;
                 }
             }
         }
-        return num;
+        return equippedCount;
     }
     //刷新奖池
     void RefreshGetItem()
