@@ -177,8 +177,8 @@ public class XiuXingLogic : SelroRel
 
         for (int i = 0; i < values.Length; i++)
         {
-            double num = double.Parse(values[i]);
-            nums[i] = num;
+            double parsedValue = double.Parse(values[i]);
+            nums[i] = parsedValue;
         }
 
         if (nums != null && nums.Length >= 2)
