@@ -74,8 +74,8 @@ public class ShareManager
             {
                 string channelId = TencentPluginMgr.GetDownloadChannel();
                 bool isPlatOpen = DownloadChannelVO.IsPlatOpenByChannelID(channelId);
-                int[] array = ConfigSystemParam.GetSystemParamIntArrayByName("PlatformOpenState", ',');
-                isOpen = array[1] == 1 && isPlatOpen;
+                int[] openStates = ConfigSystemParam.GetSystemParamIntArrayByName("PlatformOpenState", ',');
+                isOpen = openStates[1] == 1 && isPlatOpen;
             }
             catch
             {
@@ -93,7 +93,7 @@ public class ShareManager
             bool isOpen = false;
             try
             {
-                int[] array = ConfigSystemParam.GetSystemParamIntArrayByName("TencentVideoOpenState", ',');
+                int[] openStates = ConfigSystemParam.GetSystemParamIntArrayByName("TencentVideoOpenState", ',');
                 string channelId = TencentPluginMgr.GetDownloadChannel();
                 string[] confChannels = ConfigSystemParam.GetStringArray("TencentVideoChannelId", ',');
                 bool checkChannel = false;
@@ -111,7 +111,7 @@ public class ShareManager
 
                 // Needs both the current channel listed in TencentVideoChannelId and the second
                 // value of TencentVideoOpenState set to 1.
-                isOpen = checkChannel && array[1] == 1;
+                isOpen = checkChannel && openStates[1] == 1;
             }
             catch
             {
@@ -130,9 +130,9 @@ public class ShareManager
             bool isOpen = false; 
             try
             {
-                int[] array = ConfigSystemParam.GetSystemParamIntArrayByName("PlatformLuncherOpenState", ',');
+                int[] openStates = ConfigSystemParam.GetSystemParamIntArrayByName("PlatformLuncherOpenState", ',');
                 // Also depends on ShareOpen, so turning off platform sharing turns this off too.
-                isOpen = array[1] == 1 && ShareOpen;
+                isOpen = openStates[1] == 1 && ShareOpen;
             }
             catch
             {
@@ -150,8 +150,8 @@ public class ShareManager
             bool isOpen = false;
             try
             {
-                int[] array = ConfigSystemParam.GetSystemParamIntArrayByName("PlatformGZoneOpenState", ',');
-                isOpen = array[1] == 1 && ShareOpen;
+                int[] openStates = ConfigSystemParam.GetSystemParamIntArrayByName("PlatformGZoneOpenState", ',');
+                isOpen = openStates[1] == 1 && ShareOpen;
             }
             catch
             {
