@@ -16,45 +16,45 @@ public class KuaFuZhanPaiHangBangLogic : TMItemUIBase
 		kuaFuZhanPaiHangBangData = new Server.Data.KuaFuZhanPaiHangBangData();
 		
 		/**第一名**/
-		Server.Data.PlayDatas playDatas1 = new Server.Data.PlayDatas();
-        playDatas1.Occupation = 0;
-        playDatas1.ZhuanZhiLv = 0;
-        playDatas1.PlayerName = Localization.Get("STR_WANJIA6285");
-        playDatas1.ZhanMengName = Localization.Get("STR_DEZHANMENG6286");
-        playDatas1.PlayerZhanLi = "5456765";
-		playDatas1.RoleDuanWei = 1;
+		Server.Data.PlayDatas firstPlace = new Server.Data.PlayDatas();
+        firstPlace.Occupation = 0;
+        firstPlace.ZhuanZhiLv = 0;
+        firstPlace.PlayerName = Localization.Get("STR_WANJIA6285");
+        firstPlace.ZhanMengName = Localization.Get("STR_DEZHANMENG6286");
+        firstPlace.PlayerZhanLi = "5456765";
+		firstPlace.RoleDuanWei = 1;
 		// The dictionary key is the displayed rank, and SetMingCi shows it as a medal for 1 to 3.
-		kuaFuZhanPaiHangBangData.AllData.Add(1,playDatas1);
+		kuaFuZhanPaiHangBangData.AllData.Add(1,firstPlace);
 
 		/**第二名**/
-		Server.Data.PlayDatas playDatas2 = new Server.Data.PlayDatas();
-        playDatas2.Occupation = 1;
-        playDatas2.ZhuanZhiLv = 1;
-        playDatas2.PlayerName = Localization.Get("STR_WANJIA6287");
-        playDatas2.ZhanMengName = Localization.Get("STR_DEZHANMENG6288");
-        playDatas2.PlayerZhanLi = "888888";
-        playDatas2.RoleDuanWei = 2;
-		kuaFuZhanPaiHangBangData.AllData.Add(2,playDatas2);
+		Server.Data.PlayDatas secondPlace = new Server.Data.PlayDatas();
+        secondPlace.Occupation = 1;
+        secondPlace.ZhuanZhiLv = 1;
+        secondPlace.PlayerName = Localization.Get("STR_WANJIA6287");
+        secondPlace.ZhanMengName = Localization.Get("STR_DEZHANMENG6288");
+        secondPlace.PlayerZhanLi = "888888";
+        secondPlace.RoleDuanWei = 2;
+		kuaFuZhanPaiHangBangData.AllData.Add(2,secondPlace);
 
 		/**第三名**/
-        Server.Data.PlayDatas playDatas3 = new Server.Data.PlayDatas();
-        playDatas3.Occupation = 2;
-        playDatas3.ZhuanZhiLv = 2;
-        playDatas3.PlayerName = Localization.Get("STR_WANJIA6289");
-        playDatas3.ZhanMengName = Localization.Get("STR_DEZHANMENG6290");
-        playDatas3.PlayerZhanLi = "66666";
-        playDatas3.RoleDuanWei = 3;
-		kuaFuZhanPaiHangBangData.AllData.Add(3,playDatas3);
+        Server.Data.PlayDatas thirdPlace = new Server.Data.PlayDatas();
+        thirdPlace.Occupation = 2;
+        thirdPlace.ZhuanZhiLv = 2;
+        thirdPlace.PlayerName = Localization.Get("STR_WANJIA6289");
+        thirdPlace.ZhanMengName = Localization.Get("STR_DEZHANMENG6290");
+        thirdPlace.PlayerZhanLi = "66666";
+        thirdPlace.RoleDuanWei = 3;
+		kuaFuZhanPaiHangBangData.AllData.Add(3,thirdPlace);
 
 		/**第四名**/
-        Server.Data.PlayDatas playDatas4 = new Server.Data.PlayDatas();
-        playDatas4.Occupation = 2;
-        playDatas4.ZhuanZhiLv = 3;
-        playDatas4.PlayerName = Localization.Get("STR_WANJIA6291");
-        playDatas4.ZhanMengName = Localization.Get("STR_DEZHANMENG6292");
-        playDatas4.PlayerZhanLi = "5497944";
-        playDatas4.RoleDuanWei = 4;
-		kuaFuZhanPaiHangBangData.AllData.Add(4,playDatas4);
+        Server.Data.PlayDatas fourthPlace = new Server.Data.PlayDatas();
+        fourthPlace.Occupation = 2;
+        fourthPlace.ZhuanZhiLv = 3;
+        fourthPlace.PlayerName = Localization.Get("STR_WANJIA6291");
+        fourthPlace.ZhanMengName = Localization.Get("STR_DEZHANMENG6292");
+        fourthPlace.PlayerZhanLi = "5497944";
+        fourthPlace.RoleDuanWei = 4;
+		kuaFuZhanPaiHangBangData.AllData.Add(4,fourthPlace);
 	}
 
 	void Start()
