@@ -778,23 +778,23 @@ namespace AldaRix.GameEngine.Logic{
             {
                 if (toMapCode == mapTeleports.TeleportsList[i].ToMapID)
                 {
-                    RoadItem roadItem = new RoadItem()
+                    RoadItem teleportItem = new RoadItem()
                     {
                         MapID = currentMapCode,
                         ToPos = mapTeleports.TeleportsList[i].TeleportPos,
                         TeleportKey = mapTeleports.TeleportsList[i].TeleportKey,
                     };
-                    roadItemsList.Add(roadItem);
+                    roadItemsList.Add(teleportItem);
 
                     // The final item has TeleportKey -1, meaning walk to pos inside the target
                     // map, not take a teleport.
-                    RoadItem roadItem2 = new RoadItem()
+                    RoadItem arrivalItem = new RoadItem()
                     {
                         MapID = toMapCode,
                         ToPos = pos,
                         TeleportKey = -1,
                     };
-                    roadItemsList.Add(roadItem2);
+                    roadItemsList.Add(arrivalItem);
                     return true;
                 }
             }
@@ -822,13 +822,13 @@ namespace AldaRix.GameEngine.Logic{
                 mapDict[mapTeleports.TeleportsList[i].ToMapID] = true;
 
                 #region 添加到第一层列表中
-                RoadItem roadItem = new RoadItem()
+                RoadItem teleportItem = new RoadItem()
                 {
                     MapID = currentMapCode,
                     ToPos = mapTeleports.TeleportsList[i].TeleportPos,
                     TeleportKey = mapTeleports.TeleportsList[i].TeleportKey,
                 };
-                roadItemsList.Add(roadItem);
+                roadItemsList.Add(teleportItem);
                 #endregion
 
                 // Each step first appends the hop that leaves this map. If the subtree fails, the
@@ -866,23 +866,23 @@ namespace AldaRix.GameEngine.Logic{
             {
                 if (toMapCode == mapTeleports.TeleportsList[i].ToMapID)
                 {
-                    RoadItem roadItem = new RoadItem()
+                    RoadItem teleportItem = new RoadItem()
                     {
                         MapID = currentMapCode,
                         ToPos = mapTeleports.TeleportsList[i].TeleportPos,
                         TeleportKey = mapTeleports.TeleportsList[i].TeleportKey,
                     };
-                    roadItemsList.Add(roadItem);
+                    roadItemsList.Add(teleportItem);
 
                     // In this variant the final item points at the teleport's arrival point in the
                     // target map, so the route ends as soon as the role lands there.
-                    RoadItem roadItem2 = new RoadItem()
+                    RoadItem arrivalItem = new RoadItem()
                     {
                         MapID = toMapCode,
                         ToPos = mapTeleports.TeleportsList[i].ToMapPos,
                         TeleportKey = -1,
                     };
-                    roadItemsList.Add(roadItem2);
+                    roadItemsList.Add(arrivalItem);
                     return true;
                 }
             }
@@ -902,13 +902,13 @@ namespace AldaRix.GameEngine.Logic{
                 mapDict[mapTeleports.TeleportsList[i].ToMapID] = true;
 
                 #region 添加到第一层列表中
-                RoadItem roadItem = new RoadItem()
+                RoadItem teleportItem = new RoadItem()
                 {
                     MapID = currentMapCode,
                     ToPos = mapTeleports.TeleportsList[i].TeleportPos,
                     TeleportKey = mapTeleports.TeleportsList[i].TeleportKey,
                 };
-                roadItemsList.Add(roadItem);
+                roadItemsList.Add(teleportItem);
                 #endregion
 
                 if (FintRoadToMapItems(mapTeleports.TeleportsList[i].ToMapID, toMapCode, roadItemsList, mapDict))
