@@ -84,16 +84,16 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 		
 		string closedReason = string.Empty;
 		
-		DictionaryView<int, int>.Enumerator enumerator2 = FUBEN_DATA_DIC.GetEnumerator();
+		DictionaryView<int, int>.Enumerator teamTypeEnumerator = FUBEN_DATA_DIC.GetEnumerator();
 		ActivityTeamType type = ActivityTeamType.None;
 		// No break, so if two entries share the same value, the last match wins. With no match the
 		// type stays None and entry stops without a hint.
-		while(enumerator2.MoveNext()) 
+		while(teamTypeEnumerator.MoveNext()) 
 		{
-			KeyValuePair<int, int> kvp = enumerator2.Current;
+			KeyValuePair<int, int> kvp = teamTypeEnumerator.Current;
 			if(kvp.Value == fubenVO.FuBenUse)
 			{
-				type = (ActivityTeamType)enumerator2.Current.Key;
+				type = (ActivityTeamType)teamTypeEnumerator.Current.Key;
 			}
 		}
 		if(type == ActivityTeamType.None)
@@ -129,9 +129,9 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 		// With no FuBenData for this dungeon the entry count is taken as 0. Example: EnterNum 3
 		// and EnterNumber 3 blocks entry, EnterNum 2 allows it.
 		int fubenValue = 0;
-        FuBenData data2 = Global.GetFuBenData(FUBENID);
-        if (null != data2)
-			fubenValue = data2.EnterNum;
+        FuBenData enterRecord = Global.GetFuBenData(FUBENID);
+        if (null != enterRecord)
+			fubenValue = enterRecord.EnterNum;
 		
 		int enterLimit = 0;
 		enterLimit += fubenVO.EnterNumber;
@@ -168,8 +168,8 @@ public class TeamFuBenBaseUILogic : FuBenBaseUILogic
 			if(index == 0) 
 				enterFubenID = enumerator.Current.ID;
 			
-			FuBenData data2 = Global.GetFuBenData(enumerator.Current.ID);
-			if (null != data2)
+			FuBenData enterRecord = Global.GetFuBenData(enumerator.Current.ID);
+			if (null != enterRecord)
 			{
 				// The last listed dungeon that has FuBenData overrides the first-slot default.
 				enterIndex = index;
