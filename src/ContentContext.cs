@@ -771,9 +771,9 @@ public class ContentContext : MonoBehaviour
                     string[] costArr = s.Split(',');
                     if ((costArr != null) && (costArr.Length > 1))
                     {
-                        int num = Global.SafeConvertToInt32(costArr[1]);
+                        int needCount = Global.SafeConvertToInt32(costArr[1]);
                         int itemId = Global.SafeConvertToInt32(costArr[0]);
-                        if (num <= GoodsManager.GetTotalGoodsCountByID(itemId))
+                        if (needCount <= GoodsManager.GetTotalGoodsCountByID(itemId))
                         {
                             isGoodsEnoughUp = true;
                         }
@@ -836,9 +836,9 @@ public class ContentContext : MonoBehaviour
                         string[] costArr = s.Split(',');
                         if ((costArr != null) && (costArr.Length > 1))
                         {
-                            int num = Global.SafeConvertToInt32(costArr[1]);
+                            int needCount = Global.SafeConvertToInt32(costArr[1]);
                             int itemId = Global.SafeConvertToInt32(costArr[0]);
-                            if (num <= GetGoodsNum(itemId))
+                            if (needCount <= GetGoodsNum(itemId))
                             {
                                 isGoodsEnoughUp = true;
                             }
@@ -1489,7 +1489,7 @@ public class ContentContext : MonoBehaviour
             center.gameObject.SetActive(true);
             left.gameObject.SetActive(true);
             string type = string.Empty;
-            string num = string.Empty;
+            string propValue = string.Empty;
             // With three or more properties the labels are left empty. Otherwise the last pair is
             // shown, and each pair needs a comma.
             if (_str.Length >= 3)
@@ -1500,7 +1500,7 @@ public class ContentContext : MonoBehaviour
                 for (int i = 0; i < _str.Length; i++)
                 {
                     type = RoleTipVO.GetNameByZiDuan(_str[i].Split(',')[0]);
-                    num = _str[i].Split(',')[1];
+                    propValue = _str[i].Split(',')[1];
                 }
                 center.gameObject.SetActive(false);
             }
@@ -1512,11 +1512,11 @@ public class ContentContext : MonoBehaviour
                 {
                     center.text = Localization.Get("STR_JIHUOLIUGUANG372") + "[7ae47a]" + vo.LiuGuangName + "[-]";
                 }
-                left.text = "[8dacc8]" + type + "[-]" + "+" + "[FFFFFF]" + num + "[-]";
+                left.text = "[8dacc8]" + type + "[-]" + "+" + "[FFFFFF]" + propValue + "[-]";
             }
             else
             {
-                left.text = "[8E8E8FFF]" + type + ":" + "+" + num + "[-]";
+                left.text = "[8E8E8FFF]" + type + ":" + "+" + propValue + "[-]";
             }
         }
         grid.Reposition();
