@@ -1537,7 +1537,7 @@ namespace AldaRix.GameEngine
     {
       // Pool rule: reuse the first inactive button, otherwise create a new one under the grid.
       // Returned objects are always active.
-      GameObject obj = null;
+      GameObject newButton = null;
       for (int i = 0; i < this.storeList.Count; i++)
       {
         if (!this.storeList[i].activeSelf)
@@ -1547,10 +1547,10 @@ namespace AldaRix.GameEngine
         }
       }
       //添加
-      obj = NGUITools.AddChild(m_Grid.gameObject, m_ButtonObj);
-      obj.SetActive(true);
-      this.storeList.Add(obj);
-      return obj;
+      newButton = NGUITools.AddChild(m_Grid.gameObject, m_ButtonObj);
+      newButton.SetActive(true);
+      this.storeList.Add(newButton);
+      return newButton;
     }
 
     /// <summary>
@@ -1559,7 +1559,7 @@ namespace AldaRix.GameEngine
     /// <returns></returns>
     protected GameObject StoreItemPool()
     {
-      GameObject obj = null;
+      GameObject newStoreItem = null;
       for (int i = 0; i < this.storeObjList.Count; i++)
       {
         if (!this.storeObjList[i].activeSelf)
@@ -1569,10 +1569,10 @@ namespace AldaRix.GameEngine
         }
       }
       //添加
-      obj = NGUITools.AddChild(m_Table.gameObject, m_StoreItem);
-      obj.SetActive(true);
-      this.storeObjList.Add(obj);
-      return obj;
+      newStoreItem = NGUITools.AddChild(m_Table.gameObject, m_StoreItem);
+      newStoreItem.SetActive(true);
+      this.storeObjList.Add(newStoreItem);
+      return newStoreItem;
     }
     /// <summary>
     /// 得到商店物品分类
@@ -1580,7 +1580,7 @@ namespace AldaRix.GameEngine
     /// <returns></returns>
     private GameObject ShoreTypePool()
     {
-      GameObject obj = null;
+      GameObject newTypeButton = null;
       for (int i = 0; i < this.storeTypeList.Count; i++)
       {
         if (!this.storeTypeList[i].activeSelf)
@@ -1590,10 +1590,10 @@ namespace AldaRix.GameEngine
         }
       }
       //添加
-      obj = NGUITools.AddChild(m_FenYeGrid.gameObject, m_FenYeButton);
-      obj.SetActive(true);
-      this.storeTypeList.Add(obj);
-      return obj;
+      newTypeButton = NGUITools.AddChild(m_FenYeGrid.gameObject, m_FenYeButton);
+      newTypeButton.SetActive(true);
+      this.storeTypeList.Add(newTypeButton);
+      return newTypeButton;
     }
 
     public void SetGoodsBuyNums(ShopItemData goodsData)
