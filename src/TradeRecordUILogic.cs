@@ -212,9 +212,9 @@ public class TradeRecordUILogic : SelroRel
 
             UILabel behaviour = go.transform.Find("tradebehaviour").GetComponent<UILabel>();
 
-            // flag is true when this role is the record's OtherRoleID; that side is labelled as
+            // isOtherRole is true when this role is the record's OtherRoleID; that side is labelled as
             // buying and shows the owner's name as the trade partner.
-            var flag = GameEngine.Logic.Global.Data.roleData.RoleID == LogList[i].OtherRoleID;
+            var isOtherRole = GameEngine.Logic.Global.Data.roleData.RoleID == LogList[i].OtherRoleID;
 
             if (LogList[i].record_type == 2)
             {
@@ -222,14 +222,14 @@ public class TradeRecordUILogic : SelroRel
             }
             else
             {
-                behaviour.text = !flag ? "[3eb431]" + Localization.Get("STR_MAICHU603") + "[-]" : "[9e2d1e]" + Localization.Get("STR_MAIRU6145") + "[-]";
+                behaviour.text = !isOtherRole ? "[3eb431]" + Localization.Get("STR_MAICHU603") + "[-]" : "[9e2d1e]" + Localization.Get("STR_MAIRU6145") + "[-]";
 
                 GetSprite("behaviourBack", go).spriteName = GameEngine.Logic.Global.Data.roleData.RoleID != LogList[i].OtherRoleID ? "HuangSeDi" : "LanSeDi";
             }
 
-            go.transform.Find("tradePlayerName").GetComponent<UILabel>().text = !flag ? LogList[i].OtherRName : LogList[i].OwerRName;
+            go.transform.Find("tradePlayerName").GetComponent<UILabel>().text = !isOtherRole ? LogList[i].OtherRName : LogList[i].OwerRName;
             go.transform.Find("tradeTime").GetComponent<UILabel>().text = LogList[i].BuyTime;
-            if (flag)
+            if (isOtherRole)
             {
                 go.transform.Find("newRrcord").gameObject.SetActive(false);
             }
@@ -284,12 +284,12 @@ public class TradeRecordUILogic : SelroRel
 
     public void RefreshValue()
     {
-        var num = Global.Data.roleData.MarketProfitMoney;
+        var profitMoney = Global.Data.roleData.MarketProfitMoney;
         // The collect button and tip icon are enabled only when MarketProfitMoney is above zero;
         // zero or less shows "0".
-        if (num > 0)
+        if (profitMoney > 0)
         {
-            m_TextTotalPirce.text = num.ToString();
+            m_TextTotalPirce.text = profitMoney.ToString();
             m_BtnGet.isEnabled = true;
             m_HuoDongTipIcon.SetActive(true);
         }
