@@ -297,8 +297,8 @@ public partial class GodHeadUILogic : SelroRel
             if (PersonalityObjDic.ContainsKey(nPersonalityID))
             {
                 DivinityVO divinityData = GodHeadManager.Instance.DivinityVODic[nPersonalityID];
-                bool flag = GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.ContainsKey(divinityData.ID) && GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps[divinityData.ID] != 0 ? true : false;
-                SetPersonalityUIData(divinityData, PersonalityObjDic[nPersonalityID], flag);
+                bool hasUnsavedRefine = GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.ContainsKey(divinityData.ID) && GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps[divinityData.ID] != 0 ? true : false;
+                SetPersonalityUIData(divinityData, PersonalityObjDic[nPersonalityID], hasUnsavedRefine);
                 string[] contacst_3 = divinityData.RoleProperty.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 for (int t = 0; t < contacst_3.Length; t++)
                 {
@@ -1451,8 +1451,8 @@ public partial class GodHeadUILogic : SelroRel
             DivinityVO divinityData = enumerator.Current.Value;
             if (PersonalityObjDic.ContainsKey(divinityData.ID))
             {
-                bool flag = GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.ContainsKey(divinityData.ID) && GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps[divinityData.ID] != 0 ? true : false;
-                SetPersonalityUIData(divinityData, PersonalityObjDic[divinityData.ID], flag);
+                bool hasUnsavedRefine = GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps.ContainsKey(divinityData.ID) && GodHeadManager.Instance.GodHeadData.RefiningNoSaveProps[divinityData.ID] != 0 ? true : false;
+                SetPersonalityUIData(divinityData, PersonalityObjDic[divinityData.ID], hasUnsavedRefine);
             }
         }
         enumerator.Dispose();
