@@ -115,8 +115,8 @@ public class FuLiPartLevelItemData : IComparable
         }
         if (TiaoJianType == 1)
         {
-            int num = AldaRix.GameEngine.Logic.Global.Data.roleData.ChangeLifeCount * 180 + AldaRix.GameEngine.Logic.Global.Data.roleData.Level;
-            if (num >= TiaoJianValue)
+            int unionLevel = AldaRix.GameEngine.Logic.Global.Data.roleData.ChangeLifeCount * 180 + AldaRix.GameEngine.Logic.Global.Data.roleData.Level;
+            if (unionLevel >= TiaoJianValue)
             {
                 return true;
             }
@@ -151,13 +151,13 @@ public class FuLiPartLevelItemData : IComparable
             }
             return -1;
         }
-        FuLiLevelVO staticData = GetStaticData();
-        FuLiLevelVO staticData2 = fuLiPartLevelItemData.GetStaticData();
-        if (staticData.level > staticData2.level)
+        FuLiLevelVO thisLevelVO = GetStaticData();
+        FuLiLevelVO otherLevelVO = fuLiPartLevelItemData.GetStaticData();
+        if (thisLevelVO.level > otherLevelVO.level)
         {
             return 1;
         }
-        if (staticData.level == staticData2.level)
+        if (thisLevelVO.level == otherLevelVO.level)
         {
             return 0;
         }
