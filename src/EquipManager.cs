@@ -230,15 +230,15 @@ public static class EquipManager
     /// </summary>
     public static int GetMountQualityNum(int quality)
     {
-        int num = 0;
+        int wornCount = 0;
         foreach (GoodsData data in Super.GData.MountUsingGoodsDataList.Values)
         {
             if (data != null && Super.GetGoodsQuality(data.GoodsID) >= quality)
             {
-                num++;
+                wornCount++;
             }
         }
-        return num;
+        return wornCount;
     }
 
     /// <summary>
@@ -246,7 +246,7 @@ public static class EquipManager
     /// </summary>
     public static int GetMountQualityClassLv(int classLv)
     {
-        int num = 0;
+        int wornCount = 0;
         foreach (GoodsData data in Super.GData.MountUsingGoodsDataList.Values)
         {
             if (data == null)
@@ -256,10 +256,10 @@ public static class EquipManager
             GoodVO goodVO = ConfigVO<GoodVO>.Instance.GetData(data.GoodsID);
             if (goodVO != null && goodVO.SuitID >= classLv)
             {
-                num++;
+                wornCount++;
             }
         }
-        return num;
+        return wornCount;
     }
 
     /// <summary>
