@@ -126,10 +126,10 @@ public class CallBackActivityDataManager{
 				// blank line, starts a new record. The blank line that ends a record is read by
 				// the inner loop and never counted. So records need two blank lines between them;
 				// after a single one, whiteLineCount is still -1 and the next line is skipped.
-				bool flag = first || (!first && whiteLineCount != -1);
+				bool startsRecord = first || (!first && whiteLineCount != -1);
 				first = false;
 				whiteLineCount = -1;
-				if (!flag)
+				if (!startsRecord)
 				{
 					continue;
 				}
