@@ -94,8 +94,8 @@ public class BackPackClass  {
     /// </summary>
     private void disableBagPackAllCacheItem()
     {
-        int num = u_parentGrid.transform.childCount;
-        for (int i = 0; i < num; i++)
+        int slotCount = u_parentGrid.transform.childCount;
+        for (int i = 0; i < slotCount; i++)
         {
             Transform current = u_parentGrid.transform.GetChild(i);
             BoxCollider box = current.gameObject.GetComponent<BoxCollider>();
@@ -115,8 +115,8 @@ public class BackPackClass  {
     /// </summary>
     private GameObject getBagGridGameObjectFromCache(GameObject m_GoodIconItem)
     {
-        int num = u_parentGrid.transform.childCount;
-        for (int i = 0; i < num; i++)
+        int slotCount = u_parentGrid.transform.childCount;
+        for (int i = 0; i < slotCount; i++)
         {
             Transform current = u_parentGrid.transform.GetChild(i);
             if (!current.gameObject.activeSelf)
