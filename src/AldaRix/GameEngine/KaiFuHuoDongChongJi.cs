@@ -89,13 +89,13 @@ namespace AldaRix.GameEngine
 
             GameObject tempd = null;
             TMButton BtnGet;
-            GameObject obj;
+            GameObject claimedMark;
             GameObject HongDian;
-            UIGrid uiGrid;
+            UIGrid goodsGrid;
             UILabel minlevel;
             UILabel Shengyu_Lab;
             UILabel TiShi_Lab;
-            UIGrid uiGrid2;
+            UIGrid tickGrid;
             string str = null;
             string stremp = null;
             bool init_hongd = false;
@@ -121,7 +121,7 @@ namespace AldaRix.GameEngine
                 };
 
 
-                obj = GetGameObject("yiwancheng", tempd);
+                claimedMark = GetGameObject("yiwancheng", tempd);
                 HongDian = GetGameObject("HongDian", tempd);
 
                 minlevel = GetLabel("LevelLable", tempd);
@@ -129,23 +129,23 @@ namespace AldaRix.GameEngine
                 str = allData[i].GoodsOne;
 
 
-                uiGrid = GetGrid("goods", tempd);
-                uiGrid2 = GetGrid("goodsGou", tempd);
+                goodsGrid = GetGrid("goods", tempd);
+                tickGrid = GetGrid("goodsGou", tempd);
 
                 List<GoodsData> goods = UIHelper.ParseRewardGoodsList(str);
                 for (int j = 0; j < goods.Count; j++)
                 {
-                    if (AwardState.ContainsKey(i) && AwardState[i] == "IsGeted" && uiGrid2)
+                    if (AwardState.ContainsKey(i) && AwardState[i] == "IsGeted" && tickGrid)
                     {
                         GameObject gou = null;
-                        gou = NGUITools.AddChild(uiGrid2.gameObject, m_Gou);
+                        gou = NGUITools.AddChild(tickGrid.gameObject, m_Gou);
                         gou.SetActive(true);
                     }
                     GoodsIcon GoodsIcon_2 = GetGoodsIcon(goods[j]);
 
-                    if (uiGrid)
+                    if (goodsGrid)
                     {
-                        GoodsIcon_2.SetIconParent(uiGrid.transform);
+                        GoodsIcon_2.SetIconParent(goodsGrid.transform);
                     }
                     GoodsIcon_2.OnMouseButtonUp = delegate(GameObject s)
                     {
@@ -183,7 +183,7 @@ namespace AldaRix.GameEngine
                     // The claim button is not hidden here, so the prefab's default decides whether
                     // it shows beside the completed mark.
                     case "IsGeted":
-                        obj.SetActive(true);
+                        claimedMark.SetActive(true);
                         HongDian.gameObject.SetActive(false);
                         break;
                 }
