@@ -63,7 +63,7 @@ public class ActivityItemSJHJ : ActivityItemBase
         base.RefreshUI(param);
         if (isOpen)
         {
-            int num = 0;
+            int remainCount = 0;
             int totalNum = 0;
             if (m_CurVO != null)
             {
@@ -73,32 +73,32 @@ public class ActivityItemSJHJ : ActivityItemBase
             {
                 // param carries the remaining count as decimal text; empty means zero, and
                 // non-numeric text makes int.Parse throw.
-                num = int.Parse(param);
+                remainCount = int.Parse(param);
             }
 
-            string text = Localization.Get("STR_CISHU5341");
+            string countCaption = Localization.Get("STR_CISHU5341");
             // A negative ActivityTime means unlimited attempts; reminTime is forced to 1 so the
             // entry never counts as used up.
             if (totalNum < 0)
             {
-                ContentLb.text = string.Format(Localization.Get("STR_BUXIAN5342"), text);
+                ContentLb.text = string.Format(Localization.Get("STR_BUXIAN5342"), countCaption);
                 reminTime = 1;
             }
             else
             {
-                reminTime = num;
+                reminTime = remainCount;
                 if (reminTime <= 0)
                 {
                     // With nothing left the label shows total/total, e.g. 3/3, and the entry
                     // switches to its done state with the button hidden.
-                    ContentLb.text = string.Format("[8DACC8]{0}[-]{1}/{2}", text, totalNum, totalNum);
+                    ContentLb.text = string.Format("[8DACC8]{0}[-]{1}/{2}", countCaption, totalNum, totalNum);
                     ContentLb.gameObject.SetActive(true);
                     JoinBtn.gameObject.SetActive(false);
                     SetDoneState(true);
                 }
                 else
                 {
-                    ContentLb.text = string.Format("[8DACC8]{0}[-]{1}/{2}", text, num, totalNum);
+                    ContentLb.text = string.Format("[8DACC8]{0}[-]{1}/{2}", countCaption, remainCount, totalNum);
                     ContentLb.gameObject.SetActive(true);
                     JoinBtn.gameObject.SetActive(isOpen);
                     SetDoneState(false);
