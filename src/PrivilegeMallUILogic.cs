@@ -222,8 +222,8 @@ public class PrivilegeMallUILogic : SelroRel
             // '.' as the decimal separator whatever the device culture.
             string str = floatDazheNum.ToString("#0.0", System.Globalization.CultureInfo.InvariantCulture);
             string[] val = str.Split('.');
-            int num = int.Parse(val[1]);
-            if (num == 0)
+            int fractionDigit = int.Parse(val[1]);
+            if (fractionDigit == 0)
             {
                 str = val[0];
             }
