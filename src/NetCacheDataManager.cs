@@ -38,9 +38,9 @@ public class NetCacheDataManager : MonoBehaviour
             // the registration table exist before the instance is returned.
             if (_instance == null)
             {
-                var obj = new GameObject("NetCacheDataManager");
-                obj.layer = LayerMask.NameToLayer("MUUI");
-                _instance = obj.AddComponent<NetCacheDataManager>();
+                var hostObject = new GameObject("NetCacheDataManager");
+                hostObject.layer = LayerMask.NameToLayer("MUUI");
+                _instance = hostObject.AddComponent<NetCacheDataManager>();
             }
 
             return _instance;
