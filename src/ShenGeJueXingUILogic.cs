@@ -1173,23 +1173,23 @@ public class ShenGeJueXingUILogic : SelroRel
     /// </summary>
     private void ClearShenGeJueXingEffect()
     {
-        GameObject obj = null;
+        GameObject effectObject = null;
         FxResLoader fxResLoaderTemp = null;
         using (var enumerator = mShenGeJueXingEffectDic.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                obj = enumerator.Current.Value.effectObj;
+                effectObject = enumerator.Current.Value.effectObj;
                 fxResLoaderTemp = enumerator.Current.Value.fxResLoader;
                 if (fxResLoaderTemp != null)
                 {
                     fxResLoaderTemp.Stop();
                     fxResLoaderTemp = null;
                 }
-                if (obj != null)
+                if (effectObject != null)
                 {
-                    NGUITools.DestroyImmediate(obj);
-                    obj = null;
+                    NGUITools.DestroyImmediate(effectObject);
+                    effectObject = null;
                 }
             }
         }
