@@ -67,12 +67,12 @@ public class MaiWangDataManager
 
     public static void CopyLaPiaoStr(string headStr, int tick)
     {
-        bool flag = false;
+        bool copySucceeded = false;
         // The copied text is the prefix followed directly by the tick number, e.g. prefix "vote:"
         // and tick 42 give "vote:42".
-        flag = QMQJJava.SetClipBoardData(headStr + tick);
+        copySucceeded = QMQJJava.SetClipBoardData(headStr + tick);
         // A hint is shown only when the clipboard write reports success; failure is silent.
-        if (flag)
+        if (copySucceeded)
             Super.HintMainText(Localization.Get("STR_FUZHICHENGGONG6512"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
     } 
     #endregion
