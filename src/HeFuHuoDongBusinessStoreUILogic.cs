@@ -346,10 +346,10 @@ public class HeFuHuoDongBusinessStoreUILogic : SelroRel
                     int isBound = data.BangDing;
                     // The tip can offer no more than the smaller of the server and personal
                     // remainders.
-                    int num = Mathf.Min(data.ServerBuyMaxNum - data.TotalBuyTimes, data.BuyNum - data.RoleBuyTimes);
+                    int maxBuyCount = Mathf.Min(data.ServerBuyMaxNum - data.TotalBuyTimes, data.BuyNum - data.RoleBuyTimes);
 
                     TMTools.ShowTip(goodsIcon, TipTypes.GoodsText, GoodsOwnerTypes.mallSale, moneyType,
-                               data.Price, gd, num, true, isBound == 1 ? true : false);
+                               data.Price, gd, maxBuyCount, true, isBound == 1 ? true : false);
                 }
             };
         }
