@@ -456,10 +456,10 @@ public class FuLiPartLevelLogic : SelroRel
     /// </summary>
     private void UpdateItemState(int i, FuLiPartLevelItemData item)
     {
-        GameObject obj = m_AwardItemList[i];
-        TMButton m_BtnGet = GetTMButton(n_BtnGet, obj);
-        GameObject gainedFlagObj = GetGameObject(n_yiwancheng, obj);
-        InitView(obj, item, i);
+        GameObject awardItem = m_AwardItemList[i];
+        TMButton m_BtnGet = GetTMButton(n_BtnGet, awardItem);
+        GameObject gainedFlagObj = GetGameObject(n_yiwancheng, awardItem);
+        InitView(awardItem, item, i);
         switch (item.GiftGainState)
         {
             case FuLiPartLevelGainState.CanGain:
