@@ -359,12 +359,12 @@ public class FightTeamAnswer : SelroRel {
 
     private T[] RandomSort<T>(T[] arr, int questionIdx, int questionId)
     {
-        int num = arr.Length;
-        int firstIdx = (questionIdx * questionId) % num;
-        T[] new_arr = new T[num];
-        for (int i = 0; i < num; ++i )
+        int itemCount = arr.Length;
+        int firstIdx = (questionIdx * questionId) % itemCount;
+        T[] new_arr = new T[itemCount];
+        for (int i = 0; i < itemCount; ++i )
         {
-            new_arr[i] = arr[(firstIdx + i) % num];
+            new_arr[i] = arr[(firstIdx + i) % itemCount];
         }
 
         return new_arr;
