@@ -62,10 +62,10 @@ public class CGCameraZoomCtrl : CGCtrlItem
             else
             {
                 //相机指向对象
-                GameObject obj = FindObjectInScene(codes[2]);
-                if (obj != null)
+                GameObject targetObject = FindObjectInScene(codes[2]);
+                if (targetObject != null)
                 {
-                    TragetTrans = obj.transform;
+                    TragetTrans = targetObject.transform;
                 }
             }
             //相机指向对象
