@@ -773,10 +773,10 @@ namespace AldaRix.GameEngine.Network
 
             TeamUIManager.ClearAllData();
 
-            GameObject obj = GameObject.Find("scene");
-            if (null != obj && (null != obj.GetComponent<PlayerCamera>()))
+            GameObject sceneObject = GameObject.Find("scene");
+            if (null != sceneObject && (null != sceneObject.GetComponent<PlayerCamera>()))
             {
-                obj.GetComponent<PlayerCamera>().IsStopCameraCtrl = false;
+                sceneObject.GetComponent<PlayerCamera>().IsStopCameraCtrl = false;
             }
 
             PlatSDKMgr._bReConnect = 0;
