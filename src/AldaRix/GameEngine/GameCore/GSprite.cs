@@ -1820,10 +1820,10 @@ namespace AldaRix.GameEngine.GameCore
 			{
 				for(int i = 0; i < childs.Length; ++i)
 				{
-					var obj = childs[i];
-					if(obj != null && obj.isCacheObject)
+					var managedObject = childs[i];
+					if(managedObject != null && managedObject.isCacheObject)
 					{
-						obj.ManualRelease();
+						managedObject.ManualRelease();
 					}
 				}
 			}
