@@ -286,16 +286,16 @@ namespace AldaRix.GameEngine
             // Scans every rating row. The first row with this copy ID whose inclusive
             // MinTime..MaxTime range holds the time is returned, and a time outside every range
             // gets an empty rating.
-            DictionaryView<int, FuBenPingFenVO>.Enumerator enumerator3 = ConfigVO<FuBenPingFenVO>.Instance.GetData().GetEnumerator();
-            while (enumerator3.MoveNext())
+            DictionaryView<int, FuBenPingFenVO>.Enumerator pingFenEnumerator = ConfigVO<FuBenPingFenVO>.Instance.GetData().GetEnumerator();
+            while (pingFenEnumerator.MoveNext())
             {
-                if (copyId == enumerator3.Current.Value.CopyID)
+                if (copyId == pingFenEnumerator.Current.Value.CopyID)
                 {
-                    int nLow = (enumerator3.Current.Value as FuBenPingFenVO).MinTime;
-                    int nUp  = (enumerator3.Current.Value as FuBenPingFenVO).MaxTime;
+                    int nLow = (pingFenEnumerator.Current.Value as FuBenPingFenVO).MinTime;
+                    int nUp  = (pingFenEnumerator.Current.Value as FuBenPingFenVO).MaxTime;
                     if (tmptime >= nLow && tmptime <= nUp)
                     {
-                        return enumerator3.Current.Value.PingFenName;
+                        return pingFenEnumerator.Current.Value.PingFenName;
                     }
                 }
             }
