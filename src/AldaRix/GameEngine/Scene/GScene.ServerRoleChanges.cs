@@ -741,30 +741,30 @@ namespace AldaRix.GameEngine.Scene {
             if (otherRoleItem == null || 0 >= otherRoleItem.RoleData.NewLifeV)
                 return;
 
-            GSprite otherRoleSprite = ObjectsManager.FindSprite(otherRoleItem.RoleData.RoleID);
-            if (otherRoleSprite != null) {
-                otherRoleSprite.Coordinate = new Point((int)otherRoleItem.X,
+            GSprite foundSprite = ObjectsManager.FindSprite(otherRoleItem.RoleData.RoleID);
+            if (foundSprite != null) {
+                foundSprite.Coordinate = new Point((int)otherRoleItem.X,
                     (int)otherRoleItem.Y);
                 // If the sprite still exists but is dead while the data says alive, the item goes
                 // back on the end of the queue and is retried on a later call.
-                if (otherRoleSprite.IsDeath && otherRoleItem.RoleData.NewLifeV > 0) {
+                if (foundSprite.IsDeath && otherRoleItem.RoleData.NewLifeV > 0) {
                     mOtherRoleLoadingList.Add(otherRoleItem);
                 }
             } else {
-                OtherRoleSprite otherRoleSprite1 = CreateOtherRoleSprite(otherRoleItem.RoleData,
+                OtherRoleSprite newSprite = CreateOtherRoleSprite(otherRoleItem.RoleData,
                     otherRoleItem.X, otherRoleItem.Y, otherRoleItem.Direction);
-                if (otherRoleSprite1 != null) {
+                if (newSprite != null) {
                     // A sprite that came out with no life gets its data life set to the maximum,
                     // so later checks on NewLifeV treat it as alive.
-                    if (otherRoleSprite1.VLife <= 0) {
+                    if (newSprite.VLife <= 0) {
                         otherRoleItem.RoleData.NewLifeV = otherRoleItem.RoleData.NewMaxLifeV;
                     }
                 }
 
                 // The server is told the sprite is ready only when the item asked for it and the
                 // sprite was really created.
-                if (otherRoleSprite1 != null && otherRoleItem.NotifySever) {
-                    GameInstance.Game.SpriteLoadAlready(otherRoleSprite1.RoleID);
+                if (newSprite != null && otherRoleItem.NotifySever) {
+                    GameInstance.Game.SpriteLoadAlready(newSprite.RoleID);
                 }
 
                 SceneUIClasses sceneUIClass = Global.GetMapSceneUIClass();
@@ -773,8 +773,8 @@ namespace AldaRix.GameEngine.Scene {
                 if (sceneUIClass == SceneUIClasses.ZhanMengZhanChang ||
                     sceneUIClass == SceneUIClasses.HuanYingSiYuan || 
                     Global.IsShenYuanZhengBaScene(sceneUIClass)) {
-                    if (otherRoleSprite1 != null) {
-                        otherRoleSprite1.HasCaiJiWuZiIcon = otherRoleItem.RoleData.KingOfBattleCaijiIconState == (int)KingOfBattleCaijiIconStates.SHOW_ICON;
+                    if (newSprite != null) {
+                        newSprite.HasCaiJiWuZiIcon = otherRoleItem.RoleData.KingOfBattleCaijiIconState == (int)KingOfBattleCaijiIconStates.SHOW_ICON;
                     }
                 }
             }
