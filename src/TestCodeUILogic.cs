@@ -472,10 +472,10 @@ public class TestCodeUILogic : SelroRel
                                 btnGameObject.transform.localPosition = new Vector3(slLength / 2 - 150, 0, 0);
                             }
                         }
-                        BoxCollider boxCollider1 = btnGameObject.transform.GetComponent<BoxCollider>();
-                        if (boxCollider1 != null)
+                        BoxCollider buttonCollider = btnGameObject.transform.GetComponent<BoxCollider>();
+                        if (buttonCollider != null)
                         {
-                            boxCollider1.size =new Vector3(slLength,30,0);
+                            buttonCollider.size =new Vector3(slLength,30,0);
                         }
                         UILabel uiLabelNew1 = btnGameObject.transform.Find("Label").GetComponent<UILabel>();
                         if (uiLabelNew1 != null)
@@ -519,9 +519,9 @@ public class TestCodeUILogic : SelroRel
                             (uiSpriteNew2).height = 30;
                         }
                         UILabel uiLabelNew2 = inputGameObject.transform.Find("Label").GetComponent<UILabel>();
-                        BoxCollider boxCollider2 = inputGameObject.transform.GetComponent<BoxCollider>();
-                        boxCollider2.size = new Vector3(300 / (length2 + 1), 30, 0);
-                        boxCollider2.center = new Vector3(150 / (length2 + 1), 0, 0);
+                        BoxCollider inputCollider = inputGameObject.transform.GetComponent<BoxCollider>();
+                        inputCollider.size = new Vector3(300 / (length2 + 1), 30, 0);
+                        inputCollider.center = new Vector3(150 / (length2 + 1), 0, 0);
                         if (uiSpriteNew2 != null)
                         {
                             uiLabelNew2.lineWidth = 300 / (length2 + 1);
@@ -1852,11 +1852,11 @@ public class TestCodeUILogic : SelroRel
 
     private void SetYDelayTime()
     {
-        object obj = UnityEngine.Resources.FindObjectsOfTypeAll(typeof(UnityEngine.Texture));
+        object loadedTextures = UnityEngine.Resources.FindObjectsOfTypeAll(typeof(UnityEngine.Texture));
         double TotalTextureSize = 0;
-        for (int i = 0; i < (obj as UnityEngine.Object[]).Length; ++i)
+        for (int i = 0; i < (loadedTextures as UnityEngine.Object[]).Length; ++i)
         {
-            var texture = (obj as UnityEngine.Object[])[i] as UnityEngine.Texture;
+            var texture = (loadedTextures as UnityEngine.Object[])[i] as UnityEngine.Texture;
             int textureMemSize = UnityEngine.Profiler.GetRuntimeMemorySize(texture);
             TotalTextureSize += textureMemSize;
             // Logs each texture of 1 MB or more. Integer division drops anything under 1 MB.
