@@ -1682,20 +1682,20 @@ public class GuruTalentUILogic : SelroRel
                     {
                         if (curPropertyDir.ContainsKey(it.Current.Key))
                         {
-                            var current1 = it.Current;
-                            nextValue = current1.Value - curPropertyDir[it.Current.Key];
+                            var nextProperty = it.Current;
+                            nextValue = nextProperty.Value - curPropertyDir[it.Current.Key];
                             curValue = curPropertyDir[it.Current.Key];
                         }
                         else
                         {
-                            var current1 = it.Current;
-                            nextValue = current1.Value;
+                            var nextProperty = it.Current;
+                            nextValue = nextProperty.Value;
                         }
                     }
                     else
                     {
-                        var current1 = it.Current;
-                        nextValue = current1.Value;
+                        var nextProperty = it.Current;
+                        nextValue = nextProperty.Value;
                     }
 
                     if (nextValue > 0)
@@ -2035,15 +2035,15 @@ public class GuruTalentUILogic : SelroRel
                 {
                     // Reads the amount from the label text. Only values of 1 or more are sent. The
                     // panel hides at once and the server result redraws the tree.
-                    int num = int.Parse(m_labelBuyNum.text);
-                    if (num < 1)
+                    int addCount = int.Parse(m_labelBuyNum.text);
+                    if (addCount < 1)
                     {
                         Super.HintMainText(Localization.Get("STR_DANGQIANKEFENPEITIAN173"), 0,
                             MainHintLogic.HintIconType.Goods, -1);
                         return;
                     }
 
-                    GameInstance.Game.RequestCMD_CTOS_GURUTALENT_TALENTSKILLADDPOINT(skillId, num);
+                    GameInstance.Game.RequestCMD_CTOS_GURUTALENT_TALENTSKILLADDPOINT(skillId, addCount);
                     if (m_GuruDetalUI != null && m_GuruDetalUI.gameObject.activeSelf)
                     {
                         m_GuruDetalUI.gameObject.SetActive(false);
@@ -2053,8 +2053,8 @@ public class GuruTalentUILogic : SelroRel
                 m_AddBtn.MouseLeftButtonUp = delegate(GameObject s)
                 {
                     // The amount never goes below 1.
-                    int num = int.Parse(m_labelBuyNum.text);
-                    if (num <= 1)
+                    int addCount = int.Parse(m_labelBuyNum.text);
+                    if (addCount <= 1)
                     {
                         m_labelBuyNum.text = "1";
                         Super.HintMainText(Localization.Get("STR_FENPEIDETIANFUDIAN416"), 0,
@@ -2062,29 +2062,29 @@ public class GuruTalentUILogic : SelroRel
                         return;
                     }
 
-                    m_labelBuyNum.text = (num - 1).ToString();
+                    m_labelBuyNum.text = (addCount - 1).ToString();
 
-                    if (point + num - 1 >= propertyVo.LevelMax)
+                    if (point + addCount - 1 >= propertyVo.LevelMax)
                     {
-                        m_nextNum.text = string.Format("[7ae47a]({0}/{1})[-]", (point + num - 1), propertyVo.LevelMax);
+                        m_nextNum.text = string.Format("[7ae47a]({0}/{1})[-]", (point + addCount - 1), propertyVo.LevelMax);
                     }
                     else
                     {
-                        m_nextNum.text = string.Format("({0}/{1})", (point + num - 1), propertyVo.LevelMax);
+                        m_nextNum.text = string.Format("({0}/{1})", (point + addCount - 1), propertyVo.LevelMax);
                     }
 
-                    Dictionary<string, float> tmpPropertyDir1 = propertyVo.GetPropertyDirByLevel(point + num - 1);
+                    Dictionary<string, float> tmpPropertyDir1 = propertyVo.GetPropertyDirByLevel(point + addCount - 1);
                     m_LblNextContent.text = GetDesByDir(tmpPropertyDir1, propertyVo.Description);
                 };
 
                 m_SubBtn.MouseLeftButtonUp = delegate(GameObject s)
                 {
-                    int num = int.Parse(m_labelBuyNum.text);
+                    int addCount = int.Parse(m_labelBuyNum.text);
                     if (getInfoData != null)
                     {
                         // The amount is capped by unallocated points (total - used) and by the
                         // levels left on the node.
-                        if (num >= (getInfoData.nTotalPoint - getInfoData.nUsedPoint))
+                        if (addCount >= (getInfoData.nTotalPoint - getInfoData.nUsedPoint))
                         {
                             Super.HintMainText(Localization.Get("STR_WUGENGDUOKEFENPEI417"), 0,
                                 MainHintLogic.HintIconType.Goods, -1);
@@ -2093,7 +2093,7 @@ public class GuruTalentUILogic : SelroRel
 
                         if (TalentPointDir != null && TalentPointDir.ContainsKey(skillId))
                         {
-                            if (num >= propertyVo.LevelMax - TalentPointDir[skillId])
+                            if (addCount >= propertyVo.LevelMax - TalentPointDir[skillId])
                             {
                                 Super.HintMainText(Localization.Get("STR_DANGQIANFENPEIDADAO418"), 0,
                                     MainHintLogic.HintIconType.Goods, -1);
@@ -2102,7 +2102,7 @@ public class GuruTalentUILogic : SelroRel
                         }
                         else
                         {
-                            if (num >= propertyVo.LevelMax - GetHasUsedPointById(skillId))
+                            if (addCount >= propertyVo.LevelMax - GetHasUsedPointById(skillId))
                             {
                                 Super.HintMainText(Localization.Get("STR_DANGQIANFENPEIDADAO418"), 0,
                                     MainHintLogic.HintIconType.Goods, -1);
@@ -2110,17 +2110,17 @@ public class GuruTalentUILogic : SelroRel
                             }
                         }
 
-                        m_labelBuyNum.text = (num + 1).ToString();
-                        if (point + num + 1 >= propertyVo.LevelMax)
+                        m_labelBuyNum.text = (addCount + 1).ToString();
+                        if (point + addCount + 1 >= propertyVo.LevelMax)
                         {
-                            m_nextNum.text = string.Format("[7ae47a]({0}/{1})[-]", (point + num + 1), propertyVo.LevelMax);
+                            m_nextNum.text = string.Format("[7ae47a]({0}/{1})[-]", (point + addCount + 1), propertyVo.LevelMax);
                         }
                         else
                         {
-                            m_nextNum.text = string.Format("({0}/{1})", (point + num + 1), propertyVo.LevelMax);
+                            m_nextNum.text = string.Format("({0}/{1})", (point + addCount + 1), propertyVo.LevelMax);
                         }
 
-                        Dictionary<string, float> tmpPropertyDir1 = propertyVo.GetPropertyDirByLevel(point + num + 1);
+                        Dictionary<string, float> tmpPropertyDir1 = propertyVo.GetPropertyDirByLevel(point + addCount + 1);
                         m_LblNextContent.text = GetDesByDir(tmpPropertyDir1, propertyVo.Description);
                     }
                 };
@@ -2346,10 +2346,10 @@ public class GuruTalentUILogic : SelroRel
         // updated node's icon and plays again.
         getInfoData = data.GuruTalentInfo;
         RefreshInfo();
-        GameObject obj = null;
-        if (TalentPropertyItemDir.TryGetValue(data.nSkillID, out obj) && obj != null)
+        GameObject propertyItem = null;
+        if (TalentPropertyItemDir.TryGetValue(data.nSkillID, out propertyItem) && propertyItem != null)
         {
-            ShowNetImage m_Icon = GetNetImage(TalentSkillImgFg, obj);
+            ShowNetImage m_Icon = GetNetImage(TalentSkillImgFg, propertyItem);
             m_AddPointEffect.SetActive(false);
             if (m_Icon != null)
             {
@@ -2855,11 +2855,11 @@ public class GuruTalentUILogic : SelroRel
         {
             for (int index = 0; index < groupList.Count; index++)
             {
-                int num = 0;
-                if (TalentPointDir.TryGetValue(groupList[index].TianFuType, out num))
+                int typePoints = 0;
+                if (TalentPointDir.TryGetValue(groupList[index].TianFuType, out typePoints))
                 {
                     // Each tree also adds its points times its ZhanLi to the combat value.
-                    combatForce += num*groupList[index].ZhanLi;
+                    combatForce += typePoints*groupList[index].ZhanLi;
                 }
             }
         }
