@@ -160,14 +160,14 @@ public class FuLiPartHappyDayLogic : SelroRel
                 string goods = itemData.Goods;
                 if (!string.IsNullOrEmpty(goods))
                 {
-                    string[] goods2 = goods.Split('|');
-                    if (goods2 != null && goods2.Length > 0)
+                    string[] goodsEntries = goods.Split('|');
+                    if (goodsEntries != null && goodsEntries.Length > 0)
                     {
-                        for (int i = 0; i < goods2.Length; i++)
+                        for (int i = 0; i < goodsEntries.Length; i++)
                         {
                             // Each entry is added without a null check, so an entry that
                             // GetDummyGoodsData cannot parse may add a null to the list.
-                            reward.Add(GoodsManager.GetDummyGoodsData(goods2[i]));
+                            reward.Add(GoodsManager.GetDummyGoodsData(goodsEntries[i]));
                         }
                     }
                 }
@@ -379,56 +379,56 @@ public class FuLiPartHappyDayLogic : SelroRel
         m_Award.Clear();
         while (j.MoveNext())
         {
-            var item3 = j.Current.Value;
+            var exchangeItem = j.Current.Value;
 
             GameObject item = NGUITools.AddChild(m_Award.gameObject, m_FuLiPartZhanLiItem);
 
             item.SetActive(true);
 
-            FuLiPartHappyDayItemData d = InitData(item3);
+            FuLiPartHappyDayItemData d = InitData(exchangeItem);
             // The server reward is reset for the new data object so RefreshServerGood can add its
             // icon again.
             d.serverGood = -1;
 
-            if (mZhanLiItems.ContainsKey(item3.ID))
+            if (mZhanLiItems.ContainsKey(exchangeItem.ID))
             {
-                mZhanLiItems[item3.ID] = item;
+                mZhanLiItems[exchangeItem.ID] = item;
             }
             else
             {
-                mZhanLiItems.Add(item3.ID, item);
+                mZhanLiItems.Add(exchangeItem.ID, item);
             }
 
             if (mZhanLiData != null)//初始化战力Item0~n
             {
-                if (mZhanLiData.ContainsKey(item3.ID))
+                if (mZhanLiData.ContainsKey(exchangeItem.ID))
                 {
-                    mZhanLiData[item3.ID] = d;
+                    mZhanLiData[exchangeItem.ID] = d;
                 }
                 else
                 {
-                    mZhanLiData.Add(item3.ID, d);
+                    mZhanLiData.Add(exchangeItem.ID, d);
                 }
             }
 
-            mZhanLiItemIDs.Add(item3.ID);                   //存储对应的ID
+            mZhanLiItemIDs.Add(exchangeItem.ID);                   //存储对应的ID
 
-            int num = 0;//兑换次数
+            int exchangeCount = 0;//兑换次数
             // Exchange counts received before the list was built are kept in activeData and
             // applied here, so the counters are right on first draw.
-            if (activeData != null && activeData.TryGetValue(item3.ID, out num))
+            if (activeData != null && activeData.TryGetValue(exchangeItem.ID, out exchangeCount))
             {
                 if (mZhanLiData == null)
                 {
                     continue;//发这条消息初始化时候这里传过来的是空
                 }
 
-                if (!mZhanLiData.ContainsKey(item3.ID))
+                if (!mZhanLiData.ContainsKey(exchangeItem.ID))
                 {
                     continue;//这条消息初始化的时候也是空
                 }
 
-                mZhanLiData[item3.ID].hasExchange = num;
+                mZhanLiData[exchangeItem.ID].hasExchange = exchangeCount;
             }
 
             // The index only staggers the entry animation in InitView.
@@ -513,15 +513,15 @@ public class FuLiPartHappyDayLogic : SelroRel
         m_day.text = "[8dacc8]" + opInt + "[-]";
 
         //列出goods1礼包里的物品
-        List<GoodsData> list1 = itemData.GetGoodsDir();
+        List<GoodsData> rewardGoods = itemData.GetGoodsDir();
         //列出兑换消耗的物品
-        Dictionary<int, int> list2 = itemData.GetConsumesGoodsDir();
+        Dictionary<int, int> consumeGoods = itemData.GetConsumesGoodsDir();
         //设置奖励区域字
-        if (list2 != null && list2.Count > 0)
+        if (consumeGoods != null && consumeGoods.Count > 0)
         {
-            var j = list2.GetEnumerator();
+            var j = consumeGoods.GetEnumerator();
             int interations = 0;
-            int Count = list2.Count;
+            int Count = consumeGoods.Count;
             while (j.MoveNext())
             {
                 if (m_award == null)
@@ -565,18 +565,18 @@ public class FuLiPartHappyDayLogic : SelroRel
                 {
                     // = sign 处理
                     GameObject goodsEqualSign = NGUITools.AddChild(m_award.gameObject, itemGoods);
-                    UILabel count1 = GetLabel("count", goodsEqualSign);
-                    UISprite count2 = GetSprite("opeIcon", goodsEqualSign);
-                    count2.gameObject.SetActive(true);
-                    count2.spriteName = "FuLi_DengHao";
-                    count1.text = "";
+                    UILabel equalSignLabel = GetLabel("count", goodsEqualSign);
+                    UISprite equalSignIcon = GetSprite("opeIcon", goodsEqualSign);
+                    equalSignIcon.gameObject.SetActive(true);
+                    equalSignIcon.spriteName = "FuLi_DengHao";
+                    equalSignLabel.text = "";
                 }
                 m_award.Reposition();
                 interations++;
             }
-            if (m_award != null && list1 != null && list1.Count > 0)
+            if (m_award != null && rewardGoods != null && rewardGoods.Count > 0)
             {
-                var y = list1.GetEnumerator();
+                var y = rewardGoods.GetEnumerator();
                 while (y.MoveNext())
                 {
                     GameObject goods = NGUITools.AddChild(m_award.gameObject, itemGoods);
@@ -660,15 +660,15 @@ public class FuLiPartHappyDayLogic : SelroRel
                 zlDatas.Dispose();
             }
             //列出goods1礼包里的物品
-            List<GoodsData> list1 = itemData.GetGoodsDir();
+            List<GoodsData> rewardGoods = itemData.GetGoodsDir();
             //列出兑换消耗的物品
-            Dictionary<int, int> list2 = itemData.GetConsumesGoodsDir();
+            Dictionary<int, int> consumeGoods = itemData.GetConsumesGoodsDir();
             //设置奖励区域字
-            if (list2 != null && list2.Count > 0)
+            if (consumeGoods != null && consumeGoods.Count > 0)
             {
-                var j = list2.GetEnumerator();
+                var j = consumeGoods.GetEnumerator();
                 int interations = 0;
-                int Count = list2.Count;
+                int Count = consumeGoods.Count;
                 while (j.MoveNext())
                 {
                     GameObject goods = NGUITools.AddChild(m_award.gameObject, itemGoods);
@@ -709,18 +709,18 @@ public class FuLiPartHappyDayLogic : SelroRel
                     {
                         // = sign 处理
                         GameObject goodsEqualSign = NGUITools.AddChild(m_award.gameObject, itemGoods);
-                        UILabel count1 = GetLabel("count", goodsEqualSign);
-                        UISprite count2 = GetSprite("opeIcon", goodsEqualSign);
-                        count2.gameObject.SetActive(true);
-                        count2.spriteName = "FuLi_DengHao";
-                        count1.text = "";
+                        UILabel equalSignLabel = GetLabel("count", goodsEqualSign);
+                        UISprite equalSignIcon = GetSprite("opeIcon", goodsEqualSign);
+                        equalSignIcon.gameObject.SetActive(true);
+                        equalSignIcon.spriteName = "FuLi_DengHao";
+                        equalSignLabel.text = "";
                     }
                     m_award.Reposition();
                     interations++;
                 }
-                if (list1 != null && list1.Count > 0)
+                if (rewardGoods != null && rewardGoods.Count > 0)
                 {
-                    var y = list1.GetEnumerator();
+                    var y = rewardGoods.GetEnumerator();
                     while (y.MoveNext())
                     {
                         GameObject goods = NGUITools.AddChild(m_award.gameObject, itemGoods);
@@ -904,8 +904,8 @@ public class FuLiPartHappyDayLogic : SelroRel
         {
             if (activeData != null)
             {
-                int num = 0;//兑换次数
-                if (activeData.TryGetValue(mZhanLiItemIDs[i], out num))
+                int exchangeCount = 0;//兑换次数
+                if (activeData.TryGetValue(mZhanLiItemIDs[i], out exchangeCount))
                 {
 
                     if (mZhanLiData == null)
@@ -918,7 +918,7 @@ public class FuLiPartHappyDayLogic : SelroRel
                         continue;//这条消息初始化的时候也是空
                     }
 
-                    mZhanLiData[mZhanLiItemIDs[i]].hasExchange = num;
+                    mZhanLiData[mZhanLiItemIDs[i]].hasExchange = exchangeCount;
                 }
             }
 
