@@ -159,25 +159,25 @@ public class ZhuanZhiUILogic : SelroRel
 		this.m_State3 = base.GetGameObject("State3");
 		this.m_State4 = base.GetGameObject("State4");
 		this.m_redPoint = base.GetGameObject("redPoint");
-		int childCount = this.m_AttrNameGrid.transform.childCount;
-		for (int i = 0; i < childCount; i++)
+		int attrNameCount = this.m_AttrNameGrid.transform.childCount;
+		for (int i = 0; i < attrNameCount; i++)
 		{
 			this.attrNames.Add(this.m_AttrNameGrid.transform.GetChild(i).GetComponent<UILabel>());
 		}
-		int childCount2 = this.m_AttrValGrid.transform.childCount;
-		for (int j = 0; j < childCount2; j++)
+		int attrValueCount = this.m_AttrValGrid.transform.childCount;
+		for (int j = 0; j < attrValueCount; j++)
 		{
 			this.attrVals.Add(this.m_AttrValGrid.transform.GetChild(j).GetComponent<UILabel>());
 		}
-		int childCount3 = this.m_GridIcon.transform.childCount;
-		for (int k = 0; k < childCount3; k++)
+		int iconCount = this.m_GridIcon.transform.childCount;
+		for (int k = 0; k < iconCount; k++)
 		{
 			ZhuanZhiItem component = this.m_GridIcon.transform.GetChild(k).GetComponent<ZhuanZhiItem>();
 			UIEventListener.Get(component.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnZhuanZhiItemClick);
 			this.items.Add(component);
 		}
-		int childCount4 = this.m_GridArrow.transform.childCount;
-		for (int l = 0; l < childCount4; l++)
+		int arrowCount = this.m_GridArrow.transform.childCount;
+		for (int l = 0; l < arrowCount; l++)
 		{
 			this.arrows.Add(this.m_GridArrow.transform.GetChild(l).GetComponent<ZhuanZhiArrow>());
 		}
@@ -243,11 +243,11 @@ public class ZhuanZhiUILogic : SelroRel
 		Occupation arg = (Occupation)Global.Data.roleData.Occupation;
 		DictionaryView<int, AdvanceVO> advanceVoListByOccupation = AdvanceVO.GetAdvanceVoListByOccupation(arg);
 		int itemIndex = 0;
-		DictionaryView<int, AdvanceVO>.Enumerator enumerator = advanceVoListByOccupation.GetEnumerator();
-		while (enumerator.MoveNext())
+		DictionaryView<int, AdvanceVO>.Enumerator stageEnumerator = advanceVoListByOccupation.GetEnumerator();
+		while (stageEnumerator.MoveNext())
 		{
-			KeyValuePair<int, AdvanceVO> current = enumerator.Current;
-			this.items[itemIndex].Init(current.Value);
+			KeyValuePair<int, AdvanceVO> stageEntry = stageEnumerator.Current;
+			this.items[itemIndex].Init(stageEntry.Value);
 			itemIndex++;
 		}
 		// A role with an advancement selects the stage whose key matches ZhuanZhiID. If no key
@@ -255,11 +255,11 @@ public class ZhuanZhiUILogic : SelroRel
 		if (Global.Data.roleData.ZhuanZhiID > 0)
 		{
 			int stageIndex = 0;
-			DictionaryView<int, AdvanceVO>.Enumerator enumerator2 = advanceVoListByOccupation.GetEnumerator();
-			while (enumerator2.MoveNext())
+			DictionaryView<int, AdvanceVO>.Enumerator lookupEnumerator = advanceVoListByOccupation.GetEnumerator();
+			while (lookupEnumerator.MoveNext())
 			{
-				KeyValuePair<int, AdvanceVO> current2 = enumerator2.Current;
-				if (current2.Key == Global.Data.roleData.ZhuanZhiID)
+				KeyValuePair<int, AdvanceVO> lookupEntry = lookupEnumerator.Current;
+				if (lookupEntry.Key == Global.Data.roleData.ZhuanZhiID)
 				{
 					this.SetBottomInfo(this.items[stageIndex]);
 					break;
@@ -284,33 +284,33 @@ public class ZhuanZhiUILogic : SelroRel
 			ui.SetSelected(false);
 		});
 		zhuanZhiItem.SetSelected(true);
-		AdvanceVO data = zhuanZhiItem.GetData();
+		AdvanceVO selectedAdvance = zhuanZhiItem.GetData();
 		Dictionary<string, string> dictionary = null;
-		ListView<AdvanceVO.ZhuanZhiPropertyData> propertyDatas = AdvanceVO.GetPropertyDatas(data);
-		int zhuanZhiLvByID = AdvanceVO.GetZhuanZhiLvByID(data.ID);
+		ListView<AdvanceVO.ZhuanZhiPropertyData> stagePropertyDatas = AdvanceVO.GetPropertyDatas(selectedAdvance);
+		int zhuanZhiLvByID = AdvanceVO.GetZhuanZhiLvByID(selectedAdvance.ID);
 		AdvanceVO advanceVO = null;
 		// From the second level on, stat values are shown as gains over the required previous
 		// stage, so both stages must list the same number of properties.
 		if (zhuanZhiLvByID > 1)
 		{
-			advanceVO = AdvanceVO.GetAdvanceVo(data.NeedAdvanceID);
+			advanceVO = AdvanceVO.GetAdvanceVo(selectedAdvance.NeedAdvanceID);
 			if (advanceVO != null)
 			{
-				ListView<AdvanceVO.ZhuanZhiPropertyData> propertyDatas2 = AdvanceVO.GetPropertyDatas(advanceVO);
+				ListView<AdvanceVO.ZhuanZhiPropertyData> previousPropertyDatas = AdvanceVO.GetPropertyDatas(advanceVO);
 				// On a count mismatch the panel is left exactly as it was before, labels and state
 				// included.
-				if (propertyDatas.Count != propertyDatas2.Count)
+				if (stagePropertyDatas.Count != previousPropertyDatas.Count)
 				{
 					return;
 				}
 				// If the previous stage is not found, dictionary stays null and the loop below
 				// throws.
-				dictionary = this.GetPropertyPair(propertyDatas, propertyDatas2);
+				dictionary = this.GetPropertyPair(stagePropertyDatas, previousPropertyDatas);
 			}
 		}
 		else
 		{
-			dictionary = this.GetPropertyPair(propertyDatas, null);
+			dictionary = this.GetPropertyPair(stagePropertyDatas, null);
 		}
 		this.attrNames.ForEach(delegate(UILabel a)
 		{
@@ -320,25 +320,25 @@ public class ZhuanZhiUILogic : SelroRel
 		{
 			a.text = string.Empty;
 		});
-		int num = 0;
+		int rowIndex = 0;
 		Dictionary<string, string>.Enumerator enumerator = dictionary.GetEnumerator();
 		// One label row per property. There must be at least as many name and value labels as
 		// properties.
 		while (enumerator.MoveNext())
 		{
 			KeyValuePair<string, string> current = enumerator.Current;
-			this.attrNames[num].text = current.Key;
-			this.attrVals[num].text = current.Value;
-			num++;
+			this.attrNames[rowIndex].text = current.Key;
+			this.attrVals[rowIndex].text = current.Value;
+			rowIndex++;
 		}
-		this.m_attrPointNumLb.text = string.Format(Localization.Get("STR_SHUXINGDIANSHU7024"), data.Point);
+		this.m_attrPointNumLb.text = string.Format(Localization.Get("STR_SHUXINGDIANSHU7024"), selectedAdvance.Point);
 		// State 4 means reached: the role's ID is at or past this stage. IDs are compared
 		// numerically, so this assumes they rise with stage order.
-		if (Global.Data.roleData.ZhuanZhiID >= data.ID)
+		if (Global.Data.roleData.ZhuanZhiID >= selectedAdvance.ID)
 		{
 			this.SetStateActive(4);
 		}
-		else if (Global.Data.roleData.Level >= data.NeedLevel && Global.Data.roleData.ZhuanZhiID >= data.NeedAdvanceID)
+		else if (Global.Data.roleData.Level >= selectedAdvance.NeedLevel && Global.Data.roleData.ZhuanZhiID >= selectedAdvance.NeedAdvanceID)
 		{
 			// Requirements met; whether the quest is ready to submit decides between state 3
 			// (advance button) and state 2 (quest progress).
@@ -349,24 +349,24 @@ public class ZhuanZhiUILogic : SelroRel
 			else
 			{
 				this.SetStateActive(2);
-				TaskVO data2 = ConfigVO<TaskVO>.Instance.GetData(ZhuanZhiDataManager.Inst.ZhuanZhiTaskID);
-				if (data2 != null)
+				TaskVO zhuanZhiTask = ConfigVO<TaskVO>.Instance.GetData(ZhuanZhiDataManager.Inst.ZhuanZhiTaskID);
+				if (zhuanZhiTask != null)
 				{
 					TaskData taskDataByTaskID = Super.GetTaskDataByTaskID(ZhuanZhiDataManager.Inst.ZhuanZhiTaskID);
 					if (taskDataByTaskID != null)
 					{
 						string str = string.Empty;
-						TaskVO data3 = ConfigVO<TaskVO>.Instance.GetData(taskDataByTaskID.DoingTaskID);
+						TaskVO doingTask = ConfigVO<TaskVO>.Instance.GetData(taskDataByTaskID.DoingTaskID);
 						// Only target 1 is checked. While it is unfinished the progress text is
 						// shown; once done, the destination NPC description is shown instead.
-						bool flag = Super.JugeTaskTargetComplete(data3, 1, taskDataByTaskID.DoingTaskVal1);
-						if (!flag)
+						bool targetDone = Super.JugeTaskTargetComplete(doingTask, 1, taskDataByTaskID.DoingTaskVal1);
+						if (!targetDone)
 						{
-							str += this.GetTaskInfoPartStr(taskDataByTaskID, data3, 1);
+							str += this.GetTaskInfoPartStr(taskDataByTaskID, doingTask, 1);
 						}
 						else
 						{
-							str += Super.GetTaskDestNPCDesc(data3, true);
+							str += Super.GetTaskDestNPCDesc(doingTask, true);
 						}
 						this.m_attrTaskLb.text = str;
 					}
@@ -376,7 +376,7 @@ public class ZhuanZhiUILogic : SelroRel
 		else
 		{
 			this.SetStateActive(1);
-			this.m_needLevelLb.text = string.Format(Localization.Get("STR_XUYAODENGJIDADAO7025"), data.NeedLevel);
+			this.m_needLevelLb.text = string.Format(Localization.Get("STR_XUYAODENGJIDADAO7025"), selectedAdvance.NeedLevel);
 			if (advanceVO != null)
 			{
 				this.m_needZhuanZhiLb.text = string.Format(Localization.Get("STR_XUYAOZHUANZHIWEI7026"), advanceVO.AdvanceName);
@@ -394,14 +394,14 @@ public class ZhuanZhiUILogic : SelroRel
 	/// </summary>
 	private string GetTaskInfoPartStr(TaskData taskData, TaskVO taskVO, int TargetID)
 	{
-		string text = string.Empty;
+		string partText = string.Empty;
 		string taskTargetNum = Super.GetTaskTargetNum(taskVO, taskData.DoingTaskVal1, TargetID);
-		text = Super.GetTaskTargetDesc(taskVO, TargetID, true);
+		partText = Super.GetTaskTargetDesc(taskVO, TargetID, true);
 		if (!string.IsNullOrEmpty(taskTargetNum) && taskVO.TargetType1 != 0 && taskVO.TargetType1 != 20)
 		{
-			text = StringUtil.substitute("{0}{1}", new object[]
+			partText = StringUtil.substitute("{0}{1}", new object[]
 			{
-				text,
+				partText,
 				Global.GetColorStringForNGUIText(new object[]
 				{
 					"96a0ac",
@@ -409,7 +409,7 @@ public class ZhuanZhiUILogic : SelroRel
 				})
 			});
 		}
-		return text;
+		return partText;
 	}
 
 	private void SetStateActive(int openIdx)
