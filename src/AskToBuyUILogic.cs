@@ -394,11 +394,11 @@ public class AskToBuyUILogic : SelroRel
         //减少商品数量
         this.m_MinusGoodNum.MouseLeftButtonUp = (GameObject obj) =>
         {
-            int num = int.Parse(m_GoodNum.text);
-            num--;
+            int sellCount = int.Parse(m_GoodNum.text);
+            sellCount--;
             // The count never drops below 1.
-            num = num >= 1 ? num : 1;
-            m_GoodNum.text = num.ToString();
+            sellCount = sellCount >= 1 ? sellCount : 1;
+            m_GoodNum.text = sellCount.ToString();
             ProcessTotalPrice();
         };
 
@@ -408,10 +408,10 @@ public class AskToBuyUILogic : SelroRel
             {
                 // The count is capped at the quantity still wanted by the buyer.
                 int max = curBuyData.nNumBuy - curBuyData.nCurNumBuy;
-                int num = int.Parse(m_GoodNum.text);
-                num++;
-                num = num <= max ? num : max;
-                m_GoodNum.text = num.ToString();
+                int sellCount = int.Parse(m_GoodNum.text);
+                sellCount++;
+                sellCount = sellCount <= max ? sellCount : max;
+                m_GoodNum.text = sellCount.ToString();
                 ProcessTotalPrice();
             };
 
@@ -549,12 +549,12 @@ public class AskToBuyUILogic : SelroRel
         }
 
         int max = curBuyData.nNumBuy - curBuyData.nCurNumBuy;
-        int num = (int)args.MyID;
+        int sellCount = (int)args.MyID;
         // The typed count is clamped to the range 1..remaining demand, in that order, so a
         // remaining demand of 0 or less gives the max value.
-        num = num >= 1 ? num : 1;
-        num = num <= max ? num : max;
-        m_GoodNum.text = num.ToString();
+        sellCount = sellCount >= 1 ? sellCount : 1;
+        sellCount = sellCount <= max ? sellCount : max;
+        m_GoodNum.text = sellCount.ToString();
         ProcessTotalPrice();
     }
 
@@ -566,9 +566,9 @@ public class AskToBuyUILogic : SelroRel
         // The values are read back from label text, so the count and unit price labels must hold
         // plain integers before this runs; OpenSellDlg fills them before calling it. A gold ask's price is
         // that of its whole amount, so its count is taken as 1.
-        int num = curBuyData.nGoodID == GOLD_TABLE_ID ? 1 : int.Parse(m_GoodNum.text);
+        int sellCount = curBuyData.nGoodID == GOLD_TABLE_ID ? 1 : int.Parse(m_GoodNum.text);
         int single = int.Parse(m_singlePrice.text);
-        int sum = single * num;
+        int sum = single * sellCount;
         // The tax is a fraction of the gross and is at least 1, so even a tiny sale loses one
         // unit. With price 30, count 4 and a rate of 0.05, the gross is 120, the tax is 6 and the
         // label shows 114.
@@ -1013,7 +1013,7 @@ public class AskToBuyUILogic : SelroRel
 
     private void SendSellReq()
     {
-        int num = int.Parse(m_GoodNum.text);
+        int sellCount = int.Parse(m_GoodNum.text);
 
         if (curBuyData.nGoodID == GOLD_TABLE_ID)
         {
@@ -1028,7 +1028,7 @@ public class AskToBuyUILogic : SelroRel
         {
             // Only unbound copies count toward what the player may sell.
             int sum = GoodsManager.GetTotalUnBindingGoodsCountByID(curBuyData.nGoodID);
-            if (sum < num)
+            if (sum < sellCount)
             {
                 Super.HintMainText(ConfigVO<GoodVO>.Instance.GetData(curBuyData.nGoodID).Title + Localization.Get("STR_GESHUBUZUWUFA6115"));
                 return;
@@ -1036,7 +1036,7 @@ public class AskToBuyUILogic : SelroRel
         }
 
         CMD_SPR_REQUESTBUY_SALEGOOD_C2S data = new CMD_SPR_REQUESTBUY_SALEGOOD_C2S();
-        data.nCount = num;
+        data.nCount = sellCount;
         data.nDBID = curBuyData.nDBID;
         GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_REQUESTBUY_SALEGOOD, DataHelperEx.ObjectToBytes(data));
     }
