@@ -1080,20 +1080,20 @@ public class NewMountUILogic : SelroRel
         RefreshRight(isInit);
         if (Global.Data != null && Global.Data.roleData != null && Global.Data.roleData.mountsDataV2 != null)
         {
-            MountsDataV2 data1 = Global.Data.roleData.mountsDataV2;
-            MountLevelUpVO vo1 = MountLevelUpVO.GetMountItemVOByRankAndStar(rank, star);
-            if (vo1 == null)
+            MountsDataV2 shownMountData = Global.Data.roleData.mountsDataV2;
+            MountLevelUpVO levelUpVo = MountLevelUpVO.GetMountItemVOByRankAndStar(rank, star);
+            if (levelUpVo == null)
                 return;
 
             // Stats are shown for the rank and star the player is viewing. A clone carries that
             // row's ID, so the player's own data is never changed.
-            if (data1.MountID != vo1.ID)
+            if (shownMountData.MountID != levelUpVo.ID)
             {
-                MountsDataV2 data2 = data1.Clone();
-                data2.MountID = vo1.ID;
-                data1 = data2;
+                MountsDataV2 mountDataCopy = shownMountData.Clone();
+                mountDataCopy.MountID = levelUpVo.ID;
+                shownMountData = mountDataCopy;
             }
-            RefreshLeft(data1);
+            RefreshLeft(shownMountData);
         }
 
         // 加载模型动作
@@ -2195,13 +2195,13 @@ public class NewMountUILogic : SelroRel
 
     void SelectTab()
     {
-        UIToggle toggle1 = m_TrainBtn.GetComponent<UIToggle>();
-        UIToggle toggle2 = m_AttributeBtn.GetComponent<UIToggle>();
-        UIToggle toggle3 = m_LevelUpBtn.GetComponent<UIToggle>();
+        UIToggle trainToggle = m_TrainBtn.GetComponent<UIToggle>();
+        UIToggle attributeToggle = m_AttributeBtn.GetComponent<UIToggle>();
+        UIToggle levelUpToggle = m_LevelUpBtn.GetComponent<UIToggle>();
 
-        if (toggle1 != null)
+        if (trainToggle != null)
         {
-            toggle1.Set(selectTab == 1);
+            trainToggle.Set(selectTab == 1);
             // GetLabel
             Transform label = m_TrainBtn.transform.FindChild("EquipTab");
             if (label != null)
@@ -2209,9 +2209,9 @@ public class NewMountUILogic : SelroRel
                 label.GetComponent<UILabel>().gradientBottom = selectTab != 1 ? Color.white : TMUITool.HexToColorEx(0xA8B5C5u);
             }
         }
-        if (toggle2 != null)
+        if (attributeToggle != null)
         {
-            toggle2.Set(selectTab == 0);
+            attributeToggle.Set(selectTab == 0);
             // GetLabel
             Transform label = m_AttributeBtn.transform.FindChild("AllTab");
             if (label != null)
@@ -2219,9 +2219,9 @@ public class NewMountUILogic : SelroRel
                 label.GetComponent<UILabel>().gradientBottom = selectTab != 0 ? TMUITool.HexToColorEx(0xA8B5C5u) : Color.white;
             }
         }
-        if (toggle3 != null)
+        if (levelUpToggle != null)
         {
-            toggle3.Set(selectTab == 2);
+            levelUpToggle.Set(selectTab == 2);
             Transform label = m_LevelUpBtn.transform.FindChild("LevelUpTab");
             if (label != null)
             {
@@ -2839,9 +2839,9 @@ public class NewMountUILogic : SelroRel
 
         InitLevelItem();
 
-        bool flag = endLevel >= MountEquipLevelVO.maxLevel;
-        m_LevelAllLabel.gameObject.SetActive(flag);
-        m_AutoLevelUp_Button.gameObject.SetActive(!flag);
+        bool atMaxLevel = endLevel >= MountEquipLevelVO.maxLevel;
+        m_LevelAllLabel.gameObject.SetActive(atMaxLevel);
+        m_AutoLevelUp_Button.gameObject.SetActive(!atMaxLevel);
 
         bool canLevelUp = IsCanLevelUp();
         Transform firstTrans = m_LevelUpBtn.transform.FindChild(n_RedPoint);
