@@ -785,24 +785,24 @@ public class HintQueueUILogic : SelroRel
 		if (Global.GetRoleCommonUseParamsValue(44) >=
 			int.Parse(ConfigSystemParam.GetSystemParamByName("ZhanMengRiChangTimes", true)))
 		{
-			var data1 = HintList3.Find((h) => { return h.Type == HintTypes.ZhanMengTaskFenXiang; });
-			if (data1 != null)
-				HintList3.Remove(data1);
+			var shareHint = HintList3.Find((h) => { return h.Type == HintTypes.ZhanMengTaskFenXiang; });
+			if (shareHint != null)
+				HintList3.Remove(shareHint);
 			return;
 		}
 		if(TaskManager.ZhanMengTaskList == null || TaskManager.ZhanMengTaskList.Count <= 0)
 		{
-			var data2 = HintList3.Find((h) => { return h.Type == HintTypes.ZhanMengTaskFenXiang; });
-			if (data2 != null)
-				HintList3.Remove(data2);
+			var shareHint = HintList3.Find((h) => { return h.Type == HintTypes.ZhanMengTaskFenXiang; });
+			if (shareHint != null)
+				HintList3.Remove(shareHint);
 			return;
 		}
 		else
 		{
-			var flag = false;
+			var hasShareTask = false;
 			if ( TaskManager.GetTaskDataByTaskType((int)TaskClasses.ZhanMengDaily)!=null)
 			{
-				flag = true;
+				hasShareTask = true;
 			}
 			else
 			{
@@ -821,12 +821,12 @@ public class HintQueueUILogic : SelroRel
 						}
 						else
 						{
-							flag = true;
+							hasShareTask = true;
 						}
 					}
 				}
 			}
-			if (!flag)
+			if (!hasShareTask)
 			{
 				RemoveHint(HintTypes.ZhanMengTaskFenXiang, false);
 			}
