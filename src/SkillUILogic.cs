@@ -1731,16 +1731,16 @@ public class SkillUILogic : SelroRel
         double p1_1 = 0.0f;
         double p2_1 = 0.0f;
         double cdTime = 0.0f;
-        SkillDescVO descVO2 = null;
+        SkillDescVO relatedSkillDesc = null;
         if (skillData.RelateSkillID != 0)
         {
-            descVO2 = ConfigVO<SkillDescVO>.Instance.GetData(skillData.RelateSkillID);
-            p1_0 += descVO2.Origin1 + descVO2.Rate1 * (skillData.SkillLevel - 1);
+            relatedSkillDesc = ConfigVO<SkillDescVO>.Instance.GetData(skillData.RelateSkillID);
+            p1_0 += relatedSkillDesc.Origin1 + relatedSkillDesc.Rate1 * (skillData.SkillLevel - 1);
 
 
             if (null != guruSkillLevelDir && guruSkillLevelDir.ContainsKey(skillData.RelateSkillID))
             {
-                p1_1 += descVO2.Rate1 * guruSkillLevelDir[skillData.RelateSkillID];
+                p1_1 += relatedSkillDesc.Rate1 * guruSkillLevelDir[skillData.RelateSkillID];
             }
 
             MagicInfoVO info = ConfigVO<MagicInfoVO>.Instance.GetData(skillData.RelateSkillID);
@@ -1801,13 +1801,13 @@ public class SkillUILogic : SelroRel
             m_Attr2.text = desVO.Desc2 + ":";
             valueLabel = m_Attr2.transform.GetChild(0).GetComponent<UILabel>();
 
-            if (descVO2 != null)
+            if (relatedSkillDesc != null)
             {
-                p2_0 = descVO2.Origin2 + descVO2.Rate2 * (skillData.SkillLevel - 1);
+                p2_0 = relatedSkillDesc.Origin2 + relatedSkillDesc.Rate2 * (skillData.SkillLevel - 1);
 
                 if (null != guruSkillLevelDir && guruSkillLevelDir.ContainsKey(skillData.SkillID))
                 {
-                    p2_1 += descVO2.Rate2 * guruSkillLevelDir[skillData.SkillID];
+                    p2_1 += relatedSkillDesc.Rate2 * guruSkillLevelDir[skillData.SkillID];
                 }
             }
             else
@@ -1846,13 +1846,13 @@ public class SkillUILogic : SelroRel
             valueLabel.gameObject.SetActive(true);
             valueLabel.gameObject.SetActive(!(skillData.SkillLevel == SkillUILogic.mMaxLevel));
 
-            descVO2 = null;
+            relatedSkillDesc = null;
             if (skillData.RelateSkillID != 0)
             {
-                descVO2 = ConfigVO<SkillDescVO>.Instance.GetData(skillData.RelateSkillID);
+                relatedSkillDesc = ConfigVO<SkillDescVO>.Instance.GetData(skillData.RelateSkillID);
                 // The "+1" preview is the increase to the next level, Origin + Rate * L minus the
                 // current value, which works out to Rate.
-                p1_0 = descVO2.Origin1 + descVO2.Rate1 * skillData.SkillLevel - p1_0;
+                p1_0 = relatedSkillDesc.Origin1 + relatedSkillDesc.Rate1 * skillData.SkillLevel - p1_0;
             }
             else
             {
@@ -1866,9 +1866,9 @@ public class SkillUILogic : SelroRel
             valueLabel.gameObject.SetActive(true);
             valueLabel.gameObject.SetActive(!(skillData.SkillLevel == SkillUILogic.mMaxLevel));
 
-            if (descVO2 != null)
+            if (relatedSkillDesc != null)
             {
-                p2_0 = descVO2.Origin2 + descVO2.Rate2 * skillData.SkillLevel - p2_0;
+                p2_0 = relatedSkillDesc.Origin2 + relatedSkillDesc.Rate2 * skillData.SkillLevel - p2_0;
             }
             else
             {
