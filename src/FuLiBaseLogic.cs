@@ -297,31 +297,31 @@ public abstract class FuLiBaseLogic : SelroRel
         // only for the rows beyond the current BtnDic count.
         for (int i = 0; i < BtnType.Count; i++)
         {
-            GameObject obj = null;
+            GameObject tabButton = null;
             if (count > i)
             {
-                obj = BtnDic[i];
+                tabButton = BtnDic[i];
             }
             else
             {
-                obj = NGUITools.AddChild(m_Tap.gameObject, m_FuLiTypeItem);
-                BtnDic.Add(obj);
+                tabButton = NGUITools.AddChild(m_Tap.gameObject, m_FuLiTypeItem);
+                BtnDic.Add(tabButton);
             }
 
             // Keyed by tab type. The same type built again points the entry at the new object.
             if (CacheBtnDic.ContainsKey(BtnType[i]))
             {
-                CacheBtnDic[BtnType[i]] = obj;
+                CacheBtnDic[BtnType[i]] = tabButton;
             }
             else
             {
-                CacheBtnDic.Add(BtnType[i], obj);
+                CacheBtnDic.Add(BtnType[i], tabButton);
             }
-            obj.transform.localPosition = new Vector3(-140, -140 * i, 0);
-            InitObj(i, obj);
+            tabButton.transform.localPosition = new Vector3(-140, -140 * i, 0);
+            InitObj(i, tabButton);
             // Every button is hidden here and shown again in the second loop, after its tweens
             // have been reset. This lets the tweens start from their first frame.
-            obj.SetActive(false);
+            tabButton.SetActive(false);
         }
 
         float perY = 140;
