@@ -50,12 +50,12 @@ public partial class GoodsManager
         {
             return 0;
         }
-        int num = 0;
+        int totalCount = 0;
         for (int i = 0; i < list.Count; i++)
         {
-            num += list[i].GCount;
+            totalCount += list[i].GCount;
         }
-        return num;
+        return totalCount;
     }
 
     /// <summary>
@@ -1058,13 +1058,13 @@ public partial class GoodsManager
     //判断背包是否可用
     public static bool IsBagFull(int type = 0, int usePosNum = 1)
     {
-        bool flag = false;
+        bool isFull = false;
         if (type == 0)
         {
             int count = GetBackEmptyCount();
             if (usePosNum > count)
             {
-                flag = true;
+                isFull = true;
             }
         }
         else
@@ -1083,9 +1083,9 @@ public partial class GoodsManager
             BagGridData tempBGVO = Global.Data.roleData.GetCangKuByID(type);
             if (tempList != null && tempBGVO != null)
             {
-                flag = (tempList.Count + usePosNum <= tempBGVO.m_size) ? false : true;
+                isFull = (tempList.Count + usePosNum <= tempBGVO.m_size) ? false : true;
             }
         }
-        return flag;
+        return isFull;
     }
 }
