@@ -501,39 +501,39 @@ public class PetHeChengSuccessUI : SelroRel
 			}
 		}
 		this.m_Role3DModal.Clear();
-		string text = string.Empty;
+		string qualityColor = string.Empty;
 		// Quality values 0 to 5 get an NGUI colour prefix. Any other value leaves the name
 		// uncoloured. Qualities 3 and 4 also recolour the gradient of the name label in the share
 		// layout.
 		switch (this.petInfo.GoodsQuality)
 		{
 		case 0:
-			text += "[d2daf1]";
+			qualityColor += "[d2daf1]";
 			break;
 		case 1:
-			text += "[88f2a6]";
+			qualityColor += "[88f2a6]";
 			break;
 		case 2:
-			text += "[89c1f5]";
+			qualityColor += "[89c1f5]";
 			break;
 		case 3:
-			text += "[c982f8]";
+			qualityColor += "[c982f8]";
 			this.m_NewShareElement.transform.FindChild("PetName").GetComponent<UILabel>().gradientTop = NGUIText.ParseColor("eddfff", 0);
 			this.m_NewShareElement.transform.FindChild("PetName").GetComponent<UILabel>().gradientBottom = NGUIText.ParseColor("e09cff", 0);
 			break;
 		case 4:
-			text += "[ffc259]";
+			qualityColor += "[ffc259]";
 			this.m_NewShareElement.transform.FindChild("PetName").GetComponent<UILabel>().gradientTop = NGUIText.ParseColor("fff0df", 0);
 			this.m_NewShareElement.transform.FindChild("PetName").GetComponent<UILabel>().gradientBottom = NGUIText.ParseColor("ffb89c", 0);
 			break;
 		case 5:
-			text += "[ff77ac]";
+			qualityColor += "[ff77ac]";
 			break;
 		}
-		if (!string.IsNullOrEmpty(text))
+		if (!string.IsNullOrEmpty(qualityColor))
 		{
 			// "[-]" closes the NGUI colour tag opened by the prefix.
-			this.m_PetName.text = text + this.petInfo.Title + "[-]";
+			this.m_PetName.text = qualityColor + this.petInfo.Title + "[-]";
 			this.m_NewShareElement.transform.FindChild("PetName").GetComponent<UILabel>().text = "<" + this.petInfo.Title + ">";
 		}
 		else
@@ -541,16 +541,16 @@ public class PetHeChengSuccessUI : SelroRel
 			this.m_PetName.text = this.petInfo.Title;
 			this.m_NewShareElement.transform.FindChild("PetName").GetComponent<UILabel>().text = "<" + this.petInfo.Title + ">";
 		}
-		PetVO data2 = ConfigVO<PetVO>.Instance.GetData(this.petInfo.ID);
-		int basicStar = data2.BasicStar;
+		PetVO petVo = ConfigVO<PetVO>.Instance.GetData(this.petInfo.ID);
+		int basicStar = petVo.BasicStar;
 		// There are five star slots. With BasicStar above 5, all five are shown. Otherwise the
 		// first BasicStar slots are shown, so 3 lights slots 0 to 2 and 0 hides them all.
 		for (int i = 0; i < 5; i++)
 		{
 			if (basicStar > 5)
 			{
-				int num = basicStar - 5;
-				if (i < num)
+				int extraStars = basicStar - 5;
+				if (i < extraStars)
 				{
 					this.m_Stars.transform.GetChild(i).GetChild(0).GetComponent<UISprite>().spriteName = "JingLing_StarBig01";
 				}
@@ -574,24 +574,24 @@ public class PetHeChengSuccessUI : SelroRel
 		this.m_NewShareElement.transform.FindChild("SharePetQuality").GetComponent<UISprite>().spriteName = PetDataController.GetPetZiZhi(this.data);
 		this.m_NewShareElement.transform.FindChild("UserName").GetComponent<UILabel>().text = Global.Data.roleData.RoleName;
 		this.m_NewShareElement.transform.FindChild("SeverName").GetComponent<UILabel>().text = Global.Data.ServerData.LastServer.strServerName;
-		ShouHuChongLoadData data3 = new ShouHuChongLoadData
+		ShouHuChongLoadData loadData = new ShouHuChongLoadData
 		{
 			data = GoodsManager.GetFakeEquipGoodsData(this.petInfo.ID, 0, 0)
 		};
-		data3.data.EquipAwakeLevel = 0;
-		data3.HideGameEffect = Global.Data.SysSetting.HideGameEffect;
-		data3.parent = this.m_Role3DModal.gameObject;
+		loadData.data.EquipAwakeLevel = 0;
+		loadData.HideGameEffect = Global.Data.SysSetting.HideGameEffect;
+		loadData.parent = this.m_Role3DModal.gameObject;
 		// The scale is applied only when positive. Otherwise the loader's default petScale is
 		// kept.
 		float scaleByType = PetVO.GetScaleByType(this.petInfo.ID, 2);
 		if (scaleByType > 0f)
 		{
-			data3.petScale = scaleByType;
+			loadData.petScale = scaleByType;
 		}
 		// Blocks OnClickConfirm until the model load calls back, so the queue cannot advance while
 		// a load is pending.
 		this.IsInstante = true;
-		new ShouHuChongResLoader(data3, new OnShouHuChongLoadComplete(this.OnShouHuChongLoadCompleted));
+		new ShouHuChongResLoader(loadData, new OnShouHuChongLoadComplete(this.OnShouHuChongLoadCompleted));
 	}
 
 	private void OnShouHuChongLoadCompleted(ShouHuChongLoadData data, GameObject go)
@@ -621,8 +621,8 @@ public class PetHeChengSuccessUI : SelroRel
 			return;
 		}
 		U3DUtils.ReplaceLayerInChildren(go, go.layer, null);
-		PetVO data2 = ConfigVO<PetVO>.Instance.GetData(this.petInfo.ID);
-		float[] uiPos = data2.UiPos;
+		PetVO petVo = ConfigVO<PetVO>.Instance.GetData(this.petInfo.ID);
+		float[] uiPos = petVo.UiPos;
 		// UiPos is used only when it has exactly two values (x, y). Otherwise the default offset
 		// (0, -75) applies.
 		if (uiPos == null || uiPos.Length != 2)
@@ -662,17 +662,17 @@ public class PetHeChengSuccessUI : SelroRel
 		this.dataText = null;
 		if (this.m_Parent != null)
 		{
-			TweenAlpha component = this.m_Parent.GetComponent<TweenAlpha>();
-			if (component != null)
+			TweenAlpha fadeTween = this.m_Parent.GetComponent<TweenAlpha>();
+			if (fadeTween != null)
 			{
-				component.ResetToBeginning();
+				fadeTween.ResetToBeginning();
 			}
-			UIWidget component2 = this.m_Parent.GetComponent<UIWidget>();
-			if (component2 != null)
+			UIWidget parentWidget = this.m_Parent.GetComponent<UIWidget>();
+			if (parentWidget != null)
 			{
 				// Alpha starts at 0 so that PlayAnim's TweenAlpha fades the content in from
 				// invisible.
-				component2.alpha = 0f;
+				parentWidget.alpha = 0f;
 			}
 		}
 		if (this.m_EffectPanel != null)
