@@ -130,23 +130,23 @@ namespace AldaRix.GameEngine.Scene
                 // in the click event below uses the same sum, so the two expressions must stay
                 // identical.
                 int npcRoleID = 2130706432 + Global.Data.TargetNpcID;
-                GSprite gsprite = ObjectsManager.FindSprite(npcRoleID);
-                Point point = new Point(0, 0);
-                if (gsprite != null)
+                GSprite npcSprite = ObjectsManager.FindSprite(npcRoleID);
+                Point npcPoint = new Point(0, 0);
+                if (npcSprite != null)
                 {
-                    point = gsprite.Coordinate;
+                    npcPoint = npcSprite.Coordinate;
                 }
                 else
                 {
                     // When the NPC sprite is not loaded, its position comes from the map
                     // configuration instead.
-                    point = ConfigMap.GetNPCPointByID(Global.Data.roleData.MapCode, Global.Data.TargetNpcID);
+                    npcPoint = ConfigMap.GetNPCPointByID(Global.Data.roleData.MapCode, Global.Data.TargetNpcID);
                 }
                 // The NPC dialog opens only when the NPC is within 800 of the leader and a click
                 // handler is subscribed. Otherwise the case breaks out and does nothing.
-                if (MovingUtils.InCircle(this.Leader.Coordinate, point, 800.0) && this.LeftButtonClickOnSprite != null)
+                if (MovingUtils.InCircle(this.Leader.Coordinate, npcPoint, 800.0) && this.LeftButtonClickOnSprite != null)
                 {
-                    int direction = MovingUtils.GetDirectionByAspect(point.X, point.Y, this.Leader.Coordinate.X, this.Leader.Coordinate.Y);
+                    int direction = MovingUtils.GetDirectionByAspect(npcPoint.X, npcPoint.Y, this.Leader.Coordinate.X, this.Leader.Coordinate.Y);
                     this.Leader.Action = GActions.Stand;
                     // The leader is turned only when facing differs, because InstantStand also
                     // clears the storyboard and sends a stand action to the server.
@@ -154,14 +154,14 @@ namespace AldaRix.GameEngine.Scene
                     {
                         this.InstantStand(direction);
                     }
-                    SpriteNotifyEventHandler eventHandler = this.LeftButtonClickOnSprite;
-                    GScene sender = this;
+                    SpriteNotifyEventHandler clickHandler = this.LeftButtonClickOnSprite;
+                    GScene senderScene = this;
                     SpriteNotifyEventArgs spriteNotifyEventArgs = new SpriteNotifyEventArgs();
                     spriteNotifyEventArgs.RoleID = 2130706432 + Global.Data.TargetNpcID;
                     spriteNotifyEventArgs.SpriteType = GSpriteTypes.NPC;
                     spriteNotifyEventArgs.ShowDlg = true;
                     spriteNotifyEventArgs.ExtensionID = Global.Data.TargetNpcID;
-                    eventHandler(sender, spriteNotifyEventArgs);
+                    clickHandler(senderScene, spriteNotifyEventArgs);
                     return;
                 }
                 break;
@@ -171,22 +171,22 @@ namespace AldaRix.GameEngine.Scene
                 // otherwise, and auto-fight is not restarted.
                 if (this.Leader.LockedSpriteID == 0)
                 {
-                    GSprite gsprite2 = this.SeekMonsterToLock(false, Global.Data.TargetNpcID);
-                    if (gsprite2 != null)
+                    GSprite monsterSprite = this.SeekMonsterToLock(false, Global.Data.TargetNpcID);
+                    if (monsterSprite != null)
                     {
-                        this.Leader.LockedSpriteID = gsprite2.RoleID;
-                        Global.LockedSpriteID = gsprite2.RoleID;
-                        this.SetLockDeco(gsprite2, true);
+                        this.Leader.LockedSpriteID = monsterSprite.RoleID;
+                        Global.LockedSpriteID = monsterSprite.RoleID;
+                        this.SetLockDeco(monsterSprite, true);
                         if (this.LeftButtonClickOnSprite != null)
                         {
-                            SpriteNotifyEventHandler eventHandler2 = this.LeftButtonClickOnSprite;
-                            GScene sender2 = this;
+                            SpriteNotifyEventHandler clickHandler = this.LeftButtonClickOnSprite;
+                            GScene senderScene = this;
                             SpriteNotifyEventArgs spriteNotifyEventArgs = new SpriteNotifyEventArgs();
-                            spriteNotifyEventArgs.RoleID = gsprite2.RoleID;
-                            spriteNotifyEventArgs.SpriteType = gsprite2.SpriteType;
+                            spriteNotifyEventArgs.RoleID = monsterSprite.RoleID;
+                            spriteNotifyEventArgs.SpriteType = monsterSprite.SpriteType;
                             spriteNotifyEventArgs.ShowDlg = false;
-                            spriteNotifyEventArgs.ExtensionID = gsprite2.ExtensionID;
-                            eventHandler2(sender2, spriteNotifyEventArgs);
+                            spriteNotifyEventArgs.ExtensionID = monsterSprite.ExtensionID;
+                            clickHandler(senderScene, spriteNotifyEventArgs);
                         }
                     }
                     else
@@ -220,10 +220,10 @@ namespace AldaRix.GameEngine.Scene
                         {
                             int x = int.Parse(XmlManager.GetXElementAttributeStr(xelement, "X"));
                             int y = int.Parse(XmlManager.GetXElementAttributeStr(xelement, "Y"));
-                            Point coordinate = Global.Data.GameScene.Leader.Coordinate;
+                            Point leaderCoordinate = Global.Data.GameScene.Leader.Coordinate;
                             // The gather NPC must be within 400 of the leader. Otherwise this
                             // returns without starting the gather.
-                            if (!MovingUtils.InCircle(new Point(coordinate.X, Global.Data.GameScene.Leader.Coordinate.Y), new Point(x, y), 400.0))
+                            if (!MovingUtils.InCircle(new Point(leaderCoordinate.X, Global.Data.GameScene.Leader.Coordinate.Y), new Point(x, y), 400.0))
                             {
                                 return;
                             }
@@ -250,15 +250,15 @@ namespace AldaRix.GameEngine.Scene
                         {
                             if (pair.Value.ExtensionID == Global.Data.TargetNpcID)
                             {
-                                Point coordinate2 = Global.Data.GameScene.Leader.Coordinate;
-                                if (MovingUtils.InCircle(new Point(coordinate2.X, Global.Data.GameScene.Leader.Coordinate.Y), new Point(pair.Value.PosX, pair.Value.PosY), 200.0))
+                                Point leaderCoordinate = Global.Data.GameScene.Leader.Coordinate;
+                                if (MovingUtils.InCircle(new Point(leaderCoordinate.X, Global.Data.GameScene.Leader.Coordinate.Y), new Point(pair.Value.PosX, pair.Value.PosY), 200.0))
                                 {
-                                    GSprite gsprite3 = ObjectsManager.FindSprite(pair.Value.RoleID);
-                                    if (gsprite3 != null)
+                                    GSprite gatherSprite = ObjectsManager.FindSprite(pair.Value.RoleID);
+                                    if (gatherSprite != null)
                                     {
                                         // Dead or zero-life gather monsters are skipped, so the
                                         // nearest living one is chosen.
-                                        if (gsprite3.IsDeath || gsprite3.VLife <= 0.0)
+                                        if (gatherSprite.IsDeath || gatherSprite.VLife <= 0.0)
                                         {
                                             MUDebug.LogError(new string[]
                                             {
@@ -267,7 +267,7 @@ namespace AldaRix.GameEngine.Scene
                                         }
                                         else
                                         {
-                                            int monsterDistance = (int)MovingUtils.GetTwoPointDistance(Global.Data.GameScene.Leader.Coordinate, gsprite3.Coordinate);
+                                            int monsterDistance = (int)MovingUtils.GetTwoPointDistance(Global.Data.GameScene.Leader.Coordinate, gatherSprite.Coordinate);
                                             if (monsterDistance < nearestDistance)
                                             {
                                                 monsterData = pair.Value;
@@ -456,7 +456,7 @@ namespace AldaRix.GameEngine.Scene
             // Marks that the sprite is moving in order to cast. The cast itself is left to later
             // code through the waiting skill ID.
             sprite.IsMagicMove = true;
-            Point point = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
+            Point spriteGrid = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
             int offsetX = sprite.Coordinate.X - targetPos.X;
             int offsetY = sprite.Coordinate.Y - targetPos.Y;
             float targetDistance = Mathf.Sqrt((float)(offsetX * offsetX + offsetY * offsetY));
@@ -466,16 +466,16 @@ namespace AldaRix.GameEngine.Scene
             int stopDistance = magicRange - UnityEngine.Random.Range(51, 101);
             targetPos.X += (int)(offsetX / targetDistance * (float)stopDistance);
             targetPos.Y += (int)(offsetY / targetDistance * (float)stopDistance);
-            Point point2 = this.CurrentMapData.CentiMeter2Grid(targetPos);
+            Point targetGrid = this.CurrentMapData.CentiMeter2Grid(targetPos);
             // An obstructed destination grid is replaced by a walkable grid nearby.
-            if (this.CurrentMapData.OnObstructionByGrid(point2))
+            if (this.CurrentMapData.OnObstructionByGrid(targetGrid))
             {
-                point2 = this.CurrentMapData.GetWalkableGridAround(point2);
-                targetPos = this.CurrentMapData.Grid2CentiMeter(point2);
+                targetGrid = this.CurrentMapData.GetWalkableGridAround(targetGrid);
+                targetPos = this.CurrentMapData.Grid2CentiMeter(targetGrid);
             }
             // When the destination falls in the sprite's own grid, the move target is its current
             // position.
-            if (point2 == point)
+            if (targetGrid == spriteGrid)
             {
                 targetPos = sprite.Coordinate;
             }
