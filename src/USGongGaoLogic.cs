@@ -484,8 +484,8 @@ public class GongGaoLogic : SelroRel
             if (data.isURL)
             {
                 NGUITools.AddWidgetCollider(item.lb.gameObject);
-                OpenURLOnClick item2 = NGUITools.AddMissingComponent<OpenURLOnClick>(item.lb.gameObject);
-                item2.IsUrl = true;
+                OpenURLOnClick linkOpener = NGUITools.AddMissingComponent<OpenURLOnClick>(item.lb.gameObject);
+                linkOpener.IsUrl = true;
                 // The label gets its own collider for the link click, and the item's collider is
                 // disabled so it doesn't take the touch first.
                 item.GetComponent<BoxCollider>().enabled = false;
@@ -603,8 +603,8 @@ public class GongGaoLogic : SelroRel
                     if (data.isURL)
                     {
                         NGUITools.AddWidgetCollider(item.lb.gameObject);
-                        OpenURLOnClick item2 = NGUITools.AddMissingComponent<OpenURLOnClick>(item.lb.gameObject);
-                        item2.IsUrl = true;
+                        OpenURLOnClick linkOpener = NGUITools.AddMissingComponent<OpenURLOnClick>(item.lb.gameObject);
+                        linkOpener.IsUrl = true;
                         item.GetComponent<BoxCollider>().enabled = false;
                     }
                 }
