@@ -322,7 +322,7 @@ public class YSCombineUILogic : SelroRel
         string[] properyAttribute = propertyStr.Split('|');
         string[] values = null;
         string name = string.Empty;
-        double num = 0;
+        double attrValue = 0;
         string numStr = string.Empty;
         string reStr = string.Empty;
         string fontFix = string.Empty;
@@ -347,9 +347,9 @@ public class YSCombineUILogic : SelroRel
                 name = RoleTipVO.GetNameByID(id);
                 if (!string.IsNullOrEmpty(name))
                 {
-                    // If the name lookup fails, num keeps the previous entry's value. That value
+                    // If the name lookup fails, attrValue keeps the previous entry's value. That value
                     // is then tested and may be shown with an empty name.
-                    num = double.Parse(values[1]);
+                    attrValue = double.Parse(values[1]);
                 }
 
                 if (id != 0)
@@ -357,17 +357,17 @@ public class YSCombineUILogic : SelroRel
                     bool isInt = RoleTipVO.IsInt(id);
                     if (isInt)
                     {
-                        numStr = "" + num;
+                        numStr = "" + attrValue;
                     }
                     else
                     {
                         // Non-integer attributes are stored as fractions. For example, 0.05 is
                         // shown as "5%".
-                        numStr = "" + (float)num * 100f + "%";
+                        numStr = "" + (float)attrValue * 100f + "%";
                     }
 
                     // Attributes with a value of zero or less are left out of the text.
-                    if(num > 0)
+                    if(attrValue > 0)
                     {
                         reStr += fontFix + "" + name + "[ffffff] +" + numStr + "[-]   ";
                     }
