@@ -58,8 +58,8 @@ namespace AldaRix.GameEngine.Network
 			colorfulGiftBGReq.Number = num;
 			// The shop buy calls here, 3071, 3300 and 3331, share ColorfulGiftBGReq and differ
 			// only in command code. Changing that type affects all three.
-			byte[] array = DataHelperEx.ObjectToBytes<ColorfulGiftBGReq>(colorfulGiftBGReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 3071));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<ColorfulGiftBGReq>(colorfulGiftBGReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 3071));
 		}
 
 		public void WaiGuanLevelUpCmd(long RoleId, long goodId)
@@ -105,8 +105,8 @@ namespace AldaRix.GameEngine.Network
 			SurfaceRecycle surfaceRecycle = new SurfaceRecycle();
 			surfaceRecycle.roleid = RoleId;
 			surfaceRecycle.dbids = RecycleList;
-			byte[] array = DataHelperEx.ObjectToBytes<SurfaceRecycle>(surfaceRecycle);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 15141));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<SurfaceRecycle>(surfaceRecycle);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 15141));
 		}
 
 		/// <summary>
@@ -120,8 +120,8 @@ namespace AldaRix.GameEngine.Network
 			advanceReqPtoto.main_dbid = Id1;
 			advanceReqPtoto.second_dbid1 = Id2;
 			advanceReqPtoto.second_dbid2 = Id3;
-			byte[] array = DataHelperEx.ObjectToBytes<AdvanceReqPtoto>(advanceReqPtoto);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 15145));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<AdvanceReqPtoto>(advanceReqPtoto);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 15145));
 		}
 
 		public void CMD_SPR_CG_GET_HEFUSTORE_GOODS_INFO()
@@ -146,8 +146,8 @@ namespace AldaRix.GameEngine.Network
 			ColorfulGiftBGReq colorfulGiftBGReq = new ColorfulGiftBGReq();
 			colorfulGiftBGReq.ID = id;
 			colorfulGiftBGReq.Number = num;
-			byte[] array = DataHelperEx.ObjectToBytes<ColorfulGiftBGReq>(colorfulGiftBGReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 3300));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<ColorfulGiftBGReq>(colorfulGiftBGReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 3300));
 		}
 
 		public void CMD_SPR_SIR_GET_GOODS_INFO()
@@ -172,8 +172,8 @@ namespace AldaRix.GameEngine.Network
 			SirGiftBuyReq sirGiftBuyReq = new SirGiftBuyReq();
 			sirGiftBuyReq.ID = id;
 			sirGiftBuyReq.Number = num;
-			byte[] array = DataHelperEx.ObjectToBytes<SirGiftBuyReq>(sirGiftBuyReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 3338));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<SirGiftBuyReq>(sirGiftBuyReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 3338));
 		}
 
 		/// <summary>
@@ -201,8 +201,8 @@ namespace AldaRix.GameEngine.Network
 			}
 			MsgMActivityReq msgMActivityReq = new MsgMActivityReq();
 			msgMActivityReq.m_Id = id;
-			byte[] array = DataHelperEx.ObjectToBytes<MsgMActivityReq>(msgMActivityReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17225));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MsgMActivityReq>(msgMActivityReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17225));
 		}
 
 		public void CMD_SPR_ACTIVITY_AWARD(int m_id, int id)
@@ -214,8 +214,8 @@ namespace AldaRix.GameEngine.Network
 			MsgMActivityAwardReq msgMActivityAwardReq = new MsgMActivityAwardReq();
 			msgMActivityAwardReq.m_Id = m_id;
 			msgMActivityAwardReq.m_achiementId = id;
-			byte[] array = DataHelperEx.ObjectToBytes<MsgMActivityAwardReq>(msgMActivityAwardReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17226));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MsgMActivityAwardReq>(msgMActivityAwardReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17226));
 		}
 
 		/// <summary>
@@ -244,8 +244,8 @@ namespace AldaRix.GameEngine.Network
 			{
 				msgMActivityRedPointReq.m_Id = actID;
 			}
-			byte[] array = DataHelperEx.ObjectToBytes<MsgMActivityRedPointReq>(msgMActivityRedPointReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17228));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MsgMActivityRedPointReq>(msgMActivityRedPointReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17228));
 		}
 
 		public void CMD_SPR_MOHE_OPEN(MoHeInfo info)
@@ -256,8 +256,8 @@ namespace AldaRix.GameEngine.Network
 			{
 				return;
 			}
-			byte[] array = DataHelperEx.ObjectToBytes<MoHeInfo>(info);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17239));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MoHeInfo>(info);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17239));
 		}
 
 		public void CMD_SPR_ARCHANGEL_BOX_OPEN(AngelBoxInfo info)
@@ -268,8 +268,8 @@ namespace AldaRix.GameEngine.Network
 			{
 				return;
 			}
-			byte[] array = DataHelperEx.ObjectToBytes<AngelBoxInfo>(info);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17245));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<AngelBoxInfo>(info);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17245));
 		}
 
 		public void JinJiChangSaoDang(int myRank, int RoleID, int ChallengeRoleID, int RankNum, int EnterType)
@@ -328,8 +328,8 @@ namespace AldaRix.GameEngine.Network
 				return;
 			}
 			MsgMActivityListReq msgMActivityListReq = new MsgMActivityListReq();
-			byte[] array = DataHelperEx.ObjectToBytes<MsgMActivityListReq>(msgMActivityListReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17227));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MsgMActivityListReq>(msgMActivityListReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17227));
 		}
 
 		public void CMD_FAIRY_AWAKE(long dbId)
@@ -433,8 +433,8 @@ namespace AldaRix.GameEngine.Network
 			msgGuardStoneLevelUpReq.m_goodsDbId = dbId;
 			// Site is sent as the bag type, which tells the server which bag holds the stone.
 			msgGuardStoneLevelUpReq.m_bagType = Site;
-			byte[] array = DataHelperEx.ObjectToBytes<MsgGuardStoneLevelUpReq>(msgGuardStoneLevelUpReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17301));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MsgGuardStoneLevelUpReq>(msgGuardStoneLevelUpReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17301));
 		}
 
 		public void CMD_ELEMENT_SOUL_STONE_LEVEL_UP(long dbId, int Site)
@@ -446,8 +446,8 @@ namespace AldaRix.GameEngine.Network
 			MsgSoulStoneLevelUpReq msgSoulStoneLevelUpReq = new MsgSoulStoneLevelUpReq();
 			msgSoulStoneLevelUpReq.m_goodsDbId = dbId;
 			msgSoulStoneLevelUpReq.m_bagType = Site;
-			byte[] array = DataHelperEx.ObjectToBytes<MsgSoulStoneLevelUpReq>(msgSoulStoneLevelUpReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17302));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MsgSoulStoneLevelUpReq>(msgSoulStoneLevelUpReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17302));
 		}
 
 		public void CMD_ELEMENT_STONE_RECYCLE(List<long> list)
@@ -459,8 +459,8 @@ namespace AldaRix.GameEngine.Network
 			}
 			MsgStoneRecycleReq msgStoneRecycleReq = new MsgStoneRecycleReq();
 			msgStoneRecycleReq.m_goodsList = list;
-			byte[] array = DataHelperEx.ObjectToBytes<MsgStoneRecycleReq>(msgStoneRecycleReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17303));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MsgStoneRecycleReq>(msgStoneRecycleReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17303));
 		}
 
 		public void CMD_ELEMENT_GUARD_GET_PORPS()
@@ -485,8 +485,8 @@ namespace AldaRix.GameEngine.Network
 			MsgSetMainGuardReq msgSetMainGuardReq = new MsgSetMainGuardReq();
 			// The parameter is sent as the guard index field, not as a database id.
 			msgSetMainGuardReq.m_index = dbId;
-			byte[] array = DataHelperEx.ObjectToBytes<MsgSetMainGuardReq>(msgSetMainGuardReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 17306));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<MsgSetMainGuardReq>(msgSetMainGuardReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 17306));
 		}
 
 		public void CMD_ELEMENT_GUARD_GET_MAIN_SETTIME()
@@ -509,8 +509,8 @@ namespace AldaRix.GameEngine.Network
 				return;
 			}
 			SoulBeastUpgradeReqProto soulBeastUpgradeReqProto = new SoulBeastUpgradeReqProto();
-			byte[] array = DataHelperEx.ObjectToBytes<SoulBeastUpgradeReqProto>(soulBeastUpgradeReqProto);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 15203));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<SoulBeastUpgradeReqProto>(soulBeastUpgradeReqProto);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 15203));
 		}
 
 		public void CMD_SOUL_BEAST_UPGRADE_BATCH(int id, long dbId)
@@ -520,8 +520,8 @@ namespace AldaRix.GameEngine.Network
 				return;
 			}
 			SoulBeastUpgradeReqProto soulBeastUpgradeReqProto = new SoulBeastUpgradeReqProto();
-			byte[] array = DataHelperEx.ObjectToBytes<SoulBeastUpgradeReqProto>(soulBeastUpgradeReqProto);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 15205));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<SoulBeastUpgradeReqProto>(soulBeastUpgradeReqProto);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 15205));
 		}
 
 		public void CMD_SOUL_BEAST_ADVANCE(int id)
@@ -532,8 +532,8 @@ namespace AldaRix.GameEngine.Network
 			}
 			SoulBeastAdvacneReqProto soulBeastAdvacneReqProto = new SoulBeastAdvacneReqProto();
 
-			byte[] array = DataHelperEx.ObjectToBytes<SoulBeastAdvacneReqProto>(soulBeastAdvacneReqProto);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 15204));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<SoulBeastAdvacneReqProto>(soulBeastAdvacneReqProto);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 15204));
 		}
 		public void SendUnLockCangKu(int id)
 		{
@@ -694,8 +694,8 @@ namespace AldaRix.GameEngine.Network
 			ColorfulGiftBGReq colorfulGiftBGReq = new ColorfulGiftBGReq();
 			colorfulGiftBGReq.ID = id;
 			colorfulGiftBGReq.Number = num;
-			byte[] array = DataHelperEx.ObjectToBytes<ColorfulGiftBGReq>(colorfulGiftBGReq);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 3331));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<ColorfulGiftBGReq>(colorfulGiftBGReq);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 3331));
 		}
 
 		public void CMD_SPR_RA_GET_ACTIIVITY_INFORequest()
@@ -720,8 +720,8 @@ namespace AldaRix.GameEngine.Network
 			// ReqOne carries a single id. Login awards go under 3334 and task awards under 3335.
 			ReqOne reqOne = new ReqOne();
 			reqOne.ID = id;
-			byte[] array = DataHelperEx.ObjectToBytes<ReqOne>(reqOne);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 3334));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<ReqOne>(reqOne);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 3334));
 		}
 
 		public void CMD_SPR_RA_TAKE_TASK_AWARDRequest(int id)
@@ -732,8 +732,8 @@ namespace AldaRix.GameEngine.Network
 			}
 			ReqOne reqOne = new ReqOne();
 			reqOne.ID = id;
-			byte[] array = DataHelperEx.ObjectToBytes<ReqOne>(reqOne);
-			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, array, 0, array.Length, 3335));
+			byte[] cmdBytes = DataHelperEx.ObjectToBytes<ReqOne>(reqOne);
+			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 3335));
 		}
 	}
 }
