@@ -121,18 +121,18 @@ public class ZhanHunMapUILogic : SelroRel
 
 	private void InitBossList()
 	{
-		DictionaryView<int, ZhanHunMapVO> data = ConfigVO<ZhanHunMapVO>.Instance.GetData();
-		DictionaryView<int, ZhanHunMapVO>.Enumerator enumerator = data.GetEnumerator();
+		DictionaryView<int, ZhanHunMapVO> zhanHunMaps = ConfigVO<ZhanHunMapVO>.Instance.GetData();
+		DictionaryView<int, ZhanHunMapVO>.Enumerator enumerator = zhanHunMaps.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			// The config key doubles as the monster ID; ClickBoss looks the monster up the same
-			// way through data.ID.
-			MonsterVO data2 = ConfigVO<MonsterVO>.Instance.GetData(enumerator.Current.Key);
+			// way through zhanHunMap.ID.
+			MonsterVO bossMonster = ConfigVO<MonsterVO>.Instance.GetData(enumerator.Current.Key);
 			GameObject gameObject = NGUITools.AddChild(m_bossGrid.gameObject, m_bossitem);
 			gameObject.SetActive(true);
 			gameObject.name = enumerator.Current.Key.ToString();
-			GetUITexture("icon", gameObject).GetComponent<ShowNetImage>().ShowImage(PathUtils.GetBossIconString(data2.PicCode));
-			GetLabel("bossname", gameObject).text = data2.SName;
+			GetUITexture("icon", gameObject).GetComponent<ShowNetImage>().ShowImage(PathUtils.GetBossIconString(bossMonster.PicCode));
+			GetLabel("bossname", gameObject).text = bossMonster.SName;
 		}
 	}
 
@@ -140,33 +140,33 @@ public class ZhanHunMapUILogic : SelroRel
 	{
 		// Grid items are named after their config key in InitBossList, so the name parses back to
 		// the ZhanHunMapVO key.
-		ZhanHunMapVO data = ConfigVO<ZhanHunMapVO>.Instance.GetData(int.Parse(go.name));
-		MonsterVO data2 = ConfigVO<MonsterVO>.Instance.GetData(data.ID);
+		ZhanHunMapVO zhanHunMap = ConfigVO<ZhanHunMapVO>.Instance.GetData(int.Parse(go.name));
+		MonsterVO bossMonster = ConfigVO<MonsterVO>.Instance.GetData(zhanHunMap.ID);
 		if (m_Model3D.transform.childCount > 0)
 		{
 			// The loaded model is named after its monster ID in OnMonsterLoadCompleted, so a
 			// matching child name means this boss is already shown and is not reloaded.
-			if (!m_Model3D.transform.GetChild(0).name.Equals(data.ID.ToString()))
+			if (!m_Model3D.transform.GetChild(0).name.Equals(zhanHunMap.ID.ToString()))
 			{
 				if (m_Model3D.transform.childCount > 0)
 				{
 					NGUITools.DestroyGameObjectChild(m_Model3D);
 				}
-				UIHelper.LoadMonsterRes(m_Model3D.GetComponent<Modal3DShow>(), data.ID, data.Scale, OnMonsterLoadCompleted);
+				UIHelper.LoadMonsterRes(m_Model3D.GetComponent<Modal3DShow>(), zhanHunMap.ID, zhanHunMap.Scale, OnMonsterLoadCompleted);
 			}
 		}
 		else
 		{
-			UIHelper.LoadMonsterRes(m_Model3D.GetComponent<Modal3DShow>(), data.ID, data.Scale, OnMonsterLoadCompleted);
+			UIHelper.LoadMonsterRes(m_Model3D.GetComponent<Modal3DShow>(), zhanHunMap.ID, zhanHunMap.Scale, OnMonsterLoadCompleted);
 		}
-		m_MonsterName.text = data2.SName;
-		SettingMapVO data3 = ConfigVO<SettingMapVO>.Instance.GetData(data.MapID);
+		m_MonsterName.text = bossMonster.SName;
+		SettingMapVO mapSetting = ConfigVO<SettingMapVO>.Instance.GetData(zhanHunMap.MapID);
 		m_MapNTitle.text = Localization.Get("STR_ZHANHUNFENBU7010");
-		m_MapName.text = data3.Name;
-		m_ZhanHunDesc.text = data.ZhanHunText;
-		m_ZhanHunBg.GetComponent<ShowNetImage>().URL = $"NetImages/GameRes/MU2Images/ZhanHun/{data.ZhanHunPic}";
+		m_MapName.text = mapSetting.Name;
+		m_ZhanHunDesc.text = zhanHunMap.ZhanHunText;
+		m_ZhanHunBg.GetComponent<ShowNetImage>().URL = $"NetImages/GameRes/MU2Images/ZhanHun/{zhanHunMap.ZhanHunPic}";
 		m_YuanSunImg.keepAspectRatio = UIWidget.AspectRatioSource.Free;
-		m_YuanSunImg.spriteName = GetYuanSuImg(data.Partial);
+		m_YuanSunImg.spriteName = GetYuanSuImg(zhanHunMap.Partial);
 		// The download handler is attached only once, on the first pick; later picks reuse it and
 		// just change the URL.
 		if (m_ZhanHunBg.GetComponent<ShowNetImage>().ImageDownloaded == null)
