@@ -576,11 +576,11 @@ public class ThearchyUILogic : SelroRel {
         // is turned off so the fixed text is not replaced.
         if (Context.IsTaiWan)
         {
-            var obj = NGUITools.AddChild(m_ThearchyMain.gameObject, m_TipsLabel.gameObject);
-            if (obj != null)
+            var tipsObj = NGUITools.AddChild(m_ThearchyMain.gameObject, m_TipsLabel.gameObject);
+            if (tipsObj != null)
             {
-                obj.gameObject.transform.localPosition = new Vector3(50, -244, 0);
-                UILabel lab = obj.gameObject.GetComponent<UILabel>();
+                tipsObj.gameObject.transform.localPosition = new Vector3(50, -244, 0);
+                UILabel lab = tipsObj.gameObject.GetComponent<UILabel>();
                 if (lab != null)
                 {
                     if (lab.GetComponent<UILocalize>())
