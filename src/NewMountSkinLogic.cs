@@ -1038,13 +1038,13 @@ public class NewMountSkinLogic : SelroRel
                             {
                                 for (int j = 0; j < childCont; j++)
                                 {
-                                    GameObject obj = list[j].gameObject;
+                                    GameObject skinIcon = list[j].gameObject;
                                     int xId = -1;
-                                    if (int.TryParse(obj.name, out xId))
+                                    if (int.TryParse(skinIcon.name, out xId))
                                     {
                                         if (data != null)
                                         {
-                                            SetIconUsing(obj, xId == data.UsingSkinID);
+                                            SetIconUsing(skinIcon, xId == data.UsingSkinID);
                                         }
                                     }
                                 }
