@@ -21,17 +21,17 @@ namespace AldaRix.GameEngine.Scene
         public GSprite LoadJunQi(JunQiData junQiData)
         {
             string JunQiName = StringUtil.substitute("Role_{0}", junQiData.JunQiID);
-            GSprite sprite1 = new JunQiSprite(junQiData);
-            sprite1.SpriteType = GSpriteTypes.JunQi;
+            GSprite junQiSprite = new JunQiSprite(junQiData);
+            junQiSprite.SpriteType = GSpriteTypes.JunQi;
             // The flag's grid cell is kept in step with its coordinate, so lookups on _MapGrid
             // find it in the right cell.
-            sprite1.CoordinateChanged += (sender1) =>
+            junQiSprite.CoordinateChanged += (sender1) =>
             {
                 UpdateJunQiEvent(sender1);
             };
             // When the flag dies, listeners are told with ShowDlg false. If the flag was the
             // locked target, the lock is dropped here so nothing keeps pointing at a dead sprite.
-            sprite1.SpriteDead += (s, e) =>
+            junQiSprite.SpriteDead += (s, e) =>
             {
                 GSprite spritee = s as GSprite;
                 if (this.SpriteDeadNotify != null)
@@ -56,9 +56,9 @@ namespace AldaRix.GameEngine.Scene
                     Global.LockedSpriteID = 0;
                 }
             };
-            this.LoadSprite(sprite1, junQiData.JunQiID, 0, JunQiName, string.Empty, string.Empty, junQiData.QiName, 0, junQiData.JunQiLevel, Global.Data.FactionBrushColor, Global.Data.OtherNameBrushColor, ColorSL.FromArgb(0, 0xff, 0, 1), junQiData.NewCurrentLifeV, 0, 0, -1.0, junQiData.BodyCode, -1, new Drawing.Point(junQiData.PosX, junQiData.PosY), junQiData.Direction, Global.Data.LifeTotalWidth, 1.0, 0, true, -1);
-            sprite1.Start();
-            return sprite1;
+            this.LoadSprite(junQiSprite, junQiData.JunQiID, 0, JunQiName, string.Empty, string.Empty, junQiData.QiName, 0, junQiData.JunQiLevel, Global.Data.FactionBrushColor, Global.Data.OtherNameBrushColor, ColorSL.FromArgb(0, 0xff, 0, 1), junQiData.NewCurrentLifeV, 0, 0, -1.0, junQiData.BodyCode, -1, new Drawing.Point(junQiData.PosX, junQiData.PosY), junQiData.Direction, Global.Data.LifeTotalWidth, 1.0, 0, true, -1);
+            junQiSprite.Start();
+            return junQiSprite;
         }
         private void UpdateJunQiEvent(GSprite sprite)
         {
@@ -136,8 +136,8 @@ namespace AldaRix.GameEngine.Scene
             }
             // Every position change counts as activity through LastEventTicks, even when the cell
             // does not change.
-            int num = Global.GetMyTimer();
-            LastEventTicks = num;
+            int nowTicks = Global.GetMyTimer();
+            LastEventTicks = nowTicks;
             var p = CurrentMapData.CentiMeter2Grid(Leader.Coordinate);
             if (p.X != Leader.OldGridX || p.Y != Leader.OldGridY)
             {
@@ -297,12 +297,12 @@ namespace AldaRix.GameEngine.Scene
             {
                 return;
             }
-            long num = Global.GetCorrectLocalTime();
+            long nowMs = Global.GetCorrectLocalTime();
             // The heartbeat is sent at most once every 60000 ms of corrected local time. It is
             // never sent while PlayGame is false.
-            if ((num - this.LastClientHearTicks) >= 60000L)
+            if ((nowMs - this.LastClientHearTicks) >= 60000L)
             {
-                this.LastClientHearTicks = num;
+                this.LastClientHearTicks = nowMs;
                 GameInstance.Game.SpriteHeart();
             }
         }
@@ -567,9 +567,9 @@ namespace AldaRix.GameEngine.Scene
             {
                 StoryBoard.ClearStoryBoard();
             }
-            catch (Exception exception1)
+            catch (Exception clearException)
             {
-                MUDebug.LogException(exception1);
+                MUDebug.LogException(clearException);
             }
             if (this.LeftButtonClickOnSprite != null)
             {
@@ -672,35 +672,35 @@ namespace AldaRix.GameEngine.Scene
         private void LoadMapConfig()
         {
             var XMLName = StringUtil.substitute("MapConfig.xml");
-            var xml1 = ConfigMap.GetGameMapSettingsXml(MapCode, XMLName);
+            var mapConfig = ConfigMap.GetGameMapSettingsXml(MapCode, XMLName);
             // A missing config file is reported and the load stops. A missing Settings element
             // stops it silently.
-            if (xml1 == null)
+            if (mapConfig == null)
             {
                 GError.AddErrMsg(string.Format(Localization.Get("STR_JIAZAIDITUPEIZHI2260"), XMLName));
                 return;
             }
-            var xml = xml1.GetXElement("Settings");
-            if (xml == null)
+            var configElement = mapConfig.GetXElement("Settings");
+            if (configElement == null)
             {
                 return;
             }
-            this.CurrentMapData.PKMode = xml.GetXElementAttributeInt("PKMode");
-            this.CurrentMapData.NotLostEquip = xml.GetXElementAttributeInt("NotLostEquip");
-            this.CurrentMapData.IsolatedMap = xml.GetXElementAttributeInt("IsolatedMap");
-            this.CurrentMapData.HoldRole = xml.GetXElementAttributeInt("HoldRole");
-            this.CurrentMapData.HoldMonster = xml.GetXElementAttributeInt("HoldMonster");
-            this.CurrentMapData.HoldNPC = xml.GetXElementAttributeInt("HoldNPC");
-            xml = null;
-            xml = xml1.GetXElement("Limits");
-            if (xml != null)
+            this.CurrentMapData.PKMode = configElement.GetXElementAttributeInt("PKMode");
+            this.CurrentMapData.NotLostEquip = configElement.GetXElementAttributeInt("NotLostEquip");
+            this.CurrentMapData.IsolatedMap = configElement.GetXElementAttributeInt("IsolatedMap");
+            this.CurrentMapData.HoldRole = configElement.GetXElementAttributeInt("HoldRole");
+            this.CurrentMapData.HoldMonster = configElement.GetXElementAttributeInt("HoldMonster");
+            this.CurrentMapData.HoldNPC = configElement.GetXElementAttributeInt("HoldNPC");
+            configElement = null;
+            configElement = mapConfig.GetXElement("Limits");
+            if (configElement != null)
             {
                 // Limits are optional. Without that element, the limit lists and minimums keep
                 // their defaults.
-                this.CurrentMapData.LimitMagicIDs = xml.GetXElementAttributeStr("MagicIDs").String2IntList(',');
-                this.CurrentMapData.LimitGoodsIDs = xml.GetXElementAttributeStr("GoodsIDs").String2IntList(',');
-                this.CurrentMapData.MinZhuanSheng = xml.GetXElementAttributeInt("MinZhuanSheng");
-                this.CurrentMapData.MinLevel = xml.GetXElementAttributeInt("MinLevel");
+                this.CurrentMapData.LimitMagicIDs = configElement.GetXElementAttributeStr("MagicIDs").String2IntList(',');
+                this.CurrentMapData.LimitGoodsIDs = configElement.GetXElementAttributeStr("GoodsIDs").String2IntList(',');
+                this.CurrentMapData.MinZhuanSheng = configElement.GetXElementAttributeInt("MinZhuanSheng");
+                this.CurrentMapData.MinLevel = configElement.GetXElementAttributeInt("MinLevel");
             }
         }
         private Mellalia.Xml.XElement LoadMapXML()
@@ -717,30 +717,30 @@ namespace AldaRix.GameEngine.Scene
             var yaoshui = xml.GetXElement("GameObjects");
             if (yaoshui != null)
             {
-                var item = yaoshui.GetXElementList("*");
-                for (int i = 0; i < item.Count; i++)
+                var objectElements = yaoshui.GetXElementList("*");
+                for (int i = 0; i < objectElements.Count; i++)
                 {
-                    var items = item[i];
-                    var item1 = new Data.GMapItem();
-                    item1.ObjName = items.GetXElementAttributeStr("name");
+                    var items = objectElements[i];
+                    var mapItem = new Data.GMapItem();
+                    mapItem.ObjName = items.GetXElementAttributeStr("name");
                     v = items.GetXElementAttributeStr("transform");
                     // transform holds position, rotation and scale separated by commas, each as
                     // x_y_z, for example "1_2_3,0_90_0,1_1_1".
                     vs = v.Split(',');
                     ps = vs[0].Split('_');
-                    item1.Pos_x = float.Parse(ps[0]);
-                    item1.Pos_y = float.Parse(ps[1]);
-                    item1.Pos_z = float.Parse(ps[2]);
+                    mapItem.Pos_x = float.Parse(ps[0]);
+                    mapItem.Pos_y = float.Parse(ps[1]);
+                    mapItem.Pos_z = float.Parse(ps[2]);
                     ps = vs[1].Split('_');
-                    item1.Rot_x = float.Parse(ps[0]);
-                    item1.Rot_y = float.Parse(ps[1]);
-                    item1.Rot_z = float.Parse(ps[2]);
+                    mapItem.Rot_x = float.Parse(ps[0]);
+                    mapItem.Rot_y = float.Parse(ps[1]);
+                    mapItem.Rot_z = float.Parse(ps[2]);
                     ps = vs[2].Split('_');
-                    item1.Sca_x = float.Parse(ps[0]);
-                    item1.Sca_y = float.Parse(ps[1]);
-                    item1.Sca_z = float.Parse(ps[2]);
-                    item1.Index = index;
-                    CurrentMapData.GameObjectList.Add(item1);
+                    mapItem.Sca_x = float.Parse(ps[0]);
+                    mapItem.Sca_y = float.Parse(ps[1]);
+                    mapItem.Sca_z = float.Parse(ps[2]);
+                    mapItem.Index = index;
+                    CurrentMapData.GameObjectList.Add(mapItem);
                     index++;
                 }
             }
@@ -777,16 +777,16 @@ namespace AldaRix.GameEngine.Scene
             this.CurrentMapData.MapSections = new Dictionary<string, Data.GMapSection>();
             string gameObjects = string.Empty;
             string[] vs = null;
-            var xml2 = xml.GetXElement("Sections");
-            var xml3 = xml2.GetXElementList("*");
-            for (int i = 0; i < xml3.Count; i++)
+            var sectionsElement = xml.GetXElement("Sections");
+            var sectionElements = sectionsElement.GetXElementList("*");
+            for (int i = 0; i < sectionElements.Count; i++)
             {
-                var xml4 = xml3[i];
+                var sectionElement = sectionElements[i];
                 Data.GMapSection gms = new Data.GMapSection();
-                gms.X = xml4.GetXElementAttributeInt("X");
+                gms.X = sectionElement.GetXElementAttributeInt("X");
                 // The Z attribute is stored in Y. The section key is "X_Y", for example "3_5".
-                gms.Y = xml4.GetXElementAttributeInt("Z");
-                gameObjects = xml4.GetXElementAttributeStr("GameObjects");
+                gms.Y = sectionElement.GetXElementAttributeInt("Z");
+                gameObjects = sectionElement.GetXElementAttributeStr("GameObjects");
                 // A section with an empty GameObjects list keeps Indexes unset.
                 if (!string.IsNullOrEmpty(gameObjects))
                 {
