@@ -194,13 +194,13 @@ public class ZhanYinItemUI : MonoBehaviour
             }
             for (int i = 0; i < _chengjiuList.Count; ++i)
             {
-                ZhanYinChengJiuInfoItemUI obj = ZhanYinChengJiuPool();
+                ZhanYinChengJiuInfoItemUI rowItem = ZhanYinChengJiuPool();
                 ChengJiuVO vo = ChengJiuVO.GetChengJiuVOByID(_chengjiuList[i]);
-                if (obj != null)
+                if (rowItem != null)
                 {
                     // ChengJiuVO is looked up by a different accessor than in GetChengJiuState and
                     // may be null here; it is passed on unchecked.
-                    obj.InitData(vo, GetChengJiuState(_chengjiuList[i]));
+                    rowItem.InitData(vo, GetChengJiuState(_chengjiuList[i]));
                 }
             }
 
@@ -216,7 +216,7 @@ public class ZhanYinItemUI : MonoBehaviour
     /// </summary>
     ZhanYinChengJiuInfoItemUI ZhanYinChengJiuPool()
     {
-        ZhanYinChengJiuInfoItemUI obj = null;
+        ZhanYinChengJiuInfoItemUI newRow = null;
         for (int i = 0; i < ChengJiuList.Count; ++i)
         {
             ZhanYinChengJiuInfoItemUI temp = ChengJiuList[i];
@@ -231,11 +231,11 @@ public class ZhanYinItemUI : MonoBehaviour
             return null;
         }
 
-        obj = NGUITools.AddChild(ZhanYinChengJiuGrid.gameObject, ZhanYinChengJiuItemObj).GetComponent<ZhanYinChengJiuInfoItemUI>();
-        obj.gameObject.SetActive(true);
-        ChengJiuList.Add(obj);
+        newRow = NGUITools.AddChild(ZhanYinChengJiuGrid.gameObject, ZhanYinChengJiuItemObj).GetComponent<ZhanYinChengJiuInfoItemUI>();
+        newRow.gameObject.SetActive(true);
+        ChengJiuList.Add(newRow);
 
-        return obj;
+        return newRow;
     }
 
     /// <summary>
