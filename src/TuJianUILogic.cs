@@ -201,10 +201,10 @@ public class TuJianUILogic : SelroRel
 
                     // The line breaks after every maxPerLine-th entry, counted over all entries
                     // including skipped ones. With maxPerLine 2 and entries 0..3, breaks follow
-                    // entries 1 and 3. With maxPerLine 0 or less, num is never 0, so everything
+                    // entries 1 and 3. With maxPerLine 0 or less, slotInLine is never 0, so everything
                     // stays on one line with wide spacing.
-                    float num = maxPerLine <= 0 ?(i+1) :(i+1)%maxPerLine;
-                    if (num == 0)
+                    float slotInLine = maxPerLine <= 0 ?(i+1) :(i+1)%maxPerLine;
+                    if (slotInLine == 0)
                     {
                         process += "\n";
                     }
@@ -278,8 +278,8 @@ public class TuJianUILogic : SelroRel
                     }
 
                     // Same line-break rule as GetFormatPropsStr.
-                    float num = maxPerLine <= 0 ? (i+1) : (i+1)% maxPerLine;
-                    if (num == 0)
+                    float slotInLine = maxPerLine <= 0 ? (i+1) : (i+1)% maxPerLine;
+                    if (slotInLine == 0)
                     {
                         process += "\n";
                     }
