@@ -108,8 +108,8 @@ public class ItemInfoManager : MonoBehaviour
         for (int i = 0; i < DefaultListSize; ++i)
         {
 
-            GameObject obj = NGUITools.AddChild(panel.gameObject, labelPrefab);
-            UILabel label = obj.GetComponent<UILabel>();
+            GameObject labelObj = NGUITools.AddChild(panel.gameObject, labelPrefab);
+            UILabel label = labelObj.GetComponent<UILabel>();
             label.cachedTransform.localPosition = new Vector3(2000, -2000, 0);
             label.isUpdateValid = false;
             ItemInfoDisplay item = new ItemInfoDisplay();
@@ -179,8 +179,8 @@ public class ItemInfoManager : MonoBehaviour
         else
         {
             itemInfo = new ItemInfoDisplay();
-            GameObject obj = NGUITools.AddChild(panel.gameObject, labelPrefab);
-            UILabel label = obj.GetComponent<UILabel>();
+            GameObject labelObj = NGUITools.AddChild(panel.gameObject, labelPrefab);
+            UILabel label = labelObj.GetComponent<UILabel>();
             label.cachedTransform.localPosition = new Vector3(2000, -2000, 0);
             itemInfo.label = label;
 
