@@ -515,10 +515,10 @@ public class CastleWarUILogic : SelroRel, ShareManager.IQQGroupPushable
                 RefreshAttribute(curMount);
             }
             m_AwardRole3DModal.transform.localScale = new Vector3(0.32f, 0.32f, 0.32f);
-            var roleData1 = Global.Data.roleData;
+            var ownRoleData = Global.Data.roleData;
             int actionindex = 0 ;
-            roleResLoader = UIHelper.LoadRoleRes(m_AwardRole3DModal, roleData1.Occupation, roleData1.RoleSex, Global.FormatRoleName(roleData1.ZoneID, roleData1.RoleName), roleData1.GoodsDataList, null, roleData1.MyWingData, roleData1.RoleID, roleData1.MyShieldData, roleData1.RoleEquipPartDataDic, 1.5f,
-                actionindex, null, 0, OnRoleLoadCallBack, roleData1.surfaceList);
+            roleResLoader = UIHelper.LoadRoleRes(m_AwardRole3DModal, ownRoleData.Occupation, ownRoleData.RoleSex, Global.FormatRoleName(ownRoleData.ZoneID, ownRoleData.RoleName), ownRoleData.GoodsDataList, null, ownRoleData.MyWingData, ownRoleData.RoleID, ownRoleData.MyShieldData, ownRoleData.RoleEquipPartDataDic, 1.5f,
+                actionindex, null, 0, OnRoleLoadCallBack, ownRoleData.surfaceList);
         }
         else
         {
@@ -561,10 +561,10 @@ public class CastleWarUILogic : SelroRel, ShareManager.IQQGroupPushable
                         break;
                 }
             }
-            var roleData1 = Global.Data.roleData;
+            var ownRoleData = Global.Data.roleData;
             int actionindex = 0 ;
-            roleResLoader = UIHelper.LoadRoleRes(m_AwardRole3DModal, roleData1.Occupation, roleData1.RoleSex, Global.FormatRoleName(roleData1.ZoneID, roleData1.RoleName), roleData1.GoodsDataList, null, roleData1.MyWingData, roleData1.RoleID, roleData1.MyShieldData, roleData1.RoleEquipPartDataDic, 1.5f, 
-                actionindex, null, 0, null, roleData1.surfaceList);
+            roleResLoader = UIHelper.LoadRoleRes(m_AwardRole3DModal, ownRoleData.Occupation, ownRoleData.RoleSex, Global.FormatRoleName(ownRoleData.ZoneID, ownRoleData.RoleName), ownRoleData.GoodsDataList, null, ownRoleData.MyWingData, ownRoleData.RoleID, ownRoleData.MyShieldData, ownRoleData.RoleEquipPartDataDic, 1.5f, 
+                actionindex, null, 0, null, ownRoleData.surfaceList);
 
         }
     }
