@@ -818,7 +818,7 @@ public class BaoShiEquipUILogic : SelroRel
         {
             return false;
         }
-        var num = 0;
+        var usableGemCount = 0;
         for (var k = 0; k < Global.Data.roleData.GoodsDataList.Count; k++)
         {
             var goodsData = Global.Data.roleData.GoodsDataList[k];
@@ -828,7 +828,7 @@ public class BaoShiEquipUILogic : SelroRel
                 var baoShiVO = ConfigVO<BaoShiVO>.Instance.GetData(goodsData.GoodsID);
                 if (baoShiVO != null && goodsData.GCount >= 1)
                 {
-                    num++;
+                    usableGemCount++;
                     var goodVO = ConfigGoods.GetGoodsXmlNodeByID(equipData.GoodsID);
                     if (baoShiVO.GemToGroove == Global.SafeConvertToInt64(baoShiVal))
                     {
