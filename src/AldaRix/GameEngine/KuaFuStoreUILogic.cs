@@ -674,8 +674,8 @@ namespace AldaRix.GameEngine
                     {
                         // The remaining server stock is clamped at zero, so overselling never
                         // shows a negative count.
-                        int num = Mathf.Max(0, shangPinVo.ServerBuyMaxNum - shopItemDatas[i].TotalBuyTimes);
-                        TotalNumValue.text = Localization.Get( "STR_SHANGPINZONGSHU6079") + num + "/" + shangPinVo.ServerBuyMaxNum;
+                        int serverLeftCount = Mathf.Max(0, shangPinVo.ServerBuyMaxNum - shopItemDatas[i].TotalBuyTimes);
+                        TotalNumValue.text = Localization.Get( "STR_SHANGPINZONGSHU6079") + serverLeftCount + "/" + shangPinVo.ServerBuyMaxNum;
                     }
 
                     // A GouMaiNum of -1 means there is no per-player limit. In that case the
@@ -1046,8 +1046,8 @@ namespace AldaRix.GameEngine
                     UILabel TotalNumValue = GetLabel("TotalNumValue", storeObjList[i]);
                     if (TotalNumValue != null)
                     {
-                        int num = Mathf.Max(0, shangPinVo.ServerBuyMaxNum - goodsData.TotalBuyTimes);
-                        TotalNumValue.text = Localization.Get("STR_SHANGPINZONGSHU6079") + num + "/" + shangPinVo.ServerBuyMaxNum;
+                        int serverLeftCount = Mathf.Max(0, shangPinVo.ServerBuyMaxNum - goodsData.TotalBuyTimes);
+                        TotalNumValue.text = Localization.Get("STR_SHANGPINZONGSHU6079") + serverLeftCount + "/" + shangPinVo.ServerBuyMaxNum;
                     }
 
                     GameObject ShouQing = GetGameObject("ShouQing", storeObjList[i]);
