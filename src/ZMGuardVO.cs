@@ -169,22 +169,22 @@ public class ZMGuardVO : TableVO
                         // Upgrade rows are keyed as level*1000 + skillID%1000. For example, skill
                         // 2005 at level 3 looks up 4*1000 + 5 = 4005.
                         int nextLvId = nextSkillLv * 1000 + skillID % 1000;
-                        ZMSkillUpVO zMSkillUpVo = ConfigVO<ZMSkillUpVO>.Instance.GetData(nextLvId);
-                        if (zMSkillUpVo != null && Global.Data != null && Global.Data.roleData != null)
+                        ZMSkillUpVO nextLevelUp = ConfigVO<ZMSkillUpVO>.Instance.GetData(nextLvId);
+                        if (nextLevelUp != null && Global.Data != null && Global.Data.roleData != null)
                         {
                             // Requires the role level to reach RoleLv and a positive NeedGongXian
                             // that the role's BangGong covers. A cost of 0 never counts as
                             // upgradable.
-                            if (Global.Data.roleData.Level >= zMSkillUpVo.RoleLv &&
-                                zMSkillUpVo.NeedGongXian > 0 &&
-                                zMSkillUpVo.NeedGongXian <= Global.Data.roleData.BangGong)
+                            if (Global.Data.roleData.Level >= nextLevelUp.RoleLv &&
+                                nextLevelUp.NeedGongXian > 0 &&
+                                nextLevelUp.NeedGongXian <= Global.Data.roleData.BangGong)
                             {
                                 // A row for the current level must also exist. For a skill not yet
                                 // learned this looks up -1000 + id, so such a skill is only
                                 // flagged if that row exists.
                                 int curLvId = skillLv * 1000 + skillID % 1000;
-                                ZMSkillUpVO zMSkillUpVo1 = ConfigVO<ZMSkillUpVO>.Instance.GetData(curLvId);
-                                if (zMSkillUpVo1 != null)
+                                ZMSkillUpVO curLevelUp = ConfigVO<ZMSkillUpVO>.Instance.GetData(curLvId);
+                                if (curLevelUp != null)
                                 {
                                     result = true;
                                     break;
