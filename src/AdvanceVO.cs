@@ -183,14 +183,14 @@ public class AdvanceVO : TableVO
     public static DictionaryView<int, AdvanceVO> GetAdvanceVoListByOccupation(AldaRix.GameEngine.Logic.Occupation occ)
     {
         var dic = ConfigVO<AdvanceVO>.Instance.GetData();
-        int occ2 = (int)occ;
+        int occValue = (int)occ;
         DictionaryView<int, AdvanceVO> ret = new DictionaryView<int, AdvanceVO>();
         if (dic != null)
         {
             var itr = dic.GetEnumerator();
             while (itr.MoveNext())
             {
-                if (itr.Current.Value.Occupation == occ2)
+                if (itr.Current.Value.Occupation == occValue)
                 {
                     // Keeps the table's own keys, so results can still be looked up by advancement
                     // id.
