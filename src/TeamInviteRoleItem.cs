@@ -55,16 +55,16 @@ public class TeamInviteRoleItem : TMItemUIBase
         }
         else if (currType == TeamInviteUIPanelType.FlowerChooseTarget)
         {
-            FlowerUILogic acfUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FlowerUI) as FlowerUILogic;
+            FlowerUILogic flowerLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FlowerUI) as FlowerUILogic;
             // A target is picked only while the flower window is open; after that this list closes
             // itself.
-            if (roleid > 0 && acfUILogic != null && acfUILogic.isOpen())
+            if (roleid > 0 && flowerLogic != null && flowerLogic.isOpen())
             {
-                acfUILogic.InitTargetData(roleid);
-                TeamInviteListUILogic acfUILogic1 = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TeamNewInvite) as TeamInviteListUILogic;
-                if (acfUILogic1 != null && acfUILogic1.isOpen())
+                flowerLogic.InitTargetData(roleid);
+                TeamInviteListUILogic inviteListLogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_TeamNewInvite) as TeamInviteListUILogic;
+                if (inviteListLogic != null && inviteListLogic.isOpen())
                 {
-                    acfUILogic1.Close();
+                    inviteListLogic.Close();
                 }
             }
         }
