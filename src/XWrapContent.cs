@@ -496,7 +496,7 @@ object GetItemData(int id)
     int presentLine = id / maxLineCount;
     int itemInLine = id % maxLineCount;
     IEnumerable datalist = null;
-    object obj = null;
+    object foundItem = null;
     if (ItemData.TryGetValue(presentLine, out datalist))
     {
         IEnumerator e = datalist.GetEnumerator();
@@ -505,13 +505,13 @@ object GetItemData(int id)
         {
             if (index == itemInLine)
             {
-                obj = e.Current;
+                foundItem = e.Current;
                 break;
             }
             index++;
         }
     }
-    return obj;
+    return foundItem;
 }
 
 /// <summary>
