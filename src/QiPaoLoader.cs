@@ -20,15 +20,15 @@ public class QiPaoLoader : MonoBehaviour
     void Start()
     {
         // Loads the fish prefab once at start. If the resource is missing, nothing is spawned.
-        UnityEngine.GameObject obj = Resources.Load("Prefabs/mapeffect/Prefabs/Fish") as UnityEngine.GameObject;
-        if (null != obj)
+        UnityEngine.GameObject fishEffect = Resources.Load("Prefabs/mapeffect/Prefabs/Fish") as UnityEngine.GameObject;
+        if (null != fishEffect)
         {
-            obj = SpawnManager.Instantiate(obj) as GameObject;
+            fishEffect = SpawnManager.Instantiate(fishEffect) as GameObject;
             // Zero local position and rotation under the main camera keeps the effect fixed in
             // front of the view.
-            obj.transform.parent = Camera.main.transform;
-            obj.transform.localPosition = new Vector3(0, 0, 0);
-            obj.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));//旋转
+            fishEffect.transform.parent = Camera.main.transform;
+            fishEffect.transform.localPosition = new Vector3(0, 0, 0);
+            fishEffect.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));//旋转
         }
     }
 
