@@ -719,15 +719,15 @@ public class ShenYuanZhengBaMainUILogic : SelroRel
         // ProPerty is a '|' list of "field,value" pairs. Pairs without exactly two parts are
         // skipped and keep their label empty. Example: "Attack,120|Crit,0.05" gives "Attack: 120"
         // and, if Crit has tip type 0, "Crit: 5%".
-        string[] strArray1 = vo.ProPerty.Split('|');
+        string[] propertyPairs = vo.ProPerty.Split('|');
 
-        if (strArray1 != null)
+        if (propertyPairs != null)
         {
-            for (int i = 0; i < strArray1.Length; i++)
+            for (int i = 0; i < propertyPairs.Length; i++)
             {
                 if (i < m_AttribLabel.Length)
                 {
-                    string currPro = strArray1[i];
+                    string currPro = propertyPairs[i];
                     string[] pros = currPro.Split(',');
                     if (pros != null && pros.Length == 2)
                     {
