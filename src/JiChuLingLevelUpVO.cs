@@ -51,17 +51,17 @@ using Mellalia.Xml;
         /// </summary>
         public static int GetMaxLvByGrade(int grade)
         {
-            int num = -1;
+            int maxLevel = -1;
             DictionaryView<int, JiChuLingLevelUpVO>.Enumerator enumerator = GetEnumrator();
             while (enumerator.MoveNext())
             {
                 KeyValuePair<int, JiChuLingLevelUpVO> current = enumerator.Current;
                 if (current.Value.JieShuXianZhi == grade)
                 {
-                    num = Math.Max(num, enumerator.Current.Key);
+                    maxLevel = Math.Max(maxLevel, enumerator.Current.Key);
                 }
             }
-            return num;
+            return maxLevel;
         }
 
         /// <summary>
