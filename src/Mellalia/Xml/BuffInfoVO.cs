@@ -68,7 +68,7 @@ using AldaRix.GameEngine.Logic;
                 // bytes.
                 UnityEngine.Object.DestroyImmediate(data, true);
 
-                DictionaryView<int, BuffInfoVO> dic2 = new DictionaryView<int,BuffInfoVO>();
+                DictionaryView<int, BuffInfoVO> buffInfos = new DictionaryView<int,BuffInfoVO>();
                 int dataCount = reader.ReadInt();
                 for (int i = 0; i < dataCount; i++)
                 {
@@ -77,12 +77,12 @@ using AldaRix.GameEngine.Logic;
 
                     // Add throws on a duplicate ID. That aborts the whole load through the catch
                     // below, before anything is merged.
-                    dic2.Add(vo.ID, vo);
+                    buffInfos.Add(vo.ID, vo);
                 }
-                Debug.LogError("解析文件:" + xmlName + "生成数据个数:" + dic2.Count);
+                Debug.LogError("解析文件:" + xmlName + "生成数据个数:" + buffInfos.Count);
                 reader.Dispose();
 
-                using (DictionaryView<int, BuffInfoVO>.Enumerator it = dic2.GetEnumerator())
+                using (DictionaryView<int, BuffInfoVO>.Enumerator it = buffInfos.GetEnumerator())
                 {
                     while (it.MoveNext())
                     {
