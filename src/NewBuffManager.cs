@@ -313,14 +313,14 @@ public class NewBuffManager
             int buffLevel = NewBuffManager.Instance.buffList[index].BuffLevel;
             NewBuffManager.Instance.buffList.RemoveAt(index);
 
-            BuffInfoVO buffInfoVO2 = BuffInfoVO.GetBuffInfoVO(buffID, buffLevel);
-            if (null == buffInfoVO2)
+            BuffInfoVO removedBuffInfo = BuffInfoVO.GetBuffInfoVO(buffID, buffLevel);
+            if (null == removedBuffInfo)
             {
                 return;
             }
-            if (buffInfoVO2.flags.Contains("3"))
+            if (removedBuffInfo.flags.Contains("3"))
             {
-                Super.HintMainText(string.Format(Localization.Get("STR_YICHUXIAOGUO2163"), buffInfoVO2.BuffName), buffID, MainHintLogic.HintIconType.Buff, buffLevel);
+                Super.HintMainText(string.Format(Localization.Get("STR_YICHUXIAOGUO2163"), removedBuffInfo.BuffName), buffID, MainHintLogic.HintIconType.Buff, buffLevel);
             }
             if (isLuckyBuff)
             {
@@ -341,7 +341,7 @@ public class NewBuffManager
                 }
             }
 
-            if (-1 != buffInfoVO2.BuffIcon)
+            if (-1 != removedBuffInfo.BuffIcon)
             {
                 if (null != DBBufferBox._Instance)
                     DBBufferBox._Instance.RemoveBuff(buffID);
