@@ -1050,12 +1050,12 @@ public static readonly string TITLE_NORMAL_SPRITENAME = "ZhiYeZhuangShiKuang";  
                     YSSpiritManager.CheckAndShowRedPoint();
 
                     PlatformType platform = PlatformType.GUEST;
-                    Msdk.ePlatform platform1 = PlatSDKMgr.MsdkPlatform;
-                    if (platform1 == Msdk.ePlatform.ePlatform_QQ)
+                    Msdk.ePlatform msdkPlatform = PlatSDKMgr.MsdkPlatform;
+                    if (msdkPlatform == Msdk.ePlatform.ePlatform_QQ)
                     {
                         platform = PlatformType.QQ;
                     }
-                    else if( platform1 == Msdk.ePlatform.ePlatform_Weixin)
+                    else if( msdkPlatform == Msdk.ePlatform.ePlatform_Weixin)
                     {
                         platform = PlatformType.WECHAT;
                     }
