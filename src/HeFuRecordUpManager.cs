@@ -141,8 +141,8 @@ public class HeFuRecordUpManager : IDisposable
 				// For the login gift and ranking contest, objArray holds a second serialized
 				// object that is decoded here, and only when the window is open, so a closed
 				// window costs no decoding.
-				ResMergeServerLoginData resData = DataHelperEx.BytesToObject<ResMergeServerLoginData>(resHFActivityData.objArray, 0, resHFActivityData.objArray.Length);
-				heFuHuoDongDengLuLiBaoUILogic.ReturnGetInitData(resData);
+				ResMergeServerLoginData loginData = DataHelperEx.BytesToObject<ResMergeServerLoginData>(resHFActivityData.objArray, 0, resHFActivityData.objArray.Length);
+				heFuHuoDongDengLuLiBaoUILogic.ReturnGetInitData(loginData);
 			}
 			break;
 		}
@@ -151,8 +151,8 @@ public class HeFuRecordUpManager : IDisposable
 			HeFuHuoDongLuoLanZhengBaUILogic heFuHuoDongLuoLanZhengBaUILogic = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_HeFuHuoDong_LuoLanZhengBa) as HeFuHuoDongLuoLanZhengBaUILogic;
 			if (heFuHuoDongLuoLanZhengBaUILogic != null && heFuHuoDongLuoLanZhengBaUILogic.isOpen())
 			{
-				ResNYActivityLuoLanData resData2 = DataHelperEx.BytesToObject<ResNYActivityLuoLanData>(resHFActivityData.objArray, 0, resHFActivityData.objArray.Length);
-				heFuHuoDongLuoLanZhengBaUILogic.ReturnGetInitData(resData2);
+				ResNYActivityLuoLanData luoLanData = DataHelperEx.BytesToObject<ResNYActivityLuoLanData>(resHFActivityData.objArray, 0, resHFActivityData.objArray.Length);
+				heFuHuoDongLuoLanZhengBaUILogic.ReturnGetInitData(luoLanData);
 			}
 			break;
 		}
