@@ -1493,11 +1493,11 @@ public class GoodIconTip : SelroRel
     #region Load Commom
     public static T LoadTips<T>(string prefaName)
     {
-        UnityEngine.Object obj = Resources.Load(string.Format("MU2Prefabs/UI/GoodIcon/{0}", prefaName));
+        UnityEngine.Object tipPrefab = Resources.Load(string.Format("MU2Prefabs/UI/GoodIcon/{0}", prefaName));
         // A missing prefab returns null/default. Callers use the result right away without
         // checking it.
-        if (obj == null) return default(T);
-        T result = ((GameObject)Obj.Instantiate(obj)).GetComponent<T>();
+        if (tipPrefab == null) return default(T);
+        T result = ((GameObject)Obj.Instantiate(tipPrefab)).GetComponent<T>();
         return result;
     }
 
