@@ -14,10 +14,10 @@ public class CGDestroyModelCtrl : CGCtrlItem
         base.Start();
         // CgCodes[1] is the name passed to FindObjectInScene; when nothing is found the step does
         // nothing.
-        GameObject obj = FindObjectInScene(CgCodes[1]);
-        if (obj != null)
+        GameObject sceneObject = FindObjectInScene(CgCodes[1]);
+        if (sceneObject != null)
         {
-            GameObject.Destroy(obj);
+            GameObject.Destroy(sceneObject);
         }
     }
     public override void OnUpdate()
