@@ -151,7 +151,7 @@ namespace AldaRix.GameEngine.Scene
 					{
 						// The level comparison must be made before Level is overwritten, otherwise
 						// the level-up effect below never fires.
-						bool flag = Global.Data.roleData.Level != level;
+						bool levelChanged = Global.Data.roleData.Level != level;
 						Global.Data.roleData.Experience = experience;
 						Global.Data.roleData.Level = level;
 						Global.Data.GameScene.Leader.TargetCharacter.Level = level;
@@ -221,7 +221,7 @@ namespace AldaRix.GameEngine.Scene
 							// The builder is cleared after the text has been shown.
 							strb.Remove(0, strb.Length);
 						}
-						if (flag && this.Leader != null)
+						if (levelChanged && this.Leader != null)
 						{
 							this.Leader.AddUpLevelEffect();
 						}
