@@ -511,13 +511,13 @@ namespace AldaRix.GameEngine.GameCore
 
         public override void RemoveChild(String id)
         {
-            GameObject obj;
-            if (!mChildGameObjects.TryGetValue(id, out obj))
+            GameObject childObject;
+            if (!mChildGameObjects.TryGetValue(id, out childObject))
             {
                 return;
             }
 
-            ManagedObject.RemoveObject(obj);
+            ManagedObject.RemoveObject(childObject);
             mChildGameObjects.Remove(id);
         }
 
