@@ -112,7 +112,7 @@ namespace AldaRix.GameEngine
             UILabel m_Lbl_Zhanli = null;
             UILabel m_weidacheng = null;
             UILabel m_shangbangzheText = null;
-            GameObject obj = null;
+            GameObject rowObj = null;
             GameObject m_goods = null;
             GameObject m_shangbangzhe = null;
             GameObject m_yiwancheng = null;
@@ -123,22 +123,22 @@ namespace AldaRix.GameEngine
             {
                 // Each row is a copy of the template item, named by its config ID so the tween
                 // coroutine can find and order the rows.
-                obj = NGUITools.AddChild(m_Award.gameObject, m_KaiFuPartZhanLiJiangLiItem);
-                obj.name = vo[a].ID.ToString();
-                obj.SetActive(true);
-                m_BtnGet = GetTMButton("BtnGet", obj);
-                m_goods = GetGameObject("DiMing", obj);
-                m_weidacheng = GetLabel("zanwu", obj);
+                rowObj = NGUITools.AddChild(m_Award.gameObject, m_KaiFuPartZhanLiJiangLiItem);
+                rowObj.name = vo[a].ID.ToString();
+                rowObj.SetActive(true);
+                m_BtnGet = GetTMButton("BtnGet", rowObj);
+                m_goods = GetGameObject("DiMing", rowObj);
+                m_weidacheng = GetLabel("zanwu", rowObj);
                 m_BtnGet.MouseLeftButtonUp = delegate (GameObject go)
                 {
                     GetAward_Click(go);
                 };
-                m_yiwancheng = GetGameObject("yiwancheng", obj);
+                m_yiwancheng = GetGameObject("yiwancheng", rowObj);
                
-                m_Lbl_Rank = GetLabel("LevelLable", obj);
+                m_Lbl_Rank = GetLabel("LevelLable", rowObj);
                 m_Lbl_Rank.gameObject.SetActive(true);
-                m_shangbangzhe = GetGameObject("shangbangzhe", obj);
-                m_shangbangzheText = GetLabel("shangbangzheText", obj);
+                m_shangbangzhe = GetGameObject("shangbangzhe", rowObj);
+                m_shangbangzheText = GetLabel("shangbangzheText", rowObj);
 
                 // A single-rank band such as 1..1 shows "<1>" in the large font and hides the
                 // DiMing object; a range band such as 4..10 shows "4-10" in the small font.
@@ -156,7 +156,7 @@ namespace AldaRix.GameEngine
                 }
 
                 goods = vo[a].GoodsTwo;
-                m_Grid_Reward = GetGrid("goods", obj);
+                m_Grid_Reward = GetGrid("goods", rowObj);
 
 
                 List<GoodsData> goodsDataList = GoodsManager.GetDummyGoodsDataList(goods);
@@ -194,9 +194,9 @@ namespace AldaRix.GameEngine
                             // the done mark instead of the name.
                             if (AwardState != "IsActive" && AwardState != "IsGeted")
                             {
-                                m_Lbl_Name = GetLabel("Name", obj);
+                                m_Lbl_Name = GetLabel("Name", rowObj);
                                 m_Lbl_Name.text = fristThree[a , 1];
-                                m_Lbl_Zhanli = GetLabel("ZhanliNum", obj);
+                                m_Lbl_Zhanli = GetLabel("ZhanliNum", rowObj);
                                 m_Lbl_Zhanli.text = fristThree[a , 2];
                                 m_shangbangzhe.SetActive(true);
                             }
@@ -215,9 +215,9 @@ namespace AldaRix.GameEngine
                         }
                         else
                         {
-                            m_Lbl_Name = GetLabel("Name", obj);
+                            m_Lbl_Name = GetLabel("Name", rowObj);
                             m_Lbl_Name.text = fristThree[a , 1];
-                            m_Lbl_Zhanli = GetLabel("ZhanliNum", obj);
+                            m_Lbl_Zhanli = GetLabel("ZhanliNum", rowObj);
                             m_Lbl_Zhanli.text = fristThree[a , 2];
                             m_shangbangzhe.SetActive(true);
                             // Other players' slots say "on the list" while GetState is -1 and
