@@ -742,10 +742,10 @@ public class ActivityItemBase
 
         if (!string.IsNullOrEmpty(Data.ActivityLogo))
         {
-            string[] temp2 = Data.ActivityLogo.Split(',');
-            // ActivityLogo is "text,spriteName"; a value without a comma throws on temp2[1].
-            FlagLb.text = temp2[0];
-            FlagGo.GetComponent<UISprite>().spriteName = temp2[1];
+            string[] logoParts = Data.ActivityLogo.Split(',');
+            // ActivityLogo is "text,spriteName"; a value without a comma throws on logoParts[1].
+            FlagLb.text = logoParts[0];
+            FlagGo.GetComponent<UISprite>().spriteName = logoParts[1];
             FlagGo.SetActive(true);
         }
         else
