@@ -210,16 +210,16 @@ public class EquipAdvanceVO : TableVO
         System.Text.StringBuilder build = new System.Text.StringBuilder();
         // Split never returns null, so a null field would throw here rather than return empty. An
         // empty field gives a single element and falls through to the empty result.
-        string[] tmp1 = str.Split(',');
+        string[] idAndCount = str.Split(',');
         int tmpCount;
         int id = 0;
         // A single value with no count produces nothing.
-        if (tmp1 != null && tmp1.Length > 1)
+        if (idAndCount != null && idAndCount.Length > 1)
         {
-            int.TryParse(tmp1[0], out id);
+            int.TryParse(idAndCount[0], out id);
             // If the count fails to parse, tmpCount is 0 and the loop adds nothing. A zero or
             // negative count also gives an empty string.
-            int.TryParse(tmp1[1], out tmpCount);
+            int.TryParse(idAndCount[1], out tmpCount);
             for (int i = 0; i < tmpCount; i++)
             {
                 build.Append(id);
