@@ -190,8 +190,8 @@ public class ActivityItemXSCB : ActivityItemBase
                         if (Global.Data.roleData.Gold < cost)
                         {
                             string FenZuanStr = Localization.Get("STR_GUAJI_ZuanShi");
-                            ISymbolParamParser parser1 = null;
-                            if (SymbolPaserManager.Inst.TryGetSymbolParser(SymbolFlag.Currency, out parser1))
+                            ISymbolParamParser currencyParser = null;
+                            if (SymbolPaserManager.Inst.TryGetSymbolParser(SymbolFlag.Currency, out currencyParser))
                             {
                                 FenZuanStr = parser.Encode(40, 1);
                             }
