@@ -493,18 +493,18 @@ public class CastleWarEatUILogic : SelroRel
     //显示静态数据的东西
     public void ShowClientDataInfo()
     {
-        UILabel tMUILabel1 = GetLabel(n_CastleWarTipLevel, m_CastleWarTipItem1);
-        UILabel tMUILabel2 = GetLabel(n_CastleWarTipLevel, m_CastleWarTipItem2);
-        UILabel tMUILabel3 = GetLabel(n_CastleWarTipLevel, m_CastleWarTipItem3);
-        UILabel tMUILabel4 = GetLabel(n_LeftHuoBi_Label, m_CastleWarTipItem1);
-        UILabel tMUILabel5 = GetLabel(n_LeftHuoBi_Label, m_CastleWarTipItem2);
-        UILabel tMUILabel6 = GetLabel(n_LeftHuoBi_Label, m_CastleWarTipItem3);
-        UILabel tMUILabel7 = GetLabel(n_RightHuoBi_Label, m_CastleWarTipItem1);
-        UILabel tMUILabel8 = GetLabel(n_RightHuoBi_Label, m_CastleWarTipItem2);
-        UILabel tMUILabel9 = GetLabel(n_RightHuoBi_Label, m_CastleWarTipItem3);
-        ShowNetImage tMUITexture1 = GetNetImage(n_CastleWarTipIcon, m_CastleWarTipItem1);
-        ShowNetImage tMUITexture2 = GetNetImage(n_CastleWarTipIcon, m_CastleWarTipItem2);
-        ShowNetImage tMUITexture3 = GetNetImage(n_CastleWarTipIcon, m_CastleWarTipItem3);
+        UILabel sumNumLabel1 = GetLabel(n_CastleWarTipLevel, m_CastleWarTipItem1);
+        UILabel sumNumLabel2 = GetLabel(n_CastleWarTipLevel, m_CastleWarTipItem2);
+        UILabel sumNumLabel3 = GetLabel(n_CastleWarTipLevel, m_CastleWarTipItem3);
+        UILabel expLabel1 = GetLabel(n_LeftHuoBi_Label, m_CastleWarTipItem1);
+        UILabel expLabel2 = GetLabel(n_LeftHuoBi_Label, m_CastleWarTipItem2);
+        UILabel expLabel3 = GetLabel(n_LeftHuoBi_Label, m_CastleWarTipItem3);
+        UILabel zhanGongLabel1 = GetLabel(n_RightHuoBi_Label, m_CastleWarTipItem1);
+        UILabel zhanGongLabel2 = GetLabel(n_RightHuoBi_Label, m_CastleWarTipItem2);
+        UILabel zhanGongLabel3 = GetLabel(n_RightHuoBi_Label, m_CastleWarTipItem3);
+        ShowNetImage pictureImage1 = GetNetImage(n_CastleWarTipIcon, m_CastleWarTipItem1);
+        ShowNetImage pictureImage2 = GetNetImage(n_CastleWarTipIcon, m_CastleWarTipItem2);
+        ShowNetImage pictureImage3 = GetNetImage(n_CastleWarTipIcon, m_CastleWarTipItem3);
 
         m_TipName.text = TMUITool.GetStringByLocalization("STR_LUOLANSHENGYAN_SHUOMING");
         DictionaryView<int, GleeFeastAwardVO> awardList = ConfigVO<GleeFeastAwardVO>.Instance.GetData();
@@ -528,17 +528,17 @@ public class CastleWarEatUILogic : SelroRel
                             {
                                 if (Global.Data.roleData.Level <= item.Value.maxlvl)
                                 {
-                                    tMUILabel4.text = item.Value.exp.ToString();
+                                    expLabel1.text = item.Value.exp.ToString();
                                     break;
                                 }
                             }
                         }
                     }
-                    tMUILabel7.text = awardList[i].ZhanGongAward.ToString();
-                    tMUILabel1.text = awardList[i].SumNum.ToString() + Localization.Get("STR_RENCI5018");
-                    if (tMUITexture1 != null)
+                    zhanGongLabel1.text = awardList[i].ZhanGongAward.ToString();
+                    sumNumLabel1.text = awardList[i].SumNum.ToString() + Localization.Get("STR_RENCI5018");
+                    if (pictureImage1 != null)
                     {
-                        tMUITexture1.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + awardList[i].Picture;
+                        pictureImage1.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + awardList[i].Picture;
                     }
                 }
                 else if (i == 2)
@@ -551,17 +551,17 @@ public class CastleWarEatUILogic : SelroRel
                             {
                                 if (Global.Data.roleData.Level <= item.Value.maxlvl)
                                 {
-                                    tMUILabel5.text = item.Value.exp.ToString();
+                                    expLabel2.text = item.Value.exp.ToString();
                                     break;
                                 }
                             }
                         }
                     }
-                    tMUILabel8.text = awardList[i].ZhanGongAward.ToString();
-                    tMUILabel2.text = awardList[i].SumNum.ToString() + Localization.Get("STR_RENCI5018");
-                    if (tMUITexture2 != null)
+                    zhanGongLabel2.text = awardList[i].ZhanGongAward.ToString();
+                    sumNumLabel2.text = awardList[i].SumNum.ToString() + Localization.Get("STR_RENCI5018");
+                    if (pictureImage2 != null)
                     {
-                        tMUITexture2.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + awardList[i].Picture;
+                        pictureImage2.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + awardList[i].Picture;
                     }
                 }
                 else if (i == 3)
@@ -574,17 +574,17 @@ public class CastleWarEatUILogic : SelroRel
                             {
                                 if (Global.Data.roleData.Level <= item.Value.maxlvl)
                                 {
-                                    tMUILabel6.text = item.Value.exp.ToString();
+                                    expLabel3.text = item.Value.exp.ToString();
                                     break;
                                 }
                             }
                         }
                     }
-                    tMUILabel9.text = awardList[i].ZhanGongAward.ToString();
-                    tMUILabel3.text = awardList[i].SumNum.ToString() + Localization.Get("STR_RENCI5018");
-                    if (tMUITexture3 != null)
+                    zhanGongLabel3.text = awardList[i].ZhanGongAward.ToString();
+                    sumNumLabel3.text = awardList[i].SumNum.ToString() + Localization.Get("STR_RENCI5018");
+                    if (pictureImage3 != null)
                     {
-                        tMUITexture3.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + awardList[i].Picture;
+                        pictureImage3.URL = "NetImages/GameRes/MU2ImagesNew/CastleWarUI/" + awardList[i].Picture;
                     }
                 }
             }
