@@ -383,10 +383,10 @@ public class DaTianShiLogic : SelroRel
             // The refine cost is shown only when the preview carries refine props, which matches
             // how SetMoney decides whether to show the row.
             bool jingLian = (this.mainData != null && this.mainData.Refining_Props != null && this.mainData.Refining_Props.Count > 0);
-            bool flag = jingLian && jingLianMoney > 0;
+            bool showJingLianCost = jingLian && jingLianMoney > 0;
             string str = null;
 
-            if (flag)
+            if (showJingLianCost)
             {
                 str = string.Format(Localization.Get("STR_JINJIEJIANGXIAOHAOQIANG361"), chuanChengMoney, zhuijiaMoney, UIHelper.getBindYuanBaoName(), jingLianMoney, awakenMoney);
             }
@@ -1293,24 +1293,24 @@ public class DaTianShiLogic : SelroRel
                 {
                     string sChange = jinjieVo.BaoShiChange;
                     string[] changeMessage = sChange.Split(new char[] { ',' });
-                    int num = -1;
+                    int holeCount = -1;
                     int id = -1;
                     if (changeMessage != null && changeMessage.Length == 2)
                     {
                         id = int.Parse(changeMessage[0]);//宝石类型
-                        num = int.Parse(changeMessage[1]);//宝石孔数
+                        holeCount = int.Parse(changeMessage[1]);//宝石孔数
                     }
-                    if (id >= 0 && num >= 0)
+                    if (id >= 0 && holeCount >= 0)
                     {
                         StringBuilder sb = new StringBuilder();
-                        // With no existing gems the list is filled with num entries of the gem
-                        // type, joined by "|". For example, type 3 with num 2 gives "3|3".
+                        // With no existing gems the list is filled with holeCount entries of the gem
+                        // type, joined by "|". For example, type 3 with holeCount 2 gives "3|3".
                         if (string.IsNullOrEmpty(this.fuData1.Jewellist))
                         {
-                            for (int i = 0; i < num; i++)
+                            for (int i = 0; i < holeCount; i++)
                             {
                                 sb.Append(id);
-                                if (i != num - 1)
+                                if (i != holeCount - 1)
                                 {
                                     sb.Append("|");
                                 }
@@ -1320,12 +1320,12 @@ public class DaTianShiLogic : SelroRel
                         {
                             sb.Append(this.fuData1.Jewellist);
                             // Appends only the shortfall of this gem type. If slot 0 already holds
-                            // 1 of type 3 and num is 3, it appends "|3|3".
+                            // 1 of type 3 and holeCount is 3, it appends "|3|3".
                             int count = GoodsManager.GetGemCountByType(this.fuData1.Jewellist, id);
-                            if (num > count)
+                            if (holeCount > count)
                             {
                                 sb.Append("|");
-                                int chaZhi = num - count;
+                                int chaZhi = holeCount - count;
                                 for (int i = 0; i < chaZhi; i++)//元气石有突破值需增加相应的钻石
                                 {
                                     sb.Append(id);
