@@ -100,46 +100,46 @@ namespace AldaRix.GameEngine
             {
                 for (int i = 0; i < this.IMailItems.Count; i++)
                 {
-                    Transform transform = this.IMailItems[i];
-                    EmailListItem component = transform.GetComponent<EmailListItem>();
-                    if (component != null)
+                    Transform itemTransform = this.IMailItems[i];
+                    EmailListItem mailItem = itemTransform.GetComponent<EmailListItem>();
+                    if (mailItem != null)
                     {
-                        if (component.mailData == null)
+                        if (mailItem.mailData == null)
                         {
                             continue;
                         }
                         // Any one of item ID, goods list, bound diamonds, YuanBao or Tongqian
                         // counts as an attachment. The same test appears in ShowEmailDetails and
                         // ShowMailList and has to stay in step with them.
-                        if (((component.mailData.MailGoodsID != 0) || (component.mailData.GoodsList != null)) || ((component.mailData.BangDingZuanShi != 0) || (component.mailData.YuanBao != 0)) || (component.mailData.Tongqian != 0))
+                        if (((mailItem.mailData.MailGoodsID != 0) || (mailItem.mailData.GoodsList != null)) || ((mailItem.mailData.BangDingZuanShi != 0) || (mailItem.mailData.YuanBao != 0)) || (mailItem.mailData.Tongqian != 0))
                         {
-                            if (component.mailData.Hasfetchattachment == 0)
+                            if (mailItem.mailData.Hasfetchattachment == 0)
                             {
-                                if (component.m_ChkSelectEmail.value)
+                                if (mailItem.m_ChkSelectEmail.value)
                                 {
                                     hasUncollectedAttachment = true;
                                     if (string.Empty == strIDs)
                                     {
-                                        strIDs = Convert.ToString(component.mailData.MailID);
+                                        strIDs = Convert.ToString(mailItem.mailData.MailID);
                                     }
                                     else
                                     {
-                                        strIDs = strIDs + "," + Convert.ToString(component.mailData.MailID);
+                                        strIDs = strIDs + "," + Convert.ToString(mailItem.mailData.MailID);
                                     }
                                 }
                             }
                             else
                             {
                                 hasUncollectedAttachment = hasUncollectedAttachment || false;
-                                if (component.m_ChkSelectEmail.value)
+                                if (mailItem.m_ChkSelectEmail.value)
                                 {
                                     if (string.Empty == strIDs)
                                     {
-                                        strIDs = Convert.ToString(component.mailData.MailID);
+                                        strIDs = Convert.ToString(mailItem.mailData.MailID);
                                     }
                                     else
                                     {
-                                        strIDs = strIDs + "," + Convert.ToString(component.mailData.MailID);
+                                        strIDs = strIDs + "," + Convert.ToString(mailItem.mailData.MailID);
                                     }
                                 }
                             }
@@ -147,15 +147,15 @@ namespace AldaRix.GameEngine
                         else
                         {
                             hasUncollectedAttachment = hasUncollectedAttachment || false;
-                            if (component.m_ChkSelectEmail.value)
+                            if (mailItem.m_ChkSelectEmail.value)
                             {
                                 if (string.Empty == strIDs)
                                 {
-                                    strIDs = Convert.ToString(component.mailData.MailID);
+                                    strIDs = Convert.ToString(mailItem.mailData.MailID);
                                 }
                                 else
                                 {
-                                    strIDs = strIDs + "," + Convert.ToString(component.mailData.MailID);
+                                    strIDs = strIDs + "," + Convert.ToString(mailItem.mailData.MailID);
                                 }
                             }
                         }
@@ -177,9 +177,9 @@ namespace AldaRix.GameEngine
             {
                 for (int j = 0; j < this.IMailItems.Count; j++)
                 {
-                    Transform transform2 = this.IMailItems[j];
-                    EmailListItem component2 = transform2.GetComponent<EmailListItem>();
-                    if ((null != component2) && component2.m_ChkSelectEmail.value)
+                    Transform itemTransform = this.IMailItems[j];
+                    EmailListItem mailItem = itemTransform.GetComponent<EmailListItem>();
+                    if ((null != mailItem) && mailItem.m_ChkSelectEmail.value)
                     {
                         anySelected = true;
                         break;
@@ -248,38 +248,38 @@ namespace AldaRix.GameEngine
             int partIndex;
             if (obj1.IsRead == obj2.IsRead)
             {
-                string[] strArray = obj1.SendTime.Split(new char[] { ' ' })[0].Split(new char[] { '-' });
-                string[] strArray2 = obj1.SendTime.Split(new char[] { ' ' })[1].Split(new char[] { ':' });
-                string[] strArray3 = obj2.SendTime.Split(new char[] { ' ' })[0].Split(new char[] { '-' });
-                string[] strArray4 = obj2.SendTime.Split(new char[] { ' ' })[1].Split(new char[] { ':' });
-                string str = string.Empty;
-                string str2 = string.Empty;
-                for (partIndex = 0; partIndex < strArray.Length; partIndex++)
+                string[] firstDateParts = obj1.SendTime.Split(new char[] { ' ' })[0].Split(new char[] { '-' });
+                string[] firstTimeParts = obj1.SendTime.Split(new char[] { ' ' })[1].Split(new char[] { ':' });
+                string[] secondDateParts = obj2.SendTime.Split(new char[] { ' ' })[0].Split(new char[] { '-' });
+                string[] secondTimeParts = obj2.SendTime.Split(new char[] { ' ' })[1].Split(new char[] { ':' });
+                string firstDigits = string.Empty;
+                string secondDigits = string.Empty;
+                for (partIndex = 0; partIndex < firstDateParts.Length; partIndex++)
                 {
                     // Both SendTime values are rebuilt as digit strings by stripping the
                     // separators, e.g. "2023-05-01 08:30:15" gives 20230501083015, so they compare
                     // as numbers. This only orders correctly when every field is zero-padded to
                     // the same width.
-                    str = str + strArray[partIndex];
+                    firstDigits = firstDigits + firstDateParts[partIndex];
                 }
-                for (partIndex = 0; partIndex < strArray2.Length; partIndex++)
+                for (partIndex = 0; partIndex < firstTimeParts.Length; partIndex++)
                 {
-                    str = str + strArray2[partIndex];
+                    firstDigits = firstDigits + firstTimeParts[partIndex];
                 }
-                for (partIndex = 0; partIndex < strArray3.Length; partIndex++)
+                for (partIndex = 0; partIndex < secondDateParts.Length; partIndex++)
                 {
-                    str2 = str2 + strArray3[partIndex];
+                    secondDigits = secondDigits + secondDateParts[partIndex];
                 }
-                for (partIndex = 0; partIndex < strArray4.Length; partIndex++)
+                for (partIndex = 0; partIndex < secondTimeParts.Length; partIndex++)
                 {
-                    str2 = str2 + strArray4[partIndex];
+                    secondDigits = secondDigits + secondTimeParts[partIndex];
                 }
                 // A SendTime without a space, or with non-digit characters, throws here, and Sort
                 // passes that exception on to the caller.
-                long firstSendTime = long.Parse(str);
+                long firstSendTime = long.Parse(firstDigits);
                 // The arguments are compared in reverse order (obj2 against obj1), so within the
                 // same read state the newer mail sorts first.
-                return long.Parse(str2).CompareTo(firstSendTime);
+                return long.Parse(secondDigits).CompareTo(firstSendTime);
             }
             // When read states differ, the item with the larger IsRead sorts later, so unread mail
             // (IsRead 0) comes before read mail (1). Equal timestamps fall through to CompareTo
@@ -413,57 +413,57 @@ namespace AldaRix.GameEngine
         {
             if (this.IMailItems == null)
             {
-                MsgBoxUILogic.MsgBoxStyle style = new MsgBoxUILogic.MsgBoxStyle
+                MsgBoxUILogic.MsgBoxStyle yesOnlyStyle = new MsgBoxUILogic.MsgBoxStyle
                 {
                     BtnType = MsgBoxUILogic.MsgBoxBtnType.YesOnly
                 };
-                TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Mail_AnyItem"), null, null, style, string.Empty, string.Empty, true, -1, null, null, true);
+                TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Mail_AnyItem"), null, null, yesOnlyStyle, string.Empty, string.Empty, true, -1, null, null, true);
             }
             else
             {
-                bool flag = false;
+                bool hasSelected = false;
                 for (int i = 0; i < this.IMailItems.Count; i++)
                 {
-                    Transform transform = this.IMailItems[i];
-                    EmailListItem component = transform.GetComponent<EmailListItem>();
-                    if ((null != component) && component.m_ChkSelectEmail.value)
+                    Transform itemTransform = this.IMailItems[i];
+                    EmailListItem mailItem = itemTransform.GetComponent<EmailListItem>();
+                    if ((null != mailItem) && mailItem.m_ChkSelectEmail.value)
                     {
-                        flag = true;
+                        hasSelected = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!hasSelected)
                 {
-                    MsgBoxUILogic.MsgBoxStyle style2 = new MsgBoxUILogic.MsgBoxStyle
+                    MsgBoxUILogic.MsgBoxStyle yesOnlyStyle = new MsgBoxUILogic.MsgBoxStyle
                     {
                         BtnType = MsgBoxUILogic.MsgBoxBtnType.YesOnly
                     };
-                    TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Mail_AnyItem"), null, null, style2, string.Empty, string.Empty, true, -1, null, null, true);
+                    TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Mail_AnyItem"), null, null, yesOnlyStyle, string.Empty, string.Empty, true, -1, null, null, true);
                 }
                 else
                 {
                     string strMailID = string.Empty;
                     for (int j = 0; j < this.IMailItems.Count; j++)
                     {
-                        Transform transform2 = this.IMailItems[j];
-                        if (!(transform2 == null))
+                        Transform itemTransform = this.IMailItems[j];
+                        if (!(itemTransform == null))
                         {
-                            EmailListItem component2 = transform2.GetComponent<EmailListItem>();
-                            // component2.mailData is not null-checked here, unlike in
+                            EmailListItem mailItem = itemTransform.GetComponent<EmailListItem>();
+                            // mailItem.mailData is not null-checked here, unlike in
                             // CheckDeleteAllMall.
-                            if ((null != component2) && ((component2.mailData.Hasfetchattachment == 0) && ((component2.mailData.MailGoodsID != 0) || (component2.mailData.GoodsList != null) || (component2.mailData.BangDingZuanShi != 0) || (component2.mailData.YuanBao != 0) || (component2.mailData.Tongqian != 0))))
+                            if ((null != mailItem) && ((mailItem.mailData.Hasfetchattachment == 0) && ((mailItem.mailData.MailGoodsID != 0) || (mailItem.mailData.GoodsList != null) || (mailItem.mailData.BangDingZuanShi != 0) || (mailItem.mailData.YuanBao != 0) || (mailItem.mailData.Tongqian != 0))))
                             {
-                                if (!component2.m_ChkSelectEmail.value)
+                                if (!mailItem.m_ChkSelectEmail.value)
                                 {
                                     continue;
                                 }
                                 if (string.Empty == strMailID)
                                 {
-                                    strMailID = Convert.ToString(component2.mailData.MailID);
+                                    strMailID = Convert.ToString(mailItem.mailData.MailID);
                                 }
                                 else
                                 {
-                                    strMailID = strMailID + "," + Convert.ToString(component2.mailData.MailID);
+                                    strMailID = strMailID + "," + Convert.ToString(mailItem.mailData.MailID);
                                 }
                             }
                         }
@@ -474,11 +474,11 @@ namespace AldaRix.GameEngine
                     }
                     else
                     {
-                        MsgBoxUILogic.MsgBoxStyle style3 = new MsgBoxUILogic.MsgBoxStyle
+                        MsgBoxUILogic.MsgBoxStyle yesOnlyStyle = new MsgBoxUILogic.MsgBoxStyle
                         {
                             BtnType = MsgBoxUILogic.MsgBoxBtnType.YesOnly
                         };
-                        TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Mail_TiQuOver"), null, null, style3, string.Empty, string.Empty, true, -1, null, null, true);
+                        TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Mail_TiQuOver"), null, null, yesOnlyStyle, string.Empty, string.Empty, true, -1, null, null, true);
                     }
                 }
             }
@@ -935,10 +935,10 @@ namespace AldaRix.GameEngine
 
         private void SetCheckAllEmailState()
         {
-            bool flag = false;
+            bool allChecked = false;
             if (null != this.m_ChkAll)
             {
-                flag = this.m_ChkAll.value;
+                allChecked = this.m_ChkAll.value;
             }
             if (this.IMailItems != null)
             {
@@ -950,7 +950,7 @@ namespace AldaRix.GameEngine
                         EmailListItem component = child.GetComponent<EmailListItem>();
                         if (null != component)
                         {
-                            component.m_ChkSelectEmail.value = flag;
+                            component.m_ChkSelectEmail.value = allChecked;
                         }
                     }
                 }
@@ -978,15 +978,15 @@ namespace AldaRix.GameEngine
                     {
                         // Copper and YuanBao become dummy goods icons with the amount as their
                         // count. Bound diamonds count as an attachment but get no icon here.
-                        GoodsData data = GoodsManager.GetDummyGoodsData(UIConst.GOLD_GOOD_ID);
-                        if (data != null)
+                        GoodsData tongqianGoods = GoodsManager.GetDummyGoodsData(UIConst.GOLD_GOOD_ID);
+                        if (tongqianGoods != null)
                         {
-                            data.GCount = MailData.Tongqian;
+                            tongqianGoods.GCount = MailData.Tongqian;
                         }
-                        if (data != null)
+                        if (tongqianGoods != null)
                         {
                             GoodIcon iconScript = U3DUtils.NEW<GoodIcon>(GoodIcon.Path, false);
-                            iconScript.goodsData = data;
+                            iconScript.goodsData = tongqianGoods;
                             iconScript.SetIconParent(this.m_ListWuPin_Grid.transform);
                             iconScript.OnMouseButtonUp = delegate (GameObject s) {
                                 TMTools.ShowTip(iconScript, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, iconScript.goodsData, true, null, true, true);
@@ -995,15 +995,15 @@ namespace AldaRix.GameEngine
                     }
                     if (MailData.YuanBao != 0)
                     {
-                        GoodsData data2 = GoodsManager.GetDummyGoodsData(UIConst.DIAMOND_GOOD_ID);
-                        if (data2 != null)
+                        GoodsData yuanBaoGoods = GoodsManager.GetDummyGoodsData(UIConst.DIAMOND_GOOD_ID);
+                        if (yuanBaoGoods != null)
                         {
-                            data2.GCount = MailData.YuanBao;
+                            yuanBaoGoods.GCount = MailData.YuanBao;
                         }
-                        if (data2 != null)
+                        if (yuanBaoGoods != null)
                         {
                             GoodIcon iconScript = U3DUtils.NEW<GoodIcon>(GoodIcon.Path, false);
-                            iconScript.goodsData = data2;
+                            iconScript.goodsData = yuanBaoGoods;
                             iconScript.SetIconParent(this.m_ListWuPin_Grid.transform);
                             iconScript.OnMouseButtonUp = delegate (GameObject s) {
                                 TMTools.ShowTip(iconScript, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, iconScript.goodsData, true, null, true, true);
