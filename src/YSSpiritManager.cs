@@ -89,14 +89,14 @@ public class YSSpiritManager
             // The total level must be strictly below the cap for the current grade. For example,
             // if grade 2 caps at 20, level 20 gives LevelLimit and the player must advance a grade
             // instead.
-            bool condition0 = elementData.totalLevel < totalMaxLv;
-            if (!condition0)
+            bool belowLevelCap = elementData.totalLevel < totalMaxLv;
+            if (!belowLevelCap)
             {
                 return LevelUpCondition.LevelLimit;
             }
 
             //材料是否足够
-            bool condition1 = true;
+            bool enoughMaterial = true;
             // The cost row is keyed by the level being reached, so going from level 5 to 6 reads
             // row 6.
             ShengLingLevelUpVO upVO = ShengLingLevelUpVO.GetDataByID(elementData.totalLevel + 1);
@@ -110,8 +110,8 @@ public class YSSpiritManager
                         int totalCount = GoodsManager.GetTotalGoodsCountByID(caiLiaoList[i].GoodsID);
                         // Each material is compared with its own required count. The first one
                         // that falls short is reported, so the hint points at a single item.
-                        condition1 = totalCount >= caiLiaoList[i].GCount;
-                        if (!condition1)
+                        enoughMaterial = totalCount >= caiLiaoList[i].GCount;
+                        if (!enoughMaterial)
                         {
                             param = caiLiaoList[i].GoodsID;
                             return LevelUpCondition.GoodsLimit;
@@ -135,14 +135,14 @@ public class YSSpiritManager
             //是否已达升级上线
             int totalMaxLv = JiChuLingLevelUpVO.GetMaxLvByGrade(elementData.jieshu);
             // Same rule as the Boss branch, read from the JiChuLing table.
-            bool condition0 = elementData.totalLevel < totalMaxLv;
-            if (!condition0)
+            bool belowLevelCap = elementData.totalLevel < totalMaxLv;
+            if (!belowLevelCap)
             {
                 return LevelUpCondition.LevelLimit;
             }
 
             //材料是否足够
-            bool condition1 = true;
+            bool enoughMaterial = true;
             JiChuLingLevelUpVO upVO = JiChuLingLevelUpVO.GetDataByID(elementData.totalLevel + 1);
             if (upVO != null)
             {
@@ -152,8 +152,8 @@ public class YSSpiritManager
                     for (int i = 0; i < caiLiaoList.Count; i++)
                     {
                         int totalCount = GoodsManager.GetTotalGoodsCountByID(caiLiaoList[i].GoodsID);
-                        condition1 = totalCount >= caiLiaoList[i].GCount;
-                        if (!condition1)
+                        enoughMaterial = totalCount >= caiLiaoList[i].GCount;
+                        if (!enoughMaterial)
                         {
                             param = caiLiaoList[i].GoodsID;
                             return LevelUpCondition.GoodsLimit;
@@ -256,22 +256,22 @@ public class YSSpiritManager
                 ShengLingLevelUpVO curLevelVO = ShengLingLevelUpVO.GetDataByID(elementData.totalLevel);
 
                 //阶数是否已满
-                bool condition0 = (elementData.jieshu < maxGrade) && (elementData.jieshu == nextGradeVO.JieShuXianZhi);
-                if (!condition0)
+                bool gradeAllowed = (elementData.jieshu < maxGrade) && (elementData.jieshu == nextGradeVO.JieShuXianZhi);
+                if (!gradeAllowed)
                 {
                     return GradeUpCondition.GradeLimit;
                 }
 
                 //等级是否满足
-                bool condition1 = ((curLevelVO != null ? curLevelVO.Level : 0) == nextGradeVO.LevelXianZhi);
-                if (!condition1)
+                bool levelReached = ((curLevelVO != null ? curLevelVO.Level : 0) == nextGradeVO.LevelXianZhi);
+                if (!levelReached)
                 {
                     return GradeUpCondition.LevelLimit;
                 }
 
                 //其他元素灵进阶是否满足
                 var enumerator = YuanSuZhiLingWeiZhiVO.GetEnumrator();
-                bool condition2 = false;
+                bool otherGradeShort = false;
                 while (enumerator.MoveNext())
                 {
                     if (enumerator.Current.Key == elementID)
@@ -282,18 +282,18 @@ public class YSSpiritManager
                     ElementSpriteData tempData = GetElementData(enumerator.Current.Key);
                     if (tempData == null)
                     {
-                        condition2 = true;
+                        otherGradeShort = true;
                         break;
                     }
 
                     if (tempData.jieshu < nextGradeVO.JiChuLingXianZhi)
                     {
-                        condition2 = true;
+                        otherGradeShort = true;
                         break;
                     }
                 }
 
-                if (condition2)
+                if (otherGradeShort)
                 {
                     // The required grade is passed out so the hint text can show it.
                     param = nextGradeVO.JiChuLingXianZhi;
@@ -301,15 +301,15 @@ public class YSSpiritManager
                 }
 
                 //消耗材料是否满足
-                bool condition3 = true;
+                bool enoughMaterial = true;
                 List<GoodsData> caiLiaoList = UIHelper.ParseRewardGoodsListBeautifu(nextGradeVO.CaiLiaoCost, true, 0, int.MaxValue);
                 if (caiLiaoList != null)
                 {
                     for (int i = 0; i < caiLiaoList.Count; i++)
                     {
                         int totalCount = GoodsManager.GetTotalGoodsCountByID(caiLiaoList[i].GoodsID);
-                        condition3 = totalCount >= caiLiaoList[i].GCount;
-                        if (!condition3)
+                        enoughMaterial = totalCount >= caiLiaoList[i].GCount;
+                        if (!enoughMaterial)
                         {
                             param = caiLiaoList[i].GoodsID;
                             return GradeUpCondition.GoodsLimit;
@@ -341,29 +341,29 @@ public class YSSpiritManager
                 JiChuLingLevelUpVO curLevelVO = JiChuLingLevelUpVO.GetDataByID(elementData.totalLevel);
 
                 //阶数是否已满
-                bool condition0 = (elementData.jieshu < maxGrade) && (elementData.jieshu == nextGradeVO.JieShuXianZhi);
-                if (!condition0)
+                bool gradeAllowed = (elementData.jieshu < maxGrade) && (elementData.jieshu == nextGradeVO.JieShuXianZhi);
+                if (!gradeAllowed)
                 {
                     return GradeUpCondition.GradeLimit;
                 }
 
                 //等级是否满足
-                bool condition1 = ((curLevelVO != null ? curLevelVO.Level : 0) == nextGradeVO.LevelXianZhi);
-                if (!condition1)
+                bool levelReached = ((curLevelVO != null ? curLevelVO.Level : 0) == nextGradeVO.LevelXianZhi);
+                if (!levelReached)
                 {
                     return GradeUpCondition.LevelLimit;
                 }
 
                 //消耗材料是否满足
-                bool condition2 = true;
+                bool enoughMaterial = true;
                 List<GoodsData> caiLiaoList = UIHelper.ParseRewardGoodsListBeautifu(nextGradeVO.CaiLiaoCost, true, 0, int.MaxValue);
                 if (caiLiaoList != null)
                 {
                     for (int i = 0; i < caiLiaoList.Count; i++)
                     {
                         int totalCount = GoodsManager.GetTotalGoodsCountByID(caiLiaoList[i].GoodsID);
-                        condition2 = totalCount >= caiLiaoList[i].GCount;
-                        if (!condition2)
+                        enoughMaterial = totalCount >= caiLiaoList[i].GCount;
+                        if (!enoughMaterial)
                         {
                             param = caiLiaoList[i].GoodsID;
                             return GradeUpCondition.GoodsLimit;
