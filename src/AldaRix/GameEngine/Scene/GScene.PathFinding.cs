@@ -47,12 +47,12 @@ namespace AldaRix.GameEngine.Scene
 			float sinYAngle = (float)Math.Sin((double)YAngle * 3.1415926535897931 / 180.0);
 			float cosYAngle = (float)Math.Cos((double)YAngle * 3.1415926535897931 / 180.0);
 			Point coordinate = point.Coordinate;
-			Vector2 vector = new Vector2((float)coordinate.X * 0.01f, (float)point.Coordinate.Y * 0.01f);
-			Vector2 vector2 = new Vector2(center.x * 0.01f, center.y * 0.01f);
-			vector -= vector2;
-			Vector2 vector3 = new Vector2(vector.x * cosYAngle + vector.y * -sinYAngle, vector.x * sinYAngle + vector.y * cosYAngle);
+			Vector2 relativePos = new Vector2((float)coordinate.X * 0.01f, (float)point.Coordinate.Y * 0.01f);
+			Vector2 centerPos = new Vector2(center.x * 0.01f, center.y * 0.01f);
+			relativePos -= centerPos;
+			Vector2 rotatedPos = new Vector2(relativePos.x * cosYAngle + relativePos.y * -sinYAngle, relativePos.x * sinYAngle + relativePos.y * cosYAngle);
 			// 0.005 is half of 0.01, giving the half-width. A width of 200 cm allows |x| < 1.
-			if (vector3.y < (float)height * 0.01f && vector3.y > 0f && Math.Abs(vector3.x) < (float)width * 0.005f)
+			if (rotatedPos.y < (float)height * 0.01f && rotatedPos.y > 0f && Math.Abs(rotatedPos.x) < (float)width * 0.005f)
 			{
 				return true;
 			}
@@ -168,10 +168,10 @@ namespace AldaRix.GameEngine.Scene
 						// Leader coordinates are in centimetres, so dividing by 100 gives world
 						// units, matching target, which was built the same way. The integer
 						// division truncates first, so 1250 becomes 12, not 12.5.
-						float num = Vector2.Distance(new Vector2(GScene.HitUifxList[i].target.x, GScene.HitUifxList[i].target.z), new Vector2((float)(this.Leader.Coordinate.X / 100), (float)(this.Leader.Coordinate.Y / 100)));
+						float distanceToLeader = Vector2.Distance(new Vector2(GScene.HitUifxList[i].target.x, GScene.HitUifxList[i].target.z), new Vector2((float)(this.Leader.Coordinate.X / 100), (float)(this.Leader.Coordinate.Y / 100)));
 						// Only effects within 15 world units of the leader are spawned, which is
 						// 1500 centimetres on the map.
-						if (num <= 15f)
+						if (distanceToLeader <= 15f)
 						{
 							new FxResLoader(GScene.HitUifxList[i].fxData, null);
 						}
@@ -210,11 +210,11 @@ namespace AldaRix.GameEngine.Scene
 				Global.Data.roleData.NewLifeV = Global.Data.roleData.NewMaxLifeV;
 				Global.Data.roleData.MagicV = Global.Data.roleData.MaxMagicV;
 			}
-			int mapX2 = mapX;
-			int mapY2 = mapY;
-			double num = (double)direction;
+			int toMapX = mapX;
+			int toMapY = mapY;
+			double toDirection = (double)direction;
 			// A teleport code of -1 marks a change by map code rather than by teleport.
-			GameInstance.Game.SpriteMapConversion(-1, mapCode, mapX2, mapY2, (int)num);
+			GameInstance.Game.SpriteMapConversion(-1, mapCode, toMapX, toMapY, (int)toDirection);
 		}
 		private void MapConversionByTeleportCode(GTeleport teleport)
 		{
@@ -441,24 +441,24 @@ namespace AldaRix.GameEngine.Scene
 			DictionaryView<int, GSprite>.Enumerator spriteEnumerator = ObjectsManager.GetSpriteEnumerator();
 			while (spriteEnumerator.MoveNext())
 			{
-				MonsterSprite monsterSprite = spriteEnumerator.Current.Value as MonsterSprite;
-				if (monsterSprite != null)
+				MonsterSprite checkedMonster = spriteEnumerator.Current.Value as MonsterSprite;
+				if (checkedMonster != null)
 				{
-					if (monsterSprite.MonsterType == MonsterTypes.Noraml)
+					if (checkedMonster.MonsterType == MonsterTypes.Noraml)
 					{
-						int distanceX = monsterSprite.Coordinate.X - this.Leader.Coordinate.X;
+						int distanceX = checkedMonster.Coordinate.X - this.Leader.Coordinate.X;
 						if (distanceX < 0)
 						{
 							distanceX = -distanceX;
 						}
-						int distanceY = monsterSprite.Coordinate.Y - this.Leader.Coordinate.Y;
+						int distanceY = checkedMonster.Coordinate.Y - this.Leader.Coordinate.Y;
 						if (distanceY < 0)
 						{
 							distanceY = -distanceY;
 						}
-						if (distanceX + distanceY <= 400 && !monsterSprite.Visible)
+						if (distanceX + distanceY <= 400 && !checkedMonster.Visible)
 						{
-							monsterSprite.ShowObject();
+							checkedMonster.ShowObject();
 						}
 					}
 				}
@@ -470,30 +470,30 @@ namespace AldaRix.GameEngine.Scene
 			spriteEnumerator = ObjectsManager.GetSpriteEnumerator();
 			while (spriteEnumerator.MoveNext())
 			{
-				MonsterSprite monsterSprite2 = spriteEnumerator.Current.Value as MonsterSprite;
-				if (monsterSprite2 != null)
+				MonsterSprite checkedMonster = spriteEnumerator.Current.Value as MonsterSprite;
+				if (checkedMonster != null)
 				{
-					if (monsterSprite2.MonsterType == MonsterTypes.Noraml)
+					if (checkedMonster.MonsterType == MonsterTypes.Noraml)
 					{
-						int distanceX = monsterSprite2.Coordinate.X - this.Leader.Coordinate.X;
+						int distanceX = checkedMonster.Coordinate.X - this.Leader.Coordinate.X;
 						if (distanceX < 0)
 						{
 							distanceX = -distanceX;
 						}
-						int distanceY = monsterSprite2.Coordinate.Y - this.Leader.Coordinate.Y;
+						int distanceY = checkedMonster.Coordinate.Y - this.Leader.Coordinate.Y;
 						if (distanceY < 0)
 						{
 							distanceY = -distanceY;
 						}
 						if (distanceX + distanceY > 400)
 						{
-							if (monsterSprite2.Visible && GScene.VisibleMonsterCount > LGQualityManager.MaxVisibleMonster)
+							if (checkedMonster.Visible && GScene.VisibleMonsterCount > LGQualityManager.MaxVisibleMonster)
 							{
-								monsterSprite2.HideObject();
+								checkedMonster.HideObject();
 							}
-							else if (!monsterSprite2.Visible && GScene.VisibleMonsterCount < LGQualityManager.MaxVisibleMonster)
+							else if (!checkedMonster.Visible && GScene.VisibleMonsterCount < LGQualityManager.MaxVisibleMonster)
 							{
-								monsterSprite2.ShowObject();
+								checkedMonster.ShowObject();
 							}
 							if (GScene.VisibleMonsterCount == LGQualityManager.MaxVisibleMonster)
 							{
@@ -533,24 +533,24 @@ namespace AldaRix.GameEngine.Scene
 					{
 						// Grid index to centimetres at the cell centre. For example, cell 3 with
 						// GridSizeX 50 gives 175.
-						Point point = new Point(directionOffsetGrid.X * this.CurrentMapData.GridSizeX + this.CurrentMapData.GridSizeX / 2, directionOffsetGrid.Y * this.CurrentMapData.GridSizeY + this.CurrentMapData.GridSizeY / 2);
+						Point cellCentre = new Point(directionOffsetGrid.X * this.CurrentMapData.GridSizeX + this.CurrentMapData.GridSizeX / 2, directionOffsetGrid.Y * this.CurrentMapData.GridSizeY + this.CurrentMapData.GridSizeY / 2);
 						if (empty == Point.Empty)
 						{
-							empty = point;
+							empty = cellCentre;
 						}
-						else if (Mathf.Abs((float)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, empty)) > Mathf.Abs((float)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, point)))
+						else if (Mathf.Abs((float)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, empty)) > Mathf.Abs((float)MovingUtils.GetTwoPointDistance(this.Leader.Coordinate, cellCentre)))
 						{
-							empty = point;
+							empty = cellCentre;
 						}
 					}
 				}
 				targetPos = empty;
 			}
-			Point point2 = this.CurrentMapData.CentiMeter2Grid(targetPos);
+			Point targetPosGrid = this.CurrentMapData.CentiMeter2Grid(targetPos);
 			Point walkableGrid;
 			// A blocked target is pulled back along the straight line toward the last walkable
 			// cell before it.
-			if (this.CurrentMapData.OnObstructionByGrid(point2) && this.GetFarestGridToTarget(this.Leader, point2, out walkableGrid))
+			if (this.CurrentMapData.OnObstructionByGrid(targetPosGrid) && this.GetFarestGridToTarget(this.Leader, targetPosGrid, out walkableGrid))
 			{
 				targetPos = this.CurrentMapData.Grid2CentiMeter(walkableGrid);
 			}
@@ -571,41 +571,41 @@ namespace AldaRix.GameEngine.Scene
 		}
 		private bool FindPathAndMove(GSprite sprite, Point targetCoord, int action, int extAction, List<int> pathString, int currentPathIndex)
 		{
-			List<ANode> list = null;
-			Point point = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
-			Point point2 = this.CurrentMapData.CentiMeter2Grid(targetCoord);
+			List<ANode> pathNodes = null;
+			Point fromGrid = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
+			Point toGrid = this.CurrentMapData.CentiMeter2Grid(targetCoord);
 			// A supplied path is a flat x,y grid list. Entries before currentPathIndex are
 			// skipped, and its last node replaces the target grid.
 			if (pathString != null && pathString.Count > 0)
 			{
-				list = this.TransListToPathArr(pathString);
-				if (list != null && list.Count > 0)
+				pathNodes = this.TransListToPathArr(pathString);
+				if (pathNodes != null && pathNodes.Count > 0)
 				{
-					if (currentPathIndex > 0 && currentPathIndex < list.Count)
+					if (currentPathIndex > 0 && currentPathIndex < pathNodes.Count)
 					{
-						list.RemoveRange(0, currentPathIndex);
+						pathNodes.RemoveRange(0, currentPathIndex);
 					}
-					if (list.Count > 0)
+					if (pathNodes.Count > 0)
 					{
-						point2.X = list[list.Count - 1].x;
-						point2.Y = list[list.Count - 1].y;
+						toGrid.X = pathNodes[pathNodes.Count - 1].x;
+						toGrid.Y = pathNodes[pathNodes.Count - 1].y;
 					}
 				}
 			}
 			// Already in the target cell, so there is no move and the server is not told.
-			if (point == point2)
+			if (fromGrid == toGrid)
 			{
 				return false;
 			}
-			if (list == null)
+			if (pathNodes == null)
 			{
-				list = this.FindPath(sprite, point, point2);
+				pathNodes = this.FindPath(sprite, fromGrid, toGrid);
 			}
 			if (!this.EnableChangMap)
 			{
 				return false;
 			}
-			if (list == null || list.Count <= 0)
+			if (pathNodes == null || pathNodes.Count <= 0)
 			{
 				// For the leader on auto-pathing, failure cancels auto-pathing. Other moves retry,
 				// first toward a walkable cell near the target, then toward the farthest reachable
@@ -617,55 +617,55 @@ namespace AldaRix.GameEngine.Scene
 				}
 				else
 				{
-					point2 = this.CurrentMapData.GetWalkableGridAround(point2);
-					list = this.FindPath(sprite, point, point2);
-					if (list == null || list.Count <= 0)
+					toGrid = this.CurrentMapData.GetWalkableGridAround(toGrid);
+					pathNodes = this.FindPath(sprite, fromGrid, toGrid);
+					if (pathNodes == null || pathNodes.Count <= 0)
 					{
-						Point point3;
-						if (this.GetFarestGridToTarget(sprite, point2, out point3))
+						Point farthestGrid;
+						if (this.GetFarestGridToTarget(sprite, toGrid, out farthestGrid))
 						{
-							point2 = point3;
-							list = this.FindPath(sprite, point, point2);
+							toGrid = farthestGrid;
+							pathNodes = this.FindPath(sprite, fromGrid, toGrid);
 						}
 					}
 				}
 			}
-			if (list == null || list.Count <= 0)
+			if (pathNodes == null || pathNodes.Count <= 0)
 			{
 				sprite.Action = GActions.Stand;
 				StoryBoard.RemoveStoryBoard(sprite.RoleID);
 				return false;
 			}
-			// A newly found path gets the start cell at its head, so list[0] is always the current
+			// A newly found path gets the start cell at its head, so pathNodes[0] is always the current
 			// cell before it is removed.
 			if (pathString == null || pathString.Count <= 0)
 			{
-				ANode item = new ANode(point.X, point.Y);
-				list.Insert(0, item);
+				ANode item = new ANode(fromGrid.X, fromGrid.Y);
+				pathNodes.Insert(0, item);
 			}
 			if (sprite.RoleID == this.Leader.RoleID)
 			{
 				// The leader's full path, including the start, is stored as flat x,y pairs in the
 				// session.
-				this.TransPathToList(list, GameInstance.Game.CurrentSession.RolePathString);
+				this.TransPathToList(pathNodes, GameInstance.Game.CurrentSession.RolePathString);
 			}
-			sprite.Destination = this.CurrentMapData.Grid2CentiMeter(point2);
+			sprite.Destination = this.CurrentMapData.Grid2CentiMeter(toGrid);
 			sprite.ExtAction = (ExtActionTypes)extAction;
-			Point point4 = this.CurrentMapData.Grid2CentiMeter(new Point(list[0].x, list[0].y));
-			if (sprite.Coordinate != point4)
+			Point firstStepPos = this.CurrentMapData.Grid2CentiMeter(new Point(pathNodes[0].x, pathNodes[0].y));
+			if (sprite.Coordinate != firstStepPos)
 			{
-				sprite.Direction = MovingUtils.GetDirectionByAspect(point4.X, point4.Y, sprite.Coordinate.X, sprite.Coordinate.Y);
+				sprite.Direction = MovingUtils.GetDirectionByAspect(firstStepPos.X, firstStepPos.Y, sprite.Coordinate.X, sprite.Coordinate.Y);
 			}
 			sprite.Action = (GActions)action;
 			StoryBoard.RemoveStoryBoard(sprite.RoleID);
 			// Drops the start node. A one-node path changes direction and action but starts no
 			// storyboard.
-			list.RemoveAt(0);
-			if (list.Count > 0)
+			pathNodes.RemoveAt(0);
+			if (pathNodes.Count > 0)
 			{
 				StoryBoard instance = StoryBoard.GetInstance(sprite.RoleID);
 				instance.Completed = new Action<StoryBoard>(this.Move_Completed);
-				instance.Start(sprite, list, this.CurrentMapData.GridSizeX, this.CurrentMapData.GridSizeY, sprite.Destination.X, sprite.Destination.Y, 0, false);
+				instance.Start(sprite, pathNodes, this.CurrentMapData.GridSizeX, this.CurrentMapData.GridSizeY, sprite.Destination.X, sprite.Destination.Y, 0, false);
 			}
 			return true;
 		}
@@ -675,14 +675,14 @@ namespace AldaRix.GameEngine.Scene
 		/// </summary>
 		private bool GetFarestGridToTarget(GSprite sprite, Point targetGrid, out Point walkableGrid)
 		{
-			Point point = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
-			walkableGrid = point;
-			if (point == targetGrid)
+			Point spriteGrid = this.CurrentMapData.CentiMeter2Grid(sprite.Coordinate);
+			walkableGrid = spriteGrid;
+			if (spriteGrid == targetGrid)
 			{
 				return false;
 			}
-			int deltaX = targetGrid.X - point.X;
-			int deltaY = targetGrid.Y - point.Y;
+			int deltaX = targetGrid.X - spriteGrid.X;
+			int deltaY = targetGrid.Y - spriteGrid.Y;
 			double stepX = 1.0;
 			double stepY = 1.0;
 			int majorAxisDelta = deltaX;
@@ -697,20 +697,20 @@ namespace AldaRix.GameEngine.Scene
 				stepX = (double)deltaX / (double)Math.Abs(majorAxisDelta);
 				stepY = (double)deltaY / (double)Math.Abs(majorAxisDelta);
 			}
-			double currentX = (double)point.X;
-			double currentY = (double)point.Y;
+			double currentX = (double)spriteGrid.X;
+			double currentY = (double)spriteGrid.Y;
 			// majorAxisDelta keeps the sign of the delta, so the step count is its absolute value and the
 			// per-step offsets carry the direction.
 			for (int i = 0; i < Math.Abs(majorAxisDelta); i++)
 			{
 				currentX += stepX;
 				currentY += stepY;
-				Point point2 = new Point((int)currentX, (int)currentY);
-				if (this.CurrentMapData.OnObstructionByGrid(point2))
+				Point stepGrid = new Point((int)currentX, (int)currentY);
+				if (this.CurrentMapData.OnObstructionByGrid(stepGrid))
 				{
 					break;
 				}
-				walkableGrid = point2;
+				walkableGrid = stepGrid;
 			}
 			return true;
 		}
@@ -788,17 +788,17 @@ namespace AldaRix.GameEngine.Scene
 				this.pathFinderFast.MaxNum = MathUtils.GMax(this.CurrentMapData.GridSizeXNum, this.CurrentMapData.GridSizeYNum);
 			}
 			this.pathFinderFast.EnablePunish = false;
-			List<PathFinderNode> list = this.pathFinderFast.FindPath(startGrid, endGrid);
-			if (list == null || list.Count <= 0)
+			List<PathFinderNode> foundNodes = this.pathFinderFast.FindPath(startGrid, endGrid);
+			if (foundNodes == null || foundNodes.Count <= 0)
 			{
 				return null;
 			}
-			List<ANode> list2 = new List<ANode>();
-			for (int i = 0; i < list.Count; i++)
+			List<ANode> pathNodes = new List<ANode>();
+			for (int i = 0; i < foundNodes.Count; i++)
 			{
-				list2.Add(new ANode(list[i].X, list[i].Y));
+				pathNodes.Add(new ANode(foundNodes[i].X, foundNodes[i].Y));
 			}
-			return list2;
+			return pathNodes;
 		}
 		private List<ANode> TransListToPathArr(List<int> points)
 		{
