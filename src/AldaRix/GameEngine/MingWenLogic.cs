@@ -379,50 +379,50 @@ namespace AldaRix.GameEngine
 
             if (AldaRix.GameEngine.Logic.Context.IsHaiwai)
             {
-                Transform transform = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture");
-                if (transform != null)
+                Transform bgTexture = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture");
+                if (bgTexture != null)
                 {
-                    ShowNetImage netImage = transform.gameObject.AddComponent<ShowNetImage>();
+                    ShowNetImage netImage = bgTexture.gameObject.AddComponent<ShowNetImage>();
                     if (netImage != null)
                     {
                         netImage.URL = "NetImages/GameRes/ResourcesImages/zhujiemian01.png";
                         netImage.MakePixelPerfect = true;
                     }
                 }
-                Transform transform1 = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture_quan");
-                if (transform1 != null)
+                Transform quanTexture = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture_quan");
+                if (quanTexture != null)
                 {
-                    ShowNetImage netImage = transform1.gameObject.AddComponent<ShowNetImage>();
+                    ShowNetImage netImage = quanTexture.gameObject.AddComponent<ShowNetImage>();
                     if (netImage != null)
                     {
                         netImage.URL = "NetImages/GameRes/ResourcesImages/zhujiemian02.png";
                         netImage.MakePixelPerfect = true;
                     }
                 }
-                Transform transform2 = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture_xia");
-                if (transform2 != null)
+                Transform xiaTexture = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture_xia");
+                if (xiaTexture != null)
                 {
-                    ShowNetImage netImage = transform2.gameObject.AddComponent<ShowNetImage>();
+                    ShowNetImage netImage = xiaTexture.gameObject.AddComponent<ShowNetImage>();
                     if (netImage != null)
                     {
                         netImage.URL = "NetImages/GameRes/ResourcesImages/zhujiemian03.png";
                         netImage.MakePixelPerfect = true;
                     }
                 }
-                Transform transform3 = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture_you");
-                if (transform3 != null)
+                Transform youTexture = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture_you");
+                if (youTexture != null)
                 {
-                    ShowNetImage netImage = transform3.gameObject.AddComponent<ShowNetImage>();
+                    ShowNetImage netImage = youTexture.gameObject.AddComponent<ShowNetImage>();
                     if (netImage != null)
                     {
                         netImage.URL = "NetImages/GameRes/ResourcesImages/zhujiemian04.png";
                         netImage.MakePixelPerfect = true;
                     }
                 }
-                Transform transform4 = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture_zuo");
-                if (transform4 != null)
+                Transform zuoTexture = m_MingWenLeft.transform.FindChild("Bg").FindChild("Texture_zuo");
+                if (zuoTexture != null)
                 {
-                    ShowNetImage netImage = transform4.gameObject.AddComponent<ShowNetImage>();
+                    ShowNetImage netImage = zuoTexture.gameObject.AddComponent<ShowNetImage>();
                     if (netImage != null)
                     {
                         netImage.URL = "NetImages/GameRes/ResourcesImages/zhujiemian04.png";
@@ -811,9 +811,9 @@ namespace AldaRix.GameEngine
                 int NeedNum = GetTaoZhuangNeedNum(ListMWsuitID[i], out MingWenGoodsIDList);
                 // Instantiate does not keep the template's local scale once the copy is
                 // reparented, so the scale is saved and restored.
-                Vector3 sub1 = GetTaoZhuangItem(NeedNum).transform.localScale;
+                Vector3 templateScale = GetTaoZhuangItem(NeedNum).transform.localScale;
                 GameObject go = UnityEngine.Object.Instantiate(GetTaoZhuangItem(NeedNum)) as GameObject;
-                go.transform.localScale = sub1;
+                go.transform.localScale = templateScale;
                 go.SetActive(true);
                 //功能开启特殊处理
                 int depth = m_TaoZhuangTable.transform.parent.GetComponent<UIPanel>().depth;
@@ -939,26 +939,26 @@ namespace AldaRix.GameEngine
 
             if (ListHasAllGet.Count > 0)
             {
-                GameObject gLable1 = NGUITools.AddChild(m_TaoZhuangTable.gameObject, m_cap1);
-                gLable1.SetActive(true);
+                GameObject hasAllCaption = NGUITools.AddChild(m_TaoZhuangTable.gameObject, m_cap1);
+                hasAllCaption.SetActive(true);
                 for (int i = 0; i < ListHasAllGet.Count; i++)
                 {
                     // Reparenting changes local scale, so it is saved and restored here too.
-                    Vector3 sub = ListHasAllGet[i].transform.localScale;
+                    Vector3 savedScale = ListHasAllGet[i].transform.localScale;
                     ListHasAllGet[i].transform.parent = m_TaoZhuangTable.transform;
-                    ListHasAllGet[i].transform.localScale = sub;
+                    ListHasAllGet[i].transform.localScale = savedScale;
                 }
             }
 
             if (ListNoneAllGet.Count > 0)
             {
-                GameObject gLable2 = NGUITools.AddChild(m_TaoZhuangTable.gameObject, m_cap2);
-                gLable2.SetActive(true);
+                GameObject noneAllCaption = NGUITools.AddChild(m_TaoZhuangTable.gameObject, m_cap2);
+                noneAllCaption.SetActive(true);
                 for (int i = 0; i < ListNoneAllGet.Count; i++)
                 {
-                    Vector3 sub = ListNoneAllGet[i].transform.localScale;
+                    Vector3 savedScale = ListNoneAllGet[i].transform.localScale;
                     ListNoneAllGet[i].transform.parent = m_TaoZhuangTable.transform;
-                    ListNoneAllGet[i].transform.localScale = sub;
+                    ListNoneAllGet[i].transform.localScale = savedScale;
                 }
             }
             m_TaoZhuangTable.Reposition();
@@ -1011,20 +1011,20 @@ namespace AldaRix.GameEngine
                 go.SetActive(true);
                 go.name = i.ToString();
                 UIEventListener.Get(go).onClick = PropGouXuan_Click;
-                UILabel label = go.transform.FindChild("PropLabel").GetComponent<UILabel>();
-                UILabel label2 = go.transform.FindChild("NextPropLabel").GetComponent<UILabel>();
+                UILabel propLabel = go.transform.FindChild("PropLabel").GetComponent<UILabel>();
+                UILabel nextPropLabel = go.transform.FindChild("NextPropLabel").GetComponent<UILabel>();
 
                 if (propList[i].PropType == (int)Server.Data.PropType.PropType_Shuxing)
                 {
-                    label.text = string.Format("{0} {1}", GetPropertyNameWithSiWei(propList[i].PropID), propList[i].PropValue);
+                    propLabel.text = string.Format("{0} {1}", GetPropertyNameWithSiWei(propList[i].PropID), propList[i].PropValue);
                 }
                 else if (propList[i].PropType == (int)Server.Data.PropType.PropType_ShuXingID)
                 {
-                    label.text = string.Format("{0} {1}", GetPropertyNameFormEpigraphTips(propList[i].PropID), propList[i].GetFormatValue(propList[i]).StrPropValue);
+                    propLabel.text = string.Format("{0} {1}", GetPropertyNameFormEpigraphTips(propList[i].PropID), propList[i].GetFormatValue(propList[i]).StrPropValue);
                 }
                 else
                 {
-                    label.text = string.Format("{0} {1}", GetPropertyName(propList[i].PropID), propList[i].GetFormatValue(propList[i]).StrPropValue);
+                    propLabel.text = string.Format("{0} {1}", GetPropertyName(propList[i].PropID), propList[i].GetFormatValue(propList[i]).StrPropValue);
                 }
                 if (propList[i].NoSavePropType == (int)Server.Data.PropType.PropType_Shuxing)
                 {
@@ -1032,7 +1032,7 @@ namespace AldaRix.GameEngine
                     // so the next-value label and arrow stay hidden.
                     if (propList[i].NoSavePropID != -1) // -1 表明未洗练出来，或当前没有洗练后的属性
                     {
-                        label2.text = string.Format("{0} {1}", GetPropertyNameWithSiWei(propList[i].NoSavePropID), propList[i].NoSavePropValue);
+                        nextPropLabel.text = string.Format("{0} {1}", GetPropertyNameWithSiWei(propList[i].NoSavePropID), propList[i].NoSavePropValue);
                         go.transform.FindChild("JianTou").gameObject.SetActive(true);
                     }
                 }
@@ -1040,7 +1040,7 @@ namespace AldaRix.GameEngine
                 {
                     if (propList[i].NoSavePropID != -1) // -1 表明未洗练出来，或当前没有洗练后的属性
                     {
-                        label2.text = string.Format("{0} {1}", GetPropertyNameFormEpigraphTips(propList[i].NoSavePropID), propList[i].GetFormatValue(propList[i]).StrNoSavePropValue);
+                        nextPropLabel.text = string.Format("{0} {1}", GetPropertyNameFormEpigraphTips(propList[i].NoSavePropID), propList[i].GetFormatValue(propList[i]).StrNoSavePropValue);
                         go.transform.FindChild("JianTou").gameObject.SetActive(true);
                     }
                 }
@@ -1048,7 +1048,7 @@ namespace AldaRix.GameEngine
                 {
                     if (propList[i].NoSavePropID != -1) // -1 表明未洗练出来，或当前没有洗练后的属性
                     {
-                        label2.text = string.Format("{0} {1}", GetPropertyName(propList[i].NoSavePropID), propList[i].GetFormatValue(propList[i]).StrNoSavePropValue);
+                        nextPropLabel.text = string.Format("{0} {1}", GetPropertyName(propList[i].NoSavePropID), propList[i].GetFormatValue(propList[i]).StrNoSavePropValue);
                         go.transform.FindChild("JianTou").gameObject.SetActive(true);
                     }
                 }
@@ -1745,7 +1745,7 @@ namespace AldaRix.GameEngine
         int GetTaoZhuangNeedNum(int suitId, out List<int> listGoodsID)
         {
             List<int> returnGoodsIDList = new List<int>();
-            int num = 0;
+            int suitGoodsCount = 0;
             AldaRix.Common.ListView<EpigraphVO> EpigraphList = EpigraphVO.GetAllData();
 
             for (int t = 0; t < EpigraphList.Count; t++)
@@ -1756,7 +1756,7 @@ namespace AldaRix.GameEngine
                 {
                     if (sContent == suitId.ToString())
                     {
-                        num += 1;
+                        suitGoodsCount += 1;
 
                         returnGoodsIDList.Add(EpigraphList[t].GoodsID);
                         break;
@@ -1766,7 +1766,7 @@ namespace AldaRix.GameEngine
 
             listGoodsID = returnGoodsIDList;
 
-            return num;
+            return suitGoodsCount;
         }
 
         GameObject GetTaoZhuangItem(int NeedMingWenCout)
@@ -2507,8 +2507,8 @@ namespace AldaRix.GameEngine
             {
                 AldaRix.Common.DictionaryView<int, GradeUpData> datas = new AldaRix.Common.DictionaryView<int, GradeUpData>();
                 // Key 1 is the level row. Property rows start at key 2.
-                GradeUpData data = new GradeUpData(1, string.Format(Localization.Get("STR_JI1986"), mSuit), string.Format(Localization.Get("STR_JI1986"), Suit), string.Empty);
-                datas.Add(1, data);
+                GradeUpData levelRow = new GradeUpData(1, string.Format(Localization.Get("STR_JI1986"), mSuit), string.Format(Localization.Get("STR_JI1986"), Suit), string.Empty);
+                datas.Add(1, levelRow);
                 int index = 0;
                 EpigraphPropertyVO ePVo = null;
                 System.Collections.Generic.Dictionary<long, double>.Enumerator g =
@@ -2526,35 +2526,35 @@ namespace AldaRix.GameEngine
                         int ShuXingType = -1;
                         RoleTipVO roleTipVo = ConfigVO<RoleTipVO>.Instance.GetData(ePVo.ShuXingID);
                         ShuXingType = roleTipVo.Type;
-                        GradeUpData data1 = datas.ContainsKey(2 + index) ? datas[2 + index] : new GradeUpData(2 + index, string.Empty, string.Empty, string.Empty);
-                        data1.AttName = ePVo.Name;
+                        GradeUpData propRow = datas.ContainsKey(2 + index) ? datas[2 + index] : new GradeUpData(2 + index, string.Empty, string.Empty, string.Empty);
+                        propRow.AttName = ePVo.Name;
                         if (LastEpigraph_AllProps.ContainsKey(g.Current.Key))
                         {
                             if (ShuXingType == 0)   //比例值, 需要转换
                             {
-                                data1.BeforeVal = LastEpigraph_AllProps[g.Current.Key] * 100 + "%";
+                                propRow.BeforeVal = LastEpigraph_AllProps[g.Current.Key] * 100 + "%";
                             }
                             else if (ShuXingType == 1)  //绝对值，不需要转换，直接显示
                             {
-                                data1.BeforeVal = LastEpigraph_AllProps[g.Current.Key].ToString();
+                                propRow.BeforeVal = LastEpigraph_AllProps[g.Current.Key].ToString();
                             }
                         }
                         else
                         {
                             // A property absent before enhancement shows "0" as its old value.
-                            data1.BeforeVal = "0";
+                            propRow.BeforeVal = "0";
                         }
                         if (ShuXingType == 0)   //比例值, 需要转换
                         {
-                            data1.AffterVal = g.Current.Value * 100 + "%";
+                            propRow.AffterVal = g.Current.Value * 100 + "%";
                         }
                         else if (ShuXingType == 1)  //绝对值，不需要转换，直接显示
                         {
-                            data1.AffterVal = g.Current.Value.ToString();
+                            propRow.AffterVal = g.Current.Value.ToString();
                         }
                         
 
-                        datas.Add(2 + index, data1);
+                        datas.Add(2 + index, propRow);
                         index++;
                     }
                 }
