@@ -125,65 +125,65 @@ public class FuLiPartReturnGameLogic : SelroRel
 	/// </summary>
 	public void UpdateItem(int AwardId)
 	{
-		int num = this.itemIndexByArawdId(AwardId);
-		if (num == -1)
+		int itemIndex = this.itemIndexByArawdId(AwardId);
+		if (itemIndex == -1)
 		{
 			return;
 		}
-		GameObject gameObject = this.m_itemObj[num];
-		GoodsIcon component = base.GetGameObject("GoodsIcon", gameObject).GetComponent<GoodsIcon>();
-		TMButton tMButton = base.GetTMButton("BtnGet", gameObject);
-		GameObject gameObject2 = base.GetGameObject("duigou", gameObject);
-		UILabel component2 = base.GetGameObject("lingqu", gameObject).GetComponent<UILabel>();
-		ZhaoHuiDengLuAwardVO paramOb = Global.GetParamOb<ZhaoHuiDengLuAwardVO>(gameObject);
-		component2.gameObject.SetActive(true);
+		GameObject itemObj = this.m_itemObj[itemIndex];
+		GoodsIcon giftIcon = base.GetGameObject("GoodsIcon", itemObj).GetComponent<GoodsIcon>();
+		TMButton tMButton = base.GetTMButton("BtnGet", itemObj);
+		GameObject claimedTick = base.GetGameObject("duigou", itemObj);
+		UILabel lingquLabel = base.GetGameObject("lingqu", itemObj).GetComponent<UILabel>();
+		ZhaoHuiDengLuAwardVO paramOb = Global.GetParamOb<ZhaoHuiDengLuAwardVO>(itemObj);
+		lingquLabel.gameObject.SetActive(true);
 		tMButton.gameObject.SetActive(false);
-		gameObject2.SetActive(true);
-		component.SetSelectSprite(false, GoodsIcon.GoodsIconSelectType.Kuang);
-		component.GoodImg.ToGrayBitmap = true;
-		component.ClearQualityEffect();
-		component2.text = Localization.Get(Localization.Get("STR_TASK_DAILYTASK_ALREAD_GET"));
-		component.BackgroundSprite.GrayScale = true;
-		component2.color = TMUITool.HexToColorEx(UIConst.NewUI_UINT_C);
+		claimedTick.SetActive(true);
+		giftIcon.SetSelectSprite(false, GoodsIcon.GoodsIconSelectType.Kuang);
+		giftIcon.GoodImg.ToGrayBitmap = true;
+		giftIcon.ClearQualityEffect();
+		lingquLabel.text = Localization.Get(Localization.Get("STR_TASK_DAILYTASK_ALREAD_GET"));
+		giftIcon.BackgroundSprite.GrayScale = true;
+		lingquLabel.color = TMUITool.HexToColorEx(UIConst.NewUI_UINT_C);
 	}
 
 	private void initAllItem(Dictionary<int, bool> mGiftReceiveStates)
 	{
-		int num = 0;
-		while (num < this.m_itemObj.Length)
+		int itemIndex = 0;
+		while (itemIndex < this.m_itemObj.Length)
 		{
-			GameObject gameObject = this.m_itemObj[num];
-			GoodsIcon m_GoodsIcon = base.GetGameObject("GoodsIcon", gameObject).GetComponent<GoodsIcon>();
-			TMButton tMButton = base.GetTMButton("BtnGet", gameObject);
-			GameObject gameObject2 = base.GetGameObject("duigou", gameObject);
-			UILabel component = base.GetGameObject("lingqu", gameObject).GetComponent<UILabel>();
-			ZhaoHuiDengLuAwardVO paramOb = Global.GetParamOb<ZhaoHuiDengLuAwardVO>(gameObject);
-			bool flag = false;
+			GameObject itemObj = this.m_itemObj[itemIndex];
+			GoodsIcon m_GoodsIcon = base.GetGameObject("GoodsIcon", itemObj).GetComponent<GoodsIcon>();
+			TMButton tMButton = base.GetTMButton("BtnGet", itemObj);
+			GameObject claimedTick = base.GetGameObject("duigou", itemObj);
+			UILabel lingquLabel = base.GetGameObject("lingqu", itemObj).GetComponent<UILabel>();
+			ZhaoHuiDengLuAwardVO paramOb = Global.GetParamOb<ZhaoHuiDengLuAwardVO>(itemObj);
+			bool received = false;
 			if (paramOb != null)
 			{
-				// An ID missing from the map leaves flag false, so the item counts as unclaimed.
-				mGiftReceiveStates.TryGetValue(paramOb.ID, out flag);
+				// An ID missing from the map leaves received false, so the item counts as unclaimed.
+				mGiftReceiveStates.TryGetValue(paramOb.ID, out received);
 				// The award ID doubles as the day number. An award is reachable once the login day
 				// is at least its ID; for example, on day 3 IDs 1–3 are reachable.
 				if (this.currentLoginDay >= paramOb.ID)
 				{
-					if (flag)
+					if (received)
 					{
-						component.gameObject.SetActive(true);
+						lingquLabel.gameObject.SetActive(true);
 						tMButton.gameObject.SetActive(false);
-						gameObject2.SetActive(true);
+						claimedTick.SetActive(true);
 						m_GoodsIcon.SetSelectSprite(false, GoodsIcon.GoodsIconSelectType.Kuang);
 						m_GoodsIcon.GoodImg.ToGrayBitmap = true;
 						m_GoodsIcon.ClearQualityEffect();
-						component.text = Localization.Get("STR_TASK_DAILYTASK_ALREAD_GET");
+						lingquLabel.text = Localization.Get("STR_TASK_DAILYTASK_ALREAD_GET");
 						m_GoodsIcon.BackgroundSprite.GrayScale = true;
-						component.color = TMUITool.HexToColorEx(UIConst.NewUI_UINT_C);
+						lingquLabel.color = TMUITool.HexToColorEx(UIConst.NewUI_UINT_C);
 					}
 					else
 					{
-						component.gameObject.SetActive(false);
+						lingquLabel.gameObject.SetActive(false);
 						tMButton.gameObject.SetActive(true);
-						gameObject2.SetActive(false);
+						claimedTick.SetActive(false);
 						m_GoodsIcon.SetSelectSprite(false, GoodsIcon.GoodsIconSelectType.Kuang);
 						m_GoodsIcon.BackgroundSprite.GrayScale = false;
 						m_GoodsIcon.SelectSprite.MakePixelPerfect();
@@ -191,11 +191,11 @@ public class FuLiPartReturnGameLogic : SelroRel
 				}
 				else
 				{
-					component.gameObject.SetActive(true);
+					lingquLabel.gameObject.SetActive(true);
 					tMButton.gameObject.SetActive(false);
-					gameObject2.SetActive(false);
-					component.text = Localization.Get("STR_WEIDADAO518");
-					component.color = TMUITool.HexToColorEx(UIConst.Color_UInt_Grey);
+					claimedTick.SetActive(false);
+					lingquLabel.text = Localization.Get("STR_WEIDADAO518");
+					lingquLabel.color = TMUITool.HexToColorEx(UIConst.Color_UInt_Grey);
 				}
 				GoodsData currentGiftGoodData = paramOb.currentGiftGoodData;
 				GoodVO data = ConfigVO<GoodVO>.Instance.GetData(currentGiftGoodData.GoodsID);
@@ -220,13 +220,13 @@ public class FuLiPartReturnGameLogic : SelroRel
 						Super.HintMainText(AldaRix.GameEngine.Logic.Global.GetLang(Localization.Get("STR_FASONGXIAOXI6053") + data.Title), 0, MainHintLogic.HintIconType.Goods, -1, -1);
 					}
 				};
-				TweenScale component2 = gameObject.GetComponent<TweenScale>();
+				TweenScale appearTween = itemObj.GetComponent<TweenScale>();
 				// The appear animations are staggered by item. Item 0 starts at 0.3 s and item 3
 				// at 0.6 s.
-				component2.delay = 0.3f + (float)num * 0.1f;
-				component2.PlayForward();
+				appearTween.delay = 0.3f + (float)itemIndex * 0.1f;
+				appearTween.PlayForward();
 			}
-			num++;
+			itemIndex++;
 		}
 	}
 
