@@ -332,8 +332,8 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
         infoDic.Add(3, string.Format(Localization.Get("STR_WODEJILUDICENG309"), _myCurrentLayer));   //我的记录
         infoDic.Add(4, string.Format(Localization.Get("STR_WODESHENGESHENGE310"), Global.Data.roleData.GodHeadLevel));     //我的神格等级
         //扫荡次数
-        int num = totalSweepNum - _reminSweepNum;
-        infoDic.Add(5, string.Format(Localization.Get("STR_SAODANGCISHU311"), (_reminSweepNum > 0 ? "[FFFFFF]" : "[F94F4F]"), num, totalSweepNum));
+        int usedSweepNum = totalSweepNum - _reminSweepNum;
+        infoDic.Add(5, string.Format(Localization.Get("STR_SAODANGCISHU311"), (_reminSweepNum > 0 ? "[FFFFFF]" : "[F94F4F]"), usedSweepNum, totalSweepNum));
         //扫荡消耗
         List<GoodsData> costGoodsList = GetSweepCostGoods();
         if (costGoodsList != null && costGoodsList.Count > 0)
@@ -398,10 +398,10 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
         // data is always a ShengLianItemData. configVO is null for the padding entries at the end
         // of the list.
         ShengLianItemData center = data as ShengLianItemData;
-        ActivityZhuShenShengLianModalItem item1 = item.GetComponent<ActivityZhuShenShengLianModalItem>();
+        ActivityZhuShenShengLianModalItem modalItem = item.GetComponent<ActivityZhuShenShengLianModalItem>();
         int layerNum = GetLayerNum(center.configVO);
         StageState state = GetStageState(layerNum);
-        item1.LoadModal(center.configVO, state);
+        modalItem.LoadModal(center.configVO, state);
     }    
 
 	private void MoveStateChanged(bool moving)
@@ -830,7 +830,7 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
             string[] allGoodsStr = vo.AwardGoods.Split('|');
             for (int i = 0; i < allGoodsStr.Length; i++)
             {
-                GoodsIcon.GoodsFlagType flag = GoodsIcon.GoodsFlagType.None;
+                GoodsIcon.GoodsFlagType rewardFlag = GoodsIcon.GoodsFlagType.None;
                 string itemStr = string.Empty;
                 if (allGoodsStr[i].Contains(SYMBLE_FLAG.ToString()))
                 {
@@ -839,16 +839,16 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
                     // parts. Otherwise itemStr stays empty and the entry is dropped.
                     if (goodsStr.Length == 2)
                     {
-                        RewardGoodsFlagDic.TryGetValue(goodsStr[0], out flag);
+                        RewardGoodsFlagDic.TryGetValue(goodsStr[0], out rewardFlag);
                         itemStr = goodsStr[1];
                     }
                 }
                 else
                 {
-                    flag = GoodsIcon.GoodsFlagType.None;
+                    rewardFlag = GoodsIcon.GoodsFlagType.None;
                     itemStr = allGoodsStr[i];
                 }
-                if (isSpecial && flag == GoodsIcon.GoodsFlagType.None || !isSpecial && flag != GoodsIcon.GoodsFlagType.None)
+                if (isSpecial && rewardFlag == GoodsIcon.GoodsFlagType.None || !isSpecial && rewardFlag != GoodsIcon.GoodsFlagType.None)
                 {
                     continue;
                 }
@@ -859,7 +859,7 @@ public class ActivityZhuShenShengLianUILogic : ActivityShowUIBaseLogic
                     {
                         GoodsIcon icon = GetGoodsIcon(tempDatas[j]);
                         icon.SetPartent(prewardgGrid.transform);
-                        icon.flagType = flag;
+                        icon.flagType = rewardFlag;
                         icon.transform.localScale = Vector3.one * 0.7f;
                         icon.OnMouseButtonUp = delegate (GameObject e) { TMTools.ShowTip(icon, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, icon.goodsData, true, null, true); };
                     }
