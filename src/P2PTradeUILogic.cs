@@ -259,23 +259,23 @@ public class P2PTradeUILogic : SelroRel
 
 		private void Input_mDiamondHandler(object sender, DPSelectedItemEventArgs e)
 		{
-			long num = e.MyID;
+			long diamondAmount = e.MyID;
 			try
 			{
 				// An amount above the balance is rejected: a hint is shown and 0 is sent.
-				if (num > Global.Data.roleData.UserMoney)
+				if (diamondAmount > Global.Data.roleData.UserMoney)
 				{
 					Super.HintMainText(Localization.Get("STR_CHAOCHULIAOZUANSHIDE6593"));
-					num = 0L;
+					diamondAmount = 0L;
 					m_MyTradeDiamondValue.text = Global.Data.roleData.UserMoney.ToString();
 				}
 			}
-			catch (Exception e2)
+			catch (Exception ex)
 			{
-				MUDebug.LogException(e2);
-				num = 0L;
+				MUDebug.LogException(ex);
+				diamondAmount = 0L;
 			}
-			GameInstance.Game.SpriteGoodsExchange(OtherRoleID, 8, Convert.ToInt32(num));
+			GameInstance.Game.SpriteGoodsExchange(OtherRoleID, 8, Convert.ToInt32(diamondAmount));
 		}
 
 		/// <summary>
@@ -284,24 +284,24 @@ public class P2PTradeUILogic : SelroRel
 		/// </summary>
 		private void EveryPress_mDiamondHandler(object sender, DPSelectedItemEventArgs e)
 		{
-			long num = e.MyID;
+			long diamondAmount = e.MyID;
 			try
 			{
-				if (num > Global.Data.roleData.UserMoney)
+				if (diamondAmount > Global.Data.roleData.UserMoney)
 				{
 					Super.HintMainText(Localization.Get("STR_CHAOCHULIAOZUANSHIDE6593"));
-					num = 0L;
+					diamondAmount = 0L;
 					m_MyTradeDiamondValue.text = Global.Data.roleData.UserMoney.ToString();
 				}
 				else
 				{
-					m_MyTradeDiamondValue.text = num.ToString();
+					m_MyTradeDiamondValue.text = diamondAmount.ToString();
 				}
 			}
-			catch (Exception e2)
+			catch (Exception ex)
 			{
-				MUDebug.LogException(e2);
-				num = 0L;
+				MUDebug.LogException(ex);
+				diamondAmount = 0L;
 			}
 		}
 
@@ -380,7 +380,7 @@ public class P2PTradeUILogic : SelroRel
 				return;
 			}
 			GoodsIcon newIcon = GetGoodsIcon(gd);
-			bool num = GoodsManager.CanUseGoods(gd.GoodsID, ignoreLevel: false, ignoreCoolTime: true, isShowMessage: true);
+			bool canUse = GoodsManager.CanUseGoods(gd.GoodsID, ignoreLevel: false, ignoreCoolTime: true, isShowMessage: true);
 			newIcon.OnMouseButtonUp = delegate
 			{
 				TMTools.ShowTip(newIcon, TipTypes.GoodsText, isOther ? GoodsOwnerTypes.OtherRole : GoodsOwnerTypes.SelfInBackpack, newIcon.goodsData);
@@ -496,21 +496,21 @@ public class P2PTradeUILogic : SelroRel
 		{
 			for (int i = 0; i < transArr.Length; i++)
 			{
-				Transform obj = transArr[i];
-				NGUITools.DestroyGameObjectChild(obj.gameObject);
+				Transform slotTrans = transArr[i];
+				NGUITools.DestroyGameObjectChild(slotTrans.gameObject);
 			}
 		}
 
 		private int GetSellNum()
 		{
-			int num = 0;
+			int usedCount = 0;
 			for (int i = 0; i < myItems.Length; i++)
 			{
 				Transform transform = myItems[i];
 				// A slot counts as used when it has any child icon.
-				num = ((transform.childCount <= 0) ? num : (num + 1));
+				usedCount = ((transform.childCount <= 0) ? usedCount : (usedCount + 1));
 			}
-			return num;
+			return usedCount;
 		}
 
 		public void SendSellGoodsMsg(GoodsData gd)
