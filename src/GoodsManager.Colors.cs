@@ -40,40 +40,40 @@ public partial class GoodsManager
                     //计算预览加成属性
                     foreach (var item in pet.BasecPropertyDir)
                     {
-                        List<float> num = new List<float>();
+                        List<float> propValues = new List<float>();
                         // Paired stats take two calculated values, a low and a high, which format
                         // as "low - high". The number pairs 7/8, 9/10, 3/4 and 5/6 select which
                         // value is computed, and 95–99 select the related stat. The final false
                         // argument marks the second value.
                         if (item.Key.Equals(ExtProp.Attack.ToString()))
                         {
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 7, 95));
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 8, 95, false));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 7, 95));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 8, 95, false));
                         }
                         else if (item.Key.Equals(ExtProp.Mattack.ToString()))
                         {
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 9, 96));
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 10, 96, false));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 9, 96));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 10, 96, false));
                         }
                         else if (item.Key.Equals(ExtProp.PhDefense.ToString()))
                         {
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 3, 98));
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 4, 98, false));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 3, 98));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 4, 98, false));
                         }
                         else if (item.Key.Equals(ExtProp.MaDefense.ToString()))
                         {
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 5, 99));
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 6, 99, false));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 5, 99));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, 6, 99, false));
                         }
                         else
                         {
                             // Any other key must name an ExtProp member, or Enum.Parse throws.
                             // These keys get a single value.
-                            num.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, (int)Enum.Parse(typeof(ExtProp), item.Key), -1));
+                            propValues.Add(PetDataController.CalcuateCurrentPropertyNew(goodData, petStar, pet, null, null, (int)Enum.Parse(typeof(ExtProp), item.Key), -1));
                         }
 
                         // Adding a duplicate key throws, so BasecPropertyDir keys must be unique.
-                        propertyDic.Add(item.Key, num);
+                        propertyDic.Add(item.Key, propValues);
                     }
 
                 }
@@ -90,7 +90,7 @@ public partial class GoodsManager
                 RoleTipVO vo = RoleTipVO.GetVoByZiDuan(etor.Current.Key);
                 if (vo != null)
                 {
-                    int type1 = vo.Type;
+                    int valueType = vo.Type;
                     sb.Clear();
                     // The label is wrapped in an inline colour tag and closed with [-]. The |
                     // after the colon separates label from value.
@@ -100,7 +100,7 @@ public partial class GoodsManager
                     // Type 1 shows whole numbers, truncated. Type 0 shows a single value as a
                     // percentage with two decimals; for example, 0.125 shows as "12.50%". A type 0
                     // entry with two values, or any other type, produces the label only.
-                    if (type1 == 1)
+                    if (valueType == 1)
                     {
                         if (etor.Current.Value.Count == 1)
                         {
@@ -113,7 +113,7 @@ public partial class GoodsManager
                             sb.Append(((int)etor.Current.Value[1]).ToString());
                         }
                     }
-                    else if (type1 == 0)
+                    else if (valueType == 0)
                     {
                         if (etor.Current.Value.Count == 1)
                         {
@@ -359,17 +359,17 @@ public partial class GoodsManager
 
     public static void AddCookieGoodsUsedNum(int goodsID)
     {
-        int num = GetCookieGoodsUsedNum(goodsID);
+        int usedNum = GetCookieGoodsUsedNum(goodsID);
 
         // A negative stored count is clamped to 0 before adding one, so the first use after a
         // missing or bad value stores 1.
-        num = Math.Max(0, num);
+        usedNum = Math.Max(0, usedNum);
 
-        num++;
+        usedNum++;
 
         string key = StringUtil.substitute("Mst_GoodsID_{0}_{1}", Global.Data.roleData.RoleID, goodsID);
 
-        LocalStorage.SetString(key, num.ToString());
+        LocalStorage.SetString(key, usedNum.ToString());
     }
 
     /// <summary>
