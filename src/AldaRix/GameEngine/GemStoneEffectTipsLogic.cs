@@ -101,27 +101,27 @@ namespace AldaRix.GameEngine
         private void SetCurrentGemPoint(int point)
         {
             System.Collections.Generic.Dictionary<int, float> dictionary;
-            GemStoneAttributeVO gemStoneAttributeVO;
-            GemStoneAttributeVO gemStoneAttributeVO2;
-            // The code treats gemStoneAttributeVO as the current tier and gemStoneAttributeVO2 as
+            GemStoneAttributeVO currentTierVO;
+            GemStoneAttributeVO nextTierVO;
+            // The code treats currentTierVO as the current tier and nextTierVO as
             // the next tier. Either one can be null.
-            GemStoneAttributeVO currentGemStoneAttributeVO = GemStoneAttributeVO.GetCurrentGemStoneAttributeVO(point, out dictionary, out gemStoneAttributeVO, out gemStoneAttributeVO2);
+            GemStoneAttributeVO currentGemStoneAttributeVO = GemStoneAttributeVO.GetCurrentGemStoneAttributeVO(point, out dictionary, out currentTierVO, out nextTierVO);
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
             int extraLines = 0;
             int maxLines = 5;
-            if (gemStoneAttributeVO != null)
+            if (currentTierVO != null)
             {
                 // The current tier counts as active only once point reaches its TotalPoint. Below
                 // that it is shown in red, with point against TotalPoint.
-                bool isOpen = point >= gemStoneAttributeVO.TotalPoint;
+                bool isOpen = point >= currentTierVO.TotalPoint;
                 int lineCount = 0;
-                stringBuilder.Append(gemStoneAttributeVO.GetTitle());
+                stringBuilder.Append(currentTierVO.GetTitle());
                 if (!isOpen)
                 {
                     stringBuilder.Append(AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "f94f4f",
-                        string.Format(Localization.Get("STR_WEIJIHUO349"), point, gemStoneAttributeVO.TotalPoint)
+                        string.Format(Localization.Get("STR_WEIJIHUO349"), point, currentTierVO.TotalPoint)
                     }));
                 }
                 else
@@ -129,11 +129,11 @@ namespace AldaRix.GameEngine
                     stringBuilder.Append(AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "00ff00",
-                        string.Format(Localization.Get("STR_YIJIHUO350"), point, gemStoneAttributeVO.TotalPoint)
+                        string.Format(Localization.Get("STR_YIJIHUO350"), point, currentTierVO.TotalPoint)
                     }));
                 }
                 stringBuilder.AppendLine();
-                stringBuilder.Append(gemStoneAttributeVO.GetAttributeStr(isOpen, maxLines, out lineCount));
+                stringBuilder.Append(currentTierVO.GetAttributeStr(isOpen, maxLines, out lineCount));
                 string text = stringBuilder.ToString();
                 // The builder is emptied so it can be reused for the next block.
                 stringBuilder.Remove(0, stringBuilder.Length);
@@ -158,22 +158,22 @@ namespace AldaRix.GameEngine
                 this.m_LblCurrentContent.text = text;
                 stringBuilder.Remove(0, stringBuilder.Length);
             }
-            if (gemStoneAttributeVO2 != null)
+            if (nextTierVO != null)
             {
                 // The next tier is always shown as not active, whatever the point total.
                 bool isOpen = false;
                 int lineCount = 0;
-                stringBuilder.Append(gemStoneAttributeVO2.GetTitle());
+                stringBuilder.Append(nextTierVO.GetTitle());
                 if (!isOpen)
                 {
                     stringBuilder.Append(AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                     {
                         "f94f4f",
-                        string.Format(Localization.Get("STR_WEIJIHUO351"), point, gemStoneAttributeVO2.TotalPoint)
+                        string.Format(Localization.Get("STR_WEIJIHUO351"), point, nextTierVO.TotalPoint)
                     }));
                 }
                 stringBuilder.AppendLine();
-                stringBuilder.Append(gemStoneAttributeVO2.GetAttributeStr(isOpen, maxLines, out lineCount));
+                stringBuilder.Append(nextTierVO.GetAttributeStr(isOpen, maxLines, out lineCount));
                 string text = stringBuilder.ToString();
                 stringBuilder.Remove(0, stringBuilder.Length);
                 this.m_LblNextContent.text = text;
