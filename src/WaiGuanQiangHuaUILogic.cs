@@ -1320,11 +1320,11 @@ public class WaiGuanQiangHuaUILogic : FashionBaseUILogic
     public Dictionary<int, float> CalualteAttr(OutFitStarVO SVO, OutFitVO VO, int lv)
     {
         Dictionary<int, float> view = new Dictionary<int, float>();
-        string str = VO.ProPerty;
-        string str2 = VO.PropertyUp;
+        string propertyStr = VO.ProPerty;
+        string propertyUpStr = VO.PropertyUp;
 
-        Dictionary<int, float> attrDic = GetOutFitAttrBySplit(str);
-        Dictionary<int, float> attrUpDic = GetOutFitAttrBySplit(str2);
+        Dictionary<int, float> attrDic = GetOutFitAttrBySplit(propertyStr);
+        Dictionary<int, float> attrUpDic = GetOutFitAttrBySplit(propertyUpStr);
         float star = 1f;
         if (SVO != null)
         {
