@@ -97,17 +97,17 @@ public class PetStarVO : TableVO
         }
         if (!string.IsNullOrEmpty(StarProperty))
         {
-            string[] tempStr = StarProperty.Split('|');
-            if (tempStr != null && tempStr.Length > 0)
+            string[] propEntries = StarProperty.Split('|');
+            if (propEntries != null && propEntries.Length > 0)
             {
-                for (int i = 0; i < tempStr.Length; i++)
+                for (int i = 0; i < propEntries.Length; i++)
                 {
-                    string[] tempStr2 = tempStr[i].Split(',');
-                    if (tempStr2 != null && tempStr2.Length == 2)
+                    string[] propPair = propEntries[i].Split(',');
+                    if (propPair != null && propPair.Length == 2)
                     {
-                        string zd = tempStr2[0];
+                        string zd = propPair[0];
                         // float.Parse throws on a malformed value, which aborts loading this row.
-                        float val = float.Parse(tempStr2[1]);
+                        float val = float.Parse(propPair[1]);
                         // The attribute field name is turned into a RoleTipVO ID. Names with no
                         // RoleTipVO are dropped, and when a name repeats the first value is kept.
                         RoleTipVO vo = RoleTipVO.GetVoByZiDuan(zd);
@@ -841,17 +841,17 @@ public class PetStarVO : TableVO
         string StarProperty = starVo.StarProperty;
         if (!string.IsNullOrEmpty(StarProperty))
         {
-            string[] tempStr = StarProperty.Split('|');
-            if (tempStr != null && tempStr.Length > 0)
+            string[] propEntries = StarProperty.Split('|');
+            if (propEntries != null && propEntries.Length > 0)
             {
-                for (int i = 0; i < tempStr.Length; i++)
+                for (int i = 0; i < propEntries.Length; i++)
                 {
-                    string[] tempStr2 = tempStr[i].Split(',');
-                    if (tempStr2 != null && tempStr2.Length == 2)
+                    string[] propPair = propEntries[i].Split(',');
+                    if (propPair != null && propPair.Length == 2)
                     {
                         // Keyed by the raw field name, unlike starPropertyDir. A repeated name
                         // throws ArgumentException from Add.
-                        tempDic.Add(tempStr2[0], float.Parse(tempStr2[1]));
+                        tempDic.Add(propPair[0], float.Parse(propPair[1]));
                     }
                 }
             }
@@ -883,20 +883,20 @@ public class PetStarVO : TableVO
         string ActivateMagics = starVo.ActivateMagics;
         if (!string.IsNullOrEmpty(ActivateMagics))
         {
-            string[] tempStr = ActivateMagics.Split('|');
-            if (tempStr != null && tempStr.Length > 0)
+            string[] magicEntries = ActivateMagics.Split('|');
+            if (magicEntries != null && magicEntries.Length > 0)
             {
-                for (int i = 0; i < tempStr.Length; i++)
+                for (int i = 0; i < magicEntries.Length; i++)
                 {
-                    string[] tempStr2 = tempStr[i].Split(',');
-                    if (tempStr2 != null && tempStr2.Length == 2)
+                    string[] magicPair = magicEntries[i].Split(',');
+                    if (magicPair != null && magicPair.Length == 2)
                     {
                         // Skills missing from MagicInfoVO are dropped. The result maps tag to
                         // skill id, and a repeated tag throws from Add.
-                        MagicInfoVO magicVO = ConfigVO<MagicInfoVO>.Instance.GetData(int.Parse(tempStr2[1]));
+                        MagicInfoVO magicVO = ConfigVO<MagicInfoVO>.Instance.GetData(int.Parse(magicPair[1]));
                         if (magicVO != null)
                         {
-                            tempDic.Add(int.Parse(tempStr2[0]), int.Parse(tempStr2[1]));
+                            tempDic.Add(int.Parse(magicPair[0]), int.Parse(magicPair[1]));
                         }
                     }
                 }
@@ -915,20 +915,20 @@ public class PetStarVO : TableVO
         string ActivateMagics = starVo.ActivateMagics;
         if (!string.IsNullOrEmpty(ActivateMagics))
         {
-            string[] tempStr = ActivateMagics.Split('|');
-            if (tempStr != null && tempStr.Length > 0)
+            string[] magicEntries = ActivateMagics.Split('|');
+            if (magicEntries != null && magicEntries.Length > 0)
             {
-                for (int i = 0; i < tempStr.Length; i++)
+                for (int i = 0; i < magicEntries.Length; i++)
                 {
-                    string[] tempStr2 = tempStr[i].Split(',');
-                    if (tempStr2 != null && tempStr2.Length == 2)
+                    string[] magicPair = magicEntries[i].Split(',');
+                    if (magicPair != null && magicPair.Length == 2)
                     {
-                        MagicInfoVO magicVO = ConfigVO<MagicInfoVO>.Instance.GetData(int.Parse(tempStr2[1]));
+                        MagicInfoVO magicVO = ConfigVO<MagicInfoVO>.Instance.GetData(int.Parse(magicPair[1]));
                         if (magicVO != null)
                         {
                             // Same filter as GetAddPetSkill, but keeps only the skill ids in text
                             // order. Duplicates are kept.
-                            tempDic.Add(int.Parse(tempStr2[1]));
+                            tempDic.Add(int.Parse(magicPair[1]));
                         }
                     }
                 }
