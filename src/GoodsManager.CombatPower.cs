@@ -685,9 +685,9 @@ public partial class GoodsManager
 							}
 							else
 							{
-                                double zhanli1 = GetGoodsDataZhanLi(leftHand, true, 1000, 1000, null, true, null, isExceptQianghua);
-                                double zhanli2 = GetGoodsDataZhanLi(rightHand, true, 1000, 1000, null, true, null, isExceptQianghua);
-                                if (zhanli1 < zhanli2)
+                                double leftZhanLi = GetGoodsDataZhanLi(leftHand, true, 1000, 1000, null, true, null, isExceptQianghua);
+                                double rightZhanLi = GetGoodsDataZhanLi(rightHand, true, 1000, 1000, null, true, null, isExceptQianghua);
+                                if (leftZhanLi < rightZhanLi)
                                 {
                                     fs = CalculatAttribute(goodsData, leftAttr, "JIAN");
                                     shortageType = HandTypes.ZuoShou;
@@ -726,9 +726,9 @@ public partial class GoodsManager
 			}
 			else
 			{
-                double zhanli1 = GetGoodsDataZhanLi(leftHand, true, 1000, 1000, null, true, null, isExceptQianghua);
-                double zhanli2 = GetGoodsDataZhanLi(rightHand, true, 1000, 1000, null, true, null, isExceptQianghua);
-                if (zhanli1 < zhanli2)
+                double leftZhanLi = GetGoodsDataZhanLi(leftHand, true, 1000, 1000, null, true, null, isExceptQianghua);
+                double rightZhanLi = GetGoodsDataZhanLi(rightHand, true, 1000, 1000, null, true, null, isExceptQianghua);
+                if (leftZhanLi < rightZhanLi)
                 {
                     fs = CalculatAttribute(goodsData, GetGoodsBasicAttribute(leftHand, true, null, false), "JIAN");
                     shortageType = HandTypes.ZuoShou;
