@@ -11,49 +11,49 @@ namespace AldaRix.GameEngine.Utilities
 		/// </summary>
 		public static int GetDirectionByAspect(int targetX, int targetY, int currentX, int currentY)
 		{
-			int num = 0;
+			int directionCode = 0;
 			if (targetX < currentX)
 			{
 				if (targetY < currentY)
 				{
-					num = 5;
+					directionCode = 5;
 				}
 				else if (targetY == currentY)
 				{
-					num = 6;
+					directionCode = 6;
 				}
 				else if (targetY > currentY)
 				{
-					num = 7;
+					directionCode = 7;
 				}
 			}
 			else if (targetX == currentX)
 			{
 				if (targetY < currentY)
 				{
-					num = 4;
+					directionCode = 4;
 				}
 				else if (targetY > currentY)
 				{
-					num = 0;
+					directionCode = 0;
 				}
 			}
 			else if (targetX > currentX)
 			{
 				if (targetY < currentY)
 				{
-					num = 3;
+					directionCode = 3;
 				}
 				else if (targetY == currentY)
 				{
-					num = 2;
+					directionCode = 2;
 				}
 				else if (targetY > currentY)
 				{
-					num = 1;
+					directionCode = 1;
 				}
 			}
-			return num;
+			return directionCode;
 		}
 
 		public static double GetAngle(double y, double x)
@@ -77,13 +77,13 @@ namespace AldaRix.GameEngine.Utilities
 				hiAngle = 360.0;
 				return;
 			}
-			double num = 45.0 * (double)direction;
-			hiAngle = num + angleLimit / 2.0;
+			double centreAngle = 45.0 * (double)direction;
+			hiAngle = centreAngle + angleLimit / 2.0;
 			if (hiAngle >= 360.0)
 			{
 				hiAngle -= 360.0;
 			}
-			loAngle = num - angleLimit / 2.0;
+			loAngle = centreAngle - angleLimit / 2.0;
 			if (loAngle < 0.0)
 			{
 				loAngle = 360.0 + loAngle;
@@ -98,8 +98,8 @@ namespace AldaRix.GameEngine.Utilities
 
 		public static bool InCircle(Point target, Point center, double radius)
 		{
-			int num = (target.X - center.X) * (target.X - center.X) + (target.Y - center.Y) * (target.Y - center.Y);
-			return (double)num <= radius * radius;
+			int distanceSquared = (target.X - center.X) * (target.X - center.X) + (target.Y - center.Y) * (target.Y - center.Y);
+			return (double)distanceSquared <= radius * radius;
 		}
 
 		/// <summary>
@@ -184,24 +184,24 @@ namespace AldaRix.GameEngine.Utilities
 			{
 				return 0.0;
 			}
-			double num = Math.Atan2((double)Math.Abs(p1.Y - p0.Y), (double)Math.Abs(p1.X - p0.X)) * 180.0 / 3.1415926535897931;
+			double angleDegrees = Math.Atan2((double)Math.Abs(p1.Y - p0.Y), (double)Math.Abs(p1.X - p0.X)) * 180.0 / 3.1415926535897931;
 			if (p1.X >= p0.X && p0.Y < p1.Y)
 			{
-				num = 90.0 - num;
+				angleDegrees = 90.0 - angleDegrees;
 			}
 			else if (p1.X >= p0.X && p0.Y >= p1.Y)
 			{
-				num = 90.0 + num;
+				angleDegrees = 90.0 + angleDegrees;
 			}
 			else if (p1.X < p0.X && p0.Y >= p1.Y)
 			{
-				num = 270.0 - num;
+				angleDegrees = 270.0 - angleDegrees;
 			}
 			else if (p1.X < p0.X && p0.Y < p1.Y)
 			{
-				num = 270.0 + num;
+				angleDegrees = 270.0 + angleDegrees;
 			}
-			return num;
+			return angleDegrees;
 		}
 
 		/// <summary>
