@@ -1990,10 +1990,10 @@ namespace AldaRix.GameEngine
         public int GetVIPAddCoefficient(int copyType)
         {
             // Players with VIP level 0 or less never get a bonus, and the config is not read.
-            int num = 0;
+            int vipPercent = 0;
             if (Global.Data.roleData.VIPLevel <= 0)
             {
-                return num;
+                return vipPercent;
             }
             string[] vipJingYan = null;
             if (copyType == 1)
@@ -2018,12 +2018,12 @@ namespace AldaRix.GameEngine
                 {
                     if (int.Parse(vipJingYan[i].Split(',')[0]) <= Global.Data.roleData.VIPLevel)
                     {
-                        num = int.Parse(vipJingYan[i].Split(',')[1]);
+                        vipPercent = int.Parse(vipJingYan[i].Split(',')[1]);
                         break;
                     }
                 }
             }
-            return num;
+            return vipPercent;
         }
 
         /// <summary>
