@@ -288,34 +288,34 @@ public class WangZheXiaGuManager {
         switch (type)
         {
             case Battle_BroadCast_Type.Type_ContinueKill:
-                GodLikeData cacheData = new GodLikeData();
-                cacheData.Copy(data);
+                GodLikeData continueKillData = new GodLikeData();
+                continueKillData.Copy(data);
                 // Each shown type is copied into a new object and queued, so the window plays
                 // entries in order. TweenFinish is called right after enqueueing.
-                lob.dataQueue.Enqueue(cacheData);
+                lob.dataQueue.Enqueue(continueKillData);
                 lob.TweenFinish();
                 break;
             case Battle_BroadCast_Type.Type_EndTargetContinueKill:
-                GodLikeData cacheData1 = new GodLikeData();
-                cacheData1.Copy(data);
-                lob.dataQueue.Enqueue(cacheData1);
+                GodLikeData endContinueKillData = new GodLikeData();
+                endContinueKillData.Copy(data);
+                lob.dataQueue.Enqueue(endContinueKillData);
                 lob.TweenFinish();
                 break;
             // Boss-hurt and ZL monster broadcasts are decoded but show nothing.
             case Battle_BroadCast_Type.Type_BossBeHert:
                 break;
             case Battle_BroadCast_Type.Type_GuangMu:
-                GodLikeData cacheData2 = new GodLikeData();
-                cacheData2.Copy(data);
-                lob.dataQueue.Enqueue(cacheData2);
+                GodLikeData guangMuData = new GodLikeData();
+                guangMuData.Copy(data);
+                lob.dataQueue.Enqueue(guangMuData);
                 lob.TweenFinish();
                 break;
             case Battle_BroadCast_Type.Type_ZLMonster:
                 break;
             case Battle_BroadCast_Type.Type_FirstKill:
-                GodLikeData cacheData3 = new GodLikeData();
-                cacheData3.Copy(data);
-                lob.dataQueue.Enqueue(cacheData3);
+                GodLikeData firstKillData = new GodLikeData();
+                firstKillData.Copy(data);
+                lob.dataQueue.Enqueue(firstKillData);
                 lob.TweenFinish();
                 break;
             default:
