@@ -110,10 +110,10 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
                 TMUITool.MessageBoxCanSelect(c_ParamDesc,
                     delegate(GameObject g)
                     {
-                        FuLiTabVO data2 = ConfigVO<FuLiTabVO>.Instance.GetData((int)ENUM_FUlITAB.ENUM_FUlITAB_DIRECTVIPPAGE);
+                        FuLiTabVO vipPageTab = ConfigVO<FuLiTabVO>.Instance.GetData((int)ENUM_FUlITAB.ENUM_FUlITAB_DIRECTVIPPAGE);
                         // A missing config row does not block; only a row whose Switch is zero or
                         // less does.
-                        if (data2 != null && data2.Switch <= 0)
+                        if (vipPageTab != null && vipPageTab.Switch <= 0)
                         {
                             AldaRix.GameFramework.Logic.Super.HintMainText(Localization.Get("STR_GONGNENGSHANGWEIKAIQI3444"), 0,
                                                 MainHintLogic.HintIconType.Goods, -1, -1);
@@ -371,13 +371,13 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
                 m_AwardScrowView.ResetPosition();
             }
         });
-        FuBenVO data = fubenVO;
+        FuBenVO fuBenConfig = fubenVO;
         int alreadyNum = 0;
-        FuBenData data2 = Global.GetFuBenData(curFuBenID);
-        if (data2 != null)
-            alreadyNum = data2.EnterNum;
+        FuBenData roleFuBenData = Global.GetFuBenData(curFuBenID);
+        if (roleFuBenData != null)
+            alreadyNum = roleFuBenData.EnterNum;
         int maxNum = 0;
-        if (data.FuBenUse == (int)FuBenType.ExpFb)
+        if (fuBenConfig.FuBenUse == (int)FuBenType.ExpFb)
         {
             maxNum = VipManager.GetJingYanFuBenExternNumByVip(
                     Global.Data.roleData.VIPLevel);
@@ -386,7 +386,7 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
         {
             maxNum = VipManager.GetJinBiFuBenExternNumByVip();
         }
-        maxNum += data.EnterNumber;
+        maxNum += fuBenConfig.EnterNumber;
         // The NGUI colour tag turns the count red once the used entries reach the limit and white
         // below it; the limit is worked out the same way as in EnterCopyMapCmd.
         m_conditionValue.text = string.Format("[{2}]{0}/{1}[-]", alreadyNum, maxNum, (alreadyNum < maxNum ? "ffffff" : "f94f4f"));
@@ -436,13 +436,13 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
         }
 
         m_levelValue.text = string.Format("{0}-{1}", Global.SetLevel(fubenVO.MinLevel), Global.SetLevel(fubenVO.MaxLevel));
-        FuBenVO data = fubenVO;
+        FuBenVO fuBenConfig = fubenVO;
         int alreadyNum = 0;
-        FuBenData data2 = Global.GetFuBenData(curFuBenID);
-        if (data2 != null)
-            alreadyNum = data2.EnterNum;
+        FuBenData roleFuBenData = Global.GetFuBenData(curFuBenID);
+        if (roleFuBenData != null)
+            alreadyNum = roleFuBenData.EnterNum;
         int maxNum = 0;
-        if (data.FuBenUse == (int)FuBenType.ExpFb)
+        if (fuBenConfig.FuBenUse == (int)FuBenType.ExpFb)
         {
             maxNum = VipManager.GetJingYanFuBenExternNumByVip(
                     Global.Data.roleData.VIPLevel);
@@ -451,7 +451,7 @@ public class RiChangFuBenBaseUILogic : FuBenBaseUILogic
         {
             maxNum = VipManager.GetJinBiFuBenExternNumByVip();
         }
-        maxNum += data.EnterNumber;
+        maxNum += fuBenConfig.EnterNumber;
         m_conditionValue.text = string.Format("[{2}]{0}/{1}[-]", alreadyNum, maxNum, (alreadyNum < maxNum ? "ffffff" : "f94f4f"));
         m_AwardList.Reposition();
         m_AwardScrowView.ResetPosition();
