@@ -1347,15 +1347,15 @@ public class HeChengLogic : SelroRel
         // time.
         if (icons[0].transform.GetComponentInChildren<GoodsIcon>() != null)
             icons[0].transform.GetComponentInChildren<GoodsIcon>().SetGoodsIcon(null);
-        GameObject go0 = GetGameObject("ReduceIconEffect_0");
-        if (go0 != null)
-            go0.SetActive(false);
-        GameObject go1 = GetGameObject("ReduceIconEffect_1");
-        if (go1 != null)
-            go1.SetActive(false);
-        GameObject go2 = GetGameObject("ReduceIconEffect_2");
-        if (go2 != null)
-            go2.SetActive(false);
+        GameObject reduceEffect0 = GetGameObject("ReduceIconEffect_0");
+        if (reduceEffect0 != null)
+            reduceEffect0.SetActive(false);
+        GameObject reduceEffect1 = GetGameObject("ReduceIconEffect_1");
+        if (reduceEffect1 != null)
+            reduceEffect1.SetActive(false);
+        GameObject reduceEffect2 = GetGameObject("ReduceIconEffect_2");
+        if (reduceEffect2 != null)
+            reduceEffect2.SetActive(false);
         icons[0].gameObject.SetActive(false);
         if (icons[1].transform.GetComponentInChildren<GoodsIcon>() != null)
             icons[1].transform.GetComponentInChildren<GoodsIcon>().SetGoodsIcon(null);
