@@ -287,24 +287,24 @@ public class FightTeamEventLogic : SelroRel
                 case (int)ZhanMengSJLoogType.ZhanMengSJLoogType_CX:
                     // SubValue2 picks the donated currency: 1 gold, 2 diamonds; any other value
                     // leaves the unit text empty.
-                    string showtype = string.Empty;
+                    string currencyText = string.Empty;
                     if (list[i].SubValue2 == 1)
                     {
-                        showtype = Localization.Get("STR_Common_Gold");
+                        currencyText = Localization.Get("STR_Common_Gold");
                     }
                     else if (list[i].SubValue2 == 2)
                     {
-                        showtype = Localization.Get("STR_GUAJI_ZuanShi");
+                        currencyText = Localization.Get("STR_GUAJI_ZuanShi");
                     }
                     // A SubValue3 of -1 means no contribution was earned, so the contribution
                     // clause is left out.
                     if (list[i].SubValue3 == -1)
                     {
-                        showText = Localization.Get("STR_JUANZENGLIAO2972") + (list[i].SubValue1 + showtype);
+                        showText = Localization.Get("STR_JUANZENGLIAO2972") + (list[i].SubValue1 + currencyText);
                     }
                     else
                     {
-                        showText = Localization.Get("STR_JUANZENGLIAO2972") + (list[i].SubValue1 + showtype) + "," + Localization.Get("STR_HUODE853") + list[i].SubValue3 + Localization.Get("STR_ZHANMENGGONGXIAN2973") + "[-]";
+                        showText = Localization.Get("STR_JUANZENGLIAO2972") + (list[i].SubValue1 + currencyText) + "," + Localization.Get("STR_HUODE853") + list[i].SubValue3 + Localization.Get("STR_ZHANMENGGONGXIAN2973") + "[-]";
                     }
                     break;
                 case (int)ZhanMengSJLoogType.ZhanMengSJLoogType_Chenweifumengzhu:
@@ -314,14 +314,14 @@ public class FightTeamEventLogic : SelroRel
                     showText = Localization.Get("STR_XIANBUZUO2976");
                     break;
                 case (int)ZhanMengSJLoogType.ZhanMengSJLoogType_Feedingzhanqi:
-                    string showtype6 = Localization.Get("STR_DAOJU156");
+                    string itemText = Localization.Get("STR_DAOJU156");
                     if (list[i].SubValue3 == -1)
                     {
-                        showText = Localization.Get("STR_JUANZENGLIAO2972") + (GoodVOLogic.GetGoodsNameByID(list[i].SubValue1))+ (showtype6) + "[-]";
+                        showText = Localization.Get("STR_JUANZENGLIAO2972") + (GoodVOLogic.GetGoodsNameByID(list[i].SubValue1))+ (itemText) + "[-]";
                     }
                     else
                     {
-                        showText = Localization.Get("STR_JUANZENGLIAO2972") + GoodVOLogic.GetGoodsNameByID(list[i].SubValue1) + (showtype6) + "," + Localization.Get("STR_HUODE853") + list[i].SubValue3 + Localization.Get("STR_ZHANMENGGONGXIAN2973");
+                        showText = Localization.Get("STR_JUANZENGLIAO2972") + GoodVOLogic.GetGoodsNameByID(list[i].SubValue1) + (itemText) + "," + Localization.Get("STR_HUODE853") + list[i].SubValue3 + Localization.Get("STR_ZHANMENGGONGXIAN2973");
                     }
                      break;
 
@@ -345,9 +345,9 @@ public class FightTeamEventLogic : SelroRel
             goItem.SetActive(true);
             // CreateTime is expected as "year-month-day time"; the date part is split on '-' and
             // all three pieces are indexed, so a shorter format throws.
-            string[] list3 = list[i].CreateTime.Split(' ');
-            string[] list4 = list3[0].Split('-');
-            GetLabel(Event_Item_Lbl_Time, goItem).text =string.Format(Localization.Get("STR_NIANYUERI2981"),list4[0],list4[1],list4[2]);
+            string[] createTimeParts = list[i].CreateTime.Split(' ');
+            string[] dateParts = createTimeParts[0].Split('-');
+            GetLabel(Event_Item_Lbl_Time, goItem).text =string.Format(Localization.Get("STR_NIANYUERI2981"),dateParts[0],dateParts[1],dateParts[2]);
 
             // Only the vice-leader badge is switched off for other posts; the leader badge keeps
             // the prefab's default state.
