@@ -52,33 +52,33 @@ public class CircleControlGroup : IDisposable
         // maxNum are left untouched.
         for (int i = 0; i < maxNum; i++)
         {
-            GameObject obj = null;
+            GameObject childObj = null;
             if (i < count)
             {
                 Transform tran = parent.transform.GetChild(i);
                 if (tran != null)
                 {
-                    obj = tran.gameObject;
+                    childObj = tran.gameObject;
                 }
 
             }
             else
             {
-                obj = NGUITools.AddChild(parent, item);
+                childObj = NGUITools.AddChild(parent, item);
             }
-            if (obj != null)
+            if (childObj != null)
             {
-                obj.SetActive(true);
+                childObj.SetActive(true);
                 if (init)
                 {
                     // The item at index i is placed at maxAngle - deltaAngle*(i+1): with the
                     // defaults, 330, 300, … down to 0.
                     float newAngle = maxAngle - deltaAngle * (i + 1);
-                    SetAngle(obj, newAngle);
+                    SetAngle(childObj, newAngle);
                 }
                 // The data index is centred on the middle item: with 12 items, the indices run
                 // from -6 to 5.
-                Init(obj, i - maxNum / 2);
+                Init(childObj, i - maxNum / 2);
             }
         }
     }
@@ -135,9 +135,9 @@ public class CircleControlGroup : IDisposable
                 circlRota.duration = 0.001f;
                 circlRota.PlayForward();
             }
-            Vector3 angle = circlRota.transform.localEulerAngles;
-            circlRota.from = angle;
-            circlRota.to = new Vector3(angle.x, angle.y, angle.z + deltaAngle);
+            Vector3 ringAngle = circlRota.transform.localEulerAngles;
+            circlRota.from = ringAngle;
+            circlRota.to = new Vector3(ringAngle.x, ringAngle.y, ringAngle.z + deltaAngle);
             circlRota.duration = duration;
             circlRota.enabled = true;
             if (callBack != null)
@@ -155,14 +155,14 @@ public class CircleControlGroup : IDisposable
                 Transform tran = parent.transform.GetChild(i);
                 if (tran != null)
                 {
-                    GameObject obj = tran.gameObject;
-                    if (obj == null)
+                    GameObject childObj = tran.gameObject;
+                    if (childObj == null)
                     {
                         continue;
                     }
                     // This assumes every child has at least one child of its own; GetChild(0)
                     // throws otherwise.
-                    GameObject petObj = obj.transform.GetChild(0).gameObject;
+                    GameObject petObj = childObj.transform.GetChild(0).gameObject;
                     if (petObj == null)
                     {
                         continue;
@@ -175,9 +175,9 @@ public class CircleControlGroup : IDisposable
                             rota.duration = 0.001f;
                             rota.PlayForward();
                         }
-                        Vector3 angle2 = petObj.transform.localEulerAngles;
-                        rota.from = angle2;
-                        rota.to = new Vector3(angle2.x, angle2.y, angle2.z - deltaAngle);
+                        Vector3 petAngle = petObj.transform.localEulerAngles;
+                        rota.from = petAngle;
+                        rota.to = new Vector3(petAngle.x, petAngle.y, petAngle.z - deltaAngle);
                         rota.duration = duration;
                         rota.enabled = true;
                         rota.PlayForward();
@@ -221,12 +221,12 @@ public class CircleControlGroup : IDisposable
             Transform tran = parent.transform.GetChild(i);
             if (tran != null)
             {
-                GameObject obj = tran.gameObject;
-                if (obj == null)
+                GameObject childObj = tran.gameObject;
+                if (childObj == null)
                 {
                     continue;
                 }
-                GameObject petObj = obj.transform.GetChild(0).gameObject;
+                GameObject petObj = childObj.transform.GetChild(0).gameObject;
                 if (petObj == null)
                 {
                     continue;
