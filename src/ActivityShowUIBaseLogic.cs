@@ -184,17 +184,17 @@ public abstract class ActivityShowUIBaseLogic : SelroRel
         Transform point1Trans = m_BaseObj.FindChild("BasePanel/BgObj/Sprite");
         if (point1Trans)
         {
-            BoxCollider boxCollider1 = NGUITools.AddMissingComponent<BoxCollider>(point1Trans.gameObject);
-            boxCollider1.size = new Vector3(520f, 610f, 0f);
-            boxCollider1.center = new Vector3(-250f, -332f, 0f);
+            BoxCollider leftCollider = NGUITools.AddMissingComponent<BoxCollider>(point1Trans.gameObject);
+            leftCollider.size = new Vector3(520f, 610f, 0f);
+            leftCollider.center = new Vector3(-250f, -332f, 0f);
         }
        
         Transform point2Trans = m_BaseObj.FindChild("BasePanel/BgObj/Sprite2");
         if (point2Trans)
         {
-            BoxCollider boxCollider2 = NGUITools.AddMissingComponent<BoxCollider>(point2Trans.gameObject);
-            boxCollider2.size = new Vector3(520f, 610f, 0f);
-            boxCollider2.center = new Vector3(260f, -332f, 0f);
+            BoxCollider rightCollider = NGUITools.AddMissingComponent<BoxCollider>(point2Trans.gameObject);
+            rightCollider.size = new Vector3(520f, 610f, 0f);
+            rightCollider.center = new Vector3(260f, -332f, 0f);
         }
         #endregion
 
@@ -411,7 +411,7 @@ public abstract class ActivityShowUIBaseLogic : SelroRel
 
         for (int index = 0; index < strArr.Length; index++)
         {
-            GoodsIcon.GoodsFlagType flag = GoodsIcon.GoodsFlagType.None;
+            GoodsIcon.GoodsFlagType rewardFlag = GoodsIcon.GoodsFlagType.None;
             string sourceStr = string.Empty;
 
             if (strArr[index].Contains(SYMBLE_FLAG.ToString()))
@@ -420,27 +420,27 @@ public abstract class ActivityShowUIBaseLogic : SelroRel
                 // A group with more than one '#' yields no source string and is skipped.
                 if (arr.Length == 2)
                 {
-                    // An unknown prefix leaves flag as None, so that group is treated as
+                    // An unknown prefix leaves rewardFlag as None, so that group is treated as
                     // unflagged.
-                    var findFlag = RewardGoodsFlagDic.TryGetValue(arr[0], out flag);
+                    var findFlag = RewardGoodsFlagDic.TryGetValue(arr[0], out rewardFlag);
                     sourceStr = arr[1];
                 }
             }
             else
             {
-                flag = GoodsIcon.GoodsFlagType.None;
+                rewardFlag = GoodsIcon.GoodsFlagType.None;
                 sourceStr = strArr[index];
             }
 
             // && binds tighter than ||: skip unflagged groups when showing flagged goods, and
             // flagged groups otherwise.
-            if (showFlagGoods && flag == GoodsIcon.GoodsFlagType.None || !showFlagGoods && flag != GoodsIcon.GoodsFlagType.None)
+            if (showFlagGoods && rewardFlag == GoodsIcon.GoodsFlagType.None || !showFlagGoods && rewardFlag != GoodsIcon.GoodsFlagType.None)
                 continue;
 
             if (!string.IsNullOrEmpty(sourceStr))
             {
                 List<GoodsData> goodsDataList = UIHelper.ParseRewardGoodsList(sourceStr);
-                SetRewardGoods(goodsDataList, flag);
+                SetRewardGoods(goodsDataList, rewardFlag);
             } 
         }
     }
