@@ -676,8 +676,8 @@ public partial class TMUITool
             if (_IdipControl.ContainsKey(item.Key))
             {
                 int _gongNengId = _IdipControl[item.Key];
-                bool flag = Global.IsForbidFun(_gongNengId);
-                if (flag) 
+                bool switchedOff = Global.IsForbidFun(_gongNengId);
+                if (switchedOff) 
                 {
                     continue;
                 }
@@ -1801,21 +1801,21 @@ public partial class TMUITool
             var uiDic = GetUIBySystemType(systemType);
             if (uiDic != null)
             {
-                int[] array = new int[uiDic.Keys.Count];
-                uiDic.Keys.CopyTo(array, 0);
+                int[] windowTypes = new int[uiDic.Keys.Count];
+                uiDic.Keys.CopyTo(windowTypes, 0);
                 // hadClosedIndex keeps the last locked tab seen; when count stays 0, that tab is
                 // queried again with the hint enabled so the player is told why.
                 int count = 0, hadClosedIndex = 0;
-                for (int i = 0; i < array.Length; ++i)
+                for (int i = 0; i < windowTypes.Length; ++i)
                 {
-                    if (GongnengYugaoMgr.IsGongNengOpened((E_UIWindows_Type)array[i], false))
+                    if (GongnengYugaoMgr.IsGongNengOpened((E_UIWindows_Type)windowTypes[i], false))
                         ++count;
                     else
                         hadClosedIndex = i;
                 }
                 if (count == 0)
                 {
-                    GongnengYugaoMgr.IsGongNengOpened((E_UIWindows_Type)array[hadClosedIndex], true);
+                    GongnengYugaoMgr.IsGongNengOpened((E_UIWindows_Type)windowTypes[hadClosedIndex], true);
                     return false;
                 }
             }
