@@ -513,24 +513,24 @@ public class RedBagItemUILogic : SelroRel
 
     string GetNumberString(int num)
     {
-        string text = string.Empty;
+        string numberText = string.Empty;
         int wanyi = num / 10000 / 1000;
         int wan = num / 1000;
-        double wan1 = 0;
+        double scaledValue = 0;
         if (wanyi >= 1)
         {
-            wan1 = wanyi * 0.1;
-            text = string.Format(Localization.Get("STR_SHULIANG_YI"), wan1);
+            scaledValue = wanyi * 0.1;
+            numberText = string.Format(Localization.Get("STR_SHULIANG_YI"), scaledValue);
         }
         else if (wan >= 1)
         {
-            wan1 = wan * 0.1;
-            text = string.Format(Localization.Get("STR_SHULIANG_WAN"), wan1);
+            scaledValue = wan * 0.1;
+            numberText = string.Format(Localization.Get("STR_SHULIANG_WAN"), scaledValue);
         }
         else
         {
-            text = num.ToString();
+            numberText = num.ToString();
         }
-        return text;
+        return numberText;
     }
 }
