@@ -252,19 +252,19 @@ public abstract class MoBaiLogic : SelroRel
         data.MaxAdmireCount = 10;
 
         data.listAwardInfo = new List<AdmireAdwardInfo>();
-        AdmireAdwardInfo awarD1 = new AdmireAdwardInfo();
-        awarD1.NeedMoneyType = (int)AdmireMoneyType.BindMoney;
-        awarD1.NeedMoneyNum = 123;
-        awarD1.AdwardExp = 1200;
-        awarD1.AwardJinBi = 1300;
-        data.listAwardInfo.Add(awarD1);
+        AdmireAdwardInfo bindMoneyAward = new AdmireAdwardInfo();
+        bindMoneyAward.NeedMoneyType = (int)AdmireMoneyType.BindMoney;
+        bindMoneyAward.NeedMoneyNum = 123;
+        bindMoneyAward.AdwardExp = 1200;
+        bindMoneyAward.AwardJinBi = 1300;
+        data.listAwardInfo.Add(bindMoneyAward);
 
-        AdmireAdwardInfo awarD2 = new AdmireAdwardInfo();
-        awarD2.NeedMoneyType = (int)AdmireMoneyType.UserMoney;
-        awarD2.NeedMoneyNum = 456;
-        awarD2.AdwardExp = 2200;
-        awarD2.AwardJinBi = 2300;
-        data.listAwardInfo.Add(awarD2);
+        AdmireAdwardInfo userMoneyAward = new AdmireAdwardInfo();
+        userMoneyAward.NeedMoneyType = (int)AdmireMoneyType.UserMoney;
+        userMoneyAward.NeedMoneyNum = 456;
+        userMoneyAward.AdwardExp = 2200;
+        userMoneyAward.AwardJinBi = 2300;
+        data.listAwardInfo.Add(userMoneyAward);
 
 
         data.BHName = Localization.Get("STR_ZHANMENGXIAOAGE416");
