@@ -975,7 +975,7 @@ public class KuaFuCastleWarUILogic : SelroRel, ShareManager.IQQGroupPushable
     /// <param name="vGoodVo"></param>
     private void RefreshAttribute(GoodVO vGoodVo)
     {
-        int num = 0;
+        int labelIndex = 0;
         var addProps = vGoodVo.EquipProps;
         if (addProps != null)
         {
@@ -996,12 +996,12 @@ public class KuaFuCastleWarUILogic : SelroRel, ShareManager.IQQGroupPushable
                     {
                         propstr += addProps[i];
                     }
-                    num += 1;
-                    if (num > 6)
+                    labelIndex += 1;
+                    if (labelIndex > 6)
                     {
                         return;
                     }
-                    GetLabel("AttribLabel" + num, m_PanelAward).text = propstr;
+                    GetLabel("AttribLabel" + labelIndex, m_PanelAward).text = propstr;
                 }
             }
         }
