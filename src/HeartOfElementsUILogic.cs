@@ -303,20 +303,20 @@ public partial class HeartOfElementsUILogic : SelroRel
         GameInstance.Game.HeartOfElementsData();
         if(Context.IsHaiwai)
         {
-            UnityEngine.Transform tr1 = m_XiangQian.transform.FindChild("BG").transform.FindChild("Texture").GetChild(2);
-            UnityEngine.Transform tr2 = m_XiangQian.transform.FindChild("BG").transform.FindChild("Texture").GetChild(3);
-            if (null != tr1)
+            UnityEngine.Transform halfRing1 = m_XiangQian.transform.FindChild("BG").transform.FindChild("Texture").GetChild(2);
+            UnityEngine.Transform halfRing2 = m_XiangQian.transform.FindChild("BG").transform.FindChild("Texture").GetChild(3);
+            if (null != halfRing1)
             {
-                ShowNetImage ksi = tr1.gameObject.AddComponent<ShowNetImage>();
+                ShowNetImage ksi = halfRing1.gameObject.AddComponent<ShowNetImage>();
                 if (null != ksi)
                 {
                     ksi.URL = "NetImages/GameRes/ResourcesImages/YuanSu_BanYuan02.png";
                     ksi.MakePixelPerfect = true;
                 }
              }
-            if (null != tr2)
+            if (null != halfRing2)
             {
-                ShowNetImage ksi = tr2.gameObject.AddComponent<ShowNetImage>();
+                ShowNetImage ksi = halfRing2.gameObject.AddComponent<ShowNetImage>();
                 if (null != ksi)
                 {
                     ksi.URL = "NetImages/GameRes/ResourcesImages/YuanSu_BanYuan02.png";
