@@ -153,13 +153,13 @@ public class FuBenBaseUILogic : SelroRel
 
     public static bool CheckGeRenBossOpen(FuBenVO fubenVo)
     {
-        bool flag=true;
+        bool canOpen=true;
         //等级判断
         if (fubenVo.MinLevel != -1)
         {
-            flag = fubenVo.MinLevel<=Global.Data.roleData.Level;
+            canOpen = fubenVo.MinLevel<=Global.Data.roleData.Level;
         }
-        if (!flag)
+        if (!canOpen)
         {
             return false;
         }
@@ -167,9 +167,9 @@ public class FuBenBaseUILogic : SelroRel
         //开启任务判断
         if (fubenVo.TaskID != -1)
         {
-            flag = fubenVo.TaskID <= Global.Data.roleData.CompletedMainTaskID;
+            canOpen = fubenVo.TaskID <= Global.Data.roleData.CompletedMainTaskID;
         }
-        return flag;
+        return canOpen;
     }
 
     /// <summary>
@@ -537,22 +537,22 @@ public class FuBenBaseUILogic : SelroRel
     {
         // Angles over 180 are folded into -180..180. For example, 350 becomes -10, so LastAngle is
         // -10.
-        Vector3 tmpV3 = m_Circle.transform.localEulerAngles;
-        if (tmpV3.z > 180)
+        Vector3 circleAngles = m_Circle.transform.localEulerAngles;
+        if (circleAngles.z > 180)
         {
-            tmpV3.z -= 360;
+            circleAngles.z -= 360;
         }
-        LastAngle = Mathf.RoundToInt(tmpV3.z);
+        LastAngle = Mathf.RoundToInt(circleAngles.z);
 
         if (itemList != null)
         {
             ListView<GameObject>.Enumerator itemItr = itemList.GetEnumerator();
             // Each holder is counter-rotated by the circle's angle so the items stay upright while
             // the circle turns.
-            tmpV3 = Vector3.zero - tmpV3;
+            circleAngles = Vector3.zero - circleAngles;
             while (itemItr.MoveNext())
             {
-                itemItr.Current.transform.localEulerAngles = tmpV3;
+                itemItr.Current.transform.localEulerAngles = circleAngles;
                 itemItr.Current.transform.GetChild(0).GetComponent<FuBenItem>().HandleItemState();
             }
         }       
@@ -1063,17 +1063,17 @@ public class FuBenBaseUILogic : SelroRel
         // depend on prefab defaults.
         m_costValue.transform.localPosition = new Vector3(74, 0, 0);
         
-        GoodsData gData = new GoodsData();
-        gData.GoodsID = saoDangId;
-        gData.GCount = saoDangPerCount;
+        GoodsData costGoods = new GoodsData();
+        costGoods.GoodsID = saoDangId;
+        costGoods.GCount = saoDangPerCount;
 
         // A single cost icon is created once and then reused. Later calls only swap its goods
         // data, so the icon is not duplicated under the cost label.
         if(saoDangIcon == null)
         {
-            saoDangIcon = GetGoodsIcon(gData);
+            saoDangIcon = GetGoodsIcon(costGoods);
             saoDangIcon.SetPartent(m_costValue.transform.parent);
-            saoDangIcon.NeedGoodsCount = gData.GCount;
+            saoDangIcon.NeedGoodsCount = costGoods.GCount;
             saoDangIcon.transform.localPosition = new Vector3(57, 0, 0);
             saoDangIcon.transform.localScale = new Vector3(0.3f, 0.3f, 0);
             saoDangIcon.BackgroundSprite.gameObject.SetActive(true);
@@ -1085,8 +1085,8 @@ public class FuBenBaseUILogic : SelroRel
         }
         else
         {
-            saoDangIcon.goodsData = gData;
-            saoDangIcon.NeedGoodsCount = gData.GCount;
+            saoDangIcon.goodsData = costGoods;
+            saoDangIcon.NeedGoodsCount = costGoods.GCount;
             saoDangIcon.GoodsNum.gameObject.SetActive(false);
         }
 
@@ -1133,10 +1133,10 @@ public class FuBenBaseUILogic : SelroRel
         m_AwardList.Clear();
         for (int i = 0; i < awardArr.Length; i++)
         {
-            GoodsData gData2 = new GoodsData();
+            GoodsData awardGoods = new GoodsData();
             GoodsIcon icon = GetGoodsIcon(null);
-            gData2.GoodsID = int.Parse(awardArr[i]);
-            icon.goodsData = gData2;
+            awardGoods.GoodsID = int.Parse(awardArr[i]);
+            icon.goodsData = awardGoods;
             icon.SetIconParent(m_AwardList.transform);
             icon.TipType = 1;
              icon.OnMouseButtonUp =(s)=>
