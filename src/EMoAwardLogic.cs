@@ -196,37 +196,37 @@ public class EMoAwardLogic : SelroRel
 
         if (index != 1)
         {
-            string[] strs1 = null;
-            string[] strs2 = null;
+            string[] expCosts = null;
+            string[] expGoodsCosts = null;
             if (type == 0)
             {
-                strs1 = ConfigSystemParam.GetSystemParamByName("BloodCastleExp", true).Split(new char[] { ',' });
-                strs2 = ConfigSystemParam.GetSystemParamByName("BloodExpGoods", true).Split(new char[] { ',' });
+                expCosts = ConfigSystemParam.GetSystemParamByName("BloodCastleExp", true).Split(new char[] { ',' });
+                expGoodsCosts = ConfigSystemParam.GetSystemParamByName("BloodExpGoods", true).Split(new char[] { ',' });
             }
             else
             {
-                strs1 = ConfigSystemParam.GetSystemParamByName("DemonExp", true).Split(new char[] { ',' });
-                strs2 = ConfigSystemParam.GetSystemParamByName("DemonExpGoods", true).Split(new char[] { ',' });
+                expCosts = ConfigSystemParam.GetSystemParamByName("DemonExp", true).Split(new char[] { ',' });
+                expGoodsCosts = ConfigSystemParam.GetSystemParamByName("DemonExpGoods", true).Split(new char[] { ',' });
             }
             if (index == 2)
             {
                 // A double claim is paid in vouchers when enough are held. Otherwise it costs
                 // premium currency at the first field of the "*Exp" parameter. For example, with
                 // "20,50", a double claim costs 20 and a triple claim costs 50.
-                if (getGoodsCount() >= Global.SafeConvertToInt32(strs2[1]))
+                if (getGoodsCount() >= Global.SafeConvertToInt32(expGoodsCosts[1]))
                 {
-                    m_Lbl_GetCount.text = string.Empty + Global.SafeConvertToInt32(strs2[1]);
+                    m_Lbl_GetCount.text = string.Empty + Global.SafeConvertToInt32(expGoodsCosts[1]);
                     m_Lbl_GetCount.color = TMUITool.HexToColorEx(UIConst.Color_UInt_EquipWhite);
                     GoodVO m_VO = ConfigVO<GoodVO>.Instance.GetData(type != 0 ? 3006 : 3003);
                     m_Spr_MoneyType.spriteName = "EMoPingZheng";
                 }
                 else
                 {
-                    m_Lbl_GetCount.text = string.Empty + strs1[0];
+                    m_Lbl_GetCount.text = string.Empty + expCosts[0];
                     m_Spr_MoneyType.spriteName = "Zuanshi";
                     // The cost turns red when UserMoney is below the price. Nothing here blocks
                     // the claim.
-                    if (Global.Data.roleData.UserMoney < Global.SafeConvertToInt32(strs1[0]))
+                    if (Global.Data.roleData.UserMoney < Global.SafeConvertToInt32(expCosts[0]))
                     {
                         m_Lbl_GetCount.color = TMUITool.HexToColorEx(UIConst.Color_UInt_Red);
                     }
@@ -240,9 +240,9 @@ public class EMoAwardLogic : SelroRel
             {
                 // A triple claim always costs premium currency, at the second field of the "*Exp"
                 // parameter.
-                m_Lbl_GetCount.text = string.Empty + strs1[1];
+                m_Lbl_GetCount.text = string.Empty + expCosts[1];
                 m_Spr_MoneyType.spriteName = "Zuanshi";
-                if (Global.Data.roleData.UserMoney < Global.SafeConvertToInt32(strs1[1]))
+                if (Global.Data.roleData.UserMoney < Global.SafeConvertToInt32(expCosts[1]))
                 {
                     m_Lbl_GetCount.color = TMUITool.HexToColorEx(UIConst.Color_UInt_Red);
                 }
