@@ -379,8 +379,8 @@ public class BoxAwardUILogic : SelroRel
     {
         if (args.IDType == 8)
         {
-            int num = args.ID;
-            if (num > 0)
+            int buyCount = args.ID;
+            if (buyCount > 0)
             {
                 if (type == (int)TYPE_BOXAWARD.GAMESTORE)
                 {
@@ -388,7 +388,7 @@ public class BoxAwardUILogic : SelroRel
                     if (sgi != null)
                     {
                         ShopItemData item = allDatas[curIndex];
-                        GameEngine.Network.GameInstance.Game.BuyStoreGoods(item.ShopDataID, num, item.SalesID, 0);
+                        GameEngine.Network.GameInstance.Game.BuyStoreGoods(item.ShopDataID, buyCount, item.SalesID, 0);
                         Close();
                     }
                 }
@@ -402,7 +402,7 @@ public class BoxAwardUILogic : SelroRel
                         int maxTime = cst.goumaicishu;
                         long myMoney = Global.GetRoleOwnNumByMoneyType((int)cst.useMoneyType);
                         int cost = (int)cst.useMoneyNum;
-                        GameEngine.Network.GameInstance.Game.CMD_SPR_CG_BUY_GOODS(curID, num);
+                        GameEngine.Network.GameInstance.Game.CMD_SPR_CG_BUY_GOODS(curID, buyCount);
                         Close();
                     }
                 }
@@ -415,7 +415,7 @@ public class BoxAwardUILogic : SelroRel
                         return;
                     }
                     int cost = hefuhuodongstoreVO.useMoneyNum;
-                    GameEngine.Network.GameInstance.Game.CMD_SPR_CG_HEFUSTORE_BUY_GOODS(curID, num);
+                    GameEngine.Network.GameInstance.Game.CMD_SPR_CG_HEFUSTORE_BUY_GOODS(curID, buyCount);
                     Close();
                 }
                 else if (type == (int)TYPE_BOXAWARD.CALLBACK_STORE)
@@ -428,7 +428,7 @@ public class BoxAwardUILogic : SelroRel
                         int maxTime = shopVO.Limit;
                         long myMoney = Global.GetRoleOwnNumByMoneyType(shopVO.PriceType);
                         int cost = shopVO.Price;
-                        GameEngine.Network.GameInstance.Game.CMD_SPR_RA_BUY_GOODSRequest(curID, num);
+                        GameEngine.Network.GameInstance.Game.CMD_SPR_RA_BUY_GOODSRequest(curID, buyCount);
                         Close();
                     }
                 }
@@ -438,7 +438,7 @@ public class BoxAwardUILogic : SelroRel
                     if (sm != null)
                     {
                         int cost = sm.useMoneyNum;
-                        GameEngine.Network.GameInstance.Game.CMD_SPR_SIR_BUY_GOODS(curID, num);
+                        GameEngine.Network.GameInstance.Game.CMD_SPR_SIR_BUY_GOODS(curID, buyCount);
                         Close();
                     }
                 }
