@@ -231,10 +231,10 @@ namespace AldaRix.GameEngine
                                 }
                             }
                             //否则 关闭界面，直接更新目标信息
-                            int nMapCode1 = 0;
+                            int targetMapCode = 0;
                             Point ptfrist;
                             ptfrist = ConfigMap.GetMonsterPointByID(vo.MapCode1, int.Parse(vo.SelfTarget.Split(',')[0]));
-                            nMapCode1 = vo.MapCode1;
+                            targetMapCode = vo.MapCode1;
                             if (ptfrist.X == -1 || ptfrist.Y == -1)
                             {
                                 GGameInfocs.AddGameInfoMessage(GameInfoTypeIndexes.Error, ShowGameInfoTypes.ErrAndBox,
@@ -259,7 +259,7 @@ namespace AldaRix.GameEngine
 
                                 if (Global.GetMapSceneUIClass(-1) == SceneUIClasses.WorldMap)
                                 {
-                                    Global.Data.GameScene.AutoFindRoad(nMapCode1, ptfrist, 0, ExtActionTypes.EXTACTION_KILLMONSTER);
+                                    Global.Data.GameScene.AutoFindRoad(targetMapCode, ptfrist, 0, ExtActionTypes.EXTACTION_KILLMONSTER);
                                 }
                                 else
                                 {
@@ -505,7 +505,7 @@ namespace AldaRix.GameEngine
                             GoodsIcon item = GoodIconPool();
                             item.SetIconParent(m_ItemAwardGrid.transform);
                             item.goodsData = data;
-                            int num = GoodsManager.GetTotalGoodsCountByID(data.GoodsID);
+                            int ownedCount = GoodsManager.GetTotalGoodsCountByID(data.GoodsID);
                             item.OnMouseButtonUp = delegate(GameObject s)
                                        {
                                            TMTools.ShowTip(item, TipTypes.GoodsText,
