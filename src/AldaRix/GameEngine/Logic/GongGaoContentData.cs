@@ -49,42 +49,42 @@ namespace AldaRix.GameEngine.Logic
 					// An unknown alignment is logged, and align keeps its default value.
 					this.align = (UIWidget.Pivot)Enum.Parse(typeof(UIWidget.Pivot), _align, true);
 				}
-				catch (Exception ex)
+				catch (Exception textAlignEx)
 				{
 					MUDebug.LogError(new string[]
 					{
-						ex + "公告Align 不存在的类型：" + _align
+						textAlignEx + "公告Align 不存在的类型：" + _align
 					});
 				}
 			}
 			else if (!string.IsNullOrEmpty(_pic) && !string.Equals(_pic, "-1"))
 			{
 				this._contentType = GongGaoContentType.Picture;
-				string text = string.Empty;
+				string pivotName = string.Empty;
 				// Picture rows accept left, center and right, mapped to the top pivots that
 				// GongGaoContentImgItem positions by. Any other value is parsed as a pivot name
 				// directly.
 				if (string.Equals(_align, "left"))
 				{
-					text = "topleft";
+					pivotName = "topleft";
 				}
 				else if (string.Equals(_align, "center"))
 				{
-					text = "top";
+					pivotName = "top";
 				}
 				else if (string.Equals(_align, "right"))
 				{
-					text = "topright";
+					pivotName = "topright";
 				}
 				try
 				{
-					this.align = (UIWidget.Pivot)Enum.Parse(typeof(UIWidget.Pivot), string.IsNullOrEmpty(text) ? _align : text, true);
+					this.align = (UIWidget.Pivot)Enum.Parse(typeof(UIWidget.Pivot), string.IsNullOrEmpty(pivotName) ? _align : pivotName, true);
 				}
-				catch (Exception ex2)
+				catch (Exception picAlignEx)
 				{
 					MUDebug.LogError(new string[]
 					{
-						ex2 + "公告Align 不存在的类型：" + _align
+						picAlignEx + "公告Align 不存在的类型：" + _align
 					});
 				}
 			}
