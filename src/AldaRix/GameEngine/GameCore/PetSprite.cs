@@ -415,10 +415,10 @@ namespace AldaRix.GameEngine.GameCore
             {
                 if (deco.HangPos == (int)HangPointType.Head)
                 {
-                    UnityEngine.GameObject zui1 = U3DUtils.FindGameObjectByName(mBodyObject, "zui");
-                    if (zui1 != null)
+                    UnityEngine.GameObject mouthObj = U3DUtils.FindGameObjectByName(mBodyObject, "zui");
+                    if (mouthObj != null)
                     {
-                        data.localPosition = zui1.transform.position;
+                        data.localPosition = mouthObj.transform.position;
                     }
                     else
                     {
@@ -717,8 +717,8 @@ namespace AldaRix.GameEngine.GameCore
         private void DoRelodMagic()
         {
             // 神兽出传送门特效
-            UnityEngine.GameObject obj = U3DUtils.FindGameObjectByName(mBodyObject, "mingzhong");
-            if (null != obj)
+            UnityEngine.GameObject hitPointObj = U3DUtils.FindGameObjectByName(mBodyObject, "mingzhong");
+            if (null != hitPointObj)
             {
                 // System parameter holding the decoration ID for the transfer effect; 0 or less
                 // disables it.
@@ -733,7 +733,7 @@ namespace AldaRix.GameEngine.GameCore
                         data.isLimited = vo.Limit;
                         data.soundName = vo.Sound;
                         data.magicID = magicID;
-                        data.parent = obj.transform;
+                        data.parent = hitPointObj.transform;
                         data.localPosition = UnityEngine.Vector3.zero;
                         new FxResLoader(data);
                     }
