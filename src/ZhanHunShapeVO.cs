@@ -26,12 +26,12 @@ public class ZhanHunShapeVO : TableVO
 		this.ShapeTag = shapTagStr;
         // XY is a list of "x,y" integer cells joined by '|'. Any segment that is malformed or
         // non-integer throws and aborts loading the row.
-        string[] retArr1 = tempStr.Split('|');
+        string[] cellStrs = tempStr.Split('|');
         string[] temp = null;
-        PosArr = new Vector2[retArr1.Length];
-        for (int i = 0; i < retArr1.Length; i++)
+        PosArr = new Vector2[cellStrs.Length];
+        for (int i = 0; i < cellStrs.Length; i++)
         {
-            temp = retArr1[i].Split(',');
+            temp = cellStrs[i].Split(',');
             PosArr[i] = new Vector2(int.Parse(temp[0]), int.Parse(temp[1]));
         }
 
