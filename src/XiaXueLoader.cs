@@ -15,10 +15,10 @@ public class XiaXueLoader : MonoBehaviour {
 	void Start () {
         // The snow is parented to the main camera, 5 units ahead and tilted 30 degrees, so it
         // follows the view. A missing prefab gives no effect.
-        GameObject obj = Resources.Load("Prefabs/mapeffect/Prefabs/XiaXue") as GameObject;
-        if (null != obj)
+        GameObject snowPrefab = Resources.Load("Prefabs/mapeffect/Prefabs/XiaXue") as GameObject;
+        if (null != snowPrefab)
         {
-            GameObject effect = SpawnManager.Instantiate(obj) as GameObject;
+            GameObject effect = SpawnManager.Instantiate(snowPrefab) as GameObject;
             effect.transform.parent = UIManage.GetInstance().MainCamera.transform;
             effect.transform.localPosition = new Vector3(0F, 0F, 5F);
             effect.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 30f));
