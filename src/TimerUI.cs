@@ -29,19 +29,19 @@ public class TimerUI : MonoBehaviour
         }
         // Truncates toward zero, so 2.7 seconds left shows as 2 and the end is reached when under
         // one second remains.
-        int num = (int)(this.EndTime - Time.realtimeSinceStartup);
+        int secondsLeft = (int)(this.EndTime - Time.realtimeSinceStartup);
         // Runs once: clearing isStartTimer stops later frames, so the OK button is enabled and
         // refreshed a single time.
-        if (num <= 0)
+        if (secondsLeft <= 0)
         {
-            num = 0;
+            secondsLeft = 0;
             this.isStartTimer = false;
             this.bmOk.isEnabled = true;
             this.bmOk.Refresh();
         }
         if (this.labelTitle != null)
         {
-            if (num <= 0)
+            if (secondsLeft <= 0)
             {
                 this.labelTitle.text = this.contentB;
                 if (this.CloseFunc != null)
@@ -55,8 +55,8 @@ public class TimerUI : MonoBehaviour
             {
                 // Static, so it holds the last shown count of whichever timer updated most
                 // recently.
-                TimerUI.g_OverTime = (float)num;
-                this.labelTitle.text = string.Format(this.contentA, num);
+                TimerUI.g_OverTime = (float)secondsLeft;
+                this.labelTitle.text = string.Format(this.contentA, secondsLeft);
             }
         }
     }
