@@ -903,7 +903,7 @@ public class SkillManager
             return;
         }
         //遍历技能图标数据得到该技能
-        bool flag = false;
+        bool foundSkill = false;
         ListView<SkillIconData> data = SkillIconDataDict[Global.Data.RoleID];
         for (int i = 0; i < data.Count; i++)
         {
@@ -925,12 +925,12 @@ public class SkillManager
                         data[i].MoveNext();
                     }
 
-                    flag = true;
+                    foundSkill = true;
                     break;
                 }
             }
 
-            if (flag)
+            if (foundSkill)
             {
                 break;
             }
