@@ -888,11 +888,11 @@ public class SelectServerLogic : SelroRel
 
     private bool IsNumber(string tmp)
     {
-        int num;
+        int parsed;
 
         try
         {
-            num = int.Parse(tmp);
+            parsed = int.Parse(tmp);
             return true;
         }
         catch (System.Exception)
