@@ -198,23 +198,23 @@ public class RankMountUILogic : RankUILogic
     {
 
 
-        MountLevelUpVO data = ConfigVO<MountLevelUpVO>.Instance.GetData(MountID);
-        if (data != null)
+        MountLevelUpVO levelUpVO = ConfigVO<MountLevelUpVO>.Instance.GetData(MountID);
+        if (levelUpVO != null)
         {
             m_MountLevel.text = Global.GetLang(string.Format(Localization.Get("STR_DENGJIZHANDOULI434"), Global.SetLevel(level, true, true), combat));
         }
-        // Reads data outside the null check above, so a missing config entry throws here.
-        m_MountTrainlvLabel.text = string.Format(Localization.Get("STR_JIEXING5634"),data.Rank,data.Star);
+        // Reads levelUpVO outside the null check above, so a missing config entry throws here.
+        m_MountTrainlvLabel.text = string.Format(Localization.Get("STR_JIEXING5634"),levelUpVO.Rank,levelUpVO.Star);
         // A skin ID above zero overrides the name and model that would otherwise come from the
         // mount rank.
         if (m_UsingSkinID > 0)
         {
-            DuiHuanMountsVO data1 = DuiHuanMountsVO.GetData(m_UsingSkinID, 1);
-            m_MountName.text = data1.Name;
+            DuiHuanMountsVO skinVO = DuiHuanMountsVO.GetData(m_UsingSkinID, 1);
+            m_MountName.text = skinVO.Name;
         }
         else
         {
-            m_MountName.text = DuiHuanMountsVO.GetDataByMountType(data.Rank).Name;
+            m_MountName.text = DuiHuanMountsVO.GetDataByMountType(levelUpVO.Rank).Name;
         }
     }
 
