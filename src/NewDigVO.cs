@@ -16,13 +16,13 @@ public class NewDigVO : TableVO
         if (xml.Children != null)
         {
             // Every child element becomes one NewDigItemVO, keyed by its own ID.
-            foreach (var item in xml.Elements())
+            foreach (var itemXml in xml.Elements())
             {
-                NewDigItemVO item1 = new NewDigItemVO();
+                NewDigItemVO itemVO = new NewDigItemVO();
 
-                item1.CopyFrom(item);
+                itemVO.CopyFrom(itemXml);
 
-                AllItemVO.Add(item1.ID, item1);
+                AllItemVO.Add(itemVO.ID, itemVO);
             }
         }
     }
