@@ -55,9 +55,9 @@ using Mellalia.Xml;
         /// </summary>
         public string GetModelIDBySpriteType(YSSpiritManager.YSSpiritType spriteType)
         {
-            int num = YSSpiritManager.SpiritTypeToElementID(spriteType);
-            string[] strArray = this.ModelID.Split(new char[] { '|' });
-            return strArray[num - 1];
+            int elementID = YSSpiritManager.SpiritTypeToElementID(spriteType);
+            string[] modelIDs = this.ModelID.Split(new char[] { '|' });
+            return modelIDs[elementID - 1];
         }
 
         public string GetPropStrBySpriteType(YSSpiritManager.YSSpiritType spriteType)
