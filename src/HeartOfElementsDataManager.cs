@@ -66,7 +66,7 @@ public class HeartOfElementsDataManager
             _ZhaoHuanData = state;
             if (_ZhaoHuanData.ErrCode == 0 && _ZhaoHuanData.EhGoods != null)
             {
-                HeartOfElementsUILogic ui = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI) as HeartOfElementsUILogic;
+                HeartOfElementsUILogic heartUI = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI) as HeartOfElementsUILogic;
 
                 // Tracks the highest BagIndex among the new items so the backpack view can jump to
                 // it, for example items at 4, 9 and 7 give 9. It stays 0 when EhGoods is empty.
@@ -81,23 +81,23 @@ public class HeartOfElementsDataManager
                         curMaxPos = _ZhaoHuanData.EhGoods[i].EHGoods.BagIndex;
                     }
 
-                    if (ui != null && ui.isOpen() && ui.ShowPanelState == HeartOfElementsUILogic.HeartOfElementsPanelType.XiangQian)
+                    if (heartUI != null && heartUI.isOpen() && heartUI.ShowPanelState == HeartOfElementsUILogic.HeartOfElementsPanelType.XiangQian)
                     {
                         CurrZhaoHuanNumState = _ZhaoHuanData.EhGoods[i].CurrPos;
                     }
                 }
-                HeartOfElementsUILogic ui2 = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI) as HeartOfElementsUILogic;
+                HeartOfElementsUILogic heartUIToRefresh = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindow_HeartOfElementsUI) as HeartOfElementsUILogic;
 
-                if (ui2 != null && ui2.isOpen())
+                if (heartUIToRefresh != null && heartUIToRefresh.isOpen())
                 {
-                    ui2.SetBackpackPos(curMaxPos);
-                    ui2.CreateRightBackpack(false);
+                    heartUIToRefresh.SetBackpackPos(curMaxPos);
+                    heartUIToRefresh.CreateRightBackpack(false);
                     // The summon effect and red point refresh only run on the Element panel; other
                     // panels only get the backpack rebuilt.
-                    if (ui2.ShowPanelState == HeartOfElementsUILogic.HeartOfElementsPanelType.Element)
+                    if (heartUIToRefresh.ShowPanelState == HeartOfElementsUILogic.HeartOfElementsPanelType.Element)
                     {
-                        ui2.SetRedPiont();
-                        ui2.aTmUIPanel.StartCoroutine(ui2.PlayZhaoHuanEffect(_ZhaoHuanData.EhGoods));
+                        heartUIToRefresh.SetRedPiont();
+                        heartUIToRefresh.aTmUIPanel.StartCoroutine(heartUIToRefresh.PlayZhaoHuanEffect(_ZhaoHuanData.EhGoods));
                     }
                 }
             }
