@@ -50,11 +50,11 @@ public class FuLiPartZhanLiItemData : IComparable
 		}
 		else
 		{
-			FuLiZhanLiVO data = this.GetStaticData (-1);
-			FuLiZhanLiVO data2 = fuLiPartZhanLiItemData.GetStaticData (-1);
+			FuLiZhanLiVO thisVO = this.GetStaticData (-1);
+			FuLiZhanLiVO otherVO = fuLiPartZhanLiItemData.GetStaticData (-1);
 			// Ties and greater values both return 1, so equal needZhanli values have no stable
 			// order.
-			if (data.needZhanli >= data2.needZhanli)
+			if (thisVO.needZhanli >= otherVO.needZhanli)
 			{
 				return 1;
 			}
