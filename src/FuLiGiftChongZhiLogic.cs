@@ -167,7 +167,7 @@ public class FuLiGiftChongZhiLogic : SelroRel
         int index = 0;
         while (e.MoveNext())
         {
-            GameObject obj = NGUITools.AddChild(listbox.gameObject, m_FuLiPartChongZhiItem);
+            GameObject rowObj = NGUITools.AddChild(listbox.gameObject, m_FuLiPartChongZhiItem);
             FuLiChongZhiVO _data = e.Current.Value;
 
             FuLiGiftChongZhiItemData item = new FuLiGiftChongZhiItemData();
@@ -175,10 +175,10 @@ public class FuLiGiftChongZhiLogic : SelroRel
             // Every row is built as type 1, so only the cumulative top-up caption branch of
             // UpdateItemType is used from this screen.
             item.ItemType = (byte)1;
-            UpdateItemType(obj, item.ItemType);
-            InitItem(obj, item);            
+            UpdateItemType(rowObj, item.ItemType);
+            InitItem(rowObj, item);            
             //播放动画
-            m_item = GetGameObject(n_item, obj);
+            m_item = GetGameObject(n_item, rowObj);
             // Scale starts at zero so the row stays invisible until its tween begins.
             m_item.transform.localScale = Vector3.zero;
             TweenScale scale = m_item.GetComponent<TweenScale>();
@@ -188,7 +188,7 @@ public class FuLiGiftChongZhiLogic : SelroRel
             scale.PlayForward();
 
             itemData.Add(item);
-            itemList.Add(obj);
+            itemList.Add(rowObj);
             ++index;                  
         }
     }
