@@ -153,12 +153,12 @@ using AldaRix.GameFramework.Logic;
             DicBH = new DictionaryView<int, BangHuiShenJiVO>();
             ListView<BangHuiShenJiVO> list = BangHuiShenJiVO.GetAllData();
             int level = 0;
-            BangHuiShenJiVO vo1 = null;
+            BangHuiShenJiVO shenJiVO = null;
             for (int i = 0; i < list.Count; i++)
 			{
-			vo1 = list[i];
-            level = vo1.ID;
-            DicBH.Add(level, vo1);
+			shenJiVO = list[i];
+            level = shenJiVO.ID;
+            DicBH.Add(level, shenJiVO);
 			}
         }
 
