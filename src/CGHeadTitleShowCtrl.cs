@@ -14,14 +14,14 @@ public class CGHeadTitleShowCtrl : CGCtrlItem
         var eter = ObjectsManager.GetEnumerator();
         while (eter.MoveNext())
         {
-            GSprite obj = eter.Current.Value as GSprite;
-            if (obj == null)
+            GSprite roleSprite = eter.Current.Value as GSprite;
+            if (roleSprite == null)
             {
                 continue;
             }
             // CgCodes[1] of 1 shows head titles on every GSprite in ObjectsManager, any other
             // value hides them.
-            obj.SetRoleHeadVisble(CgCodes[1].SafeConvertToInt32() == 1);
+            roleSprite.SetRoleHeadVisble(CgCodes[1].SafeConvertToInt32() == 1);
         }
     }
     public override void OnUpdate()
