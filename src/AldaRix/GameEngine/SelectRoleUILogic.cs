@@ -788,10 +788,10 @@ namespace AldaRix.GameEngine
             // The account key is the "uid" parameter with every ':' removed.
             string account = Global.StringReplaceAll(Super.GetXapParamByName("uid", string.Empty), ":", string.Empty);
             List<string> removeRoleNameList = new List<string>();
-            PlayerZoneData zone = UserDataCacheManager.Instance.GetZoneData(account, tempMember.nServerID);
-            if (zone != null)
+            PlayerZoneData cachedZone = UserDataCacheManager.Instance.GetZoneData(account, tempMember.nServerID);
+            if (cachedZone != null)
             {
-                System.Collections.IEnumerator roleEnumerator = zone.ienumerator;
+                System.Collections.IEnumerator roleEnumerator = cachedZone.ienumerator;
                 while (roleEnumerator.MoveNext())
                 {
                     PlayerUserData role = roleEnumerator.Current as PlayerUserData;
@@ -823,27 +823,27 @@ namespace AldaRix.GameEngine
                         roleManagerUILogic.ShowDeleteRoleHint(tempStr);
                     }
                 }
-                zone.ClearRoleDatas();
+                cachedZone.ClearRoleDatas();
                 for (int i = 0; i < ListRoleIDs.Count; i++)
                 {
                     PlayerUserData role = new PlayerUserData();
                     role.roleId = ListRoleIDs[i];
                     role.roleName = ListRoleNames[i];
-                    zone.AddRoleData(role);
+                    cachedZone.AddRoleData(role);
                 }
             }
             else
             {
-                PlayerZoneData zone1 = new PlayerZoneData();
-                zone1.serverId = tempMember.nServerID;
+                PlayerZoneData newZone = new PlayerZoneData();
+                newZone.serverId = tempMember.nServerID;
                 for (int i = 0; i < ListRoleIDs.Count; i++)
                 { 
         				PlayerUserData role = new PlayerUserData();
            			 role.roleId = ListRoleIDs[i];
             			  role.roleName = ListRoleNames[i];
-            			  zone1.AddRoleData(role);
+            			  newZone.AddRoleData(role);
                 }
-                UserDataCacheManager.Instance.AddZoneData(account, zone1);
+                UserDataCacheManager.Instance.AddZoneData(account, newZone);
             }
             UserDataCacheManager.Instance.SaveData();
         }
