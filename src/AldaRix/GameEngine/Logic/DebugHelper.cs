@@ -27,8 +27,8 @@ namespace AldaRix.GameEngine.Logic
             Dictionary<string, IObject>.Enumerator e = ObjectsManager.GetEnumerator();
             while (e.MoveNext())
             {
-                IObject obj = e.Current.Value;
-                sb.AppendLine(string.Format("{0} ({1},{2})", e.Current.Key, obj.Coordinate.X, obj.Coordinate.Y));
+                IObject sceneObject = e.Current.Value;
+                sb.AppendLine(string.Format("{0} ({1},{2})", e.Current.Key, sceneObject.Coordinate.X, sceneObject.Coordinate.Y));
             }
             return sb.ToString();
         }
