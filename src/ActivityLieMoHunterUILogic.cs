@@ -304,11 +304,11 @@ public class ActivityLieMoHunterUILogic : ActivityShowUIBaseLogic
             var vo = m_VODatas[i];
             if(vo == null) continue;
             // Each row is cloned from the template, and the list index is stored as its name.
-            var obj = NGUITools.AddChild(m_Grid.gameObject, m_BossItem);
-            obj.SetActive(true);
-            obj.name = i.ToString();
-            UIEventListener.Get(obj).onClick = OnBossItemClick;
-            var activityItem = obj.GetComponent<ActivityLieMoHunterItemUI>();
+            var bossRow = NGUITools.AddChild(m_Grid.gameObject, m_BossItem);
+            bossRow.SetActive(true);
+            bossRow.name = i.ToString();
+            UIEventListener.Get(bossRow).onClick = OnBossItemClick;
+            var activityItem = bossRow.GetComponent<ActivityLieMoHunterItemUI>();
 
             m_ItemUIs.Add(activityItem);
             var data = ConfigVO<SettingMapVO>.Instance.GetData(vo.HuoDongMap);
