@@ -823,9 +823,9 @@ namespace AldaRix.GameEngine.GameCore
             var etor = ChildrenObjectsDict.GetEnumerator();
             while (etor.MoveNext())
             {
-                var obj = etor.Current.Value;
-                if ((obj.The3DGameObject) && (obj.The3DGameObject.transform.childCount > 0) &&
-                    (obj.The3DGameObject.transform.GetChild(0).name.Contains(fuzzyName)))
+                var childDeco = etor.Current.Value;
+                if ((childDeco.The3DGameObject) && (childDeco.The3DGameObject.transform.childCount > 0) &&
+                    (childDeco.The3DGameObject.transform.GetChild(0).name.Contains(fuzzyName)))
                 {
                     keys = etor.Current.Key;
                 }
