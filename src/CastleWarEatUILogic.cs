@@ -242,26 +242,26 @@ public class CastleWarEatUILogic : SelroRel
 
     public void SetChooseState(int state)
     {
-        UISprite tween1 = GetSprite(n_CastleWarTipSelect, m_CastleWarTipItem1);
-        UISprite tween2 = GetSprite(n_CastleWarTipSelect, m_CastleWarTipItem2);
-        UISprite tween3 = GetSprite(n_CastleWarTipSelect, m_CastleWarTipItem3);
+        UISprite selectSprite1 = GetSprite(n_CastleWarTipSelect, m_CastleWarTipItem1);
+        UISprite selectSprite2 = GetSprite(n_CastleWarTipSelect, m_CastleWarTipItem2);
+        UISprite selectSprite3 = GetSprite(n_CastleWarTipSelect, m_CastleWarTipItem3);
         if (state == 1)
         {
-            tween1.gameObject.SetActive(true);
-            tween2.gameObject.SetActive(false);
-            tween3.gameObject.SetActive(false);
+            selectSprite1.gameObject.SetActive(true);
+            selectSprite2.gameObject.SetActive(false);
+            selectSprite3.gameObject.SetActive(false);
         }
         else if (state == 2)
         {
-            tween1.gameObject.SetActive(false);
-            tween2.gameObject.SetActive(true);
-            tween3.gameObject.SetActive(false);
+            selectSprite1.gameObject.SetActive(false);
+            selectSprite2.gameObject.SetActive(true);
+            selectSprite3.gameObject.SetActive(false);
         }
         else if (state == 3)
         {
-            tween1.gameObject.SetActive(false);
-            tween2.gameObject.SetActive(false);
-            tween3.gameObject.SetActive(true);
+            selectSprite1.gameObject.SetActive(false);
+            selectSprite2.gameObject.SetActive(false);
+            selectSprite3.gameObject.SetActive(true);
         }
 
         DictionaryView<int, GleeFeastAwardVO> awardList = ConfigVO<GleeFeastAwardVO>.Instance.GetData();
@@ -365,7 +365,7 @@ public class CastleWarEatUILogic : SelroRel
         // Negative once the configured start time has passed today; if the config is null,
         // beginTime stays at the default date and this is hugely negative, so the screen treats
         // the feast as started.
-        int timeleft1 = (int)(beginTime - currentTime).TotalSeconds;//多少秒开始
+        int secondsToBegin = (int)(beginTime - currentTime).TotalSeconds;//多少秒开始
         DateTime endTime = default(DateTime);
         if (awardList != null)
         {
@@ -373,9 +373,9 @@ public class CastleWarEatUILogic : SelroRel
         }
         // Both times are built from today's date plus a time-of-day string from entry 1, so all
         // three levels share one schedule and the window never spans midnight.
-        int timeleft2 = (int)(endTime - currentTime).TotalSeconds;//多少秒结束
+        int secondsToEnd = (int)(endTime - currentTime).TotalSeconds;//多少秒结束
         //时间<0代表现在已经过了开始时间，时间>0说明还没有到达开始时间
-        if (timeleft1 > 0)
+        if (secondsToBegin > 0)
         {
             #region 聚餐事件还没有开始
             m_CastleWarEatBtnGet.gameObject.SetActive(true);
@@ -393,7 +393,7 @@ public class CastleWarEatUILogic : SelroRel
             m_CastleWarEatBtnGet.Label.transform.localPosition = new Vector3(0, 0, 0);
             #endregion
         }
-        else if (timeleft1 <= 0 && timeleft2 > 0)
+        else if (secondsToBegin <= 0 && secondsToEnd > 0)
         {
             #region 聚餐活动已经开始但是没有结束
             m_CastleWarEatBtnGet.gameObject.SetActive(true);
@@ -406,7 +406,7 @@ public class CastleWarEatUILogic : SelroRel
                     //圣导官
                     m_CastleWarEatGetTime.gameObject.SetActive(true);
                     IsOpening = true;
-                    lastTime = timeleft2;
+                    lastTime = secondsToEnd;
                 }
                 else
                 {
@@ -435,7 +435,7 @@ public class CastleWarEatUILogic : SelroRel
             }
             #endregion
         }
-        else if(timeleft1 < 0 && timeleft2 < 0)
+        else if(secondsToBegin < 0 && secondsToEnd < 0)
         {
             #region 聚餐活動已經結束了
             m_CastleWarEatBtnGet.gameObject.SetActive(true);
@@ -464,12 +464,12 @@ public class CastleWarEatUILogic : SelroRel
             tween3.GetComponent<BoxCollider>().enabled = false;
             if (awardList != null && awardList.Count > 0)
             {
-                if (timeleft1 <= 0 && timeleft2 > 0)
+                if (secondsToBegin <= 0 && secondsToEnd > 0)
                 {
                     IsOpening = true;
                     // Update counts this down once per accumulated second; when it reaches 0 the
                     // button is hidden and reset to the host state.
-                    lastTime = timeleft2;
+                    lastTime = secondsToEnd;
                 }
                 else
                 {
