@@ -985,13 +985,13 @@ public class DaTianShiLogic : SelroRel
             {
                 if (this.equipIcon[2].Length() <= 0 && this.fuData1 != null)
                 {
-                    GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(this.fuData1.GoodsID);
-                    if (vo != null)
+                    GoodVO fuDataVO = ConfigVO<GoodVO>.Instance.GetData(this.fuData1.GoodsID);
+                    if (fuDataVO != null)
                     {
-                        GoodVO vo1 = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
-                        if (vo1 != null)
+                        GoodVO addedGoodsVO = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
+                        if (addedGoodsVO != null)
                         {
-                            if (vo1.JinJie == vo.JinJie && vo.JinJie > 0)
+                            if (addedGoodsVO.JinJie == fuDataVO.JinJie && fuDataVO.JinJie > 0)
                             {
                                 AddequipGoodsIcon(gd, 2);
                             }
@@ -1003,13 +1003,13 @@ public class DaTianShiLogic : SelroRel
             {
                 if (this.fuData1 != null)
                 {
-                    GoodVO vo = ConfigVO<GoodVO>.Instance.GetData(this.fuData1.GoodsID);
-                    if (vo != null)
+                    GoodVO fuDataVO = ConfigVO<GoodVO>.Instance.GetData(this.fuData1.GoodsID);
+                    if (fuDataVO != null)
                     {
-                        GoodVO vo1 = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
-                        if (vo1 != null)
+                        GoodVO addedGoodsVO = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
+                        if (addedGoodsVO != null)
                         {
-                            if (vo1.JinJie == vo.JinJie && vo.JinJie > 0)
+                            if (addedGoodsVO.JinJie == fuDataVO.JinJie && fuDataVO.JinJie > 0)
                             {
                                 AddequipGoodsIcon(gd, 1);
                             }
