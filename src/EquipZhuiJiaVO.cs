@@ -122,13 +122,13 @@ public class EquipZhuiJiaVO : TableVO
     /// </summary>
     public int GetMountZhuiJiaZhanLi(int occ)
     {
-        int c6 = GetZhuiJiaZhanLi(Collar, occ);
-        int c7 = GetZhuiJiaZhanLi(Saddle, occ);
-        int c8 = GetZhuiJiaZhanLi(HorseShoe, occ);
-        int c9 = GetZhuiJiaZhanLi(HorseWhip, occ);
-        int c10 = GetZhuiJiaZhanLi(Checkrein, occ);
-        int c11 = GetZhuiJiaZhanLi(HorsePedal, occ);
-        return c6 + c7 + c8 + c9 + c10 + c11;
+        int collarZhanLi = GetZhuiJiaZhanLi(Collar, occ);
+        int saddleZhanLi = GetZhuiJiaZhanLi(Saddle, occ);
+        int horseShoeZhanLi = GetZhuiJiaZhanLi(HorseShoe, occ);
+        int horseWhipZhanLi = GetZhuiJiaZhanLi(HorseWhip, occ);
+        int checkreinZhanLi = GetZhuiJiaZhanLi(Checkrein, occ);
+        int horsePedalZhanLi = GetZhuiJiaZhanLi(HorsePedal, occ);
+        return collarZhanLi + saddleZhanLi + horseShoeZhanLi + horseWhipZhanLi + checkreinZhanLi + horsePedalZhanLi;
     }
     /// <summary>
     /// Power for a single mount slot. Non-mount categories return 0.
