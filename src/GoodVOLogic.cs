@@ -317,9 +317,9 @@ public class GoodVOLogic
         goodsQualityFactor = gqMax;
 
         int basePice = -1;
-        double p1 = (basePice + basePice * (goodsQualityFactor * 0.20 + forgeFactor * 0.05));
+        double rawPrice = (basePice + basePice * (goodsQualityFactor * 0.20 + forgeFactor * 0.05));
 
-        int retPice = (int)System.Math.Floor(p1);
+        int retPice = (int)System.Math.Floor(rawPrice);
 
         if (forgeLevel > 15)
         {
