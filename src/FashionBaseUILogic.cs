@@ -1242,17 +1242,17 @@ public abstract class FashionBaseUILogic : SelroRel
 
                 if (null != combineAttrDic && combineAttrDic.Count > 0)
                 {
-                    Dictionary<int, string>.Enumerator enumerator1 = combineAttrDic.GetEnumerator();
-                    while (enumerator1.MoveNext())
+                    Dictionary<int, string>.Enumerator attrEnumerator = combineAttrDic.GetEnumerator();
+                    while (attrEnumerator.MoveNext())
                     {
                         string str = string.Empty;
-                        RoleTipVO roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(enumerator1.Current.Key);
+                        RoleTipVO roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(attrEnumerator.Current.Key);
                         StringBuilder attr = new StringBuilder();
                         attr.Append("[8dacc8]");
                         attr.Append(roleTipVO.Name);
                         attr.Append(":[-]");
                         attr.Append("+");
-                        str = enumerator1.Current.Value;
+                        str = attrEnumerator.Current.Value;
                         attr.Append(str);
                         GameObject go = NGUITools.AddChild(m_AttrTable.gameObject, m_AttrLabel.gameObject);
                         go.SetActive(true);
@@ -1602,10 +1602,10 @@ public abstract class FashionBaseUILogic : SelroRel
                         }
                         else
                         {
-                            Dictionary<int, float> temp6 = tempDic;
-                            KeyValuePair<int, float> item6 = enumerator.Current;
-                            int j = item6.Key;
-                            temp6[j] = temp6[j] + enumerator.Current.Value;
+                            Dictionary<int, float> summedAttrs = tempDic;
+                            KeyValuePair<int, float> attrEntry = enumerator.Current;
+                            int j = attrEntry.Key;
+                            summedAttrs[j] = summedAttrs[j] + enumerator.Current.Value;
                         }
                     }
                 }
@@ -1621,10 +1621,10 @@ public abstract class FashionBaseUILogic : SelroRel
                         }
                         else
                         {
-                            Dictionary<int, float> temp7 = tempDic;
-                            KeyValuePair<int, float> item6 = enumerator.Current;
-                            int j = item6.Key;
-                            temp7[j] = temp7[j] + enumerator.Current.Value;
+                            Dictionary<int, float> summedAttrs = tempDic;
+                            KeyValuePair<int, float> attrEntry = enumerator.Current;
+                            int j = attrEntry.Key;
+                            summedAttrs[j] = summedAttrs[j] + enumerator.Current.Value;
                         }
                     }
                 }
@@ -1728,10 +1728,10 @@ public abstract class FashionBaseUILogic : SelroRel
                     }
                     else
                     {
-                        Dictionary<int, float> temp6 = tempDic;
-                        KeyValuePair<int, float> item6 = enumerator.Current;
-                        int j = item6.Key;
-                        temp6[j] = temp6[j] + enumerator.Current.Value;
+                        Dictionary<int, float> summedAttrs = tempDic;
+                        KeyValuePair<int, float> attrEntry = enumerator.Current;
+                        int j = attrEntry.Key;
+                        summedAttrs[j] = summedAttrs[j] + enumerator.Current.Value;
                     }
                 }
             }
@@ -1747,10 +1747,10 @@ public abstract class FashionBaseUILogic : SelroRel
                     }
                     else
                     {
-                        Dictionary<int, float> temp7 = tempDic;
-                        KeyValuePair<int, float> item6 = enumerator.Current;
-                        int j = item6.Key;
-                        temp7[j] = temp7[j] + enumerator.Current.Value;
+                        Dictionary<int, float> summedAttrs = tempDic;
+                        KeyValuePair<int, float> attrEntry = enumerator.Current;
+                        int j = attrEntry.Key;
+                        summedAttrs[j] = summedAttrs[j] + enumerator.Current.Value;
                     }
                 }
             }
@@ -1768,24 +1768,24 @@ public abstract class FashionBaseUILogic : SelroRel
     public static Dictionary<int, float> CalualteAttrBySplit(OutFitStarVO SVO, OutFitVO VO, int lv)
     {
         Dictionary <int, float> result = new Dictionary<int, float>();
-        string str = string.Empty;
-        string str1 = string.Empty;
+        string propertyStr = string.Empty;
+        string propertyUpStr = string.Empty;
         if (null != VO)
         {
-            str = VO.ProPerty;
-            str1 = VO.PropertyUp;
+            propertyStr = VO.ProPerty;
+            propertyUpStr = VO.PropertyUp;
         }
         float Param = 1;
         if (null != SVO)
         {
             Param = SVO.StarParam;
         }
-        Dictionary<int, float> current = GetOutFitAttrBySplit(str);
-        Dictionary<int, float> dic1 = GetOutFitAttrBySplit(str1);
-        Dictionary<int, float>.Enumerator enumerator = dic1.GetEnumerator();
-        while (enumerator.MoveNext())
+        Dictionary<int, float> current = GetOutFitAttrBySplit(propertyStr);
+        Dictionary<int, float> upAttrs = GetOutFitAttrBySplit(propertyUpStr);
+        Dictionary<int, float>.Enumerator upEnumerator = upAttrs.GetEnumerator();
+        while (upEnumerator.MoveNext())
         {
-            KeyValuePair<int, float> item = enumerator.Current;
+            KeyValuePair<int, float> item = upEnumerator.Current;
             float d = 0;
             int key = item.Key;
             float baseValue = 0;
@@ -1835,10 +1835,10 @@ public abstract class FashionBaseUILogic : SelroRel
         }
         if (current.Count > 0)
         {
-            Dictionary<int, float>.Enumerator enumerator1 = current.GetEnumerator();
-            while (enumerator1.MoveNext())
+            Dictionary<int, float>.Enumerator leftoverEnumerator = current.GetEnumerator();
+            while (leftoverEnumerator.MoveNext())
             {
-                result.Add(enumerator1.Current.Key, enumerator1.Current.Value);
+                result.Add(leftoverEnumerator.Current.Key, leftoverEnumerator.Current.Value);
             }
         }
         return result;
@@ -2489,8 +2489,8 @@ public abstract class FashionBaseUILogic : SelroRel
                 string[] arr = attr.Split('|');
                 foreach (string item in arr)
                 {
-                    string[] data1 = item.Split(',');
-                    int k = int.Parse(data1[0]);
+                    string[] attrPair = item.Split(',');
+                    int k = int.Parse(attrPair[0]);
                     float tempV = 0;
                     // Unlike GetAttrDic, this ProPerty loop starts tempV from the base + growth
                     // value in attrDic and adds it to the running total from earlier items.
@@ -2528,10 +2528,10 @@ public abstract class FashionBaseUILogic : SelroRel
                         }
                         else
                         {
-                            Dictionary<int, float> temp6 = tempDic;
-                            KeyValuePair<int, float> item6 = enumerator.Current;
-                            int j = item6.Key;
-                            temp6[j] = temp6[j] + enumerator.Current.Value;
+                            Dictionary<int, float> summedAttrs = tempDic;
+                            KeyValuePair<int, float> attrEntry = enumerator.Current;
+                            int j = attrEntry.Key;
+                            summedAttrs[j] = summedAttrs[j] + enumerator.Current.Value;
                         }
                     }
                     // Cleared after merging so that nothing from this item remains for the next
@@ -2550,10 +2550,10 @@ public abstract class FashionBaseUILogic : SelroRel
                         }
                         else
                         {
-                            Dictionary<int, float> temp7 = tempDic;
-                            KeyValuePair<int, float> item6 = enumerator.Current;
-                            int j = item6.Key;
-                            temp7[j] = temp7[j] + enumerator.Current.Value;
+                            Dictionary<int, float> summedAttrs = tempDic;
+                            KeyValuePair<int, float> attrEntry = enumerator.Current;
+                            int j = attrEntry.Key;
+                            summedAttrs[j] = summedAttrs[j] + enumerator.Current.Value;
                         }
                     }
                 }
@@ -2585,52 +2585,52 @@ public abstract class FashionBaseUILogic : SelroRel
         {
             m_NoFashText.gameObject.SetActive(false);
         }
-        Dictionary<int,float>.Enumerator enumerator1 =  tempDic.GetEnumerator();
+        Dictionary<int,float>.Enumerator attrEnumerator =  tempDic.GetEnumerator();
         int index = 0;
         Dictionary<int, string> combineDic = CombineValue(tempDic);
         {
 
-            while (enumerator1.MoveNext())
+            while (attrEnumerator.MoveNext())
             {
-                string str = string.Empty;
-                string str1 = string.Empty;
-                if (ContainCombineKey(enumerator1.Current.Key))
+                string nameText = string.Empty;
+                string valueText = string.Empty;
+                if (ContainCombineKey(attrEnumerator.Current.Key))
                 {
                     continue;
                 }
-                if (combineDic.ContainsKey(enumerator1.Current.Key))
+                if (combineDic.ContainsKey(attrEnumerator.Current.Key))
                 {
                     continue;
                 }
-                RoleTipVO roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(enumerator1.Current.Key);
-                str += roleTipVO.Name + ":\n";
+                RoleTipVO roleTipVO = ConfigVO<RoleTipVO>.Instance.GetData(attrEnumerator.Current.Key);
+                nameText += roleTipVO.Name + ":\n";
                 if (roleTipVO.Type == 1)
                 {
-                    float t = enumerator1.Current.Value - (int) enumerator1.Current.Value > 0
-                        ? (int) enumerator1.Current.Value + 1
-                        : enumerator1.Current.Value;
-                    str1 += "+" + t + "\n";
+                    float t = attrEnumerator.Current.Value - (int) attrEnumerator.Current.Value > 0
+                        ? (int) attrEnumerator.Current.Value + 1
+                        : attrEnumerator.Current.Value;
+                    valueText += "+" + t + "\n";
                 }
                 else
                 {
                     // The percentage here is not rounded first, unlike ShowClosetPosAttr, so float
                     // noise can show in the text.
-                    str1 += "+" + enumerator1.Current.Value * 100 + "%\n";
+                    valueText += "+" + attrEnumerator.Current.Value * 100 + "%\n";
                 }
 
                 if (index % 2 == 0)
                 {
-                    tag += str;
-                    value += str1;
+                    tag += nameText;
+                    value += valueText;
                 }
                 else
                 {
-                    tag1 += str;
-                    value1 += str1;
+                    tag1 += nameText;
+                    value1 += valueText;
                 }
                 index++;
             }
-            enumerator1.Dispose();
+            attrEnumerator.Dispose();
         }
         {
             Dictionary<int, string>.Enumerator enumerator = combineDic.GetEnumerator();
