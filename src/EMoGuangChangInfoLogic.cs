@@ -259,9 +259,9 @@ public class EMoGuangChangInfoLogic : SelroRel
 
             ShowEmoInfo(1, "0/" + totalBoCi);
 
-            string text = ConfigSystemParam.GetSystemParamByName("WaitTimeText");
-            if (!string.IsNullOrEmpty(text))
-                ShowEmoInfo(2, text);
+            string waitTimeText = ConfigSystemParam.GetSystemParamByName("WaitTimeText");
+            if (!string.IsNullOrEmpty(waitTimeText))
+                ShowEmoInfo(2, waitTimeText);
             ShowEmoInfo(3, Localization.Get("STR_GE5072"));
         }
 
@@ -445,9 +445,9 @@ public class EMoGuangChangInfoLogic : SelroRel
             // until a score update arrives.
             ShowEmoInfo(1, (totalBoCi - curleftNum) + "/" + totalBoCi);
 
-            string text = ConfigSystemParam.GetSystemParamByName("StayTimeText");
-            if (!string.IsNullOrEmpty(text))
-                ShowEmoInfo(2, text);
+            string stayTimeText = ConfigSystemParam.GetSystemParamByName("StayTimeText");
+            if (!string.IsNullOrEmpty(stayTimeText))
+                ShowEmoInfo(2, stayTimeText);
             ShowEmoInfo(3, Localization.Get("STR_GE5072"));
 
             int jifen = 0;
@@ -470,12 +470,12 @@ public class EMoGuangChangInfoLogic : SelroRel
 
             ShowEmoInfo(1, "0/" + totalBoCi);
 
-            string text = ConfigSystemParam.GetSystemParamByName("WaitTimeText");
+            string waitTimeText = ConfigSystemParam.GetSystemParamByName("WaitTimeText");
             if (Global.Data.CurrentCopyTeamData == null)
-                text = Localization.Get("STR_ZHUNBEIKAISHI5073");
+                waitTimeText = Localization.Get("STR_ZHUNBEIKAISHI5073");
 
-            if (!string.IsNullOrEmpty(text))
-                ShowEmoInfo(2, text);
+            if (!string.IsNullOrEmpty(waitTimeText))
+                ShowEmoInfo(2, waitTimeText);
             ShowEmoInfo(3, Localization.Get("STR_GE5072"));
 
             this.CurrentRunTimes = Global.GetCorrectLocalTime() + ((long)leftSecs) * 1000;
@@ -659,22 +659,22 @@ public class EMoGuangChangInfoLogic : SelroRel
             {
                 if (index == 0)
                 {
-                    UILabel label1 = trans.GetChild(0).GetComponent<UILabel>();
-                    if (label1)
+                    UILabel captionLabel = trans.GetChild(0).GetComponent<UILabel>();
+                    if (captionLabel)
                     {
                         if (this.CurrentState == BattleStates.WaitingFight)
                         {
-                            label1.text = Localization.Get("STR_KAISHIDAOJISHI5074");
+                            captionLabel.text = Localization.Get("STR_KAISHIDAOJISHI5074");
                         }
                         else
                         {
-                            label1.text = Localization.Get("STR_JIESHUDAOJISHI5075");
+                            captionLabel.text = Localization.Get("STR_JIESHUDAOJISHI5075");
                         }
                     }
-                    UILabel label = trans.GetChild(1).GetComponent<UILabel>();
-                    if (label != null)
+                    UILabel valueLabel = trans.GetChild(1).GetComponent<UILabel>();
+                    if (valueLabel != null)
                     {
-                        label.text = strTmp;
+                        valueLabel.text = strTmp;
                     }
 
                     m_TimeLbTable.Reposition();
@@ -732,15 +732,15 @@ public class EMoGuangChangInfoLogic : SelroRel
                 ShowEmoInfo(2, Localization.Get("STR_JIBAI276") + killedCount + "/" + NeedKill + "[-]");
                 waitNextWave = false;
                 DemonVO vo = GetDataString();
-                string text = vo == null ? string.Empty : vo.Text;
-                if (!string.IsNullOrEmpty(text))
+                string waveHints = vo == null ? string.Empty : vo.Text;
+                if (!string.IsNullOrEmpty(waveHints))
                 {
-                    String[] itemStr = text.Split('|');
+                    String[] itemStr = waveHints.Split('|');
                     // Wave hints in vo.Text are '|'-separated. Wave n = count - leftNum shows
                     // entry n-1, once per leftNum change. The upper bound is checked against the
                     // text's character length, not the entry count.
                     int index = itemStr.Length - leftNum;
-                    if (index > 0 && index < text.Length && leftNum != curleftNum)
+                    if (index > 0 && index < waveHints.Length && leftNum != curleftNum)
                     {
                         curleftNum = leftNum;
                         string hint = itemStr[index - 1];
@@ -765,13 +765,13 @@ public class EMoGuangChangInfoLogic : SelroRel
 
         if (this.CurrentState == BattleStates.WaitingFight)
         {
-            string text = ConfigSystemParam.GetSystemParamByName("WaitTimeText");
-            ShowEmoInfo(2, text);
+            string waitTimeText = ConfigSystemParam.GetSystemParamByName("WaitTimeText");
+            ShowEmoInfo(2, waitTimeText);
         }
         else if (this.CurrentState == BattleStates.ClearBattle)
         {
-            string text = ConfigSystemParam.GetSystemParamByName("StayTimeText");
-            ShowEmoInfo(2, text);
+            string stayTimeText = ConfigSystemParam.GetSystemParamByName("StayTimeText");
+            ShowEmoInfo(2, stayTimeText);
         }
         if (totalBoCi <= 0)
         {
