@@ -154,13 +154,13 @@ public class YongZheTaskLogic : SelroRel
                 if (curInfo != null)
                 {
                     string pos = curInfo.TargetPoint.Split('|')[0];
-                    Point point2 = new Point(int.Parse(pos.Split(',')[0]), int.Parse(pos.Split(',')[1]));
+                    Point targetPoint = new Point(int.Parse(pos.Split(',')[0]), int.Parse(pos.Split(',')[1]));
                     // Clearing every current lock before pathing stops the old target from
                     // overriding the new auto-path.
                     PlayZone.GetInstance().scene.Leader.LockedSpriteID = 0;
                     Global.LockedSpriteID = 0;
                     Global.Data.GameScene.AttackingMeMonsterID = -1;
-                    Global.Data.GameScene.AutoFindRoad(Global.Data.roleData.MapCode, point2, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1,true);
+                    Global.Data.GameScene.AutoFindRoad(Global.Data.roleData.MapCode, targetPoint, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1,true);
                 }
             }
             else if (yongZheTaskData.curBoCi == 2)
@@ -172,13 +172,13 @@ public class YongZheTaskLogic : SelroRel
                     // The destination is offset from the gate by (-340, -20). For a gate at
                     // "1000,500" the path goes to (660, 480), so the player stops beside the gate
                     // rather than on it.
-                    Point point2 = new Point((int.Parse(pos.Split(',')[0]) - 340), int.Parse(pos.Split(',')[1]) - 20);
+                    Point targetPoint = new Point((int.Parse(pos.Split(',')[0]) - 340), int.Parse(pos.Split(',')[1]) - 20);
                     Global.Data.TargetNpcID = curInfo.GateID;
                     PlayZone.GetInstance().scene.Leader.LockedSpriteID = 0;
                     Global.LockedSpriteID = 0;
                     Global.Data.GameScene.AttackingMeMonsterID = -1;
                     // 寻路2   去杀人
-                    Global.Data.GameScene.AutoFindRoad(Global.Data.roleData.MapCode, point2, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1,true);
+                    Global.Data.GameScene.AutoFindRoad(Global.Data.roleData.MapCode, targetPoint, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1,true);
                 }
             }
             else if (yongZheTaskData.curBoCi == 3)
@@ -188,11 +188,11 @@ public class YongZheTaskLogic : SelroRel
                 {
                     // para
                     string pos = curInfo.TargetPoint.Split('|')[1];
-                    Point point2 = new Point(int.Parse(pos.Split(',')[0]), int.Parse(pos.Split(',')[1]));
+                    Point targetPoint = new Point(int.Parse(pos.Split(',')[0]), int.Parse(pos.Split(',')[1]));
                     PlayZone.GetInstance().scene.Leader.LockedSpriteID = 0;
                     Global.LockedSpriteID = 0;
                     Global.Data.GameScene.AttackingMeMonsterID = -1;
-                    Global.Data.GameScene.AutoFindRoad(Global.Data.roleData.MapCode, point2, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1,true);
+                    Global.Data.GameScene.AutoFindRoad(Global.Data.roleData.MapCode, targetPoint, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1,true);
                 }
             }
             else if (yongZheTaskData.curBoCi == 4)
@@ -203,13 +203,13 @@ public class YongZheTaskLogic : SelroRel
                     string pos = curInfo.CrystalPos;
                     // Uses the same (-340, -20) offset as the gate, applied to the crystal
                     // position.
-                    Point point2 = new Point((int.Parse(pos.Split(',')[0]) - 340), int.Parse(pos.Split(',')[1]) - 20);
+                    Point targetPoint = new Point((int.Parse(pos.Split(',')[0]) - 340), int.Parse(pos.Split(',')[1]) - 20);
                     Global.Data.TargetNpcID = curInfo.CrystalID;
                     PlayZone.GetInstance().scene.Leader.LockedSpriteID = 0;
                     Global.LockedSpriteID = 0;
                     Global.Data.GameScene.AttackingMeMonsterID = -1;
                     // 寻路2   去杀人
-                    Global.Data.GameScene.AutoFindRoad(Global.Data.roleData.MapCode, point2, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1,true);
+                    Global.Data.GameScene.AutoFindRoad(Global.Data.roleData.MapCode, targetPoint, 0, ExtActionTypes.EXTACTION_KILLMONSTER, -1,true);
                 }
             }
         };
