@@ -315,8 +315,8 @@ namespace AldaRix.GameEngine.Scene
 			int direction = sprite.Direction;
 			// The decoration id is 240 plus the sprite's current direction, so each of the 8
 			// directions picks its own decoration.
-			int interactiveId2 = 240 + direction;
-			GDecoration gDecoration = Global.GetDecoration(interactiveId2, new Point(0, 0));
+			int decorationId = 240 + direction;
+			GDecoration gDecoration = Global.GetDecoration(decorationId, new Point(0, 0));
 			if (gDecoration != null)
 			{
 				gDecoration.Name = "YeManChongFeng";
@@ -462,33 +462,33 @@ namespace AldaRix.GameEngine.Scene
 			}
 			if (AldaRix.GameEngine.Logic.Global.Data.roleData.NewLifeV <= 0)
 			{
-				bool flag = false;
+				bool touchEnded = false;
 				// Only a touch that has just ended counts, so one tap adds at most one try while
 				// the dead-screen is not shown.
-				flag = (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended);
-				if (flag && !Super.GData.isShowDead)
+				touchEnded = (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended);
+				if (touchEnded && !Super.GData.isShowDead)
 				{
-					int systemParamIntNumByName = ConfigSystemParam.GetSystemParamIntNumByName("HeroTryMoveMaxSizeReconnect");
-					if (systemParamIntNumByName == -1)
+					int maxTryMoveTaps = ConfigSystemParam.GetSystemParamIntNumByName("HeroTryMoveMaxSizeReconnect");
+					if (maxTryMoveTaps == -1)
 					{
-						systemParamIntNumByName = 3;
+						maxTryMoveTaps = 3;
 					}
-					int systemParamIntNumByName2 = ConfigSystemParam.GetSystemParamIntNumByName("HeroTryMoveSizeReconnectTime");
-					if (systemParamIntNumByName2 == -1)
+					int reconnectWaitSeconds = ConfigSystemParam.GetSystemParamIntNumByName("HeroTryMoveSizeReconnectTime");
+					if (reconnectWaitSeconds == -1)
 					{
-						systemParamIntNumByName2 = 10;
+						reconnectWaitSeconds = 10;
 					}
-					if (systemParamIntNumByName > 0)
+					if (maxTryMoveTaps > 0)
 					{
 						// Tap counting only runs once HeroTryMoveSizeReconnectTime seconds
 						// (default 10) have passed since the last reconnect. A value of 0 or less
 						// for HeroTryMoveMaxSizeReconnect turns the counting off.
-						if ((double)(Time.realtimeSinceStartup - tryMoveReconnectStartTime) >= (double)systemParamIntNumByName2)
+						if ((double)(Time.realtimeSinceStartup - tryMoveReconnectStartTime) >= (double)reconnectWaitSeconds)
 						{
 							tryMoveSizeByLifeEmpty++;
 							// After HeroTryMoveMaxSizeReconnect counted taps (default 3) the
 							// counter resets, the timer restarts and a reconnect begins.
-							if (tryMoveSizeByLifeEmpty >= systemParamIntNumByName)
+							if (tryMoveSizeByLifeEmpty >= maxTryMoveTaps)
 							{
 								tryMoveSizeByLifeEmpty = 0;
 								tryMoveReconnectStartTime = Time.realtimeSinceStartup;
@@ -686,20 +686,20 @@ namespace AldaRix.GameEngine.Scene
 			int nextGridX = 0;
 			int nextGridY = 0;
 			WalkNextPos(obj, nDir, out nextGridX, out nextGridY);
-			Point point5 = new Point(nextGridX, nextGridY);
-			Point point6 = Global.CurrentMapData.CentiMeter2Grid(obj.Coordinate);
-			int x4 = point6.X;
-			int y4 = point6.Y;
+			Point targetGrid = new Point(nextGridX, nextGridY);
+			Point startGrid = Global.CurrentMapData.CentiMeter2Grid(obj.Coordinate);
+			int startGridX = startGrid.X;
+			int startGridY = startGrid.Y;
 			bool moved = WalkXY(obj, nextGridX, nextGridY, nDir);
 			if (moved)
 			{
 				// path is a shared field reused by each WalkTo and RunTo call, holding the start
 				// cell then the target cell.
 				path.Clear();
-				path.Add(new ANode(x4, y4));
+				path.Add(new ANode(startGridX, startGridY));
 				path.Add(new ANode(nextGridX, nextGridY));
 
-				StartStoryboard(obj, path, x4, y4, nDir, 1, extAction, point5);
+				StartStoryboard(obj, path, startGridX, startGridY, nDir, 1, extAction, targetGrid);
 				// Move messages are throttled to one per 0.1 s; a step inside that window is
 				// stored and later sent by SendDelayedMoveMessage, so only the latest held step is
 				// sent.
@@ -707,14 +707,14 @@ namespace AldaRix.GameEngine.Scene
 				{
 					mLastSendedMoveTime = Time.unscaledTime;
 					mHaveUnsendMoveMsg = false;
-					GameInstance.Game.SpriteMoveTo(obj.Coordinate, Global.CurrentMapData.Grid2CentiMeter(point5), 1, extAction);
+					GameInstance.Game.SpriteMoveTo(obj.Coordinate, Global.CurrentMapData.Grid2CentiMeter(targetGrid), 1, extAction);
 				}
 				else
 				{
 					mHaveUnsendMoveMsg = true;
 					mIntendExtAction = extAction;
 					mIntendMoveAction = 1;
-					mIntendMovePos = point5;
+					mIntendMovePos = targetGrid;
 				}
 			}
 			return moved;
@@ -726,13 +726,13 @@ namespace AldaRix.GameEngine.Scene
 			{
 				return false;
 			}
-			Point point = Global.CurrentMapData.CentiMeter2Grid(obj.Coordinate);
-			Point point2 = point;
-			int targetGridX = point.X;
-			int targetGridY = point.Y;
+			Point leaderGrid = Global.CurrentMapData.CentiMeter2Grid(obj.Coordinate);
+			Point startGrid = leaderGrid;
+			int targetGridX = leaderGrid.X;
+			int targetGridY = leaderGrid.Y;
 			int stepCount = 1;
 			path.Clear();
-			path.Add(new ANode(point.X, point.Y));
+			path.Add(new ANode(leaderGrid.X, leaderGrid.Y));
 			for (int i = 0; i < stepCount; i++)
 			{
 				switch ((Dircetions)nDir)
@@ -774,23 +774,23 @@ namespace AldaRix.GameEngine.Scene
 				}
 				path.Add(new ANode(targetGridX, targetGridY));
 			}
-			Point point5 = new Point(targetGridX, targetGridY);
+			Point targetGrid = new Point(targetGridX, targetGridY);
 			bool moved = RunXY(obj, targetGridX, targetGridY, nDir);
 			if (moved)
 			{
-				StartStoryboard(obj, path, point2.X, point2.Y, nDir, 2, extAction, point5);
+				StartStoryboard(obj, path, startGrid.X, startGrid.Y, nDir, 2, extAction, targetGrid);
 				if (Time.unscaledTime - mLastSendedMoveTime > 0.1f)
 				{
 					mLastSendedMoveTime = Time.unscaledTime;
 					mHaveUnsendMoveMsg = false;
-					GameInstance.Game.SpriteMoveTo(obj.Coordinate, Global.CurrentMapData.Grid2CentiMeter(point5), 2, extAction);
+					GameInstance.Game.SpriteMoveTo(obj.Coordinate, Global.CurrentMapData.Grid2CentiMeter(targetGrid), 2, extAction);
 				}
 				else
 				{
 					mHaveUnsendMoveMsg = true;
 					mIntendExtAction = extAction;
 					mIntendMoveAction = 2;
-					mIntendMovePos = point5;
+					mIntendMovePos = targetGrid;
 				}
 			}
 			return moved;
@@ -872,26 +872,26 @@ namespace AldaRix.GameEngine.Scene
 
 		private bool HitFlySprite(GSprite sprite, Point grid)
 		{
-			Point point;
-			point = default(Point);
-			Point point2;
+			Point fromGrid;
+			fromGrid = default(Point);
+			Point toGrid;
 			List<ANode> path;
 			Point to;
-			Point point3 = point;
+			Point spriteGrid = fromGrid;
 			Point coordinate = sprite.Coordinate;
 			// Converts the sprite's centimetre coordinate to grid cells by integer division, e.g.
 			// X 250 with GridSizeX 100 gives cell 2.
-			point3.X = coordinate.X / CurrentMapData.GridSizeX;
-			point3.Y = sprite.Coordinate.Y / CurrentMapData.GridSizeY;
-			point = point3;
-			point2 = grid;
+			spriteGrid.X = coordinate.X / CurrentMapData.GridSizeX;
+			spriteGrid.Y = sprite.Coordinate.Y / CurrentMapData.GridSizeY;
+			fromGrid = spriteGrid;
+			toGrid = grid;
 			// Returns false when the sprite is already in the target cell, so no storyboard is
 			// started for a zero-length knockback.
-			if (point == point2)
+			if (fromGrid == toGrid)
 			{
 				return false;
 			}
-			path = GetHitFlyPath(point, point2);
+			path = GetHitFlyPath(fromGrid, toGrid);
 			if (path == null || path.Count <= 0)
 			{
 				return false;
