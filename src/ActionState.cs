@@ -238,31 +238,31 @@ public class IdlekState : ActionBase
 				int probability = UnityEngine.Random.Range(0, 10);
 				if (probability < 2)
 				{
-					int num = UnityEngine.Random.Range(1, 4);
-					string text = string.Empty;
+					int shoutSuffix = UnityEngine.Random.Range(1, 4);
+					string shoutSoundKey = string.Empty;
 					// An occupation outside 0 to 4 leaves the key as just the digit.
 					if (CurrentSprite.Occupation == 0)
 					{
-						text = "MISC_Player_Shout_Hurt_ZS0";
+						shoutSoundKey = "MISC_Player_Shout_Hurt_ZS0";
 					}
 					else if (CurrentSprite.Occupation == 1)
 					{
-						text = "MISC_Player_Shout_Hurt_FS0";
+						shoutSoundKey = "MISC_Player_Shout_Hurt_FS0";
 					}
 					else if (CurrentSprite.Occupation == 2)
 					{
-						text = "MISC_Player_Shout_Hurt_GS0";
+						shoutSoundKey = "MISC_Player_Shout_Hurt_GS0";
 					}
 					else if (CurrentSprite.Occupation == 3)
 					{
-						text = "MISC_Player_Shout_Hurt_SD0";
+						shoutSoundKey = "MISC_Player_Shout_Hurt_SD0";
 					}
 					else if (CurrentSprite.Occupation == 4)
 					{
-						text = "MISC_Player_Shout_Hurt_MJ0";
+						shoutSoundKey = "MISC_Player_Shout_Hurt_MJ0";
 					}
-					text += num.ToString();
-					RalroTiaManager.Instance.PlaySound(text, 1f, 0f, false);
+					shoutSoundKey += shoutSuffix.ToString();
+					RalroTiaManager.Instance.PlaySound(shoutSoundKey, 1f, 0f, false);
 				}
 				ActionCtl.isInjure = false;
 			}
@@ -335,8 +335,8 @@ public class InjureState : ActionBase
         ActionCtl.tmAnim.PlayAnimation("Hit", string.Empty);
         AnimationClip hitClip = ActionCtl.tmAnim.GetClip("Hit");
         hitEndTime = Time.time + (hitClip != null ? hitClip.length : 0f);
-        int num;
-        num = UnityEngine.Random.Range(1, 4);
+        int shoutSuffix;
+        shoutSuffix = UnityEngine.Random.Range(1, 4);
         string soundKey = string.Empty;
         if (CurrentSprite.Occupation == 0)
         {
@@ -358,7 +358,7 @@ public class InjureState : ActionBase
         {
             soundKey = "MISC_Player_Shout_Hurt_MJ0";
         }
-        soundKey += num.ToString();
+        soundKey += shoutSuffix.ToString();
 
         CurrentSprite.PlaySpriteSound(soundKey);
     }
