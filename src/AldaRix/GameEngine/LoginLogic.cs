@@ -419,9 +419,9 @@ namespace AldaRix.GameEngine
                     PlatSDKMgr.Login(null, "WX");
                 };
 
-            int value = ConfigSystemParam.GetSystemParamIntNumByName("DengLuKeFuSwitch");
+            int keFuSwitch = ConfigSystemParam.GetSystemParamIntNumByName("DengLuKeFuSwitch");
 
-            if (value <= 0)
+            if (keFuSwitch <= 0)
             {
                 m_KeFuBtn.gameObject.SetActive(false);
             }
@@ -432,15 +432,15 @@ namespace AldaRix.GameEngine
 
             m_KeFuBtn.MouseLeftButtonUp = delegate(GameObject _obj)
             {
-                string value1 = ConfigSystemParam.GetSystemParamByName("DengLuKeFuURL", true);
+                string keFuUrl = ConfigSystemParam.GetSystemParamByName("DengLuKeFuURL", true);
 
-                if (value <= 0)
+                if (keFuSwitch <= 0)
                 {
                     Super.HintMainText(Localization.Get("STR_ZANWEIKAIQI7011"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
                 }
-                else if (!string.IsNullOrEmpty(value1))
+                else if (!string.IsNullOrEmpty(keFuUrl))
                 {
-                    Msdk.WGPlatform.Instance.WGOpenUrl(value1);
+                    Msdk.WGPlatform.Instance.WGOpenUrl(keFuUrl);
                 }
             };
 
@@ -1412,11 +1412,11 @@ namespace AldaRix.GameEngine
             {
                 infoStr = infoVo.strMaintainStarTime;
             }
-            MsgBoxUILogic.MsgBoxStyle style1 = new MsgBoxUILogic.MsgBoxStyle();
-            style1.ContentTxtAlign = NGUIText.Alignment.Center;
-            style1.BtnType = MsgBoxUILogic.MsgBoxBtnType.None;
+            MsgBoxUILogic.MsgBoxStyle msgBoxStyle = new MsgBoxUILogic.MsgBoxStyle();
+            msgBoxStyle.ContentTxtAlign = NGUIText.Alignment.Center;
+            msgBoxStyle.BtnType = MsgBoxUILogic.MsgBoxBtnType.None;
 
-            TMUITool.MessageBox(infoStr, null, null, style1);
+            TMUITool.MessageBox(infoStr, null, null, msgBoxStyle);
         }
 
         /// <summary>
@@ -1851,12 +1851,12 @@ namespace AldaRix.GameEngine
                     }
                 }
                 else {
-                    MsgBoxUILogic.MsgBoxStyle style1 = new MsgBoxUILogic.MsgBoxStyle();
-                    style1.ContentTxtAlign = NGUIText.Alignment.Center;
-                    style1.BtnType = MsgBoxUILogic.MsgBoxBtnType.YesOnly;
+                    MsgBoxUILogic.MsgBoxStyle msgBoxStyle = new MsgBoxUILogic.MsgBoxStyle();
+                    msgBoxStyle.ContentTxtAlign = NGUIText.Alignment.Center;
+                    msgBoxStyle.BtnType = MsgBoxUILogic.MsgBoxBtnType.YesOnly;
                     TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Common_NotConnected"),
                         new UIEventListener.VoidDelegate(this.OnMsgBoxDisConnectYesClick),
-                        null, style1);
+                        null, msgBoxStyle);
                     // With no fallback, the only way out is a box that closes the app. The
                     // change-account button is re-enabled first.
                     this.ChangeIdButtonIsClick = true;
