@@ -219,28 +219,28 @@ public  class OtherShenQiUILogic : ShenQiUILogic, OtherRoleBase
     /// </summary>
     public void ShowDuiBi()
     {
-        int level1 = 0;
-        int level2 = 0;
+        int myLevel = 0;
+        int otherLevel = 0;
         if (Global.Data.roleData.RoleCommonUseIntPamams.ContainsKey((int)RolePandInt.Roledata_Shenqi_Level))
         {
-            level1 = Global.Data.roleData.RoleCommonUseIntPamams[(int)RolePandInt.Roledata_Shenqi_Level];
+            myLevel = Global.Data.roleData.RoleCommonUseIntPamams[(int)RolePandInt.Roledata_Shenqi_Level];
         }
         if (Super.GData.OtherRoleData.RoleCommonUseIntPamams.ContainsKey((int)RolePandInt.Roledata_Shenqi_Level))
         {
-            level2 = Super.GData.OtherRoleData.RoleCommonUseIntPamams[(int)RolePandInt.Roledata_Shenqi_Level];
+            otherLevel = Super.GData.OtherRoleData.RoleCommonUseIntPamams[(int)RolePandInt.Roledata_Shenqi_Level];
         }
         // Both rows come from GetShenQiData, which returns an empty ShenQiData when no row
         // matches, so a missing level compares as all zeros rather than failing.
-        ShenQiData data1 = GetShenQiData((int)Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation), level1);
-        ShenQiData data2 = GetShenQiData((int)Global.CalcOriginalOccupationID(Super.GData.OtherRoleData.Occupation), level2);
-        SetSprites(0, data1.MaxAttack, data2.MaxAttack);
-        SetSprites(1, data1.MaxMAttack, data2.MaxMAttack);
-        SetSprites(2, data1.MaxDefense, data2.MaxDefense);
-        SetSprites(3, data1.MaxMDefense, data2.MaxMDefense);
-        SetSprites(4, data1.MaxLifeV, data2.MaxLifeV);
-        SetSprites(5, data1.AddAttackInjure, data2.AddAttackInjure);
-        SetSprites(6, data1.AddAttackInjurePercent, data2.AddAttackInjurePercent);
-        SetSprites(7, data1.HitV, data2.HitV);
+        ShenQiData myShenQiData = GetShenQiData((int)Global.CalcOriginalOccupationID(Global.Data.roleData.Occupation), myLevel);
+        ShenQiData otherShenQiData = GetShenQiData((int)Global.CalcOriginalOccupationID(Super.GData.OtherRoleData.Occupation), otherLevel);
+        SetSprites(0, myShenQiData.MaxAttack, otherShenQiData.MaxAttack);
+        SetSprites(1, myShenQiData.MaxMAttack, otherShenQiData.MaxMAttack);
+        SetSprites(2, myShenQiData.MaxDefense, otherShenQiData.MaxDefense);
+        SetSprites(3, myShenQiData.MaxMDefense, otherShenQiData.MaxMDefense);
+        SetSprites(4, myShenQiData.MaxLifeV, otherShenQiData.MaxLifeV);
+        SetSprites(5, myShenQiData.AddAttackInjure, otherShenQiData.AddAttackInjure);
+        SetSprites(6, myShenQiData.AddAttackInjurePercent, otherShenQiData.AddAttackInjurePercent);
+        SetSprites(7, myShenQiData.HitV, otherShenQiData.HitV);
     }
     /// <summary>
     /// The index picks the stat row: 0 to 7 follow the order used in ShowDuiBi. Any other index
