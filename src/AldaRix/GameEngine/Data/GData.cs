@@ -921,10 +921,10 @@ namespace AldaRix.GameEngine.Data
             {
                 for (int i = 0; i < surfaceList.Count; i++)
                 {
-                    Server.Data.SurfaceData s1 = surfaceList[i];
-                    if (s1.categoriy == (int)ItemCategories.FashionDyes && s1.bagIndex == bagIndex)
+                    Server.Data.SurfaceData surface = surfaceList[i];
+                    if (surface.categoriy == (int)ItemCategories.FashionDyes && surface.bagIndex == bagIndex)
                     {
-                        sd = s1;break;
+                        sd = surface;break;
                     }
                 }
             }
@@ -932,10 +932,10 @@ namespace AldaRix.GameEngine.Data
             {
                 for (int i = 0; i < surfaceList.Count; i++)
                 {
-                     Server.Data.SurfaceData s1 = surfaceList[i];
-                    if (s1.categoriy == itemCategoriy)
+                     Server.Data.SurfaceData surface = surfaceList[i];
+                    if (surface.categoriy == itemCategoriy)
                     {
-                        sd = s1;break;
+                        sd = surface;break;
                     }
                 }
             }
@@ -1346,12 +1346,12 @@ namespace AldaRix.GameEngine.Data
             }
             if (mBangHuiEnemyListData != null && mBangHuiEnemyListData.listBangHuiEnemyData != null)
             {
-                for (int i1 = 0; i1 < mBangHuiEnemyListData.listBangHuiEnemyData.Count; i1++)
+                for (int enemyIndex = 0; enemyIndex < mBangHuiEnemyListData.listBangHuiEnemyData.Count; enemyIndex++)
                 {
-                    if (mBangHuiEnemyListData.listBangHuiEnemyData[i1].nEnemyBHID == bhID && mBangHuiEnemyListData.listBangHuiEnemyData[i1].nZoneID == nZoneID)
+                    if (mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].nEnemyBHID == bhID && mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].nZoneID == nZoneID)
                     {
-                        if (mBangHuiEnemyListData.listBangHuiEnemyData[i1].RelationShip == BangHuiRelationShip.JieDing ||
-                            mBangHuiEnemyListData.listBangHuiEnemyData[i1].RelationShip == BangHuiRelationShip.Declare)
+                        if (mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].RelationShip == BangHuiRelationShip.JieDing ||
+                            mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].RelationShip == BangHuiRelationShip.Declare)
                         {
                             return true;
                         }
@@ -1374,11 +1374,11 @@ namespace AldaRix.GameEngine.Data
             }
             if (mBangHuiEnemyListData != null && mBangHuiEnemyListData.listBangHuiEnemyData != null)
             {
-                for (int i1 = 0; i1 < mBangHuiEnemyListData.listBangHuiEnemyData.Count; i1++)
+                for (int enemyIndex = 0; enemyIndex < mBangHuiEnemyListData.listBangHuiEnemyData.Count; enemyIndex++)
                 {
-                    if (mBangHuiEnemyListData.listBangHuiEnemyData[i1].nEnemyBHID == bhID && mBangHuiEnemyListData.listBangHuiEnemyData[i1].nZoneID == nZoneID)
+                    if (mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].nEnemyBHID == bhID && mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].nZoneID == nZoneID)
                     {
-                        if (mBangHuiEnemyListData.listBangHuiEnemyData[i1].RelationShip == BangHuiRelationShip.League)
+                        if (mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].RelationShip == BangHuiRelationShip.League)
                         {
                             return true;
                         }
@@ -1415,11 +1415,11 @@ namespace AldaRix.GameEngine.Data
 
             if (mBangHuiEnemyListData != null && mBangHuiEnemyListData.listBangHuiEnemyData != null)
             {
-                for (int i1 = 0; i1 < mBangHuiEnemyListData.listBangHuiEnemyData.Count; i1++)
+                for (int enemyIndex = 0; enemyIndex < mBangHuiEnemyListData.listBangHuiEnemyData.Count; enemyIndex++)
                 {
-                    if (mBangHuiEnemyListData.listBangHuiEnemyData[i1].nEnemyBHID == bhID && mBangHuiEnemyListData.listBangHuiEnemyData[i1].nZoneID == zoneID)
+                    if (mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].nEnemyBHID == bhID && mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].nZoneID == zoneID)
                     {
-                        return mBangHuiEnemyListData.listBangHuiEnemyData[i1].RelationShip;
+                        return mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].RelationShip;
                     }
                 }
             }
@@ -1434,11 +1434,11 @@ namespace AldaRix.GameEngine.Data
 
             if (mBangHuiEnemyListData != null && mBangHuiEnemyListData.listBangHuiEnemyData != null)
             {
-                for (int i1 = 0; i1 < mBangHuiEnemyListData.listBangHuiEnemyData.Count; i1++)
+                for (int enemyIndex = 0; enemyIndex < mBangHuiEnemyListData.listBangHuiEnemyData.Count; enemyIndex++)
                 {
-                    if (mBangHuiEnemyListData.listBangHuiEnemyData[i1].nEnemyBHID == bhID && mBangHuiEnemyListData.listBangHuiEnemyData[i1].nZoneID == zoneID)
+                    if (mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].nEnemyBHID == bhID && mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].nZoneID == zoneID)
                     {
-                        return mBangHuiEnemyListData.listBangHuiEnemyData[i1];
+                        return mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex];
                     }
                 }
             }
@@ -1458,9 +1458,9 @@ namespace AldaRix.GameEngine.Data
             int count = 0;
             if (mBangHuiEnemyListData != null && mBangHuiEnemyListData.listBangHuiEnemyData != null)
             {
-                for (int i1 = 0; i1 < mBangHuiEnemyListData.listBangHuiEnemyData.Count; i1++)
+                for (int enemyIndex = 0; enemyIndex < mBangHuiEnemyListData.listBangHuiEnemyData.Count; enemyIndex++)
                 {
-                    if (mBangHuiEnemyListData.listBangHuiEnemyData[i1].RelationShip == BangHuiRelationShip.League)
+                    if (mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].RelationShip == BangHuiRelationShip.League)
                     {
                         count++;
                     }
@@ -1484,9 +1484,9 @@ namespace AldaRix.GameEngine.Data
 
             if (mBangHuiEnemyListData != null && mBangHuiEnemyListData.listBangHuiEnemyData != null)
             {
-                for (int i1 = 0; i1 < mBangHuiEnemyListData.listBangHuiEnemyData.Count; i1++)
+                for (int enemyIndex = 0; enemyIndex < mBangHuiEnemyListData.listBangHuiEnemyData.Count; enemyIndex++)
                 {
-                    if (mBangHuiEnemyListData.listBangHuiEnemyData[i1].RelationShip == BangHuiRelationShip.Declare)
+                    if (mBangHuiEnemyListData.listBangHuiEnemyData[enemyIndex].RelationShip == BangHuiRelationShip.Declare)
                     {
                         count++;
                     }
