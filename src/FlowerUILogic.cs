@@ -480,7 +480,7 @@ public class FlowerUILogic : SelroRel {
 
     GameObject ChooseItemPool()
     {
-        GameObject obj = null;
+        GameObject newItem = null;
         for (int i = 0; i < ChooseItemObjList.Count; i++)
         {
             if (!ChooseItemObjList[i].activeSelf)
@@ -491,16 +491,16 @@ public class FlowerUILogic : SelroRel {
         }
         // No free pooled item exists, so a new one is created with a single icon whose click
         // selects its quantity.
-        obj = NGUITools.AddChild(m_ChooseGrid.gameObject, m_ChooseItem).gameObject;
+        newItem = NGUITools.AddChild(m_ChooseGrid.gameObject, m_ChooseItem).gameObject;
         GoodsIcon g = GetGoodsIcon();
         g.OnMouseButtonUp = (s) =>
         {
             ClickChooseItem(s);
         };
-        g.SetPartent(obj.transform);
-        ChooseItemObjList.Add(obj);
-        obj.SetActive(true);
-        return obj;
+        g.SetPartent(newItem.transform);
+        ChooseItemObjList.Add(newItem);
+        newItem.SetActive(true);
+        return newItem;
     }
 
     void ClickChooseItem(GameObject o)
@@ -519,8 +519,8 @@ public class FlowerUILogic : SelroRel {
         }
         // The quantity is read from the parent item's name, which ShowChoosePanel sets to the
         // stall text.
-        int num = Global.SafeConvertToInt32(o.transform.parent.gameObject.name);
-        _chooseNum = num;
+        int chooseCount = Global.SafeConvertToInt32(o.transform.parent.gameObject.name);
+        _chooseNum = chooseCount;
         o.GetComponent<GoodsIcon>().SelectSprite.gameObject.SetActive(true);
         int currNum = GoodsManager.GetTotalGoodsCountByID(CurrXianHuaId);
         XianHuaVO data = XianHuaVO.GetXianHuaData(CurrXianHuaId);
@@ -528,17 +528,17 @@ public class FlowerUILogic : SelroRel {
         {
             // If the player owns fewer than needed, the send button is replaced by a way to get
             // more, plus a buy option when ZuanShiSwitch is 1.
-            if (currNum < num)
+            if (currNum < chooseCount)
             {
                 if (data.ZuanShiSwitch == 1)
                 {
                     m_SendBtn.gameObject.SetActive(false);
                     m_GetWayBtn.gameObject.SetActive(true);
                     m_ByZuanShiBtn.gameObject.SetActive(true);
-                    m_ByZuanShiBtn.transform.FindChild("CostNumLabel").GetComponent<UILabel>().text = (data.ZuanShi * (num - currNum)).ToString();
+                    m_ByZuanShiBtn.transform.FindChild("CostNumLabel").GetComponent<UILabel>().text = (data.ZuanShi * (chooseCount - currNum)).ToString();
                     // The cost covers only the missing flowers. For example, with ZuanShi 5, 99
                     // wanted and 20 owned: 5 * 79 = 395.
-                    needYuanBao = data.ZuanShi * (num - currNum);
+                    needYuanBao = data.ZuanShi * (chooseCount - currNum);
                 }
                 else
                 {
@@ -555,9 +555,9 @@ public class FlowerUILogic : SelroRel {
             }
             // The charm shown is the quantity times the per-flower Charm; for example, 9 flowers
             // at 10 charm show 90.
-            m_TTLabel.text = string.Format(Localization.Get("STR_ZENGSONGGEIZHIDINGWAN373"), (num * data.Charm).ToString());
+            m_TTLabel.text = string.Format(Localization.Get("STR_ZENGSONGGEIZHIDINGWAN373"), (chooseCount * data.Charm).ToString());
             string desStr = Localization.Get("STR_Common_None");
-            XianHuaGiftVO giftData = XianHuaGiftVO.GetXianHuaData(CurrXianHuaId, num);
+            XianHuaGiftVO giftData = XianHuaGiftVO.GetXianHuaData(CurrXianHuaId, chooseCount);
             if (giftData != null)
             {
                 // If the gift's word equals the localized "none" text, it gets the grey colour
@@ -632,9 +632,9 @@ public class FlowerUILogic : SelroRel {
                 {
                     MUDebug.LogError("   " + Day);
                     Day = time.ToString("yyyy-MM-dd");
-                    GameObject obj = HistoryTimeItemObjPool();
-                    obj.SetActive(true);
-                    obj.GetComponent<UILabel>().text = "   " + Day;
+                    GameObject dayItem = HistoryTimeItemObjPool();
+                    dayItem.SetActive(true);
+                    dayItem.GetComponent<UILabel>().text = "   " + Day;
                 }
                 GameObject a = HistoryItemObjPool();
                 // The row's name holds its index in the sorted list. The click handler reads the
@@ -685,9 +685,9 @@ public class FlowerUILogic : SelroRel {
                 {
                     MUDebug.LogError("   " + Day);
                     Day = time.ToString("yyyy-MM-dd");
-                    GameObject obj = HistoryTimeItemObjPool();
-                    obj.SetActive(true);
-                    obj.GetComponent<UILabel>().text = "   " + Day;
+                    GameObject dayItem = HistoryTimeItemObjPool();
+                    dayItem.SetActive(true);
+                    dayItem.GetComponent<UILabel>().text = "   " + Day;
                 }
                 GameObject a = HistoryItemObjPool();
                 a.name = i.ToString();
@@ -718,7 +718,7 @@ public class FlowerUILogic : SelroRel {
     }
     GameObject HistoryItemObjPool()
     {
-        GameObject obj = null;
+        GameObject newItem = null;
         for (int i = 0; i < _historyItemList.Count; i++)
         {
             if (!_historyItemList[i].activeSelf)
@@ -728,15 +728,15 @@ public class FlowerUILogic : SelroRel {
                 return _historyItemList[i];
             }
         }
-        obj = NGUITools.AddChild(m_JiLuGrid.gameObject, m_JiLiItemObj);
-        obj.SetActive(true);
-        _historyItemList.Add(obj);
-        return obj;
+        newItem = NGUITools.AddChild(m_JiLuGrid.gameObject, m_JiLiItemObj);
+        newItem.SetActive(true);
+        _historyItemList.Add(newItem);
+        return newItem;
     }
 
     GameObject HistoryTimeItemObjPool()
     {
-        GameObject obj = null;
+        GameObject newItem = null;
         for (int i = 0; i < _historyTimeItemList.Count; i++)
         {
             if (!_historyTimeItemList[i].activeSelf)
@@ -746,10 +746,10 @@ public class FlowerUILogic : SelroRel {
                 return _historyTimeItemList[i];
             }
         }
-        obj = NGUITools.AddChild(m_JiLuGrid.gameObject, m_JiLuLabelItem);
-        obj.SetActive(true);
-        _historyTimeItemList.Add(obj);
-        return obj;
+        newItem = NGUITools.AddChild(m_JiLuGrid.gameObject, m_JiLuLabelItem);
+        newItem.SetActive(true);
+        _historyTimeItemList.Add(newItem);
+        return newItem;
     }
 
     FlowerLogInfo ChooseRoleInfo;
@@ -833,14 +833,14 @@ public class FlowerUILogic : SelroRel {
                         break;
                     }
                     
-                    RoleData r1 = null;
+                    RoleData targetRoleData = null;
                     // Guild invites are only possible when the target's RoleData is cached in
                     // OtherRoles; otherwise nothing happens and no hint is shown.
                     if (Global.Data.OtherRoles != null && Global.Data.OtherRoles.ContainsKey(targetRoleId))
                     {
-                        r1 = Global.Data.OtherRoles[targetRoleId];
+                        targetRoleData = Global.Data.OtherRoles[targetRoleId];
                     }
-                    if (r1 != null)
+                    if (targetRoleData != null)
                     {
                         if ((Global.Data.roleData.Faction != 0 && Global.Data.roleData.BHName != string.Empty)
                             || Global.GetMapSceneUIClass() == SceneUIClasses.KFXuHuanFuBen)
@@ -849,8 +849,8 @@ public class FlowerUILogic : SelroRel {
                             {
                                 // Any role with ChangeLifeCount above 0 qualifies; a role with 0
                                 // must also reach JoinBangHuiNeedLevel.
-                                if (r1.ChangeLifeCount > 0 || 
-                                    (r1.ChangeLifeCount == 0 && r1.Level >= Global.JoinBangHuiNeedLevel))
+                                if (targetRoleData.ChangeLifeCount > 0 || 
+                                    (targetRoleData.ChangeLifeCount == 0 && targetRoleData.Level >= Global.JoinBangHuiNeedLevel))
                                 {
                                     GameInstance.Game.SpriteAddBHMember(Global.Data.roleData.Faction, targetRoleId, currChooseHistoryType == 0 ? ChooseRoleInfo.roleName : ChooseRoleInfo.toRoleName, 1);
                                 }
