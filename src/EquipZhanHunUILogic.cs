@@ -980,19 +980,19 @@ public class EquipZhanHunUILogic : SelroRel {
         }
         if (allAttribute != null) {
             m_FightNum.text = allAttribute.CalacZhanLi().ToString();
-            var enumerator1 = allAttribute.GetAttrList().GetEnumerator();
-            while (enumerator1.MoveNext()) {
+            var attrEnumerator = allAttribute.GetAttrList().GetEnumerator();
+            while (attrEnumerator.MoveNext()) {
                 GameObject attr = NGUITools.AddChild(m_BaseAttrTable.gameObject, m_BaseAttrLabel);
                 attr.SetActive(true);
                 string outValue;
                 // Unknown stat keys are logged and their label keeps the prefab text, while the
                 // value is still filled.
-                if (UIConst.ATTRDICT.TryGetValue(enumerator1.Current.Key, out outValue)) {
-                    attr.GetComponent<UILabel>().text = UIConst.ATTRDICT[enumerator1.Current.Key];
+                if (UIConst.ATTRDICT.TryGetValue(attrEnumerator.Current.Key, out outValue)) {
+                    attr.GetComponent<UILabel>().text = UIConst.ATTRDICT[attrEnumerator.Current.Key];
                 } else {
-                    UnityEngine.Debug.LogError("can't find key " + enumerator1.Current.Key);
+                    UnityEngine.Debug.LogError("can't find key " + attrEnumerator.Current.Key);
                 }
-                GetLabel(AttrValue, attr).text = enumerator1.Current.Value;
+                GetLabel(AttrValue, attr).text = attrEnumerator.Current.Value;
                 GetLabel(addValue, attr).gameObject.SetActive(false);
             }
         } else {
