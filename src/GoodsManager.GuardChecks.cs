@@ -18,7 +18,7 @@ public partial class GoodsManager
         if (Global.Data == null || Global.Data.roleData == null)
             return 0;
 
-        int num = 0;
+        int totalCount = 0;
         List<GoodsData> listGoodsdata = GetGoodsDataListByBagID(0);
         for (int i = 0; i < listGoodsdata.Count; i++)
         {
@@ -36,10 +36,10 @@ public partial class GoodsManager
                 if (listGoodsdata[i].GoodsID != goodsID) continue;
                 // Expired items are skipped, so the count can be lower than what the bag shows.
                 if (IsGoodsTimeOver(listGoodsdata[i])) continue;
-                num += listGoodsdata[i].GCount;
+                totalCount += listGoodsdata[i].GCount;
             }
         }
-        return num;
+        return totalCount;
     }
 
     #region 装备声望 技能伤害计算
@@ -173,7 +173,7 @@ public partial class GoodsManager
     /// <returns></returns>
     public static bool CanYSGuardEquip()
     {
-        bool flag = false;
+        bool canEquip = false;
         // Counts category 1002 items in the main bag; zero means nothing is left to equip, so the
         // slot scan is skipped.
         int guardSpace = GetListNumberByCategoriy(0, 1002);//装备
@@ -240,14 +240,14 @@ public partial class GoodsManager
                         continue;
                     if (!elementTypes.Contains(vo.ElementType))
                     {
-                        flag = true;
+                        canEquip = true;
                         break;
                     }
                 }
             }
         }
 
-        return flag;
+        return canEquip;
     }
     #endregion
 
@@ -258,7 +258,7 @@ public partial class GoodsManager
     /// <returns></returns>
     public static bool CanYSStoneEquip(int index)
     {
-        bool flag = false;
+        bool canEquip = false;
         int tagetCangKuIndex = GetGuardTypeByGoodsId(index);
 
         int bagYsStoneBjNum_H = GetListNumberByCategoriy(0, 1000);
@@ -289,13 +289,13 @@ public partial class GoodsManager
                 // result of zero means no slot.
                 if (canEquipBJStoneIndex > 0 || canEquipYSStoneIndex > 0)
                 {
-                    flag = true;
+                    canEquip = true;
                 }
             }
 
         }
 
-        return flag;
+        return canEquip;
     }
     #endregion
 
