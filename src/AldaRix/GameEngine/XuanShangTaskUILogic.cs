@@ -548,11 +548,11 @@ namespace AldaRix.GameEngine
                 // player is the helper.
                 for (int i = 0; i < taskObjList.Count; i++)
                 {
-                    GameObject obj = taskObjList[i];
-                    if (obj.activeSelf)
+                    GameObject taskObj = taskObjList[i];
+                    if (taskObj.activeSelf)
                     {
-                        GameObject XSTaskShuaXin = GetGameObject("xuanshang_shuaxin", obj);
-                        UILabel ZhuzhanLabel = GetLabel(ZhuZhanLabel, obj);
+                        GameObject XSTaskShuaXin = GetGameObject("xuanshang_shuaxin", taskObj);
+                        UILabel ZhuzhanLabel = GetLabel(ZhuZhanLabel, taskObj);
                         if (XSTaskShuaXin != null)
                         {
                             XSTaskShuaXin.SetActive(false);
@@ -591,9 +591,9 @@ namespace AldaRix.GameEngine
         {
             for (int i = 0; i < taskObjList.Count; i++)
             {
-                GameObject obj = taskObjList[i];
-                GameObject XSTaskShuaXin = GetGameObject("xuanshang_shuaxin", obj);
-                GameObject XSTaskWanCheng = GetGameObject("xuanshang_wancheng", obj);
+                GameObject taskObj = taskObjList[i];
+                GameObject XSTaskShuaXin = GetGameObject("xuanshang_shuaxin", taskObj);
+                GameObject XSTaskWanCheng = GetGameObject("xuanshang_wancheng", taskObj);
                 if (XSTaskShuaXin != null)
                 {
                     XSTaskShuaXin.SetActive(false);
@@ -602,7 +602,7 @@ namespace AldaRix.GameEngine
                 {
                     XSTaskWanCheng.SetActive(false);
                 }
-                obj.SetActive(false);
+                taskObj.SetActive(false);
             }
 
             itemDataList.Clear();
@@ -610,43 +610,43 @@ namespace AldaRix.GameEngine
             for (int i = 0; i < dataList.Count; i++)
             {
                 //获取item填充数据
-                GameObject obj = TaskObjPool();
-                obj.SetActive(true);
+                GameObject taskObj = TaskObjPool();
+                taskObj.SetActive(true);
                 // The item name carries the task id after the '|'. GoDoTask, LingQuAwarde, the
                 // invite lists and GetNewTaskItem all read it back from there. The prefix starts
                 // as "C|" for a solo task; below it becomes "B|" for a co-op task the player owns
                 // and "A|" for one owned by someone else.
-                obj.name = "C|" + dataList[i].TaskId.ToString();
+                taskObj.name = "C|" + dataList[i].TaskId.ToString();
                 // The effect panel sits 10 depth units above the scroll view's panel so item
                 // effects draw over the list.
-                GetGameObject("TeXiaoPanel", obj).GetComponent<UIPanel>().depth = this.m_XuanShangTask.GetComponent<UIPanel>().depth + 10;
+                GetGameObject("TeXiaoPanel", taskObj).GetComponent<UIPanel>().depth = this.m_XuanShangTask.GetComponent<UIPanel>().depth + 10;
                 XuanShangTaskItem item = new XuanShangTaskItem();
-                item.InitItemData(dataList[i], obj);
+                item.InitItemData(dataList[i], taskObj);
                 itemDataList.Add(item);
 
-                GameObject MySelf = GetGameObject(XSMySelf, obj);//自身
-                GameObject TaskZZ = GetGameObject(XSTaskZZSpr, obj);
-                GameObject mySelfZZ = GetGameObject(XSMySelf, obj);
-                UISprite m_TypeSpr = GetSprite(TypeSpr, obj);//品质颜色
-                UISprite m_TaskZZLabel = GetSprite(XSTaskZZLabel, obj);
-                UISprite m_XSTaskYaoQing = GetSprite(XSTaskYaoQing, obj);//邀请好友按钮
-                UISprite m_XSTaskYaoQingZhong = GetSprite(XSTaskYaoQingZhong, obj);
-                UISprite m_XSType = GetSprite(XSType, obj);//类型颜色
-                UISprite m_XSOverSpr = GetSprite(XSOverSpr, obj);//完成按钮
-                UISprite m_XSOverSpr1 = GetSprite(XSOverSpr1, obj);//失败按钮
-                UILabel m_ZhuZhanLabel = GetLabel(ZhuZhanLabel, obj);//主战名字
-                UILabel m_ZhuTarget = GetLabel(ZhuTargetLabel, obj);//队友目标
-                UILabel m_MyTarget = GetLabel(MyTargetLabel, obj);//自身目标
-                UILabel m_OnlyMeTarget = GetLabel(OnlyMeTargetLabel, obj);//独自承受目标
-                UILabel m_Type = GetLabel(XSTypeLabel, obj);//类型文字
-                UIGrid m_Award = GetGrid(XSAwardGrid, obj);//奖励
-                TMButton m_ItemBtn = GetTMButton(XSItemBtn, obj);//前往按钮
+                GameObject MySelf = GetGameObject(XSMySelf, taskObj);//自身
+                GameObject TaskZZ = GetGameObject(XSTaskZZSpr, taskObj);
+                GameObject mySelfZZ = GetGameObject(XSMySelf, taskObj);
+                UISprite m_TypeSpr = GetSprite(TypeSpr, taskObj);//品质颜色
+                UISprite m_TaskZZLabel = GetSprite(XSTaskZZLabel, taskObj);
+                UISprite m_XSTaskYaoQing = GetSprite(XSTaskYaoQing, taskObj);//邀请好友按钮
+                UISprite m_XSTaskYaoQingZhong = GetSprite(XSTaskYaoQingZhong, taskObj);
+                UISprite m_XSType = GetSprite(XSType, taskObj);//类型颜色
+                UISprite m_XSOverSpr = GetSprite(XSOverSpr, taskObj);//完成按钮
+                UISprite m_XSOverSpr1 = GetSprite(XSOverSpr1, taskObj);//失败按钮
+                UILabel m_ZhuZhanLabel = GetLabel(ZhuZhanLabel, taskObj);//主战名字
+                UILabel m_ZhuTarget = GetLabel(ZhuTargetLabel, taskObj);//队友目标
+                UILabel m_MyTarget = GetLabel(MyTargetLabel, taskObj);//自身目标
+                UILabel m_OnlyMeTarget = GetLabel(OnlyMeTargetLabel, taskObj);//独自承受目标
+                UILabel m_Type = GetLabel(XSTypeLabel, taskObj);//类型文字
+                UIGrid m_Award = GetGrid(XSAwardGrid, taskObj);//奖励
+                TMButton m_ItemBtn = GetTMButton(XSItemBtn, taskObj);//前往按钮
                 // A button renamed by the guide step below is found under its guide name.
                 if(m_ItemBtn == null)
                 {
-                    m_ItemBtn = GetTMButton("YinDao_XSItemBtn", obj);
+                    m_ItemBtn = GetTMButton("YinDao_XSItemBtn", taskObj);
                 }
-                TMButton m_Receive = GetTMButton(XSLingQuBtn, obj);//领取按钮
+                TMButton m_Receive = GetTMButton(XSLingQuBtn, taskObj);//领取按钮
 
                 XuanShangTaskVO xuanShangTaskVO = XuanShangTaskVO.GetXSTaskVO(dataList[i].TaskId);
 
@@ -699,7 +699,7 @@ namespace AldaRix.GameEngine
                         string[] tarstr = xuanShangTaskVO.TargetTest.Split('|');
                         if (dataList[i].RoleId == Global.Data.RoleID)
                         {
-                            obj.name = "B|" + dataList[i].TaskId.ToString();
+                            taskObj.name = "B|" + dataList[i].TaskId.ToString();
                             // Viewed as owner: the player's own line is tarstr[1] with
                             // DoingTaskVal1, and the helper line is tarstr[0] with DoingTaskVal2.
                             m_MyTarget.text = string.Format(tarstr[1], dataList[i].DoingTaskVal1 <= int.Parse(xuanShangTaskVO.SelfTarget.Split(',')[1]) ? dataList[i].DoingTaskVal1
@@ -733,7 +733,7 @@ namespace AldaRix.GameEngine
                             }
                         }else
                         {
-                            obj.name = "A|" + dataList[i].TaskId.ToString();
+                            taskObj.name = "A|" + dataList[i].TaskId.ToString();
 
                             // Viewed as helper the roles swap. The player's line uses tarstr[0]
                             // with DoingTaskVal2, and the owner's line uses tarstr[1] with
@@ -835,10 +835,10 @@ namespace AldaRix.GameEngine
             List<string> miniTime = new List<string>();
             for (int i = 0; i < taskObjList.Count; i++)
             {
-                GameObject obj = taskObjList[i];
-                if (obj.activeSelf)
+                GameObject taskObj = taskObjList[i];
+                if (taskObj.activeSelf)
                 {
-                    miniTime.Add(obj.name);
+                    miniTime.Add(taskObj.name);
                 }
             }
             // Names sort by prefix first, so "A|" items come before "B|" and "B|" before "C|",
@@ -847,23 +847,23 @@ namespace AldaRix.GameEngine
             miniTime.Sort();
             for (int i = 0; i < taskObjList.Count; i++)
             {
-                GameObject obj = taskObjList[i];
-                if(miniTime.Count > 1 && int.Parse(obj.name.Split('|')[1])==int.Parse(miniTime[1].Split('|')[1]))
+                GameObject taskObj = taskObjList[i];
+                if(miniTime.Count > 1 && int.Parse(taskObj.name.Split('|')[1])==int.Parse(miniTime[1].Split('|')[1]))
                 {
-                    TMButton m_ItemBtn = GetTMButton(XSItemBtn, obj);
+                    TMButton m_ItemBtn = GetTMButton(XSItemBtn, taskObj);
                     // The button may already carry the guide name from an earlier pass, so both
                     // names are looked up.
                     if (m_ItemBtn == null)
                     {
-                        m_ItemBtn = GetTMButton("YinDao_XSItemBtn", obj);
+                        m_ItemBtn = GetTMButton("YinDao_XSItemBtn", taskObj);
                     }
                     m_ItemBtn.gameObject.name = "YinDao_XSItemBtn";
                 }else
                 {
-                    TMButton m_ItemBtn = GetTMButton(XSItemBtn, obj);
+                    TMButton m_ItemBtn = GetTMButton(XSItemBtn, taskObj);
                     if (m_ItemBtn == null)
                     {
-                        m_ItemBtn = GetTMButton("YinDao_XSItemBtn", obj);
+                        m_ItemBtn = GetTMButton("YinDao_XSItemBtn", taskObj);
                     }
                     m_ItemBtn.gameObject.name = XSItemBtn;
                 }
