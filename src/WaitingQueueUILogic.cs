@@ -135,11 +135,11 @@ public class UserDataCacheManager
             // file then throws, and the catch block leaves the cache empty.
             using (FileStream fileStream = new FileStream(UnityEngine.Application.persistentDataPath + "/playerinfo.bin", FileMode.OpenOrCreate))
             {
-                byte[] array = new byte[fileStream.Length];
-                fileStream.Read(array, 0, (int)fileStream.Length);
+                byte[] fileBytes = new byte[fileStream.Length];
+                fileStream.Read(fileBytes, 0, (int)fileStream.Length);
                 fileStream.Flush();
                 fileStream.Dispose();
-                MemoryStream memoryStream = new MemoryStream(array);
+                MemoryStream memoryStream = new MemoryStream(fileBytes);
                 userCache = ReadCache(new BinaryReader(memoryStream));
             }
         }
@@ -471,8 +471,8 @@ public class WaitingQueueUILogic : SelroRel
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_WaitingQueue, false, false, true, true, null);
         };
         Title = Localization.Get("STR_NOTICE");
-        int num = Global.SafeConvertToInt32(ConfigSystemParam.GetSystemParamByName("RecommondServerOpen", true));
-        if (num == 1)
+        int recommendServerOpen = Global.SafeConvertToInt32(ConfigSystemParam.GetSystemParamByName("RecommondServerOpen", true));
+        if (recommendServerOpen == 1)
         {
             StartDataTimer();
         }
@@ -592,20 +592,20 @@ public class WaitingQueueUILogic : SelroRel
             Localization.Get("STR_FEN1936"),
             Localization.Get("STR_MIAO1937")
         };
-        List<int> temp1 = new List<int>();
-        temp1.AddRange(retArray);
-        List<string> temp2 = new List<string>();
-        temp2.AddRange(strTimeArray);
-        while (temp1.Count > 0 && temp1[0] == 0)
+        List<int> timeParts = new List<int>();
+        timeParts.AddRange(retArray);
+        List<string> unitNames = new List<string>();
+        unitNames.AddRange(strTimeArray);
+        while (timeParts.Count > 0 && timeParts[0] == 0)
         {
-            temp1.RemoveAt(0);
-            temp2.RemoveAt(0);
+            timeParts.RemoveAt(0);
+            unitNames.RemoveAt(0);
         }
         string lastTime = string.Empty;
-        for (int i = 0; i < temp1.Count; i++)
+        for (int i = 0; i < timeParts.Count; i++)
         {
-            lastTime += (temp1[i] >= 10) ? ("[ffffff]" + temp1[i] + "[-]") : ("[ffffff]0" + temp1[i] + "[-]");
-            lastTime += temp2[i];
+            lastTime += (timeParts[i] >= 10) ? ("[ffffff]" + timeParts[i] + "[-]") : ("[ffffff]0" + timeParts[i] + "[-]");
+            lastTime += unitNames[i];
         }
         return lastTime;
     }
