@@ -399,16 +399,16 @@ public class HuoDongItem : MonoBehaviour
         }
         else if (ID == 200)
         {
-            ListView<ArenaBattleVO> allData = ArenaBattleVO.GetAllData();
+            ListView<ArenaBattleVO> arenaBattleVOs = ArenaBattleVO.GetAllData();
             this.gongnengKaiQiID = GongNengIDs.ChiSeYaoSai;
             // A null list returns early. An empty one still throws at index 0.
-            if (allData == null)
+            if (arenaBattleVOs == null)
             {
                 return;
             }
-            string tTime = allData[0].TimePoints;
+            string tTime = arenaBattleVOs[0].TimePoints;
             this.beginTimeList = UIHelper.ParserTimeArrayString2(tTime);
-            this.PrepareTime = allData[0].WaitingEnterSecs;
+            this.PrepareTime = arenaBattleVOs[0].WaitingEnterSecs;
             this.Info.text = GongnengYugaoMgr.GetUnOpenedStr(GongNengIDs.ChiSeYaoSai);
             base.gameObject.GetComponent<UIEventListener>().onClick = delegate (GameObject s)
             {
@@ -670,14 +670,14 @@ public class HuoDongItem : MonoBehaviour
             {
                 this.beginTimeList.Clear();
                 this.gongnengKaiQiID = GongNengIDs.ShengMoZhanChang;
-                ListView<BattleVO> allData2 = BattleVO.GetAllData();
-                if (allData2 == null)
+                ListView<BattleVO> battleVOs = BattleVO.GetAllData();
+                if (battleVOs == null)
                 {
                     return;
                 }
-                string tTime = allData2[0].TimePoints;
+                string tTime = battleVOs[0].TimePoints;
                 this.beginTimeList = UIHelper.ParserTimeArrayString2(tTime);
-                this.PrepareTime = allData2[0].FightingSecs;
+                this.PrepareTime = battleVOs[0].FightingSecs;
                 this.Info.text = GongnengYugaoMgr.GetUnOpenedStr(GongNengIDs.ShengMoZhanChang);
                 base.gameObject.GetComponent<UIEventListener>().onClick = delegate (GameObject s)
                 {
@@ -716,10 +716,10 @@ public class HuoDongItem : MonoBehaviour
                     return;
                 }
                 ConfigSomething.LoadActivityTipCfg();
-                ActivityTipConfigItem activityOpenTimeData = ConfigSomething.GetActivityOpenTimeData(5);
-                string openTime = activityOpenTimeData.TimeList[0].DateTimeLeft.ToString("HH:mm");
-                string closeTime = activityOpenTimeData.TimeList[0].DateTimeRight.ToString("HH:mm");
-                this.beginTimeList = UIHelper.ParserTimeArrayString2(openTime + "," + closeTime);
+                ActivityTipConfigItem shengMoOpenTimeData = ConfigSomething.GetActivityOpenTimeData(5);
+                string shengMoOpenTime = shengMoOpenTimeData.TimeList[0].DateTimeLeft.ToString("HH:mm");
+                string shengMoCloseTime = shengMoOpenTimeData.TimeList[0].DateTimeRight.ToString("HH:mm");
+                this.beginTimeList = UIHelper.ParserTimeArrayString2(shengMoOpenTime + "," + shengMoCloseTime);
                 // The list ends up with one start time, and the span to the close time becomes the
                 // live phase. For example, 20:00 to 20:30 gives PrepareTime 1800.
                 this.PrepareTime = this.beginTimeList[1] - this.beginTimeList[0];
@@ -748,10 +748,10 @@ public class HuoDongItem : MonoBehaviour
                     return;
                 }
                 ConfigSomething.LoadActivityTipCfg();
-                ActivityTipConfigItem activityOpenTimeData2 = ConfigSomething.GetActivityOpenTimeData(18);
-                string openTime2 = activityOpenTimeData2.TimeList[0].DateTimeLeft.ToString("HH:mm");
-                string closeTime2 = activityOpenTimeData2.TimeList[0].DateTimeRight.ToString("HH:mm");
-                this.beginTimeList = UIHelper.ParserTimeArrayString2(openTime2 + "," + closeTime2);
+                ActivityTipConfigItem tieXueOpenTimeData = ConfigSomething.GetActivityOpenTimeData(18);
+                string tieXueOpenTime = tieXueOpenTimeData.TimeList[0].DateTimeLeft.ToString("HH:mm");
+                string tieXueCloseTime = tieXueOpenTimeData.TimeList[0].DateTimeRight.ToString("HH:mm");
+                this.beginTimeList = UIHelper.ParserTimeArrayString2(tieXueOpenTime + "," + tieXueCloseTime);
                 this.PrepareTime = this.beginTimeList[1] - this.beginTimeList[0];
                 this.beginTimeList.Remove(this.beginTimeList[1]);
             }
