@@ -325,7 +325,7 @@ namespace AldaRix.GameEngine
 			this.CurrFubenId = fuBenID;
 			this.StartTicks = (long)startTicks;
 			this.EndTicks = (long)endTicks;
-			long num = AldaRix.GameEngine.Logic.Global.GetCurrentFuBenMapLimitTimeMinutes() * 60;
+			long limitSecs = AldaRix.GameEngine.Logic.Global.GetCurrentFuBenMapLimitTimeMinutes() * 60;
 			// A non-negative span from the server means the dungeon is already cleared. The clear
 			// time becomes the start, and a fixed 60-second window to leave follows.
 			if (this.EndTicks >= this.StartTicks)
@@ -338,7 +338,7 @@ namespace AldaRix.GameEngine
 			{
 				// Still running, so the deadline is start plus the map limit. For example, a
 				// 30-minute limit gives 30 * 60 * 1000 = 1,800,000 ms after StartTicks.
-				this.EndTicks = this.StartTicks + num * 1000L;
+				this.EndTicks = this.StartTicks + limitSecs * 1000L;
 			}
 		}
 
@@ -356,19 +356,19 @@ namespace AldaRix.GameEngine
 			{
 				// Integer division truncates, so 59,999 ms left shows as 59 s. Under 60 s the text
 				// turns red.
-				long num = (this.EndTicks - correctLocalTime) / 1000L;
-				string text;
+				long leftSecs = (this.EndTicks - correctLocalTime) / 1000L;
+				string leftTimeText;
 				// Below one hour the text is minutes:seconds. From 3600 s up it switches to the
 				// format that includes hours.
-				if (num < 3600L)
+				if (leftSecs < 3600L)
 				{
-					text = UIHelper.FormatSecsMS(num, "00:00");
+					leftTimeText = UIHelper.FormatSecsMS(leftSecs, "00:00");
 				}
 				else
 				{
-					text = UIHelper.FormatSecs2(num, "01:00:00");
+					leftTimeText = UIHelper.FormatSecs2(leftSecs, "01:00:00");
 				}
-				this.FubenEndTime = ((num < 60L) ? UIConst.NewUI_Str_Red : UIConst.NewUI_Str_C) + text + "[-]";
+				this.FubenEndTime = ((leftSecs < 60L) ? UIConst.NewUI_Str_Red : UIConst.NewUI_Str_C) + leftTimeText + "[-]";
 			}
 			else if (this.EndTicks > this.StartTicks)
 			{
@@ -567,11 +567,11 @@ namespace AldaRix.GameEngine
 			else
 			{
 				this.SceneInfos[index].text = info;
-				object[] array = datas;
-				for (int i = 0; i < array.Length; i++)
+				object[] dataArray = datas;
+				for (int i = 0; i < dataArray.Length; i++)
 				{
-					object obj = array[i];
-					info = info + " " + obj;
+					object dataItem = dataArray[i];
+					info = info + " " + dataItem;
 				}
 			}
 		}
@@ -588,14 +588,14 @@ namespace AldaRix.GameEngine
 			}
 			else
 			{
-				string[] array = str.Split(new char[]
+				string[] parts = str.Split(new char[]
 				{
 					','
 				});
-				result = new int[array.Length];
-				for (int i = 0; i < array.Length; i++)
+				result = new int[parts.Length];
+				for (int i = 0; i < parts.Length; i++)
 				{
-					result[i] = int.Parse(array[i]);
+					result[i] = int.Parse(parts[i]);
 				}
 			}
 			return result;
