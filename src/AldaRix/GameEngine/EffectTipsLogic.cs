@@ -262,36 +262,36 @@ namespace AldaRix.GameEngine
                     currentText += "\n";
                     if (data.propertyDir != null && data.propertyDir.Count > 0)
                     {
-                        System.Collections.Generic.Dictionary<string, float>.Enumerator enumerator = data.propertyDir.GetEnumerator();
-                        while (enumerator.MoveNext())
+                        System.Collections.Generic.Dictionary<string, float>.Enumerator curPropEnumerator = data.propertyDir.GetEnumerator();
+                        while (curPropEnumerator.MoveNext())
                         {
-                            System.Collections.Generic.KeyValuePair<string, float> current = enumerator.Current;
-                            RoleTipVO voByZiDuan = RoleTipVO.GetVoByZiDuan(current.Key);
-                            if (voByZiDuan != null)
+                            System.Collections.Generic.KeyValuePair<string, float> curProp = curPropEnumerator.Current;
+                            RoleTipVO curTipVO = RoleTipVO.GetVoByZiDuan(curProp.Key);
+                            if (curTipVO != null)
                             {
                                 currentText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                                 {
                                     "8dacc8",
-                                    voByZiDuan.Name
+                                    curTipVO.Name
                                 });
                                 // Type 0 stats are fractions shown as percentages, so 0.05 prints
                                 // "+5%". Type 1 stats are truncated to an int, so 12.7 prints
                                 // "+12". Any other type prints only the name. Keys with no
                                 // RoleTipVO are skipped.
-                                if (voByZiDuan.Type == 0)
+                                if (curTipVO.Type == 0)
                                 {
                                     currentText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                                     {
                                         "ffffff",
-                                        "+" + (enumerator.Current.Value * 100f).ToString() + "%"
+                                        "+" + (curPropEnumerator.Current.Value * 100f).ToString() + "%"
                                     });
                                 }
-                                else if (voByZiDuan.Type == 1)
+                                else if (curTipVO.Type == 1)
                                 {
                                     currentText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                                     {
                                         "ffffff",
-                                        "+" + ((int)enumerator.Current.Value).ToString()
+                                        "+" + ((int)curPropEnumerator.Current.Value).ToString()
                                     });
                                 }
                                 currentText += "\n";
@@ -343,32 +343,32 @@ namespace AldaRix.GameEngine
                 nextText += "\n";
                 if (data.propertyDir != null && data.propertyDir.Count > 0)
                 {
-                    System.Collections.Generic.Dictionary<string, float>.Enumerator enumerator2 = data.propertyDir.GetEnumerator();
-                    while (enumerator2.MoveNext())
+                    System.Collections.Generic.Dictionary<string, float>.Enumerator nextPropEnumerator = data.propertyDir.GetEnumerator();
+                    while (nextPropEnumerator.MoveNext())
                     {
-                        System.Collections.Generic.KeyValuePair<string, float> current2 = enumerator2.Current;
-                        RoleTipVO voByZiDuan2 = RoleTipVO.GetVoByZiDuan(current2.Key);
-                        if (voByZiDuan2 != null)
+                        System.Collections.Generic.KeyValuePair<string, float> nextProp = nextPropEnumerator.Current;
+                        RoleTipVO nextTipVO = RoleTipVO.GetVoByZiDuan(nextProp.Key);
+                        if (nextTipVO != null)
                         {
                             nextText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                             {
                                 "8e8e8f",
-                                voByZiDuan2.Name
+                                nextTipVO.Name
                             });
-                            if (voByZiDuan2.Type == 0)
+                            if (nextTipVO.Type == 0)
                             {
                                 nextText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                                 {
                                     "8e8e8f",
-                                    "+" + (enumerator2.Current.Value * 100f).ToString() + "%"
+                                    "+" + (nextPropEnumerator.Current.Value * 100f).ToString() + "%"
                                 });
                             }
-                            else if (voByZiDuan2.Type == 1)
+                            else if (nextTipVO.Type == 1)
                             {
                                 nextText += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                                 {
                                     "8e8e8f",
-                                    "+" + ((int)enumerator2.Current.Value).ToString()
+                                    "+" + ((int)nextPropEnumerator.Current.Value).ToString()
                                 });
                             }
                             nextText += "\n";
@@ -544,48 +544,48 @@ namespace AldaRix.GameEngine
                     Localization.Get("STR_Common_None")
                 });
             }
-            string text = string.Empty;
+            string nextContent = string.Empty;
             level++;
             // There is no range check here. The next block is shown whenever the config has an
             // entry for level + 1.
             data = ConfigVO<ZhuiJiaBuffVO>.Instance.GetData(level);
             if (data != null)
             {
-                text = data.Show_Value;
-                // The next tier's Show_Value must contain a '+', or array[1] throws. The text
+                nextContent = data.Show_Value;
+                // The next tier's Show_Value must contain a '+', or showValueParts[1] throws. The text
                 // before it is drawn in the label colour, and the text after it in white. Anything
                 // after a second '+' is dropped.
-                string[] array = text.Split(new char[]
+                string[] showValueParts = nextContent.Split(new char[]
                 {
                     '+'
                 });
-                text = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                nextContent = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "8dacc8",
-                    array[0]
+                    showValueParts[0]
                 }) + AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "ffffff",
-                    "+" + array[1]
+                    "+" + showValueParts[1]
                 });
-                text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                nextContent += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "f94f4f",
                     " （" + count2.ToString() + "/" + data.Value_1.ToString() + "）" + Localization.Get("STR_WEIJIHUO319")
                 });
-                text += "\n";
-                text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                nextContent += "\n";
+                nextContent += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "8dacc8",
                     Localization.Get("STR_SHENGMINGJIACHENG295")
                 });
-                text += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
+                nextContent += AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText(new object[]
                 {
                     "ffffff",
                     "+" + (data.MaxLifePercent * 100f).ToString() + "%"
                 });
-                text += "\n";
-                this.NextEffectContent = text;
+                nextContent += "\n";
+                this.NextEffectContent = nextContent;
             }
             else
             {
