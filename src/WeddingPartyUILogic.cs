@@ -474,14 +474,14 @@ public class WeddingPartyUILogic : SelroRel
         tempTimerStrBuilder.Append(tempTimeStrArray[0]);
         tempTimerStrBuilder.Append(":");
         tempTimerStrBuilder.Append(tempTimeStrArray[1]);
-        string tempStr = tempTimerStrBuilder.ToString();
+        string otherStartTime = tempTimerStrBuilder.ToString();
 
         tempTimerStrBuilder.Length = 0;
         tempTimeStrArray = weddingReceptionVO.OtherEndTime.Split(':');
         tempTimerStrBuilder.Append(tempTimeStrArray[0]);
         tempTimerStrBuilder.Append(":");
         tempTimerStrBuilder.Append(tempTimeStrArray[1]);
-        string tempStr2 = tempTimerStrBuilder.ToString();
+        string otherEndTime = tempTimerStrBuilder.ToString();
 
         tempTimerStrBuilder.Length = 0;
 
@@ -490,7 +490,7 @@ public class WeddingPartyUILogic : SelroRel
         if(isTakePartWeddingParty == true)
         {
             m_leftBottomTimeDes1.text = weddingReceptionVO.ID == 3 ? Localization.Get("STR_WeddingParty_HaoHuaWeddingPartyDes1") : Localization.Get("STR_WeddingParty_OtherWeddingPartyDes1");
-            m_leftBottomTimeValue1.text = string.Format(Localization.Get("STR_WeddingParty_BaoMingTimeValue"), tempStr, tempStr2);
+            m_leftBottomTimeValue1.text = string.Format(Localization.Get("STR_WeddingParty_BaoMingTimeValue"), otherStartTime, otherEndTime);
             m_leftBottomTimeDes2.text = string.Empty;
             m_leftBottomTimeValue2.text = string.Empty;
         }
@@ -498,23 +498,23 @@ public class WeddingPartyUILogic : SelroRel
         {
             m_leftBottomTimeDes1.text = Localization.Get("STR_WeddingParty_BaoMingTimeDes");
             m_leftBottomTimeDes2.text = Localization.Get("STR_WeddingParty_JuBanTimeDes");
-            m_leftBottomTimeValue2.text = string.Format(Localization.Get("STR_WeddingParty_JuBanTimeValue"), tempStr, tempStr2);
+            m_leftBottomTimeValue2.text = string.Format(Localization.Get("STR_WeddingParty_JuBanTimeValue"), otherStartTime, otherEndTime);
 
             tempTimeStrArray = weddingReceptionVO.RegistrationStartTime.Split(':');
             tempTimerStrBuilder.Append(tempTimeStrArray[0]);
             tempTimerStrBuilder.Append(":");
             tempTimerStrBuilder.Append(tempTimeStrArray[1]);
-            string tempStr3 = tempTimerStrBuilder.ToString();
+            string registrationStartTime = tempTimerStrBuilder.ToString();
 
             tempTimerStrBuilder.Length = 0;
             tempTimeStrArray = weddingReceptionVO.RegistrationEndTime.Split(':');
             tempTimerStrBuilder.Append(tempTimeStrArray[0]);
             tempTimerStrBuilder.Append(":");
             tempTimerStrBuilder.Append(tempTimeStrArray[1]);
-            string tempStr4 = tempTimerStrBuilder.ToString();
+            string registrationEndTime = tempTimerStrBuilder.ToString();
 
             tempTimerStrBuilder.Length = 0;
-            m_leftBottomTimeValue1.text = string.Format(Localization.Get("STR_WeddingParty_BaoMingTimeValue"), tempStr3, tempStr4);
+            m_leftBottomTimeValue1.text = string.Format(Localization.Get("STR_WeddingParty_BaoMingTimeValue"), registrationStartTime, registrationEndTime);
         }
     }
 
