@@ -189,7 +189,7 @@ public class ShenDianUILogic : SelroRel
 
         // 读取物品信息
         List<GodTreasureShopItem>.Enumerator find = items.m_goodsList.GetEnumerator();
-        int num = 0;
+        int itemIndex = 0;
 
         while (find.MoveNext())
         {
@@ -214,9 +214,9 @@ public class ShenDianUILogic : SelroRel
                 item.Goods = shuXing;
 
                 GameObject grid = null;
-                if (num < nLen)
+                if (itemIndex < nLen)
                 {
-                    grid = m_AuctionGrid.transform.GetChild(num).gameObject;
+                    grid = m_AuctionGrid.transform.GetChild(itemIndex).gameObject;
                 }
                 else
                 {
@@ -238,8 +238,8 @@ public class ShenDianUILogic : SelroRel
                     // Buy counts are keyed by 1-based list position, so the first item reads key
                     // 1.
                     int buyTimes = items.m_goodsTimesDic != null &&
-                                   items.m_goodsTimesDic.ContainsKey(num + 1)
-                        ? items.m_goodsTimesDic[num + 1]
+                                   items.m_goodsTimesDic.ContainsKey(itemIndex + 1)
+                        ? items.m_goodsTimesDic[itemIndex + 1]
                         : 0;
 
                     UpdateItemData(grid, item);
@@ -248,11 +248,11 @@ public class ShenDianUILogic : SelroRel
             }
 
             // Counted for null entries too, keeping positions in line with the server keys.
-            ++num;
+            ++itemIndex;
         }
 
         // The empty-shop text shows only when the list had no entries.
-        m_NoAuctionText.SetActive(num <= 0);
+        m_NoAuctionText.SetActive(itemIndex <= 0);
         m_AuctionGrid.Reposition();
         m_BuyScrollView.ResetPosition();
     }
@@ -262,7 +262,7 @@ public class ShenDianUILogic : SelroRel
     /// </summary>
     protected GameObject StoreItemPool()
     {
-        GameObject obj = null;
+        GameObject newItem = null;
         for (int i = 0; i < storeObjList.Count; i++)
         {
             if (!storeObjList[i].activeSelf)
@@ -272,11 +272,11 @@ public class ShenDianUILogic : SelroRel
             }
         }
 
-        obj = NGUITools.AddChild(m_AuctionGrid.gameObject, m_StoreItem);
-        obj.SetActive(true);
-        storeObjList.Add(obj);
+        newItem = NGUITools.AddChild(m_AuctionGrid.gameObject, m_StoreItem);
+        newItem.SetActive(true);
+        storeObjList.Add(newItem);
 
-        return obj;
+        return newItem;
     }
 
     /// <summary>
