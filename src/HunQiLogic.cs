@@ -572,12 +572,12 @@ public class HunQiLogic : SelroRel
         m_DiZuoJingYanCao = tran.gameObject;
         renderer = m_DiZuoJingYanCao.GetComponent<Renderer>();
 
-        UnityEngine.Object obj = Resources.Load("UITeXiao/Prefabs_new/Loading/Loading_JinDuTiao_effect");
-        if (null != obj)
+        UnityEngine.Object loadingEffectPrefab = Resources.Load("UITeXiao/Prefabs_new/Loading/Loading_JinDuTiao_effect");
+        if (null != loadingEffectPrefab)
         {
             try
             {
-                GameObject effect = GameObject.Instantiate(obj as GameObject);
+                GameObject effect = GameObject.Instantiate(loadingEffectPrefab as GameObject);
                 mJingDuTiaoTeXiaoParent = NGUITools.AddChild(tran.gameObject);
                 effect.transform.SetParent(mJingDuTiaoTeXiaoParent.transform, false);
                 // Fixed scale, offset and a -90 degree roll align the effect with the bar. These
@@ -3297,14 +3297,14 @@ public class HunQiLogic : SelroRel
     /// </summary>
     GameObject GetStone(int Index)
     {
-        GameObject obj = null;
+        GameObject stoneEffect = null;
         for (int i = 0, iMax = mStoneList.Count; i < iMax; i++)
         {
             if (null != mStoneList[i])
             {
                 if (!mStoneList[i].activeSelf)
                 {
-                    obj = mStoneList[i];
+                    stoneEffect = mStoneList[i];
                 }
             }
             else
@@ -3314,36 +3314,36 @@ public class HunQiLogic : SelroRel
                 mStoneList.RemoveAt(i);
             }
         }
-        if (null == obj)
+        if (null == stoneEffect)
         {
-            obj = GameObject.Instantiate(Resources.Load("UITeXiao/Prefabs_new/HunQi/HunQi_baoshi_effect") as GameObject);
-            obj.SetActive(true);
-            U3DUtils.ReplaceLayerInChildren(obj, LayerMask.NameToLayer("MUUI"));
-            mStoneList.Add(obj);
+            stoneEffect = GameObject.Instantiate(Resources.Load("UITeXiao/Prefabs_new/HunQi/HunQi_baoshi_effect") as GameObject);
+            stoneEffect.SetActive(true);
+            U3DUtils.ReplaceLayerInChildren(stoneEffect, LayerMask.NameToLayer("MUUI"));
+            mStoneList.Add(stoneEffect);
         }
         if (0 == Index)
         {
-            obj.transform.SetParent(m_Stone0.transform, false);
+            stoneEffect.transform.SetParent(m_Stone0.transform, false);
         }
         else if (1 == Index)
         {
-            obj.transform.SetParent(m_Stone1.transform, false);
+            stoneEffect.transform.SetParent(m_Stone1.transform, false);
         }
         else if (2 == Index)
         {
-            obj.transform.SetParent(m_Stone2.transform, false);
+            stoneEffect.transform.SetParent(m_Stone2.transform, false);
         }
         else if (3 == Index)
         {
-            obj.transform.SetParent(m_Stone3.transform, false);
+            stoneEffect.transform.SetParent(m_Stone3.transform, false);
         }
         else
         {
-            obj.transform.SetParent(m_Stone4.transform, false);
+            stoneEffect.transform.SetParent(m_Stone4.transform, false);
         }
-        obj.transform.localPosition = Vector3.zero;
-        obj.transform.localRotation = Quaternion.Euler(Vector3.zero);
-        return obj;
+        stoneEffect.transform.localPosition = Vector3.zero;
+        stoneEffect.transform.localRotation = Quaternion.Euler(Vector3.zero);
+        return stoneEffect;
     }
 
     /// <summary>
