@@ -71,11 +71,11 @@ public class FightTeamJinRiYunShiLogic : SelroRel
                 // Each entry is read as "vipLevel,extraTimes". An entry without a comma or with a
                 // non-numeric part throws here. Because the dictionary is created before parsing,
                 // the table stays partly filled after such a failure and is not reloaded.
-                string[] spl1 = ConfigSystemParam.GetStringArray("VIPChangeFateTimes", '|');
-                for (int i = 0; i < spl1.Length; ++i)
+                string[] vipEntries = ConfigSystemParam.GetStringArray("VIPChangeFateTimes", '|');
+                for (int i = 0; i < vipEntries.Length; ++i)
                 {
-                    string[] spl2 = spl1[i].Split(',');
-                    VIPChangeFateTimesDict[int.Parse(spl2[0])] = int.Parse(spl2[1]);
+                    string[] vipPair = vipEntries[i].Split(',');
+                    VIPChangeFateTimesDict[int.Parse(vipPair[0])] = int.Parse(vipPair[1]);
                 }
             }
 
@@ -215,18 +215,18 @@ public class FightTeamJinRiYunShiLogic : SelroRel
             m_BtnApply.Label.transform.localPosition = new Vector3(38, 0, 0);
             m_BtnApply.Label.text = Localization.Get("STR_GENGGAIYUNSHI775");
         }
-        int[] spl1 = ConfigSystemParam.GetSystemParamIntArrayByName("YunShiCiShuShuaXinJuan", ',');
+        int[] redrawPrices = ConfigSystemParam.GetSystemParamIntArrayByName("YunShiCiShuShuaXinJuan", ',');
 
         int cur = Global.Data.roleData.RoleCommonUseIntPamams[47];
         // If the price table is missing, mCostNum keeps its earlier value, which is 0 on first
         // open.
-        if (spl1 != null)
+        if (redrawPrices != null)
         {
             // Clamps the redraw count to the last price entry, so every redraw past the end of the
             // table costs the final price. Example: with prices "1,2,4" and 5 redraws used, index
             // 2 is read and the cost is 4.
-            cur = cur >= spl1.Length ? spl1.Length - 1 : cur;
-            mCostNum = spl1[cur];
+            cur = cur >= redrawPrices.Length ? redrawPrices.Length - 1 : cur;
+            mCostNum = redrawPrices[cur];
             int HaveNum = GoodsManager.GetTotalGoodsCountByIDIngnoreTime(ShuaXinQuanID);
             // With at least one ticket the price is shown in tickets, even when fewer than the
             // cost are owned. Otherwise it is shown converted to diamonds.
