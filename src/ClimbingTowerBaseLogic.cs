@@ -349,17 +349,17 @@ public abstract class ClimbingTowerBaseLogic : SelroRel
       // so the format must stay in step with them.
       item.name = j.ToString() + "|" + m_ActivityAllVo[j - 1].HuoDongMap.ToString();
       item.SetActive(true);
-      var num = GetLabel(Num1, item);
+      var floorLabel = GetLabel(Num1, item);
       var boss = GetSprite("Boss", item);
-      num.text = j.ToString();
+      floorLabel.text = j.ToString();
       //设置当前关卡文本的层级比当前关卡背景大，比当前关卡的上一层级的背景小
       if(j==bottomFuben || j > bottomFuben + 1)
       {
-        num.depth = 6;
+        floorLabel.depth = 6;
       }
       else
       {
-        num.depth = 11;
+        floorLabel.depth = 11;
       }
       var bg = GetUITexture("Bg", item);
       if (bg != null)
@@ -371,7 +371,7 @@ public abstract class ClimbingTowerBaseLogic : SelroRel
       if (sp != null)
       {
         //设置boss层级比关卡文本层级大
-        sp.depth = num.depth + 1;
+        sp.depth = floorLabel.depth + 1;
       }
       if (m_ActivityAllVo[j - 1].BossId != -1)
       {
@@ -679,12 +679,12 @@ public abstract class ClimbingTowerBaseLogic : SelroRel
   {
     get
     {
-      int num = 0;
+      int sweepCost = 0;
       if (currentClimbingTowerVO != null)
       {
-        num = currentClimbingTowerVO.SweepCostGold;
+        sweepCost = currentClimbingTowerVO.SweepCostGold;
       }
-      return num;
+      return sweepCost;
     }
   }
 
@@ -703,12 +703,12 @@ public abstract class ClimbingTowerBaseLogic : SelroRel
       Super.HintMainText(Localization.Get("STR_SAODANGCISHUBUZU5279"));
       return;
     }
-    string text = Localization.Get("STR_Common_Gold");
+    string currencyText = Localization.Get("STR_Common_Gold");
     ISymbolParamParser symbolParamParser;
     if (SymbolPaserManager.Inst.TryGetSymbolParser(SymbolFlag.Currency, out symbolParamParser))
-      text = symbolParamParser.Encode(new object[] { 1, 1 });
+      currencyText = symbolParamParser.Encode(new object[] { 1, 1 });
     // Format arguments: currency text, gold cost, the value 1, and the cleared floor count.
-    TMUITool.MessageBox(string.Format(Localization.Get("STR_QUERENXIAOHAOSAODANG5280"), text, SweepCostGold, 1, _myCurrentLayer), (e) =>
+    TMUITool.MessageBox(string.Format(Localization.Get("STR_QUERENXIAOHAOSAODANG5280"), currencyText, SweepCostGold, 1, _myCurrentLayer), (e) =>
    {
      // Gold is checked only when the player confirms, so the cost is compared with the balance at
      // that moment.
