@@ -386,10 +386,10 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
         {
             return;
         }
-        int num = 0;
+        int killCount = 0;
         if (this.bossDatas.ContainsKey(this.m_CurVO.BossId))
         {
-            num = this.bossDatas[this.m_CurVO.BossId].KillNum;
+            killCount = this.bossDatas[this.m_CurVO.BossId].KillNum;
         }
 
 
@@ -410,7 +410,7 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
         {
             return;
         }
-        com.text = string.Format(Localization.Get("STR_GUISHUCISHU243"), num, this.MaxKillCount, (num != this.MaxKillCount) ? string.Empty : Localization.Get("STR_GUISHUYIMANWUSHANG244"));
+        com.text = string.Format(Localization.Get("STR_GUISHUCISHU243"), killCount, this.MaxKillCount, (killCount != this.MaxKillCount) ? string.Empty : Localization.Get("STR_GUISHUYIMANWUSHANG244"));
         com.gameObject.SetActive(true);
     }
 
@@ -646,17 +646,17 @@ public class ActivityWorldBossUILogic : ActivityShowUIBaseLogic
         {
             if (type == 2)
             {
-                bool ret = Global.Data.GameScene.AutoFindRoadToMap(mapCode, 0, ExtActionTypes.EXTACTION_NONE, -1);
+                bool pathStarted = Global.Data.GameScene.AutoFindRoadToMap(mapCode, 0, ExtActionTypes.EXTACTION_NONE, -1);
             }
             else if (type == 3)
             {
-                bool ret2;
-                ret2 = Global.Data.GameScene.AutoFindRoad(mapCode, point, 2, ExtActionTypes.EXTACTION_NPCDLG, -1);
+                bool pathStarted;
+                pathStarted = Global.Data.GameScene.AutoFindRoad(mapCode, point, 2, ExtActionTypes.EXTACTION_NPCDLG, -1);
             }
             else
             {
-                bool ret3;
-                ret3 = Global.Data.GameScene.AutoFindRoad(mapCode, point, 0, ExtActionTypes.EXTACTION_NONE, -1);
+                bool pathStarted;
+                pathStarted = Global.Data.GameScene.AutoFindRoad(mapCode, point, 0, ExtActionTypes.EXTACTION_NONE, -1);
             }
         }
         return true;
