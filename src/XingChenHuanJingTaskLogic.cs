@@ -462,21 +462,21 @@ public class XingChenHuanJingTaskLogic : SelroRel
         string[] infoStr = doubleTime.Split('|');
         if (infoStr.Length > 1)
         {
-            string[] str1 = infoStr[0].ToString().Split(',');
-            string[] str2 = infoStr[1].ToString().Split(',');
+            string[] firstPeriod = infoStr[0].ToString().Split(',');
+            string[] secondPeriod = infoStr[1].ToString().Split(',');
             // Only whole hours are compared, so "12:30" is read as 12 and the period runs from
             // 12:00 up to, but not including, the end hour.
-            if (curTime.Hour >= int.Parse(str2[0].Split(':')[0]) && curTime.Hour < int.Parse(str2[1].Split(':')[0]))
+            if (curTime.Hour >= int.Parse(secondPeriod[0].Split(':')[0]) && curTime.Hour < int.Parse(secondPeriod[1].Split(':')[0]))
             {
-                RefreshDynamicUI(3, string.Format(TMUITool.GetStringByLocalization("STR_XINGCHEN_CAIJITIP1"), str2[0], str2[1]));
+                RefreshDynamicUI(3, string.Format(TMUITool.GetStringByLocalization("STR_XINGCHEN_CAIJITIP1"), secondPeriod[0], secondPeriod[1]));
             }
-            else if (curTime.Hour >= int.Parse(str1[0].Split(':')[0]) && curTime.Hour < int.Parse(str1[1].Split(':')[0]))
+            else if (curTime.Hour >= int.Parse(firstPeriod[0].Split(':')[0]) && curTime.Hour < int.Parse(firstPeriod[1].Split(':')[0]))
             {
-                RefreshDynamicUI(3, string.Format(TMUITool.GetStringByLocalization("STR_XINGCHEN_CAIJITIP1"), str1[0], str1[1]));
+                RefreshDynamicUI(3, string.Format(TMUITool.GetStringByLocalization("STR_XINGCHEN_CAIJITIP1"), firstPeriod[0], firstPeriod[1]));
             }
             else
             {
-                RefreshDynamicUI(3, string.Format(TMUITool.GetStringByLocalization("STR_XINGCHEN_CAIJITIP2"), str1[0], str1[1], str2[0], str2[1]));
+                RefreshDynamicUI(3, string.Format(TMUITool.GetStringByLocalization("STR_XINGCHEN_CAIJITIP2"), firstPeriod[0], firstPeriod[1], secondPeriod[0], secondPeriod[1]));
             }
         }
         else
