@@ -1260,14 +1260,14 @@ public class TeamUIManager
         int level = data.Level;
         int vipLevel = data.VipLv;
         int zhuanzhiLv = data.ZhuanZhiLv;
-        string openid1  = data.openid;
-        string headIconURL1  = data.headIconURL;
+        string friendOpenId  = data.openid;
+        string friendHeadIconUrl  = data.headIconURL;
         TMUITool.UI(E_UIWindows_Type.E_UIWindows_FriendRecommend, true,true,true,true,null);
 
         FriendsUI_RecommendLogic ui = GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_FriendRecommend) as FriendsUI_RecommendLogic;
         if (ui != null && ui.isOpen())
         {
-            ui.SetData(roleID, occup, roleName, level, vipLevel, zhuanzhiLv, openid1, headIconURL1);
+            ui.SetData(roleID, occup, roleName, level, vipLevel, zhuanzhiLv, friendOpenId, friendHeadIconUrl);
         }
     }
     #endregion
