@@ -311,14 +311,14 @@ public class SecretStoreUILogic : SelroRel
                 goodsTop.SetActive(true);
                 // The label sits 60 units below the icon centre.
                 goodsTop.transform.localPosition = new Vector3(0,-60,0);
-                UILabel text = goodsTop.GetComponent<UILabel>();
-                if(text != null)
+                UILabel titleLabel = goodsTop.GetComponent<UILabel>();
+                if(titleLabel != null)
                 {
-                    text.gameObject.name = "SecretStoreGoodsIconLabel";
-                    text.overflowMethod = UILabel.Overflow.ResizeFreely;
-                    text.depth = 120;
-                    text.fontSize = 20;
-                    text.text = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText("aadeff", good.Title);
+                    titleLabel.gameObject.name = "SecretStoreGoodsIconLabel";
+                    titleLabel.overflowMethod = UILabel.Overflow.ResizeFreely;
+                    titleLabel.depth = 120;
+                    titleLabel.fontSize = 20;
+                    titleLabel.text = AldaRix.GameEngine.Logic.Global.GetColorStringForNGUIText("aadeff", good.Title);
                 }
 
 
