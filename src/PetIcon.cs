@@ -131,7 +131,7 @@ public class PetIcon : MonoBehaviour
 				bg1.SetActive(false);
 			}
 			// A zero param[0] marks the main slot; any other value marks a support slot.
-			bool flag = Convert.ToInt32(param[0]) == 0;
+			bool isMainSlot = Convert.ToInt32(param[0]) == 0;
 			List<GoodsData> jingLingGoodsDataList = Global.Data.JingLingGoodsDataList;
 			// With no pets owned, the add marker and red dot are hidden and bg1 is shown instead.
 			if (jingLingGoodsDataList == null || jingLingGoodsDataList.Count <= 0)
@@ -149,8 +149,8 @@ public class PetIcon : MonoBehaviour
 			}
 			addSpr.gameObject.SetActive(true);
 			addSpr.gameObject.SetActive(true);
-			addSpr.spriteName = ((!flag) ? "JingLing_FuZhuJiaHao" : "JingLing_ChuZhanJiaHao");
-			addLb.text = ((!flag) ? Localization.Get("STR_FUZHUWEI6239") : Localization.Get("STR_CHUZHANWEI317"));
+			addSpr.spriteName = ((!isMainSlot) ? "JingLing_FuZhuJiaHao" : "JingLing_ChuZhanJiaHao");
+			addLb.text = ((!isMainSlot) ? Localization.Get("STR_FUZHUWEI6239") : Localization.Get("STR_CHUZHANWEI317"));
 			addLb.color = new Color(0.47843137f, 0.89411765f, 0.47843137f);
 			if (redPoint != null)
 			{
