@@ -133,13 +133,13 @@ public class KuaFuZhanReportLogic : SelroRel
     private void RefreshList(System.Collections.Generic.List<TestDataItem> dataList)
     {
         int index = 0;
-        int num = m_ReportTopGrid.transform.childCount;//之前生成的item的数量
+        int existingCount = m_ReportTopGrid.transform.childCount;//之前生成的item的数量
         int length = dataList.Count;//向Grid添加Item时根据长度判断该添加关闭
 
-        if (num > length)//以前添加的Item是否比现有的多 
+        if (existingCount > length)//以前添加的Item是否比现有的多 
         {
             index = length;
-            for (; index < num; index++)//把index到num这个范围里面的对象设为false
+            for (; index < existingCount; index++)//把index到num这个范围里面的对象设为false
             {
                 m_ReportTopGrid.transform.GetChild(index).gameObject.SetActive(false);
             }
@@ -149,33 +149,33 @@ public class KuaFuZhanReportLogic : SelroRel
         // Reused children hidden by an earlier shorter list are set active again here.
         for (; index < length; index++)
         {
-            GameObject obj = null;
-            if (index < num)//复用
+            GameObject rowObj = null;
+            if (index < existingCount)//复用
             {
-                obj = m_ReportTopGrid.transform.GetChild(index).gameObject;
-                obj.SetActive(true);
+                rowObj = m_ReportTopGrid.transform.GetChild(index).gameObject;
+                rowObj.SetActive(true);
             }
             else//新加
             {
                 // New rows come from the template item. Nothing repositions the grid after they
                 // are added.
-                obj = NGUITools.AddChild(m_ReportTopGrid.gameObject, m_ReportContentItem);//创建一个
+                rowObj = NGUITools.AddChild(m_ReportTopGrid.gameObject, m_ReportContentItem);//创建一个
             }
             TestDataItem pcData = dataList[index];
             // Null entries leave their row holding whatever it last showed.
-            if (obj != null && pcData != null)
+            if (rowObj != null && pcData != null)
             {
-                UISprite m_ReportContentItemGetSprite = GetSprite(n_ReportContentItemGetSprite, obj);
-                UISprite m_ReportContentItemBG = GetSprite(n_ReportContentItemBG, obj);
-                UILabel m_ReportContentItemCutName = GetLabel(n_ReportContentItemCutName, obj);
-                UILabel m_ReportContentItemCutValue = GetLabel(n_ReportContentItemCutValue, obj);
-                UILabel m_ReportContentItemCut = GetLabel(n_ReportContentItemCut, obj);
-                UILabel m_ReportContentItemGet = GetLabel(n_ReportContentItemGet, obj);
-                UILabel m_ReportContentItemGetValue = GetLabel(n_ReportContentItemGetValue, obj);
+                UISprite m_ReportContentItemGetSprite = GetSprite(n_ReportContentItemGetSprite, rowObj);
+                UISprite m_ReportContentItemBG = GetSprite(n_ReportContentItemBG, rowObj);
+                UILabel m_ReportContentItemCutName = GetLabel(n_ReportContentItemCutName, rowObj);
+                UILabel m_ReportContentItemCutValue = GetLabel(n_ReportContentItemCutValue, rowObj);
+                UILabel m_ReportContentItemCut = GetLabel(n_ReportContentItemCut, rowObj);
+                UILabel m_ReportContentItemGet = GetLabel(n_ReportContentItemGet, rowObj);
+                UILabel m_ReportContentItemGetValue = GetLabel(n_ReportContentItemGetValue, rowObj);
                 // This label is looked up with the item-name name.
-                UILabel m_ReportContentItemName = GetLabel(n_ReportContentItemName, obj);
-                UILabel m_ReportContentItemResult = GetLabel(n_ReportContentItemResult, obj);
-                UILabel m_ReportContentItemShow = GetLabel(n_ReportContentItemShow, obj);
+                UILabel m_ReportContentItemName = GetLabel(n_ReportContentItemName, rowObj);
+                UILabel m_ReportContentItemResult = GetLabel(n_ReportContentItemResult, rowObj);
+                UILabel m_ReportContentItemShow = GetLabel(n_ReportContentItemShow, rowObj);
                 m_ReportContentItemCutValue.text = pcData.scoreChange.ToString();
                 // A loss shows the failure text and a win shows the victory text.
                 m_ReportContentItemName.text =  !pcData.isWin ? Localization.Get("STR_SHIBAI659") : Localization.Get("STR_SHENGLI6294") ;
