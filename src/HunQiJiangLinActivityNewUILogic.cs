@@ -154,9 +154,9 @@ public class HunQiJiangLinActivityNewUILogic : SelroRel
             }
 
             Vector3 p = new Vector3(-190f, -79.09f, -870f);
-            float s1 = modalS;
+            float modelScale = modalS;
             m_Role3DModal.transform.localPosition = p;
-            m_Role3DModal.transform.localScale = new Vector3(s1, s1, s1);
+            m_Role3DModal.transform.localScale = new Vector3(modelScale, modelScale, modelScale);
         };
         string bundleId = MuAssetManager.GetBundleID("UIModel", good.ResName);
         UIHelper.LoadModelResource1(m_Role3DModal, bundleId, 330f, (string)good.ResName, new OnLoadUIModelComplete(this.LoadModelComplete), false, false, false);
@@ -409,9 +409,9 @@ public class HunQiJiangLinActivityNewUILogic : SelroRel
 
     void SpawnPlayerProperty(int Condition, int id, int m_awardState, int value, Dictionary<int, List<GoodsData>> Awards)
     {
-        GameObject obj = NGUITools.AddChild(m_Grid.gameObject, m_Item);
-        obj.name = id.ToString();
-        UILabel labelTitle = GetLabel("title", obj);
+        GameObject itemObj = NGUITools.AddChild(m_Grid.gameObject, m_Item);
+        itemObj.name = id.ToString();
+        UILabel labelTitle = GetLabel("title", itemObj);
 
         string color = m_awardState != 0 ? "[7ae47a]" : "[f94f4f]";
 
@@ -428,16 +428,16 @@ public class HunQiJiangLinActivityNewUILogic : SelroRel
             labelTitle.text = string.Format(Localization.Get("STR_LEIJIXIAOFEI292") + color + "{0}[-]", Condition);
         }
 
-        TMButton btnGet = GetTMButton(n_BtnGet, obj);
-        GameObject point = GetGameObject("HuoDongTipIcon", obj);
-        GameObject hasGet = GetGameObject("yilingquYueKa", obj);
+        TMButton btnGet = GetTMButton(n_BtnGet, itemObj);
+        GameObject point = GetGameObject("HuoDongTipIcon", itemObj);
+        GameObject hasGet = GetGameObject("yilingquYueKa", itemObj);
 
         // Only the goods for the player's occupation are shown. A tier with no entry for that
         // occupation gets an empty goods grid.
         if (Awards != null && Awards.ContainsKey(Global.Data.roleData.Occupation))
         {
             List<GoodsData> list = Awards[Global.Data.roleData.Occupation];
-            UIGrid m_Grid = GetGrid("grid", obj);
+            UIGrid m_Grid = GetGrid("grid", itemObj);
             for (int i = 0; i < list.Count; i++)
             {
                 GameObject newItem = NGUITools.AddChild(m_Grid.gameObject, m_itemGoodsIcon);
