@@ -51,11 +51,11 @@ public class FuWenTip : MonoBehaviour {
 		// tooltip size fraction.
 		mPos.x = Mathf.Clamp01(mPos.x / Screen.width);
 		mPos.y = Mathf.Clamp01(mPos.y / Screen.height);
-		float val1 = (mTrans.parent.lossyScale.y > 0f ? uiCamera.orthographicSize / mTrans.parent.lossyScale.y : uiCamera.orthographicSize);
-		float val2 = (val1 > 0f ? Screen.height * 0.5f / val1 : Screen.height * 0.5f);
+		float scaledOrthoSize = (mTrans.parent.lossyScale.y > 0f ? uiCamera.orthographicSize / mTrans.parent.lossyScale.y : uiCamera.orthographicSize);
+		float pixelsPerUnit = (scaledOrthoSize > 0f ? Screen.height * 0.5f / scaledOrthoSize : Screen.height * 0.5f);
 		// Fraction of the screen the tooltip covers, from a 340 by 190 panel size in UI units
 		// scaled by the camera's orthographic size.
-		Vector2 lMaxSize = new Vector2(val2 * 340f / Screen.width, val2 * 190f / Screen.height);
+		Vector2 lMaxSize = new Vector2(pixelsPerUnit * 340f / Screen.width, pixelsPerUnit * 190f / Screen.height);
 		// Keeps the tooltip's right and bottom edges on screen by pulling the anchor left or up.
 		mPos.x = Mathf.Min(mPos.x , 1f - lMaxSize.x);
 		mPos.y = Mathf.Max(mPos.y , lMaxSize.y);
