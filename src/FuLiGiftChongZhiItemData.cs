@@ -38,8 +38,8 @@ public class FuLiGiftChongZhiItemData : IComparable
     {
         var r = obj as FuLiGiftChongZhiItemData;
 
-        FuLiChongZhiVO fscvo1 = this.GetStaticData(-1);
-        FuLiChongZhiVO fscvo2 = r.GetStaticData(-1);
+        FuLiChongZhiVO thisVO = this.GetStaticData(-1);
+        FuLiChongZhiVO otherVO = r.GetStaticData(-1);
 
         // Entries whose other side is Gained always return -1, and unequal states otherwise order
         // by state value. The result is not symmetric, so sorts may order equal keys
@@ -66,9 +66,9 @@ public class FuLiGiftChongZhiItemData : IComparable
         {
 
             // Returns 0 for equal MinYuanBao. Entries with a missing config entry sort first.
-            if (fscvo1 == null || fscvo2 == null)
-                return (fscvo1 == null ? 0 : 1) - (fscvo2 == null ? 0 : 1);
-            return fscvo1.MinYuanBao.CompareTo(fscvo2.MinYuanBao);
+            if (thisVO == null || otherVO == null)
+                return (thisVO == null ? 0 : 1) - (otherVO == null ? 0 : 1);
+            return thisVO.MinYuanBao.CompareTo(otherVO.MinYuanBao);
         }
     }
 
