@@ -193,15 +193,15 @@ public class EffectFly : MonoBehaviour
                 move1_3dPos = UICam.ScreenToWorldPoint(move1_2dPos);
 
                 // The first flag picks the coin effect when the coin window is open.
-                GameObject obj = EffectFlyManager.Instance.CreateEffect((riJinBiLogic != null && riJinBiLogic.isOpen()), false);
+                GameObject effectObj = EffectFlyManager.Instance.CreateEffect((riJinBiLogic != null && riJinBiLogic.isOpen()), false);
                 CoinExpTip tip = null;
                 EffectFly fly = null;
-                if (obj != null)
+                if (effectObj != null)
                 {
-                    fly = obj.GetComponent<EffectFly>();
+                    fly = effectObj.GetComponent<EffectFly>();
                     if (fly == null)
                     {
-                        fly = obj.AddComponent<EffectFly>();
+                        fly = effectObj.AddComponent<EffectFly>();
                     }
                 }
 
@@ -244,15 +244,15 @@ public class EffectFly : MonoBehaviour
                     }
                 }
                 move1_3dPos = UICam.ScreenToWorldPoint(move1_3dPos);
-                GameObject obj = EffectFlyManager.Instance.CreateEffect(false,false);
+                GameObject effectObj = EffectFlyManager.Instance.CreateEffect(false,false);
                 CoinExpTip tip = logic.Tip;                
                 EffectFly fly = null;
-                if (obj != null)
+                if (effectObj != null)
                 {
-                    fly = obj.GetComponent<EffectFly>();
+                    fly = effectObj.GetComponent<EffectFly>();
                     if (fly == null)
                     {
-                        fly = obj.AddComponent<EffectFly>();
+                        fly = effectObj.AddComponent<EffectFly>();
                     }
                 }
                 fly.Init(move1_3dPos, tip);
