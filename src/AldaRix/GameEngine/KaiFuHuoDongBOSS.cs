@@ -79,10 +79,10 @@ namespace AldaRix.GameEngine
 
             GameObject tempd = null;
             TMButton BtnGet;
-            GameObject obj;
-            UIGrid uiGrid;
+            GameObject doneMark;
+            UIGrid goodsGrid;
             UILabel minlevel;
-            UIGrid uiGrid2;
+            UIGrid tickGrid;
             string str = null;
             string stremp = null;
 
@@ -108,7 +108,7 @@ namespace AldaRix.GameEngine
                 };
 
 
-                obj = GetGameObject("yiwancheng", tempd);
+                doneMark = GetGameObject("yiwancheng", tempd);
 
 
                 minlevel = GetLabel("LevelLable", tempd);
@@ -116,8 +116,8 @@ namespace AldaRix.GameEngine
                 str = allData[i].GoodsOne;
 
 
-                uiGrid = GetGrid("goods", tempd);
-                uiGrid2 = GetGrid("goodsGou", tempd);
+                goodsGrid = GetGrid("goods", tempd);
+                tickGrid = GetGrid("goodsGou", tempd);
 
                 List<GoodsData> goods = UIHelper.ParseRewardGoodsList(str);
                 for (int j = 0; j < goods.Count; j++)
@@ -125,10 +125,10 @@ namespace AldaRix.GameEngine
                     // AwardState is keyed by the position in the server's Items list, and it is
                     // read here by the position in the config table. The two lists must be in the
                     // same order; a row with no entry is shown as not reached.
-                    if (AwardState.ContainsKey(i) && AwardState[i] == "IsGeted" && uiGrid2)
+                    if (AwardState.ContainsKey(i) && AwardState[i] == "IsGeted" && tickGrid)
                     {
                         GameObject gou = null;
-                        gou = NGUITools.AddChild(uiGrid2.gameObject, m_Gou);
+                        gou = NGUITools.AddChild(tickGrid.gameObject, m_Gou);
                         gou.SetActive(true);
                     }
                     GoodsIcon GoodsIcon_2 = GetGoodsIcon(goods[j]);
@@ -137,9 +137,9 @@ namespace AldaRix.GameEngine
                     {
                         TMTools.ShowTip(GoodsIcon_2, TipTypes.GoodsText, GoodsOwnerTypes.SysGifts, GoodsIcon_2.goodsData);
                     };
-                    if (uiGrid)
+                    if (goodsGrid)
                     {
-                        GoodsIcon_2.SetIconParent(uiGrid.transform);
+                        GoodsIcon_2.SetIconParent(goodsGrid.transform);
                     }
                 }
                 stremp = AwardState.ContainsKey(i) ? AwardState[i] : "NoActive";
@@ -149,7 +149,7 @@ namespace AldaRix.GameEngine
                         BtnGet.gameObject.SetActive(true);
                         M_HongDian.SetActive(false);
                         BtnGet.isEnabled = false;
-                        obj.SetActive(false);
+                        doneMark.SetActive(false);
                         break;
                     case "IsActive":
                         BtnGet.gameObject.SetActive(true);
@@ -161,14 +161,14 @@ namespace AldaRix.GameEngine
                             init_hongd = true;
                         }
                         BtnGet.isEnabled = true;
-                        obj.SetActive(false);
+                        doneMark.SetActive(false);
                         break;
                     case "IsGeted":
 
                         BtnGet.gameObject.SetActive(false);
                         M_HongDian.SetActive(false);
                         BtnGet.isEnabled = false;
-                        obj.SetActive(true);
+                        doneMark.SetActive(true);
                         break;
                 }
                 tempd.SetActive(true);
