@@ -74,10 +74,10 @@ namespace AldaRix.GameEngine.Logic
 
         public static IObject FindObject(string name)
         {
-            IObject obj;
-            if (name != null && s_Objects.TryGetValue(name, out obj))
+            IObject foundObject;
+            if (name != null && s_Objects.TryGetValue(name, out foundObject))
             {
-                return obj;
+                return foundObject;
             }
             return null;
         }
@@ -152,11 +152,11 @@ namespace AldaRix.GameEngine.Logic
             s_Objects.Clear();
             s_Sprites.Clear();
             s_GoodsPacks.Clear();
-            foreach (IObject obj in objects)
+            foreach (IObject sceneObject in objects)
             {
-                if (!(obj is LeaderSprite))
+                if (!(sceneObject is LeaderSprite))
                 {
-                    obj.Destroy();
+                    sceneObject.Destroy();
                 }
             }
         }
