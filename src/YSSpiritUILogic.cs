@@ -465,10 +465,10 @@ public class YSSpiritUILogic : AldaRix.UIEngine.SelroRel
                     ElementSpriteData data = YSSpiritManager.GetElementData(YSSpiritManager.SpiritTypeToElementID(YSSpiritManager.YSSpiritType.Boss));
                     int bossGrade = data == null ? 1 : data.jieshu;
                     ShengLingShengJieVO jieJiDataByID = ShengLingShengJieVO.GetDataByID(bossGrade);
-                    string modelID1 = jieJiDataByID.ModelID;
+                    string bossModelId = jieJiDataByID.ModelID;
                     // The model is reloaded with isForce true so it is rebuilt without the grey
                     // materials it got while locked.
-                    bossItemUI.LoadModal(modelID1, new OnLoadUIModelComplete(OnModelLoadCompleted), true, 100f, bossGrade);
+                    bossItemUI.LoadModal(bossModelId, new OnLoadUIModelComplete(OnModelLoadCompleted), true, 100f, bossGrade);
                 }
             }
         }
