@@ -57,8 +57,8 @@ public class UIRenderQueue : MonoBehaviour
         int len = renderers.Length;
         // The queue is one above the widget's draw call to draw in front of it, or one below to
         // draw behind it.
-        int flag = mRenderType == RenderType.front ? 1 : -1;  //特效的renderqueue可以通过这里配置
-        int renderQueueVal = padWidget.drawCall.renderQueue + flag;
+        int queueOffset = mRenderType == RenderType.front ? 1 : -1;  //特效的renderqueue可以通过这里配置
+        int renderQueueVal = padWidget.drawCall.renderQueue + queueOffset;
         // Skips rewriting materials when the queue is unchanged, because Renderer.material creates
         // a per-renderer material instance.
         if (lastRenderQueue == renderQueueVal)
