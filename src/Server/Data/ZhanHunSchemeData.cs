@@ -30,15 +30,15 @@ namespace Server.Data
         }
         public int GetSkillNum()
         {
-            int num = 0;
+            int skillCount = 0;
             for (int i = 0; SkillIDs != null && i < SkillIDs.Length; i++)
             {
                 if (SkillIDs[i] != 0)
                 {
-                    num++;
+                    skillCount++;
                 }
             }
-            return num;
+            return skillCount;
         }
     }
 }
