@@ -132,24 +132,24 @@ public class RiChangFuBenTipLogic : AldaRix.UIEngine.SelroRel
             // difficulty no item is marked.
             if (this.lastGoodsIds != null && this.lastGoodsIds.Count > 0)
             {
-                GameObject obj = null;
+                GameObject markObj = null;
                 if (!this.lastGoodsIds.Contains(int.Parse(this.goodsIds[i])))
                 {
-                    obj = GameObject.Instantiate(this.m_newobj, Vector3.zero, Quaternion.identity) as GameObject;
-                    obj.transform.parent = goodsItem.transform;
+                    markObj = GameObject.Instantiate(this.m_newobj, Vector3.zero, Quaternion.identity) as GameObject;
+                    markObj.transform.parent = goodsItem.transform;
                     // The new mark is offset toward the icon corner, while the dropped mark sits
                     // centered over the icon.
-                    obj.transform.localPosition = new Vector3(26, 17, 0);
+                    markObj.transform.localPosition = new Vector3(26, 17, 0);
                 }
                 else
                 {
-                    obj = GameObject.Instantiate(this.m_diaoobj, Vector3.zero, Quaternion.identity) as GameObject;
-                    obj.transform.parent = goodsItem.transform;
-                    obj.transform.localPosition = Vector3.zero;
+                    markObj = GameObject.Instantiate(this.m_diaoobj, Vector3.zero, Quaternion.identity) as GameObject;
+                    markObj.transform.parent = goodsItem.transform;
+                    markObj.transform.localPosition = Vector3.zero;
                 }
                 
-                obj.transform.localScale = Vector3.one;
-                obj.SetActive(true);
+                markObj.transform.localScale = Vector3.one;
+                markObj.SetActive(true);
             }
         }
         m_AwardGrid.Reposition();
