@@ -53,12 +53,12 @@ public class MyUiSpriteAnimation : UISpriteAnimation
         if ((this.mActive && (this.mSpriteNames.Count > 1)) && Application.isPlaying && (this.mFPS > 0))
         {
             this.mDelta += RealTime.deltaTime;
-            float num = 1f / ((float) this.mFPS);
-            if (num < this.mDelta)
+            float frameInterval = 1f / ((float) this.mFPS);
+            if (frameInterval < this.mDelta)
             {
                 // Carries the leftover time into the next frame so playback keeps the FPS rate
                 // despite uneven frame times.
-                this.mDelta = (num <= 0f) ? 0f : (this.mDelta - num);
+                this.mDelta = (frameInterval <= 0f) ? 0f : (this.mDelta - frameInterval);
                 if ((this.mIndex += 1) >= this.mSpriteNames.Count)
                 {
                     // Past the last frame, the index is held on it until mLastDelta seconds have
@@ -68,7 +68,7 @@ public class MyUiSpriteAnimation : UISpriteAnimation
                         // Each held tick adds the frame time plus one frame period, so the hold
                         // ends sooner than mLastDelta in real time; at 10 FPS and 1.2 s it ends
                         // after about 0.6 s.
-                        this.m_fLastIndex += RealTime.deltaTime + num;
+                        this.m_fLastIndex += RealTime.deltaTime + frameInterval;
                         this.mIndex = this.mSpriteNames.Count - 1;
                         return;
                         
