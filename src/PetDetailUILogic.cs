@@ -502,19 +502,19 @@ public class PetDetailUILogic : SelroRel
             }
             m_Role3DModal.Clear();
 
-            PetCommonUI panel = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_PetCommon) as PetCommonUI;
-            if (panel != null)
+            PetCommonUI petCommonUI = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_PetCommon) as PetCommonUI;
+            if (petCommonUI != null)
             {
-                panel.IsPlayTween = false;
+                petCommonUI.IsPlayTween = false;
             }
             // The common panel's tween is turned off before hiding it, and the pet main window is
             // then refreshed to its current pet.
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_PetCommon, false);
 
-            PetFightUILogic panel2 = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_JingLin_Main) as PetFightUILogic;
-            if (panel2 != null && panel2.isOpen())
+            PetFightUILogic petFightUI = AldaRix.GameEngine.GameUIFrameLogic.GetInstance().GetUIInstanceByType(E_UIWindows_Type.E_UIWindows_JingLin_Main) as PetFightUILogic;
+            if (petFightUI != null && petFightUI.isOpen())
             {
-                panel2.SetCurShow(panel2.curPetData);
+                petFightUI.SetCurShow(petFightUI.curPetData);
             }
            Close();
         };
