@@ -56,15 +56,15 @@ public static class MUDebug
 
     private static string Compose(object message, object[] args)
     {
-        string text = message == null ? "null" : message.ToString();
+        string messageText = message == null ? "null" : message.ToString();
         if (args == null || args.Length == 0)
         {
-            return text;
+            return messageText;
         }
-        if (text.Contains("{0}"))
+        if (messageText.Contains("{0}"))
         {
-            return string.Format(text, args);
+            return string.Format(messageText, args);
         }
-        return text + " " + string.Join(" ", args);
+        return messageText + " " + string.Join(" ", args);
     }
 }
