@@ -51,13 +51,13 @@ using UnityEngine;
             DictionaryView<int, HunQiVO>.Enumerator enumerator = ConfigVO<HunQiVO>.Instance.GetData().GetEnumerator();
             while (enumerator.MoveNext())
             {
-                KeyValuePair<int, HunQiVO> current = enumerator.Current;
-                if (current.Value.JieShu > maxSuit)
+                KeyValuePair<int, HunQiVO> jieShuEntry = enumerator.Current;
+                if (jieShuEntry.Value.JieShu > maxSuit)
                 {
                     maxSuit = enumerator.Current.Value.JieShu;
                 }
-                KeyValuePair<int, HunQiVO> pair2 = enumerator.Current;
-                if (pair2.Value.Level > maxStar)
+                KeyValuePair<int, HunQiVO> levelEntry = enumerator.Current;
+                if (levelEntry.Value.Level > maxStar)
                 {
                     maxStar = enumerator.Current.Value.Level;
                 }
