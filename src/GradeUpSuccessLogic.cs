@@ -228,9 +228,9 @@ public class GradeUpSuccessLogic : SelroRel
                 }
                 m_lvLbBefore.text = string.Empty;
                 
-                int curZhuanZhiLv2 = curZhuanZhiLv + 1;
-                ZhuanZhiVO zhuanZhiAfter = ZhuanZhiVO.GetZhuanZhiVO(Global.Data.roleData.Occupation, curZhuanZhiLv2);
-                m_zhuanZhiAfter.URL = TouXianUILogic.GetZhiYeDiTuName(Global.Data.roleData.Occupation, curZhuanZhiLv2);
+                int nextZhuanZhiLv = curZhuanZhiLv + 1;
+                ZhuanZhiVO zhuanZhiAfter = ZhuanZhiVO.GetZhuanZhiVO(Global.Data.roleData.Occupation, nextZhuanZhiLv);
+                m_zhuanZhiAfter.URL = TouXianUILogic.GetZhiYeDiTuName(Global.Data.roleData.Occupation, nextZhuanZhiLv);
                 if (zhuanZhiAfter != null)
                 { 
                     m_lbAfter.text = zhuanZhiAfter.OccuName;
