@@ -49,11 +49,11 @@ public class UIModelDestroyEffect : MonoBehaviour{
         {
 			for(int i = 0; i< effectObj.Length; ++i)
 			{
-				GameObject obj = effectObj[i];
-				if(obj != null)
+				GameObject effect = effectObj[i];
+				if(effect != null)
 				{
-					Destroy(obj);
-					obj = null;
+					Destroy(effect);
+					effect = null;
 				}
 			}
 
