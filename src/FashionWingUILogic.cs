@@ -156,11 +156,11 @@ public class FashionWingUILogic : FashionBaseUILogic
 
         ShowFightNumUI();
 
-        UIToggle t1 = GetToggle(n_Hide, m_FirstPos);
+        UIToggle hideToggle = GetToggle(n_Hide, m_FirstPos);
 
         // The hide toggle sets visibility, so the model follows the checkbox state rather than the
         // stored flag.
-        SetFashionVisible(t1.value);
+        SetFashionVisible(hideToggle.value);
 
     }
 
