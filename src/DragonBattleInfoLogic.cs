@@ -30,11 +30,11 @@ public class DragonBattleInfoLogic : WangZheXiaGuInfo
             AldaRix.GameEngine.Logic.Global.Data.RoleID.ToString());
 
 
-        GameObject obj = GameObject.Find("luyin");
-        if (obj)
+        GameObject luYinObj = GameObject.Find("luyin");
+        if (luYinObj)
         {
             // The "luyin" object is shown only while the player is on the battle map.
-            obj.SetActive(Global.Data.roleData.MapCode == BattleMapCode);
+            luYinObj.SetActive(Global.Data.roleData.MapCode == BattleMapCode);
         }
     }
 
