@@ -63,10 +63,10 @@ public class CGCameraMoveCtrl : CGCtrlItem
                 else
                 {
                     //相机指向对象
-                    GameObject obj = FindObjectInScene(codes[2]);
-                    if (obj != null)
+                    GameObject followTarget = FindObjectInScene(codes[2]);
+                    if (followTarget != null)
                     {
-                        FollowTrans = obj.transform;
+                        FollowTrans = followTarget.transform;
                     }
                     else
                     {
