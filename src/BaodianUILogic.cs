@@ -735,14 +735,14 @@ public class BaodianUILogic : SelroRel
 
     public static bool ConditionCheck(BaoDianVO data, out string desc)
     {
-        bool flag = true;
+        bool conditionMet = true;
         desc = string.Empty;
         if (data == null)
         {
             return false;
         }
         int type = data.Type;
-        // A Type other than 1, 2 or 3 leaves flag true, so that source has no requirement.
+        // A Type other than 1, 2 or 3 leaves conditionMet true, so that source has no requirement.
         switch (type)
         {
             case 1://判断人物等级
@@ -755,8 +755,8 @@ public class BaodianUILogic : SelroRel
                     // 100.
                     int role = Global.Data.roleData.ChangeLifeCount * 100 + Global.Data.roleData.Level;
                     int need = neiZhanzhao * 100 + neiJunjie;
-                    flag = role >= need;
-                    if (!flag)
+                    conditionMet = role >= need;
+                    if (!conditionMet)
                         desc = Localization.Get("STR_XUYAODENGJI5426") + Global.SetLevel(neiJunjie); //需要等级
                 }
                 break;
@@ -765,8 +765,8 @@ public class BaodianUILogic : SelroRel
                     int taskId = data.NeedTask;
                     // The check compares IDs, so it assumes main-quest IDs rise as the story goes
                     // on.
-                    flag = Global.Data.roleData.CompletedMainTaskID >= taskId;
-                    if (!flag)
+                    conditionMet = Global.Data.roleData.CompletedMainTaskID >= taskId;
+                    if (!conditionMet)
                     {
                         String taskName = TaskVOLogic.GetTaskTitleByID(taskId);
                         if (taskName == null)
@@ -782,13 +782,13 @@ public class BaodianUILogic : SelroRel
                 {
                     int currentVip = Global.Data.roleData.VIPLevel;
                     int needVip = data.NeedVIPLevel;
-                    flag = currentVip >= needVip;
-                    if (!flag)
+                    conditionMet = currentVip >= needVip;
+                    if (!conditionMet)
                         desc = Localization.Get("STR_XUYAO5428") + needVip; //需要VIP
                 }
                 break;
         }
-        return flag;
+        return conditionMet;
     }
     /// <summary>
     /// 显示物品tip
