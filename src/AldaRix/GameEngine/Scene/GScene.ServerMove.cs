@@ -569,10 +569,10 @@ namespace AldaRix.GameEngine.Scene
                     // position in the server's time plus 0.2. Example: a 400-pixel server move at
                     // speed 1 gives t = 2. From 300 pixels away, the new speed is 300 / (200 *
                     // 2.2) ≈ 0.68.
-                    float t1 = Mathf.Sqrt((fromX - toX) * (fromX - toX) + (fromY - toY) * (fromY - toY));
-                    float t = t1 / (200 * ((float)sprite.MoveSpeed));
+                    float serverDistance = Mathf.Sqrt((fromX - toX) * (fromX - toX) + (fromY - toY) * (fromY - toY));
+                    float serverMoveTime = serverDistance / (200 * ((float)sprite.MoveSpeed));
                     sprite.MoveSpeed = Mathf.Sqrt((sprite.Coordinate.X - toX) * (sprite.Coordinate.X - toX) +
-                        (sprite.Coordinate.Y - toY) * (sprite.Coordinate.Y - toY)) / (200 * (t + 0.2f));
+                        (sprite.Coordinate.Y - toY) * (sprite.Coordinate.Y - toY)) / (200 * (serverMoveTime + 0.2f));
                     abPath.Clear();
                     abPath.Add(fromX / CurrentMapData.GridSizeX);
                     abPath.Add(fromY / CurrentMapData.GridSizeY);
