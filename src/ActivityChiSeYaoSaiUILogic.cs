@@ -260,14 +260,14 @@ public class ActivityChiSeYaoSaiUILogic : ActivityShowUIBaseLogic
         string str = string.Empty;
         // LastPlayerNum is read as "count|total"; a count of -1 or 0 shows total/total, otherwise
         // (total - count)/total, e.g. "3|10" gives "7/10".
-        int num = int.Parse(LastPlayerNum.Split('|')[0]);
-        if (num == -1 || num == 0)
+        int remainingCount = int.Parse(LastPlayerNum.Split('|')[0]);
+        if (remainingCount == -1 || remainingCount == 0)
         {
             str = LastPlayerNum.Split('|')[1] + "/" + LastPlayerNum.Split('|')[1];
         }
         else
         {
-            str = (int.Parse(LastPlayerNum.Split('|')[1]) - num).ToString() + "/" + LastPlayerNum.Split('|')[1];
+            str = (int.Parse(LastPlayerNum.Split('|')[1]) - remainingCount).ToString() + "/" + LastPlayerNum.Split('|')[1];
         }
 
     }
