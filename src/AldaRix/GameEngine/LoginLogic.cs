@@ -419,9 +419,9 @@ namespace AldaRix.GameEngine
                     PlatSDKMgr.Login(null, "WX");
                 };
 
-            int keFuSwitch = ConfigSystemParam.GetSystemParamIntNumByName("DengLuKeFuSwitch");
+            int value = ConfigSystemParam.GetSystemParamIntNumByName("DengLuKeFuSwitch");
 
-            if (keFuSwitch <= 0)
+            if (value <= 0)
             {
                 m_KeFuBtn.gameObject.SetActive(false);
             }
@@ -434,7 +434,7 @@ namespace AldaRix.GameEngine
             {
                 string keFuUrl = ConfigSystemParam.GetSystemParamByName("DengLuKeFuURL", true);
 
-                if (keFuSwitch <= 0)
+                if (value <= 0)
                 {
                     Super.HintMainText(Localization.Get("STR_ZANWEIKAIQI7011"), 0, MainHintLogic.HintIconType.Goods, -1, -1);
                 }
@@ -1851,12 +1851,12 @@ namespace AldaRix.GameEngine
                     }
                 }
                 else {
-                    MsgBoxUILogic.MsgBoxStyle msgBoxStyle = new MsgBoxUILogic.MsgBoxStyle();
-                    msgBoxStyle.ContentTxtAlign = NGUIText.Alignment.Center;
-                    msgBoxStyle.BtnType = MsgBoxUILogic.MsgBoxBtnType.YesOnly;
+                    MsgBoxUILogic.MsgBoxStyle style1 = new MsgBoxUILogic.MsgBoxStyle();
+                    style1.ContentTxtAlign = NGUIText.Alignment.Center;
+                    style1.BtnType = MsgBoxUILogic.MsgBoxBtnType.YesOnly;
                     TMUITool.MessageBox(TMUITool.GetStringByLocalization("STR_Common_NotConnected"),
                         new UIEventListener.VoidDelegate(this.OnMsgBoxDisConnectYesClick),
-                        null, msgBoxStyle);
+                        null, style1);
                     // With no fallback, the only way out is a box that closes the app. The
                     // change-account button is re-enabled first.
                     this.ChangeIdButtonIsClick = true;
