@@ -2883,14 +2883,14 @@ public class ChuanChenLogic : SelroRel
         // These defaults are used when either slot is empty. An empty GoodsData and GoodVO then
         // feed the lookups below.
         GoodsData data = new GoodsData();
-        GoodVO data1 = new GoodVO();
+        GoodVO equipVO = new GoodVO();
         if (equipIcon[0].Length() > 0 && equipIcon[1].Length() > 0)
         {
             data = equipIcon[1][0].AS<GoodsIcon>().goodsData;
-            data1 = ConfigVO<GoodVO>.Instance.GetData(data.GoodsID);
+            equipVO = ConfigVO<GoodVO>.Instance.GetData(data.GoodsID);
         }
         var myEnum = data.Refining_Props.GetEnumerator();
-        JingLianShuXingVO shuxingVO = JingLianShuXingVO.GetJingLianShuXingVO(data1.JingLianID);
+        JingLianShuXingVO shuxingVO = JingLianShuXingVO.GetJingLianShuXingVO(equipVO.JingLianID);
         string[] pannelNameTemp = shuxingVO.JinBiShuXing.Split(';');
         isYiChu = false;
         for (int i = 0; i < pannelNameTemp.Length; ++i)

@@ -777,9 +777,9 @@ public class XingHenQHLevelUpVO : TableVO
         // quality.
         while (currentNewExp >= currentNewMaxExp)
         {
-            int kkk = newLevel + 1;
+            int nextLevel = newLevel + 1;
 
-            XingHenQHLevelUpVO vo1 = GetXingHenJiChuVOById(kkk);
+            XingHenQHLevelUpVO vo1 = GetXingHenJiChuVOById(nextLevel);
 
             if (null == vo1)
             {
@@ -792,7 +792,7 @@ public class XingHenQHLevelUpVO : TableVO
             // currentNewMaxExp still holds that threshold.
             currentNewExp = currentNewExp - currentNewMaxExp;
 
-            newLevel = kkk;
+            newLevel = nextLevel;
 
             // Reaching the cap ends the loop with leftover exp kept, so any surplus above the cap
             // threshold is neither consumed nor converted into further levels.
