@@ -14,7 +14,7 @@ namespace Game.Tests.UI
 {
     // The main screen as the world opens it: its function-grid button opens the grid over it, the grid's close
     // gives it back, and its bag button opens the bag.
-    public class MainScreenTests
+    public class MainScreenButtonsTests
     {
         // The shipped tables as the start loads them (under the editor's game id), reloaded as a reload of the
         // configs does: a test that took a connection of its own while the start ran leaves them unloaded.
