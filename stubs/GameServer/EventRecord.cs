@@ -5,6 +5,7 @@
 // diamonds (UserMoney) kept as what the role spent that day.
 using System.Collections.Generic;
 using System.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 
 namespace ServerStandIn
@@ -136,15 +137,15 @@ namespace ServerStandIn
         {
             switch (moneyType)
             {
-                case 1:
+                case (int)MoneyTypes.TongQian:
                     return role.Money1;
-                case 8:
+                case (int)MoneyTypes.YinLiang:
                     return role.YinLiang;
-                case 40:
+                case (int)MoneyTypes.YuanBao:
                     return role.UserMoney;
-                case 50:
+                case (int)MoneyTypes.BindYuanBao:
                     return role.Gold;
-                case 128:
+                case (int)MoneyTypes.DigMoney:
                     return role.Events.DigMoney;
             }
             return -1;
@@ -166,20 +167,20 @@ namespace ServerStandIn
             }
             switch (moneyType)
             {
-                case 1:
+                case (int)MoneyTypes.TongQian:
                     role.Money1 -= amount;
                     break;
-                case 8:
+                case (int)MoneyTypes.YinLiang:
                     role.YinLiang -= amount;
                     break;
-                case 40:
+                case (int)MoneyTypes.YuanBao:
                     role.UserMoney -= (int)amount;
                     role.Events.SpentByDay[System.DateTime.Now.ToString("yyyy-MM-dd")] = role.Events.SpentOn(System.DateTime.Now) + (int)amount;
                     break;
-                case 50:
+                case (int)MoneyTypes.BindYuanBao:
                     role.Gold -= (int)amount;
                     break;
-                case 128:
+                case (int)MoneyTypes.DigMoney:
                     role.Events.DigMoney -= (int)amount;
                     break;
             }
