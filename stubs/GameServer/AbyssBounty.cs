@@ -227,7 +227,7 @@ namespace ServerStandIn
                     }
                     if (changes == null)
                     {
-                        ServerStandIn.Award.Take(r, 40, Param("RefreshResPrices", paid));
+                        ServerStandIn.Award.Take(r, (int)MoneyTypes.YuanBao, Param("RefreshResPrices", paid));
                     }
                 }
                 bounty.AbyssRefreshes++;

@@ -125,7 +125,7 @@ namespace ServerStandIn
             Ask ask = store.ChangeSocial(world =>
             {
                 Expire(store, world);
-                if (world.Asks.Count(a => a.RoleID == role.RoleID) >= MyAskToBuyUILogic.MAX_ASK_GOODS || !Award.Take(role, 40, (good.nGoodID == UIConst.GOLD_GOOD_ID ? good.nPricePerUnit : (long)good.nPricePerUnit * good.nNumBuy) + fee))
+                if (world.Asks.Count(a => a.RoleID == role.RoleID) >= MyAskToBuyUILogic.MAX_ASK_GOODS || !Award.Take(role, (int)MoneyTypes.YuanBao, (good.nGoodID == UIConst.GOLD_GOOD_ID ? good.nPricePerUnit : (long)good.nPricePerUnit * good.nNumBuy) + fee))
                 {
                     return null;
                 }

@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -65,7 +66,7 @@ namespace ServerStandIn
                 }
                 List<KeyValuePair<int, int>> goods = cost.Select(c => new KeyValuePair<int, int>(c.Key, Math.Min(c.Value, Growth.Held(r, c.Key)))).ToList();
                 long diamonds = cost.Sum(c => (long)(c.Value - Math.Min(c.Value, Growth.Held(r, c.Key))) * (Growb.GoodsRow(c.Key) != null ? Growb.GoodsRow(c.Key).ZuanShiPrice : 0));
-                if (!Award.Take(r, 40, diamonds))
+                if (!Award.Take(r, (int)MoneyTypes.YuanBao, diamonds))
                 {
                     result = -3;
                     return;

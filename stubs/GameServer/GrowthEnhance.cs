@@ -167,7 +167,7 @@ namespace ServerStandIn
                     return;
                 }
                 r.Money1 -= gold;
-                Award.Take(r, 40, diamonds);
+                Award.Take(r, (int)MoneyTypes.YuanBao, diamonds);
                 string[] factors = ConfigRows.SystemParam("JingLianXiShu").Split(',');
                 double factor = vo.GoodsQuality < factors.Length ? double.Parse(factors[vo.GoodsQuality]) : 1;
                 foreach (string entry in ConfigRows.Str(row, costType == 0 ? "JinBiShuXing" : "ZuanShiShuXing").Split(';'))
@@ -298,7 +298,7 @@ namespace ServerStandIn
                 {
                     int bound = System.Math.Min(r.Gold, diamonds);
                     r.Gold -= bound;
-                    Award.Take(r, 40, diamonds - bound);
+                    Award.Take(r, (int)MoneyTypes.YuanBao, diamonds - bound);
                     if ((bits & 1) != 0)
                     {
                         right.ForgeLevel = left.ForgeLevel;
