@@ -22,6 +22,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -55,8 +56,8 @@ namespace ServerStandIn
             table.Add(TCPGameServerCmds.CMD_SPR_SAODANGFUBEN, Sweep);
             table.Add(TCPGameServerCmds.CMD_SPR_RUNNPCSCRIPT, RunNpcScript);
             table.Add(TCPGameServerCmds.CMD_SPR_LOST_TOWER_ENTER_NEXT_FLOOR, NextFloor);
-            table.Add(TCPGameServerCmds.CMD_SPR_QUERYDAIMONSQUAREINFO, ActivityInfo(1000));
-            table.Add(TCPGameServerCmds.CMD_BLOODCASTLE_INFO, ActivityInfo(1001));
+            table.Add(TCPGameServerCmds.CMD_SPR_QUERYDAIMONSQUAREINFO, ActivityInfo((int)ActivityTeamType.EMoGuangChang));
+            table.Add(TCPGameServerCmds.CMD_BLOODCASTLE_INFO, ActivityInfo((int)ActivityTeamType.XueSeChengBao));
         }
 
         public static XElement Row(int fuBenID)
@@ -273,7 +274,7 @@ namespace ServerStandIn
             {
                 connection.Server.Store.Change(role, r =>
                 {
-                    entered = Award.Take(r, 40, ConfigRows.Int(altar, "NeedGoods"));
+                    entered = Award.Take(r, (int)MoneyTypes.YuanBao, ConfigRows.Int(altar, "NeedGoods"));
                     if (entered)
                     {
                         Carry(r, mapCode);
@@ -330,8 +331,8 @@ namespace ServerStandIn
                 {
                     used = Growth.Take(r, new[] { new KeyValuePair<int, int>(ticket.Key, tickets) });
                     int fromGold = Math.Min(r.Gold, owed);
-                    Award.Take(r, 50, fromGold);
-                    Award.Take(r, 40, owed - fromGold);
+                    Award.Take(r, (int)MoneyTypes.BindYuanBao, fromGold);
+                    Award.Take(r, (int)MoneyTypes.YuanBao, owed - fromGold);
                     count.EnterNum += times;
                     count.FinishNum += times;
                     added = Award.Give(server.Store, r, goods);
