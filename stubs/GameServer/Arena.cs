@@ -31,7 +31,7 @@ namespace ServerStandIn
     {
         private const int FreeChallenges = 5;
 
-        private const int ArenaTeam = 3200;
+        private const int ArenaTeam = (int)ActivityTeamType.JingJiChang;
 
         /// <summary>
         /// How long a fight lasts: the fight window's five seconds of entry and as long again.

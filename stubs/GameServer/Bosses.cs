@@ -10,6 +10,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -17,9 +18,9 @@ namespace ServerStandIn
 {
     public sealed class Bosses : ICommandArea
     {
-        private const int WorldBossTeam = 1004;
+        private const int WorldBossTeam = (int)ActivityTeamType.ShiJieBoss;
 
-        private const int AltarTeam = 1014;
+        private const int AltarTeam = (int)ActivityTeamType.BossJiTan;
 
         public void Register(CommandTable table)
         {
