@@ -23,8 +23,8 @@ namespace ServerStandIn
         public const int Chart = 1004;
         public const int MarksBag = 1005;
 
-        private const int Done = 0;
-        private const int LackRes = -3;
+        private const int Done = (int)Galaxy_Error.Success;
+        private const int LackRes = (int)Galaxy_Error.Lack_Res;
 
         public void Register(CommandTable table)
         {
@@ -69,7 +69,7 @@ namespace ServerStandIn
                     return;
                 }
                 r.Growb.GalaxyCallMoney -= cost;
-                for (int i = 0; i < (call.type == 2 ? 10 : 1); i++)
+                for (int i = 0; i < (call.type == (int)XingHenZhaoHuanUILogic.DrawType.Ten ? 10 : 1); i++)
                 {
                     XElement mark = marks[RandomNumberGenerator.GetInt32(marks.Count)];
                     Store.Goods goods = new Store.Goods { Id = server.Store.NewGoodsID(), GoodsID = Growb.Int(mark, "GoodsID"), GCount = 1, Site = MarksBag, BagIndex = Grid(r, null, MarksBag) };

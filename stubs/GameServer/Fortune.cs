@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -17,7 +18,7 @@ namespace ServerStandIn
 {
     public sealed class Fortune : ICommandArea
     {
-        private const int LackRes = -3;
+        private const int LackRes = (int)Galaxy_Error.Lack_Res;
 
         // What a fortune raises or lowers its elements' properties by (no client row names it).
         private const double Change = 0.1;
@@ -66,7 +67,7 @@ namespace ServerStandIn
                 XElement row = costs.FirstOrDefault(x => ConfigRows.Int(x, "ID") == r.Growb.YunShiRefreshes);
                 int cost = r.Growb.YunShiRefreshes <= 0 ? 0 : row != null ? ConfigRows.Int(row, "Cost") : costs.Select(x => ConfigRows.Int(x, "Cost")).DefaultIfEmpty(0).Max();
                 List<XElement> others = ConfigRows.Rows("Config/StarYunShi.xml", "StarYunShi").Where(x => ConfigRows.Int(x, "ID") != r.Growb.YunShiID).ToList();
-                if (others.Count == 0 || !Award.Take(r, 40, cost))
+                if (others.Count == 0 || !Award.Take(r, (int)MoneyTypes.YuanBao, cost))
                 {
                     answer.errorCode = LackRes;
                     return;
