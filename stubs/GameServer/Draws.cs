@@ -23,8 +23,8 @@ namespace ServerStandIn
 {
     public sealed class Draws : ICommandArea
     {
-        private const int DigMoney = 128;
-        private const int BoundDiamonds = 50;
+        private const int DigMoney = (int)MoneyTypes.DigMoney;
+        private const int BoundDiamonds = (int)MoneyTypes.BindYuanBao;
         private const int SpiritsPool = 1;
         private const int DragonPool = 2;
         private const int SpiritsDraw = 2;
