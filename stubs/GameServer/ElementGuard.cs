@@ -20,16 +20,16 @@ namespace ServerStandIn
 {
     public sealed class ElementGuard : ICommandArea
     {
-        public const int Guards = 1008;
+        public const int Guards = (int)BagTypes.Guard;
         public const int FirstStones = 1009;
         public const int LastStones = 1013;
 
-        private const int Done = 0;
-        private const int NoOpen = 1;
-        private const int NoGoods = 4;
-        private const int MaxLevel = 5;
-        private const int NoMoney = 6;
-        private const int NoSuchGoods = 11;
+        private const int Done = (int)ElementSystemErrorCode.ESRC_Success;
+        private const int NoOpen = (int)ElementSystemErrorCode.ESRC_NoOpen;
+        private const int NoGoods = (int)ElementSystemErrorCode.ESRC_NoNeedUPGoods;
+        private const int MaxLevel = (int)ElementSystemErrorCode.ESRC_MaxLevel;
+        private const int NoMoney = (int)ElementSystemErrorCode.ESRC_NoMoneyEnought;
+        private const int NoSuchGoods = (int)ElementSystemErrorCode.ESRC_GuardItemNull;
 
         public void Register(CommandTable table)
         {
