@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -107,7 +108,7 @@ namespace ServerStandIn
                 {
                     return;
                 }
-                if (!Award.Take(r, cost[0] == "2" ? 40 : 1, int.Parse(cost[1])))
+                if (!Award.Take(r, cost[0] == "2" ? (int)MoneyTypes.YuanBao : (int)MoneyTypes.TongQian, int.Parse(cost[1])))
                 {
                     result = SlotTooLittle;
                     return;
@@ -154,7 +155,7 @@ namespace ServerStandIn
                     }
                     if (type == Direct)
                     {
-                        Award.Take(r, 40, Growb.Int(row, "ZuanShiCost"));
+                        Award.Take(r, (int)MoneyTypes.YuanBao, Growb.Int(row, "ZuanShiCost"));
                     }
                     else
                     {
