@@ -10,6 +10,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Mellalia.Contract.Data;
 using Server.Data;
@@ -18,18 +19,18 @@ namespace ServerStandIn
 {
     public sealed class ElementSpirits : ICommandArea
     {
-        private const int Succeed = 0;
-        private const int GradeWrong = 2;
-        private const int LevelWrong = 3;
-        private const int MaxLevel = 5;
-        private const int MaxGrade = 6;
-        private const int LackGoods = 11;
-        private const int LackMoney = 12;
-        private const int ParameterError = 14;
+        private const int Succeed = (int)ElementSprite_Error.ES_Succeed;
+        private const int GradeWrong = (int)ElementSprite_Error.ES_JieShu_Wrong;
+        private const int LevelWrong = (int)ElementSprite_Error.ES_Level_Wrong;
+        private const int MaxLevel = (int)ElementSprite_Error.ES_Max_Level;
+        private const int MaxGrade = (int)ElementSprite_Error.ES_Max_Grade;
+        private const int LackGoods = (int)ElementSprite_Error.ES_Lack_Goods;
+        private const int LackMoney = (int)ElementSprite_Error.ES_Lack_Money;
+        private const int ParameterError = (int)ElementSprite_Error.ES_Parameter_Error;
 
-        private const int LevelUp = 1;
-        private const int GradeUp = 2;
-        private const int Boss = 6;
+        private const int LevelUp = (int)YSSpiritManager.UpgradType.LevelUp;
+        private const int GradeUp = (int)YSSpiritManager.UpgradType.GradeUp;
+        private const int Boss = (int)YSSpiritManager.YSSpiritType.Boss;
 
         public void Register(CommandTable table)
         {
@@ -119,7 +120,7 @@ namespace ServerStandIn
                 }
                 else
                 {
-                    Award.Take(r, 1, Growb.Int(cost, "JinBiCost"));
+                    Award.Take(r, (int)MoneyTypes.TongQian, Growb.Int(cost, "JinBiCost"));
                     if (ask.Type == LevelUp)
                     {
                         r.Growb.SpiritLevels[ask.ElementId] = have + 1;
