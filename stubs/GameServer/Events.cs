@@ -53,14 +53,14 @@ namespace ServerStandIn
         private const int LevelGoal = 1;
 
         private const string MergeLogins = "Config/MergeActivity/MergeLogin.xml";
-        private const int MergeLoginType = 81;
-        private const int MergeNotTake = 1;
-        private const int MergeTaken = 2;
-        private const int MergeBagFull = 3;
-        private const int MergeNoRow = 5;
-        private const int MergeClaimed = 12;
-        private const int MergeNotVip = 13;
-        private const int MergeDone = 16;
+        private const int MergeLoginType = (int)HeFuHuoDongType.HFHDT_DengLuLiBao;
+        private const int MergeNotTake = (int)MergeRewardState.NOT_TAKE;
+        private const int MergeTaken = (int)MergeRewardState.ALREADY_TAKE;
+        private const int MergeBagFull = (int)MergeActivityErrorCode.BAG_SPACE_NO_ENOUGH;
+        private const int MergeNoRow = (int)MergeActivityErrorCode.INPUT_PARAMS_ERROR;
+        private const int MergeClaimed = (int)MergeActivityErrorCode.REPEAT_REWARD_ERROR;
+        private const int MergeNotVip = (int)MergeActivityErrorCode.REWARD_CONDITION_ERROR;
+        private const int MergeDone = (int)MergeActivityErrorCode.SUCCESS;
 
         /// <summary>
         /// The day the merged-server events began: the day this stand-in started.
@@ -315,9 +315,9 @@ namespace ServerStandIn
         }
     
         private const int VipAward = 25;
-        private const int AwardNotReached = 0;
-        private const int AwardToClaim = 1;
-        private const int AwardClaimed = 2;
+        private const int AwardNotReached = (int)MActivityAwardState.NotGain;
+        private const int AwardToClaim = (int)MActivityAwardState.CanGain;
+        private const int AwardClaimed = (int)MActivityAwardState.Gained;
         private const int StageCharge = 23;
 
         /// <summary>
