@@ -37,8 +37,8 @@ namespace ServerStandIn
     public sealed class Fight : ICommandArea
     {
         // Auto-fight's request 183: roleID:fightType:flags, the type starting or ending it (AutoFightCmds).
-        private const int AutoFightStart = 1;
-        private const int AutoFightEnd = 3;
+        private const int AutoFightStart = (int)AutoFightCmds.Start;
+        private const int AutoFightEnd = (int)AutoFightCmds.End;
 
         // How far round a cast's target point a monster is hit, and round a role the goods it asks for lie (cm).
         private const int HitReach = 200;
@@ -832,7 +832,7 @@ namespace ServerStandIn
             {
                 if (r.UserMoney >= server.Settings.ReliveDiamonds)
                 {
-                    Award.Take(r, 40, server.Settings.ReliveDiamonds);
+                    Award.Take(r, (int)MoneyTypes.YuanBao, server.Settings.ReliveDiamonds);
                     paid = true;
                 }
             });
