@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -29,19 +30,19 @@ namespace ServerStandIn
     {
         // GodHead_ErrorCode: done, money short, LingLi short, no next.
         private const int Done = 0;
-        private const int MoneyLack = 2;
-        private const int LingLiLack = 8;
-        private const int NoNext = 9;
+        private const int MoneyLack = (int)GodHead_ErrorCode.Equip_Awaken_MoneyLack;
+        private const int LingLiLack = (int)GodHead_ErrorCode.GodError_LingLi;
+        private const int NoNext = (int)GodHead_ErrorCode.GodError_Next;
 
         // The awakening's requests, and its ShenGeJueXingErrorCode answers by request: done, no such step (awakened
         // already, the stage's last level, no next stage), money or LingLi short, goods short.
-        private const int Awaken = 0;
-        private const int AwakenLevelUp = 1;
-        private const int AwakenBreak = 2;
-        private const int AwakenDone = 1;
-        private static readonly int[] s_AwakenNoStep = { -3, -5, -7 };
-        private static readonly int[] s_AwakenNoMoney = { -4, -6, -9 };
-        private static readonly int[] s_AwakenNoGoods = { -2, -6, -8 };
+        private const int Awaken = (int)ShenGeClientToServerType.JueXing;
+        private const int AwakenLevelUp = (int)ShenGeClientToServerType.LevelUp;
+        private const int AwakenBreak = (int)ShenGeClientToServerType.ShengJie;
+        private const int AwakenDone = (int)ShenGeJueXingErrorCode.ErrorSucess;
+        private static readonly int[] s_AwakenNoStep = { (int)ShenGeJueXingErrorCode.WakeUpInvalidGodHoodStage, (int)ShenGeJueXingErrorCode.LevUpMaxLev, (int)ShenGeJueXingErrorCode.StageUpInvalidLev };
+        private static readonly int[] s_AwakenNoMoney = { (int)ShenGeJueXingErrorCode.WakeUpNoMoney, (int)ShenGeJueXingErrorCode.LevUpNoMoney, (int)ShenGeJueXingErrorCode.StageUpNoMoney };
+        private static readonly int[] s_AwakenNoGoods = { (int)ShenGeJueXingErrorCode.WakeUpNoGoods, (int)ShenGeJueXingErrorCode.LevUpNoMoney, (int)ShenGeJueXingErrorCode.StageUpNoGoods };
 
         public void Register(CommandTable table)
         {
@@ -116,7 +117,7 @@ namespace ServerStandIn
                 }
                 else
                 {
-                    Award.Take(r, 40, price);
+                    Award.Take(r, (int)MoneyTypes.YuanBao, price);
                 }
                 foreach (string item in Growb.Text(step, gold ? "JinBiShuXing" : "ZuanShiShuXing").Split(';', StringSplitOptions.RemoveEmptyEntries))
                 {

@@ -10,7 +10,7 @@ namespace ServerStandIn
     public sealed class GodHeadMain : ICommandArea
     {
         private const int Done = 0;
-        private const int NoKey = 12;
+        private const int NoKey = (int)GodHead_ErrorCode.GodError_NoKey;
 
         public void Register(CommandTable table)
         {

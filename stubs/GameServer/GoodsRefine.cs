@@ -16,7 +16,7 @@ namespace ServerStandIn
 {
     public sealed class GoodsRefine : ICommandArea
     {
-        private const int NothingRefined = 14;
+        private const int NothingRefined = (int)GodHead_ErrorCode.GodError_Num;
 
         public void Register(CommandTable table)
         {
