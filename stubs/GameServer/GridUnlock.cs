@@ -26,7 +26,7 @@ namespace ServerStandIn
     public sealed class GridUnlock : ICommandArea
     {
         private const int MaxBagGrids = 125;
-        private const int SecondsPerDiamond = 300;
+        private const int SecondsPerDiamond = Global.OpenGridSecondPerYuanBao;
         private const int BadCount = -1;
         private const int TooFewDiamonds = -2;
 
@@ -154,7 +154,7 @@ namespace ServerStandIn
                 {
                     result = BadCount;
                 }
-                else if (!Award.Take(r, 40, price - covered))
+                else if (!Award.Take(r, (int)MoneyTypes.YuanBao, price - covered))
                 {
                     result = TooFewDiamonds;
                 }
