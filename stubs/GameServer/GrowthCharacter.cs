@@ -15,9 +15,9 @@ namespace ServerStandIn
     public sealed class GrowthCharacter : ICommandArea
     {
         // TCPResult: done, no such title, the role does not hold it.
-        private const int TitleDone = 0;
-        private const int TitleUnknown = 3;
-        private const int TitleNotHeld = 4;
+        private const int TitleDone = (int)TCPResult.Ok;
+        private const int TitleUnknown = (int)TCPResult.USER_UNKNOWN;
+        private const int TitleNotHeld = (int)TCPResult.KEY_INVALID;
 
         // The titles' tab of CMD_SPR_MODIFY_FASHION, and its wear and take-off operations.
         private const int TitleTab = 2;
