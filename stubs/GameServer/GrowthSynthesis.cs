@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -28,10 +29,10 @@ namespace ServerStandIn
 
         // The currencies of the exchanges (ConsumeType, GetCType) the role's money holds: gold, bound gold, diamonds,
         // bound diamonds.
-        private const int Money1 = 1;
-        private const int YinLiang = 8;
-        private const int UserMoney = 40;
-        private const int Gold = 50;
+        private const int Money1 = (int)MoneyTypes.TongQian;
+        private const int YinLiang = (int)MoneyTypes.YinLiang;
+        private const int UserMoney = (int)MoneyTypes.YuanBao;
+        private const int Gold = (int)MoneyTypes.BindYuanBao;
 
         public void Register(CommandTable table)
         {
