@@ -8,6 +8,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -20,9 +21,9 @@ namespace ServerStandIn
         private const int LingYuDone = 1;
 
         // The infusion's codes (PlayZone.WingZhuLingErrorCode): done, failed, the infusion full.
-        private const int ZhuLingDone = 0;
-        private const int ZhuLingFailed = 1;
-        private const int ZhuLingFull = 9;
+        private const int ZhuLingDone = (int)PlayZone.WingZhuLingErrorCode.WZLEC_Success;
+        private const int ZhuLingFailed = (int)PlayZone.WingZhuLingErrorCode.WZLEC_Failed;
+        private const int ZhuLingFull = (int)PlayZone.WingZhuLingErrorCode.WZLEC_ZhuLingTotalMaxValue;
 
         // The request's payment: the goods, or diamonds.
         private const int ByDiamonds = 1;
@@ -88,7 +89,7 @@ namespace ServerStandIn
             if (changes != null)
             {
                 role.Money1 -= gold;
-                Award.Take(role, 40, byDiamonds ? diamonds : 0);
+                Award.Take(role, (int)MoneyTypes.YuanBao, byDiamonds ? diamonds : 0);
             }
             return changes;
         }
