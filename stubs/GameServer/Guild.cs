@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -24,23 +25,23 @@ namespace ServerStandIn
 {
     public sealed class GuildArea : ICommandArea
     {
-        private const int JinBiNotEnough = -10;
-        private const int ZuanShiNotEnough = -11;
-        private const int BangZuanNotEnough = -12;
-        private const int GoodsNotEnough = -50;
-        private const int BHZiJinNotEnough = -702;
-        private const int JuanXianTimesFull = -800;
-        private const int FactionNotExist = -1001;
-        private const int AlreadyHasFaction = -1020;
-        private const int NotInFaction = -1021;
-        private const int BHNameAlreadyExist = -1031;
-        private const int MemberNumFull = -1060;
+        private const int JinBiNotEnough = (int)BangHuiErrorCodes.BangHuiErrorEnum.JinBiNotEnough;
+        private const int ZuanShiNotEnough = (int)BangHuiErrorCodes.BangHuiErrorEnum.ZuanShiNotEnough;
+        private const int BangZuanNotEnough = (int)BangHuiErrorCodes.BangHuiErrorEnum.BangZuanNotEnough;
+        private const int GoodsNotEnough = (int)BangHuiErrorCodes.BangHuiErrorEnum.GoodsNotEnough;
+        private const int BHZiJinNotEnough = (int)BangHuiErrorCodes.BangHuiErrorEnum.BHZiJinNotEnough;
+        private const int JuanXianTimesFull = (int)BangHuiErrorCodes.BangHuiErrorEnum.JuanXianTimesFull;
+        private const int FactionNotExist = (int)BangHuiErrorCodes.BangHuiErrorEnum.FactionNotExist;
+        private const int AlreadyHasFaction = (int)BangHuiErrorCodes.BangHuiErrorEnum.AlreadyHasFaction;
+        private const int NotInFaction = (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction;
+        private const int BHNameAlreadyExist = (int)BangHuiErrorCodes.BangHuiErrorEnum.BHNameAlreadyExist;
+        private const int MemberNumFull = (int)BangHuiErrorCodes.BangHuiErrorEnum.MemberNumFull;
         private const int OnlyBangZhu = -1204;
         private const int RepeatSignUp = -1207;
 
         // The posts (FightTeamManagerLogic.ZhanMengZhiWus): the leader, a regular member.
-        private const int ZhiWuLeader = 1;
-        private const int ZhiWuMember = 5;
+        private const int ZhiWuLeader = (int)FightTeamManagerLogic.ZhanMengZhiWus.ShouLing;
+        private const int ZhiWuMember = (int)FightTeamManagerLogic.ZhanMengZhiWus.NormalChengYuan;
 
         // The guild battle's phase while its sign-up is open (KingOfBattleGameStates.SignTime).
         private const int SignTime = 1;
@@ -370,8 +371,8 @@ namespace ServerStandIn
                 {
                     taken = Growth.Take(role, new[] { new KeyValuePair<int, int>(goodsID, 1) });
                 }
-                Award.Take(role, 50, cost - lacking);
-                Award.Take(role, 40, lacking);
+                Award.Take(role, (int)MoneyTypes.BindYuanBao, cost - lacking);
+                Award.Take(role, (int)MoneyTypes.YuanBao, lacking);
                 made = new Guild { ID = world.NextGuildID++, Name = name, Bulletin = request.Field(2), LeaderID = role.RoleID };
                 made.Members.Add(role.RoleID);
                 world.Guilds.Add(made);
@@ -595,10 +596,10 @@ namespace ServerStandIn
                         return JinBiNotEnough;
                     }
                     long fromBound = Math.Min(role.Money1, bangJin);
-                    Award.Take(role, 1, fromBound);
-                    Award.Take(role, 8, bangJin - fromBound);
+                    Award.Take(role, (int)MoneyTypes.TongQian, fromBound);
+                    Award.Take(role, (int)MoneyTypes.YinLiang, bangJin - fromBound);
                 }
-                else if (!Award.Take(role, tier == 2 ? 50 : 40, bangZuan))
+                else if (!Award.Take(role, tier == 2 ? (int)MoneyTypes.BindYuanBao : (int)MoneyTypes.YuanBao, bangZuan))
                 {
                     return tier == 2 ? BangZuanNotEnough : ZuanShiNotEnough;
                 }

@@ -21,15 +21,15 @@ namespace ServerStandIn
 {
     public sealed class GuildPresses : ICommandArea
     {
-        private const int NotInFaction = -1021;
-        private const int ConfigError = -998;
-        private const int JuanXianValueNotEnough = -801;
-        private const int AlreadyGetJuanXianAward = -802;
-        private const int BagNotEnough = -803;
+        private const int NotInFaction = (int)BangHuiErrorCodes.BangHuiErrorEnum.NotInFaction;
+        private const int ConfigError = (int)BangHuiErrorCodes.BangHuiErrorEnum.ConfigError;
+        private const int JuanXianValueNotEnough = (int)BangHuiErrorCodes.BangHuiErrorEnum.JuanXianValueNotEnough;
+        private const int AlreadyGetJuanXianAward = (int)BangHuiErrorCodes.BangHuiErrorEnum.AlreadyGetJuanXianAward;
+        private const int BagNotEnough = (int)BangHuiErrorCodes.BangHuiErrorEnum.BagNotEnough;
 
         // The posts that turn the dividend switch (FightTeamHouseEventLogic.InitFenHongState): leader, vice leader.
-        private const int ZhiWuLeader = 1;
-        private const int ZhiWuViceLeader = 2;
+        private const int ZhiWuLeader = (int)E_BangHuiZhiWu.BHZW_BANGZHU;
+        private const int ZhiWuViceLeader = (int)E_BangHuiZhiWu.BHZW_FUBANGZHU;
 
         public void Register(CommandTable table)
         {

@@ -12,6 +12,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -33,9 +34,9 @@ namespace ServerStandIn
 
     public sealed class GuildRelations : ICommandArea
     {
-        private const int ZhiWuLeader = 1;
+        private const int ZhiWuLeader = (int)E_BangHuiZhiWu.BHZW_BANGZHU;
 
-        private const int Diamonds = 40;
+        private const int Diamonds = (int)MoneyTypes.YuanBao;
 
         public void Register(CommandTable table)
         {
