@@ -6,6 +6,7 @@
 // answer compares the money after the change), and after the command.
 using System;
 using System.Collections.Generic;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 
 namespace ServerStandIn
@@ -16,7 +17,7 @@ namespace ServerStandIn
         /// The money types of MoneyTypes that RoleData carries: Money1, YinLiang, UserMoney, Gold; ShengWang, ZhanGong and the
         /// powder.
         /// </summary>
-        private static readonly int[] s_Types = { 1, 8, 40, 50, 113, 95, 127 };
+        private static readonly int[] s_Types = { (int)MoneyTypes.TongQian, (int)MoneyTypes.YinLiang, (int)MoneyTypes.ZuanShi, (int)MoneyTypes.BindYuanBao, (int)MoneyTypes.ShengWang, (int)MoneyTypes.ZhanGong, (int)MoneyTypes.SpriteMoney };
 
         /// <summary>
         /// The money last told, by role id, while this thread serves a command (Watch); null on other threads.
