@@ -6,6 +6,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -62,7 +63,7 @@ namespace ServerStandIn
                 }
                 else if (diamonds && r.UserMoney >= Growb.Int(row, "ZuanShiCost"))
                 {
-                    Award.Take(r, 40, Growb.Int(row, "ZuanShiCost"));
+                    Award.Take(r, (int)MoneyTypes.ZuanShi, Growb.Int(row, "ZuanShiCost"));
                     added = Growb.Int(row, "ZuanShiToExp");
                 }
                 else
