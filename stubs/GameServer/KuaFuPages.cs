@@ -24,6 +24,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using AldaRix.GameEngine.Data;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -227,7 +228,7 @@ namespace ServerStandIn
                 {
                     return NoTier;
                 }
-                if (!Award.Take(role, 1, ConfigRows.Int(tier, "ConductBindJinBi")))
+                if (!Award.Take(role, (int)MoneyTypes.TongQian, ConfigRows.Int(tier, "ConductBindJinBi")))
                 {
                     return TooLittleGold;
                 }
