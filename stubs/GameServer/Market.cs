@@ -204,7 +204,7 @@ namespace ServerStandIn
                 {
                     return BagFull;
                 }
-                Award.Take(role, 40, price);
+                Award.Take(role, (int)MoneyTypes.ZuanShi, price);
                 store.Find(bought.SellerID).UserMoney += price;
                 bought.GCount -= count;
                 bought.SaleYuanBao -= price;
