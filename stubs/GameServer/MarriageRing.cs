@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -91,8 +92,8 @@ namespace ServerStandIn
                 }
                 else
                 {
-                    Award.Take(r, 1, money);
-                    Award.Take(r, 40, diamonds ? zuanShi : 0);
+                    Award.Take(r, (int)MoneyTypes.TongQian, money);
+                    Award.Take(r, (int)MoneyTypes.ZuanShi, diamonds ? zuanShi : 0);
                     ring.RingExp += ConfigRows.Int(row, diamonds ? "ZuanShiToExp" : "GoodsToExp");
                     if (ring.RingExp >= ConfigRows.Int(row, "Exp"))
                     {
