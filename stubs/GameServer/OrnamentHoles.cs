@@ -59,7 +59,7 @@ namespace ServerStandIn
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_UnLockHole_RoleLevelNotEnough;
                 }
-                else if (!Award.Take(r, 1, Growb.Int(hole, "JinBinCost")))
+                else if (!Award.Take(r, (int)MoneyTypes.TongQian, Growb.Int(hole, "JinBinCost")))
                 {
                     answer.nErrCode = (int)ErrCode_OrnamentSys.ERR_OrnamentSys_UnLockHole_MoneyNotEnough;
                 }
