@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -103,8 +104,8 @@ namespace ServerStandIn
                     return;
                 }
                 long bound = Math.Min(r.Gold, price);
-                Award.Take(r, 50, bound);
-                Award.Take(r, 40, price - bound);
+                Award.Take(r, (int)MoneyTypes.BindYuanBao, bound);
+                Award.Take(r, (int)MoneyTypes.ZuanShi, price - bound);
                 puts.Add(Leader.PutInBag(connection.Server.Store, r, goods1, goods1Count * count, 1));
                 if (goods2 > 0)
                 {
