@@ -176,7 +176,7 @@ namespace ServerStandIn
                 }
                 else if (r.UserMoney >= BountyRefreshCost)
                 {
-                    Award.Take(r, 40, BountyRefreshCost);
+                    Award.Take(r, (int)MoneyTypes.ZuanShi, BountyRefreshCost);
                 }
                 else
                 {
