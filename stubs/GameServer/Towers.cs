@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 
 namespace ServerStandIn
@@ -95,7 +96,7 @@ namespace ServerStandIn
                 {
                     result = -5;
                 }
-                else if (!Award.Take(r, 1, int.Parse(ConfigRows.SystemParam("SaoDangCostJinBi"))))
+                else if (!Award.Take(r, (int)MoneyTypes.TongQian, int.Parse(ConfigRows.SystemParam("SaoDangCostJinBi"))))
                 {
                     result = -3;
                 }
