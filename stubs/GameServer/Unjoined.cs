@@ -147,7 +147,7 @@ namespace ServerStandIn
                     ret = TooFewDiamonds;
                     return;
                 }
-                Award.Take(r, 40, fee);
+                Award.Take(r, (int)MoneyTypes.ZuanShi, fee);
                 g.Strength = g.Intelligence = g.Dexterity = g.Constitution = 0;
                 ret = PointsCleared;
             });
