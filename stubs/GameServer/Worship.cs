@@ -9,6 +9,7 @@
 //   such money type, -2 too little money.
 using System.Collections.Generic;
 using System.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -94,7 +95,7 @@ namespace ServerStandIn
                     result = -1;
                     return;
                 }
-                if (!Award.Take(r, award.MoneyType == 0 ? 1 : 40, award.Need))
+                if (!Award.Take(r, award.MoneyType == (int)AdmireMoneyType.BindMoney ? (int)MoneyTypes.TongQian : (int)MoneyTypes.ZuanShi, award.Need))
                 {
                     result = -2;
                     return;
