@@ -16,6 +16,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -78,7 +79,7 @@ namespace ServerStandIn
         /// </summary>
         private static int Short(int moneyType)
         {
-            return moneyType == 40 ? -11 : moneyType == 50 ? -12 : -10;
+            return moneyType == (int)MoneyTypes.ZuanShi ? (int)BangHuiErrorCodes.BangHuiErrorEnum.ZuanShiNotEnough : moneyType == (int)MoneyTypes.BindYuanBao ? (int)BangHuiErrorCodes.BangHuiErrorEnum.BangZuanNotEnough : (int)BangHuiErrorCodes.BangHuiErrorEnum.JinBiNotEnough;
         }
 
         /// <summary>
