@@ -19,6 +19,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 
 namespace ServerStandIn
@@ -120,7 +121,7 @@ namespace ServerStandIn
                 switch (type)
                 {
                     case DivorceForce:
-                        if (!Award.Take(role, 40, GuildArea.Param("DivorceZuanShiCost")))
+                        if (!Award.Take(role, (int)MoneyTypes.ZuanShi, GuildArea.Param("DivorceZuanShiCost")))
                         {
                             return DiamondNotEnough;
                         }
@@ -135,7 +136,7 @@ namespace ServerStandIn
                         {
                             return HaveRequestDivorce;
                         }
-                        if (!Award.Take(role, 1, GuildArea.Param("DivorceJinBiCost")))
+                        if (!Award.Take(role, (int)MoneyTypes.TongQian, GuildArea.Param("DivorceJinBiCost")))
                         {
                             return MoneyNotEnough;
                         }
@@ -258,7 +259,7 @@ namespace ServerStandIn
                 int costType = ConfigRows.Int(row, "CostType");
                 if (!Award.Take(role, costType, ConfigRows.Int(row, "CostNum")))
                 {
-                    return costType == 40 ? DiamondNotEnoughParty : costType == 50 ? BindDiamondNotEnough : JinBiNotEnough;
+                    return costType == (int)MoneyTypes.ZuanShi ? DiamondNotEnoughParty : costType == (int)MoneyTypes.BindYuanBao ? BindDiamondNotEnough : JinBiNotEnough;
                 }
                 role.Social.HunYanStartDay = spouse.Social.HunYanStartDay = today * 10 + tier;
                 return Success;
