@@ -11,6 +11,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -77,7 +78,7 @@ namespace ServerStandIn
         /// </summary>
         internal static bool SameSex(Store.Role a, Store.Role b)
         {
-            return (a.Occupation <= 1 && b.Occupation <= 1) || ((a.Occupation == 2 || a.Occupation == 3) && (b.Occupation == 2 || b.Occupation == 3));
+            return (a.Occupation <= (int)Occupation.Magician && b.Occupation <= (int)Occupation.Magician) || ((a.Occupation == (int)Occupation.Archer || a.Occupation == (int)Occupation.Wizzard) && (b.Occupation == (int)Occupation.Archer || b.Occupation == (int)Occupation.Wizzard));
         }
 
         internal static MarriageData MarriageOf(Store.Role role)
@@ -135,13 +136,13 @@ namespace ServerStandIn
             IEnumerable<Store.Role> roles = Enumerable.Empty<Store.Role>();
             switch (request.IntField(1))
             {
-                case 0:
+                case (int)SearchSingleRoleListUILogic.UITeamInviteRoleType.NearRole:
                     roles = Players.OnMap(server, role.MapCode, connection).Select(c => server.Store.Find(c.RoleID));
                     break;
-                case 1:
+                case (int)SearchSingleRoleListUILogic.UITeamInviteRoleType.Friend:
                     roles = server.Store.Read(role, r => r.Friends.Select(f => f.RoleID).ToList()).Select(server.Store.Find);
                     break;
-                case 2:
+                case (int)SearchSingleRoleListUILogic.UITeamInviteRoleType.Family:
                     roles = server.Store.ChangeSocial(world => world.Guilds.Where(g => g.ID == role.Social.GuildID).SelectMany(g => g.Members).ToList()).Select(server.Store.Find);
                     break;
             }
@@ -380,7 +381,7 @@ namespace ServerStandIn
                 }
                 int held = Math.Min(Growth.Held(role, req.flowerId), req.flowerNum);
                 int missing = req.flowerNum - held;
-                if (missing > 0 && (ConfigRows.Int(row, "ZuanShiSwitch") != 1 || !Award.Take(role, 40, (long)missing * ConfigRows.Int(row, "ZuanShi"))))
+                if (missing > 0 && (ConfigRows.Int(row, "ZuanShiSwitch") != 1 || !Award.Take(role, (int)MoneyTypes.ZuanShi, (long)missing * ConfigRows.Int(row, "ZuanShi"))))
                 {
                     return false;
                 }
