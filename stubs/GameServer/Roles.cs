@@ -123,7 +123,7 @@ namespace ServerStandIn
             int sex = request.IntField(2);
             int occupation = request.IntField(3);
             int code = 0;
-            if (connection.UserID == null || request.Field(0) != connection.UserID || (sex != 0 && sex != 1) || occupation < (int)Occupation.Warrior || occupation >= (int)Occupation.MaxOccupation)
+            if (connection.UserID == null || request.Field(0) != connection.UserID || (sex != (int)RoleSexTypes.Male && sex != (int)RoleSexTypes.Female) || occupation < (int)Occupation.Warrior || occupation >= (int)Occupation.MaxOccupation)
             {
                 code = CreateFailed;
             }
@@ -236,8 +236,8 @@ namespace ServerStandIn
 
         // The element guards' stores (BagGridData.m_type): the guards worn (1008) and each guard's stones (1009-1013),
         // none of their grids opened yet.
-        private const int GuardStoreFirst = 1008;
-        private const int GuardStoreLast = 1013;
+        private const int GuardStoreFirst = ElementGuard.Guards;
+        private const int GuardStoreLast = ElementGuard.LastStones;
 
         // The players' camp (Config/CreditTypes.xml), the one the leader's sprite takes (LeaderSprite: Camp 1).
         private const int PlayerCamp = 1;
