@@ -231,17 +231,17 @@ namespace ServerStandIn
         {
             switch (rankType)
             {
-                case 0:
+                case (int)ITopListUI.RankType.DengJi:
                     return new PaiHangItemData { Val1 = r.Level };
-                case 1:
+                case (int)ITopListUI.RankType.ZhanLi:
                     return new PaiHangItemData { Val1 = Roles.RoleDataOf(server, r).CombatForce };
-                case 3:
+                case (int)ITopListUI.RankType.ChiBang:
                     WingData wing = server.Store.Read(r, x => GrowthWings.ToWingData(x.Growth));
                     return wing.WingID > 0 ? new PaiHangItemData { Val1 = wing.WingID, Val2 = wing.ForgeLevel } : null;
-                case 4:
+                case (int)ITopListUI.RankType.ZhanShenTa:
                     int floor = server.Store.Read(r, x => x.Copies.WanMoFloor);
                     return floor > 0 ? new PaiHangItemData { Val1 = floor } : null;
-                case 10:
+                case (int)ITopListUI.RankType.ShengWang:
                     ShieldData medal = server.Store.Read(r, Prestige.Medal);
                     return new PaiHangItemData { Val1 = medal.Level, Val2 = medal.Star, ShieldData = medal.Level + "|" + medal.Star };
             }
