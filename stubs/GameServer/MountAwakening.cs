@@ -104,7 +104,7 @@ namespace ServerStandIn
             SoulBeastUpgradeReqProto asked = DataHelperEx.BytesToObject<SoulBeastUpgradeReqProto>(request.Bytes, 0, request.Bytes.Length);
             bool batch = request.CmdId == (int)TCPGameServerCmds.CMD_SOUL_BEAST_UPGRADE_BATCH;
             Dictionary<int, int> expGoods = ConfigRows.Rows("Config/ExpExchangeTable.xml", "ExpExchangeTable").ToDictionary(r => ConfigRows.Int(r, "GoodsID"), r => ConfigRows.Int(r, "AwakeningExp"));
-            SoulBeastUpgradeRepProto answer = new SoulBeastUpgradeRepProto { soulBeastID = asked.SoulBeastID, errorCode = -8 };
+            SoulBeastUpgradeRepProto answer = new SoulBeastUpgradeRepProto { soulBeastID = asked.SoulBeastID, errorCode = (int)SoulBeast_Error.Data_Error };
             List<SCModGoods> changes = new List<SCModGoods>();
             connection.Server.Store.Change(role, r =>
             {
@@ -119,17 +119,17 @@ namespace ServerStandIn
                 List<Store.Goods> use = r.Goods.Where(g => (batch || g.Id == asked.dbid) && g.Site == Leader.BagSite && g.Using == 0 && expGoods.ContainsKey(g.GoodsID)).ToList();
                 if (!MountReaches(r.Growth.Mount, row))
                 {
-                    answer.errorCode = -13;
+                    answer.errorCode = (int)SoulBeast_Error.Lack_Mounts_Level;
                     return;
                 }
                 if (Row(soul.ID, soul.Level, soul.Segment + 1) == null)
                 {
-                    answer.errorCode = -20;
+                    answer.errorCode = (int)SoulBeast_Error.Full_DuanShu;
                     return;
                 }
                 if (use.Count == 0)
                 {
-                    answer.errorCode = -11;
+                    answer.errorCode = (int)SoulBeast_Error.Material_Error;
                     return;
                 }
                 foreach (Store.Goods goods in use)
@@ -155,7 +155,7 @@ namespace ServerStandIn
                         changes.Add(Goods.Change(r.RoleID, (int)AldaRix.GameEngine.Logic.ModGoodsTypes.ModValue, goods, goods.GCount));
                     }
                 }
-                answer.errorCode = 0;
+                answer.errorCode = (int)SoulBeast_Error.Success;
                 answer.duanshu = soul.Segment;
                 answer.exp = soul.Exp;
             });
@@ -171,7 +171,7 @@ namespace ServerStandIn
                 return;
             }
             SoulBeastAdvacneReqProto asked = DataHelperEx.BytesToObject<SoulBeastAdvacneReqProto>(request.Bytes, 0, request.Bytes.Length);
-            SoulBeastAdvanceRepProto answer = new SoulBeastAdvanceRepProto { soulBeastID = asked.SoulBeastID, errorCode = -8 };
+            SoulBeastAdvanceRepProto answer = new SoulBeastAdvanceRepProto { soulBeastID = asked.SoulBeastID, errorCode = (int)SoulBeast_Error.Data_Error };
             List<SCModGoods> changes = null;
             connection.Server.Store.Change(role, r =>
             {
@@ -183,13 +183,13 @@ namespace ServerStandIn
                 }
                 XElement next = Row(soul.ID, soul.Level + 1, 0);
                 int money = ConfigRows.Int(row, "CostMoney");
-                answer.errorCode = Row(soul.ID, soul.Level, soul.Segment + 1) != null ? -19
-                    : next == null ? -9
-                    : !MountReaches(r.Growth.Mount, row) ? -13
-                    : r.Money1 < money ? -3
-                    : (changes = Growth.Take(r, Growth.Costs(ConfigRows.Str(row, "CostGoods")))) == null ? -4
-                    : 0;
-                if (answer.errorCode == 0)
+                answer.errorCode = Row(soul.ID, soul.Level, soul.Segment + 1) != null ? (int)SoulBeast_Error.Lack_Duanshu
+                    : next == null ? (int)SoulBeast_Error.Full
+                    : !MountReaches(r.Growth.Mount, row) ? (int)SoulBeast_Error.Lack_Mounts_Level
+                    : r.Money1 < money ? (int)SoulBeast_Error.Lack_Res
+                    : (changes = Growth.Take(r, Growth.Costs(ConfigRows.Str(row, "CostGoods")))) == null ? (int)SoulBeast_Error.Lack_Goods
+                    : (int)SoulBeast_Error.Success;
+                if (answer.errorCode == (int)SoulBeast_Error.Success)
                 {
                     r.Money1 -= money;
                     soul.Level++;
