@@ -9,6 +9,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 
 namespace ServerStandIn
@@ -23,7 +24,7 @@ namespace ServerStandIn
         private const int TooLittleMoney = -3;
         private const int BagFull = -4;
 
-        private const int Diamonds = 40;
+        private const int Diamonds = (int)MoneyTypes.ZuanShi;
 
         public void Register(CommandTable table)
         {

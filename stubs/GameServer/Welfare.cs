@@ -48,7 +48,7 @@ namespace ServerStandIn
         private const int CodeUnknown = -11;
         private const int CodeUsed = -14;
 
-        private const int Diamonds = 40;
+        private const int Diamonds = (int)MoneyTypes.ZuanShi;
 
         /// <summary>
         /// The sign-in panel counts make-up days among the month's first 29.

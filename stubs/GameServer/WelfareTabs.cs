@@ -29,6 +29,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Server.Data;
 
@@ -38,8 +39,8 @@ namespace ServerStandIn
     {
         public const int TeHuiPacks = 18;
 
-        private const int Diamonds = 40;
-        private const int BoundDiamonds = 50;
+        private const int Diamonds = (int)MoneyTypes.ZuanShi;
+        private const int BoundDiamonds = (int)MoneyTypes.BindYuanBao;
 
         public void Register(CommandTable table)
         {
