@@ -46,7 +46,7 @@ namespace ServerStandIn
 
     public sealed class KuaFuPages : ICommandArea
     {
-        private const int HegemonyTeam = 8400;
+        private const int HegemonyTeam = (int)ActivityTeamType.ShenYuanZhengBa;
         private const int Success = 3;
         private const int NotOpen = 11;
         private const int NoSuchTerritory = 13;

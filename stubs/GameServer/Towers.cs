@@ -17,7 +17,7 @@ namespace ServerStandIn
 {
     public sealed class Towers : ICommandArea
     {
-        private const int WanMoTeam = 600;
+        private const int WanMoTeam = (int)ActivityTeamType.WanMoTa;
 
         public void Register(CommandTable table)
         {

@@ -9,13 +9,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 
 namespace ServerStandIn
 {
     public sealed class WorldPresses : ICommandArea
     {
-        private const int FortressTeam = 1005;
+        private const int FortressTeam = (int)ActivityTeamType.MoNengYaoSai;
         private const int FortressScript = 500;
 
         public void Register(CommandTable table)
