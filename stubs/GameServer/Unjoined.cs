@@ -23,7 +23,7 @@ namespace ServerStandIn
 {
     public sealed class Unjoined : ICommandArea
     {
-        private const int PetCategory = 9;
+        private const int PetCategory = (int)ItemCategories.ChongWu;
 
         // The answer to a reset of the points: done, no point put, too few diamonds.
         private const int PointsCleared = 0;
