@@ -22,10 +22,10 @@ namespace ServerStandIn
 {
     public static class MergePages
     {
-        private const int TotalLogin = 82;
-        private const int TotalCharge = 83;
-        private const int TotalCost = 84;
-        private const int CastleWar = 88;
+        private const int TotalLogin = (int)HeFuHuoDongType.EMergeLoginActProp;
+        private const int TotalCharge = (int)HeFuHuoDongType.EMergeTotalRechargeProp;
+        private const int TotalCost = (int)HeFuHuoDongType.EMergeTotalConsumeProp;
+        private const int CastleWar = (int)HeFuHuoDongType.HFHDT_LuoLanZhengBa;
 
         private const int PageDone = 1;
         private const int BagFull = 3;
