@@ -23,7 +23,7 @@ namespace ServerStandIn
 {
     public sealed class Unjoined : ICommandArea
     {
-        private const int PetCategory = 9;
+        private const int PetCategory = (int)ItemCategories.ChongWu;
 
         // The answer to a reset of the points: done, no point put, too few diamonds.
         private const int PointsCleared = 0;
@@ -147,7 +147,7 @@ namespace ServerStandIn
                     ret = TooFewDiamonds;
                     return;
                 }
-                Award.Take(r, 40, fee);
+                Award.Take(r, (int)MoneyTypes.ZuanShi, fee);
                 g.Strength = g.Intelligence = g.Dexterity = g.Constitution = 0;
                 ret = PointsCleared;
             });
