@@ -607,7 +607,7 @@ using ProtoBuf;
 			dictionary[4] = Convert.ToDouble(CombatForceInfoVO.MaxDefenseVRate);
 			dictionary[3] = Convert.ToDouble(CombatForceInfoVO.MinDefenseVRate);
 			dictionary[6] = Convert.ToDouble(CombatForceInfoVO.MaxMDefenseVRate);
-			dictionary[5] = Convert.ToDouble(CombatForceInfoVO.MinDefenseVRate);
+			dictionary[5] = Convert.ToDouble(CombatForceInfoVO.MinMDefenseVRate);
 			dictionary[68] = Convert.ToDouble(CombatForceInfoVO.EarthMinDefenseVRate);
 			dictionary[69] = Convert.ToDouble(CombatForceInfoVO.EarthMaxDefenseVRate);
 			dictionary[74] = Convert.ToDouble(CombatForceInfoVO.IceMinDefenseVRate);
