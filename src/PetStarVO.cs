@@ -756,7 +756,7 @@ public class PetStarVO : TableVO
                 int needSuiPian = int.Parse(petStarVO.StarCost.Split(',')[0]);
                 if (!suiPianTypes.ContainsKey(needSuiPian))
                 {
-                    PetVO petVO = PetVO.GetVOByID(petStarVO.petId);
+                    PetVO petVO = ConfigVO<PetVO>.Instance.GetDataList().Find(p => p.StarID == petStarVO.StarID);
                     if (petVO != null)
                         suiPianTypes.Add(needSuiPian, petVO.PartialId);
                 }
