@@ -154,10 +154,10 @@ public class ActivityHintUILogic : SelroRel
         var ts = _ActivityTime.DateTimeRight - _ActivityTime.DateTimeLeft;
 
         // ID 8 always uses the double-reward text. Every other ID picks the entry text or the
-        // leave text from the Minutes part of the event span.
+        // leave text from the event span's length in whole minutes.
         if (id != 8)
         {
-            if (ts.Minutes <= 5)
+            if ((int)ts.TotalMinutes <= 5)
             {
                 PartenString = string.Format(Localization.Get("STR_RUCHANGSHIJIAN405"), title);
             }
