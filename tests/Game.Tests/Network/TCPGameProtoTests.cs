@@ -67,5 +67,41 @@ namespace Game.Tests.Network
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void ASoulBeastUpgradeRequestCarriesTheBeastAndTheGoodsItNames()
+        {
+            global::Game.Tests.Start.GameStart.Start();
+            TCPGame game = GameInstance.Game;
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            game.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                using (TcpClient server = listener.AcceptTcpClient())
+                {
+                    NetworkStream stream = server.GetStream();
+                    stream.ReadTimeout = 5000;
+                    game.CurrentSession.PlayGame = true;
+                    game.CMD_SOUL_BEAST_UPGRADE(3, 1L << 40);
+                    byte[] header = new byte[6];
+                    stream.ReadExactly(header, 0, 6);
+                    byte[] sent = new byte[BitConverter.ToInt32(header, 0) - 2];
+                    stream.ReadExactly(sent, 0, sent.Length);
+                    SoulBeastUpgradeReqProto read = Serializer.Deserialize<SoulBeastUpgradeReqProto>(new MemoryStream(sent));
+                    Assert.Equal(3, read.SoulBeastID);
+                    Assert.Equal(1L << 40, read.dbid);
+                }
+            }
+            finally
+            {
+                UnityEngine.FrameLoop.RunFrame();
+                game.Release();
+                game.ResetGameClient();
+                game.GameState = TCPGame.GameStates.CLIENT_INIT;
+                game.CurrentSession = new Session();
+                listener.Stop();
+            }
+        }
     }
 }

@@ -509,6 +509,8 @@ namespace AldaRix.GameEngine.Network
 				return;
 			}
 			SoulBeastUpgradeReqProto soulBeastUpgradeReqProto = new SoulBeastUpgradeReqProto();
+			soulBeastUpgradeReqProto.SoulBeastID = id;
+			soulBeastUpgradeReqProto.dbid = dbId;
 			byte[] cmdBytes = DataHelperEx.ObjectToBytes<SoulBeastUpgradeReqProto>(soulBeastUpgradeReqProto);
 			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 15203));
 		}
@@ -520,6 +522,8 @@ namespace AldaRix.GameEngine.Network
 				return;
 			}
 			SoulBeastUpgradeReqProto soulBeastUpgradeReqProto = new SoulBeastUpgradeReqProto();
+			soulBeastUpgradeReqProto.SoulBeastID = id;
+			soulBeastUpgradeReqProto.dbid = dbId;
 			byte[] cmdBytes = DataHelperEx.ObjectToBytes<SoulBeastUpgradeReqProto>(soulBeastUpgradeReqProto);
 			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 15205));
 		}
@@ -531,7 +535,7 @@ namespace AldaRix.GameEngine.Network
 				return;
 			}
 			SoulBeastAdvacneReqProto soulBeastAdvacneReqProto = new SoulBeastAdvacneReqProto();
-
+			soulBeastAdvacneReqProto.SoulBeastID = id;
 			byte[] cmdBytes = DataHelperEx.ObjectToBytes<SoulBeastAdvacneReqProto>(soulBeastAdvacneReqProto);
 			this.tcpClient.SendData(TCPOutPacket.MakeTCPOutPacket(this.tcpClient.OutPacketPool, cmdBytes, 0, cmdBytes.Length, 15204));
 		}
