@@ -407,9 +407,8 @@ public class MaiWangDataManager
     public static void RequestKingLiveState()
     {
         string str = TMTools.GetStringWithSplitStr(":");
-        // Sends on the search command with no search term rather than a dedicated live-state
-        // command.
-        GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_MaiWang_Search, str);
+        // Sends no fields; the answer comes on the same live-state command.
+        GameUIFrameLogic.GetInstance().SendMessage(TCPGameServerCmds.CMD_SPR_MaiWang_KingLiveState, str);
     }
     /// <summary>
     /// 响应麦王在麦中播放

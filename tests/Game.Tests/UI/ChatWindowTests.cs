@@ -83,5 +83,37 @@ namespace Game.Tests.UI
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void TheContestWinnersLiveStateIsAskedOnTheCommandWhoseAnswerTheChatWindowTakes()
+        {
+            GameStart.Start();
+            TCPGame previous = GameInstance.Game;
+            TCPGame game = new TCPGame();
+            GameInstance.Game = game;
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            game.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                using (TcpClient server = listener.AcceptTcpClient())
+                {
+                    MaiWangDataManager.RequestKingLiveState();
+                    NetworkStream stream = server.GetStream();
+                    stream.ReadTimeout = 5000;
+                    byte[] header = new byte[6];
+                    stream.ReadExactly(header, 0, 6);
+                    Assert.Equal((short)TCPGameServerCmds.CMD_SPR_MaiWang_KingLiveState, BitConverter.ToInt16(header, 4));
+                }
+            }
+            finally
+            {
+                FrameLoop.RunFrame();
+                game.Release();
+                game.ResetGameClient();
+                GameInstance.Game = previous;
+                listener.Stop();
+            }
+        }
     }
 }
