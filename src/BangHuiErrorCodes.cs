@@ -120,6 +120,9 @@ public class BangHuiErrorCodes
 			return Localization.Get("STR_DANGQIANZHIWEIYIMAN5723");//"当前职位人数已满";
 		case BangHuiErrorEnum.OtherHadCancelApply:
 			return Localization.Get("STR_YIJINGQUXIAOGAISHEN333");//"已经取消盖帮申请，帮会操作失败";
+		// The text the guild window itself gives a leader who would leave with members left.
+		case BangHuiErrorEnum.QuitError_NeedChgMengZhu:
+			return Localization.Get("STR_ZHISHENGMENGZHURENSHI5930");
 		case BangHuiErrorEnum.LinShiChengYuanUnableChgZhiWu:
 			return Localization.Get("STR_LINSHICHENGYUANBUNENG5727");//"临时成员不能变更职务";
 		case BangHuiErrorEnum.OnlyFuMengZhuCanChgToMengZhu:
