@@ -451,8 +451,8 @@ namespace AldaRix.GameEngine
                     // reverse play starts so the end of this tween is not missed.
                     m_TweenPosition.SetOnFinished(delegate() 
                     {
-                        Close();
                         FinishCallBack();
+                        Close();
                     });
                 }
                 // If the tween-reset component is missing nothing would play in reverse and the
@@ -463,11 +463,10 @@ namespace AldaRix.GameEngine
                 }
                 else
                 {
-                    // In this path, and in the tween path above, Close runs before FinishCallBack;
-                    // in the no-tween branch below the order is reversed, so the callbacks run
-                    // while the bar is still open.
-                    Close();
+                    // In this path, and in the tween path above, FinishCallBack runs before Close,
+                    // as in the no-tween branch below, since Close clears OnActionFinishCallBack.
                     FinishCallBack();
+                    Close();
                 }
             }
             else
