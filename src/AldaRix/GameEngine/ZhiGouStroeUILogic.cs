@@ -454,7 +454,7 @@ namespace AldaRix.GameEngine
                         {
                             bRemain = true;
                             GameObject goRemainTime = GetGameObject("RemainTime", go);
-                            UILabel lableReaminTime = goRemainTime.GetComponentInChildren<UILabel>();
+                            UILabel lableReaminTime = goRemainTime.GetComponentInChildren<UILabel>(true);
                             var remainTimeStoreItem = new ZhiGouStoreItem();
                             remainTimeStoreItem.InitObj(huodDongData, lableReaminTime);
                             RemainTimeStoreItemList.Add(remainTimeStoreItem);

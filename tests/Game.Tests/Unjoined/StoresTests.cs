@@ -25,6 +25,17 @@ namespace Game.Tests.Unjoined
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewSecretStore, false);
         }
 
+        // The offer on a timer shows its countdown where the pack template keeps the countdown hidden until shown.
+        [Fact]
+        public void TheDirectPurchaseStoreShowsTheCountdownTheTemplateKeepsHidden()
+        {
+            ZhiGouStroeUILogic store = Open<ZhiGouStroeUILogic>(E_UIWindows_Type.E_UIWindow_ZhiGouStore);
+            store.aTmUIPanel.transform.Find("Items/StoreItem/RemainTime").gameObject.SetActive(false);
+            Assert.True(RunUntil(() => Shown("StoreScrollView/Table/5002_1/RemainTime") != null));
+            Assert.StartsWith("STR_SHENGYU389", Text("StoreScrollView/Table/5002_1/RemainTime"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindow_ZhiGouStore, false);
+        }
+
         // The cross-server store lists shop 1000's offers; one bought with bound diamonds comes to the bag and the
         // server's count of it falls.
         [Fact]
