@@ -199,15 +199,8 @@ public class BeiBaoLogic : SelroRel
 
     public override void Update(float deltaTime)
     {
-        // Only the warehouse modes need the lock timer and the unlock countdown, so other modes
-        // skip base.Update too.
-        if (this.baoMode != BaoGuoMode.CangKu && this.baoMode != BaoGuoMode.DivineCangKu)
-        {
-            return;
-        }
-        base.Update(deltaTime);
-        // The lock is released only by time, and only while in CangKu or DivineCangKu mode. In
-        // other modes it stays set until Close resets it.
+        // The lock is released only by time, in every mode, since moves and take-all set it in
+        // the other modes too.
         this.deltaTimer += deltaTime;
         if (this.deltaTimer >= this.delta_Btn_Click)
         {
@@ -217,6 +210,13 @@ public class BeiBaoLogic : SelroRel
                 isLock = false;
             }
         }
+        // Only the warehouse modes need the unlock countdown, so other modes skip base.Update
+        // too.
+        if (this.baoMode != BaoGuoMode.CangKu && this.baoMode != BaoGuoMode.DivineCangKu)
+        {
+            return;
+        }
+        base.Update(deltaTime);
         this.ProcessOpenGridLeftTime();
     }
 

@@ -113,6 +113,23 @@ namespace Game.Tests.Unjoined
             Press("ButtonConfirm");
             Assert.True(RunUntil(() => Hinted("STR_BIANGENGZHIYEQIANQING239")));
         }
+
+        // The class change's store (its bag button's window): its take-all pressed again a second later is not refused
+        // as a request still under way.
+        [Fact]
+        public void TheClassChangeStoresTakeAllIsNotRefusedASecondLater()
+        {
+            Open<OccupationChangeUILogic>(E_UIWindows_Type.E_UIWindows_Change_Occupation);
+            Assert.True(RunUntil(() => Global.Data.occupationChangeBag != null && Global.Data.occupationChangeBag.Count == 2));
+            Press("BtnBag");
+            OccupationChangeBoxUILogic box = Window<OccupationChangeBoxUILogic>(E_UIWindows_Type.E_UIWindows_OccupationChangeBOX);
+            Assert.True(RunUntil(() => box.isOpen() && box.isUILoadFinish));
+            Press("Btn_GetAward");
+            RunUntil(() => false, 1);
+            Press("Btn_GetAward");
+            Assert.False(Hinted("STR_WORKING_LOCK"));
+            box.Close();
+        }
     }
 
     // A store of its own (its own fixture): wardrobe.script's role given the Money1 of all three levels
