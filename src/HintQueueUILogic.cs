@@ -1485,7 +1485,6 @@ public class HintQueueUILogic : SelroRel
 					break;
 				case HintTypes.EquipInvalid:
 					PlayZone.GetInstance().ShowMallWindow(false, 3, 1);
-					RemoveHint(activeHint1, false);
 					break;
 			}
 			RemoveHint(activeHint4, false);
@@ -1617,7 +1616,7 @@ public class HintQueueUILogic : SelroRel
                 s = string.Format(Localization.Get("STR_YOUZHUANGBEIYINSHUXING6440"),s);
 
                 TMUITool.MessageBox(s,
-                    OnActiveHunt1,
+                    OnActiveHunt4,
                     null,
                     string.Empty,
                     string.Empty,

@@ -5,6 +5,7 @@ using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
 using Xunit;
+using static Game.Tests.Copies.CopiesTests;
 using static Game.Tests.Login.Touch;
 
 namespace Game.Tests.Players
@@ -33,6 +34,24 @@ namespace Game.Tests.Players
                 Assert.False(queue.aTmUIPanel.transform.Find("BotActivityBtn_2").gameObject.activeSelf);
                 ask.Close();
             }
+        }
+
+        // The equipment hint on the queue's fourth button, its message box confirmed: the mall opens and the hint leaves
+        // the queue.
+        [Fact]
+        public void TheFourthButtonsEquipmentHintConfirmedOpensTheMallAndLeavesTheQueue()
+        {
+            world.EnterWorld();
+            HintQueueUILogic queue = GameUIFrameLogic.GetInstance().m_HintQueueUILogic;
+            queue.AddNewHint(HintQueueUILogic.HintTypes.EquipInvalid);
+            queue.ProcessHintQueue(true);
+            Click(queue, "BotActivityBtn_4");
+            Press("Msgbox/BtnOk");
+
+            SelroRel mall = Window<SelroRel>(E_UIWindows_Type.E_UIWindow_BaseStore);
+            Assert.True(RunUntil(() => mall != null && mall.isOpen()));
+            Assert.False(queue.aTmUIPanel.transform.Find("BotActivityBtn_4").gameObject.activeSelf);
+            mall.Close();
         }
     }
 }
