@@ -270,8 +270,7 @@ public class CGCtrlManager : ManualUpdateBehaviour
                 if (cgItem.CgCodes[1] == "1")
                 {
                     // "1" removes the Building layer from the main camera's mask, any other value
-                    // puts it back. The loop then breaks, so this step ends the script without
-                    // clearing the held steps.
+                    // puts it back.
                     cullingMask &= ~(1 << LayerMask.NameToLayer("Building"));
                 }
                 else
@@ -279,7 +278,6 @@ public class CGCtrlManager : ManualUpdateBehaviour
                     cullingMask |= 1 << LayerMask.NameToLayer("Building");
                 }
                 MainGame._current.MainCamera.cullingMask = cullingMask;
-                break;
             }
             //步骤一何步骤二何步骤三何步骤四都不是，说明是动作事件，直接执行动作
             else
