@@ -42,11 +42,9 @@ public class CircleControlGroup : IDisposable
     /// </summary>
     public void InitControl(bool init = true)
     {
-        // nextIndex is taken from the previous maxNum, before it is recomputed below, so on the
-        // first call it is 1.
-        nextIndex = maxNum / 2 + 1;
         // With the defaults, (360 - 0) / 30 = 12 items.
         maxNum = Mathf.RoundToInt((maxAngle - minAngle) / deltaAngle);
+        nextIndex = maxNum / 2 + 1;
         int count = parent.transform.childCount;
         // Existing children are reused and new ones are only added, so surplus children beyond
         // maxNum are left untouched.
