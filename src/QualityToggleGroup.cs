@@ -11,7 +11,7 @@ public class QualityToggleGroup
 
     private int mSelectedIndex = -1;
     /// <summary>
-    /// The setter ignores an unchanged index. Unlike Initialize, it does not skip null sprites.
+    /// The setter ignores an unchanged index. Like Initialize, it skips null sprites.
     /// </summary>
     public int SelectedIndex
     {
@@ -23,6 +23,7 @@ public class QualityToggleGroup
             mSelectedIndex = value;
             for (int i = 0; i < sprites.Length; i++)
             {
+                if (!sprites[i]) continue;
                 sprites[i].spriteName = (i == mSelectedIndex) ? "selectState_hover2" : "selectState_normal2";
             }
         }
