@@ -39,10 +39,11 @@ public class SliderController
 
     private void OnInputValueChanged()
     {
-        // On a failed parse, TryParse still sets mValue to 0, while the slider and input stay
-        // unchanged.
-        if (float.TryParse(mInput.value, out mValue))
+        // On a failed parse the value, the slider and the input stay unchanged.
+        float val;
+        if (float.TryParse(mInput.value, out val))
         {
+            mValue = val;
             mSlider.value = Mathf.InverseLerp(min, max, mValue);
             if (onChange != null) onChange();
         }
