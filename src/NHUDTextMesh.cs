@@ -353,13 +353,13 @@ public class NHUDTextMesh
 			FullSize.Scale(new Vector3(-0.5f, 0.5f));
 		}
 		else if (pivot == UIWidget.Pivot.Bottom) {
-			FullSize.Scale(new Vector3(-0.5f, 0f));
+			FullSize.Scale(new Vector3(-0.5f, 1f));
 		}
 		else if (pivot == UIWidget.Pivot.BottomLeft) {
-			FullSize.Scale(new Vector3(0f, 0f));
+			FullSize.Scale(new Vector3(0f, 1f));
 		}
 		else if (pivot == UIWidget.Pivot.BottomRight) {
-			FullSize.Scale(new Vector3(-1f, 0f));
+			FullSize.Scale(new Vector3(-1f, 1f));
 		}
 		else if (pivot == UIWidget.Pivot.Left) {
 			FullSize.Scale(new Vector3(0f, 0.5f));
@@ -368,13 +368,13 @@ public class NHUDTextMesh
 			FullSize.Scale(new Vector3(-1f, 0.5f));
 		}
 		else if (pivot == UIWidget.Pivot.Top) {
-			FullSize.Scale(new Vector3(-0.5f, 1f));
+			FullSize.Scale(new Vector3(-0.5f, 0f));
 		}
 		else if (pivot == UIWidget.Pivot.TopLeft) {
-			FullSize.Scale(new Vector3(0f, 1f));
+			FullSize.Scale(new Vector3(0f, 0f));
 		}
 		else if (pivot == UIWidget.Pivot.TopRight) {
-			FullSize.Scale(new Vector3(-1f, 1f));
+			FullSize.Scale(new Vector3(-1f, 0f));
 		}
 
 		int idx = mCharCount * 4;
