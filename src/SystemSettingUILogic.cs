@@ -1224,13 +1224,13 @@ public class SystemSettingUILogic : SelroRel
                 {
                     AldaRix.GameEngine.Logic.Global.Data.SysSetting.HideGameEffect = true;
                     AldaRix.GameEngine.Logic.Global.HideOtherRoleEffect(!AldaRix.GameEngine.Logic.Global.Data.SysSetting.HideGameEffect);
-                    AldaRix.GameEngine.Logic.LGQualityManager.ParticleEnabled = true;
+                    AldaRix.GameEngine.Logic.LGQualityManager.ParticleEnabled = false;
                 }
                 else
                 {
                     AldaRix.GameEngine.Logic.Global.Data.SysSetting.HideGameEffect = false;
                     AldaRix.GameEngine.Logic.Global.HideOtherRoleEffect(!AldaRix.GameEngine.Logic.Global.Data.SysSetting.HideGameEffect);
-                    AldaRix.GameEngine.Logic.LGQualityManager.ParticleEnabled = false;
+                    AldaRix.GameEngine.Logic.LGQualityManager.ParticleEnabled = true;
                 }
             });
         }

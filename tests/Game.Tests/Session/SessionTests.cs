@@ -100,6 +100,20 @@ namespace Game.Tests.Sessions
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_SystemSettingUI, false);
         }
 
+        // The hide-effects box ticked turns the particles off, and cleared turns them on again.
+        [Fact]
+        public void TheSettingsHideEffectsBoxTurnsTheParticlesOffWhenTickedAndOnWhenCleared()
+        {
+            m_World.EnterWorld();
+            SystemSettingUILogic settings = OpenSettings();
+
+            Click(settings, "PnlGame/ChkPingBiTeXiao");
+            Assert.Equal(!Global.Data.SysSetting.HideGameEffect, LGQualityManager.ParticleEnabled);
+            Click(settings, "PnlGame/ChkPingBiTeXiao");
+            Assert.Equal(!Global.Data.SysSetting.HideGameEffect, LGQualityManager.ParticleEnabled);
+            Click(settings, "BtnClose");
+        }
+
         [Fact]
         public void TheServersStoppedAndStartedAgainBringTheReconnectionWhoseReconnectBeginsTheGameAgain()
         {
