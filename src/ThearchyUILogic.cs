@@ -149,6 +149,7 @@ public class ThearchyUILogic : SelroRel {
     StringBuilder stringBuilder = new StringBuilder();
     float tweenTime;
     int tweenNum;
+    IEnumerator drawItr;
     void OnRankCloseClick(GameObject go)
     {
         ShowHideTool.SetObjActive(m_ThearchyRank, false);
@@ -601,7 +602,10 @@ public class ThearchyUILogic : SelroRel {
     /// </summary>
     public override void Close()
     {
-        MainGame._current.StopCoroutine(StartDrawEnumerator());
+        if (drawItr != null)
+        {
+            MainGame._current.StopCoroutine(drawItr);
+        }
 
         if (ManagerIcons != null && ManagerIcons.Count > 0)
         {
@@ -1106,7 +1110,8 @@ public class ThearchyUILogic : SelroRel {
         {
             // Starts the next wait before moving the light, so the chain of steps goes on until
             // the 3 second limit.
-            MainGame._current.StartCoroutine(StartDrawEnumerator());
+            drawItr = StartDrawEnumerator();
+            MainGame._current.StartCoroutine(drawItr);
             Transform t = m_GoodGrid.transform.GetChild(index);
             if (!m_GoodContainerEffect.activeSelf)
             {

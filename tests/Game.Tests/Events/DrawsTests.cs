@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
@@ -47,6 +49,32 @@ namespace Game.Tests.Events
             Assert.True(RunUntil(() => BagCount() == bag + 10 && Role.Events.GodTreasureKeys == 10));
             Assert.Equal(10, Role.Events.GodTreasureDrawn.Values.Sum());
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_Thearchy, false);
+        }
+
+        // The gods' treasure closed while its light runs over the prizes stops the run with the window: no step of it
+        // runs on the data the window dropped at its close.
+        [Fact]
+        public void TheGodsTreasureClosedWhileItsLightRunsLogsNoException()
+        {
+            ThearchyUILogic gods = Open<ThearchyUILogic>(E_UIWindows_Type.E_UIWindows_Thearchy);
+            Assert.True(RunUntil(() => Global.Data.roleData.ThearchyKey > 0));
+            Click(gods, "ThearchyMain/NormalOneBtn");
+            ConfirmMessageBox();
+            Assert.True(RunUntil(() => gods.aTmUIPanel.transform.Find("ThearchyMain/GoodContainer/GoodContainerEffect/Effect").gameObject.activeInHierarchy));
+
+            TextWriter err = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_Thearchy, false);
+                RunUntil(() => false, 4);
+            }
+            finally
+            {
+                Console.SetError(err);
+            }
+            Assert.DoesNotContain("Exception: ", log.ToString());
         }
     }
 }
