@@ -35,8 +35,8 @@ public class ShowHideTool
 
     /// <summary>
     /// Turns off colliders and widgets down the hierarchy without deactivating the objects. When
-    /// onlyUI is false, animation, particles and mesh renderers are also toggled on this object,
-    /// but children are always visited with onlyUI left at true.
+    /// onlyUI is false, animation, particles and mesh renderers are also toggled on this object
+    /// and its children.
     /// </summary>
     public static void SetObjEnable(GameObject obj, bool isShow, bool onlyUI = true)
     {
@@ -132,7 +132,7 @@ public class ShowHideTool
                 Transform t = obj.transform.GetChild(i);
                 if (t != null)
                 {
-                    SetObjEnable(t.gameObject, isShow);
+                    SetObjEnable(t.gameObject, isShow, onlyUI);
                 }
             }
         }
