@@ -406,7 +406,8 @@ namespace AldaRix.GameEngine.GameCore
             if (skillActionData == null)
                 return;
 
-            // Latest skill action start, in milliseconds; 0 if the list is empty.
+            // Latest skill action start, in milliseconds; 0 if the list is empty or every action
+            // starts at 0, which leaves the clip's end alone.
             int maxTime = 0;
             for (int i = 0; i < skillActionData.Count; i++)
             {
@@ -414,7 +415,7 @@ namespace AldaRix.GameEngine.GameCore
                 if (vo != null && vo.StartTime > maxTime)
                     maxTime = vo.StartTime;
             }
-            float timeEndAttack = maxTime * 0.001f + Time.time;
+            float timeEndAttack = maxTime > 0 ? maxTime * 0.001f + Time.time : mAttackEndTime;
             // Keeps the earlier of the clip end and the last action start. For example, a clip
             // ending at +1.2 s with a last action at 800 ms ends the attack at +0.8 s.
             mAttackEndTime = mAttackEndTime < timeEndAttack ? mAttackEndTime : timeEndAttack;
