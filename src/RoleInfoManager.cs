@@ -37,7 +37,7 @@ public class RoleInfoManager : MonoBehaviour
     /// </summary>
     public UIAtlas roleAtlas;
 
-    private float roleHighPosY = 0.0f;
+    private Dictionary<int, float> roleHighPosY = new Dictionary<int, float>();
 
     /// <summary>
     /// 是否启用其他角色HUD
@@ -937,15 +937,18 @@ public class RoleInfoManager : MonoBehaviour
             if (sprite.OnHorse)
             {
                 Vector3 diffPos = sprite.BodyObject.transform.position;
-                // roleHighPosY is one field shared by every sprite. It changes only when the body
-                // and root differ in whole-unit y, and otherwise keeps the last stored value. With
-                // the body at y 3.7 and the root at 1.2, yOffset = 3.7 − 1.2 + 1.3 = 3.8.
-                if ((int)diffPos.y != (int)sprite.The3DGameObject.transform.position.y)
+                // roleHighPosY holds each sprite's own body height. It changes only when the body
+                // and root differ in whole-unit y (or none is stored for the sprite yet), and
+                // otherwise keeps the sprite's last stored value. With the body at y 3.7 and the
+                // root at 1.2, yOffset = 3.7 − 1.2 + 1.3 = 3.8.
+                float highPosY;
+                if ((int)diffPos.y != (int)sprite.The3DGameObject.transform.position.y || !roleHighPosY.TryGetValue(sprite.RoleID, out highPosY))
                 {
-                    roleHighPosY = sprite.BodyObject.transform.position.y;
+                    highPosY = sprite.BodyObject.transform.position.y;
+                    roleHighPosY[sprite.RoleID] = highPosY;
                 }
 
-                roleInfo.yOffset = roleHighPosY - sprite.The3DGameObject.transform.position.y + 1.3f;
+                roleInfo.yOffset = highPosY - sprite.The3DGameObject.transform.position.y + 1.3f;
             }
             else if (sprite.IsFlying)
             {
