@@ -607,6 +607,8 @@ public class HintQueueUILogic : SelroRel
 					// instead of waiting out the 10 second throttle.
 					LastCheckHintQueueTick = 0;
 					break;
+				case HintTypes.AddPoint:
+				case HintTypes.SkillUsedNumFull:
                 case HintTypes.ChuanGong:
 				case HintTypes.TeamInvite:
 				case HintTypes.TeamRequest:
@@ -657,6 +659,8 @@ public class HintQueueUILogic : SelroRel
 				case HintTypes.YaoPinTipMaigc:
 				case HintTypes.BagFull:
 				case HintTypes.EquipInvalid:
+				case HintTypes.OnLineGift:
+				case HintTypes.LevelGift:
 				case HintTypes.BangHuiTanHe:
 					int idx3 = 0;
 					for (var i = 0; i < HintList4.Count; i++)
@@ -1047,9 +1051,25 @@ public class HintQueueUILogic : SelroRel
 			HintList4.Clear();
 	}
 
+	/// <summary>
+	/// A ChuanGong hint leaves its list itself, not the first of its type (one waits per role pair),
+	/// and its slot only while the slot shows it.
+	/// </summary>
 	public	void	RemoveHint(HintData hint, bool allSame = false)
 	{
 		var type = hint.Type;
+		if (type == HintTypes.ChuanGong && !allSame)
+		{
+			HintList2.Remove(hint);
+			if (activeHint2 == hint)
+			{
+				activeHint2.Showing = false;
+				activeHint2 = null;
+				m_BotActivityBtn_2.gameObject.SetActive(false);
+				m_Background2.DestroyImmediateTexture();
+			}
+			return;
+		}
 		RemoveHint(type, allSame);
 	}
 
@@ -1340,6 +1360,8 @@ public class HintQueueUILogic : SelroRel
 				// blocked dialog.
 				case HintTypes.ChuanGong:
 					var req = activeHint2.Tag as ReqChuanGongData;
+					// The answer removes the hint tapped: the slot may show another hint, or none, by then.
+					var chuanGongHint = activeHint2;
 					if (req != null)
 					{
 						s = string.Empty;
@@ -1356,7 +1378,7 @@ public class HintQueueUILogic : SelroRel
                                 {
                                     case SceneUIClasses.Normal:
                                     case SceneUIClasses.ZhanMengLingDi:
-                                        RemoveHint(activeHint2, false);
+                                        RemoveHint(chuanGongHint, false);
                                         if (FightTeamManagerItem.HaveChuanDaoAward())
                                         {
                                             GameInstance.Game.SpriteReqChuanGong(req);
@@ -1379,7 +1401,7 @@ public class HintQueueUILogic : SelroRel
                             {
                                 req.Operation = 2;
                                 GameInstance.Game.SpriteReqChuanGong(req);
-                                RemoveHint(activeHint2, false);
+                                RemoveHint(chuanGongHint, false);
                             },
                             Localization.Get("STR_TONGYI803"), Localization.Get("STR_JUJUE802"), false);
 					}

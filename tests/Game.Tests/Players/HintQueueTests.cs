@@ -4,6 +4,8 @@ using AldaRix.UIEngine;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameEngine.Network;
+using Server.Data;
+using UnityEngine;
 using Xunit;
 using static Game.Tests.Copies.CopiesTests;
 using static Game.Tests.Login.Touch;
@@ -52,6 +54,41 @@ namespace Game.Tests.Players
             Assert.True(RunUntil(() => mall != null && mall.isOpen()));
             Assert.False(queue.aTmUIPanel.transform.Find("BotActivityBtn_4").gameObject.activeSelf);
             mall.Close();
+        }
+
+        // A skill used to the full, routed into the queue: its hint takes the second button with its label.
+        [Fact]
+        public void ASkillUsedToTheFullShowsItsHintOnTheSecondButton()
+        {
+            world.EnterWorld();
+            HintQueueUILogic queue = GameUIFrameLogic.GetInstance().m_HintQueueUILogic;
+            queue.OnSkillUsedNumFull(1);
+
+            Transform button = queue.aTmUIPanel.transform.Find("BotActivityBtn_2");
+            Assert.True(button.gameObject.activeSelf);
+            Assert.Equal("STR_JINENGSHENGJI6425", button.GetComponent<TMButton>().Label.text);
+            queue.OnSkillUsedNumFull(0);
+            Assert.False(button.gameObject.activeSelf);
+        }
+
+        // A second transfer request comes while the first's dialog is open and takes the button; refusing the first
+        // drops the first's hint and leaves the second's on the button.
+        [Fact]
+        public void RefusingATransferWhileAnotherHasComeDropsTheOneRefused()
+        {
+            world.EnterWorld();
+            HintQueueUILogic queue = GameUIFrameLogic.GetInstance().m_HintQueueUILogic;
+            ReqChuanGongData first = new ReqChuanGongData { FromRoleID = 7, FromRoleName = "Rival", ToRoleID = Global.Data.RoleID };
+            ReqChuanGongData second = new ReqChuanGongData { FromRoleID = 8, FromRoleName = "Mira", ToRoleID = Global.Data.RoleID };
+            queue.AddNewHint(HintQueueUILogic.HintTypes.ChuanGong, first);
+            Click(queue, "BotActivityBtn_2");
+            Assert.True(RunUntil(() => Shown("Msgbox/BtnCancel") != null));
+            queue.AddNewHint(HintQueueUILogic.HintTypes.ChuanGong, second);
+            Press("Msgbox/BtnCancel");
+
+            Assert.Same(second, queue.HintList2.Single().Tag);
+            Assert.True(queue.aTmUIPanel.transform.Find("BotActivityBtn_2").gameObject.activeSelf);
+            queue.RemoveHint(HintQueueUILogic.HintTypes.ChuanGong, true);
         }
     }
 }
