@@ -121,9 +121,9 @@ public class CircleControlGroup : IDisposable
         {
             return;
         }
-        // Before the ring turns, the first child is moved to the next free angle and given new
-        // data.
-        CheckPoint();
+        // Before the ring turns, the child at the end it turns away from is moved to the next free
+        // angle at the other end and given new data.
+        CheckPoint(isLeft);
         if (circlRota != null)
         {
             // A running tween is pushed to its end in 0.001 seconds, so the new 'from' value is
@@ -248,12 +248,12 @@ public class CircleControlGroup : IDisposable
     /// <summary>
     /// 位置检测，判断图标是否移至最开始或者最末尾
     /// </summary>
-    private void CheckPoint()
+    private void CheckPoint(bool isLeft)
     {
         int count = parent.transform.childCount;
         // Throws when the parent has no children; MoveToTarget is meant to run only after
-        // InitControl has filled the ring.
-        Transform tran = parent.transform.GetChild(0);
+        // InitControl has filled the ring. The children run from the highest angle to the lowest.
+        Transform tran = parent.transform.GetChild(isLeft ? 0 : count - 1);
         if (tran == null)
         {
             return;
@@ -269,16 +269,20 @@ public class CircleControlGroup : IDisposable
             rota.duration = 0.001f;
             rota.PlayForward();
         }
-        // Each call steps the recycle angle one slot past the lowest one. Starting from 0 with a
-        // step of 30, it goes -30, -60, and so on.
-        lastAngle -= deltaAngle;
-        SetAngle(tran.gameObject, lastAngle);
-        // Every recycled item gets the same nextIndex, which is never advanced here; the init
+        // lastAngle is the lowest item's angle. A left turn puts the highest item one slot below
+        // it: starting from 0 with a step of 30, -30, -60, and so on. A right turn puts the lowest
+        // item one slot above the highest and raises lastAngle by a step.
+        lastAngle = isLeft ? lastAngle - deltaAngle : lastAngle + deltaAngle;
+        SetAngle(tran.gameObject, isLeft ? lastAngle : lastAngle + deltaAngle * (maxNum - 1));
+        // Every item recycled to the low end gets the same nextIndex, the one after the last item,
+        // and to the high end the one before the first; neither is advanced here, so the init
         // callback has to work out the data from the object itself.
-        Init(tran.gameObject, nextIndex);
-        // Moving it to the end of the sibling list lets the next call recycle the item that is now
-        // first.
-        tran.SetAsLastSibling();
+        Init(tran.gameObject, isLeft ? nextIndex : nextIndex - maxNum - 1);
+        // Moving it to the end it now holds keeps the siblings in angle order for the next call.
+        if (isLeft)
+            tran.SetAsLastSibling();
+        else
+            tran.SetAsFirstSibling();
     }
 
     private void Init(GameObject obj, int index)
