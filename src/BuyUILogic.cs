@@ -1194,11 +1194,10 @@ public class BuyUILogic : SelroRel
                     {
                         if (Global.Data != null && Global.Data.roleData != null && jytypeItem.Occupation == Global.Data.roleData.Occupation)
                         {
-                            // The player's occupation sub-type moves to the top, and the tab takes
-                            // its id as its name. Its name then holds a type id, not a tab id, and
-                            // BtnItemClickFunc(JiaoYiTypeVO) compares names with vo.Type.
+                            // The player's occupation sub-type moves to the top; the tab keeps its
+                            // tab id as its name, which BtnItemClickFunc(JiaoYiTypeVO) compares with
+                            // vo.Type.
                             childbtn.transform.SetAsFirstSibling();
-                            btn.name = childbtn.name;
                         }
                     }
                 }
@@ -1282,6 +1281,8 @@ public class BuyUILogic : SelroRel
                 JiaoYiTabID = data.Type;
             }
         }
+        // Another sub-category is listed from its first page.
+        CurrentPage = 1;
 
         // A pending goods name becomes a name search limited to tab 0, type 1, and is used only
         // once.
@@ -1377,6 +1378,8 @@ public class BuyUILogic : SelroRel
         }
 
         JiaoYiTabID = itemId;
+        // Another category is listed from its first page.
+        CurrentPage = 1;
         int childbtnIndex = 0;
         List<Transform> datas = m_BtnTable.GetChildList();
 

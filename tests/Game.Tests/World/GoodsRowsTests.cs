@@ -182,5 +182,86 @@ namespace Game.Tests.World
                 buy.Close();
             }
         }
+
+        // Armour sought in the market (BuyUILogic.selectIndex, as BaodianUILogic's link sets it) while the armour type is the
+        // role's occupation's (its row's Occupation, set here), which puts it first in its tab: the market opens on the
+        // armour type and lists the armour on sale.
+        [Fact]
+        public void ArmourSoughtOfTheOccupationsTypeOpensItsTypeAndListsIt()
+        {
+            m_Servers.EnterWorld();
+            JiaoYiTypeVO armour = ConfigVO<JiaoYiTypeVO>.Instance.GetData(3);
+            int was = armour.Occupation;
+            armour.Occupation = Global.Data.roleData.Occupation;
+            using (OtherPlayer rival = new OtherPlayer(m_Servers.Servers, "armourer", "Armourer", r => Leader.AddToBag(m_Servers.Store, r, 1001, 1, 0)))
+            {
+                long dbID = m_Servers.Store.Read(rival.Role, r => r.Goods.First(g => g.GoodsID == 1001).Id);
+                rival.Send(TCPGameServerCmds.CMD_SPR_SELL, string.Join(":", rival.Role.RoleID, dbID, -1, 0, 30, 0, 1));
+                long listing = rival.NextProto<GoodsData>(TCPGameServerCmds.CMD_SPR_SELL).Id;
+                try
+                {
+                    BuyUILogic.selectIndex = 1001;
+                    BuyUILogic buy = Open<BuyUILogic>(E_UIWindows_Type.E_UIWindows_Trade_Buy);
+
+                    Transform armourType = null;
+                    Assert.True(RunUntil(() => (armourType = buy.aTmUIPanel.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == "3" && t.parent.name == "ItemList")) != null
+                        && armourType.GetComponent<UIToggle>().value && Icon(buy, "BuyScrollView/BuyListTable", 1001) != null));
+                }
+                finally
+                {
+                    TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_Buy, false);
+                    armour.Occupation = was;
+                    BuyUILogic.selectIndex = 0;
+                    rival.Send(TCPGameServerCmds.CMD_SPR_SELL, string.Join(":", rival.Role.RoleID, listing, 0, 0, 0, 0, 1));
+                    rival.NextProto<GoodsData>(TCPGameServerCmds.CMD_SPR_SELL);
+                }
+            }
+        }
+
+        // The materials' second page shown, then the drugs' type chosen: the first list that comes is the drugs' first
+        // page, with the drug on sale, not their second page, empty.
+        [Fact]
+        public void AnotherTypeChosenOnALaterPageListsItsFirstPage()
+        {
+            m_Servers.EnterWorld();
+            using (OtherPlayer rival = new OtherPlayer(m_Servers.Servers, "pager", "Pager", r =>
+            {
+                Leader.AddToBag(m_Servers.Store, r, 3001, 11, 0);
+                Leader.AddToBag(m_Servers.Store, r, 2001, 1, 0);
+            }))
+            {
+                System.Collections.Generic.List<long> listed = new System.Collections.Generic.List<long>();
+                foreach (int goodsID in new[] { 3001, 3001, 3001, 3001, 3001, 3001, 3001, 3001, 3001, 3001, 3001, 2001 })
+                {
+                    long dbID = m_Servers.Store.Read(rival.Role, r => r.Goods.First(g => g.GoodsID == goodsID && g.Site == 0).Id);
+                    rival.Send(TCPGameServerCmds.CMD_SPR_SELL, string.Join(":", rival.Role.RoleID, dbID, -1, 0, 50, 0, 1));
+                    listed.Add(rival.NextProto<GoodsData>(TCPGameServerCmds.CMD_SPR_SELL).Id);
+                }
+                System.Collections.Generic.List<SaleGoodsSearchResultData> lists = new System.Collections.Generic.List<SaleGoodsSearchResultData>();
+                System.Action<MUSocketConnectEventArgs> taken = e => lists.Add(DataHelperEx.BytesToObject<SaleGoodsSearchResultData>(e.bytesData, 0, e.bytesData.Length));
+                try
+                {
+                    BuyUILogic buy = Open<BuyUILogic>(E_UIWindows_Type.E_UIWindows_Trade_Buy);
+                    Assert.True(RunUntil(() => Icons(buy, "BuyScrollView/BuyListTable").Length == 10));
+                    Touch(buy.aTmUIPanel.GetComponentsInChildren<Transform>().First(t => t.name == "AddPage"));
+                    Assert.True(RunUntil(() => Icons(buy, "BuyScrollView/BuyListTable").Length == 1));
+                    MELLALIA.Framework.NotificationCenter.Instance.RegisterObserver((int)TCPGameServerCmds.CMD_SPR_MARKETGOODSLIST2, taken);
+
+                    Touch(buy.aTmUIPanel.GetComponentsInChildren<Transform>().First(t => t.name == "2" && t.parent.name == "ItemList"));
+
+                    Assert.True(RunUntil(() => lists.Count > 0 && Icon(buy, "BuyScrollView/BuyListTable", 2001) != null));
+                    Assert.Contains(lists[0].saleGoodsDataList ?? new System.Collections.Generic.List<SaleGoodsData>(), s => s.SalingGoodsData.GoodsID == 2001);
+                }
+                finally
+                {
+                    TMUITool.UI(E_UIWindows_Type.E_UIWindows_Trade_Buy, false);
+                    MELLALIA.Framework.NotificationCenter.Instance.UnRegisterObserver((int)TCPGameServerCmds.CMD_SPR_MARKETGOODSLIST2, taken);
+                    // The drug comes back (the materials, dearer than the drugs' test's, stay on sale: the rival's bag has
+                    // too few free grids for them all).
+                    rival.Send(TCPGameServerCmds.CMD_SPR_SELL, string.Join(":", rival.Role.RoleID, listed.Last(), 0, 0, 0, 0, 1));
+                    rival.NextProto<GoodsData>(TCPGameServerCmds.CMD_SPR_SELL);
+                }
+            }
+        }
     }
 }
