@@ -320,9 +320,11 @@ public class FuLiGiftChongZhiLogic : SelroRel
         m_award = GetGrid(n_award, obj);
         if (m_award != null)
         {
-            for (int i = 0; i < m_award.transform.childCount;i++ )
+            // The row's earlier icons leave the grid at once, so its next layout holds only the
+            // icons added after them.
+            for (int i = m_award.transform.childCount - 1; i >= 0; i-- )
             {
-                UnityEngine.Object.Destroy(m_award.transform.GetChild(i));
+                NGUITools.Destroy(m_award.transform.GetChild(i).gameObject);
             }
         }
 
@@ -406,19 +408,11 @@ public class FuLiGiftChongZhiLogic : SelroRel
         m_award = GetGrid(n_award, obj);
         if (m_award != null)
         {
-            GoodsIcon goodsIcon = null;
-            // Only one icon is kept per grid: the first call creates it, and later calls reuse
-            // child 0. Each reward therefore overwrites the previous one, leaving the last
-            // matching reward shown.
-            if (m_award.transform.childCount == 0)
-            {
-                goodsIcon = GoodIconManager.GetGoodsIcon();
-                goodsIcon.SetPartent(m_award.transform);
-            }
-            else
-            {
-                goodsIcon = m_award.transform.GetChild(0).GetComponent<GoodsIcon>();
-            }
+            // Each reward gets an icon of its own; loadGoodsList removed the row's earlier ones,
+            // and the grid lays the new ones out on its next update.
+            GoodsIcon goodsIcon = GoodIconManager.GetGoodsIcon();
+            goodsIcon.SetPartent(m_award.transform);
+            m_award.repositionNow = true;
 
             GoodVO good = ConfigVO<GoodVO>.Instance.GetData(gd.GoodsID);
             if (good != null)

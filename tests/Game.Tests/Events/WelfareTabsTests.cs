@@ -198,6 +198,40 @@ namespace Game.Tests.Events
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftTouZi, false);
             TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
         }
+
+        // A top-up gift tier of two rewards (the 100 diamonds' tier's GoodsIDs, set here to goods 2001 and 3001) shows
+        // both, side by side, once the tiers' states have come.
+        [Fact]
+        public void ATopUpGiftTierOfTwoRewardsShowsBoth()
+        {
+            CharacterGrowth.GrowthTouch.Seed(m_Servers, "seed.welfaretabs.json");
+            FuLiChongZhiVO tier = ConfigVO<FuLiChongZhiTypeVO>.Instance.GetData(0).AllItemVO[1];
+            string was = tier.GoodsIDs;
+            tier.GoodsIDs = "2001,1,1,0,0,0,0|3001,2,1,0,0,0,0";
+            int states = 0;
+            System.Action<AldaRix.GameEngine.Network.MUSocketConnectEventArgs> counted = e => states++;
+            MELLALIA.Framework.NotificationCenter.Instance.RegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, counted);
+            try
+            {
+                FuLiGiftChongZhiLogic gifts = Tab<FuLiGiftChongZhiLogic>(E_UIWindows_Type.E_UIWindow_FuLiGiftChongZhi);
+                System.Func<GoodsIcon[]> icons = () =>
+                {
+                    Transform rows = gifts.aTmUIPanel.transform.Find("panel/Award");
+                    Transform row = Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i)).First(r => r.Find("item/day").GetComponent<UILabel>().text == "100");
+                    return row.Find("item/award").GetComponentsInChildren<GoodsIcon>();
+                };
+
+                Assert.True(RunUntil(() => states > 0 && icons().Select(i => i.goodsData.GoodsID).SequenceEqual(new[] { 2001, 3001 })
+                    && icons()[0].transform.localPosition != icons()[1].transform.localPosition));
+            }
+            finally
+            {
+                tier.GoodsIDs = was;
+                MELLALIA.Framework.NotificationCenter.Instance.UnRegisterObserver((int)AldaRix.GameEngine.Network.TCPGameServerCmds.CMD_SPR_QUERY_PAYACTIVE_INFO, counted);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiGiftChongZhi, false);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindow_FuLiLogic, false);
+            }
+        }
     }
 
     // The fund pressed with too few diamonds (400 of its 500) is refused by the stand-in, which answers
