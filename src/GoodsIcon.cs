@@ -991,22 +991,24 @@ public class GoodsIcon : MonoBehaviour, IGoodTipSender
                     }
                 }
 
-                // NeedGoodsCount's setter overwrites GoodsNum with "have/need" and colours it. The
-                // lines below then replace the text with the stack count, but they also hide the
-                // label when GCount is 1 or less.
+                // NeedGoodsCount's setter writes GoodsNum as "have/need" and colours it; goods with
+                // no need show their stack count instead.
                 if (data.NeedCount > 0)
                 {
                     NeedGoodsCount = data.NeedCount;
                 }
-                // A count of 1 or less shows nothing, so single items carry no number.
-                GoodsNum.text = (data.GCount <= 1) ? string.Empty : data.GCount.ToString();
-                if (data.GCount > 1)
-                {
-                    GoodsNum.gameObject.SetActive(true);
-                }
                 else
                 {
-                    GoodsNum.gameObject.SetActive(false);
+                    // A count of 1 or less shows nothing, so single items carry no number.
+                    GoodsNum.text = (data.GCount <= 1) ? string.Empty : data.GCount.ToString();
+                    if (data.GCount > 1)
+                    {
+                        GoodsNum.gameObject.SetActive(true);
+                    }
+                    else
+                    {
+                        GoodsNum.gameObject.SetActive(false);
+                    }
                 }
 
                 AwakenLevel = data.EquipAwakeLevel;

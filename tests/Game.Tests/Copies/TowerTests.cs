@@ -146,5 +146,29 @@ namespace Game.Tests.Copies
                 TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShiLuoZhiTa, false);
             }
         }
+
+        // The gods' trial's sweep cost (its tower row's SweepCostGoods, set here to goods 3001 x1) shows the goods held
+        // against the one a sweep needs.
+        [Fact]
+        public void TheGodsTrialsSweepCostShowsTheGoodsHeldAgainstTheNeed()
+        {
+            ClimbingTowerVO tower = ClimbingTowerDataManager.GetClimbingTowerVOByType((int)Server.Data.TowerTypes.ZhuShenShengLian);
+            string was = tower.SweepCostGoods;
+            tower.SweepCostGoods = "3001,1";
+            try
+            {
+                Open<ActivityZhuShenShengLianUILogic>(E_UIWindows_Type.E_UIWindows_ZhuShenShengLianUI);
+                GoodsIcon cost = null;
+                Assert.True(RunUntil(() => Shown("ActivityPanel/HandleGroup/CostGoods") != null
+                    && (cost = Shown("ActivityPanel/HandleGroup/CostGoods").GetComponentInChildren<GoodsIcon>()) != null));
+                Assert.Equal(Held(3001) + "/1", cost.GoodsNum.text);
+                Assert.True(cost.GoodsNum.gameObject.activeSelf);
+            }
+            finally
+            {
+                tower.SweepCostGoods = was;
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_ZhuShenShengLianUI, false);
+            }
+        }
     }
 }
