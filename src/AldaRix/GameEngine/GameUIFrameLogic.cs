@@ -1064,14 +1064,14 @@ namespace AldaRix.GameEngine
                         // passed here does not narrow that set.
                         CloseOtherUI(UIDic[windowType].UIWindowLevel());
                     }
-                    // The parameter is stored before the window opens, so Open or OnStart reads
-                    // the new value.
-                    UIDic[windowType].SetParam(param);
                     //如果打开的UI界面正在打开状态中则关闭
                     if (UIDic[windowType].bIsOpen == true)
                     {
                         UIDic[windowType].Close();
                     }
+                    // The parameter is stored after that close, which may put a fresh instance in
+                    // the slot, and before the window opens, so Open or OnStart reads the new value.
+                    UIDic[windowType].SetParam(param);
                     UIDic[windowType].IsShowStartTween = isStartShowTween;
                     //第一次打开UI需要加载资源
                     if (UIDic[windowType].bIsNeedStart == true)

@@ -302,6 +302,38 @@ namespace Game.Tests.GrowthSystems
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUARD, false);
         }
 
+        // The guard window's level-up pressed again while the level window it opened is still open shows the guard:
+        // OpenUI's close of the open window puts a fresh instance in its place, and the guard was given to the one
+        // closed, so the fresh one opened empty.
+        [Fact]
+        public void TheGuardsLevelUpPressedAgainWhileItsLevelWindowIsOpenShowsTheGuard()
+        {
+            m_Servers.EnterWorld();
+            GoodsData guard = Held(20501);
+            YSGuardUILogic guards = Open<YSGuardUILogic>(E_UIWindows_Type.E_UIWindows_YSGUARD);
+            YSGuardBoxUILogic box = Window<YSGuardBoxUILogic>(E_UIWindows_Type.E_UIWindows_YSGUARDBOX);
+            Assert.True(RunUntil(() => box.isOpen() && box.isUILoadFinish));
+            // Worn here unless the guard box's test wore it already.
+            if (guard != null)
+            {
+                GoodsIcon icon = null;
+                Assert.True(RunUntil(() => (icon = System.Array.Find(box.aTmUIPanel.GetComponentsInChildren<GoodsIcon>(), i => i.goodsData == guard)) != null));
+                GGoodTips.RaiseOperation(null, icon, TipsOperationTypes.Peidai, guard, null);
+            }
+            Assert.True(RunUntil(() => GoodsManager.GetCurGuard(0) != null && Text(guards, "TitleBg/Title") == "20501"));
+
+            Click(guards, "BtnUp");
+            YSGuardLvUpUILogic levelUp = Window<YSGuardLvUpUILogic>(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP);
+            Assert.True(RunUntil(() => levelUp.isOpen() && levelUp.isUILoadFinish));
+            Click(guards, "BtnUp");
+            levelUp = Window<YSGuardLvUpUILogic>(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP);
+            Assert.True(RunUntil(() => levelUp.isOpen() && levelUp.isUILoadFinish));
+
+            Assert.Equal("20501", Text(levelUp, "labelName"));
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUADRLVUP, false);
+            TMUITool.UI(E_UIWindows_Type.E_UIWindows_YSGUARD, false);
+        }
+
         [Fact]
         public void ASummonCostsCallMoneyAndPutsTheStarMarkInItsBagEndingTheWait()
         {
