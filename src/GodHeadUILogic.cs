@@ -687,9 +687,9 @@ public partial class GodHeadUILogic : SelroRel
             var enumerator = GodHeadManager.Instance.AdvancedVODic[Global.Data.roleData.GodHeadLevel];
             if (enumerator == null)
                 return;
-            // Advancing needs strictly more personalities than DivinityLimit. The hint below shows
+            // Advancing needs the personalities to reach DivinityLimit. The hint below shows
             // this as count/limit.
-            if (GodHeadManager.Instance.GodHeadData.PersonalityCount > enumerator.DivinityLimit)
+            if (GodHeadManager.Instance.GodHeadData.PersonalityCount >= enumerator.DivinityLimit)
             {
                 //显示进阶到下一阶按钮
                 NGUITools.SetActive(m_FullLevelObj, false);

@@ -7,7 +7,7 @@
 //   mainID, props, refiningType}; saving (CMD_SHENGE_REFINING_SAVE roleID) adds them to the totals: 0:mainID.
 //   The god-head's step (1 to begin with), totals and unsaved rolls are told as the role enters the map
 //   (CMD_SHENGE_DATA: Data).
-// - Advancing (CMD_SHENGE_ADVANCE roleID) needs more points than the stage's DivinityLimit and a next step, and takes
+// - Advancing (CMD_SHENGE_ADVANCE roleID) needs the points to reach the stage's DivinityLimit and a next step, and takes
 //   the stage's LingLi; each personality gains the points the stage's ShuXing gives it ("id,force,points;...", as the
 //   client adds them on the answer): 0:level, else 9 (GodError_Next) or 8 (GodError_LingLi).
 // - The awakening (CMD_SPR_GODHOODOPT type: 0 awaken, 1 level up, 2 break through) takes the row's gold and LingLi and
@@ -166,7 +166,7 @@ namespace ServerStandIn
             connection.Server.Store.Change(role, r =>
             {
                 XElement stage = Step("GodHeadAdvanced.xml", Level(r));
-                if (stage == null || Step("GodheadRefining.xml", Level(r) + 1) == null || r.Growb.GodHeadProps.Values.Sum() <= Growb.Int(stage, "DivinityLimit"))
+                if (stage == null || Step("GodheadRefining.xml", Level(r) + 1) == null || r.Growb.GodHeadProps.Values.Sum() < Growb.Int(stage, "DivinityLimit"))
                 {
                     result = NoNext;
                     return;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
+using AldaRix.GameEngine.Network;
 using AldaRix.GameFramework.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
@@ -272,6 +273,40 @@ namespace Game.Tests.GrowthSystems
             Assert.True(RunUntil(() => ShenGeJueXingManager.IsJueXing && Held(3001).GCount == goods - 1));
             Assert.Equal(1, ShenGeJueXingManager.CurJieShu);
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_ShenGeJueXing, false);
+        }
+
+        // Step 1's limit is 20 points: 10 a personality reach it (the hint's 20/20), so the advance tab offers the
+        // advance, which the stand-in takes. The role's god-head is told anew as at map entry, and put back after.
+        [Fact]
+        public void GodHeadPointsReachingTheStagesLimitLetItAdvance()
+        {
+            m_Servers.EnterWorld();
+            Store.Role role = m_Servers.Store.Find(Global.Data.RoleID);
+            int level = m_Servers.Store.Read(role, r => r.Growb.GodHeadLevel);
+            Dictionary<int, int> points = m_Servers.Store.Read(role, r => r.Growb.GodHeadProps);
+            Connection connection = Leader.ConnectionOf(m_Servers.Servers, role.RoleID);
+            m_Servers.Store.Change(role, r => { r.Growb.GodHeadLevel = 1; r.Growb.GodHeadProps = new Dictionary<int, int> { { 1, 10 }, { 2, 10 } }; });
+            connection.SendProto(TCPGameServerCmds.CMD_SHENGE_DATA, GodHead.Data(m_Servers.Store, role));
+            try
+            {
+                Assert.True(RunUntil(() => Global.Data.roleData.GodHeadLevel == 1 && GodHeadManager.Instance.GodHeadData.PersonalityCount == 20));
+                GodHeadUILogic godHead = Open<GodHeadUILogic>(E_UIWindows_Type.E_UIWindows_GodHeadUI);
+                // A frame on, as the window sets its tabs after it opens.
+                RunUntil(() => false, 1);
+                Click(godHead, "JinJie_Toggle");
+                // Shown: the advance's button, not the hint of the condition unmet.
+                Widget(godHead, "UpStageObj");
+                Widget(godHead, "UnFullLevelObj");
+                Click(godHead, "UpStage_Btn");
+                Assert.True(RunUntil(() => Global.Data.roleData.GodHeadLevel == 2));
+            }
+            finally
+            {
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_GodHeadUI, false);
+                m_Servers.Store.Change(role, r => { r.Growb.GodHeadLevel = level; r.Growb.GodHeadProps = points; });
+                connection.SendProto(TCPGameServerCmds.CMD_SHENGE_DATA, GodHead.Data(m_Servers.Store, role));
+                RunUntil(() => Global.Data.roleData.GodHeadLevel == System.Math.Max(1, level), 5);
+            }
         }
 
         [Fact]
