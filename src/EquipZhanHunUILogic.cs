@@ -1123,11 +1123,13 @@ public class EquipZhanHunUILogic : SelroRel {
     public void SendUpgradeZhanHunSchemeMsg() {
         ZhanHunSchemeVO nowInfo = ConfigVO<ZhanHunSchemeVO>.Instance.GetData(Global.Data.roleData.ZhanHunSchemeLvl + 1);
         if (nowInfo != null) {
-            if (GoodsManager.GetTotalGoodsCountByID(nowInfo.GoodsID) < nowInfo.GoodsNum) {
+            // The cost is the current level's row, as the dialog shows it.
+            ZhanHunSchemeVO beginInfo = ConfigVO<ZhanHunSchemeVO>.Instance.GetData(Global.Data.roleData.ZhanHunSchemeLvl);
+            if (GoodsManager.GetTotalGoodsCountByID(beginInfo.GoodsID) < beginInfo.GoodsNum) {
                 Super.HintMainText(Localization.Get("STR_WUPINBUZU4802"));
                 return;
             }
-            if (nowInfo.CostGold > Global.Data.roleData.Money1) {
+            if (beginInfo.CostGold > Global.Data.roleData.Money1) {
                 Super.HintMainText(Localization.Get("STR_JINBIBUZU4110"));
                 return;
             }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
+using AldaRix.Common;
 using AldaRix.GameEngine.Logic;
 using AldaRix.UIEngine;
 using Game.Tests.World;
@@ -57,6 +60,42 @@ namespace Game.Tests.GrowthSystems
             }
             Assert.DoesNotContain("没有添加到字典中", log.ToString());
             Assert.DoesNotContain("Exception: ", log.ToString());
+        }
+
+        // The sets' level-up dialog shows the current level's row's cost (ZhanHunSchemeVO, rows of our own as no file
+        // ships, removed again): a role holding that cost has its level-up sent, though the next level's row asks more.
+        [Fact]
+        public void TheSetsLevelUpIsSentForTheCostItsDialogShows()
+        {
+            m_World.EnterWorld();
+            DictionaryView<int, ZhanHunSchemeVO> rows = ConfigVO<ZhanHunSchemeVO>.Instance.GetData();
+            int level = Global.Data.roleData.ZhanHunSchemeLvl;
+            rows[level] = new ZhanHunSchemeVO { ID = level, CostGold = 0, GoodsID = 3001, GoodsNum = 0, PropertyUp = 0f };
+            rows[level + 1] = new ZhanHunSchemeVO { ID = level + 1, CostGold = (int)Global.Data.roleData.Money1 + 1, GoodsID = 3001, GoodsNum = 0, PropertyUp = 0.05f };
+            ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
+            try
+            {
+                ClickOnGrid("Left/leftGrid/CenterBtn_JiNeng");
+                Opened<SkillUILogic>(E_UIWindows_Type.E_UIWindows_SkillUI);
+                Assert.True(ShownSoon("NormalState/E_UIWindows_EquipZhanHun"));
+                Press("NormalState/E_UIWindows_EquipZhanHun");
+                Opened<EquipZhanHunUILogic>(E_UIWindows_Type.E_UIWindows_EquipZhanHun);
+                Press("Middle/SaveConfig");    // the set kept: its level-up button shows
+                Press("Middle/Upgrade");
+                Assert.Equal("0", Text("UpgradeDlg/CostJinBi"));
+                m_World.Servers.Output = lines.Enqueue;
+                Press("UpgradeDlg/UpgradeBtn");
+                Assert.True(RunUntil(() => lines.Any(l => l.Contains("CMD_SPR_ZHANHUN_SCHEME_UPGRADE")), 5));
+            }
+            finally
+            {
+                m_World.Servers.Output = null;
+                rows.Remove(level);
+                rows.Remove(level + 1);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_EquipZhanHun, false);
+                TMUITool.UI(E_UIWindows_Type.E_UIWindows_SkillUI, false);
+                RunUntil(() => false, 1);
+            }
         }
 
         // The right arrow slides the strip of the sets' grids by one grid (282) to the second set, and the left arrow
