@@ -39,9 +39,9 @@ public class MountEquipLevelVO : TableVO
     /// Parses "id,value|id,value" into a map. A later duplicate id overwrites the earlier one; an
     /// unparsable id or value becomes 0.
     /// </summary>
-    public Dictionary<int, int> ParseProperty()
+    public Dictionary<int, double> ParseProperty()
     {
-        Dictionary<int, int> dic = new Dictionary<int, int>();
+        Dictionary<int, double> dic = new Dictionary<int, double>();
         // A string with no "|" (a single pair) yields an empty map.
         if (!string.IsNullOrEmpty(Property) && Property.Contains("|"))
         {
@@ -53,9 +53,9 @@ public class MountEquipLevelVO : TableVO
                 {
                     string[] str = strArr[i].Split(',');
                     int id = 0;
-                    int _value = 0;
+                    double _value = 0;
                     int.TryParse(str[0], out id);
-                    int.TryParse(str[1], out _value);
+                    double.TryParse(str[1], out _value);
                     if (dic.ContainsKey(id))
                     {
                         dic[id] = _value;
@@ -82,8 +82,8 @@ public class MountEquipLevelVO : TableVO
         MountEquipLevelVO nextVo = ConfigVO<MountEquipLevelVO>.Instance.GetData(level + 1);
         if (vo != null)
         {
-            Dictionary<int, int> map = vo.ParseProperty();
-            Dictionary<int, int> nextMap = null;
+            Dictionary<int, double> map = vo.ParseProperty();
+            Dictionary<int, double> nextMap = null;
             if (nextVo != null)
             {
                 nextMap = nextVo.ParseProperty();
@@ -179,7 +179,7 @@ public class MountEquipLevelVO : TableVO
                         if (roleTip.Type == 0)
                         {
                             // Type 0 stats are stored as fractions and shown as percent, e.g. 0.05
-                            // shows "5%" (assuming a fractional value is kept).
+                            // shows "5%".
                             mountData.oldAttr = TMTools.GetString(map[id] * 100, "%");
                             mountData.nextAttr = null;
                             mountData.newAttr = null;

@@ -1,4 +1,5 @@
 using System.Linq;
+using AldaRix.Common;
 using AldaRix.GameEngine;
 using AldaRix.GameEngine.Logic;
 using AldaRix.GameFramework.Logic;
@@ -90,6 +91,32 @@ namespace Game.Tests.LevelsAndRefines
             Assert.True(RunUntil(() => Global.Data.roleData.mountsDataV2.LevelExp == exp + 10));
             Assert.True(RunUntil(() => Widget(mount, "PanelLevelUp/Progress/ProgressLabel").GetComponent<UILabel>().text == (exp + 10) + "/20"));
             TMUITool.UI(E_UIWindows_Type.E_UIWindows_NewMountMain, false);
+        }
+
+        // A rate attribute (roleTips Type 0) a level row keeps as a fraction shows as a percent, with the next level's
+        // and the gain: levels and a tip of our own, removed again, as Config/MountsLevel.xml ships none.
+        [Fact]
+        public void TheMountLevelsRateAttributeShowsItsFractionAsAPercent()
+        {
+            m_Servers.EnterWorld();
+            DictionaryView<int, RoleTipVO> tips = ConfigVO<RoleTipVO>.Instance.GetData();
+            DictionaryView<int, MountEquipLevelVO> levels = ConfigVO<MountEquipLevelVO>.Instance.GetData();
+            tips[90001] = new RoleTipVO { ID = 90001, ZiDuan = "90001", Name = "90001", Type = 0 };
+            levels[90001] = new MountEquipLevelVO { ID = 90001, Property = "1,10|90001,0.05" };
+            levels[90002] = new MountEquipLevelVO { ID = 90002, Property = "1,20|90001,0.08" };
+            try
+            {
+                MountAttributeData rate = MountEquipLevelVO.GetProperty(90001)[90001];
+                Assert.Equal("5%", rate.oldAttr);
+                Assert.Equal("8%", rate.newAttr);
+                Assert.Equal("3%", rate.nextAttr);
+            }
+            finally
+            {
+                tips.Remove(90001);
+                levels.Remove(90001);
+                levels.Remove(90002);
+            }
         }
 
         // The souls come at map entry (CMD_SOUL_BEAST_LIST); the one-click level-up fills soul 1's segment 0 with exp
