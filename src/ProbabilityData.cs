@@ -259,10 +259,9 @@ public class ProbabilityData : IDisposable
                                         while (goodsListEnumerator.MoveNext())
                                         {
                                             ProbabilityItemData temp = new ProbabilityItemData();
-                                            // Each pack row uses the entry's GoodsID string rather
-                                            // than the pack item being iterated, so every row in a
-                                            // pack is built from the same goods.
-                                            Server.Data.GoodsData packGoods = GoodsManager.GetDummyGoodsData(newDigItemVO.GoodsID);
+                                            // Each pack row is built from the pack item being
+                                            // iterated.
+                                            Server.Data.GoodsData packGoods = goodsListEnumerator.Current.Value;
                                             if (packGoods!=null)
                                             {
                                                 if (dicGoods != null && dicGoods.TryGetValue(packGoods.GoodsID, out temp.pGoodsData))

@@ -25,6 +25,32 @@ namespace Game.Tests.Events
             Touch(ok);
         }
 
+        // The dig's probability list (ProbabilityData, the dragon's and the pets' treasure windows) for a dig table of
+        // our own, removed again, whose one entry is a goods pack that is no goods itself (90002, of our own too: goods
+        // 2001 and 3001): a row for each goods of the pack, named.
+        [Fact]
+        public void TheDigsProbabilityListsEachGoodsOfAPackEntry()
+        {
+            AldaRix.Common.DictionaryView<int, NewDigVO> digs = ConfigVO<NewDigVO>.Instance.GetData();
+            NewDigVO dig = new NewDigVO { ID = 90001 };
+            dig.AllItemVO.Add(1, new NewDigItemVO { ID = 1, GoodsID = "90002,1,1,0,0,0,0", StartValues = 0, EndValues = 100 });
+            digs[90001] = dig;
+            AldaRix.Common.DictionaryView<int, GoodsPackVO> packs = ConfigVO<GoodsPackVO>.Instance.GetData();
+            packs[90002] = new GoodsPackVO { ID = 90002, Item = "2001,2,1|3001,1,1" };
+            try
+            {
+                ProbabilityData data = new ProbabilityData();
+                data.SetTypeData(90001);
+                Assert.Equal(new[] { 2001, 3001 }, data.Cache.Select(row => row.pGoodsData.GoodsID).OrderBy(id => id).ToArray());
+                Assert.All(data.Cache, row => Assert.False(string.IsNullOrEmpty(row.pName)));
+            }
+            finally
+            {
+                digs.Remove(90001);
+                packs.Remove(90002);
+            }
+        }
+
         // The dragon treasure's single draw, confirmed, takes its price in dragon money and shows the goods drawn in
         // the result panel; the gods' treasure's ten draw takes ten keys and brings ten prizes to the bag.
         [Fact]
