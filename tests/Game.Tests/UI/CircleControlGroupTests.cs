@@ -7,13 +7,10 @@ namespace Game.Tests.UI
     // The ring of items turned one slot at a time (the pet awakening's ring, PetCommonUI, with its angles).
     public class CircleControlGroupTests
     {
-        // 18 to 186 degrees by 24: seven items, data -3 to 3; the first turn puts the item it recycles after the last.
-        [Fact]
-        public void TheFirstTurnAfterTheRingIsBuiltGivesTheRecycledItemTheDataAfterTheLastItem()
+        private static CircleControlGroup Ring(List<float> indices)
         {
             GameObject item = new GameObject("item");
             new GameObject("icon").transform.parent = item.transform;
-            List<float> indices = new List<float>();
             CircleControlGroup group = new CircleControlGroup
             {
                 parent = new GameObject("ring"),
@@ -24,6 +21,15 @@ namespace Game.Tests.UI
                 lastAngle = 18,
             };
             group.InitAction((go, index) => indices.Add(index));
+            return group;
+        }
+
+        // 18 to 186 degrees by 24: seven items, data -3 to 3; the first turn puts the item it recycles after the last.
+        [Fact]
+        public void TheFirstTurnAfterTheRingIsBuiltGivesTheRecycledItemTheDataAfterTheLastItem()
+        {
+            List<float> indices = new List<float>();
+            CircleControlGroup group = Ring(indices);
 
             group.InitControl(true);
             group.MoveToTarget();
@@ -36,19 +42,8 @@ namespace Game.Tests.UI
         [Fact]
         public void ATurnTheOtherWayPutsTheLowestItemAboveTheHighestWithTheDataBeforeTheFirst()
         {
-            GameObject item = new GameObject("item");
-            new GameObject("icon").transform.parent = item.transform;
             List<float> indices = new List<float>();
-            CircleControlGroup group = new CircleControlGroup
-            {
-                parent = new GameObject("ring"),
-                item = item,
-                deltaAngle = 24.0f,
-                minAngle = 18,
-                maxAngle = 186,
-                lastAngle = 18,
-            };
-            group.InitAction((go, index) => indices.Add(index));
+            CircleControlGroup group = Ring(indices);
             group.InitControl(true);
             GameObject lowest = group.parent.transform.GetChild(6).gameObject;
 
