@@ -2002,12 +2002,11 @@ public class ContentContext : MonoBehaviour
         // A level of 0 or a rate of 0 yields 0, so a freshly obtained item shows no level bonus.
         if (lv != 0 && scoreRate != 0)
         {
-            // Scaled value is rounded up to the next whole number whenever it has any fraction.
-            // Example: lv 3, scoreRate 1.5, starRate 1 gives 4.5, shown as 5. The side effect is
-            // that a fractional rate such as 0.25 at level 1 becomes 1, and then the display
-            // treats it as 100%.
+            // A scaled value above one is rounded up to the next whole number whenever it has any
+            // fraction. Example: lv 3, scoreRate 1.5, starRate 1 gives 4.5, shown as 5. A fraction
+            // below one, such as 0.25 at level 1, is a percentage and is kept, shown as 25%.
             value = (lv * scoreRate) * starRate;
-            value = value - (int)value > 0 ? ((int)value + 1) : value;
+            value = value > 1 && value - (int)value > 0 ? ((int)value + 1) : value;
             return value;
         }
         return 0f;

@@ -32,20 +32,33 @@ namespace Game.Tests.Unjoined
         }
 
         // The fashion worn, the strengthening tab's level: level 1 for 100 Money1 (OutFitLevelCost.xml), kept in the store.
+        // With an attribute that a level raises by half (PropertyUp "id,attribute,score"), level 1's value, the fraction
+        // 0.5, shows as 50%, not rounded up to 100%.
         [Fact]
         public void TheStrengtheningTabRaisesTheWornFashionsLevelForItsCost()
         {
-            WaiGuanQiangHuaUILogic forge = WornFashionsLevelTab(out GoodsData fashion);
-            Assert.Equal("0STR_JI477", Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text);
-            Assert.Equal("[ffffff]100[-]", Widget(forge, "Content/UpGrade/SCostValue").GetComponent<UILabel>().text);
+            OutFitVO look = OutFitVO.GetOutFitVOByGoodID(20101);
+            string propertyUp = look.PropertyUp;
+            look.PropertyUp = "2,0.5,1";
+            try
+            {
+                WaiGuanQiangHuaUILogic forge = WornFashionsLevelTab(out GoodsData fashion);
+                Assert.Equal("0STR_JI477", Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text);
+                Assert.Equal("[ffffff]100[-]", Widget(forge, "Content/UpGrade/SCostValue").GetComponent<UILabel>().text);
+                Assert.Equal("50%", Widget(forge, "Content/UpGrade/Grid4").GetComponentsInChildren<UILabel>().Single(l => l.name == "TValueB").text);
 
-            Click(forge, "Content/UpGrade/BtnOk1");
+                Click(forge, "Content/UpGrade/BtnOk1");
 
-            Assert.True(RunUntil(() => Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text == "1STR_JI477"));
-            Assert.Equal("[ffffff]200[-]", Widget(forge, "Content/UpGrade/SCostValue").GetComponent<UILabel>().text);
-            Store.Role role = m_World.Store.Find(Global.Data.RoleID);
-            Assert.Equal(1, role.Growb.GoodsLevels[fashion.Id].Forge_level);
-            Assert.Equal(200, role.Money1);
+                Assert.True(RunUntil(() => Widget(forge, "Content/UpGrade/SLv1").GetComponent<UILabel>().text == "1STR_JI477"));
+                Assert.Equal("[ffffff]200[-]", Widget(forge, "Content/UpGrade/SCostValue").GetComponent<UILabel>().text);
+                Store.Role role = m_World.Store.Find(Global.Data.RoleID);
+                Assert.Equal(1, role.Growb.GoodsLevels[fashion.Id].Forge_level);
+                Assert.Equal(200, role.Money1);
+            }
+            finally
+            {
+                look.PropertyUp = propertyUp;
+            }
         }
 
         // Another role's level-ups: none at its own level, none for too little Money1 (each refusal not answered: the
